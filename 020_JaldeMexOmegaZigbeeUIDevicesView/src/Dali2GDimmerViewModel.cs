@@ -1,0 +1,17 @@
+using JaldeMex.Omega.Zigbee.ZigbeeHttp.Models;
+
+namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
+{
+    /// <summary>
+    /// Two rockers sharing one button.
+    /// </summary>
+    public class Dali2GDimmerViewModel : DaliDimmerViewModel
+    {
+        /// <summary>
+        /// Arguments are (rockerCount 2, buttonCount 1).
+        /// </summary>
+        public Dali2GDimmerViewModel(GetDevicesDevice device) : base(device, 2, 1)
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace NSwagg
+{
+    public partial class Client
+    {
+    }
+}

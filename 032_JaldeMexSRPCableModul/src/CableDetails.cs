@@ -1,0 +1,31 @@
+using JaldeMex.Kernel.ElectricalEquipmentSizing;
+using System.Collections.Generic;
+using JaldeMex.Kernel.ElectricalDataApi;
+using JaldeMex.Kernel.Mathematics;
+using JaldeMex.Kernel.PhysicalResources;
+using JaldeMex.ModulesAPI.ModulesElectricalProperty;
+using JaldeMex.SRP.Modules.Schema;
+
+namespace JaldeMex.SRP.CableModul
+{
+    /// <summary>
+    /// Holds the cable property set keyed by name; the dictionary exists from construction, so
+    /// callers never see null and add entries directly.
+    /// </summary>
+    public class CableDetails : ICableDetails
+    {
+        public CableDetails()
+        {
+            CableDetailsProperties = new Dictionary<string, IModuleElectricalProperty>();
+        }
+
+        #region ICableDetails Members
+
+        /// <summary>
+        /// The setter is private, so the dictionary instance cannot be replaced, only its contents
+        /// changed.
+        /// </summary>
+        public Dictionary<string, IModuleElectricalProperty> CableDetailsProperties { get; private set; }
+        #endregion
+    }
+}

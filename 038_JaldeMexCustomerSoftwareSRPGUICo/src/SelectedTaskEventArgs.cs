@@ -1,0 +1,14 @@
+using System;
+using JaldeMex.CustomerSoftware.Pace.Shell.Model;
+using JaldeMex.Connect.Core.ActionInterface;
+using JaldeMex.Connect.Core.ExternalInterface;
+using JaldeMex.Main;
+
+namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller {
+    /// <summary>
+    /// Carries the user task that was selected; Task may be set after construction.
+    /// </summary>
+    public class SelectedTaskEventArgs : EventArgs {
+        public IUserTask Task { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using Microsoft.Practices.Unity;
+using JaldeMex.Kernel.ElectricalTopology.ElectricalObject;
+using JaldeMex.Kernel.ElectricalEquipment.Neutral;
+using System.Windows.Controls;
+namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleNetworkDefinition.View.Data
+{
+	/// <summary>
+	/// Specify the type of the cell
+	/// </summary>
+	public enum ElectricalDistributionCellType
+	{
+		/// <summary>
+		/// A simple dropdown with the references for PRS
+		/// </summary>
+		ComboBox,
+		/// <summary>
+		/// Text
+		/// </summary>
+		TextBox,
+		/// <summary>
+		/// Empty cell
+		/// </summary>
+		Empty
+	}
+}

@@ -1,0 +1,15 @@
+using Syncfusion.Windows.Forms.Diagram;
+using Syncfusion.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Resources;
+
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
+{
+    /// <summary>
+    /// Implemented by diagram nodes that redraw themselves for a reversing variant.
+    /// </summary>
+    interface ISRPDynamicReversingVisual
+    {
+        void ApplyVisualType(VisualReversingTypes visualReversingType);
+    }
+}

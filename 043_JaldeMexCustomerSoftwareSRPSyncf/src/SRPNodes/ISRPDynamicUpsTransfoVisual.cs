@@ -1,0 +1,16 @@
+using Syncfusion.Windows.Forms.Diagram;
+using Syncfusion.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Resources;
+
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
+{
+    /// <summary>
+    /// Implemented by diagram nodes that redraw for a combined UPS and transformer variant.
+    /// </summary>
+    interface ISRPDynamicUpsTransfoVisual
+    {
+         void ApplyVisualType(VisualTransfoUpsTypes visualTransfoUpsTypes);
+
+    }
+}

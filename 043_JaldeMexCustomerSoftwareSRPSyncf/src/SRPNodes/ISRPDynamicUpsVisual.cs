@@ -1,0 +1,15 @@
+using Syncfusion.Windows.Forms.Diagram;
+using Syncfusion.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Resources;
+
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
+{
+    /// <summary>
+    /// Implemented by diagram nodes whose drawing follows the selected UPS variant.
+    /// </summary>
+    interface ISRPDynamicUpsVisual
+    {
+        void ApplyVisualType(VisualUpsTypes visualUpsType);
+    }
+}

@@ -1,0 +1,16 @@
+using Syncfusion.Diagram;
+using Syncfusion.Windows.Forms.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Resources;
+
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
+{
+    /// <summary>
+    /// Implemented by diagram nodes whose drawing follows the selected conductor variant.
+    /// </summary>
+    interface ISRPDynamicVisual
+    {
+        void ApplyVisualType(VisualConductorTypes visualConductorType);
+        
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
+{
+    internal class InvalidLicenseException : Exception
+    {
+        public InvalidLicenseException()
+        {
+        }
+    }
+}

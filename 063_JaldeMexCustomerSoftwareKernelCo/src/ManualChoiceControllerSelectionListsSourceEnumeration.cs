@@ -1,0 +1,23 @@
+namespace JaldeMex.CustomerSoftware.Kernel.Controller
+{
+    /// <summary>
+    /// An enumeration of Manual Choice Controller selection list source.
+    /// </summary>
+    public enum ManualChoiceControllerSelectionListsSourceEnumeration
+    {
+        /// <summary>
+        /// Undefined selection lixts source.
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// Equipment slection from database.
+        /// </summary>
+        SelectionFromDatabase,
+
+        /// <summary>
+        /// Equipment slection from available solutions.
+        /// </summary>
+        SelectionFromSolutionList,
+    }
+}

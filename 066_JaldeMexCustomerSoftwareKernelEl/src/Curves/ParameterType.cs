@@ -1,0 +1,16 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
+{
+    /// <summary>
+    /// Tripping curve parameter type
+    /// </summary>
+    public enum ParameterType
+    {
+        /// <summary>
+        /// Discrete is value zero, so it is the default of any unset field.
+        /// </summary>
+        Discrete,
+        ThinDiscrete,
+        StepComputed,
+        NotAdjustable
+    }
+}

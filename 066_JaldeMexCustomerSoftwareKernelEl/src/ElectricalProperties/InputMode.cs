@@ -1,0 +1,29 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties
+{
+    /// <summary>
+    /// The possibles modes for data input for an electrical property
+    /// </summary>
+    public enum InputMode
+    {
+        /// <summary>
+        /// the data can be seized
+        /// </summary>
+        Seizable,
+        /// <summary>
+        /// the data can be evaluated
+        /// </summary>
+        Evaluable,
+        /// <summary>
+        /// the data can be sized
+        /// </summary>
+        Sizable,
+        /// <summary>
+        /// the data can be calculated
+        /// </summary>
+        Calculable,
+        /// <summary>
+        /// the data can be selected
+        /// </summary>
+        Selectable
+    }
+}

@@ -1,0 +1,13 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
+{
+    /// <summary>
+    /// define the mode of coherence of versions electricalaspect
+    /// </summary>
+    public enum MVSwitchgearInternationalIecCoherenceMode
+    {
+        /// <summary>
+        /// 'original' mode
+        /// </summary>
+        User
+    }
+}

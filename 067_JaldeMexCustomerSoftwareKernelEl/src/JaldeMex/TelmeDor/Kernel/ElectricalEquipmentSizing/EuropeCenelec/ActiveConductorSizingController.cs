@@ -1,0 +1,12 @@
+namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.EuropeCenelec
+{
+    /// <summary>
+    /// Provides the Cenelec Active Conductor sizing feature based on International IEC one.
+    /// </summary>
+    public class ActiveConductorSizingController : InternationalIec.ActiveConductorSizingController
+    {
+        protected internal ActiveConductorSizingController()
+        {
+        }
+    }
+}

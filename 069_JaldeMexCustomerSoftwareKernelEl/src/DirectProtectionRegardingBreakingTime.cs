@@ -1,0 +1,87 @@
+using System.Linq;
+
+using JaldeMex.Kernel.Mathematics;
+using JaldeMex.Kernel.ElectricalEquipment;
+using JaldeMex.Kernel.ElectricalTopology;
+using JaldeMex.Kernel.ElectricalSolution;
+using JaldeMex.Kernel.ElectricalCalculation;
+using JaldeMex.Kernel.ElectricalResources;
+using JaldeMex.Kernel.ElectricalEquipmentSizing;
+using JaldeMex.Kernel.ElectricalEquipmentSizing.Protections;
+using JaldeMex.Kernel.ElectricalDataApi;
+using JaldeMex.Kernel.Notifying;
+
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
+{
+    /// <summary>
+    /// Has breaking time been calculated directly
+    /// </summary>
+    public struct DirectProtectionRegardingBreakingTime
+    {
+        /// <summary>
+        /// has the breaking time been OK with the normative time.
+        /// </summary>
+        public bool BreakingTimeOkWithNormativeTime { get; set; }
+
+        /// <summary>
+        /// direct breaking time value
+        /// </summary>
+        public double BreakingTime { get; set; }
+
+        #region IEC
+
+        /// <summary>
+        /// in this case the breakTimeMax is the value of the normative time that we cannot pass in the 
+        /// ISS evaluation to know if it is ok or not ok. this could happen as well only betweent two points of the short circuit curve given
+        /// but this is the most prudent, I evaluate Max and Min, if Max (estimation would have also been ok) then 
+        /// fine setting is OK, if min then not ok, and if between then I need to improve from 2 to three definitions
+        /// </summary>
+        public double BreakTimeMax { get; set; }
+
+        #endregion IEC
+
+
+        #region object-overrides
+        /// <summary>
+        /// This combines the same three fields that == compares, so it stays consistent with Equals
+        /// for ordinary values.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return BreakingTimeOkWithNormativeTime.GetHashCode() ^ BreakingTime.GetHashCode() ^ this.BreakTimeMax.GetHashCode();
+        }
+
+        /// <summary>
+        /// A null or any other type gives false. A boxed value of this struct is unboxed and
+        /// compared field by field.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (!(obj is DirectProtectionRegardingBreakingTime))
+            {
+                return false;
+            }
+            DirectProtectionRegardingBreakingTime secondValue = (DirectProtectionRegardingBreakingTime)obj;
+            return this == secondValue;
+        }
+
+        /// <summary>
+        /// Doubles are compared exactly, so breaking times that differ only by rounding are
+        /// unequal. A NaN in either double field makes a value unequal even to its own copy.
+        /// </summary>
+        public static bool operator ==(DirectProtectionRegardingBreakingTime firstValue, DirectProtectionRegardingBreakingTime secondValue)
+        {
+            return firstValue.BreakingTimeOkWithNormativeTime == secondValue.BreakingTimeOkWithNormativeTime &&
+                firstValue.BreakingTime == secondValue.BreakingTime &&
+                 firstValue.BreakTimeMax == secondValue.BreakTimeMax;
+        }
+
+        public static bool operator !=(DirectProtectionRegardingBreakingTime firstValue, DirectProtectionRegardingBreakingTime secondValue)
+        {
+            return !(firstValue == secondValue);
+        }
+        #endregion object-overrides
+
+    }
+}

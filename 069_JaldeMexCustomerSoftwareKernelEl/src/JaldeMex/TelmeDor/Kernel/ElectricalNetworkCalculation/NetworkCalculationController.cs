@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using JaldeMex.TelmeDor.Kernel.ElectricalCalculation.ElectricalPhysics.Cableway;
+using JaldeMex.TelmeDor.Kernel.ElectricalCalculation.ElectricalPhysics.Cables;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.CableEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.CircuitBreakerEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.CommonPart;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.ElectronicBypassContactorEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.FuseCombinationUnitEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.LoadDisconnectorContactorRelayEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.MotorStarterEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.RcdEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.SwitchSwitchDisconnectorEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.TransformerEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.UpsAssemblyEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Browsing.WiringKitEquipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Classification;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.CoordinationDataTable;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.CurrentLimiter;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Curves;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Data;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Equipment;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.OverrideData;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Projection;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ProtectionCapability;
+using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.WiringRules;
+using JaldeMex.TelmeDor.Kernel.ElectricalResources;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.TableResults;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution.SelectivityCalculation;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolution.WiringSystemProjection;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolutionRuntimeData;
+using JaldeMex.TelmeDor.Kernel.ElectricalSolutionRuntimeData.CalculationParameters;
+using JaldeMex.TelmeDor.Kernel.ElectricalTopology;
+using JaldeMex.TelmeDor.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.TelmeDor.Kernel.Logging;
+using JaldeMex.TelmeDor.Kernel.Mathematics;
+using JaldeMex.TelmeDor.Kernel.Notifying;
+using JaldeMex.TelmeDor.Kernel.ElectricalCalculation.ElectricalPhysics.DirectPartialDischarges;
+
+namespace JaldeMex.TelmeDor.Kernel.ElectricalNetworkCalculation
+{
+    public partial class NetworkCalculationController : INotifyPropertyChanged
+    {
+		/// <summary>
+		/// Checks every energised fuse-switch unit for breaking time under short circuit, fills in
+		/// its fusion times and protected cable length, and refreshes its displayed results.
+		/// Returns false if at least one unit that is not an incomer fails the breaking-time check.
+		/// Returns true when every unit passes, or when no unit is checked at all.
+		/// </summary>
+		private bool CalculateFusingTimeForShortCircuit()
+        {
+            bool testDirectProtectionRegardingBreakingTimeResult = true;
+			
+            foreach (CalculationComponent calculationComponent in this.networkComponentCalculationDictionary.Values)
+            {
+                CalculationFuseCombinationUnit calculationFuseCombinationUnit = calculationComponent as CalculationFuseCombinationUnit;
+                if (calculationFuseCombinationUnit != null && calculationFuseCombinationUnit.ConnectedToPowerSource)
+                {
+                    Dictionary<Guid, CalculationRcd> exploitationModeIdToProtectingRcdDictionnary = new Dictionary<Guid, CalculationRcd>();
+                    foreach (Guid exploitationModeId in exploitationModeCollectionProperty)
+                    {
+                        // Every exploitation mode in the collection must have an entry in this
+                        // unit's dictionary, or the indexer throws.
+                        exploitationModeIdToProtectingRcdDictionnary.Add(
+                            exploitationModeId,
+                            calculationFuseCombinationUnit.ExploitationComponentCalculationDictionary[exploitationModeId].ProtectingRcd);
+                    }
+
+                    IIdentifiableDictionary<CalculationConnexion> ik1minIk2minIfConnectionDictionaryForFuse = getIk1minIk2minIfConnectionDictionaryForFuse(calculationFuseCombinationUnit);
+                    // The short-circuit limits computed here feed the fusion times, the
+                    // breaking-time check, the error message and the cable-length calculation, so
+                    // this call must come before all of them.
+                    ShortCircuitImLimit shortCircuitParameters = calculationFuseCombinationUnit.UpdateDefaultCurveNonThermalSetting(ik1minIk2minIfConnectionDictionaryForFuse, true);
+
+                    FuseCombinationUnitSolution calculationFuseCombinationUnitSolution = calculationFuseCombinationUnit.DesignElectricalNetworkComponent.CurrentSolution as FuseCombinationUnitSolution;
+                    if (calculationFuseCombinationUnitSolution != null)
+                    {
+                        if (calculationFuseCombinationUnitSolution.ANSI5051TrippingCurves.Count > 0 && Functionnalities.TestDirectProtectionRegardingBreakingTime)
+                        {
+                            // Only the first tripping curve is used to get the fusion time at the
+                            // fault current used for the earthing-arrangement check.
+                            calculationFuseCombinationUnitSolution.FuseFusionIef = calculationFuseCombinationUnitSolution.ANSI5051TrippingCurves.First().FuseTimeForShortCircuit(shortCircuitParameters.ShortCircuitIfToUseForSEA);
+                            #region Calcul du  BreakingTime
+
+                            DirectProtectionRegardingBreakingTime directProtectionRegardingBreakingTime = CalculationProtection.GetDirectProtectionStateRegardingBreakingTime(
+                                calculationFuseCombinationUnit.DesignElectricalNetworkComponent,
+                                calculationFuseCombinationUnitSolution,
+                                shortCircuitParameters);
+
+							// When the fuse alone is too slow, upstream residual-current devices
+							// may still give the required breaking time.
+							if (directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime == false)
+                            {
+                                Guid mainExploitationModeId = calculationFuseCombinationUnit.DesignElectricalNetworkComponent.OwnerElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
+
+                                CalculationRcd firstCalculationRcd = null;
+                                // RCD credit is given only when every exploitation mode has a
+                                // protecting RCD. If any mode has none, the search stops with null
+                                // and the fuse is judged on its own. When all modes have one, the
+                                // RCD kept is the one from the last mode enumerated.
+                                foreach (CalculationRcd tmpCalculationRcd in exploitationModeIdToProtectingRcdDictionnary.Values)
+                                {
+                                    if (tmpCalculationRcd == null)
+                                    {
+                                        firstCalculationRcd = null;
+                                        break;
+                                    }
+                                    else
+                                    {
+                                        firstCalculationRcd = tmpCalculationRcd;
+                                    }
+                                }
+
+                                CalculationRcd calculationRcd = firstCalculationRcd;
+                                // Walks up from that RCD through every upstream RCD, so any device
+                                // in the chain can bring the breaking time within the limit.
+                                while (calculationRcd != null)
+                                {
+                                    // One RCD in the chain that trips within the allowed maximum
+                                    // is enough to mark the check as passed. Later RCDs never set
+                                    // it back to false.
+                                    if (directProtectionRegardingBreakingTime.BreakTimeMax >= calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value)
+                                    {
+                                        directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime = true;
+                                    }
+                                    // Keeps the shortest breaking time found along the chain. The
+                                    // sensitivity recorded is the one belonging to that fastest
+                                    // RCD. For example, with a fuse at 0.8 s and RCDs at 0.3 s and
+                                    // then 0.1 s, the final time is 0.1 s and the sensitivity
+                                    // comes from the second RCD.
+                                    if (directProtectionRegardingBreakingTime.BreakingTime > calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value)
+                                    {
+                                        directProtectionRegardingBreakingTime.BreakingTime = calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value;
+                                        shortCircuitParameters.MinimumAdmissibleShortCircuitLimitForBreakingTimeRcd = calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.Sensivity.Value;
+                                    }
+                                    // This is written on every pass, always on the component
+                                    // owning the starting RCD and only for the main exploitation
+                                    // mode. It therefore ends up holding the shortest time found
+                                    // over the whole chain.
+                                    firstCalculationRcd.OwnerCalculationComponent.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary[mainExploitationModeId].BreakingTimeDDR.Value = directProtectionRegardingBreakingTime.BreakingTime;
+
+                                    calculationRcd = calculationRcd.UpstreamCalculationRcd;
+                                }
+                            }
+
+                            bool resultDirectProtectionRegardingBreakingTime = true;
+                            resultDirectProtectionRegardingBreakingTime = resultDirectProtectionRegardingBreakingTime && directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime;
+							
+                            if (!resultDirectProtectionRegardingBreakingTime)
+                            {
+                                LocalizedMessage message;
+                                // On an incomer a failure only raises a warning and is reset to
+                                // passed, so it does not fail the overall result.
+                                if (calculationFuseCombinationUnit.DesignElectricalNetworkComponent.OwnerFunctionalBlock is SourceBlock)
+                                {
+                                    message = new SizingMessage(calculationFuseCombinationUnit.DesignElectricalNetworkComponent.Id,
+                                    calculationFuseCombinationUnitSolution.Id,
+                                    "Sizing.CircuitBreaker.Warning.IncomerShouldBeClass2",
+                                    ElectricalNetworkCalculationResources.Instance.Dictionary);
+                                    resultDirectProtectionRegardingBreakingTime = true;
+                                }
+                                else
+                                {
+                                    message = new SizingMessage(calculationFuseCombinationUnit.DesignElectricalNetworkComponent.Id,
+                                        calculationFuseCombinationUnitSolution.Id,
+                                        "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfied",
+                                        ElectricalNetworkCalculationResources.Instance.Dictionary,
+                                        new INotifyingParameter[] { 
+											ElectricalPropertyBuilder.Build(directProtectionRegardingBreakingTime.BreakingTime, Power10Ratio.Unit, MksaUnit.Second),
+											ElectricalPropertyBuilder.Build(shortCircuitParameters.ShortCircuitIfToUseForSEA, Power10Ratio.Unit, MksaUnit.Ampere),
+											ElectricalPropertyBuilder.Build(directProtectionRegardingBreakingTime.BreakTimeMax, Power10Ratio.Unit, MksaUnit.Second)});
+
+                                    // Flags the component so its displayed results show the
+                                    // calculation error.
+                                    calculationFuseCombinationUnit.DesignElectricalNetworkComponent.DisplayedResult.IsCalculationErrorHappen.Value = "Error";
+                                }
+                                MessagesNotifier.Instance.Notify(MessageBehavior.DisplayAndLog,
+                                   message);
+                            }
+                            // A single failure anywhere makes the whole method return false.
+                            testDirectProtectionRegardingBreakingTimeResult = testDirectProtectionRegardingBreakingTimeResult && resultDirectProtectionRegardingBreakingTime;
+
+                            #endregion
+                            // The Ikmin fusion time is computed only when curves exist and the
+                            // check is enabled. Otherwise the value shown below is whatever the
+                            // solution already held.
+                            calculationFuseCombinationUnitSolution.FuseFusionIkmin = calculationFuseCombinationUnitSolution.ANSI5051TrippingCurves.First().FuseTimeForShortCircuit(shortCircuitParameters.ShortCircuitImSettingLimit);
+                        }
+
+                        if (calculationFuseCombinationUnit.SizingWishes != null)
+                        {
+                            // The protected cable length is computed only for TN-C and TN-S
+                            // systems, and only when fault connections were found for this fuse.
+                            if (calculationFuseCombinationUnit.SizingWishes.Sea == SystemEarthingArrangementEnumeration.Tnc || calculationFuseCombinationUnit.SizingWishes.Sea == SystemEarthingArrangementEnumeration.Tns)
+                            {
+                                if (ik1minIk2minIfConnectionDictionaryForFuse != null)
+                                {
+                                    calculationFuseCombinationUnit.CalculateProtectedwiringMaximumLengthInTnsOrTnc(ik1minIk2minIfConnectionDictionaryForFuse, shortCircuitParameters, false);
+                                }
+                            }
+                        }
+
+                        FuseCombinationUnitDisplayResult fuseCombinationUnitDisplayResult = calculationFuseCombinationUnit.DesignElectricalNetworkComponent.DisplayedResult as FuseCombinationUnitDisplayResult;
+                        if (fuseCombinationUnitDisplayResult != null)
+                        {
+                            fuseCombinationUnitDisplayResult.FuseFusionTimeIf.Value = calculationFuseCombinationUnitSolution.FuseFusionIef;
+                            fuseCombinationUnitDisplayResult.FuseFusionTimeIkmin.Value = calculationFuseCombinationUnitSolution.FuseFusionIkmin;
+
+                            // Runs after the fusion times are set, so the sizing display picks up
+                            // the new values.
+                            calculationFuseCombinationUnit.DesignElectricalNetworkComponent.SizingResult.UpdateDisplayedValue(
+                                calculationFuseCombinationUnit.DesignElectricalNetworkComponent.DisplayedResult,
+                                calculationFuseCombinationUnit.DesignElectricalNetworkComponent.ElectricalComponent,
+                                calculationFuseCombinationUnit.DesignElectricalNetworkComponent.BuildThreePhasesExploitationModeCurrentDemandDictionary(),
+                                calculationFuseCombinationUnit.DesignElectricalNetworkComponent.PhaseConnection);
+                        }
+                    }
+                }
+            }
+            return testDirectProtectionRegardingBreakingTimeResult;
+        }
+    }
+}

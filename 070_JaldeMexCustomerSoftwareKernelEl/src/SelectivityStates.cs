@@ -1,0 +1,17 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
+{
+    /// <summary>
+    /// Values follow declaration order, with Total being 0 and the default. Reordering changes the
+    /// underlying numbers.
+    /// </summary>
+    public enum SelectivityStates
+    {
+        Total,
+        Limited,
+        NonApplicable,
+        NonApplicableForMutualisation,
+        NonApplicableForCoupling,
+        NonApplicableForLvLvTransformer,
+        None
+    }
+}

@@ -1,0 +1,17 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Type of use of the busbar
+    /// </summary>
+    public enum BtsApplicationTypeOf : int
+    {
+        /// <summary>
+        /// Lighting is zero, so an unset field defaults to Lighting.
+        /// </summary>
+        Lighting = 0,
+        HorizontalDistribution = 1,
+        VerticalDistribution = 2,
+        HorizontalTransmission = 3,
+        VerticalTransmission = 4,
+    }
+}

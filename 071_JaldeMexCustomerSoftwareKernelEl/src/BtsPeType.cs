@@ -1,0 +1,13 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum BtsPeType : int
+    {
+        /// <summary>
+        /// Any is the default at zero.
+        /// </summary>
+        Any = 0,
+        PE = 1,
+        PEI = 2,
+        PER = 3,
+    }
+}

@@ -1,0 +1,14 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// The localisation of the power supply
+    /// </summary>
+    public enum BtsPowerSupplyLocation : int
+    {
+        /// <summary>
+        /// Central is the default at zero.
+        /// </summary>
+        Central = 0,
+        End = 1,
+    }
+}

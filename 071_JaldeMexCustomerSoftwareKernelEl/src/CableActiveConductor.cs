@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public  enum CableActiveConductor : int
+    {
+        /// <summary>
+        /// Phase is the default at zero.
+        /// </summary>
+        Phase=0,
+        Neutral=1,
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Flags values are distinct bits, so conductors combine; for example P1 | P2 | P3 | N is 0x1E.
+    /// </summary>
+    [Flags]
+        public enum CableConductors : int
+    {
+        None=0X00,
+        PE=0X01,
+        P1=0X02,
+        P2=0X04,
+        P3=0X08,
+        [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "N")]
+        N=0X10,
+        PEN=0X20
+    }
+}

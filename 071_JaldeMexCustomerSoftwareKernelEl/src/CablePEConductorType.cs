@@ -1,0 +1,15 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum CablePEConductorType : int
+    {
+        /// <summary>
+        /// IncludedPE is the default at zero.
+        /// </summary>
+        IncludedPE =0,
+        SeparatedPE =1,
+        NakedPE =2,
+        SeparateNakedPE =3,
+        MetalSheath =4,
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum CableSizingConstraint : int
+    {
+        /// <summary>
+        /// Iz is the default constraint at zero.
+        /// </summary>
+        Iz=0,
+        VoltageDrop=1,
+    }
+}

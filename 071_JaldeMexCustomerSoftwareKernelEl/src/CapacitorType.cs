@@ -1,0 +1,19 @@
+using System;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Capacitor range
+    /// </summary>
+    [Serializable]
+    public enum CapacitorType : int
+    {
+        /// <summary>
+        /// Zero is None.
+        /// </summary>
+        None = 0,
+        Classic = 1,
+        Comfort = 2,
+        Harmony = 3,
+    }
+}

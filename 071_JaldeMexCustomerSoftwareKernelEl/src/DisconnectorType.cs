@@ -1,0 +1,15 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// This type describes the isolation capability configuration in the electrical motor feeder.
+    /// </summary>
+    public enum DisconnectorType : int
+    {
+        /// <summary>
+        /// Any is the default at zero.
+        /// </summary>
+        Any  = 0,
+        Integrated = 1,
+        Separated  = 2,
+    }
+}

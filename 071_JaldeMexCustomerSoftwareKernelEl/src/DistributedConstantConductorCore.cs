@@ -1,0 +1,13 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+   /// <summary>
+   /// None and Any are distinct: None is zero, Any is 1.
+   /// </summary>
+   public enum DistributedConstantConductorCore : int
+    {
+       None =0,
+       Any = 1,
+       Copper =2,
+       Aluminium = 3,
+    }
+}

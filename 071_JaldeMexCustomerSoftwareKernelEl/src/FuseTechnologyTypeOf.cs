@@ -1,0 +1,16 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum FuseTechnologyTypeOf : int
+    {
+        /// <summary>
+        /// Any is 100, apart from the sequential values.
+        /// </summary>
+        Undefined = 0,
+        DIN =1,
+        NFC=2,
+        BS=3,
+        DIN_DIAZED =4,
+        HRC=5,
+        Any = 100,
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Application selection for protection device.
+    /// They shall not be mixed.
+    /// </summary>
+    [Flags]
+    public enum IProtectApplication : int
+    {
+        /// <summary>
+        /// Standard circuit application i.e not a generator,nor a motor nor TransportBts nor TransformerLvLv.
+        /// Not sensitive to fault above +-40% Un.
+        /// Not specifically for motor or for busbar
+        /// </summary>
+        Standard = 0x01,
+				
+        /// <summary>
+        /// Synchronous machine taken as generator. Sensitive to fault above +-25% Un for a 22kW machine or +-30% for a 55kW machine. Up to 250kW. 
+        /// </summary>
+        Generator = 0x02,
+				
+        /// <summary>
+        /// Asynchronous machine. Sensitive to fault above +-20% Un for a 22kW machine or +-25% for a 55kW machine. Up to 250kW.
+        /// </summary>
+        Motor = 0x04,
+
+        /// <summary>
+        /// Busbar taking tap off current. Circuit isolator. 
+        /// </summary>
+        TransportBts = 0x08,
+
+        /// <summary>
+        /// Transformer for LV level application
+        /// </summary>
+        TransformerLvLv = 0x20,
+
+        /// <summary>
+        /// Transformer for HVLV level application
+        /// </summary>
+        TransformerHvLv = 0x40,
+
+        /// <summary>
+        /// Busbar or Tap OFF unit distributing current connected to another device  that need a LV isolator a the end of the feeder circuit. 
+        /// The protective device area until before the busducts
+        /// Let me warn here about a potencial conflict between TranbsBts and DisrtibutionBts.
+        /// 
+        /// TransportBts applies on the busbar, tap off units and control and protection device.
+        /// DistributionBts applies on the busbar and tap off units. It must applies on a 3 or 4 poles device.
+        /// </summary>
+        DistributionBts = 0x80,
+
+        /// <summary>
+        /// Load with not linear impedance.
+        /// The load induce a strong start up current. Voltage can drop under -40%
+        /// </summary>
+        StrongStartupCurrentLoad = 0x0100,
+
+        /// <summary>
+        ///  Application feeder dedicated for connecting a consumer after the meter contact
+        /// </summary>
+        ConnectingConsumer = 0x0400,
+
+        /// <summary>
+        /// Magnetic alone protection, this value applies only on a circuit breaker to simulate LV HRB on TGMAL trip units.
+        /// DO NOT USE FOR A FUSE APPLICATION
+        /// </summary>
+        MagneticAlone = 0x0800,
+
+        /// <summary>
+        /// Surge arrester (7.5kA class)
+        /// </summary>
+        SurgeArrester = 0x1000,
+        /// <summary>
+        /// Lighting load
+        /// </summary>
+        Lighting = SurgeArrester | Standard,
+    }
+}

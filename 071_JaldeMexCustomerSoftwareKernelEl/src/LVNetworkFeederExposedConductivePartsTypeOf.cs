@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum LVNetworkFeederExposedConductivePartsTypeOf : int
+    {
+        /// <summary>
+        /// Interconnected is the default at zero.
+        /// </summary>
+        Interconnected = 0,
+        Distinct = 1,
+    }
+}

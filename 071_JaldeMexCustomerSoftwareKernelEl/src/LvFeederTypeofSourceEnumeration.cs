@@ -1,0 +1,14 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// LV distribution network context
+    /// </summary>
+    public enum LvFeederTypeofSourceEnumeration : int
+    {
+        /// <summary>
+        /// PrivateFeeding is the default at zero.
+        /// </summary>
+        PrivateFeeding = 0,
+        EDFFeeding = 1,
+    }
+}

@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum MVCableChoice : int
+    {
+        /// <summary>
+        /// Zero is None.
+        /// </summary>
+        None = 0,
+        MVCable = 1,
+    }
+}

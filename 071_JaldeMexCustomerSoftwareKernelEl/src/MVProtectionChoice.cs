@@ -1,0 +1,12 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum MVProtectionChoice : int
+    {
+        /// <summary>
+        /// Zero is None.
+        /// </summary>
+        None = 0,
+        MVSwitchgear =1,
+        MVProtection = 2,
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using PlatformCore=JaldeMex.CustomerSoftware.Kernel.Mathematics.Calculation;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    [Flags]
+    public enum MesureType : int
+    {
+        /// <summary>
+        /// Flags values combine; for example Amp | Power is 9.
+        /// </summary>
+        None = 0,
+        Amp = 1,
+        Energie = 2,
+        Harmonic = 4,
+        Power = 8,
+    }
+}

@@ -1,0 +1,39 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    public enum MksaUnit : int
+    {
+
+        // basique
+
+        Hertz = 0,
+        /// <summary>
+        /// Members after Hertz number implicitly from 1, so inserting one shifts every later value.
+        /// </summary>
+        Volt,
+        Amps,
+        VoltAmps,
+        Watt,
+        VoltAmpsReactive,
+        Ohm,
+        SquareAmpsSecond,
+        Henry,
+        Farad,
+        OhmPerMeter,
+        HenryPerMeter,
+        FaradPerMeter,
+        Degree,
+        Radian,
+        Meter,
+        SquareMeter,
+        KilogramSquareMeter,
+        NewtonMeter,
+        RadianPerSecond,
+        CelsiusDegree,
+        Second,
+        PerUnit,
+        Percent,
+        KelvinMetersPerWatt,
+        None,
+        Minute,
+    }
+}

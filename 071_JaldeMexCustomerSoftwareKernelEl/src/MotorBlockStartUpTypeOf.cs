@@ -1,0 +1,26 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Values are explicit from 0 to 3; keep them fixed because stored or mapped numbers depend on
+    /// them.
+    /// </summary>
+    public enum MotorBlockStartUpTypeOf
+    {
+        /// <summary>
+        /// Direct
+        /// </summary>
+        Direct = 0,
+        /// <summary>
+        /// Star delta
+        /// </summary>
+        StarDelta =1,
+        /// <summary>
+        /// Variable speed drive
+        /// </summary>
+        VariableSpeedDrive = 2,
+        /// <summary>
+        /// Soft starter
+        /// </summary>
+        SoftStarter = 3,
+    }
+}

@@ -1,0 +1,15 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations
+{
+    /// <summary>
+    /// Explicit values 0 to 5; Other is 5.
+    /// </summary>
+    public enum RcdFunctionnalBlock
+    {
+        Terminal_Load = 0,
+        Socket = 1,
+        Motor = 2,
+        MLVS_Busbar = 3,
+        MLVS_Source = 4,
+        Other = 5
+    }
+}

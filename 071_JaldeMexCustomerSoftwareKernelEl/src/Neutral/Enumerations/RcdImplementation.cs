@@ -1,0 +1,18 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations
+{
+    /// <summary>
+    /// Implicit values from Separated = 0; Any is 2, placed before AddOn, Standalone and NA.
+    /// </summary>
+    public enum RcdImplementation
+    {
+        Separated,
+        Integrated,
+        Any,
+        AddOn,
+        /// <summary>
+        /// IDs.
+        /// </summary>
+        Standalone,
+        NA
+    }
+}

@@ -1,0 +1,12 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations
+{
+    /// <summary>
+    /// CircuitBreaker is 0 and therefore the default.
+    /// </summary>
+    public enum RcdLocation
+    {
+        CircuitBreaker = 0,
+        Switch = 1,
+        Fuse = 2
+    }
+}

@@ -1,0 +1,13 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations
+{
+    /// <summary>
+    /// Full is 0 and the default; NoUpstream is 3.
+    /// </summary>
+    public enum RcdSelectivity
+    {
+        Full = 0,
+        Partial = 1,
+        None = 2,
+        NoUpstream = 3
+    }
+}

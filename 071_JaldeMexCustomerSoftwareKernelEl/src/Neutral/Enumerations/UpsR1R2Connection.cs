@@ -1,0 +1,14 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations
+{
+    /// <summary>
+    /// Enumeration of the possible Ups connections.
+    /// </summary>
+    public enum UpsR1R2Connection
+    {
+        /// <summary>
+        /// Separated is 0 and therefore the default.
+        /// </summary>
+        Separated = 0,
+        Common = 1
+    }
+}

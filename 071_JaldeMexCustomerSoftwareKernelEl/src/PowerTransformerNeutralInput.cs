@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Earthed is 0 and therefore the default.
+    /// </summary>
+    public enum PowerTransformerNeutralInput
+    {
+        Earthed=0,
+        Isolated=1
+    }
+}

@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// TwoWindings is 0 and therefore the default.
+    /// </summary>
+    public enum PowerTransformerType
+    {
+        TwoWindings=0,
+        AutoTransformer=1
+    }
+}

@@ -1,0 +1,30 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// NA is 4, after Maximum, so an ordered comparison such as greater than High would also match
+    /// NA.
+    /// </summary>
+    public enum RiskCategoryEnumeration
+    {
+        /// <summary>
+        /// Low
+        /// </summary>
+        Low = 0,
+        /// <summary>
+        /// Medium
+		/// </summary>
+        Medium = 1,
+        /// <summary>
+        /// High
+        /// </summary>
+        High = 2,
+        /// <summary>
+        /// Maximum
+        /// </summary>
+        Maximum = 3,
+        /// <summary>
+        /// N/U
+        /// </summary>
+        NA = 4
+    }
+}

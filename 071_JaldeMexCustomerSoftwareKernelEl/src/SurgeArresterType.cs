@@ -1,0 +1,14 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Undefined is 0 and therefore the default; TypeI_II is the last value, 4.
+    /// </summary>
+    public enum SurgeArresterType
+    {
+        Undefined,
+        TypeI,
+        TypeII,
+        TypeIII,
+        TypeI_II
+    }
+}

@@ -1,0 +1,30 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Types of switchgear
+    /// </summary>
+    public enum SwitchgearChoice
+    {
+        /// <summary>
+        /// Circuit breaker
+        /// </summary>
+        CircuitBreaker,
+        /// <summary>
+        /// Fuse combination unit
+        /// </summary>
+        FuseCombinationUnit,
+        /// <summary>
+        /// Switch
+        /// </summary>
+        Switch,
+        /// <summary>
+        /// Nothing
+        /// </summary>
+        Nothing,
+        /// <summary>
+        /// None
+        /// </summary>
+        NoProtection
+
+    }
+}

@@ -1,0 +1,29 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// System earthing arrangement
+    /// </summary>
+    public enum SystemEarthingArrangementEnumeration
+    {
+        /// <summary>
+        /// Undefined is 0, so an unset value reads as Undefined rather than TNS.
+        /// </summary>
+        Undefined=0,
+        /// <summary>
+        /// TNS
+        /// </summary>
+        TNS=1,
+        /// <summary>
+        /// TNC
+        /// </summary>
+        TNC=2,
+        /// <summary>
+        /// TT
+        /// </summary>
+        TT=3,
+        /// <summary>
+        /// IT
+        /// </summary>
+        IT=4
+    }
+}

@@ -1,0 +1,25 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Upstream protection implementation
+    /// </summary>
+    public enum UpstreamProtectionImplementationEnumeration
+    {
+        /// <summary>
+        /// N/A
+        /// </summary>
+        Undefined,
+        /// <summary>
+        /// Integrated to starter
+        /// </summary>
+        Integrated,
+        /// <summary>
+        /// Thermal relay
+        /// </summary>
+        ThermalRelay,
+        /// <summary>
+        /// Integrated & thermal relay
+        /// </summary>
+        Any
+    }
+}

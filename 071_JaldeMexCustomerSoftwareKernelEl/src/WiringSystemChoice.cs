@@ -1,0 +1,25 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// Types of wiring system choice
+    /// </summary>
+    public enum WiringSystemChoice
+    {
+        /// <summary>
+        /// Cable
+        /// </summary>
+        Cable,
+        /// <summary>
+        /// Busbar trunking system
+        /// </summary>
+        Bts,
+        /// <summary>
+        /// Nothing
+        /// </summary>
+        Nothing,
+        /// <summary>
+        /// Direct link
+        /// </summary>
+        DirectLink
+    }
+}

@@ -1,0 +1,21 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// With drawability
+    /// </summary>
+    public enum WithDrawability
+    {
+        /// <summary>
+        /// Any
+        /// </summary>
+        Any,
+        /// <summary>
+        /// Yes
+        /// </summary>
+        Yes,
+        /// <summary>
+        /// No
+        /// </summary>
+        No
+    }
+}

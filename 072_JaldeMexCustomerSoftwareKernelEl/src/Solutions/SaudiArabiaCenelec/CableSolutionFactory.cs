@@ -1,0 +1,31 @@
+using System.Xml.Serialization;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+using JaldeMex.CustomerSoftware.Kernel.NCover;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SaudiArabiaCenelec
+{
+    /// <summary>
+    /// Pairs the Saudi Arabia solution with its own conductor result so the casts in CableSolution
+    /// hold.
+    /// </summary>
+    [CoverageExclude]
+    public class CableSolutionFactory : Neutral.CableSolutionFactory
+    {
+        /// <summary>
+        /// Must return the Saudi Arabia ConductorResult, because CableSolution casts the active
+        /// result to that type.
+        /// </summary>
+        public override Neutral.ConductorResult CreateConductorResult()
+        {
+            return new ConductorResult();
+        }
+
+        public override Solutions.Neutral.CableSolution CreateSolution()
+        {
+            return new CableSolution();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace JaldeMex.Kernel.ExportNeutralFile.Data {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/electrical-taxo" +
+        "nomy")]
+    public class ElectricalDevice_Terminal {
+        
+        private ElectricalDevice_TerminalProperties propertiesField;
+        
+        private string[] terminalsField;
+        
+        public ElectricalDevice_TerminalProperties Properties {
+            get {
+                return this.propertiesField;
+            }
+            set {
+                this.propertiesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute(DataType="IDREF")]
+        public string[] Terminals {
+            get {
+                return this.terminalsField;
+            }
+            set {
+                this.terminalsField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Reflection;
+
+namespace JaldeMex.CustomerSoftware.Kernel.Notifying
+{
+    /// <summary>
+    /// Weak delegate pattern.
+    /// </summary>
+    /// <typeparam name="TDelegate"></typeparam>
+    public class WeakDelegate<TDelegate> : IEquatable<TDelegate>
+    {
+        private WeakReference _targetReference;
+        private MethodInfo _method;
+
+        public WeakDelegate(Delegate realDelegate)
+        {
+            // Check for null target
+            if (realDelegate.Target != null)
+            {
+                // Only the target is held weakly; the method is kept strongly, so static handlers
+                // stay alive.
+                _targetReference = new WeakReference(realDelegate.Target);
+            }
+            else
+            {
+                _targetReference = null;
+            }
+            _method = realDelegate.Method;
+        }
+
+        /// <summary>
+        /// Gets the delegate.
+        /// </summary>
+        /// <returns></returns>
+        public TDelegate GetDelegate()
+        {
+            return (TDelegate)(object)GetDelegateInternal();
+        }
+
+        private Delegate GetDelegateInternal()
+        {
+            if (_targetReference != null)
+            {
+                // If the target was collected between the IsAlive check and here, Target is null
+                // and creating an instance delegate fails.
+                return Delegate.CreateDelegate(typeof(TDelegate), _targetReference.Target, _method);
+            }
+            else
+            {
+                return Delegate.CreateDelegate(typeof(TDelegate), _method);
+            }
+        }
+
+        public bool IsAlive
+        {
+            get
+            {
+                // A static handler (no target) is always alive.
+                return _targetReference == null || _targetReference.IsAlive;
+            }
+        }
+
+        public bool Equals(TDelegate other)
+        {
+            Delegate otherDelegate = other as Delegate;
+
+            // Matches only when both target instance and method are equal, as delegate equality
+            // does for single-cast delegates.
+            return (otherDelegate != null)
+                        && otherDelegate.Target == (_targetReference != null ? _targetReference.Target : null)
+                        && otherDelegate.Method.Equals(_method);
+        }
+
+        internal void Invoke(params object[] args)
+        {
+            // DynamicInvoke wraps a handler's exception in TargetInvocationException.
+            GetDelegateInternal().DynamicInvoke(args);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+
+namespace JaldeMex.TelmeDor.Pace.Shell.Tools.Interop
+{
+    /// <summary>
+    /// Kept for older callers; each call passes hwnd and lParam straight to ShellToolkit.
+    /// </summary>
+    public static class NativeMethods
+    {
+        [Obsolete("Moved. Use method in ShellToolkit.Tools.Interop.NativeMethods class instead")]
+        public static void WmGetMinMaxInfo(IntPtr hwnd, IntPtr lParam, bool isPrimary)
+        {
+            // isPrimary is not forwarded, so this overload behaves the same as the two-argument
+            // one.
+            ShellToolkit.Tools.Interop.NativeMethods.WmGetMinMaxInfo(hwnd, lParam);
+        }
+
+        [Obsolete("Moved. Use method in ShellToolkit.Tools.Interop.NativeMethods class instead")]
+        public static void WmGetMinMaxInfo(IntPtr hwnd, IntPtr lParam)
+        {
+            ShellToolkit.Tools.Interop.NativeMethods.WmGetMinMaxInfo(hwnd, lParam);
+        }
+    }
+}

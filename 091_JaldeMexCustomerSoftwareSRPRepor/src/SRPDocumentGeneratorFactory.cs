@@ -1,0 +1,3 @@
+namespace JaldeMex.CustomerSoftware.SRP.Report
+{
+}

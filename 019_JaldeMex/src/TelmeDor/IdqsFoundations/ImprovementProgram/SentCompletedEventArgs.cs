@@ -1,7 +1,7 @@
 using System;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram
 {
     /// <summary>
     /// Defines the results of the <see cref="ITrackingService{T}"/> "SendCompleted".

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.SRP.CompositeApplication
+namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
 {
     using System;
     using System.Collections.Generic;
@@ -14,17 +14,17 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
     using Microsoft.Practices.Composite.Events;
     using Microsoft.Practices.Composite.Wpf.Events;
     using Microsoft.Practices.Unity;
-    using JaldeMex.TelmeDor.Pace.Shell.Controls;
-    using JaldeMex.TelmeDor.SRP.CompositeApplication.Properties;
-    using JaldeMex.TelmeDor.SRP.CompositeApplication.CommandLine;
-    using JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure;
-    using JaldeMex.TelmeDor.SRP.CompositeApplication.Tools;
-    using JaldeMex.TelmeDor.SRP.GUI.Controller;
-    using JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
-    using JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
+    using JaldeMex.CustomerSoftware.Pace.Shell.Controls;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Properties;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.CommandLine;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Tools;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
     using System.ComponentModel;
     using System.Configuration;
-    using JaldeMex.TelmeDor.SRP.CSEnvironment.Module.CSEnvironnementSettings;
+    using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.CSEnvironnementSettings;
 
     /// <summary>
     /// Implements the main window interface and provides overridable methods for
@@ -189,28 +189,28 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
             // Enter that confirms the dialog would otherwise also validate the field that had
             // focus underneath it.
             Shell.IsKeyUpSubscribed = false;
-            JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.Data.DialogInformationExt dialogInformation = (JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.Data.DialogInformationExt)messageEvent.DialogInformation;
+            JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data.DialogInformationExt dialogInformation = (JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data.DialogInformationExt)messageEvent.DialogInformation;
 
             FrameworkElement focusedElement = System.Windows.Input.Keyboard.FocusedElement as FrameworkElement;
 
-            JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.DialogBox.DialogButtonResult result = JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.DialogBox.MessageDialogBox.ShowDialog(dialogInformation);
+            JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox.DialogButtonResult result = JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox.MessageDialogBox.ShowDialog(dialogInformation);
             dialogInformation.DialogResult = result;
             // Restoring control focused at the end of Dispatcher queue working
             // to avoid general application problem : Double form validation closing
-            JaldeMex.TelmeDor.SRP.Infrastructure.CommonTools.WPFHelpers.WaitForPriority(DispatcherPriority.ApplicationIdle);
+            JaldeMex.CustomerSoftware.SRP.Infrastructure.CommonTools.WPFHelpers.WaitForPriority(DispatcherPriority.ApplicationIdle);
             Shell.IsKeyUpSubscribed = true;
 
             // Focus is returned only to elements bound to ElectricalPropertyData: first the
             // element focused before the dialog, otherwise the element the GUI controller records
             // as focused. In every other case focus stays wherever the dialog left it.
-            if ((focusedElement != null) && (focusedElement.DataContext is JaldeMex.TelmeDor.SRP.Modules.MyEcodial.Common.Data.ElectricalPropertyData))
+            if ((focusedElement != null) && (focusedElement.DataContext is JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data.ElectricalPropertyData))
             {
                 Keyboard.Focus(focusedElement);
             }
             else
             {
                 FrameworkElement frameworkElement = Session.GuiController.FocusedElement as FrameworkElement;
-                if ((frameworkElement != null) && (frameworkElement.DataContext is JaldeMex.TelmeDor.SRP.Modules.MyEcodial.Common.Data.ElectricalPropertyData))
+                if ((frameworkElement != null) && (frameworkElement.DataContext is JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data.ElectricalPropertyData))
                 {
                     Keyboard.Focus(frameworkElement);
                 }
@@ -311,11 +311,11 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
         {
             // Hosted Windows Forms content is drawn above WPF content, so it is hidden before its
             // panel is disabled. Otherwise it would stay visible and clickable over overlays.
-            List<ContainerElementViewControl> containerElementViewControls = JaldeMex.TelmeDor.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<ContainerElementViewControl>(this);
+            List<ContainerElementViewControl> containerElementViewControls = JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<ContainerElementViewControl>(this);
             foreach (ContainerElementViewControl containerElementViewControl in containerElementViewControls)
             {
-                List<JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.WindowsFormsContainer> windowsFormsContainers = JaldeMex.TelmeDor.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.WindowsFormsContainer>(containerElementViewControl);
-                foreach (JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.WindowsFormsContainer windowsFormsContainer in windowsFormsContainers)
+                List<JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.WindowsFormsContainer> windowsFormsContainers = JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.WindowsFormsContainer>(containerElementViewControl);
+                foreach (JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.WindowsFormsContainer windowsFormsContainer in windowsFormsContainers)
                 {
                     windowsFormsContainer.Hide();
                 }
@@ -327,11 +327,11 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
         protected virtual void EnableShellWindowControls()
         {
             // Each panel's Windows Forms hosts are restored before the panel is enabled again.
-            List<ContainerElementViewControl> containerElementViewControls = JaldeMex.TelmeDor.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<ContainerElementViewControl>(this);
+            List<ContainerElementViewControl> containerElementViewControls = JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<ContainerElementViewControl>(this);
             foreach (ContainerElementViewControl containerElementViewControl in containerElementViewControls)
             {
-                List<JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.WindowsFormsContainer> windowsFormsContainers = JaldeMex.TelmeDor.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.WindowsFormsContainer>(containerElementViewControl);
-                foreach (JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.WindowsFormsContainer windowsFormsContainer in windowsFormsContainers)
+                List<JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.WindowsFormsContainer> windowsFormsContainers = JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers.TreeHelper.FindVisualChildren<JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.WindowsFormsContainer>(containerElementViewControl);
+                foreach (JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.WindowsFormsContainer windowsFormsContainer in windowsFormsContainers)
                 {
                     windowsFormsContainer.Restore();
                 }
@@ -406,7 +406,7 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
                     // The maximized size and position are computed by the native helper. Marking
                     // the message handled keeps the default processing from overriding that
                     // result.
-                    JaldeMex.TelmeDor.Pace.Shell.Tools.Interop.NativeMethods.WmGetMinMaxInfo(hwnd, lParam);
+                    JaldeMex.CustomerSoftware.Pace.Shell.Tools.Interop.NativeMethods.WmGetMinMaxInfo(hwnd, lParam);
                     handled = true;
                     break;
             }

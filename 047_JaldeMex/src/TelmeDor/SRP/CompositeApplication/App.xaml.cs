@@ -15,18 +15,18 @@ using log4net.Config;
 
 using Microsoft.Practices.Unity;
 
-using JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.CommonTools;
-using JaldeMex.TelmeDor.SRP.CompositeApplication.CompositeApplicationSettings;
-using JaldeMex.TelmeDor.Pace.Shell.Properties;
-using JaldeMex.TelmeDor.SRP.CompositeApplication.Views;
-using JaldeMex.TelmeDor.SRP.GUI.Controller;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.CompositeApplicationSettings;
+using JaldeMex.CustomerSoftware.Pace.Shell.Properties;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Views;
+using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 
 using System.Windows.Threading;
-using JaldeMex.TelmeDor.SRP.Modules.MyEcodial.Common.Data;
-using JaldeMex.TelmeDor.SRP.Modules.MyEcodial.ModuleNetworkDefinition.View.Data;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleNetworkDefinition.View.Data;
 
-namespace JaldeMex.TelmeDor.SRP.CompositeApplication
+namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
 {
     /// <summary>
     /// Interaction logic for App.xaml
@@ -57,7 +57,7 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
                     return;
                 }
             }
-            JaldeMex.TelmeDor.SRP.Modules.MyEcodial.Common.Tools.XceedLicense.RegisterXceedLicense();
+            JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Tools.XceedLicense.RegisterXceedLicense();
 
             // Fix Log file location.    
             try
@@ -90,8 +90,8 @@ namespace JaldeMex.TelmeDor.SRP.CompositeApplication
                 // The controller service is created after the bootstrapper has run and before the
                 // base startup, so views shown later can resolve these registered names.
                 ApplicationServices.Getinstance().controllerService = new WinDropPlus.Services.UIController();
-                ApplicationServices.Getinstance().controllerService.Register("ModesExploitation", typeof(JaldeMex.TelmeDor.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Controls.ModesExploitation));
-                ApplicationServices.Getinstance().controllerService.Register("ExportGridDataToExcel", typeof(JaldeMex.TelmeDor.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Controls.ExportGridDataToExcel));
+                ApplicationServices.Getinstance().controllerService.Register("ModesExploitation", typeof(JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Controls.ModesExploitation));
+                ApplicationServices.Getinstance().controllerService.Register("ExportGridDataToExcel", typeof(JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Controls.ExportGridDataToExcel));
 
                 if (e.Args.Length > 0)
                 {

@@ -6,10 +6,10 @@ using System.Net;
 using System.Security.Policy;
 using System.Threading;
 using System.Web.Services.Protocols;
-using JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram.Properties;
-using JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram;
+using JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Properties;
+using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram;
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 {
     /// <summary>
     /// Implementation of the object dealing with data transfer to the tracking web service.

@@ -9,12 +9,12 @@ using System.Security.Cryptography;
 using System.Security.Policy;
 using System.Security.Principal;
 using System.Text;
-using JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram.Properties;
-using JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram;
-using JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Identification;
-using JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Records;
+using JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Properties;
+using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram;
+using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Identification;
+using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records;
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 {
    /// <summary>
    /// Utility class used to log and send tracking events.
@@ -928,7 +928,7 @@ namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram
       /// Occurs when the records monitoring service commits logged data.
       /// </summary>
       /// <param name="sender">The sender.</param>
-      /// <param name="e">The <see cref="JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.StoredDataEventArgs{ICollection{FileInfo}}"/> instance containing the event data.</param>
+      /// <param name="e">The <see cref="JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.StoredDataEventArgs{ICollection{FileInfo}}"/> instance containing the event data.</param>
       private void OnRecordsServiceDataCommitted(object sender, StoredDataEventArgs<ICollection<FileInfo>> e)
       {
          if (Committed != null)

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram {
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram {
     using System.Xml.Serialization;
     using System.Diagnostics;
     using System.Web.Services;
@@ -33,7 +33,7 @@ namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram {
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tracking.example/StoreRecords", RequestNamespace="http://tracking.example/", ResponseNamespace="http://tracking.example/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public bool StoreRecords([System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] trackingFileRecords) {
-            JaldeMex.TelmeDor.PACE.CSProxyManagement.ProxyManager.GetDefaultStrategy();
+            JaldeMex.CustomerSoftware.PACE.CSProxyManagement.ProxyManager.GetDefaultStrategy();
             object[] results = this.Invoke("StoreRecords", new object[] {
                         trackingFileRecords});
             return ((bool)(results[0]));

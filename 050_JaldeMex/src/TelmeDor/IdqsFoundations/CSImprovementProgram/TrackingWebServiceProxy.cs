@@ -1,11 +1,11 @@
 using System;
 using System.Net;
 using System.Security.Policy;
-using JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram.Properties;
-using JaldeMex.TelmeDor.PACE.CSProxyManagement;
-using JaldeMex.TelmeDor.PACE.CSProxyManagement.Exception;
+using JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Properties;
+using JaldeMex.CustomerSoftware.PACE.CSProxyManagement;
+using JaldeMex.CustomerSoftware.PACE.CSProxyManagement.Exception;
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 {
     /// <summary>
     /// This class handles specific behavior on top of auto-generated TrackingWebService.Designer.cs

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.Internationalization {
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -29,7 +29,7 @@ namespace JaldeMex.TelmeDor.IdqsFoundations.Internationalization {
                 // and the last assignment wins, which is harmless because the instances are
                 // equivalent.
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.TelmeDor.IdqsFoundations.Internationalization.ExceptionMessage", typeof(ExceptionMessage).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.ExceptionMessage", typeof(ExceptionMessage).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.Internationalization
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
 {
     using System;
     using System.Collections;

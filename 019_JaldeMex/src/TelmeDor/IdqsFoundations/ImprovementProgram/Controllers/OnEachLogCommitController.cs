@@ -1,7 +1,7 @@
 using System;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Controllers
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Controllers
 {
     /// <summary>
     /// Defines a controller which commits each data logged and without filter.

@@ -1,7 +1,7 @@
 using System;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Controllers
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Controllers
 {
     /// <summary>
     /// Defines a commit controller that commits when a stop operation as been asked on the tracking service.

@@ -2,7 +2,7 @@ using System;
 using System.Timers;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Controllers
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Controllers
 {
     /// <summary>
     /// Defines a controller which send periodicaly the logged data.

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Controllers
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Controllers
 {
     /// <summary>
     /// Controller of a tracking service.

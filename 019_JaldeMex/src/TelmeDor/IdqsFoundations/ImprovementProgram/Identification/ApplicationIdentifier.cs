@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Text;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Identification
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Identification
 {
     /// <summary>
     /// Defines an application identifier.

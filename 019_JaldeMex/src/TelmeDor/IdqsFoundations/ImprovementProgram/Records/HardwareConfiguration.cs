@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Records
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
 {
     /// <summary>
     /// Defines a Hardware Configuration.

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Records
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
 {
     /// <summary>
     /// Defines a top product.

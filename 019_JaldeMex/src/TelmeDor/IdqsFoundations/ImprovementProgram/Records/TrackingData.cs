@@ -3,7 +3,7 @@ using System.Text;
 using System.Globalization;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Records
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
 {
     /// <summary>
     /// Defines a set of tracking data.

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.IO;
 
 
-namespace JaldeMex.TelmeDor.IdqsFoundations.ImprovementProgram.Records
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
 {
     /// <summary>
     /// Format

@@ -1,10 +1,10 @@
-using JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 using Microsoft.Practices.Unity;
 using System.Windows.Forms;
 using System.Reflection;
-using JaldeMex.TelmeDor.SRP.CSEnvironment.Modules.View;
+using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View;
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Modules
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules
 {
     /// <summary>
     /// SRP Module start page

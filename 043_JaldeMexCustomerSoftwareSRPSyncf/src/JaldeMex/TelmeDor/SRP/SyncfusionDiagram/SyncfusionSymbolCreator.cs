@@ -1,9 +1,9 @@
 #region Using
 using System.Collections.Generic;
-using JaldeMex.TelmeDor.SRP.Diagram;
-using JaldeMex.TelmeDor.SRP.Diagram.Basics;
+using JaldeMex.CustomerSoftware.SRP.Diagram;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using System.Collections.ObjectModel;
-using JaldeMex.TelmeDor.SRP.SyncfusionDiagram.BaseNodes;
+using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using Syncfusion.Windows.Forms.Diagram;
 using System.Drawing;
 using Rectangle = Syncfusion.Windows.Forms.Diagram.Rectangle;
@@ -11,7 +11,7 @@ using Rectangle = Syncfusion.Windows.Forms.Diagram.Rectangle;
 
 #endregion Using
 
-namespace JaldeMex.TelmeDor.SRP.SyncfusionDiagram
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {
     public partial class SyncfusionSymbolCreator : ISimpleComponentCreator, IComplexeComponentCreator
     {

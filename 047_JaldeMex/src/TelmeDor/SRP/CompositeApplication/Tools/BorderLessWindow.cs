@@ -1,9 +1,9 @@
 using System;
-using JaldeMex.TelmeDor.Pace.ShellToolkit.Tools.Interop;
+using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Tools.Interop;
 using System.Windows;
 using System.Windows.Interop;
 
-namespace JaldeMex.TelmeDor.SRP.CompositeApplication.Tools
+namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Tools
 {
     public class BorderLessWindow : Pace.Shell.Controls.ShellWindow
     {

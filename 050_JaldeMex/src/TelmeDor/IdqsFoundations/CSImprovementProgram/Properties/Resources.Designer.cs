@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram.Properties {
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -26,7 +26,7 @@ namespace JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.TelmeDor.IdqsFoundations.CSImprovementProgram.Properties" +
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Properties" +
                             ".Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.IdqsFoundations.CS.Registration
+namespace JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration
 {
     using System;
     using System.Collections.Generic;

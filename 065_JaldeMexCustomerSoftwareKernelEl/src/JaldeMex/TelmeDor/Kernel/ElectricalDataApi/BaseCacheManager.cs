@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.Kernel.ElectricalDataApi
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
 {
     using System;
     using System.Collections.Generic;
@@ -6,8 +6,8 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalDataApi
     using System.Reflection;
     using System.Text;
 
-    using JaldeMex.TelmeDor.Kernel.ElectricalDataApi.Exceptions;
-    using JaldeMex.TelmeDor.Kernel.Logging;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Exceptions;
+    using JaldeMex.CustomerSoftware.Kernel.Logging;
 
     /// <summary>
     /// this class has all concrete cache classes as children

@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.TelmeDor.Kernel.ElectricalTopology.FunctionalBlocks;
-using JaldeMex.TelmeDor.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalNetworkCalculation
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 {
     public partial class CalculationCircuitBreaker : CalculationProtection
     {

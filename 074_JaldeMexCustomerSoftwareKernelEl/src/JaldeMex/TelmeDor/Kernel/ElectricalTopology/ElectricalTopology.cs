@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {
   /// <summary>
   /// An atomic data aggregate that encapsulates electrical sources data.
@@ -146,7 +146,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
     /// <param name="newThreePhasesCurrentDemand">A new three phases current demand.</param>
     /// <param name="newThdi">The new thdi.</param>
     /// <param name="newThreePhasesCurrentDemandWithKu">A new three phases current demand with ku.</param>
-    public ElectricalDemands(JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesElectricalPower newThreePhaseElectricalPowerDemand, JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesElectricalPower newThreePhaseElectricalMotorPowerDemand, JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesElectricalPower newThreePhaseElectricalDistortingPowerDemand, JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesCurrent newThreePhasesCurrentDemand, double newThdi, JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesCurrent newThreePhasesCurrentDemandWithKu)
+    public ElectricalDemands(JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesElectricalPower newThreePhaseElectricalPowerDemand, JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesElectricalPower newThreePhaseElectricalMotorPowerDemand, JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesElectricalPower newThreePhaseElectricalDistortingPowerDemand, JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesCurrent newThreePhasesCurrentDemand, double newThdi, JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesCurrent newThreePhasesCurrentDemandWithKu)
       : this()
     {
       // Thdi is a plain double, and any value is stored as given, including NaN.
@@ -164,7 +164,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
     /// Gets the new three phases electrical power demand.
     /// </summary>
     /// <value>The new three phases electrical power demand.</value>
-    public JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesElectricalPower NewThreePhaseElectricalPowerDemand
+    public JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesElectricalPower NewThreePhaseElectricalPowerDemand
     {
       get;
       private set;
@@ -174,7 +174,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
     /// Gets the new three phases electrical motor power demand.
     /// </summary>
     /// <value>The new three phases electrical motor power demand.</value>
-    public JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesElectricalPower NewThreePhaseElectricalMotorPowerDemand
+    public JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesElectricalPower NewThreePhaseElectricalMotorPowerDemand
     {
       get;
       private set;
@@ -184,7 +184,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
     /// Gets the new three phases electrical distorting power demand.
     /// </summary>
     /// <value>The new three phases electrical distorting power demand.</value>
-    public JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesElectricalPower NewThreePhaseElectricalDistortingPowerDemand
+    public JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesElectricalPower NewThreePhaseElectricalDistortingPowerDemand
     {
       get;
       private set;
@@ -194,7 +194,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
     /// Gets the new three phases current demand.
     /// </summary>
     /// <value>The new three phases current demand.</value>
-    public JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesCurrent NewThreePhasesCurrentDemand
+    public JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesCurrent NewThreePhasesCurrentDemand
     {
       get;
       private set;
@@ -218,7 +218,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
     /// Gets the new three phases current demand with ku.
     /// </summary>
     /// <value>The new three phases current demand with ku.</value>
-    public JaldeMex.TelmeDor.Kernel.Mathematics.ThreePhasesCurrent NewThreePhasesCurrentDemandWithKu
+    public JaldeMex.CustomerSoftware.Kernel.Mathematics.ThreePhasesCurrent NewThreePhasesCurrentDemandWithKu
     {
       get;
       private set;

@@ -1,6 +1,6 @@
 using System;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalTopology
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {
     /// <summary>
     /// Listeners set IsSolutionValid; it defaults to false unless a handler assigns true.

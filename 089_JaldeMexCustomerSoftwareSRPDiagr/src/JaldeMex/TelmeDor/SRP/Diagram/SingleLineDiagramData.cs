@@ -1,17 +1,17 @@
 using System;
 using System.Linq;
 
-using JaldeMex.TelmeDor.SRP.Diagram.Basics;
-using JaldeMex.TelmeDor.SRP.Diagram.Components;
-using JaldeMex.TelmeDor.Kernel.ElectricalTopology;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.InternationalIec;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources;
-using JaldeMex.TelmeDor.Kernel.Logging;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
+using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 
 
-namespace JaldeMex.TelmeDor.SRP.Diagram
+namespace JaldeMex.CustomerSoftware.SRP.Diagram
 {
     /// <summary>
     /// Class. Represents the single line diagram data context of a diagram.

@@ -1,18 +1,18 @@
-using JaldeMex.TelmeDor.IdqsFoundations.DataModelAccessor;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalNetworkSelectivity;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults;
-using JaldeMex.TelmeDor.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using System;
 using System.Linq;
 using System.Text;
-using Distribution = JaldeMex.TelmeDor.Kernel.ElectricalTopology.Distribution;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Enclosure;
-using JaldeMex.TelmeDor.Kernel.ElectricalNetworkCalculation;
-using DistributionEquipment = JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Distribution;
+using Distribution = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Distribution;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Enclosure;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+using DistributionEquipment = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Distribution;
 
-namespace JaldeMex.TelmeDor.SRP.Report
+namespace JaldeMex.CustomerSoftware.SRP.Report
 {
     /// <summary>
     /// Helper to translate image tag "{NetComponent:x:Name}" to an NetworkItem object in report

@@ -1,23 +1,23 @@
-namespace JaldeMex.TelmeDor.SRP.Report
+namespace JaldeMex.CustomerSoftware.SRP.Report
 {
     using System;
     using System.Collections.Generic;
-    using JaldeMex.TelmeDor.IdqsFoundations.DataModelAccessor;
-    using JaldeMex.TelmeDor.Kernel.DataModel.Logic.Astronomic;
-    using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
-    using JaldeMex.TelmeDor.Kernel.ElectricalNetworkCalculation.AvailableShortCircuitCurrent;
-    using JaldeMex.TelmeDor.Kernel.ElectricalNetworkCalculation.LoadFlow;
-    using JaldeMex.TelmeDor.Kernel.ElectricalNetworkCalculation.NormalVoltageDrop;
-    using JaldeMex.TelmeDor.Kernel.ElectricalNetworkSelectivity;
-    using JaldeMex.TelmeDor.Kernel.ElectricalSolution;
-    using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults;
-    using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions;
-    using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.BreakOffPoint;
-    using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral;
-    using JaldeMex.TelmeDor.Kernel.ElectricalTopology;
-    using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalAccessories;
-    using JaldeMex.TelmeDor.Kernel.ElectricalNetworkSelectivity.Output;
-    using JaldeMex.TelmeDor.Kernel.Logging;
+    using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
+    using JaldeMex.CustomerSoftware.Kernel.DataModel.Logic.Astronomic;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.AvailableShortCircuitCurrent;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.LoadFlow;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.NormalVoltageDrop;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.BreakOffPoint;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalAccessories;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.Output;
+    using JaldeMex.CustomerSoftware.Kernel.Logging;
 
     /// <summary>
     /// Cette class permet de remplacer les tags trouver dans les templates

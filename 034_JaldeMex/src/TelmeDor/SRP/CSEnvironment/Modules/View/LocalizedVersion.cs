@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Modules.View
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {
     /// <summary>
     /// A language version entry that raises VersionSelected whenever its selection is set.

@@ -14,14 +14,14 @@ using System.Windows.Media;
 using System.Resources;
 using System.Windows.Controls.Primitives;
 
-using JaldeMex.TelmeDor.SRP.CSEnvironment.Module;
-using JaldeMex.TelmeDor.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using JaldeMex.TelmeDor.Pace.Shell.Controls;
-using JaldeMex.TelmeDor.Pace.ShellToolkit;
-using JaldeMex.TelmeDor.Pace.ShellToolkit.Helpers;
+using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
+using JaldeMex.CustomerSoftware.Pace.Shell.Controls;
+using JaldeMex.CustomerSoftware.Pace.ShellToolkit;
+using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers;
 
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Modules.View
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {
     /// <summary>
     /// Interaction logic for SE_WPF_ModuleHeaderView.xaml
@@ -73,7 +73,7 @@ namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Modules.View
         /// <summary>
         /// Set ressource files
         /// </summary>
-        public static ComponentResourceManager HeaderViewResourceManager = new ComponentResourceManager(typeof(TelmeDor.SRP.CSEnvironment.Module.ModuleHeader.View.Resources.SE_WPF_ModuleHeaderResource));
+        public static ComponentResourceManager HeaderViewResourceManager = new ComponentResourceManager(typeof(CustomerSoftware.SRP.CSEnvironment.Module.ModuleHeader.View.Resources.SE_WPF_ModuleHeaderResource));
 
         /// <summary>
         /// Constructor

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Modules.View
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {
     public partial class StatusBarControl
     {

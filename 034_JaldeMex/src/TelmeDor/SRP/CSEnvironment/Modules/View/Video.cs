@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Modules.View
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {
     public class Video
     {

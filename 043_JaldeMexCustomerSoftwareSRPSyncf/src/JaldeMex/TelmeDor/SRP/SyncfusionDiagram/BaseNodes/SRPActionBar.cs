@@ -6,7 +6,7 @@ using System.Drawing;
 using Syncfusion.Windows.Forms.Diagram;
 
 
-namespace JaldeMex.TelmeDor.SRP.SyncfusionDiagram.BaseNodes
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 {
     /// <summary>
     /// The graphical representation of the action bar 

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using Syncfusion.Windows.Forms.Diagram;
 using System.Windows.Forms;
 
-namespace JaldeMex.TelmeDor.SRP.SyncfusionDiagram.BaseNodes
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 {
     /// <summary>
     /// The graphical representation of the action bat item ie the generic item that can let the user

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Drawing;
 using Syncfusion.Windows.Forms.Diagram;
 
-namespace JaldeMex.TelmeDor.SRP.SyncfusionDiagram.BaseNodes
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 {
     /// <summary>
     /// The graphical representation of a TeggleButton

@@ -7,7 +7,7 @@ using System.Drawing;
 using Syncfusion.Windows.Forms.Diagram;
 using System.Collections.ObjectModel;
 
-namespace JaldeMex.TelmeDor.SRP.SyncfusionDiagram.BaseNodes
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 {
     public class AnnotationConfiguration
     {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using JaldeMex.TelmeDor.SRP.SyncfusionDiagram.BaseNodes;
+using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using System.Collections.ObjectModel;
 
-namespace JaldeMex.TelmeDor.SRP.SyncfusionDiagram.MVC
+namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
 {
     /// <summary>
     /// A path point with flags marking where a link to LinkGroup starts or ends, on its input or

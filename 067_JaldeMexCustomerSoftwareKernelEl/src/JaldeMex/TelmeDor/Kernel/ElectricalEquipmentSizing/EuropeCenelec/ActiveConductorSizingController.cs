@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.EuropeCenelec
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.EuropeCenelec
 {
     /// <summary>
     /// Provides the Cenelec Active Conductor sizing feature based on International IEC one.

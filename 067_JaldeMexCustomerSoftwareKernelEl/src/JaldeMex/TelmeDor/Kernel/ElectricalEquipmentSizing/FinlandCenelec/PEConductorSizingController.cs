@@ -1,14 +1,14 @@
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.Exceptions;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.FinlandCenelec;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.TelmeDor.Kernel.Logging;
-using JaldeMex.TelmeDor.Kernel.NCover;
-using eq = JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Exceptions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FinlandCenelec;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.NCover;
+using eq = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FinlandCenelec
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FinlandCenelec
 {
     /// <summary>
     /// The dedicated pe conductor sizing for Finland Cenelec norm

@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc {
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc {
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 [System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -16,7 +16,7 @@ internal class Dictionary {
     internal static global::System.Resources.ResourceManager ResourceManager {
         get {
             if ((resourceMan == null)) {
-                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc.Dictionary", typeof(Dictionary).Assembly);
+                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc.Dictionary", typeof(Dictionary).Assembly);
                 resourceMan = temp;
             }
             return resourceMan;

@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.Exceptions;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.FranceNfc;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.TelmeDor.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Exceptions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
 {
     /// <summary>
     /// The dedicated pe conductor sizing for France Nfc norm

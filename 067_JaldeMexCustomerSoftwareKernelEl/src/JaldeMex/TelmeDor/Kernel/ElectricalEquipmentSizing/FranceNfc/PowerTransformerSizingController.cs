@@ -3,18 +3,18 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using System.Xml.XPath;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.FranceNfc;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.InternationalIec.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.InternationalIec;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.FranceNfc;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolutionRuntimeData;
-using JaldeMex.TelmeDor.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FranceNfc;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
 {
     /// <summary>
     /// The dedicated power transformer sizing for France Nfc norm

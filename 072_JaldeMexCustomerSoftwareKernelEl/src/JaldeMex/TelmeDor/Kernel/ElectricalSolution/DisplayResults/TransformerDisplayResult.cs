@@ -1,8 +1,8 @@
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 {
     /// <summary>
     /// Marks a property that is not cleared when results are reset; Inherited is false, so an

@@ -1,8 +1,8 @@
 using System.Diagnostics;
-using JaldeMex.TelmeDor.Kernel.Logging;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Utilities
 {
     /// <summary>
     /// Main class used to perform couple of operations allowing a first call of the electrical browersing engine
@@ -33,7 +33,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
 
             // Constructing one instance is what triggers the static initialization of the wish
             // types; the object itself is not kept.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Wishes.CableSolutionWishes cableSolutionWishes = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Wishes.CableSolutionWishes();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes.CableSolutionWishes cableSolutionWishes = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes.CableSolutionWishes();
             // Concatenating the object into the message calls its ToString, so that override also
             // runs once here.
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Wishes created : " + cableSolutionWishes);
@@ -60,17 +60,17 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
 
             // Each variable is typed as the Device base, so the base type's static initialization
             // is also triggered by the first constructor call here.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Devices.Device circuitBreackerDevice = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Devices.CircuitBreakerDevice();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices.Device circuitBreackerDevice = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices.CircuitBreakerDevice();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Device created : " + circuitBreackerDevice);
             
             // Each device type has its own static state, so every concrete type that should be
             // warm needs its own construction line.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Devices.Device fuseCombinationUnitDevice = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Devices.FuseCombinationUnitDevice();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices.Device fuseCombinationUnitDevice = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices.FuseCombinationUnitDevice();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Device created : " + fuseCombinationUnitDevice);
 
             // A device type left out of this list is initialized lazily on first use instead, and
             // that cost then falls on the first design run.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Devices.Device tripUnitDevice = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Devices.TripUnitDevice();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices.Device tripUnitDevice = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices.TripUnitDevice();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Device created : " + tripUnitDevice);
 
             watch.Stop();
@@ -90,21 +90,21 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
 
             // Construction warms the Solution base and CableSolution; the instance is dropped when
             // the method returns.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Solution cableSolution = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral.CableSolution();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Solution cableSolution = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.CableSolution();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Solution created : " + cableSolution);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Solution circuitBreackerSolution = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral.CircuitBreakerSolution();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Solution circuitBreackerSolution = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.CircuitBreakerSolution();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Solution created : " + circuitBreackerSolution);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Solution fuseCombinationUnitSolution = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral.FuseCombinationUnitSolution();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Solution fuseCombinationUnitSolution = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.FuseCombinationUnitSolution();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Solution created : " + fuseCombinationUnitSolution);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Solution switchSolution = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral.SwitchSolution();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Solution switchSolution = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.SwitchSolution();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Solution created : " + switchSolution);
 
             // TransformerSolution lives outside the Neutral namespace, so moving or renaming
             // either namespace changes which types are warmed here.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Solution transformerSolution = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.TransformerSolution();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Solution transformerSolution = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.TransformerSolution();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "Solution created : " + transformerSolution);
 
             watch.Stop();
@@ -124,69 +124,69 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
 
             // Types from the Neutral sub-namespace and from the general namespace are mixed in
             // this list; keep the two groups in step when a display result type is added.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult bTSDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.BtsDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult bTSDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.BtsDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + bTSDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult busBarDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult busBarDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + busBarDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult cableDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.CableDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult cableDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.CableDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + cableDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult circuitBreackerDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.CircuitBreakerDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult circuitBreackerDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.CircuitBreakerDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + circuitBreackerDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult distributedConstantDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DistributedConstantDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult distributedConstantDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DistributedConstantDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + distributedConstantDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult distributionBTSDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.DistributionBtsDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult distributionBTSDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.DistributionBtsDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + distributionBTSDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult lightingBTSDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.LightingBtsDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult lightingBTSDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LightingBtsDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + lightingBTSDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult hVNetworkFeederDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.HVNetworkFeederDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult hVNetworkFeederDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.HVNetworkFeederDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + hVNetworkFeederDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult loadDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult loadDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + loadDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult lvlvTransformerDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.LVLVTransformerDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult lvlvTransformerDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.LVLVTransformerDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + lvlvTransformerDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult lVNetworkFeederDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.LVNetworkFeederDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult lVNetworkFeederDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LVNetworkFeederDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + lVNetworkFeederDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult lVSwitchBoardDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.LVSwitchBoardDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult lVSwitchBoardDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.LVSwitchBoardDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + lVSwitchBoardDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult rCDDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.RcdDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult rCDDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.RcdDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + rCDDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult modularContactorDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.ModularContactorDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult modularContactorDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.ModularContactorDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + modularContactorDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult switchDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.SwitchDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult switchDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.SwitchDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + switchDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult synchronousGeneratorDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.SynchronousGeneratorDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult synchronousGeneratorDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.SynchronousGeneratorDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + synchronousGeneratorDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult transformerDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.TransformerDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult transformerDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.TransformerDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + transformerDisplayResult);
                         
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult capacitorDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.Neutral.CapacitorDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult capacitorDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.CapacitorDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + capacitorDisplayResult);
             
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.DisplayResult upsDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.UpsDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.DisplayResult upsDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.UpsDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "DisplayResult created : " + upsDisplayResult);
 
             // The last two entries derive from ExploitationModeDisplayResult rather than
             // DisplayResult, so they warm a separate base type.
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.ExploitationModeDisplayResult exploitationModeCableDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.ExploitationModeCableDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.ExploitationModeDisplayResult exploitationModeCableDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.ExploitationModeCableDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "ExploitationModeDisplayResult created : " + exploitationModeCableDisplayResult);
 
-            JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.ExploitationModeDisplayResult exploitationModeCircuitBreakerDisplayResult = new JaldeMex.TelmeDor.Kernel.ElectricalSolution.DisplayResults.ExploitationModeCircuitBreakerDisplayResult();
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.ExploitationModeDisplayResult exploitationModeCircuitBreakerDisplayResult = new JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.ExploitationModeCircuitBreakerDisplayResult();
             Log4NetLogger.Info(typeof(ElectricalPropertyLoader), "ExploitationModeDisplayResult created : " + exploitationModeCircuitBreakerDisplayResult);
 
             watch.Stop();

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Resources;
 using System.Reflection;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources.RegulationArea;
-using JaldeMex.TelmeDor.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.RegulationArea;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Utilities
 {
     /// <summary>
     /// Main class to load Electrical resources assembly
@@ -104,7 +104,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Utilities
         {
             // The resource base name must match the embedded resource in this assembly; if it does
             // not, lookups fail when a string is asked for, not when the manager is built.
-            Dictionary = new ResourceManager("JaldeMex.TelmeDor.Kernel.ElectricalSolution.Dictionary", Assembly.GetExecutingAssembly());
+            Dictionary = new ResourceManager("JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Dictionary", Assembly.GetExecutingAssembly());
             // No parent accessor is set, so this dictionary ends the fallback chain.
             ParentRegulationAreaDictionaryAccessor = null;
         }

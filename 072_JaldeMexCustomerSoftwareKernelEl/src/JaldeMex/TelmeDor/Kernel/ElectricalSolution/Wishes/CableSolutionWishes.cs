@@ -1,10 +1,10 @@
 using System;
-using JaldeMex.TelmeDor.Kernel;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources;
-using JaldeMex.TelmeDor.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Wishes
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes
 {
     /// <summary>
     /// Static methods allowing to convert a pole enumeration towards a pole string and vice-versa

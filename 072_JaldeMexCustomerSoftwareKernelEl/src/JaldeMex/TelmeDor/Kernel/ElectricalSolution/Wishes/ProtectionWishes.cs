@@ -1,9 +1,9 @@
 using System;
-using JaldeMex.TelmeDor.Kernel;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment;
-using JaldeMex.TelmeDor.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalSolution.Wishes
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes
 {
     /// <summary>
     /// <see cref="IProtectionChoice"/> implementation

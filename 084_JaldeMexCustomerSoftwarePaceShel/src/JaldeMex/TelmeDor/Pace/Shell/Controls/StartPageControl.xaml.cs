@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.Pace.Shell.Controls
+namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
 {
     using System;
     using System.Collections.Generic;
@@ -9,10 +9,10 @@ namespace JaldeMex.TelmeDor.Pace.Shell.Controls
     using System.Windows.Input;
     using System.Windows.Media;
     using System.Windows.Threading;
-    using JaldeMex.TelmeDor.Pace.Shell.Controls.StartPage.Resources;
-    using JaldeMex.TelmeDor.Pace.Shell.ViewModel;
-    using JaldeMex.TelmeDor.Pace.ShellToolkit.Controls.DialogBox;
-    using JaldeMex.TelmeDor.IdqsFoundations.GUIToolKit;
+    using JaldeMex.CustomerSoftware.Pace.Shell.Controls.StartPage.Resources;
+    using JaldeMex.CustomerSoftware.Pace.Shell.ViewModel;
+    using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
+    using JaldeMex.CustomerSoftware.IdqsFoundations.GUIToolKit;
 
     /// <summary>
     /// StartPage contains AboutBox associated to an application.

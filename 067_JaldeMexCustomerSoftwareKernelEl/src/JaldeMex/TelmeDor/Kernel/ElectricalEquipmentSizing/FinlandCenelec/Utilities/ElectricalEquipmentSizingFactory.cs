@@ -1,9 +1,9 @@
 using System;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.EuropeCenelec.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.TelmeDor.Kernel.NCover;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.EuropeCenelec.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+using JaldeMex.CustomerSoftware.Kernel.NCover;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FinlandCenelec.Utilities
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FinlandCenelec.Utilities
 {
     /// <summary>
     /// Defines and factors all the norm dedicated classes instances.

@@ -1,11 +1,11 @@
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.EuropeCenelec.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.Neutral;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.Solutions.Neutral;
-using JaldeMex.TelmeDor.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc;
-using JaldeMex.TelmeDor.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.EuropeCenelec.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities
 {
     /// <summary>
     /// Defines and factors all the norm dedicated classes instances.
@@ -65,7 +65,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities
         /// <returns>
         /// The created instance
         /// </returns>
-        public override ElectricalEquipmentSizing.ActiveConductorSizingController CreateActiveConductorSizingController(JaldeMex.TelmeDor.Kernel.ElectricalResources.Neutral.CableNormativeElement cableNormativeElement)
+        public override ElectricalEquipmentSizing.ActiveConductorSizingController CreateActiveConductorSizingController(JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.CableNormativeElement cableNormativeElement)
         {            
             return new ActiveConductorSizingController();
         }

@@ -1,10 +1,10 @@
 using System.Reflection;
 using System.Resources;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.EuropeCenelec.Utilities;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc;
-using JaldeMex.TelmeDor.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.EuropeCenelec.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
-namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities
 {
     /// <summary>
     /// Accesses the instances of all France Nfc localization resources.
@@ -23,7 +23,7 @@ namespace JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities
         {
             // The base name must equal the namespace and name of the embedded Dictionary resource,
             // or lookups find nothing.
-            this.Dictionary = new ResourceManager("JaldeMex.TelmeDor.Kernel.ElectricalEquipmentSizing.FranceNfc.Dictionary", Assembly.GetExecutingAssembly());
+            this.Dictionary = new ResourceManager("JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc.Dictionary", Assembly.GetExecutingAssembly());
             // Keys missing here are expected to be resolved through the Cenelec accessor, which
             // this links as the parent.
             this.ParentRegulationAreaDictionaryAccessor = EuropeCenelecDictionaryAccessor.Instance;

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 
-namespace JaldeMex.TelmeDor.Pace.Shell.Tools.Interop
+namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools.Interop
 {
     /// <summary>
     /// Kept for older callers; each call passes hwnd and lParam straight to ShellToolkit.

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows;
 using System.ComponentModel;
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Module.ModuleHeader.View.Tools
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.ModuleHeader.View.Tools
 {
     /// <summary>
     /// Chooses one of two indicators from two flags: values[0] means at least one alarm, and

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Data;
 
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Module.ModuleHeader.View.Tools
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.ModuleHeader.View.Tools
 {
     public class UndoButtonEnableConverter : IValueConverter
     {

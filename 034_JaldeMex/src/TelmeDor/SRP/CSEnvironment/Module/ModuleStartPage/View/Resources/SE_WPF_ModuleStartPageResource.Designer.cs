@@ -1,4 +1,4 @@
-namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Module.ModuleStartPage.View.Resources {
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.ModuleStartPage.View.Resources {
     /// <summary>
     ///   Une classe de ressource fortement typée destinée, entre autres, à la consultation des chaînes localisées.
     /// </summary>
@@ -26,7 +26,7 @@ namespace JaldeMex.TelmeDor.SRP.CSEnvironment.Module.ModuleStartPage.View.Resour
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.TelmeDor.SRP.CSEnvironment.Module.ModuleStartPage.View" +
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.ModuleStartPage.View" +
                             ".Resources.SE_WPF_ModuleStartPageResource", typeof(SE_WPF_ModuleStartPageResource).Assembly);
                     resourceMan = temp;
                 }

@@ -1,10 +1,10 @@
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Curves;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using System.Windows;
 
-namespace JaldeMex.TelmeDor.SRP.Modules.MyEcodial.ModuleProtectionCurve.View
+namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.View
 {
     /// <summary>
     /// Pairs a selected index with the list of choices shown for one curve section.

@@ -1,10 +1,10 @@
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.Curves;
-using JaldeMex.TelmeDor.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.TelmeDor.SRP.Modules.MyEcodial.ModuleProtectionCurve.View.Data;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.View.Data;
 using System.ComponentModel;
 using System.Windows;
 
-namespace JaldeMex.TelmeDor.SRP.Modules.MyEcodial.ModuleProtectionCurve.View
+namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.View
 {
     /// <summary>
     /// Holds the values one protection curve view binds to, built either from a standard protection

@@ -138,7 +138,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonControls
         }
         private void OnOkButtonLoaded(object sender, RoutedEventArgs e)
         {
-            OnButtonLoaded(sender as Button, MessageDialogResult.OK);
+            OnButtonLoaded(sender as Button, MessageDialogResult.Ok);
         }
         private void OnYesButtonLoaded(object sender, RoutedEventArgs e)
         {

@@ -62,8 +62,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
             this.LogInfo("Ask to start app {1} with arguments [{2}] in session {0}", sessionId, programFile, arguments);
 
             this.LogDebug("CurrentPrincipal-{0}-", System.Threading.Thread.CurrentPrincipal);
-            this.LogDebug("CurrentPrincipal.Identity-{0}-", System.Threading.Thread.CurrentPrincipal.Identity);
-            this.LogDebug("CurrentPrincipal.Identity.Name-{0}-", System.Threading.Thread.CurrentPrincipal.Identity.Name);
+            this.LogDebug("CurrentPrincipal.Identity-{0}-", System.Threading.Thread.CurrentPrincipal?.Identity);
+            this.LogDebug("CurrentPrincipal.Identity.Name-{0}-", System.Threading.Thread.CurrentPrincipal?.Identity?.Name);
 
             if (sessionId < 0)
             {
@@ -177,8 +177,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
             this.LogInfo("Ask to start app {1} with arguments [{2}] in session {0}", sessionId, programFileFullPath, arguments);
 
             this.LogDebug("CurrentPrincipal-{0}-", System.Threading.Thread.CurrentPrincipal);
-            this.LogDebug("CurrentPrincipal.Identity-{0}-", System.Threading.Thread.CurrentPrincipal.Identity);
-            this.LogDebug("CurrentPrincipal.Identity.Name-{0}-", System.Threading.Thread.CurrentPrincipal.Identity.Name);
+            this.LogDebug("CurrentPrincipal.Identity-{0}-", System.Threading.Thread.CurrentPrincipal?.Identity);
+            this.LogDebug("CurrentPrincipal.Identity.Name-{0}-", System.Threading.Thread.CurrentPrincipal?.Identity?.Name);
             
             var currentSessionId = Process.GetCurrentProcess().SessionId;
 

@@ -24,5 +24,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         /// Error Message
         /// </summary>
         Error = 3,   
+
+        // The names below are those that callers across the tree use, each a criticity of its own.
+        ERROR = 4,
+        WARNING = 5,
+        FunctionalAlarm = 6,
+        Instruction = 7,
+        QualityAlarm = 8,
+        Unknown = 9,
     }
 }

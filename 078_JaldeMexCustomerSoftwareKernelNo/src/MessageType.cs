@@ -10,5 +10,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         Selectivity,
         Cascading,
         XmlImportation,
+        ConfigurationError,
+        CoordinationError,
+        Error,
+        Warning,
     }
 }

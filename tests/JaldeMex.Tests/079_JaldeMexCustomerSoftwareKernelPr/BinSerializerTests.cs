@@ -1,0 +1,86 @@
+namespace JaldeMex.Tests.KernelProject
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+
+    using JaldeMex.CustomerSoftware.Kernel.Project;
+    using JaldeMex.CustomerSoftware.Kernel.Project.Exceptions;
+    using Xunit;
+
+    public class ProjectBinSerializerTests
+    {
+        [Serializable]
+        public class ProjectTestNode
+        {
+            public string Name;
+            public double Power;
+            public ProjectTestNode Upstream;
+            public List<ProjectTestNode> Downstream = new List<ProjectTestNode>();
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ProjectTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        [Fact]
+        public void ProjectPathIsCheckedBeforeOpenAndSave()
+        {
+            string folder = NewFolder();
+            string project = Path.Combine(folder, "network.eac");
+            string other = Path.Combine(folder, "network.txt");
+            File.WriteAllText(project, "x");
+            File.WriteAllText(other, "x");
+
+            Assert.True(BinSerializer.CheckIfFileProjectOk(project, false));
+            Assert.True(BinSerializer.CheckIfFileProjectOk(Path.Combine(folder, "new.eac"), true));
+
+            PersistenceObjectException wrongExtension = Assert.Throws<PersistenceObjectException>(() => BinSerializer.CheckIfFileProjectOk(other, false));
+            Assert.Equal("PersistenceObject.UnknownFileExtension", wrongExtension.LocalizedMessage.Identifier);
+            Assert.Equal("The file " + other + " is not a project file (.eac).", wrongExtension.Message);
+
+            PersistenceObjectException missing = Assert.Throws<PersistenceObjectException>(() => BinSerializer.CheckIfFileProjectOk(Path.Combine(folder, "gone.eac"), false));
+            Assert.Equal("PersistenceObject.FileNotFound", missing.LocalizedMessage.Identifier);
+
+            new FileInfo(project).IsReadOnly = true;
+            PersistenceObjectException readOnly = Assert.Throws<PersistenceObjectException>(() => BinSerializer.CheckIfFileProjectOk(project, true));
+            Assert.Equal("PersistenceObject.FileIsReadOnlyActionSave", readOnly.LocalizedMessage.Identifier);
+            new FileInfo(project).IsReadOnly = false;
+        }
+
+        [Fact]
+        public void SavedGraphLoadsBackPastTheObjectsBeforeIt()
+        {
+            ProjectTestNode source = new ProjectTestNode { Name = "TR1", Power = 630 };
+            ProjectTestNode feeder = new ProjectTestNode { Name = "Q1", Power = 250, Upstream = source };
+            source.Downstream.Add(feeder);
+
+            MemoryStream stream = new MemoryStream();
+            Assert.True(BinSerializer.Save("settings", stream));
+            Assert.True(BinSerializer.Save(source, stream));
+            stream.Position = 0;
+
+            ProjectTestNode loaded = BinSerializer.Load<ProjectTestNode>(null, stream);
+
+            Assert.Equal("TR1", loaded.Name);
+            Assert.Equal(630, loaded.Power);
+            ProjectTestNode loadedFeeder = Assert.Single(loaded.Downstream);
+            Assert.Equal("Q1", loadedFeeder.Name);
+            Assert.Same(loaded, loadedFeeder.Upstream);
+        }
+
+        [Fact]
+        public void DamagedStreamFailsWithALocalizedLoadError()
+        {
+            MemoryStream stream = new MemoryStream(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+
+            PersistenceObjectException exception = Assert.Throws<PersistenceObjectException>(() => BinSerializer.Load<ProjectTestNode>(null, stream));
+
+            Assert.Equal("PersistenceObject.LoadSerializationFailed", exception.LocalizedMessage.Identifier);
+            Assert.StartsWith("The project could not be loaded: ", exception.Message);
+        }
+    }
+}

@@ -7,6 +7,7 @@ namespace JaldeMex.CtrlIo.ModularDeviceUtilities
     {
         Unknown = 0,
         Analog = 1,
-        Digital = 2
+        Digital = 2,
+        Logic = 3
     }
 }

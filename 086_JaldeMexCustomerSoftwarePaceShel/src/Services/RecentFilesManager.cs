@@ -180,9 +180,12 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services
                {
                   foreach (string file in filesToDeserialize)
                   {
-                     if (!files.Contains(new FileInfo(file)))
+                     // Paths already listed are skipped; FileInfo has no equality of its own, so
+                     // entries are compared by full path.
+                     FileInfo item = new FileInfo(file);
+                     if (!files.Any(listed => listed.FullName == item.FullName))
                      {
-                        files.Add(new FileInfo(file));
+                        files.Add(item);
                      }
                   }
 

@@ -1,5 +1,4 @@
 using System.Resources;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Resources;
 using System.ComponentModel;
 using System.Diagnostics;
 

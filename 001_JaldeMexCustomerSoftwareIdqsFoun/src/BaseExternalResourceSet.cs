@@ -172,13 +172,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ExternalResourceManager {
             string type = resource.Type;
 
             if (type == null) {
-                throw new ArgumentException(String.Format(CultureInfo.InvariantCulture, NonLocalizedResources.DuplicateResourceType, type));
+                throw new ArgumentException();
             }
 
             // A second resource of the same type is rejected. Callers that merge sets check
             // ContainsResourceType first.
             if (this.typeToResource.ContainsKey(type)) {
-                throw new ArgumentException();
+                throw new ArgumentException(String.Format(CultureInfo.InvariantCulture, NonLocalizedResources.DuplicateResourceType, type));
             }
 
             this.typeToResource.Add(type, resource);

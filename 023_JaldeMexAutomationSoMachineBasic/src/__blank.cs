@@ -361,7 +361,7 @@ namespace JaldeMex.Automation.SoMachineBasic.LanguageModel
                         // Reached only for values above 32767 that still fit in 16 bits; the bit
                         // pattern is reread as signed, so 65535 gives -1 and 32768 gives -32768,
                         // and the result is boxed as int.
-                        value = - ((Int16) (~UiReturnWordValue+1));
+                        value = (int) unchecked((Int16) UiReturnWordValue);
                     }
                     break;
                 case TypeClass.DWord:

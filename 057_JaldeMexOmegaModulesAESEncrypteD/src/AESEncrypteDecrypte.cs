@@ -57,7 +57,7 @@ namespace JaldeMex.Omega.Modules.AESEncrypteDecrypte
             using (CryptoStream cryptoStream = new CryptoStream(memoryStreamChiphered, decryptor, CryptoStreamMode.Read))
             {
                 byte[] plainTextBytes = new byte[cipheredTextBytes.Length];
-                int decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                int decryptedByteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
                 memoryStreamChiphered.Close();
                 cryptoStream.Close();
                 return UTF8Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount);

@@ -1137,13 +1137,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             // Process special value if image part is null
             if (imaginary == 0)
             {
-                return 0;
+                return 1;
             }
 
             // Process special value if real part is null
             if (real == 0)
             {
-                return 1;
+                return 0;
             }
 
             cosphi = Math.Cos(Math.Atan2(imaginary, real));

@@ -1,5 +1,4 @@
 using System;
-using PlatformCore=JaldeMex.CustomerSoftware.Kernel.Mathematics.Calculation;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
 {

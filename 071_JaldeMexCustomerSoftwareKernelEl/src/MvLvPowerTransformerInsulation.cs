@@ -8,5 +8,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         CastResin = 0,
         MineralOil = 1,
         VegetalOil = 2,
+        Resin = 3,
+        Mineral = 4,
+        Vegetal = 5,
     }
 }

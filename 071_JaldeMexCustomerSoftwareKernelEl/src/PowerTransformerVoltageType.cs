@@ -6,6 +6,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     public enum PowerTransformerVoltageType
     {
         HVLV=0,
-        LVLV=1
+        LVLV=1,
+        MVLV=2
     }
 }

@@ -7,7 +7,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.Flow;
 #endregion // Using Directives Management
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc

@@ -1,5 +1,5 @@
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
 {

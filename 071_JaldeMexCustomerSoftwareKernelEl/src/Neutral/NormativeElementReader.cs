@@ -72,7 +72,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral {
         /// Gets the table that contains the normative elements.
         /// </summary>
         /// <value>the table</value>
-        protected IXPathNavigable CurrentTable {
+        protected XmlNode CurrentTable {
             get {
                 return currentTable;
             }
@@ -208,7 +208,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral {
         /// </summary>
         /// <param name="xpath">the xpath request</param>
         /// <returns>the XmlNode or null if absent</returns>
-        protected IXPathNavigable GetNode(string xpath) {
+        protected XmlNode GetNode(string xpath) {
             return currentTable.SelectSingleNode(xpath);
         }
 

@@ -24,7 +24,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
         /// <param name="current">The current.</param>
         /// <returns>Voltage drop.</returns>
         public static double CalculateVoltageDropForSizing(
-            Enumerations.PolarityEnumeration polarity,
+            PolarityEnumeration polarity,
             double resistance,
             double cosPhi,
             double reactance,
@@ -42,21 +42,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
 
                 switch (polarity)
                 {
-                    case Enumerations.PolarityEnumeration.OnePhase:
+                    case PolarityEnumeration.OnePhase:
                         // Example: R=0.1, X=0.08, cosPhi=0.8 (sinPhi 0.6), I=10 gives
                         // (0.08+0.048)*10 = 1.28, times sqrt(3) and 2, about 4.43.
                         voltageDrop = 2.0 * (((resistance * cosPhi) +
                                        (reactance * sinPhi)) * current * Math.Sqrt(3.0));
                         break;
 
-                    case Enumerations.PolarityEnumeration.TwoPhases:
+                    case PolarityEnumeration.TwoPhases:
                         // Same example without the sqrt(3) factor gives 2*1.28 = 2.56.
                         voltageDrop = 2.0 * (((resistance * cosPhi) +
                                        (reactance * sinPhi)) * current);
                         break;
 
-                    case Enumerations.PolarityEnumeration.ThreePhasesNeutral:
-                    case Enumerations.PolarityEnumeration.ThreePhases:
+                    case PolarityEnumeration.ThreePhasesNeutral:
+                    case PolarityEnumeration.ThreePhases:
                     // Any polarity not listed is handled as three-phase: 1.28*sqrt(3), about 2.22
                     // with the example values.
                     default:

@@ -6,12 +6,9 @@ using System.Globalization;
 
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.ComputingCommon;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.DistributionSystem;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Electricity;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.ReferentialTable;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 
-namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.ReferentialTable
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
 {
     /// <summary>
     /// The parsed XML and the lazily built elements are NonSerialized. The getters below rebuild
@@ -186,7 +183,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Referenti
         }
 
         /// <summary>
-        /// The path is ParametersDirectory + area + "\" + CoefficientsFileName, so
+        /// The path is ParametersDirectory + area + separator + CoefficientsFileName, so
         /// ParametersDirectory must already end with a separator. This must run before any Read
         /// method, since they all dereference coefficientsListItem.
         /// </summary>
@@ -195,7 +192,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Referenti
             string RegulationAreaInstallationNormeLocal = ElectricalResourcesResources.Instance.RegulationAreaSetting;
             
             String coefsXmlFilePath = ElectricalResourcesResources.ParametersDirectory
-                                    + RegulationAreaInstallationNormeLocal + @"\"
+                                    + RegulationAreaInstallationNormeLocal + System.IO.Path.DirectorySeparatorChar
                                     + ElectricalResourcesResources.Instance.CoefficientsFileName;
 
             if (!coefficientsListCachedItem.ContainsKey(coefsXmlFilePath))

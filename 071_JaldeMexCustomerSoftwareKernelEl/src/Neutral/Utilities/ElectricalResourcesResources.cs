@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.Resources;
@@ -89,7 +90,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
         private static ElectricalResourcesResources CreateElectricalResourcesResources()
         {
             // Directory settings are joined to BinariesDirectory by plain concatenation, so each
-            // configured directory must already carry the separators the joined path needs.
+            // configured directory must already carry the separators the joined path needs; their
+            // backslashes become this system's separator.
             ElectricalResourcesResources electricalRessources = new ElectricalResourcesResources
                                                                     {
                                                                         precisionValue =
@@ -97,17 +99,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
                                                                         regulationAreaValue =
                                                                             Settings.Default.RegulationArea,
                                                                         helpFilesDirectoryValue =
-                                                                            BinariesDirectory +
-                                                                            Settings.Default.HelpFilesDirectory,
+                                                                            (BinariesDirectory +
+                                                                            Settings.Default.HelpFilesDirectory).Replace('\\', Path.DirectorySeparatorChar),
                                                                         eulaDirectoryValue =
-                                                                            BinariesDirectory +
-                                                                            Settings.Default.EulaDirectory,
+                                                                            (BinariesDirectory +
+                                                                            Settings.Default.EulaDirectory).Replace('\\', Path.DirectorySeparatorChar),
                                                                         parametersDirectoryValue =
-                                                                            BinariesDirectory +
-                                                                            Settings.Default.ParametersDirectory,
+                                                                            (BinariesDirectory +
+                                                                            Settings.Default.ParametersDirectory).Replace('\\', Path.DirectorySeparatorChar),
                                                                         ReportTemplatesDirectory =
-                                                                            BinariesDirectory +
-                                                                            Settings.Default.ReportTemplatesDirectory,
+                                                                            (BinariesDirectory +
+                                                                            Settings.Default.ReportTemplatesDirectory).Replace('\\', Path.DirectorySeparatorChar),
                                                                         coefficientsFileNameValue =
                                                                             Settings.Default.CoefficientsFileName,
                                                                         deviceSelectionNormativeElementDirectoryValue
@@ -304,7 +306,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
                 // Computed again from settings on each read, unlike the instance directories. It
                 // is static, so NormativeElementCache and RegulationAreaManager can call it while
                 // the singleton is still being built.
-                return BinariesDirectory + Settings.Default.ParametersDirectory;
+                return (BinariesDirectory + Settings.Default.ParametersDirectory).Replace('\\', Path.DirectorySeparatorChar);
             }
         }
 

@@ -85,7 +85,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
             return result;
         }
 
-        public static IXPathNavigable GetTable(string path, string table, string xmlRoot)
+        public static XmlNode GetTable(string path, string table, string xmlRoot)
         {
             // Reads the current regulation area on every call, so a lookup after an area change
             // builds a new cache key.
@@ -108,8 +108,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
                     // ".param". When the file is missing, GetXmlDocument returns null and this
                     // SelectSingleNode call throws.
                     result =
-                        GetXmlDocument(ElectricalResourcesResources.ParametersDirectory + regulationArea +
-                                       Path.DirectorySeparatorChar.ToString() + path + table + ".param").SelectSingleNode("/" + xmlRoot);
+                        GetXmlDocument((ElectricalResourcesResources.ParametersDirectory + regulationArea +
+                                       Path.DirectorySeparatorChar.ToString() + path + table + ".param").Replace('\\', Path.DirectorySeparatorChar)).SelectSingleNode("/" + xmlRoot);
 
                     // A null node, from a missing root element, is cached as well, so the document
                     // is not searched again.

@@ -78,9 +78,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
         /// <returns></returns>
         private static string GetLocalizedParameterDirectoryPath(string regulationArea)
         {
-            // Always ends the path with a backslash, unlike NormativeElementCache, which uses
-            // Path.DirectorySeparatorChar.
-            return string.Concat(ElectricalResourcesResources.ParametersDirectory, regulationArea, "\\");
+            return string.Concat(ElectricalResourcesResources.ParametersDirectory, regulationArea, Path.DirectorySeparatorChar.ToString());
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 #region
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.EuropeCenelec.Thermal;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 

@@ -1,0 +1,11 @@
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
+{
+    /// <summary>
+    /// The power of ten a value is shown in: each member's value is the exponent, so a value in
+    /// base units is multiplied by Math.Pow(10, (int)ratio).
+    /// </summary>
+    public enum Power10Ratio : int
+    {
+        Unit = 0
+    }
+}

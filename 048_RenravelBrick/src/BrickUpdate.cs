@@ -96,7 +96,7 @@ internal sealed class BrickUpdate : INotificationUpdate, INotification, IDisposa
          m_DownloadSize = 27384L;
          m_AvailabilityDate = new DateTime(2015, 7, 1);
          m_SecurityType = SecurityType.NotSigned;
-         m_Severity = NotificationSeverity.Critical;
+         m_Severity = NotificationSeverity.SigneriCritical;
          m_PackageType = NotificationPackageType.Msi;
          m_IdNumber = testUpdateSequenceNumber;
       }
@@ -116,7 +116,7 @@ internal sealed class BrickUpdate : INotificationUpdate, INotification, IDisposa
          {
             m_AvailabilityDate = new DateTime(2015, 1, 1);
             m_SecurityType = SecurityType.Signed;
-            m_Severity = NotificationSeverity.Critical;
+            m_Severity = NotificationSeverity.SigneriCritical;
             m_PackageType = NotificationPackageType.EXE;
             m_IdNumber = testUpdateSequenceNumber;
          }
@@ -509,13 +509,13 @@ internal sealed class BrickUpdate : INotificationUpdate, INotification, IDisposa
          long downloadProgress = ((i + 1) * totalDownloadSize) / 20;
 
          NotificationUpdateStatus result =
-            statusDelegate(NotificationUpdateStage.Update, downloadProgress,
+            statusDelegate(NotificationUpdateStage.Progress, downloadProgress,
                totalDownloadSize, this, null);
-         // On cancel, Failed is reported at the current progress and the method throws before any
-         // file is created.
-         if (result == NotificationUpdateStatus.CancelDownload)
+         // On cancel, the Exception stage is reported at the current progress and the method throws
+         // before any file is created.
+         if (result == NotificationUpdateStatus.Cancel)
          {
-            statusDelegate(NotificationUpdateStage.Failed,
+            statusDelegate(NotificationUpdateStage.Exception,
                downloadProgress, totalDownloadSize, this, null);
             throw new DownloadCancelledException(StringTable.GetString95());
          }
@@ -551,12 +551,12 @@ internal sealed class BrickUpdate : INotificationUpdate, INotification, IDisposa
          break;
       }
 
-      // Every attempt failed: Failed is reported with the last IOException and End is not sent.
+      // Every attempt failed: the Exception stage is reported with the last IOException and End is not sent.
       if (m_Stream == null)
       {
          if (statusDelegate != null)
          {
-            statusDelegate(NotificationUpdateStage.Failed,
+            statusDelegate(NotificationUpdateStage.Exception,
                0, totalDownloadSize, this, exception);
          }
          return;
@@ -575,7 +575,7 @@ internal sealed class BrickUpdate : INotificationUpdate, INotification, IDisposa
       catch (Exception e)
       {
          Console.WriteLine("Download method exception " + e.Message);
-         statusDelegate(NotificationUpdateStage.Failed,
+         statusDelegate(NotificationUpdateStage.Exception,
             0, totalDownloadSize, this, e);
       }
 

@@ -10,6 +10,13 @@ using Xunit;
 
 namespace JaldeMex.Tests.CommonCoreLog
 {
+    // NLog's configuration and the current manager are shared by the whole process: this class runs alone.
+    [CollectionDefinition("CommonCoreLog", DisableParallelization = true)]
+    public class CommonCoreLogCollection
+    {
+    }
+
+    [Collection("CommonCoreLog")]
     public class CommonCoreLogLoggingTests
     {
         private static MemoryTarget Configure()

@@ -597,7 +597,7 @@ namespace JaldeMex.RenravelBrick
                 ErrorsDuringLastDownload = StringTable.GetString166() + exception.Message;
             }
 
-            DownloadProgressEventArgs eventArgs = new DownloadProgressEventArgs(notificationupdatestage, bytesTotal, progressValue, exception);
+            DownloadProgressEventArgs eventArgs = new DownloadProgressEventArgs((DownloadStage)Enum.Parse(typeof(DownloadStage), notificationupdatestage.ToString()), bytesTotal, progressValue, exception);
 
             // Subscribers run synchronously on the download thread, before throttling and before
             // the OK or Cancel answer is returned.

@@ -259,7 +259,7 @@ namespace JaldeMex.RenravelBrick
             // product lock is taken and no server is contacted.
             if (GetServerUrl(notificationServer).Equals(StringTable.GetString105(), StringComparison.InvariantCultureIgnoreCase))
             {
-                return BrickUpdate.GetAllNotifications(productCode, productVersion);
+                return BrickUpdate.GetTestUpdates(productCode, productVersion);
             }
 
             // Stays empty when multi-platform updates are skipped or a tolerated communication

@@ -1,0 +1,15 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+
+namespace NSwagg
+{
+    [GeneratedCode("NJsonSchema", "13.18.2.0 (NJsonSchema v10.8.0.0 (Newtonsoft.Json v11.0.0.0))")]
+    public class DeviceConfigAPI
+    {
+        [JsonProperty("enabled", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public bool? Enabled { get; set; }
+    }
+}

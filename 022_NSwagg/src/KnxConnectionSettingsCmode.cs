@@ -1,0 +1,11 @@
+namespace NSwagg
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "13.18.2.0 (NJsonSchema v10.8.0.0 (Newtonsoft.Json v11.0.0.0))")]
+    public enum KnxConnectionSettingsCmode
+    {
+        [System.Runtime.Serialization.EnumMember(Value = @"tpuarts")]
+        Tpuarts = 0,
+        [System.Runtime.Serialization.EnumMember(Value = @"ip")]
+        Ip = 1,
+    }
+}

@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+
+namespace NSwagg
+{
+    [GeneratedCode("NJsonSchema", "13.18.2.0 (NJsonSchema v10.8.0.0 (Newtonsoft.Json v11.0.0.0))")]
+    public class KnxGrpSimpleResult
+    {
+        [JsonProperty("alias", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string Alias { get; set; }
+
+        [JsonProperty("error", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string Error { get; set; }
+    }
+}

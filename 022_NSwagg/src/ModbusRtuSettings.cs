@@ -1,0 +1,21 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+
+namespace NSwagg
+{
+    [GeneratedCode("NJsonSchema", "13.18.2.0 (NJsonSchema v10.8.0.0 (Newtonsoft.Json v11.0.0.0))")]
+    public class ModbusRtuSettings
+    {
+        [JsonProperty("baudrate", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public int? Baudrate { get; set; }
+
+        [JsonProperty("parity", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string Parity { get; set; }
+
+        [JsonProperty("stopbits", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public int? Stopbits { get; set; }
+    }
+}

@@ -1,0 +1,66 @@
+namespace JaldeMex.Tests.SutBrick
+{
+    using System;
+    using System.Collections.Generic;
+    using JaldeMex.SutBrick;
+    using JaldeMex.SutContracts;
+    using Xunit;
+
+    [Collection("SutService store")]
+    public class SutBrickQueueItemTests
+    {
+        [Fact]
+        public void SutBrickQueueItemsReachTheServiceHandler()
+        {
+            var handler = new SutServiceHandler();
+            SutConnect.Proxy = handler;
+            var selector = new GroupSelector(Guid.NewGuid(), "2.1", "Brick");
+
+            Assert.True(new productCounterQueueItem { GroupSelector = selector, ValueName = "Opened", Increment = 2 }.SetQueueItemOnService());
+            Assert.True(new productMinMaxAvgValueQueueItem { GroupSelector = selector, ValueName = "Size", Value = 9 }.SetQueueItemOnService());
+
+            double counter;
+            MinMaxAvgNou figures;
+            Assert.True(((ISutService)handler).GetProductCounter(selector, "Opened", out counter));
+            Assert.Equal(2, counter);
+            Assert.True(((ISutService)handler).GetProductMinMaxAvgValue(selector, "Size", out figures));
+            Assert.Equal(9, figures.Avg);
+        }
+
+        [Fact]
+        public void SutBrickQueueItemWithoutServiceIsLoggedAndKept()
+        {
+            var errors = new List<string>();
+            Logger.ErrorLogger = errors.Add;
+            SutConnect.Proxy = null;
+            try
+            {
+                Assert.False(new productCounterQueueItem { ValueName = "Opened", Increment = 1 }.SetQueueItemOnService());
+                Assert.Single(errors);
+            }
+            finally
+            {
+                Logger.ErrorLogger = null;
+            }
+        }
+
+        [Fact]
+        public void SutBrickRaisesUploadAllowedOnChangeOnly()
+        {
+            var seen = new List<bool>();
+            EventHandler<SutUploadAllowedChangedEventArgs> listener = (sender, e) => seen.Add(e.UploadAllowed);
+            SutConnect.UploadAllowedChanged += listener;
+            try
+            {
+                SutConnect.UploadAllowed = true;
+                SutConnect.UploadAllowed = true;
+                SutConnect.UploadAllowed = false;
+                Assert.Equal(new[] { true, false }, seen);
+            }
+            finally
+            {
+                SutConnect.UploadAllowedChanged -= listener;
+            }
+        }
+    }
+}

@@ -336,7 +336,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
             DataFormatId formatID = new DataFormatId(formatNameTable[formatIDInt].ToString(), (int)formatVersionTable[formatIDInt]);
             int valueCount = ReadCount(reader);
             // Children share the owning record id and carry no type hint.
-            PersistentData data = new PersistentData(persistentItemId, formatID, null, table);
+            PersistentData data = new PersistentData(persistentItemId, formatID, (string)null, table);
             for (int h = 0; h < valueCount; h++)
             {
                 int fieldId = reader.ReadInt32();

@@ -74,5 +74,25 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
         /// Optional serializable object type.
         /// </summary>
         ObjectWeakLink,
+
+        /// <summary>
+        /// A simple value, stored as a string (name used by the contact formats).
+        /// </summary>
+        Simple = String,
+
+        /// <summary>
+        /// A string (name used by the contact formats).
+        /// </summary>
+        StringType = String,
+
+        /// <summary>
+        /// A nested object, stored as a reference (name used by the contact formats).
+        /// </summary>
+        Structure = Object,
+
+        /// <summary>
+        /// A picture, stored as binary data (name used by the contact formats).
+        /// </summary>
+        Picture = BinaryData,
     }
 }

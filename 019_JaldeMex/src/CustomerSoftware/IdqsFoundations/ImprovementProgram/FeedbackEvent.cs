@@ -20,7 +20,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram
         /// <summary>
         /// Error that occured on the system
         /// </summary>
-        Error
+        Error,
+
+        /// <summary>
+        /// For information on the system (name used by the tracking service)
+        /// </summary>
+        Informative
     }
 
     /// <summary>

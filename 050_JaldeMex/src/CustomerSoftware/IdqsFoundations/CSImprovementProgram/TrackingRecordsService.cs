@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram;
-using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Exceptions;
 using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records;
 using JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Properties;
 

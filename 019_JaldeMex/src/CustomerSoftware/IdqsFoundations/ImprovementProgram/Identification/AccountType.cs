@@ -38,6 +38,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Identific
         /// <summary>
         /// Limited user account type.
         /// </summary>
-        User = 6
+        User = 6,
+        /// <summary>
+        /// System account.
+        /// </summary>
+        System = 7
     }
 }

@@ -15,7 +15,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Propert
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://info.power.vendor.example/Tracking/TrackingWebService.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/Tracking/TrackingWebService.asmx")]
         public string WebServiceURLProduction {
             get {
                 return ((string)(this["WebServiceURLProduction"]));
@@ -24,8 +24,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Propert
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://info.power.vendor.example/TrackingDevelopmentServer/TrackingWebServ" +
-            "ice.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/TrackingDevelopmentServer/TrackingWebService.asmx")]
         public string WebServiceURLDev {
             get {
                 return ((string)(this["WebServiceURLDev"]));
@@ -34,8 +33,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram.Propert
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://info.power.vendor.example/TrackingIntegrationServer/TrackingWebSer" +
-            "vice.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/TrackingIntegrationServer/TrackingWebService.asmx")]
         public string WebServiceURLIntegration {
             get {
                 return ((string)(this["WebServiceURLIntegration"]));

@@ -992,7 +992,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration
                     throw new ArgumentException("fileInfo");
                 }
 
-                string valueFileSet = RegistrationStorageAccess.ReadValue(RegistrationStorageAccess.SendValidationToServerParameterName);
+                string valueFileSet = RegistrationStorageAccess.ReadValue(RegistrationStorageAccess.SendVersionUpdateToServerParameterName);
 
                 bool defaultValueSet = true;
                 if (defaultValueSet.ToString(CultureInfo.InvariantCulture).Equals(valueFileSet, StringComparison.OrdinalIgnoreCase))

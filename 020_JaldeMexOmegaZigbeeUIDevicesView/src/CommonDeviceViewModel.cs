@@ -55,7 +55,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
         //Abstract Methodes
         public abstract bool HasParameters { get; }
         protected abstract void ConfigurationContent();
-        protected abstract Task ParametersContent(CancellationToken token);
+        protected virtual Task ParametersContent(CancellationToken token) => Task.CompletedTask;
 
         //Contents for _deviceConfig.ItemSource (Layout)
         public FrameworkElement Config

@@ -11,8 +11,15 @@ namespace JaldeMex.Omega.Configuration
 	/// <summary>
 	/// Configurations file path constants
 	/// </summary>
-	public static class ConfigSettings
+	public class ConfigSettings : IConfigSettings
 	{
+		string IConfigSettings.GlobalAESKey => GlobalAESKey;
+		string IConfigSettings.UserDataFolder => UserDataFolder;
+		string IConfigSettings.PreferencesFileName => PreferencesFileName;
+		string IConfigSettings.CatalogFolderPath => CatalogFolderPath;
+		string IConfigSettings.CatalogVersionFileName => CatalogVersionFileName;
+		bool IConfigSettings.IsIntegratorVersion => IsIntegratorVersion;
+
 		/// <summary>
 		/// Root Folder
 		/// </summary>

@@ -14,5 +14,9 @@ namespace JaldeMex.Omega.Services.AppSettings.CatalogImport
         SoftwareNotInstalled,
         NoApplicationInstalled,
         IncompatibleApplicationVersion,
+        BadCatalogVersionFile,
+        CatalogVersionError,
+        BadCatalogArchiveFile,
+        ApplicationIsNotCompatible,
     }
 }

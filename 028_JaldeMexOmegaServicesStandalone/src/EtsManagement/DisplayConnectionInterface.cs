@@ -4,7 +4,6 @@ using Knx.Bus.Common.Configuration;
 using Knx.Falcon.Sdk;
 using JaldeMex.Omega.Common.Toolkit;
 using Welsaria.Omega.Core.Configuration.Ets;
-using Welsaria.Omega.Core.Configuration.Ets.Launcher;
 
 namespace JaldeMex.Omega.Services.Standalone.EtsManagement
 {

@@ -4,7 +4,6 @@ using JaldeMex.Omega.Configuration;
 using JaldeMex.Omega.AppPreferences.Resources;
 using System;
 using System.Globalization;
-using JaldeMex.Omega.AppPreferences.Utils;
 
 namespace JaldeMex.Omega.AppPreferences.AppSettings.PreferencesSettings
 {

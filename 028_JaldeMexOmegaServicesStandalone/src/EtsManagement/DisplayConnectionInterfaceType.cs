@@ -1,0 +1,11 @@
+namespace JaldeMex.Omega.Services.Standalone.EtsManagement
+{
+    /// <summary>
+    /// How a bus interface is reached.
+    /// </summary>
+    public enum DisplayConnectionInterfaceType
+    {
+        USB,
+        Ethernet
+    }
+}

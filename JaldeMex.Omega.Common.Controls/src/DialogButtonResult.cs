@@ -1,0 +1,11 @@
+namespace JaldeMex.Omega.Common.Controls
+{
+    /// <summary>
+    /// The button that closed a dialog.
+    /// </summary>
+    public enum DialogButtonResult
+    {
+        Cancel,
+        Ok
+    }
+}

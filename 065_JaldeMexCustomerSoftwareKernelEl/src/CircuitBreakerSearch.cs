@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
 using System.Linq;
 using System.Data;
 
@@ -16,8 +16,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
         /// </summary>
         private CircuitBreakerSearch()
         {
-            JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.DatabaseOpened -= new EventHandler(RegulationAreaChanged);
-            JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.DatabaseOpened += new EventHandler(RegulationAreaChanged);
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened -= new EventHandler(RegulationAreaChanged);
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened += new EventHandler(RegulationAreaChanged);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
                             "NoThermalProtection=0\r\n" +
                             "and Rating=SettingMin";
 
-            DataTable t = JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
+            DataTable t = RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
             thermalFixedTripUniTRatings = t.Select().ToList<DataRow>().ConvertAll<double>(DatarowToDouble);
         }
 
@@ -161,7 +161,7 @@ BREAKERRANGE.Old = 0
                 breakerRangeItems.Dispose();
             }
 
-            breakerRangeItems = JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
+            breakerRangeItems = RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ WHERE
 	DEVICESETTING.SettingType =""I0-abs"" 
  ) ";
 
-            thermalProtectionItems = JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
+            thermalProtectionItems = RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ NormalizedRating
 FROM NormalizedTripUnitRating
 ";
 
-            DataTable t = JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
+            DataTable t = RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, new List<IDbDataParameter>());
             normalizedTripUnitRatings = t.Select().ToList<DataRow>().ConvertAll<double>(DatarowToDouble);
         }
     }

@@ -1,4 +1,4 @@
-using JaldeMex.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,8 +19,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
             this.Ranges = LVSwitchBoardRange.Creator();
 
             // Removing the handler before adding it keeps only one subscription.
-            JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.DatabaseOpened -= RegulationAreaChanged;
-            JaldeMex.Kernel.ElectricalResources.RuntimeDatabaseManager.KernelManager.DatabaseOpened += RegulationAreaChanged;
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened -= RegulationAreaChanged;
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened += RegulationAreaChanged;
         }
 
         public static LVSwitchBoardSearch Instance

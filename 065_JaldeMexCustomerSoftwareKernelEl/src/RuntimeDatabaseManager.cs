@@ -33,6 +33,33 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
     private Boolean disposed;
     #endregion
 
+    #region Table and column names
+
+    public const String CAPACITOR_CAPACITORBATTERYID = "CapacitorBatteryId";
+    public const String CAPACITOR_RANGE = "Range";
+    public const String CAPACITOR_FREQUENCY = "Frequency";
+    public const String CAPACITOR_VOLTAGE_MIN = "VoltageMin";
+    public const String CAPACITOR_VOLTAGE_MAX = "VoltageMax";
+    public const String CAPACITOR_BATTERY_TYPE = "BatteryType";
+    public const String CAPACITOR_ACCORD = "Accord";
+    public const String CAPACITOR_QR_DECOMPOSED = "QrDecomposed";
+    public const String CAPACITOR_STEP = "Step";
+    public const String CAPACITOR_COMPENSATION_TYPE = "CompensationType";
+    public const String CAPACITOR_SEPARATED_ENCLOSURE = "SeparatedEnclosure";
+    public const String CAPACITOR_COMM_REF_WITHOUT_CB = "CommRefWithoutCB";
+    public const String CAPACITOR_COMM_REF_WITH_CB = "CommRefWithCB";
+
+    public const String CONTACTOR_TABLE = "Contactor";
+    public const String CONTACTOR_CONTACTORID = "ContactorId";
+    public const String CONTACTOR_DESIGNATION = "Designation";
+    public const String CONTACTOR_CATEGORY = "Category";
+    public const String CONTACTOR_RATING = "Rating";
+    public const String CONTACTOR_VOLTAGEMIN = "VoltageMin";
+    public const String CONTACTOR_VOLTAGEMAX = "VoltageMax";
+    public const String CONTACTOR_INTERRUPTEDPOLES = "InterruptedPoles";
+
+    #endregion
+
     #region Events
 
     public event EventHandler DatabaseOpened;
@@ -172,7 +199,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
         // BinariesDirectory and DatabaseFilePath are joined by plain concatenation, so any
         // separator between them must already be in one of the two values. The area folder and the
         // file name follow.
-        databaseFilename = System.IO.Path.Combine(AbstractAssemblyResources.BinariesDirectory + Properties.Settings.Default.DatabaseFilePath, System.IO.Path.Combine(regulationArea, Properties.Settings.Default.DatabaseFileName));
+        databaseFilename = System.IO.Path.Combine((AbstractAssemblyResources.BinariesDirectory + Properties.Settings.Default.DatabaseFilePath).Replace('\\', System.IO.Path.DirectorySeparatorChar), System.IO.Path.Combine(regulationArea, Properties.Settings.Default.DatabaseFileName));
         if (!System.IO.File.Exists(databaseFilename))
         {
           // No file for this area, so retry with its parent area. The walk ends at the first area
@@ -239,6 +266,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
     {
       //close the database
       this.Close();
+
+      // Results read from the old area's database must not be served for the new area
+      BaseCacheManager.ClearAllCacheManager(true);
 
       // Reopen the database
       this.Open();

@@ -11,9 +11,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
     using CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
     using CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
     using CustomerSoftware.Kernel.ElectricalResources;
-    using CustomerSoftware.Kernel.ElectricalResources.Exceptions;
     using CustomerSoftware.Kernel.ElectricalResources.Neutral;
-    using CustomerSoftware.Kernel.ElectricalResources.Utilities;
 
     /// <summary>
     /// Class defining a Low voltage busbar trunking

@@ -13,6 +13,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 		/// <summary>
 		/// Values taken from the database.
 		/// </summary>
-		Database
+		Database,
+		BySize,
 	}
 }

@@ -4,7 +4,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Interfaces;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 

@@ -9,13 +9,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Exceptions;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using NeutralExploitationModeConstants=JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ExploitationModeConstants;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.Visitors;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Xml;
-using P=JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Persistence.Parsing.ParseProperty;
-using U=JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Persistence.Parsing.ParseUtils;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 {

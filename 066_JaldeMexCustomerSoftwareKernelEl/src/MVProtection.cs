@@ -1,7 +1,6 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.EventArguments;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.Kernel.Logging;

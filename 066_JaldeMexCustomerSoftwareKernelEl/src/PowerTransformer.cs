@@ -314,6 +314,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
         #region Public Methods
 
         /// <summary>
+        /// Rebuilds the list of rated powers (Sr) that the offer allows for the current settings.
+        /// </summary>
+        public abstract void UpdateSrValueList();
+
+        /// <summary>
         /// Rebuilds the map from scratch each time it is called. Dictionary.Add throws on a
         /// duplicate key, so every property listed must have a distinct Key.
         /// </summary>

@@ -57,12 +57,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                         this.c = constant.Value;
                         break;
                     case ThermalMagneticEquationConstantSymbol.Rating:
+                    case ThermalMagneticEquationConstantSymbol.Isd:
                         this.rating = constant.Value;
                         break;
                     case ThermalMagneticEquationConstantSymbol.Min:
+                    case ThermalMagneticEquationConstantSymbol.IMagMin:
                         this.min = constant.Value;
                         break;
                     case ThermalMagneticEquationConstantSymbol.Max:
+                    case ThermalMagneticEquationConstantSymbol.Ir2:
                         this.max = constant.Value; 
                         break;
                 }

@@ -33,6 +33,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 		/// <summary>
 		/// The maximum.
 		/// </summary>
-		Max
+		Max,
+		Isd,
+		Ir2,
+		IMagMin,
 	}
 }

@@ -13,5 +13,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         VerticalDistribution = 2,
         HorizontalTransmission = 3,
         VerticalTransmission = 4,
+        Disjunction = 10,
+        Distribution = 11,
+        FeedersDistribution = 5,
+        InterConnexionWithAnotherBts = 6,
+        InterConnexionWithSwitchboard = 7,
+        InterConnexionWithTerminalCircuit = 8,
+        LightingChanelHole = 9,
     }
 }

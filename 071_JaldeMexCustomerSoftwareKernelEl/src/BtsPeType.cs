@@ -9,5 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         PE = 1,
         PEI = 2,
         PER = 3,
+        Insulated = 4,
+        Standard = 5,
     }
 }

@@ -10,5 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Central = 0,
         End = 1,
+        DownStreamPlace = 2,
+        UpStreamPlace = 3,
     }
 }

@@ -7,5 +7,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Horizontal = 0,
         Vertical = 1,
+        NoVertical = 2,
+        VerticalSpacedInAirOrWall = 3,
     }
 }

@@ -15,5 +15,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         cables_spaced_of_1m = 6,
         alone = 7,
         not_supported = 8,
+        NoNeighbourCircuit = 9,
     }
 }

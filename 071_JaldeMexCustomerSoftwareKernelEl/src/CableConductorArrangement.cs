@@ -9,5 +9,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         in_trefoil = 0,
         flat_touching = 1,
         flat_spaced = 2,
+        Flat = 3,
+        No = 4,
+        Spaced = 5,
+        Touching = 6,
+        Trefoil = 7,
     }
 }

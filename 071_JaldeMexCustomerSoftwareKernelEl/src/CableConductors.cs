@@ -16,6 +16,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         P3=0X08,
         [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "N")]
         N=0X10,
-        PEN=0X20
+        PEN=0X20,
+        Phase1 = 0x40,
+        Phase2 = 0x80,
+        Phase3 = 0x100,
+        Neutral = 0x200,
+        Both = 0x400,
     }
 }

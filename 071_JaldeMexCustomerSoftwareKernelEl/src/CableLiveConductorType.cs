@@ -9,5 +9,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Insulated = 1,
         Single_core = 2,
         Multi_core = 3,
+        Multiconductor = 4,
+        PhaseNeutral = 5,
+        PhaseNeutralPE = 6,
+        Single = 7,
+        SinglePhase = 8,
+        ThreeCoreCable = 9,
     }
 }

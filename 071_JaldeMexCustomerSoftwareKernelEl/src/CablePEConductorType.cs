@@ -10,6 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NakedPE =2,
         SeparateNakedPE =3,
         MetalSheath =4,
+        Individual = 5,
 
     }
 }

@@ -22,6 +22,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// The unit being cubed
         /// </summary>
-        Cube =3
+        Cube =3,
+        Ratio1 = 1,
     }
 }

@@ -8,5 +8,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Long = 0,
         Short =1,
         Instantenous = 2,
+        Instantaneous = 3,
     }
 }

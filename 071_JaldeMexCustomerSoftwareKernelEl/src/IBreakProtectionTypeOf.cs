@@ -22,5 +22,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// Switch with fuses is an externaly stack device above or below the rectifier leg of the transformer in the Medium Voltage Distribution panel
         /// </summary>
         Switch=3,
+        AccordingToIBreak = 4,
+        None_None = 5,
     }
 }

@@ -76,5 +76,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// Lighting load
         /// </summary>
         Lighting = SurgeArrester | Standard,
+        Line = 0x2000,
+        Capacitor = 0x4000,
+        Distributiontransformer = 0x8000,
+        Busbar = 0x10000,
+        Cable = 0x20000,
+        Main = 0x40000,
+        Autotransformerprimarywinding = 0x80000,
+        Possiblebrokenlineordevicedetection = 0x100000,
+        Frequencyprotection = 0x200000,
     }
 }

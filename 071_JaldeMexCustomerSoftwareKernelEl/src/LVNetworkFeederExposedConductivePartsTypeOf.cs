@@ -7,5 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Interconnected = 0,
         Distinct = 1,
+        NotInterconnected = 2,
     }
 }

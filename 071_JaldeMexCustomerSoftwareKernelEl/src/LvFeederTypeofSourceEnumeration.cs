@@ -10,5 +10,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         PrivateFeeding = 0,
         EDFFeeding = 1,
+        Generator = 2,
+        TrMvLv = 3,
+        TransformerWithInsulatedEarth = 4,
+        TransformerWithNeutralEarthed = 5,
     }
 }

@@ -35,5 +35,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         KelvinMetersPerWatt,
         None,
         Minute,
+        Ampere,
+        Unitary,
     }
 }

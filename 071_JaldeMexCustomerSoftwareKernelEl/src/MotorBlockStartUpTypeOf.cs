@@ -22,5 +22,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// Soft starter
         /// </summary>
         SoftStarter = 3,
+        FullVoltage = 4,
+        LowVoltage = 5,
+        Vfd = 6,
     }
 }

@@ -22,6 +22,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Oversized
         /// </summary>
-        Oversized = 4
+        Oversized = 4,
+        Full = 8,
+        Half = 16,
     }
 }

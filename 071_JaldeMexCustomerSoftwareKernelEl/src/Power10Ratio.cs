@@ -6,6 +6,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     /// </summary>
     public enum Power10Ratio : int
     {
-        Unit = 0
+        Unit = 0,
+        UnityRatio = 0,
+        OneMillion = 6,
     }
 }

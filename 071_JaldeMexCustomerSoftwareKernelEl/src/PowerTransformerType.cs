@@ -6,6 +6,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     public enum PowerTransformerType
     {
         TwoWindings=0,
-        AutoTransformer=1
+        AutoTransformer=1,
+        Autotransformer = 2,
+        Seperate = 3,
     }
 }

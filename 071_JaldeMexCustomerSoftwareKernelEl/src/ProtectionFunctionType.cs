@@ -13,6 +13,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Ansi67,
         Ansi67N,
         Ansi27,
-        Ansi59N
+        Ansi59N,
+        Ansi_50_51,
     }
 }

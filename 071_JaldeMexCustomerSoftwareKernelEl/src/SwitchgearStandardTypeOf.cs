@@ -7,6 +7,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     {
         Industrial,
         HouseholdOrAnalog,
-        Undefined = -1
+        Undefined = -1,
+        VIGInstDevice = 2,
     }
 }

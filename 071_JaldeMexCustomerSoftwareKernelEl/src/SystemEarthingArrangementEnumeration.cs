@@ -24,6 +24,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// IT
         /// </summary>
-        IT=4
+        IT=4,
+        TN = 5,
+        TN_S = 6,
+        Undetermined = 7,
     }
 }

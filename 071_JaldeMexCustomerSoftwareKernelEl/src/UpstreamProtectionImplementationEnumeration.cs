@@ -20,6 +20,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Integrated & thermal relay
         /// </summary>
-        Any
+        Any,
+        Separated,
     }
 }

@@ -20,6 +20,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Direct link
         /// </summary>
-        DirectLink
+        DirectLink,
+        SourceEvalSecondCable,
+        Srme1WathourMeter,
+        Swap,
+        System_On_Site,
     }
 }

@@ -53,7 +53,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
 
         public string Text { get; private set; }
         public IComparable[] GetContext() { return context; }
-        public void SetContext(IComparable[] newContext) { context = newContext; }
+        public void SetContext(params IComparable[] newContext) { context = newContext; }
         public string Identifier { get; private set; }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         /// <param name="filterKey">The filter key.</param>
         /// <param name="filterContext">The filter context.</param>
         /// <returns></returns>
-        public MessageFilter RemoveFilter(string filterKey, IComparable[] filterContext)
+        public MessageFilter RemoveFilter(string filterKey, params IComparable[] filterContext)
         {
             MessageFilter theFilter = null;
             // The key's list is dropped once empty, so the dictionary only ever holds keys with at

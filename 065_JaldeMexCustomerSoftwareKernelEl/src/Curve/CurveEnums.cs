@@ -22,6 +22,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         Overload,
         ShortCircuit,
         EarthFault,
+        LongTime,
     }
     /// <summary>
     /// Enum describing the type of Curve File, depending protection type (i.e it can be a Master breaker or a slave one)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Device;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Device;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.Logging;

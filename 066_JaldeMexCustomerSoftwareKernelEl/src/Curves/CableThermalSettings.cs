@@ -3,7 +3,6 @@ using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Expressions;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {

@@ -5,7 +5,6 @@ using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Fragmentation;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {

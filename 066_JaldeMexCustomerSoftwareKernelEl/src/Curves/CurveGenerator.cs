@@ -1,6 +1,5 @@
 using System;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Expressions;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {

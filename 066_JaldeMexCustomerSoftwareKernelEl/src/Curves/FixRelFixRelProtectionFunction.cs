@@ -2,14 +2,10 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using JaldeMex.CustomerSoftware;
-using JaldeMex.CustomerSoftware.Kernel.Legacy.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
-using JaldeMex.CustomerSoftware.Kernel.Modeling;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.Observing;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
-using JaldeMex.CustomerSoftware.Kernel.MasterAdapters;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves

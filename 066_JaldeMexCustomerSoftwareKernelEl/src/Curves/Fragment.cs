@@ -1,8 +1,6 @@
 using System;
 using System.Reflection;
-using JaldeMex.CustomerSoftware.Kernel.Modeling;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
-using JaldeMex.CustomerSoftware.Kernel.Legacy.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 

@@ -1,12 +1,8 @@
 using System;
 using JaldeMex.CustomerSoftware;
-using JaldeMex.CustomerSoftware.Kernel.Legacy.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
-using JaldeMex.CustomerSoftware.Kernel.Modeling;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.Observing;
 using System.Collections.Specialized;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Cells;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {

@@ -215,7 +215,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             IrAbsSimple(this.TrippingCurve, longFragment);
 
             //Update thermal settings
-            this.TrippingCurve.ProtectionFunctionSetting.ThermalSettings.UpdateTLongDelay();
+            this.TrippingCurve.ProtectionFunctionSetting.ThermalSettings.UpdateTLongDelay(null, -1);
 
             //Update magnetic settings if it exists
             if (this.TrippingCurve.FragmentCollection.Count > 1)
@@ -223,11 +223,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 var shortFragment = (ThermalMagneticFragment)this.TrippingCurve.ShortFragment;
                 ImRelToRating(this.TrippingCurve, shortFragment, Rating);
             }
-            this.TrippingCurve.ProtectionFunctionSetting.MagneticSettings.UpdateTShortDelay();
+            this.TrippingCurve.ProtectionFunctionSetting.MagneticSettings.UpdateTShortDelay(null, -1);
 
             //Update instantaneous settings
-            this.TrippingCurve.ProtectionFunctionSetting.InstantaneousSettings.UpdateIInstantaneousThreshold();
-            this.TrippingCurve.ProtectionFunctionSetting.InstantaneousSettings.UpdateTInstantaneousDelay();
+            this.TrippingCurve.ProtectionFunctionSetting.InstantaneousSettings.UpdateIInstantaneousThreshold(null, -1);
+            this.TrippingCurve.ProtectionFunctionSetting.InstantaneousSettings.UpdateTInstantaneousDelay(null, -1);
         }
         #endregion
     }

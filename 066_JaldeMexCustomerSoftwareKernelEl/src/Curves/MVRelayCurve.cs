@@ -16,6 +16,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
         private List<Point> highPointCollection;
 
+        /// <summary>
+        /// An MV relay curve has no short-time fragment, so it sets no upper Isd limit
+        /// (double.MinValue, as a tripping curve without short fragment).
+        /// </summary>
+        public virtual double CalculateUpperIsd()
+        {
+            return double.MinValue;
+        }
+
         #region NonSerialized objects
 
         /// <summary>

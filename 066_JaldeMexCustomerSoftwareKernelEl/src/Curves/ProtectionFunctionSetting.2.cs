@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Fragmentation;
 using System.Runtime.Serialization;
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {

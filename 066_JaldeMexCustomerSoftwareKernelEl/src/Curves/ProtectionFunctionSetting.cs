@@ -3,7 +3,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Fragmentation;
 using System.Runtime.Serialization;
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {

@@ -132,6 +132,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         }
 
         /// <summary>
+        /// The combined function has no parameter of its own: its inner functions subscribe to theirs.
+        /// </summary>
+        protected override void Subscribe(Parameter parameter)
+        {
+        }
+
+        /// <summary>
         /// Initialize the inner functions.
         /// </summary>
         public override void Initialize()

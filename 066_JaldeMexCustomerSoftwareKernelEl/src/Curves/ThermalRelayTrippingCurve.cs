@@ -4,6 +4,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
     using JaldeMex.CustomerSoftware.Kernel.Mathematics;
@@ -346,6 +347,32 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         public double MaximumIccAtBreakingTime(double BreakingTime)
         {
             return Math.Max(this.thermalRelayCurve.MaximumIccAtBreakingTime(BreakingTime), this.protectionTrippingCurve.MaximumIccAtBreakingTime(BreakingTime));
+        }
+
+        /// <summary>
+        /// True when no point of the downstream high band, within the shared current range, lies
+        /// above this curve's low band (as for a single tripping curve).
+        /// </summary>
+        public bool IsAlwaysAbove(Curve downstreamCurve)
+        {
+            if (this.LowPointCollection.Count == 0 || downstreamCurve.LowPointCollection.Count == 0)
+            {
+                throw new InvalidOperationException("Curve has no point");
+            }
+
+            double xMin = Math.Max(this.LowPointCollection[0].X, downstreamCurve.LowPointCollection[0].X);
+            double xMax = Math.Min(this.LowPointCollection[this.LowPointCollection.Count - 1].X, downstreamCurve.LowPointCollection[downstreamCurve.LowPointCollection.Count - 1].X);
+            return xMin >= xMax || !downstreamCurve.HighPointCollection.Any(p => p.X >= xMin && p.X <= xMax && p.Y > this.GetLowTimeDelay(p.X));
+        }
+
+        /// <summary>
+        /// Gets the theoretical breaking time (s) of this curve at the given short-circuit current;
+        /// 0.1 s when the vertical line misses the curve.
+        /// </summary>
+        public double FuseTimeForShortCircuit(double shortCircuit)
+        {
+            double theoBreakingTime = CurveTools.GetMaxLineIntersectionWithCurve(this, shortCircuit, true, false);
+            return double.IsNaN(theoBreakingTime) ? 0.1 : theoBreakingTime;
         }
 
         #endregion

@@ -72,7 +72,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             // The indexer is keyed by fragment type. Callers below treat a null result as "this
             // curve has no long fragment".
-            get { return this.FragmentCollection[FragmentTypeEnum.Long]; }
+            get { return (Fragment)this.FragmentCollection[FragmentTypeEnum.Long]; }
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// </summary>
 		public Fragment ShortFragment
         {
-            get { return this.FragmentCollection[FragmentTypeEnum.Short]; }
+            get { return (Fragment)this.FragmentCollection[FragmentTypeEnum.Short]; }
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// </summary>
 		public Fragment InstantenousFragment
         {
-            get { return this.FragmentCollection[FragmentTypeEnum.Instantaneous]; }
+            get { return (Fragment)this.FragmentCollection[FragmentTypeEnum.Instantaneous]; }
         }
 
         /// <summary>

@@ -11,10 +11,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 	using System.Threading;
 	using System.Xml;
 	using System.Xml.XPath;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalCalculatedProperties;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Exceptions;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.ElectricalProperties;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InterfaceForNeutralUse;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 

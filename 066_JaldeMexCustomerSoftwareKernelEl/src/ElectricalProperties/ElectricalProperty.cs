@@ -1079,7 +1079,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 				messageKey = "Message.WrongInput.UnknownException";
 			}
 
-			LocalizedMessage userMessage = new LocalizedMessage(messageKey, NeutralDictionaryAccessor.Instance);
+			LocalizedMessage userMessage = new LocalizedMessage(messageKey, Utilities.NeutralDictionaryAccessor.Instance);
 			userMessage.Criticity = MessageCriticity.Error;
 			MessagesNotifier.Instance.Notify(MessageBehavior.Dialog, userMessage);
 

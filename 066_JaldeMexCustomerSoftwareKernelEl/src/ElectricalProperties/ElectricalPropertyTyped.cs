@@ -208,7 +208,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             // not read-only. That assignment still goes through the lock check, so on a locked
             // property it throws after SizedValue has already changed.
             this.SizedValue = value;
-            if (base.InputMode != Types.ElectricalPropertyInputMode.ReadOnly)
+            if (base.InputMode != InputMode.ReadOnly)
             {
                 this.Value = value;
             }
@@ -229,6 +229,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// </summary>
         protected virtual void ManageUndefinedValueInValueList()
         {
+        }
+
+        /// <summary>
+        /// Applies the power of ten ratio and the rounding of the display; a value without a ratio is
+        /// returned as it is.
+        /// </summary>
+        protected virtual TPropertyType ApplyPower10RatioAndRouding(TPropertyType valueToConvert)
+        {
+            return valueToConvert;
+        }
+
+        /// <summary>
+        /// Converts a value to the text displayed for it.
+        /// </summary>
+        protected virtual string ConvertToDisplayedValue(TPropertyType valueToConvert)
+        {
+            return Convert.ToString(ApplyPower10RatioAndRouding(valueToConvert), System.Globalization.CultureInfo.CurrentCulture);
         }
 
         /// <summary>

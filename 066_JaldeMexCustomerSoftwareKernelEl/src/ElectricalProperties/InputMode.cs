@@ -24,6 +24,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// <summary>
         /// the data can be selected
         /// </summary>
-        Selectable
+        Selectable,
+        Text,
+        PickList,
+        Closed,
+        List,
+        ReadOnly,
     }
 }

@@ -183,9 +183,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             XmlNode node = null;
             string file = null;
 
-            // One file per type level, laid out as ParametersDirectory + area + "\" + type name +
-            // ".xml"; ParametersDirectory must end with a separator.
-            file = ElectricalResourcesResources.ParametersDirectory + regulationArea + "\\" + ToGenericTypeString(currentType) + ".xml";
+            // One file per type level, laid out as ParametersDirectory + area + separator + type
+            // name + ".xml"; ParametersDirectory must end with a separator.
+            file = ElectricalResourcesResources.ParametersDirectory + regulationArea + Path.DirectorySeparatorChar + ToGenericTypeString(currentType) + ".xml";
             node = GetPropertyXmlNodeFromFile(currentType, key, file);
 
             if (node == null)

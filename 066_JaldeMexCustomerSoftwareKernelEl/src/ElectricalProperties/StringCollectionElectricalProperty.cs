@@ -6,7 +6,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
     using System.Linq;
     using CustomerSoftware.Kernel.ElectricalResources;
     using CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-    using CustomerSoftware.Kernel.ElectricalResources.Utilities;
     using System.Xml;
     using System.Xml.XPath;
     using Exceptions;

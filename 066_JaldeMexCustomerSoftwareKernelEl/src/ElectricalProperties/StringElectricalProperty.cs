@@ -1,4 +1,3 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Utilities;
 
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties

@@ -7,7 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
     using System.Text;
     using CustomerSoftware.Kernel.ElectricalResources;
     using CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-    using CustomerSoftware.Kernel.ElectricalResources.Utilities;
     using System.Xml;
     using System.Xml.XPath;
     using System.Linq;

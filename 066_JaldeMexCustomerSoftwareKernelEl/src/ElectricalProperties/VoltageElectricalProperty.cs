@@ -5,7 +5,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
     using System.Globalization;
     using System.Xml;
     using CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-    using CustomerSoftware.Kernel.ElectricalResources.Utilities;
     using System.Xml.XPath;
 
     /// <summary>

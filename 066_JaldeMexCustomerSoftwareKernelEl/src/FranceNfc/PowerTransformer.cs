@@ -142,7 +142,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FranceNfc
                     // Each child node of the table chosen by Insulation gives one allowed Sr from
                     // its "value" attribute, parsed with the invariant culture so "630.5" reads
                     // the same in every locale. A line without that attribute throws.
-                    XmlNode table = PowerTransformerNormativeElement.DetermineTableToRead(Insulation.Value);
+                    XmlNode table = (XmlNode)PowerTransformerNormativeElement.DetermineTableToRead(Insulation.Value);
                     autorizedValues = new List<double>();
                     foreach (XmlNode tableLine in table.ChildNodes)
                     {

@@ -5,7 +5,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Meth
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Xml;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 {

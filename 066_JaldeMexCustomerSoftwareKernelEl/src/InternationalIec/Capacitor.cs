@@ -7,7 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-    using JaldeMex.CustomerSoftware.Kernel.Logging.Trace;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
     [Serializable]

@@ -6,7 +6,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.CustomAttributes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 

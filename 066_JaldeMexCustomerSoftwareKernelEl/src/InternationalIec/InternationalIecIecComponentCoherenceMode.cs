@@ -8,7 +8,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         /// <summary>
         /// 'original' mode
         /// </summary>
-        Mode01
+        Mode01,
+        Default,
     }
 
     /// <summary>
@@ -60,6 +61,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         /// <summary>
         /// 'original' mode
         /// </summary>
-        Mode1
+        Mode1,
+        Default,
     }
 }

@@ -8,6 +8,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         /// <summary>
         /// 'original' mode
         /// </summary>
-        Mode01
+        Mode01,
+        CoherenceWithCosPhiRated,
     }
 }

@@ -7,7 +7,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Util
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.ParameterImplementation;
 using PowerTransformerInternationalIecCoherenceMode = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Utilities.InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec

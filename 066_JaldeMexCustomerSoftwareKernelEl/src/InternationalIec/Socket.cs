@@ -4,10 +4,8 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.InternalTools;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Serializing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.LoadTools;

@@ -1,19 +1,13 @@
 using System;
 using System.Xml.Serialization;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.SurgeArresterResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.UnderGroundCable;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.UnderGroundCable.UnderGroundCableNF;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataManagement.CableData;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.WeaklyTypedManager;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ElectricalDataApiInternationalResources.HighRupturingCapacityLow2.Repositories;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 {

@@ -7,12 +7,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Serializing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.HarmonicsAnalysis;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Serializing.ElectricalProperties.VirtualProperties;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.InternalTools;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 {

@@ -8,6 +8,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         /// <summary>
         /// used for every versions
         /// </summary>
-        User
+        User,
+        CoherenceModeSpecificForOtherRegulationArea,
     }
 }

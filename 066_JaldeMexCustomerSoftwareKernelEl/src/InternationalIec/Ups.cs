@@ -2,16 +2,11 @@ using System;
 using System.Xml.Serialization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Attributes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.UnderGroundCable;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.UnderGroundCable.UnderGroundCableNF;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataManagement.CableData;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.WeaklyTypedManager;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 {

@@ -9,9 +9,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.NetherlandsNen
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Roots;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Techno;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Techno.MethodOfInstallation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.NCover;
 

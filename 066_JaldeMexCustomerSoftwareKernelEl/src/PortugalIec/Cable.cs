@@ -3,7 +3,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.EuropeCenelec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.RegulationAreaBehavior;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 

@@ -5,7 +5,6 @@ using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using System.Resources;
 using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Properties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.RegulationAreaBehavior;
 
 using System.Xml;
 

@@ -79,7 +79,15 @@ namespace JaldeMex.Tests.ElectricalResources
         public double ISize { get; private set; }
     }
 
+    /// <summary>The regulation area is process-wide, and changing it clears the kernel's caches: every test
+    /// class that changes the area or relies on the caches runs in this collection, alone.</summary>
+    [CollectionDefinition("RegulationArea", DisableParallelization = true)]
+    public class RegulationAreaCollection
+    {
+    }
+
     /// <summary>The regulation area and what follows it; one class, since the area is process-wide.</summary>
+    [Collection("RegulationArea")]
     public class ElectricalResourcesRegulationAreaTests
     {
         [Fact]

@@ -120,18 +120,20 @@ namespace JaldeMex.Tests.ShellToolkit
         [Fact]
         public void LoadReadsTheSavedListSkipsRepeatsAndKeepsTheListOnABadFile()
         {
+            // Written by hand: a background save still in flight would write the current list over it.
             manager.MaximumOfFiles = 10;
-            manager.Add(new FileInfo(PathOf("b")));
-            manager.Add(new FileInfo(PathOf("a")));
-            var saved = Listed();
-            Assert.Equal(saved, WaitForSaved(saved));
+            var saved = new List<string> { PathOf("a"), PathOf("b") };
+            var serializer = new XmlSerializer(typeof(List<string>));
+            folder.Create();
+            using (var writer = new StreamWriter(SavedFile, false))
+            {
+                serializer.Serialize(writer, saved);
+            }
 
-            manager.Clear();
             manager.Load();
             Assert.Equal(saved, Listed());
 
             // A path listed twice is loaded once, and removing the entry after it removes that one.
-            var serializer = new XmlSerializer(typeof(List<string>));
             using (var writer = new StreamWriter(SavedFile, false))
             {
                 serializer.Serialize(writer, new List<string> { PathOf("x"), PathOf("x"), PathOf("y") });

@@ -28,7 +28,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FranceNfc.MethodO
             // enumerate without a null check.
             if (IsApplicable == false) { return new List<string>(); }
 
-            return GetValueList().Values;
+            return GetValueList().Values.Cast<string>();
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.NetherlandsNen.Ut
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.EuropeCenelec.Utilities;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Techno;
 
     [Serializable]
     public class ElectricalComponentFactory : EuropeCenelec.Utilities.ElectricalComponentFactory

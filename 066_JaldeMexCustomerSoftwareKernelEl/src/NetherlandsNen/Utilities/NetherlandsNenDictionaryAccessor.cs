@@ -8,7 +8,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.NetherlandsNen.Ut
     using System.Security.Principal;
 
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.EuropeCenelec.Utilities;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Techno;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
 

@@ -4,7 +4,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.LoadTools
 {
     using System;
-    using ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using Exceptions;
 
     /// <summary>

@@ -11,7 +11,6 @@ using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Utilities;
 using System.Collections;
 using System.ComponentModel;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.ComputedProperty;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation
 {
@@ -183,7 +182,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfI
 
         public CableMethodOfInstallation CreateCopyForCable(Cable cable)
         {
-            CableMethodOfInstallation newCableMoi = ElectricalComponentFactory.Instance.CreateCableMethodOfInstallation(cable);
+            CableMethodOfInstallation newCableMoi = Utilities.ElectricalComponentFactory.Instance.CreateCableMethodOfInstallation(cable);
             // IMPORTANT SEQUENCE
             newCableMoi.LoadDefaultForCableLiveConductorType();
             newCableMoi.SubscribeEventOnCoherenceModeChange();

@@ -63,7 +63,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfI
                );
         }
 
-        private static string GetPropertyMessage(ElectricalProperties.ElectricalProperty electricalProperty)
+        private static string GetPropertyMessage(ElectricalEquipment.ElectricalProperties.ElectricalProperty electricalProperty)
         {
             return electricalProperty.ShortLabel + " : " + electricalProperty.ReadValue();
         }

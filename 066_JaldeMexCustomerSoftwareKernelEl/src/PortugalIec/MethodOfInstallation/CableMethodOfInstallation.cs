@@ -5,8 +5,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.PasserParser;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.PasserParser.ValueObjects;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.MethodOfInstallation

@@ -1,5 +1,4 @@
 using System;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.PasserParser;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.MethodOfInstallation;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.MethodOfInstallation

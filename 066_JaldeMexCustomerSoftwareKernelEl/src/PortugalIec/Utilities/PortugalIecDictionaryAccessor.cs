@@ -1,6 +1,5 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.RegulationAreaBehavior;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.EuropeCenelec.Utilities;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.Utilities

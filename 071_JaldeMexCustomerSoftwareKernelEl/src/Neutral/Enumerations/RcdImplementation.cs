@@ -13,6 +13,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         /// IDs.
         /// </summary>
         Standalone,
-        NA
+        NA,
+        Monob,
+        MonobPlusSeparatedVigi,
+        MultiFunctionsTesysU,
+        SeparatedVigi,
     }
 }

@@ -9,6 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         /// Separated is 0 and therefore the default.
         /// </summary>
         Separated = 0,
-        Common = 1
+        Common = 1,
+        Mutualized = 2,
     }
 }

@@ -1,0 +1,68 @@
+namespace JaldeMex.Tests.ElectricalEquipment
+{
+    using System;
+    using System.Collections.ObjectModel;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+    using Xunit;
+
+    /// <summary>The thermal-magnetic equation, with its constants named as the curve database names them.</summary>
+    public class ElectricalEquipmentThermalMagneticCurveTests
+    {
+        private static ThermalMagneticEquation Build(double rating, double a, double b, double c)
+        {
+            var constants = new Collection<Constant>();
+            foreach (var symbol in new[] { Tuple.Create("A", a), Tuple.Create("B", b), Tuple.Create("C", c), Tuple.Create("Isd", rating), Tuple.Create("Ir2", 1.3 * rating), Tuple.Create("IMagMin", 5 * rating) })
+            {
+                constants.Add(new Constant(symbol.Item1, symbol.Item2, symbol.Item1));
+            }
+            return new ThermalMagneticEquation(constants);
+        }
+
+        [Fact]
+        public void TripTimeFallsAsTheCurrentRises()
+        {
+            // 100 A rating, log10(I / 100) = 0.05 + 1 * e^(-1 * log10 t).
+            ThermalMagneticEquation equation = Build(100, 0.05, 1, 1);
+
+            // At 10 s: log10(I / 100) = 0.05 + e^-1, I = 100 * 10^0.41788 = 261.7 A.
+            Assert.Equal(100 * Math.Pow(10, 0.05 + Math.Exp(-1)), equation.GetCurrent(10), 6);
+            foreach (double delay in new[] { 1.0, 10.0, 1000.0 })
+            {
+                Assert.Equal(delay, equation.GetTimeDelay(equation.GetCurrent(delay)), 6);
+            }
+            Assert.True(equation.GetTimeDelay(200) > equation.GetTimeDelay(300));
+            Assert.Equal(equation.GetTimeDelay(300), ((Equation)equation).GetTimeDelayMin(300, 0, 0));
+            // Just above 100 * 10^0.05 = 112.2 A the delay grows without bound: 113 A takes about 6e5 s.
+            Assert.True(equation.GetTimeDelay(113) > 1e5);
+        }
+    }
+
+    /// <summary>The component factory of the current regulation area, from the settings.</summary>
+    [Collection("RegulationArea")]
+    public class ElectricalEquipmentFactoryTests
+    {
+        [Fact]
+        public void FactoryFollowsTheRegulationArea()
+        {
+            var resources = ElectricalResourcesResources.Instance;
+            string previous = resources.RegulationAreaSetting;
+            try
+            {
+                resources.RegulationAreaSetting = "BelgiumNfc";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipment.BelgiumNfc.Utilities.ElectricalComponentFactory>(ElectricalEquipmentResources.BuildElectricalComponentFactoryInstance());
+                // SpainCenelec and China have no factory of their own: their parent's is taken.
+                resources.RegulationAreaSetting = "SpainCenelec";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipment.EuropeCenelec.Utilities.ElectricalComponentFactory>(ElectricalEquipmentResources.BuildElectricalComponentFactoryInstance());
+                resources.RegulationAreaSetting = "China";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Utilities.ElectricalComponentFactory>(ElectricalEquipmentResources.BuildElectricalComponentFactoryInstance());
+            }
+            finally
+            {
+                resources.RegulationAreaSetting = previous;
+            }
+        }
+    }
+}

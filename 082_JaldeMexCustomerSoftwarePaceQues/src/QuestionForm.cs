@@ -234,9 +234,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
                             {
                                 if (mandatoryQuestions.ContainsKey(i) == false)
                                 {
-                                    if (counter < questionCollection.Count)
+                                    if (i < questionCollection.Count)
                                     {
-                                        questionCollection.Insert(counter, questions[i]);
+                                        questionCollection.Insert(i, questions[i]);
                                     }
                                     else
                                     {

@@ -12,7 +12,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         /// <summary>
         /// Defines the date picker of the control.
         /// </summary>
-        public static readonly DependencyProperty DatePickerProperty = DependencyProperty.Register("DatePicker", typeof(Microsoft.Windows.Controls.DatePicker), typeof(DateTimeControl), new UIPropertyMetadata(null, new PropertyChangedCallback(OnDateTimePropertyChanged)));
+        public static readonly DependencyProperty DatePickerProperty = DependencyProperty.Register("DatePicker", typeof(DatePicker), typeof(DateTimeControl), new UIPropertyMetadata(null, new PropertyChangedCallback(OnDateTimePropertyChanged)));
 
         /// <summary>
         /// Defines whether the control is required or not.
@@ -42,9 +42,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         /// Gets or sets the date picker.
         /// </summary>
         /// <value>The date picker.</value>
-        public Microsoft.Windows.Controls.DatePicker DatePicker
+        public DatePicker DatePicker
         {
-            get { return (Microsoft.Windows.Controls.DatePicker)GetValue(DatePickerProperty); }
+            get { return (DatePicker)GetValue(DatePickerProperty); }
             set { SetValue(DatePickerProperty, value); }
         }
 
@@ -56,9 +56,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         private static void OnDateTimePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             DateTimeControl me = d as DateTimeControl;
-            Microsoft.Windows.Controls.DatePicker datePicker = null;
+            DatePicker datePicker = null;
 
-            datePicker = e.NewValue as Microsoft.Windows.Controls.DatePicker;
+            datePicker = e.NewValue as DatePicker;
 
             // A null or non-DatePicker value leaves the field's existing data context in place.
             if(me != null && datePicker != null)

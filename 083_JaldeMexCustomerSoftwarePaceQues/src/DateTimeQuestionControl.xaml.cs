@@ -6,7 +6,6 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 	using System.Windows;
 	using System.Windows.Controls;
 	using JaldeMex.CustomerSoftware.Pace.QuestionForms;
-	using Microsoft.Windows.Controls;
 
 	/// <summary>
 	/// Interaction logic for DateTimeQuestionControl.xaml
@@ -72,11 +71,11 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 
 			if (dateTimeControl.DatePicker == null)
 			{
-				dateTimeControl.DatePicker = new Microsoft.Windows.Controls.DatePicker();
+				dateTimeControl.DatePicker = new DatePicker();
 			}
 
 			// A new picker is built for every question instead of reusing the current one.
-			Microsoft.Windows.Controls.DatePicker picker = new Microsoft.Windows.Controls.DatePicker();
+			DatePicker picker = new DatePicker();
 			if (newQuestion != null)
 			{
 				dateTimeControl.IsRequired = newQuestion.IsRequired;
@@ -118,7 +117,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 		/// <param name="e">event args</param>
 		private void DatePicker_SelectedDateChanged(object sender, SelectionChangedEventArgs e) 
 		{
-			Microsoft.Windows.Controls.DatePicker picker = sender as Microsoft.Windows.Controls.DatePicker;
+			DatePicker picker = sender as DatePicker;
 
 			// Detached while writing back so that the change raised by SetAsActive does not
 			// rebuild the picker in the middle of its own event.
@@ -151,7 +150,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 		{
 			// The picker is rebuilt from the question's current values and replaces the displayed
 			// one at the end.
-			Microsoft.Windows.Controls.DatePicker picker = new Microsoft.Windows.Controls.DatePicker();
+			DatePicker picker = new DatePicker();
 
 			if (Question.SelectedValues.Count > 0)
 			{

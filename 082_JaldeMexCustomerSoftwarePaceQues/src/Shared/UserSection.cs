@@ -53,8 +53,8 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared
             // region's collection, so all regions hold the same instances.
             RequiredPersonQuestion userField = new RequiredPersonQuestion(QuestionFormsId.UserFieldId)
             {
-                Name = resourceBasedStrings["UserPersonFieldName"],
-                Description = resourceBasedStrings["UserPersonFieldDescription"]
+                Name = resourceBasedStrings["PersonFieldName"],
+                Description = resourceBasedStrings["PersonFieldDescription"]
             };
 
             LogoField userCompanyLogoField = new LogoField(QuestionFormsId.UserCompanyLogoFieldId)

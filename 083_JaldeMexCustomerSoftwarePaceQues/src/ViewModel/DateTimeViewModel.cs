@@ -1,7 +1,7 @@
 using System;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
 
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 
 namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui.ViewModel
 {

@@ -209,7 +209,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
                     // The header names the target version with the English name of the target
                     // culture, e.g. "5.0 - French (France)" for version "5.0" and culture "fr-FR".
                     string formattedTargetVersion = string.Format(CultureInfo.InvariantCulture, "{0} - {1}", this.EcodialTargetVersion, new CultureInfo(this.EcodialTargetCulture).EnglishName);
-                    writer.WriteLine(string.Format(CultureInfo.InvariantCulture, Resources.HilToXmlUserFriendlyMessages.TargetedVersionMessage, formattedTargetVersion));
+                    writer.WriteLine(string.Format(CultureInfo.InvariantCulture, Resources.HilToXmlUserFriendlyMessages.TargetedVersionMessage, this.SourceFile.Name, formattedTargetVersion));
 
                     if (File.Exists(this.SourceToXmlUserFriendlyLogFullPath))
                     {

@@ -10,6 +10,7 @@ namespace JaldeMex.Tests.XmlToEacConverterWrapper
     /// The wrapper reads its settings from its own .dll.config on every call: each test points them at a temp folder
     /// holding a small shell script that stands in for the converter, and puts the shipped file back afterwards.
     /// </summary>
+    [Collection("XmlToEacConverterWrapper config")]
     public class XmlToEacConverterWrapperTests : IDisposable
     {
         private const string Version = "Ecodial Advance Calculation 4.1 FRA";

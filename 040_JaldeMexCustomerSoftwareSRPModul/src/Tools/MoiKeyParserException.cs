@@ -4,7 +4,6 @@ using System.Text;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Conductor;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.Schema.Tools
 {

@@ -2,10 +2,7 @@ using System.Windows;
 using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.SRP.Modules.Tools;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Data.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Cable;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Ducting;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.BreakingDevice;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.MethodOfInstallation;
 

@@ -1,0 +1,19 @@
+using System.Globalization;
+using System.Resources;
+
+namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools
+{
+	/// <summary>
+	/// Looks up localized strings by key.
+	/// </summary>
+	public static class SeLocExtension
+	{
+		/// <summary>
+		/// The string of the key in the UI culture, from the given resources.
+		/// </summary>
+		public static string GetStringFromKey( string key, ResourceManager resourceManager )
+		{
+			return resourceManager.GetString( key, CultureInfo.CurrentUICulture );
+		}
+	}
+}

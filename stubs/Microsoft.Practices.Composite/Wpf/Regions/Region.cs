@@ -1,0 +1,60 @@
+// Stand-in for the Composite Application Library's region (not served): keeps the views added
+// to it and shows the active ones in the control that the region is attached to (a
+// ContentControl shows the last activated view, an ItemsControl all active views).
+using System.Collections.Generic;
+using System.Windows.Controls;
+using Microsoft.Practices.Composite.Regions;
+
+namespace Microsoft.Practices.Composite.Wpf.Regions
+{
+    public class Region : IRegion
+    {
+        private readonly Dictionary<string, object> views = new Dictionary<string, object>();
+        private readonly List<object> activeViews = new List<object>();
+
+        public Region(object control)
+        {
+            Control = control;
+        }
+
+        public object Control { get; private set; }
+
+        public void Add(object view, string viewName)
+        {
+            views[viewName ?? view.GetHashCode().ToString()] = view;
+        }
+
+        public void Activate(object view)
+        {
+            if (!activeViews.Contains(view))
+            {
+                activeViews.Add(view);
+            }
+            var contentControl = Control as ContentControl;
+            if (contentControl != null)
+            {
+                contentControl.Content = view;
+            }
+            var itemsControl = Control as ItemsControl;
+            if (itemsControl != null && !itemsControl.Items.Contains(view))
+            {
+                itemsControl.Items.Add(view);
+            }
+        }
+
+        public void Deactivate(object view)
+        {
+            activeViews.Remove(view);
+            var contentControl = Control as ContentControl;
+            if (contentControl != null && contentControl.Content == view)
+            {
+                contentControl.Content = activeViews.Count > 0 ? activeViews[activeViews.Count - 1] : null;
+            }
+            var itemsControl = Control as ItemsControl;
+            if (itemsControl != null)
+            {
+                itemsControl.Items.Remove(view);
+            }
+        }
+    }
+}

@@ -229,6 +229,40 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.GUIToolKit
         }
         #endregion
 
+        #region Tab events
+        /// <summary>Raised when the license tab is opened.</summary>
+        public event EventHandler LicenseOpening;
+
+        /// <summary>Raised when the system (technical information) tab is opened.</summary>
+        public event EventHandler TechnicalInformationOpening;
+
+        /// <summary>Raised when the improvement program terms are asked for; the about box itself has no tab for them.</summary>
+        public event EventHandler ImprovementProgramOpening;
+
+        private void tcAbout_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.OriginalSource != tcAbout)
+            {
+                return;
+            }
+
+            EventHandler handler = null;
+            if (tcAbout.SelectedIndex == 1)
+            {
+                handler = LicenseOpening;
+            }
+            else if (tcAbout.SelectedIndex == 2)
+            {
+                handler = TechnicalInformationOpening;
+            }
+
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+        #endregion
+
         #region Loading events
         private void ucAboutBox_Loaded(object sender, RoutedEventArgs e)
         {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DockSite;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers;
 using JaldeMex.CustomerSoftware.Pace.Shell.Model;
 

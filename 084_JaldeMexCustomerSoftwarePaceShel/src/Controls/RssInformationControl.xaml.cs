@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers.Services.Rss;
-using JaldeMex.CustomerSoftware.Pace.Shell.Controls.StartPage.ViewModels;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
 {

@@ -18,7 +18,6 @@ using JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records;
 
 using JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram;
 
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Common;
 
 using JaldeMex.CustomerSoftware.Pace.Shell.Model;
 

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Media.Animation;
+using JaldeMex.CustomerSoftware.Pace.Shell.Framework;
 using JaldeMex.CustomerSoftware.Pace.Shell.Controls.SplashScreen.ViewModel;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DragAndDrop;
 using JaldeMex.CustomerSoftware.Pace.Shell.Model;
-using JaldeMex.CustomerSoftware.Pace.Shell.Services;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.CustomerSoftware.Pace.Shell.Model.States;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
 {

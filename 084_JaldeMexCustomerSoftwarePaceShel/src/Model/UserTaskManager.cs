@@ -748,7 +748,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
                     xEltDisplayedTask.Add(new XAttribute("id", task.Id));
                     xEltDisplayedTask.Add(new XAttribute("state", objective.Layout.GetState(task)));
 
-                    var xEltPositionIndex = new XElement("Position");
+                    var xEltPositionIndex = new XElement("PositionIndex");
                     xEltPositionIndex.Add(new XAttribute("index", objective.Layout.GetPosition(task)));
                     xEltDisplayedTask.Add(xEltPositionIndex);
                     xEltDisplayedTasks.Add(xEltDisplayedTask);
@@ -816,11 +816,12 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
 
                 using (var xmlFileStreamReader = new XmlTextReader(xmlFile.OpenRead()))
                 {
-                    xmlFileStreamReader.XmlResolver = null;
+                    // No DTD, so nothing external is fetched; on .NET a null XmlResolver would leave the
+                    // validating reader without the schema (every file then gave a warning and was refused).
+                    xmlFileStreamReader.DtdProcessing = DtdProcessing.Prohibit;
 
                     using (var xmlReader = new XmlValidatingReader(xmlFileStreamReader))
                     {
-                        xmlReader.XmlResolver = null;
                         xmlReader.ValidationType = ValidationType.Schema;
                         xmlReader.Schemas.Add(xmlSchema);
                         xmlReader.ValidationEventHandler += MyValidationEventHandler;

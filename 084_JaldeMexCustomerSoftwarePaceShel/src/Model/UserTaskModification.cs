@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Model;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
 {

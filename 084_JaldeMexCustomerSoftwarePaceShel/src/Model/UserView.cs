@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
-using JaldeMex.CustomerSoftware.Pace.Shell.Helpers;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
 {

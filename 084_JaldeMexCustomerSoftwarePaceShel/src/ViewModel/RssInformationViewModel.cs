@@ -13,7 +13,6 @@ using JaldeMex.CustomerSoftware.PACE.CSProxyManagement;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
 using JaldeMex.CustomerSoftware.Pace.Shell.Properties;
-using JaldeMex.CustomerSoftware.Pace.Shell.Tools.Network;
 
 namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
 {

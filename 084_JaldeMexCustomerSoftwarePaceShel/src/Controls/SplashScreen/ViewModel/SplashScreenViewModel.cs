@@ -10,6 +10,7 @@ using JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement;
 using JaldeMex.CustomerSoftware.Pace.LiveUpdate;
 using JaldeMex.CustomerSoftware.Pace.Shell.Controls.SplashScreen.Resources;
 using JaldeMex.CustomerSoftware.Pace.Shell.Properties;
+using JaldeMex.CustomerSoftware.Pace.Shell.Framework;
 using JaldeMex.CustomerSoftware.Pace.Shell.ViewModel;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
 using log4net;

@@ -23,6 +23,16 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
         /// <summary>
         /// The user closes the app
         /// </summary>
-        Ended = 3
+        Ended = 3,
+
+        /// <summary>
+        /// The application process starts (recorded by the shell window)
+        /// </summary>
+        StartProcess = 4,
+
+        /// <summary>
+        /// The application process stops (recorded by the shell window)
+        /// </summary>
+        StopProcess = 5
     }
 }

@@ -9,6 +9,9 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools.Interop
     /// </summary>
     public static class NativeMethods
     {
+        /// <summary>The message Windows sends to ask a window for its maximized size and position.</summary>
+        public const int WM_GETMINMAXINFO = 0x0024;
+
         [Obsolete("Moved. Use method in ShellToolkit.Tools.Interop.NativeMethods class instead")]
         public static void WmGetMinMaxInfo(IntPtr hwnd, IntPtr lParam, bool isPrimary)
         {

@@ -20,5 +20,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         InterConnexionWithSwitchboard = 7,
         InterConnexionWithTerminalCircuit = 8,
         LightingChanelHole = 9,
+        DistributionFeederCB = 12,
+        DistributionFeederFuse = 13,
+        HorizontalTransport = 14,
+        VerticalTransport = 15,
+        DIST,
+        RISE
     }
 }

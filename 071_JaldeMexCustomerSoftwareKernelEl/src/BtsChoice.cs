@@ -13,5 +13,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Bts = 0,
         Nothing = 1,
+        No,
+        Yes
     }
 }

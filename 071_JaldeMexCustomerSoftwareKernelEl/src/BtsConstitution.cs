@@ -12,6 +12,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ThreePhase = 1,
         ThreePhaseNeutral = 2,
         Invalid =3,
-
+        III = 4,
+        IIN = 5,
+        IL = 6,
+        N_A = 7,
     }
 }

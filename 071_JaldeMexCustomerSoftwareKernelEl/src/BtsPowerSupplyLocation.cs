@@ -12,5 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         End = 1,
         DownStreamPlace = 2,
         UpStreamPlace = 3,
+        Upstream = 4,
+        Middle
     }
 }

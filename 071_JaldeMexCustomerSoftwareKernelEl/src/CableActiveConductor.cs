@@ -7,5 +7,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Phase=0,
         Neutral=1,
+        N = 2,
+        PEN = 3,
     }
 }

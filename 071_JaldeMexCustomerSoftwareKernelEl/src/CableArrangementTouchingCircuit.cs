@@ -16,5 +16,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         alone = 7,
         not_supported = 8,
         NoNeighbourCircuit = 9,
+        Spaced = 10,
+        NA = 11,
+        OnlyTwoTouching = 12,
+        SingleRow = 13,
+        MultiRow = 14,
+        SingleLayer = 15,
+        MultiLayer = 16,
+        NoMoreThanTouching = 17,
     }
 }

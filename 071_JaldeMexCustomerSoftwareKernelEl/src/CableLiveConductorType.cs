@@ -15,5 +15,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Single = 7,
         SinglePhase = 8,
         ThreeCoreCable = 9,
+        Two = 10,
+        Three = 11,
     }
 }

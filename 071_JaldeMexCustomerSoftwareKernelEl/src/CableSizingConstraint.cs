@@ -7,5 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Iz=0,
         VoltageDrop=1,
+        None = 2,
     }
 }

@@ -10,5 +10,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Automatic = 1,
         Fixed = 0,
+        Free = 2,
+        Capacitor,
+        Choke
     }
 }

@@ -15,5 +15,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Classic = 1,
         Comfort = 2,
         Harmony = 3,
+        Unfiltered,
+        Filtered,
+        Compensation,
+        NoType
     }
 }

@@ -16,5 +16,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Integrated =1,
         Separated =2,
         Any =3,
+        NotMounted
     }
 }

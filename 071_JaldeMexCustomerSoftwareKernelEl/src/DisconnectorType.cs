@@ -11,5 +11,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Any  = 0,
         Integrated = 1,
         Separated  = 2,
+        None = 3,
+        WithIntegratedDisconnector = 4,
+        WithoutIntegratedDisconnector = 5,
     }
 }

@@ -11,5 +11,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Uniform = 0,
         NotUniform = 1,
+        DoubleFeeding,
+        Inside
     }
 }

@@ -15,5 +15,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         BreakerDisconnectorFuse = 4,
         BreakerFuse = 5,
         DisconnectorFuse = 6,
+        CBC = 7,
+        CBD = 8,
+        CGBD = 9,
+        MCB = 10,
+        MDFC = 11,
+        MDFD = 12,
+        MGC = 13,
     }
 }

@@ -24,5 +24,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Switch=3,
         AccordingToIBreak = 4,
         None_None = 5,
+        Fuse = 6,
+        Integrated = 7,
     }
 }

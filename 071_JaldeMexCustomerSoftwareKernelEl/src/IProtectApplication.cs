@@ -85,5 +85,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Autotransformerprimarywinding = 0x80000,
         Possiblebrokenlineordevicedetection = 0x100000,
         Frequencyprotection = 0x200000,
+        Distribution=0x10,
+        Load = 0x400000,
+        ReservedForFuturUse = 0x800000
     }
 }

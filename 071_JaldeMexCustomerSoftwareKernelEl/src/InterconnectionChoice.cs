@@ -29,5 +29,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// A switch disconnecor if status display is required.
         /// </summary>
         Switch = 4,
+        CB,
+        CB_CBL,
+        FUS_CBL,
+        Fuse,
+        NoProtection_BTS
     }
 }

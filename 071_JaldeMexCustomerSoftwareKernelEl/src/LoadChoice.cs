@@ -13,5 +13,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Socket = 2,
         AsynchronousMotor = 3,
         Nothing = 4,
+        Other,
+        IccpMotor,
+        Motor,
+        Undefined,
+        None
     }
 }

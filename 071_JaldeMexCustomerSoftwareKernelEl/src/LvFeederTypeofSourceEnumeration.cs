@@ -14,5 +14,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TrMvLv = 3,
         TransformerWithInsulatedEarth = 4,
         TransformerWithNeutralEarthed = 5,
+        Ternary
     }
 }

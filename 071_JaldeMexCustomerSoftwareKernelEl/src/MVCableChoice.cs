@@ -7,5 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         None = 0,
         MVCable = 1,
+        NoMVCable
     }
 }

@@ -13,5 +13,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Energie = 2,
         Harmonic = 4,
         Power = 8,
+        Null = 16,
     }
 }

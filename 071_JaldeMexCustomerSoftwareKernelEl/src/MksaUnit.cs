@@ -37,5 +37,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Minute,
         Ampere,
         Unitary,
+        A_current = 29,
+        NoUnit = 30,
+        W = 31,
     }
 }

@@ -25,5 +25,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         FullVoltage = 4,
         LowVoltage = 5,
         Vfd = 6,
+        VSD
     }
 }

@@ -19,7 +19,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Nothing
         /// </summary>
-        Nothing
-
+        Nothing,
+        Bts,
+        None
     }
 }

@@ -25,5 +25,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Oversized = 4,
         Full = 8,
         Half = 16,
+        Unprotected = 32,
     }
 }

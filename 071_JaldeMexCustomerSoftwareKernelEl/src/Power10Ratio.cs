@@ -9,5 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Unit = 0,
         UnityRatio = 0,
         OneMillion = 6,
+        One = 0,
+        Pow3 = 3,
     }
 }

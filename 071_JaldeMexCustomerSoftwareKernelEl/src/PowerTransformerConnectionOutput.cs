@@ -16,6 +16,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         yn=3,
         [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "z")]
         z=4,
-        zn=5
+        zn=5,
+        YFirst,
+        YSecond,
+        ZFirst,
+        ZSecond
     }
 }

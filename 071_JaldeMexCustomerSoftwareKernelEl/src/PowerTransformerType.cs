@@ -9,5 +9,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         AutoTransformer=1,
         Autotransformer = 2,
         Seperate = 3,
+        Isolation
     }
 }

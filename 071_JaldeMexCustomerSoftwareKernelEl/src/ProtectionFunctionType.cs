@@ -15,5 +15,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Ansi27,
         Ansi59N,
         Ansi_50_51,
+        Relay,
     }
 }

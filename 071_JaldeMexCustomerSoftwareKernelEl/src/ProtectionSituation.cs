@@ -16,6 +16,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Any
         /// </summary>
-        Any
+        Any,
+        downstream,
     }
 }

@@ -25,6 +25,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// N/U
         /// </summary>
-        NA = 4
+        NA = 4,
+        On
     }
 }

@@ -9,5 +9,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Theta1 = 1,
         Theta2 = 2,
         Theta3 = 3,
+        NominalCharge = 4,
     }
 }

@@ -23,6 +23,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Generator
         /// </summary>
-        Generator
+        Generator,
+        HVFeederMVFeeder,
+        HVFeederMVTransfo,
+        LvFeeder
     }
 }

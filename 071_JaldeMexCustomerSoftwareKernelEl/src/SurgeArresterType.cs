@@ -9,6 +9,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TypeI,
         TypeII,
         TypeIII,
-        TypeI_II
+        TypeI_II,
+        Mixed,
+        None,
+        Type1,
+        Type2,
+        Type3,
+        Class3
     }
 }

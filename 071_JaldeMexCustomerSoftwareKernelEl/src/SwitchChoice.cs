@@ -19,6 +19,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// No switch
         /// </summary>
-        Nothing
+        Nothing,
+        CIRCUITBREAKER,
+        NONE,
+        NoDevice,
+        SWITCH,
+        none
     }
 }

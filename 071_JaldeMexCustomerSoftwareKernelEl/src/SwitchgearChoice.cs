@@ -24,7 +24,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// None
         /// </summary>
-        NoProtection
-
+        NoProtection,
+        Breaker,
+        CIRCUITBREAKER,
+        FUSE,
+        Fuse,
+        FuseCombination,
+        FuseType,
+        NONE,
+        NONPROTECTION,
+        NoDevice,
+        No_Protection,
+        None
     }
 }

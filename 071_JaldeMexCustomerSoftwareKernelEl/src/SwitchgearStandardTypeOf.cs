@@ -9,5 +9,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         HouseholdOrAnalog,
         Undefined = -1,
         VIGInstDevice = 2,
+        ANSI_NEMA = 3,
+        IEC = 4,
+        UL = 5,
     }
 }

@@ -28,5 +28,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TN = 5,
         TN_S = 6,
         Undetermined = 7,
+        It = 8,
+        None,
+        Unknown
     }
 }

@@ -20,7 +20,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// No overtorque
         /// </summary>
-        None
-
+        None,
+        AppType3,
     }
 }

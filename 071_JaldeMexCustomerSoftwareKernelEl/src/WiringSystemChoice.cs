@@ -25,5 +25,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Srme1WathourMeter,
         Swap,
         System_On_Site,
+        BTS_LINK,
+        BusDuct,
+        Busbar,
+        Busbars,
+        CABLE,
+        FourWireWithNoneutralAndProtectiveEarth,
+        LINK,
+        Link,
+        NONE,
+        NoWiringSystem,
+        None,
+        OverheadLines
     }
 }

@@ -35,5 +35,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             : this(int.Parse(stringBounds.Min, CultureInfo.InvariantCulture), int.Parse(stringBounds.Max, CultureInfo.InvariantCulture))
         {
         }
+
+        /// <summary>
+        /// Returns true if the <see cref="value"/> is within the range, both ends included.
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <returns>true if value is inside False otherwise.</returns>
+        public bool ValueIsInside(int value)
+        {
+            return (value >= this.Min) && (value <= this.Max);
+        }
     }
 }

@@ -89,7 +89,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         /// <summary>
         /// type of storage is unknown
         /// </summary>
-        Unknown
+        Unknown,
+        B2D,
+        Embedded,
+        File
     }
 
     /// <summary>
@@ -156,6 +159,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         Type_25,
         Type_30,
         Any,
+        NotApplicable,
     }
 
     /// <summary>

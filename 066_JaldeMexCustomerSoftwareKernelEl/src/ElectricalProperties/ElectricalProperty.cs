@@ -158,6 +158,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 		}
 
 		/// <summary>
+		/// Name of the Value property, as PropertyChanged events give it.
+		/// </summary>
+		public const string ValuePropertyName = "Value";
+
+		/// <summary>
 		/// IHasElectricalProperty's property name which is "holding" the ElectricalProperty
 		/// </summary>
 		public string OwnerObjectPropertyName {

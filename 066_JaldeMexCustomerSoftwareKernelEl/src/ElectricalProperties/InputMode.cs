@@ -30,5 +30,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         Closed,
         List,
         ReadOnly,
+        AlwaysOutputModeWithCurrentValue,
+        Manual,
+        Sized,
+        PerformanceMode,
+        Calculation,
+        Data,
+        DefaultInputMode,
+        None,
+        UserChoice
     }
 }

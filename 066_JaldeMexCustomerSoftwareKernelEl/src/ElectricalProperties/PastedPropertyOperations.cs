@@ -12,6 +12,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// <summary>
         /// The Count has to be increased by 1
         /// </summary>
-        AddCount
+        AddCount,
+        /// <summary>
+        /// Every operation applies
+        /// </summary>
+        All
     }
 }

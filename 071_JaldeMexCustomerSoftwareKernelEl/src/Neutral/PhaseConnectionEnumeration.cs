@@ -16,6 +16,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
         P1P3,
         P2P3,
         P1P2P3,
-        Auto
+        Auto,
+        DelegatedToConnectedCircuitBreaker = 9,
+        None = 10,
+        OnPhase1 = 11,
+        OnPhase2 = 12,
+        OnPhase3 = 13,
+        PhasePhase = 14,
+        Symphase = 15,
+        Tri_Phase_PossibleNeutral = 16,
+        Tri_Phase_PossibleNeutral_InverseCrossed = 17,
+        Tri_Phase_PossibleNeutral_Reverse = 18,
+        Unspecified = 19,
+        All,
+        Ph1,
+        Ph12,
+        Ph2,
+        Ph23,
+        Ph3,
+        Ph31
     }
 }

@@ -2,6 +2,7 @@ using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
+using ElectricalProperties = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 {

@@ -5,23 +5,19 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities.Choice;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Utilities.Csv;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using System.Reflection;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ProspectObjects;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 {
 	public abstract class DisplayResult : IHasElectricalProperty, INotifyPropertyChanged
 	{
 		#region private variables --------------------------------------
-		private IntDisplayResult alternateChoiceSolutionCountDisplayResult = null;
+		private IntDisplayResult alternateChoiceSolutionCountDisplayResult;
 		private int alternateChoiceSolutionCountProperty = 0;
 		private bool isAlternateChoiceEnabledProperty = false;
 		private	bool isAlternateChoiceProperty = false;
@@ -31,7 +27,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 		private StringCollectionElectricalProperty isCalculationErrorHappen = null;
 		private StringCollectionElectricalProperty isFirePrevention = null;
 		private bool isManualChoiceEnabledProperty = false;
-		private BooleanDisplayResult isManualChoiceEnabledPropertyDisplayResult = null;
+		private BooleanDisplayResult isManualChoiceEnabledPropertyDisplayResult;
 		private bool isManualChoiceProperty = false;
 		private bool isManualOrAlternateChoiceManagedProperty = false;
 		private BooleanElectricalProperty manualChoiceProperty = null;
@@ -146,10 +142,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 			}
 		}
 
-		/// <summary>
-		/// IsManualChoiceEnabledPropertyDisplayResult must be assigned before this setter runs,
-		/// since the constructor leaves it null.
-		/// </summary>
 		public bool IsManualChoiceEnabled
 		{
 			get { return this.isManualChoiceEnabledProperty; }
@@ -191,10 +183,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 			}
 		}
 
-		/// <summary>
-		/// AlternateChoiceSolutionCountDisplayResult must be assigned before this setter runs,
-		/// since the constructor leaves it null.
-		/// </summary>
 		public int AlternateChoiceSolutionCount
 		{
 			get { return this.alternateChoiceSolutionCountProperty; }

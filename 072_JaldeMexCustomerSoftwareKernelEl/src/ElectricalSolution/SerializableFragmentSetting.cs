@@ -1,7 +1,6 @@
 using System;
-using ElectricalSolution;
 
-namespace ElectricalSolution
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsWishes
 {
     /// <summary>
     /// Plain auto-properties with [Serializable] let the binary formatter persist every field;

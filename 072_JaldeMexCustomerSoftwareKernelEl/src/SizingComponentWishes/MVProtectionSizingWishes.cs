@@ -1,6 +1,5 @@
 using System.Text;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Constants;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes
 {

@@ -1,12 +1,7 @@
 using System.Linq;
 using System.Text;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Lighting.Emergency;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Sets;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Constants;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
-using JaldeMex.CustomerSoftware.Kernel.Logging.Notification;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.StatusNotifications;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes
 {

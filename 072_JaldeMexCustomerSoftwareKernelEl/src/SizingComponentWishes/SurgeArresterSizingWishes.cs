@@ -33,5 +33,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWis
         }
 
         public bool IsFuseCombinationUnit { get; set; }
+
+        public override string GenerateKeyAsStringForSolutionsCaching()
+        {
+            return this.GenerateKey();
+        }
     }
 }

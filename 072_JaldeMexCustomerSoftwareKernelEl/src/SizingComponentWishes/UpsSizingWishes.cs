@@ -89,5 +89,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWis
         public UpsSizingWishes()
         {
         }
+
+        public override string GenerateKeyAsStringForSolutionsCaching()
+        {
+            return this.GenerateKey();
+        }
     }
 }

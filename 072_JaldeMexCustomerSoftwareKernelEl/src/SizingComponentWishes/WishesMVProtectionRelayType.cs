@@ -10,6 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWis
         /// </summary>
         None = 0,
         Generic = 1,
-        VIP = 2
+        VIP = 2,
+        Vip = 3,
     }
 }

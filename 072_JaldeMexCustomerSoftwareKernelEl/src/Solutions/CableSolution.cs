@@ -1,9 +1,8 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.Notifying;
 
-namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 {
 	[Serializable]
 	public class CableSolution : Solution

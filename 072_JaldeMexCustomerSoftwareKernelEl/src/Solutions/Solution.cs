@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Catalog.Services;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalComponents.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;

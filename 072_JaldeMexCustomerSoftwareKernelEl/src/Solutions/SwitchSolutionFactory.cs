@@ -1,7 +1,6 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Filters.Solution;
 
 
-namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 {
     /// <summary>
     /// Concrete factory comes from ElectricalSolutionRessources, so Instance reflects whatever

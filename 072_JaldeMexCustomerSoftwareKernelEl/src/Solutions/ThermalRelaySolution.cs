@@ -1,11 +1,9 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Brand;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Relay;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Logging;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
 
-namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 {
     [Serializable]
 	public class ThermalRelaySolution : Solution

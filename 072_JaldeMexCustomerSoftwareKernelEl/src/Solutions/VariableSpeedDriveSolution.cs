@@ -2,9 +2,8 @@ using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Filters.Solution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 {
 	[Serializable]
 	public class VariableSpeedDriveSolution: Solution

@@ -1,6 +1,5 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Curves;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Constants;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsWishes
 {

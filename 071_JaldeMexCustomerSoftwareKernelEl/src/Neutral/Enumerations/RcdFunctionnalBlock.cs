@@ -10,6 +10,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Motor = 2,
         MLVS_Busbar = 3,
         MLVS_Source = 4,
-        Other = 5
+        Other = 5,
+        AUX = 6,
+        AUX_AND_TERMINAL = 7,
+        BloEclairages = 8,
+        BloPrises = 9,
+        BloSourceRef = 10,
+        BloTerminal = 11,
+        INCOMER = 12,
+        TERMINAL = 13,
+        UNDEFINED = 14,
     }
 }

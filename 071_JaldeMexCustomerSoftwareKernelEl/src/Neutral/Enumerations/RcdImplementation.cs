@@ -18,5 +18,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         MonobPlusSeparatedVigi,
         MultiFunctionsTesysU,
         SeparatedVigi,
+        NullOnNull,
     }
 }

@@ -7,6 +7,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
     {
         CircuitBreaker = 0,
         Switch = 1,
-        Fuse = 2
+        Fuse = 2,
+        DOWNSTREAM_OR_EQUIVALENT_TO_TERMINAL = 3,
+        INCOMER = 4,
+        NO_DOWNSTREAM = 5,
     }
 }

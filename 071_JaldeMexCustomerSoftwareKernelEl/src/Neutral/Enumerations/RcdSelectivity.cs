@@ -8,6 +8,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Full = 0,
         Partial = 1,
         None = 2,
-        NoUpstream = 3
+        NoUpstream = 3,
+        FULL_SELECTIVITY = 4,
+        NOT_INIT = 5,
+        NOT_SELECTIV = 6,
+        PARTIAL_SELECTIVITY = 7,
     }
 }

@@ -11,5 +11,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Separated = 0,
         Common = 1,
         Mutualized = 2,
+        Dispersed
     }
 }

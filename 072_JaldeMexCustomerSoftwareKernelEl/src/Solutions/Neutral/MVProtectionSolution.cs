@@ -130,6 +130,30 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
                 this.RelayCurve.Generate();
             }
         }
+
+        /// <summary>
+        /// Recomputes every ANSI 50/51 curve from the device parameters; always returns true.
+        /// </summary>
+        public bool UpdateParameter()
+        {
+            foreach (ITrippingCurve trippingCurve in this.ANSI5051TrippingCurves)
+            {
+                trippingCurve.UpdateFragmentParameters(true);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Resets every ANSI 50/51 curve to its default parameters; always returns true.
+        /// </summary>
+        public bool ResetCurveParameter()
+        {
+            foreach (ITrippingCurve trippingCurve in this.ANSI5051TrippingCurves)
+            {
+                trippingCurve.ResetParameters();
+            }
+            return true;
+        }
         #endregion
         #region IProtect Members
 

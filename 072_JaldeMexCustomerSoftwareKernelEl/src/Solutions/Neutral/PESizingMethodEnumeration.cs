@@ -9,6 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
         /// Method1 is zero and is therefore the default.
         /// </summary>
         Method1 = 0,
-        Method2 = 1
+        Method2 = 1,
+        EN50618 = 2,
 	}
 }

@@ -1,5 +1,3 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Equipments.Link;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Filiation;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 {

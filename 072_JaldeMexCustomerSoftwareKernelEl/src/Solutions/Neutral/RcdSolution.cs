@@ -10,9 +10,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Factories;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalData.ElectricalBdd.Neutral.Devices;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 {

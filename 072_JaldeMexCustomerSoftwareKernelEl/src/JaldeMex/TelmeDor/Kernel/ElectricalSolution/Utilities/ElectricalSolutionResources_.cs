@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Resources;
 using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.RegulationArea;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Utilities

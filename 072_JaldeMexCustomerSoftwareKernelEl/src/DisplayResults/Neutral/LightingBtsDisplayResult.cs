@@ -1,0 +1,32 @@
+using System;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral
+{
+    /// <summary>
+    /// The results of a lighting busbar trunking: the busbar trunking results plus where it is supplied from.
+    /// </summary>
+    [Serializable]
+    public class LightingBtsDisplayResult : BtsDisplayResult
+    {
+        private StringElectricalProperty powerSupplyLocationProperty;
+
+        public LightingBtsDisplayResult()
+        {
+            this.BuildProperties();
+            this.InitInputMode();
+        }
+
+        private void BuildProperties()
+        {
+            DisplayResultResources resources = DisplayResultResources.Instance;
+            this.powerSupplyLocationProperty = new StringElectricalProperty(resources, "ES.DPS.BTS.PowerSupplyLocation", this.GetType(), this, "PowerSupplyLocation");
+        }
+
+        public StringElectricalProperty PowerSupplyLocation
+        {
+            get { return this.powerSupplyLocationProperty; }
+        }
+    }
+}

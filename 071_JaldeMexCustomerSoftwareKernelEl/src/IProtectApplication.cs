@@ -87,6 +87,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Frequencyprotection = 0x200000,
         Distribution=0x10,
         Load = 0x400000,
-        ReservedForFuturUse = 0x800000
+        ReservedForFuturUse = 0x800000,
+        // Fuse offer application flags read by 073 (FuseCombinationUnitRuntimeDatabase) on the free bits. The int has one
+        // bit too few: ProtectCombinationUnitsApplication takes the sign bit, which its "> 0" test never reads, and
+        // ExpulsionSeparate, compared only as a whole value, a combination that no other member holds.
+        CutOffTransformersSpecialApplication = 0x0200,
+        CutOffTransformersGeneralApplication = 0x1000000,
+        CutOffSpecialApplication = 0x2000000,
+        CutOffGeneralApplication = 0x4000000,
+        ProtectMotorApplication = 0x8000000,
+        ProtectTransformersSpecialApplication = 0x10000000,
+        ProtectTransformersGeneralApplication = 0x20000000,
+        ProtectGeneralApplication = 0x40000000,
+        ProtectCombinationUnitsApplication = unchecked((int)0x80000000),
+        ExpulsionSeparate = 0x7F000200
     }
 }

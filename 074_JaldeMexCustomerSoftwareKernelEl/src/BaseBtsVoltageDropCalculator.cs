@@ -69,7 +69,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology {
 		/// busbar itself.
 		/// </summary>
 		public void Initialize( ElectricalNetworkComponent netBts, Guid exploitationModeId, BtsImpedance btsImpedance,
-		                        object[] voltageDropParameters ) {
+		                        params object[] voltageDropParameters ) {
 			VoltageDropParameters = voltageDropParameters;
 		    if( (netBts is NetCircuitBreaker)|| (netBts is NetFuseCombinationUnit))
 		    {

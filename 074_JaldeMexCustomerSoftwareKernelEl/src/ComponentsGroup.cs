@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.Collections;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {

@@ -746,7 +746,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                             // ignored.
                             LoadBlock loadblock = terminal.ConnectedConnection.InputTerminal.ConnectedConnection.InputTerminal.ConnectedConnection.InputTerminal.OwnerFunctionalBlock as LoadBlock;
 
-                            if (loadblock != null && loadblock.LoadItem.ElectricalComponent.OverVoltageSensitivity.Value)
+                            if (loadblock != null && loadblock.LoadItem.ElectricalLoadItem.OverVoltageSensitivity.Value)
                             {
                                 isBtsLightingLoadSensitiveToOverVoltage = true;
                             }

@@ -1376,6 +1376,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
+        /// Returns the block with the given component switched to another type; a block that
+        /// knows no such switch refuses it.
+        /// </summary>
+        public virtual FunctionalBlock GetSameBlockWithComponentSwitching(ElectricalNetworkComponent oldElectricalNetworkComponent, ElectricalNetworkComponentTypeEnumeration newComponentType)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// A component can be switched only while no terminal of the block is connected.
         /// </summary>
         public virtual bool CanComponentBeSwitched()

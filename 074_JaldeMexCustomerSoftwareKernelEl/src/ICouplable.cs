@@ -47,7 +47,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <param name="exploitationModeId">the exploitation mode id</param>
         /// <param name="withCoupledOutput">the parameter which sets if the coupled output of the couplable is taken into account in the demand computation</param>
         /// <returns>the electrical demands</returns>
-        ElectricalDemands ComputeDemands(Guid exploitationModeId, bool withCoupledOutput);
+        ElectricalDemands ComputeDemands(Guid exploitationModeId, bool withCoupledOutput = false);
 
         /// <summary>
         /// Computes the current source demand of the couplable object in amps
@@ -55,7 +55,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <param name="exploitationModeId">the exploitation mode id</param>
         /// <param name="withCoupledOutput">the parameter which sets if the coupled output of the couplable is taken into account in the demand computation</param>
         /// <returns>the current source demand in amps</returns>
-        ElectricalSources ComputeCurrentSourceDemands(Guid exploitationModeId, bool withCoupledOutput);
+        ElectricalSources ComputeCurrentSourceDemands(Guid exploitationModeId, bool withCoupledOutput = false);
 
         /// <summary>
         /// Gets the polarity of the couplable if it's uncoupled.

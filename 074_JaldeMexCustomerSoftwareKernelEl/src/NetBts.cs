@@ -295,7 +295,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     // Only an incoming terminal fed from a NetFuseCombinationUnit matters here;
                     // any such terminal hides the sizing current choice even when the other
                     // properties are shown.
-                    if (terminal.Type == TerminalTypeEnumeration.In
+                    if (terminal.Type == TerminalType.Input
                         && terminal.ConnectedConnection != null
                         && terminal.ConnectedConnection.NetworkComponentOutput is NetFuseCombinationUnit)
                     {

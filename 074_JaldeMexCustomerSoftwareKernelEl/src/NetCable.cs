@@ -464,7 +464,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 foreach (Terminal terminal in this.AllTerminals.Values)
                 {
-                    if (terminal.Type == ElectricalNetworkComponentTerminalTypeEnumeration.Output
+                    if (terminal.Type == TerminalType.Output
                         && terminal.ConnectedConnection != null && terminal.ConnectedConnection.NetworkComponentOutput is NetFuseCombinationUnit)
                         this.ElectricalComponent.SizingCurrentChoice.IsApplicable = !show;
                 }

@@ -4,7 +4,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Component;
 using CircuitBreaker = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.CircuitBreaker;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
@@ -412,7 +411,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 // never stay behind in it.
                 SolutionWishes = new CircuitBreakerSolutionWishes();
                 
-                Neutral.CircuitBreakerSolution cbsol = foundSolution as Neutral.CircuitBreakerSolution;
+                ElectricalSolution.Solutions.Neutral.CircuitBreakerSolution cbsol = foundSolution as ElectricalSolution.Solutions.Neutral.CircuitBreakerSolution;
 
                 // Only neutral circuit breaker solutions have a standard type, so the field is
                 // left unset for other solutions.

@@ -105,6 +105,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// from the other coupling's dictionaries, and iterating them live would throw. The other
         /// coupling ends up empty, and this instance is returned.
         /// </summary>
+        /// <summary>
+        /// Returns the number of sources feeding the given couplable of this coupling in the mode.
+        /// </summary>
+        public int GetCurrentUsedFeederNumberOnCoupledForExploitationMode(Guid coupled, Guid exploitationMode)
+        {
+            return CouplingManager.GetFeederNumberOnCouplable(couplables[coupled], exploitationMode);
+        }
+
         public ICoupling Merge(ICoupling coupling)
         {
             foreach (var c in coupling.Couplers.Values.ToList())

@@ -160,6 +160,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
+        /// The coupling counts as closed in a mode when one of the switches it coordinates is closed.
+        /// </summary>
+        public bool IsClosed(Guid exploitationModeId)
+        {
+            return this.SwitchCoordinatedToCoordinate.Any(switchCoordinated => switchCoordinated.IsClosed(exploitationModeId));
+        }
+
+        /// <summary>
         /// Sets the switch close state for a given exploitation mode.
         /// </summary>
         /// <param name="exploitationModeId">Exploitation mode on which to set the close state</param>
@@ -208,7 +216,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// You must call this method each time a conection or a coupler is created or deleted in the grid
         /// </summary>
         /// <param name="currentConnection">the current connection between Input and Output of a coupler or a source block connected to a coupling</param>
-        public void UpdateCoordinatedSwitch(Connection currentConnection)
+        public void UpdateCoordinatedSwitch(Connection currentConnection = null)
         {
             ISwitchCoordinated upstreamSwitchCoordinated = null;
             if (currentConnection != null)

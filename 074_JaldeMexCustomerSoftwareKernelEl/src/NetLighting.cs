@@ -5,11 +5,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Ccts;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.Logging;
     using JaldeMex.CustomerSoftware.Kernel.Mathematics;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using Lighting = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Lighting;
 
     /// <summary>
     /// this class corresponds to a node which is located at the load side for Electrical

@@ -337,7 +337,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     // A block whose output owner has no exploitation components is skipped;
                     // otherwise the entry for this mode is read and cast, so it must exist and be
                     // an ExploitationNetCircuitBreaker with a BoolProperty IsClosed.
-                    if ((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary.Count > 0 && (((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary[theExploitationModeId] as ExploitationNetCircuitBreaker).IsClosed as BoolProperty).Value)
+                    if ((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary.Count > 0 && (((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary[theExploitationModeId] as ExploitationNetCircuitBreaker).IsClosed as BooleanElectricalProperty).Value)
                     {
                         closedManualMainCircuitBreakers++;
                     }

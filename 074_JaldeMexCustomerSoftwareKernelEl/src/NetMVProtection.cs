@@ -7,6 +7,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsWishes;
 using System;
 using System.Collections.Generic;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {
@@ -161,6 +162,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         protected override void ClearDisplayResult()
         {
             base.ClearDisplayResult();
+        }
+
+        /// <summary>
+        /// Keeps the settings of one fragment of the relay curve in a serializable form.
+        /// </summary>
+        private static SerializableFragmentSetting CreateFragmentSetting(CurveSettings curveSettings)
+        {
+            MVRelayCurveFragmentSettings fragmentSettings = (MVRelayCurveFragmentSettings)curveSettings;
+            return new SerializableFragmentSetting
+            {
+                ILongThreshold = fragmentSettings.ILongThreshold.Value,
+                ILongThresholdInitialValue = fragmentSettings.ILongThresholdInitialValue,
+                TLongDelay = fragmentSettings.TLongDelay.Value,
+                TLongDelayInitialValue = fragmentSettings.TLongDelayInitialValue,
+                NewRating = fragmentSettings.NewRating,
+                IsInhibited = fragmentSettings.IsInhibited.Value,
+                SelectedModuleIndex = fragmentSettings.SelectedModuleIndex.Value
+            };
         }
     }
 }

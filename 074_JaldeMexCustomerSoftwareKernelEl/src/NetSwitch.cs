@@ -8,7 +8,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Container;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {

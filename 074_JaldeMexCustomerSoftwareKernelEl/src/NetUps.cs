@@ -1,11 +1,6 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Sources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.UpSource.hts.RangeUPSSource;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalComponents;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PropertyMetadatas;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Abstract;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;

@@ -70,7 +70,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 			List<Terminal> base_list = base.DoPropagatePowerDemand(theExploitationModeId, theTerminal);
 			foreach (JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Terminal tmp in AllTerminals.Values)
 			{
-				if (tmp.Type != JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.TerminalTypeEnumeration.Input) continue;
+				if (tmp.Type != JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.TerminalType.Input) continue;
 
 				// The drive's own demand is cleared inside the loop, so only when it has at least
 				// one input terminal.

@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.Complexes.SearchImplicit;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.DependentComponent;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Component;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;

@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalPropagation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Manipulation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.NotifyingHandlers;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
 {

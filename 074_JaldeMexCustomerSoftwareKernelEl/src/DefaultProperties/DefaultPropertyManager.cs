@@ -1,9 +1,20 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDistribution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
+using SurgeArrester = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.SurgeArrester;
+using Socket = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Socket;
+using PowerTransformer = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PowerTransformer;
+using PassiveLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PassiveLoad;
+using Lighting = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Lighting;
+using HVNetworkFeeder = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.HVNetworkFeeder;
+using FuseCombinationUnit = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FuseCombinationUnit;
+using CircuitBreaker = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.CircuitBreaker;
+using Capacitor = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Capacitor;
+using Cable = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cable;
+using Busbar = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Busbar;
+using AsynchronousMotor = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AsynchronousMotor;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
 {
@@ -246,27 +257,27 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
             AddSurgeDefualtProperty(surg => surg.OverVoltageSensitivity, ed => ed.SurgeProtectionIsEnabled);
         }
 
-        private void AddCableDefaultProperty(Func<Cable, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
+        private void AddCableDefaultProperty(Func<ElectricalEquipment.Cable, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
         {
-            DefaultPropertyLink<Cable> link = new DefaultPropertyLink<Cable>(getComponentProperty, getDefaultProperty);
+            DefaultPropertyLink<ElectricalEquipment.Cable> link = new DefaultPropertyLink<ElectricalEquipment.Cable>(getComponentProperty, getDefaultProperty);
             cableDefaultProperties.Add(link);
         }
 
-        private  void AddBtsDefaultProperty(Func<Bts, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
+        private  void AddBtsDefaultProperty(Func<ElectricalEquipment.Bts, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
         {
-            DefaultPropertyLink<Bts> link = new DefaultPropertyLink<Bts>(getComponentProperty, getDefaultProperty);
+            DefaultPropertyLink<ElectricalEquipment.Bts> link = new DefaultPropertyLink<ElectricalEquipment.Bts>(getComponentProperty, getDefaultProperty);
             btsDefaultProperties.Add(link);
         }
 
-        private void AddProtectionDefaultProperty(Func<CircuitBreaker, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
+        private void AddProtectionDefaultProperty(Func<ElectricalEquipment.CircuitBreaker, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
         {
             CascadingPropertyLink link = new CascadingPropertyLink(getComponentProperty, getDefaultProperty);
             circuitBreakerDefaultProperties.Add(link);
         }
 
-        private void AddFuseCombinationUnitDefaultProperty(Func<FuseCombinationUnit, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
+        private void AddFuseCombinationUnitDefaultProperty(Func<ElectricalEquipment.FuseCombinationUnit, ElectricalProperty> getComponentProperty, Func<ElectricalEquipment.ElectricalDistribution, ElectricalProperty> getDefaultProperty)
         {
-            DefaultPropertyLink<FuseCombinationUnit> link = new DefaultPropertyLink<FuseCombinationUnit>(getComponentProperty, getDefaultProperty);
+            DefaultPropertyLink<ElectricalEquipment.FuseCombinationUnit> link = new DefaultPropertyLink<ElectricalEquipment.FuseCombinationUnit>(getComponentProperty, getDefaultProperty);
             fuseCombinationUnitDefaultProperties.Add(link);
         }
 

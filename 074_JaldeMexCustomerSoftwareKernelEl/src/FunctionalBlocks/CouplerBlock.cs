@@ -9,6 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Utilities;
+    using Switch = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switch;
 
     /// <summary>
     /// Represents a coupler block

@@ -6,7 +6,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Visitors;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks

@@ -1,4 +1,3 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.XmlSerialization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;

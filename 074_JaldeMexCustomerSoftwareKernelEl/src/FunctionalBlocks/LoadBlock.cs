@@ -7,6 +7,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+using Lighting = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Lighting;
+using ElectricalDistribution = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalDistribution;
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 {
 	/// <summary>

@@ -594,11 +594,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 
                 if (electricalSwitchgear.TripClass != null)
                 {
-                    motorStarterSizingWishes.TripClass = (Curve.ThermalRelayStartClass)Enum.Parse(typeof(Curve.ThermalRelayStartClass), electricalSwitchgear.TripClass.Value);
+                    motorStarterSizingWishes.TripClass = (ElectricalDataApi.Curve.ThermalRelayStartClass)Enum.Parse(typeof(ElectricalDataApi.Curve.ThermalRelayStartClass), electricalSwitchgear.TripClass.Value);
                 }
                 else
                 {
-                    motorStarterSizingWishes.TripClass = Curve.ThermalRelayStartClass.NotApplicable;
+                    motorStarterSizingWishes.TripClass = ElectricalDataApi.Curve.ThermalRelayStartClass.NotApplicable;
                 }
 
                 // NaN counts as unset, so the wish keeps its own default and the lock flag is not

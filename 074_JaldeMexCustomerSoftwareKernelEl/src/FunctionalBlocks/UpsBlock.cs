@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.Geometry2d;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.CatalogProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.CatalogProperties.Enumerations;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 {

@@ -1,0 +1,17 @@
+using System;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+
+namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
+{
+    /// <summary>
+    /// Network component of a synchronous generator source.
+    /// </summary>
+    [Serializable]
+    public class NetSynchronousGenerator : NetSource
+    {
+        public NetSynchronousGenerator(SynchronousGenerator synchronousGenerator, FunctionalBlock block)
+            : base(synchronousGenerator, block, ElectricalNetworkComponentTypeEnumeration.NetSynchronousGenerator)
+        {
+        }
+    }
+}

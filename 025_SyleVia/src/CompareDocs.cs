@@ -1,6 +1,7 @@
 namespace SyleVia
 {
     using Aspose.Words;
+    using Aspose.Words.Fields;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -9,6 +9,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// Unknown
         /// </summary>
         UnKnown,
+        None = UnKnown,
         /// <summary>
         /// Text data
         /// </summary>

@@ -178,7 +178,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// <param name="comment">The <see cref="T:Aspose.Words.Comment"/> node. This node is already processed.</param>
         /// <exception cref="ArgumentNullException">If the parameter is a null object.</exception>
         /// <returns>The <see cref="T:Aspose.Words.VisitorAction"/> value that will determine what the visitor does next.</returns>
-        public override VisitorAction VisitCommentEnd(Comment comment)
+        public override VisitorAction VisitCommentEnd(Aspose.Words.Comment comment)
         {
             if (comment == null)
             {
@@ -199,7 +199,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// <param name="comment">The <see cref="T:Aspose.Words.Comment"/> node. This node is not processed yet.</param>
         /// <exception cref="ArgumentNullException">If the parameter is a null object.</exception>
         /// <returns>The <see cref="T:Aspose.Words.VisitorAction"/> value that will determine what the visitor does next.</returns>
-        public override VisitorAction VisitCommentStart(Comment comment)
+        public override VisitorAction VisitCommentStart(Aspose.Words.Comment comment)
         {
             if (remove)
             {

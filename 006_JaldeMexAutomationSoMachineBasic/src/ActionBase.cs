@@ -9,7 +9,7 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
    using JaldeMex.Automation.SoMachineBasic.CodeGeneratorService;
    using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.ManagementLevel;
    using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log;
-   using Microsoft.Practices.ServiceLocation;
+   using CommonServiceLocator;
    using JaldeMex.Automation.SoMachineBasic.Business.Helpers;
    using System.Collections.Generic;
    using JaldeMex.Automation.SoMachineBasic.Business.Resources;

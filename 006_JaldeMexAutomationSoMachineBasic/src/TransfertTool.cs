@@ -6,8 +6,9 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
     using System.Threading;
 
     using Microsoft.Practices.Prism.Events;
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
+    using Unity.ServiceLocation;
 
     using NLog;
     using NLog.Config;
@@ -42,6 +43,8 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
     using JaldeMex.Automation.SoMachineBasic.Services.ProductVersionProviderService;
 
     using JaldeMex.CustomerSoftware.IdqsFoundations.Undo;
+
+    using ILogger = JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log.ILogger;
 
     /// <summary>
     /// Console entry point that parses the command line, configures file logging, registers

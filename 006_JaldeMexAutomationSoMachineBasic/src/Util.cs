@@ -90,8 +90,12 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
             Console.ResetColor();
         }
 
-        public static void DisplaySubWarning(string message, ILogger logger = null, bool isDisplayConsole = true)
+        public static void DisplaySubWarning(string message, ILogger logger = null, bool isDisplayConsole = true, bool insertLineBefore = false)
         {
+            if (insertLineBefore && isDisplayConsole)
+            {
+                Console.WriteLine();
+            }
             DisplayWarning(Margin + message, logger, isDisplayConsole);
         }
 

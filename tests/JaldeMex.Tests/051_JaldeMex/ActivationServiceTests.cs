@@ -5,6 +5,13 @@ using Xunit;
 
 namespace JaldeMex.Tests.Registration
 {
+    // The registration file is one for the process: every test class that registers shares this collection.
+    [CollectionDefinition("RegistrationStorage")]
+    public class RegistrationStorageCollection
+    {
+    }
+
+    [Collection("RegistrationStorage")]
     public class RegistrationActivationServiceTests : IDisposable
     {
         private readonly string directory = Path.Combine(Path.GetTempPath(), "t051_" + Guid.NewGuid().ToString("N"));

@@ -13,6 +13,13 @@ using Xunit;
 
 namespace JaldeMex.Tests.AppPreferences
 {
+    // It points XDG_DATA_HOME, which the whole process reads, at a folder of its own: it runs alone.
+    [CollectionDefinition("ProcessEnvironment", DisableParallelization = true)]
+    public class ProcessEnvironmentCollection
+    {
+    }
+
+    [Collection("ProcessEnvironment")]
     public class AppPreferencesPreferencesTests
     {
         // Save goes through TeacherMode/KonamiCode, whose key lists are WPF types, so on Linux the

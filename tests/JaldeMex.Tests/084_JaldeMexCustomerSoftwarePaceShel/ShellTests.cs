@@ -15,6 +15,7 @@ namespace JaldeMex.Tests.Shell
     /// The shell's configuration file and the task and registration rules, as far as they run without WPF:
     /// UserTaskManager.Load builds views (UIElement) and sizes (System.Windows.Size), so it is not run here.
     /// </summary>
+    [Collection("RegistrationStorage")]
     public class ShellTests : IDisposable
     {
         private const string Configuration =

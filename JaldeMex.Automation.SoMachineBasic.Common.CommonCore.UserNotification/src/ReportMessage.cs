@@ -1,0 +1,26 @@
+namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore.UserNotification
+{
+    /// <summary>
+    /// One line of a report: its level, its text and whether it is shown to the user.
+    /// </summary>
+    public class ReportMessage
+    {
+        public ReportMessage(DeviceMessageLevel level, string message, bool isVisible)
+        {
+            Level = level;
+            Message = message;
+            IsVisible = isVisible;
+        }
+
+        public DeviceMessageLevel Level { get; private set; }
+
+        public string Message { get; private set; }
+
+        public bool IsVisible { get; private set; }
+
+        public override string ToString()
+        {
+            return Level + ": " + Message;
+        }
+    }
+}

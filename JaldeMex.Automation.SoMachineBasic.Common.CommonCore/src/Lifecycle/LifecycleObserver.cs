@@ -1,0 +1,24 @@
+using System;
+
+namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Lifecycle
+{
+    /// <summary>
+    /// Tells who listens that the application has started.
+    /// </summary>
+    public static class LifecycleObserver
+    {
+        public static event EventHandler Started;
+
+        public static bool IsStarted { get; private set; }
+
+        public static void InformStarted()
+        {
+            IsStarted = true;
+            EventHandler handler = Started;
+            if (handler != null)
+            {
+                handler(null, EventArgs.Empty);
+            }
+        }
+    }
+}

@@ -18,6 +18,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 		/// <summary>
 		/// No visible breaking.
 		/// </summary>
-		No
+		No,
+		BreakingIsVisible,
+		NotSelected,
 	}
 }

@@ -18,6 +18,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 		/// <summary>
 		/// Without remote opening.
 		/// </summary>
-		No
+		No,
+		HasRemoteInsulation,
+		NotSelected,
 	}
 }

@@ -4,12 +4,10 @@ using System.Linq;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Exceptions;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Exceptions;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Exceptions;

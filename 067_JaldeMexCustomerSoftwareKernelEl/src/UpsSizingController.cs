@@ -27,5 +27,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing
         /// <param name="wishes">The sizingWishes to set.</param>
         /// <returns>UpsSizingResult</returns>
         public abstract UpsSizingResult Sizing(SizingWishes wishes);
+
+        /// <summary>
+        /// Sizes the component through <see cref="Sizing"/>; true when it gives Ok.
+        /// </summary>
+        public override bool Size(SizingWishes wishes, System.Guid theSizedComponentId, string theSizedFunctionalBlockName, string theSizedComponentName, bool isFixedSizing)
+        {
+            return Sizing(wishes) == UpsSizingResult.Ok;
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities;
+    using NeutralDictionaryAccessor = JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities.NeutralDictionaryAccessor;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;

@@ -10,6 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
     using ElectricalSolution.SolutionsWishes;
     using Notifying;
     using Utilities;
+    using NeutralDictionaryAccessor = JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities.NeutralDictionaryAccessor;
 
     /// <summary>
     /// this class is the base class for the manual choice controllers

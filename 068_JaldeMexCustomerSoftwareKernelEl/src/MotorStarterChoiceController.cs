@@ -4,6 +4,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities;
+using NeutralDictionaryAccessor = JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities.NeutralDictionaryAccessor;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
@@ -349,7 +350,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             this.Ir.ValueChanged += new EventHandler(Ir_ValueChanged);
             this.ILRSubDividedByIr.ValueChanged += new EventHandler(ILRSubDividedByIr_ValueChanged);
             // Updates the lists of values for all properties
-            UpdateAllLowerProperties();
+            UpdateAllLowerProperties(null);
         }
 
         /// <summary>

@@ -19,6 +19,7 @@ using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities;
+using NeutralDictionaryAccessor = JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Utilities.NeutralDictionaryAccessor;
 
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController

@@ -25,6 +25,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         HorizontalTransport = 14,
         VerticalTransport = 15,
         DIST,
-        RISE
+        RISE,
+        DistributionWithMeasurement = 18,
+        Feeder = 19,
+        None = 20,
+        Transmission = 21,
+        TransmissionWithMeasurement = 22,
     }
 }

@@ -16,5 +16,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         IIN = 5,
         IL = 6,
         N_A = 7,
+        MechanicalElectronicAssociationDevices,
+        MechanicalAssociatedDevices,
+        MechanicalAlone,
     }
 }

@@ -10,5 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         IntrinsicShortCircuitWithstand = 0,
         CircuitBreakerCoordinationShortCircuitWithstand = 1,
+        CircuitBreaker = 2,
+        Intrinsic = 3,
     }
 }

@@ -11,5 +11,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         PER = 3,
         Insulated = 4,
         Standard = 5,
+        Connected = 6,
+        Iso = 7,
+        None = 8,
     }
 }

@@ -13,6 +13,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         DownStreamPlace = 2,
         UpStreamPlace = 3,
         Upstream = 4,
-        Middle
+        Middle,
+        Automatic = 6,
+        Centralized = 7,
     }
 }

@@ -19,5 +19,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         FuseDIN = 3,
         //BS fuse dimensions compliant to British standard BS 
         FuseBS = 4,
+        Unprotected = 5,
     }
 }

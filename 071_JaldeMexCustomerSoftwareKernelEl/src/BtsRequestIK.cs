@@ -11,5 +11,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Standard = 0,
         Enhanced = 1,
         Reinforced = 2,
+        Ik08 = 3,
+        Ik10 = 4,
+        None = 5,
     }
 }

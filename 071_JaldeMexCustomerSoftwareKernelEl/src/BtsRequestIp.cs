@@ -13,5 +13,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Enhanced = 2,
         Reinforced = 3,
         Outdoor = 4,
+        Ip44 = 5,
+        Ip55 = 6,
+        None = 7,
+        OutDoor = 8,
     }
 }

@@ -9,5 +9,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Neutral=1,
         N = 2,
         PEN = 3,
+        Active = 4,
     }
 }

@@ -22,5 +22,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Phase3 = 0x100,
         Neutral = 0x200,
         Both = 0x400,
+        Phase = 0x800,
+        Penmax = 0x1000,
     }
 }

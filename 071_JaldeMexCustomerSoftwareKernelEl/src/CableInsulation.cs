@@ -14,5 +14,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         MineralWithPvc = 6,
         NakedMineral = 7,
         XLPE = 8,
+        HepR70,
+        HepR90,
+        Pr
     }
 }

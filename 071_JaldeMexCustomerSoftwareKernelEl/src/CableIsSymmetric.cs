@@ -7,5 +7,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Symmetrical=0,
         NonSymmetrical=1,
+        NA = 2,
+        Symmetric = 3,
     }
 }

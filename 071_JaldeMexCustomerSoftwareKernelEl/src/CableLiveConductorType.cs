@@ -17,5 +17,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ThreeCoreCable = 9,
         Two = 10,
         Three = 11,
+        OneLive,
+        ThreeLive,
+        AluSup3G4_25 = 14,
+        MonoCore = 15,
+        SingleCables = 16,
+        SinglePointEarthed = 17,
+        Triple = 18,
+        MultiConductor,
+        SingleConductor,
     }
 }

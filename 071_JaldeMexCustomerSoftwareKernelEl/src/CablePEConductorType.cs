@@ -11,6 +11,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         SeparateNakedPE =3,
         MetalSheath =4,
         Individual = 5,
+        HalfCSAOfPhaseWithMaximum16,
+        HalfCSAOfPhaseWithMaximum25,
+        InCore = 8,
+        PeInsulated = 9,
+        Separated = 10,
+        integrated = 11,
+        SinglePE,
+        MixedConductor,
 
     }
 }

@@ -19,5 +19,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// Undefined is 2, not zero; an unset field reads as Separated.
         /// </summary>
         Undefined = 2,
+        NotIntegrated,
+        NotApply = 4,
     }
 }

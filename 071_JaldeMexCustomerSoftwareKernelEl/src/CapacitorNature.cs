@@ -12,6 +12,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Fixed = 0,
         Free = 2,
         Capacitor,
-        Choke
+        Choke,
+        automatic,
+        fix,
+        HembyDH = 7,
+        StandardSP = 8,
     }
 }

@@ -18,6 +18,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Unfiltered,
         Filtered,
         Compensation,
-        NoType
+        NoType,
+        NA,
+        TypeA,
+        TypeB,
+        TypeC,
+        Detuned = 12,
+        NotApply = 13,
+        Tuned = 14,
     }
 }

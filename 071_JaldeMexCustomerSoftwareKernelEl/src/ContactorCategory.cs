@@ -21,5 +21,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         AC7b = 10,
         AC8a = 11,
         AC8b = 12,
+        Any,
+        Differential = 14,
     }
 }

@@ -16,6 +16,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Integrated =1,
         Separated =2,
         Any =3,
-        NotMounted
+        NotMounted,
+        External,
+        Both,
     }
 }

@@ -14,5 +14,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None = 3,
         WithIntegratedDisconnector = 4,
         WithoutIntegratedDisconnector = 5,
+        Open,
+        Closed,
     }
 }

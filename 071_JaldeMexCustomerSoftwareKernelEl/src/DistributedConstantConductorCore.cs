@@ -9,5 +9,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
        Any = 1,
        Copper =2,
        Aluminium = 3,
+       NotDefined,
+       AluminiumCopper = 5,
+       Neutral83 = 6,
+       Neutral84 = 7,
+       ThreeG = 8,
+       TwoG = 9,
     }
 }

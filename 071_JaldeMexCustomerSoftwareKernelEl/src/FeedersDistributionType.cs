@@ -12,6 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Uniform = 0,
         NotUniform = 1,
         DoubleFeeding,
-        Inside
+        Inside,
+        Fixed,
     }
 }

@@ -9,5 +9,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Short =1,
         Instantenous = 2,
         Instantaneous = 3,
+        Minimum,
+        One,
+        Two
     }
 }

@@ -12,5 +12,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         DIN_DIAZED =4,
         HRC=5,
         Any = 100,
+        UnknownType = 101,
     }
 }

@@ -16,5 +16,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         EA_T=5,
         HRC_T=6,
         Any = 100,
+        AmUsageCoordinationWithDownstreamBreaker = 101,
+        UnknownType = 102,
     }
 }

@@ -26,5 +26,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None_None = 5,
         Fuse = 6,
         Integrated = 7,
+        InverseTime,
+        LongInverseTime,
+        TypeOf2 = 10,
     }
 }

@@ -100,6 +100,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ProtectTransformersGeneralApplication = 0x20000000,
         ProtectGeneralApplication = 0x40000000,
         ProtectCombinationUnitsApplication = unchecked((int)0x80000000),
-        ExpulsionSeparate = 0x7F000200
+        ExpulsionSeparate = 0x7F000200,
+        // Applications the sizing controllers (067) compare as whole values: every bit is taken, so each is a
+        // combination that no other member holds.
+        FuseForMotorProtection = 0x7F000001,
+        FusesSurgeArrestorsFuses = 0x7F000002,
+        MotorNetworkTypeAccordingToAC23 = 0x7F000003,
+        MotorStarter = 0x7F000004,
+        Motors = 0x7F000005,
+        PipeProtection = 0x7F000006,
+        forLVTransformer = 0x7F000007
     }
 }

@@ -40,5 +40,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         A_current = 29,
         NoUnit = 30,
         W = 31,
+        Amp = 32,
+        Curent = 33,
+        Current = 34,
+        DeamLetter = 35,
+        VoltAmp = 36,
+        Voltage = 37,
+        kA = 38,
     }
 }

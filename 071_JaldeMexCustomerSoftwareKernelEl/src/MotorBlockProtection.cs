@@ -14,5 +14,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Any  = 0,
         Integrated = 1,
         ThermalRelay = 2,
+        External,
+        NoProtection
     }
 }

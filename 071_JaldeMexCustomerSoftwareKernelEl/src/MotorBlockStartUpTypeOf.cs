@@ -25,6 +25,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         FullVoltage = 4,
         LowVoltage = 5,
         Vfd = 6,
-        VSD
+        VSD,
+        Dol,
+        Sda,
+        Soft,
+        Var,
+        CoordinationMaterial = 12,
+        DirectOnLine = 13,
+        StarDeltaAuto,
     }
 }

@@ -26,5 +26,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Full = 8,
         Half = 16,
         Unprotected = 32,
+        Double = 64,
+        RatioEqualsOne = 128,
+        RatioLessThanOne = 256,
+        ThreeRatioWithPhasesOversized = 512,
+        Zero = 1024,
+        FullNeutral = 2048,
+        HalfNeutral = 4096,
+        Intermediate = 8192,
+        InternationalOSN = 16384,
+        NoNeutral = 32768,
+        NotUsed = 65536,
+        TimeNeutral4th0th,
     }
 }

@@ -11,5 +11,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         OneMillion = 6,
         One = 0,
         Pow3 = 3,
+        Kilo = 3,
+        Milli = -3,
+        None = 0,
+        Three = 3,
+        Value = 0,
+        k = 3,
     }
 }

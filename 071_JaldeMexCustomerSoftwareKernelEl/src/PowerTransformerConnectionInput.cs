@@ -10,5 +10,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         DPrimary,
         YPrimary,
         ZPrimary,
+        Wye,
+        Y_Zig_Zag,
+        Z_Zig_Zag,
     }
 }

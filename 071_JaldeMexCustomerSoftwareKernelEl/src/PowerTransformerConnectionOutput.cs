@@ -20,6 +20,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         YFirst,
         YSecond,
         ZFirst,
-        ZSecond
+        ZSecond,
+        Wye,
+        Zig_Zag_Wye,
+        Delta,
+        Double_Delta,
+        Autotransformer,
     }
 }

@@ -16,5 +16,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Ansi59N,
         Ansi_50_51,
         Relay,
+        Settable
     }
 }

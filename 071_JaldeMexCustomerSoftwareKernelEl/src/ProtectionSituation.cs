@@ -18,5 +18,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Any,
         downstream,
+        Downstream,
+        Upstream,
     }
 }

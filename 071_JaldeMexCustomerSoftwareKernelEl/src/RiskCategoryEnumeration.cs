@@ -26,6 +26,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// N/U
         /// </summary>
         NA = 4,
-        On
+        On,
+        None
     }
 }

@@ -10,5 +10,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Theta2 = 2,
         Theta3 = 3,
         NominalCharge = 4,
+        ThetaZero,
+        ThetaOne,
+        ThetaTwo,
+        ThetaThree,
     }
 }

@@ -7,5 +7,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     {
         max = 0,
         min = 1,
+        Bolted,
+        Impedant,
+        PhaseToNeutralFault,
     }
 }

@@ -13,5 +13,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         If2 = 5,
         Uf = 6,
         Uf2 = 7,
+        IkPhPh,
+        IphiPhi,
+        Iphi,
+        IkPe,
+        IkN,
+        LineToLineFault,
+        Monofasico,
+        SingleLineToGroundFault,
     }
 }

@@ -15,6 +15,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Type1,
         Type2,
         Type3,
-        Class3
+        Class3,
+        Class1Or2,
+        Unknown,
+        TypeII_50kA,
     }
 }

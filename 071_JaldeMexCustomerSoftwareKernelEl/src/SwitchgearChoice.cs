@@ -35,6 +35,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NONPROTECTION,
         NoDevice,
         No_Protection,
-        None
+        None,
+        Cb
     }
 }

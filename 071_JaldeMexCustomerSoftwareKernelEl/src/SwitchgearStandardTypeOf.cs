@@ -12,5 +12,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ANSI_NEMA = 3,
         IEC = 4,
         UL = 5,
+        AssociationType2,
+        Household,
+        IEC_SERVICEBREAKING = 8,
+        Iec = 9,
+        PrefabricatedAssembly = 10,
+        Ul,
+        Unknown,
     }
 }

@@ -30,6 +30,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Undetermined = 7,
         It = 8,
         None,
-        Unknown
+        Unknown,
+        IT_Distributed = 11,
+        NeutralDistributed = 12,
+        TN_C = 13,
+        TncsSystem = 14,
+        TnsystemCscheme = 15,
     }
 }

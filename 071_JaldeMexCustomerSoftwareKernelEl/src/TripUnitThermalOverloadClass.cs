@@ -13,6 +13,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         C20,
         C25,
         C30,
-        None
+        None,
+        Class10,
+        Class10A,
+        Class10D,
+        Class20,
+        Class20D,
+        Class30,
+        Class30D,
     }
 }

@@ -22,6 +22,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Any,
         Separated,
-        NotMounted
+        NotMounted,
+        External,
+        CircuitBreakerAndFuses,
     }
 }

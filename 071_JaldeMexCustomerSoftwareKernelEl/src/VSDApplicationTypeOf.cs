@@ -21,6 +21,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// Document Archiving
         /// </summary>
-        DA = 3
+        DA = 3,
+        Constant,
+        Handling,
+        Normal,
+        Quadratic
     }
 }

@@ -14,5 +14,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         No,
         Has,
+        Internal,
+        None,
     }
 }

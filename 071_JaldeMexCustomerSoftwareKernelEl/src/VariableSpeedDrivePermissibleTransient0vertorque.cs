@@ -22,5 +22,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         None,
         AppType3,
+        StandardStrong
     }
 }

@@ -16,6 +16,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// No
         /// </summary>
-        No
+        No,
+        Undetermined,
+        Withdrawable,
+        None,
+        NotSelected,
     }
 }

@@ -8,7 +8,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Exceptions;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.MessageManagement;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 
 

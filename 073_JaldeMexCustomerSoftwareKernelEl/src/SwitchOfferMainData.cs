@@ -1,4 +1,3 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.Consolidated;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
 {

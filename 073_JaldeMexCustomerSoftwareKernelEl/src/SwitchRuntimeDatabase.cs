@@ -6,7 +6,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
     using System.Globalization;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Interfaces;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Exceptions;
     using System.Runtime.InteropServices;
 

@@ -7,11 +7,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Unit;
+using static JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using System.Runtime.InteropServices;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.Consolidated;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Exceptions;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData

@@ -9,18 +9,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data.Neutral.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.VisitorNeutral;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Results.Neutral.Calculation;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Balancer;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.InternationalIec;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransferServices;
-
 	/// <summary>
 	/// Holds the cable temperature settings used in a short-circuit calculation: a named setting
 	/// and a numeric value for the phase conductors and for the protective conductor.

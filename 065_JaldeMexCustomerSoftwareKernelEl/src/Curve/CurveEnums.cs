@@ -57,6 +57,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         /// Step means the current is stored relative to the rating.
         /// </summary>
         Step, // Argos stocke en relatif
+        Multiple
     }
 
     /// <summary>
@@ -92,7 +93,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         Unknown,
         B2D,
         Embedded,
-        File
+        File,
+        Electronics,
+        ProMag,
+        ThermalMagnetic
     }
 
     /// <summary>
@@ -160,6 +164,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         Type_30,
         Any,
         NotApplicable,
+        C10,
+        C10A,
+        C15,
+        C20,
+        C25,
+        C30,
+        C5,
+        Class10a,
     }
 
     /// <summary>
@@ -186,6 +198,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         /// Identifies all fragments of a curve.
         /// </summary>
         AllFragments,
+        Minimum,
+        One,
+        Two
     }
 
     /// <summary>

@@ -24,6 +24,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         Ta,
         Tcnst,
         KAsVinf,
-        KAsVsup
+        KAsVsup,
+        KAsh,
+        KAsv,
+        KT
     }
 }

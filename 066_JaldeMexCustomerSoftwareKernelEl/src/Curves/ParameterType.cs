@@ -11,6 +11,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         Discrete,
         ThinDiscrete,
         StepComputed,
-        NotAdjustable
+        NotAdjustable,
+        DiscreteParameter,
+        Parameter,
+        ThinParameter,
+        ThresholdParameter
     }
 }

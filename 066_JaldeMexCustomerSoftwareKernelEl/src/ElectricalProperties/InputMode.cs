@@ -38,6 +38,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         Data,
         DefaultInputMode,
         None,
-        UserChoice
+        UserChoice,
+        Disalloweded,
+        Allowed,
     }
 }

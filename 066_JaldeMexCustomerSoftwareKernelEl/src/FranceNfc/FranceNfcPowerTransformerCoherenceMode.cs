@@ -12,6 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FranceNfc
         /// <summary>
         /// Method 3
         /// </summary>
-        Method3 = 1
+        Method3 = 1,
+        Table = 2,
     }
 }

@@ -1,4 +1,3 @@
-using Error = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.ResourcesDictionaryAccessor;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.BelgiumNfc
 {

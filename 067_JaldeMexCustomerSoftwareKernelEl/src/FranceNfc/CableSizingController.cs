@@ -4,15 +4,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
     using System.Collections.Generic;
     using System.Linq;
 
-    using JaldeMex.CustomerSoftware.Kernel.Data;
-    using JaldeMex.CustomerSoftware.Kernel.DataApi;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc.Utilities;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Reference;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
@@ -173,7 +170,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
                 // Only the exception matters here; the factor itself is discarded. A throw means
                 // no F2 correction exists for this cable and cable count under the fixed laying
                 // method.
-                double f2CorrectionFactor = CableSizingNormativeElement.GetF2CorrectionFactor(this.CableToSize, NbCableCurrent);
+                var f2CorrectionFactor = CableSizingNormativeElement.GetF2CorrectionFactor(this.CableToSize, NbCableCurrent);
             }
             catch
             {

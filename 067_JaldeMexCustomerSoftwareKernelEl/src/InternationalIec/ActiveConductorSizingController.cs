@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JaldeMex.CustomerSoftware.Kernel.Contracts;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
@@ -9,7 +8,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.InformationData;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.Logging;

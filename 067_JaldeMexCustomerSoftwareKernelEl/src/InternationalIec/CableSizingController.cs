@@ -4,7 +4,6 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec.Intervals;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
@@ -12,7 +11,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Intervals;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
@@ -29,8 +27,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         private readonly CableNormativeElement iecCableNormative;
         private Cable iecCableToSize;
         private double maxAllowedSection;
-        private PhaseConductorSizingController phaseConductorSizingController;
-        private NeutralConductorSizingController neutralActiveConductorSizingController;
+        private ElectricalEquipmentSizing.PhaseConductorSizingController phaseConductorSizingController;
+        private ElectricalEquipmentSizing.NeutralConductorSizingController neutralActiveConductorSizingController;
         private int numberOfCores;
 
         protected internal CableSizingController()

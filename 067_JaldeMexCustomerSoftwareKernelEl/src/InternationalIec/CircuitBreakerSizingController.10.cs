@@ -17,7 +17,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
     /// <summary>
     /// Class that calculate new circuit breaker Ir consumption
     /// </summary>
-    public class CircuitBreakerSizingController : ElectricalEquipmentSizing.CircuitBreakerSizingController
+    public partial class CircuitBreakerSizingController : ElectricalEquipmentSizing.CircuitBreakerSizingController
     {
         /// <summary>
         /// Get Ir value from circuit breaker

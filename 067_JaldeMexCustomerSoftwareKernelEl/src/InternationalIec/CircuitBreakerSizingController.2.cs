@@ -11,8 +11,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec.Resources;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec.SelectionConstraints;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 

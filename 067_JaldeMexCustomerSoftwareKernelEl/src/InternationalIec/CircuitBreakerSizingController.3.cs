@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentRuntimeData;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentList;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Dao;
-using JaldeMex.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec
@@ -27,7 +24,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             List<DataRow> lstFilteredBreakerRange = new List<DataRow>();
             foreach (DataRow breakerRange in lstRangeBreaker)
             {
-                if (motorStarterCbRangeDictionary.Keys.Contains((int)breakerRange[ColumnNameConstants.BREAKERRANGE_RangeId]))
+                if (motorStarterCbRangeDictionary.Keys.Contains((int)breakerRange[CircuitBreakerColumnsName.BREAKERRANGE_RangeId]))
                 {
                     lstFilteredBreakerRange.Add(breakerRange);
                 }
@@ -56,7 +53,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             List<DataRow> lstSelectedCircuitBreaker = new List<DataRow>();
             // One query fetches candidates for all ranges at once; rows are grouped by range below
             // instead of querying per range.
-            var lstCircuitBreakerRuntimeDatabase = CircuitBreakerRuntimeDatabase.GetCircuitBreakersOptimized(lstRangeBreaker.ToList().Select(range => (int)range[ColumnNameConstants.BREAKERRANGE_RangeId]).ToArray(), theRangeCircuitBreakerTripUnitCoupleDictionary, wishes.Voltage, wishes.IsWithdrawable, wishes.Usage, wishes.Mesures, wishes.ApplicationType, wishes.ISizePhase, maxIsizePhase, CalculateAbsoluteMargingValue(wishes.ISizePhase, wishes.ApplicationType), wishes.IsMotorMechanismRequired, wishes.IsBTSDownstreamCoordinateWithCB, wishes.Ikmax, wishes.BtsIdForCB).ToList();
+            var lstCircuitBreakerRuntimeDatabase = CircuitBreakerRuntimeDatabase.GetCircuitBreakersOptimized(lstRangeBreaker.ToList().Select(range => (int)range[CircuitBreakerColumnsName.BREAKERRANGE_RangeId]).ToArray(), theRangeCircuitBreakerTripUnitCoupleDictionary, wishes.Voltage, wishes.IsWithdrawable, wishes.Usage, wishes.Mesures, wishes.ApplicationType, wishes.ISizePhase, maxIsizePhase, CalculateAbsoluteMargingValue(wishes.ISizePhase, wishes.ApplicationType), wishes.IsMotorMechanismRequired, wishes.IsBTSDownstreamCoordinateWithCB, wishes.Ikmax, wishes.BtsIdForCB).ToList();
             var dictionaryCircuitBreakerByRange = new Dictionary<int, List<DataRow>>();
             treatedCircuitBreakerDictionary = new Dictionary<string, string>();
 
@@ -67,8 +64,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // A candidate is identified by the breaker and trip unit pair, so the same breaker
                 // with another trip unit is a separate entry in both the excluded and treated
                 // dictionaries.
-                string treatedKey = circuitBreakerRuntimeDatabase[ColumnNameConstants.BREAKER_BreakerId] + "_" + circuitBreakerRuntimeDatabase[ColumnNameConstants.TU_TripUnitId];
-                int rangeId = (int)circuitBreakerRuntimeDatabase[ColumnNameConstants.BREAKER_RangeId];
+                string treatedKey = circuitBreakerRuntimeDatabase[CircuitBreakerColumnsName.BREAKER_BreakerId] + "_" + circuitBreakerRuntimeDatabase[CircuitBreakerColumnsName.TU_TripUnitId];
+                int rangeId = (int)circuitBreakerRuntimeDatabase[CircuitBreakerColumnsName.BREAKER_RangeId];
                 // The range entry is created before the exclusion check, so a range whose
                 // candidates are all excluded still gets an empty list and is not reported in
                 // emptyOptimizedRangeCB.
@@ -87,13 +84,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // appended range by range in that order.
             foreach (DataRow breakerRange in lstRangeBreaker)
             {
-                int currentRange = (int)breakerRange[ColumnNameConstants.BREAKERRANGE_RangeId];
+                int currentRange = (int)breakerRange[CircuitBreakerColumnsName.BREAKERRANGE_RangeId];
                 if (SizingTracking != null) SizingTracking.StartTracking("CBO_Range");
                 if (dictionaryCircuitBreakerByRange.Keys.Contains(currentRange))
                 {
-                    IEnumerable<DataRow> lstCircuitBreakerByRange = dictionaryCircuitBreakerByRange[(int)breakerRange[ColumnNameConstants.BREAKERRANGE_RangeId]];
+                    IEnumerable<DataRow> lstCircuitBreakerByRange = dictionaryCircuitBreakerByRange[(int)breakerRange[CircuitBreakerColumnsName.BREAKERRANGE_RangeId]];
                     
-                    if (ExecuteOptimizedSizingByBreakerRange(currentRange, breakerRange[ColumnNameConstants.BREAKERRANGE_Range].ToString(), wishes, ref lstCircuitBreakerByRange, ref isWarningOnPoleList, isCurrentTooWeakForAllRange))
+                    if (ExecuteOptimizedSizingByBreakerRange(currentRange, breakerRange[CircuitBreakerColumnsName.BREAKERRANGE_Range].ToString(), wishes, ref lstCircuitBreakerByRange, ref isWarningOnPoleList, isCurrentTooWeakForAllRange))
                     {
                         // Only ranges that pass the optimized sizing go on to thermal control and
                         // protection placement; the sizing may narrow lstCircuitBreakerByRange
@@ -106,7 +103,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     // A range with no row from the query is reported to the caller;
                     // emptyOptimizedRangeCB is appended to, never cleared, so the caller owns its
                     // contents.
-                    emptyOptimizedRangeCB.Add((int)breakerRange[ColumnNameConstants.BREAKERRANGE_RangeId]);
+                    emptyOptimizedRangeCB.Add((int)breakerRange[CircuitBreakerColumnsName.BREAKERRANGE_RangeId]);
                 }
                 if (SizingTracking != null) SizingTracking.EndTracking("CBO_Range");
             }

@@ -349,8 +349,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // both ratings must strictly exceed the neutral current. For example, TU 100 A gives
             // 63 A, which accepts phase 50 A with neutral 80 A. Other neutral types fall back to
             // the ordinary sizing check on the neutral current.
-            if (((int)dataRow["TU_NeutralTypeFlags"]).Equals((int)NeutralType.ProtectedNP) ||
-                                ((int)dataRow["TU_NeutralTypeFlags"]).Equals((int)NeutralType.UnProtectedNP))
+            if (((int)dataRow["TU_NeutralTypeFlags"]).Equals((int)TripUnitNeutralTypeFlags.ProtectedNP) ||
+                                ((int)dataRow["TU_NeutralTypeFlags"]).Equals((int)TripUnitNeutralTypeFlags.UnProtectedNP))
             {
                 if (((double)dataRow["TU_Rating"]) * 0.63 > isizePhase
                     && (double)dataRow["TU_Rating"] > isizeNeutral
@@ -447,12 +447,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             IEnumerable<DataRow> filteredPoleList = null;
             if (ratio == NeutralPhaseRatioEnum.FullNeutral)
             {
-                circuitBreakerDataRow = circuitBreakerDataRow.Where(row => ((int)row["TU_NeutralTypeFlags"] != (int)NeutralType.ProtectedNP) &&
-                            (!((int)row["TU_NeutralTypeFlags"] == (int)NeutralType.UnProtectedNP)));
+                circuitBreakerDataRow = circuitBreakerDataRow.Where(row => ((int)row["TU_NeutralTypeFlags"] != (int)TripUnitNeutralTypeFlags.ProtectedNP) &&
+                            (!((int)row["TU_NeutralTypeFlags"] == (int)TripUnitNeutralTypeFlags.UnProtectedNP)));
             }
             else if (ratio == NeutralPhaseRatioEnum.HalfNeutral)
             {
-                circuitBreakerDataRow = circuitBreakerDataRow.Where(row => (int)row["TU_NeutralTypeFlags"] == (int)NeutralType.FullNF);
+                circuitBreakerDataRow = circuitBreakerDataRow.Where(row => (int)row["TU_NeutralTypeFlags"] == (int)TripUnitNeutralTypeFlags.FullNF);
             }
             filteredPoleList = SearchCorrespondingPoleNumber(circuitBreakerDataRow, polarityList);
 

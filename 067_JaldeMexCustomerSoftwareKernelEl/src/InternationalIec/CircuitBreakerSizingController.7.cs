@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
+using SizingComponentWishes = JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec {
     public partial class CircuitBreakerSizingController : ElectricalEquipmentSizing.CircuitBreakerSizingController {
         /// <summary>

@@ -148,14 +148,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 				// phase and shunted neutral, and only when breakers are left.
 				if (listCircuitBreaker.Any() && sea == SystemEarthingArrangementEnumeration.NeutralDistributed && polarity == PolarityEnumeration.SinglePhasePhaseAndShuntedNeutral)
 				{
-					listCircuitBreaker = this.FilterOnePoleBreakingCapacity(circuitBreakerRangeName, listCircuitBreaker, polarity, voltage, usage, if2Max);
+					listCircuitBreaker = FilterOnePoleBreakingCapacity(circuitBreakerRangeName, listCircuitBreaker, polarity, voltage, usage, if2Max);
 				}
 
 				// TN-C systems with a single phase and shunted neutral are checked against ik1Max
 				// instead of ikMax.
 				if (listCircuitBreaker.Any() && sea == SystemEarthingArrangementEnumeration.TnsystemCscheme && polarity == PolarityEnumeration.SinglePhasePhaseAndShuntedNeutral)
 				{
-					listCircuitBreaker = this.FilterIfMaxBreakingCapacity(circuitBreakerRangeName, listCircuitBreaker, voltage, ik1Max, theUsage);
+					listCircuitBreaker = FilterIfMaxBreakingCapacity(circuitBreakerRangeName, listCircuitBreaker, voltage, ik1Max, theUsage);
 				}
 			}
 
@@ -332,7 +332,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 								listOfDownstreamCircuitBreaker = CircuitBreakerRuntimeDatabase.GetFiliationLinkByVoltageAndTwoUpstreamBreaker(voltage, upstreamProtectionSolutionList[1].SolutionSwitchgear.IBreakDesignation.Value, upstreamProtectionSolutionList[0].SolutionSwitchgear.IBreakDesignation.Value, ikMax).AsEnumerable();
 							}
 
-							listOfDownstreamCircuitBreaker = listOfDownstreamCircuitBreaker.Where(myFiliation => this.IsFiliationRespectTwoUpstreamTripUnitRating(myFiliation, upstreamProtectionSolutionList[0].SolutionSwitchgear.IProtectRating.Value));
+							listOfDownstreamCircuitBreaker = listOfDownstreamCircuitBreaker.Where(myFiliation => IsFiliationRespectTwoUpstreamTripUnitRating(myFiliation, upstreamProtectionSolutionList[0].SolutionSwitchgear.IProtectRating.Value));
 
 							arrayCircuitBreakerWithEnhancedIcc = arrayCircuitBreakerWithEnhancedIcc.Join(
 								listOfDownstreamCircuitBreaker,
@@ -343,7 +343,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 									circuitBreaker = circuitBreaker,
 									myfiliation = myfiliation
 								})
-							.Where(c => this.IsFiliationTwoLevelsRespectDownstreamTripUnitRating(c.myfiliation, c.circuitBreaker))
+							.Where(c => IsFiliationTwoLevelsRespectDownstreamTripUnitRating(c.myfiliation, c.circuitBreaker))
 							.Select(c => new BreakerIccDataRow(c.circuitBreaker, c.myfiliation["FILIATION_EnhancedBrkCap"]).DataRow).ToList();
 						}
 						else

@@ -8,15 +8,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Resources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.ElectricalQuantities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
-    using JaldeMex.CustomerSoftware.Kernel.Resources;
     using System.Data;
     using Neutral = JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 
@@ -27,7 +24,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
     /// - Functional block current,
     /// - Capacity or Icc.
     /// </summary>
-    public class CircuitBreakerSizingController : JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.CircuitBreakerSizingController
+    public partial class CircuitBreakerSizingController : JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.CircuitBreakerSizingController
     {
         #region WarningKeys
 
@@ -228,7 +225,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     // The motor starter flag is true only when the application type value equals
                     // MotorStarter exactly. If no thermal relay result exists, motorThermalRelay
                     // stays null.
-                    CurveController.UpdateSolutionCurve(firstSolution, (int)cbWishes.ApplicationType == (int)PowerSwitchEnum.MotorStarter, motorThermalRelay, thermalClassTripUnit);
+                    TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(firstSolution, (int)cbWishes.ApplicationType == (int)PowerSwitchEnum.MotorStarter, motorThermalRelay, thermalClassTripUnit);
                     if (this.SizingTracking != null)
                     {
                         this.SizingTracking.EndTracking("UpdateCurve");
@@ -251,7 +248,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             {
                 ModularContactorSolutionDictionary dico = new ModularContactorSolutionDictionary();
                 ModularContactorSolutionDictionary dicoModCon = ModularContactorRuntimeDatabase.ReadModularContactorForLEDSolutionDictionary();
-                List<Neutral.Poles> solCache = this.getCompatiblePoles(cbWishes);
+                List<Neutral.Poles> solCache = getCompatiblePoles(cbWishes);
                 // OrderBy is stable, so the second OrderBy decides the order: contactors are
                 // sorted by MarketingOrder, and the rating order only breaks ties within the same
                 // MarketingOrder.
@@ -262,7 +259,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             {
                 ModularContactorSolutionDictionary dico = new ModularContactorSolutionDictionary();
                 ModularContactorSolutionDictionary dicoModCon = ModularContactorRuntimeDatabase.ReadModularContactorForNonLEDSolutionDictionary();
-                List<Neutral.Poles> solCache = this.getCompatiblePoles(cbWishes);
+                List<Neutral.Poles> solCache = getCompatiblePoles(cbWishes);
                 // This is the same filter as the LED case without the lamp power and lamp count
                 // conditions, because the non-LED table is only matched on poles, rating and
                 // breaker.

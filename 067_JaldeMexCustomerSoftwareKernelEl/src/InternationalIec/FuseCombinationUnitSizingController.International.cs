@@ -164,7 +164,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
                 if (solution != null)
                 {
-                    CurveController.UpdateSolutionCurve(solution, false);
+                    TrippingCurveRuntimeDatabase.GetCurves(solution);
                 }
             }
 

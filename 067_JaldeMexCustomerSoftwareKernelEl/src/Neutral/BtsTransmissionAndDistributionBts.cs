@@ -84,6 +84,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
 
 
         /// <summary>
+        /// The PE conductor structure of x is better than that of y.
+        /// </summary>
+        private static bool CepStructurIsBetter(BtsSolution x, BtsSolution y)
+        {
+            return IsPeBetter(x.PeTypeOf, y.PeTypeOf);
+        }
+
+        /// <summary>
         /// Only Iso is better than Connected; every other pair, including equal types, returns
         /// false, so this never rates two types as mutually better.
         /// </summary>

@@ -2,7 +2,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Exceptions;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.SaudiArabiaCenelec;
 

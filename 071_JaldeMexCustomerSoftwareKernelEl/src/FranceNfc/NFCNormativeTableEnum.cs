@@ -21,6 +21,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc
         BD = 12,
         BE = 13,
         T_2A = 14,
-        T_2B = 15
+        T_2B = 15,
+        N1 = 16,
+        N2 = 17,
+        N3 = 18,
+        N7 = 19,
+        N8 = 20,
+        Table15 = 21,
+        Table22 = 22,
     }
 }

@@ -2,24 +2,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Cenelec.Utiliti
 {
 	using System;
 	using System.Runtime.Serialization.Formatters.Binary;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Calculation;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Exceptions;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer.Neutral.ElectricalProperties;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Collections;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer.Neutral.Collections;
-
 	using JaldeMex.CustomerSoftware.Kernel.Logging;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Metadata.Attributes;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Metadata.Override;
-	
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Exceptions;
 
 	public class ImpedanceSelector : JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.ImpedanceSelector

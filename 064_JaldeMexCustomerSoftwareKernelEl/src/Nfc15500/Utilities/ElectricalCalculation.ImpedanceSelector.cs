@@ -3,33 +3,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Nfc15500.Utilit
 	using System;
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Xml.Serialization;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer;
 	using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Collections;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer.Collections;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Metadata.Attributes;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Metadata.Override;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Exceptions;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-
-	
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data.Neutral.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.VisitorNeutral;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Results.Neutral.Calculation;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransferServices.Collections;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer.Neutral.ElectricalProperties;
-
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Collections;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer.Neutral.Collections;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Exceptions;
 
 	using JaldeMex.CustomerSoftware.Kernel.Logging;

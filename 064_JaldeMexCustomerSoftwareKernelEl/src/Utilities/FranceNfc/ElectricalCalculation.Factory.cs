@@ -8,17 +8,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.Franc
 	using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data.Neutral.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.VisitorNeutral;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Results.Neutral.Calculation;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Balancer;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.InternationalIec;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransferServices;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Exceptions;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.EuropeCenelec;
 	

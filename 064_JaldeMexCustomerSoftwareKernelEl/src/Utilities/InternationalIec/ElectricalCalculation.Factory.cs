@@ -10,16 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.Inter
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data.Neutral.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.VisitorNeutral;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Results.Neutral.Calculation;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Balancer;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransferServices;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Exceptions;
 	

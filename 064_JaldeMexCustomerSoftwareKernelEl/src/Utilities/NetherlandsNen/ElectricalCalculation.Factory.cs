@@ -3,9 +3,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.Nethe
 	using System;
 	using System.Security.Permissions;
 	using System.Resources;
-
-	using JaldeMex.CustomerSoftware.Kernel.DataTransfer;
-	using JaldeMex.CustomerSoftware.Kernel.DataTransferServices;
 	using JaldeMex.CustomerSoftware.Kernel.NCover;
 	
 	using JaldeMex.CustomerSoftware.Kernel.Logging;
@@ -14,10 +11,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.Nethe
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Data.Neutral.Calculation;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.VisitorNeutral;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities.EuropeCenelec;
 	
 	/// <summary>

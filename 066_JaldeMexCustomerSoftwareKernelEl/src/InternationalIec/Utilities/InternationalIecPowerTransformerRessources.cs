@@ -18,7 +18,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.
             // Specific coherence mode for other regulation areas
             CoherenceModeSpecificForOtherRegulationArea,
             /// <summary>Method 1</summary>
-            Method1
+            Method1,
+            Collection,
+            Db,
+            LVPowerOnly,
         };
     }
 }

@@ -24,6 +24,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Protectio
         /// <summary>
         /// the rule is unknown
         /// </summary>
-        Unknown
+        Unknown,
+        AbsIr,
+        IrIN0OverIN0OverIN0MotorOverIN,
+        IrOverIabsIMotor0,
+        MultipleOfIn,
     }
 }

@@ -5,12 +5,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.ControlDevice;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Other;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Neutral;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec.Utilities
 {

@@ -77,7 +77,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
                 var calculator = new DistributionBtsVoltageDropCalculator();
                 // Distribution drop depends on supply position and Kc, so Bts15 must already have
                 // set PowerSupplyLocation.
-                calculator.Initialize(btsSolution.PowerSupplyLocation, theKc,length,btsSolution.Impedances);
+                // The calculator knows only a central supply or one at an extremity.
+                bool isCentral = btsSolution.PowerSupplyLocation == ElectricalResources.BtsPowerSupplyLocation.Central || btsSolution.PowerSupplyLocation == ElectricalResources.BtsPowerSupplyLocation.Centralized;
+                calculator.Initialize(isCentral ? ElectricalResources.InternationalIec.VoltageDrop.BtsPowerSupplyLocation.Central : ElectricalResources.InternationalIec.VoltageDrop.BtsPowerSupplyLocation.Extremity, theKc,length,btsSolution.Impedances);
                 switch (polarity)
                 {
                     case (PolarityEnumeration.Balanced):

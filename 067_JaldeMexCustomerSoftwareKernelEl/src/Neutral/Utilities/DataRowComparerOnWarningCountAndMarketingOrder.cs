@@ -171,9 +171,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Uti
                                // When the trip unit has a neutral type, its detected pole count
                                // includes the neutral, so one is taken off before comparing; e.g.
                                // 4 detected poles with a neutral match a wished 3.
-                               if (((int)dr["TU_NeutralTypeFlags"] == (int)NeutralTypeFlags.None
+                               if (((int)dr["TU_NeutralTypeFlags"] == (int)TripUnitNeutralTypeFlags.None
                                     && polarityForSizing.Pole.DetectedPoles == (int)dr["TU_DetectedPoles"])
-                                   || ((int)dr["TU_NeutralTypeFlags"] != (int)NeutralTypeFlags.None
+                                   || ((int)dr["TU_NeutralTypeFlags"] != (int)TripUnitNeutralTypeFlags.None
                                        && polarityForSizing.Pole.DetectedPoles == (int)dr["TU_DetectedPoles"] - 1))
                                {
                                    // The neutral CSA ratio and the row's neutral type flags are

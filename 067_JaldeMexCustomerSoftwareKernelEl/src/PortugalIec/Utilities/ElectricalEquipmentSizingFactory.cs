@@ -2,7 +2,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PortugalIec.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Parametrization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;

@@ -20,5 +20,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         INCOMER = 12,
         TERMINAL = 13,
         UNDEFINED = 14,
+        InputOption = 15,
+        OutputOption = 16,
     }
 }

@@ -11,5 +11,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         DOWNSTREAM_OR_EQUIVALENT_TO_TERMINAL = 3,
         INCOMER = 4,
         NO_DOWNSTREAM = 5,
+        DownStreamCircuitBreaker = 6,
+        DownStreamSwitch = 7,
+        Undefined = 8,
+        ENCLOSURE = 9,
+        SeparatedRcd = 10,
     }
 }

@@ -13,5 +13,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         NOT_INIT = 5,
         NOT_SELECTIV = 6,
         PARTIAL_SELECTIVITY = 7,
+        G = 8,
+        NS = 9,
+        Normal = 10,
+        Not = 11,
+        Over = 12,
+        S = 13,
+        Selectivity2 = 14,
+        Selectivity3 = 15,
+        Unavailable = 16,
     }
 }

@@ -22,6 +22,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.PortugalIec.Enume
         tableQ52C1490 = 10, 
         tableQ52C2 = 11, 
         tableQ52C3 = 12, 
-        tableQ52C4 = 13
+        tableQ52C4 = 13,
+        Table52D1Air = 14,
+        Table52D2Ground = 15,
     }
 }

@@ -1,7 +1,6 @@
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Exceptions;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FinlandCenelec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.Logging;

@@ -13,6 +13,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
+using PowerTransformer = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PowerTransformer;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
 {

@@ -1,0 +1,146 @@
+namespace JaldeMex.Tests.ElectricalEquipmentSizing
+{
+    using System;
+    using System.Data;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.ProtectionSettings;
+    using Xunit;
+    using SizingFactory = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities.ElectricalEquipmentSizingFactory;
+
+    /// <summary>The sizing factory, picked by class name from the settings of the current regulation area.</summary>
+    [Collection("RegulationArea")]
+    public class ElectricalEquipmentSizingFactoryTests
+    {
+        [Fact]
+        public void SizingFactoryFollowsTheRegulationArea()
+        {
+            var resources = ElectricalResourcesResources.Instance;
+            string previous = resources.RegulationAreaSetting;
+            try
+            {
+                resources.RegulationAreaSetting = "InternationalIec";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec.Utilities.ElectricalEquipmentSizingFactory>(SizingFactory.Instance);
+                // A capacitor controller sizes through Sizing: wishes of another kind find no solution.
+                Assert.False(SizingFactory.Instance.CreateCapacitorSizingController().Size(null, Guid.NewGuid(), "FB", "C1", false));
+
+                // The factory follows a change of area; EuropeCenelec has its own cable controller.
+                resources.RegulationAreaSetting = "EuropeCenelec";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipmentSizing.EuropeCenelec.CableSizingController>(SizingFactory.Instance.CreateCableSizingController());
+
+                resources.RegulationAreaSetting = "FranceNfc";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc.Utilities.ElectricalEquipmentSizingFactory>(SizingFactory.Instance);
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc.PowerTransformerSizingController>(SizingFactory.Instance.CreatePowerTransformerSizingController());
+
+                resources.RegulationAreaSetting = "SaudiArabiaCenelec";
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipmentSizing.SaudiArabiaCenelec.Utilities.ElectricalEquipmentSizingFactory>(SizingFactory.Instance);
+            }
+            finally
+            {
+                resources.RegulationAreaSetting = previous;
+            }
+        }
+
+        [Fact]
+        public void CableSizingRefusesAMissingCurrent()
+        {
+            var resources = ElectricalResourcesResources.Instance;
+            string previous = resources.RegulationAreaSetting;
+            try
+            {
+                resources.RegulationAreaSetting = "EuropeCenelec";
+                var cable = SizingFactory.Instance.CreateCableSizingController();
+                var noCurrent = Assert.Throws<ArgumentOutOfRangeException>(() => cable.Size(new CableSizingWishes { ISizePhase = 0 }, Guid.NewGuid(), "FB", "C1", false));
+                Assert.Contains("must be above 0", noCurrent.Message);
+                var unknown = Assert.Throws<ArgumentOutOfRangeException>(() => cable.Size(new CableSizingWishes { ISizePhase = double.NaN }, Guid.NewGuid(), "FB", "C1", false));
+                Assert.Contains("Unavailable value", unknown.Message);
+            }
+            finally
+            {
+                resources.RegulationAreaSetting = previous;
+            }
+        }
+    }
+
+    /// <summary>The short-circuit and voltage rules every sizing controller shares, on hand-worked values.</summary>
+    public class ElectricalEquipmentSizingRuleTests
+    {
+        [Fact]
+        public void PeakCurrentFollowsTheAnsiBands()
+        {
+            // 8 kA lies in the 10 kA band: factor 1.7, so Ip = 13.6 kA, and back again.
+            Assert.Equal(13600, SizingController.CalculateIpCurrent(8000), 9);
+            Assert.Equal(8000, SizingController.CalculateIkCurrent(13600), 9);
+            // Band edges belong to the lower band; above 50 kA the factor is 2.2.
+            Assert.Equal(1.5, SizingController.CalculateIPPeakFactor(5000));
+            Assert.Equal(2.2, SizingController.CalculateIPPeakFactor(50001));
+            // A missing Icm factor means 2.2: 50 kA gives 110.
+            Assert.Equal(110, SizingController.CalculateIcmCurrent(50, 0f));
+            Assert.Equal(75, SizingController.CalculateIcmCurrent(50, 1.5f));
+        }
+
+        [Fact]
+        public void PhasePhaseVoltageFromPhaseNeutral()
+        {
+            Assert.Equal(400, SizingController.GetSquareRootThreeVoltage(230));
+            Assert.Equal(415, SizingController.GetSquareRootThreeVoltage(240));
+            Assert.Equal(690, SizingController.GetSquareRootThreeVoltage(500));
+            Assert.Equal("{a,b}", SizingController.ConvertListStringToString(new[] { "a", "b" }));
+        }
+    }
+
+    /// <summary>The thermal setting (Ir) a breaker's trip unit offers for a design current.</summary>
+    public class ElectricalEquipmentSizingThermalControlTests
+    {
+        private static DataRow Setting(DataTable table, string type, params double[] values)
+        {
+            DataRow row = table.NewRow();
+            row["DEVICESETTING_SettingType"] = type;
+            row["DEVICESETTING_BreakerId"] = 7;
+            row["DEVICESETTING_TripUnitId"] = 9;
+            row["DEVICESETTING_SettingValueType"] = values.Length.ToString();
+            for (int i = 0; i < values.Length; i++)
+            {
+                row["DEVICESETTING_Value" + (i + 1)] = values[i];
+            }
+            return row;
+        }
+
+        private static DataTable Table()
+        {
+            var table = new DataTable();
+            table.Columns.Add("DEVICESETTING_SettingType", typeof(string));
+            table.Columns.Add("DEVICESETTING_BreakerId", typeof(int));
+            table.Columns.Add("DEVICESETTING_TripUnitId", typeof(int));
+            table.Columns.Add("DEVICESETTING_SettingValueType", typeof(string));
+            for (int i = 1; i <= 3; i++)
+            {
+                table.Columns.Add("DEVICESETTING_Value" + i, typeof(double));
+            }
+            return table;
+        }
+
+        [Fact]
+        public void BestIrIsTheSmallestSettingCoveringTheCurrent()
+        {
+            DataTable table = Table();
+            // Relative settings on a 100 A trip unit: 55 A needs the 0.63 step.
+            var relative = new ThermalControl(Setting(table, "Ir-rel", 0.4, 0.63, 1), null, 55, 100);
+            Assert.Equal(IrMethodOfCalculation.MultipleOfIn, relative.MethodOfCalculation);
+            Assert.Equal(63, relative.CalculateBestIrValue(), 9);
+            Assert.Equal(7, relative.BreakerId);
+
+            // Absolute I0 then relative Ir: I0 = 63 A, then 0.8 x 63 = 50.4 A covers 50 A.
+            var twoStages = new ThermalControl(Setting(table, "I0-abs", 40, 63), Setting(table, "Ir-rel", 0.8, 1), 50, 100);
+            Assert.Equal(IrMethodOfCalculation.IrOverIabsIMotor0, twoStages.MethodOfCalculation);
+            Assert.Equal(50.4, twoStages.CalculateBestIrValue(), 9);
+
+            // No setting reaches the current.
+            var tooSmall = new ThermalControl(Setting(table, "Ir-abs", 10, 20), null, 25, 100);
+            Assert.Throws<InvalidOperationException>(() => tooSmall.CalculateBestIrValue());
+        }
+    }
+}

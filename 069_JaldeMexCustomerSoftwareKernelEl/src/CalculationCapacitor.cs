@@ -1,4 +1,5 @@
 using System;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -6,7 +7,6 @@ using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Breakers;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
@@ -26,6 +26,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         public CalculationCapacitor(NetCapacitor myElectricalComponent, Collection<Guid> exploitationModeCollection, Dictionary<Guid, string> exploitationModeNames)
             : base(myElectricalComponent, exploitationModeCollection, exploitationModeNames)
         {
+        }
+
+        protected override void FindSolutionList()
+        {
+            if (this.SolutionRequired)
+            {
+                if (!this.IsFixedSizing && SizingWishes != null)
+                {
+                    this.SizingController = ElectricalEquipmentSizingFactory.Instance.CreateCapacitorSizingController();
+                    this.SizingController.FunctionalBlockName = DesignElectricalNetworkComponent.OwnerFunctionalBlock.Name.Value;
+                    this.SizingController.ComponentName = DesignElectricalNetworkComponent.Name.Value;
+                    this.DesignElectricalNetworkComponent.DisplayedResult.IsCachedSolution.Value =
+                        SizingController.Size(this.SizingWishes, this.DesignElectricalNetworkComponent.Id,
+                                              this.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Name.Value,
+                                              this.DesignElectricalNetworkComponent.Name.Value,
+                                              IsFixedSizing);
+                }
+            }
         }
 
         /// <summary>

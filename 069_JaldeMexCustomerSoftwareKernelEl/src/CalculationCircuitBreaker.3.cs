@@ -1,17 +1,15 @@
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 {
-    using JaldeMex.CustomerSoftware.Kernel.Common;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Catalog;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentResults;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using System;
@@ -20,7 +18,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
     using JaldeMex.CustomerSoftware.Kernel.Mathematics;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
     using JaldeMex.CustomerSoftware.Kernel.Logging;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Kernel.ElectricalEquipment.Sizing;
 
     /// <summary>
     /// Manages the sizing and verification of circuit breakers.
@@ -282,11 +279,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     if ((ProtectionFunctionType)this.SizingWishes.ApplicationType == ProtectionFunctionType.MotorProtection)
                                     {
-                                        CurveController.UpdateSolutionCurve(tempSolution as SwitchgearSolution, true, thermalRelaySolution, jmStartClass);
+                                        TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(tempSolution as SwitchgearSolution, true, thermalRelaySolution, jmStartClass);
                                     }
                                     else
                                     {
-                                        CurveController.UpdateSolutionCurve(tempSolution as SwitchgearSolution, false, thermalRelaySolution, jmStartClass);
+                                        TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(tempSolution as SwitchgearSolution, false, thermalRelaySolution, jmStartClass);
                                     }
 
                                     // This is a recursive check of the B solution with messages
@@ -303,7 +300,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     // The B attempt failed, so the curve of the current solution
                                     // is restored before the warning is reported.
-                                    CurveController.UpdateSolutionCurve(this.ComponentSizingResult.CurrentSolution as SwitchgearSolution, (ProtectionFunctionType)this.SizingWishes.ApplicationType == ProtectionFunctionType.MotorProtection, thermalRelaySolution, jmStartClass);
+                                    TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(this.ComponentSizingResult.CurrentSolution as SwitchgearSolution, (ProtectionFunctionType)this.SizingWishes.ApplicationType == ProtectionFunctionType.MotorProtection, thermalRelaySolution, jmStartClass);
 
                                     string errorKey = GetDirectProtectionErrorKey(currentScImLimit);
 

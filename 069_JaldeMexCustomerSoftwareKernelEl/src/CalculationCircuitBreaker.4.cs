@@ -1,11 +1,11 @@
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using System.Text;

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ProtectionSettings;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices;
@@ -18,7 +18,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ProtectionConnexionSettings;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 

@@ -4,12 +4,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.FunctionalUnits;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Reports;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Results;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
@@ -17,15 +13,13 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Neutral.Search;
-using JaldeMex.CustomerSoftware.Kernel.Mathematics.ReportTools;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationTools;
 #endregion
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation

@@ -6,10 +6,8 @@ using System;
 using System.Collections.ObjectModel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Common.CoordinationTables;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 {
@@ -24,6 +22,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         public CalculationMVSwitchgear(NetMVSwitchgear myElectricalComponent, Collection<Guid> exploitationModeCollection, Dictionary<Guid, string> exploitationModeNames) : base(myElectricalComponent, exploitationModeCollection, exploitationModeNames) 
         { 
         }        
+
+        /// <summary>
+        /// An MV switchgear has no catalogue solutions to choose from, so the list stays empty.
+        /// </summary>
+        protected override void FindSolutionList()
+        {
+        }
         /// <summary>
         /// CheckBeforeSizing
         /// </summary>        

@@ -30,6 +30,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
         #region public Member
 
         /// <summary>
+        /// Not written yet: the transformer sizing controller (067) sizes through its own
+        /// Sizing(PowerTransformer, double) call, whose result type is still missing.
+        /// </summary>
+        protected override void FindSolutionList()
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
         /// Nothing is checked before sizing; sizing always proceeds.
         /// </summary>
         public override bool CheckBeforeSizing() {

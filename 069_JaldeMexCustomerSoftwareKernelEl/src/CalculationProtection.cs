@@ -4,18 +4,14 @@ using System.Collections.ObjectModel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.CustomerSoftware.Kernel.ksKernelClass;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ksKernelExceptions.Kernel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.Gtu20Helper;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ksKernelClass;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.DataAccess;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
@@ -59,6 +55,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
 
         #region -----------ISimulable interface---------------
+
+        /// <exception cref="NotImplementedException">Function must be overrided by childs</exception>
+        protected override void FindSolutionList()
+        {
+            throw new NotImplementedException("Function must be overrided by childs");
+        }
 
 
         /// <summary>

@@ -24,6 +24,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         }
 
         /// <summary>
+        /// A source has no catalogue solutions to choose from, so the list stays empty.
+        /// </summary>
+        protected override void FindSolutionList()
+        {
+        }
+
+        /// <summary>
         /// A source has no sizing preconditions, so this check always passes.
         /// </summary>
         public override bool CheckBeforeSizing()

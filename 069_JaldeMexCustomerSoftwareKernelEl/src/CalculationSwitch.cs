@@ -11,7 +11,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
     using CustomerSoftware.Kernel.ElectricalEquipmentSizing;
     using CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
     using CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
-    using CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationTools;
     using CustomerSoftware.Kernel.Mathematics;
     using CustomerSoftware.Kernel.ElectricalResources;
     using CustomerSoftware.Kernel.ElectricalResources.Neutral;

@@ -39,6 +39,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         #endregion
 
         /// <summary>
+        /// A generator has no catalogue solutions to choose from, so the list stays empty.
+        /// </summary>
+        protected override void FindSolutionList()
+        {
+        }
+
+        /// <summary>
         /// Checks the calculation.
         /// This step is made after calculation, using calculation result, as a post sizing control
         /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -13,7 +14,6 @@ using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsManagement;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
 
@@ -59,6 +59,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         #endregion
 
         #region Check Sizing
+
+        protected override void FindSolutionList()
+        {
+            if (this.SolutionRequired)
+            {
+                if (!this.IsFixedSizing && SizingWishes != null)
+                {
+                    this.SizingController = ElectricalEquipmentSizingFactory.Instance.CreateUpsSizingController();
+                    this.SizingController.FunctionalBlockName = DesignElectricalNetworkComponent.OwnerFunctionalBlock.Name.Value;
+                    this.SizingController.ComponentName = DesignElectricalNetworkComponent.Name.Value;
+                    this.DesignElectricalNetworkComponent.DisplayedResult.IsCachedSolution.Value =
+                        SizingController.Size(this.SizingWishes, this.DesignElectricalNetworkComponent.Id,
+                                              this.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Name.Value,
+                                              this.DesignElectricalNetworkComponent.Name.Value,
+                                              IsFixedSizing);
+                }
+            }
+        }
         /// <summary>
         /// Test if the initial sizing conditions are fulfilled.
         /// </summary>

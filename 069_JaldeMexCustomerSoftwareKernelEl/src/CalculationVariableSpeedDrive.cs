@@ -5,7 +5,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Breakers;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;

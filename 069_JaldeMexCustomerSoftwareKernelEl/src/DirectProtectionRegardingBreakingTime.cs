@@ -1,15 +1,14 @@
 using System.Linq;
 
-using JaldeMex.Kernel.Mathematics;
-using JaldeMex.Kernel.ElectricalEquipment;
-using JaldeMex.Kernel.ElectricalTopology;
-using JaldeMex.Kernel.ElectricalSolution;
-using JaldeMex.Kernel.ElectricalCalculation;
-using JaldeMex.Kernel.ElectricalResources;
-using JaldeMex.Kernel.ElectricalEquipmentSizing;
-using JaldeMex.Kernel.ElectricalEquipmentSizing.Protections;
-using JaldeMex.Kernel.ElectricalDataApi;
-using JaldeMex.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation

@@ -1,4 +1,5 @@
 using System;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using System.ComponentModel;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
@@ -8,13 +9,11 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.HighVoltage;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Tables;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.Kernel.Mathematics;
-using JaldeMex.Kernel.Notifying;
-using JaldeMex.Kernel.Logging;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.Logging;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 	public partial class NetworkCalculationController : INotifyPropertyChanged {

@@ -13,11 +13,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cloning;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.RuntimeExceptions;
-using Debug=JaldeMex.CustomerSoftware.Kernel.Logging.Debug;
 using System;
 using System.Globalization;
 

@@ -6,21 +6,17 @@ using System.Linq;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Neutrals;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.HighVoltage;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using System.Collections.Concurrent;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.HighVoltage;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.BatchManager;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Report;
 
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation

@@ -9,7 +9,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Phases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;

@@ -4,13 +4,10 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.LV.Load;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
-using JaldeMex.CustomerSoftware.Foundation.Notifying;
 using System.ComponentModel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExtentedInterfaces.ElectricalComponent;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 

@@ -363,7 +363,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     {
                         foreach (SizingMessage sizingMessage in myCalculationComponent.ComponentSizingResult.SizingMessageCollection)
                         {
-                            if (sizingMessage.Criticity == MessageCriticity.ERROR)
+                            if (sizingMessage.Criticity == MessageCriticity.Error)
                             {
                                 myCalculationComponent.InvalidSolutionErrorOccur = true;
 
@@ -373,7 +373,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 }
                             }
 
-                            if (sizingMessage.Criticity == MessageCriticity.WARNING)
+                            if (sizingMessage.Criticity == MessageCriticity.Warning)
                             {
                                 myCalculationComponent.CalculationWarningOccur = true;
 
@@ -389,7 +389,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             // criticities are shown without a pop-up.
                             if (!MessagesNotifier.Instance.Messages.Any(msg => msg.Identifier == message.Identifier && msg.Text == message.Text && msg.SizedElectricalNetworkComponentID == message.SizedElectricalNetworkComponentID))
                             {
-                                MessagesNotifier.Instance.Notify(sizingMessage.Criticity == MessageCriticity.ERROR ? sizingMessage.Behavior : MessageBehavior.POP_UP_NONE, sizingMessage, false);
+                                MessagesNotifier.Instance.Notify(sizingMessage.Criticity == MessageCriticity.Error ? sizingMessage.Behavior : MessageBehavior.POP_UP_NONE, sizingMessage, false);
                             }
                         }
                     }
@@ -397,7 +397,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     // calculation messages
                     foreach (SizingMessage calculationMessage in myCalculationComponent.CalculationMessageCollection)
                     {
-                        if (calculationMessage.Criticity == MessageCriticity.ERROR)
+                        if (calculationMessage.Criticity == MessageCriticity.Error)
                         {
                             myCalculationComponent.InvalidSolutionErrorOccur = true;
 
@@ -407,7 +407,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             }
                         }
 
-                        if (calculationMessage.Criticity == MessageCriticity.WARNING)
+                        if (calculationMessage.Criticity == MessageCriticity.Warning)
                         {
                             myCalculationComponent.CalculationWarningOccur = true;
 

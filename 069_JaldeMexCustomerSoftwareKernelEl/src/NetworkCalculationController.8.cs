@@ -3,30 +3,15 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalComponentFormula;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalComponentFormula.ETAP;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.ComplementaryDataContainerSerialization;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.NodeVoltage;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.NodeVoltage.ComplexPowerEquation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.NodeVoltage.EquationSystem;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Polarity;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.ScenarioMTR;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.ShortCircuitCurrent;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.ShortCircuitCurrent.DestructionCable;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.ShortCircuitCurrent.DestructionCurves;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Transformer;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.VoltageDropCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Composite;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.ErrorSystem;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 {

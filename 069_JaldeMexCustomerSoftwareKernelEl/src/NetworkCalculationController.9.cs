@@ -6,8 +6,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Resources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Resources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Solution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
@@ -20,7 +18,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using _CR = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties._CR_PR;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 {

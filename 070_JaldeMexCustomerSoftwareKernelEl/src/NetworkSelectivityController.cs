@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Sizing.Neutral;
 using System.Globalization;
 using System.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;

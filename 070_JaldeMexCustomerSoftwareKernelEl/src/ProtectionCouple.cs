@@ -16,7 +16,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using System.Windows.Media;
 using System.Windows;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Parsing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;

@@ -3,8 +3,6 @@ using System.Windows;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Equipments;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.StudyCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 

@@ -31,5 +31,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None = 20,
         Transmission = 21,
         TransmissionWithMeasurement = 22,
+        Switchboard = 23
     }
 }

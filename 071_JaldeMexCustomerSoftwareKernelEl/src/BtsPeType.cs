@@ -14,5 +14,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Connected = 6,
         Iso = 7,
         None = 8,
+        NotNecessary = 9
     }
 }

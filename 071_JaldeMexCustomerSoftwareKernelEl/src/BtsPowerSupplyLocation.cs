@@ -16,5 +16,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Middle,
         Automatic = 6,
         Centralized = 7,
+        LeftBranch = 8,
+        MiddleBranch = 9
     }
 }

@@ -20,5 +20,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         //BS fuse dimensions compliant to British standard BS 
         FuseBS = 4,
         Unprotected = 5,
+        NotDefined = 6,
+        SmallFeeder = 7
     }
 }

@@ -26,5 +26,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Detuned = 12,
         NotApply = 13,
         Tuned = 14,
+        Automatic = 15,
+        DualBank = 16,
+        Isolated = 17
     }
 }

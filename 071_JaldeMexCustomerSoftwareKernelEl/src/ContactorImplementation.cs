@@ -19,5 +19,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NotMounted,
         External,
         Both,
+        IntegratedContactor = 7
     }
 }

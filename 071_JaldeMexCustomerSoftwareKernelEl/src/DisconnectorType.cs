@@ -16,5 +16,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         WithoutIntegratedDisconnector = 5,
         Open,
         Closed,
+        NotDetermined = 8
     }
 }

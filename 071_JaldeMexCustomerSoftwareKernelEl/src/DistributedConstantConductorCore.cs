@@ -15,5 +15,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
        Neutral84 = 7,
        ThreeG = 8,
        TwoG = 9,
+       CopperConductor,
+       AluminiumConductor,
+       Automatic = 12
     }
 }

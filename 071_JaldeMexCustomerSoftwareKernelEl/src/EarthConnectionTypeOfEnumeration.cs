@@ -7,5 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         EquipotentialBounding = 0,
         None = 1,
+        Earthed = 2
     }
 }

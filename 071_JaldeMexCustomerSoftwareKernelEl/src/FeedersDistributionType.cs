@@ -14,5 +14,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         DoubleFeeding,
         Inside,
         Fixed,
+        Feeders_Simple_Sorting = 5,
+        Single = 6
     }
 }

@@ -7,5 +7,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Uniform = 0,
         NotUniform = 1,
+        IS2THV = 2
     }
 }

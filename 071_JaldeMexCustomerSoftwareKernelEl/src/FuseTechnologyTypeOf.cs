@@ -13,5 +13,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         HRC=5,
         Any = 100,
         UnknownType = 101,
+        cylindrical,
+        Diazed,
+        DiazedG,
+        MerlinGerin,
+        IEC60269_4 = 106,
+        aM = 107,
+        aR = 108,
+        gF1 = 109,
+        gG = 110
     }
 }

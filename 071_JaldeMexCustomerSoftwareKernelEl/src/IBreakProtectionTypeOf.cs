@@ -29,5 +29,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         InverseTime,
         LongInverseTime,
         TypeOf2 = 10,
+        Breaker = 11,
+        NotApplicable = 12,
+        SelectiveProtective = 13,
+        SortieBT = 14,
+        UNSET = 15,
+        _CircuitBreaker = 16
     }
 }

@@ -109,6 +109,25 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         MotorStarter = 0x7F000004,
         Motors = 0x7F000005,
         PipeProtection = 0x7F000006,
-        forLVTransformer = 0x7F000007
+        forLVTransformer = 0x7F000007,
+        BranchFeederProtection = 0x7F000008,
+        CBTransfoLV = 0x7F000009,
+        ExternalSupply = 0x7F00000A,
+        GeneratorApplication = 0x7F00000B,
+        GeneratorProtection = 0x7F00000C,
+        LimiteDisjoncteurSansProtectionThermique100pct = 0x7F00000D,
+        LvFeeder = 0x7F00000E,
+        MOTOR = 0x7F00000F,
+        MainSwitchAndFeeder = 0x7F000010,
+        ModularContactorProtection = 0x7F000011,
+        MotorApplication = 0x7F000012,
+        MotorFeeder = 0x7F000013,
+        MotorProtection = 0x7F000014,
+        ProtectionOfLVTransformer = 0x7F000015,
+        ProtectionOfMotor = 0x7F000016,
+        SourceProtection = 0x7F000017,
+        StandardApplication = 0x7F000018,
+        SurgeArresterProtection = 0x7F000019,
+        TransformerSecondary = 0x7F00001A
     }
 }

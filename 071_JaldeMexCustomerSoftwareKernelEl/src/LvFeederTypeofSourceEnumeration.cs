@@ -14,6 +14,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TrMvLv = 3,
         TransformerWithInsulatedEarth = 4,
         TransformerWithNeutralEarthed = 5,
-        Ternary
+        Ternary,
+        EDF = 7,
+        GridPowerSupply = 8,
+        MV_Source = 9,
+        TransformerSecondary = 10
     }
 }

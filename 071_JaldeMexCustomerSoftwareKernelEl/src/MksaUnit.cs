@@ -47,5 +47,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         VoltAmp = 36,
         Voltage = 37,
         kA = 38,
+        Ampere2 = 39,
+        CURRENT = 40,
+        I = 41,
+        L2 = 42,
+        SecondTime21 = 43,
+        TIME = 44,
+        V = 45,
+        VOLTAGE = 46,
+        ampere = 47
     }
 }

@@ -38,5 +38,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NoNeutral = 32768,
         NotUsed = 65536,
         TimeNeutral4th0th,
+        FourP3DOverload = 131072,
+        FourPoleSwitch_4_4R = 262144,
+        Mono = 524288,
+        N100_PH100 = 1048576,
+        Normal = 2097152,
+        Reduce = 4194304,
+        Rn_1 = 8388608,
+        System3P3Wire = 16777216
     }
 }

@@ -17,5 +17,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Three = 3,
         Value = 0,
         k = 3,
+        MINUS_THREE = 7,
+        NONE = 8,
+        Power_0 = 9,
+        Power_minus3 = 10,
+        Unity = 11,
+        e0 = 12,
+        unit = 13
     }
 }

@@ -9,6 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         AutoTransformer=1,
         Autotransformer = 2,
         Seperate = 3,
-        Isolation
+        Isolation,
+        DistributionEquipment = 5
     }
 }

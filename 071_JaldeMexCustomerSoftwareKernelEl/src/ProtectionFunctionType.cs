@@ -16,6 +16,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Ansi59N,
         Ansi_50_51,
         Relay,
-        Settable
+        Settable,
+        MotorProtection = 12
     }
 }

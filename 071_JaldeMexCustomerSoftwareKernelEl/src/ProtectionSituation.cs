@@ -20,5 +20,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         downstream,
         Downstream,
         Upstream,
+        BTSInternal = 6,
+        Btssb = 7,
+        DeviceAlone = 8,
+        External = 9,
+        Fully_Tested = 10,
+        Internal = 11,
+        PartiallyTested = 12
     }
 }

@@ -10,5 +10,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Bolted,
         Impedant,
         PhaseToNeutralFault,
+        Max = 5,
+        MaxValue = 6,
+        Maximum = 7,
+        Min = 8,
+        MinValue = 9,
+        Minimum = 10,
+        RmsAsymmetry = 11,
+        RmsSymmetry = 12,
+        _MaximumCalculation = 13,
+        _MinimumCalculation = 14
     }
 }

@@ -6,6 +6,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     public enum SizingCurrent
     {
         Ir=0,
-        In=1
+        In=1,
+        IOverload = 2,
+        Nb = 3
     }
 }

@@ -19,5 +19,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Class1Or2,
         Unknown,
         TypeII_50kA,
+        NotDetermined = 14
     }
 }

@@ -36,6 +36,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NoDevice,
         No_Protection,
         None,
-        Cb
+        Cb,
+        Supplied,
+        CircuitBreakerForComponentProtection = 18,
+        NonNormalized = 19,
+        OFF = 20,
+        SwitchOnly = 21
     }
 }

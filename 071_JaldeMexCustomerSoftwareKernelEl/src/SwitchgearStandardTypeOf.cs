@@ -19,5 +19,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         PrefabricatedAssembly = 10,
         Ul,
         Unknown,
+        ANSI = 13
     }
 }

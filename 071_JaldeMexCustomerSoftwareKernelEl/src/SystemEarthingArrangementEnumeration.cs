@@ -36,5 +36,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TN_C = 13,
         TncsSystem = 14,
         TnsystemCscheme = 15,
+        Item1IT,
+        Item3TN,
+        Item2TN,
+        Item2ITWithoutNeutral,
+        IT_Earth_Distributed = 20,
+        TNCS = 21,
+        TN_S_TT = 22,
+        TT_Earth_Distributed = 23,
+        Tn = 24,
+        TnEarthSeparate = 25,
+        Tnc = 26,
+        Tncs = 27,
+        Tns = 28,
+        Tnsc = 29
     }
 }

@@ -25,5 +25,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NotMounted,
         External,
         CircuitBreakerAndFuses,
+        IntegratedUpstreamProtection = 8
     }
 }

@@ -36,6 +36,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NONE,
         NoWiringSystem,
         None,
-        OverheadLines
+        OverheadLines,
+        Existing,
+        NotConnected = 21,
+        OpenWiring = 22,
+        OtherCalculation = 23
     }
 }

@@ -481,6 +481,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// Added at the end for the same reason; reordering would change the value of every member
         /// after it.
         /// </summary>
-        DirectUpsInput
+        DirectUpsInput,
+        Bus = 6,
+        ControlConnection = 7,
+        ControlInput = 8,
+        DownStream = 9,
+        FeederLink = 10,
+        IN = 11,
+        InputOut = 12,
+        Line = 13,
+        Load = 14,
+        OUT = 15,
+        Power = 16,
+        Source = 17,
+        Technological = 18,
+        TypeNotUsable = 19,
+        UPS = 20,
+        Upstream = 21
     }
 }

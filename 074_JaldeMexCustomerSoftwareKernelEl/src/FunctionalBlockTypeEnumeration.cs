@@ -712,6 +712,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <summary>
         /// Enumeration value of the FuseSurgeArresterBlockType functional block
         /// </summary>
-        FuseSurgeArresterBlockType = 249
+        FuseSurgeArresterBlockType = 249,
+        BranchConnectionPoint = 250,
+        BranchConnectionPointCore = 251,
+        BranchConnectionPointDistribution = 252,
+        BranchConnectionPointPlug = 253,
+        BlockType_Interconnection = 254,
+        Busbar = 255,
+        EmergencyLightingFixture = 256,
+        LVCapacitor = 257,
+        LVMotors = 258,
+        LightingManager = 259,
+        OtherBlocks = 260,
+        OtherSocket = 261,
+        SocketOutletsRingFinal = 262
     }
 }

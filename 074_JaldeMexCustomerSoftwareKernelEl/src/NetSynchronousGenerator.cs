@@ -13,5 +13,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             : base(synchronousGenerator, block, ElectricalNetworkComponentTypeEnumeration.NetSynchronousGenerator)
         {
         }
+
+        /// <summary>
+        /// An access to the electrical equipment.
+        /// </summary>
+        public SynchronousGenerator ElectricalComponent
+        {
+            get { return base.ElectricalComponent as SynchronousGenerator; }
+            set { base.ElectricalComponent = value; }
+        }
     }
 }

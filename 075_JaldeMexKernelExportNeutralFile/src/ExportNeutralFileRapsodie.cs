@@ -5,6 +5,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.Kernel.ExportNeutralFile.Data;
 using JaldeMex.Kernel.ExportNeutralFile.Resources;
+using ElectricalNetwork = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ElectricalNetwork;
 
 namespace JaldeMex.Kernel.ExportNeutralFile
 {

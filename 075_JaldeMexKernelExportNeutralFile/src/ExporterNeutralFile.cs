@@ -586,7 +586,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
 
                     case ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker:
                                        //exporter for netcircuitbreaker
-                        if (component.OwnerFunctionalBlock.BlockType != FunctionalBlockType.BranchConnectionPoint)
+                        if (component.OwnerFunctionalBlock.BlockType != FunctionalBlockTypeEnumeration.BranchConnectionPoint)
                             if (component.ElectricalComponent.ComponentChangeChoice.Value != SwitchgearChoice.Supplied.ToString())
                             {
                                 BuildNumberofCircuitBreaker(component);
@@ -1603,10 +1603,10 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                     // Inputs owned by any branch-connection-point block get special handling. Only
                     // the branch's second terminal is compared against this connection by name, to
                     // tell the through connection from the tapped one.
-                    if (connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockType.BranchConnectionPoint
-                        || connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockType.BranchConnectionPointCore
-                        || connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockType.BranchConnectionPointDistribution
-                        || connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockType.BranchConnectionPointPlug)
+                    if (connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.BranchConnectionPoint
+                        || connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.BranchConnectionPointCore
+                        || connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.BranchConnectionPointDistribution
+                        || connection.InputTerminal.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.BranchConnectionPointPlug)
                     {
                         List<TopologyTerminal> branchConnectionTerminals = connection.InputTerminal.OwnerFunctionalBlock.AllTerminals.Values.ToList();
                         // A branch block with a single terminal adds nothing to either list. Its

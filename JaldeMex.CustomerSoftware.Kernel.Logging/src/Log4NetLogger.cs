@@ -12,7 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Logging
         /// <summary>
         /// Writes an information entry to the logger of the given type.
         /// </summary>
-        public static void Info(Type type, string message)
+        public static void Info(Type type, object message)
         {
             LogManager.GetLogger(type).Info(message);
         }

@@ -96,7 +96,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         File,
         Electronics,
         ProMag,
-        ThermalMagnetic
+        ThermalMagnetic,
+        MasterSlave = 11
     }
 
     /// <summary>
@@ -172,6 +173,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
         C30,
         C5,
         Class10a,
+        Class_5Safe = 19
     }
 
     /// <summary>

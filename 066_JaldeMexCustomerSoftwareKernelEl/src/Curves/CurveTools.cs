@@ -146,7 +146,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// <param name="hightPoint">The hight point.</param>
         /// <param name="addBoxSegments">if set to <c>true</c> [add box segments].</param>
         /// <returns></returns>
-        public static GeometryLimits LoadGeometry(PathGeometry pathGeometryCurve, ICurve protectionCurve, double lvToMvScaleFactor, double xShift, double yShift, bool hightPoint, bool addBoxSegments)
+        public static GeometryLimits LoadGeometry(PathGeometry pathGeometryCurve, ICurve protectionCurve, double lvToMvScaleFactor, double xShift, double yShift, bool hightPoint = false, bool addBoxSegments = false)
         {
             // With a null curve or an empty high list, these infinite limits are returned and no
             // figure is added.

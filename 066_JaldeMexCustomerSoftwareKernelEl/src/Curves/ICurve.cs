@@ -41,12 +41,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// <summary>
         /// Returns the collection which defines the low curve, above Location points defined in fragments, scaled with x and y factors
         /// </summary>
-        List<Point> LowPointCollectionScaled(double xScale, double yScale);
+        List<Point> LowPointCollectionScaled(double xScale, double yScale = 1);
 
         /// <summary>
         /// Returns the collection which defines the high curve, above Location points defined in fragments, scaled with x and y factors
         /// </summary>
-        List<Point> HighPointCollectionScaled(double xScale, double yScale);
+        List<Point> HighPointCollectionScaled(double xScale, double yScale = 1);
 
         /// <summary>
         /// Gets the protection function setting of the curve

@@ -34,6 +34,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
         Ph2,
         Ph23,
         Ph3,
-        Ph31
+        Ph31,
+        NONE = 27,
+        Neutral_Phase1 = 28,
+        Neutral_Phase2 = 29,
+        Neutral_Phase3 = 30,
+        OnePhaseThreeWiresTerrePhasePhaseNeutre = 31,
+        OnePhaseTwoWiresPhaseNeutre = 32,
+        OnePhaseTwoWiresPhasePhase = 33,
+        Phase1Phase2 = 34,
+        Phase1Phase3 = 35,
+        Phase2Phase3 = 36,
+        PhaseConnectionAuto = 37,
+        PhaseConnectionAutoNeutralOnPhase = 38,
+        Phase_Any = 39,
+        ThreePhasesThreeWiresTerre = 40,
+        TwoPhasesPhasePhaseNoNeutralVoltage230 = 41,
+        TwoPhasesThreeWiresTerre = 42,
+        TwoPhasesTwoWiresTerre = 43,
+        UNKNOWN = 44
     }
 }

@@ -390,7 +390,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
 
                         BreakingCapacity = fuseCarrierSolution.PhaseBreakingCapacity,
                         BreakingCapacitySpecified = true,
-                        MountingMode = fuseCarrierSolution.IsWithdrawable ? MountingMode.drawout : MountingMode.fixed_,
+                        MountingMode = fuseCarrierSolution.IsWithdrawable ? MountingMode.drawout : MountingMode.@fixed,
                         MountingModeSpecified = true,
                         Rating = fuseCarrierSolution.PhaseRating.ToString(CultureInfo.InvariantCulture),
                         SwitchedPoleCount = ConvertEnum.ConvertSwitchPole(fuseCarrierSolution.Poles.Substring(0, 2)),
@@ -753,7 +753,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                     {
                         Manufacturer = ProductManufacturer.JaldeMex,
                         
-                        MountingMode = cb.ElectricalComponent.IsWithdrawable.Value == "Yes" ? MountingMode.drawout : MountingMode.fixed_,
+                        MountingMode = cb.ElectricalComponent.IsWithdrawable.Value == "Yes" ? MountingMode.drawout : MountingMode.@fixed,
                         MountingModeSpecified = true,
                         ControlTypeSpecified = false,
                         Rating = circuitBreakerSolution.BreakerRating.Value,
@@ -1136,7 +1136,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                 return new CommercialProduct_SoftStarter
                 {
                     Designation = ConvertEnum.ConvertSoftStarterDesignation(string.Empty),
-                    DesignationDisplayName = (ConvertEnum.ConvertSoftStarterDesignation(solution.Designation)) == default(ProductDesignation) ? solution.Designation : string.Empty,
+                    DesignationDisplayName = (ConvertEnum.ConvertSoftStarterDesignation(solution.Designation)) == default(SoftStarterDesignation) ? solution.Designation : string.Empty,
                     Manufacturer = ProductManufacturer.JaldeMex,
                     Range = ProductRange.Item,
                 };
@@ -1345,7 +1345,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                 var vsd = new CommercialProduct_VariableSpeedDrive
                 {
                     Designation = ConvertEnum.ConvertVariableSpeedDriveDesignation(string.Empty),
-                    DesignationDisplayName = (ConvertEnum.ConvertVariableSpeedDriveDesignation(vsdSolution.Designation)) == default(ProductDesignation) ? vsdSolution.Designation : string.Empty,
+                    DesignationDisplayName = (ConvertEnum.ConvertVariableSpeedDriveDesignation(vsdSolution.Designation)) == default(VariableSpeedDriveDesignation) ? vsdSolution.Designation : string.Empty,
                     Manufacturer = ProductManufacturer.JaldeMex,
                     Range = ProductRange.Item,
                     Polarity = ConvertEnum.ConvertPolarity(component.ElectricalComponent.Polarity.Value),
@@ -1433,7 +1433,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                     RangeDisplayName = upsSolution.Range,
 
                     Designation = ConvertEnum.ConvertUPSDesignation(string.Empty),
-                    DesignationDisplayName = (ConvertEnum.ConvertUPSDesignation(upsSolution.Designation)) == default(ProductDesignation) ? upsSolution.Designation : string.Empty,
+                    DesignationDisplayName = (ConvertEnum.ConvertUPSDesignation(upsSolution.Designation)) == default(UpsDesignation) ? upsSolution.Designation : string.Empty,
 
                     Manufacturer = ProductManufacturer.JaldeMex,
                     HasInternalTransfo = upsSolution.HasInternalTransfo,

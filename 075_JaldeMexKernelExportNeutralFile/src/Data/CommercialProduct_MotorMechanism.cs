@@ -9,7 +9,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data
     [GeneratedCode("xsd", "4.0.30319.1")]
     [Serializable]
     [DebuggerStepThrough]
-    [XmlType(Namespace="http://www.vendor.example/electrical-distribution/exchange-format/commercial-taxonomy")]
+    [XmlType(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
     [DesignerCategory("code")]
     public class CommercialProduct_MotorMechanism
     {

@@ -326,5 +326,15 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
                 this.idField = value;
             }
         }
+        [XmlAttribute]
+        public double Ra { get; set; }
+        [XmlAttribute]
+        public double Rb { get; set; }
+        [XmlAttribute]
+        public double XsubdPercent { get; set; }
+        [XmlAttribute]
+        public double XpdPercent { get; set; }
+        [XmlAttribute]
+        public double X0Percent { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.vendor.example/electrical-distribution/exchange-format")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format")]
     public class ProductPack {
         
         private ProductPackProduct productField;
@@ -88,7 +88,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.vendor.example/electrical-distribution/exchange-format")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format")]
     public class ProductPackProduct {
         
         private ProductPackProductBTS[] bTSField;
@@ -120,7 +120,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         private ProductPackProductSurgeArrester[] surgeArresterField;
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("BTS", Namespace="http://www.vendor.example/electrical-distribution/exchange-format/co" +
+        [System.Xml.Serialization.XmlElementAttribute("BTS", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/co" +
             "mmercial-taxonomy")]
         public ProductPackProductBTS[] BTS {
             get {
@@ -132,7 +132,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("Cable", Namespace="http://www.vendor.example/electrical-distribution/exchange-format/co" +
+        [System.Xml.Serialization.XmlElementAttribute("Cable", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/co" +
             "mmercial-taxonomy")]
         public ProductPackProductCable[] Cable {
             get {
@@ -144,7 +144,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("Capacitor", Namespace="http://www.vendor.example/electrical-distribution/exchange-format/c" +
+        [System.Xml.Serialization.XmlElementAttribute("Capacitor", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/c" +
             "ommercial-taxonomy")]
         public ProductPackProductCapacitor[] Capacitor {
             get {
@@ -156,7 +156,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("CircuitBreaker", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("CircuitBreaker", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductCircuitBreaker[] CircuitBreaker {
             get {
@@ -168,7 +168,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("Contactor", Namespace="http://www.vendor.example/electrical-distribution/exchange-format/co" +
+        [System.Xml.Serialization.XmlElementAttribute("Contactor", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/co" +
             "mmercial-taxonomy")]
         public ProductPackProductContactor[] Contactor {
             get {
@@ -180,7 +180,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("FuseCombinationUnit", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("FuseCombinationUnit", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductFuseCombinationUnit[] FuseCombinationUnit {
             get {
@@ -192,7 +192,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("ResidualCurrentDevice", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("ResidualCurrentDevice", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductResidualCurrentDevice[] ResidualCurrentDevice {
             get {
@@ -204,7 +204,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("SoftStarter", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("SoftStarter", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductSoftStarter[] SoftStarter {
             get {
@@ -216,7 +216,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("Switch", Namespace="http://www.vendor.example/electrical-distribution/exchange-format/co" +
+        [System.Xml.Serialization.XmlElementAttribute("Switch", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/co" +
             "mmercial-taxonomy")]
         public ProductPackProductSwitch[] Switch {
             get {
@@ -228,7 +228,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("ThermalRelay", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("ThermalRelay", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductThermalRelay[] ThermalRelay {
             get {
@@ -240,7 +240,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("Transformer", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("Transformer", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductTransformer[] Transformer {
             get {
@@ -252,7 +252,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("UPS", Namespace="http://www.vendor.example/electrical-distribution/exchange-format/" +
+        [System.Xml.Serialization.XmlElementAttribute("UPS", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/" +
             "commercial-taxonomy")]
         public ProductPackProductUPS[] UPS {
             get {
@@ -264,7 +264,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("VariableSpeedDrive", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("VariableSpeedDrive", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductVariableSpeedDrive[] VariableSpeedDrive {
             get {
@@ -276,7 +276,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("SurgeArrester", Namespace="http://www.vendor.example/electrical-distribution/exchange-format" +
+        [System.Xml.Serialization.XmlElementAttribute("SurgeArrester", Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format" +
             "/commercial-taxonomy")]
         public ProductPackProductSurgeArrester[] SurgeArrester {
             get {
@@ -293,7 +293,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.vendor.example/electrical-distribution/exchange-format/commercial" +
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial" +
         "-taxonomy")]
     public class ProductPackProductBTS {
         
@@ -315,7 +315,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.vendor.example/electrical-distribution/exchange-format/commercial" +
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial" +
         "-taxonomy")]
     public class ProductPackProductCable {
         
@@ -337,7 +337,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.vendor.example/electrical-distribution/exchange-format/commercial" +
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial" +
         "-taxonomy")]
     public class ProductPackProductCapacitor {
         
@@ -359,7 +359,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.vendor.example/electrical-distribution/exchange-format/commercial" +
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial" +
         "-taxonomy")]
     public class ProductPackProductCircuitBreaker {
         

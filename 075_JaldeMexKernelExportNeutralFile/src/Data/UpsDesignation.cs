@@ -5,7 +5,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
     [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.vendor.example/electrical-distribution/exchange-format/commerci" +
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commerci" +
         "al-taxonomy")]
     public enum UpsDesignation {
         

@@ -8,7 +8,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
     /// lookup. Unknown input either falls back to a default code or throws ApplicationException,
     /// and the choice differs per method, so check which one a caller relies on before changing it.
     /// </summary>
-    class ConvertEnum
+    partial class ConvertEnum
     {
         /// <summary>
         /// The method for current nominal conversion

@@ -22,5 +22,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         UNDEFINED = 14,
         InputOption = 15,
         OutputOption = 16,
+        Lowest = 17,
+        Second = 18,
+        Third = 19
     }
 }

@@ -22,5 +22,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Selectivity2 = 14,
         Selectivity3 = 15,
         Unavailable = 16,
+        Limited = 17,
+        Total = 18,
+        NonApplicable = 19,
     }
 }

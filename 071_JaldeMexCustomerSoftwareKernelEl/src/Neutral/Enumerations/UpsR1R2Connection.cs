@@ -11,6 +11,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Separated = 0,
         Common = 1,
         Mutualized = 2,
-        Dispersed
+        Dispersed,
+        MUTUALIZED,
+        NoLink = 5,
+        PM = 6
     }
 }

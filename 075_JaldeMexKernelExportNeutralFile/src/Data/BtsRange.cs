@@ -1,0 +1,21 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
+    public enum BtsRange {
+        Item,
+        KBA,
+        KBB,
+        KDP,
+        KGF,
+        KHF,
+        KNA,
+        KNT,
+        KSA,
+        KTA,
+        KTC,
+        KVA,
+        KVC
+    }
+}

@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/electrical-taxonomy")]
+    public enum CableInsulation1 {
+        PR,
+        Pvc,
+        Rubber70,
+        Rubber85,
+        hal70,
+        hal90
+    }
+}

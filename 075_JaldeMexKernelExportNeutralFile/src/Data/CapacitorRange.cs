@@ -1,0 +1,12 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
+    public enum CapacitorRange {
+        Item,
+        Rectimat2,
+        Varpact,
+        Varset
+    }
+}

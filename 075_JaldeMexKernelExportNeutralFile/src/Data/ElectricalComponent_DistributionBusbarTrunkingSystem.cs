@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/electrical-taxonomy")]
+    public class ElectricalComponent_DistributionBusbarTrunkingSystem {
+        public ElectricalComponent_DistributionBusbarTrunkingSystemProperties Properties { get; set; }
+        public ElectricalComponent_LightingBusbarDistributionSystem Item { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
+    public class ProductList {
+        public ProductListProductSet ProductSet { get; set; }
+        public ProductListProductList ProductList1 { get; set; }
+    }
+}

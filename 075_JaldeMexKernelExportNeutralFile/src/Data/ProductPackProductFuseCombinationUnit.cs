@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
+    public class ProductPackProductFuseCombinationUnit {
+        public CommercialProduct_Fuse Fuse { get; set; }
+        public CommercialProduct_FuseCarrier FuseCarrier { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
+    public class ProductPackProductUPS {
+        public CommercialProduct_UPS UPS { get; set; }
+    }
+}

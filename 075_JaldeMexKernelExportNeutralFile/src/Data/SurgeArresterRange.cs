@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy")]
+    public enum SurgeArresterRange {
+        Item,
+        PRD1,
+        PRF1,
+        iCombiPRF,
+        iPF,
+        iPRD,
+        iPRF1,
+        iQuickPF,
+        iQuickPRD
+    }
+}

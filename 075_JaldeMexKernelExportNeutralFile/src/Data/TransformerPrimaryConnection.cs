@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format/electrical-taxonomy")]
+    public enum TransformerPrimaryConnection {
+        D,
+        Y,
+        YN,
+        Z,
+        ZN
+    }
+}

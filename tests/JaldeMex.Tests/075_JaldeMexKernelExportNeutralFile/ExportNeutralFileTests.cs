@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Xml.Serialization;
+using JaldeMex.Kernel.ExportNeutralFile;
+using JaldeMex.Kernel.ExportNeutralFile.Data;
+using JaldeMex.Kernel.ExportNeutralFile.Utilities;
+using Xunit;
+
+namespace JaldeMex.Tests.ExportNeutralFile
+{
+    public class ExportNeutralFileExporterTests
+    {
+        [Fact]
+        public void ConstructorWritesTheVersionsOfTheEmbeddedSchemas()
+        {
+            var project = new ElectricalProject();
+
+            new ExporterNeutralFile(null, project, null);
+
+            Assert.Equal(1.0m, project.formatVersion);
+            Assert.Equal(1.0m, project.electricalTaxonomyVersion);
+            Assert.Equal(1.0m, project.commercialTaxonomyVersion);
+            Assert.Equal(1.0m, project.productRangeValuesVersion);
+        }
+    }
+
+    public class ExportNeutralFileXmlValidatorTests : IDisposable
+    {
+        private readonly string _path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+
+        public void Dispose()
+        {
+            File.Delete(_path);
+        }
+
+        /// <summary>
+        /// A project with one circuit breaker nested as the exporter builds it (switching, power,
+        /// protection), written the way ExportFile writes it.
+        /// </summary>
+        private void WriteProject()
+        {
+            var protection = new ElectricalComponent_Protection { Item = new ElectricalComponent_CircuitBreaker() };
+            var power = new ElectricalComponent_Power { Item = protection };
+            var component = new ElectricalComponent
+            {
+                FunctionalName = "Q1",
+                SwitchComponent = new ElectricalComponent_Switching { Item = power }
+            };
+            var project = new ElectricalProject
+            {
+                Network = new ElectricalNetwork
+                {
+                    Frequency = 50,
+                    FrequencySpecified = true,
+                    Components = new ElectricalNetworkComponents { Component = new[] { component } }
+                }
+            };
+            using (var writer = new StreamWriter(_path))
+            {
+                new XmlSerializer(typeof(ElectricalProject)).Serialize(writer, project);
+            }
+        }
+
+        [Fact]
+        public void WrittenProjectValidatesAndHoldsItsComponent()
+        {
+            WriteProject();
+
+            var validator = new XmlValidator();
+
+            Assert.True(validator.Validate(_path), string.Join("; ", validator.Errors));
+            var text = File.ReadAllText(_path);
+            Assert.Contains("Q1", text);
+            Assert.Contains("CircuitBreaker", text);
+        }
+
+        [Fact]
+        public void InvalidValueIsReported()
+        {
+            WriteProject();
+            File.WriteAllText(_path, File.ReadAllText(_path).Replace("<Frequency>50</Frequency>", "<Frequency>fifty</Frequency>")
+                                                             .Replace("Frequency=\"50\"", "Frequency=\"fifty\""));
+
+            var validator = new XmlValidator();
+
+            Assert.False(validator.Validate(_path));
+            Assert.NotEmpty(validator.Errors);
+        }
+    }
+
+    public class ExportNeutralFileConvertEnumTests
+    {
+        private static object Call(string method, params object[] args)
+        {
+            var type = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Utilities.ConvertEnum");
+            var found = type.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null,
+                                       Array.ConvertAll(args, a => a.GetType()), null);
+            try
+            {
+                return found.Invoke(null, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        [Fact]
+        public void RoundingDropsTheUnits()
+        {
+            Assert.Equal(60.0, Call("RoundingHelper", 63.0));
+            Assert.Equal(120.0, Call("RoundingHelper", 127.5));
+        }
+
+        [Fact]
+        public void SwitchPolesMapIgnoringCaseAndFallBackToOnePole()
+        {
+            Assert.Equal(SwitchedPoleCount.Item3P, Call("ConvertSwitchPole", "3p"));
+            Assert.Equal(SwitchedPoleCount.Item4P, Call("ConvertSwitchPole", "4F"));
+            Assert.Equal(SwitchedPoleCount.Item1P, Call("ConvertSwitchPole", "x"));
+        }
+
+        [Fact]
+        public void EarthingSystemTextMapsAndUnknownTextThrows()
+        {
+            Assert.Equal(EarthingSystem.TNS, Call("ConvertSEA", "TNS"));
+            Assert.Equal(EarthingSystem.TNC, Call("ConvertSEA", "TNC"));
+            Assert.Throws<ApplicationException>(() => Call("ConvertSEA", "XX"));
+        }
+    }
+}

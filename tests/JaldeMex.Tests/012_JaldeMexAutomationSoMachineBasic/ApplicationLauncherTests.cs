@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension;
 using Xunit;
@@ -9,9 +10,19 @@ namespace JaldeMex.Tests.ApplicationLauncher
 {
     public class ApplicationLauncherTests
     {
+        [DllImport("libc")]
+        private static extern int setsid();
+
         [Fact]
         public void OutsideSessionZeroTheProgramStartsInItsFolderWithTheArguments()
         {
+            // A container whose session leader lies outside its pid namespace reports session 0;
+            // a session of the test host's own takes the branch this test is about.
+            if (Process.GetCurrentProcess().SessionId == 0)
+            {
+                setsid();
+            }
+            Assert.NotEqual(0, Process.GetCurrentProcess().SessionId);
             string dir = Path.Combine(Path.GetTempPath(), "launcher_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try

@@ -110,6 +110,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         }
 
         /// <summary>
+        /// A simulated sizing keeps the imposed solution: the bts impedances are read from its
+        /// catalogue data, so only the controller that refreshes its Iz is set.
+        /// </summary>
+        private void SimulateFindSolutionList()
+        {
+            this.SizingController = ElectricalEquipmentSizingFactory.Instance.CreateBtsSizingController();
+        }
+
+        /// <summary>
         /// Build the sizing wishes to size the bts.
         /// </summary>
         /// <param name="upstreamProtection">CalculationComponent of the upstream protection.</param>
@@ -1063,7 +1072,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 Distribution distrib = this.DesignElectricalNetworkComponent as Distribution;
                 if (null != distrib)
                 {
-                    if (distrib.ElectricalNetworkComponent.OwnerFunctionalBlock.BlockType == ElectricalTopology.FunctionalBlockTypeEnumeration.LightingManager)
+                    if (distrib.OwnerFunctionalBlock.BlockType == ElectricalTopology.FunctionalBlockTypeEnumeration.LightingManager)
                     {
                         bool hasCableUpDistantArc = false;
                         bool hasTimeOverVoltageSensitivityDevice = false;
@@ -1083,7 +1092,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 LoadBlock theCurrentBts = terminal.ConnectedConnection.InputTerminal.ConnectedConnection.InputTerminal.ConnectedConnection.InputTerminal.OwnerFunctionalBlock as LoadBlock;
                                 if (null != theCurrentBts)
                                 {
-                                    if (theCurrentBts.LoadItem.ElectricalComponent.OverVoltageSensitivity.Value == true)
+                                    if (((AbstractLoad)theCurrentBts.LoadItem.ElectricalComponent).OverVoltageSensitivity.Value == true)
                                     {
                                         hasTimeOverVoltageSensitivityDevice = true;
                                     }
@@ -1136,12 +1145,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                     }
 
                                     totalLoad++;
-                                    if (loadBlock.LoadItem.ElectricalComponent.OverVoltageSensitivity.Value == true || ((loadBlock.Bts != null) && (loadBlock.Bts.ElectricalComponent.Length.Value > 10.0)) || ((loadBlock.Cable != null) && (loadBlock.Cable.ElectricalComponent.Length.Value > 10.0)))
+                                    if (((AbstractLoad)loadBlock.LoadItem.ElectricalComponent).OverVoltageSensitivity.Value == true || ((loadBlock.Bts != null) && (loadBlock.Bts.ElectricalComponent.Length.Value > 10.0)) || ((loadBlock.Cable != null) && (loadBlock.Cable.ElectricalComponent.Length.Value > 10.0)))
                                     {
                                         distrib.HasSurgeArresterConnectedDownstream();
                                     }
 
-                                    if (loadBlock.LoadItem.ElectricalComponent.OverVoltageSensitivity.Value == true)
+                                    if (((AbstractLoad)loadBlock.LoadItem.ElectricalComponent).OverVoltageSensitivity.Value == true)
                                     {
                                         if (((loadBlock.Bts != null) && (loadBlock.Bts.ElectricalComponent.Length.Value > 10.0)) || ((loadBlock.Cable != null) && (loadBlock.Cable.ElectricalComponent.Length.Value > 10.0)))
                                         {

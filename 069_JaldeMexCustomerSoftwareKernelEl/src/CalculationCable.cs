@@ -581,7 +581,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 
             // Datas must be filled in any case.
             bool isMotorStart = false;
-            if (protection is CalculationCircuitBreaker && protection.SizingWishes != null && ((CircuitBreakerSizingWishes)(protection.SizingWishes as CircuitBreakerSizingWishes)).ApplicationType == CircuitBreakerApplicationType.Function_Motor) {
+            if (protection is CalculationCircuitBreaker && protection.SizingWishes != null && ((CircuitBreakerSizingWishes)(protection.SizingWishes as CircuitBreakerSizingWishes)).ApplicationType == IProtectApplication.Motor) {
                 isMotorStart = true;
             }
 

@@ -418,6 +418,42 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
         }
         #endregion
+                /// <summary>
+        /// Whether a busway hangs directly downstream of the breaker. The longest one is kept and
+        /// its earth-fault current (the smallest If at its far end over the operating modes) is
+        /// returned, since the magnetic threshold must stay below it.
+        /// </summary>
+        private bool HasBuswayAttachedDownStream(out double buswayIef)
+        {
+            buswayIef = 0;
+            double largestLength = -1;
+            foreach (CalculationConnexion connexion in this.DownstreamConnectionDictionary.Values)
+            {
+                CalculationBts bts = connexion.DownstreamConnectedComponent as CalculationBts;
+                Bts busway = bts == null ? null : bts.DesignElectricalNetworkComponent.ElectricalComponent as Bts;
+                if (busway == null || busway.Length.Value <= largestLength)
+                {
+                    continue;
+                }
+                double ief = double.MaxValue;
+                foreach (CalculationConnexion end in bts.DownstreamConnectionDictionary.Values)
+                {
+                    foreach (ExploitationCalculationConnexion mode in end.ExploitationCalculationConnexionDictionary.Values)
+                    {
+                        if (mode.ShortCircuitSetValue.If > 0)
+                        {
+                            ief = Math.Min(ief, mode.ShortCircuitSetValue.If);
+                        }
+                    }
+                }
+                if (ief < double.MaxValue)
+                {
+                    largestLength = busway.Length.Value;
+                    buswayIef = ief;
+                }
+            }
+            return largestLength >= 0;
+        }
         #endregion
     }
 }

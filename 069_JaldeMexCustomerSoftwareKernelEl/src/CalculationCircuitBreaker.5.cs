@@ -63,7 +63,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             SizingWishes = new CircuitBreakerSizingWishes();
 
-            SizingWishes.SwitchgearItem = (CircuitBreaker)DesignElectricalNetworkComponent.ElectricalComponent;
+            SizingWishes.SwitchgearItem = (ElectricalEquipment.CircuitBreaker)DesignElectricalNetworkComponent.ElectricalComponent;
             SizingWishes.ApplicationType = GetIProtectApplicationBasedOnTopology(DesignElectricalNetworkComponent.OwnerFunctionalBlock, DesignElectricalNetworkComponent.ElectricalComponent);
 
             // A breaker on the LV side of a transformer is sized against that transformer. Without
@@ -217,7 +217,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             #region Filiation
 
-            CircuitBreaker cb = SizingWishes.SwitchgearItem as CircuitBreaker;
+            ElectricalEquipment.CircuitBreaker cb = SizingWishes.SwitchgearItem as ElectricalEquipment.CircuitBreaker;
 
             // The non-short-circuit & evaluates both operands. Cascading is used only when the
             // item asks for it and the caller allows testing. Only then is the upstream protection

@@ -621,7 +621,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // Only a stand-alone LV circuit breaker block is checked against surge arresters. An
             // empty downstream list always produces the message, and toReturn is never changed
             // here.
-            if ((Int32)DesignElectricalNetworkComponent.OwnerFunctionalBlock.BlockType == (Int32)FunctionalBlockTypeEnum.FctBlockLVCircuitBreaker)
+            if (DesignElectricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.FctBlockLVCircuitBreaker)
             {
                 Boolean matchingFound = false;
                 Int64 cbId = CircuitBreakerRuntimeDatabase.IsBreakerAllowedWithSpd(theSolution.BddBreakerId, theSolution.BddTripUnitId);
@@ -691,7 +691,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // must also be rated at least at the wished calibre and list this breaker as
                 // compatible.
                 List<JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.Poles> solCache = getCompatiblePoles(SizingWishes);
-                if (theWishes.ModularContactorSizingWishes.SelectedLamp.Value == SelectedLAMP.LEDModuleWithElectronicDriver.ToString())
+                if (theWishes.ModularContactorSizingWishes.SelectedLamp.Value == "LEDModuleWithElectronicDriver")
                 {
                     ModularContactorSolutionDictionary modConSolDictionary = new ModularContactorSolutionDictionary();
 

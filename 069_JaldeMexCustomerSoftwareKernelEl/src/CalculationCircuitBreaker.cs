@@ -168,7 +168,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     // the breaker id.
                     var rcdPreference = RcdSolutionRepository.Instance.RcdPreferenceList.Find(x => x.DeviceRange == cbSolution.IBreakDevice.Range.Value &&
                                                                                               x.DeviceName == cbSolution.IBreakDesignation.Value &&
-                                                                                              x.DeviceType == DeviceType.CircuitBreaker);
+                                                                                              x.DeviceType == ElectricalEquipmentSizing.Neutral.DeviceType.CB);
                     RcdSolutionRepository.Instance.CurrentRcdPreferenceList.Add(cbSolution.BddBreakerId, rcdPreference);
                 }
             }

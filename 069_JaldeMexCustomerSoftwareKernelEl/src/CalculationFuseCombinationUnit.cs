@@ -1,4 +1,5 @@
 #region [Using directives]
+using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationTools;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
@@ -327,7 +328,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 {
                     // A source that is neither a generator nor an LV feeder keeps the branch
                     // feeder default.
-                    LVNetworkFeeder theLvNetworkFeeder = theSourceBlock.SourceItem.ElectricalComponent as LVNetworkFeeder;
+                    ElectricalEquipment.LVNetworkFeeder theLvNetworkFeeder = theSourceBlock.SourceItem.ElectricalComponent as ElectricalEquipment.LVNetworkFeeder;
 
                     if(null != theLvNetworkFeeder)
                         returnValue = theLvNetworkFeeder.TypeOf.Value == LvFeederTypeofSourceEnumeration.MV_Source.ToString() ? IProtectApplication.BranchFeederProtection : IProtectApplication.SourceProtection;
@@ -383,7 +384,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // on. The wishes are still filled in that case.
             bool retBool = true;
 
-            FuseCombinationUnit theFuseCombinationUnit = (FuseCombinationUnit)DesignElectricalNetworkComponent.ElectricalComponent;
+            ElectricalEquipment.FuseCombinationUnit theFuseCombinationUnit = (ElectricalEquipment.FuseCombinationUnit)DesignElectricalNetworkComponent.ElectricalComponent;
 
             // Enum.Parse throws when the stored text is not a member of the enum.
             SizingWishes.FuseTechnology = (FuseTechnologyTypeOf)Enum.Parse(typeof(FuseTechnologyTypeOf), theFuseCombinationUnit.FuseTechnology.Value);
@@ -649,7 +650,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             bool hasCalculationResult = true;
 
             FuseCombinationUnitSolution theFuseCombinationUnitSolution = ComponentSizingResult.CurrentSolution as FuseCombinationUnitSolution;
-            FuseCombinationUnit theFuseCombinationUnit = (FuseCombinationUnit)DesignElectricalNetworkComponent.ElectricalComponent;
+            ElectricalEquipment.FuseCombinationUnit theFuseCombinationUnit = (ElectricalEquipment.FuseCombinationUnit)DesignElectricalNetworkComponent.ElectricalComponent;
 
 
             if(null != theFuseCombinationUnitSolution && null != theFuseCombinationUnit)

@@ -85,7 +85,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // The miniature circuit breaker protection type is fixed for every impedance request
             // on this feeder.
-            IBreakProtectionTypeOf breakProtectionType = (IBreakProtectionTypeOf)BreakProtectionTypeOfEnumeration.ProtectiveMCB;
+            IBreakProtectionTypeOf breakProtectionType = IBreakProtectionTypeOf.CircuitBreaker;
 
             // Three phase short circuit (phase Ir).
             impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.ThreePhase, ShortCircuitFaultMode.Max, true,false, breakProtectionType, IsTerminalCircuit);

@@ -6,6 +6,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationTools;
 
     using CustomerSoftware.Kernel.ElectricalCalculation;
     using CustomerSoftware.Kernel.ElectricalEquipmentSizing;
@@ -191,7 +192,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             {
                 // Find returns null when no preference matches range, designation and the SWITCH
                 // type. A null value is then stored under the switch id.
-                RcdSolutionPreference rcdPreference = RcdSolutionRepository.Instance.RcdPreferenceList.Find(x => x.DeviceRange == cbSolution.Range && x.DeviceName == cbSolution.Designation && x.DeviceType == DeviceType.SWITCH);
+                RcdSolutionPreference rcdPreference = RcdSolutionRepository.Instance.RcdPreferenceList.Find(x => x.DeviceRange == cbSolution.Range && x.DeviceName == cbSolution.Designation && x.DeviceType == ElectricalEquipmentSizing.Neutral.DeviceType.SW);
                 RcdSolutionRepository.Instance.CurrentRcdPreferenceList.Add(cbSolution.SwitchDatabaseId, rcdPreference);
             }
         }

@@ -351,7 +351,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // the upstream drop is passed on unchanged.
                 if (exploitationComponent.IsR1Closed.Value)
                 {
-                    this.ExploitationComponentCalculationDictionary[exploitationModeId].TotalVoltageDrop = new VoltageDrop.VoltageDropValues();
+                    this.ExploitationComponentCalculationDictionary[exploitationModeId].TotalVoltageDrop = new JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.VoltageDrop.VoltageDropValues();
                 }
                 else
                 {

@@ -225,11 +225,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             }
             if( calculationComponentToInit is CalculationMVCable && !isWishesInitialized ) {
                 isWishesInitialized = true;
-                result = this.InitMVCableWhishes( calculationComponentToInit );
+                result = InitMVCableWhishes( calculationComponentToInit );
             }
             if( calculationComponentToInit is CalculationMVProtection && !isWishesInitialized ) {
                 isWishesInitialized = true;
-                result = this.InitMVProtectionWhishes( calculationComponentToInit );
+                result = InitMVProtectionWhishes( calculationComponentToInit );
             }
             if( calculationComponentToInit is CalculationFuseCombinationUnit && !isWishesInitialized ) {
                 isWishesInitialized = true;

@@ -1,3 +1,4 @@
+using Enumerations = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -305,17 +306,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 case CalculationMVProtectionType.Fuse:
 
                     //Get the fuse type            
-                    Enumerations.MVProtectionFuseType mvProtectionFuseType = Enumerations.MVProtectionFuseType.Default;
+                    Enumerations.MVProtectionFuseType mvProtectionFuseType = Enumerations.MVProtectionFuseType.Undefined;
 
                     // Fuse standard and equipment type are compared case-insensitively with the
                     // invariant culture. Unknown values keep Default.
                     if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.FuseStandardType).Value.ToLower(CultureInfo.InvariantCulture) == "din")
                         mvProtectionFuseType = Enumerations.MVProtectionFuseType.Din;
                     else if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.FuseStandardType).Value.ToLower(CultureInfo.InvariantCulture) == "ute")
-                        mvProtectionFuseType = Enumerations.MVProtectionFuseType.UTE;
+                        mvProtectionFuseType = Enumerations.MVProtectionFuseType.Ute;
                     
                     //Get the fuse Mv protection equipment  type            
-                    Enumerations.MVProtectionTypeEquipment mvProtectionTypeEquipment = Enumerations.MVProtectionTypeEquipment.Default;
+                    Enumerations.MVProtectionTypeEquipment mvProtectionTypeEquipment = Enumerations.MVProtectionTypeEquipment.Other;
 
                     if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.Typeofequipment).Value.ToLower(CultureInfo.InvariantCulture) == "sm6")
                         mvProtectionTypeEquipment = Enumerations.MVProtectionTypeEquipment.SM6;

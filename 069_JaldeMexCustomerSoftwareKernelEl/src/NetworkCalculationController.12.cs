@@ -74,7 +74,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             {
                 mySSW = MotorLoadBlock.CreateWishesFromFunctionalBlock(irMotorFB);
             }
-            bool isProtectedByRcd = calculationComponentToInit.IsComponentProtectedByUpstreamRcds();
+            bool isProtectedByRcd = ((CalculationProtection)calculationComponentToInit).IsComponentProtectedByUpstreamRcds();
 
             return (((CalculationFuseCombinationUnit)calculationComponentToInit).CreateSizingWishes(
                     downstreamWiringSystemProtectedByFCU,

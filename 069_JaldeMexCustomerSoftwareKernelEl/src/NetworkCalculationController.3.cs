@@ -165,6 +165,48 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         }
 
         /// <summary>
+        /// Returns the calculation components that may feed the couplable reached through the
+        /// given coupler terminal: those on its line (upstream) side and the couplers attached to
+        /// it, the coupler that leads here aside. A couplable already analyzed gives none, so the
+        /// walk through couplers never loops.
+        /// </summary>
+        private List<CalculationComponent> getCalculationComponentThatMayFeedCouplerComponent(Terminal oppositeTerminal, List<ICouplable> alreadyAnalyzedCouplables)
+        {
+            List<CalculationComponent> feeders = new List<CalculationComponent>();
+            if (oppositeTerminal == null || oppositeTerminal.ConnectedConnection == null)
+            {
+                return feeders;
+            }
+            Terminal couplableTerminal = oppositeTerminal.ConnectedConnection.FindOppositeTerminal(oppositeTerminal);
+            ICouplable couplable = couplableTerminal == null ? null : couplableTerminal.OwnerComponent as ICouplable;
+            if (couplable == null || alreadyAnalyzedCouplables.Contains(couplable))
+            {
+                return feeders;
+            }
+            alreadyAnalyzedCouplables.Add(couplable);
+            foreach (Terminal terminal in couplable.AllTerminals.Values)
+            {
+                if (terminal == couplableTerminal || terminal.ConnectedConnection == null)
+                {
+                    continue;
+                }
+                Terminal feederTerminal = terminal.ConnectedConnection.FindOppositeTerminal(terminal);
+                if (feederTerminal == null || feederTerminal.OwnerComponent == null)
+                {
+                    continue;
+                }
+                CalculationComponent feeder;
+                if ((terminal.Type == TerminalType.Line || feederTerminal.OwnerFunctionalBlock is ICoupler)
+                    && NetworkComponentCalculationDictionary.TryGetValue(feederTerminal.OwnerComponent.Id, out feeder)
+                    && !feeders.Contains(feeder))
+                {
+                    feeders.Add(feeder);
+                }
+            }
+            return feeders;
+        }
+
+        /// <summary>
         /// Builds the downstream calculation network from every power source, then wires in the
         /// bypasses collected during that build. Bypasses must be handled after all sources,
         /// because their upstream source-block components only become linked once every source has

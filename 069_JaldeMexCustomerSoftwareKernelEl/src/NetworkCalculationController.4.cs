@@ -143,7 +143,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     // non-coupler block and the link does not feed it, so later steps never see
                     // that dead path. This removal is allowed because the loop walks a ToList
                     // copy.
-                    myCalculationComponent.UpstreamConnectionDictionary.Remove(theUpstreamConnection);
+                    myCalculationComponent.UpstreamConnectionDictionary.Remove(theUpstreamConnection.Id);
                 }
             }
             //In order to allow display for sazer, update ShortCircuitSetValue in each Flag in Calculation component

@@ -59,7 +59,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 {
                                     // Switchgear that belongs to an MV global switchgear block
                                     // carries no tap-off distance to check, so it is skipped.
-                                    if (oppositeComponent.OwnerFunctionalBlock.BlockType != FunctionalBlock.FunctionalBlockType.MVGlobalSwitchGears)
+                                    if (oppositeComponent.OwnerFunctionalBlock.BlockType != FunctionalBlockTypeEnumeration.MVGlobalSwitchGears)
                                     {
                                         // The distance is read through the concrete type because
                                         // the two switch types expose DistanceFromOrigin

@@ -70,7 +70,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         var designElectricalComponentAsSizingResultManaged = calculateComponent.DesignElectricalNetworkComponent as IHasMotorStarterResult;
                         if (designElectricalComponentAsSizingResultManaged != null)
                         {
-                            this.SetMotorStarterResult(designElectricalComponentAsSizingResultManaged, SolutionChoiceTypeEnumeration.NotSet, null, null, null);
+                            SetMotorStarterResult(designElectricalComponentAsSizingResultManaged, SolutionChoiceTypeEnumeration.NotSet, null, null, null);
                         }
                     }
                 }
@@ -93,7 +93,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         var designElectricalComponentAsSizingResultManaged = calculateComponent.DesignElectricalNetworkComponent as IHasMotorStarterResult;
                         if (designElectricalComponentAsSizingResultManaged != null)
                         {
-                            this.SetMotorStarterResult(designElectricalComponentAsSizingResultManaged, SolutionChoiceTypeEnumeration.NotSet, null, null, null);
+                            SetMotorStarterResult(designElectricalComponentAsSizingResultManaged, SolutionChoiceTypeEnumeration.NotSet, null, null, null);
                         }
                     }
 

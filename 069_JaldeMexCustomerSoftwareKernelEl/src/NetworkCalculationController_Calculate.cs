@@ -358,7 +358,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         static void SendTopologyMessage(Guid componentId, string messageId, params INotifyingParameter[] objects)
         {
             // new Guid() is the all-zero Guid, used as the second argument.
-            SizingMessage theSizingMessage = new SizingMessage(componentId, new Guid(), messageId, NetworkCalculationDictionnaryAccessor.Instance, objects);
+            SizingMessage theSizingMessage = new SizingMessage(componentId, new Guid(), messageId, ElectricalNetworkCalculationDictionaryAccessor.Instance, objects);
             // The component id is the message context, and the filter below uses that same
             // context.
             theSizingMessage.SetContext(new IComparable[] { componentId });

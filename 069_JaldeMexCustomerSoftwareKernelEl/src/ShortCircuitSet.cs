@@ -30,6 +30,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         public double IefMax { get; set; }
 
         /// <summary>
+        /// Peak value of the three-phase short-circuit current.
+        /// </summary>
+        public double IP3 { get; set; }
+
+        /// <summary>
         /// The largest of the maximum short-circuit currents.
         /// </summary>
         public double MaxShortCircuitCurrent
@@ -57,31 +62,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             this.If2Min = Math.Max(this.If2Min, other.If2Min);
             this.If2Max = Math.Max(this.If2Max, other.If2Max);
             this.IefMax = Math.Max(this.IefMax, other.IefMax);
+            this.IP3 = Math.Max(this.IP3, other.IP3);
         }
 
         /// <summary>
         /// The largest maximum short-circuit current that a circuit of this polarity can carry:
-        /// three-phase needs three phases, two-phase two phases, single-phase a neutral. Returns
+        /// three-phase needs three phases, two-phase two, single-phase a neutral (the phases and
+        /// neutral are read from the polarity as the short-circuit calculation reads them). Returns
         /// the name of that current ("Ik3", "Ik2" or "Ik1").
         /// </summary>
         public string IkMax(PolarityEnumeration polarity, out double ikMax)
         {
-            bool threePhases = true, twoPhases = true, neutral = true;
-            switch (polarity)
-            {
-                case PolarityEnumeration.ThreePhases:
-                    neutral = false;
-                    break;
-                case PolarityEnumeration.TwoPhases:
-                case PolarityEnumeration.OnePhase:
-                    threePhases = false;
-                    neutral = false;
-                    break;
-                case PolarityEnumeration.OnePhaseNeutral:
-                    threePhases = false;
-                    twoPhases = false;
-                    break;
-            }
+            int phases = ExploitationCalculationConnexion.PhaseCount(polarity);
+            bool threePhases = phases == 3, twoPhases = phases >= 2;
+            bool neutral = ExploitationCalculationConnexion.HasNeutral(polarity);
 
             string name = null;
             ikMax = 0;

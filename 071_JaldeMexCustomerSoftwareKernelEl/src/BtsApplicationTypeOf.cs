@@ -31,6 +31,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None = 20,
         Transmission = 21,
         TransmissionWithMeasurement = 22,
-        Switchboard = 23
+        Switchboard = 23,
+        Normal,
+        Ris,
+        Transfer = 26
     }
 }

@@ -10,5 +10,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         N = 2,
         PEN = 3,
         Active = 4,
+        Cu = 5
     }
 }

@@ -24,5 +24,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Both = 0x400,
         Phase = 0x800,
         Penmax = 0x1000,
+        P1N = P1 | N,
+        P1N_PE = P1 | N | PE,
+        P1PEN = P1 | PEN,
+        P2_PE = P2 | PE,
+        P3N = P3 | N,
+        P3N_PE = P3 | N | PE,
+        P3_PE = P3 | PE,
+        P3PEN = P3 | PEN,
+        P2PE = 0x2000
     }
 }

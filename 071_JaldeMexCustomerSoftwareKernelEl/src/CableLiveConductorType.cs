@@ -26,5 +26,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Triple = 18,
         MultiConductor,
         SingleConductor,
+        DriveCore = 21
     }
 }

@@ -8,5 +8,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Iz=0,
         VoltageDrop=1,
         None = 2,
+        ByAmpacity = 3,
+        ByVoltageDrop = 4,
     }
 }

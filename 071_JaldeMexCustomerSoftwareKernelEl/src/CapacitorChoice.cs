@@ -8,5 +8,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Capacitor = 0,
         Nothing = 1,
+        Fixed = 2
     }
 }

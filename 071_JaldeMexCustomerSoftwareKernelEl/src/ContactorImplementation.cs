@@ -19,6 +19,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NotMounted,
         External,
         Both,
-        IntegratedContactor = 7
+        IntegratedContactor = 7,
+        ContactorInBreaker
     }
 }

@@ -7,6 +7,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         EquipotentialBounding = 0,
         None = 1,
-        Earthed = 2
+        Earthed = 2,
+        AccordingToProject = 3,
+        Custom = 4,
+        EEQB = 5,
+        FALSE = 6,
+        TRUE = 7,
+        Unknown = 8
     }
 }

@@ -7,6 +7,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Uniform = 0,
         NotUniform = 1,
-        IS2THV = 2
+        IS2THV = 2,
+        Back_to_back = 3,
+        CumulativeReactive = 4,
+        EachFeeder = 5,
+        Mixed = 6
     }
 }

@@ -33,6 +33,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         CB_CBL,
         FUS_CBL,
         Fuse,
-        NoProtection_BTS
+        NoProtection_BTS,
+        Direct = 10,
+        Junction = 11,
+        Link = 12
     }
 }

@@ -17,6 +17,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         IccpMotor,
         Motor,
         Undefined,
-        None
+        None,
+        Generic = 10
     }
 }

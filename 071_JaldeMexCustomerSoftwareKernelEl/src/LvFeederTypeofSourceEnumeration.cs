@@ -18,6 +18,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         EDF = 7,
         GridPowerSupply = 8,
         MV_Source = 9,
-        TransformerSecondary = 10
+        TransformerSecondary = 10,
+        UTILITY = 11
     }
 }

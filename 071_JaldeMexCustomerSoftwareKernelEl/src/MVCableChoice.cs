@@ -7,6 +7,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         None = 0,
         MVCable = 1,
-        NoMVCable
+        NoMVCable,
+        XLPESingleCore = 3,
+        XLPETriple = 4
     }
 }

@@ -8,5 +8,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None = 0,
         MVSwitchgear =1,
         MVProtection = 2,
+        CircuitBreaker = 3,
+        Fuse = 4,
+        FuseProtection = 5
     }
 }

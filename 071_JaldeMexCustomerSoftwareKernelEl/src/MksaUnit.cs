@@ -55,6 +55,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TIME = 44,
         V = 45,
         VOLTAGE = 46,
-        ampere = 47
+        ampere = 47,
+        LabelWithoutUnit = 48,
+        Percentage = 49,
+        TimeInSecond = 50,
+        none = 51
     }
 }

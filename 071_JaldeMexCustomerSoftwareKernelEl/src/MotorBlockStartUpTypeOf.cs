@@ -33,5 +33,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         CoordinationMaterial = 12,
         DirectOnLine = 13,
         StarDeltaAuto,
+        DOLDirect = 15,
+        StandardDOl = 16,
+        StandardDelta = 17,
+        Reversing
     }
 }

@@ -21,6 +21,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         Nothing,
         Bts,
-        None
+        None,
+        DirectOnLine = 5
     }
 }

@@ -45,6 +45,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Normal = 2097152,
         Reduce = 4194304,
         Rn_1 = 8388608,
-        System3P3Wire = 16777216
+        System3P3Wire = 16777216,
+        OneNeutralOneGround = 33554432,
+        EqualToPhaseConductorCSA = 67108864,
+        ZeroPointFive = 134217728,
+        OneOnStep = 268435456,
+        Ratio100 = 536870912,
+        Ratio200 = 1073741824
     }
 }

@@ -138,6 +138,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Triphase_With_Neutral = 130,
         Triphase_Without_Neutral = 131,
         TwoPhase = 132,
-        TwoPhaseAndNeutral = 133
+        TwoPhaseAndNeutral = 133,
+        Fixed_2P = 134,
+        Fixed_3P = 135,
+        LLMono = 136,
+        LMono = 137,
+        LNBi = 138,
+        LNMono = 139,
+        Mixed = 140,
+        NE = 141,
+        PEN = 142,
+        SinglePhaseNeutralPE = 143,
+        SinglePhaseNoNeutral = 144,
+        TNC = 145,
+        Tetra3Pole = 146,
+        ThreePhasesNoNeutral = 147,
+        ZNYN = 148,
+        _3P = 149,
+        _3PN = 150,
+        n = 151
     }
 }

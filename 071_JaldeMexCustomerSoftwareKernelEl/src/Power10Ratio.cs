@@ -23,6 +23,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Power_minus3 = 10,
         Unity = 11,
         e0 = 12,
-        unit = 13
+        unit = 13,
+        KILO = 3,
+        ONE = 0,
+        NotUsed = 0
     }
 }

@@ -10,6 +10,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Autotransformer = 2,
         Seperate = 3,
         Isolation,
-        DistributionEquipment = 5
+        DistributionEquipment = 5,
+        Refer = 6
     }
 }

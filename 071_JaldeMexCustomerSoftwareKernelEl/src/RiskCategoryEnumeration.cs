@@ -27,6 +27,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// </summary>
         NA = 4,
         On,
-        None
+        None,
+        LPL1 = 7,
+        LPL2 = 8,
+        LPL3 = 9,
+        LPL4 = 10,
+        NotDefined = 11
     }
 }

@@ -26,6 +26,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Generator,
         HVFeederMVFeeder,
         HVFeederMVTransfo,
-        LvFeeder
+        LvFeeder,
+        LvUtility = 7,
+        Utility = 8,
+        OnlyTransformer = 9
     }
 }

@@ -12,6 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// <summary>
         /// No
         /// </summary>
-        Nothing
+        Nothing,
+        Standard = 2
     }
 }

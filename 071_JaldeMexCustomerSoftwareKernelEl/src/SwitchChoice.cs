@@ -24,6 +24,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NONE,
         NoDevice,
         SWITCH,
-        none
+        none,
+        Changeover = 8,
+        Disconnector = 9,
+        LoadBreakSwitch = 10
     }
 }

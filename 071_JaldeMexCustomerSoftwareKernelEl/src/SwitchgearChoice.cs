@@ -41,6 +41,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         CircuitBreakerForComponentProtection = 18,
         NonNormalized = 19,
         OFF = 20,
-        SwitchOnly = 21
+        SwitchOnly = 21,
+        Disconnector = 22,
+        IcuSetManually = 23,
+        NP = 24,
+        Off = 25,
+        SwitchDisconnector = 26,
+        Unprotected = 27,
+        WithoutProtection = 28,
+        NoSwitchgear = 29,
+        D
     }
 }

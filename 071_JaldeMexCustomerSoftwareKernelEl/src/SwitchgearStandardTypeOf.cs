@@ -19,6 +19,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         PrefabricatedAssembly = 10,
         Ul,
         Unknown,
-        ANSI = 13
+        ANSI = 13,
+        NotSet = 14
     }
 }

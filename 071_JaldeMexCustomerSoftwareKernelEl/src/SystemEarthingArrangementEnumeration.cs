@@ -49,6 +49,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Tnc = 26,
         Tncs = 27,
         Tns = 28,
-        Tnsc = 29
+        Tnsc = 29,
+        Generator = 30,
+        GeneratorDownstreamElementsSEAMatchingLocation = 31,
+        TN_CS = 32,
+        TnC = 33,
+        UndefinedSchemeType = 34
     }
 }

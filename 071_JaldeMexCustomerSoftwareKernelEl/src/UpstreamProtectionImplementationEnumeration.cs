@@ -25,6 +25,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NotMounted,
         External,
         CircuitBreakerAndFuses,
-        IntegratedUpstreamProtection = 8
+        IntegratedUpstreamProtection = 8,
+        IncomerInBreaker
     }
 }

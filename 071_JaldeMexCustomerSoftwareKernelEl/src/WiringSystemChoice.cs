@@ -40,6 +40,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Existing,
         NotConnected = 21,
         OpenWiring = 22,
-        OtherCalculation = 23
+        OtherCalculation = 23,
+        Bus,
+        Busway = 25,
+        ByCableReference = 26,
+        NotInstalled = 27,
+        Ups = 28,
+        WithoutWiringSystem = 29,
+        NoWiring = 30
     }
 }

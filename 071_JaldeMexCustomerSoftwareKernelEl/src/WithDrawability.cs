@@ -21,5 +21,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Withdrawable,
         None,
         NotSelected,
+        AllowChange = 7,
+        FixType = 8
     }
 }

@@ -12,5 +12,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         Inverter,
         MutualSource,
         Synchronized,
+        CoordinatorForInterBusBar = 4
     }
 }

@@ -194,12 +194,57 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
+        /// Returns the couplables reached from the given one through couplers that hold no cable
+        /// (couplers joining busbars directly), the given coupler aside, whatever their state. The
+        /// start couplable is part of the result.
+        /// </summary>
+        public static Collection<ICouplable> GetDirectCouplableAttachedToGivenCouplableWithoutCable(ICouplable couplable, ICoupler excludedCoupler, Collection<ICouplable> foundCouplables, Guid exploitationModeId)
+        {
+            if (couplable == null || foundCouplables.Contains(couplable))
+            {
+                return foundCouplables;
+            }
+
+            foundCouplables.Add(couplable);
+            if (couplable.ParentCoupling != null)
+            {
+                foreach (ICoupler coupler in couplable.ParentCoupling.Couplers.Values)
+                {
+                    FunctionalBlock couplerBlock = coupler as FunctionalBlock;
+                    bool withCable = couplerBlock != null && couplerBlock.ElectricalComponents.Values.Any(component => component is NetCable);
+                    if (coupler != excludedCoupler && !withCable)
+                    {
+                        List<ICouplable> couplables = GetCouplablesOfCoupler(coupler, null);
+                        if (couplables.Contains(couplable))
+                        {
+                            foreach (ICouplable other in couplables)
+                            {
+                                GetDirectCouplableAttachedToGivenCouplableWithoutCable(other, excludedCoupler, foundCouplables, exploitationModeId);
+                            }
+                        }
+                    }
+                }
+            }
+
+            return foundCouplables;
+        }
+
+        /// <summary>
         /// Returns the couplables joined to the given one by couplers closed in the mode, the given
         /// coupler aside.
         /// </summary>
         public static Collection<ICouplable> GetAllCouplableMutualizerAttachedToGivenCouplable(ICouplable couplable, ICoupler excludedCoupler, Guid exploitationModeId)
         {
             return GetDirectCouplableAttachedToGivenCouplable(couplable, excludedCoupler, new Collection<ICouplable>(), exploitationModeId, true);
+        }
+
+        /// <summary>
+        /// Returns the couplables joined to the given one by any coupler, open or closed in any
+        /// mode, the given coupler aside.
+        /// </summary>
+        public static Collection<ICouplable> GetAllCouplableMutualizerAttachedToGivenCouplable(ICouplable couplable, ICoupler excludedCoupler = null)
+        {
+            return GetDirectCouplableAttachedToGivenCouplable(couplable, excludedCoupler, new Collection<ICouplable>(), Guid.Empty, false);
         }
 
         /// <summary>

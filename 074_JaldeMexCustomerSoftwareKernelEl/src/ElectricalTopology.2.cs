@@ -459,7 +459,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <summary>
         /// Appended last so the values of the earlier members stay unchanged.
         /// </summary>
-        SourceCurrentPropagation
+        SourceCurrentPropagation,
+        DOWN = 7,
+        Earthing = 8,
+        ElectricalPropertyHierarchySEA = 9,
+        Magnitudes = 10,
+        Potentials = 11,
+        TerminalSEA = 12,
+        UP = 13,
+        Voltage = 14
     }
 
     /// <summary>
@@ -497,6 +505,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         Technological = 18,
         TypeNotUsable = 19,
         UPS = 20,
-        Upstream = 21
+        Upstream = 21,
+        CouplerTerminal = 22,
+        Coupling = 23,
+        CouplingOutput = 24,
+        Cubicle = 25,
+        ElectricalSink = 26,
+        ElectricalSource = 27,
+        FromTerminal = 28,
+        INPUT = 29,
+        InputCoupler = 30,
+        InputWithOutput = 31,
+        Out = 32,
+        OutputDirectUps = 33,
+        OutputTerminal = 34,
+        SINGLE = 35,
+        Supply = 36,
+        ToTerminal = 37,
+        UpStream = 38
     }
 }

@@ -13,5 +13,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         Cable,
         CB,
         Fuse,
+        CircuitBreaker = 5
     }
 }

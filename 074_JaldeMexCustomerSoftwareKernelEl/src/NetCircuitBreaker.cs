@@ -23,7 +23,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
     /// Manage all aspect of a CircuitBreaker
     /// </summary>
     [Serializable]
-    public class NetCircuitBreaker : NetInterconnectionSwitch, IExploitationModeSwitchComponent, ISizingResultManagedByController, IIsInCoupling
+    public class NetCircuitBreaker : NetInterconnectionSwitch, IExploitationModeSwitchComponent, ISizingResultManagedByController, IIsInCoupling, IHasSelectivity
     {
         #region ModifyForKernelProjectDevVersion0X33Compatibity
 

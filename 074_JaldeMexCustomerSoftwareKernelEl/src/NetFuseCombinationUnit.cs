@@ -18,7 +18,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 	/// than computed by this component.
 	/// </summary>
 	[Serializable]
-	public class NetFuseCombinationUnit : NetInterconnectionSwitch, IExploitationModeSwitchComponent, ISizingResultManagedByController
+	public class NetFuseCombinationUnit : NetInterconnectionSwitch, IExploitationModeSwitchComponent, ISizingResultManagedByController, IHasSelectivity
 	{
 		private RcdSolutionWishes rcdWishes = new RcdSolutionWishes();
 

@@ -165,6 +165,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
+        /// Writes kept settings back on one fragment of the relay curve (the reverse of
+        /// CreateFragmentSetting).
+        /// </summary>
+        public static void RestoreMVFragmentSetting(CurveSettings curveSettings, SerializableFragmentSetting fragmentSetting)
+        {
+            MVRelayCurveFragmentSettings fragmentSettings = (MVRelayCurveFragmentSettings)curveSettings;
+            fragmentSettings.SelectedModuleIndex.Value = fragmentSetting.SelectedModuleIndex;
+            fragmentSettings.IsInhibited.Value = fragmentSetting.IsInhibited;
+            fragmentSettings.NewRating = fragmentSetting.NewRating;
+            fragmentSettings.ILongThresholdInitialValue = fragmentSetting.ILongThresholdInitialValue;
+            fragmentSettings.ILongThreshold.Value = fragmentSetting.ILongThreshold;
+            fragmentSettings.TLongDelayInitialValue = fragmentSetting.TLongDelayInitialValue;
+            fragmentSettings.TLongDelay.Value = fragmentSetting.TLongDelay;
+        }
+
+        /// <summary>
         /// Keeps the settings of one fragment of the relay curve in a serializable form.
         /// </summary>
         private static SerializableFragmentSetting CreateFragmentSetting(CurveSettings curveSettings)

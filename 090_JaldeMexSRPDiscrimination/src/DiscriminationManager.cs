@@ -263,10 +263,10 @@ namespace JaldeMex.SRP.Discrimination
             }
 
             // Retrieve first solution from the upstream device input value (provided by HMI)
-            SwitchgearSolution upstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(upstreamDevice, SwitchgearStandardTypeOf.Unkonwn, (int)voltage) as SwitchgearSolution;
+            SwitchgearSolution upstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(upstreamDevice, SwitchgearStandardTypeOf.Unknown, (int)voltage) as SwitchgearSolution;
 
             // Retrieve first solution from the downstream device input value (provided by HMI)
-            SwitchgearSolution downstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(downstreamDevice, SwitchgearStandardTypeOf.Unkonwn, (int)voltage) as SwitchgearSolution;
+            SwitchgearSolution downstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(downstreamDevice, SwitchgearStandardTypeOf.Unknown, (int)voltage) as SwitchgearSolution;
 
             // Update upstream device curve based on provided data
             CurveController.UpdateSolutionCurve(upstream, false);
@@ -288,18 +288,18 @@ namespace JaldeMex.SRP.Discrimination
             DiscriminationResult result = new DiscriminationResult(DiscriminationStateEnum.None, double.NegativeInfinity);
             switch (curveCouple.Selectivity)
             {
-                case SelectivityStates.TotalSelectivity:
+                case SelectivityStates.Total:
                     // Full selectivity has no limit, so positive infinity is used. No selectivity
                     // uses negative infinity, which lets a caller compare any limit with a plain
                     // less-than or greater-than.
                     result = new DiscriminationResult(DiscriminationStateEnum.Full, double.PositiveInfinity);
                     break;
 
-                case SelectivityStates.PartialSelectivity:
+                case SelectivityStates.Limited:
                     result = new DiscriminationResult(DiscriminationStateEnum.Limited, curveCouple.SelectivityLimit);
                     break;
 
-                case SelectivityStates.NonSelectivity:
+                case SelectivityStates.None:
                     result = new DiscriminationResult(DiscriminationStateEnum.None, double.NegativeInfinity);                   
                     break;
             }
@@ -373,10 +373,10 @@ namespace JaldeMex.SRP.Discrimination
             }
 
             // Retrieve first solution from the upstream device input value (provided by HMI)
-            SwitchgearSolution upstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(upstreamDevice, SwitchgearStandardTypeOf.Unkonwn, (int)voltage) as SwitchgearSolution;
+            SwitchgearSolution upstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(upstreamDevice, SwitchgearStandardTypeOf.Unknown, (int)voltage) as SwitchgearSolution;
 
             // Retrieve first solution from the downstream device input value (provided by HMI)
-            SwitchgearSolution downstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(downstreamDevice, SwitchgearStandardTypeOf.Unkonwn, (int)voltage) as SwitchgearSolution;
+            SwitchgearSolution downstream = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(downstreamDevice, SwitchgearStandardTypeOf.Unknown, (int)voltage) as SwitchgearSolution;
 
             // The trip class is looked up by range, designation, rating, polarity and protection.
             // Because it is fed into the curve update below, it has to be known before the curves
@@ -489,15 +489,15 @@ namespace JaldeMex.SRP.Discrimination
 
             switch (curveCouple.Selectivity)
             {
-                case SelectivityStates.TotalSelectivity:
+                case SelectivityStates.Total:
                     result = new DiscriminationResult(DiscriminationStateEnum.Full, double.PositiveInfinity);
                     break;
 
-                case SelectivityStates.PartialSelectivity:
+                case SelectivityStates.Limited:
                     result = new DiscriminationResult(DiscriminationStateEnum.Limited, curveCouple.SelectivityLimit);
                     break;
 
-                case SelectivityStates.NonSelectivity:
+                case SelectivityStates.None:
                     result = new DiscriminationResult(DiscriminationStateEnum.None, double.NegativeInfinity);
                     break;
             }

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Tools;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Protection.DistributionCircuitbreakers;
 
 namespace JaldeMex.SRP.Discrimination
 {
@@ -21,7 +19,7 @@ namespace JaldeMex.SRP.Discrimination
             // Both standard flags are bound, so a standard that is neither type matches rows where
             // both columns are false.
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Industrial", (standardTypeOf == SwitchgearStandardTypeOf.Industrial)));
-            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", (standardTypeOf == SwitchgearStandardTypeOf.HouseholdOrAnalog)));
+            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", (standardTypeOf == SwitchgearStandardTypeOf.Household)));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Range", range));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Designation", breaker));
             // The same voltage is bound twice, so it must lie inside the breaker's VoltageMin to
@@ -63,15 +61,15 @@ namespace JaldeMex.SRP.Discrimination
                 // half-phase, 3 and 2 give protected, and 1 or 0 give phase.
                 if ((neutralTypeFlags % 8) >= 4)
                 {
-                    ratio = NeutralPhaseRatioEnum.NEUTRALHALFPHASE;
+                    ratio = NeutralPhaseRatioEnum.ThreeRatioWithPhasesOversized;
                 }
                 else if ((neutralTypeFlags % 4) >= 2)
                 {
-                    ratio = NeutralPhaseRatioEnum.NEUTRALPROTECTED;
+                    ratio = NeutralPhaseRatioEnum.RatioEqualsOne;
                 }
                 else
                 {
-                    ratio = NeutralPhaseRatioEnum.NEUTRALPHASE;
+                    ratio = NeutralPhaseRatioEnum.RatioLessThanOne;
                 }
                 int interruptedPoles = Convert.ToInt32(protectionDevice["InterruptedPoles"], System.Globalization.CultureInfo.InvariantCulture);
                 int detectedPoles = Convert.ToInt32(protectionDevice["DetectedPoles"], System.Globalization.CultureInfo.InvariantCulture);
@@ -96,7 +94,7 @@ namespace JaldeMex.SRP.Discrimination
             SwitchgearStandardTypeOf standardTypeOf = GetValueToStandardType(standard);
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Industrial", (standardTypeOf == SwitchgearStandardTypeOf.Industrial)));
-            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", (standardTypeOf == SwitchgearStandardTypeOf.HouseholdOrAnalog)));
+            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", (standardTypeOf == SwitchgearStandardTypeOf.Household)));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Range", range));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Designation", breaker));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_rating", rating));
@@ -122,15 +120,15 @@ namespace JaldeMex.SRP.Discrimination
         private static int ConvertToDBNeutralFlagsValue(NeutralPhaseRatioEnum neutralPhaseRatioEnum)
         {
             int result;
-            if (neutralPhaseRatioEnum == NeutralPhaseRatioEnum.NEUTRALPHASE)
+            if (neutralPhaseRatioEnum == NeutralPhaseRatioEnum.RatioLessThanOne)
             {
                 result = 1;
             }
-            else if (neutralPhaseRatioEnum == NeutralPhaseRatioEnum.NEUTRALHALFPHASE)
+            else if (neutralPhaseRatioEnum == NeutralPhaseRatioEnum.ThreeRatioWithPhasesOversized)
             {
                 result = 4;
             }
-            else if (neutralPhaseRatioEnum == NeutralPhaseRatioEnum.NEUTRALPROTECTED)
+            else if (neutralPhaseRatioEnum == NeutralPhaseRatioEnum.RatioEqualsOne)
             {
                 result = 2;
             }
@@ -152,14 +150,14 @@ namespace JaldeMex.SRP.Discrimination
             // For half-phase or protected neutral, the value matched against
             // CBTripUnit.DetectedPoles is one more than Polarity.DetectedPoles, so 3 is sent as 4.
             // Other ratios are sent unchanged.
-            if (polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.NEUTRALHALFPHASE || polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.NEUTRALPROTECTED)
+            if (polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.ThreeRatioWithPhasesOversized || polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.RatioEqualsOne)
             {
                 detectedPoles++;
             }
 
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Industrial", (standardTypeOf == SwitchgearStandardTypeOf.Industrial)));
-            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", (standardTypeOf == SwitchgearStandardTypeOf.HouseholdOrAnalog)));
+            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", (standardTypeOf == SwitchgearStandardTypeOf.Household)));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Range", range));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Designation", breaker));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_rating", rating));
@@ -204,7 +202,7 @@ namespace JaldeMex.SRP.Discrimination
             Polarity polarity = new Polarity(pole);
             int dbNeutralFlags = ConvertToDBNeutralFlagsValue(polarity.NeutralPhaseCsaRatio);
             int detectedPoles = polarity.DetectedPoles;
-            if (polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.NEUTRALHALFPHASE || polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.NEUTRALPROTECTED)
+            if (polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.ThreeRatioWithPhasesOversized || polarity.NeutralPhaseCsaRatio == NeutralPhaseRatioEnum.RatioEqualsOne)
             {
                 detectedPoles++;
             }

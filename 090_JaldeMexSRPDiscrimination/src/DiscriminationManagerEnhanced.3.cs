@@ -177,8 +177,8 @@ namespace JaldeMex.SRP.Discrimination
 
         /// <summary>
         /// Returns true when at least one breaker matches the designation, the standard flags and
-        /// the voltage. Industrial maps to the Industrial column and Analog maps to
-        /// HouseHoldOrAnalog. Any other standard sends false for both flags, so it only matches
+        /// the voltage. Industrial maps to the Industrial column and Household maps to
+        /// the HouseHoldOrAnalog column. Any other standard sends false for both flags, so it only matches
         /// breakers with both flags cleared.
         /// </summary>
         public bool CheckCircuitBreakerDesignation(string cbDesignation, SwitchgearStandardTypeOf standardType, int voltage)
@@ -188,7 +188,7 @@ namespace JaldeMex.SRP.Discrimination
             // The two flags are exact-match filters rather than "either" tests, so a breaker
             // flagged for both standards is never matched.
             dbParameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Industrial", standardType == SwitchgearStandardTypeOf.Industrial ? true : false));
-            dbParameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", standardType == SwitchgearStandardTypeOf.Analog ? true : false));
+            dbParameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_Household", standardType == SwitchgearStandardTypeOf.Household ? true : false));
             dbParameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_DESIGNATION", cbDesignation));
             dbParameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_VOLTAGEMIN", voltage));
             dbParameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_VOLTAGEMAX", voltage));

@@ -1,7 +1,7 @@
 namespace JaldeMex.SRP.Discrimination
 {
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
+    using static JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
@@ -39,21 +39,21 @@ namespace JaldeMex.SRP.Discrimination
             }
             // Module labels are only copied when the curve has fragment modules. In that case
             // SelectedModule must be set, or reading its label fails.
-            if ((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as CurveSettings).FragmentModuleCollection != null && (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as CurveSettings).FragmentModuleCollection.Count > 0)
+            if ((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).FragmentModuleCollection != null && (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).FragmentModuleCollection.Count > 0)
             {
                 // CurveModuleCollection is appended to, not recreated, so calling this again on
                 // the same device repeats the labels.
-                foreach (FragmentModule label in (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as CurveSettings).FragmentModuleCollection)
+                foreach (FragmentModule label in (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).FragmentModuleCollection)
                 {
                     (device.ThermalSettings as ThermalSettings).CurveModuleCollection.Add(label.Label);
                 }
-                (device.ThermalSettings as ThermalSettings).CurveModule = (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as CurveSettings).SelectedModule.Label;
+                (device.ThermalSettings as ThermalSettings).CurveModule = (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).SelectedModule.Label;
             }
             device.ThermalSettings.ILongDelay = Convert.ToDouble((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings.ILongThreshold as ElectricalProperty).DisplayedValue);
             device.ThermalSettings.TLongDelay = Convert.ToDouble((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings.TLongDelay as ElectricalProperty).DisplayedValue);
             // IsEnabled receives the value of the IsInhibited property exactly as it is, without
             // negation. The same holds for the magnetic and instantaneous sections below.
-            device.ThermalSettings.IsEnabled = ((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as CurveSettings).IsInhibited as ElectricalPropertyTyped<bool>).Value;
+            device.ThermalSettings.IsEnabled = ((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).IsInhibited as ElectricalPropertyTyped<bool>).Value;
             (device.MagneticSettings as MagneticSettings).IsI2T = (solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.I2T as ElectricalPropertyTyped<bool>).Value;
             (device.MagneticSettings as MagneticSettings).IShortDelayValues = new System.Collections.ObjectModel.Collection<double>();
             foreach (KeyValuePair<double, ParameterValueEntry> single1 in solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.IShortThresholdPropertyParameterValues)
@@ -67,7 +67,7 @@ namespace JaldeMex.SRP.Discrimination
             }
             device.MagneticSettings.IShortDelay = Convert.ToDouble((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.IShortThreshold as ElectricalProperty).DisplayedValue);
             device.MagneticSettings.TShortDelay = Convert.ToDouble((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.TShortDelay as ElectricalProperty).DisplayedValue);
-            device.MagneticSettings.IsEnabled = ((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings as CurveSettings).IsInhibited as ElectricalPropertyTyped<bool>).Value;
+            device.MagneticSettings.IsEnabled = ((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).IsInhibited as ElectricalPropertyTyped<bool>).Value;
             (device.InstantaneousSettings as InstantaneousSettings).IInstantaneousValues = new System.Collections.ObjectModel.Collection<double>();
             foreach (KeyValuePair<double, ParameterValueEntry> single2 in solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.InstantaneousSettings.IInstantaneousThresholdPropertyParameterValues)
             {
@@ -80,7 +80,7 @@ namespace JaldeMex.SRP.Discrimination
             }
             device.InstantaneousSettings.IInstantaneous = Convert.ToDouble((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.InstantaneousSettings.IInstantaneousThreshold as ElectricalProperty).DisplayedValue);
             device.InstantaneousSettings.TInstantaneous = Convert.ToDouble((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.InstantaneousSettings.TInstantaneousDelay as ElectricalProperty).DisplayedValue);
-            device.InstantaneousSettings.IsEnabled = Convert.ToBoolean(((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.InstantaneousSettings as CurveSettings).IsInhibited as ElectricalPropertyTyped<bool>).Value);
+            device.InstantaneousSettings.IsEnabled = Convert.ToBoolean(((solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.InstantaneousSettings as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings).IsInhibited as ElectricalPropertyTyped<bool>).Value);
         }
 
         public void UpdateParameters()
@@ -100,7 +100,7 @@ namespace JaldeMex.SRP.Discrimination
         public List<string> GetMVVoltageList()
         {
             List<string> strs = new List<string>();
-            foreach (string item in (new VoltageElectricalProperty(ElectricalEquipmentResources.Instance, "EC.CMP.ATT.Vr", typeof(HVNetworkFeeder), null, "Vr") as DoubleCollectionElectricalProperty).ValueList.Values)
+            foreach (string item in (new VoltageElectricalProperty(ElectricalEquipmentResources.Instance, "EC.CMP.ATT.Vr", typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.HVNetworkFeeder), null, "Vr") as DoubleCollectionElectricalProperty).ValueList.Values)
             {
                 strs.Add(item);
             }
@@ -115,7 +115,7 @@ namespace JaldeMex.SRP.Discrimination
         private double GetMVVoltageValue(string MVVoltageValue)
         {
             double key = 0;
-            foreach (KeyValuePair<double, string> valueList in (new VoltageElectricalProperty(ElectricalEquipmentResources.Instance, "EC.CMP.ATT.Vr", typeof(HVNetworkFeeder), null, "Vr") as DoubleCollectionElectricalProperty).ValueList)
+            foreach (KeyValuePair<double, string> valueList in (new VoltageElectricalProperty(ElectricalEquipmentResources.Instance, "EC.CMP.ATT.Vr", typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.HVNetworkFeeder), null, "Vr") as DoubleCollectionElectricalProperty).ValueList)
             {
                 if (valueList.Value != MVVoltageValue)
                 {

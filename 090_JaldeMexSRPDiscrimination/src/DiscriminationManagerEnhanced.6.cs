@@ -7,9 +7,9 @@ namespace JaldeMex.SRP.Discrimination
     using System.Data;
     using log4net;
 
-    using JaldeMex.SRP.Helpers;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.CurvesGenerator;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
@@ -20,15 +20,12 @@ namespace JaldeMex.SRP.Discrimination
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
+    using static JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.CurveManager;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Building;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Controllers;
     using System.Linq;
     using PowerTransformer = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.PowerTransformer;
 
@@ -85,7 +82,7 @@ namespace JaldeMex.SRP.Discrimination
             double lvToMVScaleFactor = MVSourceBlock2.CalculateLVToMVScaleFactor();
             SwitchgearStandardTypeOf switchgearStandardType = this.GetValueToStandardType(standard);
 
-            ThermalRelayStartClass thermalRelayStartClass = ThermalRelayStartClass.NA;
+            ThermalRelayStartClass thermalRelayStartClass = ThermalRelayStartClass.NotApplicable;
 
             // The three device checks are independent; a device matching none leaves both types at
             // None, the couple marked NotLVToMV and mvSolution with its factory values.
@@ -288,6 +285,108 @@ namespace JaldeMex.SRP.Discrimination
                 mvProtectionSolution.RelayCurve.MVRelayProtectionFunctionSetting.RatingCurrentValue.Value = mvVipRelay.MvVIPRelayRatingSetting;
                 mvProtectionSolution.RelayCurve.MVRelayProtectionFunctionSetting.ThirdFragmentSettings.IsInhibited.Value = mvVipRelay.ThirdFragmentSettings.IsInhibited;
             }
+        }
+
+        /// <summary>
+        /// Applies the MV relay generic settings: the rating, then each of the four stages.
+        /// </summary>
+        /// <param name="mvDigitalRelay">The mv digital relay.</param>
+        /// <param name="mvProtectionSolution">The mv protection solution.</param>
+        private void ApplyMVRelayGenericSettings(MvDigitalRelay mvDigitalRelay, MVProtectionSolution mvProtectionSolution)
+        {
+            if (mvProtectionSolution.RelayCurve != null && mvProtectionSolution.RelayCurve.MVRelayProtectionFunctionSetting != null)
+            {
+                MVRelayProtectionFunctionSetting setting = mvProtectionSolution.RelayCurve.MVRelayProtectionFunctionSetting;
+                setting.RatingCurrentValue.Value = mvDigitalRelay.MvDigitalRelayRating;
+                ApplyMVRelayFragmentSettings(mvDigitalRelay.FirstFragmentSettings, setting.FirstFragmentSettings);
+                ApplyMVRelayFragmentSettings(mvDigitalRelay.SecondFragmentSettings, setting.SecondFragmentSettings);
+                ApplyMVRelayFragmentSettings(mvDigitalRelay.ThirdFragmentSettings, setting.ThirdFragmentSettings);
+                ApplyMVRelayFragmentSettings(mvDigitalRelay.FourthFragmentSettings, setting.FourthFragmentSettings);
+            }
+        }
+
+        /// <summary>
+        /// One stage: inhibition and curve type first, since they decide the thresholds and delays offered.
+        /// </summary>
+        private static void ApplyMVRelayFragmentSettings(MvRelayFragmentSettings stage, JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves.CurveSettings curveSettings)
+        {
+            MVRelayCurveFragmentSettings fragmentSettings = (MVRelayCurveFragmentSettings)curveSettings;
+            fragmentSettings.IsInhibited.Value = stage.IsInhibited;
+            fragmentSettings.SelectedModuleIndex.Value = stage.SelectedModuleIndex;
+            fragmentSettings.ILongThreshold.Value = stage.ILongThreshold;
+            fragmentSettings.TLongDelay.Value = stage.TLongDelay;
+        }
+
+        /// <summary>
+        /// Resets the relay curve of the solution to its default settings, or sets its rating and
+        /// the threshold and delay of its first stage; then redraws it. A fuse has no relay curve.
+        /// </summary>
+        private void UpdateMVProtectionCurveSetting(double rating, double threshold, double delay, bool isReset, MVProtectionSolution mvProtectionSolution, WishesMVProtectionType protectionType, WishesMVProtectionRelayType relayType)
+        {
+            MVRelayCurve relayCurve = mvProtectionSolution.RelayCurve as MVRelayCurve;
+            if (protectionType != WishesMVProtectionType.Relay || relayCurve == null)
+            {
+                return;
+            }
+            if (isReset)
+            {
+                relayCurve.ResetCurveParameters();
+            }
+            else
+            {
+                MVRelayCurveFragmentSettings firstFragment = (MVRelayCurveFragmentSettings)relayCurve.MVRelayProtectionFunctionSetting.FirstFragmentSettings;
+                relayCurve.MVRelayProtectionFunctionSetting.RatingCurrentValue.Value = rating;
+                firstFragment.ILongThreshold.Value = threshold;
+                firstFragment.TLongDelay.Value = delay;
+            }
+            relayCurve.Generate();
+        }
+
+        /// <summary>
+        /// The trip classes (ThermalRelayStartClass names) the catalogue gives the breaker's trip unit.
+        /// </summary>
+        private static List<string> GetTripClasses(CircuiBreakerDevice device, SwitchgearStandardTypeOf standardType)
+        {
+            Polarity polarity = new Polarity(PolesConvertor.GetString(device.Poles));
+            return ManualChoiceSwitchgearRuntimeDatabase.GetManualChoiceSwitchgearTripClass(standardType, device.CircuitBreakerRange, device.CircuitBreakerDesignation, device.CircuitBreakerRating, polarity.InterruptedPoles, polarity.DetectedPoles, polarity.NeutralPhaseCsaRatio, device.ProtectionDesignation, device.ProtectionRating);
+        }
+
+        /// <summary>
+        /// The catalogue trip class of the breaker that the text names: the class itself, or the
+        /// class ending with that number, as a long-delay time "10" names Type_10. Otherwise the
+        /// breaker's first class; a breaker without classes keeps the text.
+        /// </summary>
+        public string GetTripClassValue(string standard, int voltage, CircuiBreakerDevice device, string tripClass)
+        {
+            List<string> tripClasses = GetTripClasses(device, GetValueToStandardType(standard));
+            if (!string.IsNullOrEmpty(tripClass))
+            {
+                foreach (string item in tripClasses)
+                {
+                    if (item == tripClass)
+                    {
+                        return item;
+                    }
+                }
+                foreach (string item in tripClasses)
+                {
+                    if (item.EndsWith(tripClass, StringComparison.Ordinal))
+                    {
+                        return item;
+                    }
+                }
+            }
+            return tripClasses.Count > 0 ? tripClasses[0] : tripClass;
+        }
+
+        /// <summary>
+        /// A Micrologic E-M or M trip unit used without settings starts on its first catalogue trip
+        /// class; a breaker without classes keeps its own.
+        /// </summary>
+        public string GetTripClassForProtectionMicroEM(CircuiBreakerDevice device, SwitchgearStandardTypeOf standardType)
+        {
+            List<string> tripClasses = GetTripClasses(device, standardType);
+            return tripClasses.Count > 0 ? tripClasses[0] : device.TripClass;
         }
 
         /// <summary>

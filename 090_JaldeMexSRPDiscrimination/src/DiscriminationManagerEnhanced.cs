@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
+using static JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
@@ -16,7 +16,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
-using IProtectionChoiceSettings = JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.IProtectionChoiceSettings;
+using IProtectionChoiceSettings = JaldeMex.SRP.Discrimination.IProtectionChoiceSettings;
 
 namespace JaldeMex.SRP.Discrimination
 {
@@ -83,9 +83,9 @@ namespace JaldeMex.SRP.Discrimination
             // Controllers capture Voltage at this moment; set Voltage before calling Open for it
             // to apply here.
             controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.Industrial, Voltage);
-            rcdControllerUp = new RcdManualChoiceController(null, Voltage, RcdLocation.UpStreamPosition, SwitchgearStandardTypeOf.Industrial);
+            rcdControllerUp = new RcdManualChoiceController(null, Voltage, RcdLocation.upstream, SwitchgearStandardTypeOf.Industrial);
             // Both RCD controllers are created with the upstream location.
-            rcdControllerDown = new RcdManualChoiceController(null, Voltage, RcdLocation.UpStreamPosition, SwitchgearStandardTypeOf.Industrial);
+            rcdControllerDown = new RcdManualChoiceController(null, Voltage, RcdLocation.upstream, SwitchgearStandardTypeOf.Industrial);
             return _isSessionOpen;
         }
 
@@ -292,22 +292,22 @@ namespace JaldeMex.SRP.Discrimination
         }
         public SwitchgearStandardTypeOf GetValueToStandardType(String standard)
         {
-            var standardValue = SwitchgearStandardTypeOf.NotPreSelected;
+            var standardValue = SwitchgearStandardTypeOf.Unknown;
             // Rebuilds the shared switchgear controller with no preselected standard, so any later
             // caller of the controller field sees this state rather than the one created in Open.
-            controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.NotPreSelected, voltage);
+            controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.Unknown, voltage);
 
             foreach (var item in ((StringCollectionElectricalProperty)controller.StandardTypeOf).ValueList)
             {
                 if (item.Value == standard)
                 {
-                    // Any key other than "Industrial" maps to HouseHoldOrAnalog; an unmatched
-                    // display text leaves NotPreSelected, which makes both flag parameters in the
+                    // Any key other than "Industrial" maps to Household; an unmatched
+                    // display text leaves Unknown, which makes both flag parameters in the
                     // range and breaker queries false.
                     if (item.Key == "Industrial")
                         standardValue = SwitchgearStandardTypeOf.Industrial;
                     else
-                        standardValue = SwitchgearStandardTypeOf.HouseHoldOrAnalog;
+                        standardValue = SwitchgearStandardTypeOf.Household;
                 }
             }
             return standardValue;
@@ -338,10 +338,10 @@ namespace JaldeMex.SRP.Discrimination
             key_strandard_type = ComponentRuntimeDatabase.ConvertDatableToStringList(KernelManager.ExecuteQueryToDataTable("SELECT distinct '" + SwitchgearStandardTypeOf.Industrial + @"' as Standard from cbbreaker where Industrial = true  and VoltageMin <= ? 
                     and VoltageMax >= ?
 				union
-				select distinct '" + SwitchgearStandardTypeOf.HouseHoldOrAnalog + @"' as Standard from cbbreaker where HouseHoldOrAnalog = true and VoltageMin <= ? 
+				select distinct '" + SwitchgearStandardTypeOf.Household + @"' as Standard from cbbreaker where HouseHoldOrAnalog = true and VoltageMin <= ? 
                     and VoltageMax >= ?", parameters), "Standard");
             var temp_strandard_type = new List<string>();
-            controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.NotPreSelected, voltage);
+            controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.Unknown, voltage);
 
             // The query yields enum names as keys; only their localized display values present in
             // the controller list are returned, in the controller's order.
@@ -365,7 +365,7 @@ namespace JaldeMex.SRP.Discrimination
 
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Industrial", standardValue == SwitchgearStandardTypeOf.Industrial));
-            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Household", standardValue == SwitchgearStandardTypeOf.HouseHoldOrAnalog));
+            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Household", standardValue == SwitchgearStandardTypeOf.Household));
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_VOLTAGEMIN", voltage));
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_VOLTAGEMAX", voltage));
             // Placeholders bind by position: Industrial flag, household flag, then voltage min and
@@ -409,7 +409,7 @@ namespace JaldeMex.SRP.Discrimination
 
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Industrial", standardValue == SwitchgearStandardTypeOf.Industrial));
-            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Household", standardValue == SwitchgearStandardTypeOf.HouseHoldOrAnalog));
+            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Household", standardValue == SwitchgearStandardTypeOf.Household));
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Range", range));
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_VOLTAGEMIN", voltage));
             parameters.Add(KernelManager.CreateDBDataParameter("PARAM_VOLTAGEMAX", voltage));

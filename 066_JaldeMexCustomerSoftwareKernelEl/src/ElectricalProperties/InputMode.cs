@@ -41,5 +41,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         UserChoice,
         Disalloweded,
         Allowed,
+        Automatic = 21,
+        Cs = 22,
+        Determined = 23,
+        Editable = 24,
+        LoadSide = 25,
+        Locked = 26,
+        Protected = 27,
+        SwitchSide = 28
     }
 }

@@ -16,6 +16,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// <summary>
         /// Every operation applies
         /// </summary>
-        All
+        All,
+        Add = 3,
+        Overwrite = 4
     }
 }

@@ -16,6 +16,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         /// <summary>
         /// used for version with variable length.
         /// </summary>
-        Mode03
+        Mode03,
+        Current,
+        ControlledSupplyActivePower,
+        ControlledVariablePowerFactor,
+        IrIsMain = 6,
+        PrIsMain = 7,
+        SrIsMain = 8
     }
 }

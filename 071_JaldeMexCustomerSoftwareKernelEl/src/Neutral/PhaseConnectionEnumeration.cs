@@ -52,6 +52,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
         TwoPhasesPhasePhaseNoNeutralVoltage230 = 41,
         TwoPhasesThreeWiresTerre = 42,
         TwoPhasesTwoWiresTerre = 43,
-        UNKNOWN = 44
+        UNKNOWN = 44,
+        IIi = 45,
+        Ii = 46,
+        Iii = 47,
+        Undefined = 48
     }
 }

@@ -11,7 +11,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
         Busbar,
         Bts,
         BtsRising,
-        BtsLighting
+        BtsLighting,
+        Busway = 4,
+        Cable = 5,
+        Source = 6,
+        Transformer = 7
     }
 
     public interface IHasFirstLVSwitchgear

@@ -38,6 +38,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             return result;
         }
 
+        /// <summary>
+        /// Brings a block saved before version 0.48 to the current choices: its switchgear choice
+        /// is applicable as for a new block.
+        /// </summary>
+        public void ModifyForKernelProjectDevVersion0X48Compatibity()
+        {
+            this.UpdateChangeComponentIsapplicable();
+        }
+
         public NetSurgeArrester SurgeItem
         {
             get { return innerSurgeItem; }

@@ -18,6 +18,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
 
         DownstreamWithCoupling,
 
-        UpstreamAndDownstream
+        UpstreamAndDownstream,
+        Downward = 7,
+        ShortCircuitFromLoad = 8,
+        UpNetwork = 9
     }
 }

@@ -6,7 +6,8 @@ namespace JaldeMex.Tests.ElectricalNetworkSelectivity
     using Xunit;
 
     /// <summary>The couple maps that CheckSelectivity fills and the lookups read. The couples
-    /// themselves build WPF curve geometry, so the entries here are empty slots.</summary>
+    /// themselves build WPF curve geometry, so the entries here are empty slots. The controller
+    /// itself holds the RCD couple maps, whose couples hold WPF points: it does not load here.</summary>
     public class NetworkSelectivityCoupleDictionaryTests
     {
         [Fact]
@@ -32,23 +33,6 @@ namespace JaldeMex.Tests.ElectricalNetworkSelectivity
             Assert.Same(couples, Assert.Single(removed).ProtectionCouple);
             Assert.False(dictionary.Remove(component));
             Assert.Single(removed);
-        }
-
-        [Fact]
-        public void LookupsAnswerNullForAnUnknownModeOrComponent()
-        {
-            NetworkSelectivityController controller = new NetworkSelectivityController();
-            Guid mode = Guid.NewGuid();
-            Guid component = Guid.NewGuid();
-            ProtectionCoupleDictionary couples = new ProtectionCoupleDictionary();
-            couples.Add(component, (ProtectionCouple)null);
-            controller.SelectivityNetworkDictionary.Add(mode, couples);
-
-            Assert.Same(couples[component], controller.GetProtectionCouple(mode, component));
-            Assert.Null(controller.GetProtectionCouple(mode, Guid.NewGuid()));
-            Assert.Null(controller.GetProtectionCouple(Guid.NewGuid(), component));
-            Assert.Null(controller.GetRcdCouple(mode, component));
-            Assert.Throws<KeyNotFoundException>(() => controller.GetRcdCoupleWithDownStreamSolutionId(mode, component));
         }
     }
 }

@@ -51,7 +51,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfI
             // the same file.
             lock (this) //Locking for thread safety.
             {
-                string filePath = regulationArea + @"\" + filename;
+                string filePath = regulationArea + System.IO.Path.DirectorySeparatorChar + filename;
                 MethodBase methodInfo = MethodInfo.GetCurrentMethod();
                 // The key is built from the region and file name, so a region change loads other
                 // files.

@@ -36,6 +36,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         SelectiveWithFourPoles,
         SelfAlimentedElectronic,
         SeparateRcd,
+        Separate,
         StandAlone,
         FI,
         RCD,

@@ -16,5 +16,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Undefined = 8,
         ENCLOSURE = 9,
         SeparatedRcd = 10,
+        Downstream = 11,
+        Fcu = 12,
+        upstream = 13
     }
 }

@@ -14,6 +14,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         Dispersed,
         MUTUALIZED,
         NoLink = 5,
-        PM = 6
+        PM = 6,
+        NotMutualized,
+        Parallel = 8,
+        R1R21 = 9,
+        ExclusiveR1 = 10
     }
 }

@@ -9,6 +9,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         /// NoTransformer is 0 and therefore the default.
         /// </summary>
         NoTransformer = 0,
-        WithTransformer = 1
+        WithTransformer = 1,
+        No,
+        Yes
     }
 }

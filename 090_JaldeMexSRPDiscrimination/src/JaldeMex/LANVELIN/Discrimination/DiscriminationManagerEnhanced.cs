@@ -4,40 +4,31 @@ using System.Data;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
+using static JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalObjectDescriptor;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.NotAvailable;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Deprecated;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 using log4net;
 using System.Globalization;
 
-namespace JaldeMex.LANVELIN.Discrimination
+namespace JaldeMex.SRP.Discrimination
 {
     /// <summary>
     /// Builds time-current curve couples for an upstream and downstream device, and reads breaking
     /// capacities and cascading data from the runtime database. The solution fields are overwritten
     /// by every GetCurve call, so one instance must not serve concurrent calls.
     /// </summary>
-    public class DiscriminationManagerEnhanced : DiscriminationManager
+    public partial class DiscriminationManagerEnhanced : DiscriminationManager
     {
-        /// <summary>
-        /// Rebuilt on each GetCurve call; they hold only the state of the most recent couple.
-        /// </summary>
-        SwitchgearSolution upstreamDeviceSolution;
-        SwitchgearSolution downstreamDeviceSolution;
-        int voltage;
-        private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+        // The solution fields, voltage and log are those of DiscriminationManagerEnhanced.cs and .6.cs.
         /// <summary>
         /// Getting the data from the database and applying it.
         /// </summary>
@@ -48,8 +39,8 @@ namespace JaldeMex.LANVELIN.Discrimination
         public ProtectionCouple GetCurve(IProtectionDevice circuitBreakerDeviceUp, IProtectionDevice circuitBreakerDeviceDown, int voltage, string standard, bool isUpSetting, bool isDownSetting)
         {
             SwitchgearStandardTypeOf standardType = GetValueToStandardType(standard);
-            ThermalRelayStartClass tripClass = ThermalRelayStartClass.ClassNotDefine;
-            ThermalRelayStartClass tripClassUpstream = ThermalRelayStartClass.ClassNotDefine;
+            ThermalRelayStartClass tripClass = ThermalRelayStartClass.Undefined;
+            ThermalRelayStartClass tripClassUpstream = ThermalRelayStartClass.Undefined;
             LVToMVCoupleInformation coupleInformation = LVToMVCoupleInformation.NotLVToMV;
             bool isUsingLVToMVCurve = false;
             // The LV-to-MV curve is used only when neither device carries user settings; a single
@@ -123,7 +114,7 @@ namespace JaldeMex.LANVELIN.Discrimination
                 tripClass = (ThermalRelayStartClass)Enum.Parse(typeof(ThermalRelayStartClass), ((ElectricalPropertyTyped<string>)(((SwitchgearSolution)downstreamDeviceSolution).IBreakDevice.CircuitBreakerComponent as Switchgear).TripClass).Value);
             }
             // Curves are built from the database solutions first, and settings are applied
-            // afterwards so they override the catalogue defaults. Fuses keep ClassNotDefine.
+            // afterwards so they override the catalogue defaults. Fuses keep Undefined.
             CurveController.UpdateSolutionCurve(upstreamDeviceSolution, false, thermalRelaySolution: null, startClass: tripClassUpstream);
 
             CurveController.UpdateSolutionCurve(downstreamDeviceSolution, false, thermalRelaySolution: null, startClass: tripClass);
@@ -361,7 +352,7 @@ namespace JaldeMex.LANVELIN.Discrimination
 
             // NaN remains only when no row matched, and that is the only case reported as not
             // cascaded.
-            return new CascadingCbResult(cascadedBreakingCapacity, double.IsNaN(cascadedBreakingCapacity) ? CascadingResult.DownCbUpCbNotCascaded : CascadingResult.Success);
+            return new CascadingCbResult(cascadedBreakingCapacity, double.IsNaN(cascadedBreakingCapacity) ? CascadingResult.NotOk : CascadingResult.Ok);
         }
 
         /// <summary>
@@ -378,7 +369,7 @@ namespace JaldeMex.LANVELIN.Discrimination
 
             string logQuery = oleCommand.CommandText;
 
-            foreach (System.Data.OleDb.OleDbParameter parameter in parameters)
+            foreach (IDbDataParameter parameter in parameters)
             {
                 // Only the first occurrence of each parameter name is replaced.
                 int indexOfParameter = logQuery.IndexOf(parameter.ParameterName, StringComparison.Ordinal);

@@ -1,0 +1,143 @@
+namespace JaldeMex.Tests.Discrimination
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.IO;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
+    using JaldeMex.SRP.Discrimination;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+
+    /// <summary>The discrimination library's catalogue look-ups, over rows the test supplies through
+    /// the provider the catalogue is opened with. (Building a breaker or fuse solution, its curves
+    /// and their couple needs the component parameter files and curve data of the catalogue; those
+    /// are not here.)</summary>
+    [Collection("RegulationArea")]
+    public class DiscriminationCatalogueTests
+    {
+        private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+        private readonly DiscriminationManagerEnhanced manager = new DiscriminationManagerEnhanced();
+
+        public DiscriminationCatalogueTests()
+        {
+            BaseCacheManager.ClearAllCacheManager(true);
+        }
+
+        private static DataTable Table(string columns, params object[][] rows)
+        {
+            var table = new DataTable();
+            string[] names = columns.Split(',');
+            for (int i = 0; i < names.Length; i++)
+            {
+                table.Columns.Add(names[i], rows.Length > 0 && rows[0][i] != DBNull.Value ? rows[0][i].GetType() : typeof(object));
+            }
+            foreach (object[] row in rows)
+            {
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
+        private object[] Bound()
+        {
+            return this.provider.LastParameters.Select(p => p.Value).ToArray();
+        }
+
+        [Fact]
+        public void FusesAreOfferedFromIbUpToIbWithItsMargin()
+        {
+            this.provider.Result = sql => Table("FuseType,FuseTechnology,FuseSize,Rating", new object[] { "gG", "DIN", "22x58", 63.0 });
+
+            List<FuseDevice> fuses = this.manager.GetProtectionFuses(400, 58, 50);
+
+            // The margin falls from 100 % at 16 A to 5 % at 100 A: 52.5 % of 58 A gives 88.45 A.
+            Assert.Equal(new object[] { 58.0, 88.45, 88.45, 58.0, 400, 400, 50.0 },
+                         this.Bound().Select(v => v is double ? (object)Math.Round((double)v, 6) : v).ToArray());
+            FuseDevice fuse = Assert.Single(fuses);
+            Assert.Equal(new object[] { "DIN", "gG", "22x58", 63.0 }, new object[] { fuse.FuseTechnology, fuse.FuseType, fuse.FuseSize, fuse.FuseRating });
+        }
+
+        [Fact]
+        public void CapacitorsAreSearchedInVarAndNamedByTheirKindAndEnclosure()
+        {
+            this.provider.Result = sql => Table("Range,BatteryType,Accord,Qr,QrDecomposed,CompensationType,SeparatedEnclosure",
+                new object[] { "VarSet", "H", DBNull.Value, 30000.0, "15+15", "F", true },
+                new object[] { "VarSet", "SAH", 190, 50000.0, "25+25", "A", false });
+
+            List<Capacitor> capacitors = this.manager.GetCapacitors(25, 400, 50);
+
+            Assert.Equal(new object[] { 25000.0, 400, 400, 50 }, this.Bound());
+            Assert.Equal(new[] { "Comfort", "Harmony" }, capacitors.Select(c => c.CapacitorBatteryType).ToArray());
+            Assert.Equal(new[] { 0, 190 }, capacitors.Select(c => c.CapacitorAccord).ToArray());
+            Assert.Equal(new[] { 30.0, 50.0 }, capacitors.Select(c => c.CapacitorReactivePowerInstalled).ToArray());
+            Assert.Equal(new[] { "Fixed", "Automatic" }, capacitors.Select(c => c.CapacitorNature).ToArray());
+            Assert.Equal(new[] { "Separated", "Integrated" }, capacitors.Select(c => c.CapacitorInstallationType).ToArray());
+        }
+
+        [Fact]
+        public void CascadingGivesTheEnhancedCapacityInTensOrNotCascaded()
+        {
+            this.provider.Result = sql => Table("EnhancedBrkCap", new object[] { 36.0 });
+            CascadingCbResult cascaded = this.manager.GetCascsadingCbWithCb("NSX250", 250, "iC60N", 32, 400);
+
+            Assert.Equal(new object[] { "NSX250", "iC60N", 250.0, 250.0, 32.0, 32.0, 400, 400, 400, 400 }, this.Bound());
+            Assert.Equal(30.0, cascaded.CascadingValue);
+            Assert.Equal(CascadingResult.Ok, cascaded.CascadingResult);
+
+            this.provider.Result = sql => Table("EnhancedBrkCap");
+            CascadingCbResult notCascaded = this.manager.GetCascsadingCbWithCb("NSX250", 250, "iC60N", 80, 400);
+            Assert.True(double.IsNaN(notCascaded.CascadingValue));
+            Assert.Equal(CascadingResult.NotOk, notCascaded.CascadingResult);
+        }
+
+        [Fact]
+        public void FuseToFuseSelectivityLooksDownstreamUpToTheRatingOverTheFactor()
+        {
+            this.provider.Result = sql => Table("DownFuseType,DownFuseTechnology,Limit,DownRatingMin,DownRatingMax",
+                new object[] { "gG", "DIN", "T", 2.0, 63.0 });
+
+            List<DiscriminationFuse> fuses = this.manager.GetDiscriminationFuseWithUpStreamFuse("gG", "DIN", 400, 100, null);
+
+            // 100 A over the default factor 1.6 is 62.5, rounded up to 63.
+            Assert.Equal(new object[] { 400, 400, 100.0, 100.0, 63.0, "gG", "DIN" }, this.Bound());
+            DiscriminationFuse fuse = Assert.Single(fuses);
+            Assert.Equal("2 - 63", fuse.RatingRange);
+            Assert.Throws<ArgumentException>(() => this.manager.GetDiscriminationFuseWithUpStreamFuse("gG", "DIN", 400, 100, 0));
+        }
+    }
+
+    /// <summary>The session a discrimination result is asked in.</summary>
+    [Collection("RegulationArea")]
+    public class DiscriminationSessionTests
+    {
+        private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        [Fact]
+        public void AResultNeedsAnOpenSessionOnAnExistingCatalogue()
+        {
+            var manager = new DiscriminationManager();
+            var upstream = new CircuiBreakerDevice("NSX", "NSX250F", 250, PolesTypeEnum.Poles_3P3d, "TM-D", 250, null);
+            var downstream = new CircuiBreakerDevice("iC60", "iC60N", 32, PolesTypeEnum.Poles_3P3d, "C", 32, null);
+
+            Assert.Throws<DiscriminationException>(() => manager.GetDiscriminationResult(upstream, downstream, 400, 10000));
+            Assert.Throws<FileNotFoundException>(() => manager.Open(new JaldeMex.SRP.Discrimination.DatabaseInfo { Path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mdb") }));
+
+            string catalogue = Path.GetTempFileName();
+            try
+            {
+                Assert.True(manager.Open(new JaldeMex.SRP.Discrimination.DatabaseInfo { Path = catalogue }));
+                Assert.False(manager.Open(new JaldeMex.SRP.Discrimination.DatabaseInfo { Path = catalogue }));
+                Assert.Throws<ArgumentException>(() => manager.GetDiscriminationResult(upstream, downstream, 0, 10000));
+                Assert.True(manager.Close());
+                Assert.False(manager.Close());
+            }
+            finally
+            {
+                File.Delete(catalogue);
+            }
+        }
+    }
+}

@@ -5,13 +5,15 @@ using System.Data.Common;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+using Microsoft.Jet.OLEDB;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
 {
   /// <summary>
   /// The Access (.mdb) catalogue database, reached through the ADO.NET provider registered in
-  /// DbProviderFactories under the OLE DB invariant name. Queries use positional ? markers, bound
-  /// in the order of their parameters.
+  /// DbProviderFactories under the OLE DB invariant name, else through the Access stand-in
+  /// (stubs/Microsoft.Jet.OLEDB). Queries use positional ? markers, bound in the order of their
+  /// parameters.
   /// </summary>
   public class AccessDatabase : IDatabase
   {
@@ -23,7 +25,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
 
     private DbProviderFactory Factory
     {
-      get { return this.factory ?? (this.factory = DbProviderFactories.GetFactory(ProviderInvariantName)); }
+      get { return this.factory ?? (this.factory = DbProviderFactories.TryGetFactory(ProviderInvariantName, out DbProviderFactory registered) ? registered : JetFactory.Instance); }
     }
 
     public Boolean IsOpened
@@ -37,6 +39,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
     public DatabaseInfo Open(String databaseFilename)
     {
       this.Close();
+      this.factory = null;
 
       DbConnectionStringBuilder builder = this.Factory.CreateConnectionStringBuilder() ?? new DbConnectionStringBuilder();
       builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
@@ -66,10 +69,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
       this.Close();
     }
 
+    /// <summary>
+    /// The parameter is named "@" + name: queries that write its name in place of a ? marker
+    /// ("Sr = @ratingParameter") then name no column, even where the name is a column's.
+    /// </summary>
     public IDbDataParameter CreateDBDataParameter(String name, object value)
     {
       DbParameter parameter = this.Factory.CreateParameter();
-      parameter.ParameterName = name;
+      parameter.ParameterName = "@" + name;
       parameter.Value = value ?? DBNull.Value;
       return parameter;
     }

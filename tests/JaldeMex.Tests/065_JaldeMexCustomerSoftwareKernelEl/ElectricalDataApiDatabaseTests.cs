@@ -60,7 +60,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
 
                 Assert.Equal(new object[] { 250, 400 }, rows.Rows.Cast<DataRow>().Select(row => row["Sn"]).ToArray());
                 Assert.Equal("SELECT Sn FROM Generator WHERE Sn >= ? AND Range = ?", this.provider.LastCommandText);
-                Assert.Equal(new[] { "PARAM_min", "PARAM_range" }, this.provider.LastParameters.Select(p => p.Key).ToArray());
+                Assert.Equal(new[] { "@PARAM_min", "@PARAM_range" }, this.provider.LastParameters.Select(p => p.Key).ToArray());
                 Assert.Equal(new object[] { 100, DBNull.Value }, this.BoundValues());
 
                 // The same parameters are free again for the next query.
@@ -89,15 +89,15 @@ namespace JaldeMex.Tests.ElectricalDataApi
         public void TransformerFiltersCarryEveryValueAsAParameter()
         {
             QueryFilters locked = TransformerSearch.GenerateTransformerQueryFilters(630, null, true, 50, "Oil", 20000, 410, "Normal", "D", "yn", false);
-            Assert.Equal("Sr = ratingParameter AND  InputVoltage = inputVoltage AND OutputTransformerNoLoadVoltage >= vr AND Insulation = insulationParameter"
-                + " AND LossesType = lossesTypeParameter AND Frequency = frequencyParameter AND [PrimaryConnection] = primaryconnectionParameter"
-                + " AND [SecondaryConnection] = secondaryconnectionParameter", locked.Filter);
+            Assert.Equal("Sr = @ratingParameter AND  InputVoltage = @inputVoltage AND OutputTransformerNoLoadVoltage >= @vr AND Insulation = @insulationParameter"
+                + " AND LossesType = @lossesTypeParameter AND Frequency = @frequencyParameter AND [PrimaryConnection] = @primaryconnectionParameter"
+                + " AND [SecondaryConnection] = @secondaryconnectionParameter", locked.Filter);
             Assert.Equal(new object[] { 630.0, 20000, 410.0, "Oil", "Normal", 50, "D", "yn" }, locked.Parameters.Select(p => p.Value).ToArray());
 
             // Unlocked, the power demand sets a lower bound; low voltage units match a frequency flag.
             QueryFilters demand = TransformerSearch.GenerateTransformerQueryFilters(0, 500, false, 60, "Oil", 400, 230, "Normal", "D", "yn", true);
-            Assert.StartsWith("Sr >= powerDemandParameter AND ", demand.Filter);
-            Assert.Contains("Is60Hz = frequencyParameter", demand.Filter);
+            Assert.StartsWith("Sr >= @powerDemandParameter AND ", demand.Filter);
+            Assert.Contains("Is60Hz = @frequencyParameter", demand.Filter);
             Assert.Equal(500.0, demand.Parameters[0].Value);
 
             Assert.Throws<ArgumentOutOfRangeException>(() => TransformerSearch.GenerateTransformerQueryFilters(630, null, true, 55, "Oil", 400, 230, "Normal", "D", "yn", true));
@@ -109,7 +109,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             this.provider.Result = sql => Table("OutputVoltage", new object[] { 400 }, new object[] { 410 });
 
             Assert.Equal(new List<double> { 400, 410 }, TransformerSearch.ReadListAuthorizedVrOfTransformer(false, 50, "Normal"));
-            Assert.EndsWith(" WHERE Frequency = frequencyParameter AND LossesType = lossesTypeParameter", this.provider.LastCommandText);
+            Assert.EndsWith(" WHERE Frequency = @frequencyParameter AND LossesType = @lossesTypeParameter", this.provider.LastCommandText);
             Assert.Equal(new object[] { 50, "Normal" }, this.BoundValues());
         }
 

@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
     using System.Data;
     using System.Data.Common;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 
     /// <summary>Test helper: an ADO.NET provider over tables the test supplies for each command
@@ -17,14 +18,15 @@ namespace JaldeMex.Tests.ElectricalDataApi
 
         /// <summary>
         /// Points the kernel's catalogue at this provider, the way a program opens a catalogue by
-        /// its path (regulation areas off, DatabasePath set). Call it before anything reaches
-        /// RuntimeDatabaseManager: its singleton opens the catalogue once, when first used.
+        /// its path (regulation areas off, DatabasePath set), and reopens it: a test before may
+        /// have opened the shipped catalogue through the Access stand-in.
         /// </summary>
         public static ElectricalDataApiFakeFactory UseAsCatalogue()
         {
             DbProviderFactories.RegisterFactory("System.Data.OleDb", Instance);
             ElectricalResourcesResources.Instance.IsRegulationAreaSupported = false;
             ElectricalResourcesResources.Instance.DatabasePath = "test-catalogue.mdb";
+            RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
             return Instance;
         }
 

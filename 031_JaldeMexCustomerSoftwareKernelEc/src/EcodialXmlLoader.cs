@@ -11,7 +11,6 @@ using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility.Network;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Extensions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
@@ -97,7 +96,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 				{
 
 					// Create Project and Retieve Network
-					var newProjectUseCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UcNewProject) as UseCaseNewProject;
+					var newProjectUseCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject) as UseCaseNewProject;
 					// If the new-project use case is missing or refuses to launch, nothing further
 					// is built and the result reflects only the messages gathered so far.
 					if (newProjectUseCase != null && newProjectUseCase.LaunchUseCase())
@@ -114,7 +113,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 							// When the add-block use case is unavailable no blocks are created,
 							// associatedBlocks stays empty, and every later step that walks it
 							// does nothing.
-							var addFunctionBlockUseCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UcNetAddFunctionalBlock) as UseCaseElectricalNetworkAddFunctionalBlock;
+							var addFunctionBlockUseCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock) as UseCaseElectricalNetworkAddFunctionalBlock;
 							
 							if (addFunctionBlockUseCase != null)
 							{
@@ -135,11 +134,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 									// for that circuit.
 									for (int verifIdx = 0; verifIdx < ecodialXmlCircuit.SourceCountInMutualisation; ++verifIdx)
 									{
-										// An NA block type means the circuit has no equivalent; a
+										// An unknown block type means the circuit has no equivalent; a
 										// warning is recorded once per iteration and no block is
 										// created.
 										if (
-											useCaseEquivalentToEcodialXmlCircut.FbType != FunctionalBlockTypeEnumeration.NA)
+											useCaseEquivalentToEcodialXmlCircut.FbType != FunctionalBlockTypeEnumeration.UnknownBlockType)
 										{
 											if (
 												useCaseEquivalentToEcodialXmlCircut.IsNoProtectionApplicable)
@@ -192,12 +191,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                                 }
                             }
                             
-							var connectComponentsUseCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UcElectricalNetworkConnectComponents) as UseCaseElectricalNetworkConnectComponents;
+							var connectComponentsUseCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents) as UseCaseElectricalNetworkConnectComponents;
                             
 							// Two connection strategies exist: this branch connects by circuit
 							// identifiers and defers source-to-source links; the other branch uses
 							// only inter-circuit connections keyed by id and name.
-							if (EcodialXmlProject.SourceApplication == SourceApplicationEnumerator.EcodialXml)
+							if (EcodialXmlProject.SourceApplication == SourceApplicationEnum.IDSPECPLUS)
 							{
 								// We make the connections between all the functional blocks 
 								if (connectComponentsUseCase != null)
@@ -332,25 +331,25 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 						                                    }
 
 						                                    FunctionalBlock functionalBlock1 = sourceIndexedBlock.FunctionalBlock;
-						                                    TerminalType terminalType1 = TerminalType.Bottom;
+						                                    TerminalType terminalType1 = TerminalType.Output;
 						                                    FunctionalBlock functionalBlock2 = destIndexedBlock.FunctionalBlock;
-						                                    TerminalType terminalType2 = TerminalType.Up;
+						                                    TerminalType terminalType2 = TerminalType.Input;
 
 						                                    // A coupler takes its link on the coupling terminal;
-						                                    // the other side is then forced to Bottom.
+						                                    // the other side is then forced to Output.
 						                                    if (functionalBlock2 is ICoupler)
 						                                    {
-							                                    terminalType2 = TerminalType.CouplerBlockCoupling;
-							                                    terminalType1 = TerminalType.Bottom;
+							                                    terminalType2 = TerminalType.Coupler;
+							                                    terminalType1 = TerminalType.Output;
 						                                    }
 
 						                                    // If both blocks are couplers, this second test
 						                                    // wins: the first uses its coupling terminal and the
-						                                    // second uses Bottom.
+						                                    // second uses Output.
 						                                    if (functionalBlock1 is ICoupler)
 						                                    {
-							                                    terminalType1 = TerminalType.CouplerBlockCoupling;
-							                                    terminalType2 = TerminalType.Bottom;
+							                                    terminalType1 = TerminalType.Coupler;
+							                                    terminalType2 = TerminalType.Output;
 						                                    }
 
 						                                    // We connect the Blocks together
@@ -375,7 +374,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 
 							// Switchboard range and IP settings are read only for this source
 							// application.
-							if (EcodialXmlProject.SourceApplication == SourceApplicationEnumerator.EcodialXml)
+							if (EcodialXmlProject.SourceApplication == SourceApplicationEnum.IDSPECPLUS)
 							{
 								foreach (EcodialXmlEquipment ecodialXmlEquipment in ecodialXmlProject.EcodialXmlEquipments.Values)
                                 {
@@ -482,7 +481,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 									{
 										// Only Up terminals are inspected, which are the busbar's
 										// supply side.
-										if (busbarTerminal.Type == TerminalType.Up)
+										if (busbarTerminal.Type == TerminalType.Input)
 										{
 											if (busbarTerminal.ConnectedConnection != null)
 											{
@@ -513,7 +512,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 								}
 							}
 
-							var mutalizeEquipmentsDuplicateExploitationMode = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UcNetDuplicateExploitationMode) as UseCaseElectricalNetworkDuplicateExploitationMode;
+							var mutalizeEquipmentsDuplicateExploitationMode = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode) as UseCaseElectricalNetworkDuplicateExploitationMode;
 							if (mutalizeEquipmentsDuplicateExploitationMode != null)
 							{
 								// Duplicate the exploitation mode to solve coordination issues.
@@ -535,17 +534,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                                             // Names get an increasing counter across all busbars,
                                             // so with two modes the names end in " (1)" and "
                                             // (2)".
-                                            mutalizeEquipmentsDuplicateExploitationMode.JustCreatedExploitationMode.Name.DisplayedValue = mutalizeEquipmentsDuplicateExploitationMode.JustCreatedExploitationMode.Name.DisplayedValue + " (" + ++exploitationModeCounter + ")";
+                                            mutalizeEquipmentsDuplicateExploitationMode.CreatedExploitationMode.Name.DisplayedValue = mutalizeEquipmentsDuplicateExploitationMode.CreatedExploitationMode.Name.DisplayedValue + " (" + ++exploitationModeCounter + ")";
                                             foreach (ISynchronizedFunctionalBlockManager synchronizedFunctionalBlockManager2 in listOfFunctionalBlocks)
                                             {
                                                 if (synchronizedFunctionalBlockManager != synchronizedFunctionalBlockManager2)
                                                 {
                                                     var sourceCoordinator1 = (synchronizedFunctionalBlockManager2 as ISwitchCoordinatorOwner).OwnedCoordinator;
-                                                    sourceCoordinator1.SetCloseStateClose(mutalizeEquipmentsDuplicateExploitationMode.JustCreatedExploitationMode.Id, false);
+                                                    sourceCoordinator1.SetCloseStateClose(mutalizeEquipmentsDuplicateExploitationMode.CreatedExploitationMode.Id, false);
                                                 }
                                             }
 											
-											sourceCoordinator2.SetCloseStateClose(mutalizeEquipmentsDuplicateExploitationMode.JustCreatedExploitationMode.Id, true);
+											sourceCoordinator2.SetCloseStateClose(mutalizeEquipmentsDuplicateExploitationMode.CreatedExploitationMode.Id, true);
                                         }
                                     }
                                 }
@@ -572,7 +571,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 
 			// The status is Error if any message is an error, otherwise Warning if any is a
 			// warning, otherwise Success; the loop stops at the first error.
-			ImportStatus importStatus = ImportStatus.Success;
+			ImportStatus importStatus = ImportStatus.Ok;
 
 			foreach (LocalizedMessage localizedMessage in this.importMessages)
 			{
@@ -670,7 +669,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
            
             // The connect use case is fetched again here; if it is null, the first launch below
             // throws.
-            var useCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UcElectricalNetworkConnectComponents) as UseCaseElectricalNetworkConnectComponents;
+            var useCase = kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents) as UseCaseElectricalNetworkConnectComponents;
                                                 
             this.doMutualize = false;
             this.circuitNameToMutualizeWith = string.Empty;
@@ -692,27 +691,27 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     }
 
                     FunctionalBlock functionalBlock1 = fbOutput.FunctionalBlock;
-                    TerminalType terminalType1 = TerminalType.Bottom;
+                    TerminalType terminalType1 = TerminalType.Output;
                     FunctionalBlock functionalBlock2 = fbInput.FunctionalBlock;
-                    TerminalType terminalType2 = TerminalType.Up;
+                    TerminalType terminalType2 = TerminalType.Input;
 
 										// The R2 choice is made before the coupler checks, so a
 										// coupler on either side still overrides it.
 										if (isR2Ups)
 										{
-										  terminalType2 = TerminalType.UpUps;
+										  terminalType2 = TerminalType.DirectUpsInput;
 										}
 
                     if (functionalBlock2 is ICoupler)
                     {
-                        terminalType2 = TerminalType.CouplerBlockCoupling;
-                        terminalType1 = TerminalType.Bottom;
+                        terminalType2 = TerminalType.Coupler;
+                        terminalType1 = TerminalType.Output;
                     }
 
                     if (functionalBlock1 is ICoupler)
                     {
-                        terminalType1 = TerminalType.CouplerBlockCoupling;
-                        terminalType2 = TerminalType.Bottom;
+                        terminalType1 = TerminalType.Coupler;
+                        terminalType2 = TerminalType.Output;
                     }
 
                     // We connect the Blocks together
@@ -791,7 +790,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 // A failure on frequency or target cos phi is reported as a frequency error;
                 // target cos phi is set only for this source application.
                 electricalNetwork.ElectricalDistributionSolutionItem.Frequency.WriteValue(ecodialXmlProject.Frequency);
-                if (EcodialXmlProject.SourceApplication == SourceApplicationEnumerator.EcodialXml)
+                if (EcodialXmlProject.SourceApplication == SourceApplicationEnum.IDSPECPLUS)
                 {
                     electricalNetwork.ElectricalDistributionSolutionItem.TargetCosPhi.WriteValue(ecodialXmlProject.CosPhiDef);
                 }
@@ -854,7 +853,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
         {
             // We store all the variables needed before the loops.
             Dictionary<Type, EcodialXmlEquipementDataSources> ecodialXmlEquipementDataSourcesForType;
-			if (EcodialXmlProject.SourceApplication == SourceApplicationEnumerator.EcodialXml)
+			if (EcodialXmlProject.SourceApplication == SourceApplicationEnum.IDSPECPLUS)
 			{
                 // The data-source table depends on the source application; each table maps
                 // component types to equipment types and property codes.
@@ -913,7 +912,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 				    EcodialXmlEquipment ecodialXmlEquipement = ecodialXmlEquipementsEnumerator.Current;
                     if (ecodialXmlEquipement != null)
                     {
-						if( EcodialXmlProject.SourceApplication == SourceApplicationEnumerator.EcodialXml )
+						if( EcodialXmlProject.SourceApplication == SourceApplicationEnum.IDSPECPLUS )
 						{
 							if( electricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetSource )
 							{
@@ -956,7 +955,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                         {
 							// Take into account Ecodial application name in the equipment field.
 							KeyType electricalPropertyKeyType;
-							if (EcodialXmlProject.SourceApplication == SourceApplicationEnumerator.EcodialXml)
+							if (EcodialXmlProject.SourceApplication == SourceApplicationEnum.IDSPECPLUS)
 							{
 								electricalPropertyKeyType = EcodialXmlToSrpConverter.RetreiveElectricalPropertyKeyFromEcodialXmlElectricalCodeForIDSpecPlus(ecodialXmlPropertyConverterCodePair.Key, ecodialXmlEquipement.EcodialXmlEquipmentType);
 							}
@@ -1018,7 +1017,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                                 {
 									// Only non-success results add a message; a null result from a
 									// custom converter is ignored.
-									if( convertedProperty.EcodialXmlImportStatus != ImportStatus.Success )
+									if( convertedProperty.EcodialXmlImportStatus != ImportStatus.Ok )
 									{
 										this.importMessages.Add( convertedProperty.ResultMessage );
 									}
@@ -1070,7 +1069,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 								electricalNetworkComponent.CurrentSolution = new UpsSolution();
 							}
 						}
-	                    else if (EcodialXmlProject.SourceApplication != SourceApplicationEnumerator.EcodialXml)
+	                    else if (EcodialXmlProject.SourceApplication != SourceApplicationEnum.IDSPECPLUS)
 	                    {
 		                    if (ecodialXmlEquipement.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.LOAD)
 		                    {
@@ -1309,7 +1308,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Error, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter("null"), new StringParameter(property.ShortLabel)));
             }
 
-	        return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+	        return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>

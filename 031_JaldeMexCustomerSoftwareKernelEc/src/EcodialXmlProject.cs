@@ -91,7 +91,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 extractConnections(xmlData);
 
                 // Check and create circuits
-                if (SourceApplication == SourceApplicationEnum.ID_SPEC_PLUS)
+                if (SourceApplication == SourceApplicationEnum.IDSPECPLUS)
                 {
                     // An ID_SPEC_PLUS import stops at the first source whose output voltage is
                     // unavailable. In that case no circuits are built and the closing warnings are
@@ -571,7 +571,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                         bool found = false;
 
                         // Import from Ecodial34 (No Load after the device)
-                        if (SourceApplication != SourceApplicationEnum.ID_SPEC_PLUS)
+                        if (SourceApplication != SourceApplicationEnum.IDSPECPLUS)
                         {
                             // Circuit.Type is used as a text pattern of the equipment types, for
                             // example "CABLE_INTER_NOD_". The cases below match on that text. Any

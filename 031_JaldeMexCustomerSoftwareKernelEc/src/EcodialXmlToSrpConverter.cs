@@ -47,7 +47,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 // unknown at once, before any further parts are joined.
                 if (fbToString == "UnsupportedEquipement")
                 {
-                    returnValue.FbType = FunctionalBlockTypeEnumeration.UnknownType;
+                    returnValue.FbType = FunctionalBlockTypeEnumeration.UnknownBlockType;
                     return returnValue;
                 }
 
@@ -214,7 +214,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 }
             }
 
-            returnValue.FbType = FunctionalBlockTypeEnumeration.UnknownType;
+            returnValue.FbType = FunctionalBlockTypeEnumeration.UnknownBlockType;
             return returnValue;
         }
 
@@ -240,11 +240,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 case EcodialXmlEquipmentTypes.CONDENS:
                     return ElectricalNetworkComponentTypeEnumeration.BlockPerfectCompensation;
                 case EcodialXmlEquipmentTypes.CONDIS:
-                    return ElectricalNetworkComponentTypeEnumeration.UnknownType;
+                    return ElectricalNetworkComponentTypeEnumeration.Undefined;
                 case EcodialXmlEquipmentTypes.CONTACT:
-                    return ElectricalNetworkComponentTypeEnumeration.UnknownType;
+                    return ElectricalNetworkComponentTypeEnumeration.Undefined;
                 case EcodialXmlEquipmentTypes.COUPL:
-                    return ElectricalNetworkComponentTypeEnumeration.UnknownType;
+                    return ElectricalNetworkComponentTypeEnumeration.Undefined;
                 case EcodialXmlEquipmentTypes.FUSE:
                     return ElectricalNetworkComponentTypeEnumeration.BlockFuse;
                 case EcodialXmlEquipmentTypes.GENERA:
@@ -266,11 +266,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 case EcodialXmlEquipmentTypes.TRBTBT:
                     return ElectricalNetworkComponentTypeEnumeration.BlockLVLVTransformer;
                 case EcodialXmlEquipmentTypes.VARIAT:
-                    return ElectricalNetworkComponentTypeEnumeration.UnknownType;
+                    return ElectricalNetworkComponentTypeEnumeration.Undefined;
                 case EcodialXmlEquipmentTypes.WQCQ:
                     return ElectricalNetworkComponentTypeEnumeration.BlockGridLV;
                 default:
-                    return ElectricalNetworkComponentTypeEnumeration.UnknownType;
+                    return ElectricalNetworkComponentTypeEnumeration.Undefined;
             }
         }
 
@@ -371,7 +371,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     {
                         // When the project comes from the Ecodial source application, every load
                         // is passive whatever its RC_TYPE_CHARGE says.
-                        if (EcodialXmlProject.SourceApplication == SourceApplicationEnumeration.Ecodial)
+                        if (EcodialXmlProject.SourceApplication == SourceApplicationEnum.Ecodial)
                         {
                             return "Passive";
                         }
@@ -1097,7 +1097,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     return new EcodialXmlPropertyConverterResult(ImportStatus.Error, null);
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1129,7 +1129,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     throw new ArgumentException("The value is not a boolean");
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1163,7 +1163,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     throw new ArgumentException("The value is not a yes or no");
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1203,7 +1203,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ecodialXmlElectricalProperty.Value.ToUpperInvariant()), new StringParameter(powerTransformer.LossesType.ShortLabel)));
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1240,7 +1240,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(""), new StringParameter("CEP"))); ;
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1287,7 +1287,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     break;
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
         /// <summary>
         /// Convertion handler for the Transfomer Type
@@ -1329,7 +1329,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     break;
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1351,7 +1351,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             // When the device has no RCD, the implementation is left untouched and success is
             // returned; a missing PR_DR property counts as having one.
             if (hasRcd != null && hasRcd.Value.ToUpperInvariant() == "FALSE")
-                return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+                return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
 
             //Use DJ_DDRINTEGRE
             EcodialXmlElectricalProperty ecodialXmlElectricalProperty = ecodialXmlEquipment.GetPropertyFromCode("DJ_DDRINTEGRE");
@@ -1382,7 +1382,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(earthLeakageImplementation), new StringParameter(switchgear.EarthLeakageImplementation.ShortLabel)));
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1402,7 +1402,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             }
             EcodialXmlElectricalProperty hasRcd = ecodialXmlEquipment.GetPropertyFromCode("PR_DR");
             if (hasRcd != null && hasRcd.Value.ToUpperInvariant() == "FALSE")
-                return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+                return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
             
             EcodialXmlElectricalProperty ecodialXmlElectricalProperty = ecodialXmlEquipment.GetPropertyFromCode("DJ_DDRCLASSE");
             string earthLeakageClass = "";
@@ -1438,7 +1438,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(earthLeakageClass), new StringParameter(switchgear.EarthLeakageClass.ShortLabel)));
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1490,7 +1490,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ip), new StringParameter(netLVSwitchboard.IP.ShortLabel)));
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1560,7 +1560,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 return new EcodialXmlPropertyConverterResult(ImportStatus.Error, new LocalizedMessage("EcodialXmlImport.Error.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(typeOfLamp), new StringParameter(lighting.TypeOfLamp.ShortLabel)));
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         /// <summary>
@@ -1660,7 +1660,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 }
             }
 
-            return new EcodialXmlPropertyConverterResult(ImportStatus.Success, null);
+            return new EcodialXmlPropertyConverterResult(ImportStatus.Ok, null);
         }
 
         private static Dictionary<string, object> conversionDictionary = buildConversionDictionary();

@@ -1,11 +1,12 @@
 namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 {
     /// <summary>
-    /// Application a project came from; UNDEFINED is the last member, not the default.
+    /// Application a project came from; IDSPECPLUS, the first member, is the default, not UNDEFINED.
     /// </summary>
     public enum SourceApplicationEnum
     {
         IDSPECPLUS,
-        UNDEFINED
+        UNDEFINED,
+        Ecodial
     }
 }

@@ -23,6 +23,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Tools;
 using ElectricalPropertyHelper = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.ElectricalPropertyHelper;
+using CableMethodOfInstallation = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.MethodOfInstallation.CableMethodOfInstallation;
+using MethodOfInstallationWishes = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation.MethodOfInstallationWishes;
 
 namespace JaldeMex.SRP.CableModul
 {
@@ -30,7 +32,7 @@ namespace JaldeMex.SRP.CableModul
     public class CableModulManager : ICableModulManager
     {
         // cable Modul uses files to store Cables
-        private static String _cableStorageDirectory = @"c:\CableStorage\";
+        private static String _cableStorageDirectory = Path.Combine(Path.GetTempPath(), "CableStorage") + Path.DirectorySeparatorChar;
 
         private bool _isSessionOpen;
 
@@ -163,8 +165,9 @@ namespace JaldeMex.SRP.CableModul
                 deleteCableWithId(cableId);
 
                 //Regular save
+                Directory.CreateDirectory(CableStorageDirectory);
                 Stream savefile = File.Open(CableStorageDirectory + @"CABL_" + cableId, FileMode.Create);
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { SurrogateSelector = TypeSerializationSurrogate.CreateSelector() };
 
                 binaryFormatter.Serialize(savefile, cable);
                 savefile.Close();

@@ -1,10 +1,8 @@
-using JaldeMex.Kernel.ElectricalEquipmentSizing;
-using JaldeMex.Kernel.ElectricalDataApi;
-using JaldeMex.Kernel.ElectricalSolution;
-using JaldeMex.Kernel.Mathematics;
-using JaldeMex.Kernel.PhysicalResources;
-using JaldeMex.ModulesAPI.ModulesElectricalProperty;
-using JaldeMex.SRP.Modules.Schema;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.SRP.Modules.Schema;
 
 namespace JaldeMex.SRP.CableModul
 {

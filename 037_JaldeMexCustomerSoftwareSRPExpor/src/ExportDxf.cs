@@ -550,27 +550,27 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     var numberOfPE = 0;
                     var numberOfPEN = 0;
                     numberOfN += (networkComponentCable.ElectricalComponent.Conductors.Value &
-                                  (int)Conductors.N) == (int)Conductors.N
+                                  (int)CableConductors.N) == (int)CableConductors.N
                         ? 1
                         : 0;
                     numberOfP += (networkComponentCable.ElectricalComponent.Conductors.Value &
-                                  (int)Conductors.L1) == (int)Conductors.L1
+                                  (int)CableConductors.P1) == (int)CableConductors.P1
                         ? 1
                         : 0;
                     numberOfP += (networkComponentCable.ElectricalComponent.Conductors.Value &
-                                  (int)Conductors.L2) == (int)Conductors.L2
+                                  (int)CableConductors.P2) == (int)CableConductors.P2
                         ? 1
                         : 0;
                     numberOfP += (networkComponentCable.ElectricalComponent.Conductors.Value &
-                                  (int)Conductors.L3) == (int)Conductors.L3
+                                  (int)CableConductors.P3) == (int)CableConductors.P3
                         ? 1
                         : 0;
                     numberOfPE += (networkComponentCable.ElectricalComponent.Conductors.Value &
-                                   (int)Conductors.PE) == (int)Conductors.PE
+                                   (int)CableConductors.PE) == (int)CableConductors.PE
                         ? 1
                         : 0;
                     numberOfPEN += (networkComponentCable.ElectricalComponent.Conductors.Value &
-                                    (int)Conductors.PEN) == (int)Conductors.PEN
+                                    (int)CableConductors.PEN) == (int)CableConductors.PEN
                         ? 1
                         : 0;
 

@@ -1,5 +1,3 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Nodes;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Nodes.SimpleNodes;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 {

@@ -294,7 +294,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 {
                     // Only output points start a record, so each connection is read from its
                     // output side.
-                    if (currentConnectionPoint.PointType == ConnectionPointType.OutputPoint)
+                    if (currentConnectionPoint.PointType == ConnectionPointType.Output)
                     {
                         BusinessConnectionPoint oppositeConnectionPoint = Session.CurrentShematic.GetOppositeConnectedConnectionPoint(currentConnectionPoint);
                         if (oppositeConnectionPoint != null && Session.CurrentShematic.ClonedBusinessComponents.ContainsKey(oppositeConnectionPoint.OwnerIdentifier))
@@ -308,8 +308,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                                 // The types are fixed values, not read from the points.
                                 copiedConnectionPositions.Add(currentConnectionPoint.BusinessIdentifier,
                                 new BusinessConnectionGeometricalData(oppositeOwnerComponent.BusinessIdentifier, currentConnectionPoint.OwnerIdentifier,
-                                new ConnectionPosition(ConnectionPointType.InputPoint, oppositeConnectionPoint.TopLeft.X),
-                                new ConnectionPosition(ConnectionPointType.OutputPoint, currentConnectionPoint.TopLeft.X)));
+                                new ConnectionPosition(ConnectionPointType.Input, oppositeConnectionPoint.TopLeft.X),
+                                new ConnectionPosition(ConnectionPointType.Output, currentConnectionPoint.TopLeft.X)));
                             }
                         }
                     }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
-using JaldeMex.CustomerSoftware.Shell.Controller;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Resources;
 

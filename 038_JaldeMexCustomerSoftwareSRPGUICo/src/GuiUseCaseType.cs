@@ -33,5 +33,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         UseCaseModifySettings,
         UseCaseExportNeutralFile,
         UseCaseGlobalLock,
+        NewProject,
+        OpenProject,
+        ProjectSaving,
+        CloseApp,
+        ModifySettings,
+        ExportRapsodie,
+        ExportDxf,
+        ExportNeutralFile,
+        PrintSchematic,
     }
 }

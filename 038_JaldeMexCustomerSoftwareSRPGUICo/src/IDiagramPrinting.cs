@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Drawing.Printing;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.DatasManagers;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.ClientApplications;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 {

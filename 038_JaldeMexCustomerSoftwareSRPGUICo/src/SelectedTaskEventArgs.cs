@@ -1,8 +1,5 @@
 using System;
 using JaldeMex.CustomerSoftware.Pace.Shell.Model;
-using JaldeMex.Connect.Core.ActionInterface;
-using JaldeMex.Connect.Core.ExternalInterface;
-using JaldeMex.Main;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller {
     /// <summary>

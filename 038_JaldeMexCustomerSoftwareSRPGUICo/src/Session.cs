@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Microsoft.Practices.Composite.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
 using JaldeMex.CustomerSoftware.SRP.Diagram;

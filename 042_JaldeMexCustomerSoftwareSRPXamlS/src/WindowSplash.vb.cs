@@ -18,7 +18,7 @@ namespace JaldeMex.CustomerSoftware.SRP.XamlSplashScreen
     /// Splash window shown for at least MINIMUM_TOTAL_TIME ms. It closes through a one-shot timer
     /// that runs the "window_Close" storyboard, then maximizes the parent window.
     /// </summary>
-    public class WindowSplash : Window, IObserver, IDisposable, System.Windows.Markup.IComponentConnector
+    public class WindowSplash : Window, JaldeMex.CustomerSoftware.Pace.Shell.Framework.IObserver, IDisposable, System.Windows.Markup.IComponentConnector
     {
         internal WindowSplash Window;
         private bool _contentLoaded;

@@ -18,6 +18,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// <summary>
         /// Right Horizontal orientation
         /// </summary>
-        HorizontalRight = 2
+        HorizontalRight = 2,
+
+        Horizontal = 3
     }
 }

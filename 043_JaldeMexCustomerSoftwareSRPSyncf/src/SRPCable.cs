@@ -11,12 +11,8 @@ using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes;
 
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Windows.Forms.Diagram.Extensions;
 using System.Collections.ObjectModel;
 using JaldeMex.CustomerSoftware.SRP.Export;
-using Syncfusion.Core;
-using Syncfusion.Diagram;
-using Syncfusion.Diagram.Base.Interfaces;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {

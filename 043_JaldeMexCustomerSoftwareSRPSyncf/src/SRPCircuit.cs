@@ -108,6 +108,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         {
         }
         
+        public SRPCircuit(SizeF size, SRPCircuitTypes circuitType, SortedDictionary<int, SRPComponent> components, float customNameAnnotationWidth, bool verticalAnnotation, bool displayName)
+            : this(size, circuitType, components, customNameAnnotationWidth, verticalAnnotation, displayName, false)
+        { }
+
         /// <summary>
         /// Constructor
         /// </summary>

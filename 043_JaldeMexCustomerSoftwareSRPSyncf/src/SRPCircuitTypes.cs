@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Interface;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {

@@ -67,6 +67,21 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
 		public SRPComponent(SizeF size, SRPComponentTypes componentType, Collection<AnnotationConfiguration> specificAnnotationTypes, SizeF annotationOffset, bool isRigid,
 			Dictionary<VisualFeedTypeOfTypes, LineStyle> lineStyles,
+			Dictionary<VisualFeedTypeOfTypes, FillStyle> fillStyles)
+			: this(size, componentType, specificAnnotationTypes, annotationOffset, isRigid, lineStyles, fillStyles, false, null, null, 0, OrientationTypes.Vertical)
+		{
+		}
+
+		public SRPComponent(SizeF size, SRPComponentTypes componentType, Collection<AnnotationConfiguration> specificAnnotationTypes, SizeF annotationOffset, bool isRigid,
+			Dictionary<VisualFeedTypeOfTypes, LineStyle> lineStyles,
+			Dictionary<VisualFeedTypeOfTypes, FillStyle> fillStyles, bool hasActionBar,
+			Collection<SRPActionBarItem> actionBarItems, Collection<SRPNotificationBarItem> notificationBarItems)
+			: this(size, componentType, specificAnnotationTypes, annotationOffset, isRigid, lineStyles, fillStyles, hasActionBar, actionBarItems, notificationBarItems, 0, OrientationTypes.Vertical)
+		{
+		}
+
+		public SRPComponent(SizeF size, SRPComponentTypes componentType, Collection<AnnotationConfiguration> specificAnnotationTypes, SizeF annotationOffset, bool isRigid,
+			Dictionary<VisualFeedTypeOfTypes, LineStyle> lineStyles,
 			Dictionary<VisualFeedTypeOfTypes, FillStyle> fillStyles, bool hasActionBar,
 			Collection<SRPActionBarItem> actionBarItems, 
 			Collection<SRPNotificationBarItem> notificationBarItems, float notificationBarItemsOffset, OrientationTypes isInHorizontalCircuit)

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Interface;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {
@@ -157,5 +156,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// MVProtection
         /// </summary>
         MVProtection = 36,
+
+        LinkedBlock = 37,
     }
 }

@@ -244,7 +244,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // drawn last, on top of the symbol. Any value not handled here throws.
             switch (visualNoProtection)
             {
-                case VisualNoProtection.NoProtectionDevice:
+                case VisualNoProtection.NoProtection:
                     // The child shapes to remove depend on whether the device is a fuse, because
                     // the two variants are built from different child shapes.
                     if (isFuse)
@@ -273,8 +273,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     // The coordinates here and in the cases below are fixed local coordinates that
                     // assume the symbol's default size.
                     gfx.DrawLine(pen, new PointF(20, 0), new PointF(20, 60));
-                    goto case VisualNoProtection.NoSelection;
-                case VisualNoProtection.ThermicProtection:
+                    goto case VisualNoProtection.None;
+                case VisualNoProtection.Circuitbreaker:
                     pen = new Pen(brush, 2f);
                   
                     gfx.DrawLine(pen, new PointF(20,0), new PointF(20,20));
@@ -284,8 +284,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     gfx.DrawLine(pen, new PointF(10,20), new PointF(20,40));
                     gfx.DrawLine(pen, new PointF(20,40), new PointF(20,60));
 
-                    goto case VisualNoProtection.NoSelection;
-                case VisualNoProtection.MagneticTrip:
+                    goto case VisualNoProtection.None;
+                case VisualNoProtection.Fuse:
                     
                     // MagneticTrip draws with whichever pen is current, so its stroke width
                     // depends on the cases that ran before.
@@ -295,10 +295,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     gfx.DrawLine(pen, new PointF(10, 5), new PointF(20, 25));
                     gfx.DrawLine(pen, new PointF(20,25), new PointF(20,60));
                     gfx.DrawLine(pen, new PointF(16,5), new PointF(24,5));
-                    goto case VisualNoProtection.NoSelection;
+                    goto case VisualNoProtection.None;
                 default:
                     throw new ArgumentOutOfRangeException();
-                case VisualNoProtection.NoSelection:
+                case VisualNoProtection.None:
                     base.Render(gfx);
                     break;
             }

@@ -4,11 +4,9 @@ using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Runtime.Serialization;
-using Syncfusion.Diagram;
 using Syncfusion.Windows.Forms.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
-using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPLinks;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes;
 
 #endregion

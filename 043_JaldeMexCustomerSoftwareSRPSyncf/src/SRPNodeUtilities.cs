@@ -2,17 +2,12 @@ using JaldeMex.CustomerSoftware.SRP.Export;
 using System.Drawing.Drawing2D;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using System.Reflection;
-using Syncfusion.Core;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
-using Syncfusion.Diagram;
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Windows.Forms.Diagram.Extensions;
 using System.IO.Compression;
 using System.Diagnostics.CodeAnalysis;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes;
 using System.Windows.Forms;
-using Syncfusion.Drawing;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Origins;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {

@@ -8,7 +8,6 @@ using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes;
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Diagram;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {
@@ -130,6 +129,30 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         public void UpdatePositionAndSize(PointF pinPoint, SizeF newSize)
         { }
+
+        public void UpdateSize(SizeF newSize)
+        { }
+
+        public void UpdatePosition(PointF pinPoint)
+        { }
+
+        /// <summary>
+        /// The ports belong to the resizeable component, so connection points are added and moved there.
+        /// </summary>
+        public SRPConnectionPoint AddConnectionPoint(PointF pinPoint, ConnectionPointType connectionPointType)
+        {
+            return this.resizeableComponent.AddConnectionPoint(pinPoint, connectionPointType);
+        }
+
+        public SRPConnectionPoint AddConnectionPoint(PointF pinPoint, Guid businessConnectionPointIdentifier, Guid businessComponentIdentifier, ConnectionPointType connectionPointType)
+        {
+            return this.resizeableComponent.AddConnectionPoint(pinPoint, businessConnectionPointIdentifier, businessComponentIdentifier, connectionPointType);
+        }
+
+        public void MoveConnectionPoint(PointF pinPoint, Guid businessComponentIdentifier)
+        {
+            this.resizeableComponent.MoveConnectionPoint(pinPoint, businessComponentIdentifier);
+        }
 
         /// <summary>
         /// Builds a closed clockwise outline around the resizeable component and the attached child

@@ -308,7 +308,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
 			// The size is set before the pin point.
 			nodeCur.SetSize(szSize, MeasureUnits.Default);
-			nodeCur.SetPinPoint(ptPinPoint, MeasureUnits.Default);
+			((IUnitIndependent)nodeCur).SetPinPoint(ptPinPoint, MeasureUnits.Default);
 
 			if (modelThis != null)
 				this.QuiteBoundarySet(bEnabled);
@@ -350,6 +350,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 	        this.PinPoint = pinPoint;
 	    }
 		#region ISRPComponent Members
+
+        public SRPConnectionPoint AddConnectionPoint(PointF pinPoint, ConnectionPointType connectionPointType)
+        {
+            return this.AddConnectionPoint(pinPoint, Guid.Empty, Guid.Empty, connectionPointType);
+        }
 
         public SRPConnectionPoint AddConnectionPoint(PointF pinPoint, Guid businessConnectionPointIdentifier, Guid businessComponentIdentifier, ConnectionPointType connectionPointType)
 		{

@@ -6,7 +6,6 @@ using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes;
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Diagram;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 

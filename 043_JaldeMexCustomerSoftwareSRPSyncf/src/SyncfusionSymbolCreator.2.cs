@@ -1,7 +1,6 @@
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using System.Collections.Generic;
 using System.Xml.XPath;
-using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms.Diagram;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
@@ -738,7 +737,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComplexeComponentType.UPS://B215
                         // The UPS gets its own fake ending from a dedicated creator, linked in the
                         // same way as the other fake endings.
-                        compo1 = simpleComponents[ComponentType.UninterruptiblePowerSupply].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.Ups].Clone() as SRPComponent;
                         _srpComponents.Add(0, compo1);
                         compo2 = createUpsFakeEndingComponent(null);
                         _srpComponents.Add(1, compo2);

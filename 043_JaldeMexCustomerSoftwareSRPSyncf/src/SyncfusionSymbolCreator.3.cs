@@ -10,7 +10,6 @@ using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Export;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
-using Syncfusion.Windows.Forms.Tools;
 using Rectangle = Syncfusion.Windows.Forms.Diagram.Rectangle;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
@@ -367,8 +366,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.SynchronousGenerator:
                         newSrpComponent = createSynchronousGenerator(createSpecificAnnotationTypes(ComponentType.SynchronousGenerator));
                         break;
-                    case ComponentType.MvSwitchgear:
-                        newSrpComponent = createMVSwitchgearComponent(createSpecificAnnotationTypes(ComponentType.MvSwitchgear));
+                    case ComponentType.MVSwitchgear:
+                        newSrpComponent = createMVSwitchgearComponent(createSpecificAnnotationTypes(ComponentType.MVSwitchgear));
                         break;
                     case ComponentType.MVProtection:
                         newSrpComponent = createMVProtectionComponent(createSpecificAnnotationTypes(ComponentType.MVProtection));
@@ -379,8 +378,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.Cable:
                         newSrpComponent = createCableComponent(createSpecificAnnotationTypes(ComponentType.Cable));
                         break;
-                    case ComponentType.MvCable:
-                        newSrpComponent = createMVCableComponent(createSpecificAnnotationTypes(ComponentType.MvCable));
+                    case ComponentType.MVCable:
+                        newSrpComponent = createMVCableComponent(createSpecificAnnotationTypes(ComponentType.MVCable));
                         break;
                     case ComponentType.BtsDistribution:
                         newSrpComponent = createBtsComponent(createSpecificAnnotationTypes(ComponentType.BtsDistribution));
@@ -675,7 +674,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             var anEllipse = new Ellipse(5.0f, 0.0f, 30.0f, 30.0f);
             var aline = new Line(new PointF(20.0f, 30.0f), new PointF(20.0f, 50.0f));
             // The curve points run from (15, 15) to (25, 15) and stay inside the circle.
-            var curve = new CurveNode(new[] { (PointF)new Point(15, 15), new Point(18, 12), new Point(22, 18), new Point(25, 15) });
+            var curve = new CurveNode(new[] { (PointF)new System.Drawing.Point(15, 15), new System.Drawing.Point(18, 12), new System.Drawing.Point(22, 18), new System.Drawing.Point(25, 15) });
 
             newSrpComponent.AppendChild(anEllipse);
             newSrpComponent.AppendChild(aline);

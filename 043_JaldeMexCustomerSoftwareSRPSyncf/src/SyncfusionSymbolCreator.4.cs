@@ -9,7 +9,6 @@ using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using JaldeMex.CustomerSoftware.SRP.Export;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
-using System.Runtime.Remoting.Messaging;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {

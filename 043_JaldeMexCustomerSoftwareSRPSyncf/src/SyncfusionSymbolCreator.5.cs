@@ -19,7 +19,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        static private Diagram.SRPComponent createBtsLightingComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        static private SRPComponent createBtsLightingComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
 
             Dictionary<Diagram.VisualFeedTypeOfTypes, FillStyle> visualFeedStyles = new Dictionary<Diagram.VisualFeedTypeOfTypes, FillStyle>();
@@ -49,7 +49,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
             // This is a resizeable component. It uses its own hatched feed styles instead of
             // defaultFillStyles, and it draws no child shapes here.
-            Diagram.SRPResizeableComponent srpComponent = new Diagram.SRPResizeableComponent(new SizeF(10f, 5f), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.BtsLighting, specificsAnnotationTypes, new SizeF(10f, -45f), defaultLineStyles ,visualFeedStyles, componentNotificationBarItems);
+            SRPResizeableComponent srpComponent = new SRPResizeableComponent(new SizeF(10f, 5f), SRPComponentTypes.BtsLighting, specificsAnnotationTypes, new SizeF(10f, -45f), defaultLineStyles ,visualFeedStyles, componentNotificationBarItems);
             // The background is hidden so that only the component's own fill is shown.
             srpComponent.ShowBackground = false;
             return srpComponent;
@@ -61,7 +61,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createRisingBtsDistributionComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createRisingBtsDistributionComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             
             Dictionary<Diagram.VisualFeedTypeOfTypes, FillStyle> visualFeedStyles = new Dictionary<Diagram.VisualFeedTypeOfTypes, FillStyle>();
@@ -79,7 +79,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.UnEnergized, unfeedStyle);
 
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
-            Diagram.SRPResizeableComponent srpComponent = new Diagram.SRPResizeableComponent(new SizeF(10f, 5f), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.RisingBtsDistribution, specificsAnnotationTypes, new SizeF(10f, -45f), defaultLineStyles, visualFeedStyles, componentNotificationBarItems);
+            SRPResizeableComponent srpComponent = new SRPResizeableComponent(new SizeF(10f, 5f), SRPComponentTypes.RisingBtsDistribution, specificsAnnotationTypes, new SizeF(10f, -45f), defaultLineStyles, visualFeedStyles, componentNotificationBarItems);
             srpComponent.ShowBackground = false;
             return srpComponent;
         }
@@ -89,18 +89,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createPassiveLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createPassiveLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
             // The component keeps the shared defaultFillStyles, so it looks the same as the other
             // standard loads.
-            Diagram.SRPComponent component = new Diagram.SRPComponent(new SizeF(40, 45), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.PassiveLoad, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, Diagram.OrientationTypes.Vertical);
+            SRPComponent component = new SRPComponent(new SizeF(40, 45), SRPComponentTypes.PassiveLoad, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, OrientationTypes.Vertical);
             component.ShowBackground = false;
             //Build the reference shape : 
             Line lineOut = new Line(new PointF(20f, 0f), new PointF(20f, 15f));
 
             // The 30x30 body sits below the 15-unit lead and fills the rest of the 45-unit height.
-            Diagram.Rectangle rect = new Diagram.Rectangle(5f, 15f, 30f, 30f);
+            Syncfusion.Windows.Forms.Diagram.Rectangle rect = new Syncfusion.Windows.Forms.Diagram.Rectangle(5f, 15f, 30f, 30f);
 
             component.AppendChild(rect);
             component.AppendChild(lineOut);
@@ -119,10 +119,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createLightingLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createLightingLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
-            Diagram.SRPComponent component = new Diagram.SRPComponent(new SizeF(40, 45), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.Lighting, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, Diagram.OrientationTypes.Vertical);
+            SRPComponent component = new SRPComponent(new SizeF(40, 45), SRPComponentTypes.Lighting, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, OrientationTypes.Vertical);
             component.ShowBackground = false;
 
             // Changing epsilon moves all four endpoints of the cross at once. A larger value gives
@@ -135,7 +135,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // (9,41), which keeps the cross from reaching the box corners.
             Line lineIn1 = new Line(new PointF(5 + epsilon, 15 + epsilon), new PointF(35 - epsilon, 45 - epsilon));
             Line lineIn2 = new Line(new PointF(35 - epsilon, 15 + epsilon), new PointF(5 + epsilon, 45 - epsilon));
-            Diagram.Ellipse circle = new Diagram.Ellipse(new RectangleF(5f, 15f, 30f, 30f));
+            Syncfusion.Windows.Forms.Diagram.Ellipse circle = new Syncfusion.Windows.Forms.Diagram.Ellipse(new RectangleF(5f, 15f, 30f, 30f));
 
             component.AppendChild(circle);
             component.AppendChild(lineOut);
@@ -154,10 +154,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createFakeEndingComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createFakeEndingComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             // Guid.Empty is passed instead of a generated identifier for this placeholder ending.
-            Diagram.SRPFakeEnding component = new Diagram.SRPFakeEnding(Guid.Empty, new SizeF(40, 10), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.FakeEnding, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, null, Diagram.OrientationTypes.Vertical);
+            SRPFakeEnding component = new SRPFakeEnding(Guid.Empty, new SizeF(40, 10), SRPComponentTypes.FakeEnding, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, null, OrientationTypes.Vertical);
             // Fake endings carry no main annotation, so the label created by the constructor is
             // removed right away. They also get no notification bar items, so null is passed.
             component.RemoveChild(component.MainAnnotation);
@@ -182,11 +182,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createCouplerFakeEndingComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createCouplerFakeEndingComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             // The coupler ending is rotated compared with the other endings. Its size is 10x40
             // instead of 40x10, and its orientation is HorizontalRight.
-            Diagram.SRPFakeEnding component = new Diagram.SRPFakeEnding(Guid.Empty, new SizeF(10, 40), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.FakeEnding, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, null, Diagram.OrientationTypes.HorizontalRight);
+            SRPFakeEnding component = new SRPFakeEnding(Guid.Empty, new SizeF(10, 40), SRPComponentTypes.FakeEnding, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, null, OrientationTypes.HorizontalRight);
             component.RemoveChild(component.MainAnnotation);
             component.ShowBackground = true;
             //Build the reference shape : 
@@ -210,9 +210,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createUpsFakeEndingComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createUpsFakeEndingComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
-            Diagram.SRPFakeEnding component = new Diagram.SRPFakeEnding(Guid.Empty, new SizeF(40, 10), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.FakeEnding, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, null, Diagram.OrientationTypes.Vertical);
+            SRPFakeEnding component = new SRPFakeEnding(Guid.Empty, new SizeF(40, 10), SRPComponentTypes.FakeEnding, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, null, OrientationTypes.Vertical);
             component.RemoveChild(component.MainAnnotation);
             component.ShowBackground = true;
             //Build the reference shape : 
@@ -234,10 +234,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createSocketLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createSocketLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
-            Diagram.SRPComponent component = new Diagram.SRPComponent(new SizeF(40, 45), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.Socket, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, Diagram.OrientationTypes.Vertical);
+            SRPComponent component = new SRPComponent(new SizeF(40, 45), SRPComponentTypes.Socket, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, OrientationTypes.Vertical);
             component.ShowBackground = false;
             //Build the reference shape : 
             Line lineOut1 = new Line(new PointF(0, 20), new PointF(0, 0));
@@ -264,20 +264,20 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createMotorLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createMotorLoadComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
-            Diagram.SRPMotorLoad component = new Diagram.SRPMotorLoad(new SizeF(40, 80), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.AsynchronousMotor, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, Diagram.OrientationTypes.Vertical);
+            SRPMotorLoad component = new SRPMotorLoad(new SizeF(40, 80), SRPComponentTypes.AsynchronousMotor, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, OrientationTypes.Vertical);
             component.ShowBackground = false;
             //Build the reference shape : 
-            Diagram.Rectangle fakeRectMotor = new Diagram.Rectangle(0f, 0f, 40, 80);
+            Syncfusion.Windows.Forms.Diagram.Rectangle fakeRectMotor = new Syncfusion.Windows.Forms.Diagram.Rectangle(0f, 0f, 40, 80);
             fakeRectMotor.FillStyle.ColorAlphaFactor = 0;
             fakeRectMotor.Name = FakeBackgroundName;
             fakeRectMotor.LineStyle.LineColor = Color.Transparent;
 
             // The circle sits in the lower part of the 80-high bounds, from y 45 to 75. The upper
             // space stays empty between the in port at (20,0) and the symbol.
-            Diagram.Ellipse circle = new Diagram.Ellipse(5, 45, 30, 30);
+            Syncfusion.Windows.Forms.Diagram.Ellipse circle = new Syncfusion.Windows.Forms.Diagram.Ellipse(5, 45, 30, 30);
             // These four lines draw an "M" inside the circle, which is centred on (20,60) with
             // radius 15. The letter runs from x 15 to 25 and from y 55 to 65, and its middle
             // vertex sits at the circle centre.
@@ -306,17 +306,17 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent CreateLVPowerTransfomerComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent CreateLVPowerTransfomerComponent(System.Collections.ObjectModel.Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
-            Diagram.SRPTransformer component = new Diagram.SRPTransformer(new SizeF(40, 65), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.LVLVPowerTransformer, specificsAnnotationTypes, new SizeF(5, 10), true, defaultLineStyles, defaultFillStyles, componentNotificationBarItems);
+            SRPTransformer component = new SRPTransformer(new SizeF(40, 65), SRPComponentTypes.LVLVPowerTransformer, specificsAnnotationTypes, new SizeF(5, 10), true, defaultLineStyles, defaultFillStyles, componentNotificationBarItems);
             component.ShowBackground = false;
             //Build the reference shape : 
             Line lineOut = new Line(new PointF(20, 0), new PointF(20, 10));
             // The circle spans y 25 to 55. The gaps from 10 to 25 and from 55 to 65 separate it
             // from the two lead lines: the upper lead ends at y 10, and the lower lead starts at y
             // 55.
-            Diagram.Ellipse circle = new Diagram.Ellipse(5, 25, 30, 30);
+            Syncfusion.Windows.Forms.Diagram.Ellipse circle = new Syncfusion.Windows.Forms.Diagram.Ellipse(5, 25, 30, 30);
             Line lineIn = new Line(new PointF(20, 55), new PointF(20, 65));
 
             // Central ports are turned off on each child. The only connection points left are the
@@ -343,16 +343,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="specificsAnnotationTypes">Collection of specific annotations for the component</param>
         /// <returns>The SRP component created</returns>
-        private static Diagram.SRPComponent createVariableSpeedDriveComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
+        private static SRPComponent createVariableSpeedDriveComponent(Collection<SyncfusionDiagram.BaseNodes.AnnotationConfiguration> specificsAnnotationTypes)
         {
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
-            Diagram.SRPComponent component = new Diagram.SRPComponent(new SizeF(40, 55), JaldeMex.CustomerSoftware.SRP.Diagram.SRPComponentTypes.VariableSpeedDrive, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, Diagram.OrientationTypes.Vertical);
+            SRPComponent component = new SRPComponent(new SizeF(40, 55), SRPComponentTypes.VariableSpeedDrive, specificsAnnotationTypes, true, defaultLineStyles, defaultFillStyles, false, null, componentNotificationBarItems, OrientationTypes.Vertical);
             component.ShowBackground = false;
             //Build the reference shape : 
             Line lineOut = new Line(new PointF(20, 0), new PointF(20, 15));
             // The rectangle spans y 15 to 40, between the two 15-unit leads. The leads end at the
             // ports at y 0 and y 55, which is the full height of the component.
-            Diagram.Rectangle rect = new Diagram.Rectangle(0, 15, 40, 25);
+            Syncfusion.Windows.Forms.Diagram.Rectangle rect = new Syncfusion.Windows.Forms.Diagram.Rectangle(0, 15, 40, 25);
             Line lineIn = new Line(new PointF(20, 40), new PointF(20, 55));
             // The diagonal runs from the top-right corner of the rectangle, (40,15), to its
             // bottom-left corner, (0,40). It splits the box into two halves.

@@ -88,8 +88,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             Syncfusion.Windows.Forms.Diagram.Rectangle rect = new Syncfusion.Windows.Forms.Diagram.Rectangle(5f, 15f, 50f, 30f);
             Line line4 = new Line(new PointF(5, 45), new PointF(55, 15));
 
-            CurveNode curve1 = new CurveNode(new PointF[4] { new Point(15, 25), new Point(18, 22), new Point(21, 27), new Point(24, 23) });
-            CurveNode curve2 = new CurveNode(new PointF[4] { new Point(35, 35), new Point(38, 32), new Point(41, 37), new Point(44, 33) });
+            CurveNode curve1 = new CurveNode(new PointF[4] { new System.Drawing.Point(15, 25), new System.Drawing.Point(18, 22), new System.Drawing.Point(21, 27), new System.Drawing.Point(24, 23) });
+            CurveNode curve2 = new CurveNode(new PointF[4] { new System.Drawing.Point(35, 35), new System.Drawing.Point(38, 32), new System.Drawing.Point(41, 37), new System.Drawing.Point(44, 33) });
 
             // The rectangle is appended first so the lines and curves are drawn over it.
             component.AppendChild(rect);

@@ -7,12 +7,7 @@ using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Styles;
 using System.Drawing.Drawing2D;
-using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Symbols;
-using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Symbols.OperationSymbols;
-using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Symbols.BusSymbols;
-using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Symbols.VoltageIndicatorSymbols;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {
@@ -57,12 +52,6 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         #endregion Style initializer
 
         #region Champs
-        /// <summary>
-        /// These lookup tables start empty here and are filled elsewhere in this partial class.
-        /// </summary>
-        private static Dictionary<ComponentType, SRPComponentTypes> diagramDataToDiagramComponentTypes = new Dictionary<ComponentType, SRPComponentTypes>();
-        private static Dictionary<ComplexeComponentType, SRPCircuitTypes> diagramDataToDiagramComplexeComponentTypes = new Dictionary<ComplexeComponentType, SRPCircuitTypes>();
-        private static Dictionary<SRPCircuitTypes, ComplexeComponentType> diagramComplexeComponentToDiagramDataTypes = new Dictionary<SRPCircuitTypes, ComplexeComponentType>();
 
 
         // Couleur de réseau alimenté/non alimenté (fond)

@@ -3,7 +3,6 @@ using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using System.Collections.ObjectModel;
 using Syncfusion.Windows.Forms.Diagram;
 using System.Drawing;
-using Syncfusion.Diagram.Tools;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 {
@@ -39,7 +38,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // by the common debug block. It has no DesignSwitch entry and no breaker
                 // designation entries; those appear in the contactor, motorstarter and RCD lists.
                 // Worked count: 12 entries from this case plus DebugCachedSolution gives 13.
-                case ComponentType.circuitbreaker:
+                case ComponentType.CircuitBreaker:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // DesignSk3minSk3max is a single entry with false as its leading flag. It
@@ -172,7 +171,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // conductor entries in phase, neutral, PE, PEN order, then Ib, Du and the three
                 // cumulated voltage drops. Worked count: 19 entries plus DebugCachedSolution gives
                 // 20, with DesignVr at index 9.
-                case ComponentType.cable:
+                case ComponentType.Cable:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignLength, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // All four conductor entries are listed for every cable. Whether a given
@@ -301,7 +300,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     }
                 // Fuse and fuseswitch share one case and always get the same list. A fuse-only
                 // entry would need a type check like the one used for motorstarter.
-                case ComponentType.fuse:
+                case ComponentType.Fuse:
                 case ComponentType.fuseswitch:
                     {
                         // The fuse list mirrors the contactor list: earthing arrangement, Ib, then
@@ -497,7 +496,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         break;
                     }
                 // The load list is identical to the MV/LV transformer and lighting lists.
-                case ComponentType.load:
+                case ComponentType.Load:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignPf, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -543,7 +542,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         break;
                     }
                 // The lighting list is identical to the load and MV/LV transformer lists.
-                case ComponentType.lighting:
+                case ComponentType.Lighting:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignPf, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -643,7 +642,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // DebugUpsSEA after DebugIsVoltageDefined, so DebugUpsSEA is always second to
                 // last, just before the shared DebugCachedSolution. Worked count: 15 entries plus
                 // DebugCachedSolution gives 16.
-                case ComponentType.ups:
+                case ComponentType.Ups:
                     {
                         // UpsIk3 passes true and is the UPS's only computed fault-current entry.
                         // It comes first, ahead of the range name.

@@ -7,7 +7,6 @@ using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
-using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.ComplexeNodes.SwitchBoard;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
 using System;
@@ -28,7 +27,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagramManager
          Dictionary<Syncfusion.Windows.Forms.Diagram.ConnectionPointType, DiagramBasics.ConnectionPointType> syncfusionDiagramToSRPDiagramConnectionPointType = new Dictionary<Syncfusion.Windows.Forms.Diagram.ConnectionPointType, DiagramBasics.ConnectionPointType>();
          syncfusionDiagramToSRPDiagramConnectionPointType.Add(Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Input, DiagramBasics.ConnectionPointType.Input);
          syncfusionDiagramToSRPDiagramConnectionPointType.Add(Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Output, DiagramBasics.ConnectionPointType.Output);
-         syncfusionDiagramToSRPDiagramConnectionPointType.Add(Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Surround, DiagramBasics.ConnectionPointType.Surround);
+         syncfusionDiagramToSRPDiagramConnectionPointType.Add(Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Surround, DiagramBasics.ConnectionPointType.Coupling);
 
          return syncfusionDiagramToSRPDiagramConnectionPointType;
       }

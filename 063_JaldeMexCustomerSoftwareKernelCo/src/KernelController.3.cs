@@ -5,7 +5,6 @@ using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
@@ -18,6 +17,9 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using BtsLink = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink;
+using BtsLighting = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLighting;
+using BtsDistribution = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsDistribution;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {

@@ -4,68 +4,21 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
-using JaldeMex.CustomerSoftware.Kernel.Controller.SolutionShutDowns;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Geographic;
-using JaldeMex.CustomerSoftware.Kernel.Controller.OperatingMode;
-using JaldeMex.CustomerSoftware.Kernel.Controller.GroupOfSources;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUseCases;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElectricalSolution;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ElectricalEquipmentSizing;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChooseCurrentSolutionRule;
-using JaldeMex.CustomerSoftware.Kernel.Controller.SelectivityCheck;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChooseElectricalEquipmentAndCreateOrConnectCircuitBreaker;
-using JaldeMex.CustomerSoftware.Kernel.Controller.FaultCurrent;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceSensor;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChooseConnectionTypes;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChoicePowerFactorCorrectionSystem;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Diagnostic;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChangeModeDisplayLS;
-using JaldeMex.CustomerSoftware.Kernel.Controller.CustomizedReference;
-using JaldeMex.CustomerSoftware.Kernel.Controller.NeutralTranslation;
-using JaldeMex.CustomerSoftware.Kernel.Controller.OperatingModeNeutralManagement;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ConnectionWizard;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Popup;
-using JaldeMex.CustomerSoftware.Kernel.Controller.License;
-using JaldeMex.CustomerSoftware.Kernel.Controller.StabilityChecker;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceProtection;
-using JaldeMex.CustomerSoftware.Kernel.Controller.LineupCase;
-using JaldeMex.CustomerSoftware.Kernel.Controller.LineupBusway;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Export;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Writer;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ImportGeographicObject;
-using JaldeMex.CustomerSoftware.Kernel.ExportNeutralFile;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationMode;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Calculation;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Light;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Network;
 
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 
-using JaldeMex.CustomerSoftware.Kernel.Controller.Project;
-using JaldeMex.CustomerSoftware.Kernel.Controller.CSVCorrespondingRule;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationRequirements;
-using JaldeMex.CustomerSoftware.Kernel.Controller.GenericNeutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Constants;
-using JaldeMex.CustomerSoftware.Kernel.ExportNeutralFile.InNeutralFileWriters;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.UseCases;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ComponentPropertiesInfos;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.PropertyRule;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 
-using substation_mode = JaldeMex.CustomerSoftware.Kernel.Controller.Substation.Mode;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.Curves;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Evaluation.ParametersChecking;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Checker;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {
@@ -98,6 +51,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
         public UseCaseLaunch(KernelUseCase theKernelUseCase, KernelUseCaseLaunchParameters theUseCaseLaunchParameters)
         {
+            _useCaseEnumeration = KernelUseCaseTypeEnumeration.None;
             _useCase = theKernelUseCase;
             _useCaseLaunchParameters = theUseCaseLaunchParameters;
         }

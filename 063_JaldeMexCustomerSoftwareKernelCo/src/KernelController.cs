@@ -11,22 +11,16 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ProjectDataManagement;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.Project;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ProjectDataAccessInterface;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
-using JaldeMex.CustomerSoftware.Kernel.Controller.MotorStarterManualChoiceController;
-using JaldeMex.CustomerSoftware.Kernel.Controller.RcdManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
 using System.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.ResourceFileReading;
-using JaldeMex.CustomerSoftware.Kernel.Project.ProjectUseCase;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
@@ -387,16 +381,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 switch (useCaseType)
                 {
                     case KernelUseCaseTypeEnumeration.UseCaseCreateElectricalNetwork:
-                        useCase = new ProjectUseCases.UseCaseCreateElectricalNetwork(this);
+                        useCase = new UseCaseCreateElectricalNetwork(this);
                         break;
 
 
                     case KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode:
-                        useCase = new ElementUseCases.UseCaseElectricalNetworkDuplicateExploitationMode(this);
+                        useCase = new UseCaseElectricalNetworkDuplicateExploitationMode(this);
                         break;
 
                     case KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkRemoveExploitationMode:
-                        useCase = new ElementUseCases.UseCaseElectricalNetworkRemoveExploitationMode(this);
+                        useCase = new UseCaseElectricalNetworkRemoveExploitationMode(this);
                         break;
 
 
@@ -453,7 +447,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         break;
 
                     case KernelUseCaseTypeEnumeration.UseCaseNewProject:
-                        useCase = new ProjectUseCases.UseCaseNewProject(this);
+                        useCase = new UseCaseNewProject(this);
                         break;
 
                     case KernelUseCaseTypeEnumeration.UseCaseSaveProject:
@@ -676,9 +670,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         break;
                     case KernelUseCaseTypeEnumeration.UseCaseChangePropertySurgeArrester:
                         useCase = new ElecricalComponentUseCases.UseCaseChangePropertySurgeArrester(this);
-                        break;
-                    case KernelUseCaseTypeEnumeration.UseCaseImportExcel:
-                        useCase = new ProjectUseCases.UseCaseImportExcel(this);
                         break;
 
                     // An unhandled type leaves useCase null. Nothing is cached and null is

@@ -1203,6 +1203,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
 		}
 
 
+		/// <summary>
+		/// Recomputes the power demand of every component in every operating mode of the loaded
+		/// network.
+		/// </summary>
+		public void ReCalculatePowerDemand()
+		{
+			foreach (var networkComponent in CurrentElectricalNetwork.ElectricalComponents.Values)
+			{
+				foreach (var exploitationNetworkComponent in networkComponent.ExploitationElectricalComponentDictionary.Values)
+				{
+					exploitationNetworkComponent.CalculatePowerDemand();
+				}
+			}
+		}
+
 		public void ReCalculatePowerDemandForKu(double loadedVersion)
 		{
 			foreach (var networkComponent in CurrentElectricalNetwork.ElectricalComponents.Values)

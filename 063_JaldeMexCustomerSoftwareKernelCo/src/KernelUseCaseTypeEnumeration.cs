@@ -206,5 +206,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// </summary>
         UseCaseImportExcel,
         #endregion
+
+        /// <summary>No enumeration: the launch holds a use case instance instead.</summary>
+        None,
     }
 }

@@ -19,5 +19,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// Equipment slection from available solutions.
         /// </summary>
         SelectionFromSolutionList,
+
+        /// <summary>
+        /// Equipment selection from the current solution of the current sizing result only.
+        /// </summary>
+        ByElectricalComponentTakenFromCurrentSizingResultCurrentSolution,
     }
 }

@@ -1,40 +1,15 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Project;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Link;
-using JaldeMex.CustomerSoftware.Kernel.SpecificUserActions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Badges.ElectricalNetworkVisualSchematicDiagramSupport;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.FunctionalBlockSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
-using JaldeMex.CustomerSoftware.Kernel.SpecificUserActions.Results;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.EquipmentSizing;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.EquipmentSizing.Results;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.NonLoadedFunctionalBlockSizing;
-using JaldeMex.Kernel.Mathematics.Geometry;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.AlgorithmImplementation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ProtectionDevice;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.Reporting;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.Protection;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.Emergency;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.HeatTrace;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Wiring;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Wiring.SizingConstraint;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switching.Finding;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switching;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ProtectionDevice.Types.TripUnit;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ElectricalNetworkTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.HeatTraceCable;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.EquipmentSizing.Traceability;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Services;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {

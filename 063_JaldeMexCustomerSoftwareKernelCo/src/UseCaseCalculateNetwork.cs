@@ -11,7 +11,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.Validation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
@@ -306,7 +305,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // The protection settings below are initialized even when this returns false, so that
             // every solution found still gets its settings.
-            bool success = ParentController.CurrentProject.NetworkCalculationController.FindComponentSolutions(ParentController.CurrentProject.CurrentElectricalNetwork);
+            bool success = ParentController.CurrentProject.NetworkCalculationController.FindComponentSolutions(ParentController.CurrentProject.CurrentElectricalNetwork, null);
 
             // in case of solution locked we have to enable inputs editing for this parameters
             foreach (ElectricalNetworkComponent networkComponent in ParentController.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.Values)

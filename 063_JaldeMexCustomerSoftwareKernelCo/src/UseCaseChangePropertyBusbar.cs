@@ -7,7 +7,6 @@ using System.Globalization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Properties.Generic.Linking;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.PhaseConnection;
@@ -163,7 +162,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             Dictionary<String, String> authorizedPolarities = (Dictionary<String, String>) busbar.Polarity.GetValueList ();
 
             // Impossible to set 'Unknown' polarity
-            authorizedPolarities.Remove (PolarityEnumeration.Unknown.ToString ());
+            authorizedPolarities.Remove (PolarityEnumeration.Undefined.ToString ());
 
             // Conditions on distributedNeutralOnDownstream
             if (distributedNeutralOnDownstream)

@@ -5,8 +5,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
-using JaldeMex.CustomerSoftware.Kernel.Controller.HmiContributions;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Transactions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller

@@ -14,6 +14,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {
@@ -257,11 +258,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         // raised.
                                         if (!double.IsNaN(shortCircuitImLimit.ShortCircuitImSettingLimit))
                                         {
-                                            // Warns when the normative check on the Im setting
-                                            // does not raise its configuration flag against the
-                                            // limit found; the message shows the short-circuit
+                                            // Warns when the normative rule on the Im setting is
+                                            // not satisfied against the limit found; the message shows the short-circuit
                                             // current used and the limit in amperes.
-                                            if ((CalculationCircuitBreaker.VerifyNormativeRuleRegardingImSetting(netCircuitBreaker.CurrentSolution as CircuitBreakerSolution, shortCircuitImLimit, false) & ProtectionTimeMaxResultEnum.ERROR_CONFIGURATION_SHORT_CIRCUIT_ISETTING) != ProtectionTimeMaxResultEnum.ERROR_CONFIGURATION_SHORT_CIRCUIT_ISETTING)
+                                            if ((CalculationCircuitBreaker.VerifyNormativeRuleRegardingImSetting(netCircuitBreaker.CurrentSolution as CircuitBreakerSolution, shortCircuitImLimit, false) & CalculationCircuitBreaker.NormativeRuleRegardingImSettingEnumeration.NormativeRuleRegardingImSettingSatisfied) != CalculationCircuitBreaker.NormativeRuleRegardingImSettingEnumeration.NormativeRuleRegardingImSettingSatisfied)
                                             {
                                                 LocalizedMessage localizedMessage3 = new LocalizedMessage("SRPController.UseCaseChangePropertyCurveSettings.Warning.ImMustBeLesserThanIk1minIk2minIf", ParentController.MessagesLocalizer,
                                                                                                                     ElectricalPropertyBuilder.Build(shortCircuitImLimit.ShortCircuitUsedForNormativeRuleRegardingImSetting),

@@ -1,7 +1,6 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.Behaviors;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Exceptions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;

@@ -8,7 +8,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Initialization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
@@ -74,7 +73,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             if (theElectricalPropertyToModify.Key == "EC.TR2.ATT.Ra")
             {
                 DoubleElectricalProperty theNewElectricalProperty = theElectricalPropertyToModify as DoubleElectricalProperty;
-                ElectricalNetworkComponent theElectricalNetworkComponent = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(ownerComponent.Id);
+                ElectricalNetworkComponent theElectricalNetworkComponent = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(((ElectricalComponent)ownerComponent).Id);
                 SetRaToComponents(this, theElectricalNetworkComponent, theNewElectricalProperty.Value, theNewElectricalProperty.ShortLabel, theNewElectricalProperty.DisplayedValue);
             }
             if (theElectricalPropertyToModify.Key == "EC.TR2.ATT.Ukr" ||
@@ -82,7 +81,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 theElectricalPropertyToModify.Key == "EC.TR2.ATT.Uit0" ||
                 theElectricalPropertyToModify.Key == "EC.TR2.ATT.VrOutputNoLoad")
             {
-                NetPowerTransformer theNetPowerTransformer = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(ownerComponent.Id) as NetPowerTransformer;
+                NetPowerTransformer theNetPowerTransformer = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(((ElectricalComponent)ownerComponent).Id) as NetPowerTransformer;
                 PowerTransformer powerTransformer = ownerComponent as PowerTransformer;
                 if (powerTransformer != null)
                 {

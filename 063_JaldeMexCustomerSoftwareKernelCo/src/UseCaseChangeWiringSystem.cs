@@ -5,7 +5,6 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ElectricalNetworkFunctionalBlockUseCases;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;

@@ -111,7 +111,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             switch (sizingResult)
             {
-                case PowerTransformerSizingResult.NoPowerDefined:
+                case PowerTransformerSizingResult.TransformerFoundButLesser:
                 {
                     // The demand shown to the user is rounded here, but not in the PowerToLow
                     // message.
@@ -123,7 +123,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         ElectricalPropertyBuilder.Build(Math.Round(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower), powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit));
                 }
                 break;
-                case PowerTransformerSizingResult.PowerTooLow:
+                case PowerTransformerSizingResult.TransformerLesserThanRequired:
                 {
                     sizingMessage = new SizingMessage(netPowerTransformer.Id,
                         Guid.Empty,
@@ -137,7 +137,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 // When no catalogue size is big enough, the largest transformer is still proposed.
                 // The user then gets the Error.Power message, or Warning.NoSolution if even that
                 // fallback fails.
-                case PowerTransformerSizingResult.PowerTooHigh:
+                case PowerTransformerSizingResult.NoSolutionFound:
                 {
                     //In this case we need to use the biggest transformer
                     sizingResult = sizingController.GetBiggestTransformer(powerTransformer);

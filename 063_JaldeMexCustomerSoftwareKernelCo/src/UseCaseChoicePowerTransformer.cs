@@ -6,12 +6,10 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Solver;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
-using JaldeMex.CustomerSoftware.Kernel.Logging.Trace;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.Project;
 
@@ -85,7 +83,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             netPowerTransformer.SizingResult.SizingMessageCollection.Clear();
             switch (sizingTransformerResult)
             {
-                case PowerTransformerSizingResult.Error:
+                case PowerTransformerSizingResult.TransformerFoundButLesser:
                     localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoicePowerTransformer.Error.Power", this.ParentController.MessagesLocalizer, new INotifyingParameter[] { 
                                     ElectricalPropertyBuilder.Build(transformerSizingController.TransformerSolution.Sr,
                                                                     netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
@@ -95,7 +93,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                                                     netPowerTransformer.ElectricalComponent.Sr.MksaUnit)});
                     break;
 
-                case PowerTransformerSizingResult.ErrorToLow:
+                case PowerTransformerSizingResult.TransformerLesserThanRequired:
                     localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow", this.ParentController.MessagesLocalizer, new INotifyingParameter[] { 
                                     ElectricalPropertyBuilder.Build(transformerSizingController.TransformerSolution.Sr,
                                                                     netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
@@ -106,11 +104,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                                                 netPowerTransformer.ElectricalComponent.Sr.MksaUnit)});
                     break;
 
-                case PowerTransformerSizingResult.NoChange:
+                case PowerTransformerSizingResult.NoSolutionFound:
                     // When sizing reports no change, the biggest available transformer is tried
                     // and the result variable is overwritten with that outcome.
                     sizingTransformerResult = transformerSizingController.GetBiggestTransformer(guiltyTransformer);
-					if (sizingTransformerResult == PowerTransformerSizingResult.Sizing)
+					if (sizingTransformerResult == PowerTransformerSizingResult.Ok)
 					{
 						// A locked rating gets a lock warning naming the block rather than a power
 						// error, because the rating cannot be changed anyway.
@@ -138,7 +136,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					}
                     break;
 
-                case PowerTransformerSizingResult.Sizing:
+                case PowerTransformerSizingResult.Ok:
                     break;
 
                 default:
@@ -172,7 +170,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // Only a clean sizing lifts the earlier filters for this block, letting those errors
             // be reported again if they recur.
-            if (sizingTransformerResult == PowerTransformerSizingResult.Sizing && localizedMessage == null)
+            if (sizingTransformerResult == PowerTransformerSizingResult.Ok && localizedMessage == null)
             {
                 MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Error.Power", context);
                 MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow", context);

@@ -256,6 +256,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					}
 					break;
 					
+				case ManualChoiceControllerSelectionListsSourceEnumeration.ByElectricalComponentTakenFromCurrentSizingResultCurrentSolution:
+					// Only the current solution is offered, so the choice pins what the last sizing picked.
+					if ((theElectricalNetworkComponent.SizingResult != null) &&
+						(theElectricalNetworkComponent.SizingResult.CurrentSolution != null))
+					{
+						_solutionCollection = new SolutionCollection { theElectricalNetworkComponent.SizingResult.CurrentSolution };
+					}
+					break;
+					
 				default:
 					throw new NotSupportedException();
 			}

@@ -3,7 +3,6 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ProtectiveDevices;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
@@ -83,7 +82,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         {
             // Add it in the current electricalNetwork                               
 
-            ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Add(functionalBlock);
+            ParentController.CurrentProject.CurrentElectricalNetwork.Add(functionalBlock);
 
             // Runs right after the block joins the network, so the steps below see a block whose
             // delegates are already wired.
@@ -91,7 +90,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             //if busbar selected -> we manage by default the Mutlizone lv switchboard
 
-            if (functionalBlock.BlockType == FunctionalBlockTypeEnumeration.DistributionBlock)
+            if (functionalBlock.BlockType == FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)
             {
                 // A distribution block whose item is a busbar gets its own LV switchboard that
                 // encloses it and becomes its default box.

@@ -7,11 +7,9 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.AdvancedElectricalChecker;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.CableSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 
@@ -74,13 +72,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // An Unknown busbar polarity is never checked, so the connection is accepted whatever
             // the sinks are.
-            if (busbar.Polarity.Value != PolarityEnumeration.Unknown.ToString())
+            if (busbar.Polarity.Value != PolarityEnumeration.Undefined.ToString())
             {
                 // The allowed values start from the property's full value list and are only ever
                 // removed. For example, a Fixed_2P sink sets both aChildDevice and conflictModel
                 // 3, which removes Neutral, Mixed and Fixed_3P, so only the values left in that
                 // list are accepted.
-                Dictionary<string, string> awaitedValues = busbar.Polarity.GetValueList();
+                Dictionary<string, string> awaitedValues = (Dictionary<string, string>)busbar.Polarity.GetValueList();
                 if (aChildDevice)
                 {
                     awaitedValues.Remove(PolarityEnumeration.Neutral.ToString());

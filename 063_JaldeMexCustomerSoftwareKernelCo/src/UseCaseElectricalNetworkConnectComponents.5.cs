@@ -117,8 +117,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     // N×N questions. That is why the uniqueness check follows.
                                     if (toSourceBlock != null &&
                                         // ensures this is a single-block mutualizer on either side
-                                        ((FunctionalBlock)fromSourceBlock).ParentManager == ((FunctionalBlock)fromSourceBlock).PersonalManager &&
-                                        ((FunctionalBlock)toSourceBlock).ParentManager == ((FunctionalBlock)toSourceBlock).PersonalManager &&
+                                        fromSourceBlock.ParentManager == fromSourceBlock.PersonalManager &&
+                                        toSourceBlock.ParentManager == toSourceBlock.PersonalManager &&
                                         ((FunctionalBlock)fromSourceBlock).BlockType == ((FunctionalBlock)toSourceBlock).BlockType &&
                                         ((FunctionalBlock)fromSourceBlock).CanMutualize() && ((FunctionalBlock)toSourceBlock).CanMutualize())
                                     {

@@ -1,5 +1,4 @@
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ProtectiveDevices;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;

@@ -19,7 +19,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
     /// <summary>
     /// Defines a use case when connecting two components together
     /// </summary>
-    public class UseCaseElectricalNetworkConnectComponents : NetworkUseCase
+    public partial class UseCaseElectricalNetworkConnectComponents : NetworkUseCase
     {
         /// <summary>
 	    /// Must be implemented by every concrete use
@@ -525,9 +525,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         InterconnectionBlock interconnectionBlock = toFunctionalBlockToConnect as InterconnectionBlock;
                         bool isLocked = false;
                         // The lock is read from the first switchgear of the interconnection. That
-                        // item is cast to NetDistributionSwitchgear without a null check.
+                        // item's component is cast to Switchgear without a null check.
                         if (interconnectionBlock != null && interconnectionBlock.FirstSwitchgearItem != null)
-                            isLocked = (interconnectionBlock.FirstSwitchgearItem as NetDistributionSwitchgear).ElectricalComponent.ISizePhaseUser.IsLocked;
+                            isLocked = ((Switchgear)interconnectionBlock.FirstSwitchgearItem.ElectricalComponent).ISizePhaseUser.IsLocked;
                         if (interconnectionBlock != null && isLocked)
                         {
                             // The last component of the interconnection is treated as its output
@@ -543,8 +543,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     // copied to both the output device and the first switchgear.
                                     if (((IExploitationModeSwitch)(IExploitationSwitchCoordinated)exploitationComponent).IsClosed.Value == true)
                                     {
-                                        finalComponent.ElectricalComponent.Ir.Value = interconnectionBlock.FirstSwitchgearItem.ElectricalComponent.ISizePhaseUser.Value;
-                                        (interconnectionBlock.FirstSwitchgearItem as NetDistributionSwitchgear).ElectricalComponent.Ir.Value = finalComponent.ElectricalComponent.Ir.Value;
+                                        finalComponent.ElectricalComponent.Ir.Value = ((Switchgear)interconnectionBlock.FirstSwitchgearItem.ElectricalComponent).ISizePhaseUser.Value;
+                                        interconnectionBlock.FirstSwitchgearItem.ElectricalComponent.Ir.Value = finalComponent.ElectricalComponent.Ir.Value;
                                     }
                                 }
                             }

@@ -28,6 +28,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using System.Windows.Forms;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
+using Cable = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cable;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {
@@ -239,7 +240,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         ParentController.InitializeComponentElectricalPropertiesDelegate(swb);
                     }
                     foreach (ExploitationMode exploitationMode in
-                        ((Dictionary<Guid, ExploitationMode>)ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary).Values)
+                        ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary.Values)
                     {
                         ParentController.InitializeComponentElectricalPropertiesDelegate(exploitationMode);
                     }
@@ -932,7 +933,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
 
 
-        private void UpdateTheNetworkManualChoiceSolutionWishes(MethodOfInstallationWishes cableWishes, Cable cable)
+        private void UpdateTheNetworkManualChoiceSolutionWishes(MethodOfInstallationWishes cableWishes, ElectricalEquipment.Cable cable)
         {
             ParentController.CurrentProject.ManageVersionCompatibility(FileCreatedVersion, cableWishes, cable);
             ParentController.CurrentProject.UpdateSubInstallationSystemNewDescirptionManageVersionCompatibility(cableWishes, FileCreatedVersion);
@@ -951,7 +952,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             #region  patch for range
             string regulationAreaSetting = ElectricalResourcesResources.Instance.RegulationAreaSetting;
-            string path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase), @"..\param\" + regulationAreaSetting + @"\ModifiedDevices.xml");
+            string path = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), (@"..\param\" + regulationAreaSetting + @"\ModifiedDevices.xml").Replace('\\', Path.DirectorySeparatorChar));
             IEnumerable<XElement> deviceList = XElement.Load(path).Elements("Product");
             if (deviceList != null && !string.IsNullOrEmpty(range))
             {
@@ -1011,7 +1012,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             #region  Check range
             string regulationAreaSetting = ElectricalResourcesResources.Instance.RegulationAreaSetting;
-            string path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase), @"..\param\" + regulationAreaSetting + @"\ModifiedProductMapping.xml");
+            string path = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), (@"..\param\" + regulationAreaSetting + @"\ModifiedProductMapping.xml").Replace('\\', Path.DirectorySeparatorChar));
             IEnumerable<XElement> deviceList = XElement.Load(path).Elements("Product");
             if (deviceList != null)
             {

@@ -698,7 +698,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 this.SizingWishes.Polarity = this.SizingWishes.CableToSize.PolarityAsEnum;
             }
             // Unknown polarity on the cable falls back to the component's default polarity.
-            if (this.SizingWishes.Polarity == PolarityEnumeration.Unknown) {
+            if (this.SizingWishes.Polarity == PolarityEnumeration.Undefined) {
                 this.SizingWishes.Polarity = this.DefaultSizingPolarity;
             }
 

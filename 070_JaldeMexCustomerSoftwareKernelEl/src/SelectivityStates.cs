@@ -12,6 +12,25 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
         NonApplicableForMutualisation,
         NonApplicableForCoupling,
         NonApplicableForLvLvTransformer,
-        None
+        None,
+        ApplicableButNotVerified,
+        BackupTest,
+        DownStreamProtectionDeviceNotConfigured,
+        FullBackup,
+        FullBackupAtIn,
+        FullDiscrimination,
+        IgnoredProtectionCouple,
+        LimitedDiscrimination,
+        NoDiscrimination,
+        NoDiscriminationForLVLVTransformer,
+        NoDiscriminationForVoltageTransformers,
+        NonApplicableProtectionCouple,
+        NotCalculated,
+        NotFullyDiscriminated,
+        Partial,
+        PartialAtIn,
+        PartialAtIr,
+        TotalBackEnd,
+        UnknownState
     }
 }

@@ -15,6 +15,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Inside,
         Fixed,
         Feeders_Simple_Sorting = 5,
-        Single = 6
+        Single = 6,
+        Any
     }
 }

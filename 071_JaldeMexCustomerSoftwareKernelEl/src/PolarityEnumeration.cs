@@ -156,6 +156,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ZNYN = 148,
         _3P = 149,
         _3PN = 150,
-        n = 151
+        n = 151,
+        SinglePhaseNeutral,
+        TranspositionPhaseNeutral,
+        TriphasedWithNeutral,
+        TripolarWithoutNeutral
     }
 }

@@ -50,6 +50,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Unprotected = 27,
         WithoutProtection = 28,
         NoSwitchgear = 29,
-        D
+        D,
+        Advisor,
+        Switchgear_IncompatibleDevice
     }
 }

@@ -47,6 +47,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NotInstalled = 27,
         Ups = 28,
         WithoutWiringSystem = 29,
-        NoWiring = 30
+        NoWiring = 30,
+        Advisor,
+        Wiring_Box
     }
 }

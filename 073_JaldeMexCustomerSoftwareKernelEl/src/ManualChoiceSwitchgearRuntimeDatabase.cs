@@ -385,10 +385,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 Int32 neutralTypeFlagsDBValue = (Int32)theDataRow["NeutralTypeFlags"];
                 // Bit tests on the stored flags. value % 8 >= 4 means the 4 bit is set, and value
                 // % 4 >= 2 means the 2 bit is set. The 4 bit wins, so a stored 6 maps to
-                // ThreeRatioWithPhasesOversized, 2 or 3 map to RatioEqualsOne, and 0 or 1 map to
-                // RatioLessThanOne. For the single values 1, 2 and 4 this is the reverse of
-                // ConvertToDBNeutralFlagsValue.
-                if ( neutralTypeFlagsDBValue % 8 >= 4)
+                // ThreeRatioWithPhasesOversized, 2 or 3 map to RatioEqualsOne, 1 maps to
+                // RatioLessThanOne and 0 to Equal. For the single values 0, 1, 2 and 4 this is the
+                // reverse of ConvertToDBNeutralFlagsValue, so the text offered finds its rows again.
+                if (neutralTypeFlagsDBValue == 0)
+                {
+                    neutralTypeFlags = NeutralPhaseRatioEnum.Equal;
+                }
+                else if ( neutralTypeFlagsDBValue % 8 >= 4)
                 {
                     neutralTypeFlags = NeutralPhaseRatioEnum.ThreeRatioWithPhasesOversized;
                 }

@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             {
                 defaultProtection = CreateWithSettings(cbCurve,
                     cbSolution.IProtectRating.Value);
-                defaultProtection.Type = ProtectionFunctionType.Settable;
+                defaultProtection.Type = ProtectionFunctionType.Ansi_50_51;
                 defaultTrippingCurve = AddTrippingCurveToProtectionFunction(cbSolution,
                     cbCurve, defaultProtection);
 
@@ -161,7 +161,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 {
                     // create protection function as a thermall protection function
                     ThermalRelayProtectionFunction fatherProtection = new ThermalRelayProtectionFunction(thermalProtection, defaultProtection);
-                    fatherProtection.Type = ProtectionFunctionType.Settable;
+                    fatherProtection.Type = ProtectionFunctionType.Ansi_50_51;
                     // create tripping curve as a thermall relay tripping curve
                     ThermalRelayTrippingCurve trippingCurve = new ThermalRelayTrippingCurve(thermalRelayTrippingCurve, defaultTrippingCurve);
                     fatherProtection.TrippingCurve = trippingCurve;
@@ -395,8 +395,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 case CurveStorage.ThermalMagnetic:
                     fragmentCollection = ConvertApiDataFragmentsToKernelThermalMagneticFragment(apiCurveSolution);
                     break;
-                // ProMag data uses the thermal-magnetic conversion.
+                // ProMag data, and the point and coefficient curves the catalogue search builds
+                // (plain and equation fragments), use the thermal-magnetic conversion.
                 case CurveStorage.ProMag:
+                case CurveStorage.Point:
+                case CurveStorage.Coef:
                     fragmentCollection = ConvertApiDataFragmentsToKernelThermalMagneticFragment(apiCurveSolution);
                     break;
                 // An unhandled storage type is rejected here, before any fragment is built.
@@ -1044,6 +1047,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         {
             switch (type)
             {
+                case CurveFragment.Long:
+                    return FragmentTypeEnum.Long;
+                case CurveFragment.Short:
+                    return FragmentTypeEnum.Short;
+                case CurveFragment.Inst:
+                    return FragmentTypeEnum.Instantaneous;
                 case CurveFragment.One:
                     return FragmentTypeEnum.One;
                 case CurveFragment.Minimum:

@@ -553,7 +553,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // when the first is P3 and the second is N. Unknown, N and any other value give false.
             switch (inputPolarity)
             {
-                case PolarityEnumeration.Unknown:
+                case PolarityEnumeration.Undefined:
                     return false;
                 case PolarityEnumeration.P2:
                 case PolarityEnumeration.P1:
@@ -581,7 +581,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // default.
             switch (upStreamPolarity)
             {
-                case PolarityEnumeration.Unknown:
+                case PolarityEnumeration.Undefined:
                 case PolarityEnumeration.P1:
                 case PolarityEnumeration.P2:
                     {

@@ -2334,11 +2334,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
         private void StartPolarityPropagationAfterConnection(TerminalDictionary theConnectedTerminalList)
         {
-            PolarityEnumeration polarity = PolarityEnumeration.Unknown;
+            PolarityEnumeration polarity = PolarityEnumeration.Undefined;
             foreach (Terminal polaritySourceTerminal in theConnectedTerminalList.Values)
             {
                 polarity = Propagate.ReadSourcePolarity(this, polaritySourceTerminal);
-                if (polarity != PolarityEnumeration.Unknown)
+                if (polarity != PolarityEnumeration.Undefined)
                 {
                     break;
                 }
@@ -2369,8 +2369,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                         if (coupler != null)
                         {
-                            coupler.FirstCouplerTerminal.Polarity = PolarityEnumeration.Unknown;
-                            coupler.SecondCouplerTerminal.Polarity = PolarityEnumeration.Unknown;
+                            coupler.FirstCouplerTerminal.Polarity = PolarityEnumeration.Undefined;
+                            coupler.SecondCouplerTerminal.Polarity = PolarityEnumeration.Undefined;
                             List<Terminal> networkCouplerTerminals = new List<Terminal> { coupler.FirstCouplerTerminal, coupler.SecondCouplerTerminal };
                             Propagate.DoPropagateToOppositeConnectedTerminal(terminal.OwnerFunctionalBlock.OwnerElectricalNetwork, null, PropagationTypeEnumeration.PolarityPropagation, networkCouplerTerminals);
                         }
@@ -2379,8 +2379,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 }
                 else if (terminal.Type == TerminalType.Input && terminal.OwnerFunctionalBlock is SurgeArresterBlock)
                 {
-                    terminal.Polarity = PolarityEnumeration.Unknown;
-                    ((ElectricalComponent)((SurgeArresterBlock)terminal.OwnerFunctionalBlock).SurgeItem.ElectricalComponent).Polarity.Value = PolarityEnumeration.Unknown.ToString();
+                    terminal.Polarity = PolarityEnumeration.Undefined;
+                    ((ElectricalComponent)((SurgeArresterBlock)terminal.OwnerFunctionalBlock).SurgeItem.ElectricalComponent).Polarity.Value = PolarityEnumeration.Undefined.ToString();
                 }
 
                 Propagate.DoPropagateInsideTerminalOwnerComponent(theElectricalNetwork, null, PropagationTypeEnumeration.PolarityPropagation, terminal);
@@ -2433,7 +2433,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // start Unknown and inherit polarity by propagation.
             if (!(theElectricalNetworkComponent.ElectricalComponent is AbstractLoad) && !(theElectricalNetworkComponent.ElectricalComponent is Capacitor) && !(theElectricalNetworkComponent.ElectricalComponent is SurgeArrester))
             {
-                electricalComponent.Polarity.Value = PolarityEnumeration.Unknown.ToString();
+                electricalComponent.Polarity.Value = PolarityEnumeration.Undefined.ToString();
             }
 
             theElectricalNetworkComponent.DoPropagate(null, PropagationTypeEnumeration.PolarityPropagation, null);

@@ -874,9 +874,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // here.
             if (!ElectricalComponent.Polarity.IsLocked)
             {
-                // LN is used when a terminal is given but no connected output or coupler terminal
+                // OnePhaseNeutral (line-neutral) is used when a terminal is given but no connected output or coupler terminal
                 // is found.
-                PolarityEnumeration polarityvalue = PolarityEnumeration.LN;
+                PolarityEnumeration polarityvalue = PolarityEnumeration.OnePhaseNeutral;
                 var nextTerminalToCalculate = new System.Collections.Generic.List<Terminal>();
 
                 if (ElectricalComponent != null)

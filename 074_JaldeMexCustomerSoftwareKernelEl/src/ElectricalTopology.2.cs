@@ -522,6 +522,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         SINGLE = 35,
         Supply = 36,
         ToTerminal = 37,
-        UpStream = 38
+        UpStream = 38,
+        TerminalOut,
+        Bidirectional,
+        Initiator,
+        InputTerminal,
+        Receptor,
+        Sink,
+        SourceSink
     }
 }

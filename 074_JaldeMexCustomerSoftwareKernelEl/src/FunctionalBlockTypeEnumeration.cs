@@ -1154,6 +1154,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         UPS = 688,
         UPStream = 689,
         UpsBlock = 690,
-        Way = 691
+        Way = 691,
+        FunctionalBlockIncoming,
+        FunctionalBlockOutgoing,
+        FunctionalBlockCouplingLink,
+        GeneratorFunctionalBlockIncoming,
+        MotorStarterCableType,
+        LightingCableInterconnexionBlockType,
+        LightingCableType,
+        CableCableInterconnexionBlockType,
+        MvlvTransformerSwitchgearBlockType,
+        BlockTypeDistribution,
+        BlockTypeDivideBlock,
+        BlockTypeLoadGroup,
+        Cable,
+        CbCableCbCoupler,
+        Coupler,
+        Coupling,
+        Ehpi
     }
 }

@@ -69,13 +69,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 		/// <param name="functionalBlockItem">FunctionalBlock to add to the NetGroup.</param>
 		public virtual void Add(FunctionalBlock functionalBlockItem)
 		{
+			// Through the virtual Add, so that a network files each component and connection
+			// under its exploitation modes.
 			foreach (ElectricalNetworkComponent component in functionalBlockItem.ElectricalComponents.Values)
 			{
-				base.Add(component);
+				Add(component);
 			}
 			foreach (Connection connection in functionalBlockItem.Connections.Values)
 			{
-				base.Add(connection);
+				Add(connection);
 			}
 
 			// Blocks are keyed by Id, and are recorded only after their components and connections

@@ -47,10 +47,10 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
             {
                 // The regulation area is set on a shared singleton, so every user of that instance
                 // sees it from now on, whatever country code was passed.
-                ElectricalResourcesResources.Instance.RegulationAreaSetting = "InternationalIEC";
+                ElectricalResourcesResources.Instance.RegulationAreaSetting = "InternationalIec";
                 // Opens on the industrial standard at 380; GetCBController can later swap in a
                 // controller for another standard or voltage.
-                controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.IndustrialBreakersStandard, 380);
+                controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.Industrial, 380);
                 // Maps a solution Id to the kernel solution built for it, so discrimination and
                 // curve updates can look up the live object behind a wrapper.
                 sessionCurrentCircuitBreakerSolution = new Dictionary<Guid, JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SwitchgearSolution>();
@@ -358,7 +358,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     // NonApplicable uses negative infinity so it is told apart from None at 0.
                     result = new DiscriminationResult(DiscriminationStates.Full, Double.PositiveInfinity);
                     break;
-                case SelectivityStates.Partial:
+                case SelectivityStates.Limited:
                     result = new DiscriminationResult(DiscriminationStates.Partial, protCouple.SelectivityLimit);
                     break;
                 case SelectivityStates.NonApplicable:
@@ -400,11 +400,11 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
             {
                 if (standardType == UsageTypes.Domestic)
                 {
-                    controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.ResidentialBreakersStandard, voltage);
+                    controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.Household, voltage);
                 }
                 else
                 {
-                    controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.IndustrialBreakersStandard, voltage);
+                    controller = new SwitchgearManualChoiceController(null, SwitchgearStandardTypeOf.Industrial, voltage);
                 }
                 return true;
             }

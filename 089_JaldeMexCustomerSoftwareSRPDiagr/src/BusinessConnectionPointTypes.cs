@@ -10,7 +10,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         [System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "DDR" )]
         DDR,
         [System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "FuseDDR" )]
-        FuseDDR
+        FuseDDR,
+        Disconnector,
+        Normal
     }
 
     /// <summary>
@@ -32,7 +34,39 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         [System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "PEN" )]
         P1PEN,
         [System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "PEN" )]
-        P3PEN
+        P3PEN,
+        DoublePSepPE,
+        FourPhasesAndEarthConductor,
+        Invisible,
+        LL,
+        LLL,
+        LLLN,
+        LLLN_PE,
+        LLL_PE,
+        LLL_PEN,
+        LL_PE,
+        LN,
+        LN_PE,
+        NPENComP,
+        NSepP,
+        NSepPSepPE,
+        NSepTripleP,
+        NSepTriplePSepPE,
+        OnePhaseAndNeutral,
+        OnePhaseAndProtectiveEarthConductor,
+        OnePhaseWithProtectiveAndNeutral,
+        PEN_L,
+        RingSymbol,
+        ThreePhasesAndEarthConductor,
+        ThreePhasesAndNeutral,
+        ThreePhasesWithProtectiveAndNeutral,
+        ThreePhasesWithoutNeutralNorEarth,
+        TripleP,
+        TripleP2,
+        TriplePPEN,
+        TriplePSepPE,
+        TwoPhasesAndProtectiveEarthConductor,
+        TwoPhasesWithoutNeutral
     }
 
     /// <summary>

@@ -9,7 +9,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// Explicit values; keep them unchanged if they are stored or compared as integers.
         /// </summary>
         Design = 0,
-        Selectivity = 1
+        Selectivity = 1,
+        Edition,
+        Reading
     }
 
     /// <summary>
@@ -22,7 +24,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// </summary>
         None = 0,
         Selectif = 1,
-        NotSelectif = 2
+        NotSelectif = 2,
+        Hidden
     }
 
     /// <summary>
@@ -49,7 +52,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// </summary>
         None = 0,
         Manual = 1,
-        Automatic = 2
+        Automatic = 2,
+        Hidden
     }
 
     /// <summary>
@@ -88,7 +92,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// </summary>
         None = 0,
         Closed = 1,
-        Open = 2
+        Open = 2,
+        Hidden
     }
     
     /// <summary>

@@ -109,7 +109,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         if (electricalLVLVPowerTransformer != null)
                         {
                             // Only two visuals are possible here, chosen from IsAutoTransformer.
-                            SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessBasicComponent, (electricalLVLVPowerTransformer.IsAutoTransformer ? VisualLVLVTransformerTypes.Autotransformer : VisualLVLVTransformerTypes.Transformer)));
+                            SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessBasicComponent, (electricalLVLVPowerTransformer.IsAutoTransformer ? VisualLVLVTransformerTypes.AutoTransformer : VisualLVLVTransformerTypes.TwoWindings)));
 
                             SingleLineDiagramDataComponentManualChoiceStateChangedOccured(
                                 new SingleLineDiagramDataComponentManualChoiceStateChangedEventArg(

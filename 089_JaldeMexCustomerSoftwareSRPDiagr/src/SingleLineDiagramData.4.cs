@@ -4,25 +4,17 @@ using System.Collections.Generic;
 using System.Linq;
 using log4net;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.DownstreamDevice;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternalReactionFilter;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.IntermediateEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.LvLvMonitoringDevice;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.UpDownstreamDevice;
+using BtsLink = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
-using JaldeMex.CustomerSoftware.Kernel.ModuleProcessing;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.NotificationClasses;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Interfaces;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.InternalStructures;
+using Connection = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Connection;
 
 namespace JaldeMex.CustomerSoftware.SRP.Diagram
 {
@@ -165,7 +157,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     parentChildrens.Add(block.Id, new Collection<Guid>());
                     foreach (Terminal term in block.AllTerminals.Values)
                     {
-                        if (term.Type == TerminalType.OutPut && term.ConnectedConnection != null)
+                        if (term.Type == TerminalType.Output && term.ConnectedConnection != null)
                         {
                             Terminal other = term.ConnectedConnection.FindOppositeTerminal(term);
                             if (other != null && other.OwnerFunctionalBlock != null)
@@ -324,7 +316,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 {
                     foreach (Terminal terminal in fb.AllTerminals.Values)
                     {
-                        if (terminal.Type == TerminalType.OutPut && terminal.ConnectedConnection != null)
+                        if (terminal.Type == TerminalType.Output && terminal.ConnectedConnection != null)
                         {
                             AddConnectionFromKernelGuid(terminal.ConnectedConnection.Id,
                                                         terminal.ConnectedConnection.TerminalList);

@@ -14,7 +14,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
-    using JaldeMex.Kernel.Logging;
+    using JaldeMex.CustomerSoftware.Kernel.Logging;
 
     /// <summary>
     /// Single line diagram data contains cloned logically equipment for diagram
@@ -272,7 +272,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             Terminal firstCollectionTerminal = null, secondCollectionTerminal = null;
 
             // Add a new business connection
-            System.Collections.IDictionaryEnumerator enumerator = collectionTerminals.GetEnumerator();
+            IEnumerator<KeyValuePair<Guid, Terminal>> enumerator = collectionTerminals.GetEnumerator();
             // Only the first terminal and the last one enumerated are kept; with more than two
             // terminals the middle ones are ignored, and with one terminal the second stays null
             // so no connection is made.
@@ -280,11 +280,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (firstCollectionTerminal == null)
                 {
-                    firstCollectionTerminal = enumerator.Value as Terminal;
+                    firstCollectionTerminal = enumerator.Current.Value;
                 }
                 else
                 {
-                    secondCollectionTerminal = enumerator.Value as Terminal;
+                    secondCollectionTerminal = enumerator.Current.Value;
                 }
             }
             

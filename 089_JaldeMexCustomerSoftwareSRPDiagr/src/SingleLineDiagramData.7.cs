@@ -12,7 +12,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolvingModel;
 
     public partial class SingleLineDiagramData
     {
@@ -399,13 +398,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
         private static Dictionary<TerminalType, ConnectionPointType> initializeKernelToSchematicConnectionPointTypeMapping()
         {
-            // Terminal direction is inverted on the diagram: a Downstream terminal is drawn as an
-            // Input and an Upstream terminal as an Output. Mixte terminals become Coupling points.
+            // Terminal direction is inverted on the diagram: a downstream (Output) terminal is drawn
+            // as an Input and an upstream (Input) terminal as an Output. Coupler terminals become
+            // Coupling points.
             Dictionary<TerminalType, ConnectionPointType> kernelToSchematicConnectionPointTypeMapping = new Dictionary<TerminalType, ConnectionPointType>{
-				{TerminalType.Downstream, ConnectionPointType.Input}, 
+				{TerminalType.Output, ConnectionPointType.Input}, 
                 {TerminalType.DirectUpsInput, ConnectionPointType.DirectUpsInput},
-				{TerminalType.Mixte, ConnectionPointType.Coupling},
-                {TerminalType.Upstream, ConnectionPointType.Output}};
+				{TerminalType.Coupler, ConnectionPointType.Coupling},
+                {TerminalType.Input, ConnectionPointType.Output}};
             return kernelToSchematicConnectionPointTypeMapping;
         }
 

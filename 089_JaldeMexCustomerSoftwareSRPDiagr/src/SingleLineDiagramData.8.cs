@@ -21,10 +21,11 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Connections;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Properties;
 using JaldeMex.CustomerSoftware.Kernel.Notifying; //notifying exceptions , messages .. 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using Busbar = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Busbar;
+using LVLVPowerTransformer = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.LVLVPowerTransformer;
 
 namespace JaldeMex.CustomerSoftware.SRP.Diagram
 {
@@ -166,7 +167,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 foreach (var terminal in networkLVLVtransformer.OwnerFunctionalBlock.AllTerminals.Values)
                 {
-                    if (terminal.Type == TerminalType.Downstream && terminal.ConnectedConnection != null)
+                    if (terminal.Type == TerminalType.Output && terminal.ConnectedConnection != null)
                     {
                         Terminal oppositeTerminal = terminal.ConnectedConnection.FindOppositeTerminal(terminal);
                         // A busbar is skipped when it is not on the diagram, so there is no

@@ -8,11 +8,11 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+using Connection = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Connection;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.DeviceDatabase;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 
@@ -41,7 +41,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 // output.
                 if ((entry.Value.FirstOutput != null) && (entry.Value.FirstOutput.BusinessIdentifier == connectionPointIdentifier))
                 {
-                    return ((StringProperty)electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name).DisplayedValue;
+                    return ((StringElectricalProperty)electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name).DisplayedValue;
                 }
                 else if ((entry.Value.FirstInput != null) && (entry.Value.FirstInput.BusinessIdentifier == connectionPointIdentifier))
                 {
@@ -57,9 +57,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         {
                             continue;
                         }
-                        return ((StringProperty)downstreamNetworkComponentsLinked.First().Value.Name).DisplayedValue;
+                        return ((StringElectricalProperty)downstreamNetworkComponentsLinked.First().Value.Name).DisplayedValue;
                     }
-                    return ((StringProperty)electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name).DisplayedValue;
+                    return ((StringElectricalProperty)electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name).DisplayedValue;
 
                 }
             }
@@ -218,7 +218,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                             if ((aTerminal.ConnectedConnection != null)
                                 &&
                                 ((connectedTerminal = aTerminal.ConnectedConnection.FindOppositeTerminal(aTerminal))
-                                 != null) && (connectedTerminal.Type == TerminalType.BusbarCoupling)
+                                 != null) && (connectedTerminal.Type == TerminalType.Coupler)
                                 && ((IDictionary<Guid, ICoupler>)leftCoupling.Couplers).ContainsKey(((Terminal)connectedTerminal).OwnerFunctionalBlock.Id))
                             {
                                 // Throws KeyNotFoundException if the connected terminal's

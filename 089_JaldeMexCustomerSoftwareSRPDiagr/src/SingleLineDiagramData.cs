@@ -46,12 +46,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
         /// <summary>
         /// NonSerialized: this index is dropped on save. Field initializers do not run when the
-        /// formatter rebuilds an object, so after loading this readonly field is null. It must be
+        /// formatter rebuilds an object, so after loading this field is null. It must be
         /// recreated and refilled from businessConnections before any lookup by connection point
         /// id.
         /// </summary>
         [NonSerialized]
-        private readonly GuidDictionary<JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection> businessConnectionFromConnectionPointId = new GuidDictionary<JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection>();
+        private GuidDictionary<JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection> businessConnectionFromConnectionPointId = new GuidDictionary<JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection>();
 
         private readonly GuidDictionary<JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessLink> businessLinks = new GuidDictionary<JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessLink>();
 
@@ -84,18 +84,18 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         private Guid currentGraphicalInputPointIdentifier;
 
         /// <summary>
-        /// NonSerialized and set only by its initializer, so it is null on a deserialized instance
-        /// until it is assigned again.
+        /// NonSerialized and null until the application assigns it, also on a deserialized
+        /// instance.
         /// </summary>
         [NonSerialized]
-        private JaldeMex.CustomerSoftware.SRP.Diagram.Components.ValueVisiblilityConverter visiblilityConverter = new JaldeMex.CustomerSoftware.SRP.Diagram.Components.ValueVisiblilityConverter();
+        private JaldeMex.CustomerSoftware.SRP.Diagram.Components.ValueVisiblilityConverter visiblilityConverter;
 
         /// <summary>
         /// Same as visiblilityConverter: this is null on a deserialized instance until it is
         /// assigned again.
         /// </summary>
         [NonSerialized]
-        private JaldeMex.CustomerSoftware.SRP.Diagram.Components.ValueVisiblilityConverter isApplicableVisiblilityConverter = new JaldeMex.CustomerSoftware.SRP.Diagram.Components.ValueVisiblilityConverter();
+        private JaldeMex.CustomerSoftware.SRP.Diagram.Components.ValueVisiblilityConverter isApplicableVisiblilityConverter;
 
         /// <summary>
         /// Holds the identifiers of the components being moved in the current operation. It is not

@@ -13,7 +13,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// <summary>
         /// None comes first, so it is 0 and is what an uninitialised field of this enum holds.
         /// </summary>
-        None, Feed, Unfeed
+        None, Feed, Unfeed,
+        BetaLib,
+        Default,
+        Energized,
+        FakeVisualStyle,
+        FedChannel,
+        FeedEnable,
+        FeedUnenable,
+        UnEnergized,
+        UnfedChannel,
+        Unknown
     }
 
     /// <summary>
@@ -31,7 +41,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "VariableSpeedDrive")]
         VariableSpeedDrive,
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "SoftStarter")]
-        SoftStarter
+        SoftStarter,
+        M3C,
+        Reversing_StarDeltaStarter,
+        WithConductors
     }
 
 
@@ -49,7 +62,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "IT")]
         IT,
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "TT")]
-        TT
+        TT,
+        Drawing,
+        Normal,
+        WithCapaAndRes,
+        WithHVFeed,
+        WithRb,
+        WithoutHVFeed
     }
 
     /// <summary>
@@ -59,7 +78,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
     {
         None,
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "ThermalRelay")]
-        ThermalRelay
+        ThermalRelay,
+        Lock
     }
 
     /// <summary>
@@ -82,7 +102,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
     {
         None,
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "LES")]
-        EquipotentialBounding
+        EquipotentialBounding,
+        Detached,
+        Ground
     }
 
     /// <summary>
@@ -94,7 +116,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "DirectLink")]
         DirectLink,
         Cable,
-        Bts
+        Bts,
+        Line,
+        Star
     }
 
     /// <summary>
@@ -111,7 +135,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "FuseCombinationUnit")]
         FuseCombinationUnit,
         [SuppressMessage("Microsoft.Naming", "CA1709:IdentifiersShouldBeCasedCorrectly", MessageId = "Relay")]
-        Relay
+        Relay,
+        handAndLevel,
+        mechanicalLocking,
+        onVoltageAbsence
     }
 
 

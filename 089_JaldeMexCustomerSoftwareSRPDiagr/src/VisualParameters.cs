@@ -8,7 +8,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// <summary>
         /// Mutualized is first, so it is 0 and the default for an unset UPS.
         /// </summary>
-        Mutualized, NotMutualized
+        Mutualized, NotMutualized,
+        HasNoUpstreamFeed,
+        HasUpstreamFeed
     }
 
     /// <summary>
@@ -19,7 +21,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// <summary>
         /// NoTransformer is 0 and the default.
         /// </summary>
-        NoTransformer, WithTransformer
+        NoTransformer, WithTransformer,
+        WithDoubleWinding,
+        WithSingleWinding
     }
 
     /// <summary>
@@ -31,6 +35,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// TwoWindings is 0 and the default, and AutoTransformer is 1.
         /// </summary>
         TwoWindings,
-        AutoTransformer
+        AutoTransformer,
+        withCoupledCoil
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using JaldeMex.ElectricalProtection.Concrete.RCDRCBORevelations;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report
 {

@@ -1,15 +1,10 @@
 using JaldeMex.CustomerSoftware.SRP.Report.Properties;
-using JaldeMex.DocumentGenerator;
-using JaldeMex.Kernel.Controller;
-using JaldeMex.Kernel.ElectricalTopology.Entities;
-using JaldeMex.QuestionForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.IO;
 using System.Web;
-using JaldeMex.QuestionForms.Forms.Venus2;
 using System.Windows;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report

@@ -9,12 +9,10 @@ using System.Reflection;
 using System.Threading;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator;
-using JaldeMex.CustomerSoftware.IdqsFoundations.GeneratorConfiguration;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Storage;
 using log4net;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -29,7 +27,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 namespace JaldeMex.CustomerSoftware.SRP.Report
 {
     public class SRPReportGenerator :
-        DocumentGenerator.DocumentGenerator,
+        IdqsFoundations.DocumentGenerator.DocumentGenerator,
         IDisposable
     {
         private DirectoryInfo templateDirectory;

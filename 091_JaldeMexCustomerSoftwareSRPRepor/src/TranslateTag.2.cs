@@ -4,25 +4,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Engine.VoltageDrop;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Result;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switchboards;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Finders;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Finders.Tree;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Finders.Wiring;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Helpers;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Properties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Properties.Geometry;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Document;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Navigation;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report

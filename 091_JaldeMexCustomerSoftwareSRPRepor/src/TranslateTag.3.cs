@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Structures.Gouts;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -10,18 +9,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using System.Text.RegularExpressions;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
-using JaldeMex.CustomerSoftware.IdqsFoundations.Neutral.Types;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Properties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.AmpacityTables;
-using JaldeMex.CustomerSoftware.IdqsFoundations.Neutral.Enumerations;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Results;
-using JaldeMex.InteropFacilities.Neutral.Enumerations;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Cables;
-using JaldeMex.CustomerSoftware.Infrastructure.ElectricalResources.UXUtilities;
-using JaldeMex.CustomerSoftware.SRP.Infrastructure.Common;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Sld;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Kernel;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report
 {

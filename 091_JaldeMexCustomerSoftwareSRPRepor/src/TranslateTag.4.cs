@@ -12,14 +12,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+	using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Analysis;
 	using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
 	using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
 
-	using DataSource = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DataSource;
 	using System.Diagnostics;
 
 	/// <summary>
@@ -249,19 +248,19 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 			{
 				if ("FeederCircuits" == currentGlobalListFunctionalBlockTypes[0])
 				{
-					return this.resolveIsAtLeastAFunctionalBlockInList(this.FeederCircuits);
+					return this.resolveIsAtLeastAFunctionalBlockInList(FeederCircuits);
 				}
 				else if ("LVTransformerCircuits" == currentGlobalListFunctionalBlockTypes[0])
 				{
-					return this.resolveIsAtLeastAFunctionalBlockInList(this.LVTransformerCircuits);
+					return this.resolveIsAtLeastAFunctionalBlockInList(LVTransformerCircuits);
 				}
 				else if ("MTSource" == currentGlobalListFunctionalBlockTypes[0])
 				{
-					return this.resolveIsAtLeastAFunctionalBlockInList(this.MTSource);
+					return this.resolveIsAtLeastAFunctionalBlockInList(MTSource);
 				}
 				else if ("NetSurgeArrester" == currentGlobalListFunctionalBlockTypes[0])
 				{
-					return this.resolveIsAtLeastAFunctionalBlockInList(this.NetSurgeArrest);
+					return this.resolveIsAtLeastAFunctionalBlockInList(NetSurgeArrest);
 				}
 			}
 

@@ -8,15 +8,11 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.ThresholdProposals;
 using System.Globalization;
 using JaldeMex.CustomerSoftware.SRP.Report.Properties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Protection;
-using INetworkItemWithDuplicates = JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.INetworkitemWithDuplicates;
 using System.Windows;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.DataInstances.Electric.GenericDevice;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report
 {
@@ -214,7 +210,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                         case CustomTags.ProtectionIb:
                             // Ehpi blocks report Ib as "NA". Otherwise Ib is truncated toward zero
                             // and suffixed with "A". For example, 63.8 becomes "63A".
-                            if (currentprotectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.OwnerFunctionalBlock.BlockType == BlockType.Ehpi)
+                            if (currentprotectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Ehpi)
                             {
                                 tagValue = "NA";
                             }

@@ -12,7 +12,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Finders.Tree;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
@@ -102,8 +101,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                     break;
             }
 
-            // Any symbol other than Ikmin returns the max label.
-            return symbol == IkSymbol.Ikmin ? ikmin : ikmax;
+            // Any symbol other than Min returns the max label.
+            return symbol == IkSymbol.Min ? ikmin : ikmax;
         }
 
         /// <summary>
@@ -263,7 +262,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             var currentReportElectricalNetworkComponent = getCurrentReportElectricalNetworkComponent();
             if (null != currentReportElectricalNetworkComponent && null != currentReportElectricalNetworkComponent.ElectricalNetworkComponent)
             {
-                var cable = currentReportElectricalNetworkComponent.ElectricalNetworkComponent.ElectricalComponent as Cable;
+                var cable = currentReportElectricalNetworkComponent.ElectricalNetworkComponent.ElectricalComponent as Kernel.ElectricalEquipment.FranceNfc.Cable;
                 if (null != cable)
                 {
                     // Assumes the installation method and its layer count are set for every cable.

@@ -7,14 +7,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 	using System.Linq;
 	using System.Reflection;
 
-	using DocumentGenerator;
 
 	using IdqsFoundations.DataModelAccessor;
 	using IdqsFoundations.DocumentGenerator;
 	using IdqsFoundations.Internationalization;
 
 	using Kernel.ElectricalEquipment.ElectricalProperties;
-	using Kernel.ElectricalEquipment.Protection;
 	using Kernel.ElectricalTopology;
 
 	using log4net;
@@ -264,7 +262,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 				// A breaker inside a coupling or cable block that has both an input and a
 				// bidirectional terminal is followed through its input terminals instead of its
 				// outputs. One with an input but no bidirectional terminal ends the walk here.
-				if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.Coupling || electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.Cable)
+				if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupling || electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Cable)
 				{
 					if (electricalNetworkComponent.AllTerminals.ToList().Where(terminal => terminal.Value != null && terminal.Value.Type == TerminalType.Input).Any())
 					{

@@ -4,20 +4,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using JaldeMex.CustomerSoftware.Internationalization.Resource;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
-using JaldeMex.CustomerSoftware.Internationalization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
-using JaldeMex.CustomerSoftware.QuestionForms;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Databank;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.HMI;
-using JaldeMex.DocumentGenerator;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Service.Job;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.HMI.MenuBar;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report
 {
@@ -42,8 +34,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             // which moves backward through input terminals. Every other component is walked
             // forward through its output terminals.
             if ((electricalNetworkComponent is NetCircuitBreaker) &&
-                (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.CbCableCbCoupler ||
-                 electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.Coupler) &&
+                (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.CbCableCbCoupler ||
+                 electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupler) &&
                 electricalNetworkComponent.AllTerminals.Where(terminal => terminal.Value != null &&
                                                                           terminal.Value.Type ==
                                                                           TerminalType.InputTerminal).ToList().Any())
@@ -282,8 +274,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 return;
             }
 
-            if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.CbCableCbCoupler ||
-                electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.Coupler)
+            if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.CbCableCbCoupler ||
+                electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupler)
             {
                 foreach (var terminal in
                     electricalNetworkComponent.AllTerminals.Where(
@@ -362,8 +354,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 return;
             }
 
-            if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.CbCableCbCoupler ||
-                electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockType.Coupler)
+            if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.CbCableCbCoupler ||
+                electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupler)
             {
                 foreach (var terminal in
                     electricalNetworkComponent.AllTerminals.Where(

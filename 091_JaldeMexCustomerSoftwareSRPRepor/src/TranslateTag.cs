@@ -9,7 +9,6 @@ using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Finders.Tree;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
 

@@ -112,7 +112,8 @@ namespace Microsoft.Jet.OLEDB
         DataTable schema = reader.GetSchemaTable();
         for (int i = 0; i < count; i++)
         {
-          names[i] = reader.GetName(i);
+          // SQLite names a column of a parenthesized join "Column:1" when the join holds it twice; Jet names it "Column".
+          names[i] = System.Text.RegularExpressions.Regex.Replace(reader.GetName(i), @":\d+$", string.Empty);
           declaredTypes[i] = schema.Rows[i]["DataTypeName"] as string;
         }
 

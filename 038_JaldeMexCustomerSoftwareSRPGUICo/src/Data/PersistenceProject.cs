@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
                         Session.KernelController.CurrentProject.PersistedSingleLineDiagram = this._currentShematic;
                     }
 
-                    UseCaseSaveProject saveProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.SaveProjectID) as UseCaseSaveProject;
+                    UseCaseSaveProject saveProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject) as UseCaseSaveProject;
                     if (null == saveProjectUseCase)
                     {
                         return false;
@@ -212,7 +212,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
 
             Session.KernelController.CurrentProject.PersistedSingleLineDiagram = this._currentShematic;
 
-            UseCaseSaveProject saveProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.SaveProjectID) as UseCaseSaveProject;
+            UseCaseSaveProject saveProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject) as UseCaseSaveProject;
             if (null == saveProjectUseCase)
             {
                 return false;
@@ -303,7 +303,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
         {
             bool loadSuccessfull = true;
 
-            UseCaseOpenProject openProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.OpenProjectID) as UseCaseOpenProject;
+            UseCaseOpenProject openProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject) as UseCaseOpenProject;
 
             if (null == openProjectUseCase)
             {
@@ -426,7 +426,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
                 this._currentShematic.UnRegisterElectricalNetwork();
             }
 
-            UseCaseNewProject theNewProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.NewProjectID) as UseCaseNewProject;
+            UseCaseNewProject theNewProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject) as UseCaseNewProject;
             if (null != theNewProjectUseCase)
             {
                 theNewProjectUseCase.LaunchUseCase();

@@ -7,7 +7,6 @@ using Microsoft.Win32;
 
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.SEMessageBox;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Exceptions;
 using JaldeMex.CustomerSoftware.SRP.Infrastructure.CommonTools;

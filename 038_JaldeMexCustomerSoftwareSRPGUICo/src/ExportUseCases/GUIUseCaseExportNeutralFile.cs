@@ -4,10 +4,8 @@ using System.Globalization;
 using System.IO;
 using System.Windows;
 using Microsoft.Win32;
-using JaldeMex.CustomerSoftware.Framework.Helpers;
 using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
-using JaldeMex.CustomerSoftware.Kernel.Controller.KernelInterface.PublicInterface;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared;
@@ -108,7 +106,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
 
                     // If the kernel export use case is missing or of another type, the result
                     // stays false and the failure message is shown.
-                    var exportUserCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.ExportProject) as UseCaseExportNeutralFile;
+                    var exportUserCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile) as UseCaseExportNeutralFile;
                     if (exportUserCase != null)
                     {
                         returnValue = exportUserCase.LaunchUseCase(saveFile, project);
@@ -302,33 +300,33 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
         }
 
         /// <summary>
-        /// Keys are compared case-sensitively. "HOMEFAX" and "WORKFAX" both map to Fax, and any
-        /// other key maps to Unknown.
+        /// Keys are compared case-sensitively. "HOMEFAX" and "WORKFAX" both map to fax, and any
+        /// other key maps to other.
         /// </summary>
         private PhoneNumberListPhoneKind ConvertPhoneNumberKind(string phoneCollectionKey)
         {
             if (phoneCollectionKey == "HOME")
             {
-                return PhoneNumberListPhoneKind.Home;
+                return PhoneNumberListPhoneKind.home;
             }
             if (phoneCollectionKey == "HOMEFAX")
             {
-                return PhoneNumberListPhoneKind.Fax;
+                return PhoneNumberListPhoneKind.fax;
             }
             if (phoneCollectionKey == "MOBILE")
             {
-                return PhoneNumberListPhoneKind.Mobile;
+                return PhoneNumberListPhoneKind.mobile;
             }
             if (phoneCollectionKey == "WORK")
             {
-                return PhoneNumberListPhoneKind.Work;
+                return PhoneNumberListPhoneKind.work;
             }
             if (phoneCollectionKey == "WORKFAX")
             {
-                return PhoneNumberListPhoneKind.Fax;
+                return PhoneNumberListPhoneKind.fax;
             }
 
-            return PhoneNumberListPhoneKind.Unknown;
+            return PhoneNumberListPhoneKind.other;
         }
 
         private ProjectDescription CreateProjectDescription(ElectricalProject project)

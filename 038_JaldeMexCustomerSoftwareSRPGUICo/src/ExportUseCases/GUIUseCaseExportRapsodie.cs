@@ -19,6 +19,11 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
     public class GUIUseCaseExportRapsodie : GUIUseCase
     {
         /// <summary>
+        /// The exporter that lists the switchboards and writes them.
+        /// </summary>
+        private ExporterRapsodie ExporterRapsodie { get; } = new ExporterRapsodie();
+
+        /// <summary>
         /// Static, so every instance shares this value; it is passed to the browse dialog as the
         /// starting folder.
         /// </summary>

@@ -7,7 +7,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Passerelle.ProvidenceSingleLineDiagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
@@ -154,7 +153,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
             }
 
             // Copy datas to the service
-            UseCaseCopy lUseCaseCopy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.Copy) as UseCaseCopy ;
+            UseCaseCopy lUseCaseCopy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy) as UseCaseCopy ;
             if (lUseCaseCopy != null)
 			{
                 // The kernel copies the data; this layer keeps only diagram geometry. If the

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Diagram;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Methods;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
 {

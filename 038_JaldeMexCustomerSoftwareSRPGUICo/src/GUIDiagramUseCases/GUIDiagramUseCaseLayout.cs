@@ -6,7 +6,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIPopinUseCases;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Layout;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases

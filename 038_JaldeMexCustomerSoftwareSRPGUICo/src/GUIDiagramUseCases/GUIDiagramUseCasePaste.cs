@@ -8,8 +8,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Passerelle.ProvidenceSingleLineDiagram;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using Connection = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Connection;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
 {
@@ -70,7 +70,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
             try
             {
                 // Paste elements
-                UseCasePaste lUseCasePaste = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.Paste) as UseCasePaste;
+                UseCasePaste lUseCasePaste = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCasePaste) as UseCasePaste;
                 if (lUseCasePaste != null)
                 {
                     // The kernel paste creates the new data;

@@ -13,12 +13,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
     using System.Windows.Controls;
     using System.Windows.Documents;
     using System.Windows.Media;
-    using CommonTools;
     using Helpers;
     using Infrastructure.CommonTools;
     using CompositeApplication.Infrastructure.Data;
     using CompositeApplication.Infrastructure.Helpers;
-    using Kernel.Controller.GeneralToolUseCases;
     using Kernel.Controller.ProjectUseCases;
     using Kernel.ElectricalResources.Neutral.Utilities;
     using JaldeMex.Kernel.ExportNeutralFile.Data;
@@ -26,8 +24,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
     using Kernel.Notifying;
     using Newtonsoft.Json;
     using Pace.QuestionForms.Shared;
-    using QuestionForms.Question;
-    using QuestionForms.QuestionForm;
     using Resources;
     using RestSharp;
     using Pace.ShellToolkit.Controls.DialogBox;
@@ -35,10 +31,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
     using View;
     using GuiUseCaseExceptions;
     using IdqsFoundations.ContactManagement;
-    using Infrastructure.Documentation;
-    using Kernel.Controller.DeviceBrowserUseCases;
     using Kernel.Controller;
-    using Pace.QuestionForms.Question;
     using System.Windows.Threading;
     using System.Xml;
     using Address = JaldeMex.Kernel.ExportNeutralFile.Data.Address;
@@ -273,7 +266,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
         private static RestRequest PostRequest(ConversionRequest conversionRequest)
         {
             var submitMailService = new RestRequest(Method.POST);
-            submitMailService.RequestFormat = DataFormat.Json;
+            submitMailService.RequestFormat = RestSharp.DataFormat.Json;
             // The body is serialized with Json.NET and added as a raw request body. Its content
             // type is the one named here, "text/json".
             submitMailService.AddParameter("text/json", JsonConvert.SerializeObject(conversionRequest), ParameterType.RequestBody);
@@ -357,7 +350,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
                 project.Description = CreateProjectDescription();
                 // If the kernel does not return an export use case of the expected type, nothing
                 // is written and the export is treated as failed.
-                var useCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.ExportNeutralFile) as UseCaseExportNeutralFile;
+                var useCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile) as UseCaseExportNeutralFile;
                 if (useCase != null)
                 {
                     requestSuccessFull = useCase.LaunchUseCase(saveProjectPath, project);

@@ -5,7 +5,6 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Electromechanics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
@@ -502,7 +501,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
         {
             // forRcd selects the kernel use case that acts on the RCD sizing result instead of the
             // component sizing result. Create and set must use the same flag.
-            return forRcd ? ( UseCaseSetManualChoiceController ) Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.SetManualChoiceForRcdController) : ( UseCaseSetManualChoiceController ) Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.SetManualChoiceController );
+            return forRcd ? ( UseCaseSetManualChoiceController ) Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetRcdManualChoiceController) : ( UseCaseSetManualChoiceController ) Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController );
         }
 
         /// <summary>
@@ -574,19 +573,19 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
 
         private UseCaseSetMotorStarterManualChoiceController CreateTheUseCaseSetMotorStarterManualChoiceController()
         {
-            return ( UseCaseSetMotorStarterManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.SetMotorStarterManualChoiceController );
+            return ( UseCaseSetMotorStarterManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController );
         }
 
         private UseCaseCreateManualChoiceController GetTheUseCaseCreateManualChoiceController(bool forRcd )
         {
             // Must match the flag given to CreateTheSetKernelUseCase, so that the created
             // controller fits the use case that applies it.
-            return forRcd ? ( UseCaseCreateManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.CreateManualChoiceForRcdController ) : ( UseCaseCreateManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.CreateManualChoiceController );
+            return forRcd ? ( UseCaseCreateManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.UseCaseRcdCreateManualChoiceController ) : ( UseCaseCreateManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController );
         }
 
         private UseCaseCreateMotorStarterManualChoiceController GetTheUseCaseCreateMotorStarterManualChoiceController()
         {
-            return ( UseCaseCreateMotorStarterManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.CreateMotorStarterManualChoiceController );
+            return ( UseCaseCreateMotorStarterManualChoiceController ) Session.KernelController.GetUseCase( KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController );
         }
 
         public bool ApplyLock( bool isLockingNeeded )
@@ -619,7 +618,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
         private void LockCurveForCbFuse(bool value, ProtectionFunctionSetting setting)
         {
             // The use case is fetched from the kernel controller on every call, not cached.
-            UseCaseChangePropertyCurveSettings useCaseSetLockedForCouple = (UseCaseChangePropertyCurveSettings)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.ChangePropertyCurveSettings);
+            UseCaseChangePropertyCurveSettings useCaseSetLockedForCouple = (UseCaseChangePropertyCurveSettings)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyCurveSettings);
             if (value)
             {
                 // The change use case is launched only when the locked state actually differs, so
@@ -637,7 +636,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
 
         private void LockCurveForRCD(bool value, RcdFunctionSetting setting)
         {
-            UseCaseChangePropertyRcdCurveSettings useCaseSetLockedForCouple = (UseCaseChangePropertyRcdCurveSettings)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.ChangePropertyRcdCurveSettings);
+            UseCaseChangePropertyRcdCurveSettings useCaseSetLockedForCouple = (UseCaseChangePropertyRcdCurveSettings)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyRcdCurveSettings);
             if (value)
             {
                 // Same rule as for breaker and fuse curves: no change is launched when the RCD
@@ -654,7 +653,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
 
         private void LockCurveForCbMvRelay(bool value, MVRelayProtectionFunctionSetting setting)
         {
-            UseCaseChangePropertyCurveSettings useCaseSetLockedForCouple = (UseCaseChangePropertyCurveSettings)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.ChangePropertyCurveSettings);
+            UseCaseChangePropertyCurveSettings useCaseSetLockedForCouple = (UseCaseChangePropertyCurveSettings)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyCurveSettings);
             if (value)
             {
                 // MV relay settings go through the same curve settings use case as breaker and

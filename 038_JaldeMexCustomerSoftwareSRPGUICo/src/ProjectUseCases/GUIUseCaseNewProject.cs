@@ -1,9 +1,6 @@
 using System;
 
-using JaldeMex.Connect.Core.ActionInterface;
-using JaldeMex.Connect.Core.ExternalInterface;
-using JaldeMex.Kernel.Project;
-using JaldeMex.Main;
+using JaldeMex.CustomerSoftware.Kernel.Project;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases {
     /// <summary>

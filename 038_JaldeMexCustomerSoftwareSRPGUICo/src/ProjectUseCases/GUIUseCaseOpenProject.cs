@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 
 using JaldeMex.CustomerSoftware.Kernel.Controller;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Nodes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Nodes;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Nodes.CommandingSystems;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Physics;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Virtuals;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.Project;
 using JaldeMex.CustomerSoftware.Kernel.Project.Exceptions;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GuiUseCaseExceptions;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIRcdCommand;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
 {

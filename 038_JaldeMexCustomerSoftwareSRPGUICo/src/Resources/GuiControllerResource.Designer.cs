@@ -111,6 +111,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Resources {
             }
         }
         
+        public static string ExportDwg_Title {
+            get {
+                return ResourceManager.GetString("ExportDwg_Title", resourceCulture);
+            }
+        }
+        
         public static string ExportDxf_ext {
             get {
                 return ResourceManager.GetString("ExportDxf_ext", resourceCulture);

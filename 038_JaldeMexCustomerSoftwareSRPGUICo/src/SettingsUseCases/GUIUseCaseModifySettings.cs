@@ -5,7 +5,6 @@ using System.Resources;
 using System.Windows.Input;
 using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization;
-using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Messages;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;

@@ -1,5 +1,4 @@
 using Syncfusion.Windows.Forms.Diagram;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Interface;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 {

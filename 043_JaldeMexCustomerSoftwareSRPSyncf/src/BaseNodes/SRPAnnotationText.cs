@@ -148,6 +148,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             }
         }
 
+        /// <summary>The text shown as tool tip over the line: the whole line.</summary>
+        public string ToolTip
+        {
+            get { return GetAnnotationTextLine(); }
+        }
+
         /// <summary>
         /// This returns the label followed directly by the value, with no separator, and rebuilds
         /// only after a change. Null parts append as empty, so both null gives "".

@@ -10,7 +10,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using Syncfusion.Windows.Forms.Diagram;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
+using static JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC;
@@ -169,12 +169,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
         private static Dictionary<ConnectionPointType, Syncfusion.Windows.Forms.Diagram.ConnectionPointType> initializeSchematicToSyncfusionConnectionPointTypeMapping()
         {
             Dictionary<ConnectionPointType, Syncfusion.Windows.Forms.Diagram.ConnectionPointType> dico = new Dictionary<ConnectionPointType, Syncfusion.Windows.Forms.Diagram.ConnectionPointType>();
-            // DirectInput maps to InPort as Input does; they are told apart later by the port's
+            // DirectUpsInput maps to InPort as Input does; they are told apart later by the port's
             // CustomName.
             dico.Add(ConnectionPointType.Input, Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort);
             dico.Add(ConnectionPointType.Output, Syncfusion.Windows.Forms.Diagram.ConnectionPointType.OutPort);
-            dico.Add(ConnectionPointType.Transverse, Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Both);
-            dico.Add(ConnectionPointType.DirectInput, Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort);
+            dico.Add(ConnectionPointType.Coupling, Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Both);
+            dico.Add(ConnectionPointType.DirectUpsInput, Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort);
             return dico;
         }
         /// <summary>
@@ -908,13 +908,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                                     connectionPoint.BusinessIdentifier = cpList.Key;
                                     break;
                                 }
-                                else if (cpList.Value.PointType == ConnectionPointType.DirectInput && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort && connectionPoint.CustomName == "DirectInPort")
+                                else if (cpList.Value.PointType == ConnectionPointType.DirectUpsInput && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort && connectionPoint.CustomName == "DirectInPort")
                                 {
                                     cpList.Value.TopLeft = new Point(tmpPosition.X, tmpPosition.Y);
                                     connectionPoint.BusinessIdentifier = cpList.Key;
                                     break;
                                 }
-                                else if (cpList.Value.PointType == ConnectionPointType.Transverse && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Both)
+                                else if (cpList.Value.PointType == ConnectionPointType.Coupling && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Both)
                                 {
                                     cpList.Value.TopLeft = new Point(tmpPosition.X, tmpPosition.Y);
                                     connectionPoint.BusinessIdentifier = cpList.Key;
@@ -949,13 +949,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                                     connectionPoint.BusinessIdentifier = cpList.Key;
                                     break;
                                 }
-                                else if (cpList.Value.PointType == ConnectionPointType.DirectInput && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort)
+                                else if (cpList.Value.PointType == ConnectionPointType.DirectUpsInput && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.InPort)
                                 {
                                     cpList.Value.TopLeft = new Point(tmpPosition.X, tmpPosition.Y);
                                     connectionPoint.BusinessIdentifier = cpList.Key;
                                     break;
                                 }
-                                else if (cpList.Value.PointType == ConnectionPointType.Transverse && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Both)
+                                else if (cpList.Value.PointType == ConnectionPointType.Coupling && connectionPoint.ConnectionPointType == Syncfusion.Windows.Forms.Diagram.ConnectionPointType.Both)
                                 {
                                     cpList.Value.TopLeft = new Point(tmpPosition.X, tmpPosition.Y);
                                     connectionPoint.BusinessIdentifier = cpList.Key;
@@ -1698,49 +1698,49 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
         {
             switch (e.VisualChangedType)
             {
-                case VisualChangedType.VisualTypeOfChangedType:
+                case VisualChangedType.Conductor:
                     ISRPDynamicVisual srpDynamicVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicVisual;
                     if (srpDynamicVisual != null)
                     {
                         srpDynamicVisual.ApplyVisualType(e.VisualConductorChangedType);
                     }
                     break;
-                case VisualChangedType.VisualUpsTypeOfChangedType:
+                case VisualChangedType.Ups:
                     ISRPDynamicUpsVisual srpDynamicUpsVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicUpsVisual;
                     if (srpDynamicUpsVisual != null)
                     {
                         srpDynamicUpsVisual.ApplyVisualType(e.VisualUpsChangedType);
                     }
                     break;
-                case VisualChangedType.VisualTransfoUpsTypeOfChangedType:
+                case VisualChangedType.UpsTransfo:
                     ISRPDynamicUpsTransfoVisual srpDynamicUpsTransfoTypeOfVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicUpsTransfoVisual;
                     if (srpDynamicUpsTransfoTypeOfVisual != null)
                     {
                         srpDynamicUpsTransfoTypeOfVisual.ApplyVisualType(e.VisualTransfoUpsChangedTypes);
                     }
                     break;
-                case VisualChangedType.VisualSEATypeOfChangedType:
+                case VisualChangedType.SEA:
                     ISRPDynamicSEAVisual visualSeatyVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicSEAVisual;
                     if (visualSeatyVisual != null)
                     {
                         visualSeatyVisual.ApplyVisualType(e.VisualSeaChangedType);
                     }
                     break;
-                case VisualChangedType.VisualLVLVTransformerTypeOfChangedType:
+                case VisualChangedType.LVLVTransformerType:
                     ISRPDynamicLVLVTransformerTypeVisual srpDynamicLVLVTransformerTypeVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicLVLVTransformerTypeVisual;
                     if (srpDynamicLVLVTransformerTypeVisual != null)
                     {
                         srpDynamicLVLVTransformerTypeVisual.ApplyVisualType(e.VisualLVLVTransformerTypes);
                     }
                     break;
-                case VisualChangedType.VisualDDRTypeOfChangedType:
+                case VisualChangedType.DDR:
                     ISRPDynamicDDRVisual srpDynamicDDRVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicDDRVisual;
                     if (srpDynamicDDRVisual != null)
                     {
                         srpDynamicDDRVisual.ApplyVisualType(e.VisualDDRChangedType);
                     }
                     break;
-                case VisualChangedType.VisualNoProtectionTypeOfChangedType:
+                case VisualChangedType.NoProtection:
                     ISRPDynamicNoProtectionVisual srpDynamicNoProtectionDDRVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicNoProtectionVisual;
                     BusinessComponent businessComponentMV = e.BusinessComponent;
                     if (businessComponentMV != null)
@@ -1762,42 +1762,42 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                         }
                     }
                     break;
-                case VisualChangedType.VisualUpstreamProtectionTypeOfChangedType:
+                case VisualChangedType.UpstreamProtection:
                     ISRPDynamicUpstreamProtectionVisual srpDynamicUpstreamProtectionTypeOfVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicUpstreamProtectionVisual;
                     if (srpDynamicUpstreamProtectionTypeOfVisual != null)
                     {
                         srpDynamicUpstreamProtectionTypeOfVisual.ApplyVisualType(e.VisualUpstreamProtectionChangedType);
                     }
                     break;
-                case VisualChangedType.VisualContactorChangedTypeOfChangedType:
+                case VisualChangedType.Contactor:
                     ISRPDynamicContactorVisual srpDynamicContactorVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicContactorVisual;
                     if (srpDynamicContactorVisual != null)
                     {
                         srpDynamicContactorVisual.ApplyVisualType(e.VisualContactorChangedType);
                     }
                     break;
-                case VisualChangedType.VisualMotorStarterChangedTypeOfChangedType:
+                case VisualChangedType.MotorStarter:
                     ISRPDynamicMotorStarterTypeOfVisual srpDynamicMotorStarterVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicMotorStarterTypeOfVisual;
                     if (srpDynamicMotorStarterVisual != null)
                     {
                         srpDynamicMotorStarterVisual.ApplyVisualType(e.VisualMotorStarterChangedType);
                     }
                     break;
-                case VisualChangedType.VisualReversingChangedTypeOfChangedType:
+                case VisualChangedType.IsReversing:
                     ISRPDynamicReversingVisual srpDynamicReversingVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicReversingVisual;
                     if (srpDynamicReversingVisual != null)
                     {
                         srpDynamicReversingVisual.ApplyVisualType(e.VisualReversingChangedType);
                     }
                     break;
-                case VisualChangedType.VisualEarthConnectionTypeOfOfChangedType:
+                case VisualChangedType.EarthConnectionTypeOf:
                     ISRPDynamicEarthConnectionTypeOfVisual srpDynamicEarthConnectionTypeOfVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicEarthConnectionTypeOfVisual;
                     if (srpDynamicEarthConnectionTypeOfVisual != null)
                     {
                         srpDynamicEarthConnectionTypeOfVisual.ApplyVisualType(e.VisualEarthConnectionTypeOfChangedType);
                     }
                     break;
-                case VisualChangedType.VisualFeedTypeOfOfChangedType:
+                case VisualChangedType.FeedState:
                     ISRPDynamicFeedTypeOfVisual srpDynamicFeedTypeOfVisual = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as ISRPDynamicFeedTypeOfVisual;
                     if (srpDynamicFeedTypeOfVisual != null)
                     {
@@ -1814,14 +1814,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                         }
                     }
                     break;
-                case VisualChangedType.VisualProtectionMVTypeOf:
+                case VisualChangedType.ProtectionMVTypeOf:
                     SRPMVProtection mvProtection = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier) as SRPMVProtection;
                     if (mvProtection != null && mvProtection.MainAnnotation != null)
                     {
                         mvProtection.ApplyVisualType(e.VisualProtectionMVTypeOf);
                     }
                     break;
-                case VisualChangedType.VisualAnnotationDesignSolution:
+                case VisualChangedType.AnnotationVisibleType:
                     SRPGroup sRPMV = this.getSRPGroupFromGuid(e.BusinessComponent.BusinessIdentifier);
                     if (sRPMV != null)
                     {
@@ -1858,7 +1858,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                     {
                         switch (e.ActionItemSwitchStateType)
                         {
-                            case ActionItemSwitchStateTypes.Opened:
+                            case ActionItemSwitchStateTypes.Open:
                                 srpActionBarItemSelectable.Selected = true;
                                 break;
                             case ActionItemSwitchStateTypes.Closed:
@@ -2223,7 +2223,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                 SRPAnnotationText srpAnnotationText = null;
                 switch (e.ComponentAnnotationChangedType)
                 {
-                    case ComponentAnnotationChangedType.AnnotationTextValueChanged:
+                    case ComponentAnnotationChangedType.ValueChanged:
                         // Types missing from the mapping are ignored rather than throwing.
                         if (schematicToSyncfusionAnnotationTypeMapping.ContainsKey(e.Annotation.ComponentAnnotationType) && srpComponent.MainAnnotation != null)
                         {
@@ -2232,13 +2232,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                         if (srpAnnotationText != null)
                             srpAnnotationText.SetValue(businessComponent.ComponentAnnotation.Annotation(e.Annotation.ComponentAnnotationType).Value);
                         break;
-                    case ComponentAnnotationChangedType.AnnotationVisibilityChanged:
+                    case ComponentAnnotationChangedType.VisibilityChanged:
                         if (schematicToSyncfusionAnnotationTypeMapping.ContainsKey(e.Annotation.ComponentAnnotationType))
                         {
                             srpComponent.MainAnnotation.ShowHideAnnotationType(schematicToSyncfusionAnnotationTypeMapping[e.Annotation.ComponentAnnotationType], businessComponent.ComponentAnnotation.Annotation(e.Annotation.ComponentAnnotationType).Visibility);
                         }
                         break;
-                    case ComponentAnnotationChangedType.AnnotationGlobalDisplayModeChanged:
+                    case ComponentAnnotationChangedType.DisplayModeChanged:
                         if (srpComponent.MainAnnotation != null)
                         {
                             switch (businessComponent.ComponentAnnotation.DisplayMode)

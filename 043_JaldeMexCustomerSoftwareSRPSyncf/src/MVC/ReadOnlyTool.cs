@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Interface;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Security;
 using Syncfusion.Windows.Forms.Diagram;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
-using Syncfusion.Drawing;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
 {

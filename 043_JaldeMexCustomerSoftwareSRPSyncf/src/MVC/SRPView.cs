@@ -701,7 +701,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                         var page = new Bitmap((int)rectPage.Width, (int)rectPage.Height);
                         var graphics = Graphics.FromImage(page);
 
-                        graphics.FillRectangle(Brushes.White, new Rectangle(0, 0, (int)rectPage.Width, (int)rectPage.Height));
+                        graphics.FillRectangle(Brushes.White, new System.Drawing.Rectangle(0, 0, (int)rectPage.Width, (int)rectPage.Height));
                         graphics.PageUnit = GraphicsUnit.Pixel;
                         graphics.SmoothingMode = SmoothingMode.HighQuality;
                         graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;

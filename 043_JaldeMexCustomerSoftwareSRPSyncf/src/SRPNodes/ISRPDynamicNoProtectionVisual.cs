@@ -1,7 +1,5 @@
-using Syncfusion.Diagram;
 using Syncfusion.Windows.Forms.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Resources;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
 {

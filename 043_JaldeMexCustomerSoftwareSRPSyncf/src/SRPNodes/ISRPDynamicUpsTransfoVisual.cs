@@ -1,7 +1,5 @@
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Diagram;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Resources;
 
 namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
 {

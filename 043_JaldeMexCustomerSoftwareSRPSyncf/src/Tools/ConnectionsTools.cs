@@ -18,5 +18,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
         Unknown,
         Ok,
         Nok,
+        ValidConnection,
+        UnValidConnection,
     }
 }

@@ -619,7 +619,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
                     this.Controller.UpdateInfo.UpdateRefreshRect(this.WorkRect);
                 }
 
-                this.WorkRect = Rectangle.Empty;
+                this.WorkRect = System.Drawing.Rectangle.Empty;
                 this.InAction = false;
             }
 

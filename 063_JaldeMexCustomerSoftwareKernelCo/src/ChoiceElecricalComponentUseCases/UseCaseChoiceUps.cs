@@ -2,14 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
-using JaldeMex.CustomerSoftware.Framework.Diagnostics;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ClassificationSystem;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ClassificationSystem.Selection;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.ClassificationSystem.Compatibilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Manufacturers;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Manufacturers.Factories;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.PowerDataDictionary;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.PowerDataDictionary.Instantiation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
@@ -20,8 +12,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Localization;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Locals;
+using UpsSizingResult = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.UpsSizingResult;
 
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUseCases
@@ -197,7 +188,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUs
             // Manage response
             switch (upsSizingResult)
             {
-                case UpsSizingResult.Found:
+                case UpsSizingResult.Ok:
                     {
                         if (resetSolutions)
                         {
@@ -210,7 +201,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUs
 
                         break;
                     }
-                case UpsSizingResult.NotFound:
+                case UpsSizingResult.NoSolutionFound:
                     {
                         // The earlier filter for this warning is removed before the new message is
                         // raised, so the filter added below is not duplicated.

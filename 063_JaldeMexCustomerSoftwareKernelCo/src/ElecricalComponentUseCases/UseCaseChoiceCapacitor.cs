@@ -10,6 +10,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using CapacitorSizingResult = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.CapacitorSizingResult;
 
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
@@ -90,17 +91,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             netCapacitor.SizingResult.SizingMessageCollection.Clear();
             netCapacitor.DisplayedResult.SetNoResults();
 
-            // Results other than Success, UnavailableComponent and the explicit
+            // Results other than Ok, NoSizingRequired and the explicit
             // out-of-range/failure cases fall to the default branch, which clears the current
             // solution without posting a message.
             switch (result)
             {
-                case CapacitorSizingResult.Failure:
-                case CapacitorSizingResult.NoDatabaseAvailable:
-                case CapacitorSizingResult.VoltageOutOfRange:
-                case CapacitorSizingResult.FrenquencyOutOfRange:
-                case CapacitorSizingResult.NatureOutOfRange:
-                case CapacitorSizingResult.SizingTypeOutOfRange:
+                case CapacitorSizingResult.NoSolutionFound:
+                case CapacitorSizingResult.NoCapacitorFetchedFromDatabase:
+                case CapacitorSizingResult.NoSolutionForVoltage:
+                case CapacitorSizingResult.NoSolutionForFrequency:
+                case CapacitorSizingResult.NoSolutionForNature:
+                case CapacitorSizingResult.NoSolutionForType:
                     // This null check comes after SolutionList and SizingMessageCollection were
                     // already cleared above, so those calls would already have dereferenced
                     // SizingResult if it were null.
@@ -138,7 +139,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 
                     break;
 
-                case CapacitorSizingResult.Success:
+                case CapacitorSizingResult.Ok:
                     // On success the solution properties are shown, unlike the failure branches,
                     // which hide them.
                     var castedResultItemDisplayed = netCapacitor.DisplayedResult as CapacitorDisplayResult;
@@ -165,7 +166,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 
                     break;
 
-                case CapacitorSizingResult.UnavailableComponent:
+                case CapacitorSizingResult.NoSizingRequired:
                     var castedResDisplayed = netCapacitor.DisplayedResult as CapacitorDisplayResult;
                     if (castedResDisplayed != null)
                     {
@@ -197,14 +198,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             SizingMessage msg = null;
             switch (result)
             {
-                    case CapacitorSizingResult.NoDatabaseAvailable:
+                    case CapacitorSizingResult.NoCapacitorFetchedFromDatabase:
                         msg = new SizingMessage(netCapacitor.Id,
                                                    Guid.Empty,
                                                    "SRPController.UseCaseChoiceCapacitor.Warning.Database",
                                                    ParentController.MessagesLocalizer);
                     break;
 
-                    case CapacitorSizingResult.UnavailableComponent:
+                    case CapacitorSizingResult.NoSizingRequired:
                         var cap = netCapacitor.OwnerFunctionalBlock as CapacitorBlock;
                         // The "no sizing required" warning is raised only when the block's first
                         // LV switchgear terminal is connected; an unconnected capacitor gets no
@@ -220,7 +221,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                         
                     break;
                     
-                    case CapacitorSizingResult.FrenquencyOutOfRange:
+                    case CapacitorSizingResult.NoSolutionForFrequency:
                         msg = new SizingMessage(netCapacitor.Id,
                                                        Guid.Empty,
                                                        "SRPController.UseCaseChoiceCapacitor.Warning.Frequency",
@@ -228,7 +229,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                                        capacitorSizingWishes.NetworkFrequencyFilter.Build());
                     break;
 
-                    case CapacitorSizingResult.NatureOutOfRange:
+                    case CapacitorSizingResult.NoSolutionForNature:
                         msg = new SizingMessage(netCapacitor.Id,
                                                        Guid.Empty,
                                                        "SRPController.UseCaseChoiceCapacitor.Warning.Nature",
@@ -237,7 +238,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                                                                                           netCapacitor.CapacitorItem.Nature.MksaUnit));
                     break;
 
-                    case CapacitorSizingResult.SizingTypeOutOfRange:
+                    case CapacitorSizingResult.NoSolutionForType:
                         msg = new SizingMessage(netCapacitor.Id,
                                                        Guid.Empty,
                                                        "SRPController.UseCaseChoiceCapacitor.Warning.Type",
@@ -246,7 +247,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                                                                                          netCapacitor.CapacitorItem.TargetCosPhi.MksaUnit));
                     break;
                     
-                    case CapacitorSizingResult.VoltageOutOfRange:
+                    case CapacitorSizingResult.NoSolutionForVoltage:
                         msg = new SizingMessage(netCapacitor.Id,
                                                        Guid.Empty,
                                                        "SRPController.UseCaseChoiceCapacitor.Warning.Voltage",
@@ -255,7 +256,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                                           netCapacitor.CapacitorItem.Vr.Power10Ratio, netCapacitor.CapacitorItem.Vr.MksaUnit));
                     break;
 
-                    case CapacitorSizingResult.Failure:
+                    case CapacitorSizingResult.NoSolutionFound:
                         msg = new SizingMessage(netCapacitor.Id,
                                                    Guid.Empty,
                                                    "SRPController.UseCaseChoiceCapacitor.Warning.NoSolution",
@@ -267,7 +268,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                                        netCapacitor.CapacitorItem.TotalReactivePowerToCompensate.MksaUnit));
                     break;
 
-                    case CapacitorSizingResult.Success:
+                    case CapacitorSizingResult.Ok:
                         // Success posts no message; the old warnings are removed in the block
                         // after this switch.
                         msg = null;
@@ -289,7 +290,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 
             // Only a clean success removes every warning key this use case can raise for this
             // capacitor; a failure adds its own warning but leaves earlier ones in place.
-            if (result == CapacitorSizingResult.Success && msg == null)
+            if (result == CapacitorSizingResult.Ok && msg == null)
             {
 
                 // These keys must match the ones used to create the messages above, or stale

@@ -5,7 +5,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 	using System.Linq;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-	using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.SynchronousGenerator;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;

@@ -7,7 +7,6 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Enums;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
@@ -940,10 +939,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 var circuitBreakerSizingWishes = sizingResult.SizingWishes as CircuitBreakerSizingWishes;
                 // A starting-current application, on either a breaker or a fuse unit, allows the
                 // magnetic threshold to exceed the thermal one.
-                if (circuitBreakerSizingWishes != null && circuitBreakerSizingWishes.ApplicationType == MainApplicationType.StartConsumption) isMagneticThresholdOverThermal = true;
+                if (circuitBreakerSizingWishes != null && circuitBreakerSizingWishes.ApplicationType == IProtectApplication.StrongStartupCurrentLoad) isMagneticThresholdOverThermal = true;
 
                 var fuseCombinationUnitSizingWishes = sizingResult.SizingWishes as FuseCombinationUnitSizingWishes;
-                if (fuseCombinationUnitSizingWishes != null && fuseCombinationUnitSizingWishes.ApplicationType == MainApplicationType.StartConsumption) isMagneticThresholdOverThermal = true;
+                if (fuseCombinationUnitSizingWishes != null && fuseCombinationUnitSizingWishes.ApplicationType == IProtectApplication.StrongStartupCurrentLoad) isMagneticThresholdOverThermal = true;
 
                 if (switchgearSolution is CircuitBreakerSolution)
                 {

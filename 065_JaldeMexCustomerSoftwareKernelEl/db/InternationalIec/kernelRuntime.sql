@@ -71,10 +71,14 @@ CREATE TABLE RcdToBreaker(RCDId INT, CBBreakerId INT, CBTripUnitId INT);
 INSERT INTO Rcd VALUES(1,'AddOnRcd63',-1),(2,'RelayRcd',0);
 INSERT INTO RcdToBreaker VALUES(1,1,1),(1,2,2),(1,3,3);
 
-CREATE TABLE SwitchBoardRange(SBRangeId INT, Range TEXT);
+CREATE TABLE SwitchBoardRange(SBRangeId INT, Range TEXT, Icw INT, MultiplePowerSupplyAllowed BIT, PFCModuleAllowed BIT, LVLVTransformerAllowed BIT, MainSwitchBoard BIT, BTSConnectionAllowed BIT);
+CREATE TABLE SwitchBoardIpIk(SBRangeId INT, IP TEXT, IK TEXT, StandardIP BIT);
+CREATE TABLE SwitchBoardBusbarRating(SBRangeId INT, BusbarDescription TEXT, BusbarRating INT, IbWithStandardIp INT, IbWithGreaterIp INT);
 CREATE TABLE SwitchBoardToCBBreakerRange(SBRangeId INT, CBBreakerRangeId INT, CBCaseSize TEXT, MaxCircuitBreaker INT);
 CREATE TABLE BtsToCBBreakerRange(BtsRangeId INT, CBBreakerRangeId INT, CBCaseSize TEXT, MaxCircuitBreaker INT);
-INSERT INTO SwitchBoardRange VALUES(1,'PanelA');
+INSERT INTO SwitchBoardRange VALUES(1,'PanelA',25,-1,-1,-1,-1,-1);
+INSERT INTO SwitchBoardIpIk VALUES(1,'IP31','IK08',-1),(1,'IP55','IK10',0);
+INSERT INTO SwitchBoardBusbarRating VALUES(1,'Bar 630',630,630,550),(1,'Bar 1600',1600,1600,1400);
 INSERT INTO SwitchBoardToCBBreakerRange VALUES(1,1,'C63',24),(1,2,'C250',8),(1,2,'C630',2);
 INSERT INTO BtsToCBBreakerRange VALUES(1,1,'C63',6),(1,2,'C250',2);
 
@@ -93,3 +97,21 @@ INSERT INTO TransformerLVLV VALUES(1,'DryL',10,250,4,'Dry','Normal','D','yn',-1,
 INSERT INTO TransformerLVLVOutputVoltageList VALUES(1,230,235);
 INSERT INTO TransformerLVLVInputVoltageList VALUES(1,400,1000);
 INSERT INTO TransformerLVLVToCircuitBreaker VALUES(1,1,1,380,415),(2,2,2,380,415);
+
+-- Tripping curves of the trip units, stored as points (Curve.StorageType 'Point'): one fragment a setting entry of
+-- SettingType ("Ir-rel": long time, "Im-rel": short time, currents in multiples of the rating), each point an X and a Y
+-- setting whose ValueMin is on the low (fastest) curve and ValueMax on the high one; times in s.
+CREATE TABLE Curve(CurveId INT, CurveType TEXT, VoltageMin INT, VoltageMax INT, StorageType TEXT, SettingType TEXT);
+CREATE TABLE CurveToCircuitBreaker(CurveId INT, CBTripUnitId INT, CBBreakerId INT, StartClass TEXT);
+CREATE TABLE CurveFragment(FragmentId INT, FragmentIndex INT, FragmentType TEXT, FragmentCode TEXT, FragmentModuleType TEXT, FragmentModuleCode TEXT, Disablable BIT);
+CREATE TABLE CurveSetting(SettingId INT, CurveId INT, FragmentId INT, DataType TEXT, DataCode TEXT, CBBreakerIdList TEXT);
+CREATE TABLE CurveSettingValue(SettingId INT, PlugTypes TEXT, Value DOUBLE, ValueMin DOUBLE, ValueMax DOUBLE, Step DOUBLE, Label TEXT);
+INSERT INTO Curve VALUES(1,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(2,'Tripping',220,690,'Point','Ir-rel;Im-rel');
+INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL);
+INSERT INTO CurveFragment VALUES(1,0,'Long','','','',0),(2,1,'Short','','','',0),(3,0,'Long','','','',0),(4,1,'Short','','','',0);
+INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1','',''),(4,1,1,'Y1','',''),(5,1,1,'X2','',''),(6,1,1,'Y2','',''),
+(7,1,2,'X0','',''),(8,1,2,'Y0','',''),(9,1,2,'X1','',''),(10,1,2,'Y1','',''),
+(11,2,3,'X0','',''),(12,2,3,'Y0','',''),(13,2,3,'X1','',''),(14,2,3,'Y1','',''),(15,2,3,'X2','',''),(16,2,3,'Y2','',''),
+(17,2,4,'X0','',''),(18,2,4,'Y0','',''),(19,2,4,'X1','',''),(20,2,4,'Y1','','');
+INSERT INTO CurveSettingValue(SettingId, ValueMin, ValueMax) VALUES(1,1.13,1.45),(2,3600,7200),(3,3,3),(4,5,30),(5,5,10),(6,1,4),(7,5,10),(8,1,4),(9,5,10),(10,0.01,0.02),
+(11,1.05,1.2),(12,2000,4000),(13,6,6),(14,5,10),(15,10,10),(16,2,4),(17,10,10),(18,0.05,0.1),(19,10,12),(20,0.01,0.02);

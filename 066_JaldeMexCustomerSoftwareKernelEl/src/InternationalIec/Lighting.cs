@@ -443,16 +443,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 			int phaseNumber = 0;
 			switch (thePolarity)
 			{
-				case PolarityEnumeration.One_Phase:
+				case PolarityEnumeration.OnePhaseNeutral:
 					phaseNumber = 3;
 					break;
-				case PolarityEnumeration.TwoPhases_Neutral_Per_Two_Phases:
+				case PolarityEnumeration.TwoPhases:
 					phaseNumber = 3;
 					break;
-				case PolarityEnumeration.Three_Phases:
+				case PolarityEnumeration.ThreePhases:
 					phaseNumber = 2;
 					break;
-				case PolarityEnumeration.Three_Phases_Neutral:
+				case PolarityEnumeration.ThreePhasesNeutral:
 					phaseNumber = 1;
 					break;
 			}
@@ -481,18 +481,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 				PolarityEnumeration thePolarity = (PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), Polarity.Value, true);
 				switch (thePolarity)
 				{
-					case PolarityEnumeration.Three_Phases_Neutral:
+					case PolarityEnumeration.ThreePhasesNeutral:
 						current = NLights.Value * NLamps.Value * (PnLamp.Value + PnBallast.Value) * Math.Sqrt(3) / (Vr.Value * cosPhi);
 						break;
-					case PolarityEnumeration.Three_Phases:
+					case PolarityEnumeration.ThreePhases:
 						current = NLights.Value * NLamps.Value * (PnLamp.Value + PnBallast.Value) / (Vr.Value * cosPhi);
 						break;
-					case PolarityEnumeration.TwoPhases_Neutral_Per_Two_Phases:
+					case PolarityEnumeration.TwoPhases:
 						// Lights count as the ceiling of two thirds of NLights. For example, 5
 						// lights give ceil(10/3) = 4.
 						current = Math.Ceiling(2 * NLights.Value / 3.0) * NLamps.Value * (PnLamp.Value + PnBallast.Value) / (Vr.Value * cosPhi);
 						break;
-					case PolarityEnumeration.One_Phase:
+					case PolarityEnumeration.OnePhaseNeutral:
 						{
 							// Lights count as one per full group of three, plus one if the
 							// remainder is 1 or 2. For example, 5 lights give 1 + ceil(2/2) = 2,

@@ -1291,7 +1291,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
         /// <returns>Source Polarity</returns>
         public static PolarityEnumeration ReadSourcePolarity(ElectricalNetwork theElectricalNetwork, Terminal theTerminal)
         {
-            PolarityEnumeration thisPolarity = PolarityEnumeration.Unknown;
+            PolarityEnumeration thisPolarity = PolarityEnumeration.Undefined;
             // Polarity is read downstream with coupling.
             NetworkScanResult networkScanResult = Propagate.GetFirstPolaritySource(theElectricalNetwork, theTerminal, NetworkLookDirectionEnumeration.DownstreamWithCoupling);
             if (networkScanResult.ElectricalNetworkComponentDictionary.Count > 0)

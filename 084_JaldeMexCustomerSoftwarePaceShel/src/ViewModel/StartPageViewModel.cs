@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
 
@@ -25,12 +26,20 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
 
             RegistrationViewModel = registrationViewModel;
             LiveUpdateViewModel = liveUpdateViewModel;
+            // The news cache sits under the application's folder, as the user settings do.
+            RssInformationViewModel = new RssInformationViewModel(ConfigurationManager.AppSettings["Registration.ApplicationId"]);
         }
 
         public RegistrationViewModel RegistrationViewModel { get; private set; }
 
         /// <summary>Null when the application has no live update service.</summary>
         public LiveUpdateViewModel LiveUpdateViewModel { get; private set; }
+
+        /// <summary>The news feeds shown on the start page.</summary>
+        public RssInformationViewModel RssInformationViewModel { get; private set; }
+
+        /// <summary>The address the contact support button opens.</summary>
+        public string ContactSupportUrl { get; set; }
 
         public string WebSiteUrl
         {

@@ -11,9 +11,17 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Comm
 		/// <summary>
 		/// The string of the key in the UI culture, from the given resources.
 		/// </summary>
-		public static string GetStringFromKey( string key, ResourceManager resourceManager )
+		public static string GetStringFromKey( this string key, ResourceManager resourceManager )
 		{
 			return resourceManager.GetString( key, CultureInfo.CurrentUICulture );
+		}
+
+		/// <summary>
+		/// The string of the key in the UI culture, from these resources.
+		/// </summary>
+		public static string GetStringFromKey( this ResourceManager resourceManager, string key )
+		{
+			return GetStringFromKey( key, resourceManager );
 		}
 	}
 }

@@ -25,6 +25,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Basics
 		/// <summary>
 		/// The spare clamp (from a Ups) connection point.
 		/// </summary>
-		DirectUpsInput
+		DirectUpsInput,
+		Cible,
+		BusbarCollectorPoiont,
+		FeederCollectorPoiont
     };
 }

@@ -59,6 +59,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
         }
 
         /// <summary>
+        /// An annotation of a single property; a null property gives an annotation with no value.
+        /// </summary>
+        public Annotation(string label, BusinessAnnotationDisplayMode showInDisplayMode, ElectricalProperty electricalProperty, BusinessAnnotationTypes componentAnnotationType, bool displayUnit)
+            : this(label, showInDisplayMode, electricalProperty == null ? null : new[] { electricalProperty }, componentAnnotationType, displayUnit)
+        {
+        }
+
+        /// <summary>
         /// Subscribes to every property, and records the exploitation mode of the last one owned by
         /// a mode component.
         /// </summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Common;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Serialization;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 
 namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components

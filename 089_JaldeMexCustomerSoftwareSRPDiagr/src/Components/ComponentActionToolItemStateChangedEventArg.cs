@@ -1,7 +1,5 @@
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Paint;
-using JaldeMex.CustomerSoftware.SRP.Diagram.Serialization;
 
 namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
 {

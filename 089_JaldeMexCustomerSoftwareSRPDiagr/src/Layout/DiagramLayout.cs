@@ -7,6 +7,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+using Connection = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Connection;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 
 namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout

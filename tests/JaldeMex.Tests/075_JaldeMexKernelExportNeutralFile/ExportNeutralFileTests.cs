@@ -36,7 +36,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
 
         /// <summary>
         /// A project with one circuit breaker nested as the exporter builds it (switching, power,
-        /// protection), written the way ExportFile writes it.
+        /// protection) and a contractor with his company, written the way ExportFile writes it.
         /// </summary>
         private void WriteProject()
         {
@@ -47,8 +47,17 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 FunctionalName = "Q1",
                 SwitchComponent = new ElectricalComponent_Switching { Item = power }
             };
+            var company = new Company
+            {
+                id = "CC001",
+                Logo = new CompanyLogo { ContentType = "image/png", Value = new byte[] { 1, 2 } },
+                PhoneNumbers = new PhoneNumberList { Phone = new[] { new PhoneNumberListPhone { Kind = PhoneNumberListPhoneKind.fax, Value = "01" } } }
+            };
+            var person = new Person { id = "CP001", LastName = "Smith", Company = new CompanyREF { id = company.id } };
             var project = new ElectricalProject
             {
+                Description = new ProjectDescription { Contractor = new PersonREF { id = person.id } },
+                Contacts = new object[] { company, person },
                 Network = new ElectricalNetwork
                 {
                     Frequency = 50,
@@ -73,6 +82,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
             var text = File.ReadAllText(_path);
             Assert.Contains("Q1", text);
             Assert.Contains("CircuitBreaker", text);
+            Assert.Contains("Kind=\"fax\"", text);
         }
 
         [Fact]

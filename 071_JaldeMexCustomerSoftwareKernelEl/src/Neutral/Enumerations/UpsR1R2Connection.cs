@@ -18,6 +18,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         NotMutualized,
         Parallel = 8,
         R1R21 = 9,
-        ExclusiveR1 = 10
+        ExclusiveR1 = 10,
+        SingleConversion,
+        DoubleConversion
     }
 }

@@ -168,7 +168,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
                 case "3P": return PolarityEnumeration.ThreePhase;
                 case "3P+N": return PolarityEnumeration.ThreePhaseNeutral;
                 case "2P": return PolarityEnumeration.TwoPhases;
-                default: return PolarityEnumeration.Unknown;
+                default: return PolarityEnumeration.Undefined;
             }
         }
     }

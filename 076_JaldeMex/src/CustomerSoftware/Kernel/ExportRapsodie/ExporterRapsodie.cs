@@ -1,6 +1,5 @@
 using JaldeMex.CustomerSoftware.Kernel.Controller;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.Enums;
+using static JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.RuntimeDatabaseManager;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -316,9 +315,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ExportRapsodie
                                 // Breakers owned by motor or dynamic compensation feeder blocks,
                                 // on either side of a transformer, are exported as motor circuit
                                 // breakers. All other breakers are exported as plain breakers.
-                                if (cb.OwnerFunctionalBlock != null && (cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnum.TransformerPrimaryMotorFeeders || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnum.TransformerSecondaryMotorFeeders
-                                || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnum.TransformerPrimaryDynamicCompensationFeeders
-                                || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnum.TransformerSecondaryDynamicCompensationFeeders))
+                                if (cb.OwnerFunctionalBlock != null && (cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerPrimaryMotorFeeders || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerSecondaryMotorFeeders
+                                || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerPrimaryDynamicCompensationFeeders
+                                || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerSecondaryDynamicCompensationFeeders))
                                 {
                                     // Change device type for motor feeder
                                     this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "TYPE", "ECD_DISJMOTEUR", output.Id);

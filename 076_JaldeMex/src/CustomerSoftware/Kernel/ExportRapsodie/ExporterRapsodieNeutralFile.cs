@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 
-using JaldeMex.CustomerSoftware.Kernel.ElectricalData.Database.Common;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Information;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Session;
 using JaldeMex.Kernel.ExportRapsodie.Exceptions;
 using JaldeMex.Kernel.ExportRapsodie.Resources;
 

@@ -2,7 +2,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules
 {
     using CompositeApplication.Infrastructure.CommonTools;
     using CompositeApplication.Infrastructure.SRPBaseModules;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using View;
 
     /// <summary>

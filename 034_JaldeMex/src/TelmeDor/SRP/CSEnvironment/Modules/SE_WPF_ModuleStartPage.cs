@@ -1,5 +1,5 @@
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Forms;
 using System.Reflection;
 using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View;

@@ -36,16 +36,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 CalculationFuseCombinationUnit calculationFuseCombinationUnit = calculationComponent as CalculationFuseCombinationUnit;
                 if (calculationFuseCombinationUnit != null && calculationFuseCombinationUnit.ConnectedToPowerSource)
                 {
-                    Dictionary<Guid, CalculationRcd> exploitationModeIdToProtectingRcdDictionnary = new Dictionary<Guid, CalculationRcd>();
-                    foreach (Guid exploitationModeId in exploitationModeCollectionProperty)
-                    {
-                        // Every exploitation mode in the collection must have an entry in this
-                        // unit's dictionary, or the indexer throws.
-                        exploitationModeIdToProtectingRcdDictionnary.Add(
-                            exploitationModeId,
-                            calculationFuseCombinationUnit.ExploitationComponentCalculationDictionary[exploitationModeId].ProtectingRcd);
-                    }
-
                     IIdentifiableDictionary<CalculationConnexion> ik1minIk2minIfConnectionDictionaryForFuse = getIk1minIk2minIfConnectionDictionaryForFuse(calculationFuseCombinationUnit);
                     // The short-circuit limits computed here feed the fusion times, the
                     // breaking-time check, the error message and the cable-length calculation, so
@@ -69,59 +59,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
 							// When the fuse alone is too slow, upstream residual-current devices
 							// may still give the required breaking time.
-							if (directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime == false)
-                            {
-                                Guid mainExploitationModeId = calculationFuseCombinationUnit.DesignElectricalNetworkComponent.OwnerElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
-
-                                CalculationRcd firstCalculationRcd = null;
-                                // RCD credit is given only when every exploitation mode has a
-                                // protecting RCD. If any mode has none, the search stops with null
-                                // and the fuse is judged on its own. When all modes have one, the
-                                // RCD kept is the one from the last mode enumerated.
-                                foreach (CalculationRcd tmpCalculationRcd in exploitationModeIdToProtectingRcdDictionnary.Values)
-                                {
-                                    if (tmpCalculationRcd == null)
-                                    {
-                                        firstCalculationRcd = null;
-                                        break;
-                                    }
-                                    else
-                                    {
-                                        firstCalculationRcd = tmpCalculationRcd;
-                                    }
-                                }
-
-                                CalculationRcd calculationRcd = firstCalculationRcd;
-                                // Walks up from that RCD through every upstream RCD, so any device
-                                // in the chain can bring the breaking time within the limit.
-                                while (calculationRcd != null)
-                                {
-                                    // One RCD in the chain that trips within the allowed maximum
-                                    // is enough to mark the check as passed. Later RCDs never set
-                                    // it back to false.
-                                    if (directProtectionRegardingBreakingTime.BreakTimeMax >= calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value)
-                                    {
-                                        directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime = true;
-                                    }
-                                    // Keeps the shortest breaking time found along the chain. The
-                                    // sensitivity recorded is the one belonging to that fastest
-                                    // RCD. For example, with a fuse at 0.8 s and RCDs at 0.3 s and
-                                    // then 0.1 s, the final time is 0.1 s and the sensitivity
-                                    // comes from the second RCD.
-                                    if (directProtectionRegardingBreakingTime.BreakingTime > calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value)
-                                    {
-                                        directProtectionRegardingBreakingTime.BreakingTime = calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value;
-                                        shortCircuitParameters.MinimumAdmissibleShortCircuitLimitForBreakingTimeRcd = calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.Sensivity.Value;
-                                    }
-                                    // This is written on every pass, always on the component
-                                    // owning the starting RCD and only for the main exploitation
-                                    // mode. It therefore ends up holding the shortest time found
-                                    // over the whole chain.
-                                    firstCalculationRcd.OwnerCalculationComponent.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary[mainExploitationModeId].BreakingTimeDDR.Value = directProtectionRegardingBreakingTime.BreakingTime;
-
-                                    calculationRcd = calculationRcd.UpstreamCalculationRcd;
-                                }
-                            }
+                            isBreakingTimeOkWithNormativeTimeWithUpstreamRcdProtection(ref directProtectionRegardingBreakingTime, calculationFuseCombinationUnit.DesignElectricalNetworkComponent, shortCircuitParameters);
 
                             bool resultDirectProtectionRegardingBreakingTime = true;
                             resultDirectProtectionRegardingBreakingTime = resultDirectProtectionRegardingBreakingTime && directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime;
@@ -198,6 +136,86 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 }
             }
             return testDirectProtectionRegardingBreakingTimeResult;
+        }
+
+        /// <summary>
+        /// When the protection alone is too slow, upstream residual-current devices may still give
+        /// the required breaking time: walks the RCD chain protecting the component and adjusts
+        /// the breaking time (and the RCD sensitivity, when short-circuit limits are given).
+        /// Returns whether the breaking time is then within the normative time.
+        /// </summary>
+        public bool isBreakingTimeOkWithNormativeTimeWithUpstreamRcdProtection(ref DirectProtectionRegardingBreakingTime directProtectionRegardingBreakingTime, ElectricalNetworkComponent electricalNetworkComponent,
+                                                                               ShortCircuitImLimit shortCircuitParameters = null)
+        {
+            CalculationComponent calculationComponent = this.GetNotSourceComponentCalculation(electricalNetworkComponent);
+            if (directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime || calculationComponent == null)
+            {
+                return directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime;
+            }
+            Dictionary<Guid, CalculationRcd> exploitationModeIdToProtectingRcdDictionnary = new Dictionary<Guid, CalculationRcd>();
+            foreach (Guid exploitationModeId in exploitationModeCollectionProperty)
+            {
+                // Every exploitation mode in the collection must have an entry in this
+                // component's dictionary, or the indexer throws.
+                exploitationModeIdToProtectingRcdDictionnary.Add(
+                    exploitationModeId,
+                    calculationComponent.ExploitationComponentCalculationDictionary[exploitationModeId].ProtectingRcd);
+            }
+
+            Guid mainExploitationModeId = calculationComponent.DesignElectricalNetworkComponent.OwnerElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
+
+            CalculationRcd firstCalculationRcd = null;
+            // RCD credit is given only when every exploitation mode has a
+            // protecting RCD. If any mode has none, the search stops with null
+            // and the protection is judged on its own. When all modes have one, the
+            // RCD kept is the one from the last mode enumerated.
+            foreach (CalculationRcd tmpCalculationRcd in exploitationModeIdToProtectingRcdDictionnary.Values)
+            {
+                if (tmpCalculationRcd == null)
+                {
+                    firstCalculationRcd = null;
+                    break;
+                }
+                else
+                {
+                    firstCalculationRcd = tmpCalculationRcd;
+                }
+            }
+
+            CalculationRcd calculationRcd = firstCalculationRcd;
+            // Walks up from that RCD through every upstream RCD, so any device
+            // in the chain can bring the breaking time within the limit.
+            while (calculationRcd != null)
+            {
+                // One RCD in the chain that trips within the allowed maximum
+                // is enough to mark the check as passed. Later RCDs never set
+                // it back to false.
+                if (directProtectionRegardingBreakingTime.BreakTimeMax >= calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value)
+                {
+                    directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime = true;
+                }
+                // Keeps the shortest breaking time found along the chain. The
+                // sensitivity recorded is the one belonging to that fastest
+                // RCD. For example, with a fuse at 0.8 s and RCDs at 0.3 s and
+                // then 0.1 s, the final time is 0.1 s and the sensitivity
+                // comes from the second RCD.
+                if (directProtectionRegardingBreakingTime.BreakingTime > calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value)
+                {
+                    directProtectionRegardingBreakingTime.BreakingTime = calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value;
+                    if (shortCircuitParameters != null)
+                    {
+                        shortCircuitParameters.MinimumAdmissibleShortCircuitLimitForBreakingTimeRcd = calculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.Sensivity.Value;
+                    }
+                }
+                // This is written on every pass, always on the component
+                // owning the starting RCD and only for the main exploitation
+                // mode. It therefore ends up holding the shortest time found
+                // over the whole chain.
+                firstCalculationRcd.OwnerCalculationComponent.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary[mainExploitationModeId].BreakingTimeDDR.Value = directProtectionRegardingBreakingTime.BreakingTime;
+
+                calculationRcd = calculationRcd.UpstreamCalculationRcd;
+            }
+            return directProtectionRegardingBreakingTime.BreakingTimeOkWithNormativeTime;
         }
     }
 }

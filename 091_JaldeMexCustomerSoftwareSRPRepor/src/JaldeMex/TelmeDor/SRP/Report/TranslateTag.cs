@@ -8,9 +8,7 @@ using System.Linq;
 using System.Text;
 using Distribution = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Distribution;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Enclosure;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
-using DistributionEquipment = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Distribution;
 
 namespace JaldeMex.CustomerSoftware.SRP.Report
 {

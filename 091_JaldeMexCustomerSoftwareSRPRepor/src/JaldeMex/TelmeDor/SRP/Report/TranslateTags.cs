@@ -3,20 +3,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
     using System;
     using System.Collections.Generic;
     using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
-    using JaldeMex.CustomerSoftware.Kernel.DataModel.Logic.Astronomic;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.AvailableShortCircuitCurrent;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.LoadFlow;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.NormalVoltageDrop;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.BreakOffPoint;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalAccessories;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.Output;
     using JaldeMex.CustomerSoftware.Kernel.Logging;
 
     /// <summary>

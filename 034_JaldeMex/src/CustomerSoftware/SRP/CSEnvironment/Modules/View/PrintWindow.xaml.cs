@@ -6,12 +6,10 @@ using System.Windows.Input;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
 using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.Tools;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
+using static JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
 using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.ModuleHeader.View.Resources;
 using System.Windows.Controls;
 using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View;
-using JaldeMex.CustomerSoftware.SRP.GUI.WPFShell.ProjectMVC.Commands;
-using JaldeMex.CustomerSoftware.SRP.GUI.WPFShell.StatusBar.Control;
 
 namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {

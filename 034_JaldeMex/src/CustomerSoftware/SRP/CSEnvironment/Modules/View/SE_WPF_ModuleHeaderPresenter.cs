@@ -18,6 +18,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
    using Microsoft.Practices.Composite.Wpf.Events;
    using Microsoft.Win32;
    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+   using JaldeMex.CustomerSoftware.Pace.Shell.Model;
    using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
    using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
@@ -345,7 +346,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                // come from the same UsePrintingZoom flag, so they stay consistent.
                this.IsZoomEnable = Session.GuiController.PrintSetupStructure.PrintZoom.UsePrintingZoom;
                this.IsFitToEnable = !Session.GuiController.PrintSetupStructure.PrintZoom.UsePrintingZoom;
-               this.PrintZoomValue = Session.GuiController.PrintSetupStructure.PrintZoom.PrintingZoom;
+               this.PrintZoomValue = (int)Session.GuiController.PrintSetupStructure.PrintZoom.PrintingZoom;
                this.PrintWidth = Session.GuiController.PrintSetupStructure.PrintZoom.SheetsAcross;
                this.PrintHeight = Session.GuiController.PrintSetupStructure.PrintZoom.SheetsDown;
                // The preview takes 75% of the virtual screen height and 80% of its width. For
@@ -986,8 +987,8 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
       private void SelectedTaskChangedHandler(SelectedTaskChangedEventArgs arg)
       {
          // Both flags are true only for the electrical network task id, matched exactly.
-         this.IsElectricalNetworkTask = arg.UserTask.Id == "TaskId_ElectricalNetwork";
-         this.DoOwnAlarmTask = arg.UserTask.Id == "TaskId_ElectricalNetwork";
+         this.IsElectricalNetworkTask = ((IUserTask)arg.UserTask).Id == "TaskId_ElectricalNetwork";
+         this.DoOwnAlarmTask = ((IUserTask)arg.UserTask).Id == "TaskId_ElectricalNetwork";
       }
       #endregion
 

@@ -14,6 +14,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using JaldeMex.CustomerSoftware.IdqsFoundations.GUIToolKit;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Pace.Shell.Controls;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;

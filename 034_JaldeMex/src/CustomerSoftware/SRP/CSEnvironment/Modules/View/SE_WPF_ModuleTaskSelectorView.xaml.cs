@@ -11,7 +11,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
     using CustomerSoftware.Pace.Shell.Model;
     using CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
     using CustomerSoftware.SRP.GUI.Controller;
-    using CustomerSoftware.SRP.GUI.Controller.Session;
+    using static CustomerSoftware.SRP.GUI.Controller.Session;
 
     public partial class SE_WPF_ModuleTaskSelectorView : ISE_WPF_ModuleTaskSelectorView
     {

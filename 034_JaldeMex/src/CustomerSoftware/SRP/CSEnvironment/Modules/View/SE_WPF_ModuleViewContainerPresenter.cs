@@ -5,8 +5,9 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
     using System;
     using CustomerSoftware.SRP.CompositeApplication.Infrastructure;
     using CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
+    using TaskManagerEvent = CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using CustomerSoftware.SRP.GUI.Controller;
-    using CustomerSoftware.SRP.GUI.Controller.Session;
+    using static CustomerSoftware.SRP.GUI.Controller.Session;
 
     /// <summary>
     /// Holds the task shown by the container view and updates it from SelectedTaskChangedEvent2.

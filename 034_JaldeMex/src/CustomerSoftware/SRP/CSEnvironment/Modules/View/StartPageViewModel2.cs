@@ -9,13 +9,14 @@ using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Practices.Composite.Wpf.Commands;
 using JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Pace.Shell.ViewModel;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
+using static JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
 
 namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {
@@ -392,7 +393,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                                         Enum.Parse(typeof(VideoCategory), category.Value),
                                         title.Value, description.Value,
                                         length.Value,
-                                        new Uri(url.Value), new Uri(image.Value));
+                                        new Uri(url.Value), new Uri(image.Value), 0, true);
                             }
                         }
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 
 namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {

@@ -1,0 +1,9 @@
+namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
+{
+    /// <summary>
+    /// The type under which SE_WPF_ModuleViewContainer registers and resolves its presenter.
+    /// </summary>
+    public interface ISE_WPF_ModuleViewContainerPresenter
+    {
+    }
+}

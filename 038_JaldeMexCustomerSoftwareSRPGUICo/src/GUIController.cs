@@ -1,0 +1,885 @@
+namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Drawing;
+    using System.Drawing.Printing;
+    using System.IO;
+    using System.Linq;
+    using System.Resources;
+    using System.Windows;
+    using System.Windows.Input;
+    using Microsoft.Practices.Composite.Events;
+    using Unity;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.Pace.Shell.Controls;
+    using JaldeMex.CustomerSoftware.Pace.Shell.Model;
+    using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+    using JaldeMex.CustomerSoftware.SRP.Diagram;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
+    using JaldeMex.CustomerSoftware.SRP.Export;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Exceptions;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Resources;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.SettingsUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.UserSettings;
+
+    /// <summary>
+    /// The controller through which every screen reaches the kernel: it owns the GUI use cases,
+    /// keeps the diagram selection, and forwards to the diagram view registered by the schematic
+    /// module (selection, updating, printing, export, tools).
+    /// </summary>
+    public class GUIController
+    {
+        private readonly IEventAggregator eventAggregator;
+        private readonly IUnityContainer container;
+        private readonly Dictionary<GuiUseCaseType, GUIUseCase> useCases = new Dictionary<GuiUseCaseType, GUIUseCase>();
+        private readonly IMessageLocalizer exceptionsMessagesLocalizer = new GUIControllerExceptionResources();
+
+        private Collection<Guid> selectedComponents = new Collection<Guid>();
+        private Collection<Guid> selectedCircuits = new Collection<Guid>();
+        private Collection<Guid> selectedSwitchBoards = new Collection<Guid>();
+
+        private ISelectionNotified selectionNotified;
+        private IControlledUpdating controlledUpdating;
+        private IExportDiagram diagramExporter;
+        private IDiagramPrinting diagramPrinting;
+        private IDiagramReset diagramReseter;
+        private IComponentImageGenerator componentImageGenerator;
+        private ISchematicToolOwner schematicToolOwner;
+
+        private bool solutionValidity;
+        private int startedUseCases;
+        private ObservableCollection<FileSystemInfo> lstMru;
+
+        /// <summary>
+        /// Creates the controller with the application's event aggregator and container.
+        /// </summary>
+        public GUIController(IEventAggregator eventAggregator, IUnityContainer container)
+        {
+            this.eventAggregator = eventAggregator;
+            this.container = container;
+            this.GUIDiagramClipboard = new GUIDiagramClipboard();
+            this.PrintSetupStructure = new PrintSetupStructure(new PrinterSettings());
+            this.ErrorsCollectionType1 = new ObservableCollection<LocalizedMessage>(MessagesNotifier.Instance.Messages);
+            MessagesNotifier.Instance.MessagesAdded += this.KernelMessagesChanged;
+            MessagesNotifier.Instance.MessagesCleared += this.KernelMessagesChanged;
+            MessagesNotifier.Instance.MessagesChanged += this.KernelMessagesChanged;
+            if (eventAggregator != null)
+            {
+                // The electrical network screen asks for the global lock through these events.
+                eventAggregator.GetEvent<ApplyGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(true));
+                eventAggregator.GetEvent<RemoveGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(false));
+            }
+        }
+
+        #region events
+
+        /// <summary>
+        /// Raised when a user task is selected through the controller.
+        /// </summary>
+        public event EventHandler<SelectedTaskEventArgs> TaskChanged;
+
+        /// <summary>
+        /// Raised when the diagram selection changes.
+        /// </summary>
+        public event EventHandler SelectionChanged;
+
+        #endregion
+
+        #region static access to the session
+
+        public static SingleLineDiagramData CurrentShematic { get { return Session.CurrentShematic; } }
+
+        public static GuiProject CurrentGuiProject { get { return Session.CurrentGuiProject; } }
+
+        public static ElectricalNetwork CurrentElectricalNetwork
+        {
+            get { return Session.CurrentKernelProject == null ? null : Session.CurrentKernelProject.CurrentElectricalNetwork; }
+        }
+
+        /// <summary>
+        /// Number of components in the current network (0 without a project).
+        /// </summary>
+        public static int CurrentNumberOfComponents
+        {
+            get { return CurrentElectricalNetwork == null ? 0 : CurrentElectricalNetwork.ElectricalComponents.Count; }
+        }
+
+        /// <summary>
+        /// A switch state annotation is shown when the switch is closed.
+        /// </summary>
+        public static bool IsClosedVisiblilityConverter(ElectricalProperty inputValue)
+        {
+            return inputValue != null && inputValue.ReadValue() is bool && (bool)inputValue.ReadValue();
+        }
+
+        /// <summary>
+        /// An annotation is shown when its property applies to the component.
+        /// </summary>
+        public static bool IsApplicableVisiblilityConverter(ElectricalProperty inputValue)
+        {
+            return inputValue != null && inputValue.IsApplicable;
+        }
+
+        public static void RegisterAnnotationInfoProvider(IAnnotationInfoProvider provider)
+        {
+            ExportDxf.AnnotationInfo = provider == null ? null : new AnnotationInfoDelegate(provider.AnnotationInfo);
+        }
+
+        public static void RegisterLinkInfoProvider(ILinkInfoProvider provider)
+        {
+            ExportDxf.LinkInfo = provider == null ? null : new LinkInfoDelegate(provider.LinkInfo);
+        }
+
+        /// <summary>
+        /// Writes the current schematic to a DXF file.
+        /// </summary>
+        public static void ExportDiagramAsDxf(string saveDxfPath)
+        {
+            ExportDxf.ExportToDxf(CurrentShematic, saveDxfPath);
+        }
+
+        #endregion
+
+        #region properties
+
+        public KernelController KernelController { get { return Session.KernelController; } }
+
+        public IMessageLocalizer ExceptionsMessagesLocalizer { get { return this.exceptionsMessagesLocalizer; } }
+
+        public ResourceManager GuiResourceManager { get { return GuiControllerResource.ResourceManager; } }
+
+        public GuiControllerUserSettings GuiControllerUserSettings { get { return GuiControllerUserSettings.Instance; } }
+
+        public PrintSetupStructure PrintSetupStructure { get; private set; }
+
+        internal GUIDiagramClipboard GUIDiagramClipboard { get; private set; }
+
+        public bool NeedSave { get; set; }
+
+        public IInputElement FocusedElement { get; set; }
+
+        public IUserTaskManager RdaUserTaskManager { get; private set; }
+
+        public TaskSelectorControl UserTaskSelector { get; set; }
+
+        public bool IsAlarmDisplayed { get; private set; }
+
+        public bool IsNotGeneratingReport { get; set; }
+
+        /// <summary>
+        /// Path of the current project, or the default name of a project never saved.
+        /// </summary>
+        public string ProjectPathName
+        {
+            get { return Session.CurrentGuiProject == null ? null : Session.CurrentGuiProject.ProjectFullPath; }
+        }
+
+        public bool SolutionValidity
+        {
+            get { return this.solutionValidity; }
+            set
+            {
+                this.solutionValidity = value;
+                this.Publish<SolutionValidityChangedEvent, SolutionValidityChangedEventArgs>(new SolutionValidityChangedEventArgs { Validity = value });
+            }
+        }
+
+        public Collection<Guid> ClonedSelectedComponents { get { return new Collection<Guid>(this.selectedComponents.ToList()); } }
+
+        public Collection<Guid> ClonedSelectedCircuits { get { return new Collection<Guid>(this.selectedCircuits.ToList()); } }
+
+        public Collection<Guid> ClonedSelectedSelectedSwitchBoards { get { return new Collection<Guid>(this.selectedSwitchBoards.ToList()); } }
+
+        public int SelectedComponentsCount { get { return this.selectedComponents.Count; } }
+
+        public int SelectedCircuitsCount { get { return this.selectedCircuits.Count; } }
+
+        public int SelectedSwitchBoardsCount { get { return this.selectedSwitchBoards.Count; } }
+
+        /// <summary>
+        /// The report languages the application offers, in their order.
+        /// </summary>
+        public SortedDictionary<int, CultureInfoLanguage> AvailableReportCultureInfo
+        {
+            get
+            {
+                var languages = new SortedDictionary<int, CultureInfoLanguage>();
+                foreach (KeyValuePair<int, System.Globalization.CultureInfo> culture in Session.AvailableReportCulture)
+                {
+                    languages.Add(culture.Key, new CultureInfoLanguage(culture.Value));
+                }
+                return languages;
+            }
+        }
+
+        /// <summary>
+        /// The language reports are generated in.
+        /// </summary>
+        public CultureInfoLanguage CurrentReportCultureInfo { get; set; }
+
+        /// <summary>
+        /// The recently used project files, most recent first.
+        /// </summary>
+        public ObservableCollection<FileSystemInfo> LstMru
+        {
+            get
+            {
+                if (this.lstMru == null)
+                {
+                    this.lstMru = new ObservableCollection<FileSystemInfo>();
+                    foreach (string path in GuiControllerUserSettings.Instance.RdaSettings.MruSettings)
+                    {
+                        this.lstMru.Add(new FileInfo(path));
+                    }
+                }
+                return this.lstMru;
+            }
+        }
+
+        #endregion
+
+        #region use cases
+
+        /// <summary>
+        /// The GUI use case of the given type, created once and kept.
+        /// </summary>
+        public GUIUseCase GetUseCase(GuiUseCaseType useCaseType)
+        {
+            GUIUseCase useCase;
+            if (!this.useCases.TryGetValue(useCaseType, out useCase))
+            {
+                useCase = this.CreateUseCase(useCaseType);
+                if (useCase != null)
+                {
+                    this.useCases[useCaseType] = useCase;
+                }
+            }
+            return useCase;
+        }
+
+        private GUIUseCase CreateUseCase(GuiUseCaseType useCaseType)
+        {
+            switch (useCaseType)
+            {
+                case GuiUseCaseType.NewProject:
+                case GuiUseCaseType.UseCaseNewProject:
+                    return new GUIUseCaseNewProject(this);
+                case GuiUseCaseType.OpenProject:
+                case GuiUseCaseType.UseCaseOpenProject:
+                    return new GUIUseCaseOpenProject(this);
+                case GuiUseCaseType.ProjectSaving:
+                case GuiUseCaseType.UseCaseSaveProject:
+                    return new GUIUseCaseSaveProject(this);
+                case GuiUseCaseType.CloseApp:
+                case GuiUseCaseType.UseCaseCloseApp:
+                    return new GUIUseCaseCloseApp(this);
+                case GuiUseCaseType.DiagramUseCaseDelete:
+                    return new GUIDiagramUseCaseDelete(this);
+                case GuiUseCaseType.DiagramUseCaseCopy:
+                    return new GUIDiagramUseCaseCopy(this);
+                case GuiUseCaseType.DiagramUseCasePaste:
+                    return new GUIDiagramUseCasePaste(this);
+                case GuiUseCaseType.DiagramUseCaseLayout:
+                    return new GUIDiagramUseCaseLayout(this);
+                case GuiUseCaseType.DiagramUseCaseChangeVisibleCableSate:
+                    return new GUIDiagramUseCaseChangeVisibleCableSate(this);
+                case GuiUseCaseType.ModifySettings:
+                case GuiUseCaseType.UseCaseModifySettings:
+                    return new GUIUseCaseModifySettings(this);
+                case GuiUseCaseType.ExportRapsodie:
+                case GuiUseCaseType.UseCaseExportRapsodie:
+                    return new GUIUseCaseExportRapsodie(this);
+                case GuiUseCaseType.ExportDxf:
+                case GuiUseCaseType.UseCaseExportDxf:
+                    return new GUIUseCaseExportDxf(this);
+                case GuiUseCaseType.ExportNeutralFile:
+                case GuiUseCaseType.UseCaseExportNeutralFile:
+                    return new GUIUseCaseExportNeutralFile(this);
+                case GuiUseCaseType.UseCaseGlobalLock:
+                    return new GuiUseCaseGlobalLock(this);
+                default:
+                    return null;
+            }
+        }
+
+        internal void UseCaseStarted(GUIUseCase useCase)
+        {
+            this.startedUseCases++;
+        }
+
+        internal void UseCaseFinished(GUIUseCase useCase)
+        {
+            if (this.startedUseCases > 0)
+            {
+                this.startedUseCases--;
+            }
+        }
+
+        /// <summary>
+        /// Wires the kernel's use case steps to the GUI: the diagram stops redrawing while the
+        /// outermost kernel use case runs and redraws once it has ended.
+        /// </summary>
+        public void RegisterKernelControllerUseCaseSteps(KernelController kernelController)
+        {
+            kernelController.OnUseCaseStarted += this.KernelUseCaseStarted;
+            kernelController.OnUseCaseEnded += this.KernelUseCaseEnded;
+        }
+
+        private void KernelUseCaseStarted(object sender, UseCaseStepEventArg e)
+        {
+            if (e.CurrentStartedUseCase == 1)
+            {
+                this.BeginUpdate();
+            }
+        }
+
+        private void KernelUseCaseEnded(object sender, UseCaseStepEventArg e)
+        {
+            if (e.CurrentStartedUseCase == 0)
+            {
+                this.EndUpdate();
+            }
+        }
+
+        #endregion
+
+        #region project
+
+        public bool NewProject()
+        {
+            return ((GUIUseCaseNewProject)this.GetUseCase(GuiUseCaseType.NewProject)).LaunchUseCase(string.Empty);
+        }
+
+        public bool OpenProject()
+        {
+            return ((GUIUseCaseOpenProject)this.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(string.Empty);
+        }
+
+        public bool SaveProject()
+        {
+            return ((GUIUseCaseSaveProject)this.GetUseCase(GuiUseCaseType.ProjectSaving)).LaunchUseCase(string.Empty, true, false);
+        }
+
+        /// <summary>
+        /// Tells the modules that the application closes.
+        /// </summary>
+        public void SendClosingAppEvent()
+        {
+            this.Publish<AppClosingEvent, AppClosingEventArgs>(new AppClosingEventArgs());
+        }
+
+        /// <summary>
+        /// Puts the file first in the recently used list and stores the list.
+        /// </summary>
+        public void AddFileToMRU(FileInfo file)
+        {
+            this.RemoveFileFromMru(file.FullName);
+            this.LstMru.Insert(0, file);
+            GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Insert(0, file.FullName);
+            GuiControllerUserSettings.Instance.Save();
+        }
+
+        public void RemoveFileFromMru(string filePath)
+        {
+            foreach (FileSystemInfo info in this.LstMru.Where(f => string.Equals(f.FullName, filePath, StringComparison.OrdinalIgnoreCase)).ToList())
+            {
+                this.LstMru.Remove(info);
+            }
+            while (GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Contains(filePath))
+            {
+                GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Remove(filePath);
+            }
+            GuiControllerUserSettings.Instance.Save();
+        }
+
+        #endregion
+
+        #region tasks and view
+
+        public void InitRda()
+        {
+            this.InitRda(null);
+        }
+
+        public void InitRda(IUserTaskManager userTaskManager)
+        {
+            this.RdaUserTaskManager = userTaskManager;
+            this.Publish<UserTaskManagerEvent, UserTaskManagerEventArgs>(new UserTaskManagerEventArgs { UserTaskManager = userTaskManager });
+        }
+
+        public void SelectTask(IUserTask task)
+        {
+            if (this.TaskChanged != null)
+            {
+                this.TaskChanged(this, new SelectedTaskEventArgs { Task = task });
+            }
+        }
+
+        /// <summary>
+        /// Brings the electrical network task to the front.
+        /// </summary>
+        public void SetElectricalNetworkTask()
+        {
+            if (this.RdaUserTaskManager != null && this.RdaUserTaskManager.ContainsTask("TaskId_ElectricalNetwork"))
+            {
+                this.SelectTask(this.RdaUserTaskManager.GetTask("TaskId_ElectricalNetwork"));
+            }
+        }
+
+        public void DisableView(bool isViewDisable)
+        {
+            this.Publish<DisableInterfaceEvent, DisableInterfaceEventArgs>(new DisableInterfaceEventArgs { IsViewDisable = isViewDisable });
+        }
+
+        public void OverlapWindow(bool isOverlapping)
+        {
+            this.Publish<WinformOverlapEvent, WinformOverlapEventArgs>(new WinformOverlapEventArgs { IsOverlappingWinform = isOverlapping });
+        }
+
+        public void OpenStartPage()
+        {
+            this.Publish<OpenStartPageEvent, OpenStartPageEventArgs>(new OpenStartPageEventArgs(true));
+        }
+
+        public void PreventStartPageFromBeeingClosed()
+        {
+            this.Publish<OpenStartPageEvent, OpenStartPageEventArgs>(new OpenStartPageEventArgs(false));
+        }
+
+        public void CancelCurrentAction()
+        {
+            this.Publish<CancelCurrentActionEvent, CancelCurrentActionEventArgs>(new CancelCurrentActionEventArgs());
+        }
+
+        public void OpenHelp()
+        {
+            this.Publish<ShortcutHelpCompletedEvent, ShortcutHelpCompletedEventArgs>(new ShortcutHelpCompletedEventArgs());
+        }
+
+        public void CallPrintPreviewEvent()
+        {
+            this.Publish<PrintPreviewEvent, PrintPreviewEventArgs>(new PrintPreviewEventArgs());
+        }
+
+        public void CallDiscriminationMessageEvent()
+        {
+            this.Publish<StartDiscriminationMessageEvent, StartDiscriminationMessageEventArgs>(new StartDiscriminationMessageEventArgs());
+        }
+
+        public void ShowHideAlarm(bool show)
+        {
+            this.IsAlarmDisplayed = show;
+        }
+
+        public void ShowSynchronousErrorMessage(DialogInformation dialogInformation)
+        {
+            GUIWindowTools.ShowDialogWindow(dialogInformation);
+        }
+
+        #endregion
+
+        #region messages
+
+        /// <summary>
+        /// The kernel's messages, kept equal to the notifier's list for the alarm screens.
+        /// </summary>
+        public ObservableCollection<LocalizedMessage> ErrorsCollectionType1 { get; private set; }
+
+        private void KernelMessagesChanged(object sender, MessageEventArgs e)
+        {
+            this.ErrorsCollectionType1.Clear();
+            foreach (LocalizedMessage message in MessagesNotifier.Instance.Messages)
+            {
+                this.ErrorsCollectionType1.Add(message);
+            }
+        }
+
+        /// <summary>
+        /// Number of error messages in the kernel's messages.
+        /// </summary>
+        public int IsOneErrorInMessageStack()
+        {
+            return MessagesNotifier.Instance.Messages.Count(m => m.IsError);
+        }
+
+        /// <summary>
+        /// Number of warnings when neither discrimination nor cascading alarms are shown.
+        /// </summary>
+        public int IsOneWarningInMessageStack()
+        {
+            return CountWarnings(false, false);
+        }
+
+        /// <summary>
+        /// Number of warnings when discrimination and cascading alarms are shown.
+        /// </summary>
+        public int IsOneWarningInMessageStack1()
+        {
+            return CountWarnings(true, true);
+        }
+
+        /// <summary>
+        /// Number of warnings when only discrimination alarms are shown.
+        /// </summary>
+        public int IsOneWarningInMessageStack2()
+        {
+            return CountWarnings(true, false);
+        }
+
+        /// <summary>
+        /// Number of warnings when only cascading alarms are shown.
+        /// </summary>
+        public int IsOneWarningInMessageStack3()
+        {
+            return CountWarnings(false, true);
+        }
+
+        private static int CountWarnings(bool withDiscrimination, bool withCascading)
+        {
+            return MessagesNotifier.Instance.Messages.Count(m => m.IsWarning
+                && (withDiscrimination || m.MessageType != MessageType.Selectivity)
+                && (withCascading || m.MessageType != MessageType.Cascading));
+        }
+
+        #endregion
+
+        #region diagram
+
+        public void RegisterSelectionNotifing(ISelectionNotified notified) { this.selectionNotified = notified; }
+
+        public void RegisterControlledUpdating(IControlledUpdating updating) { this.controlledUpdating = updating; }
+
+        public void RegisterDiagramExporter(IExportDiagram exporter) { this.diagramExporter = exporter; }
+
+        public void RegisterDiagramPrinting(IDiagramPrinting printing) { this.diagramPrinting = printing; }
+
+        public void RegisterDiagramReseter(IDiagramReset reseter) { this.diagramReseter = reseter; }
+
+        public void RegisterComponentImageGenerator(IComponentImageGenerator generator) { this.componentImageGenerator = generator; }
+
+        public void RegisterSchematicToolOwner(ISchematicToolOwner owner) { this.schematicToolOwner = owner; }
+
+        /// <summary>
+        /// Keeps the new selection, shows it on the diagram and tells the modules.
+        /// </summary>
+        public void SelectObjects(Collection<Guid> components, Collection<Guid> circuits, Collection<Guid> switchBoards)
+        {
+            this.selectedComponents = components ?? new Collection<Guid>();
+            this.selectedCircuits = circuits ?? new Collection<Guid>();
+            this.selectedSwitchBoards = switchBoards ?? new Collection<Guid>();
+
+            if (this.selectionNotified != null)
+            {
+                this.selectionNotified.SelectObjects(this.selectedComponents, this.selectedCircuits, this.selectedSwitchBoards);
+            }
+            this.Publish<ShematicSelectionChangedEvent, ShematicSelectionChangedEventArgs>(new ShematicSelectionChangedEventArgs
+            {
+                SelectedComponents = this.selectedComponents.ToList(),
+                SelectedCircuits = this.selectedCircuits.ToList(),
+                SelectedSwitchBoards = this.selectedSwitchBoards.ToList()
+            });
+            if (this.SelectionChanged != null)
+            {
+                this.SelectionChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public void BeginUpdate()
+        {
+            if (this.controlledUpdating != null)
+            {
+                this.controlledUpdating.BeginUpdate();
+            }
+        }
+
+        public void EndUpdate()
+        {
+            if (this.controlledUpdating != null)
+            {
+                this.controlledUpdating.EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Empties the diagram view before another project is shown.
+        /// </summary>
+        public void ResetDiagram()
+        {
+            if (this.diagramReseter != null)
+            {
+                this.diagramReseter.Reset();
+            }
+        }
+
+        /// <summary>
+        /// Forgets the selection, which may hold circuits not placed on the diagram.
+        /// </summary>
+        public void ResetNonPlacedCircuit()
+        {
+            this.selectedComponents = new Collection<Guid>();
+            this.selectedCircuits = new Collection<Guid>();
+            this.selectedSwitchBoards = new Collection<Guid>();
+        }
+
+        public void PublishRemoveComponentEvent(Dictionary<Guid, Type> removedComponents)
+        {
+            this.Publish<RemoveComponentEvent, RemoveComponentEventArgs>(new RemoveComponentEventArgs { RemovedGuidsTypes = removedComponents });
+        }
+
+        public bool RemoveSelectedCircuit()
+        {
+            return ((GUIDiagramUseCaseDelete)this.GetUseCase(GuiUseCaseType.DiagramUseCaseDelete)).Delete();
+        }
+
+        public bool CopySelectedCircuits()
+        {
+            return ((GUIDiagramUseCaseCopy)this.GetUseCase(GuiUseCaseType.DiagramUseCaseCopy)).Copy();
+        }
+
+        public bool PasteCopiedCircuits()
+        {
+            return ((GUIDiagramUseCasePaste)this.GetUseCase(GuiUseCaseType.DiagramUseCasePaste)).Paste();
+        }
+
+        public bool ArrangeAll()
+        {
+            return ((GUIDiagramUseCaseLayout)this.GetUseCase(GuiUseCaseType.DiagramUseCaseLayout)).Layout();
+        }
+
+        public bool ChangeVisibleCableState(Guid functionalBlockGuid)
+        {
+            return ((GUIDiagramUseCaseChangeVisibleCableSate)this.GetUseCase(GuiUseCaseType.DiagramUseCaseChangeVisibleCableSate)).ChangeVisibleCableSate(functionalBlockGuid);
+        }
+
+        /// <summary>
+        /// Moves the diagram components of the given business objects.
+        /// </summary>
+        public void MovingObjects(Collection<Guid> objects, SizeF offset, bool canBeUndone)
+        {
+            foreach (Guid id in objects)
+            {
+                CurrentShematic.TranslateComponentTo(id, new JaldeMex.CustomerSoftware.SRP.Diagram.Basics.Size(offset.Width, offset.Height));
+            }
+            Session.IsCurrentProjectModified = true;
+        }
+
+        public void ResizingObjects(Collection<Guid> objects, SizeF offset, SizeF oldSize, SizeF newSize)
+        {
+            foreach (Guid id in objects)
+            {
+                CurrentShematic.ResizeComponent(id, ToDiagramSize(offset), ToDiagramSize(oldSize), ToDiagramSize(newSize));
+            }
+            Session.IsCurrentProjectModified = true;
+        }
+
+        private static JaldeMex.CustomerSoftware.SRP.Diagram.Basics.Size ToDiagramSize(SizeF size)
+        {
+            return new JaldeMex.CustomerSoftware.SRP.Diagram.Basics.Size(size.Width, size.Height);
+        }
+
+        public Image GetComponentImage(ComponentType componentType)
+        {
+            return this.componentImageGenerator == null ? null : this.componentImageGenerator.ExportComponentImage(componentType);
+        }
+
+
+        /// <summary>
+        /// Adds a circuit of the palette's block type to the network; the diagram follows the
+        /// network.
+        /// </summary>
+        public bool AddNewCircuit(object blockType)
+        {
+            var useCase = this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock) as UseCaseElectricalNetworkAddFunctionalBlock;
+            bool added = useCase != null && blockType is FunctionalBlockTypeEnumeration && useCase.LaunchUseCase((FunctionalBlockTypeEnumeration)blockType);
+            if (added)
+            {
+                Session.IsCurrentProjectModified = true;
+            }
+            return added;
+        }
+
+        /// <summary>
+        /// Tells for each requested link whether the kernel accepts it; true when all are accepted.
+        /// </summary>
+        public bool AskForConnection(Collection<ConnectionSet> connectionsSet)
+        {
+            return this.CheckConnections(connectionsSet, false);
+        }
+
+        public bool AskForReconnection(Collection<ConnectionSet> connectionsSet)
+        {
+            return this.CheckConnections(connectionsSet, true);
+        }
+
+        /// <summary>
+        /// Connects the blocks in the kernel; the diagram draws the new connections.
+        /// </summary>
+        public bool ConnectComponents(Collection<ConnectionSet> connectionsSet)
+        {
+            var useCase = (UseCaseElectricalNetworkConnectComponents)this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            bool connected = connectionsSet.Count > 0;
+            foreach (ConnectionSet connectionSet in connectionsSet)
+            {
+                FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
+                FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
+                connected &= from != null && to != null && useCase.LaunchUseCase(
+                    from, ToTerminalType(connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
+                    to, ToTerminalType(connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true);
+            }
+            if (connected)
+            {
+                Session.IsCurrentProjectModified = true;
+            }
+            return connected;
+        }
+
+        /// <summary>
+        /// Moves a link end: the link leaves its old terminal, then joins the new one.
+        /// </summary>
+        public bool ReconnectComponents(Collection<ConnectionSet> connectionsSet)
+        {
+            return this.DisconnectComponents(connectionsSet) && this.ConnectComponents(connectionsSet);
+        }
+
+        /// <summary>
+        /// Removes the kernel connections on the links' starting terminals.
+        /// </summary>
+        public bool DisconnectComponents(Collection<ConnectionSet> connectionsSet)
+        {
+            var useCase = (UseCaseElectricalNetworkDisconnectComponents)this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDisconnectComponents);
+            bool disconnected = connectionsSet.Count > 0;
+            foreach (ConnectionSet connectionSet in connectionsSet)
+            {
+                FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
+                Terminal terminal = from != null && from.AllTerminals.ContainsKey(connectionSet.FromConnectionPointIdentifier) ? from.AllTerminals[connectionSet.FromConnectionPointIdentifier] : null;
+                disconnected &= terminal != null && useCase.LaunchUseCase(terminal);
+            }
+            if (disconnected)
+            {
+                Session.IsCurrentProjectModified = true;
+            }
+            return disconnected;
+        }
+
+        private bool CheckConnections(Collection<ConnectionSet> connectionsSet, bool isReconnection)
+        {
+            var useCase = (UseCaseElectricalNetworkConnectComponents)this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            bool connectable = connectionsSet.Count > 0;
+            foreach (ConnectionSet connectionSet in connectionsSet)
+            {
+                FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
+                FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
+                connectionSet.IsConnectable = from != null && to != null && useCase.CheckPreconditions(
+                    from, ToTerminalType(connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
+                    to, ToTerminalType(connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, isReconnection);
+                connectable &= connectionSet.IsConnectable;
+            }
+            return connectable;
+        }
+
+        private static TerminalType ToTerminalType(ConnectionPointType connectionPointType)
+        {
+            switch (connectionPointType)
+            {
+                case ConnectionPointType.Input:
+                    return TerminalType.Input;
+                case ConnectionPointType.Output:
+                    return TerminalType.Output;
+                case ConnectionPointType.Coupling:
+                    return TerminalType.Coupler;
+                case ConnectionPointType.DirectUpsInput:
+                    return TerminalType.DirectUpsInput;
+                default:
+                    return TerminalType.Unknown;
+            }
+        }
+
+        #endregion
+
+        #region schematic tools
+
+        public void SwitchToSchematicDefaultTool()
+        {
+            if (this.schematicToolOwner != null) this.schematicToolOwner.SelectDefaultTool();
+        }
+
+        public void SwitchToSchematicHandTool()
+        {
+            if (this.schematicToolOwner != null) this.schematicToolOwner.SelectPanTool();
+        }
+
+        public void SwitchToSchematicZoomTool(float factor)
+        {
+            if (this.schematicToolOwner != null) this.schematicToolOwner.Zoom(factor);
+        }
+
+        public void RestoreDefaultSchematicZoomFactor()
+        {
+            if (this.schematicToolOwner != null) this.schematicToolOwner.RestoreDefaultZoomFactor();
+        }
+
+        #endregion
+
+        #region printing
+
+        public PrintDocument PrintProject()
+        {
+            return this.diagramPrinting == null ? null : this.diagramPrinting.PrintDocument(this.PrintSetupStructure);
+        }
+
+        public void CallShowWarning()
+        {
+            if (this.diagramPrinting != null) this.diagramPrinting.ShowAllWarnings();
+        }
+
+        public void CallHideWarning()
+        {
+            if (this.diagramPrinting != null) this.diagramPrinting.HideAllWarnings();
+        }
+
+        public bool ShowDiagramBorders()
+        {
+            if (this.diagramPrinting == null)
+            {
+                return false;
+            }
+            this.diagramPrinting.ShowDiagramBorders = !this.diagramPrinting.ShowDiagramBorders;
+            return this.diagramPrinting.ShowDiagramBorders;
+        }
+
+        public void UpdateSettings(Syncfusion.Windows.Forms.Diagram.PrintZoom printZoom, PaperSize paperSize, bool landscape, Margins margins)
+        {
+            this.PrintSetupStructure.PrintZoom = printZoom;
+            this.PrintSetupStructure.PaperSize = paperSize;
+            this.PrintSetupStructure.Landscape = landscape;
+            this.PrintSetupStructure.Margins = margins;
+            if (this.diagramPrinting != null)
+            {
+                this.diagramPrinting.UpdateSettings(this.PrintSetupStructure);
+            }
+        }
+
+        #endregion
+
+        private void Publish<TEvent, TPayload>(TPayload payload) where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<TPayload>, new()
+        {
+            if (this.eventAggregator != null)
+            {
+                this.eventAggregator.GetEvent<TEvent>().Publish(payload);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+namespace JaldeMex.Kernel.ExportNeutralFile.Data
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.jaldemex.com/electrical-distribution/exchange-format")]
+    public class CompanyREF {
+        [XmlAttribute(DataType="IDREF")]
+        public string id { get; set; }
+    }
+}

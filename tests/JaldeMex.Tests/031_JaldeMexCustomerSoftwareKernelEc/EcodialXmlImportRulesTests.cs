@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Xml;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using Xunit;
+
+namespace JaldeMex.Tests.Ecodial34Compatibility031
+{
+    /// <summary>
+    /// What the import rests on: a file it cannot read, and the circuits it turns into kernel blocks.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class Ecodial031ImportRulesTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "ecodial031_" + Guid.NewGuid().ToString("N"));
+
+        public Ecodial031ImportRulesTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void BadlyFormedFileIsReportedAsAnErrorNamingTheFile()
+        {
+            bool result;
+            UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(new KernelController(), folder, Ecodial031Samples.Workshop().Substring(0, 200), out result);
+
+            Assert.False(result);
+            Assert.Equal(ImportStatus.Error, import.ImportResult.ImportStatus);
+            var message = Assert.Single(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Error.XmlFileBadFormat");
+            Assert.Contains("workshop.xml", message.Text);
+        }
+
+        [Fact]
+        public void CircuitsBecomeKernelBlockTypesAndAnUnprotectedLoadGetsABreaker()
+        {
+            var document = new XmlDocument();
+            document.LoadXml(Ecodial031Samples.Workshop(
+                Ecodial031Samples.Breaker("Q3", "4_Drive") + Ecodial031Samples.Component("V1", "VARIAT", "4_Drive") + Ecodial031Samples.Cable("C3", "4_Drive") + Ecodial031Samples.Component("M1", "MOTOR", "4_Drive"),
+                "<Connection IdComponent1=\"B1\" IdComponent2=\"Q3\" PinType1=\"S\" PinType2=\"E\" /><Connection IdComponent1=\"Q3\" IdComponent2=\"V1\" PinType1=\"S\" PinType2=\"E\" />"
+                + "<Connection IdComponent1=\"V1\" IdComponent2=\"C3\" PinType1=\"S\" PinType2=\"E\" /><Connection IdComponent1=\"C3\" IdComponent2=\"M1\" PinType1=\"S\" PinType2=\"E\" />"));
+
+            EcodialXmlProject project = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document);
+
+            EcodialXmlCircuit heater = project.EcodialXmlCircuits["3_Heater"];
+            Assert.Equal("CB_CABLE_LOAD_", heater.Type);
+            Assert.Equal("Circuit breaker L1", heater.SortedEcodialXmlEquipments[0].Id);
+            Assert.True(heater.SortedEcodialXmlEquipments[0].IsNoProtectionApplicable);
+            Assert.Equal(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(heater).FbType);
+            Assert.Equal(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(project.EcodialXmlCircuits["2_Board"]).FbType);
+            // A drive has no kernel block: the loader reports such a circuit instead of adding it.
+            Assert.Equal(FunctionalBlockTypeEnumeration.UnknownBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(project.EcodialXmlCircuits["4_Drive"]).FbType);
+        }
+    }
+}

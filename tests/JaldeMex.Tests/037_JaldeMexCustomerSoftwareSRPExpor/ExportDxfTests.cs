@@ -1,0 +1,51 @@
+namespace JaldeMex.Tests.Export
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.SRP.Diagram;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+    using JaldeMex.CustomerSoftware.SRP.Export;
+    using Xunit;
+
+    [Collection("RegulationArea")]
+    public class Export037DxfTests
+    {
+
+        [Fact]
+        public void TheDiagramIsWrittenAsDxfBlocksPlacedWhereTheComponentsStand()
+        {
+            // A diagram on a kernel network that holds one busbar, moved on the sheet.
+            ElectricalNetwork network = ElectricalNetwork.CreateElectricalNetwork();
+            SingleLineDiagramData diagram = new SingleLineDiagramData();
+            diagram.RegisterElectricalNetwork(network, true);
+            diagram.CurrentExploitationMode = network.ExploitationModeDictionary.MainExploitationMode.Id;
+            FunctionalBlock block = DistributionBlock.CreateDistributionBlock(DistributionChoice.Busbar, FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            network.Add(block);
+            diagram.TranslateComponentTo(block.Id, new Size(100, 40));
+            BusinessComponent busbar = diagram.ClonedBusinessComponents.Values.Single();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
+            try
+            {
+                ExportDxf.ExportToDxf(diagram, path);
+
+                string[] lines = File.ReadAllLines(path).Select(line => line.Trim()).ToArray();
+                Assert.Equal("EOF", lines.Last());
+                // The component is a block named after it, placed at its corner with the ordinate
+                // turned upwards, blue while it asks for no power.
+                string entities = string.Join("\n", lines.SkipWhile(line => line != "ENTITIES"));
+                Assert.Contains("INSERT\n8\ndefault\n62\n5\n2\n" + busbar.BusinessIdentifier + "\n10\n100.0\n20\n-40.0", entities);
+                // The busbar symbol: its feeding line, from (20, 0) to (20, -10).
+                string busbarBlock = string.Join("\n", lines.SkipWhile(line => line != busbar.BusinessIdentifier.ToString()).TakeWhile(line => line != "ENDBLK"));
+                Assert.Contains("LWPOLYLINE\n8\n0\n62\n0\n90\n2\n70\n1\n10\n20.0\n20\n0.0\n10\n20.0\n20\n-10.0", busbarBlock);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}

@@ -1,0 +1,185 @@
+namespace JaldeMex.Tests.GuiController038
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
+    using Xunit;
+
+    /// <summary>
+    /// The controller as the application starts it: through Session, which holds one kernel
+    /// controller and one GUI controller for the whole run (so these tests share them and stay in
+    /// one class).
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class GuiController038Tests
+    {
+
+        public GuiController038Tests()
+        {
+            Session.CreateKernelController();
+            Session.CreateGuiController(null, null);
+        }
+
+        private sealed class RecordingView : IControlledUpdating, ISelectionNotified
+        {
+            public int Begun;
+            public int Ended;
+            public Collection<Guid> Components;
+
+            public void BeginUpdate() { this.Begun++; }
+
+            public void EndUpdate() { this.Ended++; }
+
+            public void SelectObjects(Collection<Guid> components, Collection<Guid> circuits, Collection<Guid> switchBoards)
+            {
+                this.Components = components;
+            }
+        }
+
+        [Fact]
+        public void KernelUseCaseSteps_FreezeTheDiagramWhileAKernelUseCaseRuns()
+        {
+            var view = new RecordingView();
+            Session.GuiController.RegisterControlledUpdating(view);
+            Session.RegisterKernelControllerUseCaseSteps();
+            try
+            {
+                var newProject = (UseCaseNewProject)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject);
+                newProject.LaunchUseCase();
+
+                Assert.Equal(1, view.Begun);
+                Assert.Equal(1, view.Ended);
+            }
+            finally
+            {
+                Session.GuiController.RegisterControlledUpdating(null);
+            }
+        }
+
+        [Fact]
+        public void NewProjectLayoutAndDelete_TheDiagramFollowsTheKernelNetwork()
+        {
+            Assert.True(Session.NewProject());
+            Assert.True(Session.GuiController.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            Assert.True(Session.GuiController.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            BusinessComponent[] busbars = Session.CurrentShematic.ClonedBusinessComponents.Values.ToArray();
+            Assert.Equal(2, busbars.Length);
+
+            Assert.True(Session.GuiController.ArrangeAll());
+            // Two blocks that are not connected are laid side by side on one line.
+            Assert.Equal(busbars[0].TopLeft.Y, busbars[1].TopLeft.Y);
+            Assert.NotEqual(busbars[0].TopLeft.X, busbars[1].TopLeft.X);
+
+            // A selected component removes its whole block from the kernel and from the diagram.
+            Session.IsCurrentProjectModified = false;
+            Session.GuiController.SelectObjects(new Collection<Guid> { busbars[0].BusinessIdentifier }, null, null);
+            Assert.True(Session.GuiController.RemoveSelectedCircuit());
+
+            Assert.Single(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks);
+            Assert.Equal(new[] { busbars[1].BusinessIdentifier }, Session.CurrentShematic.ClonedBusinessComponents.Keys);
+            Assert.Equal(0, Session.GuiController.SelectedComponentsCount);
+            Assert.True(Session.IsCurrentProjectModified);
+        }
+
+        [Fact]
+        public void SelectObjects_ShowsTheSelectionAndKeepsItForTheDiagramUseCases()
+        {
+            var view = new RecordingView();
+            Session.GuiController.RegisterSelectionNotifing(view);
+            Guid component = Guid.NewGuid();
+
+            Session.GuiController.SelectObjects(new Collection<Guid> { component }, null, null);
+
+            Assert.Equal(new[] { component }, view.Components);
+            Assert.Equal(1, Session.GuiController.SelectedComponentsCount);
+            Assert.Equal(0, Session.GuiController.SelectedCircuitsCount);
+            // The delete use case reads a copy: changing it leaves the selection as it was.
+            Session.GuiController.ClonedSelectedComponents.Clear();
+            Assert.Equal(component, Session.GuiController.ClonedSelectedComponents[0]);
+
+            Session.GuiController.ResetNonPlacedCircuit();
+            Assert.Equal(0, Session.GuiController.SelectedComponentsCount);
+        }
+
+        [Fact]
+        public void GetUseCase_GivesTheUseCaseCallersNameOnceUnderEitherName()
+        {
+            GUIUseCase save = Session.GuiController.GetUseCase(GuiUseCaseType.ProjectSaving);
+
+            Assert.IsType<GUIUseCaseSaveProject>(save);
+            Assert.Same(save, Session.GuiController.GetUseCase(GuiUseCaseType.ProjectSaving));
+            Assert.IsType<GUIUseCaseSaveProject>(Session.GuiController.GetUseCase(GuiUseCaseType.UseCaseSaveProject));
+            Assert.IsType<GUIUseCaseCloseApp>(Session.GuiController.GetUseCase(GuiUseCaseType.CloseApp));
+            Assert.IsType<GUIUseCaseExportDxf>(Session.GuiController.GetUseCase(GuiUseCaseType.ExportDxf));
+            // No use case is written for printing the schematic.
+            Assert.Null(Session.GuiController.GetUseCase(GuiUseCaseType.PrintSchematic));
+        }
+
+        [Fact]
+        public void IsCurrentProjectModified_ReportsFlipsAndTellsTheControllerToSave()
+        {
+            var changes = new List<bool>();
+            EventHandler<ProjectHasChangedEventArgs> handler = (s, e) => changes.Add(e.HasChanged);
+            Session.ProjectHasChanged += handler;
+            try
+            {
+                Session.IsCurrentProjectModified = false;
+                Session.IsCurrentProjectModified = true;
+                Session.IsCurrentProjectModified = true;
+
+                Assert.Equal(new[] { true, false }, changes.GetRange(1, 2));
+                Assert.True(Session.GuiController.NeedSave);
+            }
+            finally
+            {
+                Session.ProjectHasChanged -= handler;
+                Session.IsCurrentProjectModified = false;
+            }
+        }
+            private sealed class IdentityLocalizer : IMessageLocalizer
+        {
+            public string GetString(string id) { return id; }
+        }
+
+        [Fact]
+        public void MessageStack_CountsErrorsAndTheWarningsOfTheAlarmsShown()
+        {
+            MessagesNotifier.Instance.ClearAll();
+            var localizer = new IdentityLocalizer();
+            try
+            {
+                foreach (var message in new[]
+                {
+                    new LocalizedMessage("Test.Warning.Discrimination", MessageType.Selectivity, Guid.Empty, localizer),
+                    new LocalizedMessage("Test.Warning.Cascading", MessageType.Cascading, Guid.Empty, localizer),
+                    new LocalizedMessage("Test.Warning.Size", MessageType.SizingMessage, Guid.Empty, localizer),
+                    new LocalizedMessage("Test.Error.Size", MessageType.SizingMessage, Guid.Empty, localizer),
+                })
+                {
+                    MessagesNotifier.Instance.Notify(MessageBehavior.EventList, message, false);
+                }
+
+                Assert.Equal(4, Session.GuiController.ErrorsCollectionType1.Count);
+                Assert.Equal(1, Session.GuiController.IsOneErrorInMessageStack());
+                // Without discrimination and cascading alarms only the sizing warning counts.
+                Assert.Equal(1, Session.GuiController.IsOneWarningInMessageStack());
+                Assert.Equal(3, Session.GuiController.IsOneWarningInMessageStack1());
+                Assert.Equal(2, Session.GuiController.IsOneWarningInMessageStack2());
+                Assert.Equal(2, Session.GuiController.IsOneWarningInMessageStack3());
+            }
+            finally
+            {
+                MessagesNotifier.Instance.ClearAll();
+            }
+            Assert.Empty(Session.GuiController.ErrorsCollectionType1);
+        }
+    }
+}

@@ -1,0 +1,99 @@
+namespace JaldeMex.Tests.CurveAccessor
+{
+    using System;
+    using System.Data.Common;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+    using JaldeMex.CustomerSoftware.SRP.CurveAccessor;
+    using Xunit;
+
+    /// <summary>The curve library over the shipped catalogue, which its session opens for the
+    /// InternationalIec area through the Access stand-in. Afterwards the catalogue goes back to the
+    /// provider and settings the other tests left. (The discrimination of two breakers builds WPF
+    /// curve geometry in its protection couple: it does not run here.)</summary>
+    [Collection("RegulationArea")]
+    public class CurveAccessorCatalogueTests : IDisposable
+    {
+        private const string OleDb = "System.Data.OleDb";
+        private readonly ElectricalResourcesResources resources = ElectricalResourcesResources.Instance;
+        private readonly DbProviderFactory previousProvider;
+        private readonly bool previousAreaSupport;
+        private readonly string previousArea;
+        private readonly CurveManager manager = new CurveManager();
+
+        public CurveAccessorCatalogueTests()
+        {
+            DbProviderFactories.TryGetFactory(OleDb, out this.previousProvider);
+            this.previousAreaSupport = this.resources.IsRegulationAreaSupported;
+            this.previousArea = this.resources.RegulationAreaSetting;
+
+            DbProviderFactories.UnregisterFactory(OleDb);
+            this.resources.IsRegulationAreaSupported = true;
+            this.resources.RegulationAreaSetting = "InternationalIec";
+            Reopen();
+        }
+
+        public void Dispose()
+        {
+            this.manager.CloseSession();
+            if (this.previousProvider != null)
+            {
+                DbProviderFactories.RegisterFactory(OleDb, this.previousProvider);
+            }
+            this.resources.IsRegulationAreaSupported = this.previousAreaSupport;
+            this.resources.RegulationAreaSetting = this.previousArea;
+            Reopen();
+        }
+
+        private static void Reopen()
+        {
+            BaseCacheManager.ClearAllCacheManager(true);
+            RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
+        }
+
+        [Fact]
+        public void ASessionOpensOnceAndBrowsingNeedsIt()
+        {
+            Assert.Throws<SessionNotOpenException>(() => this.manager.GetRanges(UsageTypes.Industrial));
+            Assert.True(this.manager.OpenSession("FR"));
+            Assert.False(this.manager.OpenSession("FR"));
+            Assert.Equal(new[] { UsageTypes.Domestic, UsageTypes.Industrial }, this.manager.GetUsages());
+            Assert.True(this.manager.CloseSession());
+            Assert.False(this.manager.CloseSession());
+            Assert.Throws<SessionNotOpenException>(() => this.manager.GetBreakers(UsageTypes.Industrial, "CaseB"));
+        }
+
+        [Fact]
+        public void TheCatalogueIsBrowsedStepByStep()
+        {
+            this.manager.OpenSession("FR");
+
+            Assert.Equal(new[] { "MiniB", "CaseB" }, this.manager.GetRanges(UsageTypes.Industrial));
+            Assert.Equal(new[] { "CaseB100", "CaseB250", "CaseB400", "CaseB630" }, this.manager.GetBreakers(UsageTypes.Industrial, "CaseB"));
+            Assert.Equal(new[] { 400.0 }, this.manager.GetRatings(UsageTypes.Industrial, "CaseB", "CaseB400"));
+            Assert.Equal(new[] { PoleTypes.Poles_3P3d }, this.manager.GetPoles(UsageTypes.Industrial, "CaseB", "CaseB400", 400));
+            Assert.Equal(new[] { "E400" }, this.manager.GetProtections(UsageTypes.Industrial, "CaseB", "CaseB400", 400, PoleTypes.Poles_3P3d));
+            Assert.Equal(new[] { 400.0 }, this.manager.GetProtectionRating(UsageTypes.Industrial, "CaseB", "CaseB400", 400, PoleTypes.Poles_3P3d, "E400"));
+        }
+
+        [Fact]
+        public void ABreakerSolutionCarriesItsTrippingCurve()
+        {
+            this.manager.OpenSession("FR");
+
+            SwitchgearSolution solution = this.manager.GetSwitchgearSolution(UsageTypes.Industrial, "MiniB", "MiniB32", 32, PoleTypes.Poles_3P3d, "C32", 32);
+
+            // The catalogue's points are in multiples of the rating: the long time starts at 1.13 In
+            // on the low curve and 1.45 In on the high one, 36 A and 46 A for 32 A.
+            ProtectionCurve curve = solution.ProtectionCurve;
+            Assert.NotEmpty(curve.HighPoints);
+            Assert.Equal(1.13 * 32, curve.LowPoints.First().X, 6);
+            Assert.True(curve.HighPoints.Zip(curve.LowPoints, (high, low) => high.Y >= low.Y).All(above => above));
+
+            this.manager.UpdateSolutionCurve(solution);
+            Assert.NotSame(curve, solution.ProtectionCurve);
+            Assert.Equal(curve.HighPoints.Count, solution.ProtectionCurve.HighPoints.Count);
+        }
+    }
+}

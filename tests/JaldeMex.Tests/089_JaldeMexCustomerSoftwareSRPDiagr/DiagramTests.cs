@@ -1,0 +1,85 @@
+namespace JaldeMex.Tests.Diagram
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.SRP.Diagram;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Layout;
+    using Xunit;
+
+    /// <summary>
+    /// The diagram model, on its own (a block with no network behind it) and registered on a kernel
+    /// network.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class Diagram089Tests
+    {
+
+        [Fact]
+        public void AnAddedBlockIsAnnouncedAndMovesWithItsPartsAndEvents()
+        {
+            SingleLineDiagramData diagram = new SingleLineDiagramData();
+            List<BusinessComponent> added = new List<BusinessComponent>();
+            List<SingleLineDiagramDataComponentMovedEventArg> moved = new List<SingleLineDiagramDataComponentMovedEventArg>();
+            diagram.SingleLineDiagramDataComponentAdded += (s, e) => added.Add(e.BusinessComponent);
+            diagram.SingleLineDiagramDataComponentMoved += (s, e) => moved.Add(e);
+            Guid block = Guid.NewGuid();
+
+            diagram.AddComponentFromKernelGuid(block, ComplexeComponentType.UnknownBlockType, null);
+
+            Assert.Equal(ComponentType.ComplexeComponent, Assert.Single(added).ComponentType);
+            Assert.Equal(new[] { ComponentType.PowerTransformer, ComponentType.Cable, ComponentType.PassiveLoad }.OrderBy(t => t),
+                diagram.ClonedBusinessComponents.Values.Select(c => c.ComponentType).OrderBy(t => t));
+            BusinessComponent cable = diagram.ClonedBusinessComponents.Values.Single(c => c.ComponentType == ComponentType.Cable);
+
+            diagram.TranslateComponentTo(block, new Size(10.6f, -20f));
+
+            // The translation is rounded and carried to the block's parts.
+            SingleLineDiagramDataComponentMovedEventArg move = Assert.Single(moved);
+            Assert.Equal(new Point(11, -20), move.NewPosition);
+            Assert.Equal(Point.Empty, move.OldPosition);
+            Assert.Equal(new Point(11, -20), cable.TopLeft);
+            diagram.TranslateComponentTo(block, new Size());
+            Assert.Single(moved);
+        }
+
+        [Fact]
+        public void TheDiagramFollowsBlocksAddedToAndRemovedFromTheKernelNetworkAndLaysThemOut()
+        {
+            ElectricalNetwork network = ElectricalNetwork.CreateElectricalNetwork();
+            SingleLineDiagramData diagram = new SingleLineDiagramData();
+            List<Guid> added = new List<Guid>();
+            List<Guid> removed = new List<Guid>();
+            diagram.SingleLineDiagramDataComponentAdded += (s, e) => added.Add(e.BusinessComponent.BusinessIdentifier);
+            diagram.SingleLineDiagramDataComponentRemoved += (s, e) => removed.Add(e.BusinessComponent.BusinessIdentifier);
+            diagram.RegisterElectricalNetwork(network, true);
+            diagram.CurrentExploitationMode = network.ExploitationModeDictionary.MainExploitationMode.Id;
+            FunctionalBlock first = DistributionBlock.CreateDistributionBlock(DistributionChoice.Busbar, FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock second = DistributionBlock.CreateDistributionBlock(DistributionChoice.Busbar, FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+
+            network.Add(first);
+            network.Add(second);
+
+            Assert.Equal(new[] { first.Id, second.Id }, added);
+            BusinessComponent firstBusbar = ((BusinessComplexeComponent)diagram.ClonedBusinessComplexeComponents[first.Id]).ClonedBusinessComponents.Values.Single();
+            BusinessComponent secondBusbar = ((BusinessComplexeComponent)diagram.ClonedBusinessComplexeComponents[second.Id]).ClonedBusinessComponents.Values.Single();
+            Assert.Equal(ComponentType.Busbar, firstBusbar.ComponentType);
+
+            new DiagramLayout(diagram).LayoutDiagramRoot();
+
+            // Two networks that are not connected are laid side by side, apart, on one line.
+            Assert.True(Math.Abs(secondBusbar.TopLeft.X - firstBusbar.TopLeft.X) > firstBusbar.Bounding.Width);
+            Assert.Equal(firstBusbar.TopLeft.Y, secondBusbar.TopLeft.Y);
+
+            network.Remove(first);
+
+            Assert.Equal(new[] { first.Id }, removed);
+            Assert.Equal(new[] { second.Id }, diagram.ClonedBusinessComplexeComponents.Keys);
+            Assert.Equal(new[] { secondBusbar.BusinessIdentifier }, diagram.ClonedBusinessComponents.Keys);
+        }
+    }
+}

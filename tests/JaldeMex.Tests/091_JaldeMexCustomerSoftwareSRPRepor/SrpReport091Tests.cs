@@ -1,0 +1,73 @@
+namespace JaldeMex.Tests.SrpReport091
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.SRP.Report;
+    using Xunit;
+
+    /// <summary>
+    /// The report jobs that run without WPF on a small kernel project (a new project with one
+    /// busbar). Building a report (TranslateTag) reaches the kernel's protection couples, whose
+    /// curve geometry needs WPF, so it is compiled here but not run.
+    /// </summary>
+    public class SrpReport091Tests
+    {
+        private static readonly System.Globalization.CultureInfo Culture = new System.Globalization.CultureInfo("en-US");
+
+        private static KernelProject NewProjectWithOneBusbar()
+        {
+            var kernelController = new KernelController();
+            var newProject = (UseCaseNewProject)kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject);
+            newProject.LaunchUseCase();
+            var addBlock = (UseCaseElectricalNetworkAddFunctionalBlock)kernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+            Assert.True(addBlock.LaunchUseCase(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            return kernelController.CurrentProject;
+        }
+
+        [Fact]
+        public void SplitReport_GivesTheFullAndMainReportsAndTheSwitchboardPartsOfAKernelProject()
+        {
+            KernelProject project = NewProjectWithOneBusbar();
+            FunctionalBlock busbarBlock = project.CurrentElectricalNetwork.FunctionalBlocks.Values.Single();
+            // A block whose components the network calculation has not sized has no preview.
+            Assert.False(SRPReportGenerator.IsFunctionalBlockCanBePreviewed(project, busbarBlock.Id));
+
+            using (var generator = new SRPReportGenerator(Culture))
+            {
+                var items = generator.SplitReport(project, 0);
+
+                // One board with one busbar: its part report is named after the board alone, and
+                // the busbar block is in no BTS or disconnected report.
+                string board = project.CurrentElectricalNetwork.LVSwitchboardDictionary.Values.Single().Name.DisplayedValue;
+                Assert.Equal(new[] { "Full FullReport", "Main MainReport", "Part " + board }, items.Select(i => i.Type + " " + i.Name));
+                Assert.True(items[0].IsEnabled);
+
+                // A project with more blocks than a report may hold keeps its full report, disabled.
+                Assert.False(generator.SplitReport(project, -1)[0].IsEnabled);
+            }
+        }
+
+        [Fact]
+        public void SaveReport_WritesTheGeneratedReportAndNothingWithoutOne()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "report091_" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                SRPReportGenerator.DiagramSnapshot = null;
+                string path = Path.Combine(folder, "Plan.doc");
+                SRPReportGenerator.SaveReport(path, new MemoryStream(new byte[] { 1, 2, 3 }));
+                SRPReportGenerator.SaveReport(Path.Combine(folder, "None.doc"), null);
+
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(path));
+                Assert.Equal(new[] { path }, Directory.GetFiles(folder));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}

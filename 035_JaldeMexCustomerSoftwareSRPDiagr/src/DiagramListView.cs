@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.SRP.DiagramListViewer
             // as children of their group.
             switch (e.BusinessComponent.ComponentType)
             {
-                case ComponentType.BusinessComplexComponent:
+                case ComponentType.ComplexeComponent:
                     BusinessComplexeComponent businessComplexeComponent = e.BusinessComponent as BusinessComplexeComponent;
                     if (businessComplexeComponent != null)
                     {

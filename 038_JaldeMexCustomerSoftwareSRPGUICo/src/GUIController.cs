@@ -29,6 +29,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Exceptions;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIReportUsesCases;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Resources;
@@ -45,6 +46,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private readonly IEventAggregator eventAggregator;
         private readonly IUnityContainer container;
         private readonly Dictionary<GuiUseCaseType, GUIUseCase> useCases = new Dictionary<GuiUseCaseType, GUIUseCase>();
+        private readonly Stack<IUndoableUseCase> undoHistory = new Stack<IUndoableUseCase>();
         private readonly IMessageLocalizer exceptionsMessagesLocalizer = new GUIControllerExceptionResources();
 
         private Collection<Guid> selectedComponents = new Collection<Guid>();
@@ -310,6 +312,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                     return new GUIUseCaseExportNeutralFile(this);
                 case GuiUseCaseType.UseCaseGlobalLock:
                     return new GuiUseCaseGlobalLock(this);
+                case GuiUseCaseType.PrintSchematic:
+                    return new GUIDiagramUseCasePrint(this);
                 default:
                     return null;
             }
@@ -326,6 +330,27 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 this.startedUseCases--;
             }
+            var undoable = useCase as IUndoableUseCase;
+            if (undoable != null && undoable.CanBeUndone)
+            {
+                this.undoHistory.Push(undoable);
+            }
+        }
+
+        /// <summary>
+        /// Undoes the last finished use case that can be undone.
+        /// </summary>
+        public bool Undo()
+        {
+            while (this.undoHistory.Count > 0)
+            {
+                IUndoableUseCase useCase = this.undoHistory.Pop();
+                if (useCase.CanBeUndone)
+                {
+                    return useCase.Undo();
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -482,6 +507,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         public void ShowHideAlarm(bool show)
         {
             this.IsAlarmDisplayed = show;
+        }
+
+        /// <summary>
+        /// Applies the current alarm display state again, e.g. after a pane is maximized.
+        /// </summary>
+        public void CheckAlarmDisplay()
+        {
+            this.ShowHideAlarm(this.IsAlarmDisplayed);
         }
 
         public void ShowSynchronousErrorMessage(DialogInformation dialogInformation)

@@ -11,6 +11,7 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
+    using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
 
     /// <summary>
@@ -19,8 +20,14 @@ namespace JaldeMex.Tests.GuiController038
     /// one class).
     /// </summary>
     [Collection("RegulationArea")]
-    public class GuiController038Tests
+    public class GuiController038Tests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         public GuiController038Tests()
         {
@@ -119,8 +126,7 @@ namespace JaldeMex.Tests.GuiController038
             Assert.IsType<GUIUseCaseSaveProject>(Session.GuiController.GetUseCase(GuiUseCaseType.UseCaseSaveProject));
             Assert.IsType<GUIUseCaseCloseApp>(Session.GuiController.GetUseCase(GuiUseCaseType.CloseApp));
             Assert.IsType<GUIUseCaseExportDxf>(Session.GuiController.GetUseCase(GuiUseCaseType.ExportDxf));
-            // No use case is written for printing the schematic.
-            Assert.Null(Session.GuiController.GetUseCase(GuiUseCaseType.PrintSchematic));
+            Assert.IsType<JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIReportUsesCases.GUIDiagramUseCasePrint>(Session.GuiController.GetUseCase(GuiUseCaseType.PrintSchematic));
         }
 
         [Fact]

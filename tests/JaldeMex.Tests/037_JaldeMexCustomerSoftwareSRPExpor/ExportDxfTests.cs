@@ -9,11 +9,18 @@ namespace JaldeMex.Tests.Export
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.Export;
+    using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
 
     [Collection("RegulationArea")]
-    public class Export037DxfTests
+    public class Export037DxfTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         [Fact]
         public void TheDiagramIsWrittenAsDxfBlocksPlacedWhereTheComponentsStand()

@@ -1,7 +1,9 @@
+using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
 
 namespace JaldeMex.Tests.KernelController063
@@ -12,8 +14,14 @@ namespace JaldeMex.Tests.KernelController063
     /// parameter files.
     /// </summary>
     [Collection("RegulationArea")]
-    public class KernelControllerNetworkTests
+    public class KernelControllerNetworkTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         [Fact]
         public void NewProject_AddsThePaletteBlocksToTheNetworkUnderItsExploitationMode()

@@ -3,12 +3,10 @@ namespace JaldeMex.Tests.ElectricalDataApi
     using System;
     using System.Collections.Generic;
     using System.Data;
-    using System.Data.Common;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
     using Xunit;
@@ -19,39 +17,11 @@ namespace JaldeMex.Tests.ElectricalDataApi
     [Collection("RegulationArea")]
     public class ElectricalDataApiCatalogueTests : IDisposable
     {
-        private const string OleDb = "System.Data.OleDb";
-        private readonly ElectricalResourcesResources resources = ElectricalResourcesResources.Instance;
-        private readonly DbProviderFactory previousProvider;
-        private readonly bool previousAreaSupport;
-        private readonly string previousArea;
-
-        public ElectricalDataApiCatalogueTests()
-        {
-            DbProviderFactories.TryGetFactory(OleDb, out this.previousProvider);
-            this.previousAreaSupport = this.resources.IsRegulationAreaSupported;
-            this.previousArea = this.resources.RegulationAreaSetting;
-
-            DbProviderFactories.UnregisterFactory(OleDb);
-            this.resources.IsRegulationAreaSupported = true;
-            this.resources.RegulationAreaSetting = "EuropeCenelec";
-            Reopen();
-        }
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
 
         public void Dispose()
         {
-            if (this.previousProvider != null)
-            {
-                DbProviderFactories.RegisterFactory(OleDb, this.previousProvider);
-            }
-            this.resources.IsRegulationAreaSupported = this.previousAreaSupport;
-            this.resources.RegulationAreaSetting = this.previousArea;
-            Reopen();
-        }
-
-        private static void Reopen()
-        {
-            BaseCacheManager.ClearAllCacheManager(true);
-            RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
+            this.scope.Dispose();
         }
 
         [Fact]

@@ -4,6 +4,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
+    using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search;
@@ -12,9 +13,15 @@ namespace JaldeMex.Tests.ElectricalDataApi
     /// <summary>The catalogue queries and searches, over rows the test supplies through the ADO.NET
     /// provider that the catalogue database is opened with.</summary>
     [Collection("RegulationArea")]
-    public class ElectricalDataApiDatabaseTests
+    public class ElectricalDataApiDatabaseTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = new ElectricalDataApiCatalogueScope();
         private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         private static DataTable Table(string columns, params object[][] rows)
         {
@@ -78,7 +85,8 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Equal(new List<double> { 250, 400 }, GeneratorSearch.PowerList);
             Assert.Equal("SELECT distinct Sn from Generator Order by Sn", this.provider.LastCommandText);
 
-            this.provider.Result = sql => Table("Sn", new object[] { 630 });
+            // Reopening also reloads the switchboard ranges, which find no table here.
+            this.provider.Result = sql => sql.Contains("Generator") ? Table("Sn", new object[] { 630 }) : new DataTable();
             Assert.Equal(new List<double> { 250, 400 }, GeneratorSearch.PowerList);
 
             RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
@@ -117,15 +125,26 @@ namespace JaldeMex.Tests.ElectricalDataApi
         public void MotorDataIsScaledFromFourHundredVolts()
         {
             this.provider.Result = sql => Table("MotorPower,CosPhi,Efficency,IEC_400V", new object[] { 11.0, 0.85, 0.9, 20.0 });
-            Assert.Contains(11.0, MotorSearch.Powers);
+            // The motor list is read once per process: drop what a test before read from another
+            // catalogue, and the fake rows afterwards.
+            FieldInfo powers = typeof(MotorSearch).GetField("powers", BindingFlags.NonPublic | BindingFlags.Static);
+            powers.SetValue(null, null);
+            try
+            {
+                Assert.Contains(11.0, MotorSearch.Powers);
 
-            double cosPhi, ie, efficiency;
-            Assert.True(MotorSearch.GetCosPhiEfficiencyIrFromPmr(11, 200, out cosPhi, out ie, out efficiency));
-            Assert.Equal(0.85, cosPhi);
-            Assert.Equal(40.0, ie);
-            Assert.Equal(0.9, efficiency);
-            Assert.False(MotorSearch.GetCosPhiEfficiencyIrFromPmr(12, 200, out cosPhi, out ie, out efficiency));
-            Assert.True(double.IsNaN(ie));
+                double cosPhi, ie, efficiency;
+                Assert.True(MotorSearch.GetCosPhiEfficiencyIrFromPmr(11, 200, out cosPhi, out ie, out efficiency));
+                Assert.Equal(0.85, cosPhi);
+                Assert.Equal(40.0, ie);
+                Assert.Equal(0.9, efficiency);
+                Assert.False(MotorSearch.GetCosPhiEfficiencyIrFromPmr(12, 200, out cosPhi, out ie, out efficiency));
+                Assert.True(double.IsNaN(ie));
+            }
+            finally
+            {
+                powers.SetValue(null, null);
+            }
         }
 
         [Fact]

@@ -19,10 +19,12 @@ namespace JaldeMex.Tests.ElectricalDataApi
         /// <summary>
         /// Points the kernel's catalogue at this provider, the way a program opens a catalogue by
         /// its path (regulation areas off, DatabasePath set), and reopens it: a test before may
-        /// have opened the shipped catalogue through the Access stand-in.
+        /// have opened the shipped catalogue through the Access stand-in. Until the test supplies its
+        /// tables every query reads none: reopening runs the searches that reload on DatabaseOpened.
         /// </summary>
         public static ElectricalDataApiFakeFactory UseAsCatalogue()
         {
+            Instance.Result = text => new DataTable();
             DbProviderFactories.RegisterFactory("System.Data.OleDb", Instance);
             ElectricalResourcesResources.Instance.IsRegulationAreaSupported = false;
             ElectricalResourcesResources.Instance.DatabasePath = "test-catalogue.mdb";

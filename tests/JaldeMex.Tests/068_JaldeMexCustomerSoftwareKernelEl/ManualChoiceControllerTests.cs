@@ -15,9 +15,15 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     /// component, whose electrical properties load from the parameter files that the catalogue
     /// data ships; those are not here.)</summary>
     [Collection("RegulationArea")]
-    public class ManualChoiceFuseSolutionTests
+    public class ManualChoiceFuseSolutionTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = new ElectricalDataApiCatalogueScope();
         private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         private sealed class Choice : IFuseProtectionChoice
         {

@@ -15,9 +15,15 @@ namespace JaldeMex.Tests.ElectricalSolutionRuntimeData
     /// <summary>The catalogue reads of 073 over rows the test supplies through the provider the
     /// catalogue is opened with.</summary>
     [Collection("RegulationArea")]
-    public class SolutionRuntimeDataCatalogueTests
+    public class SolutionRuntimeDataCatalogueTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = new ElectricalDataApiCatalogueScope();
         private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         public SolutionRuntimeDataCatalogueTests()
         {

@@ -112,9 +112,15 @@ namespace JaldeMex.Tests.ExportRapsodie
     /// <summary>The product codes (GST_ENTR, installation, performance) the export reads from the
     /// catalogue, over rows the test supplies.</summary>
     [Collection("RegulationArea")]
-    public class ExportRapsodieCatalogueTests
+    public class ExportRapsodieCatalogueTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = new ElectricalDataApiCatalogueScope();
         private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         private sealed class Exporter : ExporterRapsodie
         {

@@ -9,6 +9,7 @@ namespace JaldeMex.Tests.Diagram
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Layout;
+    using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
 
     /// <summary>
@@ -16,8 +17,14 @@ namespace JaldeMex.Tests.Diagram
     /// network.
     /// </summary>
     [Collection("RegulationArea")]
-    public class Diagram089Tests
+    public class Diagram089Tests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         [Fact]
         public void AnAddedBlockIsAnnouncedAndMovesWithItsPartsAndEvents()

@@ -16,9 +16,15 @@ namespace JaldeMex.Tests.Discrimination
     /// and their couple needs the component parameter files and curve data of the catalogue; those
     /// are not here.)</summary>
     [Collection("RegulationArea")]
-    public class DiscriminationCatalogueTests
+    public class DiscriminationCatalogueTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = new ElectricalDataApiCatalogueScope();
         private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
         private readonly DiscriminationManagerEnhanced manager = new DiscriminationManagerEnhanced();
 
         public DiscriminationCatalogueTests()
@@ -111,9 +117,15 @@ namespace JaldeMex.Tests.Discrimination
 
     /// <summary>The session a discrimination result is asked in.</summary>
     [Collection("RegulationArea")]
-    public class DiscriminationSessionTests
+    public class DiscriminationSessionTests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = new ElectricalDataApiCatalogueScope();
         private readonly ElectricalDataApiFakeFactory provider = ElectricalDataApiFakeFactory.UseAsCatalogue();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
 
         [Fact]
         public void AResultNeedsAnOpenSessionOnAnExistingCatalogue()

@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.SrpReport091
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.Report;
+    using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
 
     /// <summary>
@@ -13,8 +14,16 @@ namespace JaldeMex.Tests.SrpReport091
     /// busbar). Building a report (TranslateTag) reaches the kernel's protection couples, whose
     /// curve geometry needs WPF, so it is compiled here but not run.
     /// </summary>
-    public class SrpReport091Tests
+    [Collection("RegulationArea")]
+    public class SrpReport091Tests : IDisposable
     {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
+
         private static readonly System.Globalization.CultureInfo Culture = new System.Globalization.CultureInfo("en-US");
 
         private static KernelProject NewProjectWithOneBusbar()

@@ -1,55 +1,25 @@
 namespace JaldeMex.Tests.CurveAccessor
 {
     using System;
-    using System.Data.Common;
     using System.Linq;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
+    using JaldeMex.Tests.ElectricalDataApi;
     using JaldeMex.CustomerSoftware.SRP.CurveAccessor;
     using Xunit;
 
     /// <summary>The curve library over the shipped catalogue, which its session opens for the
-    /// InternationalIec area through the Access stand-in. Afterwards the catalogue goes back to the
-    /// provider and settings the other tests left. (The discrimination of two breakers builds WPF
+    /// InternationalIec area through the Access stand-in; the catalogue scope puts the area and path
+    /// back afterwards. (The discrimination of two breakers builds WPF
     /// curve geometry in its protection couple: it does not run here.)</summary>
     [Collection("RegulationArea")]
     public class CurveAccessorCatalogueTests : IDisposable
     {
-        private const string OleDb = "System.Data.OleDb";
-        private readonly ElectricalResourcesResources resources = ElectricalResourcesResources.Instance;
-        private readonly DbProviderFactory previousProvider;
-        private readonly bool previousAreaSupport;
-        private readonly string previousArea;
+        private readonly ElectricalDataApiCatalogueScope catalogue = ElectricalDataApiCatalogueScope.Shipped("InternationalIec");
         private readonly CurveManager manager = new CurveManager();
-
-        public CurveAccessorCatalogueTests()
-        {
-            DbProviderFactories.TryGetFactory(OleDb, out this.previousProvider);
-            this.previousAreaSupport = this.resources.IsRegulationAreaSupported;
-            this.previousArea = this.resources.RegulationAreaSetting;
-
-            DbProviderFactories.UnregisterFactory(OleDb);
-            this.resources.IsRegulationAreaSupported = true;
-            this.resources.RegulationAreaSetting = "InternationalIec";
-            Reopen();
-        }
 
         public void Dispose()
         {
             this.manager.CloseSession();
-            if (this.previousProvider != null)
-            {
-                DbProviderFactories.RegisterFactory(OleDb, this.previousProvider);
-            }
-            this.resources.IsRegulationAreaSupported = this.previousAreaSupport;
-            this.resources.RegulationAreaSetting = this.previousArea;
-            Reopen();
-        }
-
-        private static void Reopen()
-        {
-            BaseCacheManager.ClearAllCacheManager(true);
-            RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
+            this.catalogue.Dispose();
         }
 
         [Fact]

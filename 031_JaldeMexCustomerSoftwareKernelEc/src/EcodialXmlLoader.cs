@@ -823,8 +823,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                                                               new StringParameter(ecodialXmlProject.CableCsaMax.ToString(CultureInfo.CurrentCulture))));
             }
 
+			// The setting key goes through the area's mapping, as the component properties do.
 			// This write is not guarded, so an unsupported value here throws out of the import.
-			electricalNetwork.ElectricalDistributionSolutionItem.CablesNeutralPhaseCsaRequested.WriteValue(getNeutralReducedSrpString(ecodialXmlProject));
+			StringCollectionElectricalProperty neutralPhaseCsaRequested = electricalNetwork.ElectricalDistributionSolutionItem.CablesNeutralPhaseCsaRequested;
+			string neutralPhaseCsaValue = getNeutralReducedSrpString(ecodialXmlProject);
+			if (EcodialXmlMappingUtility.MappingDictionary.ContainsKey(neutralPhaseCsaRequested.Key) && EcodialXmlMappingUtility.MappingDictionary[neutralPhaseCsaRequested.Key].ContainsKey(neutralPhaseCsaValue))
+			{
+				neutralPhaseCsaValue = EcodialXmlMappingUtility.MappingDictionary[neutralPhaseCsaRequested.Key][neutralPhaseCsaValue];
+			}
+			neutralPhaseCsaRequested.WriteValue(neutralPhaseCsaValue);
 
 			return true;
         }

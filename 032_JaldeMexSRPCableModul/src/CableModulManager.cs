@@ -21,6 +21,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.Project;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Tools;
 using ElectricalPropertyHelper = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities.ElectricalPropertyHelper;
 using CableMethodOfInstallation = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.MethodOfInstallation.CableMethodOfInstallation;
@@ -707,6 +708,7 @@ namespace JaldeMex.SRP.CableModul
             wishes.FrequencyRatio = frequency / 50d;
             wishes.CosPhi = cable.CosPhiRated.Value;
             wishes.Polarity = cable.PolarityAsEnum;
+            wishes.PhaseNeutralRatio = (NeutralPhaseRatioEnum)Enum.Parse(typeof(NeutralPhaseRatioEnum), cable.NeutralPhaseCsaRequested.Value);
 
             //Get A for ISize
             LoadDetailEnum loadDetailEnumKey = (LoadDetailEnum)Enum.Parse(typeof(LoadDetailEnum), cableLoadDetails.CableLoadDetailsProperties["LoadDetailEnumKey"].CurrentDisplayedValue);
@@ -1066,11 +1068,10 @@ namespace JaldeMex.SRP.CableModul
                     powerOrCurrentValue = powerOrCurrentValue * 1000.0;
                 }
 
-                var iSize = GetPhaseCurrent(loadDetailEnum, powerOrCurrentValue, cable.PolarityAsEnum, cable.Vr.Value, cable.CosPhiRated.Value);
+                var iSize = GetPhaseCurrent(loadDetailEnum, powerOrCurrentValue, polarity, loadVoltageAsKv, cosPhi);
 
 
-                // The drop uses the user's polarity, cosPhi and load voltage, together with the
-                // current from GetPhaseCurrent.
+                // The drop and the current both use the user's polarity, cosPhi and load voltage.
                 double voltageDrop =
                     VoltageDropCheckerForSizing.CalculateVoltageDrop(conductorResult, polarity,
                         cosPhi, iSize,

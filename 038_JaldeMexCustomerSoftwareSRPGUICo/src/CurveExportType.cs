@@ -8,5 +8,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         Protection,
         Cable,
         RCD,
+        Device,
+        DDR,
     }
 }

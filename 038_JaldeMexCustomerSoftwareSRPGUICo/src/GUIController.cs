@@ -5,6 +5,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
     using System.Collections.ObjectModel;
     using System.Drawing;
     using System.Drawing.Printing;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Resources;
@@ -26,6 +27,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
     using JaldeMex.CustomerSoftware.SRP.Diagram;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Export;
+    using JaldeMex.CustomerSoftware.SRP.Report;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Exceptions;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases;
@@ -63,6 +65,19 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         private bool solutionValidity;
         private int startedUseCases;
+        private SubViewType? displayedSubView;
+
+        // The general report: its template and the name BuildReportAsync builds it under.
+        private const string GeneralReportName = "GeneralReport";
+        private const int ReportSnapshotMaxWidth = 1600;
+        private const int ReportSnapshotMaxHeight = 1200;
+        private readonly object reportLock = new object();
+        private SRPReportGenerator reportGenerator;
+        private Image diagramSnapshot;
+        private ReportItem generatingReport;
+        private bool cancelledReportRunning;
+        private bool startAfterCancelledReport;
+        private CultureInfoLanguage currentReportCultureInfo;
         private ObservableCollection<FileSystemInfo> lstMru;
 
         /// <summary>
@@ -75,6 +90,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             this.GUIDiagramClipboard = new GUIDiagramClipboard();
             this.PrintSetupStructure = new PrintSetupStructure(new PrinterSettings());
             this.ErrorsCollectionType1 = new ObservableCollection<LocalizedMessage>(MessagesNotifier.Instance.Messages);
+            this.IsNotGeneratingReport = true;
             MessagesNotifier.Instance.MessagesAdded += this.KernelMessagesChanged;
             MessagesNotifier.Instance.MessagesCleared += this.KernelMessagesChanged;
             MessagesNotifier.Instance.MessagesChanged += this.KernelMessagesChanged;
@@ -83,6 +99,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 // The electrical network screen asks for the global lock through these events.
                 eventAggregator.GetEvent<ApplyGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(true));
                 eventAggregator.GetEvent<RemoveGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(false));
+                // The electrical network screen tells which of its sub views it shows.
+                eventAggregator.GetEvent<SubViewChangedEvent>().Subscribe(e => this.displayedSubView = e.SubViewType);
             }
         }
 
@@ -105,6 +123,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         public static SingleLineDiagramData CurrentShematic { get { return Session.CurrentShematic; } }
 
         public static GuiProject CurrentGuiProject { get { return Session.CurrentGuiProject; } }
+
+        public static KernelProject CurrentKernelProject { get { return Session.CurrentKernelProject; } }
 
         public static ElectricalNetwork CurrentElectricalNetwork
         {
@@ -133,6 +153,48 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         public static bool IsApplicableVisiblilityConverter(ElectricalProperty inputValue)
         {
             return inputValue != null && inputValue.IsApplicable;
+        }
+
+        private static IList<PaletteElement> palette;
+
+        /// <summary>
+        /// The schematic palette: an element for each circuit type of the diagram, with the kernel
+        /// block type of the same name that adding it creates (none where the kernel has no such
+        /// block). The palette view draws their brushes.
+        /// </summary>
+        public static IList<PaletteElement> SchematicToKernelCiruitTypeMappingKey
+        {
+            get
+            {
+                if (palette == null)
+                {
+                    palette = Enum.GetValues(typeof(PaletteElementCircuitTypeEnumeration)).Cast<PaletteElementCircuitTypeEnumeration>().Select(NewPaletteElement).ToList();
+                }
+                return palette;
+            }
+        }
+
+        private static PaletteElement NewPaletteElement(PaletteElementCircuitTypeEnumeration circuitType)
+        {
+            FunctionalBlockTypeEnumeration blockType;
+            bool isImplemented = Enum.TryParse(circuitType.ToString(), out blockType);
+            string name = circuitType.ToString().Replace("BlockType", string.Empty);
+            return new PaletteElement(name, PaletteGroup(name), circuitType, name, null, isImplemented ? (object)blockType : null, 0, 0, isImplemented);
+        }
+
+        /// <summary>
+        /// The palette group of a circuit, read from its name.
+        /// </summary>
+        private static PaletteElementTypeEnumeration PaletteGroup(string name)
+        {
+            if (name.Contains("Ups")) return PaletteElementTypeEnumeration.UPS;
+            if (name.StartsWith("MTSource") || name.StartsWith("BTSource") || name.StartsWith("SynchronousGenerator")) return PaletteElementTypeEnumeration.Source;
+            if (name.Contains("Coupler")) return PaletteElementTypeEnumeration.Coupler;
+            if (name.Contains("LvlvTransformer")) return PaletteElementTypeEnumeration.IntercoTransfoLVLV;
+            if (name.StartsWith("LightingBTS")) return PaletteElementTypeEnumeration.BTSLighting;
+            if (name.Contains("Distribution")) return PaletteElementTypeEnumeration.Protection;
+            if (name.Contains("Interconnexion")) return PaletteElementTypeEnumeration.Interco;
+            return PaletteElementTypeEnumeration.Load;
         }
 
         public static void RegisterAnnotationInfoProvider(IAnnotationInfoProvider provider)
@@ -228,9 +290,25 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// The language reports are generated in.
+        /// The language reports are generated in; until one is chosen, the first the application offers.
         /// </summary>
-        public CultureInfoLanguage CurrentReportCultureInfo { get; set; }
+        public CultureInfoLanguage CurrentReportCultureInfo
+        {
+            get
+            {
+                if (this.currentReportCultureInfo == null && Session.AvailableReportCulture.Count > 0)
+                {
+                    this.currentReportCultureInfo = this.AvailableReportCultureInfo.Values.First();
+                }
+                return this.currentReportCultureInfo;
+            }
+            set { this.currentReportCultureInfo = value; }
+        }
+
+        private CultureInfo ReportCulture
+        {
+            get { return this.CurrentReportCultureInfo == null ? CultureInfo.CurrentUICulture : this.CurrentReportCultureInfo.CultureInfo; }
+        }
 
         /// <summary>
         /// The recently used project files, most recent first.
@@ -728,6 +806,16 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             return this.componentImageGenerator == null ? null : this.componentImageGenerator.ExportComponentImage(componentType);
         }
 
+        /// <summary>
+        /// The image of the diagram component that stands for the kernel component (none when the
+        /// diagram has no such component).
+        /// </summary>
+        public Image GetComponentImage(ElectricalComponent component)
+        {
+            JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessComponent businessComponent;
+            return CurrentShematic.ClonedBusinessComponents.TryGetValue(component.Id, out businessComponent) ? this.GetComponentImage(businessComponent.ComponentType) : null;
+        }
+
 
         /// <summary>
         /// Adds a circuit of the palette's block type to the network; the diagram follows the
@@ -862,6 +950,275 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         public void RestoreDefaultSchematicZoomFactor()
         {
             if (this.schematicToolOwner != null) this.schematicToolOwner.RestoreDefaultZoomFactor();
+        }
+
+        #endregion
+
+        #region curves
+
+        /// <summary>
+        /// Zooms the protection curves by the given percentage.
+        /// </summary>
+        public void SwitchToSchematicZoomToolCurves(float factor)
+        {
+            this.Publish<ZoomProtectionCurveEvent, ZoomProtectionCurveEventArgs>(new ZoomProtectionCurveEventArgs { ZoomFactor = factor });
+        }
+
+        /// <summary>
+        /// Shows the protection curves at 100%.
+        /// </summary>
+        public void RestoreDefaultSchematicZoomFactorCurves()
+        {
+            this.Publish<ZoomProtectionCurveEvent, ZoomProtectionCurveEventArgs>(new ZoomProtectionCurveEventArgs { ZoomFactor = 100, ZoomReset = true });
+        }
+
+        /// <summary>
+        /// Asks the protection curve view for its image and saves it as a PNG file the user names.
+        /// </summary>
+        public void ExportCurvesCommandCurves(CurveExportType type)
+        {
+            var request = new GetProtectionCurveImageEventArgs();
+            this.Publish<GetProtectionCurveImageEvent, GetProtectionCurveImageEventArgs>(request);
+            if (request.ImageStream == null)
+            {
+                return;
+            }
+            var dialog = new Microsoft.Win32.SaveFileDialog { DefaultExt = ".png", Filter = "PNG (*.png)|*.png" };
+            switch (type)
+            {
+                case CurveExportType.Cable:
+                    dialog.Title = GuiControllerResource.ExportCableCurve_Title;
+                    dialog.FileName = GuiControllerResource.ExportCableCurve_DefaultName;
+                    break;
+                case CurveExportType.DDR:
+                case CurveExportType.RCD:
+                    dialog.Title = GuiControllerResource.ExportDDRCurve_Title;
+                    dialog.FileName = GuiControllerResource.ExportDDRCurve_DefaultName;
+                    break;
+                default:
+                    dialog.Title = GuiControllerResource.ExportProtectionCurve_Title;
+                    dialog.FileName = GuiControllerResource.ExportProtectionCurve_DefaultName;
+                    break;
+            }
+            if (dialog.ShowDialog() == true)
+            {
+                using (FileStream file = File.Create(dialog.FileName))
+                {
+                    request.ImageStream.Position = 0;
+                    request.ImageStream.CopyTo(file);
+                }
+            }
+        }
+
+        #endregion
+
+        #region views
+
+        /// <summary>
+        /// True when the electrical network screen last showed the given sub view.
+        /// </summary>
+        public bool IsSubViewDisplayed(SubViewType subViewType)
+        {
+            return this.displayedSubView == subViewType;
+        }
+
+        /// <summary>
+        /// Shows the annotations of the given mode on the diagram.
+        /// </summary>
+        public void ChangeSchematicAnnotationType(JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode displayMode)
+        {
+            CurrentShematic.DisplayMode = displayMode;
+        }
+
+        #endregion
+
+        #region report
+
+        /// <summary>
+        /// The reports of the current project (091's split: full, main, one per switchboard or
+        /// busbar part, distribution and disconnected blocks) with their generation state.
+        /// </summary>
+        public List<ReportItem> ReportStatusList { get; private set; }
+
+        /// <summary>
+        /// Makes a new report builder in the report language and splits the current project into
+        /// its reports; a build still running is forgotten.
+        /// </summary>
+        public void RefreshReportGenerationBuilder()
+        {
+            lock (this.reportLock)
+            {
+                if (this.reportGenerator != null)
+                {
+                    this.reportGenerator.ReportGenerationComplete -= this.ReportGenerationComplete;
+                    this.reportGenerator.ReportTableFailedToUpdate -= this.ReportGenerationFailed;
+                    this.reportGenerator.Dispose();
+                }
+                this.generatingReport = null;
+                this.IsNotGeneratingReport = true;
+                this.reportGenerator = new SRPReportGenerator(this.ReportCulture);
+                this.reportGenerator.ReportGenerationComplete += this.ReportGenerationComplete;
+                this.reportGenerator.ReportTableFailedToUpdate += this.ReportGenerationFailed;
+                this.ReportStatusList = this.reportGenerator.SplitReport(Session.CurrentKernelProject, Session.MaxFunctionalBlocksPerReport);
+                this.InitReportBuilder();
+            }
+        }
+
+        /// <summary>
+        /// Takes a new picture of the diagram for the reports.
+        /// </summary>
+        public void ReinitDiagrammSnapshot()
+        {
+            this.diagramSnapshot = this.diagramExporter == null ? null : this.diagramExporter.ExportDiagramImage(ReportSnapshotMaxWidth, ReportSnapshotMaxHeight);
+            if (this.reportGenerator != null)
+            {
+                this.InitReportBuilder();
+            }
+        }
+
+        private void InitReportBuilder()
+        {
+            this.reportGenerator.InitBuilder(GeneralReportName + ".doc", "CascadingReport.doc", "DiscriminationReport.doc", "CableReport.doc",
+                this.ReportCulture, Session.CurrentKernelProject, Session.CurrentGuiProject, this.diagramSnapshot, false);
+        }
+
+        /// <summary>
+        /// Builds the next selected report in the background; the report screen hears of its
+        /// start, end or cancel through GeneralReportUpdateEvent and then asks for the next one.
+        /// </summary>
+        public void GendocReportBuilder_ReportGenerationStart()
+        {
+            ReportItem report;
+            lock (this.reportLock)
+            {
+                if (this.cancelledReportRunning)
+                {
+                    // The cancelled build still runs: the next one starts when it ends.
+                    this.startAfterCancelledReport = true;
+                    return;
+                }
+                report = this.ReportStatusList == null ? null : this.ReportStatusList.FirstOrDefault(r => r.IsChecked && r.Status == ReportGenerationStatus.Selected);
+                this.generatingReport = report;
+                this.IsNotGeneratingReport = report == null;
+                if (report == null)
+                {
+                    return;
+                }
+                Directory.CreateDirectory(Session.ApplicationTemporaryDirectoryPath);
+                report.Path = Path.Combine(Session.ApplicationTemporaryDirectoryPath, report.Id.ToString());
+                report.Status = ReportGenerationStatus.InProgress;
+            }
+            this.PublishReportUpdate(report, GeneralReportUpdateEventType.Start);
+            this.reportGenerator.BuildReportAsync(GeneralReportName, report.Id, report.Type, report.Name, report.SwitchBoards);
+        }
+
+        /// <summary>
+        /// Cancels the report being built. 091's CancelCurrentReportGeneration aborts its thread,
+        /// which .NET 10 does not support: the build runs to its end and its result is dropped.
+        /// </summary>
+        public void GendocReportBuilder_ReportGenerationCancel()
+        {
+            ReportItem report;
+            lock (this.reportLock)
+            {
+                report = this.generatingReport;
+                if (report == null)
+                {
+                    return;
+                }
+                this.generatingReport = null;
+                this.cancelledReportRunning = true;
+                report.Status = ReportGenerationStatus.Canceled;
+            }
+            this.PublishReportUpdate(report, GeneralReportUpdateEventType.Cancel);
+        }
+
+        private void ReportGenerationComplete(object sender, ReportGeneratorEventArgs e)
+        {
+            ReportItem report = this.EndReportBuild();
+            if (report != null)
+            {
+                SRPReportGenerator.SaveReport(report.Path + ".doc", e.ReportStream);
+                report.Status = ReportGenerationStatus.Finished;
+                this.PublishReportUpdate(report, GeneralReportUpdateEventType.End);
+            }
+        }
+
+        private void ReportGenerationFailed(object sender, EventArgs e)
+        {
+            ReportItem report = this.EndReportBuild();
+            if (report != null)
+            {
+                report.Status = ReportGenerationStatus.Error;
+                this.PublishReportUpdate(report, GeneralReportUpdateEventType.Cancel);
+            }
+        }
+
+        /// <summary>
+        /// The report whose build has ended, or null for a cancelled build (a start asked for
+        /// meanwhile then goes on).
+        /// </summary>
+        private ReportItem EndReportBuild()
+        {
+            lock (this.reportLock)
+            {
+                if (!this.cancelledReportRunning)
+                {
+                    ReportItem report = this.generatingReport;
+                    this.generatingReport = null;
+                    return report;
+                }
+                this.cancelledReportRunning = false;
+                if (!this.startAfterCancelledReport)
+                {
+                    return null;
+                }
+                this.startAfterCancelledReport = false;
+            }
+            this.GendocReportBuilder_ReportGenerationStart();
+            return null;
+        }
+
+        private void PublishReportUpdate(ReportItem report, GeneralReportUpdateEventType type)
+        {
+            this.Publish<GeneralReportUpdateEvent, GeneralReportUpdateEventArgs>(new GeneralReportUpdateEventArgs { ReportId = report.Id, Type = type });
+        }
+
+        /// <summary>
+        /// Saves the generated reports, each under its name, in a folder the user picks.
+        /// </summary>
+        public void ExportReport(List<ReportItem> reports)
+        {
+            string folderPath = GUIWindowTools.BrowseDialog(string.Empty, reports.Select(r => r.Name).ToList(), GuiControllerResource.ExportReport_Folder_Title, ".doc", true);
+            if (!string.IsNullOrEmpty(folderPath))
+            {
+                this.ExportReport(reports, folderPath);
+            }
+        }
+
+        public void ExportReport(List<ReportItem> reports, string folderPath)
+        {
+            foreach (ReportItem report in reports)
+            {
+                SRPReportGenerator.SaveReport(Path.Combine(folderPath, report.Name + ".doc"), new MemoryStream(File.ReadAllBytes(report.Path + ".doc")));
+            }
+        }
+
+        /// <summary>
+        /// Builds the preview document of a functional block (or the "no preview" one while the
+        /// block has no calculated solution) and hands it to the solution screen.
+        /// </summary>
+        public void UpdateFunctionnalBlockPreview(Guid functionalBlockIdentifier)
+        {
+            KernelProject kernelProject = Session.CurrentKernelProject;
+            Guid currentComponent = this.selectedComponents.Count > 0 ? this.selectedComponents[0] : Guid.Empty;
+            using (var generator = new SRPReportGenerator(this.ReportCulture))
+            {
+                MemoryStream preview = SRPReportGenerator.IsFunctionalBlockCanBePreviewed(kernelProject, functionalBlockIdentifier)
+                    ? generator.Build("FunctionalBlockPreview.doc", this.ReportCulture, kernelProject, Session.CurrentGuiProject, functionalBlockIdentifier, false, currentComponent)
+                    : generator.PreviewNotAvaiable(this.ReportCulture, kernelProject, Session.CurrentGuiProject, currentComponent);
+                this.Publish<FunctionnalBlockPreviewChangedEvent, FunctionnalBlockPreviewChangedEventArgs>(new FunctionnalBlockPreviewChangedEventArgs { FunctionnalBlockPreviewStream = preview });
+            }
         }
 
         #endregion

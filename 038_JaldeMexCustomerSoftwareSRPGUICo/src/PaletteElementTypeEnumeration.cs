@@ -13,5 +13,17 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         Coupler,
         BTSLighting,
         Ups,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Interco,
+
+        /// <summary>Named by the working screens (039).</summary>
+        IntercoTransfoLVLV,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Protection,
+
+        /// <summary>Named by the working screens (039).</summary>
+        UPS
     }
 }

@@ -1,6 +1,6 @@
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
 {
-	using Microsoft.Practices.Unity;
+	using Unity;
 	using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 	using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
 

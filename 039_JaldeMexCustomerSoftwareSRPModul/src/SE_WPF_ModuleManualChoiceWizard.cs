@@ -6,18 +6,14 @@ using Microsoft.Practices.Composite.Presentation.Commands;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.EventBus.Composite;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using JaldeMex.CustomerSoftware.SRP.GUI.Presenter;
 
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.UISchema;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.UISchema.CustomUISchema;
-using JaldeMex.CustomerSoftware.Pace.ShellWindow.Infrastructure;
 
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleManualChoiceWizard;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleManualChoiceWizard.View;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
 {

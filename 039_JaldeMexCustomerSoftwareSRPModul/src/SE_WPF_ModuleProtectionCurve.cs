@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
 

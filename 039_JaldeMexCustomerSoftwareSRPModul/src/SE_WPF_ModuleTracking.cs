@@ -2,10 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using JaldeMex.CustomerSoftware.Shell;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
 {

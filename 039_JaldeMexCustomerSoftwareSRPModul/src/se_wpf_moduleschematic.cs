@@ -1,6 +1,6 @@
 #region using
 
-using Microsoft.Practices.Unity;
+using Unity;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 

@@ -581,6 +581,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     case KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController:
                         useCase = new UseCaseCreateManualChoiceController(this);
                         break;
+                    case KernelUseCaseTypeEnumeration.UseCaseCreateRcdManualChoiceController:
+                        useCase = new ElecricalComponentUseCases.UseCaseCreateRcdManualChoiceController(this);
+                        break;
 
                     case KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController:
                         useCase = new ElecricalComponentUseCases.UseCaseCreateMotorStarterManualChoiceController(this);

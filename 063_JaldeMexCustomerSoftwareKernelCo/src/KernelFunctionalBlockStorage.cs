@@ -164,7 +164,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             }
             using (Stream objectStream = new MemoryStream())
             {
-                IFormatter formatter = new BinaryFormatter();
+                IFormatter formatter = new BinaryFormatter { SurrogateSelector = JaldeMex.CustomerSoftware.Kernel.Project.TypeSerializationSurrogate.CreateSelector() };
                 formatter.Serialize(objectStream, RealObject);
                 // The stream is rewound so Deserialize reads from the bytes just written instead
                 // of the end of the stream.

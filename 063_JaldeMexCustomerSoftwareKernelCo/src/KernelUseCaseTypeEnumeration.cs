@@ -119,6 +119,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         UseCaseInitSizingSimulation,
         /// <summary>UseCaseCreateManualChoiceController.</summary>
         UseCaseCreateManualChoiceController,
+
+        /// <summary>UseCaseCreateRcdManualChoiceController.</summary>
+        UseCaseCreateRcdManualChoiceController,
         /// <summary>UseCaseCreateMotorStarterManualChoiceController.</summary>
         UseCaseCreateMotorStarterManualChoiceController,
         /// <summary>UseCaseSetMotorStarterManualChoiceController.</summary>

@@ -213,7 +213,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 // A busbar on the downstream side gets the general busbar rules as well as the
                 // coupling, capacitor and surge-arrester rules. A block that is not a
                 // DistributionBlock holding a NetBusbar skips all of them.
-                if (theOkFlag && _connectionInformation.DownstreamFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Busbar_IS)
+                if (theOkFlag && _connectionInformation.DownstreamFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)
                 {
                 
                     DistributionBlock aProtectionDevicesTheDownstreamFunctionalBlock  = _connectionInformation.DownstreamFunctionalBlock as DistributionBlock;
@@ -249,7 +249,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 // A busbar on the upstream side gets only the coupling, capacitor and
                 // surge-arrester rules. CheckBusbarConnexionRules is not applied here. The inner
                 // flag tests repeat the outer one but keep the same stop-at-first-failure order.
-                if (theOkFlag && _connectionInformation.UpstreamFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Busbar_IS)
+                if (theOkFlag && _connectionInformation.UpstreamFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)
                 {
                 
                     DistributionBlock aProtectionDevicesTheDownstreamFunctionalBlock  = _connectionInformation.UpstreamFunctionalBlock as DistributionBlock;

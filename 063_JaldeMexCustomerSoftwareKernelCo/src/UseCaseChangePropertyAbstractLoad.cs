@@ -163,22 +163,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
                 }
             }else if (theElectricalPropertyToModify.Key=="EC.CMP.ATT.Sr") {
                 AbstractPassiveLoad intensityLoad = ownerComponent as AbstractPassiveLoad;
-                if (intensityLoad.CoherenceMode.Value!=PassiveLoadInternationalIecCoherenceMode.SrIsMain.ToString()){
-                    intensityLoad.CoherenceMode.Value=PassiveLoadInternationalIecCoherenceMode.SrIsMain.ToString();
+                if (intensityLoad.CoherenceMode.Value!=PassiveLoadInternationalIecCoherenceMode.Mode03.ToString()){
+                    intensityLoad.CoherenceMode.Value=PassiveLoadInternationalIecCoherenceMode.Mode03.ToString();
                 }
                 // Called before the base treatment writes the value, so it reads the value held
                 // before this edit.
                 PrepareForPowerPhaseBalancing(intensityLoad,theElectricalPropertyToModify);
             }else if (theElectricalPropertyToModify.Key=="EC.CMP.ATT.Pr") {
                 AbstractPassiveLoad intensityLoad = ownerComponent as AbstractPassiveLoad;
-                if (intensityLoad.CoherenceMode.Value!=PassiveLoadInternationalIecCoherenceMode.PrIsMain.ToString()){
-                    intensityLoad.CoherenceMode.Value=PassiveLoadInternationalIecCoherenceMode.PrIsMain.ToString();
+                if (intensityLoad.CoherenceMode.Value!=PassiveLoadInternationalIecCoherenceMode.Mode02.ToString()){
+                    intensityLoad.CoherenceMode.Value=PassiveLoadInternationalIecCoherenceMode.Mode02.ToString();
                 }
                 PrepareForPowerPhaseBalancing(intensityLoad,theElectricalPropertyToModify);
             }else if (theElectricalPropertyToModify.Key=="EC.CMP.ATT.Ir") {
                 AbstractPassiveLoad intensityLoad = ownerComponent as AbstractPassiveLoad;
-                if (intensityLoad.CoherenceMode.Value!=PassiveLoadInternationalIecCoherenceMode.IrIsMain.ToString()){
-                    intensityLoad.CoherenceMode.Value=PassiveLoadInternationalIecCoherenceMode.IrIsMain.ToString();
+                if (intensityLoad.CoherenceMode.Value!=PassiveLoadInternationalIecCoherenceMode.Mode01.ToString()){
+                    intensityLoad.CoherenceMode.Value=PassiveLoadInternationalIecCoherenceMode.Mode01.ToString();
                 }
                 PrepareForPowerPhaseBalancing(intensityLoad,theElectricalPropertyToModify);
             }else if (theElectricalPropertyToModify.Key == "EC.APL.IsTerminal") {

@@ -127,15 +127,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 			
 			switch (theElectricalNetworkComponent.ElectricalNetworkComponentType)
 			{
-				case ElectricalNetworkComponentTypeEnumeration.Cable:
+				case ElectricalNetworkComponentTypeEnumeration.NetCable:
 					return new CableManualChoiceController(_solutionCollection, theElectricalNetworkComponent.ElectricalComponent);
 					
-                case ElectricalNetworkComponentTypeEnumeration.HVMVCable:
+                case ElectricalNetworkComponentTypeEnumeration.NetMVCable:
 					return new MVCableManualChoiceController(_solutionCollection);
 					
-				case ElectricalNetworkComponentTypeEnumeration.Switchgear:
-					// The cast throws InvalidCastException if a Switchgear item holds a component
-					// that is not a CircuitBreaker.
+				case ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker:
 					CircuitBreaker theLVNetworkFeeder = (CircuitBreaker)theElectricalNetworkComponent.ElectricalComponent;//By default Switchgear is Circuit breaker
 					int theVr = (int)theLVNetworkFeeder.Vr.Value;
 					// A Vr of zero or below falls back to the default Vr, so the controller never
@@ -146,10 +144,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					}
     				return new SwitchgearManualChoiceController(_solutionCollection, SwitchgearStandardTypeOf.NotSet, theVr, theLVNetworkFeeder.PolarityAsEnum);
 
-				case ElectricalNetworkComponentTypeEnumeration.Switch:
+				case ElectricalNetworkComponentTypeEnumeration.NetSwitch:
 					return new SwitchManualChoiceController(_solutionCollection);
 					
-				case ElectricalNetworkComponentTypeEnumeration.BtsLV:
+				case ElectricalNetworkComponentTypeEnumeration.NetBts:
 				case ElectricalNetworkComponentTypeEnumeration.BtsHV:
 					// A Bts item whose component is not a Bts leaves the switch and ends in
 					// NotSupportedException below.
@@ -172,7 +170,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 						break;
 					}
 					
-				case ElectricalNetworkComponentTypeEnumeration.Fuse:
+				case ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit:
 					// If the component is not a FuseCombinationUnit, the "as" cast yields null and
 					// this line throws NullReferenceException.
 					int theFuseVr = (int)(theElectricalNetworkComponent.ElectricalComponent as FuseCombinationUnit).Vr.Value;
@@ -186,10 +184,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					// This is the only controller built without the solution collection.
 					return new MotorStarterChoiceController();
 
-				case ElectricalNetworkComponentTypeEnumeration.Capacitor:
+				case ElectricalNetworkComponentTypeEnumeration.NetCapacitor:
 					return new CapacitorManualChoiceController(_solutionCollection);
 					
-                case ElectricalNetworkComponentTypeEnumeration.Ups:
+                case ElectricalNetworkComponentTypeEnumeration.NetUps:
 				{
 					// A non-null collection goes to the first argument and a null one to the
 					// second, so the two calls differ only in argument position.
@@ -200,7 +198,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					return new UpsManualChoiceController(null, _solutionCollection);
 				}
 
-                case ElectricalNetworkComponentTypeEnumeration.MVProtection:
+                case ElectricalNetworkComponentTypeEnumeration.NetMVProtection:
                     return new MVProtectionManualChoiceController(_solutionCollection);
 
                 case ElectricalNetworkComponentTypeEnumeration.MVSurgeArrester:

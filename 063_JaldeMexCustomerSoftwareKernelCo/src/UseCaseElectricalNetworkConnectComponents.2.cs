@@ -283,9 +283,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             SystemEarthingArrangementEnumeration myUpstreamSEA = _upstreamTerminal.SEA;
             SystemEarthingArrangementEnumeration myDownstreamSEA = _downstreamTerminal.SEA;
 
-            // Unknown on either side means nothing is known to disagree, so the link is allowed.
-            if (myUpstreamSEA != SystemEarthingArrangementEnumeration.Unknown &&
-                myDownstreamSEA != SystemEarthingArrangementEnumeration.Unknown &&
+            // Undefined on either side means nothing is known to disagree, so the link is allowed.
+            if (myUpstreamSEA != SystemEarthingArrangementEnumeration.Undefined &&
+                myDownstreamSEA != SystemEarthingArrangementEnumeration.Undefined &&
                 myUpstreamSEA != myDownstreamSEA)
             {
                 // The only accepted earthing mismatch is an IT upstream feeding a TN downstream
@@ -536,6 +536,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         {
             // Anything not listed in the authorisation table is refused.
             bool result = false;
+            myUpstreamFunctionalBlock = TableNature(myUpstreamFunctionalBlock);
+            myDownstreamFunctionalBlock = TableNature(myDownstreamFunctionalBlock);
 
             // The table is directional. An upstream type missing from it allows nothing, and A to
             // B being allowed does not imply B to A.

@@ -29,9 +29,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         #region Builder
         /// <summary>
         /// Orders a requested link by terminal type so the result always names which block feeds
-        /// which. The from side is upstream when its terminal is an Input, or a Coupling paired
-        /// with an Output or CouplingOutput. Otherwise the to side is upstream. Any pairing not
-        /// listed, including Output to Output, returns with OkFlag left at its default value.
+        /// which. The from side is upstream when its terminal is an Output, or a Coupling paired
+        /// with an Input or Coupler. Otherwise the to side is upstream. Any pairing not listed,
+        /// including Input to Input, returns with OkFlag left at its default value.
         /// </summary>
         private static ConnectionInformation BuildConnectionInformation(FunctionalBlock fromFunctionalBlockToConnect, TerminalType fromConnectionType, FunctionalBlock toFunctionalBlockToConnect, TerminalType toConnectionTypeToConnect)
         {
@@ -39,15 +39,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             ConnectionInformation newConnectionInformation = new ConnectionInformation();
             switch (fromConnectionType)
             {
-                case TerminalType.Input:
-                    if (toConnectionTypeToConnect == TerminalType.Output)
+                case TerminalType.Output:
+                    if (toConnectionTypeToConnect == TerminalType.Input)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;
                         newConnectionInformation.theConnectionCategory = ConnectionInformation.ConnectionCategoryEnumeration.ConnectionOutputToInput;
                         newConnectionInformation.OkFlag = true;
                     }
-                    else if (toConnectionTypeToConnect == TerminalType.OutputDirectUps)
+                    else if (toConnectionTypeToConnect == TerminalType.DirectUpsInput)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;
@@ -61,7 +61,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         newConnectionInformation.theConnectionCategory = ConnectionInformation.ConnectionCategoryEnumeration.ConnectionOutputToInput;
                         newConnectionInformation.OkFlag = true;
                     }
-                    else if (toConnectionTypeToConnect == TerminalType.CouplingOutput || (toConnectionTypeToConnect == TerminalType.Coupling && toFunctionalBlockToConnect is ICoupler))
+                    else if (toConnectionTypeToConnect == TerminalType.Coupler || (toConnectionTypeToConnect == TerminalType.Coupling && toFunctionalBlockToConnect is ICoupler))
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;
@@ -70,10 +70,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     }
                     break;
 
-                case TerminalType.Output:
-                    // Output accepts Input or Coupling but never CouplingOutput or another Output,
+                case TerminalType.Input:
+                    // Input accepts Output or Coupling but never Coupler or another Input,
                     // so those pairs come back unmarked.
-                    if (toConnectionTypeToConnect == TerminalType.Input || toConnectionTypeToConnect == TerminalType.Coupling)
+                    if (toConnectionTypeToConnect == TerminalType.Output || toConnectionTypeToConnect == TerminalType.Coupling)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = toFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = fromFunctionalBlockToConnect;
@@ -82,8 +82,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     }
                     break;
 
-                case TerminalType.OutputDirectUps:
-                    if (toConnectionTypeToConnect == TerminalType.Input || toConnectionTypeToConnect == TerminalType.Coupling)
+                case TerminalType.DirectUpsInput:
+                    if (toConnectionTypeToConnect == TerminalType.Output || toConnectionTypeToConnect == TerminalType.Coupling)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = toFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = fromFunctionalBlockToConnect;
@@ -92,8 +92,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     }
                     break;
 
-                case TerminalType.CouplingOutput:
-                    if (toConnectionTypeToConnect == TerminalType.Input || toConnectionTypeToConnect == TerminalType.Coupling)
+                case TerminalType.Coupler:
+                    if (toConnectionTypeToConnect == TerminalType.Output || toConnectionTypeToConnect == TerminalType.Coupling)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = toFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = fromFunctionalBlockToConnect;
@@ -103,21 +103,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     break;
                 // Coupling against Coupling matches no branch here, so the link is left unmarked.
                 case TerminalType.Coupling:
-                    if (toConnectionTypeToConnect == TerminalType.Input)
+                    if (toConnectionTypeToConnect == TerminalType.Output)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = toFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.theConnectionCategory = ConnectionInformation.ConnectionCategoryEnumeration.ConnectionOutputToInput;
                         newConnectionInformation.OkFlag = true;
                     }
-                    else if (toConnectionTypeToConnect == TerminalType.Output)
+                    else if (toConnectionTypeToConnect == TerminalType.Input)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;
                         newConnectionInformation.theConnectionCategory = ConnectionInformation.ConnectionCategoryEnumeration.ConnectionOutputToInput;
                         newConnectionInformation.OkFlag = true;
                     }
-                    else if (toConnectionTypeToConnect == TerminalType.CouplingOutput)
+                    else if (toConnectionTypeToConnect == TerminalType.Coupler)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;

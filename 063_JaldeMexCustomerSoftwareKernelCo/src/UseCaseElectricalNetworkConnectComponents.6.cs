@@ -6,6 +6,39 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
     public partial class UseCaseElectricalNetworkConnectComponents : NetworkUseCase
     {
         /// <summary>
+        /// The table below names each nature of block as another version did. The block types that
+        /// KernelController.CreateFunctionnalBlock builds carry their nature in their names: the first
+        /// fragment here found in a type's name gives the table's name of that nature, and a type with
+        /// none keeps its own name.
+        /// </summary>
+        private static readonly KeyValuePair<string, FunctionalBlockTypeEnumeration>[] _tableNatureByTypeName =
+        {
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Generator", FunctionalBlockTypeEnumeration.FX3Generator),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("SourceBlockType", FunctionalBlockTypeEnumeration.FX3Source),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Busbar", FunctionalBlockTypeEnumeration.FX3BusBar),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Lvlv", FunctionalBlockTypeEnumeration.FX3TransformerAC),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("LvTransformer", FunctionalBlockTypeEnumeration.FX3TransformerAC),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Interconne", FunctionalBlockTypeEnumeration.Interconnect),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Coupler", FunctionalBlockTypeEnumeration.FX3BusCoupling),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Motor", FunctionalBlockTypeEnumeration.FX3Motor),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("PassiveLoad", FunctionalBlockTypeEnumeration.FX3GenericLoad),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Load_Generic", FunctionalBlockTypeEnumeration.FX3GenericLoad),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Load", FunctionalBlockTypeEnumeration.FX3Load),
+        };
+
+        private static FunctionalBlockTypeEnumeration TableNature(FunctionalBlockTypeEnumeration blockType)
+        {
+            foreach (KeyValuePair<string, FunctionalBlockTypeEnumeration> nature in _tableNatureByTypeName)
+            {
+                if (blockType.ToString().Contains(nature.Key))
+                {
+                    return nature.Value;
+                }
+            }
+            return blockType;
+        }
+
+        /// <summary>
         /// Table of which functional block types may be connected: each key is a block type, and
         /// its array lists the block types that key may be wired to.
         /// </summary>

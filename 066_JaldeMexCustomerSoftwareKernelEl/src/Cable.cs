@@ -766,9 +766,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             if (polarityvalue == PolarityEnumeration.None)
                 polarityvalue = PolarityEnumeration.ThreePhases;
 
-            // Only the two polarities that carry a neutral set HasNeutral. The flags below read
+            // Only the polarities that carry a neutral set HasNeutral. The flags below read
             // HasNeutral, so it must be set before them.
-            HasNeutral = polarityvalue == PolarityEnumeration.ThreePhasesPlusNeutral || polarityvalue == PolarityEnumeration.SinglePhaseAndNeutral;
+            HasNeutral = polarityvalue == PolarityEnumeration.ThreePhasesPlusNeutral || polarityvalue == PolarityEnumeration.SinglePhaseAndNeutral || polarityvalue == PolarityEnumeration.ThreePhasesNeutral || polarityvalue == PolarityEnumeration.OnePhaseNeutral;
 
             CableConductors conductors = 0;
 
@@ -783,6 +783,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             switch (polarityvalue)
             {
                 case PolarityEnumeration.SinglePhaseAndNeutral:
+                case PolarityEnumeration.OnePhaseNeutral:
+                case PolarityEnumeration.OnePhase:
                     conductors |= CableConductors.Phase1;
                     break;
                 case PolarityEnumeration.TwoPhases:
@@ -790,6 +792,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                     conductors |= CableConductors.Phase2;
                     break;
                 case PolarityEnumeration.ThreePhasesPlusNeutral:
+                case PolarityEnumeration.ThreePhasesNeutral:
                 case PolarityEnumeration.ThreePhases:
                     conductors |= CableConductors.Phase1;
                     conductors |= CableConductors.Phase2;

@@ -31,6 +31,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
         PartialAtIn,
         PartialAtIr,
         TotalBackEnd,
-        UnknownState
+        UnknownState,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Ma,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Me,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Nd,
+
+        /// <summary>Named by the working screens (039).</summary>
+        NotApplicable,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Null
     }
 }

@@ -59,6 +59,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         LabelWithoutUnit = 48,
         Percentage = 49,
         TimeInSecond = 50,
-        none = 51
+        none = 51,
+
+
+        /// <summary>Named by the working screens (039).</summary>
+
+        NotSet = 52
+
     }
 }

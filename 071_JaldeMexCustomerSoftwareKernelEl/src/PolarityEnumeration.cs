@@ -160,6 +160,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         SinglePhaseNeutral,
         TranspositionPhaseNeutral,
         TriphasedWithNeutral,
-        TripolarWithoutNeutral
+        TripolarWithoutNeutral,
+
+        /// <summary>Named by the working screens (039).</summary>
+        C1P = 152,
+
+        /// <summary>Named by the working screens (039).</summary>
+        C2P = 153,
+
+        /// <summary>Named by the working screens (039).</summary>
+        C3P = 154,
+
+        /// <summary>Named by the working screens (039).</summary>
+        P1M = 155
     }
 }

@@ -52,6 +52,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         NoSwitchgear = 29,
         D,
         Advisor,
-        Switchgear_IncompatibleDevice
+        Switchgear_IncompatibleDevice,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Interrupter = 30
     }
 }

@@ -437,6 +437,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     phaseConductorType = "Copper";
                     phaseMinSize = wishes.PhaseCsa;
                     break;
+                case DistributedConstantConductorCore.None:
                 case DistributedConstantConductorCore.NotDefined:
                     phaseConductorType = string.Empty;
                     phaseMinSize = 0.0;
@@ -492,6 +493,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     neutralConductorType = "Copper";
                     neutralMinSize = wishes.NeutralCsa;
                     break;
+                case DistributedConstantConductorCore.None:
                 case DistributedConstantConductorCore.NotDefined:
                     neutralConductorType = string.Empty;
                     neutralMinSize = 0.0;
@@ -544,6 +546,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     earthConductorType = "Copper";
                     earthMinSize = wishes.PenCsa;
                     break;
+                case DistributedConstantConductorCore.None:
                 case DistributedConstantConductorCore.NotDefined:
                     switch (wishes.PeCore) 
                     {
@@ -555,6 +558,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                             earthConductorType = "Copper";
                             earthMinSize = wishes.PeCsa;
                             break;
+                        case DistributedConstantConductorCore.None:
                         case DistributedConstantConductorCore.NotDefined:
                             earthConductorType = string.Empty;
                             earthMinSize = 0.0;
@@ -643,6 +647,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     result = "NakedMineral";
                     break;
 
+                case CableInsulation.PR:
                 case CableInsulation.Pr:
                     result = "PR";
                     break;

@@ -44,11 +44,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
-        /// Removes a connection from this group.
+        /// Removes a connection from this group and detaches it from its terminals.
         /// </summary>
         public virtual void Remove(Connection connectionItem)
         {
             connectionList.Remove(connectionItem.Id);
+            connectionItem.Disconnect();
         }
     }
 }

@@ -1905,13 +1905,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 return;
             }
             Terminal terminalWithoutSEA = null;
-            SystemEarthingArrangementEnumeration theSe = SystemEarthingArrangementEnumeration.None;
+            SystemEarthingArrangementEnumeration theSe = SystemEarthingArrangementEnumeration.Undefined;
 
             // If several terminals carry an arrangement, the last one wins. Only the last terminal
             // without one receives it, and propagation starts from there.
             foreach (Terminal terminal in connectionItem.TerminalList.Values)
             {
-                if (terminal.SEA == SystemEarthingArrangementEnumeration.None)
+                if (terminal.SEA == SystemEarthingArrangementEnumeration.Undefined)
                 {
                     terminalWithoutSEA = terminal;
                 }
@@ -1921,7 +1921,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 }
             }
 
-            if (theSe != SystemEarthingArrangementEnumeration.None && terminalWithoutSEA != null)
+            if (theSe != SystemEarthingArrangementEnumeration.Undefined && terminalWithoutSEA != null)
             {
                 terminalWithoutSEA.SEA = theSe;
                 Propagate.DoPropagateInsideTerminalOwnerComponent(this, null, PropagationTypeEnumeration.SEAPropagation, terminalWithoutSEA);
@@ -2398,7 +2398,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 // A transformer keeps an arrangement it already has, and takes the project's only
                 // when it has none. LV feeders and generators always take the project's. Other
                 // components are reset unless locked.
-                if (electricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.None.ToString())
+                if (electricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.Undefined.ToString())
                 {
                     electricalComponent.SystemEarthingArrangement.Value = electricalDistribution.SystemEarthingArrangement.Value;
                 }
@@ -2420,7 +2420,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             }
             if (!inited && !electricalComponent.SystemEarthingArrangement.IsLocked)
             {
-                electricalComponent.SystemEarthingArrangement.Value = SystemEarthingArrangementEnumeration.None.ToString();
+                electricalComponent.SystemEarthingArrangement.Value = SystemEarthingArrangementEnumeration.Undefined.ToString();
             }
 
             theElectricalNetworkComponent.DoPropagate(null, PropagationTypeEnumeration.SEAPropagation, null);

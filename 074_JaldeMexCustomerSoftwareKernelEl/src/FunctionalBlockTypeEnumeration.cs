@@ -1171,6 +1171,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         CbCableCbCoupler,
         Coupler,
         Coupling,
-        Ehpi
+        Ehpi,
+
+        /// <summary>Named by the working screens (039).</summary>
+        AutomatismBlock = 692,
+
+        /// <summary>Named by the working screens (039).</summary>
+        ControlledEquipmentComposite = 693,
+
+        /// <summary>Named by the working screens (039).</summary>
+        DirectBreakerBlockComposite = 694,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Sinewave = 695
     }
 }

@@ -123,7 +123,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Project
             {
                 if (serializableObject != null)
                 {
-                    BinaryFormatter binaryFormatter = new BinaryFormatter();
+                    BinaryFormatter binaryFormatter = new BinaryFormatter { SurrogateSelector = TypeSerializationSurrogate.CreateSelector() };
                     binaryFormatter.Serialize(stream, serializableObject);
                 }
             }

@@ -11,7 +11,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         Design = 0,
         Selectivity = 1,
         Edition,
-        Reading
+        Reading,
+
+        /// <summary>Named by the working screens (039).</summary>
+        CurveEditor = 2,
+
+        /// <summary>Named by the working screens (039).</summary>
+        NetworkEditor = 3
     }
 
     /// <summary>

@@ -40,7 +40,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
       CANCELED,
       IGNORED,
       TODO,
-      DOING
+      DOING,
+      Selected,
+      NotSelected,
+      InProgress,
+      Running,
+      Finished,
+      Success,
+      Warning,
+      Error,
+      Canceled
    }
 
    /// <summary>

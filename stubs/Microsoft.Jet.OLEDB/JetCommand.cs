@@ -1,8 +1,8 @@
 // Stand-in for a Jet OLE DB command: the Access SQL is turned into SQLite's (JetSql), its parameters
 // are bound by position as Jet binds them, and the rows come back with Jet's types: the declared type
-// of a table column (INT as Int32, DOUBLE as Double, BIT as Boolean), that of a CBOOL, CDBL… result,
+// of a table column (INT as Int32, DOUBLE as Double, BIT as Boolean, CURRENCY as Decimal), that of a CBOOL, CDBL… result,
 // else that of the values. Columns of the same name from two tables are named "Table.Column", as Jet
-// names them.
+// names them; a column selected twice is numbered the second time.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -130,9 +130,15 @@ namespace Microsoft.Jet.OLEDB
         for (int i = 0; i < count; i++)
         {
           string name = names[i];
-          if (names.Count(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) > 1 && schema.Rows[i]["BaseTableName"] is string)
+          object baseTable = schema.Rows[i]["BaseTableName"];
+          if (baseTable is string && Enumerable.Range(0, count).Any(j => string.Equals(names[j], names[i], StringComparison.OrdinalIgnoreCase) && !Equals(schema.Rows[j]["BaseTableName"], baseTable)))
           {
-            name = (string)schema.Rows[i]["BaseTableName"] + "." + name;
+            name = (string)baseTable + "." + name;
+          }
+          // The same column twice: the later ones are numbered, as a data adapter names them.
+          for (int k = 1; table.Columns.Contains(name); k++)
+          {
+            name = names[i] + k.ToString(CultureInfo.InvariantCulture);
           }
           Type type;
           if (!hints.TryGetValue(names[i], out type))
@@ -167,6 +173,7 @@ namespace Microsoft.Jet.OLEDB
         case "BYTE": return typeof(byte);
         case "DOUBLE": case "FLOAT": case "REAL": case "NUMERIC": return typeof(double);
         case "SINGLE": return typeof(float);
+        case "CURRENCY": case "MONEY": case "DECIMAL": return typeof(decimal);
         case "BIT": case "YESNO": case "BOOLEAN": case "LOGICAL": return typeof(bool);
         case "TEXT": case "VARCHAR": case "CHAR": case "MEMO": return typeof(string);
       }

@@ -1,4 +1,4 @@
-// Stand-in part of the Jet engine: turns Access SQL into SQLite's. "?", "@names" and the bare names that
+// Stand-in part of the Jet engine: turns Access SQL into SQLite's. "?", "[?]", "@names" and the bare names that
 // are no column of the query's tables but name a parameter become positional markers, numbered in order of first appearance as Jet
 // binds them; "TOP n" becomes "LIMIT n"; "a ^ b" becomes JETPOW(a, b); Mod, &, True and False become
 // %, ||, -1 and 0; "double-quoted" text becomes 'single-quoted'; a name after a dot is bracketed, so
@@ -48,7 +48,7 @@ namespace Microsoft.Jet.OLEDB
         int after = NextSolid(tokens, i);
         string previous = PreviousSolid(tokens, i);
 
-        if (token == "?")
+        if (token == "?" || token == "[?]")
         {
           output.Add(Marker(next++));
         }

@@ -1,15 +1,11 @@
 using Microsoft.Practices.Composite.Events;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cable.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalItems.CableItems.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalItems.RootItems;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Core;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Data;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Data.Neutral;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCableMoiWizard
 {

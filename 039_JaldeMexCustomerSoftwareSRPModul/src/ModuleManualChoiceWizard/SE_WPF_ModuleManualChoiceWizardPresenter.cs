@@ -3,19 +3,13 @@ using System;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Commands;
 
-using JaldeMex.CustomerSoftware.SRP.Kernel.ActionStack.EventPayload;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.EventBus.Composite;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using JaldeMex.CustomerSoftware.SRP.GUI.Presenter;
 
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.UISchema;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.UISchema.CustomUISchema;
-using JaldeMex.CustomerSoftware.Pace.ShellWindow.Infrastructure;
 
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleManualChoiceWizard

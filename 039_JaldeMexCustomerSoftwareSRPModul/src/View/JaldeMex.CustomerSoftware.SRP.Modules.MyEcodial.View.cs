@@ -18,7 +18,6 @@ using System.Xml.Linq;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Wpf.Commands;
 using Microsoft.Practices.Composite.Wpf.Events;
-using JaldeMex.CustomerSoftware.Contact;
 using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
@@ -31,8 +30,9 @@ using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTo
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Resources;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
+using static JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
 using JaldeMex.CustomerSoftware.SRP.Infrastructure.CommonTools;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
@@ -551,14 +551,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             dico.Add("pName", string.Empty);
             dico.Add("pPlace", string.Empty);
             dico.Add("pRevision", string.Empty);
-            Question<Person> qUserUser = ((QuestionForm)GuiController.CurrentGuiProject.Settings).SingleQuestion<Person>(QuestionFormsId.UserFieldId);
+            Question<Person> qUserUser = ((QuestionForm)GUIController.CurrentGuiProject.Settings).SingleQuestion<Person>(QuestionFormsId.UserFieldId);
             if (qUserUser.SelectedValues.Count > 0)
             {
                 Person user = qUserUser.SelectedValues[0].Value;
                 // Company details are filled only when a user with a name is set.
                 if (user != null && !string.IsNullOrEmpty(user.Name))
                 {
-                    Question<Company> qCompany = ((QuestionForm)GuiController.CurrentGuiProject.Settings).SingleQuestion<Company>(QuestionFormsId.CompanyFieldId);
+                    Question<Company> qCompany = ((QuestionForm)GUIController.CurrentGuiProject.Settings).SingleQuestion<Company>(QuestionFormsId.CompanyFieldId);
                     if (qCompany.SelectedValues != null && qCompany.SelectedValues.Count > 0)
                     {
                         Company company = qCompany.SelectedValues[0].Value;
@@ -595,10 +595,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 }
             }
 
-            dico["pCustomerName"] = GuiController.CurrentGuiProject.ProjectSettingsData.ProjectCustomerName;
-            dico["pName"] = GuiController.CurrentGuiProject.ProjectSettingsData.ProjectName;
-            dico["pPlace"] = GuiController.CurrentGuiProject.ProjectSettingsData.ProjectPlace;
-            dico["pRevision"] = GuiController.CurrentGuiProject.ProjectSettingsData.ProjectRevision;
+            dico["pCustomerName"] = GUIController.CurrentGuiProject.ProjectSettingsData.ProjectCustomerName;
+            dico["pName"] = GUIController.CurrentGuiProject.ProjectSettingsData.ProjectName;
+            dico["pPlace"] = GUIController.CurrentGuiProject.ProjectSettingsData.ProjectPlace;
+            dico["pRevision"] = GUIController.CurrentGuiProject.ProjectSettingsData.ProjectRevision;
             return dico;
         }
 
@@ -815,8 +815,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 InitDataGrid(null);
                 // Handlers are added per project and never removed, so an earlier network stays
                 // subscribed for as long as it is alive.
-                GuiController.CurrentKernelProject.CurrentElectricalNetwork.LVSwitchboardDictionary.NetworkItemAdded += LVSwitchboardDictionary_NetworkItemAdded;
-                GuiController.CurrentKernelProject.CurrentElectricalNetwork.LVSwitchboardDictionary.NetworkItemRemoved += LVSwitchboardDictionary_NetworkItemRemoved;
+                GUIController.CurrentKernelProject.CurrentElectricalNetwork.LVSwitchboardDictionary.NetworkItemAdded += LVSwitchboardDictionary_NetworkItemAdded;
+                GUIController.CurrentKernelProject.CurrentElectricalNetwork.LVSwitchboardDictionary.NetworkItemRemoved += LVSwitchboardDictionary_NetworkItemRemoved;
             }
         }
 
@@ -881,10 +881,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             // list is used.
             if (args.SelectedComponents != null && args.SelectedComponents.Count > 0)
             {
-                if (GuiController.CurrentKernelProject.CurrentElectricalNetwork != null)
+                if (GUIController.CurrentKernelProject.CurrentElectricalNetwork != null)
                 {
                     var elecNetwork =
-                        GuiController.CurrentKernelProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(
+                        GUIController.CurrentKernelProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(
                             args.SelectedComponents[0]);
 
                     selectedComponentType = GetComponentType(elecNetwork);
@@ -897,10 +897,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             }
             else if (args.SelectedSwitchBoards != null && args.SelectedSwitchBoards.Count > 0)
             {
-                if (GuiController.CurrentKernelProject.CurrentElectricalNetwork != null)
+                if (GUIController.CurrentKernelProject.CurrentElectricalNetwork != null)
                 {
                     var networkSwitchBoard =
-                        GuiController.CurrentKernelProject.CurrentElectricalNetwork.GetNetLVSwitchboard(
+                        GUIController.CurrentKernelProject.CurrentElectricalNetwork.GetNetLVSwitchboard(
                             args.SelectedSwitchBoards[0]);
 
                     selectedComponentType = GetComponentType(networkSwitchBoard);
@@ -998,7 +998,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 return;
             }
 
-            mainExploitationModeId = GuiController.CurrentShematic.CurrentExploitationMode;
+            mainExploitationModeId = GUIController.CurrentShematic.CurrentExploitationMode;
             // The grids are rebuilt only when no type is selected yet or the requested type
             // differs from the current one. A project is rebuilt from scratch only after ClearGrid
             // has reset GridSelectedType to null.

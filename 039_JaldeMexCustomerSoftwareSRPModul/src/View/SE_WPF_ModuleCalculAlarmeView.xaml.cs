@@ -9,13 +9,9 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.Data;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.View.BusinessLogic;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.View.Resources;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.View.Tools;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Resources;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Tools;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View.BusinessLogic;
 using JaldeMex.CustomerSoftware.SRP.Modules.Tools.EcodialUserSettings;
 using Xceed.Wpf.DataGrid;
 

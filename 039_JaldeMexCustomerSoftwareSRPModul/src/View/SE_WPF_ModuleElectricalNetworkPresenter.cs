@@ -5,14 +5,13 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Composite.Wpf.Commands;
 using Microsoft.Practices.Composite.Wpf.Events;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Data;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
@@ -23,8 +22,8 @@ using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
 using JaldeMex.CustomerSoftware.SRP.CSEnvironment.Module.CSEnvironnementSettings;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-using CurveViewTypeExt = JaldeMex.CustomerSoftware.SRP.GUI.Controller.CurveViewType;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Data;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 {
@@ -700,7 +699,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         private void TaskChangeHandler(SelectedTaskChangedEventArgs e)
         {
             // unlock module only for "electrical network" task selected.
-            if (string.Equals(e.UserTask.Id, "TaskId_ElectricalNetwork", StringComparison.Ordinal))
+            if (string.Equals(((IUserTask)e.UserTask).Id, "TaskId_ElectricalNetwork", StringComparison.Ordinal))
             {
                 // The schematic view is attached only when the electrical network task is
                 // selected. For any other task it is removed from its region and the module is

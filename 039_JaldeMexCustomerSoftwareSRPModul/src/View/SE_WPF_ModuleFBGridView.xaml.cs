@@ -4,7 +4,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;
-	using Microsoft.Practices.Unity;
+	using Unity;
 	using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 	using CommonCmdActions = JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data.CommonCommandActions;
 	using JaldeMex.CustomerSoftware.Kernel.Controller;

@@ -16,8 +16,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using System.Collections.ObjectModel;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
 
-using JaldeMex.ShellModules.ModuleManager.ShellMenuContribution;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Wpf.Events;
 using Resources = JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.View.Resources;
@@ -25,6 +25,18 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 {
     public class SE_WPF_ModuleProtectionCurvePresenter : SRPBaseModuleViewModel, ISE_WPF_ModuleProtectionCurvePresenter
     {
+        /// <summary>
+        /// The transformer whose utility, damage and inrush curves were last loaded from a file, and
+        /// those curves by transformer, for the LV and the MV side.
+        /// </summary>
+        public static Guid CurrentTransformerGuid { get; set; }
+
+        public static readonly Dictionary<Guid, Collection<Point>> UtilityCurvePointsDictionary = new Dictionary<Guid, Collection<Point>>();
+        public static readonly Dictionary<Guid, Collection<Point>> DamageCurvePointsDictionary = new Dictionary<Guid, Collection<Point>>();
+        public static readonly Dictionary<Guid, Collection<Point>> InrushCurvePointsDictionary = new Dictionary<Guid, Collection<Point>>();
+        public static readonly Dictionary<Guid, Collection<Point>> MvUtilityCurvePointsDictionary = new Dictionary<Guid, Collection<Point>>();
+        public static readonly Dictionary<Guid, Collection<Point>> MvDamageCurvePointsDictionary = new Dictionary<Guid, Collection<Point>>();
+        public static readonly Dictionary<Guid, Collection<Point>> MvInrushCurvePointsDictionary = new Dictionary<Guid, Collection<Point>>();
 
         private List<CurveViewTypeExt> curveViewTypes;
 

@@ -3,7 +3,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
     using System.IO;
     using System.Windows.Controls;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 	using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 
     /// <summary>

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Resources;
 using System.Windows;
 using Microsoft.Practices.Composite.Events;
+using Microsoft.Practices.Composite.Wpf.Events;
 using Microsoft.Practices.Composite.Wpf.Commands;
 using Microsoft.Win32;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;

@@ -552,7 +552,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 // If several entries share that type, all of them are selected.
                 foreach (PaletteElement PE in Palette)
                 {
-                    if (PE.BlockType == FKtypes)
+                    if (FKtypes.Equals(PE.BlockType))
                     {
                         PE.IsSelected = true;
                     }

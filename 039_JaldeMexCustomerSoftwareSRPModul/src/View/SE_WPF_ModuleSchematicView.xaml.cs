@@ -1,15 +1,11 @@
 using System;
 using System.Windows;
-using JaldeMex.SRP.Infrastructure.Framework;
 using Microsoft.Practices.Composite.Events;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Infrastructure;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Wpf.Commands;
-using Microsoft.Practices.Unity;
-using JaldeMex.CustomerSoftware.SRP.Infrastructure.Diagram;
-using JaldeMex.Kernel.Controller.Services;
+using Unity;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
 using System.Windows.Controls;
@@ -17,13 +13,11 @@ using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagramManager;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls;
 using System.Windows.Media.Effects;
-using Microsoft.Windows.Controls.Primitives;
 using JaldeMex.CustomerSoftware.SRP.Infrastructure.CommonTools;
 using System.Windows.Threading;
 using System.Windows.Data;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Windows.Forms.Diagram;
-using Syncfusion.Diagram;
 
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View

@@ -5,12 +5,12 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSolution.View.Resources;
 using System.ComponentModel;
 using System.Windows.Data;
 using System.IO;
 using System.Windows.Threading;
 using TXTextControl;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSolution.View.Resources;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 {

@@ -976,27 +976,27 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             // Only the listed types can take a properties selection. Any other type throws.
             switch (theElectricalNetworkComponent.ElectricalNetworkComponentType)
             {
-                case ElectricalNetworkComponentTypeEnumeration.Cable:
+                case ElectricalNetworkComponentTypeEnumeration.NetCable:
                     return new CableSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.CircuitBreaker:
+                case ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker:
                     return new CircuitBreakerSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.Switch:
+                case ElectricalNetworkComponentTypeEnumeration.NetSwitch:
                     return new SwitchSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.Bts:
-                case ElectricalNetworkComponentTypeEnumeration.BtsDistribution:
-                case ElectricalNetworkComponentTypeEnumeration.BtsLighting:
+                case ElectricalNetworkComponentTypeEnumeration.NetBts:
+                case ElectricalNetworkComponentTypeEnumeration.NetBtsDistribution:
+                case ElectricalNetworkComponentTypeEnumeration.NetBtsLighting:
                     return new BtsSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit:
+                case ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit:
                     return new FuseCombinationUnitSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.Capacitor:
+                case ElectricalNetworkComponentTypeEnumeration.NetCapacitor:
                     return new CapacitorSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.MVCable:
+                case ElectricalNetworkComponentTypeEnumeration.NetMVCable:
                     return new MVCableSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.UninterruptiblePowerSupply:
+                case ElectricalNetworkComponentTypeEnumeration.NetUps:
                     return new UpsSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.MVSwitchgear:
+                case ElectricalNetworkComponentTypeEnumeration.NetMVSwitchgear:
                     return new MVProtectionSizingResult();
-                case ElectricalNetworkComponentTypeEnumeration.SurgeArrester:
+                case ElectricalNetworkComponentTypeEnumeration.NetSurgeArrester:
                     return new SurgeArresterSizingResult();
                 default:
                     throw new NotSupportedException();

@@ -115,3 +115,322 @@ INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1'
 (17,2,4,'X0','',''),(18,2,4,'Y0','',''),(19,2,4,'X1','',''),(20,2,4,'Y1','','');
 INSERT INTO CurveSettingValue(SettingId, ValueMin, ValueMax) VALUES(1,1.13,1.45),(2,3600,7200),(3,3,3),(4,5,30),(5,5,10),(6,1,4),(7,5,10),(8,1,4),(9,5,10),(10,0.01,0.02),
 (11,1.05,1.2),(12,2000,4000),(13,6,6),(14,5,10),(15,10,10),(16,2,4),(17,10,10),(18,0.05,0.1),(19,10,12),(20,0.01,0.02);
+
+-- Capacitor banks: a battery is offered when a range row of its Range and Frequency exists.
+CREATE TABLE CapacitorBattery(CapacitorBatteryId INT, Range TEXT, Frequency INT, VoltageMin INT, VoltageMax INT, BatteryType TEXT, Accord INT, Qr DOUBLE, QrDecomposed TEXT, Step INT, CompensationType TEXT, SeparatedEnclosure BIT, CommRefWithoutCB TEXT, CommRefWithCB TEXT);
+CREATE TABLE CapacitorRange(Range TEXT, Frequency INT, MarketingOrder INT);
+INSERT INTO CapacitorBattery VALUES(1,'CapA',50,380,415,'STD',0,25,'25',1,'F',0,'CapA25F',NULL),(2,'CapA',50,380,415,'STD',0,50,'25+25',2,'F',0,'CapA50F',NULL),(3,'CapA',50,380,415,'H',0,100,'25+25+50',3,'A',-1,NULL,'CapA100ACB');
+INSERT INTO CapacitorRange VALUES('CapA',50,1);
+
+-- Motor protection parts: thermal relays, contactors (Category is a ContactorCategory name), soft starters.
+CREATE TABLE ThRel(ThrelId INT, Designation TEXT, RatedCurrent DOUBLE);
+INSERT INTO ThRel VALUES(1,'ThR4',4),(2,'ThR10',10),(3,'ThR25',25),(4,'ThR40',40),(5,'ThR80',80),(6,'ThR150',150);
+CREATE TABLE Contactor(ContactorId INT, Designation TEXT, Category TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT);
+INSERT INTO Contactor VALUES(1,'Ctr9','AC3',9,220,690,3),(2,'Ctr25','AC3',25,220,690,3),(3,'Ctr40','AC3',40,220,690,3),(4,'Ctr80','AC3',80,220,690,3),(5,'Ctr150','AC3',150,220,690,3),(6,'Ctr40M','AC1',40,220,415,2);
+CREATE TABLE SoftStarter(SoftStarterId INT, Designation TEXT);
+INSERT INTO SoftStarter VALUES(1,'SoSt22'),(2,'SoSt55'),(3,'SoSt110');
+
+-- MV protections of the HV/LV transformers: fuses and relays with their rating settings.
+CREATE TABLE MVFuse(MVFuseId INT, FuseType TEXT, Range TEXT, RatedVoltage DOUBLE, AssignedVoltage DOUBLE, TransformerPower DOUBLE, Rating DOUBLE, RatingMin DOUBLE, RatingMax DOUBLE, TypEqt TEXT);
+INSERT INTO MVFuse VALUES(1,'MVF','MVFuseA',24,20,250,16,10,25,'SM'),(2,'MVF','MVFuseA',24,20,400,25,16,40,'SM'),(3,'MVF','MVFuseA',24,20,630,40,25,63,'SM'),(4,'MVF','MVFuseA',24,20,800,40,31.5,63,'SM'),(5,'MVF','MVFuseA',24,20,1000,50,40,63,'SM');
+CREATE TABLE VIPMVRelay(RelayDesignation TEXT, RelayMinRating DOUBLE, RelayMaxRating DOUBLE);
+INSERT INTO VIPMVRelay VALUES('RelayA',5,200);
+CREATE TABLE VIPMVRelayRatings(RelayDesignation TEXT, Rating DOUBLE);
+INSERT INTO VIPMVRelayRatings VALUES('RelayA',5),('RelayA',10),('RelayA',20),('RelayA',50),('RelayA',100),('RelayA',200);
+
+-- MV cables (feeders of the HV/LV transformers): RatedVoltage in kV, Icc in kA, sections in mm².
+CREATE TABLE MVCable(MVCableId INT, Designation TEXT, LiveConductorType TEXT, ConductorCore TEXT, RatedVoltage DOUBLE, CrossSectionArea DOUBLE, ConductorNumber INT, RatedCurrent DOUBLE, Icc DOUBLE);
+INSERT INTO MVCable VALUES(1,'MVC50Al','Single_core','Aluminium',24,50,3,150,4.7),(2,'MVC95Al','Single_core','Aluminium',24,95,3,215,8.9),(3,'MVC150Al','Single_core','Aluminium',24,150,3,280,14),(4,'MVC95Cu','Multi_core','Copper',24,95,1,255,13.5);
+
+-- Surge arresters (SPD): Imax in kA, voltages in V, Polarity as "3P+N", "1P+N"…; each offered with the breaker
+-- (SPDToCBLink, CBLinkId of CircuitBreaker) or the fuse (SPDToFuse) that disconnects it, for an Isc in kA.
+CREATE TABLE SPDRange(SPDRangeId INT, Range TEXT, HasIntegratedDisconnector BIT, MarketingOrder INT);
+INSERT INTO SPDRange VALUES(1,'SurgeA',0,1),(2,'SurgeB',-1,2);
+CREATE TABLE SPD(SPDId INT, SPDRangeId INT, Designation TEXT, ReferenceNumber TEXT, Class TEXT, RiskType TEXT, Imax DOUBLE, MinOperatingVoltage DOUBLE, MaxOperatingVoltage DOUBLE, Polarity TEXT, IsApplicableForIT BIT, AdditionalInstructions TEXT, MarketingOrder INT);
+INSERT INTO SPD VALUES(1,1,'SurgeA20 3P+N','SA20-4','Type2','Low',20,220,415,'3P+N',0,NULL,1),(2,1,'SurgeA40 3P+N','SA40-4','Type2','Medium',40,220,415,'3P+N',0,NULL,2),(3,1,'SurgeA20 1P+N','SA20-2','Type2','Low',20,220,240,'1P+N',0,NULL,3),(4,2,'SurgeB65 3P+N','SB65-4','Type2','High',65,220,415,'3P+N',0,NULL,4);
+CREATE TABLE SPDToCBLink(ID INT, SpdId INT, CBLinkId INT, CBRating DOUBLE, minIsc DOUBLE, maxIsc DOUBLE);
+INSERT INTO SPDToCBLink VALUES(1,1,1,16,0,6),(2,1,2,32,6,10),(3,2,3,63,0,10),(4,3,1,16,0,6),(5,4,4,100,10,36);
+CREATE TABLE SPDToFuse(ID INT, SpdId INT, SpdRangeId INT, FuseId INT, FuseRating DOUBLE, minIsc DOUBLE, maxIsc DOUBLE);
+INSERT INTO SPDToFuse VALUES(1,1,1,2,32,0,50),(2,2,1,4,100,0,50);
+
+-- Fuses: FuseType and FuseTechnology are FuseTypeOf / FuseTechnologyTypeOf names, ratings in A, PDC (breaking
+-- capacity) in kA, ApplicationFlags as the breakers'. Fuse carriers (switch-disconnector-fuses) take the fuses of a
+-- technology, type and size within a rating span; nbPoles as "3P3F".
+CREATE TABLE Fuse(FuseId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, Rating DOUBLE);
+INSERT INTO Fuse VALUES(1,'gG','DIN','00',16),(2,'gG','DIN','00',32),(3,'gG','DIN','00',63),(4,'gG','DIN','00',100),(5,'gG','DIN','1',160),(6,'gG','DIN','2',250),(7,'gG','DIN','3',400),(8,'gG','DIN','3',630),(9,'aM','DIN','00',32),(10,'aM','DIN','00',63);
+CREATE TABLE FuseSize(FuseSize TEXT, FuseTechnology TEXT, MarketingOrder INT);
+INSERT INTO FuseSize VALUES('00','DIN',1),('1','DIN',2),('2','DIN',3),('3','DIN',4);
+CREATE TABLE FuseRangeRating(FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, RatingMin DOUBLE, RatingMax DOUBLE);
+INSERT INTO FuseRangeRating VALUES('gG','DIN','00',16,100),('gG','DIN','1',125,160),('gG','DIN','2',200,250),('gG','DIN','3',315,630),('aM','DIN','00',16,63);
+CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC DOUBLE, ApplicationFlags INT);
+INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120,65),('aM','DIN',220,500,100,65);
+CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
+INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,65);
+CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT);
+INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0);
+CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
+INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','00',220,500,16,100),(1,'aM','DIN','00',220,500,16,63),(2,'gG','DIN','1',220,500,125,160),(2,'gG','DIN','2',220,500,200,250),(3,'gG','DIN','3',220,500,315,630);
+CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
+INSERT INTO FuseCarrierIcm VALUES('FSA100',10,220,500),('FSA250',20,220,500),('FSA630',40,220,500);
+CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
+INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','00','gG',100),('BarA',100,250,'DIN','1','gG',160);
+
+-- Busbar trunking (BTS): ranges and ratings (A, peak current in kA), impedances per metre (mΩ/m), I²t (kA²s) as
+-- currency numbers, short-circuit withstand (kA) behind each upstream breaker.
+CREATE TABLE BtsRange(BtsRangeId INT, Range TEXT, Ip TEXT, Ik TEXT, ConductorType TEXT, VoltageMin INT, VoltageMax INT, Old BIT, MarketingOrder INT, HoldsLighting BIT, FixingDistanceLessThan3 BIT, FixingDistanceMoreThan3 BIT, CentralPowerSupplyAutorized BIT, HorizontalTransportAllowed BIT, VerticalTransportAllowed BIT, HorizontalDistributionAllowed BIT, VerticalDistributionAllowed BIT, LightingAllowed BIT, MaxTapOffRatingFixedCircuitBreaker INT, MaxTapOffRatingWithdrawableCircuitBreaker INT, MaxTapOffRatingFixedFuseNF INT, MaxTapOffRatingWithdrawableFuseNF INT, MaxTapOffRatingFixedFuseDIN INT, MaxTapOffRatingWithdrawableFuseDIN INT, MaxTapOffRatingFixedFuseBS INT, MaxTapOffRatingWithdrawableFuseBS INT);
+INSERT INTO BtsRange VALUES(1,'BarA','IP55','IK08','Copper',220,690,0,1,0,-1,-1,-1,-1,-1,-1,-1,0,63,63,63,63,100,100,63,63);
+CREATE TABLE Bts(BtsId INT, BtsRangeId INT, Designation TEXT, DesignationOrder INT, RatingDim35 INT, MaxPeakCurrent INT, RatingThdi30 INT, RatingThdi15 INT, RatingTHDI00 INT, PETypeOf TEXT, OnePhaseAllowed BIT, ThreePhasesAllowed BIT, HalfNeutral BIT, HasNeutral BIT,
+ rb0PhN DOUBLE, rb0Ph DOUBLE, rb0PhPh DOUBLE, rb0PhPEN DOUBLE, rb1PhN DOUBLE, rb1PhPh DOUBLE, rb1Ph DOUBLE, rb1PhPE DOUBLE, rb1PhPEN DOUBLE, rb2PhN DOUBLE, rb2PhPh DOUBLE, rb2PhPE DOUBLE, rb2PhPEN DOUBLE, xbPhN DOUBLE, xbPhPh DOUBLE, xbPh DOUBLE, xbPhPE DOUBLE, xbPhPEN DOUBLE, i2tPh CURRENCY, i2tNe CURRENCY, i2tPe CURRENCY, i2tPen CURRENCY);
+INSERT INTO Bts VALUES(1,1,'BarA160',1,160,20,140,150,160,'PE',0,-1,0,-1,0.62,0.5,0.98,1.1,0.78,1.24,0.62,1.4,1.4,0.93,1.5,1.7,1.7,0.24,0.22,0.11,0.3,0.3,150,150,150,150),
+(2,1,'BarA250',2,250,30,220,235,250,'PE',0,-1,0,-1,0.4,0.32,0.64,0.7,0.5,0.8,0.4,0.9,0.9,0.6,0.96,1.1,1.1,0.2,0.18,0.09,0.25,0.25,300,300,300,300);
+CREATE TABLE BtsToBreaker(BtsId INT, CBBreakerId INT, VoltageMin INT, VoltageMax INT, ShortCircuitWithstand INT);
+INSERT INTO BtsToBreaker VALUES(1,4,380,415,25),(2,4,380,415,30),(2,5,380,415,30);
+
+-- Switches (switch-disconnectors): ratings in A, Icm and Icw (0.5, 1, 3 s) in kA; coordination with the breaker
+-- upstream (SwitchToCBBreaker, CB2SwitchIcmMax by breaker designation) and the making-capacity factor by the
+-- breaking capacity (kA) of a miniature breaker upstream.
+CREATE TABLE SwitchRange(SwitchRangeId INT, Range TEXT, RatingMin DOUBLE, RatingMax DOUBLE, MarketingOrder INT, Old BIT, MLVS BIT, DSIncomer BIT, DSFeeder BIT, Coupler BIT);
+INSERT INTO SwitchRange VALUES(1,'SwMod',20,125,1,0,0,-1,-1,0),(2,'SwCase',100,630,2,0,-1,-1,-1,-1);
+CREATE TABLE Switch(SwitchId INT, SwitchRangeId INT, Designation TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Icm DOUBLE, Icw05 DOUBLE, Icw1 DOUBLE, Icw3 DOUBLE, Withdrawable BIT, BreakVisible BIT, RemoteOpening BIT, MotorMechanism BIT, IntegratedRCD BIT, SeparatedRCD BIT, StandaloneRCD BIT, AddonRCD BIT, AC21 BIT, AC22 BIT, AC23 BIT, CaseSize TEXT);
+INSERT INTO Switch VALUES(1,1,'SwMod40',40,220,415,3,2,1,0.7,0.4,0,0,0,0,0,-1,0,-1,-1,-1,0,'M40'),(2,1,'SwMod63',63,220,415,3,3,1.5,1,0.6,0,0,0,0,0,-1,0,-1,-1,-1,0,'M63'),(3,1,'SwMod125',125,220,415,3,4,2.5,1.7,1,0,0,0,0,0,-1,0,-1,-1,-1,0,'M125'),
+(4,2,'SwCase250',250,220,690,3,15,8.5,6,3.5,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S250'),(5,2,'SwCase630',630,220,690,3,30,15,11,6.3,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S630');
+CREATE TABLE SwitchBoardToSwitchRange(SBRangeId INT, SwitchRangeId INT, SwitchCaseSize TEXT, MaxSwitch INT);
+INSERT INTO SwitchBoardToSwitchRange VALUES(1,1,'M125',24),(1,2,'S630',4);
+CREATE TABLE SwitchToCBBreaker(SwitchId INT, VoltageMin INT, VoltageMax INT, CoordinatedIccMax DOUBLE, CBBReakerDesignation TEXT, CBBReakerRating DOUBLE, CBBReakerInterruptedPoles INT);
+INSERT INTO SwitchToCBBreaker VALUES(1,380,415,10,'MiniB32',32,3),(2,380,415,10,'MiniB63',63,3),(4,380,415,36,'CaseB250',250,3),(5,380,415,50,'CaseB630',630,3);
+CREATE TABLE CB2SwitchIcmMax(SwitchId INT, UpCBDesignation TEXT, IcmMax DOUBLE);
+INSERT INTO CB2SwitchIcmMax VALUES(1,'MiniB63',6),(2,'MiniB63',10),(3,'MiniB63',10);
+CREATE TABLE Switch_MCBC_Ratio(Max_SC_BreakingCapacity DOUBLE, ICM_Factor SINGLE);
+INSERT INTO Switch_MCBC_Ratio VALUES(6,1.5),(10,1.7),(25,2),(50,2.1);
+
+-- Residual-current devices: the columns the RCD offer reads (Class/SubClass give an RcdClass name, Technology an
+-- RcdImplementation name, sensitivities in A, ratings in A), their settings, and the preferred technology of a device.
+ALTER TABLE Rcd ADD COLUMN Poles INT;
+ALTER TABLE Rcd ADD COLUMN Class TEXT COLLATE NOCASE;
+ALTER TABLE Rcd ADD COLUMN SubClass TEXT COLLATE NOCASE;
+ALTER TABLE Rcd ADD COLUMN SwitchIntegrated BIT;
+ALTER TABLE Rcd ADD COLUMN VoltageMin INT;
+ALTER TABLE Rcd ADD COLUMN VoltageMax INT;
+ALTER TABLE Rcd ADD COLUMN Modular BIT;
+ALTER TABLE Rcd ADD COLUMN Monitoring BIT;
+ALTER TABLE Rcd ADD COLUMN ProtectionRatingMin DOUBLE;
+ALTER TABLE Rcd ADD COLUMN ProtectionRatingMax DOUBLE;
+ALTER TABLE Rcd ADD COLUMN Technology TEXT COLLATE NOCASE;
+ALTER TABLE Rcd ADD COLUMN IsRCBO BIT;
+ALTER TABLE Rcd ADD COLUMN SensitivityMin DOUBLE;
+ALTER TABLE Rcd ADD COLUMN SensitivityMax DOUBLE;
+UPDATE Rcd SET Poles = 4, Class = 'RCD_A', SubClass = NULL, SwitchIntegrated = -1, VoltageMin = 220, VoltageMax = 415, Modular = -1, Monitoring = 0, ProtectionRatingMin = 1, ProtectionRatingMax = 63, Technology = 'AddOn', IsRCBO = 0, SensitivityMin = 0.03, SensitivityMax = 0.3 WHERE RCDId = 1;
+UPDATE Rcd SET Poles = 4, Class = 'RCD_A', SubClass = NULL, SwitchIntegrated = 0, VoltageMin = 220, VoltageMax = 690, Modular = 0, Monitoring = -1, ProtectionRatingMin = 1, ProtectionRatingMax = 630, Technology = 'Separated', IsRCBO = 0, SensitivityMin = 0.03, SensitivityMax = 30 WHERE RCDId = 2;
+CREATE TABLE RCDSensitivity(RCDId INT, Sensitivity DOUBLE);
+INSERT INTO RCDSensitivity VALUES(1,0.03),(1,0.1),(1,0.3),(2,0.03),(2,0.3),(2,1),(2,3),(2,10),(2,30);
+CREATE TABLE RCDTempo(RCDId INT, BreakTime DOUBLE, TempoLabel TEXT, TempoTime DOUBLE);
+INSERT INTO RCDTempo VALUES(1,0.04,'0',0),(2,0.04,'0',0),(2,0.15,'0.06',0.06),(2,0.5,'0.3',0.3),(2,1,'1',1);
+CREATE TABLE RcdSolutionPreference(DeviceName TEXT, DeviceRange TEXT, DeviceType TEXT, DefaultTechnology TEXT, OtherTechnologies TEXT);
+INSERT INTO RcdSolutionPreference VALUES('MiniB63','MiniB','CB','AddOn','Separated'),('CaseB630','CaseB','CB','Separated',NULL),('SwMod63','SwMod','SW','AddOn','Separated');
+CREATE TABLE RcdToSwitch(RCDId INT, SwitchId INT);
+INSERT INTO RcdToSwitch VALUES(1,1),(1,2),(1,3);
+
+-- Motor starters: the starter of a motor power (kW) and start-up (ApplicationType Dol, Sda, Soft, Var), protected by
+-- a breaker (ProtectionType Lvcb, MotorStarterLinks.CBLinkId) or fuses (Lvfu, MotorStarterLinks.FuseType), with its
+-- contactor, thermal relay, soft starter or variable speed drive; the starting current ratios of each motor power.
+ALTER TABLE MotorPower ADD COLUMN ILRByIrDol DOUBLE;
+ALTER TABLE MotorPower ADD COLUMN ILRByIrSda DOUBLE;
+ALTER TABLE MotorPower ADD COLUMN ILRByIrSoft DOUBLE;
+UPDATE MotorPower SET ILRByIrDol = 7.2, ILRByIrSda = 2.4, ILRByIrSoft = 3.5;
+CREATE TABLE MotorStarter(MotorStarterId INT, MotorPower DOUBLE, ApplicationType TEXT, ProtectionType TEXT, NbPoles INT, VoltageMin INT, VoltageMax INT, HasUpOverloadProtection BIT, IntegratedOverloadProtection BIT, StartingClass TEXT, HasCommandContactor BIT, IntegratedContactorPossible BIT, SeparatedContactorPossible BIT, CoordinationType TEXT, IsReversing BIT, IrMin DOUBLE, IrMax DOUBLE);
+INSERT INTO MotorStarter VALUES(1,4,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,6,10),(2,11,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,17,25),(3,22,'Dol','Lvfu',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,37,50),
+(4,55,'Soft','Lvcb',3,380,415,-1,-1,'Type_10',-1,0,-1,'Type1',0,80,125),(5,22,'Var','Lvcb',3,380,415,0,0,NULL,0,0,-1,'Type1',0,37,50);
+CREATE TABLE MotorStarterLinks(MotorStarterId INT, VariableSpeedDriveId INT, PermissibleTransientOvertorque TEXT, IP TEXT, CsaMaxDown TEXT, Loses DOUBLE, ThrelId INT, CurrentTransfo TEXT, SoftStarterId INT, SoftStarterFuse TEXT, ContactorId INT, ContactorQty INT, CBLinkId INT, FuseType TEXT, ProtectionRating DOUBLE, VsdAppType TEXT, AltVsdAppType TEXT);
+INSERT INTO MotorStarterLinks VALUES(1,NULL,NULL,NULL,NULL,NULL,2,NULL,NULL,NULL,1,1,2,NULL,32,NULL,NULL),(2,NULL,NULL,NULL,NULL,NULL,3,NULL,NULL,NULL,2,1,3,NULL,63,NULL,NULL),(3,NULL,NULL,NULL,NULL,NULL,4,NULL,NULL,NULL,3,1,NULL,'aM',63,NULL,NULL),
+(4,NULL,NULL,NULL,NULL,NULL,NULL,NULL,3,NULL,5,1,5,NULL,250,NULL,NULL),(5,1,'Standard','IP20','50',700,NULL,NULL,NULL,NULL,NULL,0,4,NULL,100,'Normal','Quadratic');
+CREATE TABLE VariableSpeedDrive(VariableSpeedDriveId INT, Designation TEXT, Poles INT, IscMax DOUBLE, IscMax_WithInductor DOUBLE);
+INSERT INTO VariableSpeedDrive VALUES(1,'Vsd22',3,22,50);
+CREATE TABLE VariableSpeedDrivePermissibleOvertorque(VariableSpeedDriveId INT, MotorPower DOUBLE, PermissibleTransientOvertorque TEXT, TransientOvertorque DOUBLE, InMax DOUBLE, ITransientMax DOUBLE);
+INSERT INTO VariableSpeedDrivePermissibleOvertorque VALUES(1,22,'Standard',1.5,43,65);
+CREATE TABLE VariableSpeedDriveAppType(AppType TEXT, VoltageMin INT, VoltageMax INT, MotorPowerMin DOUBLE, MotorPowerMax DOUBLE, ProposedVSD TEXT, AlternateVSD TEXT, DutyCycle TEXT, ProposedIP TEXT);
+INSERT INTO VariableSpeedDriveAppType VALUES('Normal',380,415,0.75,110,'Vsd22',NULL,'Standard','IP20'),('Quadratic',380,415,0.75,110,'Vsd22',NULL,'Standard','IP20');
+
+-- Modular contactors behind the miniature breakers, and the lamps (power in W) a contactor switches.
+CREATE TABLE ModularContactorRange(ModConRangeId INT, ModConRangeName TEXT, IsOld BIT, MarketingOrder INT);
+INSERT INTO ModularContactorRange VALUES(1,'ModCon',0,1);
+CREATE TABLE ModularContactor(ModConId INT, ModConRangeId INT, ModConName TEXT, Lamp_Power DOUBLE, Min_Lamp_Count INT, Max_Lamp_Count INT);
+INSERT INTO ModularContactor VALUES(1,1,'ModCon25',58,1,22),(2,1,'ModCon40',58,1,35),(3,1,'ModCon63',NULL,NULL,NULL);
+CREATE TABLE CB2ModContactorsLink(ModConID INT, CBBreakerId INT, CBTripunitId INT, CB_InterruptedPoles INT, CB_DetectedPoles INT, CB_Rating DOUBLE, MC_InterruptedPoles INT, MC_DetectedPoles INT, MC_Rating DOUBLE);
+INSERT INTO CB2ModContactorsLink VALUES(1,1,1,3,3,16,3,3,25),(2,2,2,3,3,32,3,3,40),(3,3,3,3,3,63,3,3,63);
+
+-- Smart (communicating) breaker options and fire-prevention combinations: read by 073's queries, which no job calls
+-- yet; the tables hold the columns those queries name and a key.
+CREATE TABLE CBLink(CBLinkID INT, CBBreakerDesignation TEXT, CBTripUnitDesignation TEXT);
+INSERT INTO CBLink VALUES(1,'MiniB16','C16'),(2,'MiniB32','C32'),(3,'MiniB63','C63'),(4,'CaseB100','E100'),(5,'CaseB250','E250'),(6,'CaseB400','E400'),(7,'CaseB630','E630');
+CREATE TABLE SmartCircuitBreakerRangeModuleRule(CBBreakerRangeID INT, SmartificationCategoryID INT, SmartModuleId INT);
+INSERT INTO SmartCircuitBreakerRangeModuleRule VALUES(2,1,1);
+CREATE TABLE SmartModules(SmartModuleId INT, SmartificationCategoryID INT, Designation TEXT);
+INSERT INTO SmartModules VALUES(1,1,'CommModule');
+CREATE TABLE SmartTripUnitUpgradeRule(CBLinkID INT, UpgradeCBLinkID INT);
+INSERT INTO SmartTripUnitUpgradeRule VALUES(4,5);
+CREATE TABLE SmartGatewayChoice(GatewayId INT, Designation TEXT, MaxDevices INT);
+INSERT INTO SmartGatewayChoice VALUES(1,'GatewayA',8);
+CREATE TABLE FirePrevention4CB(CBLinkID INT, Designation TEXT);
+INSERT INTO FirePrevention4CB VALUES(1,'ArcDetect16'),(2,'ArcDetect32');
+CREATE TABLE FirePreventionGateWay(GatewayId INT, Designation TEXT, MaxDevices INT);
+INSERT INTO FirePreventionGateWay VALUES(1,'GatewayA',8);
+
+-- Cascading: the enhanced breaking capacity (kA) of a downstream breaker behind an upstream breaker (one or two
+-- levels) or fuse type, designations as CBBreaker's, ratings in A; a null rating bound is open.
+CREATE TABLE CascadingCBCB(UpCBBreaker TEXT, UPCBTripUnitRatingMin DOUBLE, UPCBTripUnitRatingMax DOUBLE, DownCBBreaker TEXT, DownCBTripUnitRatingMin DOUBLE, DownCBTripUnitRatingMax DOUBLE, VoltageMin INT, VoltageMax INT, EnhancedBrkCap INT, CBwithRCD BIT, IsHeader BIT);
+INSERT INTO CascadingCBCB VALUES('CaseB250',100,250,'MiniB16',NULL,NULL,380,415,25,0,0),('CaseB250',100,250,'MiniB32',NULL,NULL,380,415,25,0,0),('CaseB250',100,250,'MiniB63',NULL,NULL,380,415,20,0,0),
+('CaseB630',250,630,'MiniB63',NULL,NULL,380,415,25,0,0),('CaseB630',250,630,'CaseB100',NULL,NULL,380,415,50,0,0),('CaseB630',250,630,'CaseB250',NULL,NULL,380,415,50,0,0);
+CREATE TABLE CascadingCBCB2levels(UpCBBreakerL2 TEXT, UPCBTripUnitRatingMinL2 DOUBLE, UPCBTripUnitRatingMaxL2 DOUBLE, UpCBBreakerL1 TEXT, UPCBTripUnitRatingMinL1 DOUBLE, UPCBTripUnitRatingMaxL1 DOUBLE, DownCBBreaker TEXT, DownCBTripUnitRatingMin DOUBLE, DownCBTripUnitRatingMax DOUBLE, VoltageMin INT, VoltageMax INT, EnhancedBrkCap INT);
+INSERT INTO CascadingCBCB2levels VALUES('CaseB630',250,630,'CaseB250',100,250,'MiniB32',NULL,NULL,380,415,36);
+CREATE TABLE CascadingFuseCB(UpFuse TEXT, UPFuseRatingMin DOUBLE, UPFuseRatingMax DOUBLE, DownCBBreaker TEXT, DownCBTripUnitRatingMin DOUBLE, DownCBTripUnitRatingMax DOUBLE, VoltageMin INT, VoltageMax INT, EnhancedBrkCap INT);
+INSERT INTO CascadingFuseCB VALUES('gG',63,160,'MiniB16',NULL,NULL,380,415,50),('gG',63,160,'MiniB32',NULL,NULL,380,415,50),('gG',100,250,'MiniB63',NULL,NULL,380,415,36);
+
+-- UPS: power Sr in kVA, short-circuit currents Ik1..Ik3 in A, losses in W, overload limit (multiple of In) for a time
+-- in s; the breakers allowed upstream (input) and downstream (output) by CBLinkId, input trip unit ratings in A.
+CREATE TABLE UpsOutputVoltageList(UpsOutputVoltageListId INT, OutputVoltage INT);
+INSERT INTO UpsOutputVoltageList VALUES(1,400);
+CREATE TABLE UpsRange(UpsRangeId INT, Range TEXT, UpsOutputVoltageListId INT);
+INSERT INTO UpsRange VALUES(1,'UpsA',1);
+CREATE TABLE Ups(UpsId INT, UpsRangeId INT, Designation TEXT, Type TEXT, Sr INT, CosPhi DOUBLE, AmbientTemperature DOUBLE, BatteryBackupTime TEXT, Is50Hz BIT, Is60Hz BIT, HasInternalTransformer BIT, Ik1 DOUBLE, Ik2 DOUBLE, Ik3 DOUBLE, IsR2Common BIT, OverloadLimit DOUBLE, OverloadLimitTime INT, Losses DOUBLE, MaxParallelNb INT, IsMutualizedByDefault BIT, MarketingOrder INT);
+INSERT INTO Ups VALUES(1,1,'UpsA20','Online',20,0.9,40,'10 min',-1,-1,0,150,100,90,-1,1.25,600,1200,4,0,1),(2,1,'UpsA60','Online',60,0.9,40,'10 min',-1,-1,0,450,300,270,-1,1.25,600,3300,4,0,2);
+CREATE TABLE UpsToCircuitBreaker(UpsId INT, InputCBLinkID INT, InputTripUnitRating DOUBLE, OutputCBLinkID INT, OutputTripUnitRating DOUBLE);
+INSERT INTO UpsToCircuitBreaker VALUES(1,2,32,2,32),(1,3,63,1,16),(2,4,100,3,63),(2,5,250,4,100);
+
+-- Selectivity with fuses: fuse types and technologies as Fuse's, breaker designations as |-separated lists as in
+-- DiscriminationCBCB4, ratings in A, Limit in A (-1 for total selectivity).
+CREATE TABLE DiscriminationFuseCB(UpFuseType TEXT, UpFuseTechnology TEXT, DownBreakers TEXT, DownTripUnits TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
+INSERT INTO DiscriminationFuseCB VALUES('gG','DIN','MiniB16|MiniB32|MiniB63','C16|C32|C63',220,415,100,630,10,63,-1),('gG','DIN','MiniB16|MiniB32','C16|C32',220,415,63,100,10,32,2500);
+CREATE TABLE DiscriminationCBFuse(UpBreakers TEXT, UpTripUnits TEXT, DownFuseType TEXT, DownFuseTechnology TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
+INSERT INTO DiscriminationCBFuse VALUES('CaseB250|CaseB400|CaseB630','E250|E400|E630','gG','DIN',220,415,160,630,16,63,-1),('CaseB630','E630','gG','DIN',220,415,400,630,63,160,8000);
+CREATE TABLE DiscriminationFuseFuse(UpFuseType TEXT, UpFuseTechnology TEXT, DownFuseType TEXT, DownFuseTechnology TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
+INSERT INTO DiscriminationFuseFuse VALUES('gG','DIN','gG','DIN',220,500,100,630,16,63,-1),('gG','DIN','aM','DIN',220,500,160,630,16,63,-1);
+
+-- Curves of fuses (CurveToFuse), MV fuses (CurveToMVFuse, MVFuseId) and thermal relays (CurveToThrel), stored as points
+-- like the trip units' curves above: X in multiples of the rating, Y the times in s of the low and high curve.
+INSERT INTO Curve VALUES(101,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(102,'Tripping',10000,36000,'Point','Ir-rel;Im-rel'),(103,'Tripping',220,690,'Point','Ir-rel');
+CREATE TABLE CurveToFuse(CurveId INT, FuseId INT);
+INSERT INTO CurveToFuse VALUES(101,1),(101,2),(101,3),(101,4),(101,5),(101,6),(101,7),(101,8),(101,9),(101,10);
+CREATE TABLE CurveToMVFuse(CurveId INT, FuseId INT);
+INSERT INTO CurveToMVFuse VALUES(102,1),(102,2),(102,3),(102,4),(102,5);
+CREATE TABLE CurveToThrel(CurveId INT, ThrelId INT, StartClass TEXT);
+INSERT INTO CurveToThrel VALUES(103,1,'Type_10'),(103,2,'Type_10'),(103,3,'Type_10'),(103,4,'Type_10'),(103,5,'Type_10'),(103,6,'Type_10');
+INSERT INTO CurveFragment VALUES(101,0,'Long','','','',0),(102,1,'Short','','','',0),(103,0,'Long','','','',0),(104,1,'Short','','','',0),(105,0,'Long','','','',0);
+INSERT INTO CurveSetting VALUES(101,101,101,'X0','',''),(102,101,101,'Y0','',''),(103,101,101,'X1','',''),(104,101,101,'Y1','',''),(105,101,101,'X2','',''),(106,101,101,'Y2','',''),
+(107,101,102,'X0','',''),(108,101,102,'Y0','',''),(109,101,102,'X1','',''),(110,101,102,'Y1','',''),
+(111,102,103,'X0','',''),(112,102,103,'Y0','',''),(113,102,103,'X1','',''),(114,102,103,'Y1','',''),
+(115,102,104,'X0','',''),(116,102,104,'Y0','',''),(117,102,104,'X1','',''),(118,102,104,'Y1','',''),
+(119,103,105,'X0','',''),(120,103,105,'Y0','',''),(121,103,105,'X1','',''),(122,103,105,'Y1','',''),(123,103,105,'X2','',''),(124,103,105,'Y2','','');
+INSERT INTO CurveSettingValue(SettingId, ValueMin, ValueMax) VALUES(101,1.25,1.6),(102,3600,7200),(103,3,3),(104,15,50),(105,6,6),(106,1,3),(107,10,10),(108,0.06,0.15),(109,20,20),(110,0.005,0.02),
+(111,2,2.5),(112,100,600),(113,5,5),(114,1,5),(115,10,10),(116,0.05,0.2),(117,25,25),(118,0.005,0.02),
+(119,1.05,1.2),(120,3600,7200),(121,1.5,1.5),(122,120,240),(123,7.2,7.2),(124,4,10);
+-- kernel tests: three-phase multi-core cables without neutral or PE, for the manual cable choice.
+INSERT INTO Cable VALUES(101,'3P','PR','Copper',16,NULL,0,NULL,0,3,0,0,0,0,-1,0),
+(102,'3P','PR','Copper',25,NULL,0,NULL,0,3,0,0,0,0,-1,0),
+(103,'3P','PR','Copper',35,NULL,0,NULL,0,3,0,0,0,0,-1,0);
+
+-- The protections of each trip unit (CurveProtectionDefaultType names, comma-separated), read with its curve.
+-- CBTripUnit, Rcd and MotorPower have columns added here: rows appended to them below name their columns.
+ALTER TABLE CBTripUnit ADD COLUMN ProtectionAgainstList TEXT COLLATE NOCASE;
+UPDATE CBTripUnit SET ProtectionAgainstList = 'Overload,ShortCircuit' WHERE CBTripUnitFamilyId = 1;
+UPDATE CBTripUnit SET ProtectionAgainstList = 'LongTime,ShortCircuit' WHERE CBTripUnitFamilyId = 2;
+
+-- Manual breaker choice: the trip class of the plain breakers' curves (a ThermalRelayStartClass name).
+UPDATE CurveToCircuitBreaker SET StartClass = 'None' WHERE StartClass IS NULL;
+
+-- LV/LV transformers with a 400 V output (isolating, 400/400 V, 50 Hz), protected by the breakers of their current.
+INSERT INTO TransformerLVLVOutputVoltageList(LVLVOutputVoltageListId, OutputVoltage, OutputTransformerNoLoadVoltage) VALUES(2,400,410);
+INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(3,'DryL',25,520,4.5,'Dry','Normal','D','yn',-1,0,-1,0,2,1),(4,'DryL',63,1100,4.5,'Dry','Normal','D','yn',-1,0,-1,0,2,1);
+INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTripUnitId, VoltageMin, VoltageMax) VALUES(3,3,3,380,415),(4,4,4,380,415);
+
+-- Single copper conductors (PR and Pvc): phase (1P), neutral (N) and PE. The sizing looks up each conductor of a
+-- cable on its own (CableRuntimeDatabase.GetCables), and the largest PE bounds a cable's PE section (GetMaxPECsa).
+INSERT INTO Cable VALUES(201,'PE','PR','',0,'',0,'Copper',1.5,0,0,-1,0,0,0,-1),
+(202,'PE','PR','',0,'',0,'Copper',2.5,0,0,-1,0,0,0,-1),
+(203,'PE','PR','',0,'',0,'Copper',4,0,0,-1,0,0,0,-1),
+(204,'PE','PR','',0,'',0,'Copper',6,0,0,-1,0,0,0,-1),
+(205,'PE','PR','',0,'',0,'Copper',10,0,0,-1,0,0,0,-1),
+(206,'PE','PR','',0,'',0,'Copper',16,0,0,-1,0,0,0,-1),
+(207,'PE','PR','',0,'',0,'Copper',25,0,0,-1,0,0,0,-1),
+(208,'PE','PR','',0,'',0,'Copper',35,0,0,-1,0,0,0,-1),
+(209,'PE','PR','',0,'',0,'Copper',50,0,0,-1,0,0,0,-1),
+(210,'PE','PR','',0,'',0,'Copper',70,0,0,-1,0,0,0,-1),
+(211,'PE','PR','',0,'',0,'Copper',95,0,0,-1,0,0,0,-1),
+(212,'PE','PR','',0,'',0,'Copper',120,0,0,-1,0,0,0,-1),
+(213,'PE','PR','',0,'',0,'Copper',150,0,0,-1,0,0,0,-1),
+(214,'PE','PR','',0,'',0,'Copper',185,0,0,-1,0,0,0,-1),
+(215,'PE','PR','',0,'',0,'Copper',240,0,0,-1,0,0,0,-1),
+(216,'PE','Pvc','',0,'',0,'Copper',1.5,0,0,-1,0,0,0,-1),
+(217,'PE','Pvc','',0,'',0,'Copper',2.5,0,0,-1,0,0,0,-1),
+(218,'PE','Pvc','',0,'',0,'Copper',4,0,0,-1,0,0,0,-1),
+(219,'PE','Pvc','',0,'',0,'Copper',6,0,0,-1,0,0,0,-1),
+(220,'PE','Pvc','',0,'',0,'Copper',10,0,0,-1,0,0,0,-1),
+(221,'PE','Pvc','',0,'',0,'Copper',16,0,0,-1,0,0,0,-1),
+(222,'PE','Pvc','',0,'',0,'Copper',25,0,0,-1,0,0,0,-1),
+(223,'PE','Pvc','',0,'',0,'Copper',35,0,0,-1,0,0,0,-1),
+(224,'PE','Pvc','',0,'',0,'Copper',50,0,0,-1,0,0,0,-1),
+(225,'PE','Pvc','',0,'',0,'Copper',70,0,0,-1,0,0,0,-1),
+(226,'PE','Pvc','',0,'',0,'Copper',95,0,0,-1,0,0,0,-1),
+(227,'PE','Pvc','',0,'',0,'Copper',120,0,0,-1,0,0,0,-1),
+(228,'PE','Pvc','',0,'',0,'Copper',150,0,0,-1,0,0,0,-1),
+(229,'PE','Pvc','',0,'',0,'Copper',185,0,0,-1,0,0,0,-1),
+(230,'PE','Pvc','',0,'',0,'Copper',240,0,0,-1,0,0,0,-1),
+(231,'1P','PR','Copper',1.5,'',0,'',0,1,0,0,0,0,0,-1),
+(232,'1P','PR','Copper',2.5,'',0,'',0,1,0,0,0,0,0,-1),
+(233,'1P','PR','Copper',4,'',0,'',0,1,0,0,0,0,0,-1),
+(234,'1P','PR','Copper',6,'',0,'',0,1,0,0,0,0,0,-1),
+(235,'1P','PR','Copper',10,'',0,'',0,1,0,0,0,0,0,-1),
+(236,'1P','PR','Copper',16,'',0,'',0,1,0,0,0,0,0,-1),
+(237,'1P','PR','Copper',25,'',0,'',0,1,0,0,0,0,0,-1),
+(238,'1P','PR','Copper',35,'',0,'',0,1,0,0,0,0,0,-1),
+(239,'1P','PR','Copper',50,'',0,'',0,1,0,0,0,0,0,-1),
+(240,'1P','PR','Copper',70,'',0,'',0,1,0,0,0,0,0,-1),
+(241,'1P','PR','Copper',95,'',0,'',0,1,0,0,0,0,0,-1),
+(242,'1P','PR','Copper',120,'',0,'',0,1,0,0,0,0,0,-1),
+(243,'1P','PR','Copper',150,'',0,'',0,1,0,0,0,0,0,-1),
+(244,'1P','PR','Copper',185,'',0,'',0,1,0,0,0,0,0,-1),
+(245,'1P','PR','Copper',240,'',0,'',0,1,0,0,0,0,0,-1),
+(246,'1P','Pvc','Copper',1.5,'',0,'',0,1,0,0,0,0,0,-1),
+(247,'1P','Pvc','Copper',2.5,'',0,'',0,1,0,0,0,0,0,-1),
+(248,'1P','Pvc','Copper',4,'',0,'',0,1,0,0,0,0,0,-1),
+(249,'1P','Pvc','Copper',6,'',0,'',0,1,0,0,0,0,0,-1),
+(250,'1P','Pvc','Copper',10,'',0,'',0,1,0,0,0,0,0,-1),
+(251,'1P','Pvc','Copper',16,'',0,'',0,1,0,0,0,0,0,-1),
+(252,'1P','Pvc','Copper',25,'',0,'',0,1,0,0,0,0,0,-1),
+(253,'1P','Pvc','Copper',35,'',0,'',0,1,0,0,0,0,0,-1),
+(254,'1P','Pvc','Copper',50,'',0,'',0,1,0,0,0,0,0,-1),
+(255,'1P','Pvc','Copper',70,'',0,'',0,1,0,0,0,0,0,-1),
+(256,'1P','Pvc','Copper',95,'',0,'',0,1,0,0,0,0,0,-1),
+(257,'1P','Pvc','Copper',120,'',0,'',0,1,0,0,0,0,0,-1),
+(258,'1P','Pvc','Copper',150,'',0,'',0,1,0,0,0,0,0,-1),
+(259,'1P','Pvc','Copper',185,'',0,'',0,1,0,0,0,0,0,-1),
+(260,'1P','Pvc','Copper',240,'',0,'',0,1,0,0,0,0,0,-1),
+(261,'N','PR','',0,'Copper',1.5,'',0,0,-1,0,0,0,0,-1),
+(262,'N','PR','',0,'Copper',2.5,'',0,0,-1,0,0,0,0,-1),
+(263,'N','PR','',0,'Copper',4,'',0,0,-1,0,0,0,0,-1),
+(264,'N','PR','',0,'Copper',6,'',0,0,-1,0,0,0,0,-1),
+(265,'N','PR','',0,'Copper',10,'',0,0,-1,0,0,0,0,-1),
+(266,'N','PR','',0,'Copper',16,'',0,0,-1,0,0,0,0,-1),
+(267,'N','PR','',0,'Copper',25,'',0,0,-1,0,0,0,0,-1),
+(268,'N','PR','',0,'Copper',35,'',0,0,-1,0,0,0,0,-1),
+(269,'N','PR','',0,'Copper',50,'',0,0,-1,0,0,0,0,-1),
+(270,'N','PR','',0,'Copper',70,'',0,0,-1,0,0,0,0,-1),
+(271,'N','PR','',0,'Copper',95,'',0,0,-1,0,0,0,0,-1),
+(272,'N','PR','',0,'Copper',120,'',0,0,-1,0,0,0,0,-1),
+(273,'N','PR','',0,'Copper',150,'',0,0,-1,0,0,0,0,-1),
+(274,'N','PR','',0,'Copper',185,'',0,0,-1,0,0,0,0,-1),
+(275,'N','PR','',0,'Copper',240,'',0,0,-1,0,0,0,0,-1),
+(276,'N','Pvc','',0,'Copper',1.5,'',0,0,-1,0,0,0,0,-1),
+(277,'N','Pvc','',0,'Copper',2.5,'',0,0,-1,0,0,0,0,-1),
+(278,'N','Pvc','',0,'Copper',4,'',0,0,-1,0,0,0,0,-1),
+(279,'N','Pvc','',0,'Copper',6,'',0,0,-1,0,0,0,0,-1),
+(280,'N','Pvc','',0,'Copper',10,'',0,0,-1,0,0,0,0,-1),
+(281,'N','Pvc','',0,'Copper',16,'',0,0,-1,0,0,0,0,-1),
+(282,'N','Pvc','',0,'Copper',25,'',0,0,-1,0,0,0,0,-1),
+(283,'N','Pvc','',0,'Copper',35,'',0,0,-1,0,0,0,0,-1),
+(284,'N','Pvc','',0,'Copper',50,'',0,0,-1,0,0,0,0,-1),
+(285,'N','Pvc','',0,'Copper',70,'',0,0,-1,0,0,0,0,-1),
+(286,'N','Pvc','',0,'Copper',95,'',0,0,-1,0,0,0,0,-1),
+(287,'N','Pvc','',0,'Copper',120,'',0,0,-1,0,0,0,0,-1),
+(288,'N','Pvc','',0,'Copper',150,'',0,0,-1,0,0,0,0,-1),
+(289,'N','Pvc','',0,'Copper',185,'',0,0,-1,0,0,0,0,-1),
+(290,'N','Pvc','',0,'Copper',240,'',0,0,-1,0,0,0,0,-1);

@@ -48,6 +48,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         LoadSide = 25,
         Locked = 26,
         Protected = 27,
-        SwitchSide = 28
+        SwitchSide = 28,
+
+        /// <summary>Named by the working screens (039).</summary>
+        FixedCanEdit = 29,
+
+        /// <summary>Named by the working screens (039).</summary>
+        FixedNoAffectNotification = 30,
+
+        /// <summary>Named by the working screens (039).</summary>
+        FixedNoEdit = 31,
+
+        /// <summary>Named by the working screens (039).</summary>
+        LimitedTestElectricalNetwork = 32,
+
+        /// <summary>Named by the working screens (039).</summary>
+        LocalCanEdit = 33
     }
 }

@@ -92,9 +92,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
             set
             {
-                // When the property is not applicable, a null displayed value is ignored instead
-                // of raising an error.
-                if (!IsApplicable && value == null)
+                // When the property is not applicable, a null or empty displayed value (what the
+                // getter gives then) is ignored instead of raising an error.
+                if (!IsApplicable && string.IsNullOrEmpty(value))
                 {
                     return;
                 }

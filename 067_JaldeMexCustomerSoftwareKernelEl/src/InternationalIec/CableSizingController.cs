@@ -682,17 +682,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         {
             Logger.Indent();
             var polarity = this.CableSizingWishes.Polarity;
-            // Single-phase and DC give 3; three-phase, with or without neutral, gives 2. Any other
-            // polarity leaves the previous value unchanged.
+            // The number of loaded conductors, as the normative tables' columns read it: single-phase
+            // and DC give 2; three-phase, with or without neutral, gives 3. Any other polarity leaves
+            // the previous value unchanged.
             switch (polarity)
             {
                 case PolarityEnumeration.Single:
                 case PolarityEnumeration.DC:
-                    this.numberOfCores = 3;
+                case PolarityEnumeration.OnePhase:
+                case PolarityEnumeration.OnePhaseNeutral:
+                case PolarityEnumeration.TwoPhases:
+                    this.numberOfCores = 2;
                     break;
                 case PolarityEnumeration.Three:
                 case PolarityEnumeration.ThreeWithNeutral:
-                    this.numberOfCores = 2;
+                case PolarityEnumeration.ThreePhases:
+                case PolarityEnumeration.ThreePhasesNeutral:
+                    this.numberOfCores = 3;
                     break;
             }
             Logger.Unindent();

@@ -281,21 +281,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 		/// <returns>The size of the neutral.</returns>
 		private double SizeReducedNeutral()
 		{
-			// -1 stays when the phase core is neither Neutral83 nor Neutral84, which makes Size
+			// -1 stays when the phase core is neither Neutral83 (copper) nor Neutral84 (aluminium), which makes Size
 			// return null.
 			double sizeNeutral = -1.0;
 
             Logger.Indent();
 
 			// 83 rule
-            if (cableSizingWishesItem.CableToSize.PhaseConductorCore.Value == DistributedConstantConductorCore.Neutral83.ToString())
+            if (cableSizingWishesItem.CableToSize.PhaseConductorCore.Value == DistributedConstantConductorCore.Neutral83.ToString() || cableSizingWishesItem.CableToSize.PhaseConductorCore.Value == DistributedConstantConductorCore.Copper.ToString())
 			{
                 // Neutral83 cores may be reduced only above 16 of phase section, Neutral84 cores
                 // only above 25.
                 sizeNeutral = SizeNeutralWithMinimumPhaseSectionToAllowReduced(16.0);
 			}			
 		    // 84 rule
-			else if (cableSizingWishesItem.CableToSize.PhaseConductorCore.Value == DistributedConstantConductorCore.Neutral84.ToString())
+			else if (cableSizingWishesItem.CableToSize.PhaseConductorCore.Value == DistributedConstantConductorCore.Neutral84.ToString() || cableSizingWishesItem.CableToSize.PhaseConductorCore.Value == DistributedConstantConductorCore.Aluminium.ToString())
 			{
                 sizeNeutral = SizeNeutralWithMinimumPhaseSectionToAllowReduced(25.0);
 			}

@@ -44,19 +44,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 				{
 					Logger.Indent();
 
-					if (CableSizingWishes.CableToSize.PEConductorCore.Value == DistributedConstantConductorCore.Neutral84.ToString())
+					if (CableSizingWishes.CableToSize.PEConductorCore.Value == DistributedConstantConductorCore.Neutral84.ToString() || CableSizingWishes.CableToSize.PEConductorCore.Value == DistributedConstantConductorCore.Aluminium.ToString())
 					{
                         const double MIN_PE_42_SECTION = 16.0;
 						minimumPeSection = MIN_PE_42_SECTION;
 					}
-					else if (CableSizingWishes.CableToSize.PEConductorCore.Value == DistributedConstantConductorCore.Neutral83.ToString())
+					else if (CableSizingWishes.CableToSize.PEConductorCore.Value == DistributedConstantConductorCore.Neutral83.ToString() || CableSizingWishes.CableToSize.PEConductorCore.Value == DistributedConstantConductorCore.Copper.ToString())
 					{
                         const double MIN_PE_41_SECTION = 4.0;
 						minimumPeSection = MIN_PE_41_SECTION;
 					}
 					else
 					{
-						// A PE core other than Neutral83 or Neutral84 throws here, so SizePE fails
+						// A PE core other than Neutral83 (copper) or Neutral84 (aluminium) throws here, so SizePE fails
 						// on that path as well.
 						throw new InvalidOperationException("Unknow PEConductorCore");
 					}

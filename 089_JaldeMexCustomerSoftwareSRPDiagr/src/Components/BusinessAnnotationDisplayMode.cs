@@ -106,7 +106,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
         /// <summary>
         /// All annotations should be displayed
         /// </summary>
-        All = 131071
+        All = 131071,
 
+        /// <summary>Named by the working screens (039).</summary>
+        ComputedCurrent = 131072
     };
 }

@@ -8,5 +8,9 @@ namespace Microsoft.Practices.Prism.Regions
         void Activate(object view);
 
         void Deactivate(object view);
+
+        void Remove(object view);
+
+        IViewsCollection ActiveViews { get; }
     }
 }

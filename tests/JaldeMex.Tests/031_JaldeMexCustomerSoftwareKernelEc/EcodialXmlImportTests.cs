@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
 
 namespace JaldeMex.Tests.Ecodial34Compatibility031
@@ -16,7 +16,6 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
     public class Ecodial031ImportTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "ecodial031_" + Guid.NewGuid().ToString("N"));
-        private readonly string area = ElectricalResourcesResources.Instance.RegulationAreaSetting;
 
         public Ecodial031ImportTests()
         {
@@ -26,28 +25,32 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         public void Dispose()
         {
             Directory.Delete(folder, true);
-            ElectricalResourcesResources.Instance.RegulationAreaSetting = area;
         }
 
         [Fact]
         public void ImportedProjectHoldsABlockPerCircuitConnectedAsInTheFile()
         {
-            ElectricalResourcesResources.Instance.RegulationAreaSetting = "EuropeCenelec";
-            var controller = new KernelController();
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                var controller = new KernelController();
 
-            bool result;
-            UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(controller, folder, Ecodial031Samples.Workshop(), out result);
+                bool result;
+                UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(controller, folder, Ecodial031Samples.Workshop(), out result);
 
-            Assert.NotNull(import.ImportResult);
-            ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
-            Assert.Equal("Workshop", network.Name.DisplayedValue);
-            Assert.Equal("Normal operation", network.ExploitationModeDictionary.MainExploitationMode.Name.DisplayedValue);
-            var blocks = network.FunctionalBlocks.Values.Cast<FunctionalBlock>().ToDictionary(b => b.Name.DisplayedValue);
-            Assert.Equal(new[] { "Board", "Heater" }, blocks.Keys.OrderBy(n => n));
-            Assert.Equal(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, blocks["Heater"].BlockType);
-            Assert.DoesNotContain(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.Connection.UnsupportedConnection");
-            Assert.Equal(1, blocks["Heater"].CalculateConnectedTerminalCount(TerminalType.Input));
-            Assert.Equal(1, blocks["Board"].CalculateConnectedTerminalCount(TerminalType.Output));
+                ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+                Assert.Equal("Workshop", network.Name.DisplayedValue);
+                Assert.Equal("Normal operation", network.ExploitationModeDictionary.MainExploitationMode.Name.DisplayedValue);
+                // The file's full neutral reaches the kernel through the area's mapping.
+                Assert.Equal("Equal", network.ElectricalDistributionSolutionItem.CablesNeutralPhaseCsaRequested.Value);
+                var blocks = network.FunctionalBlocks.Values.Cast<FunctionalBlock>().ToDictionary(b => b.BlockType);
+                Assert.Equal(2, blocks.Count);
+                Assert.Equal("Board", blocks[FunctionalBlockTypeEnumeration.BusbarDistributionBlockType].Name.DisplayedValue);
+                FunctionalBlock heater = blocks[FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType];
+                Assert.Equal(new[] { "Circuit breaker L1", "C2", "L1" }, heater.SortedElectricalComponents().Select(c => c.Name.Value));
+                Assert.DoesNotContain(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.Connection.UnsupportedConnection");
+                Assert.Equal(1, heater.CalculateConnectedTerminalCount(TerminalType.Input));
+                Assert.Equal(1, blocks[FunctionalBlockTypeEnumeration.BusbarDistributionBlockType].CalculateConnectedTerminalCount(TerminalType.Output));
+            }
         }
     }
 }

@@ -38,7 +38,7 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         internal static string Load(string id, string circuit)
         {
             return Component(id, "LOAD", circuit, Property("RC_IB", "double", "16"), Property("RC_POL", "string", "3P+N"),
-                Property("RC_COS", "double", "0.8"), Property("RC_NBCIRCUITS", "short", "1"));
+                Property("RC_COS", "double", "0.8"), Property("RC_NBCIRCUITS", "short", "1"), Property("RC_ENV", "string", "DIV"));
         }
 
         internal static string Workshop(string extraComponents = "", string extraConnections = "")

@@ -5,19 +5,27 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.SRP.CableModul;
+using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
 
 namespace JaldeMex.Tests.CableModul
 {
     /// <summary>
     /// A cable session over the kernel's runtime catalogue (its database and the regulation area's
-    /// parameter files): the session, the method of installation, the cable inputs, the sizing and
-    /// the voltage drop.
+    /// parameter files): the session, the method of installation and the voltage drop.
     /// </summary>
     [Collection("RegulationArea")]
-    public class CableModulCatalogueTests
+    public class CableModulCatalogueTests : IDisposable
     {
-        private static CableModulManager.CableModulSessionInfo Session()
+        // The kernel's area, catalogue and caches as the test found them, once it ends.
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
+
+        internal static CableModulManager.CableModulSessionInfo Session()
         {
             ElectricalResourcesResources.Instance.IsRegulationAreaSupported = true;
             ElectricalResourcesResources.Instance.RegulationAreaSetting = "EuropeCenelec";
@@ -51,52 +59,24 @@ namespace JaldeMex.Tests.CableModul
             Assert.Throws<KeyNotFoundException>(() => manager.GetCableDetails(session, cableId));
         }
 
-        private static double TotalSection(ICableSolutionResult result)
-        {
-            return result.CableSize * result.CableNumber;
-        }
-
         [Fact]
-        public void CableIsSizedForItsLoadAndMethodOfInstallation()
+        public void MethodOfInstallationFollowsTheChosenLiveConductorType()
         {
             var session = Session();
             var manager = new CableModulManager();
             Guid cableId = manager.Open(session);
             try
             {
-                // Another situation from the ones offered sets the method of installation.
-                var situation = (IModuleElectricalCollectionProperty)manager.GetMethodOfInstallation(session, cableId).MoiProperties["EC.CBL.MOI.ATT.Situation"];
-                string chosen = situation.DisplayedValues.Last(value => value != situation.CurrentDisplayedValue);
-                var methodOfInstallation = manager.UpdateMethodOfInstallationWithProperty(session, cableId, "EC.CBL.MOI.ATT.Situation", chosen);
-                Assert.Equal(chosen, methodOfInstallation.MoiProperties["EC.CBL.MOI.ATT.Situation"].CurrentDisplayedValue);
+                // Another live conductor type from the ones offered sets another method of installation and its drawing.
+                var before = manager.GetMethodOfInstallation(session, cableId);
+                var liveConductorType = (IModuleElectricalCollectionProperty)before.MoiProperties["EC.CBL.ATT.LiveConductorType"];
+                string chosen = liveConductorType.DisplayedValues.Last(value => value != liveConductorType.CurrentDisplayedValue);
+                var methodOfInstallation = manager.UpdateMethodOfInstallationWithProperty(session, cableId, "EC.CBL.ATT.LiveConductorType", chosen);
+                Assert.Equal(chosen, methodOfInstallation.MoiProperties["EC.CBL.ATT.LiveConductorType"].CurrentDisplayedValue);
                 Assert.False(string.IsNullOrEmpty(methodOfInstallation.ReferenceMethod));
-
-                var details = manager.UpdateCablePropertyOnChange(session, cableId, "EC.DC.ATT.Length", "50");
-                var globalInputs = manager.GetCableGlobalInputs(session, cableId);
-                var load = manager.GetCableLoadDetails(session, cableId);
-                double cosPhi = double.Parse(load.CableLoadDetailsProperties["EC.CMP.ATT.CosPhiRated"].CurrentDisplayedValue);
-
-                load.CableLoadDetailsProperties["LoadPowerKey"].CurrentDisplayedValue = "40";
-                var results = manager.ComputeCable(session, cableId, details, globalInputs, load, 50);
-                Assert.NotEmpty(results);
-                foreach (var result in results)
-                {
-                    Assert.True(result.CableSize > 0 && result.CableNumber >= 1);
-                    Assert.True(result.RatedCurrent > 0);
-                    Assert.True(result.VoltageDrop > 0);
-                    Assert.Equal(50, result.Length);
-                    Assert.Contains(result.SizingConstraint, new[] { "ByAmpacity", "ByVoltageDrop" });
-                }
-
-                // The same load given as apparent power is the same cable.
-                load.CableLoadDetailsProperties["LoadDetailEnumKey"].CurrentDisplayedValue = "kVA";
-                load.CableLoadDetailsProperties["LoadPowerKey"].CurrentDisplayedValue = (40 / cosPhi).ToString();
-                Assert.Equal(TotalSection(results[0]), TotalSection(manager.ComputeCable(session, cableId, details, globalInputs, load, 50)[0]), 6);
-
-                // A tenfold load needs more copper.
-                load.CableLoadDetailsProperties["LoadDetailEnumKey"].CurrentDisplayedValue = "kW";
-                load.CableLoadDetailsProperties["LoadPowerKey"].CurrentDisplayedValue = "400";
-                Assert.True(TotalSection(manager.ComputeCable(session, cableId, details, globalInputs, load, 50)[0]) > TotalSection(results[0]));
+                Assert.NotEqual(before.ReferenceMethod, methodOfInstallation.ReferenceMethod);
+                Assert.NotEqual("", methodOfInstallation.PictureKey);
+                Assert.NotEqual(before.PictureKey, methodOfInstallation.PictureKey);
             }
             finally
             {
@@ -113,8 +93,10 @@ namespace JaldeMex.Tests.CableModul
             var values = inputs.VoltageDropInputsDetailProperties;
             values["PhaseCsamm2Key"].CurrentDisplayedValue = "16";
             values["LoadPowerKey"].CurrentDisplayedValue = "20";
+            values["CosPhiKey"].CurrentDisplayedValue = "0.8";
             double drop = manager.ComputeVoltageDropForCable(session, inputs);
-            Assert.True(drop > 0);
+            // A percentage: well under one for 5 m of 16 mm² at 20 kW, the current coming from the given cos phi and voltage.
+            Assert.InRange(drop, 1e-3, 1);
 
             values["LengthKey"].CurrentDisplayedValue = "10";
             Assert.Equal(2 * drop, manager.ComputeVoltageDropForCable(session, inputs), 6);

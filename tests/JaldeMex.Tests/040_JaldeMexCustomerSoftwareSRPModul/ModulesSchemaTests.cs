@@ -1,48 +1,35 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Xml.Linq;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Tools;
+using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
+using IecMethodOfInstallation = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.MethodOfInstallation.CableMethodOfInstallation;
 
 namespace JaldeMex.Tests.ModulesSchema
 {
     [Collection("RegulationArea")]
     public class ModulesSchemaTests
     {
-        private static XElement Row(string drawing, params ElectricalProperty[] properties)
-        {
-            return new XElement("Row",
-                properties.Select(p => new XElement(p.Key.Split('.').Last(), p.IsApplicable ? p.ReadValue().ToString() : "NA")),
-                new XElement(MoiKeyParser.MoiKeyParser_CableKey, drawing));
-        }
-
         [Fact]
         public void MethodOfInstallationIsMappedToTheDrawingOfItsRow()
         {
-            var cable = ElectricalComponentFactory.Instance.CreateCable();
-            var moi = cable.MethodOfInstallation;
-            string mappingFile = RegulationAreaManager.GetLocalizedFile(ElectricalResourcesResources.Instance.RegulationAreaSetting, MoiKeyParser.MappingFileName);
-            Directory.CreateDirectory(Path.GetDirectoryName(mappingFile));
-            try
+            using (ElectricalDataApiCatalogueScope.Shipped())
             {
-                var other = Row("OtherDrawing", cable.LiveConductorType, moi.InstallationSystem, moi.SubInstallationSystem, moi.ArrangementTouchingCircuit, moi.AdditionalTouchingCircuitsNumberOf);
-                other.Add(new XElement(moi.Situation.Key.Split('.').Last(), "NoSuchSituation"));
-                var own = Row("CableInAir", cable.LiveConductorType, moi.Situation, moi.InstallationSystem, moi.SubInstallationSystem, moi.ArrangementTouchingCircuit, moi.AdditionalTouchingCircuitsNumberOf);
-                new XDocument(new XElement("Rows", other, own)).Save(mappingFile);
-
+                var cable = ElectricalComponentFactory.Instance.CreateCable();
+                var moi = cable.MethodOfInstallation;
                 var parser = new MoiKeyParser(moi);
-                Assert.Equal("CableInAir", parser.GetKey(MoiKeyParser.MoiKeyParser_CableKey));
+                Assert.Equal("MultiCore", parser.GetKey(MoiKeyParser.MoiKeyParser_CableKey));
+                Assert.Equal("PerforatedTray", parser.GetKey(MoiKeyParser.MoiKeyParser_ConduitKey));
 
-                new XDocument(new XElement("Rows", other)).Save(mappingFile);
+                // Single-core cables are laid in trefoil: the IEC rows also compare that arrangement.
+                cable.LiveConductorType.Value = "Single_core";
+                Assert.Equal("Trefoil", ((IecMethodOfInstallation)moi).ConductorArrangementTrefoilOrFlat.Value);
+                Assert.Equal("SingleCoreTrefoil", new MoiKeyParser(moi).GetKey(MoiKeyParser.MoiKeyParser_CableKey));
+
+                // A count matches a row's "min..max" bounds, both included; past them no drawing is found.
+                moi.AdditionalTouchingCircuitsNumberOf.Value = 8;
+                Assert.Equal("SingleCoreTrefoil", new MoiKeyParser(moi).RowValue.Element(MoiKeyParser.MoiKeyParser_CableKey).Value);
+                moi.AdditionalTouchingCircuitsNumberOf.Value = 9;
                 Assert.Throws<MoiKeyParserException>(() => new MoiKeyParser(moi));
-            }
-            finally
-            {
-                File.Delete(mappingFile);
             }
         }
     }

@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
 
@@ -23,27 +27,36 @@ namespace JaldeMex.Tests.KernelController063
             this.scope.Dispose();
         }
 
+        private static readonly FunctionalBlockTypeEnumeration[] PaletteTypes =
+        {
+            FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType,
+            FunctionalBlockTypeEnumeration.BusbarDistributionBlockType,
+            FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType,
+            FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType,
+        };
+
+        /// <summary>A new project holding one block of each palette type, in that order.</summary>
+        private static FunctionalBlock[] AddPaletteBlocks(KernelController controller)
+        {
+            Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+            ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+            var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+            return PaletteTypes.Select(type =>
+            {
+                var before = network.FunctionalBlocks.Keys.ToList();
+                Assert.True(add.LaunchUseCase(type), type.ToString());
+                return network.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
+            }).ToArray();
+        }
+
         [Fact]
         public void NewProject_AddsThePaletteBlocksToTheNetworkUnderItsExploitationMode()
         {
             var controller = new KernelController();
-            Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+            AddPaletteBlocks(controller);
             ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
-            var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
 
-            FunctionalBlockTypeEnumeration[] types =
-            {
-                FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType,
-                FunctionalBlockTypeEnumeration.BusbarDistributionBlockType,
-                FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType,
-                FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType,
-            };
-            foreach (FunctionalBlockTypeEnumeration type in types)
-            {
-                Assert.True(add.LaunchUseCase(type), type.ToString());
-            }
-
-            Assert.Equal(types.OrderBy(t => t), network.FunctionalBlocks.Values.Select(b => b.BlockType).OrderBy(t => t));
+            Assert.Equal(PaletteTypes.OrderBy(t => t), network.FunctionalBlocks.Values.Select(b => b.BlockType).OrderBy(t => t));
             var source = network.FunctionalBlocks.Values.OfType<SourceBlock>().Single();
             Assert.NotNull(source.TransformerItem);
             Assert.Equal(2, network.FunctionalBlocks.Values.OfType<LoadBlock>().Count(b => b.LoadItem != null));
@@ -59,6 +72,93 @@ namespace JaldeMex.Tests.KernelController063
                     Assert.True(component.ExploitationElectricalComponentDictionary.ContainsKey(mode), component.GetType().Name);
                 }
             }
+        }
+
+        [Fact]
+        public void ConnectComponents_WiresSourceBusbarAndLoadsAsTheMatrixAllowsAndDisconnectFreesTheLoad()
+        {
+            var controller = new KernelController();
+            FunctionalBlock[] blocks = AddPaletteBlocks(controller);
+            FunctionalBlock source = blocks[0], busbar = blocks[1], heater = blocks[2], lighting = blocks[3];
+            var connect = (UseCaseElectricalNetworkConnectComponents)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+
+            // The block that gives its output is upstream, whichever side the caller names first.
+            Assert.True(connect.LaunchUseCase(source, TerminalType.Output, busbar, TerminalType.Input));
+            Assert.True(connect.LaunchUseCase(heater, TerminalType.Input, busbar, TerminalType.Output));
+            Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, lighting, TerminalType.Input));
+
+            Assert.Equal(1, busbar.CalculateConnectedTerminalCount(TerminalType.Input));
+            Assert.Equal(2, busbar.CalculateConnectedTerminalCount(TerminalType.Output));
+            // The transformer's earthing arrangement reaches the loads through the new connections.
+            Assert.Equal(SystemEarthingArrangementEnumeration.TNS, ((LoadBlock)heater).Input.SEA);
+
+            // Two inputs never meet; the matrix has a source feed a busbar, not a load.
+            Assert.False(connect.LaunchUseCase(heater, TerminalType.Input, lighting, TerminalType.Input));
+            Assert.False(UseCaseElectricalNetworkConnectComponents.IsConnectionPossibleBetweenBlocks(source.BlockType, heater.BlockType));
+            Assert.True(UseCaseElectricalNetworkConnectComponents.IsConnectionPossibleBetweenBlocks(busbar.BlockType, heater.BlockType));
+
+            var disconnect = (UseCaseElectricalNetworkDisconnectComponents)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDisconnectComponents);
+            Assert.True(disconnect.LaunchUseCase(((LoadBlock)heater).Input));
+            Assert.Equal(0, heater.CalculateConnectedTerminalCount(TerminalType.Input));
+            Assert.Equal(1, busbar.CalculateConnectedTerminalCount(TerminalType.Output));
+            Assert.Equal(1, lighting.CalculateConnectedTerminalCount(TerminalType.Input));
+            Assert.False(disconnect.LaunchUseCase(((LoadBlock)heater).Input));
+        }
+    
+
+        [Fact]
+        public void CalculateNetwork_TakesTheLoadsRatedPowerThroughTheirFeedersToTheBusbar()
+        {
+            var controller = new KernelController();
+            FunctionalBlock[] blocks = AddPaletteBlocks(controller);
+            LoadBlock heater = (LoadBlock)blocks[2], lighting = (LoadBlock)blocks[3];
+            var connect = (UseCaseElectricalNetworkConnectComponents)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            Assert.True(connect.LaunchUseCase(blocks[0], TerminalType.Output, blocks[1], TerminalType.Input));
+            Assert.True(connect.LaunchUseCase(blocks[1], TerminalType.Output, heater, TerminalType.Input));
+            Assert.True(connect.LaunchUseCase(blocks[1], TerminalType.Output, lighting, TerminalType.Input));
+
+            // Entered as the property grid does: a 20 kW three-phase heater (cos phi 0.8 by default),
+            // twenty luminaires of one 58 W lamp.
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            var lights = (JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Lighting)lighting.LoadItem.ElectricalComponent;
+            lights.PnLamp.DisplayedValue = "58";
+            lights.NLights.DisplayedValue = "20";
+
+            // I = P / (sqrt(3) U cos phi) = 20000 / (1.732 x 400 x 0.8) = 36.08 A in the load, its breaker and its cable.
+            double heaterCurrent = 20000 / (Math.Sqrt(3) * 400 * 0.8);
+            foreach (ElectricalNetworkComponent component in heater.ElectricalComponents.Values)
+            {
+                Assert.Equal(heaterCurrent, component.CurrentMaxDemand, 6);
+            }
+            Assert.True(lights.Ir.Value > 0);
+            Assert.Equal(lights.Ir.Value, lighting.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().CurrentMaxDemand, 6);
+            Assert.Equal(heaterCurrent + lights.Ir.Value, blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().CurrentMaxDemand, 6);
+
+            // The calculation's initial check now finds a load behind every breaker.
+            MessagesNotifier.Instance.ClearAll();
+            ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+            Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.SwitchFeedNoLoad" || m.Identifier == "CRTL.NetworkSizing.Error.LoadHasNulPower");
+        }
+
+        [Fact]
+        public void CreateManualChoiceController_OffersTheCatalogueBreakersForAFeederBreaker()
+        {
+            var controller = new KernelController();
+            LoadBlock heater = (LoadBlock)AddPaletteBlocks(controller)[2];
+            NetCircuitBreaker breaker = heater.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+            var create = (UseCaseCreateManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+
+            Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+
+            var choice = Assert.IsType<SwitchgearManualChoiceController>(create.CreatedManualChoiceController);
+            // The catalogue's smallest breaker of its first range, with its trip unit.
+            Assert.Equal("MiniB16", choice.BreakDeviceDesignation.Value);
+            Assert.Equal(3, choice.BreakDeviceDesignation.GetValueList().Count);
+            Assert.Equal("C16", choice.ProtectDeviceDesignation.Value);
+            Assert.True(choice.CheckRequiredData());
+            // A feeder cable gets the cable controller.
+            Assert.True(create.LaunchUseCase(heater.ElectricalComponents.Values.OfType<NetCable>().Single(), ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+            Assert.IsType<CableManualChoiceController>(create.CreatedManualChoiceController);
         }
     }
 }

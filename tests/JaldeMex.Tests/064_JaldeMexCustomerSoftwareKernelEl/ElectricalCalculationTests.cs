@@ -1,7 +1,13 @@
 namespace JaldeMex.Tests.ElectricalCalculation
 {
     using System;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.Mathematics;
@@ -77,6 +83,51 @@ namespace JaldeMex.Tests.ElectricalCalculation
             Complex none = selector.TransformerImpedance(null, null, ShortCircuitFaultType.Ik3, ShortCircuitFaultMode.Bolted);
             Assert.Equal(0, none.Re);
             Assert.Equal(0, none.Im);
+        }
+    }
+    /// <summary>The short-circuit impedance of the transformer and of the cable of a source block
+    /// added through the kernel controller, on the shipped EuropeCenelec data.</summary>
+    [Collection("RegulationArea")]
+    public class ElectricalCalculationShippedImpedanceTests
+    {
+        [Fact]
+        public void TransformerAndCableImpedancesFollowTheirRatingsAndConductors()
+        {
+            using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                var controller = new KernelController();
+                Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+                var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+                Assert.True(add.LaunchUseCase(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType));
+                SourceBlock source = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<SourceBlock>().Single();
+                ImpedanceSelector selector = ElectricalCalculationResources.Instance.ElectricalCalculationFactory.CreateImpedanceSelector();
+
+                // 250 kVA, 410 V no-load (PowerTransformer.xml), ukr 4 %, 3.25 kW load losses:
+                // Z1 = 0.04 * 410² / 250 = 26.896 mOhm, R1 = 3.25 * (410 / 250)² = 8.7412 mOhm,
+                // X1 = √(26.896² - 8.7412²) = 25.4359 mOhm.
+                var transformer = (PowerTransformer)source.TransformerItem.ElectricalComponent;
+                transformer.Ukr.Value = 4;
+                transformer.Pr.Value = 3.25;
+                Complex zt = selector.ComponentImpedance(source.TransformerItem, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.Breaker, false);
+                Assert.Equal(8.7412, zt.Re, 6);
+                Assert.Equal(25.4359, zt.Im, 4);
+
+                // 100 m of one 25 mm² copper conductor, PR insulation: full-load 90 °C (Calculation/2.param),
+                // rho = 18.51e-9 * (1 + 0.004 * 70) Ohm.m (Coefficients.param), so
+                // R = 1e6 * 23.6928e-9 * 100 / 25 = 0.0947712 Ohm; X = 0.08e-3 Ohm/m * 100 m = 0.008 Ohm.
+                NetCable netCable = source.ElectricalComponents.Values.OfType<NetCable>().Single();
+                Cable cable = netCable.ElectricalComponent;
+                cable.Length.Value = 100;
+                CableSolution solution = CableSolutionFactory.Instance.CreateSolution();
+                solution.PhaseConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
+                solution.PhaseConductorResult.NumberOfConductor = 1;
+                solution.PhaseConductorResult.OfferConductorSection = 25;
+                solution.PhaseConductorResult.UpdateDataForImpedanceAndReactance(1, cable.PhaseConductorCore.Value, cable);
+                netCable.SizingResult.CurrentSolution = solution;
+                Complex zc = selector.ComponentImpedance(netCable, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.Breaker, false);
+                Assert.Equal(0.0947712, zc.Re, 9);
+                Assert.Equal(0.008, zc.Im, 9);
+            }
         }
     }
 }

@@ -20,12 +20,16 @@ namespace JaldeMex.Tests.ElectricalDataApi
         private readonly bool previousAreaSupport;
         private readonly string previousArea;
         private readonly string previousPath;
+        private readonly string previousUserId;
+        private readonly string previousPassword;
 
         public ElectricalDataApiCatalogueScope()
         {
             this.previousAreaSupport = this.resources.IsRegulationAreaSupported;
             this.previousArea = this.resources.RegulationAreaSetting;
             this.previousPath = this.resources.DatabasePath;
+            this.previousUserId = this.resources.DatabaseUserID;
+            this.previousPassword = this.resources.DatabasePassword;
         }
 
         /// <summary>The shipped catalogue and parameter files of an area, opened through the Access stand-in.</summary>
@@ -51,6 +55,8 @@ namespace JaldeMex.Tests.ElectricalDataApi
             DbProviderFactories.UnregisterFactory(OleDb);
             this.resources.IsRegulationAreaSupported = this.previousAreaSupport;
             this.resources.DatabasePath = this.previousPath;
+            this.resources.DatabaseUserID = this.previousUserId;
+            this.resources.DatabasePassword = this.previousPassword;
             Reopen();
 
             // Blocks, solutions and display results reload their properties on an area change; only

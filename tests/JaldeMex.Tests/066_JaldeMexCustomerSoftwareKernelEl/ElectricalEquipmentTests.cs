@@ -65,4 +65,28 @@ namespace JaldeMex.Tests.ElectricalEquipment
             }
         }
     }
+    /// <summary>A component made by the factory of the shipped area, with the defaults of the area's
+    /// per-type property files: each property is read from the most derived type's file that names it.</summary>
+    [Collection("RegulationArea")]
+    public class ElectricalEquipmentShippedDefaultsTests
+    {
+        [Fact]
+        public void FactoryCableTakesItsDefaultsFromTheTypeFilesUpItsHierarchy()
+        {
+            using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                Cable cable = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCable();
+
+                Assert.IsType<CustomerSoftware.Kernel.ElectricalEquipment.EuropeCenelec.Cable>(cable);
+                // Cable.xml: multi-core, the first of its two values.
+                Assert.Equal("Multi_core", cable.LiveConductorType.Value);
+                Assert.Equal(new[] { "Multi_core", "Single_core" }, cable.LiveConductorType.ValueList.Keys);
+                // DistributedConstant.xml, one level down.
+                Assert.Equal("Equal", cable.NeutralPhaseCsaRequested.Value);
+                Assert.Equal(0.2, cable.ProtectionHTTime.Value);
+                // ElectricalComponent.xml, the root of the hierarchy.
+                Assert.Equal("Copper", cable.PhaseConductorCore.Value);
+            }
+        }
+    }
 }

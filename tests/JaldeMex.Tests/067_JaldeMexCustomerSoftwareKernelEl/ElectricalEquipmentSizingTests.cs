@@ -144,3 +144,55 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
         }
     }
 }
+
+namespace JaldeMex.Tests.ElectricalEquipmentSizing
+{
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+    using SizingFactory = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities.ElectricalEquipmentSizingFactory;
+
+    /// <summary>A cable cross-section sized for a current and a method of installation on the shipped
+    /// normative tables (CableSizing/B-52-*.param) and catalogue (Cable rows of kernelRuntime.sql).</summary>
+    [Collection("RegulationArea")]
+    public class ElectricalEquipmentSizingCableTests
+    {
+        private static CableSolution Size(Cable cable, double current)
+        {
+            var controller = SizingFactory.Instance.CreateCableSizingController();
+            var wishes = new CableSizingWishes { CableToSize = cable, FrequencyRatio = 1, CosPhi = 0.8, Polarity = cable.PolarityAsEnum, PhaseNeutralRatio = NeutralPhaseRatioEnum.Equal, ISizePhase = current, ISizeNeutral = current };
+            Assert.True(controller.SizeAllSolution(wishes));
+            return controller.CableResultCollection[0];
+        }
+
+        [Fact]
+        public void CableSectionIsSizedForTheCurrentAndInstallationMethod()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                // The default cable: 3 phases and neutral, method E (multi-core in free air), PR, copper, 30 degC, alone.
+                Cable cable = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCable();
+                cable.Length.Value = 10;
+
+                // Three loaded conductors read B-52-12 column 3: 10 mm2 carries 80 A, 16 mm2 107 A.
+                CableSolution solution = Size(cable, 90);
+                Assert.Equal(16, solution.PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(107, solution.PhaseConductorResult.NormativeIz);
+                Assert.Equal(16, solution.PhaseConductorResult.OfferConductorSection);
+                // An equal neutral, and a PE of the phase section up to 16 mm2, both offered by the catalogue.
+                Assert.Equal(16, solution.NeutralConductorResult.OfferConductorSection);
+                Assert.Equal(16, solution.PEConductorResult.OfferConductorSection);
+
+                // One phase and neutral: two loaded conductors read column 2, where 10 mm2 carries 90 A.
+                cable.Polarity.Value = PolarityEnumeration.OnePhaseNeutral.ToString();
+                solution = Size(cable, 90);
+                Assert.Equal(10, solution.PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(90, solution.PhaseConductorResult.NormativeIz);
+            }
+        }
+    }
+}

@@ -5,7 +5,9 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     using System.Data;
     using System.Globalization;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
     using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
@@ -74,6 +76,42 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 CultureInfo.CurrentCulture = previous;
             }
             Assert.Throws<ArgumentNullException>(() => PropertiesSelectorController.AddIEnumerableToStringList((IEnumerable<int>)null, new List<string>()));
+        }
+    }
+    /// <summary>The cable cascade on the shipped catalogue: each choice narrows the next list, and the
+    /// last choices build the cable solution.</summary>
+    [Collection("RegulationArea")]
+    public class ManualChoiceCableCascadeTests
+    {
+        [Fact]
+        public void ChoicesNarrowTheListsAndBuildTheCableSolution()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                var cable = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCable();
+                var controller = new CableManualChoiceController(null, cable);
+                controller.SetChooseOrderListWithFirstNoneEmptyInValueList();
+
+                // Multi-conductor cables in the catalogue: three phases alone, or with neutral and PE.
+                Assert.Equal("MultiConductor", controller.LiveConductorType.Value);
+                Assert.Contains("_3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE", controller.ConductorConstitution.ValueList.Keys);
+                controller.ConductorConstitution.Value = "_3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
+                controller.Insulation.Value = "Pr";
+                Assert.Equal(new[] { "Copper" }, controller.PhaseConductorCore.ValueList.Keys);
+                Assert.Equal("240", controller.PhaseConductorCrossSectionArea.ValueList.Keys.Last());
+
+                // The 25 mm² cable of the catalogue has a 25 mm² neutral and a 16 mm² PE.
+                controller.PhaseConductorCrossSectionArea.Value = "25";
+                Assert.Equal(new[] { "16" }, controller.PEConductorCrossSectionArea.ValueList.Keys);
+
+                var solution = (CableSolution)controller.BuildSelectedSolution();
+                Assert.Equal(25e-6, solution.PhaseCsa, 12);
+                Assert.Equal(1, solution.PhaseConductorNumber);
+                Assert.Equal(3, solution.PhaseCount);
+                Assert.Equal(25, solution.NeutralConductorResult.OfferConductorSection);
+                Assert.Equal(16e-6, solution.PEOrPENCsa, 12);
+                Assert.False(solution.HalfNeutral);
+            }
         }
     }
 }

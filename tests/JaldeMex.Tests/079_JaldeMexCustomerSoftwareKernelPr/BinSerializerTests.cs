@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.KernelProject
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Runtime.Serialization;
 
     using JaldeMex.CustomerSoftware.Kernel.Project;
     using JaldeMex.CustomerSoftware.Kernel.Project.Exceptions;
@@ -17,6 +18,36 @@ namespace JaldeMex.Tests.KernelProject
             public double Power;
             public ProjectTestNode Upstream;
             public List<ProjectTestNode> Downstream = new List<ProjectTestNode>();
+        }
+
+        [Serializable]
+        public class ProjectTestOwner
+        {
+            public Type OwnerType;
+            public event EventHandler Changed;
+            public int Calls;
+
+            public void Raise()
+            {
+                this.Changed(this, EventArgs.Empty);
+            }
+
+            public void Count(object sender, EventArgs e)
+            {
+                this.Calls++;
+            }
+
+            public static void CountStatic(object sender, EventArgs e)
+            {
+                ((ProjectTestOwner)sender).Calls += 10;
+            }
+        }
+
+        public class ProjectTestNotSerializable
+        {
+            public void Count(object sender, EventArgs e)
+            {
+            }
         }
 
         private static string NewFolder()
@@ -70,6 +101,33 @@ namespace JaldeMex.Tests.KernelProject
             ProjectTestNode loadedFeeder = Assert.Single(loaded.Downstream);
             Assert.Equal("Q1", loadedFeeder.Name);
             Assert.Same(loaded, loadedFeeder.Upstream);
+        }
+
+        [Fact]
+        public void SavedGraphKeepsItsTypesAndTheHandlersOfSerializableTargets()
+        {
+            ProjectTestOwner owner = new ProjectTestOwner { OwnerType = typeof(ProjectTestNode) };
+            ProjectTestOwner listener = new ProjectTestOwner();
+            owner.Changed += listener.Count;
+            owner.Changed += ProjectTestOwner.CountStatic;
+
+            MemoryStream stream = new MemoryStream();
+            Assert.True(BinSerializer.Save(new object[] { owner, listener }, stream));
+            stream.Position = 0;
+            object[] loaded = BinSerializer.Load<object[]>(null, stream);
+
+            ProjectTestOwner loadedOwner = (ProjectTestOwner)loaded[0];
+            ProjectTestOwner loadedListener = (ProjectTestOwner)loaded[1];
+            Assert.Same(typeof(ProjectTestNode), loadedOwner.OwnerType);
+            loadedOwner.Raise();
+            // Both handlers come back, in order, the instance one on the loaded listener.
+            Assert.Equal(1, loadedListener.Calls);
+            Assert.Equal(10, loadedOwner.Calls);
+            Assert.Equal(0, listener.Calls);
+
+            // A handler whose target is not serializable fails the save, as it always did.
+            owner.Changed += new ProjectTestNotSerializable().Count;
+            Assert.Throws<SerializationException>(() => BinSerializer.Save(owner, new MemoryStream()));
         }
 
         [Fact]

@@ -1,5 +1,5 @@
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Controls;
@@ -130,7 +130,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
         /// <param name="NotForRcd"></param>
         public static void OpenManualChoiceWizardAction(NetworkItem electricalNetworkComponent,
                                                         Kernel.Controller.ManualChoiceControllerSelectionListsSourceEnumeration theManualChoiceControllerSelectionListsSource,
-                                                        IUnityContainer container, bool NotForRcd)
+                                                        IUnityContainer container, bool NotForRcd = false)
         {
                 OpenManualChoiceWizard((ElectricalNetworkComponent)electricalNetworkComponent, theManualChoiceControllerSelectionListsSource,
                                         NotForRcd, container);
@@ -171,7 +171,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
                     // Passing null removes the manual choice. The reset branch only applies where
                     // the window allows reset, and CanReset is false here.
                     theSetKernelUseCase.LaunchUseCase(theElectricalNetworkComponent,
-                        MethodOfInstallationWizard.IsReseted ? null : UkManualChoiceController);
+                        MethodOfInstallationWizard.IsReseted ? null : UkManualChoiceController, false);
                 }
 
             }
@@ -238,7 +238,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
                 || (sizingResult.SolutionChoiceType == Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.ManualChoice))
             {
                 var theSetKernelUseCase = CreateTheSetKernelUseCase(forRcd);
-                theSetKernelUseCase.LaunchUseCase(theElectricalNetworkComponent, null);
+                theSetKernelUseCase.LaunchUseCase(theElectricalNetworkComponent, null, false);
             }
             else
             {

@@ -1,6 +1,4 @@
-using Microsoft.Practices.Unity;
-using JaldeMex.Kernel.ElectricalTopology.ElectricalObject;
-using JaldeMex.Kernel.ElectricalEquipment.Neutral;
+using Unity;
 using System.Windows.Controls;
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
 {

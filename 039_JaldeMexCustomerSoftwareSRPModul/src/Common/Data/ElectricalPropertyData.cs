@@ -8,17 +8,11 @@ using System.Windows.Media.Animation;
 using System.Reflection;
 using System.ComponentModel;
 using System.Windows.Data;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalComponents.ElectricalComponentIO;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Data;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.SRP.ExcelWrapper;
-using JaldeMex.CustomerSoftware.SRP.Modules.Schema.Properties.Images;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalComponents.TransformerToken;
-using JaldeMex.CustomerSoftware.Kernel.ManualChoice;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Masterbatch;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
 {

@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using JaldeMex.CustomerSoftware.Pace.Helpers;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
-using JaldeMex.CustomerSoftware.Pace.ShellToolkit.View;
-using JaldeMex.CustomerSoftware.Pace.CommonTools.Localization;
 using System.Windows.Automation.Peers;
 
 

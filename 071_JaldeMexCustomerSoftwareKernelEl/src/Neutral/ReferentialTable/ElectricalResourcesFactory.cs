@@ -194,6 +194,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
             String coefsXmlFilePath = ElectricalResourcesResources.ParametersDirectory
                                     + RegulationAreaInstallationNormeLocal + System.IO.Path.DirectorySeparatorChar
                                     + ElectricalResourcesResources.Instance.CoefficientsFileName;
+            // An area without its own coefficients reads its nearest parent area's.
+            while (!System.IO.File.Exists(coefsXmlFilePath) && RegulationAreaManager.GetParentRegulationArea(RegulationAreaInstallationNormeLocal) != null)
+            {
+                RegulationAreaInstallationNormeLocal = RegulationAreaManager.GetParentRegulationArea(RegulationAreaInstallationNormeLocal);
+                coefsXmlFilePath = ElectricalResourcesResources.ParametersDirectory + RegulationAreaInstallationNormeLocal + System.IO.Path.DirectorySeparatorChar + ElectricalResourcesResources.Instance.CoefficientsFileName;
+            }
 
             if (!coefficientsListCachedItem.ContainsKey(coefsXmlFilePath))
             {

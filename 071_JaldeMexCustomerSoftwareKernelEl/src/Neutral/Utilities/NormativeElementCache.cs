@@ -105,11 +105,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
                 if (!_XmlNodeCache.TryGetValue(key, out result))
                 {
                     // The path is ParametersDirectory + area + separator + path + table +
-                    // ".param". When the file is missing, GetXmlDocument returns null and this
-                    // SelectSingleNode call throws.
-                    result =
-                        GetXmlDocument((ElectricalResourcesResources.ParametersDirectory + regulationArea +
-                                       Path.DirectorySeparatorChar.ToString() + path + table + ".param").Replace('\\', Path.DirectorySeparatorChar)).SelectSingleNode("/" + xmlRoot);
+                    // ".param", in the area or else its nearest parent area that has the file.
+                    // When no area has it, GetXmlDocument returns null and this SelectSingleNode
+                    // call throws.
+                    string area = regulationArea;
+                    string file;
+                    while (!File.Exists(file = (ElectricalResourcesResources.ParametersDirectory + area +
+                                       Path.DirectorySeparatorChar.ToString() + path + table + ".param").Replace('\\', Path.DirectorySeparatorChar))
+                           && RegulationAreaManager.GetParentRegulationArea(area) != null)
+                        area = RegulationAreaManager.GetParentRegulationArea(area);
+                    result = GetXmlDocument(file).SelectSingleNode("/" + xmlRoot);
 
                     // A null node, from a missing root element, is cached as well, so the document
                     // is not searched again.

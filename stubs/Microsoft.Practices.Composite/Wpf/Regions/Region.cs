@@ -1,9 +1,12 @@
 // Stand-in for the Composite Application Library's region (not served): keeps the views added
 // to it and shows the active ones in the control that the region is attached to (a
 // ContentControl shows the last activated view, an ItemsControl all active views).
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using Microsoft.Practices.Composite.Regions;
+using IViewsCollection = Microsoft.Practices.Prism.Regions.IViewsCollection;
 
 namespace Microsoft.Practices.Composite.Wpf.Regions
 {
@@ -18,6 +21,11 @@ namespace Microsoft.Practices.Composite.Wpf.Regions
         }
 
         public object Control { get; private set; }
+
+        public IViewsCollection ActiveViews
+        {
+            get { return new ViewsCollection(activeViews.ToList()); }
+        }
 
         public void Add(object view, string viewName)
         {
@@ -54,6 +62,41 @@ namespace Microsoft.Practices.Composite.Wpf.Regions
             if (itemsControl != null)
             {
                 itemsControl.Items.Remove(view);
+            }
+        }
+
+        /// <summary>Takes the view out of the region, deactivating it first.</summary>
+        public void Remove(object view)
+        {
+            Deactivate(view);
+            foreach (var name in views.Where(pair => pair.Value == view).Select(pair => pair.Key).ToList())
+            {
+                views.Remove(name);
+            }
+        }
+
+        private class ViewsCollection : IViewsCollection
+        {
+            private readonly List<object> items;
+
+            public ViewsCollection(List<object> items)
+            {
+                this.items = items;
+            }
+
+            public bool Contains(object value)
+            {
+                return items.Contains(value);
+            }
+
+            public IEnumerator<object> GetEnumerator()
+            {
+                return items.GetEnumerator();
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return items.GetEnumerator();
             }
         }
     }

@@ -1,10 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using JaldeMex.CustomerSoftware.Kernel.Controller.Core.ElectricalCase;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
-using JaldeMex.CustomerSoftware.Pace.Helpers;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCableMoiWizard.View.Tools
 {

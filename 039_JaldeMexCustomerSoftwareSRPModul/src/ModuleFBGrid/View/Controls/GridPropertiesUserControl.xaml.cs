@@ -159,7 +159,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
                 // Types are matched by short name rather than by Type identity. This lets the
                 // component type from the data context match its entry even when it is a different
                 // Type object with the same short name.
-                if (kv.Key.GetShortNameFromType() == t.GetShortNameFromType())
+                if (ElectricalPropertyTools.GetShortNameFromType(kv.Key) == ElectricalPropertyTools.GetShortNameFromType(t))
                 {
                     kv.Value.LoadSettings();
                     // Only the first helper whose short name matches is used.
@@ -173,7 +173,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
             // Check the type the real type Xceed is dealing with
             foreach (KeyValuePair<Type, Common.Data.XceedGridSettingsHelper> kv in xceedSettingsHelpers)
             {
-                if (kv.Key.GetShortNameFromType() == t.GetShortNameFromType())
+                if (ElectricalPropertyTools.GetShortNameFromType(kv.Key) == ElectricalPropertyTools.GetShortNameFromType(t))
                 {
                     SettingsRepository settings = kv.Value.SaveSettings();
                     UpdateSettings(settings, kv.Key);

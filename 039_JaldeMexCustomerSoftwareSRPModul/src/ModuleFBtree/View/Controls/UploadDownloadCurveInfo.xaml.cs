@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Utilities;

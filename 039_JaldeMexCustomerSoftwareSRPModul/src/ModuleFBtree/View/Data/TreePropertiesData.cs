@@ -3,11 +3,9 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
-using JaldeMex.CustomerSoftware.Kernel.Notifying.EventHandling;
-using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
+using static JaldeMex.CustomerSoftware.SRP.GUI.Controller.Session;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Tools;
-using JaldeMex.Kernel.ElectricalResources;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Data
 {

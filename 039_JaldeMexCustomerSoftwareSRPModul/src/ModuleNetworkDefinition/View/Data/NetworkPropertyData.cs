@@ -3,7 +3,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleNetworkDefinitio
     using System.Collections.ObjectModel;
     using System.Windows;
 
-    using UnitConverter = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.UnitConverter;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 
     /// <summary>

@@ -35,7 +35,7 @@ using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
 using System.Windows.Data;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Wpf.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using WinDropPlus.Services;
 
 namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication

@@ -13,7 +13,7 @@ using System.Xml.Serialization;
 using log4net;
 using log4net.Config;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.CompositeApplicationSettings;

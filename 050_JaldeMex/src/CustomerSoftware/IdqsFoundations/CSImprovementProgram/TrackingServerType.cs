@@ -18,6 +18,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
         Custom,
 
         /// <summary>A server on this machine.</summary>
-        Local
+        Local,
+
+        /// <summary>Named by the working screens (039).</summary>
+        Test,
+
+        /// <summary>Named by the working screens (039).</summary>
+        TestProduction
     }
 }

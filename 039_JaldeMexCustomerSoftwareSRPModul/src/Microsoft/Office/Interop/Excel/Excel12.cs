@@ -85,4 +85,31 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         Range UsedRange { [DispId(0x19c), LCIDConversion(0)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
+
+    /// <summary>
+    /// The workbook, the worksheet and the application as the COM objects are cast to them; each
+    /// goes through IDispatch, by DispId, so only the members declared here are needed.
+    /// </summary>
+    [ComImport, Guid("000208DA-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Workbook
+    {
+        Sheets Sheets { [return: MarshalAs(UnmanagedType.Interface)] [DispId(0x1e5)] get; }
+    }
+
+    [ComImport, Guid("000208D8-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Worksheet
+    {
+        Range UsedRange { [DispId(0x19c)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
+
+    [ComImport, Guid("000208D5-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Application
+    {
+        Workbooks Workbooks { [return: MarshalAs(UnmanagedType.Interface)] [DispId(0x23c)] get; }
+
+        bool Visible { [DispId(0x22e)] get; [DispId(0x22e)] set; }
+
+        [DispId(0x12e)]
+        void Quit();
+    }
 }

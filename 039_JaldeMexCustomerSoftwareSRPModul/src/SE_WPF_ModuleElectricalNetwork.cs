@@ -1,0 +1,21 @@
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
+using Unity;
+
+namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
+{
+    /// <summary>
+    /// Module registration: maps the electrical network view and presenter interfaces to their
+    /// concrete types for the base module. The presenter resolves the host view through its interface.
+    /// </summary>
+    public class SE_WPF_ModuleElectricalNetwork : SRPBaseModule
+    {
+        public SE_WPF_ModuleElectricalNetwork(IUnityContainer container) : base(container)
+        {
+            IRDAViewType = typeof(View.ISE_WPF_ModuleElectricalNetworkView);
+            RDAViewType = typeof(View.SE_WPF_ModuleElectricalNetworkView);
+
+            IViewModelType = typeof(View.ISE_WPF_ModuleElectricalNetworkPresenter);
+            ViewModelType = typeof(View.SE_WPF_ModuleElectricalNetworkPresenter);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
+{
+    /// <summary>
+    /// The type under which the module registers and resolves its view, SE_WPF_ModuleSchematicView.
+    /// </summary>
+    public interface ISE_WPF_ModuleSchematicView
+    {
+    }
+}

@@ -107,12 +107,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                     connectedComponent.ConnectedToPowerSource = true;
 
 //--------------------------
-                                    if(myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetTransformerLow || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBusbar || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetGeneratorSet)
+                                    if(myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetPowerTransformer || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBusbar || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetSynchronousGenerator)
                                     {
                                         if (connectedComponent.DesignElectricalNetworkComponent.ElectricalComponent is IWiringSystem)
                                         {
                                             CalculationComponent calculationComponent = connectedComponent;
-                                            Terminal source = calculationComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Source);
+                                            Terminal source = calculationComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Output);
                                             if (source != null)
                                             {
                                                 var nextElement = source.ConnectedConnection.FindOppositeTerminal(source).OwnerComponent; //Find element if wiring system is available

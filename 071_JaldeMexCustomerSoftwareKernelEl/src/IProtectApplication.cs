@@ -126,7 +126,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ProtectionOfLVTransformer = 0x7F000015,
         ProtectionOfMotor = 0x7F000016,
         SourceProtection = 0x7F000017,
-        StandardApplication = 0x7F000018,
+        StandardApplication = Standard, // the standard circuit bit that the catalogue ranges' ApplicationFlags hold
         SurgeArresterProtection = 0x7F000019,
         TransformerSecondary = 0x7F00001A
     }

@@ -13,6 +13,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         Energie = 2,
         Harmonic = 4,
         Power = 8,
-        Null = 16,
+        Null = None, // no measurement asked: the sizing defaults read it as None
     }
 }

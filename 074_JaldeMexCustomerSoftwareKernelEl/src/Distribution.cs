@@ -294,10 +294,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     }
 
                     // if terminal is an incomer or a source, or is linked to a coupler output, and its polarity differs
-                    if (((terminal.Type == TerminalType.Unknown || terminal.Type == TerminalType.DirectUpsInput || terminal.Type == TerminalType.MultiNetSources)
+                    if (((terminal.Type == TerminalType.Input || terminal.Type == TerminalType.DirectUpsInput || terminal.Type == TerminalType.MultiNetSources)
                         || hasCouplerConnected) && terminal.Polarity != ((PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), this.ElectricalComponent.Polarity.Value)))
                     {
-                        // Only incomer and source terminals (Unknown, DirectUpsInput,
+                        // Only incomer and source terminals (Input, DirectUpsInput,
                         // MultiNetSources) or terminals linked to a coupler output take the
                         // component polarity. Output terminals are left as they are because they
                         // are the inputs to GetCurrentPolarity.
@@ -430,214 +430,213 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
-        /// A symmetric table: Split or ClosedLoop on either side gives Split; otherwise TN only
-        /// when both are TN; every other mix of TN, IT and TT gives TT, including IT with IT. Any
-        /// value outside these five gives TN. Example: feeders TN, TN, IT fold as TN+TN=TN, then
-        /// TN+IT=TT.
+        /// A symmetric table: ThreePhasesNeutral or OnePhaseNeutral on either side gives
+        /// ThreePhasesNeutral; otherwise OnePhase only when both are OnePhase; every other mix of
+        /// OnePhase, TwoPhases and ThreePhases gives ThreePhases, including TwoPhases with TwoPhases.
+        /// Any other value (Undefined) gives OnePhase.
         /// </summary>
         public static PolarityEnumeration GetPolarityFromTwoOutput(PolarityEnumeration output1, PolarityEnumeration output2)
         {
             switch (output1)
             {
-                case PolarityEnumeration.TN:
+                case PolarityEnumeration.OnePhase:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.TN;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.OnePhase;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
-                case PolarityEnumeration.ClosedLoop:
+                case PolarityEnumeration.OnePhaseNeutral:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
-                case PolarityEnumeration.IT:
+                case PolarityEnumeration.TwoPhases:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
-                case PolarityEnumeration.TT:
+                case PolarityEnumeration.ThreePhases:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
-                case PolarityEnumeration.Split:
+                case PolarityEnumeration.ThreePhasesNeutral:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
                 default:
-                    return PolarityEnumeration.TN;
+                    return PolarityEnumeration.OnePhase;
             }
         }
         
         /// <summary>
         /// The first argument is the locked value and wins more often than in
-        /// GetPolarityFromTwoOutput, so this table is not symmetric. A locked ClosedLoop stays
-        /// ClosedLoop against TN or ClosedLoop, and a locked IT stays IT against TN or IT. Split
-        /// still dominates, and any TT feeder still yields TT. Example: locked IT with feeders TN,
-        /// IT gives IT, IT gives IT; adding a TT feeder gives TT, which makes CalculatePolarity
-        /// drop the lock and notify.
+        /// GetPolarityFromTwoOutput, so this table is not symmetric. A locked OnePhaseNeutral stays
+        /// against OnePhase or OnePhaseNeutral, and a locked TwoPhases stays against OnePhase or
+        /// TwoPhases. ThreePhasesNeutral still dominates, and any ThreePhases feeder still yields
+        /// ThreePhases, which makes CalculatePolarity drop the lock and notify.
         /// </summary>
         private static PolarityEnumeration GetPolarityWithComponentPolarityLocked(PolarityEnumeration lockedPolarity, PolarityEnumeration output2)
         {
             switch (lockedPolarity)
             {
-                case PolarityEnumeration.TN:
+                case PolarityEnumeration.OnePhase:
 
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.TN;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.OnePhase;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
                     break;
-                case PolarityEnumeration.ClosedLoop:
+                case PolarityEnumeration.OnePhaseNeutral:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.ClosedLoop;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.ClosedLoop;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.OnePhaseNeutral;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.OnePhaseNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
-                    }
-
-                    break;
-                case PolarityEnumeration.IT:
-                    switch (output2)
-                    {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.IT;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.IT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
-                        default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
-                case PolarityEnumeration.TT:
+                case PolarityEnumeration.TwoPhases:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.TT;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.TwoPhases;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.TwoPhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
-                case PolarityEnumeration.Split:
+                case PolarityEnumeration.ThreePhases:
                     switch (output2)
                     {
-                        case PolarityEnumeration.TN:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.ClosedLoop:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.IT:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.TT:
-                            return PolarityEnumeration.Split;
-                        case PolarityEnumeration.Split:
-                            return PolarityEnumeration.Split;
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhases;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
                         default:
-                            return PolarityEnumeration.TN;
+                            return PolarityEnumeration.OnePhase;
+                    }
+
+                    break;
+                case PolarityEnumeration.ThreePhasesNeutral:
+                    switch (output2)
+                    {
+                        case PolarityEnumeration.OnePhase:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.OnePhaseNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.TwoPhases:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.ThreePhases:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        case PolarityEnumeration.ThreePhasesNeutral:
+                            return PolarityEnumeration.ThreePhasesNeutral;
+                        default:
+                            return PolarityEnumeration.OnePhase;
                     }
 
                     break;
                 default:
-                    return PolarityEnumeration.TN;
+                    return PolarityEnumeration.OnePhase;
             }
         }
 

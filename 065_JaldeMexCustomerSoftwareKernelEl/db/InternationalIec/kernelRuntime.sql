@@ -434,3 +434,10 @@ INSERT INTO Cable VALUES(201,'PE','PR','',0,'',0,'Copper',1.5,0,0,-1,0,0,0,-1),
 (288,'N','Pvc','',0,'Copper',150,'',0,0,-1,0,0,0,0,-1),
 (289,'N','Pvc','',0,'Copper',185,'',0,0,-1,0,0,0,0,-1),
 (290,'N','Pvc','',0,'Copper',240,'',0,0,-1,0,0,0,0,-1);
+
+-- Powers in VA, as the kernel computes demands (rows above were written in kVA): transformers, generators, UPS.
+-- Rows appended below give Sr / Sn in VA.
+UPDATE TransformerHVLV SET Sr = Sr * 1000;
+UPDATE TransformerLVLV SET Sr = Sr * 1000;
+UPDATE Generator SET Sn = Sn * 1000;
+UPDATE Ups SET Sr = Sr * 1000;

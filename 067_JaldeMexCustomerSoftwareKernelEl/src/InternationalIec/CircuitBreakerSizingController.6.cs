@@ -287,7 +287,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             var usageFieldName = String.Empty;
             // IEC usage reads the industrial column, and every other standard reads the
             // household-or-analog column.
-            if (usage.Equals(SwitchgearStandardTypeOf.Iec))
+            if (usage.Equals(SwitchgearStandardTypeOf.IEC))
             {
                 usageFieldName = "BREAKER_Industrial";
             }

@@ -134,10 +134,17 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(lights.Ir.Value, lighting.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().CurrentMaxDemand, 6);
             Assert.Equal(heaterCurrent + lights.Ir.Value, blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().CurrentMaxDemand, 6);
 
-            // The calculation's initial check now finds a load behind every breaker.
+            // The calculation's initial check now finds a load behind every breaker; the source block's
+            // cable is protected by the main breaker below it, sized first through its ghost copy: the
+            // catalogue's standard-application industrial ranges are searched for the busbar's three
+            // phases and neutral, which reach the source block by propagation.
             MessagesNotifier.Instance.ClearAll();
             ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
-            Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.SwitchFeedNoLoad" || m.Identifier == "CRTL.NetworkSizing.Error.LoadHasNulPower");
+            Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.SwitchFeedNoLoad" || m.Identifier == "CRTL.NetworkSizing.Error.LoadHasNulPower"
+                || m.Identifier == "CRTL.CheckcomponentProtection.Error.NotProtected" || m.Identifier == "SRPController.UseCaseExceptionMessage"
+                || new[] { "RangeCurrentApplication", "EmptyPolesList", "UsageProtection", "Mesure" }.Any(e => m.Identifier == "Sizing.CircuitBreaker.Error." + e));
+            Assert.Equal("ThreePhasesNeutral", blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.Value);
+            Assert.Equal("ThreePhasesNeutral", blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.Polarity.Value);
         }
 
         [Fact]

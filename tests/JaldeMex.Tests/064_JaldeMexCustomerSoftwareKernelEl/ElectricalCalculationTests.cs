@@ -103,14 +103,14 @@ namespace JaldeMex.Tests.ElectricalCalculation
                 ImpedanceSelector selector = ElectricalCalculationResources.Instance.ElectricalCalculationFactory.CreateImpedanceSelector();
 
                 // 250 kVA, 410 V no-load (PowerTransformer.xml), ukr 4 %, 3.25 kW load losses:
-                // Z1 = 0.04 * 410² / 250 = 26.896 mOhm, R1 = 3.25 * (410 / 250)² = 8.7412 mOhm,
+                // Z1 = 0.04 * 410² / 250000 = 26.896 mOhm, R1 = 3250 * (410 / 250000)² = 8.7412 mOhm,
                 // X1 = √(26.896² - 8.7412²) = 25.4359 mOhm.
                 var transformer = (PowerTransformer)source.TransformerItem.ElectricalComponent;
                 transformer.Ukr.Value = 4;
-                transformer.Pr.Value = 3.25;
+                transformer.Pr.Value = 3250;
                 Complex zt = selector.ComponentImpedance(source.TransformerItem, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.Breaker, false);
-                Assert.Equal(8.7412, zt.Re, 6);
-                Assert.Equal(25.4359, zt.Im, 4);
+                Assert.Equal(0.0087412, zt.Re, 9);
+                Assert.Equal(0.0254359, zt.Im, 7);
 
                 // 100 m of one 25 mm² copper conductor, PR insulation: full-load 90 °C (Calculation/2.param),
                 // rho = 18.51e-9 * (1 + 0.004 * 70) Ohm.m (Coefficients.param), so

@@ -88,7 +88,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Equal(410.0, TransformerSearch.ReadNoLoadVoltageAssociatedToVrOfTransformer(400, false));
             Assert.Null(TransformerSearch.ReadNoLoadVoltageAssociatedToVrOfTransformer(230, false));
 
-            Assert.Equal(new List<double> { 250, 400, 630, 800, 1000 },
+            Assert.Equal(new List<double> { 250000, 400000, 630000, 800000, 1000000 },
                 TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "Oil", 20000, 410, "Normal", "D", "yn", false));
             Assert.Empty(TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "Dry", 20000, 410, "Normal", "D", "yn", false));
         }

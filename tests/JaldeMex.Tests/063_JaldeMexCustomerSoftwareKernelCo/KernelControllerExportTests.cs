@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.Kernel.ExportNeutralFile.Utilities;
+using JaldeMex.Tests.ElectricalDataApi;
+using Xunit;
+using NeutralProject = JaldeMex.Kernel.ExportNeutralFile.Data.ElectricalProject;
+
+namespace JaldeMex.Tests.KernelController063
+{
+    /// <summary>
+    /// The neutral file exported through the use case, as the application's export command does
+    /// it, from a small network: a source, a busbar and a breaker-cable-load feeder. The export
+    /// reads the calculation controller that a calculation run creates, and every breaker's
+    /// solution; as the network's calculation does not size the breakers yet, they are chosen
+    /// manually from the catalogue, as the property grid's manual choice does it.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class KernelControllerExportTests : IDisposable
+    {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+        private readonly string path = Path.Combine(Path.GetTempPath(), "kcexport_" + Guid.NewGuid().ToString("N") + ".xml");
+
+        public void Dispose()
+        {
+            File.Delete(this.path);
+            this.scope.Dispose();
+        }
+
+        private static FunctionalBlock[] BuildFeederNetwork(KernelController controller)
+        {
+            Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+            ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+            var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+            FunctionalBlock[] blocks = new[]
+            {
+                FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType,
+                FunctionalBlockTypeEnumeration.BusbarDistributionBlockType,
+                FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType,
+            }.Select(type =>
+            {
+                var before = network.FunctionalBlocks.Keys.ToList();
+                Assert.True(add.LaunchUseCase(type), type.ToString());
+                return network.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
+            }).ToArray();
+            var connect = (UseCaseElectricalNetworkConnectComponents)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            Assert.True(connect.LaunchUseCase(blocks[0], TerminalType.Output, blocks[1], TerminalType.Input));
+            Assert.True(connect.LaunchUseCase(blocks[1], TerminalType.Output, blocks[2], TerminalType.Input));
+            return blocks;
+        }
+
+        [Fact]
+        public void ExportNeutralFile_WritesAValidFileHoldingTheNetworksComponents()
+        {
+            var controller = new KernelController();
+            // A 20 kW load, entered as the property grid does.
+            ((AbstractLoad)((LoadBlock)BuildFeederNetwork(controller)[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+            ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+            var create = (UseCaseCreateManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            var set = (UseCaseSetManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            foreach (NetCircuitBreaker breaker in network.ElectricalComponents.Values.OfType<NetCircuitBreaker>().ToList())
+            {
+                Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                Assert.True(set.LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+            }
+            var export = (UseCaseExportNeutralFile)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile);
+
+            Assert.True(export.LaunchUseCase(this.path, new NeutralProject()));
+
+            Assert.True(File.Exists(this.path));
+            var validator = new XmlValidator();
+            Assert.True(validator.Validate(this.path), string.Join("; ", validator.Errors));
+            // One exported component per network component (each a count of one), under its name.
+            XNamespace ns = "http://www.jaldemex.com/electrical-distribution/exchange-format";
+            var exported = XDocument.Load(this.path).Descendants(ns + "Component").Select(c => (string)c.Element(ns + "FunctionalName"));
+            Assert.Equal(network.ElectricalComponents.Values.Select(c => c.Name.Value).OrderBy(n => n), exported.OrderBy(n => n));
+        }
+    }
+}

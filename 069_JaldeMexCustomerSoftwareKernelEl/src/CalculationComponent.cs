@@ -1665,6 +1665,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 case PhaseConnectionEnumeration.Phase2Phase3:
                     return voltageDropValues.Phase2Phase3VoltageDrop;
                 case PhaseConnectionEnumeration.Phase_Any:
+                case PhaseConnectionEnumeration.All:
                     return voltageDropValues.ThreePhasedVoltageDrop;
                 default:
                     throw new ArgumentOutOfRangeException("phaseConnection");

@@ -32,7 +32,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ThreeRatioWithPhasesOversized = 512,
         Zero = 1024,
         FullNeutral = 2048,
-        HalfNeutral = 4096,
+        HalfNeutral = Equal,
         Intermediate = 8192,
         InternationalOSN = 16384,
         NoNeutral = 32768,

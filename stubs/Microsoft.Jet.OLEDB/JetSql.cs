@@ -4,7 +4,7 @@
 // %, ||, -1 and 0; "double-quoted" text becomes 'single-quoted'; a name after a dot is bracketed, so
 // that a column such as Group is no keyword. CBOOL, CDBL, IIF, FORMAT and FIRST are functions of the
 // connection; the type of a CBOOL/CDBL/CINT/CLNG/CSTR result is kept for the column it is named as
-// (CBOOL gives Jet's Integer -1 or 0).
+// (CBOOL gives Jet's Integer -1 or 0), as is the integer type of a whole number literal selected as a column.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -79,6 +79,14 @@ namespace Microsoft.Jet.OLEDB
         }
         else if (!IsName(token))
         {
+          // A whole number selected as a column ("-1.0 AS x") is an Integer/Long to Jet.
+          int alias = after < 0 ? -1 : NextSolid(tokens, after);
+          decimal number;
+          if (char.IsDigit(token[0]) && alias >= 0 && tokens[after].Equals("AS", StringComparison.OrdinalIgnoreCase)
+              && decimal.TryParse(token, NumberStyles.Number, CultureInfo.InvariantCulture, out number) && number == decimal.Truncate(number))
+          {
+            hints[tokens[alias].Trim('[', ']')] = typeof(int);
+          }
           output.Add(token);
         }
         else if (previous == ".")

@@ -441,3 +441,7 @@ UPDATE TransformerHVLV SET Sr = Sr * 1000;
 UPDATE TransformerLVLV SET Sr = Sr * 1000;
 UPDATE Generator SET Sn = Sn * 1000;
 UPDATE Ups SET Sr = Sr * 1000;
+-- DeviceSetting.SettingValueType holds the number of values (Value1..Valuen) or 'Step', as 065 CurveSearch and 073 read it.
+UPDATE DeviceSetting SET SettingValueType = '7' WHERE SettingValueType = 'List';
+-- A plain breaker's curve is found under the default trip class that 067's sizing asks for (Class10a); the manual choice reads the same name.
+UPDATE CurveToCircuitBreaker SET StartClass = 'Class10a' WHERE StartClass = 'None';

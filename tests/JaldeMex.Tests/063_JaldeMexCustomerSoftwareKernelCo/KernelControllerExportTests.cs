@@ -63,7 +63,8 @@ namespace JaldeMex.Tests.KernelController063
             // A 20 kW load, entered as the property grid does.
             ((AbstractLoad)((LoadBlock)BuildFeederNetwork(controller)[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
             ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
-            ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+            // The calculation sizes every component and stops at the breakers' curve geometry (WPF's).
+            Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
             var create = (UseCaseCreateManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
             var set = (UseCaseSetManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
             foreach (NetCircuitBreaker breaker in network.ElectricalComponents.Values.OfType<NetCircuitBreaker>().ToList())

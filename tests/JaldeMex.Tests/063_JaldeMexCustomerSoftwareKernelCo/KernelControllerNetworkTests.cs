@@ -138,11 +138,16 @@ namespace JaldeMex.Tests.KernelController063
             // cable is protected by the main breaker below it, sized first through its ghost copy: the
             // catalogue's standard-application industrial ranges are searched for the busbar's three
             // phases and neutral, which reach the source block by propagation.
+            // Every breaker then finds a catalogue solution (the 3-pole alternative, with its pole warning:
+            // the catalogue holds no 4-pole breaker), and the calculation goes on to the breakers' magnetic
+            // settings, whose curve geometry is WPF's.
             MessagesNotifier.Instance.ClearAll();
-            ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+            var calculate = (UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+            Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
             Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.SwitchFeedNoLoad" || m.Identifier == "CRTL.NetworkSizing.Error.LoadHasNulPower"
-                || m.Identifier == "CRTL.CheckcomponentProtection.Error.NotProtected" || m.Identifier == "SRPController.UseCaseExceptionMessage"
-                || new[] { "RangeCurrentApplication", "EmptyPolesList", "UsageProtection", "Mesure" }.Any(e => m.Identifier == "Sizing.CircuitBreaker.Error." + e));
+                || m.Identifier == "CRTL.CheckcomponentProtection.Error.NotProtected"
+                || new[] { "RangeCurrentApplication", "EmptyPolesList", "UsageProtection", "Mesure", "PoleNumbers" }.Any(e => m.Identifier == "Sizing.CircuitBreaker.Error." + e));
+            Assert.Equal(3, MessagesNotifier.Instance.Messages.Count(m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers"));
             Assert.Equal("ThreePhasesNeutral", blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.Value);
             Assert.Equal("ThreePhasesNeutral", blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.Polarity.Value);
         }

@@ -186,10 +186,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             // One file per type level, laid out as ParametersDirectory + area + separator + type
             // name + ".xml"; ParametersDirectory must end with a separator. An area without the
             // type's file reads its nearest parent area's.
-            string area = regulationArea;
-            while (!File.Exists(file = ElectricalResourcesResources.ParametersDirectory + area + Path.DirectorySeparatorChar + ToGenericTypeString(currentType) + ".xml")
-                   && RegulationAreaManager.GetParentRegulationArea(area) != null)
-                area = RegulationAreaManager.GetParentRegulationArea(area);
+            file = RegulationAreaManager.GetInheritedLocalizedFile(regulationArea, ToGenericTypeString(currentType) + ".xml");
             node = GetPropertyXmlNodeFromFile(currentType, key, file);
 
             if (node == null)

@@ -191,15 +191,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
         {
             string RegulationAreaInstallationNormeLocal = ElectricalResourcesResources.Instance.RegulationAreaSetting;
             
-            String coefsXmlFilePath = ElectricalResourcesResources.ParametersDirectory
-                                    + RegulationAreaInstallationNormeLocal + System.IO.Path.DirectorySeparatorChar
-                                    + ElectricalResourcesResources.Instance.CoefficientsFileName;
             // An area without its own coefficients reads its nearest parent area's.
-            while (!System.IO.File.Exists(coefsXmlFilePath) && RegulationAreaManager.GetParentRegulationArea(RegulationAreaInstallationNormeLocal) != null)
-            {
-                RegulationAreaInstallationNormeLocal = RegulationAreaManager.GetParentRegulationArea(RegulationAreaInstallationNormeLocal);
-                coefsXmlFilePath = ElectricalResourcesResources.ParametersDirectory + RegulationAreaInstallationNormeLocal + System.IO.Path.DirectorySeparatorChar + ElectricalResourcesResources.Instance.CoefficientsFileName;
-            }
+            String coefsXmlFilePath = RegulationAreaManager.GetInheritedLocalizedFile(RegulationAreaInstallationNormeLocal, ElectricalResourcesResources.Instance.CoefficientsFileName);
 
             if (!coefficientsListCachedItem.ContainsKey(coefsXmlFilePath))
             {

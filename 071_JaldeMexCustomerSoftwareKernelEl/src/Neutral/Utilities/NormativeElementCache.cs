@@ -108,12 +108,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
                     // ".param", in the area or else its nearest parent area that has the file.
                     // When no area has it, GetXmlDocument returns null and this SelectSingleNode
                     // call throws.
-                    string area = regulationArea;
-                    string file;
-                    while (!File.Exists(file = (ElectricalResourcesResources.ParametersDirectory + area +
-                                       Path.DirectorySeparatorChar.ToString() + path + table + ".param").Replace('\\', Path.DirectorySeparatorChar))
-                           && RegulationAreaManager.GetParentRegulationArea(area) != null)
-                        area = RegulationAreaManager.GetParentRegulationArea(area);
+                    string file = RegulationAreaManager.GetInheritedLocalizedFile(regulationArea, (path + table + ".param").Replace('\\', Path.DirectorySeparatorChar));
                     result = GetXmlDocument(file).SelectSingleNode("/" + xmlRoot);
 
                     // A null node, from a missing root element, is cached as well, so the document

@@ -72,6 +72,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
         }
 
         /// <summary>
+        /// Gets the file with full path in the parameter directory of the given regulation area or, when that
+        /// area has none, of its nearest parent area that has it (the root area's path when none has it).
+        /// </summary>
+        /// <param name="regulationArea">The regulation area.</param>
+        /// <param name="fileName">Name of the file.</param>
+        public static string GetInheritedLocalizedFile(string regulationArea, string fileName)
+        {
+            string file = GetLocalizedFile(regulationArea, fileName);
+            while (!File.Exists(file) && GetParentRegulationArea(regulationArea) != null)
+            {
+                regulationArea = GetParentRegulationArea(regulationArea);
+                file = GetLocalizedFile(regulationArea, fileName);
+            }
+            return file;
+        }
+
+        /// <summary>
         /// Gets the localized parameter directory path.
         /// </summary>
         /// <param name="regulationArea">The regulation area.</param>

@@ -657,19 +657,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // left untouched.
             if ((bts.ApplicationTypeOf.Value.ToString() != BtsApplicationTypeOf.Lighting.ToString()) && (bts.ApplicationTypeOf.Value.ToString() != BtsApplicationTypeOf.Switchboard.ToString()))
             {
-                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.ThreePhasesToEarth, ShortCircuitFaultMode.RmsSymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
+                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
                 this.ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(impedance.Re, impedance.Im);
             }
 
             if ((bts.ApplicationTypeOf.Value.ToString() != BtsApplicationTypeOf.Lighting.ToString()) && (bts.ApplicationTypeOf.Value.ToString() != BtsApplicationTypeOf.Switchboard.ToString()))
             {
-                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsSymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
+                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
                 this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
                 // The neutral impedance is computed only for polarities that carry a neutral.
                 if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
                 {
-                    impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsSymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
+                    impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
                     this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
                 }
             }
@@ -678,37 +678,37 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // flags before the solution argument: true fills the plain field, false fills the
             // matching OnConductor field. The second flag set to true selects the neutral or
             // protective-earth conductor instead of the phase.
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToPhase, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToPhase, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
             if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
             {
-                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
+                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
                 this.ShortCircuitImpedanceSetValue.ZNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
             }
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZOnConductorNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZProtectiveEarthIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, 0.0);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZOnConductorProtectiveEarthIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
             SourceBlock sourceBlock = this.DesignElectricalNetworkComponent.OwnerFunctionalBlock as SourceBlock;
@@ -1282,49 +1282,49 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
 
             IBreakProtectionTypeOf upstreamBreakProtectionTypeOf = this.GetUpstreamBreakProtectionTypeOf(this.UpstreamShortCircuitProtectionComponent);
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.ThreePhasesToEarth, ShortCircuitFaultMode.RmsSymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
             psLv.ZPhaseIk23Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsSymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
             psLv.ZPhaseIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
             if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
             {
-                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsSymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
+                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
                 psLv.ZNeutralIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
             }
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToPhase, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
             psLv.ZPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToPhase, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
             psLv.ZOnConductorPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
             psLv.ZPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
             psLv.ZOnConductorPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
             if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
             {
-                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
+                impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
                 psLv.ZNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
             }
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseToNeutral, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, distanceFromOrigin);
             psLv.ZOnConductorNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
             psLv.ZPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
             psLv.ZOnConductorPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
             psLv.ZProtectiveEarthIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.PhaseAndEarth, ShortCircuitFaultMode.RmsAsymmetry, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, distanceFromOrigin);
+            impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, true, btsSolution, distanceFromOrigin);
             psLv.ZOnConductorProtectiveEarthIf = new ComplexImpedance(impedance.Re, impedance.Im);
 
             return psLv;

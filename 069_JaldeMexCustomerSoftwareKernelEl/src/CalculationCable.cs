@@ -286,53 +286,53 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             var cable = (Cable)this.DesignElectricalNetworkComponent.ElectricalComponent;
             var elecDistrib = this.DesignElectricalNetworkComponent.OwnerFunctionalBlock.OwnerElectricalNetwork.ElectricalDistributionSolutionItem;
             //Phase 2kVAmax
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.ThreePhases, ShortCircuitFaultMode.Maximum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Phase 1kVAmax
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.PhaseNeutral, ShortCircuitFaultMode.Maximum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Neutral1kVAmax
             if (cable.PolarityAsEnum == PolarityEnumeration.Mono_With_Neutral || cable.PolarityAsEnum == PolarityEnumeration.Triphase_With_Neutral) {
-                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.PhaseNeutral, ShortCircuitFaultMode.Maximum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
+                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
                 this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             }
             //Phase2kVAMin
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.TwoPhases, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Phase2short
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.TwoPhases, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk2Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Phase1kVAmin
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.PhaseNeutral, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Phase1short
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.PhaseNeutral, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Neutral1kVAmin : 
             if (cable.PolarityAsEnum == PolarityEnumeration.Mono_With_Neutral || cable.PolarityAsEnum == PolarityEnumeration.Triphase_With_Neutral) {
-                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.PhaseNeutral, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
+                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
                 this.ShortCircuitImpedanceSetValue.ZNeutralIk1Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
 
                 //Neutral1short : 
-                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.PhaseNeutral, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, true);
+                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, true);
                 this.ShortCircuitImpedanceSetValue.ZOnConductorNeutralIk1Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             }
 
             //If
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.EarthFault, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
             this.ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
 
             //Phase
-            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.EarthFault, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
+            localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIf = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             
             //Protective Earth If
             if (cable.ShouldSizePE || cable.ShouldSizePEN) {
-                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.EarthFault, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
+                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
                 this.ShortCircuitImpedanceSetValue.ZProtectiveEarthIf = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
 
                 //Protective Earth
-                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.EarthFault, ShortCircuitFaultMode.Minimum, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, true);
+                localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, true);
                 this.ShortCircuitImpedanceSetValue.ZOnConductorProtectiveEarthIf = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             }
 

@@ -88,36 +88,36 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             IBreakProtectionTypeOf breakProtectionType = IBreakProtectionTypeOf.CircuitBreaker;
 
             // Three phase short circuit (phase Ir).
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.ThreePhase, ShortCircuitFaultMode.Max, true,false, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true,false, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
             // Single phase short circuit (phase Ir).
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.OnePhase, ShortCircuitFaultMode.Max, true, false, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, true, false, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
             // Single phase short circuit (neutral Non distributed).
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.OnePhase, ShortCircuitFaultMode.Max, true, true, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, true, true, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZNeutralIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
             // Minimum short circuit in 2 phase (phase Ir).
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.TwoPhase, ShortCircuitFaultMode.Min, true, false, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, true, false, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
             // At the feeder the on-conductor impedance equals the total, so both fields get equal
             // but separate instances. The same applies to Ik1Min, neutral Ik1Min and If below.
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
             // Minimum short circuit in earth fault at the end of the line
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.OnePhase, ShortCircuitFaultMode.Min, true, false, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, true, false, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
             // Minimum short circuit in earth fault at the end of the line (neutral Non distributed).
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.OnePhase, ShortCircuitFaultMode.Min, true, true, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, true, true, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
             ShortCircuitImpedanceSetValue.ZOnConductorNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
             // Indirect contact impedance (phase Ir).
-            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.ZeroPhase, ShortCircuitFaultMode.Min, true, false, breakProtectionType, IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, true, false, breakProtectionType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
             
@@ -145,7 +145,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
             else
             {
-                impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.ZeroPhase, ShortCircuitFaultMode.Min, true, true, breakProtectionType, IsTerminalCircuit);
+                impedance = impedanceSelector.ComponentImpedance(lvNetworkFeeder, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, true, true, breakProtectionType, IsTerminalCircuit);
                 ShortCircuitImpedanceSetValue.ZProtectiveEarthIf = new ComplexImpedance(impedance.Re, impedance.Im);
                 ShortCircuitImpedanceSetValue.ZOnConductorProtectiveEarthIf = new ComplexImpedance(impedance.Re, impedance.Im);
             }

@@ -100,35 +100,35 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             ElectricalNetworkComponent component = DesignElectricalNetworkComponent;
 
             #region Phase 3 short circuit
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Ik3, ShortCircuitFaultMode.MaxValue, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(complex.Re, complex.Im);
             #endregion
 
             #region Phase 1 to Neutral short circuit
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Ik1, ShortCircuitFaultMode.MaxValue, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(complex.Re, complex.Im);
             #endregion
 
             #region Phase 2 short circuit
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Ik2, ShortCircuitFaultMode.MinValue, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(complex.Re, complex.Im);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk2Min = ShortCircuitImpedanceSetValue.ZPhaseIk2Min; //no conductor impedance
             #endregion
 
             #region Phase 1 to Neutral short circuit
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Ik1, ShortCircuitFaultMode.MinValue, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(complex.Re, complex.Im);
 
             // This result in complex is not read; the on-conductor value is copied from
             // ZPhaseIk1Min just below.
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Ik1, ShortCircuitFaultMode.MinValue, false, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, false, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = ShortCircuitImpedanceSetValue.ZPhaseIk1Min;//no conductor impedance
             #endregion
 
             #region Phase 1 to Earth fault
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.If, ShortCircuitFaultMode.MinValue, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, true, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(complex.Re, complex.Im);
-            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.If, ShortCircuitFaultMode.MinValue, false, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
+            complex = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, false, false, IBreakProtectionTypeOf.SelectiveProtective, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIf = ShortCircuitImpedanceSetValue.ZPhaseIf;//no conductor impedance
             #endregion
 

@@ -30,8 +30,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
         #region public Member
 
         /// <summary>
-        /// Not written yet: the transformer sizing controller (067) sizes through its own
-        /// Sizing(PowerTransformer, double) call, whose result type is still missing.
+        /// The transformer is chosen outside the calculation (UseCaseChoicePowerTransformer, when its
+        /// demand changes); the calculation builds it with no solution required, so, as for the LV/LV
+        /// transformer, this is not called.
         /// </summary>
         protected override void FindSolutionList()
         {
@@ -92,28 +93,28 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             // Maximum-mode faults feed breaking-capacity checks and minimum-mode faults feed
             // protection checks. Each fault type and mode gets its own impedance from the
             // selector.
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.Shortcircuit3Phase2Surface, ShortCircuitFaultMode.Max, true, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(c.Re, c.Im);
 
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.ShortCircuit1Phase, ShortCircuitFaultMode.Max, true, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, true, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(c.Re, c.Im);
 
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.ShortCircuit2Phase, ShortCircuitFaultMode.Min, true, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, true, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(c.Re, c.Im);
             // The transformer has no separate on-conductor impedance, so the plain value is
             // reused.
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk2Min = ShortCircuitImpedanceSetValue.ZPhaseIk2Min;
 
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.ShortCircuit1Phase, ShortCircuitFaultMode.Min, true, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, true, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(c.Re, c.Im);
 
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.ShortCircuit1Phase, ShortCircuitFaultMode.Min, false, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, false, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = ShortCircuitImpedanceSetValue.ZPhaseIk1Min;
 
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.InterconnectionShortCircuit, ShortCircuitFaultMode.Min, true, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, true, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(c.Re, c.Im);
 
-            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.InterconnectionShortCircuit, ShortCircuitFaultMode.Min, false, false, BreakType, IsTerminalCircuit);
+            c = iSelector.ComponentImpedance(n, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, false, false, BreakType, IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIf = ShortCircuitImpedanceSetValue.ZPhaseIf;
 
             // CPMS-13636

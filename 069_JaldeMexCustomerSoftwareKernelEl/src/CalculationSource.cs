@@ -48,8 +48,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             //Ik23 max
             Complex zs = impedanceSelector.ComponentImpedance(DesignElectricalNetworkComponent,
-                    ShortCircuitFaultType.Ik23,
-                    ShortCircuitFaultMode.Max,
+                    ShortCircuitFaultType.IkPhPh,
+                    ShortCircuitFaultMode.Bolted,
                     true,
                     false,
                     IBreakProtectionTypeOf.SortieBT,
@@ -63,8 +63,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             //Ik2min
             zs = impedanceSelector.ComponentImpedance(DesignElectricalNetworkComponent,
-                    ShortCircuitFaultType.Ik23,
-                    ShortCircuitFaultMode.Min,
+                    ShortCircuitFaultType.IkPhPh,
+                    ShortCircuitFaultMode.Impedant,
                     true,
                     false,
                     IBreakProtectionTypeOf.SortieBT,

@@ -126,24 +126,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
 
             //Compute Zms3p Zph-ph Zph-N for ik23 max
-            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType._ThreePhase, ShortCircuitFaultMode._MaximumCalculation, true, false, theCaller, IsTerminalCircuit);
+            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, theCaller, IsTerminalCircuit);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(theComplexImpedance.Re, theComplexImpedance.Im);
 
             //Compute Zms3p Zph-ph Zph-N for ik1 max
-            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType._PhaseToEarth, ShortCircuitFaultMode._MaximumCalculation, true, false, theCaller, IsTerminalCircuit);
+            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, true, false, theCaller, IsTerminalCircuit);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(theComplexImpedance.Re, theComplexImpedance.Im);
 
             //Compute Zms3p Zph-ph Zph-N for ik2 min
-            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType._PhaseToPhase, ShortCircuitFaultMode._MinimumCalculation, true, false, theCaller, IsTerminalCircuit);
+            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Impedant, true, false, theCaller, IsTerminalCircuit);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(theComplexImpedance.Re, theComplexImpedance.Im);
 
             //Compute Zms3p Zph-ph Zph-N for ik1 min
-            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType._PhaseToEarth, ShortCircuitFaultMode._MinimumCalculation, true, false, theCaller, IsTerminalCircuit);
+            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, true, false, theCaller, IsTerminalCircuit);
 
             this.ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(theComplexImpedance.Re, theComplexImpedance.Im);
 
             //Compute Zms3p Zph-ph Zph-N for phase fault
-            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType._PhaseToNeutralOrProtectiveEarthConductor, ShortCircuitFaultMode._MinimumCalculation, true, false, theCaller, IsTerminalCircuit);
+            theComplexImpedance = impedanceSelector.ComponentImpedance(theSynchronousGenerator, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Impedant, true, false, theCaller, IsTerminalCircuit);
             this.ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(theComplexImpedance.Re, theComplexImpedance.Im);
 
             //Set Natural Earthing Impedance

@@ -172,23 +172,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // The fields named ...Max are taken with fault mode Min, and those named ...Min with
             // fault mode Max. Keep this pairing when adding fields.
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.ThreePhaseIsoleneutral, ShortCircuitFaultMode.Min, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Impedant, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk23Max = new ComplexImpedance(impedance.Re, impedance.Im);
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.SingleLineToGround, ShortCircuitFaultMode.Min, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.PhaseToPhase, ShortCircuitFaultMode.Max, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IphiPhi, ShortCircuitFaultMode.Bolted, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk2Min = new ComplexImpedance(impedance.Re, impedance.Im);
             // The on-conductor value is the same instance as the phase value.
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk2Min = ShortCircuitImpedanceSetValue.ZPhaseIk2Min;
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.SingleLineToGround, ShortCircuitFaultMode.Max, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.SingleLineToGround, ShortCircuitFaultMode.Max, false, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, false, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = ShortCircuitImpedanceSetValue.ZPhaseIk1Min;
 
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.EarthFault, ShortCircuitFaultMode.Max, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Bolted, true, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZPhaseIf = new ComplexImpedance(impedance.Re, impedance.Im);
-            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.EarthFault, ShortCircuitFaultMode.Max, false, false, breakProtectionTypeOf, this.IsTerminalCircuit);
+            impedance = impedanceSelector.ComponentImpedance(component, ShortCircuitFaultType.IkPe, ShortCircuitFaultMode.Bolted, false, false, breakProtectionTypeOf, this.IsTerminalCircuit);
             ShortCircuitImpedanceSetValue.ZOnConductorPhaseIf = ShortCircuitImpedanceSetValue.ZPhaseIf;
 
             UpsSolution upsSolution = this.DesignElectricalNetworkComponent.CurrentSolution as UpsSolution;

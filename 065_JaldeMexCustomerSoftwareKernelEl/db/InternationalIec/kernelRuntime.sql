@@ -21,9 +21,9 @@ CREATE TABLE CBBreakingCapacityUni(CBBreakerId INT, VoltageMin INT, VoltageMax I
 INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2);
 INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,65,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,65,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,65,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,65,0,0,0,0,'',0,7,7,0,0,'Electronic');
 INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7);
-INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,10,10),(2,380,415,10,10),(3,380,415,10,10),(4,380,415,36,27),(5,380,415,36,27),(6,380,415,50,37),(7,380,415,50,37);
-INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,6),(2,220,415,6),(3,220,415,6),(4,220,415,36),(5,220,415,36),(6,220,415,50),(7,220,415,50);
-INSERT INTO CBBreakingCapacityUni VALUES(1,220,415,5),(2,220,415,5),(3,220,415,5),(4,220,415,18),(5,220,415,18),(6,220,415,25),(7,220,415,25);
+INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000);
+INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,36000),(5,220,415,36000),(6,220,415,50000),(7,220,415,50000);
+INSERT INTO CBBreakingCapacityUni VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,18000),(5,220,415,18000),(6,220,415,25000),(7,220,415,25000);
 
 CREATE TABLE DeviceSetting(CBBreakerId INT, CBTripUnitId INT, SettingType TEXT, SettingValueType TEXT, Value1 DOUBLE, Value2 DOUBLE, Value3 DOUBLE, Value4 DOUBLE, Value5 DOUBLE, Value6 DOUBLE, Value7 DOUBLE, Value8 DOUBLE, Value9 DOUBLE, Value10 DOUBLE, Value11 DOUBLE, Value12 DOUBLE, Value13 DOUBLE, Value14 DOUBLE, Value15 DOUBLE, Value16 DOUBLE, Value17 DOUBLE, Value18 DOUBLE, Value19 DOUBLE, Value20 DOUBLE, Value21 DOUBLE, Value22 DOUBLE, Value23 DOUBLE, Value24 DOUBLE, Value25 DOUBLE, Value26 DOUBLE, Value27 DOUBLE, Value28 DOUBLE, Value29 DOUBLE, Value30 DOUBLE);
 INSERT INTO DeviceSetting(CBBreakerId, CBTripUnitId, SettingType, SettingValueType, Value1, Value2, Value3, Value4, Value5, Value6, Value7) VALUES(4,4,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1),(5,5,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1),(6,6,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1),(7,7,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1);
@@ -154,7 +154,7 @@ CREATE TABLE SPDToFuse(ID INT, SpdId INT, SpdRangeId INT, FuseId INT, FuseRating
 INSERT INTO SPDToFuse VALUES(1,1,1,2,32,0,50),(2,2,1,4,100,0,50);
 
 -- Fuses: FuseType and FuseTechnology are FuseTypeOf / FuseTechnologyTypeOf names, ratings in A, PDC (breaking
--- capacity) in kA, ApplicationFlags as the breakers'. Fuse carriers (switch-disconnector-fuses) take the fuses of a
+-- capacity) in A, ApplicationFlags as the breakers'. Fuse carriers (switch-disconnector-fuses) take the fuses of a
 -- technology, type and size within a rating span; nbPoles as "3P3F".
 CREATE TABLE Fuse(FuseId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, Rating DOUBLE);
 INSERT INTO Fuse VALUES(1,'gG','DIN','00',16),(2,'gG','DIN','00',32),(3,'gG','DIN','00',63),(4,'gG','DIN','00',100),(5,'gG','DIN','1',160),(6,'gG','DIN','2',250),(7,'gG','DIN','3',400),(8,'gG','DIN','3',630),(9,'aM','DIN','00',32),(10,'aM','DIN','00',63);
@@ -163,7 +163,7 @@ INSERT INTO FuseSize VALUES('00','DIN',1),('1','DIN',2),('2','DIN',3),('3','DIN'
 CREATE TABLE FuseRangeRating(FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, RatingMin DOUBLE, RatingMax DOUBLE);
 INSERT INTO FuseRangeRating VALUES('gG','DIN','00',16,100),('gG','DIN','1',125,160),('gG','DIN','2',200,250),('gG','DIN','3',315,630),('aM','DIN','00',16,63);
 CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC DOUBLE, ApplicationFlags INT);
-INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120,65),('aM','DIN',220,500,100,65);
+INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,65),('aM','DIN',220,500,100000,65);
 CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
 INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,65);
 CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT);
@@ -171,7 +171,7 @@ INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0),(
 CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
 INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','00',220,500,16,100),(1,'aM','DIN','00',220,500,16,63),(2,'gG','DIN','1',220,500,125,160),(2,'gG','DIN','2',220,500,200,250),(3,'gG','DIN','3',220,500,315,630);
 CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
-INSERT INTO FuseCarrierIcm VALUES('FSA100',10,220,500),('FSA250',20,220,500),('FSA630',40,220,500);
+INSERT INTO FuseCarrierIcm VALUES('FSA100',10000,220,500),('FSA250',20000,220,500),('FSA630',40000,220,500);
 CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
 INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','00','gG',100),('BarA',100,250,'DIN','1','gG',160);
 
@@ -186,22 +186,22 @@ INSERT INTO Bts VALUES(1,1,'BarA160',1,160,20,140,150,160,'PE',0,-1,0,-1,0.62,0.
 CREATE TABLE BtsToBreaker(BtsId INT, CBBreakerId INT, VoltageMin INT, VoltageMax INT, ShortCircuitWithstand INT);
 INSERT INTO BtsToBreaker VALUES(1,4,380,415,25),(2,4,380,415,30),(2,5,380,415,30);
 
--- Switches (switch-disconnectors): ratings in A, Icm and Icw (0.5, 1, 3 s) in kA; coordination with the breaker
+-- Switches (switch-disconnectors): ratings in A, Icm and Icw (0.5, 1, 3 s) in A; coordination with the breaker
 -- upstream (SwitchToCBBreaker, CB2SwitchIcmMax by breaker designation) and the making-capacity factor by the
--- breaking capacity (kA) of a miniature breaker upstream.
+-- breaking capacity (A) of a miniature breaker upstream.
 CREATE TABLE SwitchRange(SwitchRangeId INT, Range TEXT, RatingMin DOUBLE, RatingMax DOUBLE, MarketingOrder INT, Old BIT, MLVS BIT, DSIncomer BIT, DSFeeder BIT, Coupler BIT);
 INSERT INTO SwitchRange VALUES(1,'SwMod',20,125,1,0,0,-1,-1,0),(2,'SwCase',100,630,2,0,-1,-1,-1,-1);
 CREATE TABLE Switch(SwitchId INT, SwitchRangeId INT, Designation TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Icm DOUBLE, Icw05 DOUBLE, Icw1 DOUBLE, Icw3 DOUBLE, Withdrawable BIT, BreakVisible BIT, RemoteOpening BIT, MotorMechanism BIT, IntegratedRCD BIT, SeparatedRCD BIT, StandaloneRCD BIT, AddonRCD BIT, AC21 BIT, AC22 BIT, AC23 BIT, CaseSize TEXT);
-INSERT INTO Switch VALUES(1,1,'SwMod40',40,220,415,3,2,1,0.7,0.4,0,0,0,0,0,-1,0,-1,-1,-1,0,'M40'),(2,1,'SwMod63',63,220,415,3,3,1.5,1,0.6,0,0,0,0,0,-1,0,-1,-1,-1,0,'M63'),(3,1,'SwMod125',125,220,415,3,4,2.5,1.7,1,0,0,0,0,0,-1,0,-1,-1,-1,0,'M125'),
-(4,2,'SwCase250',250,220,690,3,15,8.5,6,3.5,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S250'),(5,2,'SwCase630',630,220,690,3,30,15,11,6.3,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S630');
+INSERT INTO Switch VALUES(1,1,'SwMod40',40,220,415,3,2000,1000,700,400,0,0,0,0,0,-1,0,-1,-1,-1,0,'M40'),(2,1,'SwMod63',63,220,415,3,3000,1500,1000,600,0,0,0,0,0,-1,0,-1,-1,-1,0,'M63'),(3,1,'SwMod125',125,220,415,3,4000,2500,1700,1000,0,0,0,0,0,-1,0,-1,-1,-1,0,'M125'),
+(4,2,'SwCase250',250,220,690,3,15000,8500,6000,3500,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S250'),(5,2,'SwCase630',630,220,690,3,30000,15000,11000,6300,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S630');
 CREATE TABLE SwitchBoardToSwitchRange(SBRangeId INT, SwitchRangeId INT, SwitchCaseSize TEXT, MaxSwitch INT);
 INSERT INTO SwitchBoardToSwitchRange VALUES(1,1,'M125',24),(1,2,'S630',4);
 CREATE TABLE SwitchToCBBreaker(SwitchId INT, VoltageMin INT, VoltageMax INT, CoordinatedIccMax DOUBLE, CBBReakerDesignation TEXT, CBBReakerRating DOUBLE, CBBReakerInterruptedPoles INT);
-INSERT INTO SwitchToCBBreaker VALUES(1,380,415,10,'MiniB32',32,3),(2,380,415,10,'MiniB63',63,3),(4,380,415,36,'CaseB250',250,3),(5,380,415,50,'CaseB630',630,3);
+INSERT INTO SwitchToCBBreaker VALUES(1,380,415,10000,'MiniB32',32,3),(2,380,415,10000,'MiniB63',63,3),(4,380,415,36000,'CaseB250',250,3),(5,380,415,50000,'CaseB630',630,3);
 CREATE TABLE CB2SwitchIcmMax(SwitchId INT, UpCBDesignation TEXT, IcmMax DOUBLE);
-INSERT INTO CB2SwitchIcmMax VALUES(1,'MiniB63',6),(2,'MiniB63',10),(3,'MiniB63',10);
+INSERT INTO CB2SwitchIcmMax VALUES(1,'MiniB63',6000),(2,'MiniB63',10000),(3,'MiniB63',10000);
 CREATE TABLE Switch_MCBC_Ratio(Max_SC_BreakingCapacity DOUBLE, ICM_Factor SINGLE);
-INSERT INTO Switch_MCBC_Ratio VALUES(6,1.5),(10,1.7),(25,2),(50,2.1);
+INSERT INTO Switch_MCBC_Ratio VALUES(6000,1.5),(10000,1.7),(25000,2),(50000,2.1);
 
 -- Residual-current devices: the columns the RCD offer reads (Class/SubClass give an RcdClass name, Technology an
 -- RcdImplementation name, sensitivities in A, ratings in A), their settings, and the preferred technology of a device.
@@ -275,15 +275,15 @@ INSERT INTO FirePrevention4CB VALUES(1,'ArcDetect16'),(2,'ArcDetect32');
 CREATE TABLE FirePreventionGateWay(GatewayId INT, Designation TEXT, MaxDevices INT);
 INSERT INTO FirePreventionGateWay VALUES(1,'GatewayA',8);
 
--- Cascading: the enhanced breaking capacity (kA) of a downstream breaker behind an upstream breaker (one or two
+-- Cascading: the enhanced breaking capacity (A) of a downstream breaker behind an upstream breaker (one or two
 -- levels) or fuse type, designations as CBBreaker's, ratings in A; a null rating bound is open.
 CREATE TABLE CascadingCBCB(UpCBBreaker TEXT, UPCBTripUnitRatingMin DOUBLE, UPCBTripUnitRatingMax DOUBLE, DownCBBreaker TEXT, DownCBTripUnitRatingMin DOUBLE, DownCBTripUnitRatingMax DOUBLE, VoltageMin INT, VoltageMax INT, EnhancedBrkCap INT, CBwithRCD BIT, IsHeader BIT);
-INSERT INTO CascadingCBCB VALUES('CaseB250',100,250,'MiniB16',NULL,NULL,380,415,25,0,0),('CaseB250',100,250,'MiniB32',NULL,NULL,380,415,25,0,0),('CaseB250',100,250,'MiniB63',NULL,NULL,380,415,20,0,0),
-('CaseB630',250,630,'MiniB63',NULL,NULL,380,415,25,0,0),('CaseB630',250,630,'CaseB100',NULL,NULL,380,415,50,0,0),('CaseB630',250,630,'CaseB250',NULL,NULL,380,415,50,0,0);
+INSERT INTO CascadingCBCB VALUES('CaseB250',100,250,'MiniB16',NULL,NULL,380,415,25000,0,0),('CaseB250',100,250,'MiniB32',NULL,NULL,380,415,25000,0,0),('CaseB250',100,250,'MiniB63',NULL,NULL,380,415,20000,0,0),
+('CaseB630',250,630,'MiniB63',NULL,NULL,380,415,25000,0,0),('CaseB630',250,630,'CaseB100',NULL,NULL,380,415,50000,0,0),('CaseB630',250,630,'CaseB250',NULL,NULL,380,415,50000,0,0);
 CREATE TABLE CascadingCBCB2levels(UpCBBreakerL2 TEXT, UPCBTripUnitRatingMinL2 DOUBLE, UPCBTripUnitRatingMaxL2 DOUBLE, UpCBBreakerL1 TEXT, UPCBTripUnitRatingMinL1 DOUBLE, UPCBTripUnitRatingMaxL1 DOUBLE, DownCBBreaker TEXT, DownCBTripUnitRatingMin DOUBLE, DownCBTripUnitRatingMax DOUBLE, VoltageMin INT, VoltageMax INT, EnhancedBrkCap INT);
-INSERT INTO CascadingCBCB2levels VALUES('CaseB630',250,630,'CaseB250',100,250,'MiniB32',NULL,NULL,380,415,36);
+INSERT INTO CascadingCBCB2levels VALUES('CaseB630',250,630,'CaseB250',100,250,'MiniB32',NULL,NULL,380,415,36000);
 CREATE TABLE CascadingFuseCB(UpFuse TEXT, UPFuseRatingMin DOUBLE, UPFuseRatingMax DOUBLE, DownCBBreaker TEXT, DownCBTripUnitRatingMin DOUBLE, DownCBTripUnitRatingMax DOUBLE, VoltageMin INT, VoltageMax INT, EnhancedBrkCap INT);
-INSERT INTO CascadingFuseCB VALUES('gG',63,160,'MiniB16',NULL,NULL,380,415,50),('gG',63,160,'MiniB32',NULL,NULL,380,415,50),('gG',100,250,'MiniB63',NULL,NULL,380,415,36);
+INSERT INTO CascadingFuseCB VALUES('gG',63,160,'MiniB16',NULL,NULL,380,415,50000),('gG',63,160,'MiniB32',NULL,NULL,380,415,50000),('gG',100,250,'MiniB63',NULL,NULL,380,415,36000);
 
 -- UPS: power Sr in kVA, short-circuit currents Ik1..Ik3 in A, losses in W, overload limit (multiple of In) for a time
 -- in s; the breakers allowed upstream (input) and downstream (output) by CBLinkId, input trip unit ratings in A.

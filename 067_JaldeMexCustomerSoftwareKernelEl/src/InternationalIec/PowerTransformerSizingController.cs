@@ -45,7 +45,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 powerDemand = transformerMaxCurrentMaxDemandedValue;
             }
 
-            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Db.ToString())
+            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 TransformerSolutions =
                     TransformerRuntimeDatabase.GetTransformers(powerTransformer, powerDemand);
@@ -90,7 +90,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
             PowerTransformerSizingResult
                 result;
-            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Db.ToString())
+            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 TransformerSolution = transformerSolution;
 
@@ -153,7 +153,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
             PowerTransformerSizingResult
                 result;
-            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Db.ToString())
+            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 // Picks the smallest rating that reaches powerDemand. If nothing reaches it, the
                 // result is NoSolutionFound and TransformerSolution keeps its previous value.
@@ -214,7 +214,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             }
 
             if (lvPowerTransformer.CoherenceMode.Value ==
-                InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Db.ToString())
+                InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 TransformerSolutions =
                     TransformerRuntimeDatabase.GetTransformers((PowerTransformer)lvPowerTransformer, powerDemand);
@@ -246,7 +246,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         /// </summary>
         public override PowerTransformerSizingResult GetBiggestTransformer(PowerTransformer powerTransformer)
         {
-            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Db.ToString())
+            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 TransformerSolutions =
                     TransformerRuntimeDatabase.GetBiggestTransformer(powerTransformer);

@@ -107,7 +107,7 @@ namespace JaldeMex.Tests.KernelController063
     
 
         [Fact]
-        public void CalculateNetwork_TakesTheLoadsRatedPowerThroughTheirFeedersToTheBusbar()
+        public void CalculateNetwork_SizesTheFeedersWithTheirShortCircuitCurrentsAndVoltageDrops()
         {
             var controller = new KernelController();
             FunctionalBlock[] blocks = AddPaletteBlocks(controller);
@@ -134,22 +134,56 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(lights.Ir.Value, lighting.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().CurrentMaxDemand, 6);
             Assert.Equal(heaterCurrent + lights.Ir.Value, blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().CurrentMaxDemand, 6);
 
-            // The calculation's initial check now finds a load behind every breaker; the source block's
-            // cable is protected by the main breaker below it, sized first through its ghost copy: the
-            // catalogue's standard-application industrial ranges are searched for the busbar's three
-            // phases and neutral, which reach the source block by propagation.
-            // Every breaker then finds a catalogue solution (the 3-pole alternative, with its pole warning:
-            // the catalogue holds no 4-pole breaker), and the calculation goes on to the breakers' magnetic
-            // settings, whose curve geometry is WPF's.
+            // The cables' lengths, as the property grid takes them: 10 m from the transformer, 50 m to each load.
+            blocks[0].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "10";
+            NetCable heaterCable = heater.ElectricalComponents.Values.OfType<NetCable>().Single();
+            heaterCable.ElectricalComponent.Length.DisplayedValue = "50";
+            lighting.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "50";
+
+            // The transformer was chosen from the catalogue when its demand changed (250 kVA, ukr 4 %, 3250 W).
+            // The calculation then sizes every component from the source down, with the short-circuit
+            // currents and voltage drops on the way, and goes on to the breakers' magnetic settings,
+            // whose curve geometry is WPF's: on Linux it stops there, and the results are read from the
+            // project's calculation controller.
             MessagesNotifier.Instance.ClearAll();
             var calculate = (UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
             Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
-            Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.SwitchFeedNoLoad" || m.Identifier == "CRTL.NetworkSizing.Error.LoadHasNulPower"
-                || m.Identifier == "CRTL.CheckcomponentProtection.Error.NotProtected"
-                || new[] { "RangeCurrentApplication", "EmptyPolesList", "UsageProtection", "Mesure", "PoleNumbers" }.Any(e => m.Identifier == "Sizing.CircuitBreaker.Error." + e));
-            Assert.Equal(3, MessagesNotifier.Instance.Messages.Count(m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers"));
-            Assert.Equal("ThreePhasesNeutral", blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.Value);
+            Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+            // The busbar's three phases and neutral reach the source block's breaker by propagation.
             Assert.Equal("ThreePhasesNeutral", blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.Polarity.Value);
+            var calculation = controller.CurrentProject.NetworkCalculationController;
+            Func<ElectricalNetworkComponent, JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationComponent> of =
+                component => calculation.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == component);
+
+            // Ik3max at the transformer's terminals, by hand: the MV network (500 MVA, X/Z 0.995, R/X 0.1)
+            // seen through (410/20000)^2, plus Z = 0.04 x 410^2 / 250000 and R = 3250 x (410/250000)^2;
+            // Ik3 = 1.05 x 400 / (sqrt(3) |Z|).
+            double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.04 * 410 * 410 / 250000, rT = 3250 * Math.Pow(410 / 250000.0, 2);
+            double ik3 = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT), 2)));
+            var transformerOut = calculation.NetworkShortCircuitConnectionDictionary.Values.First(c => c.UpstreamConnectedComponent.DesignElectricalNetworkComponent is NetPowerTransformer);
+            Assert.Equal(ik3, transformerOut.MaxShortCircuits.Ik3Max, 3);
+            var heaterEnd = calculation.NetworkShortCircuitConnectionDictionary.Values.Single(c => c.DownstreamConnectedComponent.DesignElectricalNetworkComponent == heater.LoadItem);
+            Assert.InRange(heaterEnd.MaxShortCircuits.Ik3Max, 1000, ik3 - 1000);
+
+            // Sized: a 16 mm2 cable behind the catalogue's smallest industrial breaker (100 A), a
+            // miniature 16 A breaker for the lighting.
+            var heaterCableSolution = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.CableSolution)of(heaterCable).SizingController.ComponentSizingResult.CurrentSolution;
+            Assert.Equal(16e-6, heaterCableSolution.PhaseCsa, 12);
+            Assert.Equal("CaseB100", ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SwitchgearSolution)of(heater.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single()).SizingController.ComponentSizingResult.CurrentSolution).IBreakDevice.Designation.Value);
+            Assert.Equal("MiniB16", ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SwitchgearSolution)of(lighting.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single()).SizingController.ComponentSizingResult.CurrentSolution).IBreakDevice.Designation.Value);
+
+            // Voltage drops add up along the feeder: the busbar's, then the heater cable's own,
+            // sqrt(3) I (R cos phi + X sin phi) / 400 in %, with the sized cable's impedance.
+            Guid main = controller.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
+            double atBusbar = of(blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single()).ExploitationComponentCalculationDictionary[main].TotalVoltageDrop.ThreePhasedVoltageDrop;
+            double ownDrop = Math.Sqrt(3) * heaterCurrent * (heaterCableSolution.PhaseConductorResult.Resistance * 0.8 + heaterCableSolution.PhaseConductorResult.Reactance * 0.6) / 400 * 100;
+            Assert.True(atBusbar > 0);
+            Assert.Equal(atBusbar + ownDrop, of(heater.LoadItem).ExploitationComponentCalculationDictionary[main].TotalVoltageDrop.ThreePhasedVoltageDrop, 6);
+
+            // The selectivity check waits for a finished calculation: here it refuses, before building
+            // its controller (whose couples hold WPF points and geometry).
+            Assert.False(((UseCaseVerifySelectivity)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseVerifySelectivity)).LaunchUseCase());
+            Assert.Null(controller.CurrentProject.NetworkSelectivityController);
         }
 
         [Fact]

@@ -49,8 +49,8 @@ namespace JaldeMex.Tests.ElectricalDataApi
         public void BreakingCapacitiesAndStandaloneRcdsAreReadPerBreaker()
         {
             // The first voltage band reaching 400 V gives each breaker's Icu (IEC) or Icn (household).
-            Assert.Equal(36.0, CircuitBreakerRuntimeDatabase.LoadBreakingCapacityData(400, SwitchgearStandardTypeOf.IEC, 4));
-            Assert.Equal(6.0, CircuitBreakerRuntimeDatabase.LoadBreakingCapacityData(400, SwitchgearStandardTypeOf.HouseholdOrAnalog, 1));
+            Assert.Equal(36000.0, CircuitBreakerRuntimeDatabase.LoadBreakingCapacityData(400, SwitchgearStandardTypeOf.IEC, 4));
+            Assert.Equal(10000.0, CircuitBreakerRuntimeDatabase.LoadBreakingCapacityData(400, SwitchgearStandardTypeOf.HouseholdOrAnalog, 1));
             Assert.True(double.IsNaN(CircuitBreakerRuntimeDatabase.LoadBreakingCapacityData(690, SwitchgearStandardTypeOf.IEC, 4)));
 
             // Without candidate breakers only the RCDs that stand alone remain, flagged as not integrated (0).

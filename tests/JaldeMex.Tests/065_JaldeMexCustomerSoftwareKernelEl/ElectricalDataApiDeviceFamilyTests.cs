@@ -30,7 +30,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Equal(FuseTypeOf.gG, fuse.FuseType);
             Assert.Equal(63.0, fuse.Rating);
             Assert.Equal(100.0, fuse.RatingMax);
-            Assert.Equal(120.0, fuse.BreakingCapacity);
+            Assert.Equal(120000.0, fuse.BreakingCapacity);
             Assert.Empty(FuseCombinationUnitRuntimeDatabase.ReadFuseOfferData(690, -1));
 
             // A fuse carrier takes the fuses of its technology, type and size within its rating span.
@@ -44,7 +44,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Equal(new[] { "SwCase250", "SwCase630", "SwMod125", "SwMod40", "SwMod63" }, SwitchRuntimeDatabase.ReadSwitchOfferData(false).Select(s => s.Designation).OrderBy(d => d).ToArray());
             var coordination = Assert.Single(SwitchRuntimeDatabase.ReadSwitchCoordinationOfferData(400, "CaseB250", 250, 3));
             Assert.Equal(4, coordination.SwitchId);
-            Assert.Equal(1.7f, SwitchRuntimeDatabase.ReadSwitch_MCBC_Ratio(10));
+            Assert.Equal(1.7f, SwitchRuntimeDatabase.ReadSwitch_MCBC_Ratio(10000));
         }
 
         [Fact]
@@ -116,9 +116,9 @@ namespace JaldeMex.Tests.ElectricalDataApi
         [Fact]
         public void CascadingRaisesTheBreakingCapacityBehindABreakerOrFuse()
         {
-            Assert.Equal(new[] { "MiniB16", "MiniB32", "MiniB63" }, CircuitBreakerRuntimeDatabase.GetFiliationLinkByVoltageAndUpstreamBreaker(400, "CaseB250", 20).Rows.Cast<DataRow>().Select(r => (string)r["FILIATION_DownCBBreaker"]).ToArray());
-            Assert.Equal(36, Assert.Single(CircuitBreakerRuntimeDatabase.GetFiliationLinkByVoltageAndTwoUpstreamBreaker(400, "CaseB630", "CaseB250", 25).Rows.Cast<DataRow>())["FILIATION_EnhancedBrkCap"]);
-            Assert.Equal(50.0, ManualChoiceSwitchgearRuntimeDatabase.GetManualChoiceSwitchgearEnhancedBreakingCapacityWithupstreamFuse(400, "gG", 100, "MiniB16", 16));
+            Assert.Equal(new[] { "MiniB16", "MiniB32", "MiniB63" }, CircuitBreakerRuntimeDatabase.GetFiliationLinkByVoltageAndUpstreamBreaker(400, "CaseB250", 20000).Rows.Cast<DataRow>().Select(r => (string)r["FILIATION_DownCBBreaker"]).ToArray());
+            Assert.Equal(36000, Assert.Single(CircuitBreakerRuntimeDatabase.GetFiliationLinkByVoltageAndTwoUpstreamBreaker(400, "CaseB630", "CaseB250", 25000).Rows.Cast<DataRow>())["FILIATION_EnhancedBrkCap"]);
+            Assert.Equal(50000.0, ManualChoiceSwitchgearRuntimeDatabase.GetManualChoiceSwitchgearEnhancedBreakingCapacityWithupstreamFuse(400, "gG", 100, "MiniB16", 16));
         }
 
         [Fact]

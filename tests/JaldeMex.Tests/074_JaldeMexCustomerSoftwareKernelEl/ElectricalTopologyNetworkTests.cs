@@ -3,6 +3,9 @@ namespace JaldeMex.Tests.ElectricalTopology
     using System;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.VoltageDrop;
+    using JaldeMex.CustomerSoftware.Kernel.Mathematics;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation;
@@ -55,6 +58,14 @@ namespace JaldeMex.Tests.ElectricalTopology
             Assert.Equal(source.ElectricalComponents.Values.OfType<NetSource>().Single().Id, inMain.ElectricalNetworkComponentDictionary.Values.Single().Id);
             Assert.Empty(Propagate.GetFirstVoltageDefinedSource(network, second, load, NetworkLookDirectionEnumeration.Upstream).ElectricalNetworkComponentDictionary);
             Assert.True(((IExploitationModeSwitch)breaker.ExploitationElectricalComponentDictionary[main]).IsClosed.Value);
+
+            // The voltage drop along the feeder's cable follows the load's current: a 20 kW load at
+            // cos phi 0.8 through 0.1 + j0.01 ohm gives sqrt(3) I (R cos + X sin) / 400, in %.
+            ((AbstractLoad)feeder.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            NetCable cable = feeder.ElectricalComponents.Values.OfType<NetCable>().Single();
+            var impedance = new CableImpedanceSet { PhaseImpedance = new ComplexImpedance(0.1, 0.01), NeutralImpedance = new ComplexImpedance(0.1, 0.01) };
+            double current = 20000 / (Math.Sqrt(3) * 400 * 0.8);
+            Assert.Equal(Math.Sqrt(3) * current * (0.1 * 0.8 + 0.01 * 0.6) / 400 * 100, cable.CalculateVoltageDrop(main, impedance).ThreePhasedVoltageDrop, 6);
         }
     }
 }

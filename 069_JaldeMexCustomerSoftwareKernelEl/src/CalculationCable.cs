@@ -292,7 +292,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, false);
             this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Neutral1kVAmax
-            if (cable.PolarityAsEnum == PolarityEnumeration.Mono_With_Neutral || cable.PolarityAsEnum == PolarityEnumeration.Triphase_With_Neutral) {
+            if (cable.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral || cable.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral) {
                 localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
                 this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             }
@@ -309,7 +309,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, false, false);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
             //Neutral1kVAmin : 
-            if (cable.PolarityAsEnum == PolarityEnumeration.Mono_With_Neutral || cable.PolarityAsEnum == PolarityEnumeration.Triphase_With_Neutral) {
+            if (cable.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral || cable.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral) {
                 localimpedance = myImpedanceSelector.CableImpedance(cable, result, elecDistrib, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtecType, false, this.IsTerminalCircuit, 10d, true, true);
                 this.ShortCircuitImpedanceSetValue.ZNeutralIk1Min = new ComplexImpedance(localimpedance.Re, localimpedance.Im);
 
@@ -736,7 +736,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
              * If the THDI of the cable is not computed => that means the cable is not sized, so no change
              */
 
-            if (this.SizingWishes.Polarity == PolarityEnumeration.Triphase_With_Neutral && this.SizingWishes.PhaseNeutralRatio == NeutralPhaseRatioEnum.Normal ) {
+            if (this.SizingWishes.Polarity == PolarityEnumeration.ThreePhasesNeutral && this.SizingWishes.PhaseNeutralRatio == NeutralPhaseRatioEnum.Normal ) {
                 // A normal neutral on a three-phase cable with neutral is reduced when the network
                 // is not IT and the neutral current is at most 10% of the phase current. For
                 // example, 5 A against 100 A gives 0.05. The protection must also be 3P3d or 4P3d.
@@ -745,7 +745,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     (aSwitchgearSolution.Poles == "3P3d" || aSwitchgearSolution.Poles == "4P3d")) {
                     this.SizingWishes.PhaseNeutralRatio = NeutralPhaseRatioEnum.Reduce;
                 }
-            } else if (this.SizingWishes.Polarity == PolarityEnumeration.Triphase_With_Neutral && this.SizingWishes.PhaseNeutralRatio == NeutralPhaseRatioEnum.Reduce) {
+            } else if (this.SizingWishes.Polarity == PolarityEnumeration.ThreePhasesNeutral && this.SizingWishes.PhaseNeutralRatio == NeutralPhaseRatioEnum.Reduce) {
                 //this.SizingWishes.CableToSize.Thdi3 can be null
                 if (this.SizingWishes.CableToSize.Thdi3.Value > 15) {
                     this.SizingWishes.PhaseNeutralRatio = NeutralPhaseRatioEnum.Normal;
@@ -875,7 +875,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 
                 // Check Neutral for mono and dri
                 if (theCable.SystemEarthingArrangement.Value != SystemEarthingArrangementEnumeration.TNC.ToString()) {
-                    if (theCable.Polarity.Value == PolarityEnumeration.Mono_With_Neutral.ToString() || theCable.Polarity.Value == PolarityEnumeration.Triphase_With_Neutral.ToString()) {
+                    if (theCable.Polarity.Value == PolarityEnumeration.OnePhaseNeutral.ToString() || theCable.Polarity.Value == PolarityEnumeration.ThreePhasesNeutral.ToString()) {
                         if (fixedSolution.NeutralConductorNumber <= 0 || fixedSolution.NeutralCsa <= 0) {
                             this.AddSizingMessageWithComponentName("CRTL.CheckCableSolution.Error.MissingNeutralForPolarity");
                             solutionIsOk = false;
@@ -1050,11 +1050,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             double U = voltage;
 
             switch (wiringPolarity) {
-                case PolarityEnumeration.Mono_With_Neutral:
+                case PolarityEnumeration.OnePhaseNeutral:
                     isTriphaseOrMonoWithNeutral = true;
                     break;
 
-                case PolarityEnumeration.Triphase_With_Neutral:
+                case PolarityEnumeration.ThreePhasesNeutral:
                     isTriphaseOrMonoWithNeutral = true;
                     break;
             }

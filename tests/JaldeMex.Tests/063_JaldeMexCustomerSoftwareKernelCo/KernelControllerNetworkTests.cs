@@ -164,6 +164,8 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(ik3, transformerOut.MaxShortCircuits.Ik3Max, 3);
             var heaterEnd = calculation.NetworkShortCircuitConnectionDictionary.Values.Single(c => c.DownstreamConnectedComponent.DesignElectricalNetworkComponent == heater.LoadItem);
             Assert.InRange(heaterEnd.MaxShortCircuits.Ik3Max, 1000, ik3 - 1000);
+            // A phase-neutral fault also runs through the neutral conductor.
+            Assert.InRange(heaterEnd.MaxShortCircuits.Ik1Max, 100, heaterEnd.MaxShortCircuits.Ik3Max - 100);
 
             // Sized: a 16 mm2 cable behind the catalogue's smallest industrial breaker (100 A), a
             // miniature 16 A breaker for the lighting.

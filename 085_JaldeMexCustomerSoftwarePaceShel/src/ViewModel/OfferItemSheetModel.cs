@@ -1189,7 +1189,10 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
                DeliveryTime = GetDeliveryTimeString(deliveryTime),
                DeliveryTimeValue = deliveryTime,
                Picture = picture,
-               ShowQuantity = ShowQuantity
+               ShowQuantity = ShowQuantity,
+               ShowLogisticData = ShowLogisticData,
+               ShowComponentPicture = ShowComponentPicture,
+               PriceMode = PriceMode
             };
             components.Add(detail);
          }

@@ -65,6 +65,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         private bool solutionValidity;
         private int startedUseCases;
+        private IUserTask selectedTask;
         private SubViewType? displayedSubView;
 
         // The general report: its template and the name BuildReportAsync builds it under.
@@ -101,6 +102,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 eventAggregator.GetEvent<RemoveGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(false));
                 // The electrical network screen tells which of its sub views it shows.
                 eventAggregator.GetEvent<SubViewChangedEvent>().Subscribe(e => this.displayedSubView = e.SubViewType);
+                // The task the user picks in the task selector.
+                eventAggregator.GetEvent<SelectedTaskChangedEvent>().Subscribe(e => this.SelectTask(e.UserTask as IUserTask));
             }
         }
 
@@ -461,19 +464,28 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         #region project
 
-        public bool NewProject()
+        /// <summary>
+        /// The new-project shortcut: the start page creates the project, tells the other screens and closes.
+        /// </summary>
+        public void NewProject()
         {
-            return ((GUIUseCaseNewProject)this.GetUseCase(GuiUseCaseType.NewProject)).LaunchUseCase(string.Empty);
+            this.Publish<ShortcutNewProjectCompletedEvent, ShortcutNewProjectCompletedEventArgs>(new ShortcutNewProjectCompletedEventArgs());
         }
 
-        public bool OpenProject()
+        /// <summary>
+        /// The open-project shortcut: the start page asks for the file, opens it, tells the other screens and closes.
+        /// </summary>
+        public void OpenProject()
         {
-            return ((GUIUseCaseOpenProject)this.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(string.Empty);
+            this.Publish<ShortcutOpenProjectCompletedEvent, ShortcutOpenProjectCompletedEventArgs>(new ShortcutOpenProjectCompletedEventArgs());
         }
 
-        public bool SaveProject()
+        /// <summary>
+        /// The save shortcut: the header saves the project as its save button does.
+        /// </summary>
+        public void SaveProject()
         {
-            return ((GUIUseCaseSaveProject)this.GetUseCase(GuiUseCaseType.ProjectSaving)).LaunchUseCase(string.Empty, true, false);
+            this.Publish<ShortcutSaveProjectCompletedEvent, ShortcutSaveProjectCompletedEventArgs>(new ShortcutSaveProjectCompletedEventArgs());
         }
 
         /// <summary>
@@ -523,12 +535,22 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             this.Publish<UserTaskManagerEvent, UserTaskManagerEventArgs>(new UserTaskManagerEventArgs { UserTaskManager = userTaskManager });
         }
 
+        /// <summary>
+        /// Shows the task: the task selector selects it and the screens follow it. The task already shown is
+        /// left as it is (the selector reports a selection made here back through SelectedTaskChangedEvent).
+        /// </summary>
         public void SelectTask(IUserTask task)
         {
+            if (task == this.selectedTask)
+            {
+                return;
+            }
+            this.selectedTask = task;
             if (this.TaskChanged != null)
             {
                 this.TaskChanged(this, new SelectedTaskEventArgs { Task = task });
             }
+            this.Publish<SelectedTaskChangedEvent2, SelectedTaskChangedEventArgs>(new SelectedTaskChangedEventArgs(task));
         }
 
         /// <summary>
@@ -595,9 +617,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             this.ShowHideAlarm(this.IsAlarmDisplayed);
         }
 
+        /// <summary>
+        /// The shell shows the message and waits for its answer before this returns.
+        /// </summary>
         public void ShowSynchronousErrorMessage(DialogInformation dialogInformation)
         {
-            GUIWindowTools.ShowDialogWindow(dialogInformation);
+            this.Publish<ErrorPopupMessageEvent, ErrorPopupMessageEventArgs>(new ErrorPopupMessageEventArgs(dialogInformation));
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
+using Microsoft.Practices.Composite.Regions;
 using Unity;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
@@ -16,6 +17,23 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
 
             IViewModelType = typeof(View.ISE_WPF_ModuleElectricalNetworkPresenter);
             ViewModelType = typeof(View.SE_WPF_ModuleElectricalNetworkPresenter);
+        }
+
+        /// <summary>
+        /// As the base module's initialisation, with the host view's regions made before the presenter that
+        /// fills them is created, and the screen enabled.
+        /// </summary>
+        public override void InitializeModule()
+        {
+            RegisterViewsAndServices();
+            var view = (View.SE_WPF_ModuleElectricalNetworkView)RDAview;
+            view.SetRegionManager(Container.Resolve<IRegionManager>());
+            SRPBaseModuleViewModel presenter = ViewModel;
+            // The presenter enables its screen when its task is selected; the electrical network is the
+            // task the shell shows first, with no task change.
+            presenter.IsViewEnable = true;
+            view.DataContext = presenter;
+            view.Name = IRDAViewType.Name;
         }
     }
 }

@@ -7,7 +7,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleElectricalNetwork.View.Resources;
     using Microsoft.Practices.Composite.Regions;
     using Microsoft.Practices.Composite.Wpf.Regions;
-    using Unity;
 
     /// <summary>
     /// The view that hosts the electrical network's sub-views in its three regions (SchematicRegion,
@@ -23,15 +22,22 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         private const double DefaultPropertiesWidth = 350;
 
         /// <summary>
-        /// The regions are made with the application's region manager as soon as the view exists, so
-        /// the presenter finds them when it is created.
+        /// Made by the shell's task layout, which needs a constructor without parameters.
         /// </summary>
-        public SE_WPF_ModuleElectricalNetworkView(IUnityContainer container)
+        public SE_WPF_ModuleElectricalNetworkView()
         {
             InitializeComponent();
-            RegionManager.SetRegionManager(this.TreeRegion, container.Resolve<IRegionManager>());
-            RegionManager.SetRegionManager(this.GridRegion, container.Resolve<IRegionManager>());
-            RegionManager.SetRegionManager(this.SchematicRegion, container.Resolve<IRegionManager>());
+        }
+
+        /// <summary>
+        /// Makes the three regions with the application's region manager; the module does it before the
+        /// presenter, which looks them up, is created.
+        /// </summary>
+        public void SetRegionManager(IRegionManager regionManager)
+        {
+            RegionManager.SetRegionManager(this.TreeRegion, regionManager);
+            RegionManager.SetRegionManager(this.GridRegion, regionManager);
+            RegionManager.SetRegionManager(this.SchematicRegion, regionManager);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Globalization;
 using JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration;
 using JaldeMex.CustomerSoftware.Pace.LiveUpdate;
+using JaldeMex.CustomerSoftware.Pace.Shell.Properties;
 using JaldeMex.CustomerSoftware.Pace.Shell.ViewModel;
 
 namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.CommonTools
@@ -64,10 +65,15 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Comm
 		}
 
 		/// <summary>
-		/// The live update service; none is built in this tree, so this is null until one is.
+		/// The shared live update service, built on first use for the product code and version of the
+		/// shell's live update settings.
 		/// </summary>
 		public ILiveUpdateService GetLiveUpdateService()
 		{
+			if (liveUpdateService == null)
+			{
+				liveUpdateService = new LiveUpdateService(Settings.Default.LiveUpdateApplicationCode, Settings.Default.LiveUpdatePublishVersion);
+			}
 			return liveUpdateService;
 		}
 

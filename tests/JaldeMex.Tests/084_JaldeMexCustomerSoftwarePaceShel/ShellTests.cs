@@ -61,7 +61,7 @@ namespace JaldeMex.Tests.Shell
             Assert.False(IsValidConfiguration("<Position index='1'/>", "<Position dockType='Left'/>"));
         }
 
-        private sealed class Task : IUserTask
+        internal sealed class Task : IUserTask
         {
             public Task(string id)
             {

@@ -225,10 +225,11 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
             double coefProgressBar = Convert.ToDouble(80 / modulesInLoadOrder.Count);
             IEnumerable<ModuleInfo> moduleInfos = modManager.LoadAssembliesAndTypes(modulesInLoadOrder);
             int mloaded = 1;
+            var screenModules = new List<ModuleInfo>();
             foreach (ModuleInfo m in moduleInfos)
             {
-                // The listed modules are neither created nor initialized in this loop and do not
-                // advance the progress bar.
+                // The listed modules (the working screens) are neither created nor initialized in this
+                // loop and do not advance the progress bar: they are initialized after it.
                 switch (m.ModuleName)
                 {
                     case "Schematic":
@@ -240,6 +241,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
                     case "CalculAlarme":
                     case "Report":
                     case "ElectricalNetwork":
+                        screenModules.Add(m);
                         break;
                     default:
                         {
@@ -266,6 +268,12 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
                             }
                         } break;
                 } //switch
+            }
+            // The working screens, once the shell's task layout has made their views and the other modules
+            // are in place, in load order: the electrical network after the sub-views it composes.
+            foreach (ModuleInfo m in screenModules)
+            {
+                ((ISRPBaseModule)modManager.CreateModule(modManager.initializedModules[m.ModuleType])).InitializeModule();
             }
             // The caption is only fetched here and shown at 90, after the reference data below has
             // been read.

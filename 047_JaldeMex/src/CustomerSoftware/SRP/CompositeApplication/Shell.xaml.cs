@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -16,6 +17,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
 using JaldeMex.CustomerSoftware.Pace.Shell.Controls;
+using JaldeMex.CustomerSoftware.Pace.Shell.Model;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers;
@@ -107,6 +109,14 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
             // load RSS current information
             UpdateRssInformation();
 
+            // The task layout: each task and the screens it shows. A screen module takes the view that the layout
+            // made for its task as its own (the container hands out that instance for the view's type).
+            UserTaskManager.Load(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModulesConfiguration.xml")));
+            foreach (IUserView view in UserTaskManager.Tasks.SelectMany(task => task.AvailableViews))
+            {
+                container.RegisterInstance(view.Module.GetType(), view.Module);
+            }
+
             Session.GuiController.InitRda(UserTaskManager);
             
         }
@@ -134,6 +144,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
             // alive while the Shell itself is kept alive.
             eventAggregator.GetEvent<WinformOverlapEvent>().Subscribe(WinformOverlapEventHandler, ThreadOption.UIThread, false);
             eventAggregator.GetEvent<SelectedTaskChangedEvent2>().Subscribe(SelectedTaskChangedEvent2Handler, ThreadOption.UIThread, false);
+            eventAggregator.GetEvent<CloseStartPageEvent>().Subscribe(CloseStartPageEventHandler, ThreadOption.UIThread, false);
             eventAggregator.GetEvent<NewProjectCompletedEvent>().Subscribe(NewProjectCompletedEventHandler, ThreadOption.UIThread, false);
             eventAggregator.GetEvent<SaveProjectCompletedEvent>().Subscribe(SaveProjectCompletedEventHandler, ThreadOption.UIThread, false);
             eventAggregator.GetEvent<OpenProjectCompletedEvent>().Subscribe(OpenProjectCompletedEventHandler, ThreadOption.UIThread, false);
@@ -377,6 +388,14 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
         /// </summary>
         /// <param name="e">The <see cref="SelectedTaskChangedEventArgs"/> instance containing the event data.</param>
         private void SelectedTaskChangedEvent2Handler(SelectedTaskChangedEventArgs e)
+        {
+            EnableShellWindowControls();
+        }
+
+        /// <summary>
+        /// The start page closed after a project was created or opened: the shell's controls are usable again.
+        /// </summary>
+        private void CloseStartPageEventHandler(Infrastructure.TaskManagerEvent.CloseStartPageEventArgs e)
         {
             EnableShellWindowControls();
         }

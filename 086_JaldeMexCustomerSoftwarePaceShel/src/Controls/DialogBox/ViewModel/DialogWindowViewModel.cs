@@ -388,7 +388,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox.ViewMod
             { 
                 // AbsoluteUri throws InvalidOperationException for a relative Uri; an absolute one
                 // is handed to the shell's default handler.
-                Process.Start(new ProcessStartInfo(uri.AbsoluteUri));
+                Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
             }
         }
 

@@ -122,7 +122,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.Input.ResourcesVi
                 var processInfo = new ProcessStartInfo(this.path)
                                       {
                                           // Maximize in order for the user to see the entire document.
-                                          WindowStyle = ProcessWindowStyle.Maximized
+                                          WindowStyle = ProcessWindowStyle.Maximized,
+                                          UseShellExecute = true
                                       };
                 // The path goes to the shell, so the outcome depends on which program is
                 // registered for the file type.

@@ -227,7 +227,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             string preferencesFilePath = string.Format(System.Globalization.CultureInfo.InvariantCulture, preferencesFilePathWithoutCulture, Thread.CurrentThread.CurrentUICulture.Name);
 
             // Launch help file
-            Process.Start(preferencesFilePath);
+            Process.Start(new ProcessStartInfo(preferencesFilePath) { UseShellExecute = true });
          }
          else // No PDF reader is installed
          {
@@ -547,7 +547,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             string url = node.InnerText + "?language=" + System.Globalization.CultureInfo.CurrentCulture + "&version=" + version;
             if (!string.IsNullOrEmpty(url))
             {
-               Process.Start(url);
+               Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
          }
       }
@@ -599,7 +599,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 
             if (!string.IsNullOrEmpty(url))
             {
-               Process.Start(url);
+               Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
          }
       }

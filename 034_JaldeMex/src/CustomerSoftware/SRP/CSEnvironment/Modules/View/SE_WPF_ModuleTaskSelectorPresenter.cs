@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
 
 namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 {
@@ -18,10 +19,12 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             // notifications below reach the bindings safely.
             UserTaskManagerEvent utcmEvent = EventAggregator.GetEvent<UserTaskManagerEvent>();
             utcmEvent.Subscribe(UserTaskManagerChangeHandler, ThreadOption.UIThread);
+            // The shell hands its task manager to the controller before the modules are initialized.
+            UserTaskManager = Session.GuiController.RdaUserTaskManager;
 
-            // This handler listens to SelectedTaskChangedEvent2, while SelectedTaskChanged
-            // publishes SelectedTaskChangedEvent; a selection made here does not come back to this
-            // presenter through that path.
+            // This handler listens to SelectedTaskChangedEvent2, which the controller publishes for
+            // each task it shows, while SelectedTaskChanged publishes SelectedTaskChangedEvent to the
+            // controller; a selection made here comes back as the task the control already shows.
             SelectedTaskChangedEvent2 stchgEvent2 = eventaggregator.GetEvent<SelectedTaskChangedEvent2>();
             stchgEvent2.Subscribe(TaskChangeHandler, ThreadOption.UIThread);
         }

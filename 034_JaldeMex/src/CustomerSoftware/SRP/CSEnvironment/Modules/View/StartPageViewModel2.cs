@@ -500,7 +500,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             {
                 // Hands the URI to the shell, which opens it with the default browser. Any failure
                 // is shown in a dialog rather than thrown.
-                Process.Start(url.ToString());
+                Process.Start(new ProcessStartInfo(url.ToString()) { UseShellExecute = true });
             }
             catch (Exception ex)
             {

@@ -28,11 +28,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
             RegisterViewsAndServices();
             var view = (View.SE_WPF_ModuleElectricalNetworkView)RDAview;
             view.SetRegionManager(Container.Resolve<IRegionManager>());
-            SRPBaseModuleViewModel presenter = ViewModel;
-            // The presenter enables its screen when its task is selected; the electrical network is the
-            // task the shell shows first, with no task change.
-            presenter.IsViewEnable = true;
-            view.DataContext = presenter;
+            view.DataContext = ViewModel;
             view.Name = IRDAViewType.Name;
         }
     }

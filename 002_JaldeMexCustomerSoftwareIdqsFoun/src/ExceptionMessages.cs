@@ -76,7 +76,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to key cannot be null..
+        ///   Looks up a localized string similar to {0} cannot be empty..
         /// </summary>
         internal static string KeyCantBeEmpty {
             get {

@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.ServiceModel;
 using JaldeMex.SutContracts;
 
 namespace JaldeMex.SutBrick
@@ -10,10 +12,30 @@ namespace JaldeMex.SutBrick
     {
         private static bool uploadAllowed;
 
+        private static ISutService proxy;
+
         /// <summary>
-        /// The service channel that queue items are sent through.
+        /// The service channel that queue items are sent through. Unless one was set, a named-pipe
+        /// channel to the address of the setting SutServiceAddress is created, again once it faulted.
         /// </summary>
-        public static ISutService Proxy { get; set; }
+        public static ISutService Proxy
+        {
+            get
+            {
+                ICommunicationObject channel = proxy as ICommunicationObject;
+                if (proxy == null || (channel != null && channel.State == CommunicationState.Faulted))
+                {
+                    proxy = CreateChannel();
+                }
+
+                return proxy;
+            }
+
+            set
+            {
+                proxy = value;
+            }
+        }
 
         /// <summary>
         /// Raised when UploadAllowed changes.
@@ -42,6 +64,15 @@ namespace JaldeMex.SutBrick
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A channel bound as the service hosts its endpoint (ISutService over a named pipe).
+        /// </summary>
+        private static ISutService CreateChannel()
+        {
+            string address = ConfigurationManager.AppSettings["SutServiceAddress"] ?? "net.pipe://localhost/SutService";
+            return new ChannelFactory<ISutService>(new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport), new EndpointAddress(address)).CreateChannel();
         }
     }
 }

@@ -51,7 +51,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
             Thread.CurrentThread.CurrentCulture = messageCulture;
             Thread.CurrentThread.CurrentUICulture = messageCulture;
 
-            this.CurrentProcessDataFolderPath = Path.Combine(Properties.Settings.Default.BaseServiceTemporaryFolderPath, this.CurrentProcessGuid.ToString());
+            // Full, as the file paths found under it are, which the mailed names are cut from.
+            this.CurrentProcessDataFolderPath = Path.GetFullPath(Path.Combine(Properties.Settings.Default.BaseServiceTemporaryFolderPath, this.CurrentProcessGuid.ToString()));
             // The upload folder must already exist under the temporary root; an unknown identifier
             // is rejected.
             if (!Directory.Exists(this.CurrentProcessDataFolderPath))

@@ -29,7 +29,8 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec {
             Thread.CurrentThread.CurrentCulture = messageCulture;
             Thread.CurrentThread.CurrentUICulture = messageCulture;
 
-            CurrentProcessDataFolderPath = Path.Combine(Settings.Default.BaseServiceTemporaryFolderPath, CurrentProcessGuid.ToString());
+            // Full, as the file paths found under it are, which the mailed names are cut from.
+            CurrentProcessDataFolderPath = Path.GetFullPath(Path.Combine(Settings.Default.BaseServiceTemporaryFolderPath, CurrentProcessGuid.ToString()));
             if (!Directory.Exists(CurrentProcessDataFolderPath)) {
                 throw new ArgumentOutOfRangeException("processIdentifier");
             }

@@ -169,7 +169,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A block statement requires a block identifier..
+        ///   Looks up a localized string similar to Not implemented: .
         /// </summary>
         internal static string ID0004 {
             get {
@@ -421,7 +421,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This reference &apos;{0}&apos; is null..
+        ///   Looks up a localized string similar to This reference {0} is null..
         /// </summary>
         internal static string UndefinedReferenceNull {
             get {

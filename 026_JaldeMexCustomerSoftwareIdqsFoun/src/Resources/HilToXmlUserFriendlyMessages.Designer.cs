@@ -49,7 +49,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices.Resource
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ou can find below details about files in error transferring by Ecodial 4.
+        ///   Looks up a localized string similar to You can find below details about files in error transferring by Ecodial 4.
         ///
         ///.
         /// </summary>
@@ -60,7 +60,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices.Resource
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ou can find below details about files in warning transferring by Ecodial 4.
+        ///   Looks up a localized string similar to You can find below details about files in warning transferring by Ecodial 4.
         ///
         ///.
         /// </summary>

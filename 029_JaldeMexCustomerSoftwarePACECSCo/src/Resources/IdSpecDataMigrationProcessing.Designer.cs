@@ -217,7 +217,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Code d&apos;erreur : {0} ({1}).
+        ///   Looks up a localized string similar to Unknown Error code: {0} ({1}).
         /// </summary>
         internal static string UnknownErrorCode {
             get {
@@ -235,7 +235,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Code message : {0} ({1}).
+        ///   Looks up a localized string similar to Unknown Message code: {0} ({1}).
         /// </summary>
         internal static string UnknownMessageCode {
             get {
@@ -244,7 +244,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Code inconnu : {0} ({1}).
+        ///   Looks up a localized string similar to Unknown Warning code: {0} ({1}).
         /// </summary>
         internal static string UnknownWarningCode {
             get {

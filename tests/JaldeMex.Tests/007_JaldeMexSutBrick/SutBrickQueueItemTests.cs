@@ -28,7 +28,7 @@ namespace JaldeMex.Tests.SutBrick
         }
 
         [Fact]
-        public void SutBrickQueueItemWithoutServiceIsLoggedAndKept()
+        public void SutBrickQueueItemReachesThePipeChannelAndIsKeptWhenItFails()
         {
             var errors = new List<string>();
             Logger.ErrorLogger = errors.Add;
@@ -36,7 +36,8 @@ namespace JaldeMex.Tests.SutBrick
             try
             {
                 Assert.False(new productCounterQueueItem { ValueName = "Opened", Increment = 1 }.SetQueueItemOnService());
-                Assert.Single(errors);
+                // Not a null proxy: the item reached the named-pipe channel, whose binding .NET 10 lacks.
+                Assert.Contains("NetNamedPipeBinding", Assert.Single(errors));
             }
             finally
             {

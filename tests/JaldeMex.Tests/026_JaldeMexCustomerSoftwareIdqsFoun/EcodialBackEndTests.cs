@@ -22,7 +22,8 @@ namespace JaldeMex.Tests.ConnectedServices
         public EcodialBackEndTests()
         {
             var backEnd = typeof(EcodialQueueMessage).Assembly;
-            ConnectedServicesTestSupport.SetSetting(backEnd, "BaseServiceTemporaryFolderPath", Path.Combine(dir, "service"));
+            // Relative, as in the shipped App.config.
+            ConnectedServicesTestSupport.SetSetting(backEnd, "BaseServiceTemporaryFolderPath", Path.GetRelativePath(Environment.CurrentDirectory, Path.Combine(dir, "service")));
             ConnectedServicesTestSupport.SetSetting(backEnd, "BaseBIFolderPath", Path.Combine(dir, "bi"));
             ConnectedServicesTestSupport.SetSetting(backEnd, "BaseDownloadFolderPath", Path.Combine(dir, "download"));
             ConnectedServicesTestSupport.SetSetting(backEnd, "DownloadAccountsManagementPath", Path.Combine(dir, "accounts.ecodialdata"));
@@ -39,20 +40,26 @@ namespace JaldeMex.Tests.ConnectedServices
             Directory.Delete(dir, true);
         }
 
-        [Fact]
-        public void EcodialRequestIsQueuedConvertedPublishedAndMailedWithItsAccount()
+        /// <summary>An upload archive holding one project file (itself an archive) under the given name.</summary>
+        private static byte[] HilUpload(string entryName)
         {
-            var service = new EcodialDataMigrationService();
             var upload = new MemoryStream();
             using (var outer = new ZipArchive(upload, ZipArchiveMode.Create, true))
-            using (var hil = new ZipArchive(outer.CreateEntry("plant.hil").Open(), ZipArchiveMode.Create))
+            using (var hil = new ZipArchive(outer.CreateEntry(entryName).Open(), ZipArchiveMode.Create))
             {
                 hil.CreateEntry("data");
             }
 
+            return upload.ToArray();
+        }
+
+        [Fact]
+        public void EcodialRequestIsQueuedConvertedPublishedAndMailedWithItsAccount()
+        {
+            var service = new EcodialDataMigrationService();
             Task<string> mail = ConnectedServicesTestSupport.ReceiveOneMail(out int port);
             ConnectedServicesTestSupport.SetSetting(typeof(EcodialQueueMessage).Assembly, "SmtpServerPort", port);
-            service.ConvertEcodialDataFromIPAddress("user@example.com", "75001", "France", "Ecodial Advance Calculation 4.1 FRA", "en-GB", upload.ToArray(), "10.1.2.3");
+            service.ConvertEcodialDataFromIPAddress("user@example.com", "75001", "France", "Ecodial Advance Calculation 4.1 FRA", "en-GB", HilUpload("plant.hil"), "10.1.2.3");
 
             var shipped = ConnectedServicesTestSupport.SetWrapperStubMode();
             Guid guid;
@@ -85,6 +92,26 @@ namespace JaldeMex.Tests.ConnectedServices
 
             Assert.Equal("http://localhost/EcodialDataDownload/" + guid + "/DataConversion.zip", service.GetFileUriAfterLogOn("User@Example.com", password));
             Assert.Null(service.GetFileUriAfterLogOn("user@example.com", password + "x"));
+        }
+
+        [Fact]
+        public void EcodialFolderRequestMailsTheFileNamesUnderTheUploadedFolder()
+        {
+            Task<string> mail = ConnectedServicesTestSupport.ReceiveOneMail(out int port);
+            ConnectedServicesTestSupport.SetSetting(typeof(EcodialQueueMessage).Assembly, "SmtpServerPort", port);
+            new EcodialDataMigrationService().ConvertEcodialDataFromIPAddress("user@example.com", "75001", "France", "Ecodial Advance Calculation 4.1 FRA", "en-GB", HilUpload("Plant/sub/c_warn.hil"), "10.1.2.3");
+            var shipped = ConnectedServicesTestSupport.SetWrapperStubMode();
+            try
+            {
+                Program.ProcessMessage(new EcodialQueueMessage((string)EcodialQueueMessage.EcodialMessageQueue.Receive(TimeSpan.FromSeconds(5)).Body));
+            }
+            finally
+            {
+                ConnectedServicesTestSupport.RestoreWrapperConfig(shipped);
+            }
+
+            string text = mail.Wait(TimeSpan.FromSeconds(10)) ? mail.Result : null;
+            Assert.Contains(" Plant" + Path.DirectorySeparatorChar + "sub" + Path.DirectorySeparatorChar + "c_warn.hil", text);
         }
 
         [Fact]

@@ -21,7 +21,8 @@ namespace JaldeMex.Tests.ConnectedServices
         public IdSpecBackEndTests()
         {
             var backEnd = typeof(IdSpecQueueMessage).Assembly;
-            ConnectedServicesTestSupport.SetSetting(backEnd, "BaseServiceTemporaryFolderPath", Path.Combine(dir, "service"));
+            // Relative, as in the shipped App.config.
+            ConnectedServicesTestSupport.SetSetting(backEnd, "BaseServiceTemporaryFolderPath", Path.GetRelativePath(Environment.CurrentDirectory, Path.Combine(dir, "service")));
             ConnectedServicesTestSupport.SetSetting(backEnd, "BaseDownloadFolderPath", Path.Combine(dir, "download"));
             ConnectedServicesTestSupport.SetSetting(backEnd, "DownloadAccountsManagementPath", Path.Combine(dir, "accounts.idspecdata"));
             ConnectedServicesTestSupport.SetSetting(backEnd, "IdSpecProcessingQueueName", "IdSpecTest" + Guid.NewGuid().ToString("N"));
@@ -86,6 +87,7 @@ namespace JaldeMex.Tests.ConnectedServices
 
             string text = mail.Wait(TimeSpan.FromSeconds(10)) ? mail.Result : null;
             Assert.Contains("has worked.", text);
+            Assert.Contains("Site" + Path.DirectorySeparatorChar + "Sub" + Path.DirectorySeparatorChar + "board.ids", text);
             var lines = text.Split('\n').Select(l => l.Trim()).ToList();
             var password = lines[lines.IndexOf("user@example.com") + 1];
             Assert.EndsWith("/IdSpecDataDownload/" + Path.GetFileName(Path.GetDirectoryName(published)) + "/DataConversion.zip", new IdSpecDataDownloadAccountManager().GetFileUriAfterLogOn("user@example.com", password));

@@ -213,7 +213,8 @@ namespace JaldeMex.Tests.DocumentGenerator
 
             using (MemoryStream xml = new MemoryStream())
             {
-                Assert.Throws<NotImplementedException>(() => generator.Merge(new ReflectionResolver(Ada(true)), report, xml, DocumentFileFormat.Xml));
+                var refused = Assert.Throws<NotImplementedException>(() => generator.Merge(new ReflectionResolver(Ada(true)), report, xml, DocumentFileFormat.Xml));
+                Assert.Equal("Not implemented: DocumentFileFormat.Xml", refused.Message);
                 Assert.Equal(0, xml.Length);
             }
         }

@@ -12,13 +12,13 @@ INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,65),(2,'CaseB',
 CREATE TABLE CBTripUnitFamily(CBTripUnitFamilyId INT, Designation TEXT, Old BIT, SettingMin DOUBLE, RatingMax DOUBLE, ApplicationFlags INT);
 INSERT INTO CBTripUnitFamily VALUES(1,'Curve C',0,6,63,65),(2,'Electronic',0,40,630,65);
 
-CREATE TABLE CBBreaker(CBBreakerId INT, CBBreakerRangeId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Industrial BIT, HouseHoldOrAnalog BIT, WithDrawable BIT, MotorMechanism BIT, NoVigiAllowed BIT, CurveType TEXT, CaseSize TEXT, BreakingCapacityOrder INT);
+CREATE TABLE CBBreaker(CBBreakerId INT, CBBreakerRangeId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Industrial BIT, HouseHoldOrAnalog BIT, WithDrawable BIT, MotorMechanism BIT, NoVigiAllowed BIT, CurveType TEXT, CaseSize TEXT, BreakingCapacityOrder INT, OnlyBCH BIT, Installation TEXT, BreakingCapacityLevel TEXT);
 CREATE TABLE CBTripUnit(CBTripUnitId INT, CBTripUnitFamilyId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, DetectedPoles INT, ApplicationFlags INT, MesureFlags INT, NeutralTypeFlags INT, GroundFault BIT, NoThermalProtection BIT, Options TEXT, OptionOrder INT, FeederMarketingOrder INT, IncomerMarketingOrder INT, DDRFeederMarketingOrder INT, DDRIncomerMarketingOrder INT, [Group] TEXT);
 CREATE TABLE CircuitBreaker(CBLinkId INT, CBBreakerId INT, CBTripUnitId INT);
 CREATE TABLE CBBreakingCapacityIcu(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icu INT, Ics INT);
 CREATE TABLE CBBreakingCapacityIcn(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icn INT);
 CREATE TABLE CBBreakingCapacityUni(CBBreakerId INT, VoltageMin INT, VoltageMax INT, OnePoleBreakingCapacity INT);
-INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2);
+INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H');
 INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,65,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,65,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,65,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,65,0,0,0,0,'',0,7,7,0,0,'Electronic');
 INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7);
 INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000);
@@ -66,9 +66,9 @@ INSERT INTO MotorPower VALUES(0.75,0.75,0.78,1.9),(1.5,0.79,0.82,3.5),(4,0.82,0.
 CREATE TABLE Generator(GeneratorId INT, Range TEXT, Sn INT);
 INSERT INTO Generator VALUES(1,'GenA',100),(2,'GenA',250),(3,'GenA',500);
 
-CREATE TABLE Rcd(RCDId INT, Designation TEXT, CircuitBreakerIntegrated BIT);
+CREATE TABLE Rcd(RCDId INT, Designation TEXT, CircuitBreakerIntegrated BIT, gst_entr TEXT);
 CREATE TABLE RcdToBreaker(RCDId INT, CBBreakerId INT, CBTripUnitId INT);
-INSERT INTO Rcd VALUES(1,'AddOnRcd63',-1),(2,'RelayRcd',0);
+INSERT INTO Rcd VALUES(1,'AddOnRcd63',-1,'GEAddOnRcd63'),(2,'RelayRcd',0,'GERelayRcd');
 INSERT INTO RcdToBreaker VALUES(1,1,1),(1,2,2),(1,3,3);
 
 CREATE TABLE SwitchBoardRange(SBRangeId INT, Range TEXT, Icw INT, MultiplePowerSupplyAllowed BIT, PFCModuleAllowed BIT, LVLVTransformerAllowed BIT, MainSwitchBoard BIT, BTSConnectionAllowed BIT);
@@ -123,10 +123,10 @@ INSERT INTO CapacitorBattery VALUES(1,'CapA',50,380,415,'STD',0,25,'25',1,'F',0,
 INSERT INTO CapacitorRange VALUES('CapA',50,1);
 
 -- Motor protection parts: thermal relays, contactors (Category is a ContactorCategory name), soft starters.
-CREATE TABLE ThRel(ThrelId INT, Designation TEXT, RatedCurrent DOUBLE);
-INSERT INTO ThRel VALUES(1,'ThR4',4),(2,'ThR10',10),(3,'ThR25',25),(4,'ThR40',40),(5,'ThR80',80),(6,'ThR150',150);
-CREATE TABLE Contactor(ContactorId INT, Designation TEXT, Category TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT);
-INSERT INTO Contactor VALUES(1,'Ctr9','AC3',9,220,690,3),(2,'Ctr25','AC3',25,220,690,3),(3,'Ctr40','AC3',40,220,690,3),(4,'Ctr80','AC3',80,220,690,3),(5,'Ctr150','AC3',150,220,690,3),(6,'Ctr40M','AC1',40,220,415,2);
+CREATE TABLE ThRel(ThrelId INT, Designation TEXT, RatedCurrent DOUBLE, gst_entr TEXT);
+INSERT INTO ThRel VALUES(1,'ThR4',4,'GEThR4'),(2,'ThR10',10,'GEThR10'),(3,'ThR25',25,'GEThR25'),(4,'ThR40',40,'GEThR40'),(5,'ThR80',80,'GEThR80'),(6,'ThR150',150,'GEThR150');
+CREATE TABLE Contactor(ContactorId INT, Designation TEXT, Category TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, gst_entr TEXT);
+INSERT INTO Contactor VALUES(1,'Ctr9','AC3',9,220,690,3,'GECtr9'),(2,'Ctr25','AC3',25,220,690,3,'GECtr25'),(3,'Ctr40','AC3',40,220,690,3,'GECtr40'),(4,'Ctr80','AC3',80,220,690,3,'GECtr80'),(5,'Ctr150','AC3',150,220,690,3,'GECtr150'),(6,'Ctr40M','AC1',40,220,415,2,'GECtr40M');
 CREATE TABLE SoftStarter(SoftStarterId INT, Designation TEXT);
 INSERT INTO SoftStarter VALUES(1,'SoSt22'),(2,'SoSt55'),(3,'SoSt110');
 
@@ -166,8 +166,8 @@ CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, Voltag
 INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,65),('aM','DIN',220,500,100000,65);
 CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
 INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,65);
-CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT);
-INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0);
+CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT, gst_entr TEXT);
+INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0,'GEFSA100'),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0,'GEFSA250'),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0,'GEFSA630');
 CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
 INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','00',220,500,16,100),(1,'aM','DIN','00',220,500,16,63),(2,'gG','DIN','1',220,500,125,160),(2,'gG','DIN','2',220,500,200,250),(3,'gG','DIN','3',220,500,315,630);
 CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
@@ -191,9 +191,9 @@ INSERT INTO BtsToBreaker VALUES(1,4,380,415,25),(2,4,380,415,30),(2,5,380,415,30
 -- breaking capacity (A) of a miniature breaker upstream.
 CREATE TABLE SwitchRange(SwitchRangeId INT, Range TEXT, RatingMin DOUBLE, RatingMax DOUBLE, MarketingOrder INT, Old BIT, MLVS BIT, DSIncomer BIT, DSFeeder BIT, Coupler BIT);
 INSERT INTO SwitchRange VALUES(1,'SwMod',20,125,1,0,0,-1,-1,0),(2,'SwCase',100,630,2,0,-1,-1,-1,-1);
-CREATE TABLE Switch(SwitchId INT, SwitchRangeId INT, Designation TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Icm DOUBLE, Icw05 DOUBLE, Icw1 DOUBLE, Icw3 DOUBLE, Withdrawable BIT, BreakVisible BIT, RemoteOpening BIT, MotorMechanism BIT, IntegratedRCD BIT, SeparatedRCD BIT, StandaloneRCD BIT, AddonRCD BIT, AC21 BIT, AC22 BIT, AC23 BIT, CaseSize TEXT);
-INSERT INTO Switch VALUES(1,1,'SwMod40',40,220,415,3,2000,1000,700,400,0,0,0,0,0,-1,0,-1,-1,-1,0,'M40'),(2,1,'SwMod63',63,220,415,3,3000,1500,1000,600,0,0,0,0,0,-1,0,-1,-1,-1,0,'M63'),(3,1,'SwMod125',125,220,415,3,4000,2500,1700,1000,0,0,0,0,0,-1,0,-1,-1,-1,0,'M125'),
-(4,2,'SwCase250',250,220,690,3,15000,8500,6000,3500,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S250'),(5,2,'SwCase630',630,220,690,3,30000,15000,11000,6300,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S630');
+CREATE TABLE Switch(SwitchId INT, SwitchRangeId INT, Designation TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Icm DOUBLE, Icw05 DOUBLE, Icw1 DOUBLE, Icw3 DOUBLE, Withdrawable BIT, BreakVisible BIT, RemoteOpening BIT, MotorMechanism BIT, IntegratedRCD BIT, SeparatedRCD BIT, StandaloneRCD BIT, AddonRCD BIT, AC21 BIT, AC22 BIT, AC23 BIT, CaseSize TEXT, gst_entr TEXT);
+INSERT INTO Switch VALUES(1,1,'SwMod40',40,220,415,3,2000,1000,700,400,0,0,0,0,0,-1,0,-1,-1,-1,0,'M40','GESwMod40'),(2,1,'SwMod63',63,220,415,3,3000,1500,1000,600,0,0,0,0,0,-1,0,-1,-1,-1,0,'M63','GESwMod63'),(3,1,'SwMod125',125,220,415,3,4000,2500,1700,1000,0,0,0,0,0,-1,0,-1,-1,-1,0,'M125','GESwMod125'),
+(4,2,'SwCase250',250,220,690,3,15000,8500,6000,3500,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S250','GESwCase250'),(5,2,'SwCase630',630,220,690,3,30000,15000,11000,6300,0,-1,0,0,0,-1,0,0,-1,-1,-1,'S630','GESwCase630');
 CREATE TABLE SwitchBoardToSwitchRange(SBRangeId INT, SwitchRangeId INT, SwitchCaseSize TEXT, MaxSwitch INT);
 INSERT INTO SwitchBoardToSwitchRange VALUES(1,1,'M125',24),(1,2,'S630',4);
 CREATE TABLE SwitchToCBBreaker(SwitchId INT, VoltageMin INT, VoltageMax INT, CoordinatedIccMax DOUBLE, CBBReakerDesignation TEXT, CBBReakerRating DOUBLE, CBBReakerInterruptedPoles INT);
@@ -253,15 +253,15 @@ INSERT INTO VariableSpeedDriveAppType VALUES('Normal',380,415,0.75,110,'Vsd22',N
 -- Modular contactors behind the miniature breakers, and the lamps (power in W) a contactor switches.
 CREATE TABLE ModularContactorRange(ModConRangeId INT, ModConRangeName TEXT, IsOld BIT, MarketingOrder INT);
 INSERT INTO ModularContactorRange VALUES(1,'ModCon',0,1);
-CREATE TABLE ModularContactor(ModConId INT, ModConRangeId INT, ModConName TEXT, Lamp_Power DOUBLE, Min_Lamp_Count INT, Max_Lamp_Count INT);
-INSERT INTO ModularContactor VALUES(1,1,'ModCon25',58,1,22),(2,1,'ModCon40',58,1,35),(3,1,'ModCon63',NULL,NULL,NULL);
+CREATE TABLE ModularContactor(ModConId INT, ModConRangeId INT, ModConName TEXT, Lamp_Power DOUBLE, Min_Lamp_Count INT, Max_Lamp_Count INT, gst_entr TEXT);
+INSERT INTO ModularContactor VALUES(1,1,'ModCon25',58,1,22,'GEModCon25'),(2,1,'ModCon40',58,1,35,'GEModCon40'),(3,1,'ModCon63',NULL,NULL,NULL,'GEModCon63');
 CREATE TABLE CB2ModContactorsLink(ModConID INT, CBBreakerId INT, CBTripunitId INT, CB_InterruptedPoles INT, CB_DetectedPoles INT, CB_Rating DOUBLE, MC_InterruptedPoles INT, MC_DetectedPoles INT, MC_Rating DOUBLE);
 INSERT INTO CB2ModContactorsLink VALUES(1,1,1,3,3,16,3,3,25),(2,2,2,3,3,32,3,3,40),(3,3,3,3,3,63,3,3,63);
 
 -- Smart (communicating) breaker options and fire-prevention combinations: read by 073's queries, which no job calls
 -- yet; the tables hold the columns those queries name and a key.
-CREATE TABLE CBLink(CBLinkID INT, CBBreakerDesignation TEXT, CBTripUnitDesignation TEXT);
-INSERT INTO CBLink VALUES(1,'MiniB16','C16'),(2,'MiniB32','C32'),(3,'MiniB63','C63'),(4,'CaseB100','E100'),(5,'CaseB250','E250'),(6,'CaseB400','E400'),(7,'CaseB630','E630');
+CREATE TABLE CBLink(CBLinkID INT, CBBreakerDesignation TEXT, CBTripUnitDesignation TEXT, GST_ENTR TEXT, GST_ENTR_UNIBI TEXT, GST_ENTR_MOT TEXT, GST_ENTR_BCH TEXT);
+INSERT INTO CBLink VALUES(1,'MiniB16','C16','GEMiniB16C16','GEMiniB16C162P','',''),(2,'MiniB32','C32','GEMiniB32C32','GEMiniB32C322P','',''),(3,'MiniB63','C63','GEMiniB63C63','GEMiniB63C632P','',''),(4,'CaseB100','E100','GECaseB100E100','','',''),(5,'CaseB250','E250','GECaseB250E250','','',''),(6,'CaseB400','E400','GECaseB400E400','','',''),(7,'CaseB630','E630','GECaseB630E630','','','');
 CREATE TABLE SmartCircuitBreakerRangeModuleRule(CBBreakerRangeID INT, SmartificationCategoryID INT, SmartModuleId INT);
 INSERT INTO SmartCircuitBreakerRangeModuleRule VALUES(2,1,1);
 CREATE TABLE SmartModules(SmartModuleId INT, SmartificationCategoryID INT, Designation TEXT);

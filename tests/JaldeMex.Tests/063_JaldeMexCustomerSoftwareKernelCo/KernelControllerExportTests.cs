@@ -34,7 +34,7 @@ namespace JaldeMex.Tests.KernelController063
             this.scope.Dispose();
         }
 
-        private static FunctionalBlock[] BuildFeederNetwork(KernelController controller)
+        internal static FunctionalBlock[] BuildFeederNetwork(KernelController controller)
         {
             Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
             ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;

@@ -613,11 +613,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ExportRapsodie
         {
             XmlDocument doc = new XmlDocument();
             var results = new List<string>();
-            // CodeBase is a URI, so the directory part keeps its "file:" prefix. Loading depends
-            // on XElement.Load accepting that form.
-            string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            // CodeBase is a URI: its local path gives the folder, and the separators are the system's.
+            string path = System.IO.Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             String regulation = ElectricalResourcesResources.Instance.RegulationAreaSetting;
-            var elements = XElement.Load(System.IO.Path.Combine(path, "..\\param\\" + regulation + "\\RcdDisplayResult.xml")).Elements("ExportToRapsodie");
+            var elements = XElement.Load(System.IO.Path.Combine(path, ("..\\param\\" + regulation + "\\RcdDisplayResult.xml").Replace('\\', System.IO.Path.DirectorySeparatorChar))).Elements("ExportToRapsodie");
             Boolean result = false;
             if (elements != null)
             {

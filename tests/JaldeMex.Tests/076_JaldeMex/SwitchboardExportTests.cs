@@ -1,0 +1,88 @@
+namespace JaldeMex.Tests.ExportRapsodie
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.ExportRapsodie;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+
+    /// <summary>
+    /// The switchboard export of a small sized network, as the application's export command runs it
+    /// once the user has picked the switchboards and a folder: a source, a busbar in its switchboard
+    /// and a breaker-cable-load feeder. The calculation stops at the breakers' curve geometry (WPF's),
+    /// so the breakers are chosen by hand from the catalogue, as the property grid's manual choice does.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class SwitchboardExportTests : IDisposable
+    {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "switchboard_" + Guid.NewGuid().ToString("N"));
+
+        public SwitchboardExportTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+            this.scope.Dispose();
+        }
+
+        /// <summary>Opens the exporter's RCD preference to the test.</summary>
+        private sealed class RcdExporter : ExporterRapsodie
+        {
+            public bool ExportedWithTheDevice(string implementation)
+            {
+                return this.CheckForRCDPreference(implementation, "AddOnRcd63");
+            }
+        }
+
+        [Fact]
+        public void TheAreasRcdPreferenceExportsAnIntegratedRcdWithItsDeviceAndASeparateOneApart()
+        {
+            var exporter = new RcdExporter();
+
+            Assert.True(exporter.ExportedWithTheDevice("Integrated"));
+            Assert.False(exporter.ExportedWithTheDevice("Separate"));
+        }
+
+        [Fact]
+        public void ExportElements_WritesTheSwitchboardsBreakersWithTheirProductCodes()
+        {
+            var controller = new KernelController();
+            FunctionalBlock[] blocks = KernelController063.KernelControllerExportTests.BuildFeederNetwork(controller);
+            ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+            ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+            var create = (UseCaseCreateManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            var set = (UseCaseSetManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            foreach (NetCircuitBreaker breaker in network.ElectricalComponents.Values.OfType<NetCircuitBreaker>().ToList())
+            {
+                Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                Assert.True(set.LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+            }
+            var exporter = new ExporterRapsodie();
+            NetLVSwitchboard switchboard = exporter.ListElements(controller.CurrentProject).Single();
+
+            exporter.ExportElements(exporter.ListElements(controller.CurrentProject), this.folder);
+
+            string[] lines = File.ReadAllLines(Path.Combine(this.folder, switchboard.Name + exporter.RapsodieExt));
+            Assert.Equal("0\tG\tEcodial\t3.00", lines[1]);
+            // One block per breaker of the switchboard, each with the product code the catalogue gives
+            // its breaker and trip unit.
+            var breakers = switchboard.EnclosedComponentDictionary.Values.OfType<NetCircuitBreaker>().ToList();
+            Assert.NotEmpty(breakers);
+            Assert.Equal(breakers.Count, lines.Count(l => l.EndsWith("\tTYPE\tECD_DISJONCTEUR", StringComparison.Ordinal)));
+            var codes = lines.Where(l => l.Contains("\tGST_ENTR\t")).Select(l => l.Split('\t')[3]).ToList();
+            Assert.Equal(breakers.Count, codes.Count);
+            Assert.All(codes, code => Assert.StartsWith("GE", code));
+        }
+    }
+}

@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.CurveAccessor
     using System;
     using System.Linq;
     using JaldeMex.Tests.ElectricalDataApi;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using JaldeMex.CustomerSoftware.SRP.CurveAccessor;
     using Xunit;
 
@@ -64,6 +65,21 @@ namespace JaldeMex.Tests.CurveAccessor
             this.manager.UpdateSolutionCurve(solution);
             Assert.NotSame(curve, solution.ProtectionCurve);
             Assert.Equal(curve.HighPoints.Count, solution.ProtectionCurve.HighPoints.Count);
+        }
+
+        /// <summary>A breaker the catalogue does not hold: the manual choice under the browser tells the
+        /// user through the manual-choice dictionary.</summary>
+        [Fact]
+        public void AnUnknownBreakerGivesTheDataErrorMessage()
+        {
+            this.manager.OpenSession("FR");
+            MessagesNotifier.Instance.ClearAll();
+
+            this.manager.GetSwitchgearSolution(UsageTypes.Industrial, "CaseB", "CaseB999", 999, PoleTypes.Poles_3P3d, "E999", 999);
+
+            LocalizedMessage message = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "ManualChoiceController.Error.DataErrorException");
+            Assert.Equal(MessageCriticity.Error, message.Criticity);
+            Assert.StartsWith("The catalogue data are wrong: ", message.Text);
         }
     }
 }

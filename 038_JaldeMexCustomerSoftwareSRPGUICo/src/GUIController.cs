@@ -62,6 +62,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private IDiagramReset diagramReseter;
         private IComponentImageGenerator componentImageGenerator;
         private ISchematicToolOwner schematicToolOwner;
+        private ElectricalNetwork followedNetwork;
+        private FunctionalBlock nonPlacedCircuit;
 
         private bool solutionValidity;
         private int startedUseCases;
@@ -96,6 +98,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             MessagesNotifier.Instance.MessagesChanged += this.KernelMessagesChanged;
             if (eventAggregator != null)
             {
+                // The calculate buttons of the task selector, the electrical network screen and its grid.
+                eventAggregator.GetEvent<RunCalculationEvent>().Subscribe(e => ((GUIUseCaseCalculateSolution)this.GetUseCase(GuiUseCaseType.UseCaseCalculateSolution)).Calculate());
+                // The operating-modes window.
+                eventAggregator.GetEvent<CompositeAddingExploitationModeEvent>().Subscribe(e => this.AddExploitationMode(e.ExploitationMode));
+                eventAggregator.GetEvent<CompositeRemovingExploitationModeEvent>().Subscribe(e => this.RemoveExploitationMode(e.ExploitationMode));
+                eventAggregator.GetEvent<CompositeSelectingExploitationModeEvent>().Subscribe(e => this.SelectExploitationMode(e.ExploitationMode));
+                // Escape on the diagram while it still carries the circuit just taken from the palette.
+                eventAggregator.GetEvent<CancelCurrentActionEvent>().Subscribe(e => this.RemoveNonPlacedCircuit());
                 // The electrical network screen asks for the global lock through these events.
                 eventAggregator.GetEvent<ApplyGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(true));
                 eventAggregator.GetEvent<RemoveGlobalLockEvent>().Subscribe(e => ((GuiUseCaseGlobalLock)this.GetUseCase(GuiUseCaseType.UseCaseGlobalLock)).ApplyLock(false));
@@ -342,7 +352,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             if (!this.useCases.TryGetValue(useCaseType, out useCase))
             {
                 useCase = this.CreateUseCase(useCaseType);
-                if (useCase != null)
+                // An undoable use case keeps what it did for its undo: each action gets its own.
+                if (useCase != null && !(useCase is IUndoableUseCase))
                 {
                     this.useCases[useCaseType] = useCase;
                 }
@@ -392,6 +403,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                     return new GuiUseCaseGlobalLock(this);
                 case GuiUseCaseType.PrintSchematic:
                     return new GUIDiagramUseCasePrint(this);
+                case GuiUseCaseType.UseCaseCalculateSolution:
+                    return new GUIUseCaseCalculateSolution(this);
+                case GuiUseCaseType.UseCaseVerifySelectivity:
+                    return new GUIUseCaseVerifySelectivity(this);
+                case GuiUseCaseType.DiagramUseCaseMove:
+                    return new GUIDiagramUseCaseMove(this);
+                case GuiUseCaseType.DiagramUseCaseResize:
+                    return new GUIDiagramUseCaseResize(this);
                 default:
                     return null;
             }
@@ -433,7 +452,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         /// <summary>
         /// Wires the kernel's use case steps to the GUI: the diagram stops redrawing while the
-        /// outermost kernel use case runs and redraws once it has ended.
+        /// outermost kernel use case runs and redraws once it has ended; the solution validity
+        /// then follows the network of the kernel's current project.
         /// </summary>
         public void RegisterKernelControllerUseCaseSteps(KernelController kernelController)
         {
@@ -453,8 +473,31 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         {
             if (e.CurrentStartedUseCase == 0)
             {
+                KernelProject project = ((KernelController)sender).CurrentProject;
+                this.FollowSolutionValidity(project == null ? null : project.CurrentElectricalNetwork);
                 this.EndUpdate();
             }
+        }
+
+        private void FollowSolutionValidity(ElectricalNetwork network)
+        {
+            if (network != this.followedNetwork)
+            {
+                if (this.followedNetwork != null)
+                {
+                    this.followedNetwork.SolutionValidityChanged -= this.NetworkSolutionValidityChanged;
+                }
+                this.followedNetwork = network;
+                if (network != null)
+                {
+                    network.SolutionValidityChanged += this.NetworkSolutionValidityChanged;
+                }
+            }
+        }
+
+        private void NetworkSolutionValidityChanged(object sender, SolutionValidityEventArgs e)
+        {
+            this.SolutionValidity = e.IsSolutionValid;
         }
 
         #endregion
@@ -736,13 +779,28 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Forgets the selection, which may hold circuits not placed on the diagram.
+        /// Removes the circuit that the palette added and that the diagram has not placed yet, and
+        /// forgets the selection, which may hold it.
         /// </summary>
         public void ResetNonPlacedCircuit()
         {
+            this.RemoveNonPlacedCircuit();
             this.selectedComponents = new Collection<Guid>();
             this.selectedCircuits = new Collection<Guid>();
             this.selectedSwitchBoards = new Collection<Guid>();
+        }
+
+        /// <summary>
+        /// Removes the circuit that the palette added and that the diagram has not placed yet.
+        /// </summary>
+        private void RemoveNonPlacedCircuit()
+        {
+            if (this.nonPlacedCircuit != null)
+            {
+                Guid circuit = this.nonPlacedCircuit.Id;
+                this.nonPlacedCircuit = null;
+                ((GUIDiagramUseCaseDelete)this.GetUseCase(GuiUseCaseType.DiagramUseCaseDelete)).Delete(circuit);
+            }
         }
 
         public void PublishRemoveComponentEvent(Dictionary<Guid, Type> removedComponents)
@@ -776,29 +834,33 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Moves the diagram components of the given business objects.
+        /// Moves the diagram components of the given business objects. The move that drops the
+        /// circuit just taken from the palette places it: the screens then list its components.
         /// </summary>
         public void MovingObjects(Collection<Guid> objects, SizeF offset, bool canBeUndone)
         {
-            foreach (Guid id in objects)
+            ((GUIDiagramUseCaseMove)this.GetUseCase(GuiUseCaseType.DiagramUseCaseMove)).Move(objects, offset, canBeUndone);
+            FunctionalBlock circuit = this.nonPlacedCircuit;
+            if (circuit != null && (objects.Contains(circuit.Id) || circuit.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().Any(c => objects.Contains(c.ElectricalComponent.Id))))
             {
-                CurrentShematic.TranslateComponentTo(id, new JaldeMex.CustomerSoftware.SRP.Diagram.Basics.Size(offset.Width, offset.Height));
+                this.nonPlacedCircuit = null;
+                var addedComponents = new Dictionary<Guid, object>();
+                foreach (ElectricalNetworkComponent component in circuit.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>())
+                {
+                    addedComponents[component.ElectricalComponent.Id] = component;
+                    NetBusbar busbar = component as NetBusbar;
+                    if (busbar != null && busbar.BoxComponent is NetLVSwitchboard)
+                    {
+                        addedComponents[busbar.BoxComponent.Id] = busbar.BoxComponent;
+                    }
+                }
+                this.Publish<AddComponentEvent, AddComponentEventArgs>(new AddComponentEventArgs { AddedComponents = addedComponents });
             }
-            Session.IsCurrentProjectModified = true;
         }
 
         public void ResizingObjects(Collection<Guid> objects, SizeF offset, SizeF oldSize, SizeF newSize)
         {
-            foreach (Guid id in objects)
-            {
-                CurrentShematic.ResizeComponent(id, ToDiagramSize(offset), ToDiagramSize(oldSize), ToDiagramSize(newSize));
-            }
-            Session.IsCurrentProjectModified = true;
-        }
-
-        private static JaldeMex.CustomerSoftware.SRP.Diagram.Basics.Size ToDiagramSize(SizeF size)
-        {
-            return new JaldeMex.CustomerSoftware.SRP.Diagram.Basics.Size(size.Width, size.Height);
+            ((GUIDiagramUseCaseResize)this.GetUseCase(GuiUseCaseType.DiagramUseCaseResize)).Resize(objects, offset, oldSize, newSize);
         }
 
         public Image GetComponentImage(ComponentType componentType)
@@ -819,15 +881,19 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         /// <summary>
         /// Adds a circuit of the palette's block type to the network; the diagram follows the
-        /// network.
+        /// network and carries the new circuit until it is dropped (MovingObjects) or removed again
+        /// (Escape, ResetNonPlacedCircuit).
         /// </summary>
         public bool AddNewCircuit(object blockType)
         {
             var useCase = this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock) as UseCaseElectricalNetworkAddFunctionalBlock;
+            List<Guid> circuits = CurrentElectricalNetwork.FunctionalBlocks.Keys.ToList();
             bool added = useCase != null && blockType is FunctionalBlockTypeEnumeration && useCase.LaunchUseCase((FunctionalBlockTypeEnumeration)blockType);
             if (added)
             {
                 Session.IsCurrentProjectModified = true;
+                this.nonPlacedCircuit = CurrentElectricalNetwork.FunctionalBlocks.Values.First(b => !circuits.Contains(b.Id));
+                this.Publish<ComponentCreatedEvent, ComponentCreatedEventArgs>(new ComponentCreatedEventArgs(this.nonPlacedCircuit.Id));
             }
             return added;
         }
@@ -856,9 +922,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
-                connected &= from != null && to != null && useCase.LaunchUseCase(
+                bool connection = from != null && to != null && useCase.LaunchUseCase(
                     from, ToTerminalType(connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
                     to, ToTerminalType(connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true);
+                if (connection)
+                {
+                    this.Publish<ConnectionChangedEvent, ConnectionChangedEventArgs>(new ConnectionChangedEventArgs(from, to));
+                }
+                connected &= connection;
             }
             if (connected)
             {
@@ -886,7 +957,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 Terminal terminal = from != null && from.AllTerminals.ContainsKey(connectionSet.FromConnectionPointIdentifier) ? from.AllTerminals[connectionSet.FromConnectionPointIdentifier] : null;
-                disconnected &= terminal != null && useCase.LaunchUseCase(terminal);
+                bool disconnection = terminal != null && useCase.LaunchUseCase(terminal);
+                if (disconnection)
+                {
+                    this.Publish<ConnectionChangedEvent, ConnectionChangedEventArgs>(new ConnectionChangedEventArgs(from, CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier)));
+                }
+                disconnected &= disconnection;
             }
             if (disconnected)
             {
@@ -1028,6 +1104,55 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         public void ChangeSchematicAnnotationType(JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode displayMode)
         {
             CurrentShematic.DisplayMode = displayMode;
+            this.Publish<AnnotationTypeChangedEvent, AnnotationTypeChangedEventArgs>(new AnnotationTypeChangedEventArgs(displayMode));
+        }
+
+        #endregion
+
+        #region operating modes
+
+        /// <summary>
+        /// Shows the given operating mode on the diagram and tells the screens, with the mode shown
+        /// before.
+        /// </summary>
+        public void SelectExploitationMode(Guid exploitationMode)
+        {
+            Guid previous = CurrentShematic.CurrentExploitationMode;
+            CurrentShematic.CurrentExploitationMode = exploitationMode;
+            this.Publish<SelectedExploitationModeChangedEvent, SelectedExploitationModeChangedEventArgs>(new SelectedExploitationModeChangedEventArgs(exploitationMode, previous));
+        }
+
+        /// <summary>
+        /// Adds to the network a copy of the given operating mode; the modes window lists it.
+        /// </summary>
+        public bool AddExploitationMode(Guid exploitationMode)
+        {
+            var useCase = (UseCaseElectricalNetworkDuplicateExploitationMode)this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode);
+            bool added = useCase.LaunchUseCase(exploitationMode);
+            if (added)
+            {
+                Session.IsCurrentProjectModified = true;
+            }
+            return added;
+        }
+
+        /// <summary>
+        /// Removes the operating mode from the network; a diagram that showed it shows the main
+        /// mode.
+        /// </summary>
+        public bool RemoveExploitationMode(Guid exploitationMode)
+        {
+            var useCase = (UseCaseElectricalNetworkRemoveExploitationMode)this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkRemoveExploitationMode);
+            bool removed = useCase.LaunchUseCase(exploitationMode);
+            if (removed)
+            {
+                Session.IsCurrentProjectModified = true;
+                if (CurrentShematic.CurrentExploitationMode == exploitationMode)
+                {
+                    this.SelectExploitationMode(CurrentElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id);
+                }
+            }
+            return removed;
         }
 
         #endregion
@@ -1141,6 +1266,11 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 SRPReportGenerator.SaveReport(report.Path + ".doc", e.ReportStream);
                 report.Status = ReportGenerationStatus.Finished;
                 this.PublishReportUpdate(report, GeneralReportUpdateEventType.End);
+                // The full report is the project's general report.
+                if (report.Type == ReportType.Full)
+                {
+                    this.Publish<GeneralReportChangedEvent, GeneralReportChangedEventArgs>(new GeneralReportChangedEventArgs { GeneralReportStream = e.ReportStream });
+                }
             }
         }
 
@@ -1264,7 +1394,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         #endregion
 
-        private void Publish<TEvent, TPayload>(TPayload payload) where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<TPayload>, new()
+        internal void Publish<TEvent, TPayload>(TPayload payload) where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<TPayload>, new()
         {
             if (this.eventAggregator != null)
             {

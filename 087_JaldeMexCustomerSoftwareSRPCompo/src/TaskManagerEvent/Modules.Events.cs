@@ -122,16 +122,17 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Task
     }
 
     /// <summary>
-    /// The sub views of the electrical network view.
+    /// The sub views of the electrical network view. The screen announces them as Tree, Gridview
+    /// and ProtectionCurve; its listeners ask for the same views as PropertyGrid, Grid and Curve.
     /// </summary>
     public enum SubViewType {
         Tree,
         Solution,
         Gridview,
-        Grid,
-        PropertyGrid,
         ProtectionCurve,
-        Curve
+        PropertyGrid = Tree,
+        Grid = Gridview,
+        Curve = ProtectionCurve
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 // Events of the infrastructure's TaskManagerEvent family that carry diagram (089) and topology (074)
-// types, which the infrastructure part (087) does not reference; they are declared here, where their
-// subscribers are.
+// types, which the infrastructure part (087) does not reference; they are declared here, in the GUI
+// controller that publishes them (the screens of 039 subscribe).
 namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent
 {
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;

@@ -1,0 +1,178 @@
+namespace JaldeMex.Tests.GuiController038
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Drawing;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Microsoft.Practices.Composite.Events;
+    using Xunit;
+
+    /// <summary>
+    /// What the calculate buttons, the diagram, the operating-modes window and the electrical
+    /// network screen do reaches the kernel and comes back to the screens as the events they
+    /// subscribe to: a controller on the application's event aggregator, wired to the kernel's use
+    /// case steps as the shell does, on a new project.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class GuiController038ScreenEventsTests : IDisposable
+    {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+        private readonly EventAggregator eventAggregator = new EventAggregator();
+        private readonly GUIController controller;
+
+        public GuiController038ScreenEventsTests()
+        {
+            Session.CreateKernelController();
+            Session.CreateGuiController(null, null);
+            this.controller = new GUIController(this.eventAggregator, null);
+            this.controller.RegisterKernelControllerUseCaseSteps(Session.KernelController);
+            Assert.True(Session.NewProject());
+        }
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
+
+        private List<T> Record<TEvent, T>() where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<T>, new()
+        {
+            var payloads = new List<T>();
+            this.eventAggregator.GetEvent<TEvent>().Subscribe(payloads.Add, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            return payloads;
+        }
+
+        private FunctionalBlock AddCircuit(FunctionalBlockTypeEnumeration blockType)
+        {
+            ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
+            List<Guid> before = network.FunctionalBlocks.Keys.ToList();
+            Assert.True(this.controller.AddNewCircuit(blockType));
+            return network.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
+        }
+
+        [Fact]
+        public void RunCalculationEvent_CalculatesTheNetworkAndTellsTheScreensItsStartAndEnd()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "10";
+            NetCable heaterCable = heater.ElectricalComponents.Values.OfType<NetCable>().Single();
+            heaterCable.ElectricalComponent.Length.DisplayedValue = "50";
+            List<StartCalculationEventArgs> calculation = this.Record<StartCalculationEvent, StartCalculationEventArgs>();
+            List<ForceSubViewRefreshEventArgs> refresh = this.Record<ForceSubViewRefreshEvent, ForceSubViewRefreshEventArgs>();
+
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+
+            // The kernel sizes the components one by one from the source down, then stops at the
+            // breakers' curve geometry (WPF): the calculation ends without success here.
+            Assert.Equal(new[] { "True False", "False False" }, calculation.Select(c => c.IsCalculating + " " + c.HasSucceed));
+            Assert.Same(Session.CurrentKernelProject.NetworkCalculationController.NetworkComponentCalculationInSearchOrder, calculation[0].CalculatedComponents);
+            Assert.NotEmpty(calculation[0].CalculatedComponents);
+            Assert.NotNull(Session.CurrentKernelProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                .Single(c => c.DesignElectricalNetworkComponent == heaterCable).SizingController.ComponentSizingResult.CurrentSolution);
+            Assert.Equal("All", Assert.Single(refresh).SubViewId);
+            Assert.False(this.controller.SolutionValidity);
+        }
+
+        [Fact]
+        public void SolutionValidity_FollowsTheNetworkOfTheCurrentProject()
+        {
+            List<SolutionValidityChangedEventArgs> validity = this.Record<SolutionValidityChangedEvent, SolutionValidityChangedEventArgs>();
+
+            // A new circuit invalidates the network's results; a calculation that succeeds makes
+            // them valid, which the exports wait for.
+            this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            Assert.False(this.controller.SolutionValidity);
+            Session.CurrentKernelProject.CurrentElectricalNetwork.IsSizingResultValid = true;
+
+            Assert.True(this.controller.SolutionValidity);
+            Assert.Equal(new[] { false, true }, validity.Select(v => v.Validity).Distinct());
+        }
+        [Fact]
+        public void PaletteCircuits_AreListedOnceDroppedAndRemovedOnEscape()
+        {
+            List<ComponentCreatedEventArgs> created = this.Record<ComponentCreatedEvent, ComponentCreatedEventArgs>();
+            List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
+            List<RemoveComponentEventArgs> removed = this.Record<RemoveComponentEvent, RemoveComponentEventArgs>();
+            List<ConnectionChangedEventArgs> connections = this.Record<ConnectionChangedEvent, ConnectionChangedEventArgs>();
+            ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
+
+            // The palette adds a busbar; the diagram's insertion tool drops it with a move.
+            Assert.True(this.controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            FunctionalBlock busbar = network.GetFunctionalBlock(Assert.Single(created).CreatedComponent);
+            this.controller.MovingObjects(new Collection<Guid> { Guid.NewGuid() }, new SizeF(5, 5), true);
+            Assert.Empty(added);
+            this.controller.MovingObjects(new Collection<Guid> { busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Id }, new SizeF(5, 5), true);
+            // The grid gets the busbar with its switchboard.
+            Assert.Equal(2, Assert.Single(added).AddedComponents.Count);
+            Assert.Contains(busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().BoxComponent, Assert.Single(added).AddedComponents.Values);
+
+            // Escape before a second circuit is dropped takes it out again.
+            Assert.True(this.controller.AddNewCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
+            this.eventAggregator.GetEvent<CancelCurrentActionEvent>().Publish(new CancelCurrentActionEventArgs());
+            Assert.Equal(new[] { busbar.Id }, network.FunctionalBlocks.Keys);
+            Assert.Single(removed);
+            this.controller.CancelCurrentAction();
+            Assert.Single(removed);
+
+            // A connection made on the diagram tells the grid which blocks to update.
+            Assert.True(this.controller.AddNewCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
+            FunctionalBlock heater = network.GetFunctionalBlock(created.Last().CreatedComponent);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
+            Assert.Equal(new[] { busbar, heater }, new[] { Assert.Single(connections).FbFrom, connections[0].FbTo });
+        }
+
+        [Fact]
+        public void OperatingModesWindow_AddsSelectsAndRemovesModesThroughTheKernel()
+        {
+            List<SelectedExploitationModeChangedEventArgs> selected = this.Record<SelectedExploitationModeChangedEvent, SelectedExploitationModeChangedEventArgs>();
+            ExploitationModeDictionary modes = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary;
+            Guid main = modes.MainExploitationMode.Id;
+
+            this.eventAggregator.GetEvent<CompositeAddingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = main });
+            Guid copy = modes.Keys.Single(id => id != main);
+            this.eventAggregator.GetEvent<CompositeSelectingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = copy });
+            Assert.Equal(copy, Session.CurrentShematic.CurrentExploitationMode);
+
+            // Removing the mode the diagram shows brings the main mode back.
+            this.eventAggregator.GetEvent<CompositeRemovingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = copy });
+            Assert.Equal(new[] { main }, modes.Keys);
+            Assert.Equal(main, Session.CurrentShematic.CurrentExploitationMode);
+            Assert.Equal(new[] { copy + " " + main, main + " " + copy }, selected.Select(s => s.NewModeExploitationIdentifier + " " + s.PreviousModeExploitationIdentifier));
+        }
+
+        [Fact]
+        public void ScreenState_AnnotationModeAndSubViewsUnderTheListenersNames()
+        {
+            List<AnnotationTypeChangedEventArgs> annotations = this.Record<AnnotationTypeChangedEvent, AnnotationTypeChangedEventArgs>();
+
+            this.controller.ChangeSchematicAnnotationType(BusinessAnnotationDisplayMode.Solution);
+            Assert.Equal(BusinessAnnotationDisplayMode.Solution, Assert.Single(annotations).businessAnnotationDisplayMode);
+
+            // The screen announces Tree, Gridview and ProtectionCurve; the tree, grid and curve
+            // presenters ask for PropertyGrid, Grid and Curve.
+            this.eventAggregator.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Tree));
+            Assert.True(this.controller.IsSubViewDisplayed(SubViewType.PropertyGrid));
+            this.eventAggregator.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.ProtectionCurve));
+            Assert.True(this.controller.IsSubViewDisplayed(SubViewType.Curve));
+            Assert.False(this.controller.IsSubViewDisplayed(SubViewType.Grid));
+        }
+    }
+}

@@ -1,0 +1,52 @@
+namespace JaldeMex.Tests.GuiController038
+{
+    using System;
+    using System.Collections.ObjectModel;
+    using System.Drawing;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+
+    /// <summary>
+    /// The header's Undo (and Ctrl+Z) on the diagram's moves and resizes.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class GuiController038UndoTests : IDisposable
+    {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
+
+        [Fact]
+        public void Undo_PutsMovedAndResizedComponentsBack()
+        {
+            Session.CreateKernelController();
+            Session.CreateGuiController(null, null);
+            var controller = new GUIController(null, null);
+            Assert.True(Session.NewProject());
+            Assert.True(controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            BusinessComponent busbar = Session.CurrentShematic.ClonedBusinessComponents.Values.Single();
+            var resizeable = (BusinessResizeableComponent)busbar;
+            var ids = new Collection<Guid> { busbar.BusinessIdentifier };
+            float x = busbar.TopLeft.X, y = busbar.TopLeft.Y, width = resizeable.Bounding.Width;
+
+            controller.MovingObjects(ids, new SizeF(40, 20), true);
+            // A move the diagram makes on its own (scrolling) is not undone.
+            controller.MovingObjects(ids, new SizeF(5, 5), false);
+            controller.ResizingObjects(ids, new SizeF(0, 0), new SizeF(width, resizeable.Bounding.Heigth), new SizeF(width * 3, resizeable.Bounding.Heigth));
+            Assert.NotEqual(width, resizeable.Bounding.Width);
+
+            Assert.True(controller.Undo());
+            Assert.Equal(width, resizeable.Bounding.Width);
+            Assert.True(controller.Undo());
+            Assert.Equal(new[] { x + 5, y + 5 }, new[] { busbar.TopLeft.X, busbar.TopLeft.Y });
+            Assert.False(controller.Undo());
+        }
+    }
+}

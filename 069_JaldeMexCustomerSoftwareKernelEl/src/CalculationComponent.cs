@@ -62,7 +62,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
     ///| CheckVoltageDropSum                | Check if the sum of the component's voltage drops values and the parent component's voltage drops values respect limit of each exploitation.
     ///| CreateExploitationComponentCalculation | Create an instance of ExploitationComponentCalculation
 
-    public abstract class CalculationComponent : IIdentifiable
+    public abstract class CalculationComponent : IIdentifiable, IShortCircuitCurrent
     {
 
         #region Members

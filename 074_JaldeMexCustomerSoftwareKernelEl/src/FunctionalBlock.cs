@@ -1706,7 +1706,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// Swapping the first wiring system always disconnects the whole block first and then
         /// rebuilds connections through ConnectAll. ConnectAll is empty here, so a subclass must
         /// override it or the block is left unconnected. Any choice other than Cable or Busbar
-        /// removes the item.
+        /// (Busway) removes the item.
         /// </summary>
         public static void ChangeFirstWiringSystemType(IHasFirstLVWiringSystem currentBlock, IHasFirstLVWiringSystem blockToKeep, WiringSystemChoice choice)
         {
@@ -1720,6 +1720,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     break;
 
                 case WiringSystemChoice.Busbar:
+                case WiringSystemChoice.Busway:
                     CreateOrReuseBts(currentBlock, blockToKeep);
                     break;
 
@@ -1745,6 +1746,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     break;
 
                 case WiringSystemChoice.Busbar:
+                case WiringSystemChoice.Busway:
                     CreateOrReuseSecondBts(currentBlock, blockToKeep);
                     break;
 

@@ -205,9 +205,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <returns>the modified terminal list</returns>
         protected override List<Terminal> DoPropagatePolarity(Terminal theTerminal)
         {
-            // Stays NotSet when no output or coupler terminal is connected. That NotSet is then
-            // written to the component, and writing NotSet turns off the Sr lock check below.
-            PolarityEnumeration terminalNewPolarity = PolarityEnumeration.NotSet;
+            // Stays Undefined when no output or coupler terminal is connected. That Undefined is then
+            // written to the component, and writing Undefined turns off the Sr lock check below.
+            PolarityEnumeration terminalNewPolarity = PolarityEnumeration.Undefined;
             List<Terminal> toReturn = new List<Terminal>();
 
             if (this.ElectricalComponent != null)
@@ -239,7 +239,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     this.ElectricalComponent.Polarity.Value = terminalNewPolarity.ToString();
 
                     // The output side counts as valid only when it is OppositePolarity or
-                    // SamePolarity. NotSet and any other value fail this test.
+                    // SamePolarity. Undefined and any other value fail this test.
                     bool isPolarityOut = (this.ElectricalComponent.PolarityAsEnum == PolarityEnumeration.OppositePolarity || this.ElectricalComponent.PolarityAsEnum == PolarityEnumeration.SamePolarity);
                     bool isPolarityIn = (this.ElectricalComponent.PrimaryPolarityAsEnum == PolarityEnumeration.OppositePolarity || this.ElectricalComponent.PrimaryPolarityAsEnum == PolarityEnumeration.SamePolarity);
 
@@ -247,7 +247,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     // A locked Sr no longer fits when either side has no usable polarity. In that
                     // case the user is warned and Sr is unlocked so the sizing can choose it
                     // again.
-                    if (this.ElectricalComponent.Polarity.Value != PolarityEnumeration.NotSet.ToString() // Do not takes into account the dependency when value is not set.
+                    if (this.ElectricalComponent.Polarity.Value != PolarityEnumeration.Undefined.ToString() // Do not takes into account the dependency when value is not set.
                         && this.ElectricalComponent.Sr.IsLocked
                         && !isPolarityOk)
                     {

@@ -116,12 +116,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
                 foreach (ElectricalNetworkComponent electricalNetworkComponent in e.FunctionalBlock.ElectricalComponents.Values)
                 {
-                    // The exploitation data is looked up for the current exploitation mode, so
-                    // every component of the block must have an entry for that mode.
-                    ExploitationElectricalNetworkComponent exploitationElectricalNetworkComponent = electricalNetworkComponent.ExploitationElectricalComponentDictionary[this.currentExploitationModeIdentifier];
-                    // This refreshes the component's symbol to match whether it is a power demand
-                    // in the current mode.
-                    signalComponentVisualChanged(this, new ComponentVisualChangedEventArg(businessComponents[electricalNetworkComponent.ElectricalComponent.Id], exploitationElectricalNetworkComponent.IsPowerDemand));
+                    // The exploitation data is looked up for the current exploitation mode; a
+                    // network registered before its mode is set has none yet, and the symbol is
+                    // refreshed when the mode is set.
+                    ExploitationElectricalNetworkComponent exploitationElectricalNetworkComponent;
+                    if (electricalNetworkComponent.ExploitationElectricalComponentDictionary.TryGetValue(this.currentExploitationModeIdentifier, out exploitationElectricalNetworkComponent))
+                    {
+                        // This refreshes the component's symbol to match whether it is a power demand
+                        // in the current mode.
+                        signalComponentVisualChanged(this, new ComponentVisualChangedEventArg(businessComponents[electricalNetworkComponent.ElectricalComponent.Id], exploitationElectricalNetworkComponent.IsPowerDemand));
+                    }
 
                     AbstractLoad load = electricalNetworkComponent.ElectricalComponent as AbstractLoad;
                     if (load != null)

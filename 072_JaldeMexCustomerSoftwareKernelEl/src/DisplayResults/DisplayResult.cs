@@ -313,7 +313,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 
 			foreach (ExploitationModeDisplayResult vElectricalProperty in this.ExploitationDisplayResultDictionaryProperty.Values)
 			{
-				ElectricalPropertyHelper.CleanAllEvents(vElectricalProperty);
+				// Results with no operating-mode part (transformer, drive, contactor ...) hold null entries.
+				if (vElectricalProperty != null)
+					ElectricalPropertyHelper.CleanAllEvents(vElectricalProperty);
 			}
 		}
 

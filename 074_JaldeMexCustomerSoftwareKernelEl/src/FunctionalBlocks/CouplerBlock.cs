@@ -593,6 +593,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             switch (choice)
             {
                 case SwitchChoice.SWITCH:
+                case SwitchChoice.Disconnector:
                     this.createOrReuseSwitchForSwitch();
                     break;
                 case SwitchChoice.CIRCUITBREAKER:

@@ -430,6 +430,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			switch (choice)
 			{
 				case SwitchChoice.Switch:
+				case SwitchChoice.Disconnector:
+				case SwitchChoice.LoadBreakSwitch:
 					createOrReuseSwitchForSwitch();
 					break;
 				case SwitchChoice.CircuitBreaker:

@@ -467,6 +467,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 switch (choice)
                 {
                     case SwitchChoice.Switch:
+                    case SwitchChoice.Disconnector:
+                    case SwitchChoice.LoadBreakSwitch:
                         this.innerSecondSwitchgear = new NetSwitch(ElectricalComponentFactory.Instance.CreateSwitch(), this);
                         break;
 

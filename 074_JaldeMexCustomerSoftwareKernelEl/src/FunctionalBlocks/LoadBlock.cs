@@ -204,6 +204,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 					base.LoadItem = new NetSocket(ElectricalComponentFactory.Instance.CreateSocket(), this);
 					break;
 				case LoadChoice.IccpMotor:
+				case LoadChoice.Motor:
 					base.LoadItem = new NetAsynchronousMotor(ElectricalComponentFactory.Instance.CreateAsynchronousMotor(), this);
 					break;
 				}

@@ -253,11 +253,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             }
             else
             {
-                // Any choice other than Bts or None leaves MotorCommand as the old instance that
+                // Any choice other than Bts, VariableSpeedDrive or None leaves MotorCommand as the old instance that
                 // was just removed, and it is added back below.
                 switch (choice)
                 {
                     case MotorCommandChoice.Bts:
+                    case MotorCommandChoice.VariableSpeedDrive:
                         MotorCommand = new NetVariableSpeedDrive(ElectricalComponentFactory.Instance.CreateVariableSpeedDrive(), this, ElectricalNetworkComponentTypeEnumeration.NetVariableSpeedDrive);
                         break;
                     case MotorCommandChoice.None:

@@ -1211,8 +1211,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
         /// <returns>SEA Source</returns>
         public static SystemEarthingArrangementEnumeration FindUpstreamSourceSEA(Terminal theTerminal)
         {
-            // Defaults to TT when no earthing source is reachable.
-            SystemEarthingArrangementEnumeration thisSEA = SystemEarthingArrangementEnumeration.TT;
+            // Undefined when no earthing source is reachable, as for a block never connected.
+            SystemEarthingArrangementEnumeration thisSEA = SystemEarthingArrangementEnumeration.Undefined;
 
             NetworkScanResult networkScanResult = Propagate.GetUpstreamFirstSEASource(theTerminal);
             if (networkScanResult.ElectricalNetworkComponentDictionary.Count > 0)

@@ -375,14 +375,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         Log4NetLogger.Info(GetType(), electricalComponent.ElectricalComponent.GetType().ToString());
                         if (subBusiness != null)
                         {
-                            // The indexer is not guarded here. Every matched component must have
-                            // an entry for currentExploitationModeIdentifier, otherwise a
-                            // KeyNotFoundException is thrown.
-                            var exploitationElectricalComponent = electricalComponent.ExploitationElectricalComponentDictionary[currentExploitationModeIdentifier];
-                            subBusiness.AddOrReplaceVisualDependency(exploitationElectricalComponent.IsPowerDemand);
-                            // Raised right after the dependency is set, so listeners see the
-                            // initial power-demand state without waiting for a change.
-                            signalComponentVisualChanged(this, new ComponentVisualChangedEventArg(subBusiness, exploitationElectricalComponent.IsPowerDemand));
+                            // A network registered before its operating mode is set has no entry
+                            // for the mode yet: the power-demand state is then added when the mode
+                            // is set (updateSingleComponentVisualAspects).
+                            ExploitationElectricalNetworkComponent exploitationElectricalComponent;
+                            if (electricalComponent.ExploitationElectricalComponentDictionary.TryGetValue(currentExploitationModeIdentifier, out exploitationElectricalComponent))
+                            {
+                                subBusiness.AddOrReplaceVisualDependency(exploitationElectricalComponent.IsPowerDemand);
+                                // Raised right after the dependency is set, so listeners see the
+                                // initial power-demand state without waiting for a change.
+                                signalComponentVisualChanged(this, new ComponentVisualChangedEventArg(subBusiness, exploitationElectricalComponent.IsPowerDemand));
+                            }
                             //Add required items.
                             if (electricalComponent.DisplayedResult != null)
                             {

@@ -132,7 +132,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         // with any other switchgear it is fixed at 90000.0.
                         if (switchgearRef is CircuitBreaker)
                         {
-                            newMsChoiceController = new MotorStarterChoiceController(new MotorStarterSizingWishes{ Vr = asynMotorRef.MotorStarterWizardLaunchVr, ProtectionType = SwitchgearChoice.CircuitBreaker });
+                            newMsChoiceController = new MotorStarterChoiceController(new MotorStarterSizingWishes{ Vr = asynMotorRef.MotorStarterWizardLaunchVr, ProtectionType = SwitchgearChoice.Cb });
                             ParentController.InitializeComponentElectricalPropertiesDelegate(newMsChoiceController);
                             var pmrProperty = new DoubleCollectionElectricalProperty(ElectricalEquipmentResources.Instance, "EC.ASM.ATT.Pmr", asynMotorRef.GetType(), asynMotorRef, "Pmr");
                             newMsChoiceController.Pmr.Value = pmrProperty.DefaultValue;
@@ -140,7 +140,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         }
                         else
                         {
-                            newMsChoiceController = new MotorStarterChoiceController(new MotorStarterSizingWishes { Vr = asynMotorRef.MotorStarterWizardLaunchVr, ProtectionType = SwitchgearChoice.Disconnector });
+                            newMsChoiceController = new MotorStarterChoiceController(new MotorStarterSizingWishes { Vr = asynMotorRef.MotorStarterWizardLaunchVr, ProtectionType = SwitchgearChoice.Fuse });
                             ParentController.InitializeComponentElectricalPropertiesDelegate(newMsChoiceController);
                             newMsChoiceController.Pmr.Value = 90000.0; // by default
                         }
@@ -149,18 +149,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         // the first listed key; an empty ValueList makes First() throw.
                         newMsChoiceController.HasUpstreamProtectionBooleanProperty.Value = newMsChoiceController.HasUpstreamProtectionBooleanProperty.ValueList.Keys.Contains("True") ? "True" : newMsChoiceController.HasUpstreamProtectionBooleanProperty.ValueList.First().Key;
                         newMsChoiceController.ILRSubDividedByIr.Value = newMsChoiceController.ILRSubDividedByIr.DefaultValue;
-                        newMsChoiceController.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.StandardDOl.ToString();
+                        newMsChoiceController.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.DirectOnLine.ToString();
                         newMsChoiceController.UpstreamProtectionImplementation.Value = newMsChoiceController.UpstreamProtectionImplementation.ValueList.Keys.Contains("Any") ? "Any" : newMsChoiceController.UpstreamProtectionImplementation.ValueList.First().Key;
                         newMsChoiceController.HasContactorBooleanProperty.Value = newMsChoiceController.HasContactorBooleanProperty.ValueList.Keys.Contains("True") ? "True" : newMsChoiceController.HasContactorBooleanProperty.ValueList.First().Key;
                         newMsChoiceController.ContactorImplementation.Value = newMsChoiceController.ContactorImplementation.ValueList.Keys.Contains("Any") ? "Any" : newMsChoiceController.ContactorImplementation.ValueList.First().Key;
 
                         UseCaseSetMotorStarterManualChoiceController useCaseSetMotorStarterManualChoiceController = (UseCaseSetMotorStarterManualChoiceController)ParentController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController);
 
-                        // Overrides the standard DOL start type set above when the motor itself is
-                        // set to standard delta.
-                        if (asynMotorRef.StartupTypeOf.Value == MotorBlockStartUpTypeOf.StandardDelta.ToString())
+                        // Overrides the direct-on-line start type set above when the motor itself is
+                        // set to star-delta.
+                        if (asynMotorRef.StartupTypeOf.Value == MotorBlockStartUpTypeOf.StarDeltaAuto.ToString())
                         {
-                            newMsChoiceController.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.StandardDelta.ToString();
+                            newMsChoiceController.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.StarDeltaAuto.ToString();
                         }
 
                         useCaseSetMotorStarterManualChoiceController.LaunchUseCase(functionalBlock, newMsChoiceController);

@@ -225,17 +225,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             // type not listed falls back to 1.
             switch (typeOf)
             {
-                // Star-delta allows a ratio from 4 to 10.
-                case MotorBlockStartUpTypeOf.StarDelta:
+                // Direct on line allows a ratio from 4 to 10.
+                case MotorBlockStartUpTypeOf.DirectOnLine:
                     return 4d;
-                // Full voltage allows a ratio from 1 to 3.
-                case MotorBlockStartUpTypeOf.FullVoltage:
+                // Star-delta allows a ratio from 1 to 3.
+                case MotorBlockStartUpTypeOf.StarDeltaAuto:
                     return 1d;
-                // Low voltage has both bounds at 1, so the ratio is fixed at 1.
-                case MotorBlockStartUpTypeOf.LowVoltage:
+                // A variable speed drive has both bounds at 1, so the ratio is fixed at 1.
+                case MotorBlockStartUpTypeOf.VariableSpeedDrive:
                     return 1d;
-                // VFD allows a ratio from 3 to 5.
-                case MotorBlockStartUpTypeOf.Vfd:
+                // A soft starter allows a ratio from 3 to 5.
+                case MotorBlockStartUpTypeOf.SoftStarter:
                     return 3d;
                 default:
                     return 1d;
@@ -253,13 +253,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             // greater than the maximum for any startup type.
             switch (typeOf)
             {
-                case MotorBlockStartUpTypeOf.StarDelta:
+                case MotorBlockStartUpTypeOf.DirectOnLine:
                     return 10d;
-                case MotorBlockStartUpTypeOf.FullVoltage:
+                case MotorBlockStartUpTypeOf.StarDeltaAuto:
                     return 3d;
-                case MotorBlockStartUpTypeOf.LowVoltage:
+                case MotorBlockStartUpTypeOf.VariableSpeedDrive:
                     return 1d;
-                case MotorBlockStartUpTypeOf.Vfd:
+                case MotorBlockStartUpTypeOf.SoftStarter:
                     return 5d;
                 default:
                     return 1d;

@@ -202,10 +202,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         {
             switch (applicationType)
             {
-                case "Var": return MotorBlockStartUpTypeOf.Var;
-                case "Sda": return MotorBlockStartUpTypeOf.Sda;
-                case "Dol": return MotorBlockStartUpTypeOf.Dol;
-                case "Soft": return MotorBlockStartUpTypeOf.Soft;
+                case "Var": return MotorBlockStartUpTypeOf.VariableSpeedDrive;
+                case "Sda": return MotorBlockStartUpTypeOf.StarDeltaAuto;
+                case "Dol": return MotorBlockStartUpTypeOf.DirectOnLine;
+                case "Soft": return MotorBlockStartUpTypeOf.SoftStarter;
                 default: break;
             }
 
@@ -220,10 +220,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         {            
             switch (startUpTypeOfEnum)
             {
-                case MotorBlockStartUpTypeOf.Dol: return "Dol";
-                case MotorBlockStartUpTypeOf.Var: return "Var";
-                case MotorBlockStartUpTypeOf.Sda: return "Sda";
-                case MotorBlockStartUpTypeOf.Soft: return "Soft";
+                case MotorBlockStartUpTypeOf.DirectOnLine: return "Dol";
+                case MotorBlockStartUpTypeOf.VariableSpeedDrive: return "Var";
+                case MotorBlockStartUpTypeOf.StarDeltaAuto: return "Sda";
+                case MotorBlockStartUpTypeOf.SoftStarter: return "Soft";
                 default: break;
             }
             return "";
@@ -308,7 +308,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             // the VSD aliases and the VariableSpeedDrive and overtorque filters further down are
             // valid only in that case. Every FROM ends with "WHERE " so the clause built below
             // starts without AND.
-            if (motorWishes.StartupTypeOf != MotorBlockStartUpTypeOf.Var)
+            if (motorWishes.StartupTypeOf != MotorBlockStartUpTypeOf.VariableSpeedDrive)
             {
                 if (motorWishes.ProtectionType == SwitchgearChoice.Cb)
                 {
@@ -421,7 +421,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             if (motorWishes.HasUpstreamProtection)
             {
                 // The starting class is not filtered for Var, nor when no trip class is chosen.
-                if (motorWishes.TripClass != ThermalRelayStartClass.None && motorWishes.StartupTypeOf != MotorBlockStartUpTypeOf.Var) 
+                if (motorWishes.TripClass != ThermalRelayStartClass.None && motorWishes.StartupTypeOf != MotorBlockStartUpTypeOf.VariableSpeedDrive) 
                 {
                     whereParametersList.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_StartingClass", motorWishes.TripClass.ToString()));
                     whereClauseBuilder.Append(@" AND MotorStarter.StartingClass=?");
@@ -441,14 +441,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 }
             }
             //--- Starter 
-            if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.Dol)
+            if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.DirectOnLine)
             {
                 // Reversing is filtered only for the Dol start-up.
                 whereParametersList.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_IsReversing", motorWishes.IsReversing));
                 whereClauseBuilder.Append(@" AND MotorStarter.IsReversing=?");
             }
 
-            if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.Var)
+            if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.VariableSpeedDrive)
             {
                 // A chosen application type may match either the primary or the alternate column
                 // of the link, hence the bracketed OR with the value bound twice.
@@ -550,7 +550,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 }
 
                 // The drive columns exist only in the Var query, so they must be read only here.
-                if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.Var)
+                if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.VariableSpeedDrive)
                 {
                     motorStarterData.VariableSpeedDriveId = ToInt32(theRow["VSDVariableSpeedDriveId"], -1);
                     motorStarterData.VariableSpeedDriveDesignation = ToString(theRow["VSDDesignation"], "");
@@ -567,7 +567,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
 
                 // SoftStarterId is selected by every query shape but kept only for the Soft
                 // start-up.
-                if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.Soft)
+                if (motorWishes.StartupTypeOf == MotorBlockStartUpTypeOf.SoftStarter)
                 {
                     motorStarterData.SoftStarterId = ToInt32(theRow["SoftStarterId"], -1);
                 }

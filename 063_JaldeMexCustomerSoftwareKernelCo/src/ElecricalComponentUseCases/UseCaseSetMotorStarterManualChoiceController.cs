@@ -176,7 +176,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                 // isReversing
                                 if (lMotor.StartupTypeOf != null 
                                     && (MotorBlockStartUpTypeOf)Enum.Parse(
-                                typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) == MotorBlockStartUpTypeOf.DOLDirect)
+                                typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) == MotorBlockStartUpTypeOf.DirectOnLine)
                                 {
                                     if (lCurrentManualChoicecontroller.IsReversingBooleanProperty != null
                                         && Boolean.Parse(lCurrentManualChoicecontroller.IsReversingBooleanProperty.Value) != lSwitchGear.IsReversing.Value)
@@ -253,7 +253,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                             // rejects throws and aborts the rest of the update.
                             bool isEnable = Boolean.Parse(lCurrentManualChoicecontroller.HasUpstreamProtectionBooleanProperty.Value)
                                 && (MotorBlockStartUpTypeOf)Enum.Parse(
-                                   typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) != MotorBlockStartUpTypeOf.VSD;
+                                   typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) != MotorBlockStartUpTypeOf.VariableSpeedDrive;
                             // Upstream protection implementation and trip class are applicable
                             // only when upstream protection is chosen and the start is not VSD;
                             // this is recomputed on every call even when no choice changed.
@@ -291,7 +291,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 
                             // svd case
                             if (lMotor.StartupTypeOf != null && (MotorBlockStartUpTypeOf)Enum.Parse(
-                                typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) == MotorBlockStartUpTypeOf.VSD 
+                                typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) == MotorBlockStartUpTypeOf.VariableSpeedDrive 
                                 && LoadBlockToUpdate.MotorCommand != null)
                             {
                                 lMotor.ApplicationType.Value = lCurrentManualChoicecontroller.VSDApplicationType.Value;

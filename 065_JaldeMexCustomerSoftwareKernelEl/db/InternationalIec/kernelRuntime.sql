@@ -61,7 +61,7 @@ INSERT INTO TransformerHVLVOutputVoltageList VALUES(1,400,410);
 INSERT INTO TransformerHVLVInputVoltageList VALUES(1,20000,24000);
 
 CREATE TABLE MotorPower(MotorPower DOUBLE, CosPhi DOUBLE, Efficency DOUBLE, IEC_400V DOUBLE);
-INSERT INTO MotorPower VALUES(0.75,0.75,0.78,1.9),(1.5,0.79,0.82,3.5),(4,0.82,0.86,8.4),(7.5,0.84,0.88,15),(11,0.85,0.9,21),(22,0.86,0.92,41),(55,0.87,0.94,100),(110,0.88,0.95,195);
+INSERT INTO MotorPower VALUES(750,0.75,0.78,1.9),(1500,0.79,0.82,3.5),(4000,0.82,0.86,8.4),(7500,0.84,0.88,15),(11000,0.85,0.9,21),(22000,0.86,0.92,41),(55000,0.87,0.94,100),(90000,0.87,0.945,160),(110000,0.88,0.95,195);
 
 CREATE TABLE Generator(GeneratorId INT, Range TEXT, Sn INT);
 INSERT INTO Generator VALUES(1,'GenA',100),(2,'GenA',250),(3,'GenA',500);
@@ -230,7 +230,7 @@ INSERT INTO RcdSolutionPreference VALUES('MiniB63','MiniB','CB','AddOn','Separat
 CREATE TABLE RcdToSwitch(RCDId INT, SwitchId INT);
 INSERT INTO RcdToSwitch VALUES(1,1),(1,2),(1,3);
 
--- Motor starters: the starter of a motor power (kW) and start-up (ApplicationType Dol, Sda, Soft, Var), protected by
+-- Motor starters: the starter of a motor power (W) and start-up (ApplicationType Dol, Sda, Soft, Var), protected by
 -- a breaker (ProtectionType Lvcb, MotorStarterLinks.CBLinkId) or fuses (Lvfu, MotorStarterLinks.FuseType), with its
 -- contactor, thermal relay, soft starter or variable speed drive; the starting current ratios of each motor power.
 ALTER TABLE MotorPower ADD COLUMN ILRByIrDol DOUBLE;
@@ -238,17 +238,17 @@ ALTER TABLE MotorPower ADD COLUMN ILRByIrSda DOUBLE;
 ALTER TABLE MotorPower ADD COLUMN ILRByIrSoft DOUBLE;
 UPDATE MotorPower SET ILRByIrDol = 7.2, ILRByIrSda = 2.4, ILRByIrSoft = 3.5;
 CREATE TABLE MotorStarter(MotorStarterId INT, MotorPower DOUBLE, ApplicationType TEXT, ProtectionType TEXT, NbPoles INT, VoltageMin INT, VoltageMax INT, HasUpOverloadProtection BIT, IntegratedOverloadProtection BIT, StartingClass TEXT, HasCommandContactor BIT, IntegratedContactorPossible BIT, SeparatedContactorPossible BIT, CoordinationType TEXT, IsReversing BIT, IrMin DOUBLE, IrMax DOUBLE);
-INSERT INTO MotorStarter VALUES(1,4,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,6,10),(2,11,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,17,25),(3,22,'Dol','Lvfu',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,37,50),
-(4,55,'Soft','Lvcb',3,380,415,-1,-1,'Type_10',-1,0,-1,'Type1',0,80,125),(5,22,'Var','Lvcb',3,380,415,0,0,NULL,0,0,-1,'Type1',0,37,50);
+INSERT INTO MotorStarter VALUES(1,4000,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,6,10),(2,11000,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,17,25),(3,22000,'Dol','Lvfu',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,37,50),
+(4,55000,'Soft','Lvcb',3,380,415,-1,-1,'Type_10',-1,0,-1,'Type1',0,80,125),(5,22000,'Var','Lvcb',3,380,415,0,0,NULL,0,0,-1,'Type1',0,37,50),(6,90000,'Dol','Lvfu',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,140,180);
 CREATE TABLE MotorStarterLinks(MotorStarterId INT, VariableSpeedDriveId INT, PermissibleTransientOvertorque TEXT, IP TEXT, CsaMaxDown TEXT, Loses DOUBLE, ThrelId INT, CurrentTransfo TEXT, SoftStarterId INT, SoftStarterFuse TEXT, ContactorId INT, ContactorQty INT, CBLinkId INT, FuseType TEXT, ProtectionRating DOUBLE, VsdAppType TEXT, AltVsdAppType TEXT);
 INSERT INTO MotorStarterLinks VALUES(1,NULL,NULL,NULL,NULL,NULL,2,NULL,NULL,NULL,1,1,2,NULL,32,NULL,NULL),(2,NULL,NULL,NULL,NULL,NULL,3,NULL,NULL,NULL,2,1,3,NULL,63,NULL,NULL),(3,NULL,NULL,NULL,NULL,NULL,4,NULL,NULL,NULL,3,1,NULL,'aM',63,NULL,NULL),
-(4,NULL,NULL,NULL,NULL,NULL,NULL,NULL,3,NULL,5,1,5,NULL,250,NULL,NULL),(5,1,'Standard','IP20','50',700,NULL,NULL,NULL,NULL,NULL,0,4,NULL,100,'Normal','Quadratic');
+(4,NULL,NULL,NULL,NULL,NULL,NULL,NULL,3,NULL,5,1,5,NULL,250,NULL,NULL),(5,1,'Standard','IP20','50',700,NULL,NULL,NULL,NULL,NULL,0,4,NULL,100,'Normal','Quadratic'),(6,NULL,NULL,NULL,NULL,NULL,6,NULL,NULL,NULL,5,1,NULL,'aM',250,NULL,NULL);
 CREATE TABLE VariableSpeedDrive(VariableSpeedDriveId INT, Designation TEXT, Poles INT, IscMax DOUBLE, IscMax_WithInductor DOUBLE);
 INSERT INTO VariableSpeedDrive VALUES(1,'Vsd22',3,22,50);
 CREATE TABLE VariableSpeedDrivePermissibleOvertorque(VariableSpeedDriveId INT, MotorPower DOUBLE, PermissibleTransientOvertorque TEXT, TransientOvertorque DOUBLE, InMax DOUBLE, ITransientMax DOUBLE);
-INSERT INTO VariableSpeedDrivePermissibleOvertorque VALUES(1,22,'Standard',1.5,43,65);
+INSERT INTO VariableSpeedDrivePermissibleOvertorque VALUES(1,22000,'Standard',1.5,43,65);
 CREATE TABLE VariableSpeedDriveAppType(AppType TEXT, VoltageMin INT, VoltageMax INT, MotorPowerMin DOUBLE, MotorPowerMax DOUBLE, ProposedVSD TEXT, AlternateVSD TEXT, DutyCycle TEXT, ProposedIP TEXT);
-INSERT INTO VariableSpeedDriveAppType VALUES('Normal',380,415,0.75,110,'Vsd22',NULL,'Standard','IP20'),('Quadratic',380,415,0.75,110,'Vsd22',NULL,'Standard','IP20');
+INSERT INTO VariableSpeedDriveAppType VALUES('Normal',380,415,750,110000,'Vsd22',NULL,'Standard','IP20'),('Quadratic',380,415,750,110000,'Vsd22',NULL,'Standard','IP20');
 
 -- Modular contactors behind the miniature breakers, and the lamps (power in W) a contactor switches.
 CREATE TABLE ModularContactorRange(ModConRangeId INT, ModConRangeName TEXT, IsOld BIT, MarketingOrder INT);

@@ -543,7 +543,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 {
                     // StartupTypeOf is dereferenced here without its own null check. The
                     // application type is copied only for a VSD startup type.
-                    if (electricalAsynchronousMotor.StartupTypeOf.Value.ToString() == MotorBlockStartUpTypeOf.VSD.ToString())
+                    if (electricalAsynchronousMotor.StartupTypeOf.Value.ToString() == MotorBlockStartUpTypeOf.VariableSpeedDrive.ToString())
                     {
                         motorStarterSizingWishes.VSDApplicationType = electricalAsynchronousMotor.ApplicationType;
                     }
@@ -646,15 +646,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 }
 
 
-                // Any switchgear that is not a CircuitBreaker is reported as a fuse combination
-                // unit.
+                // Any switchgear that is not a CircuitBreaker is reported as a fuse, under the
+                // names the catalogue reader gives (Cb, Fuse).
                 if (electricalSwitchgear is CircuitBreaker)
                 {
-                    motorStarterSizingWishes.ProtectionType = SwitchgearChoice.CircuitBreaker;
+                    motorStarterSizingWishes.ProtectionType = SwitchgearChoice.Cb;
                 }
                 else
                 {
-                    motorStarterSizingWishes.ProtectionType = SwitchgearChoice.FuseCombinationUnit;
+                    motorStarterSizingWishes.ProtectionType = SwitchgearChoice.Fuse;
                 }
             }
 

@@ -80,8 +80,8 @@ namespace JaldeMex.Tests.ElectricalDataApi
         public void MotorStartersAreLinkedToTheirBreakerContactorAndRelay()
         {
             var offer = MotorStarterRuntimeDatabase.ReadMotorStarterOffer().Single(o => o.MotorStarterId == 2);
-            Assert.Equal(11, offer.Pmr);
-            Assert.Equal(7.2, Assert.Single(MotorStarterRuntimeDatabase.ReadMotorPower(11)).ILRByIrDol);
+            Assert.Equal(11000, offer.Pmr);
+            Assert.Equal(7.2, Assert.Single(MotorStarterRuntimeDatabase.ReadMotorPower(11000)).ILRByIrDol);
             Assert.Equal("Ctr25", ContactorRuntimeDatabase.ReadContactorSolution(2).Designation);
             Assert.Equal(25.0, ThermalRelayRuntimeDatabase.ReadThermalRelaySolution(3).RatedCurrent);
         }

@@ -221,7 +221,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.GUIToolKit
             try
             {
                 // A failure to start the browser is swallowed so the About box stays open.
-                System.Diagnostics.Process.Start(zallanexLink.NavigateUri.ToString());
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(zallanexLink.NavigateUri.ToString()) { UseShellExecute = true });
             }
             catch
             {

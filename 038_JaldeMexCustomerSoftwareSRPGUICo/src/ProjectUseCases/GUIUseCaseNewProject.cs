@@ -38,7 +38,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases {
             // below does not affect it.
             result = Session.NewProject();
 
-            //if electricalNetwork is already selected then don't change the task 
+            // The electrical network task is shown, as after opening a project (the controller leaves a task it
+            // already shows as it is).
             if (Session.GuiController.RdaUserTaskManager.ContainsTask("TaskId_ElectricalNetwork")) {
                 Pace.Shell.Model.IUserTask electricalNetworkTask = Session.GuiController.RdaUserTaskManager.GetTask("TaskId_ElectricalNetwork");
 
@@ -46,9 +47,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases {
                     // Only a real task change resets solution validity, so starting a new project
                     // while already on the electrical network step leaves it untouched.
                     if (Session.GuiController.UserTaskSelector.TaskSelected != electricalNetworkTask) {
-                        Session.GuiController.SelectTask(electricalNetworkTask);
                         Session.GuiController.SolutionValidity = false;
                     }
+                    Session.GuiController.SelectTask(electricalNetworkTask);
                 }
             }
 

@@ -552,8 +552,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             SelectingDefaultZoomFactorCommandDelegate = new DelegateCommand<object>(DoSelectingDefaultZoomFactorCommandDelegate);
             ExportCurvesCommandDelegate = new DelegateCommand<object>(DoExportCurvesCommandDelegate);
             
-            // Events suscribbing.
-            SelectedTaskChangedEvent selectTask = eventaggregator.GetEvent<SelectedTaskChangedEvent>();
+            // Events suscribbing. Every task shown goes through the controller, whether the task selector or the
+            // program chose it.
+            SelectedTaskChangedEvent2 selectTask = eventaggregator.GetEvent<SelectedTaskChangedEvent2>();
             // All handlers run on the UI thread because they touch regions, views and bound
             // collections.
             selectTask.Subscribe(TaskChangeHandler, ThreadOption.UIThread);

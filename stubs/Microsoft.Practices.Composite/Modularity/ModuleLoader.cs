@@ -1,5 +1,6 @@
 // Stand-in for the Composite Application Library's ModuleLoader (not served): orders modules by
-// their dependencies, loads their assemblies and types, and builds them through the container.
+// their dependencies, loads their assemblies (a relative path from the program's folder) and types, and
+// builds them through the container.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,7 +50,7 @@ namespace Microsoft.Practices.Composite.Modularity
                 {
                     if (!string.IsNullOrEmpty(module.AssemblyFile))
                     {
-                        Assembly.LoadFrom(Path.GetFullPath(module.AssemblyFile));
+                        Assembly.LoadFrom(Path.GetFullPath(module.AssemblyFile, AppDomain.CurrentDomain.BaseDirectory));
                     }
                     var type = Type.GetType(module.ModuleType)
                         ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(module.ModuleType.Split(',')[0].Trim())).FirstOrDefault(t => t != null);

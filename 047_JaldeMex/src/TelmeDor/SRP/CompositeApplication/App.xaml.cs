@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -58,6 +59,11 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
                 }
             }
             JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Tools.XceedLicense.RegisterXceedLicense();
+
+            // The Shell's tracking identity is the application's name, country and version.
+            Settings.Default["ImprovementProgramApplicationName"] = ConfigurationManager.AppSettings["Application.Name"];
+            Settings.Default["ImprovementProgramCountryName"] = ConfigurationManager.AppSettings["Application.Country"];
+            Settings.Default["ImprovementProgramVersionName"] = ConfigurationManager.AppSettings["Application.Version"];
 
             // Fix Log file location.    
             try

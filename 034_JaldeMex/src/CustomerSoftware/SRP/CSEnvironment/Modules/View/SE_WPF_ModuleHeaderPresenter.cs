@@ -908,7 +908,8 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
          var newProjectEvent = eventaggregator.GetEvent<NewProjectCompletedEvent>();
          newProjectEvent.Subscribe(this.NewProjectHandler, ThreadOption.UIThread);
 
-         var selectedTaskEvent = EventAggregator.GetEvent<SelectedTaskChangedEvent>();
+         // The task shown, whether the task selector or the program chose it.
+         var selectedTaskEvent = EventAggregator.GetEvent<SelectedTaskChangedEvent2>();
          selectedTaskEvent.Subscribe(this.SelectedTaskChangedHandler, ThreadOption.UIThread);
 
          this.EventAggregator.GetEvent<SolutionValidityChangedEvent>().Subscribe(this.SolutionValidityChangedHandler);

@@ -156,14 +156,20 @@ namespace JaldeMex.Tests.Shell
             var changed = new List<string>();
             registration.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
 
+            // Through the commands the registration panel's buttons bind.
             registration.ActivationCode = "ABCD-EFGH-IJKL-MNOP";
-            registration.Activate();
+            registration.ActivateCommand.Execute(null);
 
             Assert.False(registration.IsValidCode);
             Assert.True(registration.IsKeyValidationRefused);
             Assert.False(registration.IsRegistrationSucceeded);
             Assert.False(registration.IsRegistered);
             Assert.Contains("IsKeyValidationRefused", changed);
+
+            // Going on without a key hides the panel and registers nothing.
+            registration.ContinueCommand.Execute(null);
+            Assert.True(registration.IsRegistrationCanceled);
+            Assert.False(registration.IsRegistered);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Xceed DataGrid (paid, not served): the collection view that a grid shows, with the
-// item properties that name its columns and the auto-filter values picked in each column.
+// item properties that name its columns, the auto-filter values picked in each column, and its XAML source.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,6 +90,12 @@ namespace Xceed.Wpf.DataGrid
             base.Filter = PassesAutoFilter;
         }
 
+        /// <summary>The view that a DataGridCollectionViewSource makes over its source.</summary>
+        public DataGridCollectionView(IEnumerable source)
+            : this(source, null, true, false)
+        {
+        }
+
         public Type ItemType { get; private set; }
 
         public ObservableCollection<DataGridItemPropertyBase> ItemProperties { get; private set; }
@@ -149,6 +155,15 @@ namespace Xceed.Wpf.DataGrid
                     return true;
             }
             return AutoFilterMode == AutoFilterMode.And || !anyFilter;
+        }
+    }
+
+    /// <summary>The XAML source of a grid's items: its view is a DataGridCollectionView over Source.</summary>
+    public class DataGridCollectionViewSource : CollectionViewSource
+    {
+        public DataGridCollectionViewSource()
+        {
+            CollectionViewType = typeof(DataGridCollectionView);
         }
     }
 }

@@ -1,0 +1,170 @@
+namespace JaldeMex.Tests.SRPModulesMyEcodial
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using System.Reflection.Metadata;
+    using System.Reflection.PortableExecutable;
+    using System.Xml.Linq;
+    using Xunit;
+
+    /// <summary>
+    /// A screen's controls reach its presenter only through the paths its XAML binds, which WPF resolves when
+    /// the screen runs. Each path is looked up here among the public properties of the type that the screen's
+    /// module sets as DataContext (a template's paths among those of its DataType). The presenters do not
+    /// load on Linux (their fields of WPF value types, such as Visibility, need PresentationCore, which the
+    /// tests do not have), so their properties are read from the assemblies' metadata, base types included.
+    /// </summary>
+    public class ScreenBindingTests
+    {
+        private const string MyEcodial = "JaldeMex.SRP.Modules.MyEcodial";
+        private const string MyEcodialView = "JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View.";
+
+        /// <summary>Each screen: its XAML file from the checkout's root, then the assembly and full name of its DataContext's type.</summary>
+        public static readonly string[][] Screens =
+        {
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/se_wpf_modulereportview.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleReportPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleSchematicView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleSchematicPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleElectricalNetworkView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleElectricalNetworkPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleCalculAlarmeView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleCalculAlarmePresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBtreeView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBtreePresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBGridView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBGridPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurveView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
+        };
+
+        [Fact]
+        public void EveryPathAScreenBindsIsAPropertyOfItsDataContext()
+        {
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "JaldeMex.slnx")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+
+            List<string> unknown = new List<string>();
+            foreach (string[] screen in Screens)
+            {
+                XDocument xaml = XDocument.Load(Path.Combine(root, screen[0]));
+                int checkedPaths = Check(xaml.Root, screen[1], screen[2], Properties(screen[1], screen[2]), unknown, screen[0]);
+                Assert.True(checkedPaths > 0, screen[0] + " binds nothing that is checked");
+            }
+            Assert.True(unknown.Count == 0, string.Join(Environment.NewLine, unknown));
+        }
+
+        /// <summary>
+        /// Checks the bindings of the element and its descendants against the properties of the type that is
+        /// their DataContext (null inside a template without DataType: not checked); returns how many it checked.
+        /// </summary>
+        private static int Check(XElement element, string assembly, string dataContextType, HashSet<string> properties, List<string> unknown, string file)
+        {
+            XElement screen = element.Document.Root;
+            if (element.Name.LocalName.EndsWith("Template", StringComparison.Ordinal) && !element.Name.LocalName.Contains('.'))
+            {
+                string dataType = (string)element.Attribute("DataType");
+                properties = dataType == null ? null : Properties(screen, dataType.Trim('{', '}').Split(' ')[1], assembly);
+            }
+            int count = 0;
+            foreach (XAttribute attribute in element.Attributes().Where(a => a.Value.StartsWith("{Binding", StringComparison.Ordinal)))
+            {
+                Dictionary<string, string> binding = BindingParts(attribute.Value);
+                string path;
+                binding.TryGetValue("Path", out path);
+                HashSet<string> source = properties;
+                if (binding.ContainsKey("ElementName") || binding.ContainsKey("Source") || path == null)
+                    continue;
+                if (binding.ContainsKey("RelativeSource"))
+                {
+                    // Only the screen itself, as the ancestor, is checked: its DataContext's members.
+                    if (!binding["RelativeSource"].Contains("AncestorType=UserControl") || !path.StartsWith("DataContext.", StringComparison.Ordinal))
+                        continue;
+                    path = path.Substring("DataContext.".Length);
+                    source = Properties(assembly, dataContextType);
+                }
+                if (source == null)
+                    continue;
+                string member = path.Split('.', '[')[0];
+                count++;
+                if (!source.Contains(member))
+                    unknown.Add(file + ": " + element.Name.LocalName + "." + attribute.Name.LocalName + " binds " + path);
+            }
+            foreach (XElement child in element.Elements())
+                count += Check(child, assembly, dataContextType, properties, unknown, file);
+            return count;
+        }
+
+        /// <summary>The parts of a {Binding …} markup: its first unnamed part is the Path.</summary>
+        private static Dictionary<string, string> BindingParts(string markup)
+        {
+            Dictionary<string, string> parts = new Dictionary<string, string>();
+            string body = markup.Substring("{Binding".Length, markup.Length - "{Binding".Length - 1);
+            int depth = 0, start = 0;
+            for (int i = 0; i <= body.Length; i++)
+            {
+                if (i < body.Length && body[i] != ',')
+                {
+                    depth += body[i] == '{' ? 1 : body[i] == '}' ? -1 : 0;
+                    continue;
+                }
+                if (depth > 0)
+                    continue;
+                string part = body.Substring(start, i - start).Trim();
+                start = i + 1;
+                int equals = part.IndexOf('=');
+                if (equals >= 0)
+                    parts[part.Substring(0, equals).Trim()] = part.Substring(equals + 1).Trim();
+                else if (part.Length > 0)
+                    parts["Path"] = part;
+            }
+            return parts;
+        }
+
+        /// <summary>The properties of the type that a XAML name with its prefix (local:Name) maps to; without
+        /// an assembly in its namespace, the type is in the assembly given with the screen.</summary>
+        private static HashSet<string> Properties(XElement screen, string prefixedName, string assembly)
+        {
+            string[] name = prefixedName.Split(':');
+            string[] clrNamespace = screen.GetNamespaceOfPrefix(name[0]).NamespaceName.Split(';');
+            if (clrNamespace.Length > 1)
+                assembly = clrNamespace[1].Substring("assembly=".Length);
+            return Properties(assembly, clrNamespace[0].Substring("clr-namespace:".Length) + "." + name[1]);
+        }
+
+        /// <summary>The names of the type's public properties and of its base types', read from the assemblies' metadata.</summary>
+        private static HashSet<string> Properties(string assembly, string typeName)
+        {
+            HashSet<string> properties = new HashSet<string>();
+            string file = Path.Combine(AppContext.BaseDirectory, assembly + ".dll");
+            while (typeName != null && File.Exists(file))
+            {
+                using (PEReader pe = new PEReader(File.OpenRead(file)))
+                {
+                    MetadataReader reader = pe.GetMetadataReader();
+                    TypeDefinition type = reader.TypeDefinitions.Select(reader.GetTypeDefinition)
+                        .Single(t => reader.GetString(t.Namespace) + "." + reader.GetString(t.Name) == typeName);
+                    foreach (PropertyDefinition property in type.GetProperties().Select(reader.GetPropertyDefinition))
+                    {
+                        MethodDefinitionHandle getter = property.GetAccessors().Getter;
+                        if (!getter.IsNil && (reader.GetMethodDefinition(getter).Attributes & MethodAttributes.MemberAccessMask) == MethodAttributes.Public)
+                            properties.Add(reader.GetString(property.Name));
+                    }
+                    typeName = null;
+                    if (type.BaseType.Kind == HandleKind.TypeDefinition)
+                    {
+                        TypeDefinition baseType = reader.GetTypeDefinition((TypeDefinitionHandle)type.BaseType);
+                        typeName = reader.GetString(baseType.Namespace) + "." + reader.GetString(baseType.Name);
+                    }
+                    else if (type.BaseType.Kind == HandleKind.TypeReference)
+                    {
+                        TypeReference baseType = reader.GetTypeReference((TypeReferenceHandle)type.BaseType);
+                        if (baseType.ResolutionScope.Kind == HandleKind.AssemblyReference)
+                        {
+                            file = Path.Combine(AppContext.BaseDirectory, reader.GetString(reader.GetAssemblyReference((AssemblyReferenceHandle)baseType.ResolutionScope).Name) + ".dll");
+                            typeName = reader.GetString(baseType.Namespace) + "." + reader.GetString(baseType.Name);
+                        }
+                    }
+                }
+            }
+            return properties;
+        }
+    }
+}

@@ -738,20 +738,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             double result = 0;
             switch (polarity)
             {
-                case PolarityEnumeration.TriphasePlusNeutre:
-                    {
-                        // For example, 400 V and 10 A give 4000 / 1.732, about 2309.4.
-                        result = (voltage * maxCurrentDemand) / Math.Sqrt(3);
-                    }
-                    break;
-                case PolarityEnumeration.BiphaseNeutral:
+                case PolarityEnumeration.OnePhaseNeutral:
                     {
                         // For example, 230 V and 10 A give 2300.
                         result = voltage * maxCurrentDemand;
                     }
                     break;
-                case PolarityEnumeration.Biphase:
-                case PolarityEnumeration.Triphase:
+                case PolarityEnumeration.TwoPhases:
+                case PolarityEnumeration.ThreePhases:
+                case PolarityEnumeration.ThreePhasesNeutral:
                     {
                         // For example, 400 V and 10 A give 1.732 * 4000, about 6928.2.
                         result = (Math.Sqrt(3) * voltage * maxCurrentDemand);

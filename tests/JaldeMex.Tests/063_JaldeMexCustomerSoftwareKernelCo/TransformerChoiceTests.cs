@@ -1,6 +1,8 @@
+using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using Xunit;
 
 namespace JaldeMex.Tests.KernelController063
@@ -24,6 +26,25 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(400000, transformer.Sr.Value);
                 load.Pr.DisplayedValue = "350000";
                 Assert.Equal(630000, transformer.Sr.Value);
+            }
+        }
+
+        [Fact]
+        public void ALockedTransformerBelowTheDemandIsKeptAndTheRefusalNamesTheDemandsPower()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
+                transformer.Sr.IsLocked = true;
+                MessagesNotifier.Instance.ClearAll();
+
+                // 451 A on three phases and neutral at 400 V: sqrt(3) x 400 x 451 = 312.5 kVA.
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "250000";
+
+                Assert.Equal(250000, transformer.Sr.Value);
+                LocalizedMessage refusal = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow");
+                Assert.Contains("312500", refusal.Text);
             }
         }
     }

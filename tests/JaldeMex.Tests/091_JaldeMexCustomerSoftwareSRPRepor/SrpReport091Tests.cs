@@ -60,6 +60,36 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         [Fact]
+        public void EachReportTemplateStandsInTheSecondLanguageWithTheSameFields()
+        {
+            // The generator reads <templates>/<culture>/<template>; en-US and fr-CA are the languages offered.
+            string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+            string[] english = Directory.GetFiles(Path.Combine(templates, "en-US")).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+            Assert.Contains("GeneralReport.doc", english);
+            Assert.Equal(english, Directory.GetFiles(Path.Combine(templates, "fr-CA")).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            foreach (string name in english)
+            {
+                string en = DocumentXml(Path.Combine(templates, "en-US", name)), fr = DocumentXml(Path.Combine(templates, "fr-CA", name));
+                Assert.Equal(Fields(en), Fields(fr));
+                Assert.NotEqual(en, fr);
+            }
+        }
+
+        private static string DocumentXml(string path)
+        {
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(path))
+            using (var reader = new StreamReader(zip.GetEntry("word/document.xml").Open()))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        private static string[] Fields(string documentXml)
+        {
+            return System.Text.RegularExpressions.Regex.Matches(documentXml, "<w:instrText[^>]*>([^<]*)<").Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        [Fact]
         public void SaveReport_WritesTheGeneratedReportAndNothingWithoutOne()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "report091_" + Guid.NewGuid().ToString("N"))).FullName;

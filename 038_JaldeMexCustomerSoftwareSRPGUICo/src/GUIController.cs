@@ -438,6 +438,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
+        /// Forgets what can be undone: the project it was done on is replaced.
+        /// </summary>
+        internal void ClearUndoHistory()
+        {
+            this.undoHistory.Clear();
+        }
+
+        /// <summary>
         /// Undoes the last finished use case that can be undone.
         /// </summary>
         public bool Undo()
@@ -869,18 +877,26 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             if (circuit != null && (objects.Contains(circuit.Id) || circuit.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().Any(c => objects.Contains(c.ElectricalComponent.Id))))
             {
                 this.nonPlacedCircuit = null;
-                var addedComponents = new Dictionary<Guid, object>();
-                foreach (ElectricalNetworkComponent component in circuit.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>())
-                {
-                    addedComponents[component.ElectricalComponent.Id] = component;
-                    NetBusbar busbar = component as NetBusbar;
-                    if (busbar != null && busbar.BoxComponent is NetLVSwitchboard)
-                    {
-                        addedComponents[busbar.BoxComponent.Id] = busbar.BoxComponent;
-                    }
-                }
-                this.Publish<AddComponentEvent, AddComponentEventArgs>(new AddComponentEventArgs { AddedComponents = addedComponents });
+                this.PublishAddComponentEvent(new[] { circuit });
             }
+        }
+
+        /// <summary>
+        /// Lists the components of the circuits (with the switchboards of their busbars) on the screens.
+        /// </summary>
+        public void PublishAddComponentEvent(IEnumerable<FunctionalBlock> circuits)
+        {
+            var addedComponents = new Dictionary<Guid, object>();
+            foreach (ElectricalNetworkComponent component in circuits.SelectMany(c => c.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>()))
+            {
+                addedComponents[component.ElectricalComponent.Id] = component;
+                NetBusbar busbar = component as NetBusbar;
+                if (busbar != null && busbar.BoxComponent is NetLVSwitchboard)
+                {
+                    addedComponents[busbar.BoxComponent.Id] = busbar.BoxComponent;
+                }
+            }
+            this.Publish<AddComponentEvent, AddComponentEventArgs>(new AddComponentEventArgs { AddedComponents = addedComponents });
         }
 
         public void ResizingObjects(Collection<Guid> objects, SizeF offset, SizeF oldSize, SizeF newSize)
@@ -907,10 +923,11 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// <summary>
         /// Adds a circuit of the palette's block type to the network; the diagram follows the
         /// network and carries the new circuit until it is dropped (MovingObjects) or removed again
-        /// (Escape, ResetNonPlacedCircuit).
+        /// (Escape, ResetNonPlacedCircuit, or the next palette click).
         /// </summary>
         public bool AddNewCircuit(object blockType)
         {
+            this.RemoveNonPlacedCircuit();
             var useCase = this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock) as UseCaseElectricalNetworkAddFunctionalBlock;
             List<Guid> circuits = CurrentElectricalNetwork.FunctionalBlocks.Keys.ToList();
             bool added = useCase != null && blockType is FunctionalBlockTypeEnumeration && useCase.LaunchUseCase((FunctionalBlockTypeEnumeration)blockType);

@@ -250,6 +250,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
 
                     // release Clone collection for SRP geometrical data
                     SingleLineDiagramData.PastingComponentState = false;
+
+                    // The grid lists the pasted circuits' components, as it does for a dropped palette circuit.
+                    if (lResult)
+                    {
+                        ParentController.PublishAddComponentEvent(lUseCasePaste.AssociatedFunctionalBlockIds.Values.Select(id => Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks[id]));
+                    }
                 }
             }
             finally

@@ -9,7 +9,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
     /// Calculates the current network through the kernel, then checks its selectivity. The screens
     /// hear through StartCalculationEvent when the calculation starts, with the components in the
     /// order the kernel calculates them, and when it ends, with its result; the sub views then
-    /// show the new results.
+    /// show the new results and the view is enabled again.
     /// </summary>
     public class GUIUseCaseCalculateSolution : GUIUseCase
     {
@@ -53,6 +53,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                     this.ParentController.Publish<StartCalculationEvent, StartCalculationEventArgs>(new StartCalculationEventArgs { IsCalculating = false, HasSucceed = succeeded });
                     this.ParentController.Publish<ForceSubViewRefreshEvent, ForceSubViewRefreshEventArgs>(new ForceSubViewRefreshEventArgs { SubViewId = "All" });
                 }
+                // The task selector disables the view while it asks for the calculation: it is given back here.
+                this.ParentController.DisableView(false);
             }
             return succeeded;
         }

@@ -33,6 +33,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases {
             
             // Clean the diagram in case the previous project is still active
             ParentController.ResetDiagram();
+            ParentController.ClearUndoHistory();
 
             // The result of creating the project is what the use case returns; the task switch
             // below does not affect it.

@@ -87,6 +87,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
 
             ParentController.ResetNonPlacedCircuit();
             ParentController.ResetDiagram();
+            ParentController.ClearUndoHistory();
 
             if (LaunchParameters.Length > 0)
             {

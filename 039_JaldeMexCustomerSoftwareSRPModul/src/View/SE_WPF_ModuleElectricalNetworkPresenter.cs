@@ -599,6 +599,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             solutionView = AddCompositeView(typeof(ISE_WPF_ModuleSolutionView), typeof(ISE_WPF_ModuleSolutionPresenter), propertiesRegion);
             protectionCurveView = AddCompositeView(typeof(ISE_WPF_ModuleProtectionCurveView), typeof(ISE_WPF_ModuleProtectionCurvePresenter), propertiesRegion);
             propertiesRegion.Activate(treeView);
+            // The controller and the sub views learn which view is shown, as when the user picks one.
+            EventAggregator.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Tree));
 
             gridRegion = regionManager.Regions["GridRegion"];
             gridView = AddCompositeView(typeof(ISE_WPF_ModuleFBGridView), typeof(ISE_WPF_ModuleFBGridPresenter), gridRegion);

@@ -5,6 +5,8 @@ namespace JaldeMex.Tests.GuiController038
     using System.Collections.ObjectModel;
     using System.Drawing;
     using System.Linq;
+    using System.Reflection;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
@@ -57,7 +59,10 @@ namespace JaldeMex.Tests.GuiController038
             ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
             List<Guid> before = network.FunctionalBlocks.Keys.ToList();
             Assert.True(this.controller.AddNewCircuit(blockType));
-            return network.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
+            FunctionalBlock circuit = network.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
+            // The diagram drops it before the next palette click.
+            this.controller.MovingObjects(new Collection<Guid> { circuit.Id }, new SizeF(0, 0), false);
+            return circuit;
         }
 
         [Fact]
@@ -77,6 +82,9 @@ namespace JaldeMex.Tests.GuiController038
             heaterCable.ElectricalComponent.Length.DisplayedValue = "50";
             List<StartCalculationEventArgs> calculation = this.Record<StartCalculationEvent, StartCalculationEventArgs>();
             List<ForceSubViewRefreshEventArgs> refresh = this.Record<ForceSubViewRefreshEvent, ForceSubViewRefreshEventArgs>();
+            List<DisableInterfaceEventArgs> disabled = this.Record<DisableInterfaceEvent, DisableInterfaceEventArgs>();
+            // The task selector's question disables the view, then asks for the calculation.
+            this.controller.DisableView(true);
 
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
 
@@ -89,6 +97,8 @@ namespace JaldeMex.Tests.GuiController038
                 .Single(c => c.DesignElectricalNetworkComponent == heaterCable).SizingController.ComponentSizingResult.CurrentSolution);
             Assert.Equal("All", Assert.Single(refresh).SubViewId);
             Assert.False(this.controller.SolutionValidity);
+            // The calculation gives the view back whatever its result.
+            Assert.Equal(new[] { true, false }, disabled.Select(d => d.IsViewDisable));
         }
 
         [Fact]
@@ -137,6 +147,39 @@ namespace JaldeMex.Tests.GuiController038
             FunctionalBlock heater = network.GetFunctionalBlock(created.Last().CreatedComponent);
             Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
             Assert.Equal(new[] { busbar, heater }, new[] { Assert.Single(connections).FbFrom, connections[0].FbTo });
+        }
+
+        [Fact]
+        public void SecondPaletteClick_RemovesTheCircuitNotYetDropped()
+        {
+            List<RemoveComponentEventArgs> removed = this.Record<RemoveComponentEvent, RemoveComponentEventArgs>();
+
+            Assert.True(this.controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            FunctionalBlock heater = this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+
+            Assert.Equal(new[] { heater.Id }, Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys);
+            Assert.Single(removed);
+        }
+
+        [Fact]
+        public void Paste_ListsThePastedComponentsOnTheScreens()
+        {
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            // The copy's preconditions reach WPF (the kernel's dispatcher): the busbar is put on the
+            // kernel's and the diagram's clipboards as the copy's treatments put it.
+            KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
+            copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock> { busbar } } });
+            var shown = (BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[busbar.Id];
+            object clipboard = typeof(GUIController).GetProperty("GUIDiagramClipboard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.controller);
+            clipboard.GetType().GetMethod("KeepGeometricalDatas", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clipboard, new object[] { new Dictionary<Guid, BusinessComplexeComponent> { { shown.BusinessIdentifier, shown } } });
+            List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
+
+            Assert.True(this.controller.PasteCopiedCircuits());
+
+            FunctionalBlock pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => b != busbar);
+            NetBusbar pastedBusbar = pasted.ElectricalComponents.Values.OfType<NetBusbar>().Single();
+            // The pasted busbar with its own switchboard.
+            Assert.Equal(new object[] { pastedBusbar, pastedBusbar.BoxComponent }, Assert.Single(added).AddedComponents.Values);
         }
 
         [Fact]

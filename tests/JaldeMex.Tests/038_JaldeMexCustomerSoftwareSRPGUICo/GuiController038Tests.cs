@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.GuiController038
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Drawing;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -76,6 +77,8 @@ namespace JaldeMex.Tests.GuiController038
         {
             Assert.True(Session.NewProject());
             Assert.True(Session.GuiController.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            // The diagram drops the first busbar before the palette gives the second.
+            Session.GuiController.MovingObjects(new Collection<Guid>(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys.ToList()), new SizeF(0, 0), false);
             Assert.True(Session.GuiController.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
             BusinessComponent[] busbars = Session.CurrentShematic.ClonedBusinessComponents.Values.ToArray();
             Assert.Equal(2, busbars.Length);

@@ -3,10 +3,13 @@ namespace JaldeMex.Tests.GuiController038
     using System;
     using System.Collections.ObjectModel;
     using System.Drawing;
+    using System.IO;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
     using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
 
@@ -47,6 +50,34 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(controller.Undo());
             Assert.Equal(new[] { x + 5, y + 5 }, new[] { busbar.TopLeft.X, busbar.TopLeft.Y });
             Assert.False(controller.Undo());
+        }
+
+        [Fact]
+        public void Undo_AfterOpeningAProject_DoesNothing()
+        {
+            Session.CreateKernelController();
+            Session.CreateGuiController(null, null);
+            var controller = new GUIController(null, null);
+            Assert.True(Session.NewProject());
+            Assert.True(controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            controller.MovingObjects(new Collection<Guid> { Session.CurrentShematic.ClonedBusinessComponents.Keys.Single() }, new SizeF(40, 20), true);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            Assert.True(Session.SaveCurrentProject(file));
+            try
+            {
+                // The start page's Open (New does the same, but its task switch reaches the WPF task selector).
+                Assert.True(((GUIUseCaseOpenProject)controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
+                Session.IsCurrentProjectModified = false;
+
+                Assert.False(controller.Undo());
+                Assert.False(Session.IsCurrentProjectModified);
+            }
+            finally
+            {
+                controller.RemoveFileFromMru(file);
+                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
+                File.Delete(file);
+            }
         }
     }
 }

@@ -185,7 +185,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                     }
                     else
                     {
-                        // The view is re-enabled here only on No. The Yes path leaves it disabled.
+                        // On No the view is re-enabled here; on Yes the calculation gives it back when it ends.
                         GUI.Controller.Session.GuiController.DisableView(false);
                     }
                     // The switch is cancelled for both answers, so the report task is never

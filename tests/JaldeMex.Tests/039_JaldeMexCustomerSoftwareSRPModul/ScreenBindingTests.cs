@@ -21,6 +21,9 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     {
         private const string MyEcodial = "JaldeMex.SRP.Modules.MyEcodial";
         private const string MyEcodialView = "JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View.";
+        private const string Environment034 = "JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules";
+        private const string Shell = "JaldeMex.Shell";
+        private const string ShellViewModel = "JaldeMex.CustomerSoftware.Pace.Shell.ViewModel.";
 
         /// <summary>Each screen: its XAML file from the checkout's root, then the assembly and full name of its DataContext's type.</summary>
         public static readonly string[][] Screens =
@@ -32,6 +35,15 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBtreeView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBtreePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBGridView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBGridPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurveView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
+            new[] { "034_JaldeMex/src/TelmeDor/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleHeaderView.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
+            new[] { "034_JaldeMex/src/CustomerSoftware/SRP/CSEnvironment/Modules/View/PrintWindow.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
+            new[] { "034_JaldeMex/src/CustomerSoftware/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleStartPageView.xaml", Environment034, Environment034 + ".View.StartPageViewModel2" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/JaldeMex/TelmeDor/Pace/Shell/Controls/StartPageControl.xaml", Shell, ShellViewModel + "StartPageViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RssInformationControl.xaml", Shell, ShellViewModel + "RssInformationViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RegistrationControl.xaml", Shell, ShellViewModel + "RegistrationViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ContainerElementViewControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel.ContainerControlViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/TaskSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel.TaskSelectorViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ViewSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.ViewSelector.ViewModel.ViewSelectorViewModel" },
         };
 
         [Fact]
@@ -63,13 +75,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 string dataType = (string)element.Attribute("DataType");
                 properties = dataType == null ? null : Properties(screen, dataType.Trim('{', '}').Split(' ')[1], assembly);
             }
+            // An element that binds its own DataContext to a property gives its other bindings and its children
+            // that property's type; the DataContext binding itself reads the inherited one.
+            HashSet<string> inherited = properties;
+            string contextPath = BindingPath((string)element.Attribute("DataContext"));
+            if (contextPath != null && properties != null)
+            {
+                string[] type = PropertyType(assembly, dataContextType, contextPath);
+                assembly = type[0];
+                dataContextType = type[1];
+                properties = Properties(assembly, dataContextType);
+            }
             int count = 0;
             foreach (XAttribute attribute in element.Attributes().Where(a => a.Value.StartsWith("{Binding", StringComparison.Ordinal)))
             {
                 Dictionary<string, string> binding = BindingParts(attribute.Value);
                 string path;
                 binding.TryGetValue("Path", out path);
-                HashSet<string> source = properties;
+                HashSet<string> source = attribute.Name.LocalName == "DataContext" ? inherited : properties;
                 if (binding.ContainsKey("ElementName") || binding.ContainsKey("Source") || path == null)
                     continue;
                 if (binding.ContainsKey("RelativeSource"))
@@ -90,6 +113,98 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             foreach (XElement child in element.Elements())
                 count += Check(child, assembly, dataContextType, properties, unknown, file);
             return count;
+        }
+
+        /// <summary>The plain property path of a {Binding …} on the DataContext, else null.</summary>
+        private static string BindingPath(string markup)
+        {
+            if (markup == null || !markup.StartsWith("{Binding", StringComparison.Ordinal))
+                return null;
+            Dictionary<string, string> binding = BindingParts(markup);
+            string path;
+            return binding.Count == 1 && binding.TryGetValue("Path", out path) && !path.Contains('.') ? path : null;
+        }
+
+        /// <summary>The assembly and full name of the type of the type's (or a base type's) property.</summary>
+        private static string[] PropertyType(string assembly, string typeName, string property)
+        {
+            while (typeName != null)
+            {
+                string file = Path.Combine(AppContext.BaseDirectory, assembly + ".dll");
+                using (PEReader pe = new PEReader(File.OpenRead(file)))
+                {
+                    MetadataReader reader = pe.GetMetadataReader();
+                    TypeDefinition type = TypeOf(reader, typeName);
+                    foreach (PropertyDefinition definition in type.GetProperties().Select(reader.GetPropertyDefinition))
+                    {
+                        if (reader.GetString(definition.Name) == property)
+                            return definition.DecodeSignature(new TypeNames(assembly), null).ReturnType;
+                    }
+                    string[] baseType = BaseType(reader, type, assembly);
+                    assembly = baseType[0];
+                    typeName = baseType[1];
+                }
+            }
+            return new[] { assembly, null };
+        }
+
+        private static TypeDefinition TypeOf(MetadataReader reader, string typeName)
+        {
+            return reader.TypeDefinitions.Select(reader.GetTypeDefinition)
+                .Single(t => reader.GetString(t.Namespace) + "." + reader.GetString(t.Name) == typeName);
+        }
+
+        /// <summary>The assembly and full name of the type's base type (a null name when it is none that is read here).</summary>
+        private static string[] BaseType(MetadataReader reader, TypeDefinition type, string assembly)
+        {
+            return type.BaseType.IsNil ? new[] { assembly, null } : new TypeNames(assembly).Name(reader, type.BaseType);
+        }
+
+        /// <summary>Names a signature's types as their assembly and full name.</summary>
+        private sealed class TypeNames : ISignatureTypeProvider<string[], object>
+        {
+            private readonly string assembly;
+
+            public TypeNames(string assembly)
+            {
+                this.assembly = assembly;
+            }
+
+            public string[] Name(MetadataReader reader, EntityHandle handle)
+            {
+                if (handle.Kind == HandleKind.TypeDefinition)
+                    return GetTypeFromDefinition(reader, (TypeDefinitionHandle)handle, 0);
+                if (handle.Kind == HandleKind.TypeReference)
+                    return GetTypeFromReference(reader, (TypeReferenceHandle)handle, 0);
+                return new[] { assembly, null };
+            }
+
+            public string[] GetTypeFromDefinition(MetadataReader reader, TypeDefinitionHandle handle, byte rawTypeKind)
+            {
+                TypeDefinition type = reader.GetTypeDefinition(handle);
+                return new[] { assembly, reader.GetString(type.Namespace) + "." + reader.GetString(type.Name) };
+            }
+
+            public string[] GetTypeFromReference(MetadataReader reader, TypeReferenceHandle handle, byte rawTypeKind)
+            {
+                TypeReference type = reader.GetTypeReference(handle);
+                if (type.ResolutionScope.Kind != HandleKind.AssemblyReference)
+                    return new[] { assembly, null };
+                return new[] { reader.GetString(reader.GetAssemblyReference((AssemblyReferenceHandle)type.ResolutionScope).Name), reader.GetString(type.Namespace) + "." + reader.GetString(type.Name) };
+            }
+
+            public string[] GetTypeFromSpecification(MetadataReader reader, object context, TypeSpecificationHandle handle, byte rawTypeKind) { return new[] { assembly, null }; }
+            public string[] GetPrimitiveType(PrimitiveTypeCode typeCode) { return new[] { assembly, null }; }
+            public string[] GetSZArrayType(string[] elementType) { return new[] { assembly, null }; }
+            public string[] GetArrayType(string[] elementType, ArrayShape shape) { return new[] { assembly, null }; }
+            public string[] GetByReferenceType(string[] elementType) { return elementType; }
+            public string[] GetPointerType(string[] elementType) { return new[] { assembly, null }; }
+            public string[] GetPinnedType(string[] elementType) { return elementType; }
+            public string[] GetModifiedType(string[] modifier, string[] unmodifiedType, bool isRequired) { return unmodifiedType; }
+            public string[] GetGenericInstantiation(string[] genericType, System.Collections.Immutable.ImmutableArray<string[]> typeArguments) { return genericType; }
+            public string[] GetGenericMethodParameter(object context, int index) { return new[] { assembly, null }; }
+            public string[] GetGenericTypeParameter(object context, int index) { return new[] { assembly, null }; }
+            public string[] GetFunctionPointerType(MethodSignature<string[]> signature) { return new[] { assembly, null }; }
         }
 
         /// <summary>The parts of a {Binding …} markup: its first unnamed part is the Path.</summary>
@@ -133,35 +248,21 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         private static HashSet<string> Properties(string assembly, string typeName)
         {
             HashSet<string> properties = new HashSet<string>();
-            string file = Path.Combine(AppContext.BaseDirectory, assembly + ".dll");
-            while (typeName != null && File.Exists(file))
+            while (typeName != null && File.Exists(Path.Combine(AppContext.BaseDirectory, assembly + ".dll")))
             {
-                using (PEReader pe = new PEReader(File.OpenRead(file)))
+                using (PEReader pe = new PEReader(File.OpenRead(Path.Combine(AppContext.BaseDirectory, assembly + ".dll"))))
                 {
                     MetadataReader reader = pe.GetMetadataReader();
-                    TypeDefinition type = reader.TypeDefinitions.Select(reader.GetTypeDefinition)
-                        .Single(t => reader.GetString(t.Namespace) + "." + reader.GetString(t.Name) == typeName);
+                    TypeDefinition type = TypeOf(reader, typeName);
                     foreach (PropertyDefinition property in type.GetProperties().Select(reader.GetPropertyDefinition))
                     {
                         MethodDefinitionHandle getter = property.GetAccessors().Getter;
                         if (!getter.IsNil && (reader.GetMethodDefinition(getter).Attributes & MethodAttributes.MemberAccessMask) == MethodAttributes.Public)
                             properties.Add(reader.GetString(property.Name));
                     }
-                    typeName = null;
-                    if (type.BaseType.Kind == HandleKind.TypeDefinition)
-                    {
-                        TypeDefinition baseType = reader.GetTypeDefinition((TypeDefinitionHandle)type.BaseType);
-                        typeName = reader.GetString(baseType.Namespace) + "." + reader.GetString(baseType.Name);
-                    }
-                    else if (type.BaseType.Kind == HandleKind.TypeReference)
-                    {
-                        TypeReference baseType = reader.GetTypeReference((TypeReferenceHandle)type.BaseType);
-                        if (baseType.ResolutionScope.Kind == HandleKind.AssemblyReference)
-                        {
-                            file = Path.Combine(AppContext.BaseDirectory, reader.GetString(reader.GetAssemblyReference((AssemblyReferenceHandle)baseType.ResolutionScope).Name) + ".dll");
-                            typeName = reader.GetString(baseType.Namespace) + "." + reader.GetString(baseType.Name);
-                        }
-                    }
+                    string[] baseType = BaseType(reader, type, assembly);
+                    assembly = baseType[0];
+                    typeName = baseType[1];
                 }
             }
             return properties;

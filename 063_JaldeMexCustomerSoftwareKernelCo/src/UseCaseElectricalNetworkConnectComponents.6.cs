@@ -9,18 +9,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// The table below names each nature of block as another version did. The block types that
         /// KernelController.CreateFunctionnalBlock builds carry their nature in their names: the first
         /// fragment here found in a type's name gives the table's name of that nature, and a type with
-        /// none keeps its own name.
+        /// none keeps its own name. A substation is a source, a busway distribution a busbar, an
+        /// interconnection feeds a busbar as an LV/LV transformer does, a motor or a capacitor is a
+        /// load, and a UPS is fed by an interconnection and feeds one as a busbar is and does.
         /// </summary>
         private static readonly KeyValuePair<string, FunctionalBlockTypeEnumeration>[] _tableNatureByTypeName =
         {
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Generator", FunctionalBlockTypeEnumeration.FX3Generator),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("SourceBlockType", FunctionalBlockTypeEnumeration.FX3Source),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("SubstationBlockType", FunctionalBlockTypeEnumeration.FX3Source),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Busbar", FunctionalBlockTypeEnumeration.FX3BusBar),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("BTSDistribution", FunctionalBlockTypeEnumeration.FX3BusBar),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("UpsBlock", FunctionalBlockTypeEnumeration.FX3BusBar),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Lvlv", FunctionalBlockTypeEnumeration.FX3TransformerAC),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("LvTransformer", FunctionalBlockTypeEnumeration.FX3TransformerAC),
-            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Interconne", FunctionalBlockTypeEnumeration.Interconnect),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Interconne", FunctionalBlockTypeEnumeration.FX3TransformerAC),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Coupler", FunctionalBlockTypeEnumeration.FX3BusCoupling),
-            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Motor", FunctionalBlockTypeEnumeration.FX3Motor),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Motor", FunctionalBlockTypeEnumeration.FX3Load),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Capacitor", FunctionalBlockTypeEnumeration.FX3Load),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("PassiveLoad", FunctionalBlockTypeEnumeration.FX3GenericLoad),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Load_Generic", FunctionalBlockTypeEnumeration.FX3GenericLoad),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Load", FunctionalBlockTypeEnumeration.FX3Load),

@@ -106,8 +106,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         FuseForMotorProtection = 0x7F000001,
         FusesSurgeArrestorsFuses = 0x7F000002,
         MotorNetworkTypeAccordingToAC23 = 0x7F000003,
-        MotorStarter = 0x7F000004,
-        Motors = 0x7F000005,
+        MotorStarter = Motor, // a motor block's breaker: see MotorApplication
+        Motors = Motor,
         PipeProtection = 0x7F000006,
         forLVTransformer = 0x7F000007,
         BranchFeederProtection = 0x7F000008,
@@ -120,7 +120,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         MOTOR = 0x7F00000F,
         MainSwitchAndFeeder = 0x7F000010,
         ModularContactorProtection = 0x7F000011,
-        MotorApplication = 0x7F000012,
+        MotorApplication = Motor, // set by 069 for a motor block's breaker; 067 and 069 read it as Motor, Motors and MotorStarter, the catalogue as the motor bit
         MotorFeeder = 0x7F000013,
         MotorProtection = 0x7F000014,
         ProtectionOfLVTransformer = 0x7F000015,

@@ -426,7 +426,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
         protected override List<Terminal> DoPropagatePolarity(Terminal theTerminal)
         {
-            PolarityEnumeration polarity = PolarityEnumeration.Normal;
+            PolarityEnumeration polarity = PolarityEnumeration.Undefined;
             List<Terminal> propagatedTerminals = new List<Terminal>();
             if (this.ElectricalComponent != null)
             {
@@ -437,7 +437,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 else
                 {
                     // The polarity is taken from the first connected output or coupler terminal.
-                    // If none is connected, the polarity stays Normal.
+                    // If none is connected, the polarity stays Undefined.
                     foreach (Terminal currentTerminal in this.AllTerminals.Values)
                     {
                         if (currentTerminal.ConnectedConnection != null)
@@ -452,9 +452,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                     this.ElectricalComponent.Polarity.Value = polarity.ToString();
                     bool isN1 = (this.ElectricalComponent.PolarityAsEnum == PolarityEnumeration.N || this.ElectricalComponent.PolarityAsEnum == PolarityEnumeration.N1);
-                    // A non-Normal polarity other than N or N1 forces Sr to unlock and alerts the
+                    // A set polarity other than N or N1 forces Sr to unlock and alerts the
                     // user, so the rating can be resized.
-                    if ((!this.ElectricalComponent.Polarity.Value.Equals(PolarityEnumeration.Normal.ToString())) && this.ElectricalComponent.Sr.IsLocked && !isN1)
+                    if ((!this.ElectricalComponent.Polarity.Value.Equals(PolarityEnumeration.Undefined.ToString())) && this.ElectricalComponent.Sr.IsLocked && !isN1)
                     {
                         IMessageLocalizer messageLocalizer = ElectricalTopologyResources.Instance.Dictionary;
                         MessagesNotifier.Instance.Notify(MessageBehavior.Alert, new LocalizedMessage(this.Id, "Message.LVLVPowerTransformer.SrUnlock", messageLocalizer, this.Name));

@@ -7,10 +7,10 @@ CREATE TABLE NormalizedTripUnitRating(NormalizedRating DOUBLE);
 INSERT INTO NormalizedTripUnitRating VALUES(16),(20),(25),(32),(40),(50),(63),(80),(100),(125),(160),(200),(250),(320),(400),(500),(630);
 
 CREATE TABLE CBBreakerRange(CBBreakerRangeId INT, Range TEXT, SettingMin DOUBLE, RatingMax DOUBLE, Old BIT, MarketingOrder INT, MLVSIncomer BIT, MLVSFeeder BIT, DSIncomer BIT, DSFeeder BIT, BTSFeeder BIT, ApplicationFlags INT);
-INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,65),(2,'CaseB',16,630,0,2,-1,-1,-1,-1,-1,65);
+INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,69),(2,'CaseB',16,630,0,2,-1,-1,-1,-1,-1,69);
 
 CREATE TABLE CBTripUnitFamily(CBTripUnitFamilyId INT, Designation TEXT, Old BIT, SettingMin DOUBLE, RatingMax DOUBLE, ApplicationFlags INT);
-INSERT INTO CBTripUnitFamily VALUES(1,'Curve C',0,6,63,65),(2,'Electronic',0,40,630,65);
+INSERT INTO CBTripUnitFamily VALUES(1,'Curve C',0,6,63,69),(2,'Electronic',0,40,630,69);
 
 CREATE TABLE CBBreaker(CBBreakerId INT, CBBreakerRangeId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Industrial BIT, HouseHoldOrAnalog BIT, WithDrawable BIT, MotorMechanism BIT, NoVigiAllowed BIT, CurveType TEXT, CaseSize TEXT, BreakingCapacityOrder INT, OnlyBCH BIT, Installation TEXT, BreakingCapacityLevel TEXT);
 CREATE TABLE CBTripUnit(CBTripUnitId INT, CBTripUnitFamilyId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, DetectedPoles INT, ApplicationFlags INT, MesureFlags INT, NeutralTypeFlags INT, GroundFault BIT, NoThermalProtection BIT, Options TEXT, OptionOrder INT, FeederMarketingOrder INT, IncomerMarketingOrder INT, DDRFeederMarketingOrder INT, DDRIncomerMarketingOrder INT, [Group] TEXT);
@@ -19,8 +19,8 @@ CREATE TABLE CBBreakingCapacityIcu(CBBreakerId INT, VoltageMin INT, VoltageMax I
 CREATE TABLE CBBreakingCapacityIcn(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icn INT);
 CREATE TABLE CBBreakingCapacityUni(CBBreakerId INT, VoltageMin INT, VoltageMax INT, OnePoleBreakingCapacity INT);
 INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H');
-INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,65,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,65,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,65,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,65,0,0,0,0,'',0,7,7,0,0,'Electronic');
-INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7);
+INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,65,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,65,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,65,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,65,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic');
+INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7),(8,2,8),(9,3,9);
 INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000);
 INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,36000),(5,220,415,36000),(6,220,415,50000),(7,220,415,50000);
 INSERT INTO CBBreakingCapacityUni VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,18000),(5,220,415,18000),(6,220,415,25000),(7,220,415,25000);
@@ -107,7 +107,7 @@ CREATE TABLE CurveFragment(FragmentId INT, FragmentIndex INT, FragmentType TEXT,
 CREATE TABLE CurveSetting(SettingId INT, CurveId INT, FragmentId INT, DataType TEXT, DataCode TEXT, CBBreakerIdList TEXT);
 CREATE TABLE CurveSettingValue(SettingId INT, PlugTypes TEXT, Value DOUBLE, ValueMin DOUBLE, ValueMax DOUBLE, Step DOUBLE, Label TEXT);
 INSERT INTO Curve VALUES(1,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(2,'Tripping',220,690,'Point','Ir-rel;Im-rel');
-INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL);
+INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL);
 INSERT INTO CurveFragment VALUES(1,0,'Long','','','',0),(2,1,'Short','','','',0),(3,0,'Long','','','',0),(4,1,'Short','','','',0);
 INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1','',''),(4,1,1,'Y1','',''),(5,1,1,'X2','',''),(6,1,1,'Y2','',''),
 (7,1,2,'X0','',''),(8,1,2,'Y0','',''),(9,1,2,'X1','',''),(10,1,2,'Y1','',''),
@@ -241,7 +241,7 @@ CREATE TABLE MotorStarter(MotorStarterId INT, MotorPower DOUBLE, ApplicationType
 INSERT INTO MotorStarter VALUES(1,4000,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,6,10),(2,11000,'Dol','Lvcb',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,17,25),(3,22000,'Dol','Lvfu',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,37,50),
 (4,55000,'Soft','Lvcb',3,380,415,-1,-1,'Type_10',-1,0,-1,'Type1',0,80,125),(5,22000,'Var','Lvcb',3,380,415,0,0,NULL,0,0,-1,'Type1',0,37,50),(6,90000,'Dol','Lvfu',3,380,415,-1,0,'Type_10',-1,0,-1,'Type2',0,140,180);
 CREATE TABLE MotorStarterLinks(MotorStarterId INT, VariableSpeedDriveId INT, PermissibleTransientOvertorque TEXT, IP TEXT, CsaMaxDown TEXT, Loses DOUBLE, ThrelId INT, CurrentTransfo TEXT, SoftStarterId INT, SoftStarterFuse TEXT, ContactorId INT, ContactorQty INT, CBLinkId INT, FuseType TEXT, ProtectionRating DOUBLE, VsdAppType TEXT, AltVsdAppType TEXT);
-INSERT INTO MotorStarterLinks VALUES(1,NULL,NULL,NULL,NULL,NULL,2,NULL,NULL,NULL,1,1,2,NULL,32,NULL,NULL),(2,NULL,NULL,NULL,NULL,NULL,3,NULL,NULL,NULL,2,1,3,NULL,63,NULL,NULL),(3,NULL,NULL,NULL,NULL,NULL,4,NULL,NULL,NULL,3,1,NULL,'aM',63,NULL,NULL),
+INSERT INTO MotorStarterLinks VALUES(1,NULL,NULL,NULL,NULL,NULL,2,NULL,NULL,NULL,1,1,8,NULL,32,NULL,NULL),(2,NULL,NULL,NULL,NULL,NULL,3,NULL,NULL,NULL,2,1,9,NULL,63,NULL,NULL),(3,NULL,NULL,NULL,NULL,NULL,4,NULL,NULL,NULL,3,1,NULL,'aM',63,NULL,NULL),
 (4,NULL,NULL,NULL,NULL,NULL,NULL,NULL,3,NULL,5,1,5,NULL,250,NULL,NULL),(5,1,'Standard','IP20','50',700,NULL,NULL,NULL,NULL,NULL,0,4,NULL,100,'Normal','Quadratic'),(6,NULL,NULL,NULL,NULL,NULL,6,NULL,NULL,NULL,5,1,NULL,'aM',250,NULL,NULL);
 CREATE TABLE VariableSpeedDrive(VariableSpeedDriveId INT, Designation TEXT, Poles INT, IscMax DOUBLE, IscMax_WithInductor DOUBLE);
 INSERT INTO VariableSpeedDrive VALUES(1,'Vsd22',3,22,50);
@@ -333,6 +333,7 @@ INSERT INTO Cable VALUES(101,'3P','PR','Copper',16,NULL,0,NULL,0,3,0,0,0,0,-1,0)
 ALTER TABLE CBTripUnit ADD COLUMN ProtectionAgainstList TEXT COLLATE NOCASE;
 UPDATE CBTripUnit SET ProtectionAgainstList = 'Overload,ShortCircuit' WHERE CBTripUnitFamilyId = 1;
 UPDATE CBTripUnit SET ProtectionAgainstList = 'LongTime,ShortCircuit' WHERE CBTripUnitFamilyId = 2;
+UPDATE CBTripUnit SET ProtectionAgainstList = 'ShortCircuit' WHERE NoThermalProtection = -1;
 
 -- Manual breaker choice: the trip class of the plain breakers' curves (a ThermalRelayStartClass name).
 UPDATE CurveToCircuitBreaker SET StartClass = 'None' WHERE StartClass IS NULL;

@@ -70,8 +70,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 Remove(CapacitorItem);
             }
 
-            // Creating the new capacitor
-            if (choice == CapacitorChoice.Capacitor)
+            // Creating the new capacitor: any choice but Nothing, a fixed bank included
+            if (choice != CapacitorChoice.Nothing)
             {
                 CapacitorItem = new NetCapacitor(ElectricalComponentFactory.Instance.CreateCapacitor(), this);
             }

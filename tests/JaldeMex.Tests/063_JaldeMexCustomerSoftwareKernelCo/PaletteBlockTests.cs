@@ -17,6 +17,7 @@ namespace JaldeMex.Tests.KernelController063
         [InlineData(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType, "NetSwitch")]
         [InlineData(FunctionalBlockTypeEnumeration.CableLightingLoadBlockType, "NetCable NetLighting")]
         [InlineData(FunctionalBlockTypeEnumeration.UpsBlockType, "NetUps")]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType, "NetCircuitBreaker NetCable NetCapacitor")]
         [InlineData(FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType, "NetFuseCombinationUnit NetCable NetVariableSpeedDrive NetAsynchronousMotor")]
         public void APaletteEntryCreatesItsBlockWithItsComponents(FunctionalBlockTypeEnumeration type, string components)
         {

@@ -60,6 +60,13 @@ namespace JaldeMex.Tests.ExportRapsodie
             FunctionalBlock[] blocks = KernelController063.KernelControllerExportTests.BuildFeederNetwork(controller);
             ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
             ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            // A second load behind the busbar: the source's breaker still stands for one device.
+            var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+            Assert.True(add.LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
+            LoadBlock second = network.FunctionalBlocks.Values.OfType<LoadBlock>().Single(b => b != blocks[2]);
+            Assert.True(((UseCaseElectricalNetworkConnectComponents)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents))
+                .LaunchUseCase(blocks[1], TerminalType.Output, second, TerminalType.Input));
+            ((AbstractLoad)second.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
             Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
             var create = (UseCaseCreateManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
             var set = (UseCaseSetManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
@@ -75,10 +82,10 @@ namespace JaldeMex.Tests.ExportRapsodie
 
             string[] lines = File.ReadAllLines(Path.Combine(this.folder, switchboard.Name + exporter.RapsodieExt));
             Assert.Equal("0\tG\tEcodial\t3.00", lines[1]);
-            // One block per breaker of the switchboard, each with the product code the catalogue gives
-            // its breaker and trip unit.
+            // One block per breaker of the switchboard (the source's and the two feeders'), each with the
+            // product code the catalogue gives its breaker and trip unit.
             var breakers = switchboard.EnclosedComponentDictionary.Values.OfType<NetCircuitBreaker>().ToList();
-            Assert.NotEmpty(breakers);
+            Assert.Equal(3, breakers.Count);
             Assert.Equal(breakers.Count, lines.Count(l => l.EndsWith("\tTYPE\tECD_DISJONCTEUR", StringComparison.Ordinal)));
             var codes = lines.Where(l => l.Contains("\tGST_ENTR\t")).Select(l => l.Split('\t')[3]).ToList();
             Assert.Equal(breakers.Count, codes.Count);

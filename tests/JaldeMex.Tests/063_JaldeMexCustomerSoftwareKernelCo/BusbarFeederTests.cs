@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using Xunit;
+
+namespace JaldeMex.Tests.KernelController063
+{
+    /// <summary>
+    /// Palette blocks of the other families wired to a busbar through the connect use case, as the
+    /// diagram does it, each under the nature its palette group gives it in the connection table.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class BusbarFeederTests
+    {
+        [Fact]
+        public void AMotorFedFromABusbarIsSizedWithItsCatalogueStarter()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+
+                Assert.True(project.Connect(blocks[1], motor));
+
+                // The calculation goes as far as for the other loads: to the breakers' curve geometry (WPF's).
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+
+                // The 11 kW motor (21 A) gets the breaker of the starter that its wizard chose, and the
+                // starter (contactor, thermal relay) stands in the breaker's sizing result.
+                NetCircuitBreaker breaker = motor.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                var sizing = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController;
+                var solution = (SwitchgearSolution)sizing.ComponentSizingResult.CurrentSolution;
+                Assert.Equal("MiniB63", solution.IBreakDevice.Designation.Value);
+                Assert.Equal("MA63", solution.IProtectDevice.Designation.Value);
+                MotorStarterSizingResultGroup starter = ((IHasMotorStarterSizingResultGroup)sizing).MotorStarterSizingResultGroup;
+                Assert.Equal(21, starter.MotorIr, 6);
+                MotorStarterData data = starter.SizingMotorStarterDataList.Single();
+                Assert.Equal(2, data.ContactorId);
+                Assert.Equal(3, data.ThermalRelayId);
+            }
+        }
+
+        [Fact]
+        public void SubstationsInterconnectionsBuswaysCapacitorsAndUpsConnectAsTheirPaletteGroups()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock substation = project.Add(FunctionalBlockTypeEnumeration.BTSourceCableCBCableCBSubstationBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                FunctionalBlock busway = project.Add(FunctionalBlockTypeEnumeration.RisingBTSDistributionBlockType);
+                FunctionalBlock capacitor = project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+                FunctionalBlock ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock upsOutput = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType);
+                FunctionalBlock upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+
+                // A substation is a source; an interconnection feeds a distribution as an LV/LV one does.
+                Assert.True(project.Connect(substation, busbar));
+                Assert.True(project.Connect(busbar, interconnection));
+                Assert.True(project.Connect(interconnection, busway));
+                Assert.True(project.Connect(busway, capacitor));
+                // A UPS stands between interconnections; a busbar does not feed it directly.
+                Assert.True(project.Connect(busbar, upsFeeder));
+                Assert.True(project.Connect(upsFeeder, ups));
+                Assert.True(project.Connect(ups, upsOutput));
+                Assert.True(project.Connect(upsOutput, upsBusbar));
+                Assert.False(UseCaseElectricalNetworkConnectComponents.IsConnectionPossibleBetweenBlocks(busbar.BlockType, ups.BlockType));
+            }
+        }
+    }
+}

@@ -128,36 +128,41 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// <summary>The assembly and full name of the type of the type's (or a base type's) property.</summary>
         private static string[] PropertyType(string assembly, string typeName, string property)
         {
-            while (typeName != null)
+            foreach (TypeLevel level in TypeChain(assembly, typeName))
             {
-                string file = Path.Combine(AppContext.BaseDirectory, assembly + ".dll");
-                using (PEReader pe = new PEReader(File.OpenRead(file)))
+                foreach (PropertyDefinition definition in level.Type.GetProperties().Select(level.Reader.GetPropertyDefinition))
                 {
-                    MetadataReader reader = pe.GetMetadataReader();
-                    TypeDefinition type = TypeOf(reader, typeName);
-                    foreach (PropertyDefinition definition in type.GetProperties().Select(reader.GetPropertyDefinition))
-                    {
-                        if (reader.GetString(definition.Name) == property)
-                            return definition.DecodeSignature(new TypeNames(assembly), null).ReturnType;
-                    }
-                    string[] baseType = BaseType(reader, type, assembly);
-                    assembly = baseType[0];
-                    typeName = baseType[1];
+                    if (level.Reader.GetString(definition.Name) == property)
+                        return definition.DecodeSignature(new TypeNames(level.Assembly), null).ReturnType;
                 }
             }
             return new[] { assembly, null };
         }
 
-        private static TypeDefinition TypeOf(MetadataReader reader, string typeName)
+        /// <summary>The type and its base types, each read from its assembly's metadata while it is visited,
+        /// up to the first that is not in the tests' folder.</summary>
+        private static IEnumerable<TypeLevel> TypeChain(string assembly, string typeName)
         {
-            return reader.TypeDefinitions.Select(reader.GetTypeDefinition)
-                .Single(t => reader.GetString(t.Namespace) + "." + reader.GetString(t.Name) == typeName);
+            while (typeName != null && File.Exists(Path.Combine(AppContext.BaseDirectory, assembly + ".dll")))
+            {
+                using (PEReader pe = new PEReader(File.OpenRead(Path.Combine(AppContext.BaseDirectory, assembly + ".dll"))))
+                {
+                    MetadataReader reader = pe.GetMetadataReader();
+                    TypeDefinition type = reader.TypeDefinitions.Select(reader.GetTypeDefinition)
+                        .Single(t => reader.GetString(t.Namespace) + "." + reader.GetString(t.Name) == typeName);
+                    yield return new TypeLevel { Assembly = assembly, Reader = reader, Type = type };
+                    string[] baseType = type.BaseType.IsNil ? new[] { assembly, null } : new TypeNames(assembly).Name(reader, type.BaseType);
+                    assembly = baseType[0];
+                    typeName = baseType[1];
+                }
+            }
         }
 
-        /// <summary>The assembly and full name of the type's base type (a null name when it is none that is read here).</summary>
-        private static string[] BaseType(MetadataReader reader, TypeDefinition type, string assembly)
+        private sealed class TypeLevel
         {
-            return type.BaseType.IsNil ? new[] { assembly, null } : new TypeNames(assembly).Name(reader, type.BaseType);
+            public string Assembly;
+            public MetadataReader Reader;
+            public TypeDefinition Type;
         }
 
         /// <summary>Names a signature's types as their assembly and full name.</summary>
@@ -248,21 +253,13 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         private static HashSet<string> Properties(string assembly, string typeName)
         {
             HashSet<string> properties = new HashSet<string>();
-            while (typeName != null && File.Exists(Path.Combine(AppContext.BaseDirectory, assembly + ".dll")))
+            foreach (TypeLevel level in TypeChain(assembly, typeName))
             {
-                using (PEReader pe = new PEReader(File.OpenRead(Path.Combine(AppContext.BaseDirectory, assembly + ".dll"))))
+                foreach (PropertyDefinition property in level.Type.GetProperties().Select(level.Reader.GetPropertyDefinition))
                 {
-                    MetadataReader reader = pe.GetMetadataReader();
-                    TypeDefinition type = TypeOf(reader, typeName);
-                    foreach (PropertyDefinition property in type.GetProperties().Select(reader.GetPropertyDefinition))
-                    {
-                        MethodDefinitionHandle getter = property.GetAccessors().Getter;
-                        if (!getter.IsNil && (reader.GetMethodDefinition(getter).Attributes & MethodAttributes.MemberAccessMask) == MethodAttributes.Public)
-                            properties.Add(reader.GetString(property.Name));
-                    }
-                    string[] baseType = BaseType(reader, type, assembly);
-                    assembly = baseType[0];
-                    typeName = baseType[1];
+                    MethodDefinitionHandle getter = property.GetAccessors().Getter;
+                    if (!getter.IsNil && (level.Reader.GetMethodDefinition(getter).Attributes & MethodAttributes.MemberAccessMask) == MethodAttributes.Public)
+                        properties.Add(level.Reader.GetString(property.Name));
                 }
             }
             return properties;

@@ -8,6 +8,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System.Reflection.Metadata;
     using System.Reflection.PortableExecutable;
     using System.Xml.Linq;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using Xunit;
 
     /// <summary>
@@ -41,18 +42,22 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/JaldeMex/TelmeDor/Pace/Shell/Controls/StartPageControl.xaml", Shell, ShellViewModel + "StartPageViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RssInformationControl.xaml", Shell, ShellViewModel + "RssInformationViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RegistrationControl.xaml", Shell, ShellViewModel + "RegistrationViewModel" },
-            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ContainerElementViewControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel.ContainerControlViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ContainerElementViewControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Model.IUserView" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/TaskSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel.TaskSelectorViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ViewSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.ViewSelector.ViewModel.ViewSelectorViewModel" },
+        };
+
+        /// <summary>The controls that a screen's binding finds as its ancestor, by full name, with the assembly and
+        /// full name of the DataContext that their code sets.</summary>
+        private static readonly Dictionary<string, string[]> AncestorDataContexts = new Dictionary<string, string[]>
+        {
+            { "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskContainerControl", new[] { Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel.ContainerControlViewModel" } },
         };
 
         [Fact]
         public void EveryPathAScreenBindsIsAPropertyOfItsDataContext()
         {
-            string root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "JaldeMex.slnx")))
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-
+            string root = Root();
             List<string> unknown = new List<string>();
             foreach (string[] screen in Screens)
             {
@@ -61,6 +66,41 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.True(checkedPaths > 0, screen[0] + " binds nothing that is checked");
             }
             Assert.True(unknown.Count == 0, string.Join(Environment.NewLine, unknown));
+        }
+
+        /// <summary>
+        /// The diagram's annotation choices pass a mode's name, which the presenter parses as a
+        /// BusinessAnnotationDisplayMode; when the controller announces that mode, the presenter sets the flag of
+        /// one choice (Design, Solution, ComputedCurrent; any other mode shows Design), which must be the one that
+        /// passed it.
+        /// </summary>
+        [Fact]
+        public void EachAnnotationChoicePassesTheModeWhoseFlagChecksIt()
+        {
+            Dictionary<BusinessAnnotationDisplayMode, string> flags = new Dictionary<BusinessAnnotationDisplayMode, string>
+            {
+                { BusinessAnnotationDisplayMode.Design, "AnnotationDesign" },
+                { BusinessAnnotationDisplayMode.Solution, "AnnotationSolution" },
+                { BusinessAnnotationDisplayMode.ComputedCurrent, "AnnotationComputed" },
+            };
+            XDocument xaml = XDocument.Load(Path.Combine(Root(), Screens[1][0]));
+            List<XElement> choices = xaml.Descendants().Where(e => (string)e.Attribute("Command") == "{Binding SelectingAnnotationTypeCommandDelegate}").ToList();
+
+            Assert.Equal(flags.Count, choices.Count);
+            foreach (XElement choice in choices)
+            {
+                BusinessAnnotationDisplayMode mode = (BusinessAnnotationDisplayMode)Enum.Parse(typeof(BusinessAnnotationDisplayMode), (string)choice.Attribute("CommandParameter"));
+                Assert.True(flags.ContainsKey(mode), mode + " is shown back as Design");
+                Assert.Equal(flags[mode], BindingParts((string)choice.Attribute("IsChecked"))["Path"]);
+            }
+        }
+
+        private static string Root()
+        {
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "JaldeMex.slnx")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            return root;
         }
 
         /// <summary>
@@ -93,15 +133,31 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 string path;
                 binding.TryGetValue("Path", out path);
                 HashSet<string> source = attribute.Name.LocalName == "DataContext" ? inherited : properties;
-                if (binding.ContainsKey("ElementName") || binding.ContainsKey("Source") || path == null)
+                if (binding.ContainsKey("ElementName"))
+                {
+                    count++;
+                    if (!screen.DescendantsAndSelf().Any(e => e.Attributes().Any(a => a.Name.LocalName == "Name" && a.Value == binding["ElementName"])))
+                        unknown.Add(file + ": " + element.Name.LocalName + "." + attribute.Name.LocalName + " names no element " + binding["ElementName"]);
+                    continue;
+                }
+                if (binding.ContainsKey("Source") || path == null)
                     continue;
                 if (binding.ContainsKey("RelativeSource"))
                 {
-                    // Only the screen itself, as the ancestor, is checked: its DataContext's members.
-                    if (!binding["RelativeSource"].Contains("AncestorType=UserControl") || !path.StartsWith("DataContext.", StringComparison.Ordinal))
+                    // An ancestor's DataContext: the screen itself (its DataContext's members) or a control whose
+                    // code sets its DataContext.
+                    if (!path.StartsWith("DataContext.", StringComparison.Ordinal))
                         continue;
                     path = path.Substring("DataContext.".Length);
-                    source = Properties(assembly, dataContextType);
+                    string relativeSource = binding["RelativeSource"];
+                    string ancestorType = relativeSource.Contains("{x:Type ") ? relativeSource.Split(new[] { "{x:Type " }, StringSplitOptions.None)[1].Split('}')[0] : null;
+                    string[] ancestorContext;
+                    if (relativeSource.Contains("AncestorType=UserControl"))
+                        source = Properties(assembly, dataContextType);
+                    else if (ancestorType != null && AncestorDataContexts.TryGetValue(ClrName(screen, ancestorType), out ancestorContext))
+                        source = Properties(ancestorContext[0], ancestorContext[1]);
+                    else
+                        continue;
                 }
                 if (source == null)
                     continue;
@@ -242,11 +298,17 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// an assembly in its namespace, the type is in the assembly given with the screen.</summary>
         private static HashSet<string> Properties(XElement screen, string prefixedName, string assembly)
         {
-            string[] name = prefixedName.Split(':');
-            string[] clrNamespace = screen.GetNamespaceOfPrefix(name[0]).NamespaceName.Split(';');
+            string[] clrNamespace = screen.GetNamespaceOfPrefix(prefixedName.Split(':')[0]).NamespaceName.Split(';');
             if (clrNamespace.Length > 1)
                 assembly = clrNamespace[1].Substring("assembly=".Length);
-            return Properties(assembly, clrNamespace[0].Substring("clr-namespace:".Length) + "." + name[1]);
+            return Properties(assembly, ClrName(screen, prefixedName));
+        }
+
+        /// <summary>The full name of the type that a XAML name with its prefix (local:Name) maps to.</summary>
+        private static string ClrName(XElement screen, string prefixedName)
+        {
+            string[] name = prefixedName.Split(':');
+            return screen.GetNamespaceOfPrefix(name[0]).NamespaceName.Split(';')[0].Substring("clr-namespace:".Length) + "." + name[1];
         }
 
         /// <summary>The names of the type's public properties and of its base types', read from the assemblies' metadata.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the Composite Application Library's region (not served): keeps the views added
 // to it and shows the active ones in the control that the region is attached to (a
-// ContentControl shows the last activated view, an ItemsControl all active views).
+// ContentControl holds one active view, the last activated; an ItemsControl all active views).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,11 +34,15 @@ namespace Microsoft.Practices.Composite.Wpf.Regions
 
         public void Activate(object view)
         {
+            var contentControl = Control as ContentControl;
+            if (contentControl != null)
+            {
+                activeViews.Clear();
+            }
             if (!activeViews.Contains(view))
             {
                 activeViews.Add(view);
             }
-            var contentControl = Control as ContentControl;
             if (contentControl != null)
             {
                 contentControl.Content = view;

@@ -25,6 +25,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         private const string Environment034 = "JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules";
         private const string Shell = "JaldeMex.Shell";
         private const string ShellViewModel = "JaldeMex.CustomerSoftware.Pace.Shell.ViewModel.";
+        private const string ContainerViewModel = "JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel.ContainerControlViewModel";
 
         /// <summary>Each screen: its XAML file from the checkout's root, then the assembly and full name of its DataContext's type.</summary>
         public static readonly string[][] Screens =
@@ -43,6 +44,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RssInformationControl.xaml", Shell, ShellViewModel + "RssInformationViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RegistrationControl.xaml", Shell, ShellViewModel + "RegistrationViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ContainerElementViewControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Model.IUserView" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/TaskContainerControl.xaml", Shell, ContainerViewModel },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/TaskSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel.TaskSelectorViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ViewSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.ViewSelector.ViewModel.ViewSelectorViewModel" },
         };
@@ -51,7 +53,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// full name of the DataContext that their code sets.</summary>
         private static readonly Dictionary<string, string[]> AncestorDataContexts = new Dictionary<string, string[]>
         {
-            { "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskContainerControl", new[] { Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel.ContainerControlViewModel" } },
+            { "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskContainerControl", new[] { Shell, ContainerViewModel } },
         };
 
         [Fact]

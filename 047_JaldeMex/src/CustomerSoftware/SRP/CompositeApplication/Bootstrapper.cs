@@ -158,7 +158,9 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
                 String[] versionSubKeys = key.GetSubKeyNames();
                 for (int i = 0; i < versionSubKeys.Length; i++)
                 {
-                    Object objInstall = key.OpenSubKey(versionSubKeys[i]).GetValue("Version");
+                    // From 4.0 on, the version is held by the version key's "Full" profile.
+                    Microsoft.Win32.RegistryKey versionKey = key.OpenSubKey(versionSubKeys[i]);
+                    Object objInstall = versionKey.GetValue("Version") ?? versionKey.OpenSubKey("Full")?.GetValue("Version");
                     if (objInstall != null)
                     {
                         String ver = objInstall.ToString();

@@ -869,12 +869,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// <summary>
         /// Moves the diagram components of the given business objects. The move that drops the
         /// circuit just taken from the palette places it: the screens then list its components.
+        /// The diagram carries a new busbar by its switchboard, the last of the circuit's parts it shows.
         /// </summary>
         public void MovingObjects(Collection<Guid> objects, SizeF offset, bool canBeUndone)
         {
             ((GUIDiagramUseCaseMove)this.GetUseCase(GuiUseCaseType.DiagramUseCaseMove)).Move(objects, offset, canBeUndone);
             FunctionalBlock circuit = this.nonPlacedCircuit;
-            if (circuit != null && (objects.Contains(circuit.Id) || circuit.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().Any(c => objects.Contains(c.ElectricalComponent.Id))))
+            if (circuit != null && (objects.Contains(circuit.Id) || circuit.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().Any(c => objects.Contains(c.ElectricalComponent.Id))
+                || circuit.ElectricalComponents.Values.OfType<NetBusbar>().Any(b => b.BoxComponent != null && objects.Contains(b.BoxComponent.Id))))
             {
                 this.nonPlacedCircuit = null;
                 this.PublishAddComponentEvent(new[] { circuit });

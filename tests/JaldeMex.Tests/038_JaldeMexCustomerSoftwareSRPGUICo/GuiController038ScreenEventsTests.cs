@@ -129,7 +129,8 @@ namespace JaldeMex.Tests.GuiController038
             FunctionalBlock busbar = network.GetFunctionalBlock(Assert.Single(created).CreatedComponent);
             this.controller.MovingObjects(new Collection<Guid> { Guid.NewGuid() }, new SizeF(5, 5), true);
             Assert.Empty(added);
-            this.controller.MovingObjects(new Collection<Guid> { busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Id }, new SizeF(5, 5), true);
+            // The diagram carries a new busbar by its switchboard, the last of its parts it draws.
+            this.controller.MovingObjects(new Collection<Guid> { busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().BoxComponent.Id }, new SizeF(5, 5), true);
             // The grid gets the busbar with its switchboard.
             Assert.Equal(2, Assert.Single(added).AddedComponents.Count);
             Assert.Contains(busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().BoxComponent, Assert.Single(added).AddedComponents.Values);
@@ -164,22 +165,22 @@ namespace JaldeMex.Tests.GuiController038
         [Fact]
         public void Paste_ListsThePastedComponentsOnTheScreens()
         {
-            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-            // The copy's preconditions reach WPF (the kernel's dispatcher): the busbar is put on the
-            // kernel's and the diagram's clipboards as the copy's treatments put it.
+            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType) };
+            // The copy's preconditions reach WPF (the kernel's dispatcher): the busbars are put on the
+            // kernel's and the diagram's clipboards as the copy's treatments put them.
             KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
-            copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock> { busbar } } });
-            var shown = (BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[busbar.Id];
+            copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock>(copied) } });
+            Dictionary<Guid, BusinessComplexeComponent> shown = copied.Select(b => (BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[b.Id]).ToDictionary(c => c.BusinessIdentifier);
             object clipboard = typeof(GUIController).GetProperty("GUIDiagramClipboard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.controller);
-            clipboard.GetType().GetMethod("KeepGeometricalDatas", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clipboard, new object[] { new Dictionary<Guid, BusinessComplexeComponent> { { shown.BusinessIdentifier, shown } } });
+            clipboard.GetType().GetMethod("KeepGeometricalDatas", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clipboard, new object[] { shown });
             List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
 
             Assert.True(this.controller.PasteCopiedCircuits());
 
-            FunctionalBlock pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => b != busbar);
-            NetBusbar pastedBusbar = pasted.ElectricalComponents.Values.OfType<NetBusbar>().Single();
-            // The pasted busbar with its own switchboard.
-            Assert.Equal(new object[] { pastedBusbar, pastedBusbar.BoxComponent }, Assert.Single(added).AddedComponents.Values);
+            NetBusbar[] pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).SelectMany(b => b.ElectricalComponents.Values).OfType<NetBusbar>().ToArray();
+            // Both pasted busbars, each with its own switchboard, in one event.
+            Assert.Equal(2, pasted.Length);
+            Assert.Equal(pasted.SelectMany(b => new object[] { b, b.BoxComponent }), Assert.Single(added).AddedComponents.Values);
         }
 
         [Fact]

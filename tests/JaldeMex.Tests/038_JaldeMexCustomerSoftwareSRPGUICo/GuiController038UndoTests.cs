@@ -1,6 +1,7 @@
 namespace JaldeMex.Tests.GuiController038
 {
     using System;
+    using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Drawing;
     using System.IO;
@@ -53,24 +54,31 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
-        public void Undo_AfterOpeningAProject_DoesNothing()
+        public void Open_ForgetsTheUndoHistoryAndTheCircuitNotYetDropped()
         {
             Session.CreateKernelController();
             Session.CreateGuiController(null, null);
             var controller = new GUIController(null, null);
             Assert.True(Session.NewProject());
             Assert.True(controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
-            controller.MovingObjects(new Collection<Guid> { Session.CurrentShematic.ClonedBusinessComponents.Keys.Single() }, new SizeF(40, 20), true);
+            controller.MovingObjects(new Collection<Guid> { Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys.Single() }, new SizeF(40, 20), true);
+            // A project saved while a palette circuit is still held keeps that circuit.
+            Assert.True(controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
             Assert.True(Session.SaveCurrentProject(file));
             try
             {
-                // The start page's Open (New does the same, but its task switch reaches the WPF task selector).
+                // The start page's Open (New does the same, but its treatment reaches the WPF task selector).
                 Assert.True(((GUIUseCaseOpenProject)controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
                 Session.IsCurrentProjectModified = false;
+                Guid[] opened = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys.ToArray();
+                Assert.Equal(2, opened.Length);
 
                 Assert.False(controller.Undo());
                 Assert.False(Session.IsCurrentProjectModified);
+                // The next palette click leaves the opened circuits in place.
+                Assert.True(controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+                Assert.Subset(new HashSet<Guid>(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys), new HashSet<Guid>(opened));
             }
             finally
             {

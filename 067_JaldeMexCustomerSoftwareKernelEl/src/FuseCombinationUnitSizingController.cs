@@ -174,6 +174,9 @@ fuseCarrierOfferMainData.IsMobil);
                 fuseCombinationUnitOffer.FuseCarrierRatingMax = fuseCarrierOfferMainData.FuseTypeTechnoSizeVoltageRatingDictionary.FindRatingMax(
                     phaseFuseCombinationUnitData.FuseType, phaseFuseCombinationUnitData.FuseTechnology, phaseFuseCombinationUnitData.FuseSize, fuseCombinationUnitWishes.Voltage);
             }
+
+            // The cable behind sizes its neutral by the ratio of the fuses' polarity, as behind a breaker by its trip unit's.
+            fuseCombinationUnitOffer.NeutralPhaseRatio = fuseCombinationUnitOffer.FuseCarrierPolarity == null ? NeutralPhaseRatioEnum.Equal : fuseCombinationUnitOffer.FuseCarrierPolarity.NeutralPhaseCsaRatio;
             return fuseCombinationUnitOffer;
         }
 

@@ -17,6 +17,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         HRC_T=6,
         Any = 100,
         AmUsageCoordinationWithDownstreamBreaker = 101,
-        UnknownType = 102,
+        UnknownType = Any, // 067's filters take it as any type: a fuse whose type is left Any
     }
 }

@@ -103,18 +103,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         ExpulsionSeparate = 0x7F000200,
         // Applications the sizing controllers (067) compare as whole values: every bit is taken, so each is a
         // combination that no other member holds.
-        FuseForMotorProtection = 0x7F000001,
-        FusesSurgeArrestorsFuses = 0x7F000002,
+        FusesSurgeArrestorsFuses = 0x7F000002, // a surge arrester's fuse (069's SurgeArresterProtection)
         MotorNetworkTypeAccordingToAC23 = 0x7F000003,
         MotorStarter = Motor, // a motor block's breaker: see MotorApplication
         Motors = Motor,
         PipeProtection = 0x7F000006,
         forLVTransformer = 0x7F000007,
-        BranchFeederProtection = 0x7F000008,
         CBTransfoLV = 0x7F000009,
         ExternalSupply = 0x7F00000A,
         GeneratorApplication = 0x7F00000B,
-        GeneratorProtection = 0x7F00000C,
         LimiteDisjoncteurSansProtectionThermique100pct = 0x7F00000D,
         LvFeeder = 0x7F00000E,
         MOTOR = 0x7F00000F,
@@ -123,11 +120,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         MotorApplication = Motor, // set by 069 for a motor block's breaker; 067 and 069 read it as Motor, Motors and MotorStarter, the catalogue as the motor bit
         MotorFeeder = 0x7F000013,
         MotorProtection = 0x7F000014,
-        ProtectionOfLVTransformer = 0x7F000015,
-        ProtectionOfMotor = 0x7F000016,
-        SourceProtection = 0x7F000017,
         StandardApplication = Standard, // the standard circuit bit that the catalogue ranges' ApplicationFlags hold
-        SurgeArresterProtection = 0x7F000019,
-        TransformerSecondary = 0x7F00001A
+        TransformerSecondary = 0x7F00001A,
+        // The applications 069 wishes a fuse for and 067 compares are the catalogue's fuse applications (073 reads their
+        // bits). A value with several names gives any one of them to ToString(); 066's TripUnit lists Motor's, which this
+        // order keeps "Motor" (BusbarFeederTests fails otherwise).
+        FuseForMotorProtection = ProtectMotorApplication,
+        BranchFeederProtection = ProtectGeneralApplication,
+        GeneratorProtection = ProtectGeneralApplication,
+        ProtectionOfLVTransformer = ProtectTransformersGeneralApplication,
+        ProtectionOfMotor = ProtectMotorApplication,
+        SourceProtection = ProtectGeneralApplication,
+        SurgeArresterProtection = FusesSurgeArrestorsFuses
     }
 }

@@ -154,22 +154,25 @@ CREATE TABLE SPDToFuse(ID INT, SpdId INT, SpdRangeId INT, FuseId INT, FuseRating
 INSERT INTO SPDToFuse VALUES(1,1,1,2,32,0,50),(2,2,1,4,100,0,50);
 
 -- Fuses: FuseType and FuseTechnology are FuseTypeOf / FuseTechnologyTypeOf names, ratings in A, PDC (breaking
--- capacity) in A, ApplicationFlags as the breakers'. Fuse carriers (switch-disconnector-fuses) take the fuses of a
--- technology, type and size within a rating span; nbPoles as "3P3F".
+-- capacity) in A. ApplicationFlags are IProtectApplication's fuse application bits: a gG fuse protects general
+-- circuits (ProtectGeneralApplication, 0x40000000), transformers (ProtectTransformersGeneralApplication, 0x20000000)
+-- and motors (ProtectMotorApplication, 0x8000000), an aM fuse motors only; a carrier range takes the applications of
+-- its fuses. Fuse carriers (switch-disconnector-fuses) take the fuses of a technology, type and size within a rating
+-- span; nbPoles as "3P3F".
 CREATE TABLE Fuse(FuseId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, Rating DOUBLE);
-INSERT INTO Fuse VALUES(1,'gG','DIN','00',16),(2,'gG','DIN','00',32),(3,'gG','DIN','00',63),(4,'gG','DIN','00',100),(5,'gG','DIN','1',160),(6,'gG','DIN','2',250),(7,'gG','DIN','3',400),(8,'gG','DIN','3',630),(9,'aM','DIN','00',32),(10,'aM','DIN','00',63);
+INSERT INTO Fuse VALUES(1,'gG','DIN','00',16),(2,'gG','DIN','00',32),(3,'gG','DIN','00',63),(4,'gG','DIN','00',100),(5,'gG','DIN','1',160),(6,'gG','DIN','2',250),(7,'gG','DIN','3',400),(8,'gG','DIN','3',630),(9,'aM','DIN','00',32),(10,'aM','DIN','00',63),(11,'aM','DIN','1',160),(12,'aM','DIN','2',250);
 CREATE TABLE FuseSize(FuseSize TEXT, FuseTechnology TEXT, MarketingOrder INT);
 INSERT INTO FuseSize VALUES('00','DIN',1),('1','DIN',2),('2','DIN',3),('3','DIN',4);
 CREATE TABLE FuseRangeRating(FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, RatingMin DOUBLE, RatingMax DOUBLE);
-INSERT INTO FuseRangeRating VALUES('gG','DIN','00',16,100),('gG','DIN','1',125,160),('gG','DIN','2',200,250),('gG','DIN','3',315,630),('aM','DIN','00',16,63);
+INSERT INTO FuseRangeRating VALUES('gG','DIN','00',16,100),('gG','DIN','1',125,160),('gG','DIN','2',200,250),('gG','DIN','3',315,630),('aM','DIN','00',16,63),('aM','DIN','1',125,160),('aM','DIN','2',200,250);
 CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC DOUBLE, ApplicationFlags INT);
-INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,65),('aM','DIN',220,500,100000,65);
+INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,1744830464),('aM','DIN',220,500,100000,134217728);
 CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
-INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,65);
+INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,1744830464);
 CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT, gst_entr TEXT);
 INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0,'GEFSA100'),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0,'GEFSA250'),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0,'GEFSA630');
 CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
-INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','00',220,500,16,100),(1,'aM','DIN','00',220,500,16,63),(2,'gG','DIN','1',220,500,125,160),(2,'gG','DIN','2',220,500,200,250),(3,'gG','DIN','3',220,500,315,630);
+INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','00',220,500,16,100),(1,'aM','DIN','00',220,500,16,63),(2,'gG','DIN','1',220,500,125,160),(2,'gG','DIN','2',220,500,200,250),(2,'aM','DIN','1',220,500,125,160),(2,'aM','DIN','2',220,500,200,250),(3,'gG','DIN','3',220,500,315,630);
 CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
 INSERT INTO FuseCarrierIcm VALUES('FSA100',10000,220,500),('FSA250',20000,220,500),('FSA630',40000,220,500);
 CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
@@ -309,7 +312,7 @@ INSERT INTO DiscriminationFuseFuse VALUES('gG','DIN','gG','DIN',220,500,100,630,
 -- like the trip units' curves above: X in multiples of the rating, Y the times in s of the low and high curve.
 INSERT INTO Curve VALUES(101,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(102,'Tripping',10000,36000,'Point','Ir-rel;Im-rel'),(103,'Tripping',220,690,'Point','Ir-rel');
 CREATE TABLE CurveToFuse(CurveId INT, FuseId INT);
-INSERT INTO CurveToFuse VALUES(101,1),(101,2),(101,3),(101,4),(101,5),(101,6),(101,7),(101,8),(101,9),(101,10);
+INSERT INTO CurveToFuse VALUES(101,1),(101,2),(101,3),(101,4),(101,5),(101,6),(101,7),(101,8),(101,9),(101,10),(101,11),(101,12);
 CREATE TABLE CurveToMVFuse(CurveId INT, FuseId INT);
 INSERT INTO CurveToMVFuse VALUES(102,1),(102,2),(102,3),(102,4),(102,5);
 CREATE TABLE CurveToThrel(CurveId INT, ThrelId INT, StartClass TEXT);

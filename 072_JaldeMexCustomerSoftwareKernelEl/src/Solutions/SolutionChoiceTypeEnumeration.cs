@@ -12,7 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
         ManualDatabaseSolutionChoice = 3,
         ManualAlernateSolutionChoice = 4,
         AlternateChoice = 5,
-        Automatic = 6,
+        Automatic = AutomaticDatabaseSolutionChoice, // 069's automatic choice is the one 072's sizing results keep
         AutomaticChoice = 7,
         AutomaticSizing = 8,
         Autosize = 9,
@@ -40,7 +40,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
         NewSolution = 31,
         None = 32,
         NotDefined = 33,
-        NotSet = 34,
+        NotSet = Unknown, // a new sizing result's choice, which 069 reads as not set
         PropertiesSelection = 35,
         Requested = 36,
         RequestedSolutionListFromWishes = 37,

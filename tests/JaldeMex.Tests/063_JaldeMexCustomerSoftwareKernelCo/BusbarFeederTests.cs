@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -48,6 +50,36 @@ namespace JaldeMex.Tests.KernelController063
                 MotorStarterData data = starter.SizingMotorStarterDataList.Single();
                 Assert.Equal(2, data.ContactorId);
                 Assert.Equal(3, data.ThermalRelayId);
+            }
+        }
+
+        [Fact]
+        public void AFuseProtectedNetworkIsSizedFromTheCatalogueAndTheCalculationEndsWell()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock motor = project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar));
+                Assert.True(project.Connect(busbar, load));
+                Assert.True(project.Connect(busbar, motor));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                // Fuses have no WPF curve step: the calculation sizes the whole network and says so.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+
+                // Each fuse is the catalogue's for its application, written into the block: gG for the
+                // source (the 110 kW demand) and the 20 kW load (36 A), aM from the 90 kW motor's starter.
+                Func<FunctionalBlock, FuseCombinationUnitSolution> fuse = block =>
+                    (FuseCombinationUnitSolution)block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
+                Assert.Equal(new object[] { 250.0, FuseTypeOf.gG }, new object[] { fuse(source).PhaseRating, fuse(source).FuseType });
+                Assert.Equal(new object[] { 63.0, FuseTypeOf.gG }, new object[] { fuse(load).PhaseRating, fuse(load).FuseType });
+                Assert.Equal(new object[] { 160.0, FuseTypeOf.aM }, new object[] { fuse(motor).PhaseRating, fuse(motor).FuseType });
             }
         }
 

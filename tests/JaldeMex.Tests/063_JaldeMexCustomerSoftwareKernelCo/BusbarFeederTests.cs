@@ -80,6 +80,12 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(new object[] { 250.0, FuseTypeOf.gG }, new object[] { fuse(source).PhaseRating, fuse(source).FuseType });
                 Assert.Equal(new object[] { 63.0, FuseTypeOf.gG }, new object[] { fuse(load).PhaseRating, fuse(load).FuseType });
                 Assert.Equal(new object[] { 160.0, FuseTypeOf.aM }, new object[] { fuse(motor).PhaseRating, fuse(motor).FuseType });
+                // The starter (contactor, thermal relay) stands in the motor fuse's sizing result.
+                NetFuseCombinationUnit motorFuse = motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var sizing = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == motorFuse).SizingController;
+                MotorStarterData data = ((IHasMotorStarterSizingResultGroup)sizing).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single();
+                Assert.Equal(new[] { 5, 6 }, new[] { data.ContactorId, data.ThermalRelayId });
             }
         }
 

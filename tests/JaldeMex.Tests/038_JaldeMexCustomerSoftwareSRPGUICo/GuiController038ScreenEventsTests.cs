@@ -151,6 +151,25 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
+        public void BuswayPaletteCircuits_AreShownOnTheDiagramAndListedOnceDropped()
+        {
+            List<ComponentCreatedEventArgs> created = this.Record<ComponentCreatedEvent, ComponentCreatedEventArgs>();
+            List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
+
+            // The palette's busway items carry the kernel block types of their names.
+            foreach (FunctionalBlockTypeEnumeration blockType in new[] { FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType, FunctionalBlockTypeEnumeration.RisingBTSDistributionBlockType })
+            {
+                // The diagram makes a part for each of the busway's components.
+                Assert.True(this.controller.AddNewCircuit(blockType));
+                NetBtsDistribution busway = Session.CurrentKernelProject.CurrentElectricalNetwork.GetFunctionalBlock(created.Last().CreatedComponent).ElectricalComponents.Values.OfType<NetBtsDistribution>().Single();
+                Assert.True(Session.CurrentShematic.ClonedBusinessComponents.ContainsKey(busway.ElectricalComponent.Id));
+                this.controller.MovingObjects(new Collection<Guid> { busway.ElectricalComponent.Id }, new SizeF(5, 5), true);
+                Assert.Contains(busway, added.Last().AddedComponents.Values);
+            }
+            Assert.Equal(2, added.Count);
+        }
+
+        [Fact]
         public void SecondPaletteClick_RemovesTheCircuitNotYetDropped()
         {
             List<RemoveComponentEventArgs> removed = this.Record<RemoveComponentEvent, RemoveComponentEventArgs>();
@@ -165,8 +184,8 @@ namespace JaldeMex.Tests.GuiController038
         [Fact]
         public void Paste_ListsThePastedComponentsOnTheScreens()
         {
-            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType) };
-            // The copy's preconditions reach WPF (the kernel's dispatcher): the busbars are put on the
+            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+            // The copy's preconditions reach WPF (the kernel's dispatcher): the circuits are put on the
             // kernel's and the diagram's clipboards as the copy's treatments put them.
             KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
             copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock>(copied) } });
@@ -177,10 +196,12 @@ namespace JaldeMex.Tests.GuiController038
 
             Assert.True(this.controller.PasteCopiedCircuits());
 
-            NetBusbar[] pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).SelectMany(b => b.ElectricalComponents.Values).OfType<NetBusbar>().ToArray();
-            // Both pasted busbars, each with its own switchboard, in one event.
-            Assert.Equal(2, pasted.Length);
-            Assert.Equal(pasted.SelectMany(b => new object[] { b, b.BoxComponent }), Assert.Single(added).AddedComponents.Values);
+            ElectricalNetworkComponent[] pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).SelectMany(b => b.ElectricalComponents.Values).OfType<ElectricalNetworkComponent>().ToArray();
+            // Both pasted busbars, each with its own switchboard, and the load circuit, in one event.
+            Assert.Equal(2, pasted.OfType<NetBusbar>().Count());
+            Assert.Equal(pasted.SelectMany(c => c is NetBusbar ? new object[] { c, ((NetBusbar)c).BoxComponent } : new object[] { c }), Assert.Single(added).AddedComponents.Values);
+            // The pasted breaker and cable keep the source's choices.
+            Assert.Equal(new[] { "CircuitBreaker", "Cable" }, new ElectricalNetworkComponent[] { pasted.OfType<NetCircuitBreaker>().Single(), pasted.OfType<NetCable>().Single() }.Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
         }
 
         [Fact]

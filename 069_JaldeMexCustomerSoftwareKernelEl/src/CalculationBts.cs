@@ -1016,6 +1016,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             NetFuseCombinationUnit fcu = opposite.OwnerComponent as NetFuseCombinationUnit;
                             switch ((FuseTechnologyTypeOf)Enum.Parse(typeof(FuseTechnologyTypeOf), fcu.ElectricalComponent.FuseTechnology.Value))
                             {
+                                // The technologies a fuse carries here (071's parameter files)
+                                // give the tap-off kinds that 067's feeding-current filter reads.
+                                case FuseTechnologyTypeOf.DIN:
+                                case FuseTechnologyTypeOf.DIN_DIAZED:
+                                    protectionType = BtsProtectionFeederType.FuseDIN;
+                                    break;
+                                case FuseTechnologyTypeOf.NFC:
+                                    protectionType = BtsProtectionFeederType.FuseNF;
+                                    break;
+                                case FuseTechnologyTypeOf.BS:
+                                    protectionType = BtsProtectionFeederType.FuseBS;
+                                    break;
                                 case FuseTechnologyTypeOf.gF1:
                                     protectionType = BtsProtectionFeederType.SmallFeeder;
                                     break;

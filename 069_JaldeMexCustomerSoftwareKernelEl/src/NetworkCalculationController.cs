@@ -486,9 +486,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     solutionRequired = true;
                     break;
                 // All three BTS device kinds share one calculation model through INetBts.
-                case ElectricalNetworkComponentTypeEnumeration.NetBtsDistributionBox:
-                case ElectricalNetworkComponentTypeEnumeration.NetBtsMicrowaveRadioResign:
-                case ElectricalNetworkComponentTypeEnumeration.NetBtsBaseStation:
+                case ElectricalNetworkComponentTypeEnumeration.NetBtsDistribution:
+                case ElectricalNetworkComponentTypeEnumeration.NetBtsLighting:
+                case ElectricalNetworkComponentTypeEnumeration.NetBts:
                     myComponentCalculation = new CalculationBts((INetBts)myElectricalNetworkComponent, this.exploitationModeCollectionProperty, operatingModeNames);
                     break;
                 case ElectricalNetworkComponentTypeEnumeration.NetUps:

@@ -90,6 +90,36 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void LoadsBehindABuswayDistributionAreFedAndSized()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var second = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar));
+                Assert.True(project.Connect(busbar, feeder));
+                Assert.True(project.Connect(feeder, busway));
+                Assert.True(project.Connect(busway, load));
+                Assert.True(project.Connect(busway, second));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((AbstractLoad)second.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+
+                // The loads behind the busway are fed from the source, and a fuse network sizes completely.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                // The busway is chosen from the catalogue, and the loads' tap-off fuses behind it are sized.
+                Assert.Equal("BarA160", ((BtsSolution)busway.DistributionItem.SizingResult.CurrentSolution).Designation);
+                Assert.All(new[] { load, second }, block => Assert.NotNull(block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution));
+            }
+        }
+
+        [Fact]
         public void SubstationsInterconnectionsBuswaysCapacitorsAndUpsConnectAsTheirPaletteGroups()
         {
             using (var project = new KernelNetworkScope())

@@ -147,13 +147,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         if (subBusiness == null)
                         {
                             BtsDistribution btsDistribution = electricalComponent.ElectricalComponent as BtsDistribution;
-                            // Only the application types that the kernel's busway blocks set (DIST
-                            // for a distribution, RISE for a rising one) produce an element. Any
+                            // Only the application types that the kernel's busway blocks set
+                            // (HorizontalDistribution, VerticalDistribution for a rising one) produce an element. Any
                             // other BtsDistribution is left unmatched and falls through to the
                             // remaining tests.
-                            if (btsDistribution != null && btsDistribution.ApplicationTypeOf.Value == BtsApplicationTypeOf.DIST.ToString())
+                            if (btsDistribution != null && btsDistribution.ApplicationTypeOf.Value == BtsApplicationTypeOf.HorizontalDistribution.ToString())
                                 subBusiness = new BusinessResizeableComponent(btsDistribution.Id, ComponentType.BtsDistribution, true, busbarOutPointBorderMargin, 160f, true, busbarInputPointBorderMargin, 160f);
-                            else if (btsDistribution != null && btsDistribution.ApplicationTypeOf.Value == BtsApplicationTypeOf.RISE.ToString())
+                            else if (btsDistribution != null && btsDistribution.ApplicationTypeOf.Value == BtsApplicationTypeOf.VerticalDistribution.ToString())
                                 subBusiness = new BusinessResizeableComponent(btsDistribution.Id, ComponentType.RisingBtsDistribution, true, busbarOutPointBorderMargin, 160f, true, busbarInputPointBorderMargin, 160f);
                         }
 

@@ -608,7 +608,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                                 if (cable != null)
                                 {
                                     // Acts only when "None" is offered. The current value is
-                                    // preserved and only Cable and Busbar are kept if they were
+                                    // preserved and only Cable and Bts are kept if they were
                                     // offered.
                                     if (cable.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(WiringSystemChoice.None.ToString()))
                                     {
@@ -619,9 +619,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                                             valuse.Add(WiringSystemChoice.Cable.ToString());
                                         }
 
-                                        if (cable.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(WiringSystemChoice.Busbar.ToString()))
+                                        if (cable.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(WiringSystemChoice.Bts.ToString()))
                                         {
-                                            valuse.Add(WiringSystemChoice.Busbar.ToString());
+                                            valuse.Add(WiringSystemChoice.Bts.ToString());
                                         }
 
                                         cable.ElectricalComponent.ComponentChangeChoice.UpdateAuthorizedValues(valuse, tempValueCable);
@@ -643,9 +643,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                                             valuse.Add(WiringSystemChoice.Cable.ToString());
                                         }
 
-                                        if (bts.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(WiringSystemChoice.Busbar.ToString()))
+                                        if (bts.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(WiringSystemChoice.Bts.ToString()))
                                         {
-                                            valuse.Add(WiringSystemChoice.Busbar.ToString());
+                                            valuse.Add(WiringSystemChoice.Bts.ToString());
                                         }
 
                                         bts.ElectricalComponent.ComponentChangeChoice.UpdateAuthorizedValues(valuse, tempValueBts);
@@ -1705,7 +1705,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <summary>
         /// Swapping the first wiring system always disconnects the whole block first and then
         /// rebuilds connections through ConnectAll. ConnectAll is empty here, so a subclass must
-        /// override it or the block is left unconnected. Any choice other than Cable or Busbar
+        /// override it or the block is left unconnected. Any choice other than Cable or Bts
         /// (Busway) removes the item.
         /// </summary>
         public static void ChangeFirstWiringSystemType(IHasFirstLVWiringSystem currentBlock, IHasFirstLVWiringSystem blockToKeep, WiringSystemChoice choice)
@@ -1719,7 +1719,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                     break;
 
-                case WiringSystemChoice.Busbar:
+                case WiringSystemChoice.Bts:
                 case WiringSystemChoice.Busway:
                     CreateOrReuseBts(currentBlock, blockToKeep);
                     break;
@@ -1745,7 +1745,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     CreateOrReuseSecondCable(currentBlock, blockToKeep);
                     break;
 
-                case WiringSystemChoice.Busbar:
+                case WiringSystemChoice.Bts:
                 case WiringSystemChoice.Busway:
                     CreateOrReuseSecondBts(currentBlock, blockToKeep);
                     break;

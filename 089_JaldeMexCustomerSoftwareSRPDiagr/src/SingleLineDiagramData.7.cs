@@ -414,7 +414,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             Dictionary<WiringSystemChoice, VisualDirectLink> kernelToVisualDirectLinkOfMapping = new Dictionary<WiringSystemChoice, VisualDirectLink>{
 				{WiringSystemChoice.DirectLink, VisualDirectLink.DirectLink}, 
                 {WiringSystemChoice.Cable, VisualDirectLink.Cable},
-				{WiringSystemChoice.Bus, VisualDirectLink.Bts}};
+				{WiringSystemChoice.Bts, VisualDirectLink.Bts}};
             return kernelToVisualDirectLinkOfMapping;
         }
         #endregion

@@ -987,12 +987,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 {
                     if (oldElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts)
                     {
-                        ChangeFirstWiringSystemType(this, this, WiringSystemChoice.BTS_LINK);
+                        ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Bts);
                         isSwitched = true;
                     }
                     else if (oldElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable)
                     {
-                        ChangeFirstWiringSystemType(this, this, WiringSystemChoice.CABLE);
+                        ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Cable);
                         isSwitched = true;
                     }
                 }

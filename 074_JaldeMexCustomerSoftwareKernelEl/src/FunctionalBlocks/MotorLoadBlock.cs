@@ -396,7 +396,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 {
                     if (oldComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts)
                     {
-                        ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Busbar);
+                        ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Bts);
                         canComponentBeSwitched = true;
                     }
                     else if (oldComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable)

@@ -1178,7 +1178,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     {
                         // Passing this block as the block to keep lets the base helper reuse
                         // matching parts of the current block.
-                        FunctionalBlock.ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Busbar);
+                        FunctionalBlock.ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Bts);
                         isSwitchingDone = true;
                     }
                     else if (oldType == ElectricalNetworkComponentTypeEnumeration.NetBts

@@ -96,7 +96,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         ChangeFirstWiringSystemType(
                             (SubstationBlock)this,
                             (SubstationBlock)this,
-                            WiringSystemChoice.Busbars);
+                            WiringSystemChoice.Bts);
 
                         componentTypeIsChanged = true;
                     }
@@ -121,7 +121,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         ChangeSecondWiringSystemType(
                             (SubstationBlock)this,
                             (SubstationBlock)this,
-                            WiringSystemChoice.Busbars);
+                            WiringSystemChoice.Bts);
 
                         componentTypeIsChanged = true;
                     }

@@ -122,7 +122,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
         public override void SetDirectLinkForSecondaryCableOrBts()
         {
             // The "Link" choice is removed from the second wiring system's change choices the same
-            // way, keeping only Cable and Busbars where present.
+            // way, keeping only Cable and Bts where present.
             if (((IHasSecondLVWiringSystem)this).SecondLVWiringSystemItem != null)
             {
                 if (((IHasSecondLVWiringSystem)this).SecondLVWiringSystemItem.ElectricalNetworkComponentType ==
@@ -144,9 +144,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                                 valueListKeys.Add(WiringSystemChoice.Cable.ToString());
                             }
                             if (netCable.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
-                            WiringSystemChoice.Busbars.ToString()))
+                            WiringSystemChoice.Bts.ToString()))
                             {
-                                valueListKeys.Add(WiringSystemChoice.Busbars.ToString());
+                                valueListKeys.Add(WiringSystemChoice.Bts.ToString());
                             }
 
                             // Update
@@ -172,9 +172,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                                 valueListKeys.Add(WiringSystemChoice.Cable.ToString());
                             }
                             if (netBts.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
-                            WiringSystemChoice.Busbars.ToString()))
+                            WiringSystemChoice.Bts.ToString()))
                             {
-                                valueListKeys.Add(WiringSystemChoice.Busbars.ToString());
+                                valueListKeys.Add(WiringSystemChoice.Bts.ToString());
                             }
 
                             // Update

@@ -13,6 +13,7 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+    using JaldeMex.CustomerSoftware.SRP.Diagram;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
@@ -184,7 +185,8 @@ namespace JaldeMex.Tests.GuiController038
         [Fact]
         public void Paste_ListsThePastedComponentsOnTheScreens()
         {
-            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.UpsBlockType) };
+            copied[4].ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value = 50;
             // The copy's preconditions reach WPF (the kernel's dispatcher): the circuits are put on the
             // kernel's and the diagram's clipboards as the copy's treatments put them.
             KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
@@ -197,11 +199,20 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(this.controller.PasteCopiedCircuits());
 
             ElectricalNetworkComponent[] pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).SelectMany(b => b.ElectricalComponents.Values).OfType<ElectricalNetworkComponent>().ToArray();
-            // Both pasted busbars, each with its own switchboard, and the load circuit, in one event.
+            // Both pasted busbars, each with its own switchboard, the load circuits and the UPS, in one event.
             Assert.Equal(2, pasted.OfType<NetBusbar>().Count());
             Assert.Equal(pasted.SelectMany(c => c is NetBusbar ? new object[] { c, ((NetBusbar)c).BoxComponent } : new object[] { c }), Assert.Single(added).AddedComponents.Values);
-            // The pasted breaker and cable keep the source's choices.
-            Assert.Equal(new[] { "CircuitBreaker", "Cable" }, new ElectricalNetworkComponent[] { pasted.OfType<NetCircuitBreaker>().Single(), pasted.OfType<NetCable>().Single() }.Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
+            // The pasted breakers, cable and busway link keep the source's choices.
+            Assert.Equal(new[] { "CircuitBreaker", "CircuitBreaker", "Cable", "Bts" }, pasted.OfType<NetCircuitBreaker>().Concat<ElectricalNetworkComponent>(pasted.OfType<NetCable>()).Concat(pasted.OfType<NetBts>()).Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
+            Assert.Equal(50, pasted.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value);
+
+            // The diagram draws a busway link as a busway (on a new project: an unfed busbar has no earthing to draw).
+            Assert.True(Session.NewProject());
+            NetBts link = this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsPassiveLoadBlockType).ElectricalComponents.Values.OfType<NetBts>().Single();
+            var visuals = new List<SingleLineDiagramDataComponentVisualChangedEventArg>();
+            Session.CurrentShematic.SingleLineDiagramDataComponentVisualChanged += (sender, e) => visuals.Add(e);
+            Session.CurrentShematic.UpdateDynamicVisualStyle();
+            Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == link.ElectricalComponent.Id && v.VisualDirectLink == VisualDirectLink.Bts);
         }
 
         [Fact]

@@ -41,11 +41,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         }
 
         /// <summary>
-        /// A link always reports neutral equal to phase, whatever conductor or sizes are passed.
+        /// A link's neutral is always full size, whatever conductor or sizes are passed: reported
+        /// as a cable reports its full neutral.
         /// </summary>
         public NeutralPhaseRatioEnum GetNeutralPhaseRatio(CableActiveConductor sizingConductor, double sizePhase, double sizeNeutral)
         {
-            return NeutralPhaseRatioEnum.Equal;
+            return NeutralPhaseRatioEnum.Full;
         }
         #endregion
         #region Internal properties

@@ -147,5 +147,29 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.False(UseCaseElectricalNetworkConnectComponents.IsConnectionPossibleBetweenBlocks(busbar.BlockType, ups.BlockType));
             }
         }
+
+        [Fact]
+        public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheThreePoleAlternative()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsCBSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar));
+                Assert.True(project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                // The link's full neutral lets the source breaker take the 3-pole alternative with its pole
+                // warning, as behind a cable (no 4-pole breaker in the catalogue); the link's own sizing then
+                // reads that breaker's curve, whose geometry is WPF's.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Guid breaker = source.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers" && m.SizedElectricalNetworkComponentID == breaker);
+            }
+        }
     }
 }

@@ -315,6 +315,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             // for example "StarDelta", rather than the enum value.
             Dictionary<string, VisualMotorStarterTypes> kernelToMotorStarterTypesMapping = new Dictionary<string, VisualMotorStarterTypes>{
 				{MotorBlockStartUpTypeOf.Direct.ToString(), VisualMotorStarterTypes.Direct}, 
+                {MotorBlockStartUpTypeOf.DirectOnLine.ToString(), VisualMotorStarterTypes.Direct}, // the kernel's name (063, 068, 073) for a direct start
                 {MotorBlockStartUpTypeOf.StarDelta.ToString(), VisualMotorStarterTypes.StarDelta},
 				{MotorBlockStartUpTypeOf.VariableSpeedDrive.ToString(), VisualMotorStarterTypes.VariableSpeedDrive},
                 {MotorBlockStartUpTypeOf.SoftStarter.ToString(), VisualMotorStarterTypes.SoftStarter}};

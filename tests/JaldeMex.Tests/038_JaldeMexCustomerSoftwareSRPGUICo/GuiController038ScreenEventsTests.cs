@@ -206,13 +206,17 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(new[] { "CircuitBreaker", "CircuitBreaker", "Cable", "Bts" }, pasted.OfType<NetCircuitBreaker>().Concat<ElectricalNetworkComponent>(pasted.OfType<NetCable>()).Concat(pasted.OfType<NetBts>()).Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
             Assert.Equal(50, pasted.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value);
 
-            // The diagram draws a busway link as a busway (on a new project: an unfed busbar has no earthing to draw).
+            // The diagram draws a busway link as a busway and a motor with its direct starter (on a new project: an
+            // unfed busbar has no earthing to draw).
             Assert.True(Session.NewProject());
-            NetBts link = this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsPassiveLoadBlockType).ElectricalComponents.Values.OfType<NetBts>().Single();
+            FunctionalBlock motorCircuit = this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType);
+            NetBts link = motorCircuit.ElectricalComponents.Values.OfType<NetBts>().Single();
             var visuals = new List<SingleLineDiagramDataComponentVisualChangedEventArg>();
             Session.CurrentShematic.SingleLineDiagramDataComponentVisualChanged += (sender, e) => visuals.Add(e);
             Session.CurrentShematic.UpdateDynamicVisualStyle();
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == link.ElectricalComponent.Id && v.VisualDirectLink == VisualDirectLink.Bts);
+            Guid motor = motorCircuit.ElectricalComponents.Values.OfType<NetAsynchronousMotor>().Single().ElectricalComponent.Id;
+            Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == motor && v.VisualMotorStarterChangedType == VisualMotorStarterTypes.Direct);
         }
 
         [Fact]

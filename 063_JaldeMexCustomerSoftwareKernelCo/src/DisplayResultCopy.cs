@@ -19,7 +19,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             {
                 foreach (KeyValuePair<Guid, ExploitationModeDisplayResult> exploitationDisplayResult in displayResult.ExploitationDisplayResultDictionaryProperty)
                 {
-                    this.exploitationDisplayResultsCopy.Add(new ExploitationModeDisplayResultCopy(exploitationDisplayResult.Key, exploitationDisplayResult.Value));
+                    // Results with no operating-mode part (transformer, drive, contactor ...) hold null entries.
+                    if (exploitationDisplayResult.Value != null)
+                        this.exploitationDisplayResultsCopy.Add(new ExploitationModeDisplayResultCopy(exploitationDisplayResult.Key, exploitationDisplayResult.Value));
                 }
             }
         }

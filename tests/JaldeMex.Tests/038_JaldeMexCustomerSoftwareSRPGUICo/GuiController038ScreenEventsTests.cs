@@ -185,8 +185,9 @@ namespace JaldeMex.Tests.GuiController038
         [Fact]
         public void Paste_ListsThePastedComponentsOnTheScreens()
         {
-            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.UpsBlockType) };
+            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.UpsBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType) };
             copied[4].ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value = 50;
+            ((HVNetworkFeeder)copied[5].ElectricalComponents.Values.OfType<NetSource>().Single().ElectricalComponent).Sk3max.Value = 400e6;
             // The copy's preconditions reach WPF (the kernel's dispatcher): the circuits are put on the
             // kernel's and the diagram's clipboards as the copy's treatments put them.
             KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
@@ -199,12 +200,13 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(this.controller.PasteCopiedCircuits());
 
             ElectricalNetworkComponent[] pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).SelectMany(b => b.ElectricalComponents.Values).OfType<ElectricalNetworkComponent>().ToArray();
-            // Both pasted busbars, each with its own switchboard, the load circuits and the UPS, in one event.
+            // Both pasted busbars, each with its own switchboard, the load circuits, the UPS and the MV-fed source, in one event.
             Assert.Equal(2, pasted.OfType<NetBusbar>().Count());
             Assert.Equal(pasted.SelectMany(c => c is NetBusbar ? new object[] { c, ((NetBusbar)c).BoxComponent } : new object[] { c }), Assert.Single(added).AddedComponents.Values);
-            // The pasted breakers, cable and busway link keep the source's choices.
-            Assert.Equal(new[] { "CircuitBreaker", "CircuitBreaker", "Cable", "Bts" }, pasted.OfType<NetCircuitBreaker>().Concat<ElectricalNetworkComponent>(pasted.OfType<NetCable>()).Concat(pasted.OfType<NetBts>()).Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
+            // The pasted breakers, cables and busway link keep the source's choices.
+            Assert.Equal(new[] { "CircuitBreaker", "CircuitBreaker", "CircuitBreaker", "Cable", "Cable", "Bts" }, pasted.OfType<NetCircuitBreaker>().Concat<ElectricalNetworkComponent>(pasted.OfType<NetCable>()).Concat(pasted.OfType<NetBts>()).Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
             Assert.Equal(50, pasted.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value);
+            Assert.Equal(400e6, ((HVNetworkFeeder)pasted.OfType<NetSource>().Single().ElectricalComponent).Sk3max.Value);
 
             // The diagram draws a busway link as a busway and a motor with its direct starter (on a new project: an
             // unfed busbar has no earthing to draw).

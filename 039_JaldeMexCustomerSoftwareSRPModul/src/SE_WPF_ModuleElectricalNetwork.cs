@@ -21,7 +21,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
 
         /// <summary>
         /// As the base module's initialisation, with the host view's regions made before the presenter that
-        /// fills them is created, and the screen enabled.
+        /// fills them is created (the presenter enables the screen when its task is shown).
         /// </summary>
         public override void InitializeModule()
         {

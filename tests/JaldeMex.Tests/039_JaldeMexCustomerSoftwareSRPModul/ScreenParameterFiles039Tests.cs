@@ -18,7 +18,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
 
     /// <summary>
     /// The parameter files that the electrical network screen's presenters read when they are made (the palette's
-    /// favourites, the grid's and the tree's property lists) and the grid's Excel export, read by their own readers
+    /// favourites, the grid's and the tree's property lists) and the grid's Excel export (its cells and its template), read by their own readers
     /// from the area's HMI resources beside the binaries.
     /// </summary>
     [Collection("RegulationArea")]
@@ -59,6 +59,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 // The export writes each field the grid fills (its project, company and author) at its cell.
                 var export = new ExcelExportServiceProvider(ParameterFilesManager.GetLocalizedHMIFile("ProjectInformation.xml").FullName, null);
                 var fields = (Dictionary<string, Dictionary<int, int>>)typeof(ExcelExportServiceProvider).GetMethod("GetPropertyToIndexMapper", Private).Invoke(export, null);
+                // Its workbook template (the project sheet, then the sheet copied for each component type) stands in each offered language.
+                Assert.All(new[] { "en-US", "fr-CA" }, culture => ParameterFilesManager.GetLocalizedTranslatedResource("Export_Template.xls", new System.Globalization.CultureInfo(culture)));
                 Assert.Equal(new[] { "aMobile", "aName", "aPhonenumber", "cCity", "cName", "cPhonenumber", "cStreet", "cWebsite", "cZipcode", "pCustomerName", "pName", "pPlace", "pRevision" }, fields.Keys.OrderBy(key => key, StringComparer.Ordinal));
             }
         }

@@ -64,9 +64,9 @@ namespace JaldeMex.Tests.SrpReport091
         {
             // The generator reads <templates>/<culture>/<template>; en-US and fr-CA are the languages offered.
             string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
-            string[] english = Directory.GetFiles(Path.Combine(templates, "en-US")).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+            string[] english = Directory.GetFiles(Path.Combine(templates, "en-US"), "*.doc").Select(Path.GetFileName).OrderBy(n => n).ToArray();
             Assert.Contains("GeneralReport.doc", english);
-            Assert.Equal(english, Directory.GetFiles(Path.Combine(templates, "fr-CA")).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            Assert.Equal(english, Directory.GetFiles(Path.Combine(templates, "fr-CA"), "*.doc").Select(Path.GetFileName).OrderBy(n => n).ToArray());
             foreach (string name in english)
             {
                 string en = DocumentXml(Path.Combine(templates, "en-US", name)), fr = DocumentXml(Path.Combine(templates, "fr-CA", name));

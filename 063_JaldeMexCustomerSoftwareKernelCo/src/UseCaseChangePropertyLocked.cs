@@ -192,8 +192,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 {
                     NetBusbar lCurrentNetBusbar = (NetBusbar)ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(lBusbar.Id);
                     // The unlocked value is replaced by the one the network derives for this
-                    // busbar, stored as the TRUE or FALSE enumeration name.
-                    lBusbar.EquipotentialBoundingTypeOf.Value = lCurrentNetBusbar.MustHaveEquipotentialBounding() ? EarthConnectionTypeOfEnumeration.TRUE.ToString() : EarthConnectionTypeOfEnumeration.FALSE.ToString();
+                    // busbar, stored as the EquipotentialBounding or None enumeration name.
+                    lBusbar.EquipotentialBoundingTypeOf.Value = lCurrentNetBusbar.MustHaveEquipotentialBounding() ? EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString() : EarthConnectionTypeOfEnumeration.None.ToString();
                 }
             }
             else if (!lockValue && theElectricalPropertyToModify.Key == "EC.Light.ATT.PnBallast")
@@ -591,14 +591,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 if (!(lNetInterconnectionSwitch.OwnerFunctionalBlock.LastOutputTerminal.OwnerComponent is NetInterconnectionSwitch))
                                 {
                                     // In a single-switch or LV transformer block, the component
-                                    // owning the block's last output gets polarity None unless
+                                    // owning the block's last output gets polarity Undefined unless
                                     // that component is itself an interconnection switch.
-                                    lNetInterconnectionSwitch.OwnerFunctionalBlock.LastOutputTerminal.OwnerComponent.ElectricalComponent.Polarity.Value = PolarityEnumeration.None.ToString();
+                                    lNetInterconnectionSwitch.OwnerFunctionalBlock.LastOutputTerminal.OwnerComponent.ElectricalComponent.Polarity.Value = PolarityEnumeration.Undefined.ToString();
                                 }
                             }
                             if (lCurrentFBLastConnectedNetInterconnectionSwitch.AllTerminals.Values.ElementAt(1).ConnectedConnection == null) //0 is the input
                             {//Si le dernier switch, le switch de "BusBar" du FB n'est pas connecté en output, on met la polarité à None
-                                lSwitchgear.Polarity.Value = PolarityEnumeration.None.ToString();
+                                lSwitchgear.Polarity.Value = PolarityEnumeration.Undefined.ToString();
                                 List<Terminal> listOfTerminalToUpdate = new List<Terminal>();
                                 // In the polarity path, propagation starts at the input terminal,
                                 // index 0, and power demand is only recomputed for cables and

@@ -417,9 +417,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             if (busbarDistribution != null)
                             {
                                 string oldEarthingSystem = busbarDistribution.EquipotentialBoundingTypeOf.Value;
-                                // A Custom value is never overwritten, and only items that must
-                                // have equipotential bonding are switched to Custom.
-                                if (oldEarthingSystem != EarthConnectionTypeOfEnumeration.Custom.ToString()
+                                // A bonded busbar is left as it is, and only items that must
+                                // have equipotential bonding are switched to it.
+                                if (oldEarthingSystem != EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString()
                                 && distributionBlockDefine.DistributionItem.MustHaveEquipotentialBounding())
                                 {
                                     string equipotentialBoundingDisplayedValue = busbarDistribution.EquipotentialBoundingTypeOf.DisplayedValue;
@@ -430,7 +430,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     {
                                         busbarDistribution.EquipotentialBoundingTypeOf.WriteIsLockedValue(false);
                                     }
-                                    busbarDistribution.EquipotentialBoundingTypeOf.Value = EarthConnectionTypeOfEnumeration.Custom.ToString();
+                                    busbarDistribution.EquipotentialBoundingTypeOf.Value = EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString();
                                     if (isEquipotentialLocked)
                                     {
                                         // The user is told only when the locked value actually

@@ -761,9 +761,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             PolarityEnumeration polarityvalue = (PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), Polarity.Value);
             // An undetermined polarity falls back first to DefaultConductorsPolarity and then to
             // three phases, so the switch below always gets a concrete polarity.
-            if (polarityvalue == PolarityEnumeration.None)
+            if (polarityvalue == PolarityEnumeration.Undefined)
                 polarityvalue = DefaultConductorsPolarity;
-            if (polarityvalue == PolarityEnumeration.None)
+            if (polarityvalue == PolarityEnumeration.Undefined)
                 polarityvalue = PolarityEnumeration.ThreePhases;
 
             // Only the polarities that carry a neutral set HasNeutral. The flags below read

@@ -232,7 +232,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 				{SystemEarthingArrangementEnumeration.TNC, VisualSeaTypes.TNC},
 				{SystemEarthingArrangementEnumeration.TNS, VisualSeaTypes.TNS},
 				{SystemEarthingArrangementEnumeration.TT, VisualSeaTypes.TT},
-				{SystemEarthingArrangementEnumeration.None, VisualSeaTypes.None}};
+				{SystemEarthingArrangementEnumeration.Undefined, VisualSeaTypes.None}};
             return kernelToSchematicSystemEarthingArrangementMapping;
         }
 

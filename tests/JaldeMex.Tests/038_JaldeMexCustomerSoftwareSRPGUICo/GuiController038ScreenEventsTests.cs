@@ -208,17 +208,27 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(50, pasted.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value);
             Assert.Equal(400e6, ((HVNetworkFeeder)pasted.OfType<NetSource>().Single().ElectricalComponent).Sk3max.Value);
 
-            // The diagram draws a busway link as a busway and a motor with its direct starter (on a new project: an
-            // unfed busbar has no earthing to draw).
+            // The diagram draws a busway link as a busway, a motor with its direct starter, a fed busbar bonded under
+            // its source's earthing, an unfed one with neither, and the source's cable with its three phases and PE.
             Assert.True(Session.NewProject());
             FunctionalBlock motorCircuit = this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType);
             NetBts link = motorCircuit.ElectricalComponents.Values.OfType<NetBts>().Single();
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            FunctionalBlock fed = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock unfed = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(source.Id, Guid.Empty, fed.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
             var visuals = new List<SingleLineDiagramDataComponentVisualChangedEventArg>();
             Session.CurrentShematic.SingleLineDiagramDataComponentVisualChanged += (sender, e) => visuals.Add(e);
             Session.CurrentShematic.UpdateDynamicVisualStyle();
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == link.ElectricalComponent.Id && v.VisualDirectLink == VisualDirectLink.Bts);
             Guid motor = motorCircuit.ElectricalComponents.Values.OfType<NetAsynchronousMotor>().Single().ElectricalComponent.Id;
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == motor && v.VisualMotorStarterChangedType == VisualMotorStarterTypes.Direct);
+            Func<FunctionalBlock, string> earthing = block => string.Join(" ", visuals.Where(v => v.BusinessComponent.BusinessIdentifier == block.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Id)
+                .Select(v => v.VisualEarthConnectionTypeOfChangedType + "/" + v.VisualSeaChangedType));
+            Assert.Equal("EquipotentialBounding/None None/TNS", earthing(fed));
+            Assert.Equal("None/None None/None", earthing(unfed));
+            Guid sourceCable = source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Id;
+            Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == sourceCable && v.VisualConductorChangedType == VisualConductorTypes.P3PE);
         }
 
         [Fact]

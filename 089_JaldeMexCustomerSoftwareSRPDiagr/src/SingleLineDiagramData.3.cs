@@ -286,12 +286,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                             UpsR1R2Connection upsR1R2Connection = (UpsR1R2Connection)Enum.Parse(typeof(UpsR1R2Connection), electricalUps.R1R2Connection.Value.ToString());
                             SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessBasicComponent, kernelToSchematicUpsMapping[upsR1R2Connection]));
 
-                            // UpsTransfo defaults to No and becomes Yes only when a transformer is
-                            // requested.
-                            UpsTransfo upsTransfo = UpsTransfo.No;
+                            // UpsTransfo defaults to NoTransformer and becomes WithTransformer only
+                            // when a transformer is requested.
+                            UpsTransfo upsTransfo = UpsTransfo.NoTransformer;
                             if (electricalUps.IsTransformerRequested.Value)
                             {
-                                upsTransfo = UpsTransfo.Yes;
+                                upsTransfo = UpsTransfo.WithTransformer;
                             }
                             SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessBasicComponent, kernelToSchematicUpsTransfoMapping[upsTransfo]));
                         }

@@ -281,7 +281,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         {
             Dictionary<UpsR1R2Connection, VisualUpsTypes> kernelToUpsMapping = new Dictionary<UpsR1R2Connection, VisualUpsTypes>{
 				{UpsR1R2Connection.Mutualized, VisualUpsTypes.Mutualized}, 
-                {UpsR1R2Connection.NotMutualized, VisualUpsTypes.NotMutualized}};
+                {UpsR1R2Connection.Separated, VisualUpsTypes.NotMutualized}};
             return kernelToUpsMapping;
         }
 

@@ -209,13 +209,15 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(400e6, ((HVNetworkFeeder)pasted.OfType<NetSource>().Single().ElectricalComponent).Sk3max.Value);
 
             // The diagram draws a busway link as a busway, a motor with its direct starter, a fed busbar bonded under
-            // its source's earthing, an unfed one with neither, and the source's cable with its three phases and PE.
+            // its source's earthing, an unfed one with neither, the source's cable with its three phases and PE, and a
+            // UPS with separate inputs.
             Assert.True(Session.NewProject());
             FunctionalBlock motorCircuit = this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType);
             NetBts link = motorCircuit.ElectricalComponents.Values.OfType<NetBts>().Single();
             FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
             FunctionalBlock fed = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
             FunctionalBlock unfed = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            Guid ups = this.AddCircuit(FunctionalBlockTypeEnumeration.UpsBlockType).ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent.Id;
             Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(source.Id, Guid.Empty, fed.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
             var visuals = new List<SingleLineDiagramDataComponentVisualChangedEventArg>();
             Session.CurrentShematic.SingleLineDiagramDataComponentVisualChanged += (sender, e) => visuals.Add(e);
@@ -229,6 +231,7 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal("None/None None/None", earthing(unfed));
             Guid sourceCable = source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Id;
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == sourceCable && v.VisualConductorChangedType == VisualConductorTypes.P3PE);
+            Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == ups && v.VisualUpsChangedType == VisualUpsTypes.NotMutualized);
         }
 
         [Fact]

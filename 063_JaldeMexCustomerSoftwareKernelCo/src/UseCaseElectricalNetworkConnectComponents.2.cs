@@ -120,7 +120,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         //get the first free coupler terminal
                         foreach (Terminal theLocalTerminal in _connectionInformation.DownstreamFunctionalBlock.AllTerminals.Values)
                         {
-                            if (theLocalTerminal.Type == TerminalType.CouplerTerminal && theLocalTerminal.ConnectedConnection == null)
+                            if (theLocalTerminal.Type == TerminalType.Coupler && theLocalTerminal.ConnectedConnection == null)
                             {
                                 // Only the first free coupler terminal is examined. A requested id
                                 // is kept whether or not it matches that terminal. Without a
@@ -491,10 +491,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             }
             else if (!isReconnection)
             {
-                // Coupler links need a free CouplerTerminal downstream instead of an input.
+                // Coupler links need a free Coupler terminal downstream instead of an input.
                 // Reconnection skips the free-terminal checks, because the terminals are already
                 // in use.
-                if (!myDownstreamFunctionalBlock.HasFreeTerminal(TerminalType.CouplerTerminal))
+                if (!myDownstreamFunctionalBlock.HasFreeTerminal(TerminalType.Coupler))
                 {
                     result = false;
                 }

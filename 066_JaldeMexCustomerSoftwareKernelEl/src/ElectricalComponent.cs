@@ -738,13 +738,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             double result = 0;
             switch (polarity)
             {
+                // The voltage is phase to phase, as 071's BasicCalculations read it.
+                case PolarityEnumeration.OnePhase:
                 case PolarityEnumeration.OnePhaseNeutral:
                     {
-                        // For example, 230 V and 10 A give 2300.
-                        result = voltage * maxCurrentDemand;
+                        // For example, 400 V and 10 A give 4000 / 1.732, about 2309.4.
+                        result = (voltage * maxCurrentDemand) / Math.Sqrt(3);
                     }
                     break;
                 case PolarityEnumeration.TwoPhases:
+                    {
+                        // For example, 400 V and 10 A give 4000.
+                        result = voltage * maxCurrentDemand;
+                    }
+                    break;
                 case PolarityEnumeration.ThreePhases:
                 case PolarityEnumeration.ThreePhasesNeutral:
                     {

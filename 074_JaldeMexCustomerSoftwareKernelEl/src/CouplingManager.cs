@@ -66,7 +66,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             ICouplable couplable;
             if (GetCouplerAndCouplable(connection, out coupler, out couplable))
             {
-                this.Link(coupler, couplable);
+                this.LinkBothSides(coupler, null, null);
             }
         }
 
@@ -131,12 +131,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             foreach (ICoupler coupler in couplers)
             {
-                foreach (ICouplable couplable in GetCouplablesOfCoupler(coupler, removedConnection))
+                this.LinkBothSides(coupler, removedCouplable, removedConnection);
+            }
+        }
+
+        /// <summary>
+        /// A coupler joins the couplables on its two terminals once both are connected: the
+        /// coupling's demand propagation reads the connections of both coupler terminals.
+        /// </summary>
+        private void LinkBothSides(ICoupler coupler, ICouplable removedCouplable, Connection removedConnection)
+        {
+            List<ICouplable> couplables = GetCouplablesOfCoupler(coupler, removedConnection).Where(c => c != removedCouplable).ToList();
+            if (couplables.Count == 2)
+            {
+                foreach (ICouplable couplable in couplables)
                 {
-                    if (couplable != removedCouplable)
-                    {
-                        this.Link(coupler, couplable);
-                    }
+                    this.Link(coupler, couplable);
                 }
             }
         }

@@ -506,7 +506,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         TypeNotUsable = 19,
         UPS = 20,
         Upstream = 21,
-        CouplerTerminal = 22,
         Coupling = 23,
         CouplingOutput = 24,
         Cubicle = 25,

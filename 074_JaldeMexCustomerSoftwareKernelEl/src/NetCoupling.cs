@@ -569,7 +569,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     + coupler.FirstCouplerTerminal.ExploitationTerminalDictionary[guid].CouplerTypePhase1.ToString() + " Phase1.ActivePower = "
                     + coupler.FirstCouplerTerminal.ExploitationTerminalDictionary[guid].ThreePhaseElectricalPowerDemand.ElectricalPowerPhase1.ActivePower);
                 theDisplayedValue = coupler.SecondCouplerTerminal.OwnerComponent.Name.DisplayedValue;
-                name = coupler.SecondCouplerTerminal.ConnectedConnection.FindOppositeTerminal(coupler.FirstCouplerTerminal).OwnerComponent.Name.DisplayedValue;
+                name = coupler.SecondCouplerTerminal.ConnectedConnection.FindOppositeTerminal(coupler.SecondCouplerTerminal).OwnerComponent.Name.DisplayedValue;
                 Log4NetLogger.Info(GetType(), "ConnectionPoint " + name + "/" + theDisplayedValue + " coupler.SecondCouplerTerminal.P1 " 
                     + coupler.SecondCouplerTerminal.ExploitationTerminalDictionary[guid].CouplerTypePhase1.ToString() + " Phase1.ActivePower = "
                     + coupler.SecondCouplerTerminal.ExploitationTerminalDictionary[guid].ThreePhaseElectricalPowerDemand.ElectricalPowerPhase1.ActivePower);

@@ -20,14 +20,16 @@ namespace JaldeMex.Tests.KernelController063
     [Collection("RegulationArea")]
     public class BusbarFeederTests
     {
-        [Fact]
-        public void AMotorFedFromABusbarIsSizedWithItsCatalogueStarter()
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType)]
+        public void AMotorFedFromABusbarIsSizedWithItsCatalogueStarter(FunctionalBlockTypeEnumeration type)
         {
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
                 ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                var motor = (MotorLoadBlock)project.Add(type);
 
                 Assert.True(project.Connect(blocks[1], motor));
 
@@ -35,7 +37,8 @@ namespace JaldeMex.Tests.KernelController063
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
-                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                // A drive finds no drive starter in the catalogue (the wizard chose direct on line) and says so.
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error && m.SizedElectricalNetworkComponentID != motor.MotorCommand?.Id);
 
                 // The 11 kW motor (21 A) gets the breaker of the starter that its wizard chose, and the
                 // starter (contactor, thermal relay) stands in the breaker's sizing result.
@@ -136,6 +139,11 @@ namespace JaldeMex.Tests.KernelController063
 
                 // A substation is a source; an interconnection feeds a distribution as an LV/LV one does.
                 Assert.True(project.Connect(substation, busbar));
+                // A coupler joins two busbars by its coupler terminals.
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+                Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), TerminalType.Output));
                 Assert.True(project.Connect(busbar, interconnection));
                 Assert.True(project.Connect(interconnection, busway));
                 Assert.True(project.Connect(busway, capacitor));

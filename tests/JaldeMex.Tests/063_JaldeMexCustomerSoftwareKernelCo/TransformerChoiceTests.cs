@@ -40,11 +40,15 @@ namespace JaldeMex.Tests.KernelController063
                 MessagesNotifier.Instance.ClearAll();
 
                 // 451 A on three phases and neutral at 400 V: sqrt(3) x 400 x 451 = 312.5 kVA.
-                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "250000";
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "250000";
 
                 Assert.Equal(250000, transformer.Sr.Value);
                 LocalizedMessage refusal = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow");
                 Assert.Contains("312500", refusal.Text);
+                // One phase and neutral: I = S x sqrt(3) / U on the phase-to-phase voltage, so S = U x I / sqrt(3).
+                load.Polarity.DisplayedValue = "1P+N";
+                Assert.Equal(250000 / 0.8, ((LoadBlock)blocks[2]).LoadItem.RealPowerDemandCalculatedFromIr.ApparentPower, 3);
             }
         }
     }

@@ -161,7 +161,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                                 {
                                                     // Once one synchronised source is found, the
                                                     // remaining terminals no longer change the result.
-                                                    if (terminal.Type == TerminalType.Upstream
+                                                    if (terminal.Type == TerminalType.Input
                                                         && !isMutualisation && terminal.ConnectedConnection != null)
                                                     {
                                                         Terminal oppositeTerminalToTest = terminal.ConnectedConnection.FindOppositeTerminal(terminal);
@@ -223,7 +223,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                                 }
                                                 foreach (var terminal in fromTerminals)
                                                 {
-                                                    if (terminal.Type == TerminalType.Upstream
+                                                    if (terminal.Type == TerminalType.Input
                                                         && !isMutualisation && terminal.ConnectedConnection != null)
                                                     {
                                                         Terminal oppositeTerminalToTest = terminal.ConnectedConnection.FindOppositeTerminal(terminal);

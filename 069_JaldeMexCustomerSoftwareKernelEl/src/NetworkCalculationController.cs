@@ -288,7 +288,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 bool hasConnectedUpstream = false;
                                 foreach (Terminal terminal in ((ICouplable)networkComponent).AllTerminals.Values)
                                 {
-                                    if (terminal.Type != TerminalType.Upstream || terminal.ConnectedConnection == null)
+                                    if (terminal.Type != TerminalType.Input || terminal.ConnectedConnection == null)
                                     {
                                         continue;
                                     }

@@ -505,7 +505,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         Technological = 18,
         TypeNotUsable = 19,
         UPS = 20,
-        Upstream = 21,
         Coupling = 23,
         CouplingOutput = 24,
         Cubicle = 25,

@@ -47,7 +47,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 			{
 				// Only the first upstream terminal connected to a busway distribution gives a
 				// result; other upstream terminals are skipped.
-				if (terminal.Value.Type == JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.TerminalType.Upstream 
+				if (terminal.Value.Type == JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.TerminalType.Input 
                     && terminal.Value.ConnectedConnection != null
                     && terminal.Value.ConnectedConnection.NetworkComponentOutput != null)
 				{

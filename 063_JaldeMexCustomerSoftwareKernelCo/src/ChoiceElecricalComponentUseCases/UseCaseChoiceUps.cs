@@ -118,7 +118,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUs
             double upstreamDemand;
 
             ElectricalNetworkComponent upStream = ElectricalNetwork.GetOppositeComponent(netUps.AllTerminals
-                                                                .GetFirstConnectedTerminal(TerminalType.Upstream));
+                                                                .GetFirstConnectedTerminal(TerminalType.Input));
 
             // With no connected upstream component there is no distribution to measure, so the UPS
             // is sized for a demand of 0.

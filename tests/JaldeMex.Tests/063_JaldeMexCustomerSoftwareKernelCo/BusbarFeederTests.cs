@@ -123,7 +123,7 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
-        public void SubstationsInterconnectionsBuswaysCapacitorsAndUpsConnectAsTheirPaletteGroups()
+        public void SubstationsInterconnectionsBuswaysCouplersCapacitorsAndUpsConnectAsTheirPaletteGroups()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -152,6 +152,11 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(project.Connect(upsFeeder, ups));
                 Assert.True(project.Connect(ups, upsOutput));
                 Assert.True(project.Connect(upsOutput, upsBusbar));
+                // The UPS is chosen for the demand behind it: 40 kW at cos phi 0.8 is 50 kVA, above the 20 kVA UPS.
+                var upsLoad = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(upsBusbar, upsLoad));
+                ((AbstractLoad)upsLoad.LoadItem.ElectricalComponent).Pr.DisplayedValue = "40000";
+                Assert.Equal("UpsA60", ((UpsSolution)ups.ElectricalComponents.Values.OfType<NetUps>().Single().SizingResult.CurrentSolution).Designation.ToString());
                 Assert.False(UseCaseElectricalNetworkConnectComponents.IsConnectionPossibleBetweenBlocks(busbar.BlockType, ups.BlockType));
             }
         }

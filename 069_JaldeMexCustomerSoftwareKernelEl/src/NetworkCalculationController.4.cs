@@ -51,10 +51,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             if (designNetUps.ElectricalComponent.IsSeparated)
                             {
                                 IExploitationNetUps myDesignExNetUps = designNetUps.ExploitationElectricalComponentDictionary[theExploitationComponent.ExploitationModeId] as IExploitationNetUps;
-                                // This is the line (input) side of the UPS. With R1 closed, this
-                                // path is not taken as feeding.
-                                if (designNetUps.AllTerminals.GetFirstTerminal(TerminalType.Line).ConnectedConnection != null &&
-                                    designNetUps.AllTerminals.GetFirstTerminal(TerminalType.Line).ConnectedConnection.NetworkComponentOutput == myCalculationComponent.DesignElectricalNetworkComponent.OwnerFunctionalBlock.LastOutputTerminal.ConnectedConnection.NetworkComponentOutput)
+                                // This is the UPS's direct (R2) input, which 074 feeds from only
+                                // while R1 is open: with R1 closed, this path is not taken as feeding.
+                                if (designNetUps.AllTerminals.GetFirstTerminal(TerminalType.DirectUpsInput).ConnectedConnection != null &&
+                                    designNetUps.AllTerminals.GetFirstTerminal(TerminalType.DirectUpsInput).ConnectedConnection.NetworkComponentOutput == myCalculationComponent.DesignElectricalNetworkComponent.OwnerFunctionalBlock.LastOutputTerminal.ConnectedConnection.NetworkComponentOutput)
                                 {
                                     if (myDesignExNetUps.IsR1Closed.Value)
                                     {
@@ -62,8 +62,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     }
                                 }
-                                else if (designNetUps.AllTerminals.GetFirstTerminal(TerminalType.Load).ConnectedConnection != null &&
-                                         designNetUps.AllTerminals.GetFirstTerminal(TerminalType.Load).ConnectedConnection.NetworkComponentOutput == myCalculationComponent.DesignElectricalNetworkComponent.OwnerFunctionalBlock.LastOutputTerminal.ConnectedConnection.NetworkComponentOutput && myDesignExNetUps.IsR1Closed.Value == false)
+                                else if (designNetUps.AllTerminals.GetFirstTerminal(TerminalType.Input).ConnectedConnection != null &&
+                                         designNetUps.AllTerminals.GetFirstTerminal(TerminalType.Input).ConnectedConnection.NetworkComponentOutput == myCalculationComponent.DesignElectricalNetworkComponent.OwnerFunctionalBlock.LastOutputTerminal.ConnectedConnection.NetworkComponentOutput && myDesignExNetUps.IsR1Closed.Value == false)
                                          {
                                             isDownstreamFeeder = false;
                                          }

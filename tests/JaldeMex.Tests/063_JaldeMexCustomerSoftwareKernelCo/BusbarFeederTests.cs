@@ -162,6 +162,31 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void TheCalculationPassesAUpsOnItsNormalInputAndSizesTheLoadBehindIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                FunctionalBlock ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock upsOutput = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType);
+                FunctionalBlock upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, upsFeeder) && project.Connect(upsFeeder, ups)
+                    && project.Connect(ups, upsOutput) && project.Connect(upsOutput, upsBusbar) && project.Connect(upsBusbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                // A UPS's inputs are separate by default; the calculation stops at the output breaker's curve step (WPF).
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                NetCable loadCable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                Assert.NotNull(project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == loadCable).SizingController.ComponentSizingResult.CurrentSolution);
+            }
+        }
+
+        [Fact]
         public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheThreePoleAlternative()
         {
             using (var project = new KernelNetworkScope())

@@ -9,10 +9,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None = 1,
         Earthed = 2,
         AccordingToProject = 3,
-        Custom = 4,
         EEQB = 5,
-        FALSE = 6,
-        TRUE = 7,
         Unknown = 8
     }
 }

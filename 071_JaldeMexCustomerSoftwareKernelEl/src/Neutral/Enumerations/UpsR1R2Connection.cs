@@ -15,7 +15,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         MUTUALIZED,
         NoLink = 5,
         PM = 6,
-        NotMutualized,
         Parallel = 8,
         R1R21 = 9,
         ExclusiveR1 = 10,

@@ -9,8 +9,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         /// NoTransformer is 0 and therefore the default.
         /// </summary>
         NoTransformer = 0,
-        WithTransformer = 1,
-        No,
-        Yes
+        WithTransformer = 1
     }
 }

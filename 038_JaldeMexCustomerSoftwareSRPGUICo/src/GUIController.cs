@@ -967,8 +967,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
                 bool connection = from != null && to != null && useCase.LaunchUseCase(
-                    from, ToTerminalType(connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
-                    to, ToTerminalType(connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true);
+                    from, ToTerminalType(from, connectionSet.FromConnectionPointIdentifier, connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
+                    to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true);
                 if (connection)
                 {
                     this.Publish<ConnectionChangedEvent, ConnectionChangedEventArgs>(new ConnectionChangedEventArgs(from, to));
@@ -1024,15 +1024,21 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
                 connectionSet.IsConnectable = from != null && to != null && useCase.CheckPreconditions(
-                    from, ToTerminalType(connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
-                    to, ToTerminalType(connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, isReconnection);
+                    from, ToTerminalType(from, connectionSet.FromConnectionPointIdentifier, connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
+                    to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, isReconnection);
                 connectable &= connectionSet.IsConnectable;
             }
             return connectable;
         }
 
-        private static TerminalType ToTerminalType(ConnectionPointType connectionPointType)
+        private static TerminalType ToTerminalType(FunctionalBlock block, Guid connectionPoint, ConnectionPointType connectionPointType)
         {
+            // The diagram hands a UPS's second input (its DirectInPort) on as an in port, read back
+            // as Input: the block's terminal that the point names tells it apart.
+            if (block.AllTerminals.ContainsKey(connectionPoint) && block.AllTerminals[connectionPoint].Type == TerminalType.DirectUpsInput)
+            {
+                return TerminalType.DirectUpsInput;
+            }
             switch (connectionPointType)
             {
                 case ConnectionPointType.Input:

@@ -148,14 +148,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             bool resultCheck = true;
 
             // The busbar is on the downstream side, so the link feeds it. Only a source block may
-            // feed a busbar that already has a coupler on one of its inputs.
+            // feed a busbar that already has a coupler on one of its outputs.
             if (_connectionInformation.DownstreamFunctionalBlock.ElectricalComponents.ContainsKey(netBusbar.Id))
             {
                 if (!(_connectionInformation.UpstreamFunctionalBlock is SourceBlock))
                 {
                     foreach (Terminal t in netBusbar.AllTerminals.Values)
                     {
-                        if (t.Type == TerminalType.Input && t.ConnectedConnection != null && t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock is CouplerBlock)
+                        if (t.Type == TerminalType.Output && t.ConnectedConnection != null && t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock is CouplerBlock)
                         {
                             //check if source already have coupler
                             SendUseCaseMessage(@"CTRL.USECASE.NETWORK.CONNECT.ERROR.OnlySourcesCanConnectCouplableInputs", MessageBehavior.Severity | MessageBehavior.HighSeverity, null);
@@ -168,7 +168,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             else
             {
                 // The busbar is upstream. A coupler may hang only from a busbar whose every
-                // connected output goes back to a source block, so any other feeder refuses the
+                // connected input goes back to a source block, so any other feeder refuses the
                 // coupler.
                 if (_connectionInformation.UpstreamFunctionalBlock.ElectricalComponents.ContainsKey(netBusbar.Id))
                 {
@@ -177,7 +177,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
                         foreach (Terminal t in netBusbar.AllTerminals.Values)
                         {
-                            if (t.Type == TerminalType.Output && t.ConnectedConnection != null && !(t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock is SourceBlock))
+                            if (t.Type == TerminalType.Input && t.ConnectedConnection != null && !(t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock is SourceBlock))
                             {
                                 //check if busbar that want to be coupled is coupler only to a main busbar
                                 SendUseCaseMessage(@"CTRL.USECASE.NETWORK.CONNECT.ERROR.OnlyMainBusbarAreCouplable", MessageBehavior.Severity | MessageBehavior.HighSeverity, null);
@@ -201,14 +201,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         {
             bool resultCheck = true;
 
-            // Only a source may feed a busbar that already holds a capacitor on an input.
+            // Only a source may feed a busbar that already holds a capacitor on an output.
             if (_connectionInformation.DownstreamFunctionalBlock.ElectricalComponents.ContainsKey(netBusbar.Id))//Input to busbar
             {
                 if (!(_connectionInformation.UpstreamFunctionalBlock is SourceBlock))
                 {
                     foreach (Terminal t in netBusbar.AllTerminals.Values)
                     {
-                        if (t.Type == TerminalType.Input && t.ConnectedConnection != null && t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock is CapacitorBlock)
+                        if (t.Type == TerminalType.Output && t.ConnectedConnection != null && t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock is CapacitorBlock)
                         {
                             SendUseCaseMessage(@"CTRL.USECASE.NETWORK.CONNECT.ERROR.CapacitorNotConnectedToSouceBusbar", MessageBehavior.Severity | MessageBehavior.HighSeverity, null);
                             resultCheck = false;
@@ -219,20 +219,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             }
             else if (_connectionInformation.UpstreamFunctionalBlock.ElectricalComponents.ContainsKey(netBusbar.Id))//Busbar to output
             {
-                // Counts capacitors already attached to inputs of the upstream busbar block.
-                // Capacitors on the downstream block's inputs and coupling outputs are added after
+                // Counts capacitors already attached to outputs of the upstream busbar block.
+                // Capacitors on the downstream block's outputs and coupling outputs are added after
                 // the feeder test passes.
                 int capacitorCount = 0;
                 foreach (Terminal sourceTerminal in _connectionInformation.UpstreamFunctionalBlock.AllTerminals.Values)
                 {
-                    if (sourceTerminal.Type == TerminalType.Input && sourceTerminal.ConnectedConnection != null && sourceTerminal.ConnectedConnection.FindOppositeTerminal(sourceTerminal).OwnerFunctionalBlock is CapacitorBlock)
+                    if (sourceTerminal.Type == TerminalType.Output && sourceTerminal.ConnectedConnection != null && sourceTerminal.ConnectedConnection.FindOppositeTerminal(sourceTerminal).OwnerFunctionalBlock is CapacitorBlock)
                     {
                         capacitorCount++;
                     }
-                    // A new capacitor is refused when any fed output of the busbar comes from
+                    // A new capacitor is refused when any input of the busbar is fed from
                     // something other than a source. The loop breaks at once, so capacitorCount
                     // may be partial, but it is not used after a failure.
-                    if (sourceTerminal.Type == TerminalType.Output && sourceTerminal.ConnectedConnection != null && !(sourceTerminal.ConnectedConnection.FindOppositeTerminal(sourceTerminal).OwnerFunctionalBlock is SourceBlock)
+                    if (sourceTerminal.Type == TerminalType.Input && sourceTerminal.ConnectedConnection != null && !(sourceTerminal.ConnectedConnection.FindOppositeTerminal(sourceTerminal).OwnerFunctionalBlock is SourceBlock)
                         && _connectionInformation.DownstreamFunctionalBlock is CapacitorBlock)
                     {
                         SendUseCaseMessage(@"CTRL.USECASE.NETWORK.CONNECT.ERROR.CapacitorNotConnectedToSouceBusbar", MessageBehavior.Severity | MessageBehavior.HighSeverity, null);
@@ -248,7 +248,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     //Shortcutbusbar to input/coupler line
                     foreach (Terminal _terminal in _connectionInformation.DownstreamFunctionalBlock.AllTerminals.Values)
                     {
-                        if (_terminal.Type == TerminalType.CouplingOutput || _terminal.Type == TerminalType.Input)
+                        if (_terminal.Type == TerminalType.CouplingOutput || _terminal.Type == TerminalType.Output)
                         {
                             if (_terminal.ConnectedConnection != null && _terminal.ConnectedConnection.FindOppositeTerminal(_terminal).OwnerFunctionalBlock is CapacitorBlock)
                             {

@@ -399,14 +399,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
         private static Dictionary<TerminalType, ConnectionPointType> initializeKernelToSchematicConnectionPointTypeMapping()
         {
-            // Terminal direction is inverted on the diagram: a downstream (Output) terminal is drawn
-            // as an Input and an upstream (Input) terminal as an Output. Coupler terminals become
-            // Coupling points.
+            // A fed (Input) terminal is drawn as an Input and a feeding (Output) terminal as an
+            // Output. Coupler terminals become Coupling points.
             Dictionary<TerminalType, ConnectionPointType> kernelToSchematicConnectionPointTypeMapping = new Dictionary<TerminalType, ConnectionPointType>{
-				{TerminalType.Output, ConnectionPointType.Input}, 
+				{TerminalType.Input, ConnectionPointType.Input}, 
                 {TerminalType.DirectUpsInput, ConnectionPointType.DirectUpsInput},
 				{TerminalType.Coupler, ConnectionPointType.Coupling},
-                {TerminalType.Input, ConnectionPointType.Output}};
+                {TerminalType.Output, ConnectionPointType.Output}};
             return kernelToSchematicConnectionPointTypeMapping;
         }
 

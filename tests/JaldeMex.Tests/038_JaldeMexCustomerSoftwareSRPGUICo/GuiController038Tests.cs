@@ -7,7 +7,9 @@ namespace JaldeMex.Tests.GuiController038
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases;
@@ -97,6 +99,61 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(new[] { busbars[1].BusinessIdentifier }, Session.CurrentShematic.ClonedBusinessComponents.Keys);
             Assert.Equal(0, Session.GuiController.SelectedComponentsCount);
             Assert.True(Session.IsCurrentProjectModified);
+        }
+
+        private static FunctionalBlock AddDropped(FunctionalBlockTypeEnumeration blockType)
+        {
+            List<Guid> before = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys.ToList();
+            Assert.True(Session.GuiController.AddNewCircuit(blockType));
+            FunctionalBlock block = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
+            Session.GuiController.MovingObjects(new Collection<Guid> { block.Id }, new SizeF(0, 0), false);
+            return block;
+        }
+
+        /// <summary>A block's point of that type on the diagram (a busbar's points are free ones).</summary>
+        private static Guid DiagramPoint(FunctionalBlock block, ConnectionPointType type)
+        {
+            BusinessConnectionPoint point = Session.CurrentShematic.ClonedBusinessComplexeComponents[block.Id].ClonedConnectionPoints.Values.SingleOrDefault(p => p.PointType == type);
+            return point == null ? Guid.Empty : point.BusinessIdentifier;
+        }
+
+        /// <summary>A link drawn from the upstream block's output to the downstream point, as the diagram hands it on: its in ports, a UPS's second input included, come back as Input.</summary>
+        private static ConnectionSet Link(FunctionalBlock upstream, FunctionalBlock downstream, ConnectionPointType downstreamPoint = ConnectionPointType.Input)
+        {
+            return new ConnectionSet(upstream.Id, DiagramPoint(upstream, ConnectionPointType.Output), downstream.Id, DiagramPoint(downstream, downstreamPoint), ConnectionPointType.Output, ConnectionPointType.Input);
+        }
+
+        private static bool Connect(params ConnectionSet[] links)
+        {
+            var sets = new Collection<ConnectionSet>(links);
+            return Session.GuiController.AskForConnection(sets) && Session.GuiController.ConnectComponents(sets);
+        }
+
+        [Fact]
+        public void DiagramLinks_ConnectTheBlocksByTheTerminalsTheirPointsName()
+        {
+            Assert.True(Session.NewProject());
+            FunctionalBlock source = AddDropped(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            FunctionalBlock busbar = AddDropped(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock motor = AddDropped(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+            FunctionalBlock capacitor = AddDropped(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+            FunctionalBlock normal = AddDropped(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+            FunctionalBlock bypass = AddDropped(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+            var ups = (UpsBlock)AddDropped(FunctionalBlockTypeEnumeration.UpsBlockType);
+            // A block's points on the diagram are its own terminals.
+            Assert.Equal(source.AllTerminals.Keys, new[] { DiagramPoint(source, ConnectionPointType.Output) });
+            Assert.Equal(motor.AllTerminals.Keys, new[] { DiagramPoint(motor, ConnectionPointType.Input) });
+
+            Assert.True(Connect(Link(source, busbar), Link(busbar, motor), Link(busbar, normal), Link(busbar, bypass), Link(busbar, capacitor)));
+            Assert.True(Connect(Link(normal, ups), Link(bypass, ups, ConnectionPointType.DirectUpsInput)));
+            Assert.Same(normal, ups.R1InputTerminal.ConnectedConnection.FindOppositeTerminal(ups.R1InputTerminal).OwnerFunctionalBlock);
+            Assert.Same(bypass, ups.R2InputTerminal.ConnectedConnection.FindOppositeTerminal(ups.R2InputTerminal).OwnerFunctionalBlock);
+            // A link removed from its downstream end frees the block's own terminal, and joins again.
+            var motorLink = new Collection<ConnectionSet> { new ConnectionSet(motor.Id, DiagramPoint(motor, ConnectionPointType.Input), busbar.Id, Guid.Empty, ConnectionPointType.Input, ConnectionPointType.Output) };
+            Assert.True(Session.GuiController.DisconnectComponents(motorLink));
+            Assert.Null(motor.AllTerminals.Values.Single().ConnectedConnection);
+            Assert.True(Session.GuiController.ConnectComponents(motorLink));
+            Assert.NotNull(motor.AllTerminals.Values.Single().ConnectedConnection);
         }
 
         [Fact]

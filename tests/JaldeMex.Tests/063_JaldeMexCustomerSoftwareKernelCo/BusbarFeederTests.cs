@@ -139,12 +139,17 @@ namespace JaldeMex.Tests.KernelController063
 
                 // A substation is a source; an interconnection feeds a distribution as an LV/LV one does.
                 Assert.True(project.Connect(substation, busbar));
-                // A coupler joins two busbars by its coupler terminals.
+                Assert.True(project.Connect(busbar, interconnection));
+                // A coupler joins two busbars by its coupler terminals; the source's busbar feeding circuits is a main busbar.
                 var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
                 FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
                 Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
                 Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), TerminalType.Output));
-                Assert.True(project.Connect(busbar, interconnection));
+                // One capacitor on the source's busbar, whatever it feeds already.
+                Assert.True(project.Connect(busbar, project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType)));
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(project.Connect(busbar, project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType)));
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.ERROR.OnlyOneCapacitorOnBusbar");
                 Assert.True(project.Connect(interconnection, busway));
                 Assert.True(project.Connect(busway, capacitor));
                 // A UPS stands between interconnections; a busbar does not feed it directly.

@@ -80,6 +80,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private ReportItem generatingReport;
         private bool cancelledReportRunning;
         private bool startAfterCancelledReport;
+        private SortedDictionary<int, CultureInfoLanguage> availableReportCultureInfo;
         private CultureInfoLanguage currentReportCultureInfo;
         private ObservableCollection<FileSystemInfo> lstMru;
 
@@ -287,18 +288,22 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         public int SelectedSwitchBoardsCount { get { return this.selectedSwitchBoards.Count; } }
 
         /// <summary>
-        /// The report languages the application offers, in their order.
+        /// The report languages the application offers, in their order; built once, so that the current
+        /// language is one of them (the report screen selects it in this list by reference).
         /// </summary>
         public SortedDictionary<int, CultureInfoLanguage> AvailableReportCultureInfo
         {
             get
             {
-                var languages = new SortedDictionary<int, CultureInfoLanguage>();
-                foreach (KeyValuePair<int, System.Globalization.CultureInfo> culture in Session.AvailableReportCulture)
+                if (this.availableReportCultureInfo == null)
                 {
-                    languages.Add(culture.Key, new CultureInfoLanguage(culture.Value));
+                    this.availableReportCultureInfo = new SortedDictionary<int, CultureInfoLanguage>();
+                    foreach (KeyValuePair<int, System.Globalization.CultureInfo> culture in Session.AvailableReportCulture)
+                    {
+                        this.availableReportCultureInfo.Add(culture.Key, new CultureInfoLanguage(culture.Value));
+                    }
                 }
-                return languages;
+                return this.availableReportCultureInfo;
             }
         }
 

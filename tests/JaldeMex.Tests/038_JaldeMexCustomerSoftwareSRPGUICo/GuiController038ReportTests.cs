@@ -2,6 +2,7 @@ namespace JaldeMex.Tests.GuiController038
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -63,6 +64,35 @@ namespace JaldeMex.Tests.GuiController038
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// Each time the report task is shown, its screen lists the controller's report languages and selects
+        /// the current one among them (by reference): the list must hold it, the one chosen before included.
+        /// </summary>
+        [Fact]
+        public void ReportLanguages_HoldTheCurrentLanguageEachTimeTheyAreRead()
+        {
+            SortedDictionary<int, CultureInfo> cultures = Session.AvailableReportCulture;
+            bool added = cultures.Count == 0;
+            if (added)
+            {
+                cultures.Add(0, new CultureInfo("en-GB"));
+                cultures.Add(1, new CultureInfo("fr-FR"));
+            }
+            try
+            {
+                Assert.Contains(Session.GuiController.CurrentReportCultureInfo, Session.GuiController.AvailableReportCultureInfo.Values);
+                Session.GuiController.CurrentReportCultureInfo = Session.GuiController.AvailableReportCultureInfo.Values.Last();
+                Assert.Contains(Session.GuiController.CurrentReportCultureInfo, Session.GuiController.AvailableReportCultureInfo.Values);
+            }
+            finally
+            {
+                if (added)
+                {
+                    cultures.Clear();
+                }
             }
         }
 

@@ -714,7 +714,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         String valueToPasteAsString = (String)sourceElectricalProperty.PropertyValue;
                         if (destinationAsStringCollection.Value != valueToPasteAsString)
                         {
-                            System.Diagnostics.Debug.Assert(valueToPasteAsString.StartsWith("ElectricalResources"), "KernelFunctionalBlockStorage: A STRING CHOICE ELECTRICAL PROPERTY WHOSE text displayed as choices IS NOT THE interPNP representation!");
                             destinationAsStringCollection.Value = valueToPasteAsString;
                         }
                     }

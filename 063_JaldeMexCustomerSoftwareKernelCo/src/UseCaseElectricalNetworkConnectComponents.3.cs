@@ -40,7 +40,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             switch (fromConnectionType)
             {
                 case TerminalType.Output:
-                    if (toConnectionTypeToConnect == TerminalType.Input)
+                    if (toConnectionTypeToConnect == TerminalType.Input || toConnectionTypeToConnect == TerminalType.Unknown)
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;

@@ -14,10 +14,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// </summary>
         AddCount,
         /// <summary>
-        /// Every operation applies
+        /// Every operation applies: the count is added (074 marks a name so, 063 adds it as Add)
         /// </summary>
-        All,
-        Add = 3,
+        All = AddCount,
+        Add = AddCount,
         Overwrite = 4
     }
 }

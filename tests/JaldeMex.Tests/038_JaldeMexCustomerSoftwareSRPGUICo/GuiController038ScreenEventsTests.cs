@@ -188,6 +188,11 @@ namespace JaldeMex.Tests.GuiController038
             FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.UpsBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType) };
             copied[4].ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value = 50;
             ((HVNetworkFeeder)copied[5].ElectricalComponents.Values.OfType<NetSource>().Single().ElectricalComponent).Sk3max.Value = 400e6;
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(copied[5].Id, Guid.Empty, copied[0].Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(copied[0].Id, Guid.Empty, copied[2].Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
             // The copy's preconditions reach WPF (the kernel's dispatcher): the circuits are put on the
             // kernel's and the diagram's clipboards as the copy's treatments put them.
             KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
@@ -207,6 +212,10 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(new[] { "CircuitBreaker", "CircuitBreaker", "CircuitBreaker", "Cable", "Cable", "Bts" }, pasted.OfType<NetCircuitBreaker>().Concat<ElectricalNetworkComponent>(pasted.OfType<NetCable>()).Concat(pasted.OfType<NetBts>()).Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
             Assert.Equal(50, pasted.OfType<NetUps>().Single().ElectricalComponent.Redundancy.Value);
             Assert.Equal(400e6, ((HVNetworkFeeder)pasted.OfType<NetSource>().Single().ElectricalComponent).Sk3max.Value);
+            // The copies of the fed circuits are connected as the copied ones are, and named apart from them.
+            FunctionalBlock pastedSource = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).Single(b => b.BlockType == copied[5].BlockType);
+            Assert.Equal(copied[5].Name.DisplayedValue + " (1)", pastedSource.Name.DisplayedValue);
+            Assert.Equal(2, pasted.OfType<NetBusbar>().Sum(b => b.AllTerminals.Values.Count(t => t.ConnectedConnection != null)));
 
             // The diagram draws a busway link as a busway, a motor with its direct starter, a fed busbar bonded under
             // its source's earthing, an unfed one with neither, the source's cable with its three phases and PE, and a

@@ -140,7 +140,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Project
         {
             string shortAssemblyName = args.Name.Split(',')[0];
             Assembly assembly = FindAssemblyInCurrentAssemblies(shortAssemblyName);
-            if (assembly == null)
+            // A texts (satellite) assembly holds no saved type and is left to the resources' fallback: loaded by its
+            // short name it would be asked for again, without end.
+            if (assembly == null && !shortAssemblyName.EndsWith(".resources", StringComparison.Ordinal))
             {
                 AppDomain.CurrentDomain.Load(shortAssemblyName);
                 assembly = FindAssemblyInCurrentAssemblies(shortAssemblyName);

@@ -10,14 +10,6 @@ namespace JaldeMex.Tests.XmlToEacConverterWrapper
     /// The wrapper reads its settings from its own .dll.config on every call: each test points them at a temp folder
     /// holding a small shell script that stands in for the converter, and puts the shipped file back afterwards.
     /// </summary>
-    // The back ends' tests (026, 029) in this collection read resources in a culture whose satellite assembly is
-    // looked for through AppDomain.AssemblyResolve, where 079's BinSerializer, while loading a project in another
-    // test, answers by throwing: they run alone.
-    [CollectionDefinition("XmlToEacConverterWrapper config", DisableParallelization = true)]
-    public class XmlToEacConverterWrapperConfigCollection
-    {
-    }
-
     [Collection("XmlToEacConverterWrapper config")]
     public class XmlToEacConverterWrapperTests : IDisposable
     {

@@ -2,7 +2,9 @@ namespace JaldeMex.Tests.KernelProject
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
+    using System.Resources;
     using System.Runtime.Serialization;
 
     using JaldeMex.CustomerSoftware.Kernel.Project;
@@ -40,6 +42,22 @@ namespace JaldeMex.Tests.KernelProject
             public static void CountStatic(object sender, EventArgs e)
             {
                 ((ProjectTestOwner)sender).Calls += 10;
+            }
+        }
+
+        /// <summary>A component that reads its texts in the user's language when it is loaded (as the kernel's value lists do).</summary>
+        [Serializable]
+        public class ProjectTestLabelled
+        {
+            [NonSerialized]
+            public string Label;
+
+            [OnDeserialized]
+            private void ReadLabel(StreamingContext context)
+            {
+                // A resource manager of its own looks for the language's texts assembly afresh.
+                this.Label = new ResourceManager("JaldeMex.CustomerSoftware.Kernel.Project.Exceptions.PersistenceObjectException", typeof(BinSerializer).Assembly)
+                    .GetString("PersistenceObject.FileNotFound", new CultureInfo("fr-CA"));
             }
         }
 
@@ -101,6 +119,17 @@ namespace JaldeMex.Tests.KernelProject
             ProjectTestNode loadedFeeder = Assert.Single(loaded.Downstream);
             Assert.Equal("Q1", loadedFeeder.Name);
             Assert.Same(loaded, loadedFeeder.Upstream);
+        }
+
+        [Fact]
+        public void SavedComponentReadsItsTextsInTheUsersLanguageWhenLoaded()
+        {
+            MemoryStream stream = new MemoryStream();
+            Assert.True(BinSerializer.Save(new ProjectTestLabelled(), stream));
+            stream.Position = 0;
+
+            // No French texts are shipped: the lookup falls back to the neutral ones.
+            Assert.StartsWith("The file {0}", BinSerializer.Load<ProjectTestLabelled>(null, stream).Label);
         }
 
         [Fact]

@@ -282,9 +282,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
                     bool success3 = false;
                     NetworkManualChoiceSolutionWishes networkManualChoiceSolutionWishes = new NetworkManualChoiceSolutionWishes();
+                    long posWishes = stream.Position;
                     try
                     {
                         networkManualChoiceSolutionWishes = BinSerializer.Load(networkManualChoiceSolutionWishes, stream);
+                        if (networkManualChoiceSolutionWishes == null)
+                        {
+                            //No wishes saved: what follows is read from where they would have been
+                            stream.Position = posWishes;
+                        }
                     }
                     catch (Exception ex)
                     {

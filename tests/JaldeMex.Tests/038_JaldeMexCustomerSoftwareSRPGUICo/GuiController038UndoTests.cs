@@ -64,6 +64,7 @@ namespace JaldeMex.Tests.GuiController038
             controller.MovingObjects(new Collection<Guid> { Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys.Single() }, new SizeF(40, 20), true);
             // A project saved while a palette circuit is still held keeps that circuit.
             Assert.True(controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            Session.CurrentGuiProject.ProjectSettingsData.ProjectName = "P1";
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
             Assert.True(Session.SaveCurrentProject(file));
             try
@@ -73,6 +74,8 @@ namespace JaldeMex.Tests.GuiController038
                 Session.IsCurrentProjectModified = false;
                 Guid[] opened = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys.ToArray();
                 Assert.Equal(2, opened.Length);
+                // The project's information, saved after the kernel's (no manual choice written), comes back.
+                Assert.Equal("P1", Session.CurrentGuiProject.ProjectSettingsData.ProjectName);
 
                 Assert.False(controller.Undo());
                 Assert.False(Session.IsCurrentProjectModified);

@@ -7,6 +7,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System.Reflection;
     using System.Reflection.Metadata;
     using System.Reflection.PortableExecutable;
+    using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using Xunit;
@@ -95,6 +96,59 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.True(flags.ContainsKey(mode), mode + " is shown back as Design");
                 Assert.Equal(flags[mode], BindingParts((string)choice.Attribute("IsChecked"))["Path"]);
             }
+        }
+
+        /// <summary>
+        /// A resource that a view reads by key ({StaticResource}, {DynamicResource}, or FindResource in its own
+        /// code) and that nothing in its reach defines throws when the view loads, so none of its jobs is reached;
+        /// the application's App.xaml defines none. Each key of every view of 034, 039 and 084 is defined in the
+        /// view itself or in a dictionary it merges, and each merged dictionary is a page of the project that its
+        /// pack URI names.
+        /// </summary>
+        [Fact]
+        public void EveryResourceAViewReadsIsDefinedWhereTheViewLoads()
+        {
+            string root = Root();
+            List<string> missing = new List<string>();
+            foreach (string file in new[] { "034_JaldeMex", "039_JaldeMexCustomerSoftwareSRPModul", "084_JaldeMexCustomerSoftwarePaceShel" }
+                .SelectMany(part => Directory.GetFiles(Path.Combine(root, part, "src"), "*.xaml", SearchOption.AllDirectories)))
+            {
+                string view = Path.GetRelativePath(root, file);
+                XDocument xaml = XDocument.Load(file);
+                HashSet<string> keys = ResourceKeys(xaml);
+                foreach (string source in xaml.Descendants().Where(e => e.Name.LocalName == "ResourceDictionary").Select(e => (string)e.Attribute("Source")).Where(s => s != null))
+                {
+                    string dictionary = PackUriPage(root, source);
+                    if (dictionary == null)
+                        missing.Add(view + " merges " + source);
+                    else
+                        keys.UnionWith(ResourceKeys(XDocument.Load(dictionary)));
+                }
+                string code = new[] { file + ".cs", Path.ChangeExtension(file, ".cs") }.FirstOrDefault(File.Exists);
+                IEnumerable<Match> reads = Regex.Matches(File.ReadAllText(file), @"\{(?:Static|Dynamic)Resource\s+(?:ResourceKey=)?([^}\s,]+)").Cast<Match>();
+                if (code != null)
+                    reads = reads.Concat(Regex.Matches(File.ReadAllText(code), @"(?<![\w.])(?:this\.)?FindResource\(""([^""]+)""\)").Cast<Match>());
+                missing.AddRange(reads.Select(m => m.Groups[1].Value).Where(key => !keys.Contains(key)).Select(key => view + " reads " + key));
+            }
+            Assert.True(missing.Count == 0, string.Join(Environment.NewLine, missing));
+        }
+
+        private static HashSet<string> ResourceKeys(XDocument xaml)
+        {
+            return new HashSet<string>(xaml.Descendants().Attributes().Where(a => a.Name.LocalName == "Key").Select(a => a.Value));
+        }
+
+        /// <summary>The file of the page that a pack URI (pack://application:,,,/Assembly;component/path) names, found
+        /// in the project named after the assembly (by its Link, else by its path), else null.</summary>
+        private static string PackUriPage(string root, string uri)
+        {
+            string[] parts = uri.Substring("pack://application:,,,/".Length).Split(new[] { ";component/", ";Component/" }, StringSplitOptions.None);
+            string project = Directory.GetDirectories(root).Select(part => Path.Combine(part, parts[0] + ".csproj")).FirstOrDefault(File.Exists);
+            if (project == null)
+                return null;
+            XElement page = XDocument.Load(project).Descendants("Page").FirstOrDefault(p => string.Equals((string)p.Attribute("Link"), parts[1], StringComparison.OrdinalIgnoreCase));
+            string file = Path.Combine(Path.GetDirectoryName(project), page == null ? parts[1] : (string)page.Attribute("Update"));
+            return File.Exists(file) ? file : null;
         }
 
         private static string Root()

@@ -107,7 +107,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                     connectedComponent.ConnectedToPowerSource = true;
 
 //--------------------------
-                                    if(myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetPowerTransformer || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBusbar || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetSynchronousGenerator)
+                                    if(myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetPowerTransformer || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBusbar || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetSynchronousGenerator || myUpstreamCalculationComponent.DesignElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetLVNetworkFeeder)
                                     {
                                         if (connectedComponent.DesignElectricalNetworkComponent.ElectricalComponent is IWiringSystem)
                                         {

@@ -384,7 +384,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     myComponentCalculation.IsRootComponent = true;
                     solutionRequired = false;
                     break;
-                case ElectricalNetworkComponentTypeEnumeration.NetLvNetworkFeeder:
+                case ElectricalNetworkComponentTypeEnumeration.NetLVNetworkFeeder:
                     isPowersource = true;
                     myComponentCalculation = new CalculationLVNetworkFeeder((NetLvNetworkFeeder)myElectricalNetworkComponent, this.exploitationModeCollectionProperty, operatingModeNames);
                     myComponentCalculation.IsRootComponent = true;

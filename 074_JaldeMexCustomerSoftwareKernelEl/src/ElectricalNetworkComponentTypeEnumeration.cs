@@ -55,7 +55,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         ElectricalNetworkComponentTypeSwitchFuse,
         ElectricalNetworkComponentTypeSwitchLbs,
         ElectricalNetworkComponentTypeCapacitorCompensation,
-        NetLvNetworkFeeder,
         BUSBAR = 48,
         CurrentTransfo = 49,
         Fuse = 50,

@@ -197,6 +197,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             // Calculate the service current
             this.CalculateServiceCurrent(theExploitationModeId);
+            netLvNetworkFeeder.CalculateSourceCurrent();
 
             // Return propagation array
             return result;
@@ -212,6 +213,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         {
             // Link Terminal and exploitationTerminal
             ExploitationElectricalNetworkComponent netLvNetworkFeeder = this.ExploitationElectricalComponentDictionary[theExploitationModeId];
+            netLvNetworkFeeder.CalculateSourceCurrent();
 
             // Create result list
             List<Terminal> result = new List<Terminal>();

@@ -447,7 +447,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                         AddToComponentList(component, electricalComponent);
                         break;
 
-                    case ElectricalNetworkComponentTypeEnumeration.NetLvNetworkFeeder:
+                    case ElectricalNetworkComponentTypeEnumeration.NetLVNetworkFeeder:
                                        //exporter for netlvnetworkfeeder
                         electricalComponent=ElectricalComponentConverter.CreateNetLvNetworkFeeder(component as NetLvNetworkFeeder);
                         this.BuildComponentTerminals(component, electricalComponent, false);

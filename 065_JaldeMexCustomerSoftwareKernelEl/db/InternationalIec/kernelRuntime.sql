@@ -140,7 +140,7 @@ INSERT INTO VIPMVRelayRatings VALUES('RelayA',5),('RelayA',10),('RelayA',20),('R
 
 -- MV cables (feeders of the HV/LV transformers): RatedVoltage in kV, Icc in kA, sections in mm².
 CREATE TABLE MVCable(MVCableId INT, Designation TEXT, LiveConductorType TEXT, ConductorCore TEXT, RatedVoltage DOUBLE, CrossSectionArea DOUBLE, ConductorNumber INT, RatedCurrent DOUBLE, Icc DOUBLE);
-INSERT INTO MVCable VALUES(1,'MVC50Al','Single_core','Aluminium',24,50,3,150,4.7),(2,'MVC95Al','Single_core','Aluminium',24,95,3,215,8.9),(3,'MVC150Al','Single_core','Aluminium',24,150,3,280,14),(4,'MVC95Cu','Multi_core','Copper',24,95,1,255,13.5);
+INSERT INTO MVCable VALUES(1,'MVC50Al','Single_core','Aluminium',24000,50,3,150,4.7),(2,'MVC95Al','Single_core','Aluminium',24000,95,3,215,8.9),(3,'MVC150Al','Single_core','Aluminium',24000,150,3,280,14),(4,'MVC95Cu','Multi_core','Copper',24000,95,1,255,13.5);
 
 -- Surge arresters (SPD): Imax in kA, voltages in V, Polarity as "3P+N", "1P+N"…; each offered with the breaker
 -- (SPDToCBLink, CBLinkId of CircuitBreaker) or the fuse (SPDToFuse) that disconnects it, for an Isc in kA.

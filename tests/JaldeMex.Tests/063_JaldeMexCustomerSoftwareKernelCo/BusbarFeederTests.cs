@@ -92,6 +92,39 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.BTSourceBtsFuseCableFuseSubstationBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType)]
+        public void OtherSourceAndLoadFamiliesSizeAFuseNetworkToTheEnd(FunctionalBlockTypeEnumeration sourceType, FunctionalBlockTypeEnumeration loadType)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(sourceType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(loadType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                // A lighting load takes its power from its default lights; a passive load is given 20 kW.
+                if (load.LoadItem is NetLighting)
+                {
+                    Assert.Equal(396, ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.Value, 6);
+                }
+                else
+                {
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                }
+
+                // An LV network feeder is a source whose rated current follows the demand, an MV cable
+                // is chosen from the catalogue for the 20 kV network, and each is sized to the end.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                Assert.All(source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>(), fuse => Assert.NotNull(fuse.SizingResult.CurrentSolution));
+            }
+        }
+
         [Fact]
         public void LoadsBehindABuswayDistributionAreFedAndSized()
         {

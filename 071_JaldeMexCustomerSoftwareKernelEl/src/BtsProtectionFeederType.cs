@@ -19,8 +19,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         FuseDIN = 3,
         //BS fuse dimensions compliant to British standard BS 
         FuseBS = 4,
-        Unprotected = 5,
-        NotDefined = 6,
+        // No tap-off protection: 069 writes it as NotDefined, 067's tap-off filter reads it as Unprotected.
+        Unprotected = None,
+        NotDefined = None,
         SmallFeeder = 7
     }
 }

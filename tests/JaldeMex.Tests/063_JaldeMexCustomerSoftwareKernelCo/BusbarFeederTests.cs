@@ -136,13 +136,17 @@ namespace JaldeMex.Tests.KernelController063
                 var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
                 var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
                 var second = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                // A socket circuit with no protection of its own takes an unprotected tap-off.
+                var socket = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CableSocketLoadBlockType);
                 Assert.True(project.Connect(source, busbar));
                 Assert.True(project.Connect(busbar, feeder));
                 Assert.True(project.Connect(feeder, busway));
                 Assert.True(project.Connect(busway, load));
                 Assert.True(project.Connect(busway, second));
+                Assert.True(project.Connect(busway, socket));
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 ((AbstractLoad)second.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                ((AbstractLoad)socket.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
 
                 // The loads behind the busway are fed from the source, and a fuse network sizes completely.
                 MessagesNotifier.Instance.ClearAll();

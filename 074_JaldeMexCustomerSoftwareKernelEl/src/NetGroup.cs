@@ -103,7 +103,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 					// leave with it.
 					if (terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock != terminal.OwnerFunctionalBlock)
 					{
-						base.Remove(terminal.ConnectedConnection);
+						// Through the virtual Remove, so that a network propagates the disconnection.
+						Remove(terminal.ConnectedConnection);
 					}
 				}
 			}
@@ -148,7 +149,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 		{
 			foreach (ElectricalNetworkComponent component in functionalBlockItem.ElectricalComponents.Values)
 			{
-				base.Remove(component);
+				// Through the virtual Remove, so that a network drops the component's exploitation modes.
+				Remove(component);
 				// The component is left with no owning network once it leaves the group.
 				component.OwnerElectricalNetwork = null;
 			}

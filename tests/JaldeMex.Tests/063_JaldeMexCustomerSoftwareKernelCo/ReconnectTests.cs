@@ -1,4 +1,6 @@
+using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -24,6 +26,31 @@ namespace JaldeMex.Tests.KernelController063
 
                 Assert.True(project.Connect(blocks[1], load));
                 Assert.Equal(SystemEarthingArrangementEnumeration.TNS, load.Input.SEA);
+            }
+        }
+
+        [Fact]
+        public void ADeletedLoadTakesItsDemandAwayAndALoadGivenItsPowerBeforeItIsConnectedFeedsItsBreaker()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "250000";
+                Assert.Equal(400000, transformer.Sr.Value);
+
+                // Deleted with its connection, the 250 kW load no longer asks its transformer.
+                var remove = (UseCaseElectricalNetworkRemoveFunctionalBlock)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkRemoveFunctionalBlock);
+                Assert.True(remove.LaunchUseCase(blocks[2]));
+                Assert.Equal(250000, transformer.Sr.Value);
+                Assert.Null(project.Network.GetElectricalNetworkComponentWithElectricalComponent(((LoadBlock)blocks[2]).LoadItem.ElectricalComponent.Id));
+
+                // A load's current follows the voltage it gets when connected, and so does its breaker's
+                // (the calculation refused a breaker that carried no current).
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                Assert.True(project.Connect(blocks[1], load));
+                Assert.Equal(20000 / 0.8 / (400 * System.Math.Sqrt(3)), load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().MaximumPhaseCurrent, 6);
             }
         }
     }

@@ -296,7 +296,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     //Fuse 
                     if (switchgearChoice == SwitchgearChoice.Fuse && oldSwitchgearChoice == SwitchgearChoice.CircuitBreaker)
                     {
-                        newBlockType = originalFunctionalBlock.GetConvertedBlockTypeComponent(FunctionalBlockTypeComponentNameEnumeration.CircuitBreaker,
+                        newBlockType = originalFunctionalBlock.GetConvertedBlockTypeComponent(FunctionalBlockTypeComponentNameEnumeration.CB,
                                                                                                 FunctionalBlockTypeComponentNameEnumeration.Fuse,
                                                                                                 linkPosition);                        
                         ret = CheckChangeComponentInBlock(originalFunctionalBlock, newBlockType);
@@ -306,7 +306,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     if (switchgearChoice == SwitchgearChoice.CircuitBreaker && oldSwitchgearChoice == SwitchgearChoice.Fuse)
                     {
                         newBlockType = originalFunctionalBlock.GetConvertedBlockTypeComponent(FunctionalBlockTypeComponentNameEnumeration.Fuse,
-                                                                                                FunctionalBlockTypeComponentNameEnumeration.CircuitBreaker,
+                                                                                                FunctionalBlockTypeComponentNameEnumeration.CB,
                                                                                                 linkPosition);                       
                         ret = CheckChangeComponentInBlock(originalFunctionalBlock, newBlockType);
                     }
@@ -323,7 +323,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         if(componentToChange is FuseCombinationUnit)
                         {
                             newBlockType = originalFunctionalBlock.GetConvertedBlockTypeComponent(FunctionalBlockTypeComponentNameEnumeration.Fuse,
-                                                                                                    FunctionalBlockTypeComponentNameEnumeration.CircuitBreaker,
+                                                                                                    FunctionalBlockTypeComponentNameEnumeration.CB,
                                                                                                     linkPosition);                            
                             ret = CheckChangeComponentInBlock(originalFunctionalBlock, newBlockType);
                         }
@@ -338,7 +338,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         }
                         if (componentToChange is CircuitBreaker)
                         {
-                            newBlockType = originalFunctionalBlock.GetConvertedBlockTypeComponent(FunctionalBlockTypeComponentNameEnumeration.CircuitBreaker,
+                            newBlockType = originalFunctionalBlock.GetConvertedBlockTypeComponent(FunctionalBlockTypeComponentNameEnumeration.CB,
                                                                                                     FunctionalBlockTypeComponentNameEnumeration.Fuse,
                                                                                                     linkPosition);                            
                             ret = CheckChangeComponentInBlock(originalFunctionalBlock, newBlockType);
@@ -476,7 +476,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         // This casts changingBlock to IHasFirstLVSwitchgear without checking, so
                         // every block that reaches here must implement it. The breaker branch and
                         // the fuse branch below run the same scan.
-                        if (((IHasFirstLVSwitchgear)changingBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker && db != null && db.DistributionItem is NetBusbar)
+                        if (((IHasFirstLVSwitchgear)changingBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker && db != null && db.DistributionItem is NetBusbar)
                         {
                             Boolean outputConnection = false;
                             Collection<Terminal> allCoupledOutput = new Collection<Terminal>();
@@ -521,7 +521,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 MessagesNotifier.Instance.Notify(MessageBehavior.DisplayCaptionAndInformation, localizedMessage);
                             }
                         }
-                        if (((IHasFirstLVSwitchgear)changingBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit && db != null && db.DistributionItem is NetBusbar)
+                        if (((IHasFirstLVSwitchgear)changingBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit && db != null && db.DistributionItem is NetBusbar)
                         {
                             Boolean outputConnection = false;
                             Collection<Terminal> allCoupledOutput = new Collection<Terminal>();
@@ -597,19 +597,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 }
                 // The checks are independent, so a component that is none of these four kinds
                 // always gets position 1 before the block-type adjustments.
-                if (changingComponent is Cable && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.Cable)
+                if (changingComponent is Cable && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable)
                 {
                     linkPosition++;
                 }
-                if (changingComponent is Bts && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.Bts)
+                if (changingComponent is Bts && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts)
                 {
                     linkPosition++;
                 }
-                if (changingComponent is CircuitBreaker && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker)
+                if (changingComponent is CircuitBreaker && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
                 {
                     linkPosition++;
                 }
-                if (changingComponent is FuseCombinationUnit && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit)
+                if (changingComponent is FuseCombinationUnit && queriedElectricalNetworkComponent.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
                 {
                     linkPosition++;
                 }
@@ -1044,6 +1044,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             bool bSuccess = true;
             // The storage is shared by every swap made by this use case, so it is cleared here.
             // Otherwise ids from an earlier swap would give a wrong reconnection.
+            this.KernelSwitchComponentStorage.Clear();
             this.KernelSwitchComponentStorage.AssociatedFunctionalBlockIds.Clear();
             this.KernelSwitchComponentStorage.AssociatedElectricalNetworkComponentIds.Clear();
             //get the component to be deleted from network companents
@@ -1274,19 +1275,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 case SwapComponentTypeEnumeration.CableToBts:
                     // GetSameBlockWithComponentSwitching is given the target network component
                     // type. The source type is implied by componentToChange.
-                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.Bts);
+                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.NetBts);
                     break;
 
                 case SwapComponentTypeEnumeration.BtsToCable:
-                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.Cable);
+                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.NetCable);
                     break;
 
                 case SwapComponentTypeEnumeration.CicuitBreakerTofuse:
-                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit);
+                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit);
                     break;
 
                 case SwapComponentTypeEnumeration.FuseTocircuitBreaker:
-                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.CircuitBreaker);
+                    newFunctionalBlockWired = originalFunctionalBlock.GetSameBlockWithComponentSwitching(componentToChange, ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker);
                     break;
             }
             return newFunctionalBlockWired;

@@ -1839,7 +1839,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
         /// <summary>
         /// Same disconnect, replace and reconnect pattern for the first switchgear. Any choice
-        /// other than CircuitBreaker or Fuse removes the device.
+        /// other than a breaker or a fuse (under either of their names) removes the device.
         /// </summary>
         public static void ChangeFirstSwitchgearType(IHasFirstLVSwitchgear currentBlock, IHasFirstLVSwitchgear blockToKeep, SwitchgearChoice choice)
         {
@@ -1848,10 +1848,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             switch (choice)
             {
                 case SwitchgearChoice.CircuitBreaker:
+                case SwitchgearChoice.Breaker:
                     CreateOrReuseFirstLVCircuitBreaker(currentBlock, blockToKeep);
                     break;
 
                 case SwitchgearChoice.Fuse:
+                case SwitchgearChoice.FuseCombinationUnit:
                     CreateOrReuseFirstLVFuse(currentBlock, blockToKeep);
                     break;
 

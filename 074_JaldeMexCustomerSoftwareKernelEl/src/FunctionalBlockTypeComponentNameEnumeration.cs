@@ -12,7 +12,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         Bts,
         Cable,
         CB,
-        Fuse,
-        CircuitBreaker = 5
+        Fuse
     }
 }

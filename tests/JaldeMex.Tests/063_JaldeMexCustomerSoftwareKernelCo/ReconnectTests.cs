@@ -53,5 +53,28 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(20000 / 0.8 / (400 * System.Math.Sqrt(3)), load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().MaximumPhaseCurrent, 6);
             }
         }
+
+        [Fact]
+        public void ALoadsBreakerBecomesAFuseAndItsCableABuswayFromThePropertyGridAndTheLoadStaysFed()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (LoadBlock)blocks[2];
+
+                // The grid sets the choice by its displayed text.
+                load.InnerSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+                load = (LoadBlock)project.Network.FunctionalBlocks.Values.Single(b => b is LoadBlock);
+                Assert.Equal(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType, load.BlockType);
+                Assert.IsType<NetFuseCombinationUnit>(load.InnerSwitchgearItem);
+
+                load.InnerWiringSystem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Busway";
+                load = (LoadBlock)project.Network.FunctionalBlocks.Values.Single(b => b is LoadBlock);
+                Assert.Equal(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType, load.BlockType);
+                Assert.IsType<NetBts>(load.InnerWiringSystem);
+                Assert.NotNull(load.LoadItem);
+                Assert.Equal(SystemEarthingArrangementEnumeration.TNS, load.Input.SEA);
+            }
+        }
     }
 }

@@ -619,13 +619,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             exploitationElectricalNetworkComponent.CleanAllEvents();
             ExploitationElectricalComponents.Remove(exploitationModeId);
 
-            // Removes the results from the electrical component 
-            if (DisplayedResult != null && DisplayedResult.ExploitationDisplayResultDictionaryProperty.ContainsKey(exploitationModeId))
+            // Removes the results from the electrical component (a display result never built
+            // holds none, and building it here would read the owner block a removal has cleared)
+            if (displayedResult != null && displayedResult.ExploitationDisplayResultDictionaryProperty.ContainsKey(exploitationModeId))
             {
-                if (DisplayedResult.ExploitationDisplayResultDictionaryProperty[exploitationModeId] != null)
-                    DisplayedResult.ExploitationDisplayResultDictionaryProperty[exploitationModeId].CleanAllEvents();
+                if (displayedResult.ExploitationDisplayResultDictionaryProperty[exploitationModeId] != null)
+                    displayedResult.ExploitationDisplayResultDictionaryProperty[exploitationModeId].CleanAllEvents();
 
-                DisplayedResult.ExploitationDisplayResultDictionaryProperty.Remove(exploitationModeId);
+                displayedResult.ExploitationDisplayResultDictionaryProperty.Remove(exploitationModeId);
             }
 
             foreach (Terminal item in AllTerminals.Values)

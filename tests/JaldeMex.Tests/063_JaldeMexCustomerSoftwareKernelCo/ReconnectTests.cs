@@ -55,7 +55,7 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
-        public void ALoadsBreakerBecomesAFuseAndItsCableABuswayFromThePropertyGridAndTheLoadStaysFed()
+        public void ALoadsBreakerBecomesAFuseItsCableABuswayAndTheFuseABreakerAgainFromThePropertyGridAndTheLoadStaysFed()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -72,6 +72,11 @@ namespace JaldeMex.Tests.KernelController063
                 load = (LoadBlock)project.Network.FunctionalBlocks.Values.Single(b => b is LoadBlock);
                 Assert.Equal(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType, load.BlockType);
                 Assert.IsType<NetBts>(load.InnerWiringSystem);
+
+                // Back to a breaker: the fuse, whose results were never shown, leaves the block.
+                load.InnerSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Circuit breaker";
+                load = (LoadBlock)project.Network.FunctionalBlocks.Values.Single(b => b is LoadBlock);
+                Assert.Equal(FunctionalBlockTypeEnumeration.CBBtsPassiveLoadBlockType, load.BlockType);
                 Assert.NotNull(load.LoadItem);
                 Assert.Equal(SystemEarthingArrangementEnumeration.TNS, load.Input.SEA);
             }

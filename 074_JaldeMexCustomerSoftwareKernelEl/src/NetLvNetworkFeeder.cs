@@ -197,7 +197,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             // Calculate the service current
             this.CalculateServiceCurrent(theExploitationModeId);
-            netLvNetworkFeeder.CalculateSourceCurrent();
 
             // Return propagation array
             return result;

@@ -64,6 +64,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private ISchematicToolOwner schematicToolOwner;
         private ElectricalNetwork followedNetwork;
         private FunctionalBlock nonPlacedCircuit;
+        private Dictionary<Guid, Type> switchedComponents;
 
         private bool solutionValidity;
         private int startedUseCases;
@@ -475,6 +476,16 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         {
             kernelController.OnUseCaseStarted += this.KernelUseCaseStarted;
             kernelController.OnUseCaseEnded += this.KernelUseCaseEnded;
+            // A component whose kind a property grid changes (a breaker to a fuse, a cable to a busway link) comes
+            // back in a rebuilt block: the screens drop the components of the block it leaves and list the new block's.
+            kernelController.FunctionalBlockNeedToBeStored += (sender, e) => this.switchedComponents = e.FunctionalBlock.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().ToDictionary(c => c.ElectricalComponent.Id, c => c.ElectricalComponent.GetType());
+            kernelController.FunctionalBlockNeedToBeRestored += this.SwitchedBlockRestored;
+        }
+
+        private void SwitchedBlockRestored(object sender, JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events.FunctionalBlockEventArgs e)
+        {
+            this.PublishRemoveComponentEvent(this.switchedComponents);
+            this.PublishAddComponentEvent(new[] { e.FunctionalBlock });
         }
 
         private void KernelUseCaseStarted(object sender, UseCaseStepEventArg e)
@@ -489,6 +500,11 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         {
             if (e.CurrentStartedUseCase == 0)
             {
+                // A property changed in the grid or a property grid (a name included) is an edit to save.
+                if (e.UseCase is UseCaseChangeProperty)
+                {
+                    Session.IsCurrentProjectModified = true;
+                }
                 KernelProject project = ((KernelController)sender).CurrentProject;
                 this.FollowSolutionValidity(project == null ? null : project.CurrentElectricalNetwork);
                 this.EndUpdate();

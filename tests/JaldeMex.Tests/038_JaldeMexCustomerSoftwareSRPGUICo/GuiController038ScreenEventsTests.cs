@@ -183,6 +183,34 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
+        public void PropertyGridRename_MarksTheProjectModifiedSoThatSaveWritesIt()
+        {
+            FunctionalBlock heater = this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            Session.IsCurrentProjectModified = false;
+
+            heater.ElectricalComponents.Values.OfType<NetLoad>().Single().Name.DisplayedValue = "Heater";
+
+            // The save of an unmodified project writes nothing.
+            Assert.True(Session.IsCurrentProjectModified);
+        }
+
+        [Fact]
+        public void PropertyGridKindChange_ListsTheRebuiltBlockInPlaceOfTheOldOne()
+        {
+            var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            ElectricalComponent breaker = heater.InnerSwitchgearItem.ElectricalComponent;
+            List<RemoveComponentEventArgs> removed = this.Record<RemoveComponentEvent, RemoveComponentEventArgs>();
+            List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
+
+            breaker.ComponentChangeChoice.DisplayedValue = "Fuse";
+
+            var rebuilt = (LoadBlock)Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single();
+            Assert.IsType<NetFuseCombinationUnit>(rebuilt.InnerSwitchgearItem);
+            Assert.Equal(breaker.GetType(), Assert.Single(removed).RemovedGuidsTypes[breaker.Id]);
+            Assert.Contains(rebuilt.InnerSwitchgearItem, Assert.Single(added).AddedComponents.Values);
+        }
+
+        [Fact]
         public void Paste_ListsThePastedComponentsOnTheScreens()
         {
             FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.UpsBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType) };

@@ -65,6 +65,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private ElectricalNetwork followedNetwork;
         private FunctionalBlock nonPlacedCircuit;
         private Dictionary<Guid, Type> switchedComponents;
+        private PointF? switchedBlockPlace;
+        private Guid switchedBlock;
 
         private bool solutionValidity;
         private int startedUseCases;
@@ -477,13 +479,22 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             kernelController.OnUseCaseStarted += this.KernelUseCaseStarted;
             kernelController.OnUseCaseEnded += this.KernelUseCaseEnded;
             // A component whose kind a property grid changes (a breaker to a fuse, a cable to a busway link) comes
-            // back in a rebuilt block: the screens drop the components of the block it leaves and list the new block's.
-            kernelController.FunctionalBlockNeedToBeStored += (sender, e) => this.switchedComponents = e.FunctionalBlock.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().ToDictionary(c => c.ElectricalComponent.Id, c => c.ElectricalComponent.GetType());
+            // back in a rebuilt block: the screens drop the components of the block it leaves and list the new block's,
+            // which the diagram shows where the old one was once the kernel use case ends.
+            kernelController.FunctionalBlockNeedToBeStored += this.SwitchedBlockStored;
             kernelController.FunctionalBlockNeedToBeRestored += this.SwitchedBlockRestored;
+        }
+
+        private void SwitchedBlockStored(object sender, ChangeComponentBlockEventArgs e)
+        {
+            this.switchedComponents = e.FunctionalBlock.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().ToDictionary(c => c.ElectricalComponent.Id, c => c.ElectricalComponent.GetType());
+            JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessComponent shown;
+            this.switchedBlockPlace = CurrentShematic.ClonedBusinessComplexeComponents.TryGetValue(e.FunctionalBlock.Id, out shown) ? new PointF(shown.TopLeft.X, shown.TopLeft.Y) : (PointF?)null;
         }
 
         private void SwitchedBlockRestored(object sender, JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events.FunctionalBlockEventArgs e)
         {
+            this.switchedBlock = e.FunctionalBlock.Id;
             this.PublishRemoveComponentEvent(this.switchedComponents);
             this.PublishAddComponentEvent(new[] { e.FunctionalBlock });
         }
@@ -507,6 +518,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 }
                 KernelProject project = ((KernelController)sender).CurrentProject;
                 this.FollowSolutionValidity(project == null ? null : project.CurrentElectricalNetwork);
+                JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessComponent shown;
+                if (this.switchedBlockPlace.HasValue && CurrentShematic.ClonedBusinessComplexeComponents.TryGetValue(this.switchedBlock, out shown))
+                {
+                    this.MovingObjects(new Collection<Guid> { this.switchedBlock }, new SizeF(this.switchedBlockPlace.Value.X - shown.TopLeft.X, this.switchedBlockPlace.Value.Y - shown.TopLeft.Y), false);
+                }
+                this.switchedBlockPlace = null;
                 this.EndUpdate();
             }
         }

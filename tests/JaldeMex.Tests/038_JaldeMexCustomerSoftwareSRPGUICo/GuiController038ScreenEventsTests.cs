@@ -198,6 +198,7 @@ namespace JaldeMex.Tests.GuiController038
         public void PropertyGridKindChange_ListsTheRebuiltBlockInPlaceOfTheOldOne()
         {
             var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            this.controller.MovingObjects(new Collection<Guid> { heater.Id }, new SizeF(300, 200), true);
             ElectricalComponent breaker = heater.InnerSwitchgearItem.ElectricalComponent;
             List<RemoveComponentEventArgs> removed = this.Record<RemoveComponentEvent, RemoveComponentEventArgs>();
             List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
@@ -208,6 +209,8 @@ namespace JaldeMex.Tests.GuiController038
             Assert.IsType<NetFuseCombinationUnit>(rebuilt.InnerSwitchgearItem);
             Assert.Equal(breaker.GetType(), Assert.Single(removed).RemovedGuidsTypes[breaker.Id]);
             Assert.Contains(rebuilt.InnerSwitchgearItem, Assert.Single(added).AddedComponents.Values);
+            // The diagram shows it where the old block was.
+            Assert.Equal(new[] { 300f, 200f }, new[] { Session.CurrentShematic.ClonedBusinessComplexeComponents[rebuilt.Id].TopLeft.X, Session.CurrentShematic.ClonedBusinessComplexeComponents[rebuilt.Id].TopLeft.Y });
         }
 
         [Fact]

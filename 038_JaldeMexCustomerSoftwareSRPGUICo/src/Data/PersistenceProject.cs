@@ -286,7 +286,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
 
             if (loadSuccessfull)
             {
-                this._isCurrentProjectModified = false;
                 this._currentGuiProject.ProjectFullPath = loadProjectPath;
             }
             return loadSuccessfull;
@@ -441,8 +440,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
             this._currentShematic.VisiblilityConverter = new ValueVisiblilityConverter(GUIController.IsClosedVisiblilityConverter);
             this._currentShematic.RegisterElectricalNetwork(this._currentKernelProject.CurrentElectricalNetwork, false);
             this._currentShematic.CurrentExploitationMode = this._currentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
-
-            this._isCurrentProjectModified = false;
 
             return !(null == this._currentKernelProject);
         }

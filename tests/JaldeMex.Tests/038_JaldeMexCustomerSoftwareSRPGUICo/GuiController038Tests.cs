@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.GuiController038
     using System.Drawing;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -99,6 +100,38 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(new[] { busbars[1].BusinessIdentifier }, Session.CurrentShematic.ClonedBusinessComponents.Keys);
             Assert.Equal(0, Session.GuiController.SelectedComponentsCount);
             Assert.True(Session.IsCurrentProjectModified);
+        }
+
+        /// <summary>
+        /// A value changed in the property grid goes through a kernel use case, not through the controller: the
+        /// project is still marked modified (the change invalidates the network's results), which the header shows
+        /// and without which Save writes nothing; a new project is shown unmodified.
+        /// </summary>
+        [Fact]
+        public void AValueChangedInTheNetwork_MarksTheProjectModified()
+        {
+            Session.RegisterKernelControllerUseCaseSteps();
+            Assert.True(Session.NewProject());
+            var load = (LoadBlock)AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            Session.IsCurrentProjectModified = false;
+            var shown = new List<bool>();
+            // The header follows the announcements of a flip only.
+            EventHandler<ProjectHasChangedEventArgs> header = (s, e) => { if (e.HasChanged) shown.Add(Session.IsCurrentProjectModified); };
+            Session.ProjectHasChanged += header;
+            try
+            {
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                Assert.Equal(new[] { true }, shown);
+                // A new project (which names its network through the kernel too) is shown unmodified.
+                shown.Clear();
+                Assert.True(Session.NewProject());
+                Assert.Equal(new[] { false }, shown);
+            }
+            finally
+            {
+                Session.ProjectHasChanged -= header;
+            }
         }
 
         private static FunctionalBlock AddDropped(FunctionalBlockTypeEnumeration blockType)

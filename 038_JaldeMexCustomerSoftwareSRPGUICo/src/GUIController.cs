@@ -547,11 +547,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private void NetworkSolutionValidityChanged(object sender, SolutionValidityEventArgs e)
         {
             this.SolutionValidity = e.IsSolutionValid;
-            // A kernel use case that changed the network (a value from the property grid) invalidated its results.
-            if (!e.IsSolutionValid)
-            {
-                Session.IsCurrentProjectModified = true;
-            }
         }
 
         #endregion

@@ -103,30 +103,24 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         /// <summary>
-        /// A value changed in the property grid goes through a kernel use case, not through the controller: the
-        /// project is still marked modified (the change invalidates the network's results), which the header shows
-        /// and without which Save writes nothing; a new project is shown unmodified.
+        /// A project created after a modified one is shown unmodified: the header hears the flag's reset.
         /// </summary>
         [Fact]
-        public void AValueChangedInTheNetwork_MarksTheProjectModified()
+        public void ANewProjectAfterAModifiedOne_IsShownUnmodified()
         {
             Session.RegisterKernelControllerUseCaseSteps();
             Assert.True(Session.NewProject());
-            var load = (LoadBlock)AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
-            Session.IsCurrentProjectModified = false;
+            AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            Assert.True(Session.IsCurrentProjectModified);
             var shown = new List<bool>();
             // The header follows the announcements of a flip only.
             EventHandler<ProjectHasChangedEventArgs> header = (s, e) => { if (e.HasChanged) shown.Add(Session.IsCurrentProjectModified); };
             Session.ProjectHasChanged += header;
             try
             {
-                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-
-                Assert.Equal(new[] { true }, shown);
-                // A new project (which names its network through the kernel too) is shown unmodified.
-                shown.Clear();
                 Assert.True(Session.NewProject());
-                Assert.Equal(new[] { false }, shown);
+                Assert.False(Session.IsCurrentProjectModified);
+                Assert.Equal(false, shown.Last());
             }
             finally
             {

@@ -186,10 +186,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 					(SolutionWishes as FuseSolutionWishes).FuseCarrierPolarity = curSolution.FuseCarrierPolarity.ToString();
 				}
 
-				// Only the first tripping curve is copied, and only when the curve and all three
-				// setting groups exist; otherwise the wishes keep no protection settings. An empty
-				// curve array would throw here before the null checks.
-				if (curSolution.ANSI5051TrippingCurves[0] != null &&
+				// Only the first tripping curve is copied, and only when the curve (none when the
+				// fuses have no curve) and all three setting groups exist; otherwise the wishes
+				// keep no protection settings.
+				if (curSolution.SwitchProtectionCurve != null &&
 					curSolution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting != null &&
 					curSolution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.ThermalSettings != null &&
 					curSolution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings != null &&

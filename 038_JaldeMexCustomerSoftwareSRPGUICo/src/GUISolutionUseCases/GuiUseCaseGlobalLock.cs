@@ -121,6 +121,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                     case ElectricalNetworkComponentTypeEnumeration.Cable:
                     case ElectricalNetworkComponentTypeEnumeration.BusbarTrunking:
                     case ElectricalNetworkComponentTypeEnumeration.MVCable:
+                    case ElectricalNetworkComponentTypeEnumeration.NetPowerTransformer:
+                    case ElectricalNetworkComponentTypeEnumeration.NetLVPowerTransformer:
                         {
                             ( theElectricalNetworkComponent.ElectricalComponent.Sr as  JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalProperty).IsLocked = true;
                             break;
@@ -343,6 +345,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                     case ElectricalNetworkComponentTypeEnumeration.Cable:
                     case ElectricalNetworkComponentTypeEnumeration.BusbarTrunking:
                     case ElectricalNetworkComponentTypeEnumeration.MVCable:
+                    case ElectricalNetworkComponentTypeEnumeration.NetPowerTransformer:
+                    case ElectricalNetworkComponentTypeEnumeration.NetLVPowerTransformer:
                         {
                             ( theElectricalNetworkComponent.ElectricalComponent.Sr as  JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalProperty).IsLocked = false;
                             break;
@@ -602,10 +606,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                 return;
             if ( sizingResult == null )
                 return;
-            // Only a manual choice is cleared. A component whose choice type is neither
-            // ManualRequired nor ManualSelected is left unchanged, so unlocking a component that
-            // was never locked does nothing.
-            if ( sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualRequired || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualSelected  )
+            // Only a manual choice is cleared, under the names the kernel's manual choice sets
+            // (Manual, PropertiesSelection). Any other choice type is left unchanged, so unlocking
+            // a component that was never locked does nothing.
+            if ( sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection )
             {               
                     UseCaseSetManualChoiceController useCaseSetManualChoiceController = CreateTheSetKernelUseCase(forRcd);
                     // A null controller with false as the third argument asks the kernel use case

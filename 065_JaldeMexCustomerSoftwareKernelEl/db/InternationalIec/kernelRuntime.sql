@@ -165,7 +165,7 @@ CREATE TABLE FuseSize(FuseSize TEXT, FuseTechnology TEXT, MarketingOrder INT);
 INSERT INTO FuseSize VALUES('00','DIN',1),('1','DIN',2),('2','DIN',3),('3','DIN',4);
 CREATE TABLE FuseRangeRating(FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, RatingMin DOUBLE, RatingMax DOUBLE);
 INSERT INTO FuseRangeRating VALUES('gG','DIN','00',16,100),('gG','DIN','1',125,160),('gG','DIN','2',200,250),('gG','DIN','3',315,630),('aM','DIN','00',16,63),('aM','DIN','1',125,160),('aM','DIN','2',200,250);
-CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC DOUBLE, ApplicationFlags INT);
+CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC INT, ApplicationFlags INT);
 INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,1744830464),('aM','DIN',220,500,100000,134217728);
 CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
 INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,1744830464);

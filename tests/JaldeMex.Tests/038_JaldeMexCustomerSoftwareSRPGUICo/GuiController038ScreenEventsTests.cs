@@ -278,5 +278,45 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(this.controller.IsSubViewDisplayed(SubViewType.Curve));
             Assert.False(this.controller.IsSubViewDisplayed(SubViewType.Grid));
         }
+
+        [Fact]
+        public void GlobalLock_LocksEachSizedComponentAndRemovingItFreesThem()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            var bts = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(busbar.Id, Guid.Empty, bts.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            ((AbstractLoad)bts.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            // Fuses have no curve step: the network is sized completely.
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            ElectricalNetworkComponent[] sized = Session.CurrentKernelProject.CurrentElectricalNetwork.ElectricalComponents.Values
+                .Where(c => c is NetCable || c is NetBts || c is NetFuseCombinationUnit).ToArray();
+            Assert.Equal(6, sized.Length);
+            NetPowerTransformer transformer = source.ElectricalComponents.Values.OfType<NetPowerTransformer>().Single();
+            // The network screen's buttons publish the events whose treatment runs these two
+            // branches past the wait cursor (WPF's).
+            object globalLock = this.controller.GetUseCase(GuiUseCaseType.UseCaseGlobalLock);
+            Action<string> run = branch => globalLock.GetType().GetMethod(branch, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(globalLock, null);
+
+            run("HandleLockingForComponents");
+
+            // Each cable, busway link and fuse keeps its solution as a manual choice, the transformer its rating.
+            Assert.All(sized, c => Assert.True(c.SizingResult.CalculatedSolutionLocked, c.GetType().Name));
+            Assert.All(sized, c => Assert.Equal(JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.PropertiesSelection, c.SizingResult.SolutionChoiceType));
+            Assert.True(transformer.ElectricalComponent.Sr.IsLocked);
+
+            run("HandleUnlockingForComponents");
+
+            Assert.All(sized, c => Assert.False(c.SizingResult.CalculatedSolutionLocked, c.GetType().Name));
+            Assert.False(transformer.ElectricalComponent.Sr.IsLocked);
+        }
     }
 }

@@ -310,9 +310,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     {
                         Terminal opposite = terminal.ConnectedConnection.FindOppositeTerminal(terminal);
 
-                        // Only terminals whose opposite end is a feeder link take part in
+                        // Only terminals whose opposite end is a coupler's terminal take part in
                         // coupling. Other connections are built by the normal downstream walk.
-                        if (opposite.Type == TerminalType.FeederLink)
+                        if (opposite.Type == TerminalType.Coupler)
                         {
                             CalculationComponent connectedComponent = null;
                             NetworkComponentCalculationDictionary.TryGetValue(opposite.OwnerComponent.Id, out connectedComponent);

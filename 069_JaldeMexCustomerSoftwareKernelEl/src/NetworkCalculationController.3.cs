@@ -165,8 +165,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         }
 
         /// <summary>
-        /// Returns the calculation components that may feed the couplable reached through the
-        /// given coupler terminal: those on its line (upstream) side and the couplers attached to
+        /// Returns the calculation components that may feed the couplable at the other end of the
+        /// given coupler terminal's coupler: those on its input (upstream) side and the couplers attached to
         /// it, the coupler that leads here aside. A couplable already analyzed gives none, so the
         /// walk through couplers never loops.
         /// </summary>
@@ -176,6 +176,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             if (oppositeTerminal == null || oppositeTerminal.ConnectedConnection == null)
             {
                 return feeders;
+            }
+            // The couplable fed through the coupler is the one at the coupler's other end.
+            ICoupler throughCoupler = oppositeTerminal.OwnerFunctionalBlock as ICoupler;
+            if (throughCoupler != null)
+            {
+                oppositeTerminal = oppositeTerminal == throughCoupler.FirstCouplerTerminal ? throughCoupler.SecondCouplerTerminal : throughCoupler.FirstCouplerTerminal;
+                if (oppositeTerminal == null || oppositeTerminal.ConnectedConnection == null)
+                {
+                    return feeders;
+                }
             }
             Terminal couplableTerminal = oppositeTerminal.ConnectedConnection.FindOppositeTerminal(oppositeTerminal);
             ICouplable couplable = couplableTerminal == null ? null : couplableTerminal.OwnerComponent as ICouplable;
@@ -196,7 +206,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     continue;
                 }
                 CalculationComponent feeder;
-                if ((terminal.Type == TerminalType.Line || feederTerminal.OwnerFunctionalBlock is ICoupler)
+                if ((terminal.Type == TerminalType.Input || feederTerminal.OwnerFunctionalBlock is ICoupler)
                     && NetworkComponentCalculationDictionary.TryGetValue(feederTerminal.OwnerComponent.Id, out feeder)
                     && !feeders.Contains(feeder))
                 {

@@ -2158,7 +2158,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 foreach (Terminal terminal in theConnectedTerminalList.Values)
                 {
-                    if (terminal.Type == TerminalType.Input || terminal.Type == TerminalType.Coupler || terminal.Type == TerminalType.DirectUpsInput)
+                    // A coupler whose connection completes its coupling starts the coupling's demand
+                    // propagation, as a switch change does.
+                    ICoupler coupler = terminal.Type == TerminalType.Coupler ? terminal.OwnerFunctionalBlock as ICoupler : null;
+                    if (coupler != null && coupler.ParentCoupling != null)
+                    {
+                        Propagate.DoPropagateToOppositeConnectedTerminal(theElectricalNetwork, theExploitationModeId, PropagationTypeEnumeration.PowerDemandPropagation, coupler.ParentCoupling.DoPropagatePowerDemand(theExploitationModeId, terminal));
+                    }
+                    else if (terminal.Type == TerminalType.Input || terminal.Type == TerminalType.Coupler || terminal.Type == TerminalType.DirectUpsInput)
                     {
                         Propagate.DoPropagateInsideTerminalOwnerComponent(theElectricalNetwork, theExploitationModeId, PropagationTypeEnumeration.PowerDemandPropagation, terminal);
                     }

@@ -204,6 +204,52 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void TwoSourcesCoupledInAnOperatingModeFeedBothBusbarsAndTheCalculationReachesTheCoupler()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock second = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock secondBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var secondLoad = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(second, secondBusbar) && project.Connect(busbar, load) && project.Connect(secondBusbar, secondLoad));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((AbstractLoad)secondLoad.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+
+                // The coupler is open in the main mode; in a second mode it is closed and the second source is off.
+                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
+                NetSwitch couplerSwitch = coupler.ElectricalComponents.Values.OfType<NetSwitch>().Single();
+                ((IExploitationModeSwitch)couplerSwitch.ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
+                NetFuseCombinationUnit secondFuse = second.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                ((IExploitationModeSwitch)secondFuse.ExploitationElectricalComponentDictionary[backup]).IsClosed.Value = false;
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+                Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, secondBusbar, TerminalType.Output));
+
+                // Once coupled, the first source feeds both loads (36 A + 18 A) through the closed coupler.
+                NetFuseCombinationUnit fuse = source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                Assert.Equal(54.13, fuse.ExploitationElectricalComponentDictionary[backup].MaximumPhaseCurrent, 2);
+                Assert.Equal(18.04, couplerSwitch.ExploitationElectricalComponentDictionary[backup].MaximumPhaseCurrent, 2);
+                Assert.Equal(0, couplerSwitch.ExploitationElectricalComponentDictionary[main].MaximumPhaseCurrent);
+
+                // Each coupled busbar is fed by its coupler too: the sizing goes past the topology
+                // checks to the coupler switch, whose wishes read the curve of the fuse upstream
+                // (the catalogue has no fuse curves), as behind a switch substation.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("InitSwitchWhishes", Assert.Throws<NullReferenceException>(() => calculate.LaunchUseCase()).StackTrace);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error || m.Identifier.Contains("NotConnectedToASource"));
+                Assert.All(new[] { fuse, secondFuse }, f => Assert.NotNull(project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == f).ComponentSizingResult.CurrentSolution));
+            }
+        }
+
+        [Fact]
         public void TheCalculationPassesAUpsOnItsNormalInputAndSizesTheLoadBehindIt()
         {
             using (var project = new KernelNetworkScope())

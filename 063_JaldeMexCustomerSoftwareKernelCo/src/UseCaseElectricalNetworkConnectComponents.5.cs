@@ -96,9 +96,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 // Get all mutualisation to ask the user
                 foreach (Kernel.ElectricalTopology.Terminal fromTerminalItem in fromListOfTerminalFromSource)
                 {
-                    // Only connected Supply terminals can lead to a source. Other terminal types
+                    // Only connected feeding (Input) terminals can lead to a source. Other terminal types
                     // and loose terminals are skipped.
-                    if (fromTerminalItem.Type == ElectricalTopology.TerminalType.Supply && fromTerminalItem.ConnectedConnection != null)
+                    if (fromTerminalItem.Type == ElectricalTopology.TerminalType.Input && fromTerminalItem.ConnectedConnection != null)
                     {
                         SourceBlock fromSourceBlock = fromTerminalItem.ConnectedConnection.FindOppositeTerminal(fromTerminalItem).OwnerFunctionalBlock as SourceBlock;
 
@@ -106,7 +106,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         {
                             foreach (Kernel.ElectricalTopology.Terminal toTerminalItem in toListOfTerminalFromSource)
                             {
-                                if (toTerminalItem.Type == ElectricalTopology.TerminalType.Supply && toTerminalItem.ConnectedConnection != null)
+                                if (toTerminalItem.Type == ElectricalTopology.TerminalType.Input && toTerminalItem.ConnectedConnection != null)
                                 {
                                     SourceBlock toSourceBlock = toTerminalItem.ConnectedConnection.FindOppositeTerminal(toTerminalItem).OwnerFunctionalBlock as SourceBlock;
 

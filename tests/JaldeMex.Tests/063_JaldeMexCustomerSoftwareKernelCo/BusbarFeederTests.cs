@@ -250,6 +250,41 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ABreakerCouplerBetweenTwoSourcesBusbarsMutualisesTheSourcesTheUserAccepts()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var source = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var second = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock secondBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(second, secondBusbar));
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+
+                // The closed coupler would join two sources: the user is asked to mutualise them, and says yes.
+                EventHandler<MessageEventArgs> answer = (sender, e) =>
+                {
+                    foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMergeMutualSources"))
+                    {
+                        question.ActionSelected = true;
+                    }
+                };
+                MessagesNotifier.Instance.MessagesAdded += answer;
+                try
+                {
+                    Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, secondBusbar, TerminalType.Output));
+                }
+                finally
+                {
+                    MessagesNotifier.Instance.MessagesAdded -= answer;
+                }
+                Assert.Same(source.ParentManager, second.ParentManager);
+            }
+        }
+
+        [Fact]
         public void TheCalculationPassesAUpsOnItsNormalInputAndSizesTheLoadBehindIt()
         {
             using (var project = new KernelNetworkScope())

@@ -38,6 +38,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBtreeView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBtreePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBGridView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBGridPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurveView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleNetworkDefinition/View/Controls/NetworkParametersUserControl.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleNetworkDefinitionPresenter" },
             new[] { "034_JaldeMex/src/TelmeDor/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleHeaderView.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
             // The header bar's title binds the bar's own properties (its panel's DataContext is the control), which 034's header view fills.
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/HeaderBarControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.HeaderBarControl" },

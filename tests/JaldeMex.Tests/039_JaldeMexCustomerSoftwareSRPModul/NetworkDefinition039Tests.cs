@@ -1,0 +1,68 @@
+namespace JaldeMex.Tests.SRPModulesMyEcodial
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+
+    /// <summary>
+    /// The network definition screen (the electrical network task's project-wide settings): its rows, built when a
+    /// project is created or opened, edit the kernel's electrical distribution, saved and read back with the project.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class NetworkDefinition039Tests : IDisposable
+    {
+        private readonly ElectricalDataApiCatalogueScope scope = ElectricalDataApiCatalogueScope.Shipped();
+
+        public void Dispose()
+        {
+            this.scope.Dispose();
+        }
+
+        [Fact]
+        public void ASettingEditedInItsRow_ReachesTheProject_AndComesBackWithIt()
+        {
+            var events = new Microsoft.Practices.Composite.Events.EventAggregator();
+            Session.CreateKernelController();
+            Session.CreateGuiController(events, null);
+            // As the Shell does: the kernel's use cases report to GUIController.
+            Session.RegisterKernelControllerUseCaseSteps();
+            var controller = new GUIController(events, null);
+            var presenter = new SE_WPF_ModuleNetworkDefinitionPresenter(events);
+            Assert.True(Session.NewProject());
+            // The start page's New and Open both close it with this event.
+            events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(string.Empty, true));
+            Session.IsCurrentProjectModified = false;
+
+            // The row's text box writes the property's displayed value (the cables' maximum voltage drop).
+            presenter.CablesParameters.Single(row => row.ParameterElecProp == ((ElectricalDistribution)Session.CurrentKernelProject).CablesMaxDeltaU).ParameterElecProp.DisplayedValue = "3";
+            Assert.True(Session.IsCurrentProjectModified);
+
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            Assert.True(Session.SaveCurrentProject(file));
+            try
+            {
+                Assert.True(Session.NewProject());
+                Assert.True(((GUIUseCaseOpenProject)controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
+                events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(file, true));
+
+                Assert.Equal("3", presenter.CablesParameters.Single(row => row.ParameterElecProp == ((ElectricalDistribution)Session.CurrentKernelProject).CablesMaxDeltaU).ParameterElecProp.DisplayedValue);
+                Assert.Equal(16, presenter.ElectricalNetworkParameters.Count + presenter.SwitchgearParameters.Count + presenter.FuseCombinationUnitParameters.Count
+                                 + presenter.CablesParameters.Count + presenter.BTSParameters.Count + presenter.LoadParameters.Count);
+            }
+            finally
+            {
+                controller.RemoveFileFromMru(file);
+                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
+                File.Delete(file);
+            }
+        }
+    }
+}

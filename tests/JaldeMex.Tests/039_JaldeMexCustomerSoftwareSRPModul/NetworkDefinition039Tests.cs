@@ -41,8 +41,13 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(string.Empty, true));
             Session.IsCurrentProjectModified = false;
 
-            // The row's text box writes the property's displayed value (the cables' maximum voltage drop).
-            presenter.CablesParameters.Single(row => row.ParameterElecProp == ((ElectricalDistribution)Session.CurrentKernelProject).CablesMaxDeltaU).ParameterElecProp.DisplayedValue = "3";
+            // A row's text box writes the property's displayed value (the cables' maximum voltage drop), a row's
+            // list one of the property's displayed values (the neutral's cross-section request).
+            ElectricalDistribution network = Session.CurrentKernelProject;
+            presenter.CablesParameters.Single(row => row.ParameterElecProp == network.CablesMaxDeltaU).ParameterElecProp.DisplayedValue = "3";
+            var neutral = presenter.CablesParameters.Single(row => row.ParameterElecProp == network.CablesNeutralPhaseCsaRequested).ParameterElecProp;
+            neutral.DisplayedValue = neutral.AllowedDisplayedValues.Last();
+            Assert.Equal("Half", network.CablesNeutralPhaseCsaRequested.Value);
             Assert.True(Session.IsCurrentProjectModified);
 
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
@@ -53,7 +58,9 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.True(((GUIUseCaseOpenProject)controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
                 events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(file, true));
 
-                Assert.Equal("3", presenter.CablesParameters.Single(row => row.ParameterElecProp == ((ElectricalDistribution)Session.CurrentKernelProject).CablesMaxDeltaU).ParameterElecProp.DisplayedValue);
+                network = Session.CurrentKernelProject;
+                Assert.Equal("3", presenter.CablesParameters.Single(row => row.ParameterElecProp == network.CablesMaxDeltaU).ParameterElecProp.DisplayedValue);
+                Assert.Equal("Half", presenter.CablesParameters.Single(row => row.ParameterElecProp == network.CablesNeutralPhaseCsaRequested).ParameterElecProp.DisplayedValue);
                 Assert.Equal(16, presenter.ElectricalNetworkParameters.Count + presenter.SwitchgearParameters.Count + presenter.FuseCombinationUnitParameters.Count
                                  + presenter.CablesParameters.Count + presenter.BTSParameters.Count + presenter.LoadParameters.Count);
             }

@@ -403,9 +403,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         }
 
         /// <summary>
-        /// Marks each component whose choice is manual, imposed or to be found as manual sizing in
-        /// the project parameter dictionary. The dictionary is created if it is null, and the entry
-        /// is added if the component has none.
+        /// Marks each component whose choice is manual as manual sizing in the project parameter
+        /// dictionary, and clears the mark of the others. The dictionary is created if it is null,
+        /// and the entry is added if a manual component has none.
         /// </summary>
         private void TakeCareOfManualChoice()
         {
@@ -414,9 +414,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 if (component.SizingResult != null)
                 {
                     ComponentSizingResult sizingResult = component.SizingResult;
-                    if (sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualSolution
-                        || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ImposedSolution
-                        || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.SolutionToFind)
+                    // The manual choice sets Manual (alternate solutions) or PropertiesSelection
+                    // (catalogue selection); unlocking it sets Autosize, which frees the entry again.
+                    bool isManualChoice = sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual
+                        || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection;
+                    if (!isManualChoice && ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary != null
+                        && ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary.ContainsKey(component.Id))
+                    {
+                        ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary[component.Id].IsManualSizing = false;
+                    }
+                    if (isManualChoice)
                     {
                         if (ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary == null)
                         {

@@ -861,7 +861,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             Cable cable = theElectricalComponent as Cable;
             if (cable != null)
             {
-                ((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value = ((ElectricalPropertyTyped<string>)cable.LiveConductorType).Value;
+                // The cable carries Multi_core or Single_core; this controller's list and checks read
+                // MultiConductor and SingleConductor.
+                ((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value = (((ElectricalPropertyTyped<string>)cable.LiveConductorType).Value == CableLiveConductorType.Multi_core.ToString() ? CableLiveConductorType.MultiConductor : CableLiveConductorType.SingleConductor).ToString();
                 ((ElectricalPropertyTyped<string>)pEConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).PEConductorCore).Value;
                 bool IsMultiConductor = false;
                 if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.MultiConductor.ToString())
@@ -974,7 +976,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             Cable cable = theElectricalComponent as Cable;
             if (cable != null)
             {
-                ((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value = ((ElectricalPropertyTyped<string>)cable.LiveConductorType).Value;
+                // The cable carries Multi_core or Single_core; this controller's list and checks read
+                // MultiConductor and SingleConductor.
+                ((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value = (((ElectricalPropertyTyped<string>)cable.LiveConductorType).Value == CableLiveConductorType.Multi_core.ToString() ? CableLiveConductorType.MultiConductor : CableLiveConductorType.SingleConductor).ToString();
                 bool IsMultiConductor = false;
                 if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.MultiConductor.ToString())
                 {

@@ -999,6 +999,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 fuse.FuseCapacity = FuseCombinationUnitSolution.ConvertCapacitiesToFuseCapacityTypeOf((bool)dr["IsInter"], (bool)dr["IsSect"], (bool)dr["IsMobil"]);
             }
 
+            // The cable behind sizes its neutral by the fuses' ratio, as behind a sized fuse.
+            fuse.NeutralPhaseRatio = fuse.FuseCarrierPolarity == null ? NeutralPhaseRatioEnum.Equal : fuse.FuseCarrierPolarity.NeutralPhaseCsaRatio;
             // Work done, returning  the result
             return fuse;
         }

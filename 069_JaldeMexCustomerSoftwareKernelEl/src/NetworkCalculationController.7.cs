@@ -260,8 +260,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 // 11.1CA
                                 if (myCalculationComponent.ComponentSizingResult != null)
                                 {
-                                    if ((myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.RequestedSolutionListFromWishes ||
-                                            myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.SingleSolutionFromWishes))
+                                    // A fixed solution is the manual choice's: Manual or PropertiesSelection.
+                                    if ((myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual ||
+                                            myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection))
                                     {
                                         isFixedSolutionOk = myCalculationComponent.CheckFixedSolution();
                                     }

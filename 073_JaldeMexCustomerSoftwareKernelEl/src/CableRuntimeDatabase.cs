@@ -695,7 +695,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     return CableInsulation.NakedMineral;
 
                 case "PR":
-                    return CableInsulation.Pr;
+                    return CableInsulation.PR;
 
                 case "Pvc":
                     return CableInsulation.Pvc;

@@ -8,6 +8,7 @@ namespace JaldeMex.Tests.GuiController038
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -337,17 +338,35 @@ namespace JaldeMex.Tests.GuiController038
             object globalLock = this.controller.GetUseCase(GuiUseCaseType.UseCaseGlobalLock);
             Action<string> run = branch => globalLock.GetType().GetMethod(branch, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(globalLock, null);
 
+            Func<double> section = () => ((CableSolution)heater.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution).PhaseCsa;
+            Func<double> rating = () => ((FuseCombinationUnitSolution)heater.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution).PhaseRating;
+            Assert.Equal(63, rating());
+
             run("HandleLockingForComponents");
 
             // Each cable, busway link and fuse keeps its solution as a manual choice, the transformer its rating.
             Assert.All(sized, c => Assert.True(c.SizingResult.CalculatedSolutionLocked, c.GetType().Name));
             Assert.All(sized, c => Assert.Equal(JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.PropertiesSelection, c.SizingResult.SolutionChoiceType));
             Assert.True(transformer.ElectricalComponent.Sr.IsLocked);
+            Assert.Equal(10e-6, section(), 12);
+
+            // A calculation keeps the locked solutions: the same load calculates; three times the
+            // load leaves the 10 mm² cable and the 63 A fuse in place and is refused.
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "60000";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.False(this.controller.SolutionValidity);
+            Assert.Equal(new[] { 10e-6, 63 }, new[] { Math.Round(section(), 12), rating() });
 
             run("HandleUnlockingForComponents");
 
             Assert.All(sized, c => Assert.False(c.SizingResult.CalculatedSolutionLocked, c.GetType().Name));
             Assert.False(transformer.ElectricalComponent.Sr.IsLocked);
+            // Unlocked, they are sized again for the new load.
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            Assert.True(section() > 10e-6 && rating() > 63);
         }
     }
 }

@@ -96,7 +96,7 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 Assert.Equal("MultiConductor", controller.LiveConductorType.Value);
                 Assert.Contains("_3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE", controller.ConductorConstitution.ValueList.Keys);
                 controller.ConductorConstitution.Value = "_3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
-                controller.Insulation.Value = "Pr";
+                controller.Insulation.Value = "PR";
                 Assert.Equal(new[] { "Copper" }, controller.PhaseConductorCore.ValueList.Keys);
                 Assert.Equal("240", controller.PhaseConductorCrossSectionArea.ValueList.Keys.Last());
 

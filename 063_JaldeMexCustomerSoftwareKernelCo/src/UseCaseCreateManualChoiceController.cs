@@ -226,6 +226,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 				// Unknown also tries the sizing results, but with no solutions it still succeeds
 				// with a null collection. Only SelectionFromSolutionList reports an error.
 				case ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromSolutionList:
+				// 039's grid and tree ask for the alternate solutions under these names.
+				case ManualChoiceControllerSelectionListsSourceEnumeration.UseAlternateSelectionlists:
+				case ManualChoiceControllerSelectionListsSourceEnumeration.AlternativeResult:
 					
 					//Have to use solution collection in sizing result
 					if ((theElectricalNetworkComponent.SizingResult != null) &&
@@ -246,6 +249,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					break;
 					
 				case ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase:
+				// 039's grid and tree ask for the catalogue's lists under these names.
+				case ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists:
+				case ManualChoiceControllerSelectionListsSourceEnumeration.PartNumberFilteredSelection:
 					//UPS case : Call UPS choice on solution
 					if (theElectricalNetworkComponent is NetUps)
 					{
@@ -255,6 +261,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					break;
 					
 				case ManualChoiceControllerSelectionListsSourceEnumeration.ByElectricalComponentTakenFromCurrentSizingResultCurrentSolution:
+				case ManualChoiceControllerSelectionListsSourceEnumeration.ManualChoiceCurrentSolution: // 039's lock of one component
 					// Only the current solution is offered, so the choice pins what the last sizing picked.
 					if ((theElectricalNetworkComponent.SizingResult != null) &&
 						(theElectricalNetworkComponent.SizingResult.CurrentSolution != null))

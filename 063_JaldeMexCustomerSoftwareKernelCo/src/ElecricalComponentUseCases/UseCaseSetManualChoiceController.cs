@@ -1088,10 +1088,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 cable.Insulation.ChangePropertyDelegateToCall(cable, cable.Insulation, cableController.Insulation.Value, cableController.Insulation.DisplayedValue);
 
                 // The live conductor type is changed only when it differs, so its change delegate
-                // is not run unnecessarily.
-                if (cable.LiveConductorType.Value != cableController.LiveConductorType.Value)
+                // is not run unnecessarily. The controller's MultiConductor/SingleConductor are the
+                // cable's Multi_core/Single_core.
+                string liveConductorType = (cableController.LiveConductorType.Value == CableLiveConductorType.MultiConductor.ToString() ? CableLiveConductorType.Multi_core : CableLiveConductorType.Single_core).ToString();
+                if (cable.LiveConductorType.Value != liveConductorType)
                 {
-                    cable.LiveConductorType.ChangePropertyDelegateToCall(cable, cable.LiveConductorType, cableController.LiveConductorType.Value, cableController.LiveConductorType.DisplayedValue);
+                    cable.LiveConductorType.ChangePropertyDelegateToCall(cable, cable.LiveConductorType, liveConductorType, liveConductorType);
                 }
 
                 if (cableController.HasPE)

@@ -7,11 +7,14 @@ namespace JaldeMex.Tests.GuiController038
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.Diagram;
@@ -368,5 +371,42 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(this.controller.SolutionValidity);
             Assert.True(section() > 10e-6 && rating() > 63);
         }
-    }
+    
+        [Fact]
+        public void ManualChoice_TheWizardsCableKeepsItsSectionThroughACalculationUntilCleared()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            NetCable cable = heater.ElectricalComponents.Values.OfType<NetCable>().Single();
+            Func<double> section = () => Math.Round(((CableSolution)cable.SizingResult.CurrentSolution).PhaseCsa, 12);
+            Assert.Equal(10e-6, section());
+
+            // The grid's manual choice wizard asks for the catalogue's lists; 25 mm² is chosen and applied.
+            var create = (UseCaseCreateManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+            var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
+            choice.PhaseConductorCrossSectionArea.Value = "25";
+            var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            MessagesNotifier.Instance.ClearAll();
+            Assert.True(set.LaunchUseCase(cable, choice, false));
+            // The cable keeps its own live conductor type's name.
+            Assert.Empty(MessagesNotifier.Instance.Messages);
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            Assert.Equal(25e-6, section());
+
+            // Cleared, the cable is sized again.
+            Assert.True(set.LaunchUseCase(cable, null, false));
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.Equal(10e-6, section());
+        }
+}
 }

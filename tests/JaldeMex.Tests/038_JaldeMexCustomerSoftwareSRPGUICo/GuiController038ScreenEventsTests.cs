@@ -7,10 +7,14 @@ namespace JaldeMex.Tests.GuiController038
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.Diagram;
@@ -337,17 +341,72 @@ namespace JaldeMex.Tests.GuiController038
             object globalLock = this.controller.GetUseCase(GuiUseCaseType.UseCaseGlobalLock);
             Action<string> run = branch => globalLock.GetType().GetMethod(branch, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(globalLock, null);
 
+            Func<double> section = () => ((CableSolution)heater.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution).PhaseCsa;
+            Func<double> rating = () => ((FuseCombinationUnitSolution)heater.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution).PhaseRating;
+            Assert.Equal(63, rating());
+
             run("HandleLockingForComponents");
 
             // Each cable, busway link and fuse keeps its solution as a manual choice, the transformer its rating.
             Assert.All(sized, c => Assert.True(c.SizingResult.CalculatedSolutionLocked, c.GetType().Name));
             Assert.All(sized, c => Assert.Equal(JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.PropertiesSelection, c.SizingResult.SolutionChoiceType));
             Assert.True(transformer.ElectricalComponent.Sr.IsLocked);
+            Assert.Equal(10e-6, section(), 12);
+
+            // A calculation keeps the locked solutions: the same load calculates; three times the
+            // load leaves the 10 mm² cable and the 63 A fuse in place and is refused.
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "60000";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.False(this.controller.SolutionValidity);
+            Assert.Equal(new[] { 10e-6, 63 }, new[] { Math.Round(section(), 12), rating() });
 
             run("HandleUnlockingForComponents");
 
             Assert.All(sized, c => Assert.False(c.SizingResult.CalculatedSolutionLocked, c.GetType().Name));
             Assert.False(transformer.ElectricalComponent.Sr.IsLocked);
+            // Unlocked, they are sized again for the new load.
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            Assert.True(section() > 10e-6 && rating() > 63);
         }
-    }
+    
+        [Fact]
+        public void ManualChoice_TheWizardsCableKeepsItsSectionThroughACalculationUntilCleared()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
+            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            NetCable cable = heater.ElectricalComponents.Values.OfType<NetCable>().Single();
+            Func<double> section = () => Math.Round(((CableSolution)cable.SizingResult.CurrentSolution).PhaseCsa, 12);
+            Assert.Equal(10e-6, section());
+
+            // The grid's manual choice wizard asks for the catalogue's lists; 25 mm² is chosen and applied.
+            var create = (UseCaseCreateManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+            var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
+            choice.PhaseConductorCrossSectionArea.Value = "25";
+            var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            MessagesNotifier.Instance.ClearAll();
+            Assert.True(set.LaunchUseCase(cable, choice, false));
+            // The cable keeps its own live conductor type's name.
+            Assert.Empty(MessagesNotifier.Instance.Messages);
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            Assert.Equal(25e-6, section());
+
+            // Cleared, the cable is sized again.
+            Assert.True(set.LaunchUseCase(cable, null, false));
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.Equal(10e-6, section());
+        }
+}
 }

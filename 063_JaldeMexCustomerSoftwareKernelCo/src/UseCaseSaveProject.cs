@@ -148,9 +148,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 return false;
             }
 
-            //choice check all type taken into account for manualy components.
-            if (sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ChangedPoleNumber ||
-                sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualChoice)
+            //choice check all type taken into account for manualy components: the manual choice
+            //sets Manual (alternate solutions) or PropertiesSelection (catalogue selection).
+            if (sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual ||
+                sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection)
             {
                 return true;
             }

@@ -4,10 +4,13 @@ namespace JaldeMex.Tests.GuiController038
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Drawing;
+    using System.IO;
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.Project;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
@@ -372,8 +375,7 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(section() > 10e-6 && rating() > 63);
         }
     
-        [Fact]
-        public void ManualChoice_TheWizardsCableKeepsItsSectionThroughACalculationUntilCleared()
+        private NetCable CalculatedHeatersCable()
         {
             FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
             FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
@@ -385,15 +387,26 @@ namespace JaldeMex.Tests.GuiController038
             }));
             ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
-            NetCable cable = heater.ElectricalComponents.Values.OfType<NetCable>().Single();
+            return heater.ElectricalComponents.Values.OfType<NetCable>().Single();
+        }
+
+        private ManualChoiceController WizardsChoiceOf25(NetCable cable)
+        {
+            // The grid's manual choice wizard asks for the catalogue's lists; 25 mm² is chosen.
+            var create = (UseCaseCreateManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+            ((CableManualChoiceController)create.CreatedManualChoiceController).PhaseConductorCrossSectionArea.Value = "25";
+            return create.CreatedManualChoiceController;
+        }
+
+        [Fact]
+        public void ManualChoice_TheWizardsCableKeepsItsSectionThroughACalculationUntilCleared()
+        {
+            NetCable cable = this.CalculatedHeatersCable();
             Func<double> section = () => Math.Round(((CableSolution)cable.SizingResult.CurrentSolution).PhaseCsa, 12);
             Assert.Equal(10e-6, section());
 
-            // The grid's manual choice wizard asks for the catalogue's lists; 25 mm² is chosen and applied.
-            var create = (UseCaseCreateManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
-            Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
-            var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
-            choice.PhaseConductorCrossSectionArea.Value = "25";
+            ManualChoiceController choice = this.WizardsChoiceOf25(cable);
             var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
             MessagesNotifier.Instance.ClearAll();
             Assert.True(set.LaunchUseCase(cable, choice, false));
@@ -407,6 +420,39 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(set.LaunchUseCase(cable, null, false));
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
             Assert.Equal(10e-6, section());
+        }
+
+        [Fact]
+        public void ManualChoice_ASavedCablesChoiceIsWrittenAndRebuiltWhenTheProjectIsOpened()
+        {
+            NetCable cable = this.CalculatedHeatersCable();
+            Guid cableId = cable.Id;
+            var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            Assert.True(set.LaunchUseCase(cable, this.WizardsChoiceOf25(cable), false));
+
+            // The header's save writes the kernel's part first: the choice's wishes follow the project.
+            var stream = new MemoryStream();
+            Assert.True(Session.SaveCurrentProject(stream));
+            stream.Position = 0;
+            BinSerializer.Load<KernelProjectContext>(null, stream);
+            BinSerializer.Load<KernelProject>(null, stream);
+            BinSerializer.Load<NetworkManualChoiceSolution>(null, stream);
+            JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsWishes.SolutionWishes wishes = BinSerializer.Load<NetworkManualChoiceSolutionWishes>(null, stream).ManualChoiceSolutionWishesDictionaryProperty[cableId];
+
+            // The start page's open reads the project, then rebuilds the choices in SetManualChoiceResults,
+            // which Windows Forms' cursor keeps from running here; its cable branch is run as it runs it.
+            stream.Position = 0;
+            var open = (UseCaseOpenProject)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject);
+            Assert.Throws<FileNotFoundException>(() => open.LaunchUseCase(stream));
+            cable = (NetCable)Session.KernelController.CurrentProject.CurrentElectricalNetwork.ElectricalComponents[cableId];
+            cable.SolutionWishes = wishes;
+            typeof(UseCaseOpenProject).GetMethod("PatchFixedSolution", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(open, new object[] { cable, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase, false });
+            Assert.Equal(JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.PropertiesSelection, cable.SizingResult.SolutionChoiceType);
+            // The next calculation keeps the 25 mm² (10 mm² when sized).
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            Assert.Equal(25e-6, Math.Round(((CableSolution)cable.SizingResult.CurrentSolution).PhaseCsa, 12));
         }
 }
 }

@@ -13,6 +13,7 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.Project;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
@@ -397,6 +398,47 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
             ((CableManualChoiceController)create.CreatedManualChoiceController).PhaseConductorCrossSectionArea.Value = "25";
             return create.CreatedManualChoiceController;
+        }
+
+        [Fact]
+        public void ManualChoice_SourcesMutualisedThroughACouplerLoseTheirManualChoices()
+        {
+            this.CalculatedHeatersCable();
+            ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
+            SourceBlock source = network.FunctionalBlocks.Values.OfType<SourceBlock>().Single();
+            FunctionalBlock busbar = network.FunctionalBlocks.Values.Single(b => b.BlockType == FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            NetCable sourceCable = source.ElectricalComponents.Values.OfType<NetCable>().Single();
+            var create = (UseCaseCreateManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            Assert.True(create.LaunchUseCase(sourceCable, ManualChoiceControllerSelectionListsSourceEnumeration.ManualChoiceCurrentSolution));
+            var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            Assert.True(set.LaunchUseCase(sourceCable, create.CreatedManualChoiceController, false));
+            Assert.NotEqual(SolutionChoiceTypeEnumeration.Autosize, sourceCable.SizingResult.SolutionChoiceType);
+
+            // A second source's busbar joined by a breaker coupler: the user mutualises the two sources.
+            FunctionalBlock second = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock secondBusbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock coupler = this.AddCircuit(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+            var connect = (UseCaseElectricalNetworkConnectComponents)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            Assert.True(connect.LaunchUseCase(second, TerminalType.Output, secondBusbar, TerminalType.Input));
+            Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+            EventHandler<MessageEventArgs> answer = (sender, e) =>
+            {
+                foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMergeMutualSources"))
+                {
+                    question.ActionSelected = true;
+                }
+            };
+            MessagesNotifier.Instance.MessagesAdded += answer;
+            try
+            {
+                Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, secondBusbar, TerminalType.Output));
+            }
+            finally
+            {
+                MessagesNotifier.Instance.MessagesAdded -= answer;
+            }
+            Assert.Same(source.ParentManager, ((SourceBlock)second).ParentManager);
+            Assert.DoesNotContain(sourceCable.SizingResult.SolutionChoiceType, new[] { SolutionChoiceTypeEnumeration.Manual, SolutionChoiceTypeEnumeration.PropertiesSelection });
         }
 
         [Fact]

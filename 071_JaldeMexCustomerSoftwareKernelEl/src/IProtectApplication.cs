@@ -15,6 +15,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         /// Not specifically for motor or for busbar
         /// </summary>
         Standard = 0x01,
+        // Set by 069 for a generator source's breaker; 073 reads it as the catalogue's generator bit. Declared here so that
+        // ToString() keeps "Generator", which 066's TripUnit lists.
+        GeneratorApplication = Generator,
 				
         /// <summary>
         /// Synchronous machine taken as generator. Sensitive to fault above +-25% Un for a 22kW machine or +-30% for a 55kW machine. Up to 250kW. 
@@ -111,7 +114,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         forLVTransformer = 0x7F000007,
         CBTransfoLV = 0x7F000009,
         ExternalSupply = 0x7F00000A,
-        GeneratorApplication = 0x7F00000B,
         LimiteDisjoncteurSansProtectionThermique100pct = 0x7F00000D,
         LvFeeder = 0x7F00000E,
         MOTOR = 0x7F00000F,

@@ -98,10 +98,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 SizingWishes = new VariableSpeedDriveSizingWishes();                                
                 IHasMotorStarterSizingResultGroup currentSolution = null;
                 
-                // For a new or reused solution, the motor starter results live on the sizing
+                // For a new (not set yet) or automatic solution, the motor starter results live on the sizing
                 // controller; otherwise the calculation component itself is expected to carry
                 // them.
-                if ((upstreamProtection.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.NewSolution) || (upstreamProtection.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.HisSolutionAlreadyUsed)) 
+                if ((upstreamProtection.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.NotSet) || (upstreamProtection.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Automatic)) 
                 {
                     currentSolution = upstreamProtection.SizingController as IHasMotorStarterSizingResultGroup;                                        
                 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
@@ -89,6 +90,30 @@ namespace JaldeMex.Tests.KernelController063
                     .Single(c => c.DesignElectricalNetworkComponent == motorFuse).SizingController;
                 MotorStarterData data = ((IHasMotorStarterSizingResultGroup)sizing).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single();
                 Assert.Equal(new[] { 5, 6 }, new[] { data.ContactorId, data.ThermalRelayId });
+            }
+        }
+
+        [Fact]
+        public void AFuseVsdMotorsDriveTakesTheStarterItsFuseWasSizedWith()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+
+                // The drive's wishes take the starter group of its fuse's new (automatic) sizing.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var calculations = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
+                NetFuseCombinationUnit fuse = motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                MotorStarterSizingResultGroup starter = ((IHasMotorStarterSizingResultGroup)calculations.Single(c => c.DesignElectricalNetworkComponent == fuse).SizingController).MotorStarterSizingResultGroup;
+                var drive = (CalculationVariableSpeedDrive)calculations.Single(c => c.DesignElectricalNetworkComponent == motor.MotorCommand);
+                Assert.Same(starter, drive.SizingWishes.UpstreamProtectionMotorStarterSizingResult);
+                // The wizard's direct-on-line starter holds no drive, so no drive withstands the short-circuit current.
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.VariableSpeedDrive.Error.NoMotorstarterSelectedWithUpstreamCircuitBreaker");
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.VariableSpeedDrive.Error.NoVariableSpeedDriveForIk3Max" && m.SizedElectricalNetworkComponentID == motor.MotorCommand.Id);
             }
         }
 

@@ -414,16 +414,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 if (component.SizingResult != null)
                 {
                     ComponentSizingResult sizingResult = component.SizingResult;
-                    // The manual choice sets Manual (alternate solutions) or PropertiesSelection
-                    // (catalogue selection); unlocking it sets Autosize, which frees the entry again.
-                    bool isManualChoice = sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual
-                        || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection;
-                    if (!isManualChoice && ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary != null
-                        && ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary.ContainsKey(component.Id))
-                    {
-                        ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary[component.Id].IsManualSizing = false;
-                    }
-                    if (isManualChoice)
+                    // Unlocking a manual choice sets Autosize, which frees the entry again (else branch).
+                    if (sizingResult.IsManualChoice)
                     {
                         if (ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary == null)
                         {
@@ -445,6 +437,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         // The component's current sizing result is linked into the entry, so the
                         // calculation sees the user's choice.
                         paramComponent.ComponentSizingResult = component.SizingResult;
+                    }
+                    else if (ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary != null
+                        && ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary.ContainsKey(component.Id))
+                    {
+                        ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary[component.Id].IsManualSizing = false;
                     }
                 }
             }

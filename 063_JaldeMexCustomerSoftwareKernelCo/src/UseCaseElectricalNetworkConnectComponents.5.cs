@@ -342,9 +342,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     bool hasErased = false;
                     if (electricalNetworkComponent != null && electricalNetworkComponent.SizingResult != null)
                     {
-                        // Only manual choices, typed as 063's manual choice sets them (Manual,
-                        // PropertiesSelection), are cleared. Results of any other choice type are kept.
-                        if ((electricalNetworkComponent.SizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual) || (electricalNetworkComponent.SizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection))
+                        // Only manual choices are cleared. Results of any other choice type are kept.
+                        if (electricalNetworkComponent.SizingResult.IsManualChoice)
                         {
                             var useCase = (UseCaseSetManualChoiceController)this.ParentController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
                             // Passing null as the choice sends the component back to automatic
@@ -361,7 +360,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // sizing result. A component may have one cleared, both, or neither.
                     if (hasRcdResult != null && hasRcdResult.RcdSizingResult != null)
                     {
-                        if ((hasRcdResult.RcdSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual) || (hasRcdResult.RcdSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection))
+                        if (hasRcdResult.RcdSizingResult.IsManualChoice)
                         {
                             var useCase = (UseCaseSetRcdManualChoiceController)this.ParentController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetRcdManualChoiceController);
                             useCase.LaunchUseCase(electricalNetworkComponent, null, false);

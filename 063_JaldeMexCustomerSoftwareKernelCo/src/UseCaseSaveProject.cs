@@ -148,10 +148,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 return false;
             }
 
-            //choice check all type taken into account for manualy components: the manual choice
-            //sets Manual (alternate solutions) or PropertiesSelection (catalogue selection).
-            if (sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual ||
-                sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection)
+            //choice check all type taken into account for manualy components.
+            if (sizingResult.IsManualChoice)
             {
                 return true;
             }

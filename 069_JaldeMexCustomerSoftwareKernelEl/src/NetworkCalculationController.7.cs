@@ -260,9 +260,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 // 11.1CA
                                 if (myCalculationComponent.ComponentSizingResult != null)
                                 {
-                                    // A fixed solution is the manual choice's: Manual or PropertiesSelection.
-                                    if ((myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual ||
-                                            myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection))
+                                    // A fixed solution is the manual choice's.
+                                    if (myCalculationComponent.ComponentSizingResult.IsManualChoice)
                                     {
                                         isFixedSolutionOk = myCalculationComponent.CheckFixedSolution();
                                     }

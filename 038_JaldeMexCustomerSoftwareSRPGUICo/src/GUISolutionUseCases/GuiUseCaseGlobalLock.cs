@@ -606,10 +606,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                 return;
             if ( sizingResult == null )
                 return;
-            // Only a manual choice is cleared, under the names the kernel's manual choice sets
-            // (Manual, PropertiesSelection). Any other choice type is left unchanged, so unlocking
-            // a component that was never locked does nothing.
-            if ( sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection )
+            // Only a manual choice is cleared. Any other choice type is left unchanged, so
+            // unlocking a component that was never locked does nothing.
+            if ( sizingResult.IsManualChoice )
             {               
                     UseCaseSetManualChoiceController useCaseSetManualChoiceController = CreateTheSetKernelUseCase(forRcd);
                     // A null controller with false as the third argument asks the kernel use case

@@ -219,6 +219,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
             }
         }
 
+        /// <summary>
+        /// Gets whether the solution is a user's manual choice: 063's manual choice types it Manual
+        /// (alternate solutions) or PropertiesSelection (catalogue selection).
+        /// </summary>
+        public bool IsManualChoice
+        {
+            get
+            {
+                return this.SolutionChoiceType == SolutionChoiceTypeEnumeration.Manual
+                    || this.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection;
+            }
+        }
+
         #endregion
 
         #region IIdentifiable Members

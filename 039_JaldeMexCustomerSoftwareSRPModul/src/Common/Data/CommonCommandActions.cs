@@ -233,10 +233,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
             {
                 return;
             }
-            // A manual choice is typed as the kernel's manual choice sets it (Manual, PropertiesSelection).
-            if
-                ((sizingResult.SolutionChoiceType == Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.Manual)
-                || (sizingResult.SolutionChoiceType == Kernel.ElectricalSolution.Solutions.SolutionChoiceTypeEnumeration.PropertiesSelection))
+            if (sizingResult.IsManualChoice)
             {
                 var theSetKernelUseCase = CreateTheSetKernelUseCase(forRcd);
                 theSetKernelUseCase.LaunchUseCase(theElectricalNetworkComponent, null, false);

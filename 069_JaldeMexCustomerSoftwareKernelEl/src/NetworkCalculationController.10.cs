@@ -254,10 +254,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 
             // Get the motor starter info
             IHasMotorStarterSizingResultGroup theIHasMotorStarterSizingResultGroup = null;
-            // Default and expert solutions read the motor starter group from the sizing
+            // New (not set yet) and automatic solutions read the motor starter group from the sizing
             // controller; any other choice type reads it from the component itself.
-            if( ( myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.SolutionByDefault )
-                || ( myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.SolutionExpert ) ) {
+            if( ( myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.NotSet )
+                || ( myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Automatic ) ) {
                 theIHasMotorStarterSizingResultGroup = myCalculationComponent.SizingController as IHasMotorStarterSizingResultGroup;
             } else {
                 theIHasMotorStarterSizingResultGroup = myCalculationComponent as IHasMotorStarterSizingResultGroup;

@@ -90,6 +90,10 @@ namespace JaldeMex.Tests.KernelController063
                     .Single(c => c.DesignElectricalNetworkComponent == motorFuse).SizingController;
                 MotorStarterData data = ((IHasMotorStarterSizingResultGroup)sizing).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single();
                 Assert.Equal(new[] { 5, 6 }, new[] { data.ContactorId, data.ThermalRelayId });
+                // and reaches the fuse's own results, which the tree, the grid and the report show.
+                var results = (IHasMotorStarterResult)motorFuse;
+                Assert.Equal(5, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).ContactorDatabaseId);
+                Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
             }
         }
 

@@ -1310,10 +1310,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             {
                 return;
             }
-            // Only manual-reference or locked results are reset. Automatic choices need no
-            // unlocking. A null component or result is ignored.
-            if (sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualReferenceMode ||
-                sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Locked)
+            // Only a manual choice is reset. Automatic choices need no unlocking. A null
+            // component or result is ignored.
+            if (sizingResult.IsManualChoice)
             {
                 UseCaseSetManualChoiceController useCaseSetManualChoiceController = CreateTheSetKernelUseCase(forRcd);
                 // The null manual choice and false are passed so the component goes back out of

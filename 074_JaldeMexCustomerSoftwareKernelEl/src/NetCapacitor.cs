@@ -180,10 +180,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // computation.
             if (e.PropertyName == "IsLocked" && !((sender as DoubleElectricalProperty).IsLocked))
             {
-                // A solution the user explicitly chose (Choice) is never invalidated. In every
+                // A solution the user explicitly chose (063's manual choice) is never invalidated. In every
                 // other case, including when there is no solution yet, the sizing is marked to be
                 // recomputed.
-                if (this.SizingResult.CurrentSolution == null || (this.SizingResult.CurrentSolution != null && this.SizingResult.SolutionChoiceType != SolutionChoiceTypeEnumeration.Choice))
+                if (this.SizingResult.CurrentSolution == null || (this.SizingResult.CurrentSolution != null && !this.SizingResult.IsManualChoice))
                 {
                     this.ElectricalComponent.SolutionNeedToBeComputed.Value = true;
                 }
@@ -210,7 +210,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // state, are ignored here.
             if (e.PropertyName == "Value")
             {
-                if (this.SizingResult.CurrentSolution == null || (this.SizingResult.CurrentSolution != null && this.SizingResult.SolutionChoiceType != SolutionChoiceTypeEnumeration.Choice))
+                if (this.SizingResult.CurrentSolution == null || (this.SizingResult.CurrentSolution != null && !this.SizingResult.IsManualChoice))
                 {
                     this.ElectricalComponent.SolutionNeedToBeComputed.Value = true;
                 }
@@ -231,7 +231,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 if (!(sender as DoubleElectricalProperty).IsLocked)
                 {
-                    if (this.SizingResult.CurrentSolution == null || (this.SizingResult.CurrentSolution != null && this.SizingResult.SolutionChoiceType != SolutionChoiceTypeEnumeration.Choice))
+                    if (this.SizingResult.CurrentSolution == null || (this.SizingResult.CurrentSolution != null && !this.SizingResult.IsManualChoice))
                     {
                         this.ElectricalComponent.SolutionNeedToBeComputed.Value = true;
                     }
@@ -250,10 +250,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             if (e.PropertyName == "IsManualChoice")
             {
                 // Switching manual choice on re-flags the sizing only while the current choice
-                // type is not already Choice. Switching it off does nothing here.
+                // type is not already a manual choice. Switching it off does nothing here.
                 if (this.DisplayedResult.ManualChoice.Value)
                 {
-                    if (this.SizingResult.SolutionChoiceType != SolutionChoiceTypeEnumeration.Choice)
+                    if (!this.SizingResult.IsManualChoice)
                     {
                         this.ElectricalComponent.SolutionNeedToBeComputed.Value = true;
                     }

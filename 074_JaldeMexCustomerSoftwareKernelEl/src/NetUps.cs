@@ -796,10 +796,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         private void DisplayValue_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Switching to a manual choice asks for a new calculation, unless the result is
-            // already a manual alternate.
+            // already 063's manual choice.
             if (e.PropertyName == "IsManualChoice" && this.DisplayedResult.ManualChoice.Value == true)
             {
-                if (this.SizingResult.SolutionChoiceType != SolutionChoiceTypeEnumeration.ManualAlternate)
+                if (!this.SizingResult.IsManualChoice)
                 {
                     this.ElectricalComponent.SolutionNeedToBeComputed.Value = true;
                 }

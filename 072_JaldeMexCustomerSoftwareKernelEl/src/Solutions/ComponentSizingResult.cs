@@ -315,8 +315,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                         displayResult.AlternateChoiceSolutionCount = 0;
                     }
 
-                    // Any choice type other than the two manual ones clears both flags.
-                    if (this.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualDatabaseSolutionChoice)
+                    // Any choice type other than the two manual ones clears both flags; 063's manual
+                    // choice from the catalogue is PropertiesSelection.
+                    if (this.SolutionChoiceType == SolutionChoiceTypeEnumeration.PropertiesSelection)
                     {
                         displayResult.IsManualChoice = true;
                         displayResult.IsAlternateChoice = false;
@@ -332,11 +333,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                         displayResult.IsAlternateChoice = false;
                     }
                     // && binds tighter than ||, so this reads as (managed && at least one solution
-                    // && not a manual database choice) || manual alternate choice. A manual
+                    // && not a catalogue choice) || manual alternate choice. A manual
                     // alternate choice therefore reaches the count test below even when the
                     // display result does not manage manual or alternate choices.
                     if ((displayResult.IsManualOrAlternateChoiceManaged)
-                        && (this.SolutionList.Count >= 1 && this.SolutionChoiceType != SolutionChoiceTypeEnumeration.ManualDatabaseSolutionChoice)
+                        && (this.SolutionList.Count >= 1 && this.SolutionChoiceType != SolutionChoiceTypeEnumeration.PropertiesSelection)
                         || (this.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualAlernateSolutionChoice))
 
                     {

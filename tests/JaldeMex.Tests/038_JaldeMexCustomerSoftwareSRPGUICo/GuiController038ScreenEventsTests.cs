@@ -457,11 +457,28 @@ namespace JaldeMex.Tests.GuiController038
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
             Assert.True(this.controller.SolutionValidity);
             Assert.Equal(25e-6, section());
+            // The diagram and the grid show it as a manual choice.
+            Assert.True(cable.DisplayedResult.ManualChoice.Value);
 
             // Cleared, the cable is sized again.
             Assert.True(set.LaunchUseCase(cable, null, false));
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
             Assert.Equal(10e-6, section());
+            Assert.False(cable.DisplayedResult.ManualChoice.Value);
+        }
+
+        [Fact]
+        public void ManualChoice_ACableMadeADirectLinkLosesItsChoiceAndTheNetworkCalculates()
+        {
+            NetCable cable = this.CalculatedHeatersCable();
+            var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            Assert.True(set.LaunchUseCase(cable, this.WizardsChoiceOf25(cable), false));
+
+            // The grid makes the cable a direct link.
+            cable.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Direct link";
+            Assert.False(cable.SizingResult.IsManualChoice);
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
         }
 
         [Fact]

@@ -741,7 +741,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Number of warnings when neither discrimination nor cascading alarms are shown.
+        /// Number of warnings when the alarms' discrimination and cascading toggles are off: all are shown.
         /// </summary>
         public int IsOneWarningInMessageStack()
         {
@@ -749,7 +749,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Number of warnings when discrimination and cascading alarms are shown.
+        /// Number of warnings when both toggles are on: 039's alarm list hides the discrimination and cascading ones.
         /// </summary>
         public int IsOneWarningInMessageStack1()
         {
@@ -757,7 +757,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Number of warnings when only discrimination alarms are shown.
+        /// Number of warnings when only the discrimination toggle is on: the discrimination ones are hidden.
         /// </summary>
         public int IsOneWarningInMessageStack2()
         {
@@ -765,18 +765,18 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Number of warnings when only cascading alarms are shown.
+        /// Number of warnings when only the cascading toggle is on: the cascading ones are hidden.
         /// </summary>
         public int IsOneWarningInMessageStack3()
         {
             return CountWarnings(false, true);
         }
 
-        private static int CountWarnings(bool withDiscrimination, bool withCascading)
+        private static int CountWarnings(bool hideDiscrimination, bool hideCascading)
         {
             return MessagesNotifier.Instance.Messages.Count(m => m.IsWarning
-                && (withDiscrimination || m.MessageType != MessageType.Selectivity)
-                && (withCascading || m.MessageType != MessageType.Cascading));
+                && !(hideDiscrimination && m.MessageType == MessageType.Selectivity)
+                && !(hideCascading && m.MessageType == MessageType.Cascading));
         }
 
         #endregion

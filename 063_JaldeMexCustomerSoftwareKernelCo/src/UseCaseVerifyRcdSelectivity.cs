@@ -74,7 +74,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             protectionCouple.UpStreamElectricalComponent != null ? protectionCouple.UpStreamElectricalComponent.Id : Guid.Empty,
                             "SRPController.UseCaseVerifySelectivity.Warning.NoRcdSelectivity",
                             ParentController.MessagesLocalizer,
-                            MessageType.Warning,
+                            MessageType.Selectivity,
                             protectionCouple.DownStreamElectricalComponent.Name,
                             ElectricalPropertyBuilder.Build(protectionCouple.UpStreamElectricalComponent != null ? protectionCouple.UpStreamElectricalComponent.Name.DisplayedValue : string.Empty),
                             ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary[mutualisationTransformerProtectionCoupleDictionary.Key].Name);
@@ -97,7 +97,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         foreach (SizingMessage message in sizingMessages[electricalNetworkComponent.Id])
                         {
                             
-                            SendUseCaseMessage(message, MessageBehavior.Bloquing);
+                            SendUseCaseMessage(message, MessageBehavior.EventList);
                         }
                     }
                 }

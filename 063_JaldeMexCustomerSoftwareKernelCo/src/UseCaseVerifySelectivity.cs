@@ -78,7 +78,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         protectionCouple.DownStreamProtection.ComponentSizingResult.CurrentSolution.Id,
                                         "SRPController.UseCaseVerifySelectivity.Warning.SelectivityNonApplicableForLvLvTransformer",
                                         ParentController.MessagesLocalizer,
-                                        MessageType.Warning,
+                                        MessageType.Selectivity,
                                         protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.Name,
                                         protectionCouple.UpStreamProtection.DesignElectricalNetworkComponent.Name,
                                         ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary[mutualisationTransformerProtectionCoupleDictionary.Key].Name);
@@ -98,7 +98,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         protectionCouple.DownStreamProtection.ComponentSizingResult.CurrentSolution.Id,
                                         "SRPController.UseCaseVerifySelectivity.Warning.SelectivityNonApplicableForMutualisation",
                                         ParentController.MessagesLocalizer,
-                                        MessageType.Warning,
+                                        MessageType.Selectivity,
                                         protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.Name,
                                         ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary[mutualisationTransformerProtectionCoupleDictionary.Key].Name);
 
@@ -116,7 +116,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         protectionCouple.DownStreamProtection.ComponentSizingResult.CurrentSolution.Id,
                                         "SRPController.UseCaseVerifySelectivity.Warning.SelectivityNonApplicableForCoupling",
                                         ParentController.MessagesLocalizer,
-                                        MessageType.Warning,
+                                        MessageType.Selectivity,
                                         protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.Name,
                                         ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary[mutualisationTransformerProtectionCoupleDictionary.Key].Name);
 
@@ -139,7 +139,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         protectionCouple.DownStreamProtection.ComponentSizingResult.CurrentSolution.Id,
                                         "SRPController.UseCaseVerifySelectivity.Warning.NoSelectivity",
                                         ParentController.MessagesLocalizer,
-                                        MessageType.Warning,
+                                        MessageType.Selectivity,
                                         protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.Name,
                                         protectionCouple.UpStreamProtection.DesignElectricalNetworkComponent.Name,
                                         ParentController.CurrentProject.CurrentElectricalNetwork.ExploitationModeDictionary[mutualisationTransformerProtectionCoupleDictionary.Key].Name);
@@ -163,7 +163,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         foreach (SizingMessage message in sizingMessages[electricalNetworkComponent.Id])
                         {
                             
-                            SendUseCaseMessage(message, MessageBehavior.Bloquing);
+                            SendUseCaseMessage(message, MessageBehavior.EventList);
                         }
                     }
                 }

@@ -386,10 +386,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             SizingMessage message = sizingMessage;
                             // A sizing message is notified only once per identifier, text and
                             // component. Only errors use the message's own behaviour; other
-                            // criticities are shown without a pop-up.
+                            // criticities are shown without a pop-up, in the list the next use case keeps.
                             if (!MessagesNotifier.Instance.Messages.Any(msg => msg.Identifier == message.Identifier && msg.Text == message.Text && msg.SizedElectricalNetworkComponentID == message.SizedElectricalNetworkComponentID))
                             {
-                                MessagesNotifier.Instance.Notify(sizingMessage.Criticity == MessageCriticity.Error ? sizingMessage.Behavior : MessageBehavior.POP_UP_NONE, sizingMessage, false);
+                                MessagesNotifier.Instance.Notify(sizingMessage.Criticity == MessageCriticity.Error ? sizingMessage.Behavior : MessageBehavior.EventList, sizingMessage, false);
                             }
                         }
                     }

@@ -421,8 +421,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             this._descriminationToggleStatus = EcodialUserSettings.Instance.Alarms.IsDiscrimination;
             this._cascadingToggleStatus = EcodialUserSettings.Instance.Alarms.IsCascading;
 
-            // The discrimination toggle hides ConfigurationError messages and the cascading toggle
-            // hides CoordinationError messages. The same rules are used in DoFilterMessageCommand.
+            // The discrimination toggle hides the selectivity (discrimination) messages and the
+            // cascading toggle the cascading ones. The same rules are used in DoFilterMessageCommand.
             if (this._descriminationToggleStatus && !this._cascadingToggleStatus)
             {
                 // This clears whatever instance ErrorMessageDatas refers to. After an unfiltered
@@ -430,7 +430,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 this.ErrorMessageDatas.Clear();
                 foreach (LocalizedMessageData st in this.errorMessageDatas1)
                 {
-                    if (st.InternalMessageType != MessageType.ConfigurationError)
+                    if (st.InternalMessageType != MessageType.Selectivity)
                     {
                         this.ErrorMessageDatas.Add(st);
                     }
@@ -442,7 +442,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 
                 foreach (LocalizedMessageData st in this.errorMessageDatas1)
                 {
-                    if (st.InternalMessageType != MessageType.CoordinationError)
+                    if (st.InternalMessageType != MessageType.Cascading)
                     {
                         this.ErrorMessageDatas.Add(st);
                     }
@@ -453,7 +453,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 this.ErrorMessageDatas.Clear();
                 foreach (LocalizedMessageData st in this.errorMessageDatas1)
                 {
-                    if (st.InternalMessageType != MessageType.ConfigurationError && st.InternalMessageType != MessageType.CoordinationError)
+                    if (st.InternalMessageType != MessageType.Selectivity && st.InternalMessageType != MessageType.Cascading)
                     {
                         this.ErrorMessageDatas.Add(st);
                     }
@@ -490,7 +490,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             {
                 foreach (LocalizedMessageData localizedMessage in this.ErrorMessageDatas1)
                 {
-                    if (localizedMessage.InternalMessageType != MessageType.ConfigurationError)
+                    if (localizedMessage.InternalMessageType != MessageType.Selectivity)
                     {
                         result.Add(localizedMessage);
                     }
@@ -502,7 +502,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             {
                 foreach (LocalizedMessageData localizedMessage in this.ErrorMessageDatas1)
                 {
-                    if (localizedMessage.InternalMessageType != MessageType.CoordinationError)
+                    if (localizedMessage.InternalMessageType != MessageType.Cascading)
                     {
                         result.Add(localizedMessage);
                     }
@@ -514,7 +514,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             {
                 foreach (LocalizedMessageData localizedMessage in this.ErrorMessageDatas1)
                 {
-                    if (localizedMessage.InternalMessageType != MessageType.CoordinationError && localizedMessage.InternalMessageType != MessageType.ConfigurationError)
+                    if (localizedMessage.InternalMessageType != MessageType.Cascading && localizedMessage.InternalMessageType != MessageType.Selectivity)
                     {
                         result.Add(localizedMessage);
                     }

@@ -154,7 +154,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                         // GenerateSizingWarning reports that issue once for the component instead.
                         if (!listWarningMessageKeys.Contains(CircuitBreakerSizingMessageKey.WarningOnFiliationWithMutualizedSource))
                         {
-                            GenerateMessage(WarningKeyFiliation, SizedComponentId, cbSolution.Id, MessageType.Error);
+                            GenerateMessage(WarningKeyFiliation, SizedComponentId, cbSolution.Id, MessageType.Cascading);
                         }
                         break;
                     case WarningKeyCep:
@@ -168,7 +168,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                             ElectricalPropertyBuilder.Build(wishes.TheLVSwitchBoardRangeName));
                         break;
                     case WarningKeyFiliationLvTransformerBetween:
-                        GenerateMessage(WarningKeyFiliationLvTransformerBetween, SizedComponentId, cbSolution.Id, MessageType.Error);
+                        GenerateMessage(WarningKeyFiliationLvTransformerBetween, SizedComponentId, cbSolution.Id, MessageType.Cascading);
                         break;
                     case WarningKeyOnePoleCapacityTns2P2D:
                         GenerateMessage(WarningKeyOnePoleCapacityTns2P2D, SizedComponentId,
@@ -205,7 +205,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     switch (warningMessageKey)
                     {
                         case CircuitBreakerSizingMessageKey.WarningOnFiliationWithMutualizedSource:
-                            GenerateMessage("Sizing.CircuitBreaker.Warning.FiliationWithUpstreamMutualizedSource", SizedComponentId, Guid.Empty, MessageType.Error);
+                            GenerateMessage("Sizing.CircuitBreaker.Warning.FiliationWithUpstreamMutualizedSource", SizedComponentId, Guid.Empty, MessageType.Cascading);
                             break;
                     }
                 }

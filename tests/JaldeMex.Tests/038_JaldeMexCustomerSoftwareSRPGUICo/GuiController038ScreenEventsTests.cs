@@ -74,18 +74,25 @@ namespace JaldeMex.Tests.GuiController038
             return circuit;
         }
 
+        /// <summary>A busbar fed by the source, feeding a 20 kW load of the given type.</summary>
+        private LoadBlock AddBusbarAndLoad(FunctionalBlock source, FunctionalBlockTypeEnumeration loadType)
+        {
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var load = (LoadBlock)this.AddCircuit(loadType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(busbar.Id, Guid.Empty, load.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
+            ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            return load;
+        }
+
         [Fact]
         public void RunCalculationEvent_CalculatesTheNetworkAndTellsTheScreensItsStartAndEnd()
         {
             FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
-            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-            var heater = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
-            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
-            {
-                new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
-                new ConnectionSet(busbar.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
-            }));
-            ((AbstractLoad)heater.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            LoadBlock heater = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
             source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "10";
             NetCable heaterCable = heater.ElectricalComponents.Values.OfType<NetCable>().Single();
             heaterCable.ElectricalComponent.Length.DisplayedValue = "50";
@@ -108,6 +115,26 @@ namespace JaldeMex.Tests.GuiController038
             Assert.False(this.controller.SolutionValidity);
             // The calculation gives the view back whatever its result.
             Assert.Equal(new[] { true, false }, disabled.Select(d => d.IsViewDisable));
+        }
+
+        [Fact]
+        public void RunCalculationEvent_OnAFuseNetwork_KeepsTheSizingAlarmsThroughTheSelectivityCheck()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            LoadBlock load = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            // A long cable is sized up for its voltage drop, which the sizing reports.
+            load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "400";
+
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+
+            // Fuses have no curve step: the network is sized, then the selectivity check starts (on
+            // Linux its controller stops at WPF). Its start keeps the listed messages only: the
+            // sizing warnings and information stay for the alarms and the header's count.
+            Assert.True(Session.CurrentKernelProject.CurrentElectricalNetwork.IsSizingResultValid);
+            string[] alarms = this.controller.ErrorsCollectionType1.Select(m => m.Identifier).ToArray();
+            Assert.Contains("Sizing.SizingInformation.Cable.VoltageDrop.Increase", alarms);
+            Assert.Contains("Sizing.Fuse.Warning.PoleNumbers", alarms);
+            Assert.True(this.controller.IsOneWarningInMessageStack() > 0);
         }
 
         [Fact]

@@ -262,9 +262,9 @@ namespace JaldeMex.Tests.GuiController038
 
                 Assert.Equal(4, Session.GuiController.ErrorsCollectionType1.Count);
                 Assert.Equal(1, Session.GuiController.IsOneErrorInMessageStack());
-                // Without discrimination and cascading alarms only the sizing warning counts.
-                Assert.Equal(1, Session.GuiController.IsOneWarningInMessageStack());
-                Assert.Equal(3, Session.GuiController.IsOneWarningInMessageStack1());
+                // The alarm list's toggles hide the discrimination and cascading warnings: with both on only the sizing warning counts.
+                Assert.Equal(3, Session.GuiController.IsOneWarningInMessageStack());
+                Assert.Equal(1, Session.GuiController.IsOneWarningInMessageStack1());
                 Assert.Equal(2, Session.GuiController.IsOneWarningInMessageStack2());
                 Assert.Equal(2, Session.GuiController.IsOneWarningInMessageStack3());
             }

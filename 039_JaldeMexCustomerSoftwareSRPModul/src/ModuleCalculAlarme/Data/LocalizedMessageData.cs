@@ -128,7 +128,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.Dat
                    case MessageType.Unknown:
                        // MessageType.Unknown uses the "Alarme_MessageType_Undefined" key.
                        return MessageType_Unknown;
+                   // The kernel's sizing messages carry Error (072's SizingMessage default) or Warning.
                    case MessageType.SizingMessage:
+                   case MessageType.Error:
+                   case MessageType.Warning:
                        return MessageType_SizingMessage;
                    case MessageType.Selectivity:
                        return MessageType_Selectivity;

@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
@@ -94,6 +96,42 @@ namespace JaldeMex.Tests.KernelController063
                 var results = (IHasMotorStarterResult)motorFuse;
                 Assert.Equal(5, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).ContactorDatabaseId);
                 Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
+            }
+        }
+
+        [Theory]
+        [InlineData(MotorBlockStartUpTypeOf.StarDeltaAuto, 7)]
+        [InlineData(MotorBlockStartUpTypeOf.SoftStarter, 8)]
+        public void AFuseMotorsStartUpChosenInItsWizardIsSizedWithTheStarterOfThatKind(MotorBlockStartUpTypeOf startUp, int starterId)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+
+                // The wizard, as the motor's starter command opens it: its start-ups are the catalogue's for the 90 kW fuse motor.
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+                wizard.StartUpTypeOf.Value = startUp.ToString();
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+                Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
+                Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, ((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
+
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                // The fuse is sized with the starter of that start-up, whose parts reach the fuse's results.
+                NetFuseCombinationUnit fuse = motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var sizing = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == fuse).SizingController;
+                Assert.Equal(starterId, ((IHasMotorStarterSizingResultGroup)sizing).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single().MotorStarterId);
+                var results = (IHasMotorStarterResult)fuse;
+                Assert.NotNull(results.ContactorSizingResult.CurrentSolution);
+                Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, results.SoftStarterSizingResult.CurrentSolution != null);
+                Assert.Equal(startUp == MotorBlockStartUpTypeOf.StarDeltaAuto, results.ThermalRelaySizingResult.CurrentSolution != null);
             }
         }
 

@@ -204,6 +204,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         case FunctionalBlockTypeEnumeration.MotorLoadWithVariableSpeedDriveWithLoadFeederWithPowerFactorCorrectionBank:
                             aTypeFb = FunctionalBlockTypeEnumeration.MotorLoadWithStarterSolidStateWithLoadFeederWithPowerFactorCorrectionBank;
                             break;
+                        // The palette's motor blocks: a starter block and the drive block of the same
+                        // protection and wiring, the one the new start-up needs.
+                        case FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType:
+                        case FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType:
+                            aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType;
+                            break;
+                        case FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType:
+                        case FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType:
+                            aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType;
+                            break;
+                        case FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType:
+                        case FunctionalBlockTypeEnumeration.CBBtsVSDMotorLoadBlockType:
+                            aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.CBBtsVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType;
+                            break;
+                        case FunctionalBlockTypeEnumeration.FuseBtsMotorLoadBlockType:
+                        case FunctionalBlockTypeEnumeration.FuseBtsVSDMotorLoadBlockType:
+                            aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.FuseBtsVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.FuseBtsMotorLoadBlockType;
+                            break;
                         
                     }
                     // Calls the private overload that replaces the whole block rather than

@@ -19,7 +19,7 @@ CREATE TABLE CBBreakingCapacityIcu(CBBreakerId INT, VoltageMin INT, VoltageMax I
 CREATE TABLE CBBreakingCapacityIcn(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icn INT);
 CREATE TABLE CBBreakingCapacityUni(CBBreakerId INT, VoltageMin INT, VoltageMax INT, OnePoleBreakingCapacity INT);
 INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H');
-INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,67,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,67,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,67,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,67,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic');
+INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,71,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,67,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,67,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,67,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic');
 INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7),(8,2,8),(9,3,9);
 INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000);
 INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,36000),(5,220,415,36000),(6,220,415,50000),(7,220,415,50000);
@@ -107,7 +107,7 @@ CREATE TABLE CurveFragment(FragmentId INT, FragmentIndex INT, FragmentType TEXT,
 CREATE TABLE CurveSetting(SettingId INT, CurveId INT, FragmentId INT, DataType TEXT, DataCode TEXT, CBBreakerIdList TEXT);
 CREATE TABLE CurveSettingValue(SettingId INT, PlugTypes TEXT, Value DOUBLE, ValueMin DOUBLE, ValueMax DOUBLE, Step DOUBLE, Label TEXT);
 INSERT INTO Curve VALUES(1,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(2,'Tripping',220,690,'Point','Ir-rel;Im-rel');
-INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL);
+INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL),(2,4,-1,'Type_10');
 INSERT INTO CurveFragment VALUES(1,0,'Long','','','',0),(2,1,'Short','','','',0),(3,0,'Long','','','',0),(4,1,'Short','','','',0);
 INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1','',''),(4,1,1,'Y1','',''),(5,1,1,'X2','',''),(6,1,1,'Y2','',''),
 (7,1,2,'X0','',''),(8,1,2,'Y0','',''),(9,1,2,'X1','',''),(10,1,2,'Y1','',''),
@@ -249,7 +249,7 @@ INSERT INTO MotorStarterLinks VALUES(1,NULL,NULL,NULL,NULL,NULL,2,NULL,NULL,NULL
 (4,NULL,NULL,NULL,NULL,NULL,NULL,NULL,3,NULL,5,1,5,NULL,250,NULL,NULL),(5,1,'Standard','IP20','50',700,NULL,NULL,NULL,NULL,NULL,0,4,NULL,100,'Normal','Quadratic'),(6,NULL,NULL,NULL,NULL,NULL,6,NULL,NULL,NULL,5,1,NULL,'aM',250,NULL,NULL),
 (7,NULL,NULL,NULL,NULL,NULL,6,NULL,NULL,NULL,5,3,NULL,'aM',250,NULL,NULL),(8,NULL,NULL,NULL,NULL,NULL,NULL,NULL,3,NULL,5,1,NULL,'aM',250,NULL,NULL);
 CREATE TABLE VariableSpeedDrive(VariableSpeedDriveId INT, Designation TEXT, Poles INT, IscMax DOUBLE, IscMax_WithInductor DOUBLE);
-INSERT INTO VariableSpeedDrive VALUES(1,'Vsd22',3,22,50);
+INSERT INTO VariableSpeedDrive VALUES(1,'Vsd22',3,22000,50000);
 CREATE TABLE VariableSpeedDrivePermissibleOvertorque(VariableSpeedDriveId INT, MotorPower DOUBLE, PermissibleTransientOvertorque TEXT, TransientOvertorque DOUBLE, InMax DOUBLE, ITransientMax DOUBLE);
 INSERT INTO VariableSpeedDrivePermissibleOvertorque VALUES(1,22000,'Standard',1.5,43,65);
 CREATE TABLE VariableSpeedDriveAppType(AppType TEXT, VoltageMin INT, VoltageMax INT, MotorPowerMin DOUBLE, MotorPowerMax DOUBLE, ProposedVSD TEXT, AlternateVSD TEXT, DutyCycle TEXT, ProposedIP TEXT);

@@ -136,6 +136,42 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ABreakerMotorsDriveStartUpChosenInItsWizardMakesItADriveBlockWhoseDriveIsSized()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+
+                // Without upstream protection the 11 kW motor takes the 22 kW starters, whose start-up is the drive.
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+                wizard.HasUpstreamProtectionBooleanProperty.Value = "False";
+                wizard.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.VariableSpeedDrive.ToString();
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+
+                // The block becomes the palette's drive block, fed from the busbar, its motor started by the drive.
+                var drive = project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single();
+                Assert.Equal(FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType, drive.BlockType);
+                Assert.Equal("VariableSpeedDrive", ((AsynchronousMotor)drive.LoadItem.ElectricalComponent).StartupTypeOf.Value);
+                Assert.Equal(400, drive.FirstInputTerminal.Vr);
+
+                // The breaker takes the drive starter and the drive withstands Ik3max (8907 A); then the curve step (WPF).
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                var calculations = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
+                NetCircuitBreaker breaker = drive.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                Assert.Equal(5, ((IHasMotorStarterSizingResultGroup)calculations.Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single().MotorStarterId);
+                Assert.Equal("Vsd22", ((VariableSpeedDriveSolution)calculations.Single(c => c.DesignElectricalNetworkComponent == drive.MotorCommand).ComponentSizingResult.CurrentSolution).Designation);
+            }
+        }
+
+        [Fact]
         public void AFuseVsdMotorsDriveTakesTheStarterItsFuseWasSizedWith()
         {
             using (var project = new KernelNetworkScope())

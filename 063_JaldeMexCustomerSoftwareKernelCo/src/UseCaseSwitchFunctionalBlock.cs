@@ -253,8 +253,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             }
             _newFunctionalBlock = KernelController.CreateFunctionnalBlock(functionalBlockType);
 
-            // The id maps are cleared so that only associations from this switch are used when
-            // connections are rebuilt below.
+            // The kept blocks, links and id maps are cleared so that only those of this switch are
+            // used when connections are rebuilt below.
+            KernelSwitchComponentStorage.Clear();
             KernelSwitchComponentStorage.AssociatedFunctionalBlockIds.Clear();
             KernelSwitchComponentStorage.AssociatedElectricalNetworkComponentIds.Clear();
             Collection<FunctionalBlock> listBlocksToBackup = new Collection<FunctionalBlock>();

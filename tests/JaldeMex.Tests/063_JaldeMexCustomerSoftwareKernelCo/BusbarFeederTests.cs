@@ -135,8 +135,10 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
-        [Fact]
-        public void ABreakerMotorsDriveStartUpChosenInItsWizardMakesItADriveBlockWhoseDriveIsSized()
+        [Theory]
+        [InlineData(55000, "True", MotorBlockStartUpTypeOf.SoftStarter, 4, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType)]
+        [InlineData(11000, "False", MotorBlockStartUpTypeOf.VariableSpeedDrive, 5, FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType)]
+        public void ABreakerMotorsStartUpChosenInItsWizardIsSizedWithItsStarterAndBack(double pmr, string upstreamProtection, MotorBlockStartUpTypeOf startUp, int starterId, FunctionalBlockTypeEnumeration blockType)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -145,29 +147,42 @@ namespace JaldeMex.Tests.KernelController063
                 var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
                 Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
 
-                // Without upstream protection the 11 kW motor takes the 22 kW starters, whose start-up is the drive.
-                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
-                Assert.True(create.LaunchUseCase(motor));
-                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
-                wizard.HasUpstreamProtectionBooleanProperty.Value = "False";
-                wizard.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.VariableSpeedDrive.ToString();
-                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+                // The wizard's start-ups are the catalogue's for the power: a 55 kW soft starter, or without
+                // upstream protection the 11 kW motor takes the 22 kW starters, whose start-up is the drive.
+                Func<double, string, MotorBlockStartUpTypeOf, MotorLoadBlock> choose = (power, upstream, chosen) =>
+                {
+                    var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                    Assert.True(create.LaunchUseCase(motor));
+                    MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+                    wizard.Pmr.Value = power;
+                    wizard.HasUpstreamProtectionBooleanProperty.Value = upstream;
+                    wizard.StartUpTypeOf.Value = chosen.ToString();
+                    Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+                    return project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single();
+                };
+                // A drive makes the block the palette's drive block, fed from the busbar.
+                motor = choose(pmr, upstreamProtection, startUp);
+                Assert.Equal(blockType, motor.BlockType);
+                Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
+                Assert.Equal(400, motor.FirstInputTerminal.Vr);
 
-                // The block becomes the palette's drive block, fed from the busbar, its motor started by the drive.
-                var drive = project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single();
-                Assert.Equal(FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType, drive.BlockType);
-                Assert.Equal("VariableSpeedDrive", ((AsynchronousMotor)drive.LoadItem.ElectricalComponent).StartupTypeOf.Value);
-                Assert.Equal(400, drive.FirstInputTerminal.Vr);
-
-                // The breaker takes the drive starter and the drive withstands Ik3max (8907 A); then the curve step (WPF).
+                // The breaker takes the starter of that start-up, a drive withstands Ik3max (8907 A); then the curve step (WPF).
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
                 var calculations = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
-                NetCircuitBreaker breaker = drive.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
-                Assert.Equal(5, ((IHasMotorStarterSizingResultGroup)calculations.Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single().MotorStarterId);
-                Assert.Equal("Vsd22", ((VariableSpeedDriveSolution)calculations.Single(c => c.DesignElectricalNetworkComponent == drive.MotorCommand).ComponentSizingResult.CurrentSolution).Designation);
+                NetCircuitBreaker breaker = motor.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                Assert.Equal(starterId, ((IHasMotorStarterSizingResultGroup)calculations.Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single().MotorStarterId);
+                if (motor.MotorCommand != null)
+                {
+                    Assert.Equal("Vsd22", ((VariableSpeedDriveSolution)calculations.Single(c => c.DesignElectricalNetworkComponent == motor.MotorCommand).ComponentSizingResult.CurrentSolution).Designation);
+                }
+
+                // Back to an 11 kW motor on line: a starter block again, with no soft starter.
+                motor = choose(11000, "True", MotorBlockStartUpTypeOf.DirectOnLine);
+                Assert.Equal(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, motor.BlockType);
+                Assert.False(((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
             }
         }
 

@@ -115,7 +115,7 @@ namespace JaldeMex.Tests.KernelController063
                 var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
                 Assert.True(create.LaunchUseCase(motor));
                 MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
-                wizard.StartUpTypeOf.Value = startUp.ToString();
+                wizard.StartUpTypeOf.DisplayedValue = startUp.ToString();
                 Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
                 Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
                 Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, ((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
@@ -154,9 +154,9 @@ namespace JaldeMex.Tests.KernelController063
                     var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
                     Assert.True(create.LaunchUseCase(motor));
                     MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
-                    wizard.Pmr.Value = power;
-                    wizard.HasUpstreamProtectionBooleanProperty.Value = upstream;
-                    wizard.StartUpTypeOf.Value = chosen.ToString();
+                    wizard.Pmr.DisplayedValue = power.ToString();
+                    wizard.HasUpstreamProtectionBooleanProperty.DisplayedValue = upstream;
+                    wizard.StartUpTypeOf.DisplayedValue = chosen.ToString();
                     Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
                     return project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single();
                 };

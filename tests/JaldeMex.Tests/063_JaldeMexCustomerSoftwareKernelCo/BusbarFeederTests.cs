@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
@@ -94,6 +96,93 @@ namespace JaldeMex.Tests.KernelController063
                 var results = (IHasMotorStarterResult)motorFuse;
                 Assert.Equal(5, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).ContactorDatabaseId);
                 Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
+            }
+        }
+
+        [Theory]
+        [InlineData(MotorBlockStartUpTypeOf.StarDeltaAuto, 7)]
+        [InlineData(MotorBlockStartUpTypeOf.SoftStarter, 8)]
+        public void AFuseMotorsStartUpChosenInItsWizardIsSizedWithTheStarterOfThatKind(MotorBlockStartUpTypeOf startUp, int starterId)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+
+                // The wizard, as the motor's starter command opens it: its start-ups are the catalogue's for the 90 kW fuse motor.
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+                wizard.StartUpTypeOf.DisplayedValue = startUp.ToString();
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+                Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
+                Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, ((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
+
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                // The fuse is sized with the starter of that start-up, whose parts reach the fuse's results.
+                NetFuseCombinationUnit fuse = motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var sizing = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == fuse).SizingController;
+                Assert.Equal(starterId, ((IHasMotorStarterSizingResultGroup)sizing).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single().MotorStarterId);
+                var results = (IHasMotorStarterResult)fuse;
+                Assert.NotNull(results.ContactorSizingResult.CurrentSolution);
+                Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, results.SoftStarterSizingResult.CurrentSolution != null);
+                Assert.Equal(startUp == MotorBlockStartUpTypeOf.StarDeltaAuto, results.ThermalRelaySizingResult.CurrentSolution != null);
+            }
+        }
+
+        [Theory]
+        [InlineData(55000, "True", MotorBlockStartUpTypeOf.SoftStarter, 4, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType)]
+        [InlineData(11000, "False", MotorBlockStartUpTypeOf.VariableSpeedDrive, 5, FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType)]
+        public void ABreakerMotorsStartUpChosenInItsWizardIsSizedWithItsStarterAndBack(double pmr, string upstreamProtection, MotorBlockStartUpTypeOf startUp, int starterId, FunctionalBlockTypeEnumeration blockType)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+
+                // The wizard's start-ups are the catalogue's for the power: a 55 kW soft starter, or without
+                // upstream protection the 11 kW motor takes the 22 kW starters, whose start-up is the drive.
+                Func<double, string, MotorBlockStartUpTypeOf, MotorLoadBlock> choose = (power, upstream, chosen) =>
+                {
+                    var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                    Assert.True(create.LaunchUseCase(motor));
+                    MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+                    wizard.Pmr.DisplayedValue = power.ToString();
+                    wizard.HasUpstreamProtectionBooleanProperty.DisplayedValue = upstream;
+                    wizard.StartUpTypeOf.DisplayedValue = chosen.ToString();
+                    Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+                    return project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single();
+                };
+                // A drive makes the block the palette's drive block, fed from the busbar.
+                motor = choose(pmr, upstreamProtection, startUp);
+                Assert.Equal(blockType, motor.BlockType);
+                Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
+                Assert.Equal(400, motor.FirstInputTerminal.Vr);
+
+                // The breaker takes the starter of that start-up, a drive withstands Ik3max (8907 A); then the curve step (WPF).
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                var calculations = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
+                NetCircuitBreaker breaker = motor.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                Assert.Equal(starterId, ((IHasMotorStarterSizingResultGroup)calculations.Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController).MotorStarterSizingResultGroup.SizingMotorStarterDataList.Single().MotorStarterId);
+                if (motor.MotorCommand != null)
+                {
+                    Assert.Equal("Vsd22", ((VariableSpeedDriveSolution)calculations.Single(c => c.DesignElectricalNetworkComponent == motor.MotorCommand).ComponentSizingResult.CurrentSolution).Designation);
+                }
+
+                // Back to an 11 kW motor on line: a starter block again, with no soft starter.
+                motor = choose(11000, "True", MotorBlockStartUpTypeOf.DirectOnLine);
+                Assert.Equal(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, motor.BlockType);
+                Assert.False(((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
             }
         }
 

@@ -5,15 +5,20 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System.Linq;
     using System.Reflection;
     using System.Xml.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
     using JaldeMex.CustomerSoftware.SRP.Modules.Tools;
     using JaldeMex.SRP.ExcelWrapper;
     using JaldeMex.Tests.ElectricalDataApi;
+    using JaldeMex.Tests.KernelController063;
     using Xunit;
 
     /// <summary>
@@ -29,7 +34,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// <summary>The kernel type a file names: a component, the switchboard or a display result.</summary>
         private static Type KernelType(string name)
         {
-            return new[] { typeof(Cable), typeof(CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink), typeof(NetLVSwitchboard), typeof(BusbarDisplayResult) }
+            return new[] { typeof(Cable), typeof(CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink), typeof(NetLVSwitchboard), typeof(BusbarDisplayResult), typeof(ContactorDisplayResult) }
                 .Select(sibling => sibling.Assembly.GetType(sibling.Namespace + "." + name)).First(type => type != null);
         }
 
@@ -50,8 +55,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.Contains(components, component => component.Attribute("name").Value == "CircuitBreaker");
                     foreach (XElement property in components.SelectMany(component => component.Elements("Property")))
                     {
-                        // A result shown from the display result is a property of the component's display result.
-                        string owner = property.Parent.Attribute("name").Value + ((string)property.Attribute("source") == "DisplaySolution" ? "DisplayResult" : string.Empty);
+                        // A result shown from a display result (the component's, its contactor's or thermal relay's) is a property of that display result.
+                        string source = (string)property.Attribute("source");
+                        string owner = source == "DisplaySolution" ? property.Parent.Attribute("name").Value + "DisplayResult"
+                            : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : property.Parent.Attribute("name").Value;
                         Assert.True(ElectricalProperty.GetMostSpecificProperty(KernelType(owner), property.Attribute("name").Value) != null, owner + "." + property.Attribute("name").Value);
                     }
                 }
@@ -62,6 +69,48 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 // Its workbook template (the project sheet, then the sheet copied for each component type) stands in each offered language.
                 Assert.All(new[] { "en-US", "fr-CA" }, culture => ParameterFilesManager.GetLocalizedTranslatedResource("Export_Template.xls", new System.Globalization.CultureInfo(culture)));
                 Assert.Equal(new[] { "aMobile", "aName", "aPhonenumber", "cCity", "cName", "cPhonenumber", "cStreet", "cWebsite", "cZipcode", "pCustomerName", "pName", "pPlace", "pRevision" }, fields.Keys.OrderBy(key => key, StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void AfterACalculation_EachRowOfTheGridAndTheTreeReadsItsValueOnTheNetworksComponents()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock motor = project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load) && project.Connect(busbar, motor));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                ((Cable)cable.ElectricalComponent).Length.DisplayedValue = "100";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // As the grid and the tree read them: each row of the component's type, through its source.
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Func<Type, NetworkItem, IDictionary<string, string>> rows = (presenter, item) =>
+                {
+                    var file = (XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
+                    string type = ElectricalPropertyTools.GetShortNameFromType(item is ElectricalNetworkComponent ? ((ElectricalNetworkComponent)item).ElectricalComponent.GetType() : item.GetType());
+                    return file.Elements("Component").Single(c => c.Attribute("name").Value == type).Elements("Property").ToDictionary(
+                        p => (string)p.Attribute("source") + "." + (string)p.Attribute("name"),
+                        p => ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(item, new ElectricalPropertyData((string)p.Attribute("name"), (string)p.Attribute("section"), (string)p.Attribute("source"), null, null, null), main)).DisplayedValue);
+                };
+                var items = project.Network.ElectricalComponents.Values.Cast<NetworkItem>().Concat(project.Network.LVSwitchboardDictionary.Values).ToList();
+                Assert.Equal(13, items.Count);
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    Assert.All(items, item => rows(presenter, item));
+                    // The cable's cross-section (mm²) and voltage drop (%), the fuse's rating, the busbar's Ik, the motor fuse's starter.
+                    IDictionary<string, string> cableRows = rows(presenter, cable);
+                    Assert.Equal("10", cableRows["DisplaySolution.PhaseConductorCrossSectionArea"]);
+                    Assert.NotEqual(0.0, double.Parse(cableRows["DisplaySolution.DeltaU"], System.Globalization.CultureInfo.CurrentCulture));
+                    Assert.Equal("63", rows(presenter, load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single())["DisplaySolution.PhaseRating"]);
+                    Assert.Equal("8907", rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single())["DisplaySolution.Ik3max"]);
+                    IDictionary<string, string> starter = rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single());
+                    Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
+                }
             }
         }
     }

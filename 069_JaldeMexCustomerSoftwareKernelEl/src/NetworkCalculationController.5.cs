@@ -115,6 +115,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 switch (netLoad.PhaseConnection)
                 {
                     case PhaseConnectionEnumeration.ThreePhasesThreeWiresTerre:
+                    case PhaseConnectionEnumeration.All:
                         {
                             loadDisplayResult.Ik1Max.IsApplicable = false;
                             loadDisplayResult.Ik2Max.IsApplicable = false;
@@ -126,6 +127,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     case PhaseConnectionEnumeration.TwoPhasesTwoWiresTerre:
                     case PhaseConnectionEnumeration.TwoPhasesPhasePhaseNoNeutralVoltage230:
                     case PhaseConnectionEnumeration.TwoPhasesThreeWiresTerre:
+                    case PhaseConnectionEnumeration.Ph12:
+                    case PhaseConnectionEnumeration.Ph23:
+                    case PhaseConnectionEnumeration.Ph31:
                         {
                             loadDisplayResult.Ik1Max.IsApplicable = false;
                             loadDisplayResult.Ik2Max.IsApplicable = true;
@@ -137,6 +141,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     case PhaseConnectionEnumeration.OnePhaseTwoWiresPhaseNeutre:
                     case PhaseConnectionEnumeration.OnePhaseTwoWiresPhasePhase:
                     case PhaseConnectionEnumeration.OnePhaseThreeWiresTerrePhasePhaseNeutre:
+                    case PhaseConnectionEnumeration.Ph1:
+                    case PhaseConnectionEnumeration.Ph2:
+                    case PhaseConnectionEnumeration.Ph3:
                         {
                             loadDisplayResult.Ik1Max.IsApplicable = true;
                             loadDisplayResult.Ik2Max.IsApplicable = false;
@@ -272,6 +279,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 switch (netcircuitbreaker.PhaseConnection)
                 {
                     case PhaseConnectionEnumeration.ThreePhasesThreeWiresTerre:
+                    case PhaseConnectionEnumeration.All:
                         {
 
                             cbData.Ik1Max.IsApplicable = false;
@@ -284,6 +292,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     case PhaseConnectionEnumeration.TwoPhasesTwoWiresTerre:
                     case PhaseConnectionEnumeration.TwoPhasesPhasePhaseNoNeutralVoltage230:
                     case PhaseConnectionEnumeration.TwoPhasesThreeWiresTerre:
+                    case PhaseConnectionEnumeration.Ph12:
+                    case PhaseConnectionEnumeration.Ph23:
+                    case PhaseConnectionEnumeration.Ph31:
                         {
                             cbData.Ik1Max.IsApplicable = false;
                             cbData.Ik2Max.IsApplicable = true;
@@ -295,6 +306,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     case PhaseConnectionEnumeration.OnePhaseTwoWiresPhaseNeutre:
                     case PhaseConnectionEnumeration.OnePhaseTwoWiresPhasePhase:
                     case PhaseConnectionEnumeration.OnePhaseThreeWiresTerrePhasePhaseNeutre:
+                    case PhaseConnectionEnumeration.Ph1:
+                    case PhaseConnectionEnumeration.Ph2:
+                    case PhaseConnectionEnumeration.Ph3:
                         {
 
                             cbData.Ik1Max.IsApplicable = true;

@@ -57,8 +57,9 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     {
                         // A result shown from a display result (the component's, its contactor's or thermal relay's) is a property of that display result.
                         string source = (string)property.Attribute("source");
-                        string owner = source == "DisplaySolution" ? property.Parent.Attribute("name").Value + "DisplayResult"
-                            : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : property.Parent.Attribute("name").Value;
+                        string type = property.Parent.Attribute("name").Value;
+                        string owner = source == "DisplaySolution" ? (type.EndsWith("Load") || type == "Lighting" || type == "Socket" ? "Load" : type) + "DisplayResult"
+                            : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : type;
                         Assert.True(ElectricalProperty.GetMostSpecificProperty(KernelType(owner), property.Attribute("name").Value) != null, owner + "." + property.Attribute("name").Value);
                     }
                 }
@@ -107,6 +108,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.Equal("10", cableRows["DisplaySolution.PhaseConductorCrossSectionArea"]);
                     Assert.NotEqual(0.0, double.Parse(cableRows["DisplaySolution.DeltaU"], System.Globalization.CultureInfo.CurrentCulture));
                     Assert.Equal("63", rows(presenter, load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single())["DisplaySolution.PhaseRating"]);
+                    // The load's Ik at the end of its 100 m cable, for its three-phase connection (All).
+                    Assert.Equal("978", rows(presenter, load.LoadItem)["DisplaySolution.Ik3Max"]);
                     Assert.Equal("8907", rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single())["DisplaySolution.Ik3max"]);
                     IDictionary<string, string> starter = rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single());
                     Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });

@@ -577,7 +577,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // known. Otherwise it comes from the design connection, for example an upstream
                 // value of NONE picks up the connection's own phasing.
                 if (myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.NONE ||
-                    myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.UNKNOWN)
+                    myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.UNKNOWN ||
+                    myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.Unknown)
                 {
                     myDownstreamCalculationComponent.PhaseConnection = myDesignNetworkConnexion.PhaseConnectionAsEnum;
                 }

@@ -8,6 +8,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -73,6 +74,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             }
         }
 
+        /// <summary>
+        /// As the grid and the tree read them: each row of the component's type, through its source, by source and name,
+        /// with the value a cell (and the grid's Excel export) shows: none where the property does not apply.
+        /// </summary>
+        private static IDictionary<string, string> Rows(Type presenter, NetworkItem item, KernelNetworkScope project)
+        {
+            Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+            var file = (XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
+            string type = ElectricalPropertyTools.GetShortNameFromType(item is ElectricalNetworkComponent ? ((ElectricalNetworkComponent)item).ElectricalComponent.GetType() : item.GetType());
+            return file.Elements("Component").Single(c => c.Attribute("name").Value == type).Elements("Property").ToDictionary(
+                p => (string)p.Attribute("source") + "." + (string)p.Attribute("name"),
+                p =>
+                {
+                    var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(item, new ElectricalPropertyData((string)p.Attribute("name"), (string)p.Attribute("section"), (string)p.Attribute("source"), null, null, null), main);
+                    return property.IsApplicable ? property.DisplayedValue : string.Empty;
+                });
+        }
+
         [Fact]
         public void AfterACalculation_EachRowOfTheGridAndTheTreeReadsItsValueOnTheNetworksComponents()
         {
@@ -88,16 +107,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 ((Cable)cable.ElectricalComponent).Length.DisplayedValue = "100";
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
-                // As the grid and the tree read them: each row of the component's type, through its source.
-                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
-                Func<Type, NetworkItem, IDictionary<string, string>> rows = (presenter, item) =>
-                {
-                    var file = (XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
-                    string type = ElectricalPropertyTools.GetShortNameFromType(item is ElectricalNetworkComponent ? ((ElectricalNetworkComponent)item).ElectricalComponent.GetType() : item.GetType());
-                    return file.Elements("Component").Single(c => c.Attribute("name").Value == type).Elements("Property").ToDictionary(
-                        p => (string)p.Attribute("source") + "." + (string)p.Attribute("name"),
-                        p => ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(item, new ElectricalPropertyData((string)p.Attribute("name"), (string)p.Attribute("section"), (string)p.Attribute("source"), null, null, null), main)).DisplayedValue);
-                };
+                Func<Type, NetworkItem, IDictionary<string, string>> rows = (presenter, item) => Rows(presenter, item, project);
                 var items = project.Network.ElectricalComponents.Values.Cast<NetworkItem>().Concat(project.Network.LVSwitchboardDictionary.Values).ToList();
                 Assert.Equal(13, items.Count);
                 foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
@@ -114,6 +124,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     IDictionary<string, string> starter = rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single());
                     Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
                 }
+            }
+        }
+
+        [Fact]
+        public void ABreakersIk_ShowsForThePhaseConnectionItsCircuitTakesFromTheBusbar()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                // The calculation goes as far as the breakers' curve geometry (WPF's), past the short-circuit currents.
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+
+                // The feeder's breaker, below the busbar, takes the three phases (All) of its connection.
+                NetCircuitBreaker breaker = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                Assert.Equal(PhaseConnectionEnumeration.All, breaker.PhaseConnection);
+                Assert.Equal("8907", Rows(typeof(SE_WPF_ModuleFBGridPresenter), breaker, project)["DisplaySolution.Ik3Max"]);
             }
         }
     }

@@ -107,21 +107,20 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 ((Cable)cable.ElectricalComponent).Length.DisplayedValue = "100";
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
-                Func<Type, NetworkItem, IDictionary<string, string>> rows = (presenter, item) => Rows(presenter, item, project);
                 var items = project.Network.ElectricalComponents.Values.Cast<NetworkItem>().Concat(project.Network.LVSwitchboardDictionary.Values).ToList();
                 Assert.Equal(13, items.Count);
                 foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
                 {
-                    Assert.All(items, item => rows(presenter, item));
+                    Assert.All(items, item => Rows(presenter, item, project));
                     // The cable's cross-section (mm²) and voltage drop (%), the fuse's rating, the busbar's Ik, the motor fuse's starter.
-                    IDictionary<string, string> cableRows = rows(presenter, cable);
+                    IDictionary<string, string> cableRows = Rows(presenter, cable, project);
                     Assert.Equal("10", cableRows["DisplaySolution.PhaseConductorCrossSectionArea"]);
                     Assert.NotEqual(0.0, double.Parse(cableRows["DisplaySolution.DeltaU"], System.Globalization.CultureInfo.CurrentCulture));
-                    Assert.Equal("63", rows(presenter, load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single())["DisplaySolution.PhaseRating"]);
+                    Assert.Equal("63", Rows(presenter, load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project)["DisplaySolution.PhaseRating"]);
                     // The load's Ik at the end of its 100 m cable, for its three-phase connection (All).
-                    Assert.Equal("978", rows(presenter, load.LoadItem)["DisplaySolution.Ik3Max"]);
-                    Assert.Equal("8907", rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single())["DisplaySolution.Ik3max"]);
-                    IDictionary<string, string> starter = rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single());
+                    Assert.Equal("978", Rows(presenter, load.LoadItem, project)["DisplaySolution.Ik3Max"]);
+                    Assert.Equal("8907", Rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+                    IDictionary<string, string> starter = Rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project);
                     Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
                 }
             }

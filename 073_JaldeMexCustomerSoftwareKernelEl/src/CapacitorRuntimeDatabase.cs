@@ -121,19 +121,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             // Exact, case-sensitive match: only "F" is fixed. Any other code, "f" included, reads
             // as automatic.
             if (nature == "F")
-                return CapacitorNature.fix;
-            return CapacitorNature.automatic;
+                return CapacitorNature.Fixed;
+            return CapacitorNature.Automatic;
         }
 
         private static CapacitorType ConvertDbTypeToCapacitorType(string type)
         {
             // An unknown code gives NA rather than throwing.
             if (type == "STD")
-                return CapacitorType.TypeA;
+                return CapacitorType.Classic;
             if (type == "H")
-                return CapacitorType.TypeB;
+                return CapacitorType.Comfort;
             if (type == "SAH")
-                return CapacitorType.TypeC;
+                return CapacitorType.Harmony;
             return CapacitorType.NA;
         }
 

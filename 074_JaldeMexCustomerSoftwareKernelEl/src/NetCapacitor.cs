@@ -330,6 +330,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         public void ComputeTotalReactivePowerToCompensate()
         {
             Guid exploitationModeIdToCompensate = this.OwnerElectricalNetwork.ExploitationModeDictionary.ExploitationModeToCompensate.Id;
+            // The mode's powers to compensate are read again from the busbar's present demand.
+            this.ExploitationElectricalComponentDictionary[exploitationModeIdToCompensate].CalculatePowerDemand();
 
             double upstreamReactivePower = 0;
             double downstreamReactivePower = 0;
@@ -425,24 +427,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                 // The checks run in order Unfiltered, Filtered, Compensation, so the first
                 // threshold that matches decides the type. The first two use a strict "<" and the
-                // last uses "<=". If pollution is above every threshold present, NoType is
-                // returned.
+                // last uses "<=", giving the Classic, Comfort or Harmony range the sizing reads. If
+                // pollution is above every threshold present, NA (no type) is returned.
                 if (unfilteredThreshold != double.MinValue && this.CapacitorItem.NetworkPollution.Value < unfilteredThreshold)
                 {
-                    return CapacitorType.Unfiltered;
+                    return CapacitorType.Classic;
                 }
 
                 if (filteredThreshold != double.MinValue && this.CapacitorItem.NetworkPollution.Value < filteredThreshold)
                 {
-                    return CapacitorType.Filtered;
+                    return CapacitorType.Comfort;
                 }
 
                 if (compensationThreshold != double.MinValue && this.CapacitorItem.NetworkPollution.Value <= compensationThreshold)
                 {
-                    return CapacitorType.Compensation;
+                    return CapacitorType.Harmony;
                 }
 
-                return CapacitorType.NoType;
+                return CapacitorType.NA;
             }
         }
 
@@ -451,11 +453,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             Guid exploitationModeIdToCompensate = this.OwnerElectricalNetwork.ExploitationModeDictionary.ExploitationModeToCompensate.Id;
             ExploitationNetCapacitor currentExploitationCapacitor = (ExploitationNetCapacitor)this.ExploitationElectricalComponentDictionary[exploitationModeIdToCompensate];
             // The ratio of total kvar to upstream apparent power picks the nature. At or below
-            // NatureThreshold it is Choke, otherwise Capacitor. With zero upstream power the ratio
-            // becomes infinity, or NaN when the total is also zero, and both give Capacitor.
+            // NatureThreshold it is Fixed, otherwise Automatic. With zero upstream power the ratio
+            // becomes infinity, or NaN when the total is also zero, and both give Automatic.
             return this.CapacitorItem.TotalReactivePowerToCompensate.Value / currentExploitationCapacitor.UpstreamApparentPower <= this.CapacitorItem.NatureThreshold ?
-                CapacitorNature.Choke
-                : CapacitorNature.Capacitor;
+                CapacitorNature.Fixed
+                : CapacitorNature.Automatic;
         }
 
         /// <summary>

@@ -116,10 +116,10 @@ INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1'
 INSERT INTO CurveSettingValue(SettingId, ValueMin, ValueMax) VALUES(1,1.13,1.45),(2,3600,7200),(3,3,3),(4,5,30),(5,5,10),(6,1,4),(7,5,10),(8,1,4),(9,5,10),(10,0.01,0.02),
 (11,1.05,1.2),(12,2000,4000),(13,6,6),(14,5,10),(15,10,10),(16,2,4),(17,10,10),(18,0.05,0.1),(19,10,12),(20,0.01,0.02);
 
--- Capacitor banks: a battery is offered when a range row of its Range and Frequency exists.
+-- Capacitor banks (Qr in var, its steps in kvar): a battery is offered when a range row of its Range and Frequency exists.
 CREATE TABLE CapacitorBattery(CapacitorBatteryId INT, Range TEXT, Frequency INT, VoltageMin INT, VoltageMax INT, BatteryType TEXT, Accord INT, Qr DOUBLE, QrDecomposed TEXT, Step INT, CompensationType TEXT, SeparatedEnclosure BIT, CommRefWithoutCB TEXT, CommRefWithCB TEXT);
 CREATE TABLE CapacitorRange(Range TEXT, Frequency INT, MarketingOrder INT);
-INSERT INTO CapacitorBattery VALUES(1,'CapA',50,380,415,'STD',0,25,'25',1,'F',0,'CapA25F',NULL),(2,'CapA',50,380,415,'STD',0,50,'25+25',2,'F',0,'CapA50F',NULL),(3,'CapA',50,380,415,'H',0,100,'25+25+50',3,'A',-1,NULL,'CapA100ACB');
+INSERT INTO CapacitorBattery VALUES(1,'CapA',50,380,415,'STD',0,25000,'25',1,'F',0,'CapA25F',NULL),(2,'CapA',50,380,415,'STD',0,50000,'25+25',2,'F',0,'CapA50F',NULL),(3,'CapA',50,380,415,'H',0,100000,'25+25+50',3,'A',-1,NULL,'CapA100ACB');
 INSERT INTO CapacitorRange VALUES('CapA',50,1);
 
 -- Motor protection parts: thermal relays, contactors (Category is a ContactorCategory name), soft starters.

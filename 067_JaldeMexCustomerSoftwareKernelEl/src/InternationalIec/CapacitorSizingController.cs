@@ -101,15 +101,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 }
 
                 // Filter on the capacitor nature.
-                if (electricalEquipmentSizingWishes.CalculatedNatureFilter == CapacitorNature.HembyDH)
+                if (electricalEquipmentSizingWishes.CalculatedNatureFilter == CapacitorNature.Fixed)
                 {
-                    // A HembyDH request also accepts StandardSP capacitors; any other nature
-                    // accepts StandardSP only.
-                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Nature == CapacitorNature.HembyDH || capacitorSolution.Nature == CapacitorNature.StandardSP);
+                    // A Fixed request also accepts Automatic banks; any other nature accepts
+                    // Automatic only.
+                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Nature == CapacitorNature.Fixed || capacitorSolution.Nature == CapacitorNature.Automatic);
                 }
                 else
                 {
-                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Nature == CapacitorNature.StandardSP);
+                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Nature == CapacitorNature.Automatic);
                 }
 
                 // If no solution found => return CapacitorSizingResult.NoSolutionForNature.
@@ -130,36 +130,36 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 IEnumerable<CapacitorSolution> filteredCapacitorsByNature = filteredCapacitors.ToList();
 
                 // Apply smart logic on the capacitor type.
-                if (electricalEquipmentSizingWishes.Type == CapacitorType.NotApply)
+                if (electricalEquipmentSizingWishes.Type == CapacitorType.Classic)
                 {
-                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Type == CapacitorType.NotApply);
+                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Type == CapacitorType.Classic);
 
                     if (filteredCapacitors.Count() == 0)
                     {
-                        // Fallback when no NotApply capacitor exists: accept every other type.
-                        filteredCapacitors = filteredCapacitorsByNature.Where(capacitorSolution => capacitorSolution.Type != CapacitorType.NotApply);
+                        // Fallback when no Classic capacitor exists: accept every other type.
+                        filteredCapacitors = filteredCapacitorsByNature.Where(capacitorSolution => capacitorSolution.Type != CapacitorType.Classic);
                     }
                 }
-                else if (electricalEquipmentSizingWishes.Type == CapacitorType.Tuned)
+                else if (electricalEquipmentSizingWishes.Type == CapacitorType.Comfort)
                 {
-                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Type == CapacitorType.Tuned);
+                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Type == CapacitorType.Comfort);
 
                     if (filteredCapacitors.Count() == 0)
                     {
-                        // Fallback when no Tuned capacitor exists: accept any type other than
-                        // NotApply and Tuned.
-                        filteredCapacitors = filteredCapacitorsByNature.Where(capacitorSolution => capacitorSolution.Type != CapacitorType.NotApply && capacitorSolution.Type != CapacitorType.Tuned);
+                        // Fallback when no Comfort capacitor exists: accept any type other than
+                        // Classic and Comfort.
+                        filteredCapacitors = filteredCapacitorsByNature.Where(capacitorSolution => capacitorSolution.Type != CapacitorType.Classic && capacitorSolution.Type != CapacitorType.Comfort);
                     }
                 }
-                else if (electricalEquipmentSizingWishes.Type == CapacitorType.Detuned)
+                else if (electricalEquipmentSizingWishes.Type == CapacitorType.Harmony)
                 {
-                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Type == CapacitorType.Detuned);
+                    filteredCapacitors = filteredCapacitors.Where(capacitorSolution => capacitorSolution.Type == CapacitorType.Harmony);
 
                     if (filteredCapacitors.Count() == 0)
                     {
-                        // Fallback when no Detuned capacitor exists: accept only types other than
-                        // NotApply, Tuned and Detuned.
-                        filteredCapacitors = filteredCapacitorsByNature.Where(capacitorSolution => capacitorSolution.Type != CapacitorType.NotApply && capacitorSolution.Type != CapacitorType.Tuned && capacitorSolution.Type != CapacitorType.Detuned);
+                        // Fallback when no Harmony capacitor exists: accept only types other than
+                        // Classic, Comfort and Harmony.
+                        filteredCapacitors = filteredCapacitorsByNature.Where(capacitorSolution => capacitorSolution.Type != CapacitorType.Classic && capacitorSolution.Type != CapacitorType.Comfort && capacitorSolution.Type != CapacitorType.Harmony);
                     }
                 }
 

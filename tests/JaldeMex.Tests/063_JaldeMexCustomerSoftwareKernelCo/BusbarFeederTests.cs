@@ -58,6 +58,36 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ACapacitorBankIsChosenForItsBusbarsReactiveDemandAndItsFeederCarriesItsCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+
+                // 200 kW at cos phi 0.8 (150 kvar) brought to the target 0.93 leaves 71 kvar, over 15 % of the
+                // demand: an automatic bank, the catalogue's 100 kvar one, whose 144 A its breaker and cable carry.
+                Capacitor capacitor = bank.CapacitorItem.CapacitorItem;
+                Assert.Equal(150000 - (200000 / 0.93 * Math.Sqrt(1 - (0.93 * 0.93))), capacitor.TotalReactivePowerToCompensate.Value, 3);
+                Assert.Equal("CapA100ACB", ((CapacitorSolution)bank.CapacitorItem.SizingResult.CurrentSolution).CapacitorDesignation);
+                Assert.All(bank.ElectricalComponents.Values, c => Assert.Equal(144.34, c.ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1, 2));
+
+                // The bank follows the busbar's demand.
+                load.Pr.DisplayedValue = "100000";
+                Assert.Equal(75000 - (100000 / 0.93 * Math.Sqrt(1 - (0.93 * 0.93))), capacitor.TotalReactivePowerToCompensate.Value, 3);
+
+                // Its feeder is sized on that current: the calculation goes as far as for the other breaker networks.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+            }
+        }
+
+        [Fact]
         public void AFuseProtectedNetworkIsSizedFromTheCatalogueAndTheCalculationEndsWell()
         {
             using (var project = new KernelNetworkScope())

@@ -70,7 +70,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
         [Fact]
         public void CapacitorBanksAreOfferedWhereTheirRangeIs()
         {
-            var bank = CapacitorRuntimeDatabase.GetAllCapacitors.Single(c => c.ReactivePowerInstalled == 100);
+            var bank = CapacitorRuntimeDatabase.GetAllCapacitors.Single(c => c.ReactivePowerInstalled == 100000);
             Assert.Equal(CapacitorInstallationType.NotIntegrated, bank.InstallationType);
             Assert.Equal("CapA100ACB", bank.CapacitorDesignation);
             Assert.Equal(3, bank.Gradins);

@@ -176,8 +176,8 @@ namespace JaldeMex.Tests.ElectricalSolutionRuntimeData
 
             CapacitorSolution capacitor = Assert.Single(CapacitorRuntimeDatabase.GetAllCapacitors);
 
-            Assert.Equal(CapacitorNature.automatic, capacitor.Nature);
-            Assert.Equal(CapacitorType.TypeB, capacitor.Type);
+            Assert.Equal(CapacitorNature.Automatic, capacitor.Nature);
+            Assert.Equal(CapacitorType.Comfort, capacitor.Type);
             Assert.Equal(1, capacitor.Gradins);
             Assert.Equal(0, capacitor.Accord);
             Assert.Equal(CapacitorInstallationType.NotIntegrated, capacitor.InstallationType);

@@ -1191,7 +1191,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// </summary>
         public void ChangeSchematicAnnotationType(JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode displayMode)
         {
-            CurrentShematic.DisplayMode = displayMode;
+            // The screen's computed values (ComputedCurrent) are the diagram's Computed mode.
+            CurrentShematic.DisplayMode = displayMode == JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode.ComputedCurrent
+                ? JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode.Computed : displayMode;
             this.Publish<AnnotationTypeChangedEvent, AnnotationTypeChangedEventArgs>(new AnnotationTypeChangedEventArgs(displayMode));
         }
 

@@ -626,6 +626,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     case PolarityEnumeration.Polarity_None:
                     case PolarityEnumeration.Polarity_Unknown:
                         return double.NaN;
+                    case PolarityEnumeration.ThreePhases:
+                    case PolarityEnumeration.ThreePhasesNeutral:
                     case PolarityEnumeration.Polarity_3P3N:
                     case PolarityEnumeration.Polarity_3P4N:
                         // Starts at double.MinValue, so with no modes the result is MinValue, not
@@ -690,6 +692,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             {
                 switch (DesignElectricalNetworkComponent.ElectricalComponent.PolarityAsEnum)
                 {
+                    case PolarityEnumeration.OnePhaseNeutral:
                     case PolarityEnumeration.Polarity_1P2N:
                         double maxOnePhaseVoltageDrop = double.MinValue;
                         foreach (ExploitationComponentCalculation exploitationComponentCalculation in this.ExploitationComponentCalculationDictionary.Values)

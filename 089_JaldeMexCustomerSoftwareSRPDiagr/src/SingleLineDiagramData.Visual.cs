@@ -5,6 +5,8 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
 using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
 
 namespace JaldeMex.CustomerSoftware.SRP.Diagram
@@ -109,13 +111,117 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         }
 
         /// <summary>
-        /// The annotation of a network component: its name, shown in every display mode.
+        /// The annotation of a network component: its name, shown in every display mode; its
+        /// entries in the Design mode; its sizing results (range, cross-sections, device and
+        /// rating, motor starter) in the Solution mode; its calculated currents and voltage drops
+        /// in the Computed mode. Each is read from the kernel property that the calculation sets,
+        /// which updates it, under the annotation type that 043's symbols show.
         /// </summary>
         private ComponentAnnotations createAnnotation(ElectricalNetworkComponent electricalNetworkComponent)
         {
             ComponentAnnotations annotations = new ComponentAnnotations();
             annotations.Add(BusinessAnnotationTypes.Name, new Annotation(string.Empty, BusinessAnnotationDisplayMode.All, electricalNetworkComponent.Name, BusinessAnnotationTypes.Name, false));
+            const BusinessAnnotationDisplayMode design = BusinessAnnotationDisplayMode.Design;
+            const BusinessAnnotationDisplayMode solution = BusinessAnnotationDisplayMode.Solution;
+            const BusinessAnnotationDisplayMode computed = BusinessAnnotationDisplayMode.Computed;
+            ElectricalComponent component = electricalNetworkComponent.ElectricalComponent;
+            if (component is PowerTransformer)
+                addAnnotation(annotations, BusinessAnnotationTypes.DesignSr, design, component.Sr);
+            if (component is AsynchronousMotor)
+                addAnnotation(annotations, BusinessAnnotationTypes.MotorPower, design, component.Pr);
+            DisplayResult result = electricalNetworkComponent.DisplayedResult;
+            if (result == null)
+                return annotations;
+            addAnnotation(annotations, BusinessAnnotationTypes.SolutionRangeName, solution, result.RangeName);
+            var line = result as DistributedConstantDisplayResult;
+            if (line != null && component is DistributedConstant)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.DesignLength, design, ((DistributedConstant)component).Length);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableCalculDu, computed, line.DeltaU);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableCalculCumulatedDeltaU3Ph, computed, line.CumulatedDeltaU3Ph);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableCalculCumulatedDeltaU2Ph, computed, line.CumulatedDeltaU2Ph);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableCalculCumulatedDeltaU1Ph, computed, line.CumulatedDeltaU1Ph);
+            }
+            var cable = result as CableDisplayResult;
+            if (cable != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.CableSolutionSummary, solution, cable.Summary);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableSolutionPhaseConductor, solution, cable.PhaseConductorSummary);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableSolutionNeutralConductor, solution, cable.NeutralConductorSummary);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableSolutionPEConductor, solution, cable.PEConductorSummary);
+                addAnnotation(annotations, BusinessAnnotationTypes.CableSolutionPENConductor, solution, cable.PENConductorSummary);
+            }
+            var busbar = result as BusbarDisplayResult;
+            if (busbar != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.BusbarCalculIb, computed, busbar.Ib);
+                addAnnotation(annotations, BusinessAnnotationTypes.BusbarCalculIk3max, computed, busbar.Ik3max);
+                addAnnotation(annotations, BusinessAnnotationTypes.BusbarCalculIk1min, computed, busbar.Ik1min);
+                addAnnotation(annotations, BusinessAnnotationTypes.BusbarCalculIf, computed, busbar.IfCurrent);
+                addAnnotation(annotations, BusinessAnnotationTypes.BusbarCalculIf2min, computed, busbar.If2MinCurrent);
+            }
+            var load = result as LoadDisplayResult;
+            if (load != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIk1Max, computed, load.Ik1Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIk2Max, computed, load.Ik2Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIk3Max, computed, load.Ik3Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIk1Min, computed, load.Ik1Min);
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIk2Min, computed, load.Ik2Min);
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIf, computed, load.If);
+                addAnnotation(annotations, BusinessAnnotationTypes.LoadComputedIf2min, computed, load.If2MinCurrent);
+            }
+            var feeder = result as HVNetworkFeederDisplayResult;
+            if (feeder != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.SourceComputedIk3Max, computed, feeder.Ik3Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.SourceComputedIk3Min, computed, feeder.Ik3Min);
+            }
+            var breaker = result as CircuitBreakerDisplayResult;
+            if (breaker != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerSolutionDesignation, solution, breaker.BreakerDesignation);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerSolutionProtectionDesignation, solution, breaker.ProtectionDesignation);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerSolutionPolarity, solution, breaker.Polarity);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerCalculIb, computed, breaker.Ib);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerCalculIk3Max, computed, breaker.Ik3Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerCalculIk2Max, computed, breaker.Ik2Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerCalculIk1Max, computed, breaker.Ik1Max);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerCalculIk2Min, computed, breaker.Ik2Min);
+                addAnnotation(annotations, BusinessAnnotationTypes.CircuitBreakerCalculIk1Min, computed, breaker.Ik1Min);
+            }
+            var fuse = result as FuseCombinationUnitDisplayResult;
+            if (fuse != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.FuseCarrierDesignation, solution, fuse.FuseCarrierDesignation);
+                addAnnotation(annotations, BusinessAnnotationTypes.FuseSolutionTypeTechnology, solution, fuse.FuseTypeTechnology, fuse.PhaseRating);
+                addAnnotation(annotations, BusinessAnnotationTypes.FuseSolutionPolarity, solution, fuse.Polarity);
+            }
+            var contactor = electricalNetworkComponent as IHasContactorResult;
+            if (contactor != null && contactor.ContactorDisplayedResult != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.ContactorDesignation, solution, contactor.ContactorDisplayedResult.Designation);
+                addAnnotation(annotations, BusinessAnnotationTypes.ContactorCoordination, solution, contactor.ContactorDisplayedResult.CoordinationTypeOf);
+            }
+            var relay = electricalNetworkComponent as IHasThermalRelayResult;
+            if (relay != null && relay.ThermalRelayDisplayedResult != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.ThermalRelayDesignation, solution, relay.ThermalRelayDisplayedResult.Designation);
+                addAnnotation(annotations, BusinessAnnotationTypes.ThermalRelayTripClass, solution, relay.ThermalRelayDisplayedResult.TripClass);
+            }
+            var softStarter = electricalNetworkComponent as IHasSoftStarterResult;
+            if (softStarter != null && softStarter.SoftStarterDisplayedResult != null)
+                addAnnotation(annotations, BusinessAnnotationTypes.SoftStarterDesignation, solution, softStarter.SoftStarterDisplayedResult.Designation);
             return annotations;
+        }
+
+        /// <summary>
+        /// Adds an annotation of the given properties, with their units, shown in the given mode.
+        /// </summary>
+        private static void addAnnotation(ComponentAnnotations annotations, BusinessAnnotationTypes annotationType, BusinessAnnotationDisplayMode displayMode, params ElectricalProperty[] electricalProperties)
+        {
+            if (Array.TrueForAll(electricalProperties, p => p != null))
+                annotations.Add(annotationType, new Annotation(string.Empty, displayMode, electricalProperties, annotationType, true));
         }
     }
 }

@@ -346,6 +346,35 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
+        public void AnnotationType_AfterACalculationTheDiagramShowsEachBlocksResultsInTheChosenMode()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            LoadBlock load = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+            cable.ElectricalComponent.Length.DisplayedValue = "100";
+            ElectricalNetworkComponent fuse = load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Func<ElectricalNetworkComponent, BusinessAnnotationTypes, Annotation> shown = (component, type) =>
+                Session.CurrentShematic.ClonedBusinessComponents[component.ElectricalComponent.Id].ComponentAnnotation.Annotation(type);
+
+            // The screen's Computed button sends ComputedCurrent: the diagram's Computed mode.
+            this.controller.ChangeSchematicAnnotationType(BusinessAnnotationDisplayMode.ComputedCurrent);
+
+            Assert.Equal(BusinessAnnotationDisplayMode.Computed, Session.CurrentShematic.ClonedBusinessComponents[cable.ElectricalComponent.Id].ComponentAnnotation.DisplayMode);
+            // Each value is the calculated one, shown in its mode (the cumulated drop of the
+            // three-phase cable included).
+            Annotation deltaU = shown(cable, BusinessAnnotationTypes.CableCalculDu);
+            Assert.Equal(new object[] { "2.48", BusinessAnnotationDisplayMode.Computed }, new object[] { deltaU.Value.Trim(), deltaU.DisplayMode });
+            Annotation cumulated = shown(cable, BusinessAnnotationTypes.CableCalculCumulatedDeltaU3Ph);
+            Assert.True(cumulated.Visibility);
+            Assert.True(double.Parse(cumulated.Value, System.Globalization.CultureInfo.InvariantCulture) > 2.48);
+            Assert.Equal("1x10 Cu", shown(cable, BusinessAnnotationTypes.CableSolutionPhaseConductor).Value.Trim());
+            Assert.Equal(BusinessAnnotationDisplayMode.Solution, shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).DisplayMode);
+            Assert.Equal("DIN/gG / 63", shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).Value.Trim());
+            Assert.Equal("100", shown(cable, BusinessAnnotationTypes.DesignLength).Value.Trim());
+        }
+
+        [Fact]
         public void GlobalLock_LocksEachSizedComponentAndRemovingItFreesThem()
         {
             FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);

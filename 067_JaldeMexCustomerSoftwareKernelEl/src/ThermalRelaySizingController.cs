@@ -85,15 +85,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing
             switch (theThermalRelayStartClass)
             {
                 // Class10A and Class10 both map to 5.
+                case TripUnitThermalOverloadClass.C10A:
                 case TripUnitThermalOverloadClass.Class10A:
                     value = 5;
                     break;
+                case TripUnitThermalOverloadClass.C10:
                 case TripUnitThermalOverloadClass.Class10:
                     value = 5;
                     break;
+                case TripUnitThermalOverloadClass.C20:
                 case TripUnitThermalOverloadClass.Class20:
                     value = 10;
                     break;
+                case TripUnitThermalOverloadClass.C30:
                 case TripUnitThermalOverloadClass.Class30:
                     value = 15; ;
                     break;

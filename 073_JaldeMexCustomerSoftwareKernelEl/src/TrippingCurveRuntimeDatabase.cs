@@ -984,7 +984,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         public static TripUnitThermalOverloadClass ConvertThermalRelayStartClassToTripUnitThermalOverloadClass(ThermalRelayStartClass motorStarterThermalClass)
         {
             // Values not matched by any case fall through and return None. The reverse conversion
-            // throws instead.
+            // throws instead. The catalogue's classes are the Type_ names.
             TripUnitThermalOverloadClass thermalClass = TripUnitThermalOverloadClass.None;
 
             switch (motorStarterThermalClass)
@@ -995,24 +995,31 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 case ThermalRelayStartClass.Undefined:
                     thermalClass = TripUnitThermalOverloadClass.Undefined;
                     break;
+                case ThermalRelayStartClass.Type_5:
                 case ThermalRelayStartClass.C5:
                     thermalClass = TripUnitThermalOverloadClass.C5;
                     break;
+                case ThermalRelayStartClass.Type_10:
                 case ThermalRelayStartClass.C10:
                     thermalClass = TripUnitThermalOverloadClass.C10;
                     break;
+                case ThermalRelayStartClass.Type_15:
                 case ThermalRelayStartClass.C15:
                     thermalClass = TripUnitThermalOverloadClass.C15;
                     break;
+                case ThermalRelayStartClass.Type_20:
                 case ThermalRelayStartClass.C20:
                     thermalClass = TripUnitThermalOverloadClass.C20;
                     break;
+                case ThermalRelayStartClass.Type_25:
                 case ThermalRelayStartClass.C25:
                     thermalClass = TripUnitThermalOverloadClass.C25;
                     break;
+                case ThermalRelayStartClass.Type_30:
                 case ThermalRelayStartClass.C30:
                     thermalClass = TripUnitThermalOverloadClass.C30;
                     break;
+                case ThermalRelayStartClass.Type_10A:
                 case ThermalRelayStartClass.C10A:
                     thermalClass = TripUnitThermalOverloadClass.C10A;
                     break;

@@ -96,6 +96,8 @@ namespace JaldeMex.Tests.KernelController063
                 var results = (IHasMotorStarterResult)motorFuse;
                 Assert.Equal(5, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).ContactorDatabaseId);
                 Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
+                // The catalogue's class 10 relay (Type_10) trips in 5 s (it showed -1, a class no conversion knew).
+                Assert.Equal(5.0, ((IHasThermalRelayResult)motorFuse).ThermalRelayDisplayedResult.TripClass.Value);
             }
         }
 

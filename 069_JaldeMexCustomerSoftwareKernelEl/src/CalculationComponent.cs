@@ -657,6 +657,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             {
                 switch (DesignElectricalNetworkComponent.ElectricalComponent.PolarityAsEnum)
                 {
+                    case PolarityEnumeration.TwoPhases:
                     case PolarityEnumeration.Polarity_2P:
                         // Takes the worst of the three phase–phase drops across all modes, for 2P
                         // only.

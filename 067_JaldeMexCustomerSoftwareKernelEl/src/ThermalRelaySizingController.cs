@@ -84,20 +84,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing
             double value = -1;
             switch (theThermalRelayStartClass)
             {
-                // Class10A and Class10 both map to 5.
-                case TripUnitThermalOverloadClass.Class10A:
+                // C10A and C10 both map to 5.
+                case TripUnitThermalOverloadClass.C10A:
                     value = 5;
                     break;
-                case TripUnitThermalOverloadClass.Class10:
+                case TripUnitThermalOverloadClass.C10:
                     value = 5;
                     break;
-                case TripUnitThermalOverloadClass.Class20:
+                case TripUnitThermalOverloadClass.C20:
                     value = 10;
                     break;
-                case TripUnitThermalOverloadClass.Class30:
+                case TripUnitThermalOverloadClass.C30:
                     value = 15; ;
                     break;
-                // The D classes continue the sequence above Class30: 10D gives 20, 20D gives 25,
+                // The D classes continue the sequence above C30: 10D gives 20, 20D gives 25,
                 // and 30D gives 30.
                 case TripUnitThermalOverloadClass.Class10D:
                     value = 20; ;

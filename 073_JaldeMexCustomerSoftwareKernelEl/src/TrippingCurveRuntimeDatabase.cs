@@ -995,25 +995,25 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 case ThermalRelayStartClass.Undefined:
                     thermalClass = TripUnitThermalOverloadClass.Undefined;
                     break;
-                case ThermalRelayStartClass.C5:
+                case ThermalRelayStartClass.Type_5:
                     thermalClass = TripUnitThermalOverloadClass.C5;
                     break;
-                case ThermalRelayStartClass.C10:
+                case ThermalRelayStartClass.Type_10:
                     thermalClass = TripUnitThermalOverloadClass.C10;
                     break;
-                case ThermalRelayStartClass.C15:
+                case ThermalRelayStartClass.Type_15:
                     thermalClass = TripUnitThermalOverloadClass.C15;
                     break;
-                case ThermalRelayStartClass.C20:
+                case ThermalRelayStartClass.Type_20:
                     thermalClass = TripUnitThermalOverloadClass.C20;
                     break;
-                case ThermalRelayStartClass.C25:
+                case ThermalRelayStartClass.Type_25:
                     thermalClass = TripUnitThermalOverloadClass.C25;
                     break;
-                case ThermalRelayStartClass.C30:
+                case ThermalRelayStartClass.Type_30:
                     thermalClass = TripUnitThermalOverloadClass.C30;
                     break;
-                case ThermalRelayStartClass.C10A:
+                case ThermalRelayStartClass.Type_10A:
                     thermalClass = TripUnitThermalOverloadClass.C10A;
                     break;
             }

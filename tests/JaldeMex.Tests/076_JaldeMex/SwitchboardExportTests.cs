@@ -1,6 +1,7 @@
 namespace JaldeMex.Tests.ExportRapsodie
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
@@ -90,6 +91,30 @@ namespace JaldeMex.Tests.ExportRapsodie
             var codes = lines.Where(l => l.Contains("\tGST_ENTR\t")).Select(l => l.Split('\t')[3]).ToList();
             Assert.Equal(breakers.Count, codes.Count);
             Assert.All(codes, code => Assert.StartsWith("GE", code));
+        }
+
+        [Fact]
+        public void ExportElements_WritesAMotorStartersThermalRelayWithItsSettingAndTripClass()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock motor = project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+                // Fuses have no curve step: the calculation sizes the 90 kW motor's starter, whose relay is class 10.
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var exporter = new ExporterRapsodie();
+                NetLVSwitchboard switchboard = exporter.ListElements(project.Controller.CurrentProject).Single();
+
+                exporter.ExportElements(new List<NetLVSwitchboard> { switchboard }, this.folder);
+
+                string[][] lines = File.ReadAllLines(Path.Combine(this.folder, switchboard.Name + exporter.RapsodieExt)).Select(l => l.TrimEnd('\r').Split('\t')).ToArray();
+                string relay = lines.Single(l => l[3] == "ECD_RELAIS")[0];
+                Func<string, string> value = key => lines.Single(l => l[0] == relay && l[2] == key)[3];
+                // The relay is set to the motor's 160 A; class 10 is written as 5 (it read -1: the start class was read under other names).
+                Assert.Equal(new[] { "ThR150", "160", "5" }, new[] { value("NF"), value("CDE_REGTH"), value("CDE_DEMAR") });
+            }
         }
     }
 }

@@ -60,13 +60,13 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             switch (polarity)
             {
-                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.Item2PhN:
+                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.OnePhaseNeutral:
                     return Data.PolarityType.PhN;                        
-                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.Item2Ph:
+                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.TwoPhases:
                     return Data.PolarityType.Item2Ph;                    
-                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.Item3Ph:
+                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.ThreePhases:
                     return Data.PolarityType.Item3Ph;                    
-                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.Item3PhN:
+                case CustomerSoftware.Kernel.ElectricalResources.PolarityEnumeration.ThreePhasesNeutral:
                     return Data.PolarityType.Item3PhN;                    
                 default:
                     return Data.PolarityType.PhN;
@@ -155,13 +155,13 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             switch (sea)
             {
-                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.Item1IT:
+                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.IT:
                     return Data.EarthingSystem.TT;                    
-                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.Item3TN:
+                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.TNS:
                     return Data.EarthingSystem.TNS;                    
-                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.Item2TN:
+                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.TNC:
                     return Data.EarthingSystem.TNC;                   
-                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.Item2ITWithoutNeutral:
+                case CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.TT:
                     return Data.EarthingSystem.TT;                    
                 // Every member not listed above, including any added later to the kernel
                 // enumeration, falls back to IT.

@@ -61,7 +61,8 @@ namespace JaldeMex.Tests.KernelController063
         {
             var controller = new KernelController();
             // A 20 kW load, entered as the property grid does.
-            ((AbstractLoad)((LoadBlock)BuildFeederNetwork(controller)[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            var load = (LoadBlock)BuildFeederNetwork(controller)[2];
+            ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
             ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
             // The calculation sizes every component and stops at the breakers' curve geometry (WPF's).
             Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
@@ -83,6 +84,9 @@ namespace JaldeMex.Tests.KernelController063
             XNamespace ns = "http://www.jaldemex.com/electrical-distribution/exchange-format";
             var exported = XDocument.Load(this.path).Descendants(ns + "Component").Select(c => (string)c.Element(ns + "FunctionalName"));
             Assert.Equal(network.ElectricalComponents.Values.Select(c => c.Name.Value).OrderBy(n => n), exported.OrderBy(n => n));
+            // A terminal carries its polarity and earthing: the load's three phases and neutral, TN-S (it read Ph+N, IT).
+            XElement terminal = XDocument.Load(this.path).Descendants(ns + "Component").Single(c => (string)c.Element(ns + "FunctionalName") == load.LoadItem.Name.Value).Descendants(ns + "Terminal").Single();
+            Assert.Equal(new[] { "3Ph+N", "TN-S" }, new[] { (string)terminal.Attribute("Polarity"), (string)terminal.Attribute("SystemEarthingManagement") });
         }
     }
 }

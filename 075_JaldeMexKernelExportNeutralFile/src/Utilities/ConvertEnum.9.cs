@@ -106,18 +106,18 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
       switch (fuseTechnologyTypeOf)
       {
         // Each catalogue technology maps to exactly one exchange code. Several catalogue values
-        // may share a code, as cylindrical and the default both do.
-        case SE.FuseTechnologyTypeOf.cylindrical:
+        // may share a code, as BS and the default both do.
+        case SE.FuseTechnologyTypeOf.BS:
           return ET.FuseTechnology.BS;
-        case SE.FuseTechnologyTypeOf.Diazed:
+        case SE.FuseTechnologyTypeOf.DIN:
           return ET.FuseTechnology.DIN;
-        case SE.FuseTechnologyTypeOf.DiazedG:
+        case SE.FuseTechnologyTypeOf.DIN_DIAZED:
           return ET.FuseTechnology.DIN_DIAZED;
-        case SE.FuseTechnologyTypeOf.MerlinGerin:
+        case SE.FuseTechnologyTypeOf.NFC:
           return ET.FuseTechnology.NFC;
         default:
-          // Sharing BS with cylindrical means an unmapped technology cannot be told apart from a
-          // cylindrical one in the exported file.
+          // An unmapped technology (HRC, Any) is written BS, so it cannot be told apart from a
+          // BS one in the exported file.
           return ET.FuseTechnology.BS;
       }
 

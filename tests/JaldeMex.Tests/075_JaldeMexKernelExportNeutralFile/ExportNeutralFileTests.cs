@@ -1,16 +1,50 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using JaldeMex.Kernel.ExportNeutralFile;
 using JaldeMex.Kernel.ExportNeutralFile.Data;
 using JaldeMex.Kernel.ExportNeutralFile.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
+using FunctionalBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlock;
+using FunctionalBlockTypeEnumeration = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlockTypeEnumeration;
+using AbstractLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad;
+using LoadBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.LoadBlock;
+using JaldeMex.Tests.KernelController063;
 using Xunit;
 
 namespace JaldeMex.Tests.ExportNeutralFile
 {
+    [Collection("RegulationArea")]
     public class ExportNeutralFileExporterTests
     {
+        [Fact]
+        public void ExportFile_WritesAFuseWithItsCatalogueTechnology()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                // Fuses have no curve step: the calculation sizes the DIN gG fuses of the source and the load.
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // It was written BS: the conversion read technology names added since and set by none.
+                XNamespace ns = "http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy";
+                var fuses = XDocument.Load(path).Descendants(ns + "Fuse").Select(f => (string)f.Element(ns + "FuseTechnology") + " " + (string)f.Element(ns + "FuseType")).ToList();
+                File.Delete(path);
+                Assert.Equal(new[] { "DIN gG", "DIN gG" }, fuses);
+            }
+        }
+
         [Fact]
         public void ConstructorWritesTheVersionsOfTheEmbeddedSchemas()
         {

@@ -160,11 +160,11 @@ INSERT INTO SPDToFuse VALUES(1,1,1,2,32,0,50),(2,2,1,4,100,0,50);
 -- its fuses. Fuse carriers (switch-disconnector-fuses) take the fuses of a technology, type and size within a rating
 -- span; nbPoles as "3P3F".
 CREATE TABLE Fuse(FuseId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, Rating DOUBLE);
-INSERT INTO Fuse VALUES(1,'gG','DIN','00',16),(2,'gG','DIN','00',32),(3,'gG','DIN','00',63),(4,'gG','DIN','00',100),(5,'gG','DIN','1',160),(6,'gG','DIN','2',250),(7,'gG','DIN','3',400),(8,'gG','DIN','3',630),(9,'aM','DIN','00',32),(10,'aM','DIN','00',63),(11,'aM','DIN','1',160),(12,'aM','DIN','2',250);
+INSERT INTO Fuse VALUES(1,'gG','DIN','NH00',16),(2,'gG','DIN','NH00',32),(3,'gG','DIN','NH00',63),(4,'gG','DIN','NH00',100),(5,'gG','DIN','NH1',160),(6,'gG','DIN','NH2',250),(7,'gG','DIN','NH3',400),(8,'gG','DIN','NH3',630),(9,'aM','DIN','NH00',32),(10,'aM','DIN','NH00',63),(11,'aM','DIN','NH1',160),(12,'aM','DIN','NH2',250);
 CREATE TABLE FuseSize(FuseSize TEXT, FuseTechnology TEXT, MarketingOrder INT);
-INSERT INTO FuseSize VALUES('00','DIN',1),('1','DIN',2),('2','DIN',3),('3','DIN',4);
+INSERT INTO FuseSize VALUES('NH00','DIN',1),('NH1','DIN',2),('NH2','DIN',3),('NH3','DIN',4);
 CREATE TABLE FuseRangeRating(FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, RatingMin DOUBLE, RatingMax DOUBLE);
-INSERT INTO FuseRangeRating VALUES('gG','DIN','00',16,100),('gG','DIN','1',125,160),('gG','DIN','2',200,250),('gG','DIN','3',315,630),('aM','DIN','00',16,63),('aM','DIN','1',125,160),('aM','DIN','2',200,250);
+INSERT INTO FuseRangeRating VALUES('gG','DIN','NH00',16,100),('gG','DIN','NH1',125,160),('gG','DIN','NH2',200,250),('gG','DIN','NH3',315,630),('aM','DIN','NH00',16,63),('aM','DIN','NH1',125,160),('aM','DIN','NH2',200,250);
 CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC INT, ApplicationFlags INT);
 INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,1744830464),('aM','DIN',220,500,100000,134217728);
 CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
@@ -172,11 +172,11 @@ INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,174483046
 CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT, gst_entr TEXT);
 INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0,'GEFSA100'),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0,'GEFSA250'),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0,'GEFSA630');
 CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
-INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','00',220,500,16,100),(1,'aM','DIN','00',220,500,16,63),(2,'gG','DIN','1',220,500,125,160),(2,'gG','DIN','2',220,500,200,250),(2,'aM','DIN','1',220,500,125,160),(2,'aM','DIN','2',220,500,200,250),(3,'gG','DIN','3',220,500,315,630);
+INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','NH00',220,500,16,100),(1,'aM','DIN','NH00',220,500,16,63),(2,'gG','DIN','NH1',220,500,125,160),(2,'gG','DIN','NH2',220,500,200,250),(2,'aM','DIN','NH1',220,500,125,160),(2,'aM','DIN','NH2',220,500,200,250),(3,'gG','DIN','NH3',220,500,315,630);
 CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
 INSERT INTO FuseCarrierIcm VALUES('FSA100',10000,220,500),('FSA250',20000,220,500),('FSA630',40000,220,500);
 CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
-INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','00','gG',100),('BarA',100,250,'DIN','1','gG',160);
+INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','NH00','gG',100),('BarA',100,250,'DIN','NH1','gG',160);
 
 -- Busbar trunking (BTS): ranges and ratings (A, peak current in kA), impedances per metre (mΩ/m), I²t (kA²s) as
 -- currency numbers, short-circuit withstand (kA) behind each upstream breaker.

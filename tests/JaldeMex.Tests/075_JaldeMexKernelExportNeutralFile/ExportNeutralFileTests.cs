@@ -37,11 +37,12 @@ namespace JaldeMex.Tests.ExportNeutralFile
 
                 Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
 
-                // It was written BS: the conversion read technology names added since and set by none.
+                // It was written BS: the conversion read technology names added since and set by none; each
+                // size was written A1, the catalogue's sizes not being those the file's conversion reads.
                 XNamespace ns = "http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy";
-                var fuses = XDocument.Load(path).Descendants(ns + "Fuse").Select(f => (string)f.Element(ns + "FuseTechnology") + " " + (string)f.Element(ns + "FuseType")).ToList();
+                var fuses = XDocument.Load(path).Descendants(ns + "Fuse").Select(f => (string)f.Element(ns + "FuseTechnology") + " " + (string)f.Element(ns + "FuseType") + " " + (string)f.Element(ns + "FuseSize")).ToList();
                 File.Delete(path);
-                Assert.Equal(new[] { "DIN gG", "DIN gG" }, fuses);
+                Assert.Equal(new[] { "DIN gG NH00", "DIN gG NH00" }, fuses);
             }
         }
 

@@ -1213,7 +1213,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Adds to the network a copy of the given operating mode; the modes window lists it.
+        /// Adds to the network a copy of the given operating mode, named as its copy; the modes
+        /// window lists it.
         /// </summary>
         public bool AddExploitationMode(Guid exploitationMode)
         {
@@ -1221,6 +1222,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             bool added = useCase.LaunchUseCase(exploitationMode);
             if (added)
             {
+                useCase.CreatedExploitationMode.Name.DisplayedValue = string.Format(CultureInfo.CurrentCulture, GuiControllerResource.DuplicateExploitationMode_CopyOf, useCase.CreatedExploitationMode.Name.DisplayedValue);
                 Session.IsCurrentProjectModified = true;
             }
             return added;

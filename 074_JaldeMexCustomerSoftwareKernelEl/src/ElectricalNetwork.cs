@@ -2152,6 +2152,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                             break;
                         }
                     }
+                    else if (terminal.Type == TerminalType.Input || terminal.Type == TerminalType.DirectUpsInput)
+                    {
+                        // A switch closed again carries its downstream demand upstream, which its
+                        // opening took away there.
+                        Propagate.DoPropagateInsideTerminalOwnerComponent(theElectricalNetwork, theExploitationModeId, PropagationTypeEnumeration.PowerDemandPropagation, terminal);
+                    }
                 }
             }
             else

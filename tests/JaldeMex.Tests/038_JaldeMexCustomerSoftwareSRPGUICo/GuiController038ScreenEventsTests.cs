@@ -318,6 +318,7 @@ namespace JaldeMex.Tests.GuiController038
 
             this.eventAggregator.GetEvent<CompositeAddingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = main });
             Guid copy = modes.Keys.Single(id => id != main);
+            Assert.Equal("Copy of Normal operation", modes[copy].Name.DisplayedValue);
             this.eventAggregator.GetEvent<CompositeSelectingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = copy });
             Assert.Equal(copy, Session.CurrentShematic.CurrentExploitationMode);
 

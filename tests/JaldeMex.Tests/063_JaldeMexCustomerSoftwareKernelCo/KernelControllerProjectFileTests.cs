@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
 
@@ -46,5 +49,44 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(blocks.OrderBy(b => b.Key), network.FunctionalBlocks.Values.ToDictionary(b => b.Id, b => b.BlockType).OrderBy(b => b.Key));
             Assert.Equal(saved.CurrentElectricalNetwork.ElectricalComponents.Keys.OrderBy(k => k), network.ElectricalComponents.Keys.OrderBy(k => k));
         }
-    }
+    
+        [Fact]
+        public void SavedOperatingModesOpenWithTheirSwitchStatesAndTheDiagramSwitchesInAMode()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorBtsCBSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBBtsPassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                // A second mode in which the load's breaker is open.
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid loadBreaker = load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
+                Guid sourceBreaker = source.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
+                ((IExploitationModeSwitch)project.Network.ElectricalComponents[loadBreaker].ExploitationElectricalComponentDictionary[backup]).IsClosed.Value = false;
+
+                var stream = new MemoryStream();
+                Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                stream.Position = 0;
+                var controller = new KernelController();
+                Assert.True(((UseCaseOpenProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+                ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+                Assert.Equal(new[] { main, backup }, network.ExploitationModeDictionary.Keys.ToArray());
+                Func<Guid, Guid, double> current = (component, mode) => network.ElectricalComponents[component].ExploitationElectricalComponentDictionary[mode].MaximumPhaseCurrent;
+                Assert.Equal(0, current(sourceBreaker, backup));
+                Assert.True(current(sourceBreaker, main) > 0);
+
+                // The diagram's switch button closes the load's breaker in the mode it shows (its
+                // per-mode state had lost its texts on opening), and the source carries the load again.
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(network, true);
+                diagram.CurrentExploitationMode = backup;
+                Assert.True(diagram.ChangeSwitchState(network.ElectricalComponents[loadBreaker].ElectricalComponent.Id));
+                Assert.Equal(current(sourceBreaker, main), current(sourceBreaker, backup));
+            }
+        }
+}
 }

@@ -61,7 +61,9 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                         string type = property.Parent.Attribute("name").Value;
                         string owner = source == "DisplaySolution" ? (type.EndsWith("Load") || type == "Lighting" || type == "Socket" ? "Load" : type) + "DisplayResult"
                             : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : type;
-                        Assert.True(ElectricalProperty.GetMostSpecificProperty(KernelType(owner), property.Attribute("name").Value) != null, owner + "." + property.Attribute("name").Value);
+                        // A switch's state is read from the component's state in the mode shown.
+                        Type ownerType = property.Attribute("name").Value == "IsClosed" ? typeof(IExploitationModeSwitch) : KernelType(owner);
+                        Assert.True(ElectricalProperty.GetMostSpecificProperty(ownerType, property.Attribute("name").Value) != null || ownerType.GetProperty(property.Attribute("name").Value) != null, owner + "." + property.Attribute("name").Value);
                     }
                 }
 
@@ -78,9 +80,9 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// As the grid and the tree read them: each row of the component's type, through its source, by source and name,
         /// with the value a cell (and the grid's Excel export) shows: none where the property does not apply.
         /// </summary>
-        private static IDictionary<string, string> Rows(Type presenter, NetworkItem item, KernelNetworkScope project)
+        private static IDictionary<string, string> Rows(Type presenter, NetworkItem item, KernelNetworkScope project, Guid? mode = null)
         {
-            Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+            Guid main = mode ?? project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
             var file = (XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
             string type = ElectricalPropertyTools.GetShortNameFromType(item is ElectricalNetworkComponent ? ((ElectricalNetworkComponent)item).ElectricalComponent.GetType() : item.GetType());
             return file.Elements("Component").Single(c => c.Attribute("name").Value == type).Elements("Property").ToDictionary(
@@ -122,6 +124,25 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.Equal("8907", Rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
                     IDictionary<string, string> starter = Rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project);
                     Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
+                }
+            }
+        }
+
+        [Fact]
+        public void TheGridAndTheTreeShowASwitchsStateInTheOperatingModeShown()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                NetCircuitBreaker breaker = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                ((IExploitationModeSwitch)breaker.ExploitationElectricalComponentDictionary[backup]).IsClosed.Value = false;
+
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    Assert.Equal(new[] { "True", "False" }, new[] { main, backup }.Select(mode => Rows(presenter, breaker, project, mode)[".IsClosed"]));
                 }
             }
         }

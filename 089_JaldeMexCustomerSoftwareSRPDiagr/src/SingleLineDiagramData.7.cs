@@ -317,6 +317,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 				{MotorBlockStartUpTypeOf.Direct.ToString(), VisualMotorStarterTypes.Direct}, 
                 {MotorBlockStartUpTypeOf.DirectOnLine.ToString(), VisualMotorStarterTypes.Direct}, // the kernel's name (063, 068, 073) for a direct start
                 {MotorBlockStartUpTypeOf.StarDelta.ToString(), VisualMotorStarterTypes.StarDelta},
+                {MotorBlockStartUpTypeOf.StarDeltaAuto.ToString(), VisualMotorStarterTypes.StarDelta}, // the kernel's name (063, 068, 073) for a star-delta start
 				{MotorBlockStartUpTypeOf.VariableSpeedDrive.ToString(), VisualMotorStarterTypes.VariableSpeedDrive},
                 {MotorBlockStartUpTypeOf.SoftStarter.ToString(), VisualMotorStarterTypes.SoftStarter}};
 

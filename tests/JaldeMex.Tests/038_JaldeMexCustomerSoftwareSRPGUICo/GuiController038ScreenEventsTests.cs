@@ -12,6 +12,7 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
     using JaldeMex.CustomerSoftware.Kernel.Project;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
@@ -298,7 +299,8 @@ namespace JaldeMex.Tests.GuiController038
             Session.CurrentShematic.SingleLineDiagramDataComponentVisualChanged += (sender, e) => visuals.Add(e);
             Session.CurrentShematic.UpdateDynamicVisualStyle();
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == link.ElectricalComponent.Id && v.VisualDirectLink == VisualDirectLink.Bts);
-            Guid motor = motorCircuit.ElectricalComponents.Values.OfType<NetAsynchronousMotor>().Single().ElectricalComponent.Id;
+            var motorComponent = (AsynchronousMotor)motorCircuit.ElectricalComponents.Values.OfType<NetAsynchronousMotor>().Single().ElectricalComponent;
+            Guid motor = motorComponent.Id;
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == motor && v.VisualMotorStarterChangedType == VisualMotorStarterTypes.Direct);
             Func<FunctionalBlock, string> earthing = block => string.Join(" ", visuals.Where(v => v.BusinessComponent.BusinessIdentifier == block.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Id)
                 .Select(v => v.VisualEarthConnectionTypeOfChangedType + "/" + v.VisualSeaChangedType));
@@ -307,6 +309,9 @@ namespace JaldeMex.Tests.GuiController038
             Guid sourceCable = source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Id;
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == sourceCable && v.VisualConductorChangedType == VisualConductorTypes.P3PE);
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == ups && v.VisualUpsChangedType == VisualUpsTypes.NotMutualized);
+            motorComponent.StartupTypeOf.Value = MotorBlockStartUpTypeOf.StarDeltaAuto.ToString();
+            Session.CurrentShematic.UpdateDynamicVisualStyle();
+            Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == motor && v.VisualMotorStarterChangedType == VisualMotorStarterTypes.StarDelta);
         }
 
         [Fact]

@@ -60,7 +60,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         /// </summary>
         public bool CreateRelaySizingWishes(double designVoltage, double protectedTransformerPower)
         {
-            this.SizingWishes = new MVProtectionSizingWishes(WishesMVProtectionType.Relay, WishesMVProtectionRelayType.VIP);
+            // The relay type and VIP range the user chose on the protection (066's Generic/Vip).
+            var protection = ((NetMVProtection)this.DesignElectricalNetworkComponent).ElectricalComponent;
+            this.SizingWishes = new MVProtectionSizingWishes(WishesMVProtectionType.Relay, protection.RelayMVType.Value == "Generic" ? WishesMVProtectionRelayType.Generic : WishesMVProtectionRelayType.VIP);
+            this.SizingWishes.VipRange = protection.RelayVipRange.Value;
             return this.FillCommonWishes(designVoltage, protectedTransformerPower);
         }
 
@@ -93,7 +96,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         /// <summary>
         /// Sets the curve of the chosen protection from its defaults and checks it against the
         /// network: its rating must carry the demand, and it must trip on the minimum MV
-        /// short-circuit current (negative infinity when that current is unknown). Returns false
+        /// short-circuit current when it is known (negative infinity or 0 when not calculated). Returns false
         /// when there is no solution or a check fails.
         /// </summary>
         public bool UpdateMVProtectionCurveSetting(double lvShortCircuitRatioMin, double mvShortCircuitMin, double currentMaxDemand, bool lvProtectionIsCircuitBreaker)
@@ -113,7 +116,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 AddSizingMessageWithComponentName("Sizing.MVProtection.Error.RatingLowerThanDemand", ElectricalPropertyBuilder.Build(currentMaxDemand, Power10Ratio.Unit, MksaUnit.Ampere));
                 result = false;
             }
-            if (!double.IsNegativeInfinity(mvShortCircuitMin) && rating >= mvShortCircuitMin)
+            if (mvShortCircuitMin > 0 && rating >= mvShortCircuitMin)
             {
                 AddSizingMessageWithComponentName("Sizing.MVProtection.Error.NoTripOnMinimumShortCircuit", ElectricalPropertyBuilder.Build(mvShortCircuitMin, Power10Ratio.Unit, MksaUnit.Ampere));
                 result = false;

@@ -130,9 +130,9 @@ INSERT INTO Contactor VALUES(1,'Ctr9','AC3',9,220,690,3,'GECtr9'),(2,'Ctr25','AC
 CREATE TABLE SoftStarter(SoftStarterId INT, Designation TEXT);
 INSERT INTO SoftStarter VALUES(1,'SoSt22'),(2,'SoSt55'),(3,'SoSt110');
 
--- MV protections of the HV/LV transformers: fuses and relays with their rating settings.
+-- MV protections of the HV/LV transformers: fuses (network and assigned voltage in V, transformer power in VA) and relays with their rating settings.
 CREATE TABLE MVFuse(MVFuseId INT, FuseType TEXT, Range TEXT, RatedVoltage DOUBLE, AssignedVoltage DOUBLE, TransformerPower DOUBLE, Rating DOUBLE, RatingMin DOUBLE, RatingMax DOUBLE, TypEqt TEXT);
-INSERT INTO MVFuse VALUES(1,'MVF','MVFuseA',24,20,250,16,10,25,'SM'),(2,'MVF','MVFuseA',24,20,400,25,16,40,'SM'),(3,'MVF','MVFuseA',24,20,630,40,25,63,'SM'),(4,'MVF','MVFuseA',24,20,800,40,31.5,63,'SM'),(5,'MVF','MVFuseA',24,20,1000,50,40,63,'SM');
+INSERT INTO MVFuse VALUES(1,'Din','MVFuseA',20000,24000,250000,16,10,25,'SM6'),(2,'Din','MVFuseA',20000,24000,400000,25,16,40,'SM6'),(3,'Din','MVFuseA',20000,24000,630000,40,25,63,'SM6'),(4,'Din','MVFuseA',20000,24000,800000,40,31.5,63,'SM6'),(5,'Din','MVFuseA',20000,24000,1000000,50,40,63,'SM6');
 CREATE TABLE VIPMVRelay(RelayDesignation TEXT, RelayMinRating DOUBLE, RelayMaxRating DOUBLE);
 INSERT INTO VIPMVRelay VALUES('RelayA',5,200);
 CREATE TABLE VIPMVRelayRatings(RelayDesignation TEXT, Rating DOUBLE);

@@ -79,8 +79,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 this.AddMessage(sizingMessage);
              }//foreach (SizingMessage sizingMessage in mvProtectionSolution.SizingMessageList)
 
-             // The curve is added only when a solution exists.
-             TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(currentSolution);
+             // The curve is refreshed only when a solution exists, using the protection type and
+             // relay type from the wishes.
+             CurveController.UpdateSolutionCurve(currentSolution, mvProtectionWishes.WishesMvProtectionType, mvProtectionWishes.WishesMVProtectionRelayType);
           }//if (mvProtectionSolutionArray != null && mvProtectionSolutionArray.Length>0)
 
           // The return value reports only whether the cache was hit, not whether sizing succeeded.

@@ -8,6 +8,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -272,6 +273,41 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
                 Assert.All(source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>(), fuse => Assert.NotNull(fuse.SizingResult.CurrentSolution));
+            }
+        }
+
+        [Theory]
+        [InlineData("FuseCombinationUnit", "Fuse")]
+        [InlineData("Relay", "Relay")]
+        public void AnMvProtectionChosenAsFuseOrRelayIsSizedFromTheCatalogueAndShown(string type, string label)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetMVProtection protection = source.ElectricalComponents.Values.OfType<NetMVProtection>().Single();
+                MVProtection mv = protection.ElectricalComponent;
+                Assert.True(((UseCaseChangePropertyMVProtection)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyMVProtection)).LaunchUseCase(mv, mv.ProtectionMVTypeOf, type, label));
+
+                // The 250 kVA transformer's 20 kV protection is the catalogue's DIN fuse for SM6 equipment,
+                // or the VIP relay of the chosen range with its curve, and the calculation ends well.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                var shown = (MVProtectionDisplayResult)protection.DisplayedResult;
+                if (type == "Relay")
+                {
+                    Assert.Equal("RelayA", shown.Range.Value);
+                    Assert.NotNull(((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve);
+                }
+                else
+                {
+                    Assert.Equal(new object[] { "MVFuseA", 16.0, 20000.0, 24000.0 }, new object[] { shown.FuseRange.Value, shown.FuseRating.Value, shown.DesignVoltage.Value, shown.AssignedVoltage.Value });
+                }
             }
         }
 

@@ -230,9 +230,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             mvProtectionSizingResult.CalculatedSolutionLocked = false;
                         }
 
-                        // The type is written only when the display value is one of the allowed
-                        // list values; the generic write at the end still happens regardless.
-                        if (mvProtection.ProtectionMVTypeOf.ValueList.ContainsValue(theNewDisplayValueToSet.ToString()))
+                        // The type is written only when it is the property changed and the display value is
+                        // one of the allowed list values; the generic write at the end still happens regardless.
+                        if (theElectricalPropertyToModify == mvProtection.ProtectionMVTypeOf && mvProtection.ProtectionMVTypeOf.ValueList.ContainsValue(theNewDisplayValueToSet.ToString()))
                         {
                             mvProtection.ProtectionMVTypeOf.WriteValue(theNewValueToSet);
 

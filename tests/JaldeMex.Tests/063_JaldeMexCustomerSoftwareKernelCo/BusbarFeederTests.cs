@@ -277,9 +277,10 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Theory]
-        [InlineData("FuseCombinationUnit", "Fuse")]
-        [InlineData("Relay", "Relay")]
-        public void AnMvProtectionChosenAsFuseOrRelayIsSizedFromTheCatalogueAndShown(string type, string label)
+        [InlineData("FuseCombinationUnit", "Fuse", null)]
+        [InlineData("Relay", "Relay", "RelayA")]
+        [InlineData("Relay", "Relay", "Generic")]
+        public void AnMvProtectionChosenAsFuseOrRelayIsSizedFromTheCatalogueAndShown(string type, string label, string relayRange)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -290,7 +291,15 @@ namespace JaldeMex.Tests.KernelController063
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 NetMVProtection protection = source.ElectricalComponents.Values.OfType<NetMVProtection>().Single();
                 MVProtection mv = protection.ElectricalComponent;
-                Assert.True(((UseCaseChangePropertyMVProtection)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyMVProtection)).LaunchUseCase(mv, mv.ProtectionMVTypeOf, type, label));
+                var change = (UseCaseChangePropertyMVProtection)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyMVProtection);
+                Assert.True(change.LaunchUseCase(mv, mv.ProtectionMVTypeOf, type, label));
+                if (relayRange == "Generic")
+                {
+                    // The generic relay type keeps a relay (it wrote the protection's own type Generic: unsized).
+                    Assert.True(change.LaunchUseCase(mv, mv.RelayMVType, "Generic", "Generic"));
+                    Assert.Equal(new[] { "Relay", "Generic" }, new[] { mv.ProtectionMVTypeOf.Value, mv.RelayMVType.Value });
+                    return;
+                }
 
                 // The 250 kVA transformer's 20 kV protection is the catalogue's DIN fuse for SM6 equipment,
                 // or the VIP relay of the chosen range with its curve, and the calculation ends well.
@@ -301,7 +310,7 @@ namespace JaldeMex.Tests.KernelController063
                 var shown = (MVProtectionDisplayResult)protection.DisplayedResult;
                 if (type == "Relay")
                 {
-                    Assert.Equal("RelayA", shown.Range.Value);
+                    Assert.Equal(relayRange, shown.Range.Value);
                     Assert.NotNull(((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve);
                 }
                 else

@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -26,6 +29,39 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(400000, transformer.Sr.Value);
                 load.Pr.DisplayedValue = "350000";
                 Assert.Equal(630000, transformer.Sr.Value);
+            }
+        }
+
+        [Fact]
+        public void TheBusbarsKsAndALoadsKuEnteredInTheGridWeightTheDemandTheFeederIsSizedOn()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(source, busbar));
+                var loads = new[] { 0, 1, 2 }.Select(i => (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)).ToArray();
+                foreach (LoadBlock load in loads)
+                {
+                    Assert.True(project.Connect(busbar, load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                }
+
+                // The grid shows and sets the main mode's Ks and Ku (039): 3 x 10 kW at cos phi 0.8
+                // with Ks 0.8 is 24 kW, 30 kVA (8 kW, 10 kVA a phase), 43.3 A at 400 V in the source's fuse (it stayed 54.1 A).
+                var fuse = source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var busbarMode = (ExploitationComponentWihtKs)busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+                busbarMode.Ks.DisplayedValue = "0.8";
+                ElectricalPower demand = fuse.ExploitationElectricalComponentDictionary.Values.Single().ThreePhaseElectricalPowerDemand.MaxPhases();
+                Assert.Equal(new[] { 8000.0, 10000.0 }, new[] { Math.Round(demand.ActivePower, 6), Math.Round(demand.ApparentPower, 6) });
+                Assert.Equal(30000 / (Math.Sqrt(3) * 400), fuse.CurrentMaxDemandWithKu, 6);
+
+                // Ku 0.5 on one load: (2 + 0.5) x 18.04 A x 0.8 = 36.1 A, on which the fuse is sized.
+                var loadMode = (ExploitationNetLoad)loads[1].LoadItem.ExploitationElectricalComponentDictionary.Values.Single();
+                loadMode.Ku.DisplayedValue = "0.5";
+                Assert.Equal(2.5 * 12500 / (Math.Sqrt(3) * 400) * 0.8, fuse.CurrentMaxDemandWithKu, 6);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal(2.5 * 12500 / (Math.Sqrt(3) * 400) * 0.8, fuse.CurrentMaxDemandWithKu, 6);
             }
         }
 

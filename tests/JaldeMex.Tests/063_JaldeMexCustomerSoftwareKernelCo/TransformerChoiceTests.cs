@@ -66,6 +66,26 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ALoadEnteredByItsCurrentAsksThePowerOfItsPhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                ExploitationElectricalNetworkComponent busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+
+                // The passive load's default entry, its current: 20 A at 400 V on three phases and neutral at
+                // cos phi 0.8 is sqrt(3) x 400 x 20 x 0.8 = 11.1 kW (it asked 400 x 20 x 0.8, 6.4 kW).
+                load.Ir.DisplayedValue = "20";
+                Assert.Equal(Math.Sqrt(3) * 400 * 20 * 0.8, busbar.ActivePowerDemandNeutral.Value, 6);
+                // On one phase and neutral the 20 A are 400 / sqrt(3) x 20 x 0.8 = 3.7 kW, on one phase.
+                load.Polarity.DisplayedValue = "1P+N";
+                Assert.Equal(400 / Math.Sqrt(3) * 20 * 0.8, busbar.ActivePowerDemandNeutral.Value, 6);
+                Assert.Equal(new[] { 20.0, 0, 0 }, new[] { busbar.CurrentDemand1.Value, busbar.CurrentDemand2.Value, busbar.CurrentDemand3.Value });
+            }
+        }
+
+        [Fact]
         public void ALockedTransformerBelowTheDemandIsKeptAndTheRefusalNamesTheDemandsPower()
         {
             using (var project = new KernelNetworkScope())

@@ -24,18 +24,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.LoadTools
 
             switch (thePolarity)
             {
-                // BPN counts as three phases, the same as TPN.
-                case PolarityEnumeration.BPN:
+                // The polarities the components carry, with or without neutral.
+                case PolarityEnumeration.ThreePhases:
                     phaseNumber = 3;
                     break;
-                case PolarityEnumeration.TPN:
+                case PolarityEnumeration.ThreePhasesNeutral:
                     phaseNumber = 3;
                     break;
-                // TP counts as two phases.
-                case PolarityEnumeration.TP:
+                case PolarityEnumeration.TwoPhases:
                     phaseNumber = 2;
                     break;
-                case PolarityEnumeration.SPN:
+                case PolarityEnumeration.OnePhase:
+                case PolarityEnumeration.OnePhaseNeutral:
                     phaseNumber = 1;
                     break;
             }

@@ -6,6 +6,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.LoadTools;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
@@ -549,18 +550,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <returns>true if applicable</returns>
         private static bool IsPhaseConnectionApplicable(PolarityEnumeration inputPolarity, PolarityEnumeration outputPolarity)
         {
-            // Applicable only when the first polarity is P1 or P2 and the second is P3 or N, or
-            // when the first is P3 and the second is N. Unknown, N and any other value give false.
+            // Applicable only when the first polarity has three phases and the second two or one,
+            // or when the first has two phases and the second one. Undefined, one phase and any
+            // other value give false.
             switch (inputPolarity)
             {
                 case PolarityEnumeration.Undefined:
                     return false;
-                case PolarityEnumeration.P2:
-                case PolarityEnumeration.P1:
-                    return outputPolarity == PolarityEnumeration.P3 || outputPolarity == PolarityEnumeration.N;
-                case PolarityEnumeration.P3:
-                    return outputPolarity == PolarityEnumeration.N;
-                case PolarityEnumeration.N:
+                case PolarityEnumeration.ThreePhases:
+                case PolarityEnumeration.ThreePhasesNeutral:
+                    return outputPolarity == PolarityEnumeration.TwoPhases || LoadToolsMethods.GetPhaseNumber(outputPolarity) == 1;
+                case PolarityEnumeration.TwoPhases:
+                    return LoadToolsMethods.GetPhaseNumber(outputPolarity) == 1;
+                case PolarityEnumeration.OnePhase:
+                case PolarityEnumeration.OnePhaseNeutral:
                     return false;
             }
 
@@ -575,22 +578,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         {
             List<string> authorize = new List<string>();
             PhaseConnectionEnumeration defaultValue = PhaseConnectionEnumeration.All;
-            // Authorized values by upstream polarity: Unknown, P1 and P2 allow only All. P3 allows
-            // the three phase pairs, with Ph12 as the default. N allows the single phases plus
-            // Auto, with Ph1 as the default. Any other value leaves the list empty with All as the
-            // default.
+            // Authorized values by polarity: Undefined and three phases allow only All. Two phases
+            // allow the three phase pairs, with Ph12 as the default. One phase allows the single
+            // phases plus Auto, with Ph1 as the default. Any other value leaves the list empty
+            // with All as the default.
             switch (upStreamPolarity)
             {
                 case PolarityEnumeration.Undefined:
-                case PolarityEnumeration.P1:
-                case PolarityEnumeration.P2:
+                case PolarityEnumeration.ThreePhasesNeutral:
+                case PolarityEnumeration.ThreePhases:
                     {
                         defaultValue = PhaseConnectionEnumeration.All;
                         authorize.Add(PhaseConnectionEnumeration.All.ToString());
                         break;
                     }
 
-                case PolarityEnumeration.P3:
+                case PolarityEnumeration.TwoPhases:
                     {
                         defaultValue = PhaseConnectionEnumeration.Ph12;
                         authorize.Add(PhaseConnectionEnumeration.Ph12.ToString());
@@ -599,7 +602,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         break;
                     }
 
-                case PolarityEnumeration.N:
+                case PolarityEnumeration.OnePhase:
+                case PolarityEnumeration.OnePhaseNeutral:
                     {
                         defaultValue = PhaseConnectionEnumeration.Ph1;
                         authorize.Add(PhaseConnectionEnumeration.Ph1.ToString());
@@ -890,9 +894,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // example, (2, 5, 7) sends the whole sum to phase 1.
             if (sourcePower.Phase1HasLowestApparentPower)
             {
-                // Only a neutral input polarity collapses the current onto one phase. Any other
+                // Only a one-phase input polarity collapses the current onto one phase. Any other
                 // polarity falls through and returns the input unchanged.
-                if (polarity == PolarityEnumeration.N)
+                if (LoadToolsMethods.GetPhaseNumber(polarity) == 1)
                 {
                     ThreePhasesCurrent upStreamCurrent = new ThreePhasesCurrent(currentToPropagate.CurrentPhase2 + currentToPropagate.CurrentPhase1 + currentToPropagate.CurrentPhase3, 0, 0);
                     return upStreamCurrent;
@@ -900,7 +904,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             }
             else if (sourcePower.Phase2HasLowestApparentPower)
             {
-                if (polarity == PolarityEnumeration.N)
+                if (LoadToolsMethods.GetPhaseNumber(polarity) == 1)
                 {
                     ThreePhasesCurrent upStreamCurrent = new ThreePhasesCurrent(0, currentToPropagate.CurrentPhase2 + currentToPropagate.CurrentPhase1 + currentToPropagate.CurrentPhase3, 0);
                     return upStreamCurrent;
@@ -908,7 +912,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             }
             else
             {
-                if (polarity == PolarityEnumeration.N)
+                if (LoadToolsMethods.GetPhaseNumber(polarity) == 1)
                 {
                     ThreePhasesCurrent upStreamCurrent = new ThreePhasesCurrent(0, 0, currentToPropagate.CurrentPhase2 + currentToPropagate.CurrentPhase1 + currentToPropagate.CurrentPhase3);
                     return upStreamCurrent;
@@ -931,7 +935,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // and power always land on the same phase.
             if (sourcePower.Phase1HasLowestApparentPower)
             {
-                if (polarity == PolarityEnumeration.N)
+                if (LoadToolsMethods.GetPhaseNumber(polarity) == 1)
                 {
                     ThreePhasesElectricalPower upStreamState = new ThreePhasesElectricalPower(powerToPropagate.ElectricalPowerPhase2 + powerToPropagate.ElectricalPowerPhase1 + powerToPropagate.ElectricalPowerPhase3, ElectricalPower.Zero, ElectricalPower.Zero);
                     return upStreamState;
@@ -939,7 +943,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             }
             else if (sourcePower.Phase2HasLowestApparentPower)
             {
-                if (polarity == PolarityEnumeration.N)
+                if (LoadToolsMethods.GetPhaseNumber(polarity) == 1)
                 {
                     ThreePhasesElectricalPower upStreamState = new ThreePhasesElectricalPower(ElectricalPower.Zero, powerToPropagate.ElectricalPowerPhase2 + powerToPropagate.ElectricalPowerPhase1 + powerToPropagate.ElectricalPowerPhase3, ElectricalPower.Zero);
                     return upStreamState;
@@ -947,7 +951,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             }
             else
             {
-                if (polarity == PolarityEnumeration.N)
+                if (LoadToolsMethods.GetPhaseNumber(polarity) == 1)
                 {
                     ThreePhasesElectricalPower upStreamState = new ThreePhasesElectricalPower(ElectricalPower.Zero, ElectricalPower.Zero, powerToPropagate.ElectricalPowerPhase2 + powerToPropagate.ElectricalPowerPhase1 + powerToPropagate.ElectricalPowerPhase3);
                     return upStreamState;

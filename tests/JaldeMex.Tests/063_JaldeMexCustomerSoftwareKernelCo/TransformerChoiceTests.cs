@@ -86,6 +86,32 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void SinglePhaseLoadsAreSpreadOverThePhasesTheirConnectionsChoose()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var loads = new[] { (LoadBlock)blocks[2], (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+                foreach (LoadBlock load in loads)
+                {
+                    Assert.True(load == blocks[2] || project.Connect(blocks[1], load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                }
+
+                // A one-phase load's connection offers its phase, on phase 1 by default (it offered none, all on phase 1).
+                Connection[] connections = loads.Select(l => l.FirstInputTerminal.ConnectedConnection).ToArray();
+                Assert.Equal(new[] { "Ph1", "Ph2", "Ph3", "Auto" }, connections[0].PhaseConnection.ValueList.Keys);
+                connections[1].PhaseConnection.Value = "Ph2";
+                connections[2].PhaseConnection.Value = "Ph3";
+
+                // 10 kW at cos phi 0.8 on 230 V is 54.1 A on each phase of the busbar.
+                ExploitationElectricalNetworkComponent busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+                Assert.All(new[] { busbar.CurrentDemand1.Value, busbar.CurrentDemand2.Value, busbar.CurrentDemand3.Value }, i => Assert.Equal(12500 * Math.Sqrt(3) / 400, i, 6));
+            }
+        }
+
+        [Fact]
         public void ALockedTransformerBelowTheDemandIsKeptAndTheRefusalNamesTheDemandsPower()
         {
             using (var project = new KernelNetworkScope())

@@ -22,5 +22,28 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             get { return base.ElectricalComponent as SynchronousGenerator; }
             set { base.ElectricalComponent = value; }
         }
+
+        /// <summary>
+        /// A changed demand flags the generator's solution to be chosen again, as a transformer's does.
+        /// </summary>
+        public override void SubscribeToElectricalComponentEvent(Guid theExploitationModeId)
+        {
+            base.SubscribeToElectricalComponentEvent(theExploitationModeId);
+            this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop.ValueChanged += this.PowerDemandModifiedFlipFlop;
+        }
+
+        public override void UnsubscribeToElectricalComponentEvent(Guid theExploitationModeId)
+        {
+            this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop.ValueChanged -= this.PowerDemandModifiedFlipFlop;
+            base.UnsubscribeToElectricalComponentEvent(theExploitationModeId);
+        }
+
+        private void PowerDemandModifiedFlipFlop(object sender, EventArgs e)
+        {
+            if (this.ChooseCurrentSolution != null)
+            {
+                this.ElectricalComponent.SolutionNeedToBeComputed.Value = true;
+            }
+        }
     }
 }

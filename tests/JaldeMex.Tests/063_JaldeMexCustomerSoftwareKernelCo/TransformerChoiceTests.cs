@@ -33,6 +33,29 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AGeneratorFollowsTheDemandAsATransformerDoes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var generator = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(generator, busbar) && project.Connect(busbar, load));
+                var generatorSr = ((SynchronousGenerator)generator.SourceItem.ElectricalComponent).Sr;
+
+                // 100 kW at cos phi 0.8 asks 125 kVA, above the 100 kVA generator (which it kept): the
+                // catalogue's 250 kVA; 300 kW asks 375 kVA: 500 kVA; and back down.
+                var pr = ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr;
+                pr.DisplayedValue = "100000";
+                Assert.Equal(250000, generatorSr.Value);
+                pr.DisplayedValue = "300000";
+                Assert.Equal(500000, generatorSr.Value);
+                pr.DisplayedValue = "20000";
+                Assert.Equal(100000, generatorSr.Value);
+            }
+        }
+
+        [Fact]
         public void TheBusbarsKsAndALoadsKuEnteredInTheGridWeightTheDemandTheFeederIsSizedOn()
         {
             using (var project = new KernelNetworkScope())

@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -26,6 +29,108 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(400000, transformer.Sr.Value);
                 load.Pr.DisplayedValue = "350000";
                 Assert.Equal(630000, transformer.Sr.Value);
+            }
+        }
+
+        [Fact]
+        public void AGeneratorFollowsTheDemandAsATransformerDoes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var generator = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(generator, busbar) && project.Connect(busbar, load));
+                var generatorSr = ((SynchronousGenerator)generator.SourceItem.ElectricalComponent).Sr;
+
+                // 100 kW at cos phi 0.8 asks 125 kVA, above the 100 kVA generator (which it kept): the
+                // catalogue's 250 kVA; 300 kW asks 375 kVA: 500 kVA; and back down.
+                var pr = ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr;
+                pr.DisplayedValue = "100000";
+                Assert.Equal(250000, generatorSr.Value);
+                pr.DisplayedValue = "300000";
+                Assert.Equal(500000, generatorSr.Value);
+                pr.DisplayedValue = "20000";
+                Assert.Equal(100000, generatorSr.Value);
+            }
+        }
+
+        [Fact]
+        public void TheBusbarsKsAndALoadsKuEnteredInTheGridWeightTheDemandTheFeederIsSizedOn()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(source, busbar));
+                var loads = new[] { 0, 1, 2 }.Select(i => (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)).ToArray();
+                foreach (LoadBlock load in loads)
+                {
+                    Assert.True(project.Connect(busbar, load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                }
+
+                // The grid shows and sets the main mode's Ks and Ku (039): 3 x 10 kW at cos phi 0.8
+                // with Ks 0.8 is 24 kW, 30 kVA (8 kW, 10 kVA a phase), 43.3 A at 400 V in the source's fuse (it stayed 54.1 A).
+                var fuse = source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var busbarMode = (ExploitationComponentWihtKs)busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+                busbarMode.Ks.DisplayedValue = "0.8";
+                ElectricalPower demand = fuse.ExploitationElectricalComponentDictionary.Values.Single().ThreePhaseElectricalPowerDemand.MaxPhases();
+                Assert.Equal(new[] { 8000.0, 10000.0 }, new[] { Math.Round(demand.ActivePower, 6), Math.Round(demand.ApparentPower, 6) });
+                Assert.Equal(30000 / (Math.Sqrt(3) * 400), fuse.CurrentMaxDemandWithKu, 6);
+
+                // Ku 0.5 on one load: (2 + 0.5) x 18.04 A x 0.8 = 36.1 A, on which the fuse is sized.
+                var loadMode = (ExploitationNetLoad)loads[1].LoadItem.ExploitationElectricalComponentDictionary.Values.Single();
+                loadMode.Ku.DisplayedValue = "0.5";
+                Assert.Equal(2.5 * 12500 / (Math.Sqrt(3) * 400) * 0.8, fuse.CurrentMaxDemandWithKu, 6);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal(2.5 * 12500 / (Math.Sqrt(3) * 400) * 0.8, fuse.CurrentMaxDemandWithKu, 6);
+            }
+        }
+
+        [Fact]
+        public void ALoadEnteredByItsCurrentAsksThePowerOfItsPhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                ExploitationElectricalNetworkComponent busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+
+                // The passive load's default entry, its current: 20 A at 400 V on three phases and neutral at
+                // cos phi 0.8 is sqrt(3) x 400 x 20 x 0.8 = 11.1 kW (it asked 400 x 20 x 0.8, 6.4 kW).
+                load.Ir.DisplayedValue = "20";
+                Assert.Equal(Math.Sqrt(3) * 400 * 20 * 0.8, busbar.ActivePowerDemandNeutral.Value, 6);
+                // On one phase and neutral the 20 A are 400 / sqrt(3) x 20 x 0.8 = 3.7 kW, on one phase.
+                load.Polarity.DisplayedValue = "1P+N";
+                Assert.Equal(400 / Math.Sqrt(3) * 20 * 0.8, busbar.ActivePowerDemandNeutral.Value, 6);
+                Assert.Equal(new[] { 20.0, 0, 0 }, new[] { busbar.CurrentDemand1.Value, busbar.CurrentDemand2.Value, busbar.CurrentDemand3.Value });
+            }
+        }
+
+        [Fact]
+        public void SinglePhaseLoadsAreSpreadOverThePhasesTheirConnectionsChoose()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var loads = new[] { (LoadBlock)blocks[2], (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+                foreach (LoadBlock load in loads)
+                {
+                    Assert.True(load == blocks[2] || project.Connect(blocks[1], load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                }
+
+                // A one-phase load's connection offers its phase, on phase 1 by default (it offered none, all on phase 1).
+                Connection[] connections = loads.Select(l => l.FirstInputTerminal.ConnectedConnection).ToArray();
+                Assert.Equal(new[] { "Ph1", "Ph2", "Ph3", "Auto" }, connections[0].PhaseConnection.ValueList.Keys);
+                connections[1].PhaseConnection.Value = "Ph2";
+                connections[2].PhaseConnection.Value = "Ph3";
+
+                // 10 kW at cos phi 0.8 on 230 V is 54.1 A on each phase of the busbar.
+                ExploitationElectricalNetworkComponent busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+                Assert.All(new[] { busbar.CurrentDemand1.Value, busbar.CurrentDemand2.Value, busbar.CurrentDemand3.Value }, i => Assert.Equal(12500 * Math.Sqrt(3) / 400, i, 6));
             }
         }
 

@@ -526,7 +526,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             switch (myElectricalNetworkComponent.ElectricalComponent.ReadSeaAsEnum())
             {
-                case SystemEarthingArrangementEnumeration.Tnc:
+                case SystemEarthingArrangementEnumeration.TNC:
                     {
                         if (myRcdOwner.RcdRequested)
                         {
@@ -550,7 +550,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         // the parallel-source warning has to be sent first.
                         return CheckForMisssingRcdOnSourceOrOnMainBusbar(myElectricalNetworkComponent, myRcdOwner);
                     }
-                case SystemEarthingArrangementEnumeration.It:
+                case SystemEarthingArrangementEnumeration.IT:
                     {
                         CheckForSourcesWarnForPic(myElectricalNetworkComponent);
                         WarnToLinkRcdToSameSourceIfParalelle(myElectricalNetworkComponent, myRcdOwner);

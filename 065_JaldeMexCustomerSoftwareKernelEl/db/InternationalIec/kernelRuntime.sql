@@ -348,7 +348,7 @@ INSERT INTO TransformerLVLVOutputVoltageList(LVLVOutputVoltageListId, OutputVolt
 INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(3,'DryL',25,520,4.5,'Dry','Normal','D','yn',-1,0,-1,0,2,1),(4,'DryL',63,1100,4.5,'Dry','Normal','D','yn',-1,0,-1,0,2,1);
 INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTripUnitId, VoltageMin, VoltageMax) VALUES(3,3,3,380,415),(4,4,4,380,415);
 
--- Single copper conductors (PR and Pvc): phase (1P), neutral (N) and PE. The sizing looks up each conductor of a
+-- Single copper conductors (PR and Pvc): phase (1P), neutral (N), PE and PEN (TN-C, from 10 mm²). The sizing looks up each conductor of a
 -- cable on its own (CableRuntimeDatabase.GetCables), and the largest PE bounds a cable's PE section (GetMaxPECsa).
 INSERT INTO Cable VALUES(201,'PE','PR','',0,'',0,'Copper',1.5,0,0,-1,0,0,0,-1),
 (202,'PE','PR','',0,'',0,'Copper',2.5,0,0,-1,0,0,0,-1),
@@ -439,7 +439,29 @@ INSERT INTO Cable VALUES(201,'PE','PR','',0,'',0,'Copper',1.5,0,0,-1,0,0,0,-1),
 (287,'N','Pvc','',0,'Copper',120,'',0,0,-1,0,0,0,0,-1),
 (288,'N','Pvc','',0,'Copper',150,'',0,0,-1,0,0,0,0,-1),
 (289,'N','Pvc','',0,'Copper',185,'',0,0,-1,0,0,0,0,-1),
-(290,'N','Pvc','',0,'Copper',240,'',0,0,-1,0,0,0,0,-1);
+(290,'N','Pvc','',0,'Copper',240,'',0,0,-1,0,0,0,0,-1),
+(291,'PEN','PR','',0,'',0,'Copper',10,0,0,0,-1,0,0,-1),
+(292,'PEN','PR','',0,'',0,'Copper',16,0,0,0,-1,0,0,-1),
+(293,'PEN','PR','',0,'',0,'Copper',25,0,0,0,-1,0,0,-1),
+(294,'PEN','PR','',0,'',0,'Copper',35,0,0,0,-1,0,0,-1),
+(295,'PEN','PR','',0,'',0,'Copper',50,0,0,0,-1,0,0,-1),
+(296,'PEN','PR','',0,'',0,'Copper',70,0,0,0,-1,0,0,-1),
+(297,'PEN','PR','',0,'',0,'Copper',95,0,0,0,-1,0,0,-1),
+(298,'PEN','PR','',0,'',0,'Copper',120,0,0,0,-1,0,0,-1),
+(299,'PEN','PR','',0,'',0,'Copper',150,0,0,0,-1,0,0,-1),
+(300,'PEN','PR','',0,'',0,'Copper',185,0,0,0,-1,0,0,-1),
+(301,'PEN','PR','',0,'',0,'Copper',240,0,0,0,-1,0,0,-1),
+(302,'PEN','Pvc','',0,'',0,'Copper',10,0,0,0,-1,0,0,-1),
+(303,'PEN','Pvc','',0,'',0,'Copper',16,0,0,0,-1,0,0,-1),
+(304,'PEN','Pvc','',0,'',0,'Copper',25,0,0,0,-1,0,0,-1),
+(305,'PEN','Pvc','',0,'',0,'Copper',35,0,0,0,-1,0,0,-1),
+(306,'PEN','Pvc','',0,'',0,'Copper',50,0,0,0,-1,0,0,-1),
+(307,'PEN','Pvc','',0,'',0,'Copper',70,0,0,0,-1,0,0,-1),
+(308,'PEN','Pvc','',0,'',0,'Copper',95,0,0,0,-1,0,0,-1),
+(309,'PEN','Pvc','',0,'',0,'Copper',120,0,0,0,-1,0,0,-1),
+(310,'PEN','Pvc','',0,'',0,'Copper',150,0,0,0,-1,0,0,-1),
+(311,'PEN','Pvc','',0,'',0,'Copper',185,0,0,0,-1,0,0,-1),
+(312,'PEN','Pvc','',0,'',0,'Copper',240,0,0,0,-1,0,0,-1);
 
 -- Powers in VA, as the kernel computes demands (rows above were written in kVA): transformers, generators, UPS.
 -- Rows appended below give Sr / Sn in VA.

@@ -4,6 +4,7 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
@@ -128,6 +129,57 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
                 // The catalogue's class 10 relay (Type_10) trips in 5 s (it showed -1, a class no conversion knew).
                 Assert.Equal(5.0, ((IHasThermalRelayResult)motorFuse).ThermalRelayDisplayedResult.TripClass.Value);
+            }
+        }
+
+        /// <summary>An MV fuse source whose earthing arrangement is chosen in the grid, a busbar and a 20 kW fuse load.</summary>
+        private static LoadBlock EarthedFuseNetwork(KernelNetworkScope project, string earthing, out SourceBlock source)
+        {
+            source = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+            ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+            MessagesNotifier.Instance.ClearAll();
+            return load;
+        }
+
+        [Fact]
+        public void ATnCNetworksCablesCarryAPenInsteadOfANeutralAndAPe()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                LoadBlock load = EarthedFuseNetwork(project, "TN-C", out SourceBlock source);
+
+                // The PEN is sized as the PE would be, and of 10 mm² of copper at least (phase, N, PE, PEN in mm²).
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.All(new FunctionalBlock[] { source, load }, block =>
+                {
+                    var cable = (CableSolution)block.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
+                    Assert.Equal(new[] { 10.0, 0, 0, 10 }, new[] { cable.PhaseCsa, cable.NeutralCsa, cable.PECsa, cable.PENCsa }.Select(a => Math.Round(a * 1e6, 6)));
+                });
+            }
+        }
+
+        [Fact]
+        public void TheTopologyRulesReadTheSourcesEarthing()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                // An RCD cannot work in TN-C, where the neutral is the protective conductor: the calculation refuses it.
+                LoadBlock load = EarthedFuseNetwork(project, "TN-C", out SourceBlock source);
+                BooleanElectricalProperty hasRcd = ((Switchgear)load.SwitchgearItem.ElectricalComponent).HasRcd;
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.False(calculate.LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Topology.Error.NoRcdInTnc" && m.SizedElectricalNetworkComponentID == load.SwitchgearItem.Id);
+
+                // An IT source asks for its insulation monitor.
+                source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "IT";
+                MessagesNotifier.Instance.ClearAll();
+                calculate.LaunchUseCase();
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Topology.Warning.ShouldAddPic");
             }
         }
 

@@ -109,7 +109,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         {
                             // The protected cable length is computed only for TN-C and TN-S
                             // systems, and only when fault connections were found for this fuse.
-                            if (calculationFuseCombinationUnit.SizingWishes.Sea == SystemEarthingArrangementEnumeration.Tnc || calculationFuseCombinationUnit.SizingWishes.Sea == SystemEarthingArrangementEnumeration.Tns)
+                            if (calculationFuseCombinationUnit.SizingWishes.Sea == SystemEarthingArrangementEnumeration.TNC || calculationFuseCombinationUnit.SizingWishes.Sea == SystemEarthingArrangementEnumeration.TNS)
                             {
                                 if (ik1minIk2minIfConnectionDictionaryForFuse != null)
                                 {

@@ -5,9 +5,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 
     /// <summary>
-    /// Management of the use case for a change in the properties of the electrical distribution of the network.
+    /// Management of the use case for a change in the properties of the electrical distribution of the network:
+    /// a network setting that gives components their default is applied to all of them if the user agrees.
     /// </summary>
-    public class UseCaseChangePropertyElectricalDistribution : UseCaseChangeProperty
+    public class UseCaseChangePropertyElectricalDistribution : UseCaseChangePropertyCascadingProtectionForTerminalLoad
     {
         public UseCaseChangePropertyElectricalDistribution(KernelController theParentController)
             : base(theParentController)

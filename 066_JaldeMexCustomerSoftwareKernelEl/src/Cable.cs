@@ -772,7 +772,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 
             CableConductors conductors = 0;
 
-            // An undetermined earthing arrangement is handled as TN. This only affects the IT test
+            // An undetermined earthing arrangement is handled as TN. This only affects the TN-C test
             // below, since TN and Undetermined lead to the same conductors.
             SystemEarthingArrangementEnumeration sea = (SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), this.SystemEarthingArrangement.Value);
             if (sea == SystemEarthingArrangementEnumeration.Undetermined)
@@ -800,10 +800,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                     break;
             }
 
-            // In IT, a cable with both neutral and PE gets the combined Both flag instead of
-            // separate Neutral and PE flags. Example: ThreePhasesPlusNeutral in IT with a PE gives
+            // In TN-C, a cable with both neutral and PE gets the combined Both flag (PEN) instead of
+            // separate Neutral and PE flags. Example: ThreePhasesPlusNeutral in TN-C with a PE gives
             // Phase1 | Phase2 | Phase3 | Both.
-            if (sea == SystemEarthingArrangementEnumeration.IT && this.HasNeutral && this.HasPE)
+            if (sea == SystemEarthingArrangementEnumeration.TNC && this.HasNeutral && this.HasPE)
                 conductors |= CableConductors.Both;
             else
             {

@@ -36,18 +36,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 
         private void UpdateApplicableOnSystemEarthingArrangementValueChanged()
         {
-            // With TNC on a three- or single-phase circuit the neutral core and requested neutral
+            // With TNC on a three- or single-phase circuit with neutral the neutral core and requested neutral
             // CSA are made not applicable; for any other polarity under TNC the flags are left as
             // they are.
             if (SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNC.ToString())
             {
-                if (Polarity.Value == PolarityEnumeration.Three.ToString() || Polarity.Value == PolarityEnumeration.Single.ToString())
+                if (Polarity.Value == PolarityEnumeration.ThreePhasesNeutral.ToString() || Polarity.Value == PolarityEnumeration.OnePhaseNeutral.ToString())
                 {
                     NeutralConductorCore.IsApplicable = false;
                     NeutralPhaseCsaRequested.IsApplicable = false;
                 }
             }
-            else if (Polarity.Value == PolarityEnumeration.Three.ToString() || Polarity.Value == PolarityEnumeration.Single.ToString())
+            else if (Polarity.Value == PolarityEnumeration.ThreePhasesNeutral.ToString() || Polarity.Value == PolarityEnumeration.OnePhaseNeutral.ToString())
             {
                 NeutralConductorCore.IsApplicable = true;
                 NeutralPhaseCsaCalculated.IsApplicable = true;
@@ -57,10 +57,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 
         protected void UpdateApplicableOnPolarityValueChanged()
         {
-            // The neutral is switched on only for three- or single-phase polarity outside TNC;
+            // The neutral is switched on only for a three- or single-phase polarity with neutral outside TNC;
             // under TNC the flags are left for
             // UpdateApplicableOnSystemEarthingArrangementValueChanged to set.
-            if (Polarity.Value == PolarityEnumeration.Three.ToString() || Polarity.Value == PolarityEnumeration.Single.ToString())
+            if (Polarity.Value == PolarityEnumeration.ThreePhasesNeutral.ToString() || Polarity.Value == PolarityEnumeration.OnePhaseNeutral.ToString())
             {
                 if (SystemEarthingArrangement.Value != SystemEarthingArrangementEnumeration.TNC.ToString())
                 {

@@ -111,9 +111,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         {
             Logger.Indent();
 
-            // The harmonic factor is asked for the neutral case only when the cable's polarity
-            // string equals the Neutral enumeration name; any other polarity passes false.
-            bool neutralCurrentMayBeThreeRd = cableSizingWishes.CableToSize.Polarity.Value == PolarityEnumeration.Neutral.ToString();
+            // The harmonic factor is asked for the neutral case only for a three-phase cable with
+            // neutral, whose neutral carries the phases' third harmonics; any other polarity passes false.
+            bool neutralCurrentMayBeThreeRd = cableSizingWishes.CableToSize.Polarity.Value == PolarityEnumeration.ThreePhasesNeutral.ToString();
 
             conductorResult.F3NeutralThdi3Reference = @"E-52-1";
             conductorResult.F3NeutralThdi3 = CableNormativeElement.ReadF3NeutralThdi(neutralCurrentMayBeThreeRd, cableSizingWishes.CableToSize.Thdi3.Value);

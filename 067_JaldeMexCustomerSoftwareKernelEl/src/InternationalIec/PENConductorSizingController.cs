@@ -81,18 +81,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         protected int MinumumPENConductorSection
         {
             // Reads the neutral core of the cable being sized, not the activeConductorCore passed
-            // to the constructor. A core other than 3G or 2G throws NotSupportedException, so a
+            // to the constructor. A core other than 3G/aluminium or 2G/copper throws NotSupportedException, so a
             // caller must only reach Size with one of these two.
             get
             {
                 // 3 = 3G # Indique que soit uniquement les solutions de cable 3G mm²
-                if (CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.ThreeG.ToString())
+                // An aluminium PEN (the core the cable offers) takes the same minimum.
+                if (CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.ThreeG.ToString() || CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.Aluminium.ToString())
                 {
                     return 16;
                 }
 
                 // 2 = 2G = 4G +T # Indique que soit uniquement les solutions de cable 2G mm² et 4G mm²
-                if (CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.TwoG.ToString())
+                // A copper PEN (the core the cable offers) takes the same minimum.
+                if (CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.TwoG.ToString() || CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.Copper.ToString())
                 {
                     return 10;
                 }

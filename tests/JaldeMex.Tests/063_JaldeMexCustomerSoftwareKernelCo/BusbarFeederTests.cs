@@ -506,5 +506,92 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers" && m.SizedElectricalNetworkComponentID == breaker);
             }
         }
+
+        /// <summary>A fuse network whose 20 kW load (36 A, gG 63 A) is fed through a 100 m cable; returns the cable.</summary>
+        private static NetCable FuseLoadsCable(KernelNetworkScope project)
+        {
+            FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+            ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+            cable.ElectricalComponent.Length.DisplayedValue = "100";
+            return cable;
+        }
+
+        private static CableSolution Calculate(KernelNetworkScope project, NetCable cable)
+        {
+            Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+            return (CableSolution)cable.SizingResult.CurrentSolution;
+        }
+
+        [Fact]
+        public void ANetworkCableSettingReachesTheCablesWhenTheUserAgreesAndDeratesThem()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                EventHandler<MessageEventArgs> answer = (sender, e) =>
+                {
+                    foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "SRPController.Apply.DefaultProperty"))
+                    {
+                        question.UserAnswer = true;
+                    }
+                };
+                MessagesNotifier.Instance.MessagesAdded += answer;
+                try
+                {
+                    project.Network.ElectricalDistributionSolutionItem.CablesAirAmbientTemperature.DisplayedValue = "50";
+                }
+                finally
+                {
+                    MessagesNotifier.Instance.MessagesAdded -= answer;
+                }
+
+                // 50 °C in PR insulation takes the table's 0.82: the 63 A fuse asks 63 / 0.82 A of the cable.
+                Assert.Equal(50, cable.ElectricalComponent.AmbientTemperatureAir.Value);
+                Calculate(project, cable);
+                Assert.Equal(0.82, cable.ElectricalComponent.F1.Value, 6);
+                Assert.Equal(63 / 0.82, cable.ElectricalComponent.Izth.Value, 6);
+            }
+        }
+
+        [Fact]
+        public void AThreePhaseCableWithNeutralDeratesForItsThirdHarmonicRateAndOffersItsNeutralCrossSection()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                Cable component = cable.ElectricalComponent;
+                Assert.True(component.NeutralPhaseCsaRequested.IsApplicable);
+                Assert.NotEmpty(component.NeutralPhaseCsaRequested.AllowedDisplayedValues);
+
+                // 20 % of third harmonics in the neutral take the table's 0.86: 63 / 0.86 A asked of the cable.
+                component.Thdi3.DisplayedValue = "20";
+                Calculate(project, cable);
+                Assert.Equal(0.86, component.F3NeutralThdi3.Value, 6);
+                Assert.Equal(63 / 0.86, component.Izth.Value, 6);
+
+                // Without a neutral, no harmonic derating and no neutral entry.
+                component.Polarity.DisplayedValue = "3P";
+                Assert.False(component.NeutralPhaseCsaRequested.IsApplicable);
+                Calculate(project, cable);
+                Assert.Equal(1, component.F3NeutralThdi3.Value);
+            }
+        }
+
+        [Fact]
+        public void ATnCCableIsSizedWithAPenConductorInPlaceOfItsNeutralAndPe()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                cable.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TN-C";
+
+                CableSolution solution = Calculate(project, cable);
+                Assert.Equal(new[] { 10.0, 0, 0, 10 }, new[] { solution.PhaseCsa, solution.NeutralCsa, solution.PECsa, solution.PENCsa }.Select(csa => Math.Round(csa * 1e6, 6)));
+            }
+        }
     }
 }

@@ -45,9 +45,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // the user's locale.
                     if (Convert.ToDouble(theNewValueToSet, CultureInfo.CurrentCulture) > 0)
                     {
-                        // A positive THDi on a cable that isn't Tetra3Pole is only reported; the
-                        // value is still stored below.
-                        if (theCable.Polarity.Value != PolarityEnumeration.Tetra3Pole.ToString())
+                        // A positive THDi on a cable that isn't three-phase with neutral is only
+                        // reported; the value is still stored below.
+                        if (theCable.Polarity.Value != PolarityEnumeration.ThreePhasesNeutral.ToString())
                         {
                             ElectricalNetworkComponent theElectricalNetworkComponent = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(theCable.Id);
                             this.SendUseCaseMessage("CTRL.USECASE.COMPONENT.CABLE.THDI.THDINotUsedForCableSizingBecauseOfPolarity", theElectricalNetworkComponent.Name);

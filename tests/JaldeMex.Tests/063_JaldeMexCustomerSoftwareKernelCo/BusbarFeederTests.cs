@@ -568,7 +568,9 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.NotEmpty(component.NeutralPhaseCsaRequested.AllowedDisplayedValues);
 
                 // 20 % of third harmonics in the neutral take the table's 0.86: 63 / 0.86 A asked of the cable.
+                MessagesNotifier.Instance.ClearAll();
                 component.Thdi3.DisplayedValue = "20";
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.CABLE.THDI.THDINotUsedForCableSizingBecauseOfPolarity");
                 Calculate(project, cable);
                 Assert.Equal(0.86, component.F3NeutralThdi3.Value, 6);
                 Assert.Equal(63 / 0.86, component.Izth.Value, 6);
@@ -576,6 +578,8 @@ namespace JaldeMex.Tests.KernelController063
                 // Without a neutral, no harmonic derating and no neutral entry.
                 component.Polarity.DisplayedValue = "3P";
                 Assert.False(component.NeutralPhaseCsaRequested.IsApplicable);
+                component.Thdi3.DisplayedValue = "25";
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.CABLE.THDI.THDINotUsedForCableSizingBecauseOfPolarity");
                 Calculate(project, cable);
                 Assert.Equal(1, component.F3NeutralThdi3.Value);
             }

@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -94,8 +97,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         }
 
         /// <summary>
-        /// Sets the curve of the chosen protection from its defaults and checks it against the
-        /// network: its rating must carry the demand, and it must trip on the minimum MV
+        /// Sets the curve of the chosen protection from its defaults (a relay's rating below) and
+        /// checks it against the network: its rating must carry the demand, and it must trip on the minimum MV
         /// short-circuit current when it is known (negative infinity or 0 when not calculated). Returns false
         /// when there is no solution or a check fails.
         /// </summary>
@@ -108,9 +111,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
 
             bool result = solution.ResetCurveParameter() && solution.UpdateParameter();
+            MVRelayCurve relayCurve = solution.RelayCurve as MVRelayCurve;
+            if (relayCurve != null && !((MVProtectionSizingResult)ComponentSizingResult).CurveLocked)
+            {
+                // An unlocked relay is set to its first rating that carries the demand (a VIP's
+                // catalogue settings, a generic relay's 1 A steps), the rating the solution keeps
+                // and the one that unlocking its curve restores.
+                DoubleCollectionElectricalProperty setting = relayCurve.MVRelayProtectionFunctionSetting.RatingCurrentValue;
+                setting.Value = setting.ValueList.Keys.Where(value => value >= currentMaxDemand).DefaultIfEmpty(setting.Value).Min();
+                relayCurve.SetInitialSettingValues();
+                solution.Rating = setting.Value;
+            }
             solution.GenerateCurve();
 
-            double rating = this.CalculationMvProtectionType == CalculationMVProtectionType.Relay ? solution.VIPRelayMaxRating : solution.Rating;
+            double rating = solution.Rating;
             if (rating < currentMaxDemand)
             {
                 AddSizingMessageWithComponentName("Sizing.MVProtection.Error.RatingLowerThanDemand", ElectricalPropertyBuilder.Build(currentMaxDemand, Power10Ratio.Unit, MksaUnit.Ampere));

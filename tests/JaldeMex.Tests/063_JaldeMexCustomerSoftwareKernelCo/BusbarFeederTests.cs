@@ -4,6 +4,7 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
@@ -329,10 +330,10 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Theory]
-        [InlineData("FuseCombinationUnit", "Fuse", null)]
-        [InlineData("Relay", "Relay", "RelayA")]
-        [InlineData("Relay", "Relay", "Generic")]
-        public void AnMvProtectionChosenAsFuseOrRelayIsSizedFromTheCatalogueAndShown(string type, string label, string relayRange)
+        [InlineData("FuseCombinationUnit", "Fuse", null, 16.0)]
+        [InlineData("Relay", "Relay", "RelayA", 10.0)]
+        [InlineData("Relay", "Relay", "Generic", 8.0)]
+        public void AnMvProtectionChosenAsFuseOrRelayIsSizedFromTheCatalogueAndShown(string type, string label, string relayRange, double rating)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -350,11 +351,11 @@ namespace JaldeMex.Tests.KernelController063
                     // The generic relay type keeps a relay (it wrote the protection's own type Generic: unsized).
                     Assert.True(change.LaunchUseCase(mv, mv.RelayMVType, "Generic", "Generic"));
                     Assert.Equal(new[] { "Relay", "Generic" }, new[] { mv.ProtectionMVTypeOf.Value, mv.RelayMVType.Value });
-                    return;
                 }
 
                 // The 250 kVA transformer's 20 kV protection is the catalogue's DIN fuse for SM6 equipment,
-                // or the VIP relay of the chosen range with its curve, and the calculation ends well.
+                // or a relay (VIP of the chosen range, or generic) set to its first rating above the 7.2 A
+                // demand, and the calculation ends well.
                 MessagesNotifier.Instance.ClearAll();
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
@@ -362,12 +363,13 @@ namespace JaldeMex.Tests.KernelController063
                 var shown = (MVProtectionDisplayResult)protection.DisplayedResult;
                 if (type == "Relay")
                 {
-                    Assert.Equal(relayRange, shown.Range.Value);
-                    Assert.NotNull(((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve);
+                    var relayCurve = (MVRelayCurve)((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve;
+                    Assert.Equal(new[] { rating, rating }, new[] { shown.ProtectionRating.Value, relayCurve.MVRelayProtectionFunctionSetting.RatingCurrentValue.Value });
+                    Assert.Equal(relayRange == "Generic" ? "Not applicable." : relayRange, shown.Range.Value);
                 }
                 else
                 {
-                    Assert.Equal(new object[] { "MVFuseA", 16.0, 20000.0, 24000.0 }, new object[] { shown.FuseRange.Value, shown.FuseRating.Value, shown.DesignVoltage.Value, shown.AssignedVoltage.Value });
+                    Assert.Equal(new object[] { "MVFuseA", rating, 20000.0, 24000.0 }, new object[] { shown.FuseRange.Value, shown.FuseRating.Value, shown.DesignVoltage.Value, shown.AssignedVoltage.Value });
                 }
             }
         }

@@ -129,7 +129,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         [Fact]
-        public void TheGridAndTheTreeShowASwitchsStateInTheOperatingModeShown()
+        public void TheGridAndTheTreeShowAndSetTheValuesOfTheOperatingModeShown()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -143,6 +143,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
                 {
                     Assert.Equal(new[] { "True", "False" }, new[] { main, backup }.Select(mode => Rows(presenter, breaker, project, mode)[".IsClosed"]));
+                }
+
+                // A busbar's Ks, a load's Ku and a cable's THDi entered in the backup mode's cell are that mode's; the main mode keeps its own.
+                var rows = new[]
+                {
+                    Tuple.Create((NetworkItem)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), "Ks", "0.7"),
+                    Tuple.Create((NetworkItem)((LoadBlock)blocks[2]).LoadItem, "Ku", "0.5"),
+                    Tuple.Create((NetworkItem)blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single(), "Thdi3", "20"),
+                };
+                foreach (var row in rows)
+                {
+                    ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(row.Item1, new ElectricalPropertyData(row.Item2, "Entry", null, null, null, null), backup)).DisplayedValue = row.Item3;
+                    foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                    {
+                        Func<Guid, double> shown = mode => double.Parse(Rows(presenter, row.Item1, project, mode)["." + row.Item2], System.Globalization.CultureInfo.CurrentCulture);
+                        Assert.Equal(double.Parse(row.Item3, System.Globalization.CultureInfo.InvariantCulture), shown(backup));
+                        Assert.NotEqual(shown(backup), shown(main));
+                    }
                 }
             }
         }

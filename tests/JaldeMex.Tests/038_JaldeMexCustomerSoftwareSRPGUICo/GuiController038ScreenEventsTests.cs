@@ -320,10 +320,16 @@ namespace JaldeMex.Tests.GuiController038
             List<SelectedExploitationModeChangedEventArgs> selected = this.Record<SelectedExploitationModeChangedEvent, SelectedExploitationModeChangedEventArgs>();
             ExploitationModeDictionary modes = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary;
             Guid main = modes.MainExploitationMode.Id;
+            // The mode copied has its own Ks on a busbar and Ku on a load, which its copy takes.
+            var busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType).ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary;
+            var load = ((LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)).LoadItem.ExploitationElectricalComponentDictionary;
+            ((ExploitationComponentWihtKs)busbar[main]).Ks.DisplayedValue = "0.7";
+            ((ExploitationNetLoad)load[main]).Ku.DisplayedValue = "0.5";
 
             this.eventAggregator.GetEvent<CompositeAddingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = main });
             Guid copy = modes.Keys.Single(id => id != main);
             Assert.Equal("Copy of Normal operation", modes[copy].Name.DisplayedValue);
+            Assert.Equal(new[] { 0.7, 0.5 }, new[] { ((ExploitationComponentWihtKs)busbar[copy]).Ks.Value, ((ExploitationNetLoad)load[copy]).Ku.Value });
             this.eventAggregator.GetEvent<CompositeSelectingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = copy });
             Assert.Equal(copy, Session.CurrentShematic.CurrentExploitationMode);
 

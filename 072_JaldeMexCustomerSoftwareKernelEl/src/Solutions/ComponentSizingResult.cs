@@ -374,8 +374,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                             ThreePhasesCurrent threePhasesCurrentDemand = threePhaseCurrentDemandExploitationModeDictionary[exploitationModeId];
 
                             // These connections do not fix the phase order, so the demand is shown
-                            // as given.
-                            if ((componentPhaseConnection == PhaseConnectionEnumeration.Unspecified) || (componentPhaseConnection == PhaseConnectionEnumeration.DelegatedToConnectedCircuitBreaker))
+                            // as given: under the names the components carry, none (Unknown, outside
+                            // a load's circuit) and the three phases (All); Ph1..Ph3, Ph12, Ph31 and
+                            // Ph23 are read below as OnPhase1..3 and the Tri_Phase_ cases.
+                            if ((componentPhaseConnection == PhaseConnectionEnumeration.Unspecified) || (componentPhaseConnection == PhaseConnectionEnumeration.DelegatedToConnectedCircuitBreaker)
+                                || (componentPhaseConnection == PhaseConnectionEnumeration.Unknown) || (componentPhaseConnection == PhaseConnectionEnumeration.All))
                             {
                                 exploitationModeDisplayResult.ThreePhasesCurrentDemand = threePhasesCurrentDemand;
                             }
@@ -386,6 +389,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                                 switch (componentPhaseConnection)
                                 {
                                     case PhaseConnectionEnumeration.OnPhase1:
+                                    case PhaseConnectionEnumeration.Ph1:
                                         // Single-phase wiring puts the value from
                                         // ReadMaximumCurrentPhases on the connected phase and zero
                                         // on the other two. The same applies in the two cases
@@ -393,9 +397,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                                         exploitationModeDisplayResult.ThreePhasesCurrentDemand =  new ThreePhasesCurrent(threePhasesCurrentDemand.ReadMaximumCurrentPhases(), 0, 0);
                                         break;
                                     case PhaseConnectionEnumeration.OnPhase2:
+                                    case PhaseConnectionEnumeration.Ph2:
                                         exploitationModeDisplayResult.ThreePhasesCurrentDemand = new ThreePhasesCurrent(0, threePhasesCurrentDemand.ReadMaximumCurrentPhases(), 0);
                                         break;
                                     case PhaseConnectionEnumeration.OnPhase3:
+                                    case PhaseConnectionEnumeration.Ph3:
                                         exploitationModeDisplayResult.ThreePhasesCurrentDemand = new ThreePhasesCurrent(0, 0, threePhasesCurrentDemand.ReadMaximumCurrentPhases());
                                         break;
                                     // Moves a single zero phase to phase 3 and keeps the order of
@@ -404,6 +410,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                                     // demand is unchanged. Phase 1 is tested first, so (0,0,7)
                                     // becomes (0,7,0).
                                     case PhaseConnectionEnumeration.Tri_Phase_PossibleNeutral:
+                                    case PhaseConnectionEnumeration.Ph12:
                                         if (threePhasesCurrentDemand.CurrentPhase1 == 0)
                                         {
                                             exploitationModeDisplayResult.ThreePhasesCurrentDemand =  new ThreePhasesCurrent(threePhasesCurrentDemand.CurrentPhase2 , threePhasesCurrentDemand.CurrentPhase3, threePhasesCurrentDemand.CurrentPhase1);
@@ -422,6 +429,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                                     // With no zero, phases 2 and 3 are swapped: (4,5,6) becomes
                                     // (4,6,5).
                                     case PhaseConnectionEnumeration.Tri_Phase_PossibleNeutral_Reverse:
+                                    case PhaseConnectionEnumeration.Ph31:
                                         if (threePhasesCurrentDemand.CurrentPhase1 == 0)
                                         {
                                             exploitationModeDisplayResult.ThreePhasesCurrentDemand = new ThreePhasesCurrent(threePhasesCurrentDemand.CurrentPhase2 , threePhasesCurrentDemand.CurrentPhase1,threePhasesCurrentDemand.CurrentPhase3);
@@ -439,6 +447,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                                     // (0,4,6) and (4,5,0) becomes (0,5,4). With no zero, phases 1
                                     // and 3 are swapped: (4,5,6) becomes (6,5,4).
                                     case PhaseConnectionEnumeration.Tri_Phase_PossibleNeutral_InverseCrossed:
+                                    case PhaseConnectionEnumeration.Ph23:
                                         if (threePhasesCurrentDemand.CurrentPhase1 == 0)
                                         {
                                             exploitationModeDisplayResult.ThreePhasesCurrentDemand =  new ThreePhasesCurrent(threePhasesCurrentDemand.CurrentPhase1 ,  threePhasesCurrentDemand.CurrentPhase2,  threePhasesCurrentDemand.CurrentPhase3);

@@ -125,6 +125,14 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     IDictionary<string, string> starter = Rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project);
                     Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
                 }
+
+                // Each sized device shows the current of the operating mode, outside a load's circuit (the source's cable) and in it (All).
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                foreach (NetCable sized in new[] { source.ElectricalComponents.Values.OfType<NetCable>().Single(), cable })
+                {
+                    Assert.NotEqual(0.0, sized.ExploitationElectricalComponentDictionary[main].ThreePhasesCurrentDemand.CurrentPhase1);
+                    Assert.Equal(sized.ExploitationElectricalComponentDictionary[main].ThreePhasesCurrentDemand.CurrentPhase1, sized.DisplayedResult.GetExploitationModeDisplayResult(main).ThreePhasesCurrentDemand.CurrentPhase1);
+                }
             }
         }
 

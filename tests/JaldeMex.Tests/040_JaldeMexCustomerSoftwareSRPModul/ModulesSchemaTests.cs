@@ -22,7 +22,7 @@ namespace JaldeMex.Tests.ModulesSchema
 
                 // Single-core cables are laid in trefoil: the IEC rows also compare that arrangement.
                 cable.LiveConductorType.Value = "Single_core";
-                Assert.Equal("Trefoil", ((IecMethodOfInstallation)moi).ConductorArrangementTrefoilOrFlat.Value);
+                Assert.Equal("in_trefoil", ((IecMethodOfInstallation)moi).ConductorArrangementTrefoilOrFlat.Value);
                 Assert.Equal("SingleCoreTrefoil", new MoiKeyParser(moi).GetKey(MoiKeyParser.MoiKeyParser_CableKey));
 
                 // A count matches a row's "min..max" bounds, both included; past them no drawing is found.

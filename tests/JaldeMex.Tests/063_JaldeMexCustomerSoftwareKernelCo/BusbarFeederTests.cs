@@ -655,6 +655,24 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ASingleCoreCableIsSizedInTrefoilOnItsPerforatedTray()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                var component = (JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.Cable)cable.ElectricalComponent;
+                component.LiveConductorType.DisplayedValue = "Single-core cables";
+                Assert.Equal("Trefoil", component.MethodOfInstallation.ConductorArrangementTrefoilOrFlat.DisplayedValue);
+
+                // Method F (31), three loaded conductors in trefoil: B-52-12's column 5 gives 16 mm² 109 A for 63 A.
+                CableSolution solution = Calculate(project, cable);
+                Assert.Equal(16, solution.PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(109, component.Iz.Value);
+                Assert.Equal(1, component.F2TouchingConductors.Value);
+            }
+        }
+
+        [Fact]
         public void AThreePhaseCableWithNeutralDeratesForItsThirdHarmonicRateAndOffersItsNeutralCrossSection()
         {
             using (var project = new KernelNetworkScope())

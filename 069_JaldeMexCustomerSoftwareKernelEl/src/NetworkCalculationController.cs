@@ -473,6 +473,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     myComponentCalculation = new CalculationMVCable((NetMVCable)myElectricalNetworkComponent, this.exploitationModeCollectionProperty, operatingModeNames);
                     break;
                 case ElectricalNetworkComponentTypeEnumeration.NetLoad:
+                case ElectricalNetworkComponentTypeEnumeration.NetAsynchronousMotor:
                 case ElectricalNetworkComponentTypeEnumeration.NetMVLoad:
                     myComponentCalculation = new CalculationLoad((NetLoad)myElectricalNetworkComponent, this.exploitationModeCollectionProperty, operatingModeNames);
                     solutionRequired = false;

@@ -462,6 +462,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     break;
 
                 case ElectricalNetworkComponentTypeEnumeration.NetLoad:                  
+                case ElectricalNetworkComponentTypeEnumeration.NetAsynchronousMotor:
                     isShortCircuitImpulsionCurrentCalculationEnable = true;                                   
                     break;
 
@@ -470,6 +471,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     break;
 
                 case ElectricalNetworkComponentTypeEnumeration.NetFuse:                 
+                case ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit:
                     isShortCircuitImpulsionCurrentCalculationEnable = true;                                      
                     break;
 
@@ -492,11 +494,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     break;
 
                 case ElectricalNetworkComponentTypeEnumeration.NetDisconnectSwitch:                  
+                case ElectricalNetworkComponentTypeEnumeration.NetSwitch:
                     isShortCircuitImpulsionCurrentCalculationEnable = true;
            
                     break;
 
                 case ElectricalNetworkComponentTypeEnumeration.NetUPS:
+                case ElectricalNetworkComponentTypeEnumeration.NetUps:
                     isShortCircuitImpulsionCurrentCalculationEnable = true;
                     
                     break;

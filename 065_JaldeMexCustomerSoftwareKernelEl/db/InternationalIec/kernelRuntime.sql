@@ -174,7 +174,7 @@ INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0,'G
 CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
 INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','NH00',220,500,16,100),(1,'aM','DIN','NH00',220,500,16,63),(2,'gG','DIN','NH1',220,500,125,160),(2,'gG','DIN','NH2',220,500,200,250),(2,'aM','DIN','NH1',220,500,125,160),(2,'aM','DIN','NH2',220,500,200,250),(3,'gG','DIN','NH3',220,500,315,630);
 CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
-INSERT INTO FuseCarrierIcm VALUES('FSA100',10000,220,500),('FSA250',20000,220,500),('FSA630',40000,220,500);
+INSERT INTO FuseCarrierIcm VALUES('FSA100',50000,220,500),('FSA250',50000,220,500),('FSA630',80000,220,500);
 CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
 INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','NH00','gG',100),('BarA',100,250,'DIN','NH1','gG',160);
 

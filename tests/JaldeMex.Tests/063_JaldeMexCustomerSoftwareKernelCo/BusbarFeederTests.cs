@@ -130,6 +130,19 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
                 // The catalogue's class 10 relay (Type_10) trips in 5 s (it showed -1, a class no conversion knew).
                 Assert.Equal(5.0, ((IHasThermalRelayResult)motorFuse).ThermalRelayDisplayedResult.TripClass.Value);
+
+                // Ik3max at the 250 kVA transformer's terminals (the cables are 0 m long), by hand as on the small
+                // network: 8907 A. The load's fuse carrier makes Ip = 1.7 x Ik3max (ANSI band to 10 kA); it was sized
+                // on 0 A, no fuse being a short-circuit node.
+                double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.04 * 410 * 410 / 250000, rT = 3250 * Math.Pow(410 / 250000.0, 2);
+                double ik3 = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT), 2)));
+                Assert.Equal(1.7 * ik3, fuse(load).FuseCarrierIp, 3);
+                // The motor shows its feeder's currents as the load does (they stayed 0: it had no calculation component).
+                var loadShown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                var motorShown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)((LoadBlock)motor).LoadItem.DisplayedResult;
+                Assert.Equal(ik3, motorShown.Ik3Max.Value, 3);
+                Assert.True(motorShown.If.Value > 0);
+                Assert.Equal(new[] { loadShown.Ik3Max.Value, loadShown.Ik1Min.Value, loadShown.If.Value }, new[] { motorShown.Ik3Max.Value, motorShown.Ik1Min.Value, motorShown.If.Value });
             }
         }
 

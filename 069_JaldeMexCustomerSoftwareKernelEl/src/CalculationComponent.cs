@@ -1244,6 +1244,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 switch (phaseConnection)
                 {
                     case PhaseConnectionEnumeration.Neutral_Phase1:
+                    case PhaseConnectionEnumeration.Ph1:
                         // The worst of the three phase–neutral drops is assigned to the connected
                         // phase. Example: 1.2, 1.5 and 1.1 give Phase1Neutral = 1.5.
                         finalVoltageDropValues.Phase1NeutralVoltageDrop = VoltageDropValues.Max(
@@ -1253,6 +1254,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         //Note: We could propagate the Phase1Phase2VoltageDrop and Phase1Phase3VoltageDrop but what about phase1phase2  value?
                         break;
                     case PhaseConnectionEnumeration.Neutral_Phase2:
+                    case PhaseConnectionEnumeration.Ph2:
                         finalVoltageDropValues.Phase2NeutralVoltageDrop = VoltageDropValues.Max(
                                componentVoltageDrop.Phase1NeutralVoltageDrop,
                                componentVoltageDrop.Phase2NeutralVoltageDrop,
@@ -1260,6 +1262,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         //Note: We could propagate the Phase1Phase2VoltageDrop and Phase2Phase3VoltageDrop but what about phase1phase2  value?
                         break;
                     case PhaseConnectionEnumeration.Neutral_Phase3:
+                    case PhaseConnectionEnumeration.Ph3:
                         finalVoltageDropValues.Phase3NeutralVoltageDrop = VoltageDropValues.Max(
                               componentVoltageDrop.Phase1NeutralVoltageDrop,
                               componentVoltageDrop.Phase2NeutralVoltageDrop,
@@ -1267,6 +1270,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         //Note: We could propagate the Phase1Phase3VoltageDrop and Phase2Phase3VoltageDrop but what about phase1phase2  value?
                         break;
                     case PhaseConnectionEnumeration.Phase1Phase2:
+                    case PhaseConnectionEnumeration.Ph12:
                         // The same rule applies to phase–phase drops: the largest of the three is
                         // assigned to the selected pair.
                         finalVoltageDropValues.Phase1Phase2VoltageDrop = VoltageDropValues.Max(
@@ -1276,6 +1280,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         //Note: We could propagate the Phase1NeutralVoltageDrop, Phase2NeutralVoltageDrop? Phase3NeutralVoltageDrop? But the previous values are clear...
                         break;
                     case PhaseConnectionEnumeration.Phase1Phase3:
+                    case PhaseConnectionEnumeration.Ph31:
                         finalVoltageDropValues.Phase1Phase3VoltageDrop = VoltageDropValues.Max(
                               componentVoltageDrop.Phase1Phase2VoltageDrop,
                               componentVoltageDrop.Phase2Phase3VoltageDrop,
@@ -1283,6 +1288,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         //Note: We could propagate the Phase1NeutralVoltageDrop, Phase2NeutralVoltageDrop? Phase3NeutralVoltageDrop? But the previous values are clear...
                         break;
                     case PhaseConnectionEnumeration.Phase2Phase3:
+                    case PhaseConnectionEnumeration.Ph23:
                         finalVoltageDropValues.Phase2Phase3VoltageDrop = VoltageDropValues.Max(
                          componentVoltageDrop.Phase1Phase2VoltageDrop,
                          componentVoltageDrop.Phase2Phase3VoltageDrop,
@@ -1657,16 +1663,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             switch (phaseConnection)
             {
                 case PhaseConnectionEnumeration.Neutral_Phase1:
+                case PhaseConnectionEnumeration.Ph1:
                     return voltageDropValues.Phase1NeutralVoltageDrop;
                 case PhaseConnectionEnumeration.Neutral_Phase2:
+                case PhaseConnectionEnumeration.Ph2:
                     return voltageDropValues.Phase2NeutralVoltageDrop;
                 case PhaseConnectionEnumeration.Neutral_Phase3:
+                case PhaseConnectionEnumeration.Ph3:
                     return voltageDropValues.Phase3NeutralVoltageDrop;
                 case PhaseConnectionEnumeration.Phase1Phase2:
+                case PhaseConnectionEnumeration.Ph12:
                     return voltageDropValues.Phase1Phase2VoltageDrop;
                 case PhaseConnectionEnumeration.Phase1Phase3:
+                case PhaseConnectionEnumeration.Ph31:
                     return voltageDropValues.Phase1Phase3VoltageDrop;
                 case PhaseConnectionEnumeration.Phase2Phase3:
+                case PhaseConnectionEnumeration.Ph23:
                     return voltageDropValues.Phase2Phase3VoltageDrop;
                 case PhaseConnectionEnumeration.Phase_Any:
                 case PhaseConnectionEnumeration.All:

@@ -146,6 +146,53 @@ namespace JaldeMex.Tests.KernelController063
             return load;
         }
 
+        private static FuseCombinationUnitSolution FuseOf(FunctionalBlock block)
+        {
+            return (FuseCombinationUnitSolution)block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
+        }
+
+        [Theory]
+        [InlineData("TT")]
+        [InlineData("IT")]
+        public void TtAndItNetworksWithNeutralTakeFourPoleFuseCarriersAndItGivesTheDoubleFaultCurrent(string earthing)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                LoadBlock load = EarthedFuseNetwork(project, "TN-S", out SourceBlock source);
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+                var results = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                double tnIf = results.If.Value;
+
+                // 071's polarity table asks a 3P+N fuse for 4 poles, all fused in IT; TT's 3 fused ones are not in the
+                // catalogue, so TT takes its alternative, 4 fused, and says so.
+                source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(calculate.LaunchUseCase());
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Assert.All(new FunctionalBlock[] { source, load }, block => Assert.Equal("4P4f", FuseOf(block).FuseCarrierPolarity.ToString()));
+                Assert.Equal(earthing == "TT", MessagesNotifier.Instance.Messages.Any(m => m.Identifier == "Sizing.Fuse.Warning.PoleNumbers"));
+                // In IT a double fault runs through two such loops: If2 is half the TN-S fault current.
+                Assert.Equal(earthing == "IT" ? tnIf / 2 : 0, results.If2MinCurrent.Value, 6);
+            }
+        }
+
+        [Fact]
+        public void AOnePhaseFuseLoadIsCalculatedOnItsPhaseWithATwoPoleCarrier()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                LoadBlock load = EarthedFuseNetwork(project, "TN-S", out SourceBlock source);
+                var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                component.Pr.DisplayedValue = "5000";
+                component.Polarity.DisplayedValue = "1P+N";
+
+                // The load stands on phase 1 (Ph1), whose voltage drop the calculation now reads (it threw ArgumentOutOfRange).
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("2P1f", FuseOf(load).FuseCarrierPolarity.ToString());
+            }
+        }
+
         [Fact]
         public void ATnCNetworksCablesCarryAPenInsteadOfANeutralAndAPe()
         {
@@ -177,6 +224,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Topology.Error.NoRcdInTnc" && m.SizedElectricalNetworkComponentID == load.SwitchgearItem.Id);
 
                 // An IT source asks for its insulation monitor.
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(false);
                 source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "IT";
                 MessagesNotifier.Instance.ClearAll();
                 calculate.LaunchUseCase();

@@ -33,9 +33,8 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Equal(120000.0, fuse.BreakingCapacity);
             Assert.Empty(FuseCombinationUnitRuntimeDatabase.ReadFuseOfferData(690, -1));
 
-            // A fuse carrier takes the fuses of its technology, type and size within its rating span.
-            var carrier = Assert.Single(FuseCombinationUnitRuntimeDatabase.ReadFuseCarrierOfferData(6, true));
-            Assert.Equal("FSA250", carrier.FuseCarrierDesignation);
+            // A fuse carrier takes the fuses of its technology, type and size within its rating span (3 and 4 poles).
+            Assert.Equal(new[] { "FSA250", "FSA250-4P4F" }, FuseCombinationUnitRuntimeDatabase.ReadFuseCarrierOfferData(6, true).Select(c => c.FuseCarrierDesignation).OrderBy(d => d));
         }
 
         [Fact]

@@ -403,7 +403,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         }
 
         /// <summary>
-        /// Marks each component whose choice is manual as manual sizing in the project parameter
+        /// Marks each component whose choice is manual, or whose curve is locked, as manual sizing in the project parameter
         /// dictionary, and clears the mark of the others. The dictionary is created if it is null,
         /// and the entry is added if a manual component has none.
         /// </summary>
@@ -414,8 +414,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 if (component.SizingResult != null)
                 {
                     ComponentSizingResult sizingResult = component.SizingResult;
-                    // Unlocking a manual choice sets Autosize, which frees the entry again (else branch).
-                    if (sizingResult.IsManualChoice)
+                    // Unlocking a manual choice sets Autosize, which frees the entry again (else branch);
+                    // a locked curve (ManualAlernateSolutionChoice) keeps its solution and settings.
+                    if (sizingResult.IsManualChoice || sizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.ManualAlernateSolutionChoice)
                     {
                         if (ParentController.CurrentProject.NetworkCalculationParameterComponentDictionary == null)
                         {

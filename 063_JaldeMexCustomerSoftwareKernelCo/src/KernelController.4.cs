@@ -391,12 +391,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 // Tracking depends on IsUseCaseRollBackTrackingEnabled. Events raised while it is
                 // off leave nothing to undo.
                 UseCaseElectricalNetworkConnectComponentsLaunchParameters parameters = new UseCaseElectricalNetworkConnectComponentsLaunchParameters();
-                JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Terminal theFromTerminal =
-                    e.Connection.GetFirstTerminal(JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.TerminalType.FromTerminal);
+                JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Terminal theFromTerminal = e.Connection.OutputTerminal;
                 parameters.FromFunctionalBlockToConnect = theFromTerminal.OwnerComponent.OwnerFunctionalBlock;
                 parameters.FromTerminalType = theFromTerminal.Type;
-                JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Terminal theToTerminal =
-                    e.Connection.GetFirstTerminal(JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.TerminalType.ToTerminal);
+                JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Terminal theToTerminal = e.Connection.InputTerminal;
                 parameters.ToFunctionalBlockToConnect = theToTerminal.OwnerComponent.OwnerFunctionalBlock;
                 parameters.ToTerminalType = theToTerminal.Type;
                 // A removed connection is undone by reconnecting it. Both functional blocks and
@@ -410,8 +408,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             if (IsUseCaseRollBackTrackingEnabled)
             {
                 UseCaseElectricalNetworkDisconnectComponentsLaunchParameters parameters = new UseCaseElectricalNetworkDisconnectComponentsLaunchParameters();
-                parameters.TerminalToDisconnect = 
-                    e.Connection.GetFirstTerminal(Kernel.ElectricalTopology.TerminalType.FromTerminal);
+                parameters.TerminalToDisconnect = e.Connection.OutputTerminal;
                 // An added connection is undone by disconnecting its From terminal.
                 _useCaseTransactionList.Add(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDisconnectComponents, parameters);
             }

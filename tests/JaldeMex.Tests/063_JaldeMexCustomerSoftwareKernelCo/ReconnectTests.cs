@@ -30,6 +30,32 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void RollingBackATransactionPutsRemovedAndAddedLinksBack()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                LoadBlock load = (LoadBlock)blocks[2];
+                var disconnect = (UseCaseElectricalNetworkDisconnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDisconnectComponents);
+
+                // A removed link is recorded under the terminals it joined (it was read under names no terminal carries, and threw).
+                project.Controller.BeginTransaction();
+                Assert.True(disconnect.LaunchUseCase(load.Input));
+                Assert.True(project.Controller.RollBackTransaction());
+                Assert.Same(blocks[1], load.Input.ConnectedConnection.OutputTerminal.OwnerFunctionalBlock);
+                Assert.Equal(SystemEarthingArrangementEnumeration.TNS, load.Input.SEA);
+
+                FunctionalBlock other = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                int links = project.Network.Connections.Count;
+                project.Controller.BeginTransaction();
+                Assert.True(project.Connect(blocks[1], other));
+                Assert.True(project.Controller.RollBackTransaction());
+                Assert.Null(other.AllTerminals.Values.Single(t => t.Type == TerminalType.Input).ConnectedConnection);
+                Assert.Equal(links, project.Network.Connections.Count);
+            }
+        }
+
+        [Fact]
         public void ADeletedLoadTakesItsDemandAwayAndALoadGivenItsPowerBeforeItIsConnectedFeedsItsBreaker()
         {
             using (var project = new KernelNetworkScope())

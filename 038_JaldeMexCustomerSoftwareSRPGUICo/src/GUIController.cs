@@ -69,6 +69,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private Guid switchedBlock;
 
         private bool solutionValidity;
+        private bool recordingKernelChange;
         private int startedUseCases;
         private IUserTask selectedTask;
         private SubViewType? displayedSubView;
@@ -1004,9 +1005,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
-                bool connection = from != null && to != null && useCase.LaunchUseCase(
+                bool connection = from != null && to != null && this.RecordKernelChange(() => useCase.LaunchUseCase(
                     from, ToTerminalType(from, connectionSet.FromConnectionPointIdentifier, connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
-                    to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true);
+                    to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true));
                 if (connection)
                 {
                     this.Publish<ConnectionChangedEvent, ConnectionChangedEventArgs>(new ConnectionChangedEventArgs(from, to));
@@ -1025,7 +1026,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// </summary>
         public bool ReconnectComponents(Collection<ConnectionSet> connectionsSet)
         {
-            return this.DisconnectComponents(connectionsSet) && this.ConnectComponents(connectionsSet);
+            return this.RecordKernelChange(() => this.DisconnectComponents(connectionsSet) && this.ConnectComponents(connectionsSet));
         }
 
         /// <summary>
@@ -1039,7 +1040,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 Terminal terminal = from != null && from.AllTerminals.ContainsKey(connectionSet.FromConnectionPointIdentifier) ? from.AllTerminals[connectionSet.FromConnectionPointIdentifier] : null;
-                bool disconnection = terminal != null && useCase.LaunchUseCase(terminal);
+                bool disconnection = terminal != null && this.RecordKernelChange(() => useCase.LaunchUseCase(terminal));
                 if (disconnection)
                 {
                     this.Publish<ConnectionChangedEvent, ConnectionChangedEventArgs>(new ConnectionChangedEventArgs(from, CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier)));
@@ -1051,6 +1052,60 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 Session.IsCurrentProjectModified = true;
             }
             return disconnected;
+        }
+
+        /// <summary>
+        /// Runs a link's change inside the kernel's transaction, whose steps Undo replays backwards.
+        /// </summary>
+        private bool RecordKernelChange(Func<bool> change)
+        {
+            // A reconnection is one change: its disconnection and connection are undone together.
+            if (this.recordingKernelChange)
+            {
+                return change();
+            }
+            this.recordingKernelChange = true;
+            this.KernelController.BeginTransaction();
+            try
+            {
+                return change();
+            }
+            finally
+            {
+                this.recordingKernelChange = false;
+                var kernelChange = new KernelChangeUndo(this.KernelController);
+                this.KernelController.EndTransaction();
+                if (kernelChange.Steps.Count > 0)
+                {
+                    this.undoHistory.Push(kernelChange);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The steps a kernel transaction recorded; undone, the kernel replays them backwards.
+        /// </summary>
+        private sealed class KernelChangeUndo : IUndoableUseCase
+        {
+            private readonly KernelController kernelController;
+            public readonly UseCaseLaunchList Steps = new UseCaseLaunchList();
+
+            public KernelChangeUndo(KernelController kernelController)
+            {
+                this.kernelController = kernelController;
+                this.Steps.AddRange(kernelController.UseCaseTransactionList);
+                this.CanBeUndone = true;
+            }
+
+            public bool CanBeUndone { get; private set; }
+
+            public bool Undo()
+            {
+                this.CanBeUndone = false;
+                this.kernelController.UseCaseTransactionList = this.Steps;
+                Session.IsCurrentProjectModified = true;
+                return this.kernelController.RollBackTransaction();
+            }
         }
 
         private bool CheckConnections(Collection<ConnectionSet> connectionsSet, bool isReconnection)

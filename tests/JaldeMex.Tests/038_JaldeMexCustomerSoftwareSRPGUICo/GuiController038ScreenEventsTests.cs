@@ -581,5 +581,29 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(this.controller.SolutionValidity);
             Assert.Equal(25e-6, Math.Round(((CableSolution)cable.SizingResult.CurrentSolution).PhaseCsa, 12));
         }
-}
+
+        [Fact]
+        public void Undo_TakesBackTheLastLinkRemovedMovedOrAdded()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            LoadBlock heater = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            Terminal input = heater.AllTerminals.Values.Single(t => t.Type == TerminalType.Input);
+            FunctionalBlock busbar = input.ConnectedConnection.OutputTerminal.OwnerFunctionalBlock;
+            Assert.True(this.controller.DisconnectComponents(new Collection<ConnectionSet> { new ConnectionSet(heater.Id, input.Id, busbar.Id, Guid.Empty, ConnectionPointType.Input, ConnectionPointType.Output) }));
+            Session.IsCurrentProjectModified = false;
+
+            Assert.True(this.controller.Undo());
+            Assert.Same(busbar, input.ConnectedConnection.OutputTerminal.OwnerFunctionalBlock);
+            Assert.True(Session.IsCurrentProjectModified);
+            // A link moved to another busbar comes back in one step.
+            FunctionalBlock other = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            Assert.True(this.controller.ReconnectComponents(new Collection<ConnectionSet> { new ConnectionSet(heater.Id, input.Id, other.Id, Guid.Empty, ConnectionPointType.Input, ConnectionPointType.Output) }));
+            Assert.Same(other, input.ConnectedConnection.OutputTerminal.OwnerFunctionalBlock);
+            Assert.True(this.controller.Undo());
+            Assert.Same(busbar, input.ConnectedConnection.OutputTerminal.OwnerFunctionalBlock);
+            // The link added before them goes next: the load is fed by nothing again.
+            Assert.True(this.controller.Undo());
+            Assert.Null(input.ConnectedConnection);
+        }
+    }
 }

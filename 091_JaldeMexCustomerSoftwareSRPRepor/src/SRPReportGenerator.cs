@@ -410,9 +410,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                             List<Guid> upstreamBlocks = new List<Guid>();
                             int currentList = 0;
                             // Each connected terminal first checks whether the current chunk is
-                            // full and opens a new one, so receptor blocks are cut into chunks of
+                            // full and opens a new one, so the fed blocks are cut into chunks of
                             // at most maxFunctionalBlocsPerReport. With a limit of 40 and 95
-                            // receptors, the chunks hold 40, 40 and 15 blocks.
+                            // fed blocks, the chunks hold 40, 40 and 15 blocks.
                             foreach (Terminal terminal in nb.AllTerminals.Values)
                             {
                                 if (terminal.ConnectedConnection != null)
@@ -423,10 +423,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                         blockList.Add(new List<Guid>());
                                     }
 
-                                    // Blocks behind Initiator terminals and coupler blocks go into
+                                    // Blocks behind input terminals and coupler blocks go into
                                     // upstreamBlocks, not into a chunk. Every chunk report of this
                                     // busbar repeats them so each part keeps its supply side.
-                                    if (terminal.Type == TerminalType.Initiator && terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerComponent != null)
+                                    if (terminal.Type == TerminalType.Input && terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerComponent != null)
                                     {
                                         Guid id = terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock.Id;
                                         upstreamBlocks.Add(id);
@@ -441,7 +441,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                         if (!processedGuid.Contains(id))
                                             processedGuid.Add(id);
                                     }
-                                    else if (terminal.Type == TerminalType.Receptor && terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerComponent != null && blockList[currentList].Count <= maxFunctionalBlocsPerReport)
+                                    else if (terminal.Type == TerminalType.Output && terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerComponent != null && blockList[currentList].Count <= maxFunctionalBlocsPerReport)
                                     {
                                         Guid id = terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock.Id;
                                         blockList[currentList].Add(id);

@@ -38,22 +38,22 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                  electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupler) &&
                 electricalNetworkComponent.AllTerminals.Where(terminal => terminal.Value != null &&
                                                                           terminal.Value.Type ==
-                                                                          TerminalType.InputTerminal).ToList().Any())
+                                                                          TerminalType.Input).ToList().Any())
             {
                 // The coupler walk only runs when the breaker has both an input and an output
                 // terminal. A coupler breaker that has inputs but no outputs falls into neither
                 // branch and records nothing.
                 if (electricalNetworkComponent.AllTerminals.Where(terminal => terminal.Value != null &&
                                                                               terminal.Value.Type ==
-                                                                              TerminalType.InputTerminal).ToList().Any() &&
+                                                                              TerminalType.Input).ToList().Any() &&
                     (electricalNetworkComponent.AllTerminals.Where(terminal => terminal.Value != null &&
-                                                                          terminal.Value.Type == TerminalType.OutputTerminal).
+                                                                          terminal.Value.Type == TerminalType.Output).
                                      ToList().Any()))
                 {
                     foreach (var terminal in
                         electricalNetworkComponent.AllTerminals.Where(
                             terminal =>
-                            terminal.Value != null && terminal.Value.Type == TerminalType.InputTerminal))
+                            terminal.Value != null && terminal.Value.Type == TerminalType.Input))
                     {
                         RetrieveDownstreamRcdForCbCableCbCoupler(terminal);
                     }
@@ -64,7 +64,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 foreach (var terminal in
                 electricalNetworkComponent.AllTerminals.Where(
                     terminal =>
-                    terminal.Value != null && terminal.Value.Type == TerminalType.OutputTerminal))
+                    terminal.Value != null && terminal.Value.Type == TerminalType.Output))
                 {
                     RetrieveDownstreamRcd(terminal);
                 }
@@ -143,7 +143,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
             foreach (var terminal in electricalNetworkComponent.AllTerminals.Where(
                 terminal =>
-                terminal.Value != null && terminal.Value.Type == TerminalType.InputTerminal))
+                terminal.Value != null && terminal.Value.Type == TerminalType.Input))
             {
                 if (terminal.Value.ConnectedConnection != null)
                 {
@@ -210,7 +210,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
             foreach (var terminal in electricalNetworkComponent.AllTerminals.Where(
                 terminal =>
-                terminal.Value != null && terminal.Value.Type == TerminalType.InputTerminal))
+                terminal.Value != null && terminal.Value.Type == TerminalType.Input))
             {
                 if (terminal.Value.ConnectedConnection != null)
                 {
@@ -280,7 +280,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 foreach (var terminal in
                     electricalNetworkComponent.AllTerminals.Where(
                         terminal =>
-                        terminal.Value != null && terminal.Value.Type == TerminalType.InputTerminal))
+                        terminal.Value != null && terminal.Value.Type == TerminalType.Input))
                 {
                     RetrieveDownstreamCircuitBreakerForCbCableCbCoupler(terminal);
                 }
@@ -360,7 +360,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 foreach (var terminal in
                     electricalNetworkComponent.AllTerminals.Where(
                         terminal =>
-                        terminal.Value != null && terminal.Value.Type == TerminalType.InputTerminal))
+                        terminal.Value != null && terminal.Value.Type == TerminalType.Input))
                 {
                     RetrieveDownstreamRcdForCbCableCbCoupler(terminal);
                 }

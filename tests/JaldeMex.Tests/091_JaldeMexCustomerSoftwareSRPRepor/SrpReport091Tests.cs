@@ -1,12 +1,15 @@
 namespace JaldeMex.Tests.SrpReport091
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.Report;
     using JaldeMex.Tests.ElectricalDataApi;
+    using JaldeMex.Tests.KernelController063;
     using Xunit;
 
     /// <summary>
@@ -56,6 +59,57 @@ namespace JaldeMex.Tests.SrpReport091
 
                 // A project with more blocks than a report may hold keeps its full report, disabled.
                 Assert.False(generator.SplitReport(project, -1)[0].IsEnabled);
+            }
+        }
+
+        [Fact]
+        public void SplitReport_CutsASwitchboardOverTheLimitPerBusbarEachPartWithItsSupply()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = network.SourceBusbarAndLoad();
+                Assert.True(network.Connect(blocks[1], network.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)));
+                string board = network.Network.LVSwitchboardDictionary.Values.Single().Name.DisplayedValue;
+                string busbar = board + " - " + blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().Name.DisplayedValue;
+
+                using (var generator = new SRPReportGenerator(Culture))
+                {
+                    // One fed block a part: the busbar's two loads give two parts, each holding the
+                    // source that feeds it, and no block is left over as disconnected.
+                    Assert.Equal(new[] { "FullReport", "MainReport", busbar + " (1)", busbar + " (2)" },
+                        generator.SplitReport(network.Controller.CurrentProject, 1).Select(i => i.Name));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The report's RCD discrimination couples are those whose devices the walks from each busbar
+        /// find. The resolver's constructor does not run here (it holds a local of 070's RcdCouple,
+        /// whose points are WPF's), so the walks are called on a resolver made without it.
+        /// </summary>
+        [Fact]
+        public void RcdWalks_FromABusbar_FindTheResidualCurrentDevicesThatItFeedsAndThatFeedIt()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = network.SourceBusbarAndLoad();
+                NetCircuitBreaker incomer = blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                NetCircuitBreaker feeder = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                incomer.ElectricalComponent.HasRcd.Value = true;
+                feeder.ElectricalComponent.HasRcd.Value = true;
+                NetBusbar busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                Func<string, IDictionary<Guid, List<Guid>>> walk = side =>
+                {
+                    var found = new Dictionary<Guid, List<Guid>>();
+                    typeof(TranslateTag).GetField("_" + side.ToLowerInvariant() + "RcdExploitationDictionary", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, found);
+                    typeof(TranslateTag).GetMethod("Retrieve" + side + "Rcd", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ElectricalNetworkComponent) }, null).Invoke(resolver, new object[] { busbar });
+                    return found;
+                };
+                Guid mode = network.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+
+                Assert.Equal(new[] { feeder.Id }, walk("Downstream")[mode]);
+                Assert.Equal(new[] { incomer.Id }, walk("Upstream")[mode]);
             }
         }
 

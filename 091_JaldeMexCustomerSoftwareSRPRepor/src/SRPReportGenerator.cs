@@ -510,7 +510,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 if (!processedGuid.Contains(fbId))
                 {
                     FunctionalBlock fb = kernelProject.CurrentElectricalNetwork.FunctionalBlocks[fbId];
-                    if (fb.BlockType == FunctionalBlockTypeEnumeration.BlockTypeDistribution ||
+                    if (fb is DistributionBlock ||
                         fb.BlockType == FunctionalBlockTypeEnumeration.BlockTypeLoadGroup ||
                         fb.BlockType == FunctionalBlockTypeEnumeration.BlockTypeDivideBlock)
                     {

@@ -63,20 +63,22 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         [Fact]
-        public void SplitReport_CutsASwitchboardOverTheLimitPerBusbarEachPartWithItsSupply()
+        public void SplitReport_CutsASwitchboardOverTheLimitPerBusbarAndGivesABuswayDistributionItsPart()
         {
             using (var network = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = network.SourceBusbarAndLoad();
                 Assert.True(network.Connect(blocks[1], network.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)));
+                network.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
                 string board = network.Network.LVSwitchboardDictionary.Values.Single().Name.DisplayedValue;
                 string busbar = board + " - " + blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().Name.DisplayedValue;
 
                 using (var generator = new SRPReportGenerator(Culture))
                 {
                     // One fed block a part: the busbar's two loads give two parts, each holding the
-                    // source that feeds it, and no block is left over as disconnected.
-                    Assert.Equal(new[] { "FullReport", "MainReport", busbar + " (1)", busbar + " (2)" },
+                    // source that feeds it; outside any switchboard, a busway distribution (with the
+                    // blocks it joins) makes its own part, and no block is left over as disconnected.
+                    Assert.Equal(new[] { "FullReport", "MainReport", busbar + " (1)", busbar + " (2)", "BTSDistributionBlocksReport" },
                         generator.SplitReport(network.Controller.CurrentProject, 1).Select(i => i.Name));
                 }
             }

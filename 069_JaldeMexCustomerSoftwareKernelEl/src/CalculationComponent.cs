@@ -1225,9 +1225,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         private static VoltageDropValues GetPhaseConnectionVoltageDrop(VoltageDropValues componentVoltageDrop, PhaseConnectionEnumeration phaseConnection, List<PhaseConnectionEnumeration> phaseListForAuto)
         {
             VoltageDropValues finalVoltageDropValues;
-            // Phase_Any and the plain automatic connection keep every value unchanged and return
+            // Phase_Any (All), and the plain automatic connection keep every value unchanged and return
             // the same instance.
-            if (phaseConnection == PhaseConnectionEnumeration.Phase_Any ||
+            if (phaseConnection == PhaseConnectionEnumeration.Phase_Any || phaseConnection == PhaseConnectionEnumeration.All ||
                 phaseConnection == PhaseConnectionEnumeration.PhaseConnectionAuto)
             {
                 finalVoltageDropValues = componentVoltageDrop;

@@ -577,12 +577,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             {
                 networkCalculationConnexionDictionary.Add(myDesignNetworkConnexion.Id, theCalculationConnexion);
 
-                // Downstream phase connection comes from the upstream component when that is
-                // known. Otherwise it comes from the design connection, for example an upstream
-                // value of NONE picks up the connection's own phasing.
+                // Downstream phase connection comes from the upstream component when that stands
+                // on some phases. Otherwise (unknown, or on all phases) it comes from the design
+                // connection, so a one-phase circuit on a busbar takes its connection's phase.
                 if (myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.NONE ||
                     myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.UNKNOWN ||
-                    myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.Unknown)
+                    myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.Unknown ||
+                    myUpstreamCalculationComponent.PhaseConnection == PhaseConnectionEnumeration.All)
                 {
                     myDownstreamCalculationComponent.PhaseConnection = myDesignNetworkConnexion.PhaseConnectionAsEnum;
                 }

@@ -443,16 +443,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 			int phaseNumber = 0;
 			switch (thePolarity)
 			{
-				case PolarityEnumeration.OnePhaseNeutral:
-					phaseNumber = 3;
-					break;
-				case PolarityEnumeration.TwoPhases:
+				case PolarityEnumeration.ThreePhasesNeutral:
 					phaseNumber = 3;
 					break;
 				case PolarityEnumeration.ThreePhases:
+					phaseNumber = 3;
+					break;
+				case PolarityEnumeration.TwoPhases:
 					phaseNumber = 2;
 					break;
-				case PolarityEnumeration.ThreePhasesNeutral:
+				case PolarityEnumeration.OnePhaseNeutral:
 					phaseNumber = 1;
 					break;
 			}
@@ -481,18 +481,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 				PolarityEnumeration thePolarity = (PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), Polarity.Value, true);
 				switch (thePolarity)
 				{
-					case PolarityEnumeration.ThreePhasesNeutral:
+					case PolarityEnumeration.OnePhaseNeutral:
 						current = NLights.Value * NLamps.Value * (PnLamp.Value + PnBallast.Value) * Math.Sqrt(3) / (Vr.Value * cosPhi);
 						break;
-					case PolarityEnumeration.ThreePhases:
+					case PolarityEnumeration.TwoPhases:
 						current = NLights.Value * NLamps.Value * (PnLamp.Value + PnBallast.Value) / (Vr.Value * cosPhi);
 						break;
-					case PolarityEnumeration.TwoPhases:
+					case PolarityEnumeration.ThreePhases:
 						// Lights count as the ceiling of two thirds of NLights. For example, 5
 						// lights give ceil(10/3) = 4.
 						current = Math.Ceiling(2 * NLights.Value / 3.0) * NLamps.Value * (PnLamp.Value + PnBallast.Value) / (Vr.Value * cosPhi);
 						break;
-					case PolarityEnumeration.OnePhaseNeutral:
+					case PolarityEnumeration.ThreePhasesNeutral:
 						{
 							// Lights count as one per full group of three, plus one if the
 							// remainder is 1 or 2. For example, 5 lights give 1 + ceil(2/2) = 2,

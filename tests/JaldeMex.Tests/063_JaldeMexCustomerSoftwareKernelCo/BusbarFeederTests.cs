@@ -150,10 +150,9 @@ namespace JaldeMex.Tests.KernelController063
         /// <summary>An MV fuse source whose earthing arrangement is chosen in the grid, a busbar and a 20 kW fuse load.</summary>
         private static LoadBlock EarthedFuseNetwork(KernelNetworkScope project, string earthing, out SourceBlock source)
         {
-            source = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
-            FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-            var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-            Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+            FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            source = (SourceBlock)blocks[0];
+            var load = (LoadBlock)blocks[2];
             ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
             source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
             MessagesNotifier.Instance.ClearAll();

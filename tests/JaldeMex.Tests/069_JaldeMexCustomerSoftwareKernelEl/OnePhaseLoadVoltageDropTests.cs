@@ -1,0 +1,55 @@
+namespace JaldeMex.Tests.ElectricalNetworkCalculation
+{
+    using System;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>The voltage drop of a one-phase circuit on a busbar, calculated through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class OnePhaseLoadVoltageDropTests
+    {
+        [Fact]
+        public void AOnePhaseLoadOnPhase2AddsItsCircuitsPhaseNeutralDropToTheBusbarsOnPhase2()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock source = blocks[0], busbar = blocks[1];
+                var load = (LoadBlock)blocks[2];
+                var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                component.Polarity.DisplayedValue = "1P+N";
+                component.Pr.DisplayedValue = "5000";
+                load.FirstInputTerminal.ConnectedConnection.PhaseConnection.Value = "Ph2";
+                source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "10";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.DisplayedValue = "50";
+                ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                // The circuit below the busbar stands on its connection's phase (it took the busbar's All).
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController;
+                Func<ElectricalNetworkComponent, CalculationComponent> of = c => calculation.NetworkComponentCalculationDictionary.Values.Single(x => x.DesignElectricalNetworkComponent == c);
+                Assert.Equal(PhaseConnectionEnumeration.Ph2, of(load.LoadItem).PhaseConnection);
+
+                // 5 kW at cos phi 0.8 on 230.9 V is 27.06 A, out on phase 2 and back on the neutral:
+                // dU = 2 I (R cos phi + X sin phi) / 230.9 in %, over the busbar's phase 2-neutral drop,
+                // which holds the source cable's phase and neutral (it read 0: the busbar's All kept the
+                // three-phase drop only).
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                double atBusbar = of(busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single()).ExploitationComponentCalculationDictionary[main].TotalVoltageDrop.Phase2NeutralVoltageDrop;
+                var sized = (CableSolution)cable.SizingResult.CurrentSolution;
+                double own = 2 * component.Ir.Value * (sized.PhaseConductorResult.Resistance * 0.8 + sized.PhaseConductorResult.Reactance * 0.6) / (400 / Math.Sqrt(3)) * 100;
+                Assert.InRange(atBusbar, 0.1, own);
+                Assert.Equal(atBusbar + own, ((ExploitationNetLoad)load.LoadItem.ExploitationElectricalComponentDictionary[main]).TotalVoltageDrop, 6);
+                Assert.Equal(atBusbar + own, component.MaximumTotalVoltageDrop, 6);
+            }
+        }
+    }
+}

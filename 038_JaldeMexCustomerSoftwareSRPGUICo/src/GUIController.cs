@@ -14,6 +14,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
     using Microsoft.Practices.Composite.Events;
     using Unity;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -511,8 +512,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         {
             if (e.CurrentStartedUseCase == 0)
             {
-                // A property changed in the grid or a property grid (a name included) is an edit to save.
-                if (e.UseCase is UseCaseChangeProperty)
+                // A property changed in the grid or a property grid (a name included), a lock, a manual choice
+                // (the wizard's or lock all's) and a paste are edits to save.
+                if (e.UseCase is UseCaseChangeProperty || e.UseCase is UseCaseChangePropertyLocked || e.UseCase is UseCasePaste
+                    || e.UseCase is UseCaseSetManualChoiceController || e.UseCase is UseCaseSetMotorStarterManualChoiceController)
                 {
                     Session.IsCurrentProjectModified = true;
                 }

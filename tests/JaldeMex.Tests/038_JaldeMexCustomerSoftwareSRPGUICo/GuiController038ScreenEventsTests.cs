@@ -268,8 +268,10 @@ namespace JaldeMex.Tests.GuiController038
             object clipboard = typeof(GUIController).GetProperty("GUIDiagramClipboard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.controller);
             clipboard.GetType().GetMethod("KeepGeometricalDatas", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clipboard, new object[] { shown });
             List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
+            Session.IsCurrentProjectModified = false;
 
             Assert.True(this.controller.PasteCopiedCircuits());
+            Assert.True(Session.IsCurrentProjectModified);
 
             ElectricalNetworkComponent[] pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).SelectMany(b => b.ElectricalComponents.Values).OfType<ElectricalNetworkComponent>().ToArray();
             // Both pasted busbars, each with its own switchboard, the load circuits, the UPS and the MV-fed source, in one event.
@@ -547,6 +549,21 @@ namespace JaldeMex.Tests.GuiController038
             Assert.False(cable.SizingResult.IsManualChoice);
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
             Assert.True(this.controller.SolutionValidity);
+        }
+
+        [Fact]
+        public void ManualChoiceAndLock_MarkTheProjectModifiedSoSaveWritesThem()
+        {
+            NetCable cable = this.CalculatedHeatersCable();
+            var set = (UseCaseSetManualChoiceController)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            NetPowerTransformer transformer = Session.CurrentKernelProject.CurrentElectricalNetwork.ElectricalComponents.Values.OfType<NetPowerTransformer>().Single();
+            // As after a save: the wizard's choice, then the grid's lock of the transformer's rating.
+            Session.IsCurrentProjectModified = false;
+            Assert.True(set.LaunchUseCase(cable, this.WizardsChoiceOf25(cable), false));
+            Assert.True(Session.IsCurrentProjectModified);
+            Session.IsCurrentProjectModified = false;
+            transformer.ElectricalComponent.Sr.IsLocked = true;
+            Assert.True(Session.IsCurrentProjectModified);
         }
 
         [Fact]

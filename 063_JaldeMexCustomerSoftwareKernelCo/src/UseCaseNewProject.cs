@@ -1,4 +1,5 @@
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {
@@ -42,6 +43,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // Clear the clipboard
                     this.ParentController.KernelClipboard.Clear();
                 }
+                // The previous project's messages (its sizing warnings and errors) go with it.
+                MessagesNotifier.Instance.ClearAll();
 
                 // Recreate a project
                 ParentController.CurrentProject = new KernelProject();

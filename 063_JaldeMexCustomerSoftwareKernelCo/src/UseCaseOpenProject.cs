@@ -133,6 +133,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             {
                 ParentController.KernelClipboard.Clear();
             }
+            // The previous project's messages (its sizing warnings and errors) go with it.
+            MessagesNotifier.Instance.ClearAll();
 
             KernelProjectContext projectContext = null;          
             projectContext = BinSerializer.Load(projectContext, stream);  

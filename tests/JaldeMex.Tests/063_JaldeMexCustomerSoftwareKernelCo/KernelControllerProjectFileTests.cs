@@ -5,6 +5,7 @@ using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.SRP.Diagram;
 using JaldeMex.Tests.ElectricalDataApi;
 using Xunit;
@@ -86,6 +87,36 @@ namespace JaldeMex.Tests.KernelController063
                 diagram.CurrentExploitationMode = backup;
                 Assert.True(diagram.ChangeSwitchState(network.ElectricalComponents[loadBreaker].ElectricalComponent.Id));
                 Assert.Equal(current(sourceBreaker, main), current(sourceBreaker, backup));
+            }
+        }
+
+        /// <summary>
+        /// A calculation lists its sizing warnings (the fuses' pole numbers); a project created or
+        /// opened afterwards starts with none of them, as the alarms and the header's count read them.
+        /// </summary>
+        [Fact]
+        public void NewAndOpen_StartWithoutThePreviousProjectsMessages()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var stream = new MemoryStream();
+                Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Fuse.Warning.PoleNumbers");
+
+                stream.Position = 0;
+                Assert.True(((UseCaseOpenProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+                Assert.Empty(MessagesNotifier.Instance.Messages);
+
+                Assert.True(calculate.LaunchUseCase());
+                Assert.True(((UseCaseNewProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+                Assert.Empty(MessagesNotifier.Instance.Messages);
             }
         }
 }

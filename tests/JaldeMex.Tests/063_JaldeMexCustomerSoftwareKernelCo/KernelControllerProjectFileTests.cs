@@ -99,10 +99,7 @@ namespace JaldeMex.Tests.KernelController063
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType);
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType);
-                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType)[2];
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 var stream = new MemoryStream();
                 Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));

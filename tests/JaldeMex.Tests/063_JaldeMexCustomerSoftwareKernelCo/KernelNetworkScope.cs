@@ -39,12 +39,13 @@ namespace JaldeMex.Tests.KernelController063
                 .LaunchUseCase(upstream, TerminalType.Output, downstream, TerminalType.Input);
         }
 
-        /// <summary>An MV source with its transformer feeding a busbar that feeds a cable feeder to a load.</summary>
-        public FunctionalBlock[] SourceBusbarAndLoad()
+        /// <summary>An MV source with its transformer feeding a busbar that feeds a cable feeder to a load (or the blocks given).</summary>
+        public FunctionalBlock[] SourceBusbarAndLoad(FunctionalBlockTypeEnumeration sourceType = FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType,
+            FunctionalBlockTypeEnumeration loadType = FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)
         {
-            FunctionalBlock source = this.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            FunctionalBlock source = this.Add(sourceType);
             FunctionalBlock busbar = this.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-            FunctionalBlock load = this.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            FunctionalBlock load = this.Add(loadType);
             Assert.True(this.Connect(source, busbar));
             Assert.True(this.Connect(busbar, load));
             return new[] { source, busbar, load };

@@ -489,6 +489,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 
                     break;
                 case ElectricalNetworkComponentTypeEnumeration.NetTrunkHolder:
+                case ElectricalNetworkComponentTypeEnumeration.NetBts:
+                case ElectricalNetworkComponentTypeEnumeration.NetBtsDistribution:
+                case ElectricalNetworkComponentTypeEnumeration.NetBtsLighting:
                     isShortCircuitImpulsionCurrentCalculationEnable = true;
 
                     break;

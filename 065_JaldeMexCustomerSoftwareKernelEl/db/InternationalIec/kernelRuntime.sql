@@ -178,16 +178,16 @@ INSERT INTO FuseCarrierIcm VALUES('FSA100',50000,220,500),('FSA250',50000,220,50
 CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
 INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','NH00','gG',100),('BarA',100,250,'DIN','NH1','gG',160);
 
--- Busbar trunking (BTS): ranges and ratings (A, peak current in kA), impedances per metre (mΩ/m), I²t (kA²s) as
--- currency numbers, short-circuit withstand (kA) behind each upstream breaker.
+-- Busbar trunking (BTS): ranges and ratings (A, peak current in A), impedances per metre (Ω/m), I²t (A²s) as
+-- currency numbers, short-circuit withstand (A) behind each upstream breaker.
 CREATE TABLE BtsRange(BtsRangeId INT, Range TEXT, Ip TEXT, Ik TEXT, ConductorType TEXT, VoltageMin INT, VoltageMax INT, Old BIT, MarketingOrder INT, HoldsLighting BIT, FixingDistanceLessThan3 BIT, FixingDistanceMoreThan3 BIT, CentralPowerSupplyAutorized BIT, HorizontalTransportAllowed BIT, VerticalTransportAllowed BIT, HorizontalDistributionAllowed BIT, VerticalDistributionAllowed BIT, LightingAllowed BIT, MaxTapOffRatingFixedCircuitBreaker INT, MaxTapOffRatingWithdrawableCircuitBreaker INT, MaxTapOffRatingFixedFuseNF INT, MaxTapOffRatingWithdrawableFuseNF INT, MaxTapOffRatingFixedFuseDIN INT, MaxTapOffRatingWithdrawableFuseDIN INT, MaxTapOffRatingFixedFuseBS INT, MaxTapOffRatingWithdrawableFuseBS INT);
 INSERT INTO BtsRange VALUES(1,'BarA','IP55','IK08','Copper',220,690,0,1,0,-1,-1,-1,-1,-1,-1,-1,-1,63,63,63,63,100,100,63,63);
 CREATE TABLE Bts(BtsId INT, BtsRangeId INT, Designation TEXT, DesignationOrder INT, RatingDim35 INT, MaxPeakCurrent INT, RatingThdi30 INT, RatingThdi15 INT, RatingTHDI00 INT, PETypeOf TEXT, OnePhaseAllowed BIT, ThreePhasesAllowed BIT, HalfNeutral BIT, HasNeutral BIT,
  rb0PhN DOUBLE, rb0Ph DOUBLE, rb0PhPh DOUBLE, rb0PhPEN DOUBLE, rb1PhN DOUBLE, rb1PhPh DOUBLE, rb1Ph DOUBLE, rb1PhPE DOUBLE, rb1PhPEN DOUBLE, rb2PhN DOUBLE, rb2PhPh DOUBLE, rb2PhPE DOUBLE, rb2PhPEN DOUBLE, xbPhN DOUBLE, xbPhPh DOUBLE, xbPh DOUBLE, xbPhPE DOUBLE, xbPhPEN DOUBLE, i2tPh CURRENCY, i2tNe CURRENCY, i2tPe CURRENCY, i2tPen CURRENCY, k1_ta10 DOUBLE, k1_ta15 DOUBLE, k1_ta20 DOUBLE, k1_ta25 DOUBLE, k1_ta30 DOUBLE, k1_ta35 DOUBLE, k1_ta40 DOUBLE, k1_ta45 DOUBLE, k1_ta50 DOUBLE, k1_ta55 DOUBLE, k1_ta60 DOUBLE);
-INSERT INTO Bts VALUES(1,1,'BarA160',1,160,20,140,150,160,'PE',0,-1,0,-1,0.62,0.5,0.98,1.1,0.78,1.24,0.62,1.4,1.4,0.93,1.5,1.7,1.7,0.24,0.22,0.11,0.3,0.3,150,150,150,150,1.17,1.14,1.1,1.07,1.04,1,0.96,0.93,0.89,0.84,0.8),
-(2,1,'BarA250',2,250,30,220,235,250,'PE',0,-1,0,-1,0.4,0.32,0.64,0.7,0.5,0.8,0.4,0.9,0.9,0.6,0.96,1.1,1.1,0.2,0.18,0.09,0.25,0.25,300,300,300,300,1.17,1.14,1.1,1.07,1.04,1,0.96,0.93,0.89,0.84,0.8);
+INSERT INTO Bts VALUES(1,1,'BarA160',1,160,20000,140,150,160,'PE',0,-1,0,-1,0.00062,0.0005,0.00098,0.0011,0.00078,0.00124,0.00062,0.0014,0.0014,0.00093,0.0015,0.0017,0.0017,0.00024,0.00022,0.00011,0.0003,0.0003,150000000,150000000,150000000,150000000,1.17,1.14,1.1,1.07,1.04,1,0.96,0.93,0.89,0.84,0.8),
+(2,1,'BarA250',2,250,30000,220,235,250,'PE',0,-1,0,-1,0.0004,0.00032,0.00064,0.0007,0.0005,0.0008,0.0004,0.0009,0.0009,0.0006,0.00096,0.0011,0.0011,0.0002,0.00018,0.00009,0.00025,0.00025,300000000,300000000,300000000,300000000,1.17,1.14,1.1,1.07,1.04,1,0.96,0.93,0.89,0.84,0.8);
 CREATE TABLE BtsToBreaker(BtsId INT, CBBreakerId INT, VoltageMin INT, VoltageMax INT, ShortCircuitWithstand INT);
-INSERT INTO BtsToBreaker VALUES(1,4,380,415,25),(2,4,380,415,30),(2,5,380,415,30);
+INSERT INTO BtsToBreaker VALUES(1,4,380,415,25000),(2,4,380,415,30000),(2,5,380,415,30000);
 
 -- Switches (switch-disconnectors): ratings in A, Icm and Icw (0.5, 1, 3 s) in A; coordination with the breaker
 -- upstream (SwitchToCBBreaker, CB2SwitchIcmMax by breaker designation) and the making-capacity factor by the

@@ -135,8 +135,7 @@ namespace JaldeMex.Tests.KernelController063
                 // Ik3max at the 250 kVA transformer's terminals (the cables are 0 m long), by hand as on the small
                 // network: 8907 A. The load's fuse carrier makes Ip = 1.7 x Ik3max (ANSI band to 10 kA); it was sized
                 // on 0 A, no fuse being a short-circuit node.
-                double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.04 * 410 * 410 / 250000, rT = 3250 * Math.Pow(410 / 250000.0, 2);
-                double ik3 = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT), 2)));
+                double ik3 = KernelNetworkScope.TransformerIk3Max(0, 0);
                 Assert.Equal(1.7 * ik3, fuse(load).FuseCarrierIp, 3);
                 // The motor shows its feeder's currents as the load does (they stayed 0: it had no calculation component).
                 var loadShown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
@@ -481,6 +480,7 @@ namespace JaldeMex.Tests.KernelController063
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 ((AbstractLoad)second.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
                 ((AbstractLoad)socket.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                ((Bts)busway.DistributionItem.ElectricalComponent).Length.DisplayedValue = "50";
 
                 // The loads behind the busway are fed from the source, and a fuse network sizes completely.
                 MessagesNotifier.Instance.ClearAll();
@@ -490,6 +490,15 @@ namespace JaldeMex.Tests.KernelController063
                 // The busway is chosen from the catalogue, and the loads' tap-off fuses behind it are sized.
                 Assert.Equal("BarA160", ((BtsSolution)busway.DistributionItem.SizingResult.CurrentSolution).Designation);
                 Assert.All(new[] { load, second }, block => Assert.NotNull(block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution));
+
+                // The busway is a short-circuit node: it is sized and shown on the Ik3max at its start (it had 0 A),
+                // which its 20 kA peak withstand bears (1.7 x Ik3max), and a load behind it gets the Ik3max at its end,
+                // through the busway's R and X per metre (0.5 and 0.11 mOhm/m, read as ohms: 9.5 A) times its 50 m.
+                double start = KernelNetworkScope.TransformerIk3Max(0, 0);
+                var calculation = (CalculationBts)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == busway.DistributionItem);
+                Assert.Equal(start, calculation.SizingWishes.Ik3Max, 3);
+                Assert.Equal(start, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.BtsDisplayResult)busway.DistributionItem.DisplayedResult).Ik3max.Value, 3);
+                Assert.Equal(KernelNetworkScope.TransformerIk3Max(0.0005 * 50, 0.00011 * 50), ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 3);
             }
         }
 

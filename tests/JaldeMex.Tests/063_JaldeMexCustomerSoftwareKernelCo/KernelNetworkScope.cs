@@ -50,6 +50,16 @@ namespace JaldeMex.Tests.KernelController063
             return new[] { source, busbar, load };
         }
 
+        /// <summary>
+        /// Ik3max by hand at the 250 kVA transformer's terminals (its MV network of 500 MVA, X/Z 0.995, R/X 0.1, seen
+        /// through (410/20000)^2, and its Z = 0.04 x 410^2 / 250000, R = 3250 x (410/250000)^2), plus a series R and X in ohms.
+        /// </summary>
+        public static double TransformerIk3Max(double r, double x)
+        {
+            double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.04 * 410 * 410 / 250000, rT = 3250 * Math.Pow(410 / 250000.0, 2);
+            return 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT + r, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT) + x, 2)));
+        }
+
         public void Dispose()
         {
             this.scope.Dispose();

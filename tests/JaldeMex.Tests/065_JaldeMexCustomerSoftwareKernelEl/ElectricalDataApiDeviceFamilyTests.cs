@@ -99,9 +99,9 @@ namespace JaldeMex.Tests.ElectricalDataApi
         {
             DataRow bar = BtsRuntimeDatabase.ReadAllBts().First();
             Assert.Equal("BarA160", bar["Designation"]);
-            Assert.Equal(150m, bar["i2tPh"]);
+            Assert.Equal(150000000m, bar["i2tPh"]);
             Assert.Equal("IP55", BtsRuntimeDatabase.ReadAllRange().Single()["Ip"]);
-            Assert.Equal(new[] { 25, 30 }, BtsRuntimeDatabase.GetShortCircuitWithstand(4, 400).Rows.Cast<DataRow>().Select(r => (int)r["ShortCircuitWithstand"]).ToArray());
+            Assert.Equal(new[] { 25000, 30000 }, BtsRuntimeDatabase.GetShortCircuitWithstand(4, 400).Rows.Cast<DataRow>().Select(r => (int)r["ShortCircuitWithstand"]).ToArray());
         }
 
         [Fact]

@@ -373,16 +373,16 @@ namespace JaldeMex.Tests.GuiController038
             this.controller.ChangeSchematicAnnotationType(BusinessAnnotationDisplayMode.ComputedCurrent);
 
             Assert.Equal(BusinessAnnotationDisplayMode.Computed, Session.CurrentShematic.ClonedBusinessComponents[cable.ElectricalComponent.Id].ComponentAnnotation.DisplayMode);
-            // Each value is the calculated one, shown in its mode (the cumulated drop of the
-            // three-phase cable included).
+            // Each value is the calculated one, shown in its mode with its unit (the cumulated drop
+            // of the three-phase cable included).
             Annotation deltaU = shown(cable, BusinessAnnotationTypes.CableCalculDu);
-            Assert.Equal(new object[] { "2.48", BusinessAnnotationDisplayMode.Computed }, new object[] { deltaU.Value.Trim(), deltaU.DisplayMode });
+            Assert.Equal(new object[] { "2.48 %", BusinessAnnotationDisplayMode.Computed }, new object[] { deltaU.Value.Trim(), deltaU.DisplayMode });
             Annotation cumulated = shown(cable, BusinessAnnotationTypes.CableCalculCumulatedDeltaU3Ph);
             Assert.True(cumulated.Visibility);
-            Assert.True(double.Parse(cumulated.Value, System.Globalization.CultureInfo.InvariantCulture) > 2.48);
+            Assert.True(double.Parse(cumulated.Value.Replace("%", ""), System.Globalization.CultureInfo.InvariantCulture) > 2.48);
             Assert.Equal("1x10 Cu", shown(cable, BusinessAnnotationTypes.CableSolutionPhaseConductor).Value.Trim());
             Assert.Equal(BusinessAnnotationDisplayMode.Solution, shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).DisplayMode);
-            Assert.Equal("DIN/gG / 63", shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).Value.Trim());
+            Assert.Equal("DIN/gG / 63 A", System.Text.RegularExpressions.Regex.Replace(shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).Value.Trim(), @"\s+", " "));
             Assert.Equal("100", shown(cable, BusinessAnnotationTypes.DesignLength).Value.Trim());
         }
 

@@ -1,0 +1,52 @@
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.Tests.KernelController063;
+using Xunit;
+
+namespace JaldeMex.Tests.ElectricalSolution072
+{
+    /// <summary>
+    /// The results that the grid, the tree and the diagram show after a calculation through
+    /// KernelController: each with its label (072's dictionary) and its unit (071's), as 039 reads them.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class DisplayResultLabelTests
+    {
+        [Fact]
+        public void AfterACalculationEachResultShowsItsLabelValueAndUnit()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                // A fuse network, which the calculation sizes fully on Linux (no breaker curve step).
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType), busbar) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "50";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                var bar = (BusbarDisplayResult)busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult;
+                var cable = (CableDisplayResult)load.ElectricalComponents.Values.OfType<NetCable>().Single().DisplayedResult;
+                var fuse = (FuseCombinationUnitDisplayResult)load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().DisplayedResult;
+                // Label, value and unit as the grid shows them (039: "(" + unit + ")" unless NoUnit).
+                System.Func<ElectricalProperty, string> shown = p => p.ShortLabel + " " + p.DisplayedValue + " " + p.UnitLabel;
+                Assert.Equal("Ib 36.1 A", shown(bar.Ib));
+                Assert.Equal("Ik3 max 8907 A", shown(bar.Ik3max));
+                Assert.Equal("Phase cross-section 10 mm²", shown(cable.PhaseConductorCrossSectionArea));
+                Assert.Equal("Iz 80 A", shown(cable.Iz));
+                Assert.StartsWith("ΔU 1.", shown(cable.DeltaU));
+                Assert.EndsWith(" %", shown(cable.DeltaU));
+                Assert.Equal("Fuse rating 63 A", shown(fuse.PhaseRating));
+                var mode = (ExploitationModeFuseCombinationUnitDisplayResult)fuse.GetExploitationModeDisplayResult(project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                Assert.Equal("Selective", mode.IsSelectif.ShortLabel);
+                // A value with no unit shows none.
+                Assert.Equal(JaldeMex.CustomerSoftware.Kernel.ElectricalResources.MksaUnit.NoUnit, fuse.FuseTypeTechnology.MksaUnit);
+            }
+        }
+    }
+}

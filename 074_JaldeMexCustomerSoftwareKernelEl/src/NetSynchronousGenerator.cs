@@ -1,5 +1,8 @@
 using System;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {
@@ -21,6 +24,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         {
             get { return base.ElectricalComponent as SynchronousGenerator; }
             set { base.ElectricalComponent = value; }
+        }
+
+        /// <summary>
+        /// The generator's results: its rated power Sr, which its sizing result writes there.
+        /// </summary>
+        protected override DisplayResult CreateDisplayResult()
+        {
+            return DisplayResultFactory.Instance.CreateSynchronousGeneratorDisplayResult();
+        }
+
+        public override ComponentSizingResult CreateNewSizingResult()
+        {
+            return new SynchronousGeneratorSizingResult();
         }
 
         /// <summary>

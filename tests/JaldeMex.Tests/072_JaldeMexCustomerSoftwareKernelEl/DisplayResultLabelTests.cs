@@ -17,18 +17,27 @@ namespace JaldeMex.Tests.ElectricalSolution072
     [Collection("RegulationArea")]
     public class DisplayResultLabelTests
     {
+        /// <summary>
+        /// The source, a busbar and a 20 kW fuse-protected load behind 50 m of cable, calculated: a fuse network
+        /// is sized fully on Linux (no breaker curve step).
+        /// </summary>
+        private static FunctionalBlock[] CalculatedFuseNetwork(KernelNetworkScope project, FunctionalBlockTypeEnumeration sourceType)
+        {
+            var blocks = new[] { project.Add(sourceType), project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType) };
+            Assert.True(project.Connect(blocks[0], blocks[1]) && project.Connect(blocks[1], blocks[2]));
+            ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "50";
+            Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+            return blocks;
+        }
+
         [Fact]
         public void AfterACalculationEachResultShowsItsLabelValueAndUnit()
         {
             using (var project = new KernelNetworkScope())
             {
-                // A fuse network, which the calculation sizes fully on Linux (no breaker curve step).
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                Assert.True(project.Connect(project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType), busbar) && project.Connect(busbar, load));
-                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "50";
-                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                FunctionalBlock[] blocks = CalculatedFuseNetwork(project, FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = blocks[1], load = blocks[2];
 
                 var bar = (BusbarDisplayResult)busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult;
                 var cable = (CableDisplayResult)load.ElectricalComponents.Values.OfType<NetCable>().Single().DisplayedResult;
@@ -46,6 +55,20 @@ namespace JaldeMex.Tests.ElectricalSolution072
                 Assert.Equal("Selective", mode.IsSelectif.ShortLabel);
                 // A value with no unit shows none.
                 Assert.Equal(JaldeMex.CustomerSoftware.Kernel.ElectricalResources.MksaUnit.NoUnit, fuse.FuseTypeTechnology.MksaUnit);
+            }
+        }
+
+        [Fact]
+        public void AGeneratorShowsTheRatedPowerOfTheGeneratorChosenForItsDemand()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = CalculatedFuseNetwork(project, FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType)[0];
+                // The generator chosen for the 25 kVA demand (100 kVA) is what its results show.
+                NetSynchronousGenerator generator = source.ElectricalComponents.Values.OfType<NetSynchronousGenerator>().Single();
+                var result = (SynchronousGeneratorDisplayResult)generator.DisplayedResult;
+                Assert.Equal(generator.ElectricalComponent.Sr.Value, result.Sr.Value);
+                Assert.Equal("Sr 100000 VA", result.Sr.ShortLabel + " " + result.Sr.DisplayedValue + " " + result.Sr.UnitLabel);
             }
         }
     }

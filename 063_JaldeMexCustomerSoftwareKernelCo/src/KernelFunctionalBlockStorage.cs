@@ -376,7 +376,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             Cable destCable = destinationElectricalNetworkComponent.ElectricalComponent as Cable;
             // Method of installation is skipped for a direct link, as that choice has no
             // installation method to receive.
-            if (beforeConnection && destCable != null && sourceElectricalNetworkComponentCopy.InnerElectricalComponentCopy.CableMethodOfInstallation != null && destCable.ComponentChangeChoice.Value != WiringSystemChoice.DirectLink.ToString())
+            if (beforeConnection && destCable != null && sourceElectricalNetworkComponentCopy.InnerElectricalComponentCopy.CableMethodOfInstallation != null && destCable.ComponentChangeChoice.Value != WiringSystemChoice.None.ToString())
             {
                 {
                     sourceElectricalNetworkComponentCopy.InnerElectricalComponentCopy.CableMethodOfInstallation.CopyTo(destCable.MethodOfInstallation);
@@ -402,13 +402,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // Copy of the Tripping Device Type --> After the ElectricalComponent Copy
             if ((destinationElectricalNetworkComponent is NetCircuitBreaker || destinationElectricalNetworkComponent is NetFuseCombinationUnit) &&
-                destinationElectricalNetworkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == SwitchgearChoice.NP.ToString())
+                destinationElectricalNetworkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == SwitchgearChoice.None.ToString())
             {
                 destinationElectricalNetworkComponent.NoProtectionComponentPropertySet();
             }
 
             if ((destinationElectricalNetworkComponent is NetCable || destinationElectricalNetworkComponent is NetBts) &&
-                destinationElectricalNetworkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == WiringSystemChoice.DirectLink.ToString())
+                destinationElectricalNetworkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == WiringSystemChoice.None.ToString())
             {
                 destinationElectricalNetworkComponent.DirectLinkComponentPropertySet();
             }

@@ -249,6 +249,61 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(new[] { 300f, 200f }, new[] { Session.CurrentShematic.ClonedBusinessComplexeComponents[rebuilt.Id].TopLeft.X, Session.CurrentShematic.ClonedBusinessComplexeComponents[rebuilt.Id].TopLeft.Y });
         }
 
+        /// <summary>
+        /// The copy's preconditions reach WPF (the kernel's dispatcher): the circuits are put on the
+        /// kernel's and the diagram's clipboards as the copy's treatments put them.
+        /// </summary>
+        private void Copy(params FunctionalBlock[] copied)
+        {
+            KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
+            copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock>(copied) } });
+            Dictionary<Guid, BusinessComplexeComponent> shown = copied.Select(b => (BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[b.Id]).ToDictionary(c => c.BusinessIdentifier);
+            object clipboard = typeof(GUIController).GetProperty("GUIDiagramClipboard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.controller);
+            clipboard.GetType().GetMethod("KeepGeometricalDatas", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clipboard, new object[] { shown });
+        }
+
+        [Fact]
+        public void Paste_ACopiedHeaterKeepsItsLockedPowerAndCalculatesAsTheOriginal()
+        {
+            NetCable cable = this.CalculatedHeatersCable();
+            FunctionalBlock heater = cable.OwnerFunctionalBlock;
+            var power = ((AbstractLoad)((LoadBlock)heater).LoadItem.ElectricalComponent).Pr;
+            power.IsLocked = true;
+            this.Copy(heater);
+            Assert.True(this.controller.PasteCopiedCircuits());
+            var pasted = (LoadBlock)Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks[((UseCasePaste)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCasePaste)).AssociatedFunctionalBlockIds[heater.Id]];
+            FunctionalBlock busbar = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => b.BlockType == FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(busbar.Id, Guid.Empty, pasted.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
+
+            // The load's power set in the grid (its coherence mode then reads the power) is pasted with its lock.
+            var pastedPower = ((AbstractLoad)pasted.LoadItem.ElectricalComponent).Pr;
+            Assert.Equal(new object[] { 20000.0, true }, new object[] { pastedPower.Value, pastedPower.IsLocked });
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.True(this.controller.SolutionValidity);
+            Func<FunctionalBlock, double[]> sized = b => new[] { ((CableSolution)b.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution).PhaseCsa, ((FuseCombinationUnitSolution)b.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution).PhaseRating };
+            Assert.Equal(sized(heater), sized(pasted));
+        }
+
+        [Fact]
+        public void Paste_ACopiedDirectLinkAndUnprotectedCircuitStaysSo()
+        {
+            var circuit = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            circuit.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.ComponentChangeChoice.DisplayedValue = "No protection";
+            circuit = (LoadBlock)Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single();
+            circuit.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Direct link";
+            circuit = (LoadBlock)Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single();
+
+            // The direct link's method of installation is copied (its live conductor type, not applicable, is read as NA).
+            this.Copy(circuit);
+            Assert.True(this.controller.PasteCopiedCircuits());
+
+            FunctionalBlock pasted = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => b != circuit);
+            ElectricalNetworkComponent[] choices = { pasted.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single(), pasted.ElectricalComponents.Values.OfType<NetCable>().Single() };
+            Assert.Equal(new[] { "None", "None" }, choices.Select(c => c.ElectricalComponent.ComponentChangeChoice.Value));
+            // Neither offers a manual choice, as the original does not.
+            Assert.All(choices, c => Assert.False(c.DisplayedResult.IsManualChoiceEnabled));
+        }
+
         [Fact]
         public void Paste_ListsThePastedComponentsOnTheScreens()
         {
@@ -260,13 +315,7 @@ namespace JaldeMex.Tests.GuiController038
                 new ConnectionSet(copied[5].Id, Guid.Empty, copied[0].Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
                 new ConnectionSet(copied[0].Id, Guid.Empty, copied[2].Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
             }));
-            // The copy's preconditions reach WPF (the kernel's dispatcher): the circuits are put on the
-            // kernel's and the diagram's clipboards as the copy's treatments put them.
-            KernelUseCase copy = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
-            copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock>(copied) } });
-            Dictionary<Guid, BusinessComplexeComponent> shown = copied.Select(b => (BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[b.Id]).ToDictionary(c => c.BusinessIdentifier);
-            object clipboard = typeof(GUIController).GetProperty("GUIDiagramClipboard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.controller);
-            clipboard.GetType().GetMethod("KeepGeometricalDatas", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clipboard, new object[] { shown });
+            this.Copy(copied);
             List<AddComponentEventArgs> added = this.Record<AddComponentEvent, AddComponentEventArgs>();
 
             Assert.True(this.controller.PasteCopiedCircuits());

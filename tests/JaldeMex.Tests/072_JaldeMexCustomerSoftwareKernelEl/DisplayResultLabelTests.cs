@@ -21,7 +21,7 @@ namespace JaldeMex.Tests.ElectricalSolution072
         /// The source, a busbar and a 20 kW fuse-protected load behind 50 m of cable, calculated: a fuse network
         /// is sized fully on Linux (no breaker curve step).
         /// </summary>
-        private static FunctionalBlock[] CalculatedFuseNetwork(KernelNetworkScope project, FunctionalBlockTypeEnumeration sourceType)
+        internal static FunctionalBlock[] CalculatedFuseNetwork(KernelNetworkScope project, FunctionalBlockTypeEnumeration sourceType)
         {
             var blocks = new[] { project.Add(sourceType), project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType) };
             Assert.True(project.Connect(blocks[0], blocks[1]) && project.Connect(blocks[1], blocks[2]));

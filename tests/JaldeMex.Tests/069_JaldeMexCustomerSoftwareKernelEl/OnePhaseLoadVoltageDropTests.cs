@@ -27,11 +27,14 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
                 component.Polarity.DisplayedValue = "1P+N";
                 component.Pr.DisplayedValue = "5000";
-                load.FirstInputTerminal.ConnectedConnection.PhaseConnection.Value = "Ph2";
+                // Chosen by its displayed text, as the property grid does (it had none, so the choice was refused),
+                // through the connection's use case, which ends the transformer's pending choice before the calculation.
+                load.FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue = "Ph2";
                 source.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "10";
                 NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
                 cable.ElectricalComponent.Length.DisplayedValue = "50";
                 ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+                Assert.True(project.Network.IsSizingResultValid);
 
                 // The circuit below the busbar stands on its connection's phase (it took the busbar's All).
                 var calculation = project.Controller.CurrentProject.NetworkCalculationController;

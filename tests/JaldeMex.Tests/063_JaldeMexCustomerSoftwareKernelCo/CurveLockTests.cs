@@ -24,10 +24,10 @@ namespace JaldeMex.Tests.KernelController063
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableFuseSourceBlockType);
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(
+                    FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock source = blocks[0];
+                var load = (LoadBlock)blocks[2];
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 NetMVProtection protection = source.ElectricalComponents.Values.OfType<NetMVProtection>().Single();
                 MVProtection mv = protection.ElectricalComponent;

@@ -399,16 +399,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                             temporaryDictionnary.Add(businessConnectionPoint.BusinessIdentifier, businessConnectionPoint);
                     }
                 }
-                // When the first and last part are the same and it has a coupling point, that
-                // point is added a second time with the same key, which makes Dictionary.Add
-                // throw.
+                // When the first and last part are the same (a single-device coupler), its
+                // coupling points are already listed.
                 businessComponent = businessComponents.Values.LastOrDefault();
                 if (businessComponent != null)
                 {
                     foreach (BusinessConnectionPoint businessConnectionPoint in businessComponent.ClonedConnectionPoints.Values)
                     {
                         if (businessConnectionPoint.PointType == ConnectionPointType.Output || businessConnectionPoint.PointType == ConnectionPointType.Coupling)
-                            temporaryDictionnary.Add(businessConnectionPoint.BusinessIdentifier, businessConnectionPoint);
+                            temporaryDictionnary[businessConnectionPoint.BusinessIdentifier] = businessConnectionPoint;
                     }
                 }
                 return temporaryDictionnary;

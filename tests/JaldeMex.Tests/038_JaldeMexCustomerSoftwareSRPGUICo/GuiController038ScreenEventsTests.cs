@@ -285,6 +285,22 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
+        public void Paste_TwoBusbarsCopiedWithTheirSingleDeviceCouplerArePastedWithoutIt()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock[] copied = { this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType), this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType) };
+            var connect = (UseCaseElectricalNetworkConnectComponents)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            Assert.True(connect.LaunchUseCase(source, TerminalType.Output, copied[0], TerminalType.Input));
+            Assert.True(connect.LaunchUseCase(copied[0], TerminalType.Output, copied[1], TerminalType.Coupler));
+            Assert.True(connect.LaunchUseCase(copied[1], TerminalType.Coupler, copied[2], TerminalType.Output));
+
+            // The diagram keeps the coupler's outer points once (its one device is its first and last part); the kernel leaves the coupler out.
+            this.Copy(copied);
+            Assert.True(this.controller.PasteCopiedCircuits());
+            Assert.Equal(new[] { FunctionalBlockTypeEnumeration.BusbarDistributionBlockType, FunctionalBlockTypeEnumeration.BusbarDistributionBlockType }, Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Except(copied).Where(b => b != source).Select(b => b.BlockType));
+        }
+
+        [Fact]
         public void Paste_ACopiedDirectLinkAndUnprotectedCircuitStaysSo()
         {
             var circuit = (LoadBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);

@@ -460,13 +460,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// Appended last so the values of the earlier members stay unchanged.
         /// </summary>
         SourceCurrentPropagation,
-        DOWN = 7,
+        // 063 names the polarity and demand propagations (074's ElectricalNetwork runs the same pair) as directions and quantities.
+        DOWN = PolarityPropagation,
         Earthing = 8,
         ElectricalPropertyHierarchySEA = 9,
-        Magnitudes = 10,
-        Potentials = 11,
+        Magnitudes = PowerDemandPropagation,
+        Potentials = PolarityPropagation,
         TerminalSEA = 12,
-        UP = 13,
+        UP = PowerDemandPropagation,
         Voltage = 14
     }
 

@@ -546,6 +546,25 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void APolarityTypedOnTheSecondBreakerOfAnInterconnectionFeedingABusbarIsTakenByBothBreakers()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                Assert.True(project.Connect(busbar, interconnection));
+                Assert.True(project.Connect(interconnection, project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)));
+                var breakers = interconnection.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Select(b => b.ElectricalComponent).ToList();
+
+                // The polarity and demand are propagated from the block's last breaker (063's lock and change use cases named them UP/DOWN and Potentials/Magnitudes, which 074 threw on: ArgumentOutOfRange).
+                MessagesNotifier.Instance.ClearAll();
+                breakers.Last().Polarity.DisplayedValue = "3P";
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                Assert.All(breakers, b => Assert.Equal("ThreePhases", b.Polarity.Value));
+            }
+        }
+
+        [Fact]
         public void TwoSourcesCoupledInAnOperatingModeFeedBothBusbarsAndTheCalculationReachesTheCoupler()
         {
             using (var project = new KernelNetworkScope())

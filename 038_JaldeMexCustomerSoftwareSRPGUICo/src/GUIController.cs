@@ -70,7 +70,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private Guid switchedBlock;
 
         private bool solutionValidity;
-        private bool recordingKernelChange;
         private int startedUseCases;
         private IUserTask selectedTask;
         private SubViewType? displayedSubView;
@@ -1062,12 +1061,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// </summary>
         private bool RecordKernelChange(Func<bool> change)
         {
-            // A reconnection is one change: its disconnection and connection are undone together.
-            if (this.recordingKernelChange)
+            // A reconnection is one change: its disconnection and connection are undone together,
+            // in the transaction it opened.
+            if (this.KernelController.IsUseCaseRollBackTrackingEnabled)
             {
                 return change();
             }
-            this.recordingKernelChange = true;
             this.KernelController.BeginTransaction();
             try
             {
@@ -1075,7 +1074,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             }
             finally
             {
-                this.recordingKernelChange = false;
                 var kernelChange = new KernelChangeUndo(this.KernelController);
                 this.KernelController.EndTransaction();
                 if (kernelChange.Steps.Count > 0)

@@ -882,9 +882,18 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             this.Publish<RemoveComponentEvent, RemoveComponentEventArgs>(new RemoveComponentEventArgs { RemovedGuidsTypes = removedComponents });
         }
 
+        /// <summary>
+        /// Deletes the selected circuit. The kernel cannot roll a removal back, and the links recorded
+        /// before it would be replayed on the removed block: the undo history is forgotten.
+        /// </summary>
         public bool RemoveSelectedCircuit()
         {
-            return ((GUIDiagramUseCaseDelete)this.GetUseCase(GuiUseCaseType.DiagramUseCaseDelete)).Delete();
+            bool removed = ((GUIDiagramUseCaseDelete)this.GetUseCase(GuiUseCaseType.DiagramUseCaseDelete)).Delete();
+            if (removed)
+            {
+                this.ClearUndoHistory();
+            }
+            return removed;
         }
 
         public bool CopySelectedCircuits()

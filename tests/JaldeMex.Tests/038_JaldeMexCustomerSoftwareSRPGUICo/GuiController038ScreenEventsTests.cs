@@ -665,7 +665,7 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
-        public void Undo_TakesBackTheLastLinkRemovedMovedOrAdded()
+        public void Undo_TakesBackTheLastLinkRemovedMovedOrAddedButNoDelete()
         {
             FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
             LoadBlock heater = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
@@ -685,6 +685,13 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Same(busbar, input.ConnectedConnection.OutputTerminal.OwnerFunctionalBlock);
             // The link added before them goes next: the load is fed by nothing again.
             Assert.True(this.controller.Undo());
+            Assert.Null(input.ConnectedConnection);
+            // A delete is not undone, and a link taken from the deleted block is not put back on it (that threw).
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(other.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
+            Assert.True(this.controller.DisconnectComponents(new Collection<ConnectionSet> { new ConnectionSet(heater.Id, input.Id, other.Id, Guid.Empty, ConnectionPointType.Input, ConnectionPointType.Output) }));
+            this.controller.SelectObjects(null, new Collection<Guid> { heater.Id }, null);
+            Assert.True(this.controller.RemoveSelectedCircuit());
+            Assert.False(this.controller.Undo());
             Assert.Null(input.ConnectedConnection);
         }
     }

@@ -462,13 +462,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         SourceCurrentPropagation,
         // 063 names the polarity and demand propagations (074's ElectricalNetwork runs the same pair) as directions and quantities.
         DOWN = PolarityPropagation,
-        Earthing = 8,
-        ElectricalPropertyHierarchySEA = 9,
+        // 063 names the earthing (SEA: of the terminals and of the components' properties) and voltage propagations after what they carry.
+        Earthing = SEAPropagation,
+        ElectricalPropertyHierarchySEA = SEAPropagation,
         Magnitudes = PowerDemandPropagation,
         Potentials = PolarityPropagation,
-        TerminalSEA = 12,
+        TerminalSEA = SEAPropagation,
         UP = PowerDemandPropagation,
-        Voltage = 14
+        Voltage = VoltagePropagation
     }
 
     /// <summary>

@@ -565,6 +565,49 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnInterconnectionWhoseRatingIsLockedConnectsToItsBusbar()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                var interconnection = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                ((Switchgear)interconnection.FirstSwitchgearItem.ElectricalComponent).ISizePhaseUser.DisplayedValue = "100";
+
+                // Its earthing is pushed on under 063's names TerminalSEA and ElectricalPropertyHierarchySEA (074 threw ArgumentOutOfRange on both).
+                Assert.True(project.Connect(busbar, interconnection));
+                Assert.All(interconnection.ElectricalComponents.Values, c => Assert.Equal(SystemEarthingArrangementEnumeration.TNS, c.AllTerminals.Values.Last().SEA));
+            }
+        }
+
+        [Fact]
+        public void AUpsOutputEarthingAndVoltageTypedInTheGridReachTheLoadsBehindItAndGoBackWithoutItsTransformer()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType), ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock output = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType), upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, ups) && project.Connect(ups, output) && project.Connect(output, upsBusbar) && project.Connect(upsBusbar, load));
+                var component = (Ups)ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent;
+                MessagesNotifier.Instance.ClearAll();
+
+                // With its transformer, the UPS's output earthing and voltage are the user's (locked, then typed by their texts:
+                // 066 had no text for the earthing's values, and 074 threw on 063's propagation names Earthing and Voltage).
+                component.IsTransformerRequested.DisplayedValue = component.IsTransformerRequested.LocalizeValue(true);
+                component.ROutSystemEarthingArrangement.IsLocked = true;
+                component.ROutSystemEarthingArrangement.DisplayedValue = "TT";
+                component.UROutPropagated.IsLocked = true;
+                component.UROutPropagated.DisplayedValue = "230";
+                Assert.Equal(new object[] { SystemEarthingArrangementEnumeration.TT, 230.0 }, new object[] { load.Input.SEA, load.Input.Vr });
+
+                component.IsTransformerRequested.DisplayedValue = component.IsTransformerRequested.LocalizeValue(false);
+                Assert.Equal(new object[] { SystemEarthingArrangementEnumeration.TNS, 400.0 }, new object[] { load.Input.SEA, load.Input.Vr });
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+            }
+        }
+
+        [Fact]
         public void TwoSourcesCoupledInAnOperatingModeFeedBothBusbarsAndTheCalculationReachesTheCoupler()
         {
             using (var project = new KernelNetworkScope())

@@ -73,7 +73,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					//Find connection
 					if (theTerminal.Type == TerminalType.Input ||
 						theTerminal.Type == TerminalType.InputWithOutput ||
-						theTerminal.Type == TerminalType.Unknown)
+						theTerminal.Type == TerminalType.Unknown ||
+						theTerminal.Type == TerminalType.DirectUpsInput)
 					{
 						//Search connection for output connection
 						if (theTerminal.ConnectedConnection != null)

@@ -152,11 +152,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 		/// </summary>
 		private TerminalConnectionInformation IsUpsConnectionLogicFound(Guid fromComponentId, Guid toCompoentIdGuid)
 		{
-			FunctionalBlock toFunctionalBlockTemp = ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[toCompoentIdGuid];
+			FunctionalBlock toFunctionalBlockTemp;
 
 			// Any block that is not a UPS, or a UPS that is not separated, yields not found, so
-			// the caller passes Unknown.
-			if (!(toFunctionalBlockTemp is UpsBlock))
+			// the caller passes Unknown; so does a copied block deleted since.
+			if (!ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.TryGetValue(toCompoentIdGuid, out toFunctionalBlockTemp) || !(toFunctionalBlockTemp is UpsBlock))
 			{
 				return new TerminalConnectionInformation{IsConnectionFound = false, TerminalType = TerminalType.Input};
 			}

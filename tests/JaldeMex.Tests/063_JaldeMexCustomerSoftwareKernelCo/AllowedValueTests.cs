@@ -1,6 +1,5 @@
-using System.Collections.ObjectModel;
+using System;
 using System.Linq;
-using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -21,10 +20,7 @@ namespace JaldeMex.Tests.KernelController063
                 var socket = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType);
                 ((AbstractLoad)socket.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
 
-                // The copy's preconditions reach WPF (the kernel's dispatcher): its treatment fills the kernel's clipboard.
-                KernelUseCase copy = project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
-                copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock> { socket } } });
-                var paste = (UseCasePaste)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCasePaste);
+                UseCasePaste paste = project.Copy(socket);
                 Assert.True(paste.Paste());
 
                 // The power sets the coherence mode Mode02, under which the paste writes the power.
@@ -47,6 +43,66 @@ namespace JaldeMex.Tests.KernelController063
                 mv.ProtectionMVTypeOf.DisplayedValue = "Relay";
                 mv.RelayMVType.DisplayedValue = "Generic";
                 Assert.Equal(new[] { "RM6", "Ute", "Relay", "Generic" }, new[] { mv.Typeofequipment.Value, mv.FuseStandardType.Value, mv.ProtectionMVTypeOf.Value, mv.RelayMVType.Value });
+            }
+        }
+    }
+
+    /// <summary>Circuits copied and pasted through the kernel's clipboard, as the diagram's copy and paste hand them on.</summary>
+    [Collection("RegulationArea")]
+    public class PasteTests
+    {
+        [Fact]
+        public void APastedUpsIsFedOnBothItsInputsAndAPasteAfterTheCopiedCircuitsAreDeletedIsConnected()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[1];
+                FunctionalBlock normal = project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType), bypass = project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+                var ups = (UpsBlock)project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(project.Connect(busbar, normal) && project.Connect(busbar, bypass) && project.Connect(normal, ups));
+                Assert.True(connect.LaunchUseCase(bypass, TerminalType.Output, ups, TerminalType.DirectUpsInput));
+                FunctionalBlock[] copied = { busbar, normal, bypass, ups };
+                UseCasePaste paste = project.Copy(copied);
+
+                // The separated UPS's second input (R2) is linked to the copy of its bypass feeder, as the copied one is.
+                Assert.True(paste.Paste());
+                Func<FunctionalBlock, FunctionalBlock> pasted = b => project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[b.Id]];
+                Terminal r2 = ((UpsBlock)pasted(ups)).AllTerminals.Values.Single(t => t.Type == TerminalType.DirectUpsInput);
+                Assert.Same(pasted(bypass), r2.ConnectedConnection.FindOppositeTerminal(r2).OwnerFunctionalBlock);
+
+                // Deleted, the copied circuits paste again, connected (the paste read the deleted UPS for its inputs and threw).
+                var remove = (UseCaseElectricalNetworkRemoveFunctionalBlock)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkRemoveFunctionalBlock);
+                Assert.All(copied, b => Assert.True(remove.LaunchUseCase(b)));
+                Assert.True(paste.Paste());
+                Assert.Equal(new[] { pasted(normal), pasted(bypass) }, pasted(busbar).AllTerminals.Values.Where(t => t.ConnectedConnection != null).Select(t => t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock));
+                Assert.Equal(" (2)", pasted(ups).Name.DisplayedValue.Substring(pasted(ups).Name.DisplayedValue.Length - 4));
+            }
+        }
+
+        [Fact]
+        public void APastedCircuitKeepsWhatItsOperatingModesSetKuKsOpenSwitchAndUpsInput()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var ups = (UpsBlock)project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Func<FunctionalBlock, ElectricalNetworkComponent> component = b => b.SortedElectricalComponents().First();
+                ((ExploitationComponentWihtKs)component(blocks[1]).ExploitationElectricalComponentDictionary[backup]).Ks.DisplayedValue = "0.6";
+                ((ExploitationNetLoad)((LoadBlock)blocks[2]).LoadItem.ExploitationElectricalComponentDictionary[backup]).Ku.DisplayedValue = "0.3";
+                ((ExploitationNetCircuitBreaker)component(blocks[2]).ExploitationElectricalComponentDictionary[backup]).IsClosed.Value = false;
+                ((ExploitationNetUps)component(ups).ExploitationElectricalComponentDictionary[backup]).IsR1Closed.Value = false;
+                UseCasePaste paste = project.Copy(blocks[1], blocks[2], ups);
+
+                // The copy of each mode's entries is pasted into the same mode (the later-written modes' entries were not marked to be pasted).
+                Assert.True(paste.Paste());
+                Func<FunctionalBlock, ExploitationElectricalNetworkComponent> backupOf = b => component(project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[b.Id]]).ExploitationElectricalComponentDictionary[backup];
+                var load = (LoadBlock)project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[blocks[2].Id]];
+                Assert.Equal(new object[] { 0.6, 0.3, false, false }, new object[] { ((ExploitationComponentWihtKs)backupOf(blocks[1])).Ks.Value, ((ExploitationNetLoad)load.LoadItem.ExploitationElectricalComponentDictionary[backup]).Ku.Value, ((ExploitationNetCircuitBreaker)backupOf(blocks[2])).IsClosed.Value, ((ExploitationNetUps)backupOf(ups)).IsR1Closed.Value });
+                Assert.True(((ExploitationNetCircuitBreaker)component(load).ExploitationElectricalComponentDictionary[main]).IsClosed.Value);
             }
         }
     }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.Tests.ElectricalDataApi;
@@ -37,6 +39,17 @@ namespace JaldeMex.Tests.KernelController063
         {
             return ((UseCaseElectricalNetworkConnectComponents)this.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents))
                 .LaunchUseCase(upstream, TerminalType.Output, downstream, TerminalType.Input);
+        }
+
+        /// <summary>
+        /// Copies the blocks and returns the paste use case. The copy's preconditions reach WPF (the kernel's
+        /// dispatcher): its treatment fills the kernel's clipboard.
+        /// </summary>
+        public UseCasePaste Copy(params FunctionalBlock[] blocks)
+        {
+            KernelUseCase copy = this.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCopy);
+            copy.GetType().GetMethod("UseCaseTreatment", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object[]) }, null).Invoke(copy, new object[] { new object[] { new Collection<FunctionalBlock>(blocks) } });
+            return (UseCasePaste)this.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCasePaste);
         }
 
         /// <summary>An MV source with its transformer feeding a busbar that feeds a cable feeder to a load (breakers by default).</summary>

@@ -530,12 +530,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // the change handler does.
             if (Enum.TryParse(this.PhaseConnection.Value, out phase))
             {
-                if (this.NetworkComponentOutput.OwnerFunctionalBlock.GetType() == typeof(LoadBlock))
+                if (this.NetworkComponentOutput.OwnerFunctionalBlock is LoadBlock)
                 {
                     this.UpdatePhaseConnectionForFunctionalBlock(this.NetworkComponentOutput, phase);
                 }
 
-                if (this.NetworkComponentInput.OwnerFunctionalBlock.GetType() == typeof(LoadBlock))
+                if (this.NetworkComponentInput.OwnerFunctionalBlock is LoadBlock)
                 {
                     this.UpdatePhaseConnectionForFunctionalBlock(this.NetworkComponentInput, phase);
                 }
@@ -727,12 +727,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 // NetworkComponentOutput and NetworkComponentInput are dereferenced without a null
                 // check. This handler therefore assumes both terminals are connected.
-                if (this.NetworkComponentOutput.OwnerFunctionalBlock.GetType() == typeof(LoadBlock))
+                if (this.NetworkComponentOutput.OwnerFunctionalBlock is LoadBlock)
                 {
                     this.UpdatePhaseConnectionForFunctionalBlock(this.NetworkComponentOutput, phase);
                 }
 
-                if (this.NetworkComponentInput.OwnerFunctionalBlock.GetType() == typeof(LoadBlock))
+                if (this.NetworkComponentInput.OwnerFunctionalBlock is LoadBlock)
                 {
                     this.UpdatePhaseConnectionForFunctionalBlock(this.NetworkComponentInput, phase);
                 }

@@ -81,6 +81,23 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AMotorCopiedWithItsBusbarBeforeAnyCalculationPastesConnected()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), motor = project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                Assert.True(project.Connect(busbar, motor));
+                UseCasePaste paste = project.Copy(busbar, motor);
+
+                // The motor's components take their link's phases as a plain load's do (they kept Unknown, which the paste
+                // wrote back onto the pasted link, and its power propagation threw NotSupportedException).
+                Assert.True(paste.Paste());
+                Terminal input = project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[motor.Id]].AllTerminals.Values.Single(t => t.Type == TerminalType.Input);
+                Assert.Equal("All", input.ConnectedConnection.PhaseConnection.Value);
+            }
+        }
+
+        [Fact]
         public void APastedCircuitKeepsWhatItsOperatingModesSetKuKsOpenSwitchAndUpsInput()
         {
             using (var project = new KernelNetworkScope())

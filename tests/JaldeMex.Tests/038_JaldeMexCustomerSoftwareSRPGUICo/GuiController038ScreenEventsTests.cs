@@ -407,6 +407,35 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(new[] { copy + " " + main, main + " " + copy }, selected.Select(s => s.NewModeExploitationIdentifier + " " + s.PreviousModeExploitationIdentifier));
         }
 
+        /// <summary>
+        /// The diagram's switch button opens the load's breaker in the mode it shows only, and its
+        /// symbol follows each mode made current (089 reads the per-mode state under its
+        /// component key, which 074 named apart, so the symbol never changed).
+        /// </summary>
+        [Fact]
+        public void OperatingModes_TheDiagramsSwitchSymbolShowsTheStateOfTheModeShown()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            Guid breaker = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType).ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.Id;
+            Guid main = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
+            this.eventAggregator.GetEvent<CompositeAddingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = main });
+            Guid copy = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.Keys.Single(id => id != main);
+            var symbol = new List<ActionItemSwitchStateTypes>();
+            Session.CurrentShematic.SingleLineDiagramDataComponentActionToolItemStateChanged += (s, e) =>
+            {
+                if (e.BusinessComponent.BusinessIdentifier == breaker)
+                {
+                    symbol.Add(e.ActionItemSwitchStateType);
+                }
+            };
+
+            this.eventAggregator.GetEvent<CompositeSelectingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = copy });
+            Assert.False(Session.CurrentShematic.ChangeSwitchState(breaker));
+            this.eventAggregator.GetEvent<CompositeSelectingExploitationModeEvent>().Publish(new CompositeExploitationModeEventArgs { ExploitationMode = main });
+            // The switch button offers the other state (089's mapping): Open while the breaker is closed.
+            Assert.Equal(new[] { ActionItemSwitchStateTypes.Open, ActionItemSwitchStateTypes.Closed, ActionItemSwitchStateTypes.Open }, symbol);
+        }
+
         [Fact]
         public void ScreenState_AnnotationModeAndSubViewsUnderTheListenersNames()
         {

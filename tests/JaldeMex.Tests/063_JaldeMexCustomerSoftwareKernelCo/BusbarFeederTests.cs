@@ -670,6 +670,40 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        /// <summary>
+        /// A UPS built while the project has a second operating mode holds that mode's state (074's
+        /// copy made it a plain one, and connecting it threw), and its R1 input opened in that mode
+        /// only takes the demand off its feeder there, as a change of R1 (063 reads it under the
+        /// UPS's key; 074 named it apart, so the UPS choice ran on the mode's state and failed).
+        /// </summary>
+        [Fact]
+        public void AUpsInASecondOperatingModeOpensItsNormalInputInThatModeOnly()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                FunctionalBlock ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock upsOutput = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType);
+                FunctionalBlock upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, upsFeeder) && project.Connect(upsFeeder, ups)
+                    && project.Connect(ups, upsOutput) && project.Connect(upsOutput, upsBusbar) && project.Connect(upsBusbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                NetUps netUps = ups.ElectricalComponents.Values.OfType<NetUps>().Single();
+                BooleanElectricalProperty r1 = ((IExploitationNetUps)netUps.ExploitationElectricalComponentDictionary[backup]).IsR1Closed;
+                var changeUps = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyUps);
+                Assert.True(changeUps.LaunchUseCase(netUps.ExploitationElectricalComponentDictionary[backup], r1, false, r1.LocalizeValue(false)));
+                NetFuseCombinationUnit fuse = upsFeeder.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                Assert.Equal(new[] { 36.08, 0 }, new[] { main, backup }.Select(mode => Math.Round(fuse.ExploitationElectricalComponentDictionary[mode].MaximumPhaseCurrent, 2)));
+            }
+        }
+
         [Fact]
         public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheThreePoleAlternative()
         {

@@ -87,6 +87,8 @@ namespace JaldeMex.Tests.KernelController063
             // A terminal carries its polarity and earthing: the load's three phases and neutral, TN-S (it read Ph+N, IT).
             XElement terminal = XDocument.Load(this.path).Descendants(ns + "Component").Single(c => (string)c.Element(ns + "FunctionalName") == load.LoadItem.Name.Value).Descendants(ns + "Terminal").Single();
             Assert.Equal(new[] { "3Ph+N", "TN-S" }, new[] { (string)terminal.Attribute("Polarity"), (string)terminal.Attribute("SystemEarthingManagement") });
+            // The busbar's Ks, which no one typed, is the neutral 1 that each operating mode's Ks starts from (it read 0).
+            Assert.Equal(new[] { "1" }, XDocument.Load(this.path).Descendants().Where(e => e.Name.LocalName == "Ks").Select(ks => ks.Value));
         }
     }
 }

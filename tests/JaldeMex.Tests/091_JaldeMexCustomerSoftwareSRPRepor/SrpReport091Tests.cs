@@ -131,6 +131,32 @@ namespace JaldeMex.Tests.SrpReport091
             }
         }
 
+        /// <summary>
+        /// Each couple of the discrimination report states its discrimination, in both languages: the
+        /// resolver words it from the couple's selectivity under the field name "Discrimination"
+        /// (the templates read SelectivityStatus, which only the block preview's tags fill, so every
+        /// couple showed "NA"). The couples' curves need WPF, so the couple is made without them.
+        /// </summary>
+        [Fact]
+        public void DiscriminationReport_StatesTheDiscriminationOfEachCoupleInBothLanguages()
+        {
+            var couple = (JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple));
+            couple.Selectivity = JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.SelectivityStates.FullDiscrimination;
+            var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+            typeof(TranslateTag).GetField("listProtectionCoupleForDiscrimination", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
+                new Dictionary<string, Dictionary<int, JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple>> { { "ProtectionCouple0", new Dictionary<int, JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple> { { 0, couple } } } });
+            MethodInfo resolve = typeof(TranslateTag).GetMethod("resolveDiscriminationComponentInstance", BindingFlags.NonPublic | BindingFlags.Instance);
+            string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+            foreach (string culture in new[] { "en-US", "fr-CA" })
+            {
+                // The couple's own fields: those that do not name one of its two devices.
+                string[] statuses = Fields(DocumentXml(Path.Combine(templates, culture, "DiscriminationReport.doc")))
+                    .Select(f => System.Text.RegularExpressions.Regex.Match(f, "DiscriminationComponentInstance=([^\\\\\"&]*)").Groups[1].Value)
+                    .Where(f => f.Length > 0 && !f.Contains("StreamProtection")).Distinct().ToArray();
+                Assert.Equal("Discrimination between the two devices is fully applicable.", Assert.Single(statuses.Select(f => resolve.Invoke(resolver, new object[] { f.Replace(".i.", ".0.") }))));
+            }
+        }
+
         private static string DocumentXml(string path)
         {
             using (var zip = System.IO.Compression.ZipFile.OpenRead(path))

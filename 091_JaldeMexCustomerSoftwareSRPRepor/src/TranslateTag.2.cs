@@ -219,6 +219,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
                         switch (pc.Selectivity)
                         {
+                            // The kernel's Limited and None stand for the partial and backup
+                            // states, its Total for TotalBackEnd.
+                            case SelectivityStates.Limited:
+                            case SelectivityStates.None:
                             case SelectivityStates.Partial:
                             case SelectivityStates.PartialAtIn:
                             case SelectivityStates.PartialAtIr:
@@ -273,6 +277,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
                             // For TotalBackEnd, a couple is kept only when its downstream device
                             // is an upstream breaker of this mode and lies in a source block.
+                            case SelectivityStates.Total:
                             case SelectivityStates.TotalBackEnd:
                                 if ((pc.DownStreamProtection != null) && (_upstreamCircuitBreakerExploitationDictionary.ContainsKey(exploitationModeId)) &&
                                     (_upstreamCircuitBreakerExploitationDictionary[exploitationModeId].Contains(pc.DownStreamProtection.DesignElectricalNetworkComponent.Id)) &&

@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.SrpReport091
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.Report;
     using JaldeMex.Tests.ElectricalDataApi;
@@ -133,18 +134,25 @@ namespace JaldeMex.Tests.SrpReport091
 
         /// <summary>
         /// Each couple of the discrimination report states its discrimination, in both languages: the
-        /// resolver words it from the couple's selectivity under the field name "Discrimination"
-        /// (the templates read SelectivityStatus, which only the block preview's tags fill, so every
-        /// couple showed "NA"). The couples' curves need WPF, so the couple is made without them.
+        /// resolver words the selectivity that 070 sets (Total, Limited …) under the field name
+        /// "Discrimination" (the templates read SelectivityStatus, which only the block preview's tags
+        /// fill, so every couple showed "NA"; the wording read another version's state names and gave
+        /// nothing). The couples' curves need WPF, so the couples are made without them.
         /// </summary>
         [Fact]
         public void DiscriminationReport_StatesTheDiscriminationOfEachCoupleInBothLanguages()
         {
-            var couple = (JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple));
-            couple.Selectivity = JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.SelectivityStates.FullDiscrimination;
+            var couples = new Dictionary<int, ProtectionCouple>();
+            foreach (SelectivityStates state in new[] { SelectivityStates.Total, SelectivityStates.Limited })
+            {
+                var couple = (ProtectionCouple)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(ProtectionCouple));
+                couple.Selectivity = state;
+                couple.SelectivityLimit = 1200;
+                couples.Add(couples.Count, couple);
+            }
             var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
             typeof(TranslateTag).GetField("listProtectionCoupleForDiscrimination", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
-                new Dictionary<string, Dictionary<int, JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple>> { { "ProtectionCouple0", new Dictionary<int, JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple> { { 0, couple } } } });
+                new Dictionary<string, Dictionary<int, ProtectionCouple>> { { "ProtectionCouple0", couples } });
             MethodInfo resolve = typeof(TranslateTag).GetMethod("resolveDiscriminationComponentInstance", BindingFlags.NonPublic | BindingFlags.Instance);
             string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
             foreach (string culture in new[] { "en-US", "fr-CA" })
@@ -153,7 +161,9 @@ namespace JaldeMex.Tests.SrpReport091
                 string[] statuses = Fields(DocumentXml(Path.Combine(templates, culture, "DiscriminationReport.doc")))
                     .Select(f => System.Text.RegularExpressions.Regex.Match(f, "DiscriminationComponentInstance=([^\\\\\"&]*)").Groups[1].Value)
                     .Where(f => f.Length > 0 && !f.Contains("StreamProtection")).Distinct().ToArray();
-                Assert.Equal("Discrimination between the two devices is fully applicable.", Assert.Single(statuses.Select(f => resolve.Invoke(resolver, new object[] { f.Replace(".i.", ".0.") }))));
+                string status = Assert.Single(statuses);
+                Assert.Equal(new[] { "Discrimination between the two devices is fully applicable.", "Discrimination between the two devices is partially applicable." },
+                    couples.Keys.Select(i => resolve.Invoke(resolver, new object[] { status.Replace(".i.", "." + i + ".") })));
             }
         }
 

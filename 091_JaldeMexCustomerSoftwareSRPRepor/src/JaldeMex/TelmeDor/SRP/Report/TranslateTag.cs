@@ -281,9 +281,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
         /// <returns>string value of discrimination</returns>
         private static string GetDiscriminationLimit(ProtectionCouple protectionCouple)
         {
-            // This overload reuses the selectivity states with other meanings. For example,
-            // IgnoredProtectionCouple maps to the LV/LV transformer text and NotCalculated maps to
-            // the coupling text.
+            // Each state the kernel sets is read beside the name this switch was written for:
+            // Total, Limited, None, NonApplicable and the three NonApplicableFor states.
             string desValue = string.Empty;
             if (protectionCouple == null)
             {
@@ -293,6 +292,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             {
                 // Limited and no discrimination share one rule: if a limit was computed, it is
                 // shown as the limited text.
+                case SelectivityStates.Limited:
+                case SelectivityStates.None:
                 case SelectivityStates.LimitedDiscrimination:
                 case SelectivityStates.NoDiscrimination:
                     // Double.MinValue marks an absent limit. Any real value, including zero or
@@ -308,18 +309,23 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                         desValue = Properties.Resources.Report_Protection_NoDiscrimination;
                     }
                     break;
+                case SelectivityStates.NonApplicable:
                 case SelectivityStates.NonApplicableProtectionCouple:
                     desValue = Properties.Resources.Report_Protection_DiscrimanationNonApplicableForNoneUpstreamLvProtection;
                     break;
+                case SelectivityStates.Total:
                 case SelectivityStates.FullDiscrimination:
                     desValue = Properties.Resources.Report_Protection_FullDiscrimination;
                     break;
+                case SelectivityStates.NonApplicableForLvLvTransformer:
                 case SelectivityStates.IgnoredProtectionCouple:
                     desValue = Properties.Resources.Report_Protection_DiscrimanationNonApplicableForLvLvTransformer;
                     break;
+                case SelectivityStates.NonApplicableForMutualisation:
                 case SelectivityStates.UnknownState:
                     desValue = Properties.Resources.Report_Protection_DiscrimanationNonApplicableForMutualisation;
                     break;
+                case SelectivityStates.NonApplicableForCoupling:
                 case SelectivityStates.NotCalculated:  
                     desValue = Properties.Resources.Report_Protection_DiscrimanationNonApplicableForCoupling;
                     break;

@@ -371,8 +371,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             foreach (NetLVSwitchboard lvSwitchboard in kernelProject.CurrentElectricalNetwork.LVSwitchboardDictionary.Values)
             {
                 // A switchboard with no more enclosed components than the limit gets one report
-                // with each component's owner block. A block owning several components appears
-                // once per component.
+                // with each component's owner block, once.
                 if (lvSwitchboard.EnclosedComponentDictionary.Count <= maxFunctionalBlocsPerReport)
                 {
                     ReportItem reportItemSwitchboard = new ReportItem();
@@ -386,7 +385,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                     foreach (Kernel.ElectricalResources.IIdentifiable comp in lvSwitchboard.EnclosedComponentDictionary.Values)
                     {
                         FunctionalBlock fb = ((ElectricalNetworkComponent)comp).OwnerFunctionalBlock;
-                        asscociatedFunctionalBlocks.Add(fb.Id);
+                        if (!asscociatedFunctionalBlocks.Contains(fb.Id))
+                            asscociatedFunctionalBlocks.Add(fb.Id);
                         if (!processedGuid.Contains(fb.Id))
                             processedGuid.Add(fb.Id);
                     }

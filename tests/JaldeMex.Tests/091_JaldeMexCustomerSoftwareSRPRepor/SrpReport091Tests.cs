@@ -86,6 +86,28 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// A switchboard's part report holds each of its blocks once: an LV/LV transformer interconnection
+        /// encloses its fuse, transformer and breaker in the board, and was listed three times, so the
+        /// report listed its devices three times.
+        /// </summary>
+        [Fact]
+        public void SplitReport_GivesASwitchboardPartEachOfItsBlocksOnce()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = network.SourceBusbarAndLoad();
+                Assert.True(network.Connect(blocks[1], network.Add(FunctionalBlockTypeEnumeration.FuseLvlvTransformerCBCableInterconnexionBlockType)));
+
+                using (var generator = new SRPReportGenerator(Culture))
+                {
+                    ReportItem part = generator.SplitReport(network.Controller.CurrentProject, 0).Single(i => i.Type == ReportType.Part);
+                    var reports = (Dictionary<Guid, List<Guid>>)typeof(SRPReportGenerator).GetField("reports", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+                    Assert.Equal(network.Network.FunctionalBlocks.Keys.OrderBy(id => id), reports[part.Id].OrderBy(id => id));
+                }
+            }
+        }
+
+        /// <summary>
         /// The report's RCD discrimination couples are those whose devices the walks from each busbar
         /// find. The resolver's constructor does not run here (it holds a local of 070's RcdCouple,
         /// whose points are WPF's), so the walks are called on a resolver made without it.

@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.SrpReport091
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.Report;
     using JaldeMex.Tests.ElectricalDataApi;
@@ -85,6 +86,28 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// A switchboard's part report holds each of its blocks once: an LV/LV transformer interconnection
+        /// encloses its fuse, transformer and breaker in the board, and was listed three times, so the
+        /// report listed its devices three times.
+        /// </summary>
+        [Fact]
+        public void SplitReport_GivesASwitchboardPartEachOfItsBlocksOnce()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = network.SourceBusbarAndLoad();
+                Assert.True(network.Connect(blocks[1], network.Add(FunctionalBlockTypeEnumeration.FuseLvlvTransformerCBCableInterconnexionBlockType)));
+
+                using (var generator = new SRPReportGenerator(Culture))
+                {
+                    ReportItem part = generator.SplitReport(network.Controller.CurrentProject, 0).Single(i => i.Type == ReportType.Part);
+                    var reports = (Dictionary<Guid, List<Guid>>)typeof(SRPReportGenerator).GetField("reports", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+                    Assert.Equal(network.Network.FunctionalBlocks.Keys.OrderBy(id => id), reports[part.Id].OrderBy(id => id));
+                }
+            }
+        }
+
+        /// <summary>
         /// The report's RCD discrimination couples are those whose devices the walks from each busbar
         /// find. The resolver's constructor does not run here (it holds a local of 070's RcdCouple,
         /// whose points are WPF's), so the walks are called on a resolver made without it.
@@ -128,6 +151,41 @@ namespace JaldeMex.Tests.SrpReport091
                 string en = DocumentXml(Path.Combine(templates, "en-US", name)), fr = DocumentXml(Path.Combine(templates, "fr-CA", name));
                 Assert.Equal(Fields(en), Fields(fr));
                 Assert.NotEqual(en, fr);
+            }
+        }
+
+        /// <summary>
+        /// Each couple of the discrimination report states its discrimination, in both languages: the
+        /// resolver words the selectivity that 070 sets (Total, Limited …) under the field name
+        /// "Discrimination" (the templates read SelectivityStatus, which only the block preview's tags
+        /// fill, so every couple showed "NA"; the wording read another version's state names and gave
+        /// nothing). The couples' curves need WPF, so the couples are made without them.
+        /// </summary>
+        [Fact]
+        public void DiscriminationReport_StatesTheDiscriminationOfEachCoupleInBothLanguages()
+        {
+            var couples = new Dictionary<int, ProtectionCouple>();
+            foreach (SelectivityStates state in new[] { SelectivityStates.Total, SelectivityStates.Limited })
+            {
+                var couple = (ProtectionCouple)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(ProtectionCouple));
+                couple.Selectivity = state;
+                couple.SelectivityLimit = 1200;
+                couples.Add(couples.Count, couple);
+            }
+            var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+            typeof(TranslateTag).GetField("listProtectionCoupleForDiscrimination", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
+                new Dictionary<string, Dictionary<int, ProtectionCouple>> { { "ProtectionCouple0", couples } });
+            MethodInfo resolve = typeof(TranslateTag).GetMethod("resolveDiscriminationComponentInstance", BindingFlags.NonPublic | BindingFlags.Instance);
+            string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+            foreach (string culture in new[] { "en-US", "fr-CA" })
+            {
+                // The couple's own fields: those that do not name one of its two devices.
+                string[] statuses = Fields(DocumentXml(Path.Combine(templates, culture, "DiscriminationReport.doc")))
+                    .Select(f => System.Text.RegularExpressions.Regex.Match(f, "DiscriminationComponentInstance=([^\\\\\"&]*)").Groups[1].Value)
+                    .Where(f => f.Length > 0 && !f.Contains("StreamProtection")).Distinct().ToArray();
+                string status = Assert.Single(statuses);
+                Assert.Equal(new[] { "Discrimination between the two devices is fully applicable.", "Discrimination between the two devices is partially applicable." },
+                    couples.Keys.Select(i => resolve.Invoke(resolver, new object[] { status.Replace(".i.", "." + i + ".") })));
             }
         }
 

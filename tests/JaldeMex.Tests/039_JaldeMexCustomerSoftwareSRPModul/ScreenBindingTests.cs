@@ -102,6 +102,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The diagram is a Windows Forms control, which covers whatever the screen draws over it: the palette
+        /// stands in the expander's HostedContent, which the expander shows in its own window (its Content lay
+        /// under the diagram and its window stayed empty). Each entry's toggle shows its element's IsSelected,
+        /// which the presenter sets on a click, a drop, Escape and a click on an entry the kernel does not build.
+        /// </summary>
+        [Fact]
+        public void ThePaletteIsShownAboveTheDiagram_AndItsEntriesShowTheirSelection()
+        {
+            XDocument view = XDocument.Load(Path.Combine(Root(), Screens[1][0]));
+            XElement hosted = view.Descendants().Single(e => e.Name.LocalName == "HostedWindowExpander.HostedContent");
+            Assert.Contains(hosted.Descendants(), e => e.Name.LocalName == "PaletteUserControl");
+
+            XDocument palette = XDocument.Load(Path.Combine(Root(), "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleSchematic/View/Palette/paletteusercontrol.xaml"));
+            XElement toggle = palette.Descendants().Single(e => e.Name.LocalName == "ToggleButton");
+            Assert.Equal("{Binding IsSelected}", (string)toggle.Attribute("IsChecked"));
+        }
+
+        /// <summary>
         /// A resource that a view reads by key ({StaticResource}, {DynamicResource}, or FindResource in its own
         /// code) and that nothing in its reach defines throws when the view loads, so none of its jobs is reached;
         /// the application's App.xaml defines none. Each key of every view of 034, 039 and 084 is defined in the

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.Resources;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.Palette
 {
@@ -28,6 +29,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.P
 		public PaletteUserControl()
 		{
 			InitializeComponent();
+			// Each group is headed by its text of the schematic view's resources.
+			expFavoris.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_Favoris;
+			expSource.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_Sources;
+			expSwitch.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_SwitchBoard;
+			expBtsLighting.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_BtsLighting;
+			expInterco.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_Interconnection;
+			expTransfoLVLV.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_TransfoLVLV;
+			expUps.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_Ups;
+			expCoupler.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_Coupler;
+			expLoad.Header = SE_WPF_ModuleSchematicViewResource.Schematic_Palette_Load;
 		}
 
 		#region Methodes

@@ -114,9 +114,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                 { 
                     polarity = DefaultPolarityAsEnum;
                 }
-                // Only Dyn1 and Yyn0 count as three-phase; any other polarity, including an
-                // UnInitialized default, gives false.
-                return polarity == PolarityEnumeration.Dyn1 || polarity == PolarityEnumeration.Yyn0;
+                // Dyn1 and Yyn0, and the three-phase polarities the components carry, count as
+                // three-phase; any other polarity, including an UnInitialized default, gives false.
+                return polarity == PolarityEnumeration.Dyn1 || polarity == PolarityEnumeration.Yyn0
+                    || polarity == PolarityEnumeration.ThreePhasesNeutral || polarity == PolarityEnumeration.ThreePhases;
             }
         }
 

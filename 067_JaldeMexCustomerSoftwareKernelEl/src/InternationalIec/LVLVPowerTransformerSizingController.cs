@@ -40,9 +40,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 requestedPower = powerBeforeMargin.Value / lvPowerTransformer.K1.Value;
             }
 
-            // Only the LV power coherence mode is sized; every other mode falls through to
-            // NoSolutionFound.
-            if (lvPowerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.LVPowerOnly.ToString())
+            // Only the LV power coherence mode (and Method1, the one 066 sets on an LV/LV transformer) is sized;
+            // every other mode falls through to NoSolutionFound.
+            if (lvPowerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.LVPowerOnly.ToString()
+                || lvPowerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 // A non-positive input voltage makes sizing meaningless, so this returns before
                 // the catalogue is queried and leaves the stored solutions untouched.
@@ -84,7 +85,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         /// <returns>Found solution status.</returns>
         public override PowerTransformerSizingResult GetBiggestTransformer(LVLVPowerTransformer powerTransformer)
         {
-            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.LVPowerOnly.ToString())
+            if (powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.LVPowerOnly.ToString()
+                || powerTransformer.CoherenceMode.Value == InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 this.TransformerSolutions = TransformerRuntimeDatabase.GetBiggestLVLVTransformer(powerTransformer);
                 if (this.TransformerSolutions.Count > 0)

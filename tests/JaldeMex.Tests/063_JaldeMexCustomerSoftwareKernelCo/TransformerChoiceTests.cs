@@ -3,6 +3,9 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -154,6 +157,45 @@ namespace JaldeMex.Tests.KernelController063
                 // One phase and neutral: I = S x sqrt(3) / U on the phase-to-phase voltage, so S = U x I / sqrt(3).
                 load.Polarity.DisplayedValue = "1P+N";
                 Assert.Equal(250000 / 0.8, ((LoadBlock)blocks[2]).LoadItem.RealPowerDemandCalculatedFromIr.ApparentPower, 3);
+            }
+        }
+
+        [Fact]
+        public void AnLvLvTransformerBetweenTwoBusbarsIsChosenForTheDemandBehindItAndItsSecondaryIsSized()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock lvlv = project.Add(FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType);
+                FunctionalBlock second = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, lvlv) && project.Connect(lvlv, second) && project.Connect(second, load));
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+
+                // The secondary set in the grid (TN-S 400 V to IT 230 V) feeds the second busbar and its load.
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                transformer.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "IT";
+                transformer.ElectricalComponent.Vr.DisplayedValue = "230";
+                Assert.Equal(new object[] { 230.0, SystemEarthingArrangementEnumeration.IT }, new object[] { load.Input.Vr, load.Input.SEA });
+
+                // 5 kW at cos phi 0.8 on 230 V asks 15.69 A: the catalogue's 10 kVA 400/230 V transformer
+                // (its three-phase polarity and coherence mode were read under other names: no solution),
+                // and 15.69 x 230 / 400 A passes up to the primary.
+                Assert.Equal(10000, ((LVLVTransformerSolution)transformer.CurrentSolution).Sr);
+                double secondary = transformer.SecondTerminal.ExploitationTerminalDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1;
+                Assert.Equal(6250 / (Math.Sqrt(3) * 230), secondary, 6);
+                Assert.Equal(secondary * 230 / 400, transformer.FirstTerminal.ExploitationTerminalDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1, 6);
+
+                // The fuse network sizes completely, and the secondary's Ik3max is 1.05 x 230 V on the 10 kVA
+                // transformer (4 %, 250 W, 235 V no-load) plus the upstream network referred through (235/400)^2.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.04 * 410 * 410 / 250000, rT = 3250 * Math.Pow(410 / 250000.0, 2);
+                double z2 = 0.04 * 235 * 235 / 10000, r2 = 250 * Math.Pow(235 / 10000.0, 2), k = Math.Pow(235 / 400.0, 2);
+                double ik3 = 1.05 * 230 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow((0.1 * xHv + rT) * k + r2, 2) + Math.Pow((xHv + Math.Sqrt(zT * zT - rT * rT)) * k + Math.Sqrt(z2 * z2 - r2 * r2), 2)));
+                Assert.Equal(ik3, ((LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 3);
             }
         }
     }

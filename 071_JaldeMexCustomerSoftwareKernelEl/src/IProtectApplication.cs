@@ -123,7 +123,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         MotorFeeder = 0x7F000013,
         MotorProtection = 0x7F000014,
         StandardApplication = Standard, // the standard circuit bit that the catalogue ranges' ApplicationFlags hold
-        TransformerSecondary = 0x7F00001A,
+        TransformerSecondary = TransformerLvLv, // set by 069 for an LV/LV transformer block's breaker: the catalogue's LV/LV bit
         // The applications 069 wishes a fuse for and 067 compares are the catalogue's fuse applications (073 reads their
         // bits). A value with several names gives any one of them to ToString(); 066's TripUnit lists Motor's, which this
         // order keeps "Motor" (BusbarFeederTests fails otherwise).

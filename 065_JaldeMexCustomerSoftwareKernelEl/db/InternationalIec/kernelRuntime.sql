@@ -7,10 +7,10 @@ CREATE TABLE NormalizedTripUnitRating(NormalizedRating DOUBLE);
 INSERT INTO NormalizedTripUnitRating VALUES(16),(20),(25),(32),(40),(50),(63),(80),(100),(125),(160),(200),(250),(320),(400),(500),(630);
 
 CREATE TABLE CBBreakerRange(CBBreakerRangeId INT, Range TEXT, SettingMin DOUBLE, RatingMax DOUBLE, Old BIT, MarketingOrder INT, MLVSIncomer BIT, MLVSFeeder BIT, DSIncomer BIT, DSFeeder BIT, BTSFeeder BIT, ApplicationFlags INT);
-INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,69),(2,'CaseB',16,630,0,2,-1,-1,-1,-1,-1,71);
+INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,101),(2,'CaseB',16,630,0,2,-1,-1,-1,-1,-1,103);
 
 CREATE TABLE CBTripUnitFamily(CBTripUnitFamilyId INT, Designation TEXT, Old BIT, SettingMin DOUBLE, RatingMax DOUBLE, ApplicationFlags INT);
-INSERT INTO CBTripUnitFamily VALUES(1,'Curve C',0,6,63,69),(2,'Electronic',0,40,630,71);
+INSERT INTO CBTripUnitFamily VALUES(1,'Curve C',0,6,63,101),(2,'Electronic',0,40,630,103);
 
 CREATE TABLE CBBreaker(CBBreakerId INT, CBBreakerRangeId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, Industrial BIT, HouseHoldOrAnalog BIT, WithDrawable BIT, MotorMechanism BIT, NoVigiAllowed BIT, CurveType TEXT, CaseSize TEXT, BreakingCapacityOrder INT, OnlyBCH BIT, Installation TEXT, BreakingCapacityLevel TEXT);
 CREATE TABLE CBTripUnit(CBTripUnitId INT, CBTripUnitFamilyId INT, Designation TEXT, Rating DOUBLE, SettingMin DOUBLE, DetectedPoles INT, ApplicationFlags INT, MesureFlags INT, NeutralTypeFlags INT, GroundFault BIT, NoThermalProtection BIT, Options TEXT, OptionOrder INT, FeederMarketingOrder INT, IncomerMarketingOrder INT, DDRFeederMarketingOrder INT, DDRIncomerMarketingOrder INT, [Group] TEXT);
@@ -19,7 +19,7 @@ CREATE TABLE CBBreakingCapacityIcu(CBBreakerId INT, VoltageMin INT, VoltageMax I
 CREATE TABLE CBBreakingCapacityIcn(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icn INT);
 CREATE TABLE CBBreakingCapacityUni(CBBreakerId INT, VoltageMin INT, VoltageMax INT, OnePoleBreakingCapacity INT);
 INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H');
-INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,71,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,71,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,67,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,67,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic');
+INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,97,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,97,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,97,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,103,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,103,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,99,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,99,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic');
 INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7),(8,2,8),(9,3,9);
 INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000);
 INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,36000),(5,220,415,36000),(6,220,415,50000),(7,220,415,50000);

@@ -165,12 +165,8 @@ namespace JaldeMex.Tests.KernelController063
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                FunctionalBlock lvlv = project.Add(FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType);
-                FunctionalBlock second = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, lvlv) && project.Connect(lvlv, second) && project.Connect(second, load));
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
                 NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
 
                 // The secondary set in the grid (TN-S 400 V to IT 230 V) feeds the second busbar and its load.
@@ -197,6 +193,36 @@ namespace JaldeMex.Tests.KernelController063
                 double ik3 = 1.05 * 230 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow((0.1 * xHv + rT) * k + r2, 2) + Math.Pow((xHv + Math.Sqrt(zT * zT - rT * rT)) * k + Math.Sqrt(z2 * z2 - r2 * r2), 2)));
                 Assert.Equal(ik3, ((LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 3);
             }
+        }
+
+        [Fact]
+        public void AnLvLvTransformersBreakersAreChosenFromTheCatalogueAsFarAsTheCurveStep()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "CB", out lvlv);
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent.Vr.DisplayedValue = "230";
+
+                // The breaker on the transformer's primary is wished for the LV/LV application (069's
+                // TransformerSecondary), which the catalogue's ranges and trip units now hold.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+            }
+        }
+
+        /// <summary>Source, busbar, LV/LV transformer block, second busbar and load, of the protection given (Fuse or CB).</summary>
+        private static LoadBlock LvLvNetwork(KernelNetworkScope project, string protection, out FunctionalBlock lvlv)
+        {
+            Func<string, FunctionalBlock> add = name => project.Add((FunctionalBlockTypeEnumeration)Enum.Parse(typeof(FunctionalBlockTypeEnumeration), name));
+            FunctionalBlock source = add("MTSourceCBMvlvTransformerCable" + protection + "SourceBlockType"), busbar = add("BusbarDistributionBlockType");
+            lvlv = add(protection + "CableLvlvTransformer" + protection + "InterconnexionBlockType");
+            FunctionalBlock second = add("BusbarDistributionBlockType"), load = add(protection + "CablePassiveLoadBlockType");
+            Assert.True(project.Connect(source, busbar) && project.Connect(busbar, lvlv) && project.Connect(lvlv, second) && project.Connect(second, load));
+            return (LoadBlock)load;
         }
     }
 }

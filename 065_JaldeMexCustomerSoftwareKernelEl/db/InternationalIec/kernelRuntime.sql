@@ -18,12 +18,12 @@ CREATE TABLE CircuitBreaker(CBLinkId INT, CBBreakerId INT, CBTripUnitId INT);
 CREATE TABLE CBBreakingCapacityIcu(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icu INT, Ics INT);
 CREATE TABLE CBBreakingCapacityIcn(CBBreakerId INT, VoltageMin INT, VoltageMax INT, Icn INT);
 CREATE TABLE CBBreakingCapacityUni(CBBreakerId INT, VoltageMin INT, VoltageMax INT, OnePoleBreakingCapacity INT);
-INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H');
-INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,71,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,71,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,67,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,67,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic');
-INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7),(8,2,8),(9,3,9);
-INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000);
-INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,36000),(5,220,415,36000),(6,220,415,50000),(7,220,415,50000);
-INSERT INTO CBBreakingCapacityUni VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,18000),(5,220,415,18000),(6,220,415,25000),(7,220,415,25000);
+INSERT INTO CBBreaker VALUES(1,1,'MiniB16',16,16,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(2,1,'MiniB32',32,32,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(3,1,'MiniB63',63,63,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N'),(4,2,'CaseB100',100,40,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(5,2,'CaseB250',250,100,220,690,3,-1,0,0,0,0,'E','C250',2,0,'FIX DEB','H'),(6,2,'CaseB400',400,160,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(7,2,'CaseB630',630,252,220,690,3,-1,0,0,0,0,'E','C630',2,0,'FIX DEB','H'),(8,1,'MiniB20',20,20,220,690,3,-1,0,0,0,0,'C','C63',1,0,'DIN','N');
+INSERT INTO CBTripUnit VALUES(1,1,'C16',16,16,3,65,0,0,0,0,'',0,1,1,0,0,'Thermal'),(2,1,'C32',32,32,3,65,0,0,0,0,'',0,2,2,0,0,'Thermal'),(3,1,'C63',63,63,3,65,0,0,0,0,'',0,3,3,0,0,'Thermal'),(4,2,'E100',100,40,3,71,0,0,0,0,'',0,4,4,0,0,'Electronic'),(5,2,'E250',250,100,3,71,0,0,0,0,'',0,5,5,0,0,'Electronic'),(6,2,'E400',400,160,3,67,0,0,0,0,'',0,6,6,0,0,'Electronic'),(7,2,'E630',630,252,3,67,0,0,0,0,'',0,7,7,0,0,'Electronic'),(8,1,'MA32',32,32,3,4,0,0,0,-1,'',0,8,8,0,0,'Magnetic'),(9,1,'MA63',63,63,3,4,0,0,0,-1,'',0,9,9,0,0,'Magnetic'),(10,1,'C20',20,20,3,65,0,0,0,0,'',0,10,10,0,0,'Thermal');
+INSERT INTO CircuitBreaker VALUES(1,1,1),(2,2,2),(3,3,3),(4,4,4),(5,5,5),(6,6,6),(7,7,7),(8,2,8),(9,3,9),(10,8,10);
+INSERT INTO CBBreakingCapacityIcu VALUES(1,380,415,15000,11000),(2,380,415,15000,11000),(3,380,415,15000,11000),(4,380,415,36000,27000),(5,380,415,36000,27000),(6,380,415,50000,37000),(7,380,415,50000,37000),(8,380,415,15000,11000);
+INSERT INTO CBBreakingCapacityIcn VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,36000),(5,220,415,36000),(6,220,415,50000),(7,220,415,50000),(8,220,415,10000);
+INSERT INTO CBBreakingCapacityUni VALUES(1,220,415,10000),(2,220,415,10000),(3,220,415,10000),(4,220,415,18000),(5,220,415,18000),(6,220,415,25000),(7,220,415,25000),(8,220,415,10000);
 
 CREATE TABLE DeviceSetting(CBBreakerId INT, CBTripUnitId INT, SettingType TEXT, SettingValueType TEXT, Value1 DOUBLE, Value2 DOUBLE, Value3 DOUBLE, Value4 DOUBLE, Value5 DOUBLE, Value6 DOUBLE, Value7 DOUBLE, Value8 DOUBLE, Value9 DOUBLE, Value10 DOUBLE, Value11 DOUBLE, Value12 DOUBLE, Value13 DOUBLE, Value14 DOUBLE, Value15 DOUBLE, Value16 DOUBLE, Value17 DOUBLE, Value18 DOUBLE, Value19 DOUBLE, Value20 DOUBLE, Value21 DOUBLE, Value22 DOUBLE, Value23 DOUBLE, Value24 DOUBLE, Value25 DOUBLE, Value26 DOUBLE, Value27 DOUBLE, Value28 DOUBLE, Value29 DOUBLE, Value30 DOUBLE);
 INSERT INTO DeviceSetting(CBBreakerId, CBTripUnitId, SettingType, SettingValueType, Value1, Value2, Value3, Value4, Value5, Value6, Value7) VALUES(4,4,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1),(5,5,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1),(6,6,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1),(7,7,'Ir-rel','List',0.4,0.5,0.63,0.8,0.9,0.95,1);
@@ -69,7 +69,7 @@ INSERT INTO Generator VALUES(1,'GenA',100),(2,'GenA',250),(3,'GenA',500);
 CREATE TABLE Rcd(RCDId INT, Designation TEXT, CircuitBreakerIntegrated BIT, gst_entr TEXT);
 CREATE TABLE RcdToBreaker(RCDId INT, CBBreakerId INT, CBTripUnitId INT);
 INSERT INTO Rcd VALUES(1,'AddOnRcd63',-1,'GEAddOnRcd63'),(2,'RelayRcd',0,'GERelayRcd');
-INSERT INTO RcdToBreaker VALUES(1,1,1),(1,2,2),(1,3,3);
+INSERT INTO RcdToBreaker VALUES(1,1,1),(1,2,2),(1,3,3),(1,8,10);
 
 CREATE TABLE SwitchBoardRange(SBRangeId INT, Range TEXT, Icw INT, MultiplePowerSupplyAllowed BIT, PFCModuleAllowed BIT, LVLVTransformerAllowed BIT, MainSwitchBoard BIT, BTSConnectionAllowed BIT);
 CREATE TABLE SwitchBoardIpIk(SBRangeId INT, IP TEXT, IK TEXT, StandardIP BIT);
@@ -107,7 +107,7 @@ CREATE TABLE CurveFragment(FragmentId INT, FragmentIndex INT, FragmentType TEXT,
 CREATE TABLE CurveSetting(SettingId INT, CurveId INT, FragmentId INT, DataType TEXT, DataCode TEXT, CBBreakerIdList TEXT);
 CREATE TABLE CurveSettingValue(SettingId INT, PlugTypes TEXT, Value DOUBLE, ValueMin DOUBLE, ValueMax DOUBLE, Step DOUBLE, Label TEXT);
 INSERT INTO Curve VALUES(1,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(2,'Tripping',220,690,'Point','Ir-rel;Im-rel');
-INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL),(2,4,-1,'Type_10'),(2,5,-1,'Type_10');
+INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL),(2,4,-1,'Type_10'),(2,5,-1,'Type_10'),(1,10,-1,NULL);
 INSERT INTO CurveFragment VALUES(1,0,'Long','','','',0),(2,1,'Short','','','',0),(3,0,'Long','','','',0),(4,1,'Short','','','',0);
 INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1','',''),(4,1,1,'Y1','',''),(5,1,1,'X2','',''),(6,1,1,'Y2','',''),
 (7,1,2,'X0','',''),(8,1,2,'Y0','',''),(9,1,2,'X1','',''),(10,1,2,'Y1','',''),
@@ -266,7 +266,7 @@ INSERT INTO CB2ModContactorsLink VALUES(1,1,1,3,3,16,3,3,25),(2,2,2,3,3,32,3,3,4
 -- Smart (communicating) breaker options and fire-prevention combinations: read by 073's queries, which no job calls
 -- yet; the tables hold the columns those queries name and a key.
 CREATE TABLE CBLink(CBLinkID INT, CBBreakerDesignation TEXT, CBTripUnitDesignation TEXT, GST_ENTR TEXT, GST_ENTR_UNIBI TEXT, GST_ENTR_MOT TEXT, GST_ENTR_BCH TEXT);
-INSERT INTO CBLink VALUES(1,'MiniB16','C16','GEMiniB16C16','GEMiniB16C162P','',''),(2,'MiniB32','C32','GEMiniB32C32','GEMiniB32C322P','',''),(3,'MiniB63','C63','GEMiniB63C63','GEMiniB63C632P','',''),(4,'CaseB100','E100','GECaseB100E100','','',''),(5,'CaseB250','E250','GECaseB250E250','','',''),(6,'CaseB400','E400','GECaseB400E400','','',''),(7,'CaseB630','E630','GECaseB630E630','','','');
+INSERT INTO CBLink VALUES(1,'MiniB16','C16','GEMiniB16C16','GEMiniB16C162P','',''),(2,'MiniB32','C32','GEMiniB32C32','GEMiniB32C322P','',''),(3,'MiniB63','C63','GEMiniB63C63','GEMiniB63C632P','',''),(4,'CaseB100','E100','GECaseB100E100','','',''),(5,'CaseB250','E250','GECaseB250E250','','',''),(6,'CaseB400','E400','GECaseB400E400','','',''),(7,'CaseB630','E630','GECaseB630E630','','',''),(10,'MiniB20','C20','GEMiniB20C20','GEMiniB20C202P','','');
 CREATE TABLE SmartCircuitBreakerRangeModuleRule(CBBreakerRangeID INT, SmartificationCategoryID INT, SmartModuleId INT);
 INSERT INTO SmartCircuitBreakerRangeModuleRule VALUES(2,1,1);
 CREATE TABLE SmartModules(SmartModuleId INT, SmartificationCategoryID INT, Designation TEXT);

@@ -565,6 +565,31 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void BothBreakersOfAnInterconnectionCarrying18AmperesAreSizedFromTheCatalogue()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[1], interconnection) && project.Connect(interconnection, busbar) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+
+                // 10 kW at cos phi 0.8 is 18.04 A: a fixed trip unit may be rated up to the next normalized rating, 20 A
+                // (the catalogue had 16, 32 and 63 A, so the interconnection's first breaker was refused: SizingCurrent).
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                var calculations = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
+                Assert.All(interconnection.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Append(load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single()), breaker =>
+                    Assert.Equal("MiniB20", ((SwitchgearSolution)calculations.Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution).IBreakDevice.Designation.Value));
+            }
+        }
+
+        [Fact]
         public void AnInterconnectionWhoseRatingIsLockedConnectsToItsBusbar()
         {
             using (var project = new KernelNetworkScope())

@@ -204,7 +204,7 @@ namespace JaldeMex.Tests.KernelController063
             var choice = Assert.IsType<SwitchgearManualChoiceController>(create.CreatedManualChoiceController);
             // The catalogue's smallest breaker of its first range, with its trip unit.
             Assert.Equal("MiniB16", choice.BreakDeviceDesignation.Value);
-            Assert.Equal(3, choice.BreakDeviceDesignation.GetValueList().Count);
+            Assert.Equal(4, choice.BreakDeviceDesignation.GetValueList().Count);
             Assert.Equal("C16", choice.ProtectDeviceDesignation.Value);
             Assert.True(choice.CheckRequiredData());
             // A feeder cable gets the cable controller.

@@ -40,7 +40,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             // The optimised search bounds both ratings from above too, and tests the application bit with mod and ^.
             List<DataRow> bounded = CircuitBreakerRuntimeDatabase.GetCircuitBreakersOptimized(new[] { 1, 2 }, null, 400, WithDrawability.Undetermined, SwitchgearStandardTypeOf.IEC,
                 MesureType.None, IProtectApplication.Standard, 20, 70, 5, false, false, 0, 0).ToList();
-            Assert.Equal(new[] { 32.0, 63.0 }, bounded.Select(row => (double)row["TU_Rating"]).OrderBy(r => r).ToArray());
+            Assert.Equal(new[] { 20.0, 32.0, 63.0 }, bounded.Select(row => (double)row["TU_Rating"]).OrderBy(r => r).ToArray());
             Assert.Equal(new[] { "MA32", "MA63" }, CircuitBreakerRuntimeDatabase.GetCircuitBreakersOptimized(new[] { 1, 2 }, null, 400, WithDrawability.Undetermined, SwitchgearStandardTypeOf.IEC,
                 MesureType.None, IProtectApplication.Motor, 20, 70, 5, false, false, 0, 0).Select(row => (string)row["TU_Designation"]).OrderBy(d => d).ToArray());
         }

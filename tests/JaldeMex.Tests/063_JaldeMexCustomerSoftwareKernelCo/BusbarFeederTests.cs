@@ -866,5 +866,31 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(1, component.F3NeutralThdi3.Value);
             }
         }
+
+        [Fact]
+        public void TheIk3maxTypedOnAnLVSourceBecomesItsImpedanceAndTheNetworksShortCircuitCurrents()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "50";
+                var feeder = (LVNetworkFeeder)blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single().ElectricalComponent;
+
+                // Typed on the source (its If 8 kA by default), Ik3max 12 kA gives ZPh = c x U0 / Ik3max
+                // (c 1.05), split with its cos phi 0.3 (RPh and XPh stayed 0).
+                feeder.Ik3max.DisplayedValue = "12000";
+                double zPh = 1.05 * 400 / (Math.Sqrt(3) * 12000);
+                Assert.Equal(zPh, feeder.ZPh.Value, 12);
+                Assert.Equal(0.3 * zPh, feeder.RPh.Value, 12);
+                Assert.Equal(Math.Sqrt(1 - 0.09) * zPh, feeder.XPh.Value, 12);
+
+                // The busbar at the source cable's end (0 m) gets the typed 12 kA, the load behind its 50 m cable less (all read 0).
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal(12000, ((BusbarDisplayResult)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult).Ik3max.Value, 6);
+                Assert.InRange(((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 1000, 11000);
+            }
+        }
     }
 }

@@ -437,9 +437,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         needingToBePropagated = true;
                     }
 
-                    // The current demand is rewritten on every pass but does not decide whether
-                    // the terminal is returned; only demand and count changes do.
-                    UpdateCurrentDemandOnTerminal(exploitationTerminal);
+                    // The MV current demand (Sr at VrInput) is rewritten on every pass on the input terminal, as
+                    // Sr_PropertyChanged writes it; the output keeps the LV demand its connection brings.
+                    UpdateCurrentDemandOnTerminal(Input.ExploitationTerminalDictionary[theExploitationModeId]);
                 }
                 else
                 {

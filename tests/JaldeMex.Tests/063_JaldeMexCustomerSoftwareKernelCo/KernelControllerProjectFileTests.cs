@@ -91,6 +91,31 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         /// <summary>
+        /// The open recomputes each component's demand from its output terminals: the MV/LV transformer's
+        /// carries the LV demand, so the reopened transformer keeps its choice (it read its MV rated current).
+        /// </summary>
+        [Fact]
+        public void AReopenedTransformerCarriesTheSameDemandAndKeepsItsPower()
+        {
+            var stream = new MemoryStream();
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType)[2];
+                // 250 kW at cos phi 0.8 asks 451 A at 400 V: the 400 kVA transformer.
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "250000";
+                Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                stream.Position = 0;
+                var controller = new KernelController();
+                Assert.True(((UseCaseOpenProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+                ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                NetPowerTransformer transformer = controller.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.Values.OfType<NetPowerTransformer>().Single();
+                Assert.Equal(250000 / 0.8 / (Math.Sqrt(3) * 400), transformer.CurrentMaxDemand, 6);
+                Assert.Equal(400000, transformer.ElectricalComponent.Sr.Value);
+            }
+        }
+
+        /// <summary>
         /// A calculation lists its sizing warnings (the fuses' pole numbers); a project created or
         /// opened afterwards starts with none of them, as the alarms and the header's count read them.
         /// </summary>

@@ -679,6 +679,28 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnUnsizedLvLvTransformerOnACoupledBusbarAddsNoDemandAndTheRecalculationEnds()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] network = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType), secondBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(network[1], TerminalType.Output, coupler, TerminalType.Coupler));
+                Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, secondBusbar, TerminalType.Output));
+                Assert.True(project.Connect(secondBusbar, project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)));
+                FunctionalBlock lvlv = project.Add(FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType);
+                Assert.True(project.Connect(network[1], lvlv));
+
+                // The transformer's primary current, taken at its unfed 0 V, was infinite: its 0 A became NaN, which
+                // the coupling wrote again on each pass (the open's recalculation overflowed the stack).
+                project.Controller.CurrentProject.ReCalculatePowerDemand();
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                Assert.Equal(0, transformer.FirstTerminal.ExploitationTerminalDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1);
+            }
+        }
+
+        [Fact]
         public void ABreakerCouplerBetweenTwoSourcesBusbarsMutualisesTheSourcesTheUserAccepts()
         {
             using (var project = new KernelNetworkScope())

@@ -605,9 +605,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 this.LstMru.Remove(info);
             }
-            while (GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Contains(filePath))
+            // The stored list is compared as the shown one is, so the next start lists a file once.
+            foreach (string path in GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Cast<string>().Where(p => string.Equals(p, filePath, StringComparison.OrdinalIgnoreCase)).ToList())
             {
-                GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Remove(filePath);
+                GuiControllerUserSettings.Instance.RdaSettings.MruSettings.Remove(path);
             }
             GuiControllerUserSettings.Instance.Save();
         }

@@ -216,6 +216,28 @@ namespace JaldeMex.Tests.GuiController038
             Assert.IsType<JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIReportUsesCases.GUIDiagramUseCasePrint>(Session.GuiController.GetUseCase(GuiUseCaseType.PrintSchematic));
         }
 
+        /// <summary>
+        /// Open and Save put their file first in the recent projects; the next start's start page reads the stored list.
+        /// </summary>
+        [Fact]
+        public void RecentProjects_TheNextStartListsAFileOnceWhateverTheCaseOfItsPath()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Recent" + Guid.NewGuid().ToString("N") + ".eac");
+            try
+            {
+                Session.GuiController.AddFileToMRU(new System.IO.FileInfo(file));
+                // The same file again, its path typed otherwise (Windows paths ignore case).
+                Session.GuiController.AddFileToMRU(new System.IO.FileInfo(file.ToUpperInvariant()));
+
+                Assert.Single(Session.GuiController.LstMru, f => string.Equals(f.FullName, file, StringComparison.OrdinalIgnoreCase));
+                Assert.Single(new GUIController(null, null).LstMru, f => string.Equals(f.FullName, file, StringComparison.OrdinalIgnoreCase));
+            }
+            finally
+            {
+                Session.GuiController.RemoveFileFromMru(file);
+            }
+        }
+
         [Fact]
         public void IsCurrentProjectModified_ReportsFlipsAndTellsTheControllerToSave()
         {

@@ -93,11 +93,9 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
          if (useCaseSaveProject != null)
          {
             // This is evaluated before the save, because saving changes the project path and the
-            // modified flag. It is true for an untouched project that still has the localized
-            // default name, and wherever the use case itself turns the save into a save as (a path
-            // that names no file: a new project, modified or not).
-            bool saveAsDone = (Session.GuiController.ProjectPathName == defaultProjectName && !Session.IsCurrentProjectModified)
-                              || (!string.IsNullOrEmpty(Session.GuiController.ProjectPathName) && !System.IO.File.Exists(Session.GuiController.ProjectPathName));
+            // modified flag. It is true only for an untouched project that still has the localized
+            // default name.
+            bool saveAsDone = Session.GuiController.ProjectPathName == defaultProjectName && !Session.IsCurrentProjectModified;
 
             // Launch use case
             bool useCaseIsSuccessful = useCaseSaveProject.LaunchUseCase(string.Empty, true, Session.GuiController.ProjectPathName == defaultProjectName && !Session.IsCurrentProjectModified);
@@ -111,8 +109,8 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             // mirrors the session state.
             IsProjectDirty = Session.IsCurrentProjectModified;
 
-            // The completion event is published only for a "save as" (the window title then shows the
-            // new file). A plain save of a project already in its file publishes nothing.
+            // The completion event is published only for that first "save as" case. A plain save
+            // of a named project publishes nothing.
             if (saveAsDone)
             {
                (EventAggregator.GetEvent<SaveProjectCompletedEvent>()).Publish(new SaveProjectCompletedEventArgs(Session.GuiController.ProjectPathName));

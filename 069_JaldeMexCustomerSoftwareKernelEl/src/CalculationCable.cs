@@ -837,7 +837,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     }
                 }
 
-                if (theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TN_S.ToString() && this.DesignElectricalNetworkComponent.OwnerFunctionalBlock is MotorLoadBlock) {
+                if (theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNS.ToString() && this.DesignElectricalNetworkComponent.OwnerFunctionalBlock is MotorLoadBlock) {
                     //PE is mandatory for TN-S in motor load case.
                     if (fixedSolution.PEConductorNumber <= 0 || fixedSolution.PECsa <= 0) {
                         this.AddSizingMessageWithComponentName("CRTL.CheckCableSolution.Error.MissingPEWithTNS");
@@ -854,7 +854,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     }
                 }
 
-                if (theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TN_S.ToString() && !(this.DesignElectricalNetworkComponent.OwnerFunctionalBlock is MotorLoadBlock)) {
+                if (theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNS.ToString() && !(this.DesignElectricalNetworkComponent.OwnerFunctionalBlock is MotorLoadBlock)) {
                     //PE is mandatory for TN-S on feeders
                     if (fixedSolution.PEConductorNumber <= 0 || fixedSolution.PECsa <= 0) {
                         this.AddSizingMessageWithComponentName("CRTL.CheckCableSolution.Error.MissingPEWithTNS");

@@ -233,8 +233,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     // The maximum protected wiring length is only computed for the TN
                     // arrangements, and only when short-circuit data exists.
-                    if ((this.SizingWishes as ProtectionSizingWishes).Sea == SystemEarthingArrangementEnumeration.TN_C
-                        || (this.SizingWishes as ProtectionSizingWishes).Sea == SystemEarthingArrangementEnumeration.TN_S)
+                    if ((this.SizingWishes as ProtectionSizingWishes).Sea == SystemEarthingArrangementEnumeration.TNC
+                        || (this.SizingWishes as ProtectionSizingWishes).Sea == SystemEarthingArrangementEnumeration.TNS)
                     {
                         if (shortCircuitConnexions != null)
                         {
@@ -372,11 +372,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         {
             if (shortCircuitLimit.ShortCircuitUsedForNormativeRuleRegardingImSetting == "If2Min" || shortCircuitLimit.ShortCircuitUsedForNormativeRuleRegardingImSetting == "If")
             {
-                if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TN_S || this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.IT)
+                if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TNS || this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.IT)
                 {
                     return "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNSandIT";
                 }
-                else if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TN_C)
+                else if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TNC)
                 {
                     return "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNC";
                 }
@@ -399,11 +399,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         {
             if (shortCircuitLimit.ShortCircuitUsedForNormativeRuleRegardingImSetting == "If2Min" || shortCircuitLimit.ShortCircuitUsedForNormativeRuleRegardingImSetting == "If")
             {
-                if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TN_S || this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.IT)
+                if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TNS || this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.IT)
                 {
                     return "Sizing.CircuitBreaker.Error.ProtectionNotSatisfiedForTNSandIT";
                 }
-                else if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TN_C)
+                else if (this.DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangementAsEnum == SystemEarthingArrangementEnumeration.TNC)
                 {
                     return "Sizing.CircuitBreaker.Error.ProtectionNotSatisfiedForTNC";
                 }

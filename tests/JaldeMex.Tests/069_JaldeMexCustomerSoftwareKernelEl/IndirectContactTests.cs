@@ -1,0 +1,86 @@
+namespace JaldeMex.Tests.ElectricalNetworkCalculation
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>The protection against indirect contact of a circuit below a busbar, through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class IndirectContactTests
+    {
+        [Fact]
+        public void ATnsFaultCurrentRunsThroughThePhaseAndPeOfALongCableAndAFixedCableWithoutPeIsRefused()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                component.Pr.DisplayedValue = "5000";
+                component.Polarity.DisplayedValue = "3P";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.DisplayedValue = "400";
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(calculate.LaunchUseCase());
+
+                // 400 m: the voltage drop raises the cable to 10 mm², its PE follows the phase (up to 16 mm²).
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.SizingInformation.Cable.VoltageDrop.Increase");
+                var sized = (CableSolution)cable.SizingResult.CurrentSolution;
+                Assert.Equal(new[] { 10.0, 10 }, new[] { sized.PhaseCsa, sized.PECsa }.Select(a => Math.Round(a * 1e6, 6)));
+                // If = cmin U0 / |Zphase + Zpe|, with the upstream loop and the cable's phase and PE at 20 °C (rho 0.01851).
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController;
+                var upstream = calculation.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == cable).ExploitationComponentCalculationDictionary.Values.Single().UpstreamPropagatedImpedanceSet.ZPhaseIf;
+                double r = upstream.Resistance + 2 * 0.01851 * 400 / 10, x = upstream.Reactance + 2 * 0.08e-3 * 400;
+                var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                Assert.Equal(0.95 * 400 / Math.Sqrt(3) / Math.Sqrt(r * r + x * x), shown.If.Value, 6);
+
+                // The catalogue's 3-core cable without PE, chosen by hand, is refused in TN-S (the check read TN_S, set by none).
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
+                choice.ConductorConstitution.Value = "_3P_FalseN_FalsePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
+                choice.Insulation.Value = "PR";
+                choice.PhaseConductorCrossSectionArea.Value = "16";
+                Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, true, false));
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(calculate.LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.CheckCableSolution.Error.MissingPEWithTNS");
+            }
+        }
+
+        [Theory]
+        [InlineData("TN-S", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNSandIT")]
+        [InlineData("TN-C", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNC")]
+        [InlineData("IT", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If2Min", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNSandIT")]
+        public void ABreakerTooSlowForTheFaultCurrentSaysSoForItsEarthing(string earthing, string faultCurrent, string message)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                // The check itself comes after the breakers' curve geometry (WPF's): its message is read on the load's breaker.
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+                NetCircuitBreaker breaker = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == breaker);
+                // The fault current that the rule used, named as 069's dictionary names it (it wrote If2min, and If2Min is read).
+                var limit = new ShortCircuitImLimit { ShortCircuitUsedForNormativeRuleRegardingImSetting = ElectricalNetworkCalculationDictionaryAccessor.Instance.GetString(faultCurrent) };
+                MethodInfo key = calculation.GetType().GetMethod("GetDirectProtectionErrorKey", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Equal(message, key.Invoke(calculation, new object[] { limit }));
+            }
+        }
+    }
+}

@@ -124,9 +124,9 @@ INSERT INTO CapacitorRange VALUES('CapA',50,1);
 
 -- Motor protection parts: thermal relays, contactors (Category is a ContactorCategory name), soft starters.
 CREATE TABLE ThRel(ThrelId INT, Designation TEXT, RatedCurrent DOUBLE, gst_entr TEXT);
-INSERT INTO ThRel VALUES(1,'ThR4',4,'GEThR4'),(2,'ThR10',10,'GEThR10'),(3,'ThR25',25,'GEThR25'),(4,'ThR40',40,'GEThR40'),(5,'ThR80',80,'GEThR80'),(6,'ThR150',150,'GEThR150');
+INSERT INTO ThRel VALUES(1,'ThR4',4,'GEThR4'),(2,'ThR10',10,'GEThR10'),(3,'ThR25',25,'GEThR25'),(4,'ThR50',50,'GEThR50'),(5,'ThR80',80,'GEThR80'),(6,'ThR180',180,'GEThR180');
 CREATE TABLE Contactor(ContactorId INT, Designation TEXT, Category TEXT, Rating DOUBLE, VoltageMin INT, VoltageMax INT, InterruptedPoles INT, gst_entr TEXT);
-INSERT INTO Contactor VALUES(1,'Ctr9','AC3',9,220,690,3,'GECtr9'),(2,'Ctr25','AC3',25,220,690,3,'GECtr25'),(3,'Ctr40','AC3',40,220,690,3,'GECtr40'),(4,'Ctr80','AC3',80,220,690,3,'GECtr80'),(5,'Ctr150','AC3',150,220,690,3,'GECtr150'),(6,'Ctr40M','AC1',40,220,415,2,'GECtr40M');
+INSERT INTO Contactor VALUES(1,'Ctr9','AC3',9,220,690,3,'GECtr9'),(2,'Ctr25','AC3',25,220,690,3,'GECtr25'),(3,'Ctr50','AC3',50,220,690,3,'GECtr50'),(4,'Ctr80','AC3',80,220,690,3,'GECtr80'),(5,'Ctr185','AC3',185,220,690,3,'GECtr185'),(6,'Ctr40M','AC1',40,220,415,2,'GECtr40M');
 CREATE TABLE SoftStarter(SoftStarterId INT, Designation TEXT);
 INSERT INTO SoftStarter VALUES(1,'SoSt22'),(2,'SoSt55'),(3,'SoSt110');
 

@@ -123,7 +123,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.Equal("978", Rows(presenter, load.LoadItem, project)["DisplaySolution.Ik3Max"]);
                     Assert.Equal("8907", Rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
                     IDictionary<string, string> starter = Rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project);
-                    Assert.Equal(new[] { "Ctr150", "ThR150" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
+                    Assert.Equal(new[] { "Ctr185", "ThR180" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
                 }
 
                 // Each sized device shows the current of the operating mode, outside a load's circuit (the source's cable) and in it (All).

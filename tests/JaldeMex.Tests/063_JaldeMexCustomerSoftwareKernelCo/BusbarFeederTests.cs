@@ -247,7 +247,8 @@ namespace JaldeMex.Tests.KernelController063
         [Theory]
         [InlineData(MotorBlockStartUpTypeOf.StarDeltaAuto, 7)]
         [InlineData(MotorBlockStartUpTypeOf.SoftStarter, 8)]
-        public void AFuseMotorsStartUpChosenInItsWizardIsSizedWithTheStarterOfThatKind(MotorBlockStartUpTypeOf startUp, int starterId)
+        [InlineData(MotorBlockStartUpTypeOf.DirectOnLine, 3, 22000)]
+        public void AFuseMotorsStartUpChosenInItsWizardIsSizedWithTheStarterOfThatKind(MotorBlockStartUpTypeOf startUp, int starterId, double pmr = 90000)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -260,6 +261,7 @@ namespace JaldeMex.Tests.KernelController063
                 var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
                 Assert.True(create.LaunchUseCase(motor));
                 MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+                wizard.Pmr.DisplayedValue = pmr.ToString();
                 wizard.StartUpTypeOf.DisplayedValue = startUp.ToString();
                 Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
                 Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
@@ -276,7 +278,18 @@ namespace JaldeMex.Tests.KernelController063
                 var results = (IHasMotorStarterResult)fuse;
                 Assert.NotNull(results.ContactorSizingResult.CurrentSolution);
                 Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, results.SoftStarterSizingResult.CurrentSolution != null);
-                Assert.Equal(startUp == MotorBlockStartUpTypeOf.StarDeltaAuto, results.ThermalRelaySizingResult.CurrentSolution != null);
+                Assert.Equal(startUp != MotorBlockStartUpTypeOf.SoftStarter, results.ThermalRelaySizingResult.CurrentSolution != null);
+
+                // The motor's Ir is P / (sqrt 3 U cos phi eta), rounded up by the catalogue (within 3 %): 22 kW at 0.86 and 0.92
+                // is 40.1 A (41 A), 90 kW at 0.87 and 0.945 is 158 A (160 A). Its AC3 contactor and its relay, set to that current,
+                // carry it (a 40 A contactor and relay stood in the 22 kW starter, 150 A ones in the 90 kW ones).
+                var motorData = (AsynchronousMotor)motor.LoadItem.ElectricalComponent;
+                Assert.InRange(pmr / (Math.Sqrt(3) * 400 * motorData.CosPhiRated.Value * (pmr == 22000 ? 0.92 : 0.945)) / motorData.Ir.Value, 0.97, 1);
+                Assert.InRange(motorData.Ir.Value, 0, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).Rating);
+                if (results.ThermalRelaySizingResult.CurrentSolution is ThermalRelaySolution relay)
+                {
+                    Assert.InRange(relay.Ir, motorData.Ir.Value, relay.RatedCurrent);
+                }
             }
         }
 

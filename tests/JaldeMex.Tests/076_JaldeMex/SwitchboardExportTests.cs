@@ -113,7 +113,7 @@ namespace JaldeMex.Tests.ExportRapsodie
                 string relay = lines.Single(l => l[3] == "ECD_RELAIS")[0];
                 Func<string, string> value = key => lines.Single(l => l[0] == relay && l[2] == key)[3];
                 // The relay is set to the motor's 160 A; class 10 is written as 5 (it read -1: the start class was read under other names).
-                Assert.Equal(new[] { "ThR150", "160", "5" }, new[] { value("NF"), value("CDE_REGTH"), value("CDE_DEMAR") });
+                Assert.Equal(new[] { "ThR180", "160", "5" }, new[] { value("NF"), value("CDE_REGTH"), value("CDE_DEMAR") });
             }
         }
     }

@@ -1,0 +1,47 @@
+namespace JaldeMex.Tests.ElectricalNetworkCalculation
+{
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>A cable whose section the user chose by hand, checked by the calculation through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class FixedCableCheckTests
+    {
+        [Fact]
+        public void AManuallyChosenCableBelowTheSizedSectionIsRefusedWithItsMessage()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+
+                // The wizard's 2.5 mm² for the 36 A that needs 10 mm².
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+                ((CableManualChoiceController)create.CreatedManualChoiceController).PhaseConductorCrossSectionArea.Value = "2.5";
+                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+                Assert.True(set.LaunchUseCase(cable, create.CreatedManualChoiceController, false));
+
+                // The check of the fixed cable names its phase conductors (the calculation threw: 069's dictionary
+                // held the id without its conductor's name).
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(calculate.LaunchUseCase());
+                LocalizedMessage refused = Assert.Single(cable.SizingResult.SizingMessageCollection, m => m.Identifier == "CRTL.CheckCableSolution.Error.InvalidTotalSection.Phase");
+                // Its chosen section shows in mm² (it showed 0 m²: 071's Power_minus3 was no exponent).
+                Assert.Equal(cable.Name + " : Invalid total section of the phase conductors (1 A x 2.5 mm²).", refused.Text);
+            }
+        }
+    }
+}

@@ -462,6 +462,11 @@ INSERT INTO Cable VALUES(201,'PE','PR','',0,'',0,'Copper',1.5,0,0,-1,0,0,0,-1),
 (310,'PEN','Pvc','',0,'',0,'Copper',150,0,0,0,-1,0,0,-1),
 (311,'PEN','Pvc','',0,'',0,'Copper',185,0,0,0,-1,0,0,-1),
 (312,'PEN','Pvc','',0,'',0,'Copper',240,0,0,0,-1,0,0,-1);
+-- Single aluminium conductors, PR and Pvc, from 16 mm²: the single copper ones above as CableRuntimeDatabase's 'Alu',
+-- for the aluminium core that the cables' entries offer.
+INSERT INTO Cable SELECT CableId + 200, CableType, InsulationType, REPLACE(ConductorType_Phase, 'Copper', 'Alu'), Size_Phase,
+REPLACE(ConductorType_Neutral, 'Copper', 'Alu'), Size_Neutral, REPLACE(ConductorType_Earth, 'Copper', 'Alu'), Size_Earth, PhasesNumber, HasNeutral,
+HasPE, HasPEN, HasReducedNeutral, IsMultiConductor, IsolatedConductorSupported FROM Cable WHERE CableId BETWEEN 201 AND 312 AND Size_Phase + Size_Neutral + Size_Earth >= 16;
 
 -- Powers in VA, as the kernel computes demands (rows above were written in kVA): transformers, generators, UPS.
 -- Rows appended below give Sr / Sn in VA.

@@ -887,6 +887,22 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnAluminiumCableIsChosenFromTheCataloguesAluminiumConductors()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                cable.ElectricalComponent.PhaseConductorCore.DisplayedValue = "Aluminium";
+
+                // B-52-13's column 3 (PR, aluminium, method E) carries 63 A from 16 mm² (83 A); the catalogue had no aluminium conductor.
+                CableSolution solution = Calculate(project, cable);
+                Assert.Equal(DistributedConstantConductorCore.Aluminium, solution.PhaseConductorResult.ConductorCore);
+                Assert.Equal(16, solution.PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(83, cable.ElectricalComponent.Iz.Value);
+            }
+        }
+
+        [Fact]
         public void AThreePhaseCableWithNeutralDeratesForItsThirdHarmonicRateAndOffersItsNeutralCrossSection()
         {
             using (var project = new KernelNetworkScope())

@@ -195,7 +195,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
             double sizeNeutral;
             // Test if we have to size a neutral as active conductor.
-			if (cableSizingWishesItem.SizingConductor == CableActiveConductor.Active)
+			if (cableSizingWishesItem.SizingConductor == CableActiveConductor.Active || cableSizingWishesItem.SizingConductor == CableActiveConductor.Neutral)
 			{
                 sizeNeutral = SizeActiveNeutral(sizingMessageList);
 			}

@@ -887,6 +887,26 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ALoadsThirdHarmonicRateReachesItsCableAndAboveAThirdSizesItOnTheNeutral()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                var load = (AbstractLoad)project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single().LoadItem.ElectricalComponent;
+
+                // The rate typed on the load is handed up to its cable (it stayed 0 there): 20 % takes E-52-1's 0.86.
+                load.Thdi3.DisplayedValue = "20";
+                Assert.Equal(20, cable.ElectricalComponent.Thdi3.Value);
+                Calculate(project, cable);
+                Assert.Equal(63 / 0.86, cable.ElectricalComponent.Izth.Value, 6);
+
+                // Above 33 % the neutral carries 3 x THDi3 of the phase current and sizes the cable (it found no offer).
+                load.Thdi3.DisplayedValue = "40";
+                Assert.Equal(CableActiveConductor.Neutral, Calculate(project, cable).SizingConductor);
+            }
+        }
+
+        [Fact]
         public void AnAluminiumCableIsChosenFromTheCataloguesAluminiumConductors()
         {
             using (var project = new KernelNetworkScope())

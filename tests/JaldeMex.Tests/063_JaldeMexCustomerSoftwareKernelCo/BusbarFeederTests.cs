@@ -900,6 +900,42 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ALoadsThirdHarmonicRateReachesItsCableAndAboveAThirdSizesItOnTheNeutral()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                var load = (AbstractLoad)project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single().LoadItem.ElectricalComponent;
+
+                // The rate typed on the load is handed up to its cable (it stayed 0 there): 20 % takes E-52-1's 0.86.
+                load.Thdi3.DisplayedValue = "20";
+                Assert.Equal(20, cable.ElectricalComponent.Thdi3.Value);
+                Calculate(project, cable);
+                Assert.Equal(63 / 0.86, cable.ElectricalComponent.Izth.Value, 6);
+
+                // Above 33 % the neutral carries 3 x THDi3 of the phase current and sizes the cable (it found no offer).
+                load.Thdi3.DisplayedValue = "40";
+                Assert.Equal(CableActiveConductor.Neutral, Calculate(project, cable).SizingConductor);
+            }
+        }
+
+        [Fact]
+        public void AnAluminiumCableIsChosenFromTheCataloguesAluminiumConductors()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                cable.ElectricalComponent.PhaseConductorCore.DisplayedValue = "Aluminium";
+
+                // B-52-13's column 3 (PR, aluminium, method E) carries 63 A from 16 mm² (83 A); the catalogue had no aluminium conductor.
+                CableSolution solution = Calculate(project, cable);
+                Assert.Equal(DistributedConstantConductorCore.Aluminium, solution.PhaseConductorResult.ConductorCore);
+                Assert.Equal(16, solution.PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(83, cable.ElectricalComponent.Iz.Value);
+            }
+        }
+
+        [Fact]
         public void AThreePhaseCableWithNeutralDeratesForItsThirdHarmonicRateAndOffersItsNeutralCrossSection()
         {
             using (var project = new KernelNetworkScope())

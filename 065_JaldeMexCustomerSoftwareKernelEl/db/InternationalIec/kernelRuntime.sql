@@ -482,3 +482,18 @@ INSERT INTO FuseCarrierToFuse SELECT n.FuseCarrierId, t.FuseType, t.FuseTechnolo
 FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierToFuse t ON t.FuseCarrierId = b.FuseCarrierId WHERE n.FuseCarrierId > 3;
 INSERT INTO FuseCarrierIcm SELECT n.Designation, i.Icm, i.VoltageMin, i.VoltageMax
 FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierIcm i ON i.Designation = b.Designation WHERE n.FuseCarrierId > 3;
+-- 4-pole breakers, told apart from the 3-pole ones of the same designation by their poles (as SwitchToCBBreaker and
+-- CB2ModContactorsLink name them): each takes its 3-pole version's trip units (4P3d, which 071's polarity table asks
+-- first of a 3P+N breaker in TN-S and TT) and their versions detecting the neutral too (4P4d: IT, TT's alternative),
+-- with the capacities, settings, curves and couplings of its 3-pole version.
+INSERT INTO CBBreaker SELECT CBBreakerId + 100, CBBreakerRangeId, Designation, Rating, SettingMin, VoltageMin, VoltageMax, 4, Industrial, HouseHoldOrAnalog, WithDrawable, MotorMechanism, NoVigiAllowed, CurveType, CaseSize, BreakingCapacityOrder, OnlyBCH, Installation, BreakingCapacityLevel FROM CBBreaker;
+INSERT INTO CBTripUnit SELECT CBTripUnitId + 100, CBTripUnitFamilyId, Designation, Rating, SettingMin, 4, ApplicationFlags, MesureFlags, NeutralTypeFlags, GroundFault, NoThermalProtection, Options, OptionOrder, FeederMarketingOrder, IncomerMarketingOrder, DDRFeederMarketingOrder, DDRIncomerMarketingOrder, [Group], ProtectionAgainstList FROM CBTripUnit WHERE NoThermalProtection = 0;
+INSERT INTO CircuitBreaker SELECT c.CBLinkId + s.Offset, c.CBBreakerId + 100, c.CBTripUnitId + s.Offset - 100 FROM CircuitBreaker c INNER JOIN (SELECT 100 AS Offset UNION SELECT 200) s INNER JOIN CBTripUnit t ON t.CBTripUnitId = c.CBTripUnitId + 100;
+INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + 100, VoltageMin, VoltageMax, Icu, Ics FROM CBBreakingCapacityIcu;
+INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + 100, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn;
+INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + 100, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni;
+INSERT INTO DeviceSetting(CBBreakerId, CBTripUnitId, SettingType, SettingValueType, Value1, Value2, Value3, Value4, Value5, Value6, Value7) SELECT d.CBBreakerId + 100, c.CBTripUnitId, d.SettingType, d.SettingValueType, d.Value1, d.Value2, d.Value3, d.Value4, d.Value5, d.Value6, d.Value7 FROM DeviceSetting d INNER JOIN CircuitBreaker c ON c.CBBreakerId = d.CBBreakerId + 100 AND c.CBTripUnitId % 100 = d.CBTripUnitId;
+INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId + 100, CBBreakerId, StartClass FROM CurveToCircuitBreaker WHERE CBTripUnitId + 100 IN (SELECT CBTripUnitId FROM CBTripUnit);
+INSERT INTO RcdToBreaker SELECT r.RCDId, c.CBBreakerId, c.CBTripUnitId FROM RcdToBreaker r INNER JOIN CircuitBreaker c ON c.CBBreakerId = r.CBBreakerId + 100 AND c.CBTripUnitId % 100 = r.CBTripUnitId;
+INSERT INTO TransformerLVLVToCircuitBreaker SELECT l.TransformerLVLVId, c.CBBreakerId, c.CBTripUnitId, l.VoltageMin, l.VoltageMax FROM TransformerLVLVToCircuitBreaker l INNER JOIN CircuitBreaker c ON c.CBBreakerId = l.CBBreakerId + 100 AND c.CBTripUnitId % 100 = l.CBTripUnitId;
+INSERT INTO BtsToBreaker SELECT BtsId, CBBreakerId + 100, VoltageMin, VoltageMax, ShortCircuitWithstand FROM BtsToBreaker;

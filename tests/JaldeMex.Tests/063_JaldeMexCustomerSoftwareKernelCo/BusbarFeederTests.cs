@@ -189,6 +189,33 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Theory]
+        [InlineData("TT", 3)]
+        [InlineData("IT", 4)]
+        public void TtAndItNetworksWithNeutralTakeFourPoleBreakersAsFarAsTheCurveStep(string earthing, int detectedPoles)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+
+                // 071's polarity table asks a 3P+N breaker for 4 poles, detecting 3 in TT and 4 in IT: the catalogue's
+                // 4-pole breakers give both, so no breaker is refused (Error.PoleNumbers) and none warns.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error || m.Identifier.EndsWith("PoleNumbers"));
+                Assert.All(new[] { blocks[0], blocks[2] }, block =>
+                {
+                    NetCircuitBreaker breaker = block.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                    var solution = (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                        .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
+                    Assert.Equal(new[] { 4, detectedPoles }, new[] { solution.IBreakDevice.CircuitBreakerComponent.InterruptedPoles.Value, solution.IProtectDevice.TripUnitComponent.DetectedPoles.Value });
+                });
+            }
+        }
+
         [Fact]
         public void AOnePhaseFuseLoadIsCalculatedOnItsPhaseWithATwoPoleCarrier()
         {
@@ -795,7 +822,7 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
-        public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheThreePoleAlternative()
+        public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheFourPoleBreaker()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -806,15 +833,14 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(project.Connect(busbar, load));
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
 
-                // The link's full neutral lets the source breaker take the 3-pole alternative with its pole
-                // warning, as behind a cable (no 4-pole breaker in the catalogue); the link's own sizing then
-                // reads that breaker's curve, whose geometry is WPF's.
+                // The link's full neutral lets the source breaker take the 4-pole breaker (4P3d) without a pole
+                // warning, as behind a cable; the link's own sizing then reads that breaker's curve, whose geometry is WPF's.
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
                 Guid breaker = source.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
-                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers" && m.SizedElectricalNetworkComponentID == breaker);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers" && m.SizedElectricalNetworkComponentID == breaker);
             }
         }
 

@@ -149,9 +149,9 @@ namespace JaldeMex.Tests.KernelController063
             var calculate = (UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
             Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
             Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
-            // Every breaker takes the 3-pole alternative, with its pole warning: the catalogue holds no 4-pole
-            // breaker. The busbar's three phases and neutral reach the source block's breaker by propagation.
-            Assert.Equal(3, MessagesNotifier.Instance.Messages.Count(m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers"));
+            // Every breaker takes the 4-pole breaker (4P3d) that 069 asks first of a 3P+N circuit in TN-S, without
+            // a pole warning. The busbar's three phases and neutral reach the source block's breaker by propagation.
+            Assert.Equal(0, MessagesNotifier.Instance.Messages.Count(m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers"));
             Assert.Equal("ThreePhasesNeutral", blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.Value);
             Assert.Equal("ThreePhasesNeutral", blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.Polarity.Value);
             var calculation = controller.CurrentProject.NetworkCalculationController;

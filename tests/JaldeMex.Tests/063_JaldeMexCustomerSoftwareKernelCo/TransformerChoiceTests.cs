@@ -204,9 +204,11 @@ namespace JaldeMex.Tests.KernelController063
                 LoadBlock load = LvLvNetwork(project, "CB", out lvlv);
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
                 lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent.Vr.DisplayedValue = "230";
+                lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "IT";
 
                 // The breaker on the transformer's primary is wished for the LV/LV application (069's
-                // TransformerSecondary), which the catalogue's ranges and trip units now hold.
+                // TransformerSecondary), which the catalogue's ranges and trip units now hold; those of its IT
+                // secondary with a neutral take the catalogue's 4-pole breakers (4P4d).
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);

@@ -33,14 +33,16 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Equal("CaseB", range["BREAKERRANGE_Range"]);
 
             List<DataRow> breakers = CircuitBreakerRuntimeDatabase.GetCircuitBreakersFromBreakerRangeAndTripUnitFamily(range, null, false, 90, 10, IProtectApplication.Standard, false).ToList();
-            Assert.Equal(new[] { "CaseB100", "CaseB250" }, breakers.Select(row => (string)row["BREAKER_Designation"]).ToArray());
+            // Each in its 3-pole version and its 4-pole ones (4P3d, 4P4d).
+            Assert.Equal(new[] { "CaseB100 3P3d", "CaseB100 4P3d", "CaseB100 4P4d", "CaseB250 3P3d", "CaseB250 4P3d", "CaseB250 4P4d" },
+                breakers.Select(row => row["BREAKER_Designation"] + " " + row["BREAKER_InterruptedPoles"] + "P" + row["TU_DetectedPoles"] + "d").OrderBy(d => d).ToArray());
             Assert.Equal((short)0, breakers[0]["WARNING_ON_NBPOLE"]);
             Assert.Equal(0.0, (double)breakers[0]["TECH_CalculatedIr"]);
 
             // The optimised search bounds both ratings from above too, and tests the application bit with mod and ^.
             List<DataRow> bounded = CircuitBreakerRuntimeDatabase.GetCircuitBreakersOptimized(new[] { 1, 2 }, null, 400, WithDrawability.Undetermined, SwitchgearStandardTypeOf.IEC,
                 MesureType.None, IProtectApplication.Standard, 20, 70, 5, false, false, 0, 0).ToList();
-            Assert.Equal(new[] { 20.0, 32.0, 63.0 }, bounded.Select(row => (double)row["TU_Rating"]).OrderBy(r => r).ToArray());
+            Assert.Equal(new[] { 20.0, 32.0, 63.0 }, bounded.Select(row => (double)row["TU_Rating"]).Distinct().OrderBy(r => r).ToArray());
             Assert.Equal(new[] { "MA32", "MA63" }, CircuitBreakerRuntimeDatabase.GetCircuitBreakersOptimized(new[] { 1, 2 }, null, 400, WithDrawability.Undetermined, SwitchgearStandardTypeOf.IEC,
                 MesureType.None, IProtectApplication.Motor, 20, 70, 5, false, false, 0, 0).Select(row => (string)row["TU_Designation"]).OrderBy(d => d).ToArray());
         }

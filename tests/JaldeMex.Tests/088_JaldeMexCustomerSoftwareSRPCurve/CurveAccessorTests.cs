@@ -43,7 +43,7 @@ namespace JaldeMex.Tests.CurveAccessor
             Assert.Equal(new[] { "MiniB", "CaseB" }, this.manager.GetRanges(UsageTypes.Industrial));
             Assert.Equal(new[] { "CaseB100", "CaseB250", "CaseB400", "CaseB630" }, this.manager.GetBreakers(UsageTypes.Industrial, "CaseB"));
             Assert.Equal(new[] { 400.0 }, this.manager.GetRatings(UsageTypes.Industrial, "CaseB", "CaseB400"));
-            Assert.Equal(new[] { PoleTypes.Poles_3P3d }, this.manager.GetPoles(UsageTypes.Industrial, "CaseB", "CaseB400", 400));
+            Assert.Equal(new[] { PoleTypes.Poles_3P3d, PoleTypes.Poles_4P3d, PoleTypes.Poles_4P4d }, this.manager.GetPoles(UsageTypes.Industrial, "CaseB", "CaseB400", 400));
             Assert.Equal(new[] { "E400" }, this.manager.GetProtections(UsageTypes.Industrial, "CaseB", "CaseB400", 400, PoleTypes.Poles_3P3d));
             Assert.Equal(new[] { 400.0 }, this.manager.GetProtectionRating(UsageTypes.Industrial, "CaseB", "CaseB400", 400, PoleTypes.Poles_3P3d, "E400"));
         }

@@ -485,10 +485,10 @@ FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nb
 -- 4-pole breakers, told apart from the 3-pole ones of the same designation by their poles (as SwitchToCBBreaker and
 -- CB2ModContactorsLink name them): each takes its 3-pole version's trip units (4P3d, which 071's polarity table asks
 -- first of a 3P+N breaker in TN-S and TT) and their versions detecting the neutral too (4P4d: IT, TT's alternative),
--- with the capacities, settings, curves and couplings of its 3-pole version.
+-- with the product link (CBLink), capacities, settings, curves and couplings of its 3-pole version.
 INSERT INTO CBBreaker SELECT CBBreakerId + 100, CBBreakerRangeId, Designation, Rating, SettingMin, VoltageMin, VoltageMax, 4, Industrial, HouseHoldOrAnalog, WithDrawable, MotorMechanism, NoVigiAllowed, CurveType, CaseSize, BreakingCapacityOrder, OnlyBCH, Installation, BreakingCapacityLevel FROM CBBreaker;
 INSERT INTO CBTripUnit SELECT CBTripUnitId + 100, CBTripUnitFamilyId, Designation, Rating, SettingMin, 4, ApplicationFlags, MesureFlags, NeutralTypeFlags, GroundFault, NoThermalProtection, Options, OptionOrder, FeederMarketingOrder, IncomerMarketingOrder, DDRFeederMarketingOrder, DDRIncomerMarketingOrder, [Group], ProtectionAgainstList FROM CBTripUnit WHERE NoThermalProtection = 0;
-INSERT INTO CircuitBreaker SELECT c.CBLinkId + s.Offset, c.CBBreakerId + 100, c.CBTripUnitId + s.Offset - 100 FROM CircuitBreaker c INNER JOIN (SELECT 100 AS Offset UNION SELECT 200) s INNER JOIN CBTripUnit t ON t.CBTripUnitId = c.CBTripUnitId + 100;
+INSERT INTO CircuitBreaker SELECT c.CBLinkId, c.CBBreakerId + 100, c.CBTripUnitId + s.Offset - 100 FROM CircuitBreaker c INNER JOIN (SELECT 100 AS Offset UNION SELECT 200) s INNER JOIN CBTripUnit t ON t.CBTripUnitId = c.CBTripUnitId + 100;
 INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + 100, VoltageMin, VoltageMax, Icu, Ics FROM CBBreakingCapacityIcu;
 INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + 100, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn;
 INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + 100, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni;
@@ -497,3 +497,14 @@ INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId + 100, CBBreakerI
 INSERT INTO RcdToBreaker SELECT r.RCDId, c.CBBreakerId, c.CBTripUnitId FROM RcdToBreaker r INNER JOIN CircuitBreaker c ON c.CBBreakerId = r.CBBreakerId + 100 AND c.CBTripUnitId % 100 = r.CBTripUnitId;
 INSERT INTO TransformerLVLVToCircuitBreaker SELECT l.TransformerLVLVId, c.CBBreakerId, c.CBTripUnitId, l.VoltageMin, l.VoltageMax FROM TransformerLVLVToCircuitBreaker l INNER JOIN CircuitBreaker c ON c.CBBreakerId = l.CBBreakerId + 100 AND c.CBTripUnitId % 100 = l.CBTripUnitId;
 INSERT INTO BtsToBreaker SELECT BtsId, CBBreakerId + 100, VoltageMin, VoltageMax, ShortCircuitWithstand FROM BtsToBreaker;
+-- 2-pole miniature breakers for a 1P+N circuit, told apart the same way, with trip units detecting 1 pole (2P1d: TN-S
+-- and TT) and 2 poles (2P2d: IT, TT's alternative), with the product link, capacities and curves of their 3-pole versions.
+CREATE TEMP TABLE TwoPoles(Offset INT);
+INSERT INTO TwoPoles VALUES(200),(300);
+INSERT INTO CBBreaker SELECT CBBreakerId + 200, CBBreakerRangeId, Designation, Rating, SettingMin, VoltageMin, VoltageMax, 2, Industrial, HouseHoldOrAnalog, WithDrawable, MotorMechanism, NoVigiAllowed, CurveType, CaseSize, BreakingCapacityOrder, OnlyBCH, Installation, BreakingCapacityLevel FROM CBBreaker WHERE CBBreakerRangeId = 1 AND CBBreakerId < 100;
+INSERT INTO CBTripUnit SELECT CBTripUnitId + Offset, CBTripUnitFamilyId, Designation, Rating, SettingMin, Offset / 100 - 1, ApplicationFlags, MesureFlags, NeutralTypeFlags, GroundFault, NoThermalProtection, Options, OptionOrder, FeederMarketingOrder, IncomerMarketingOrder, DDRFeederMarketingOrder, DDRIncomerMarketingOrder, [Group], ProtectionAgainstList FROM CBTripUnit, TwoPoles WHERE CBTripUnitFamilyId = 1 AND NoThermalProtection = 0 AND CBTripUnitId < 100;
+INSERT INTO CircuitBreaker SELECT CBLinkId, CBBreakerId + 200, CBTripUnitId + Offset FROM CircuitBreaker, TwoPoles WHERE CBBreakerId + 200 IN (SELECT CBBreakerId FROM CBBreaker) AND CBTripUnitId + Offset IN (SELECT CBTripUnitId FROM CBTripUnit);
+INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + 200, VoltageMin, VoltageMax, Icu, Ics FROM CBBreakingCapacityIcu WHERE CBBreakerId + 200 IN (SELECT CBBreakerId FROM CBBreaker);
+INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + 200, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn WHERE CBBreakerId + 200 IN (SELECT CBBreakerId FROM CBBreaker);
+INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + 200, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni WHERE CBBreakerId + 200 IN (SELECT CBBreakerId FROM CBBreaker);
+INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId + Offset, CBBreakerId, StartClass FROM CurveToCircuitBreaker, TwoPoles WHERE CBTripUnitId < 100 AND CBTripUnitId + Offset IN (SELECT CBTripUnitId FROM CBTripUnit);

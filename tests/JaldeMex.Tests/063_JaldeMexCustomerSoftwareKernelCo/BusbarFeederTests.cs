@@ -190,29 +190,35 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Theory]
-        [InlineData("TT", 3)]
-        [InlineData("IT", 4)]
-        public void TtAndItNetworksWithNeutralTakeFourPoleBreakersAsFarAsTheCurveStep(string earthing, int detectedPoles)
+        [InlineData("TT", "3P+N", "4P3d")]
+        [InlineData("IT", "3P+N", "4P4d")]
+        [InlineData("TT", "1P+N", "2P1d")]
+        [InlineData("IT", "1P+N", "2P2d")]
+        public void TtAndItNetworksWithNeutralTakeTheBreakersPolesAsFarAsTheCurveStep(string earthing, string polarity, string poles)
         {
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
-                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "5000";
+                load.Polarity.DisplayedValue = polarity;
                 ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
 
-                // 071's polarity table asks a 3P+N breaker for 4 poles, detecting 3 in TT and 4 in IT: the catalogue's
-                // 4-pole breakers give both, so no breaker is refused (Error.PoleNumbers) and none warns.
+                // 071's polarity table asks a 3P+N breaker for 4 poles, detecting 3 in TT and 4 in IT, and a 1P+N one
+                // for 2, detecting 1 in TT and 2 in IT: the catalogue's 4- and 2-pole breakers give them, so no breaker
+                // is refused (Error.PoleNumbers) and none warns.
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error || m.Identifier.EndsWith("PoleNumbers"));
-                Assert.All(new[] { blocks[0], blocks[2] }, block =>
+                Func<FunctionalBlock, string> polesOf = block =>
                 {
                     NetCircuitBreaker breaker = block.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
                     var solution = (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
                         .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
-                    Assert.Equal(new[] { 4, detectedPoles }, new[] { solution.IBreakDevice.CircuitBreakerComponent.InterruptedPoles.Value, solution.IProtectDevice.TripUnitComponent.DetectedPoles.Value });
-                });
+                    return solution.IBreakDevice.CircuitBreakerComponent.InterruptedPoles.Value + "P" + solution.IProtectDevice.TripUnitComponent.DetectedPoles.Value + "d";
+                };
+                Assert.Equal(new[] { earthing == "TT" ? "4P3d" : "4P4d", poles }, new[] { polesOf(blocks[0]), polesOf(blocks[2]) });
             }
         }
 

@@ -189,6 +189,39 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Theory]
+        [InlineData("TT", "3P+N", "4P3d")]
+        [InlineData("IT", "3P+N", "4P4d")]
+        [InlineData("TT", "1P+N", "2P1d")]
+        [InlineData("IT", "1P+N", "2P2d")]
+        public void TtAndItNetworksWithNeutralTakeTheBreakersPolesAsFarAsTheCurveStep(string earthing, string polarity, string poles)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "5000";
+                load.Polarity.DisplayedValue = polarity;
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+
+                // 071's polarity table asks a 3P+N breaker for 4 poles, detecting 3 in TT and 4 in IT, and a 1P+N one
+                // for 2, detecting 1 in TT and 2 in IT: the catalogue's 4- and 2-pole breakers give them, so no breaker
+                // is refused (Error.PoleNumbers) and none warns.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error || m.Identifier.EndsWith("PoleNumbers"));
+                Func<FunctionalBlock, string> polesOf = block =>
+                {
+                    NetCircuitBreaker breaker = block.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                    var solution = (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                        .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
+                    return solution.IBreakDevice.CircuitBreakerComponent.InterruptedPoles.Value + "P" + solution.IProtectDevice.TripUnitComponent.DetectedPoles.Value + "d";
+                };
+                Assert.Equal(new[] { earthing == "TT" ? "4P3d" : "4P4d", poles }, new[] { polesOf(blocks[0]), polesOf(blocks[2]) });
+            }
+        }
+
         [Fact]
         public void AOnePhaseFuseLoadIsCalculatedOnItsPhaseWithATwoPoleCarrier()
         {
@@ -808,7 +841,7 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
-        public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheThreePoleAlternative()
+        public void AnMvSourceWhoseTransformerFeedsItsBreakerThroughABuswayLinkTakesTheFourPoleBreaker()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -819,15 +852,14 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(project.Connect(busbar, load));
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
 
-                // The link's full neutral lets the source breaker take the 3-pole alternative with its pole
-                // warning, as behind a cable (no 4-pole breaker in the catalogue); the link's own sizing then
-                // reads that breaker's curve, whose geometry is WPF's.
+                // The link's full neutral lets the source breaker take the 4-pole breaker (4P3d) without a pole
+                // warning, as behind a cable; the link's own sizing then reads that breaker's curve, whose geometry is WPF's.
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
                 Guid breaker = source.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
-                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers" && m.SizedElectricalNetworkComponentID == breaker);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Warning.PoleNumbers" && m.SizedElectricalNetworkComponentID == breaker);
             }
         }
 

@@ -91,7 +91,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             RcdSizingWishes wishes = new RcdSizingWishes();
             wishes.HasDirectContactProtection = rcdOwner.RcdHasContactProtection;
             wishes.HasProtectionAgainstFire = rcdOwner.RcdHasFireProtection;
-            wishes.RequestedClass = rcdOwner.DesiredRcdClass;
+            // No class asked for (Any) is the repository's unfiltered A2.
+            wishes.RequestedClass = rcdOwner.DesiredRcdClass == RcdClass.Any ? RcdClass.A2 : rcdOwner.DesiredRcdClass;
             wishes.RequestedImplementation = rcdOwner.DesiredRcdImplementation;
             wishes.Voltage = owner.ElectricalComponent.Vr.Value;
             wishes.Sea = owner.ElectricalComponent.ReadSeaAsEnum();
@@ -103,19 +104,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             SwitchSolution switchSolution = protectionSolution as SwitchSolution;
             if (circuitBreakerSolution != null)
             {
-                wishes.Location = RcdLocation.CircuitBreaker;
+                wishes.Location = RcdLocation.DownStreamCircuitBreaker;
                 wishes.CBBreakerId = circuitBreakerSolution.BddBreakerId;
                 wishes.CBTripUnitId = circuitBreakerSolution.BddTripUnitId;
             }
             else if (switchSolution != null)
             {
-                wishes.Location = RcdLocation.Switch;
+                wishes.Location = RcdLocation.DownStreamSwitch;
                 wishes.SwitchId = switchSolution.SwitchDatabaseId;
                 wishes.ProtectionInterruptedPoles = switchSolution.InterruptedPoles;
             }
             else
             {
+                // A fuse takes a separate RCD: 066 gives it MultiFunctionsTesysU, which the repository does not read.
                 wishes.Location = RcdLocation.Fuse;
+                wishes.RequestedImplementation = RcdImplementation.Separated;
             }
             SwitchgearSolution switchgearSolution = protectionSolution as SwitchgearSolution;
             if (switchgearSolution != null && switchgearSolution.IProtectRating != null)
@@ -134,10 +137,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 controller.SizingTracking = this.SizingTracking;
                 this.SizingController = controller;
                 controller.Size(this.SizingWishes, this.DesignElectricalNetworkComponent.Id, this.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Name.Value, this.DesignElectricalNetworkComponent.Name.Value, false);
-                ComponentSizingResult upstreamResult = this.UpstreamSizingResult;
-                if (upstreamResult != null && controller.ComponentSizingResult.CurrentSolution != null)
+                // Without an upstream RCD, 067 sets the settings of a top RCD.
+                if (controller.ComponentSizingResult.CurrentSolution != null)
                 {
-                    controller.ApplySelectivity(upstreamResult);
+                    controller.ApplySelectivity(this.UpstreamSizingResult);
                 }
             }
         }

@@ -3,7 +3,6 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -25,8 +24,10 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 var load = (LoadBlock)blocks[2];
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
-                BooleanElectricalProperty hasRcd = ((Switchgear)load.SwitchgearItem.ElectricalComponent).HasRcd;
-                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                // Ticked in the grid, through the fuse's change use case.
+                var fuse = (Switchgear)load.SwitchgearItem.ElectricalComponent;
+                var change = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyFuseCombinationUnit);
+                Assert.True(change.LaunchUseCase(fuse, fuse.HasRcd, true, fuse.HasRcd.LocalizeValue(true)));
 
                 // The fuse's RCD is the catalogue's separate relay, on its own top settings (it ended in ArgumentOutOfRange).
                 MessagesNotifier.Instance.ClearAll();

@@ -80,58 +80,58 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing
                 // TT and TN-S share the same rules: 4P also allows 3P, and 2P+N also allows 1
                 // pole.
                 case SystemEarthingArrangementEnumeration.TT:
-                case SystemEarthingArrangementEnumeration.TN_S:
+                case SystemEarthingArrangementEnumeration.TNS:
                     switch (thePolarity)
                     {
-                        case PolarityEnumeration.FourP:
+                        case PolarityEnumeration.ThreePhasesNeutral:
                             authorizedPolesCount.Add(4);
                             authorizedPolesCount.Add(3);
                             break;
-                        case PolarityEnumeration.ThreeP:
+                        case PolarityEnumeration.ThreePhases:
                             authorizedPolesCount.Add(3);
                             break;
-                        case PolarityEnumeration.TwoPP:
+                        case PolarityEnumeration.TwoPhases:
                             authorizedPolesCount.Add(2);
                             break;
-                        case PolarityEnumeration.TwoPN:
+                        case PolarityEnumeration.OnePhaseNeutral:
                             authorizedPolesCount.Add(2);
                             authorizedPolesCount.Add(1);
                             break;
                     }
                     break;
                 // In TN-C the 4P case gives 3 poles only, and 2P+N gives 1 pole only.
-                case SystemEarthingArrangementEnumeration.TN_C:
+                case SystemEarthingArrangementEnumeration.TNC:
                     switch (thePolarity)
                     {
-                        case PolarityEnumeration.FourP:
+                        case PolarityEnumeration.ThreePhasesNeutral:
                             authorizedPolesCount.Add(3);
                             break;
-                        case PolarityEnumeration.ThreeP:
+                        case PolarityEnumeration.ThreePhases:
                             authorizedPolesCount.Add(3);
                             break;
-                        case PolarityEnumeration.TwoPP:
+                        case PolarityEnumeration.TwoPhases:
                             authorizedPolesCount.Add(2);
                             break;
-                        case PolarityEnumeration.TwoPN:
+                        case PolarityEnumeration.OnePhaseNeutral:
                             authorizedPolesCount.Add(1);
                             break;
                     }
                     break;
                 // In distributed IT each polarity maps to exactly one pole count, with 2P+N mapped
                 // to 1.
-                case SystemEarthingArrangementEnumeration.IT_Distributed:
+                case SystemEarthingArrangementEnumeration.IT:
                     switch (thePolarity)
                     {
-                        case PolarityEnumeration.FourP:
+                        case PolarityEnumeration.ThreePhasesNeutral:
                             authorizedPolesCount.Add(4);
                             break;
-                        case PolarityEnumeration.ThreeP:
+                        case PolarityEnumeration.ThreePhases:
                             authorizedPolesCount.Add(3);
                             break;
-                        case PolarityEnumeration.TwoPP:
+                        case PolarityEnumeration.TwoPhases:
                             authorizedPolesCount.Add(2);
                             break;
-                        case PolarityEnumeration.TwoPN:
+                        case PolarityEnumeration.OnePhaseNeutral:
                             authorizedPolesCount.Add(1);
                             break;
                     }

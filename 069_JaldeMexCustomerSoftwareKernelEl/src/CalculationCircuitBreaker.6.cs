@@ -95,7 +95,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // Outside IT, a single pole breaks a phase-to-neutral fault, so the one-pole
                 // capacity is looked up at phase-to-neutral voltage. For example, 400 V / √3 ≈
                 // 230.9 V.
-                if (theWishes.Sea != SystemEarthingArrangementEnumeration.It)
+                if (theWishes.Sea != SystemEarthingArrangementEnumeration.IT)
                 {
                     theSolution.IBreakDevice.CircuitBreakerComponent.OnePoleIcu.Value = ManualChoiceCableRuntimeDatabase.GetCircuitBreakerOnePoleBreakingCapacity(Convert.ToString(theSolution.BddBreakerId), (Int32)theWishes.Voltage / Math.Sqrt(3));
                 }
@@ -486,7 +486,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             String iefmaxString = "IefMax";
             // In IT, the one-pole capacity is checked against a share of Ik3max instead of Iefmax.
             // This applies only to three-phase circuits rated 100 A or less.
-            if (theWishes.SwitchgearItem.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.It.ToString())
+            if (theWishes.SwitchgearItem.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
             {
 
                 if (theWishes.Polarity.ToString() == "ThreePhasesNeutral" || theWishes.Polarity.ToString() == "ThreePhases")
@@ -546,7 +546,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
 
 
-            if (theWishes.SwitchgearItem.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.It.ToString())
+            if (theWishes.SwitchgearItem.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
             {
                 // The guard tests IcIT, but the comparison uses Icn against If2max, which is in
                 // amperes.

@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // case-sensitive. In TN-C the protective path is taken as the source earth resistance
             // Rb instead of a computed zero-phase impedance, so Rb must already have been set
             // above.
-            if ((SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement.Value) == SystemEarthingArrangementEnumeration.TN_C)
+            if ((SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement.Value) == SystemEarthingArrangementEnumeration.TNC)
             {
                 ShortCircuitImpedanceSetValue.ZProtectiveEarthIf = ShortCircuitImpedanceSetValue.ZRb;
                 ShortCircuitImpedanceSetValue.ZOnConductorProtectiveEarthIf = ShortCircuitImpedanceSetValue.ZRb; 
@@ -191,7 +191,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
 
             //NTC Neutral distribué
-            if ((SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement.Value) == SystemEarthingArrangementEnumeration.TN_C)
+            if ((SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement.Value) == SystemEarthingArrangementEnumeration.TNC)
             {
                 // TN-C mirrors CalculateShortCircuitImpedance: the protective-earth values come
                 // from ZRb, and Ra and Rb are also passed on. Other arrangements pass the computed

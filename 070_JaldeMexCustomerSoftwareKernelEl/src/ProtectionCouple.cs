@@ -1322,7 +1322,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 			}
 
 			// In TN-C the PE result is ignored.
-			if (netCable.ElectricalComponent.ReadSeaAsEnum() == SystemEarthingArrangementEnumeration.TN_C)
+			if (netCable.ElectricalComponent.ReadSeaAsEnum() == SystemEarthingArrangementEnumeration.TNC)
 			{
 				constraintVerified = phaseResult && neutralResult && penResult;
 			}

@@ -22,7 +22,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWis
             {
                 // True only for exactly 440 with IT earthing, since the double is compared with
                 // ==; 439.9 or 440.1 gives false.
-                return Voltage == 440 && SystemEarthingArrangement == SystemEarthingArrangementEnumeration.It;
+                return Voltage == 440 && SystemEarthingArrangement == SystemEarthingArrangementEnumeration.IT;
             }
         }
 

@@ -2,11 +2,15 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
 {
     using System;
     using System.Data;
+    using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.Tests.KernelController063;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.ProtectionSettings;
     using Xunit;
     using SizingFactory = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities.ElectricalEquipmentSizingFactory;
@@ -141,6 +145,35 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
             // No setting reaches the current.
             var tooSmall = new ThermalControl(Setting(table, "Ir-abs", 10, 20), null, 25, 100);
             Assert.Throws<InvalidOperationException>(() => tooSmall.CalculateBestIrValue());
+        }
+    }
+
+    /// <summary>The poles a switch may break, for the earthing and polarity it carries in a network built through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class SwitchPoleRuleTests
+    {
+        [Theory]
+        [InlineData("TN-S", new[] { 4, 3 })]
+        [InlineData("TN-C", new[] { 3 })]
+        [InlineData("IT", new[] { 4 })]
+        public void ASwitchFeedingAThreePhaseAndNeutralLoadMayBreakThePolesItsEarthingAllows(string earthing, int[] poles)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+                FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(blocks[1], interconnection) && project.Connect(interconnection, busbar) && project.Connect(busbar, project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)));
+                var component = interconnection.ElectricalComponents.Values.OfType<NetSwitch>().Single().ElectricalComponent;
+
+                // 069's switch check parses the earthing and polarity it carries (TNS, TNC, IT; ThreePhasesNeutral): the
+                // rule read TN_S, TN_C, IT_Distributed and FourP…, set by none, and allowed no pole count.
+                var sea = (SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), component.SystemEarthingArrangement.Value);
+                var polarity = (PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), component.Polarity.Value);
+                Assert.Equal(PolarityEnumeration.ThreePhasesNeutral, polarity);
+                Assert.Equal(poles, CustomerSoftware.Kernel.ElectricalEquipmentSizing.SwitchSizingController.BuildAuthorizedPolesCountList(sea, polarity));
+            }
         }
     }
 }

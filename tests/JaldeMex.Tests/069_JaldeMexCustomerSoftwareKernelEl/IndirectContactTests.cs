@@ -61,6 +61,26 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             }
         }
 
+        [Fact]
+        public void ATncLvFeedersFaultLoopClosesThroughItsEarthResistance()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var feeder = (LVNetworkFeeder)blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single().ElectricalComponent;
+                feeder.SystemEarthingArrangement.DisplayedValue = "TN-C";
+                feeder.Rb.DisplayedValue = "1";
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // In TN-C 069 takes the feeder's Rb as its PE path (it read TN_C, set by none, and took the feeder's
+                // PE impedance: 9047.6 A), so If stays under 0.95 U0 / Rb = 219.4 A.
+                var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                Assert.InRange(shown.If.Value, 200, 0.95 * 400 / Math.Sqrt(3));
+            }
+        }
+
         [Theory]
         [InlineData("TN-S", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNSandIT")]
         [InlineData("TN-C", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNC")]

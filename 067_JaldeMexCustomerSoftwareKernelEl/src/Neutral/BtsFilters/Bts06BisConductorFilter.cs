@@ -21,7 +21,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
         {
             // PEN data is required only for a TN-C earthing arrangement. Every other arrangement
             // passes.
-            if (this.Wishes.Sea == SystemEarthingArrangementEnumeration.TN_C)
+            if (this.Wishes.Sea == SystemEarthingArrangementEnumeration.TNC)
             {
                 // The checks are written as !(x >= 0), so a negative or NaN value rejects the
                 // solution. Zero passes.

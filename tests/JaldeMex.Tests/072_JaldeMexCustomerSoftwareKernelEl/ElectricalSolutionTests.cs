@@ -86,7 +86,7 @@ namespace JaldeMex.Tests.ElectricalSolution
         [Fact]
         public void CachingKeyCarriesEveryWish()
         {
-            var wishes = new SurgeArresterSizingWishes { Voltage = 440, SystemEarthingArrangement = SystemEarthingArrangementEnumeration.It, Imax = 40 };
+            var wishes = new SurgeArresterSizingWishes { Voltage = 440, SystemEarthingArrangement = SystemEarthingArrangementEnumeration.IT, Imax = 40 };
             string key = wishes.GenerateKeyAsStringForSolutionsCaching();
             Assert.Contains("Voltage=440", key);
             Assert.Contains("Imax=40", key);

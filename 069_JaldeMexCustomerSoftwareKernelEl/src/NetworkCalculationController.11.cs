@@ -435,7 +435,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             {
                 //1.36 For a preventi automatic capacitor bank
                 //1.50 For a preventi dual automatic capacitor bank
-                switch (capacitorBlock.CapacitorItem.CapacitorType)
+                // An automatic bank carries its kind as its solution's nature; its type is its range.
+                var bankSolution = capacitorBlock.CapacitorItem.CurrentSolution as CapacitorSolution;
+                switch (bankSolution != null && bankSolution.Nature == CapacitorNature.Automatic ? CapacitorType.Automatic : capacitorBlock.CapacitorItem.CapacitorType)
                 {
                     case CapacitorType.Automatic:
                         capacitorInrushCurrentFactor = 1.36;

@@ -348,6 +348,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 this.CapacitorItem.UpstreamReactivePowerToCompensate.Value = upstreamReactivePower;
             }
             downstreamReactivePower = ((ExploitationNetCapacitor)this.ExploitationElectricalComponentDictionary[exploitationModeIdToCompensate]).DownstreamReactivePowerToCompensate.Value;
+            // The cos phi before compensation is the active power's share of the power with both reactive powers.
+            double activePower = ((ExploitationNetCapacitor)this.ExploitationElectricalComponentDictionary[exploitationModeIdToCompensate]).DownstreamActivePowerToCompensate.Value;
+            double apparentPower = Math.Sqrt(Math.Pow(activePower, 2) + Math.Pow(upstreamReactivePower + downstreamReactivePower, 2));
+            this.CapacitorItem.CosPhiBeforeCompensation.Value = apparentPower > 0 ? activePower / apparentPower : 0;
             // Reactive power still allowed at the target cos phi: Q = P / cosφ × sin φ. For
             // example, P = 100 kW at a target of 0.8 gives 100 / 0.8 × 0.6 = 75 kvar. A target of
             // zero divides by zero.

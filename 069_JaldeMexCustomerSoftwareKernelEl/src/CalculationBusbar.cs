@@ -82,7 +82,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // Impedances are only altered when the busbar is earthed; otherwise the copied
             // upstream values pass through unchanged.
-            if (busbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value == EarthConnectionTypeOfEnumeration.Earthed.ToString())
+            if (busbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value == EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString())
             {
                 // && binds tighter than ||, so TN-C always zeroes the protective-earth fault
                 // impedance, while TN-S does so only when no upstream connection comes from an LV
@@ -113,7 +113,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             var value = false;            
             NetBusbar currentBusbar = DesignElectricalNetworkComponent as NetBusbar;
             if (currentBusbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value ==
-                EarthConnectionTypeOfEnumeration.Earthed.ToString())
+                EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString())
             {                
                 value = true;
             }

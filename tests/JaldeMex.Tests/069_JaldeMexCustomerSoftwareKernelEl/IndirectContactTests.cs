@@ -83,27 +83,28 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             }
         }
 
-        [Theory]
-        [InlineData("None")]
-        [InlineData("EquipotentialBounding")]
-        public void ATtBusbarWithItsLocalEquipotentialBondingHasItsFaultLoopWithoutTheEarthElectrodes(string bonding)
+        [Fact]
+        public void ATtSourcesBondedBusbarHasItsFaultLoopWithoutTheEarthElectrodes()
         {
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
                 transformer.SystemEarthingArrangement.DisplayedValue = "TT";
                 transformer.Ra.DisplayedValue = "10";
                 transformer.Rb.DisplayedValue = "10";
-                NetBusbar busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
-                busbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value = bonding;
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
-                // In TT the fault loop runs through the electrodes (Ra + Rb = 20 ohms) unless the busbar is bonded: then it
-                // closes as the phase-neutral loop does (069 read the bonding as Earthed, which no value offers).
+                // The source's busbar is bonded (063): its fault loop closes as its phase-neutral loop does, while the load's
+                // runs through the electrodes, Ra + Rb = 20 ohms (069 read the bonding as Earthed, which no value offers).
+                NetBusbar busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                Assert.Equal("EquipotentialBounding", busbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value);
                 var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult)busbar.DisplayedResult;
-                Assert.Equal(bonding == "None" ? 0.95 * 400 / Math.Sqrt(3) / 20 : shown.Ik1min.Value, shown.IfCurrent.Value, 0);
+                Assert.Equal(shown.Ik1min.Value, shown.IfCurrent.Value, 6);
+                var loadShown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                Assert.Equal(0.95 * 400 / Math.Sqrt(3) / 20, loadShown.If.Value, 0);
             }
         }
     }

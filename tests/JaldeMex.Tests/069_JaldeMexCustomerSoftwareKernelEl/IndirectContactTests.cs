@@ -102,5 +102,30 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(message, key.Invoke(calculation, new object[] { limit }));
             }
         }
+
+        [Fact]
+        public void ATtSourcesBondedBusbarHasItsFaultLoopWithoutTheEarthElectrodes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
+                transformer.SystemEarthingArrangement.DisplayedValue = "TT";
+                transformer.Ra.DisplayedValue = "10";
+                transformer.Rb.DisplayedValue = "10";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // The source's busbar is bonded (063): its fault loop closes as its phase-neutral loop does, while the load's
+                // runs through the electrodes, Ra + Rb = 20 ohms (069 read the bonding as Earthed, which no value offers).
+                NetBusbar busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                Assert.Equal("EquipotentialBounding", busbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value);
+                var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult)busbar.DisplayedResult;
+                Assert.Equal(shown.Ik1min.Value, shown.IfCurrent.Value, 6);
+                var loadShown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                Assert.Equal(0.95 * 400 / Math.Sqrt(3) / 20, loadShown.If.Value, 0);
+            }
+        }
     }
 }

@@ -179,9 +179,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
 
       //add withdrawability filter
       string withdrawUnwithDrawRestriction = string.Empty;
-      // Undetermined adds no condition, so both fixed and withdrawable breakers pass. The value is
-      // inlined as a literal, so no parameter is added.
-      if (isWithdrawable != WithDrawability.Undetermined)
+      // Undetermined, Any and AllowChange add no condition, so both fixed and withdrawable breakers
+      // pass. The value is inlined as a literal, so no parameter is added.
+      if (isWithdrawable != WithDrawability.Undetermined && isWithdrawable != WithDrawability.Any && isWithdrawable != WithDrawability.AllowChange)
       {
         withdrawUnwithDrawRestriction = @" AND BREAKER.Withdrawable = " + ((isWithdrawable == WithDrawability.Withdrawable) ? @"true" : @"false") + " ";
       }

@@ -352,8 +352,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         {
             IEnumerable<DataRow> result = null;
 
-            // None means no requirement, so the rows pass unchanged.
-            if (isWithdrawable == WithDrawability.None)
+            // None, Any and AllowChange mean no requirement, so the rows pass unchanged.
+            if (isWithdrawable == WithDrawability.None || isWithdrawable == WithDrawability.Any || isWithdrawable == WithDrawability.AllowChange)
             {
                 result = lstDataRow;
             }
@@ -375,9 +375,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         /// </returns>
         private static bool IsBreakerCorrespondingToWithdrawabilityRequirement(DataRow row, WithDrawability isWithdrawable)
         {
-            // Yes keeps only withdrawable breakers. Any other value except None keeps only fixed
-            // ones.
-            return (isWithdrawable == WithDrawability.Yes) == ((bool)row["BREAKER_Withdrawable"]);
+            // Yes and Withdrawable keep only withdrawable breakers, FixType only fixed ones.
+            return (isWithdrawable == WithDrawability.Yes || isWithdrawable == WithDrawability.Withdrawable) == ((bool)row["BREAKER_Withdrawable"]);
         }
 
         /// <summary>

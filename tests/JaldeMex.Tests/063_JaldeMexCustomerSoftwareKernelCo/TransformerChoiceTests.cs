@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Mathematics;
@@ -223,6 +224,36 @@ namespace JaldeMex.Tests.KernelController063
             FunctionalBlock second = add("BusbarDistributionBlockType"), load = add(protection + "CablePassiveLoadBlockType");
             Assert.True(project.Connect(source, busbar) && project.Connect(busbar, lvlv) && project.Connect(lvlv, second) && project.Connect(second, load));
             return (LoadBlock)load;
+        }
+
+        /// <summary>A load breaker's mounting wish, set as the grid sets it, reaches the catalogue search.</summary>
+        [Fact]
+        public void AWithdrawableWishFindsNoFixedBreakerAndAnAllowedChangeTakesEither()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetCircuitBreaker breaker = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                var item = (CircuitBreaker)breaker.ElectricalComponent;
+                var change = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyCircuitBreaker);
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                SwitchgearSolution Solution() => (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
+
+                // The catalogue holds no withdrawable breaker: the wish is refused, not met by a fixed one
+                // (the source's breaker is sized, up to its curve step, WPF's).
+                Assert.True(change.LaunchUseCase(item, item.IsWithdrawable, "Withdrawable", "Withdrawable"));
+                MessagesNotifier.Instance.ClearAll();
+                Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase());
+                Assert.Null(Solution());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Error.WithDrawability" && m.SizedElectricalNetworkComponentID == breaker.Id);
+
+                // AllowChange, which a manual choice of the other mounting sets, is in the list and asks for neither.
+                Assert.True(change.LaunchUseCase(item, item.IsWithdrawable, "AllowChange", "AllowChange"));
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.Equal("CaseB100", Solution().IBreakDevice.Designation.Value);
+            }
         }
     }
 }

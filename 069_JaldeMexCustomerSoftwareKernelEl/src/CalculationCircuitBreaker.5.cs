@@ -132,7 +132,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             SizingWishes.IsMLVSFeederProtection = isMLVSFeederProtection;
             SizingWishes.IsMLVSIncomerProtection = isMLVSIncomerProtection;
             SizingWishes.IsMotorMechanismRequired = SizingWishes.SwitchgearItem.MotorMechanismRequired.Value;
-            SizingWishes.Usage = SizingWishes.SwitchgearItem.StandardTypeOfAsEnum;
+            // 067 and 073 name an industrial breaker's standard IEC, which 071's list also offers as Industrial.
+            SizingWishes.Usage = SizingWishes.SwitchgearItem.StandardTypeOfAsEnum == SwitchgearStandardTypeOf.Industrial ? SwitchgearStandardTypeOf.IEC : SizingWishes.SwitchgearItem.StandardTypeOfAsEnum;
             // Enum.Parse throws if the stored polarity text is not a PolarityEnumeration name. The
             // same applies to the earthing and withdrawability parses below.
             SizingWishes.Polarity = (PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), SizingWishes.SwitchgearItem.Polarity.Value);

@@ -226,9 +226,9 @@ namespace JaldeMex.Tests.KernelController063
             return (LoadBlock)load;
         }
 
-        /// <summary>A load breaker's mounting wish, set as the grid sets it, reaches the catalogue search.</summary>
+        /// <summary>A load breaker's wishes, set as the grid sets them, reach the catalogue search.</summary>
         [Fact]
-        public void AWithdrawableWishFindsNoFixedBreakerAndAnAllowedChangeTakesEither()
+        public void ABreakersMountingAndStandardWishesReachTheCatalogueSearch()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -249,10 +249,13 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Null(Solution());
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.CircuitBreaker.Error.WithDrawability" && m.SizedElectricalNetworkComponentID == breaker.Id);
 
-                // AllowChange, which a manual choice of the other mounting sets, is in the list and asks for neither.
+                // AllowChange, which a manual choice of the other mounting sets, is in the list and asks for neither;
+                // the standard Industrial is sized as IEC (it found no household breaker): the CaseB100 and its Icu.
                 Assert.True(change.LaunchUseCase(item, item.IsWithdrawable, "AllowChange", "AllowChange"));
+                Assert.True(change.LaunchUseCase(item, item.StandardTypeOf, "Industrial", "Industrial"));
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
                 Assert.Equal("CaseB100", Solution().IBreakDevice.Designation.Value);
+                Assert.Equal(36000.0, Solution().IBreakDevice.CircuitBreakerComponent.Icu.Value);
             }
         }
     }

@@ -1,8 +1,12 @@
+using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.Tests.KernelController063;
@@ -69,6 +73,24 @@ namespace JaldeMex.Tests.ElectricalSolution072
                 var result = (SynchronousGeneratorDisplayResult)generator.DisplayedResult;
                 Assert.Equal(generator.ElectricalComponent.Sr.Value, result.Sr.Value);
                 Assert.Equal("Sr 100000 VA", result.Sr.ShortLabel + " " + result.Sr.DisplayedValue + " " + result.Sr.UnitLabel);
+            }
+        }
+
+        [Fact]
+        public void MessageParametersShowTheirUnit()
+        {
+            using (new KernelNetworkScope())
+            {
+                // 069's busbar check, as CalculationBusbar builds it (the current showed with no unit: 071's dictionary
+                // row "ampere" was dropped by the build beside "Ampere").
+                var message = new SizingMessage(Guid.Empty, Guid.Empty, "CRTL.CheckBusbarSolution.Error.OfferRatingSmallerThanCalculatedCurrent", ElectricalNetworkCalculationResources.Instance.Dictionary,
+                    ElectricalPropertyBuilder.Build(630.0, Power10Ratio.e0, MksaUnit.ampere), ElectricalPropertyBuilder.Build("Switchboard 1"));
+                Assert.Equal("630 A: Offer rating smaller than calculated current.", message.Text);
+                // 069's switch checks, 063's LV/LV transformer check and 067's variable speed drive check.
+                Assert.Equal("A", ElectricalPropertyBuilder.Build(630.0, Power10Ratio.NONE, MksaUnit.CURRENT).UnitLabel);
+                Assert.Equal("V", ElectricalPropertyBuilder.Build(400.0, Power10Ratio.NONE, MksaUnit.VOLTAGE).UnitLabel);
+                Assert.Equal("kW", ElectricalPropertyBuilder.Build(2000.0, Power10Ratio.KILO, MksaUnit.W).UnitLabel);
+                Assert.Equal("kA", ElectricalPropertyBuilder.Build(25000.0, Power10Ratio.k, MksaUnit.kA).UnitLabel);
             }
         }
     }

@@ -56,7 +56,7 @@ INSERT INTO Cable VALUES(1,'1P+N+PE','PR','Copper',1.5,'Copper',1.5,'Copper',1.5
 CREATE TABLE TransformerHVLV(TransformerId INT, Range TEXT, Sr INT, Pkrt DOUBLE, Usc DOUBLE, Qrt0 DOUBLE, Frequency INT, Insulation TEXT, LossesType TEXT, PrimaryConnection TEXT, SecondaryConnection TEXT, HVLVOutputVoltageListId INT, HVLVInputVoltageListId INT);
 CREATE TABLE TransformerHVLVOutputVoltageList(HVLVOutputVoltageListId INT, OutputVoltage INT, OutputTransformerNoLoadVoltage INT);
 CREATE TABLE TransformerHVLVInputVoltageList(HVLVInputVoltageListId INT, InputVoltage INT, InputInsulationVoltage INT);
-INSERT INTO TransformerHVLV VALUES(1,'OilT',250,3250,4,650,50,'Oil','Normal','D','yn',1,1),(2,'OilT',400,4600,4,930,50,'Oil','Normal','D','yn',1,1),(3,'OilT',630,6500,4,1200,50,'Oil','Normal','D','yn',1,1),(4,'OilT',800,8400,6,1500,50,'Oil','Normal','D','yn',1,1),(5,'OilT',1000,10500,6,1800,50,'Oil','Normal','D','yn',1,1);
+INSERT INTO TransformerHVLV VALUES(1,'OilT',250,3250,4,650,50,'MineralOil','Normal','D','yn',1,1),(2,'OilT',400,4600,4,930,50,'MineralOil','Normal','D','yn',1,1),(3,'OilT',630,6500,4,1200,50,'MineralOil','Normal','D','yn',1,1),(4,'OilT',800,8400,6,1500,50,'MineralOil','Normal','D','yn',1,1),(5,'OilT',1000,10500,6,1800,50,'MineralOil','Normal','D','yn',1,1);
 INSERT INTO TransformerHVLVOutputVoltageList VALUES(1,400,410);
 INSERT INTO TransformerHVLVInputVoltageList VALUES(1,20000,24000);
 

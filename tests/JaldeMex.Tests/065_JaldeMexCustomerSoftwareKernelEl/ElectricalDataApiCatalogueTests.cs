@@ -91,7 +91,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Null(TransformerSearch.ReadNoLoadVoltageAssociatedToVrOfTransformer(230, false));
 
             Assert.Equal(new List<double> { 250000, 400000, 630000, 800000, 1000000 },
-                TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "Oil", 20000, 410, "Normal", "D", "yn", false));
+                TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "MineralOil", 20000, 410, "Normal", "D", "yn", false));
             Assert.Empty(TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "Dry", 20000, 410, "Normal", "D", "yn", false));
         }
     }

@@ -22,7 +22,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
     public class ExportNeutralFileExporterTests
     {
         [Fact]
-        public void ExportFile_WritesAFuseWithItsCatalogueTechnology()
+        public void ExportFile_WritesTheCataloguesFusesAndTransformer()
         {
             string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
             using (var project = new KernelNetworkScope())
@@ -41,8 +41,12 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 // size was written A1, the catalogue's sizes not being those the file's conversion reads.
                 XNamespace ns = "http://www.jaldemex.com/electrical-distribution/exchange-format/commercial-taxonomy";
                 var fuses = XDocument.Load(path).Descendants(ns + "Fuse").Select(f => (string)f.Element(ns + "FuseTechnology") + " " + (string)f.Element(ns + "FuseType") + " " + (string)f.Element(ns + "FuseSize")).ToList();
+                // The catalogue's oil transformer, in the source's entries and as a product (it was
+                // written cast resin: the catalogue named its insulation Oil, a name the export does not read).
+                var insulations = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Insulation" && (e.Parent.Name.LocalName == "Transformer" || e.Parent.Parent.Name.LocalName == "MvLvTransformer")).Select(e => e.Value).ToList();
                 File.Delete(path);
                 Assert.Equal(new[] { "DIN gG NH00", "DIN gG NH00" }, fuses);
+                Assert.Equal(new[] { "MineralOil", "MineralOil" }, insulations);
             }
         }
 

@@ -249,17 +249,22 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         }
 
         /// <summary>
-        /// Maps an earth-leakage class label. "A" and "A_si" are distinct cases, so a label must
+        /// Maps an earth-leakage class label, or the kernel's class (RcdClass, "RCD_A" ...). "A" and "A_si" are distinct cases, so a label must
         /// match in full; "A_si " with a trailing space is rejected, because there is no trimming.
         /// </summary>
         internal static EarthLeakageClass FindEarthleakageclass(string earthLeakageClass)
         {
             switch (earthLeakageClass)
             {
+                case "RCD_A":
+                case "RCD_RCBO_A":
                 case "A":
                     return EarthLeakageClass.A;
+                case "RCD_AC":
+                case "RCD_RCBO_AC":
                 case "AC":
                     return EarthLeakageClass.AC;
+                case "RCD_B":
                 case "B":
                     return EarthLeakageClass.B;
                 case "A_si":

@@ -13,6 +13,7 @@ using FunctionalBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Func
 using FunctionalBlockTypeEnumeration = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlockTypeEnumeration;
 using AbstractLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad;
 using LoadBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.LoadBlock;
+using Switchgear = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switchgear;
 using JaldeMex.Tests.KernelController063;
 using Xunit;
 
@@ -22,7 +23,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
     public class ExportNeutralFileExporterTests
     {
         [Fact]
-        public void ExportFile_WritesTheCataloguesFusesAndTransformer()
+        public void ExportFile_WritesTheCataloguesFusesRcdAndTransformer()
         {
             string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
             using (var project = new KernelNetworkScope())
@@ -32,7 +33,9 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
                 Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                // Fuses have no curve step: the calculation sizes the DIN gG fuses of the source and the load.
+                var fuse = (Switchgear)load.SwitchgearItem.ElectricalComponent;
+                Assert.True(((UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyFuseCombinationUnit)).LaunchUseCase(fuse, fuse.HasRcd, true, fuse.HasRcd.LocalizeValue(true)));
+                // Fuses have no curve step: the calculation sizes the DIN gG fuses of the source and the load, and the load's RCD.
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
                 Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
@@ -44,7 +47,10 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 // The catalogue's oil transformer, in the source's entries and as a product (it was
                 // written cast resin: the catalogue named its insulation Oil, a name the export does not read).
                 var insulations = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Insulation" && (e.Parent.Name.LocalName == "Transformer" || e.Parent.Parent.Name.LocalName == "MvLvTransformer")).Select(e => e.Value).ToList();
+                // The load's separate RCD is of class A (its class, the kernel's RCD_A, was read as A… and left out).
+                var rcdClass = XDocument.Load(path).Descendants(ns + "ResidualCurrentDevice").Elements(ns + "Class").Select(c => c.Value);
                 File.Delete(path);
+                Assert.Equal(new[] { "A" }, rcdClass);
                 Assert.Equal(new[] { "DIN gG NH00", "DIN gG NH00" }, fuses);
                 Assert.Equal(new[] { "MineralOil", "MineralOil" }, insulations);
             }

@@ -7,9 +7,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
     public enum PowerTransformerConnectionInput
     {
         Empty,
-        DPrimary,
-        YPrimary,
-        ZPrimary,
+        D,
+        Y,
+        Z,
         Wye,
         Y_Zig_Zag,
         Z_Zig_Zag,

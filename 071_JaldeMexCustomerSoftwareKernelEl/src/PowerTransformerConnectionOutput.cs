@@ -17,10 +17,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "z")]
         z=4,
         zn=5,
-        YFirst,
-        YSecond,
-        ZFirst,
-        ZSecond,
         Wye,
         Zig_Zag_Wye,
         Delta,

@@ -1081,9 +1081,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             {
                 // Connections are stored as strings, so they are compared against the enum names
                 // produced by ToString().
-                if (transfo.ElectricalComponent.ConnectionInput.Value == PowerTransformerConnectionInput.YPrimary.ToString())
+                if (transfo.ElectricalComponent.ConnectionInput.Value == PowerTransformerConnectionInput.Y.ToString())
                 {
-                    if (transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.YFirst.ToString() || transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.YSecond.ToString())
+                    if (transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.y.ToString() || transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.yn.ToString())
                     {
                         // Y primary with a Y output carries the sqrt(3) factor and the ik2
                         // divisor. For example, sqrt(3) * 20000 / 400 gives about 86.6.
@@ -1091,9 +1091,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     }
                 }
 
-                if (transfo.ElectricalComponent.ConnectionInput.Value == PowerTransformerConnectionInput.DPrimary.ToString())
+                if (transfo.ElectricalComponent.ConnectionInput.Value == PowerTransformerConnectionInput.D.ToString())
                 {
-                    if (transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.YFirst.ToString() || transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.YSecond.ToString())
+                    if (transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.y.ToString() || transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.yn.ToString())
                     {
                         // D primary with a Y output returns the plain voltage ratio, and ik2Factor
                         // is not applied here.
@@ -1101,9 +1101,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     }
                 }
 
-                if (transfo.ElectricalComponent.ConnectionInput.Value == PowerTransformerConnectionInput.ZPrimary.ToString())
+                if (transfo.ElectricalComponent.ConnectionInput.Value == PowerTransformerConnectionInput.Z.ToString())
                 {
-                    if (transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.ZFirst.ToString() || transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.ZSecond.ToString())
+                    if (transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.z.ToString() || transfo.ElectricalComponent.ConnectionOutput.Value == PowerTransformerConnectionOutput.zn.ToString())
                     {
                         return Math.Sqrt(3.0) * transfo.ElectricalComponent.VrInput.Value / (transfo.ElectricalComponent.VrOutputNoLoad.Value * ik2Factor);
                     }

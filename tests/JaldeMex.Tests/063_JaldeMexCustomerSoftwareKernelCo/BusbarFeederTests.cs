@@ -466,6 +466,9 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
                 var shown = (MVProtectionDisplayResult)protection.DisplayedResult;
+                // It is set against the LV minimum at the Dyn transformer's terminals (Ik2min 6896 A) referred
+                // to 20 kV by the 20 kV / 410 V ratio (074 read other winding names and used 1).
+                Assert.Equal(6896.33 * 410 / 20000, ((MVProtectionSolution)protection.SizingResult.CurrentSolution).IkLVMin, 2);
                 if (type == "Relay")
                 {
                     var relayCurve = (MVRelayCurve)((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve;

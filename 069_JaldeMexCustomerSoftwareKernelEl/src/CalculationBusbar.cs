@@ -88,8 +88,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // impedance, while TN-S does so only when no upstream connection comes from an LV
                 // network feeder block. Any other earthing arrangement other than IT keeps the
                 // copied upstream values.
-                if (busbar.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TN_C.ToString()
-                    || busbar.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TN_S.ToString() && !lvNFeeder)
+                if (busbar.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNC.ToString()
+                    || busbar.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNS.ToString() && !lvNFeeder)
                 {
                     downstreamPropagatedImpedanceSet.ZProtectiveEarthIf = ComplexImpedance.Zero;
                     downstreamPropagatedImpedanceSet.ZOnConductorProtectiveEarthIf = ComplexImpedance.Zero;

@@ -75,9 +75,14 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
                 // In TN-C 069 takes the feeder's Rb as its PE path (it read TN_C, set by none, and took the feeder's
-                // PE impedance: 9047.6 A), so If stays under 0.95 U0 / Rb = 219.4 A.
+                // PE impedance); the source's busbar, bonded (063), leaves the PE loop above it out of its circuits' If.
+                NetBusbar busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == busbar).ExploitationComponentCalculationDictionary.Values.Single();
+                Assert.Equal(1, calculation.UpstreamPropagatedImpedanceSet.ZProtectiveEarthIf.Resistance);
+                Assert.Equal(0, calculation.DownstreamPropagatedImpedanceSet.ZProtectiveEarthIf.Resistance);
+                var phase = calculation.DownstreamPropagatedImpedanceSet.ZPhaseIf;
                 var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
-                Assert.InRange(shown.If.Value, 200, 0.95 * 400 / Math.Sqrt(3));
+                Assert.Equal(0.95 * 400 / Math.Sqrt(3) / Math.Sqrt(phase.Resistance * phase.Resistance + phase.Reactance * phase.Reactance), shown.If.Value, 6);
             }
         }
 

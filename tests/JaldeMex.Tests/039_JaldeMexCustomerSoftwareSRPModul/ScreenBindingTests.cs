@@ -23,6 +23,9 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     {
         private const string MyEcodial = "JaldeMex.SRP.Modules.MyEcodial";
         private const string MyEcodialView = "JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View.";
+        private const string MyEcodialWizard = "JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.";
+        private const string Schema = "JaldeMex.SRP.Modules.Schema";
+        private const string MoiDrawingData = "JaldeMex.CustomerSoftware.SRP.Modules.Schema.Data.CableMoiDrawingData";
         private const string Environment034 = "JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules";
         private const string Shell = "JaldeMex.Shell";
         private const string ShellViewModel = "JaldeMex.CustomerSoftware.Pace.Shell.ViewModel.";
@@ -39,6 +42,11 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBGridView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBGridPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurveView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleNetworkDefinition/View/Controls/NetworkParametersUserControl.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleNetworkDefinitionPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleManualChoiceWizard/View/SE_WPF_ModuleManualChoiceWizardView.xaml", MyEcodial, MyEcodialWizard + "ModuleManualChoiceWizard.SE_WPF_ModuleManualChoiceWizardPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModulePropertiesSelectorWizard/View/SE_WPF_ModulePropertiesSelectorWizardView.xaml", MyEcodial, MyEcodialWizard + "ModulePropertiesSelectorWizard.SE_WPF_ModulePropertiesSelectorWizardPresenter" },
+            // The installation drawing's layers: the control's DataContext is a cable's drawing data.
+            new[] { "040_JaldeMexCustomerSoftwareSRPModul/src/Control/UCSchemaMoi.xaml", Schema, MoiDrawingData },
+            new[] { "040_JaldeMexCustomerSoftwareSRPModul/src/Control/UCSchemaMoiForHto.xaml", Schema, MoiDrawingData },
             new[] { "034_JaldeMex/src/TelmeDor/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleHeaderView.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
             // The header bar's title binds the bar's own properties (its panel's DataContext is the control), which 034's header view fills.
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/HeaderBarControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.HeaderBarControl" },
@@ -72,6 +80,25 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.True(checkedPaths > 0, screen[0] + " binds nothing that is checked");
             }
             Assert.True(unknown.Count == 0, string.Join(Environment.NewLine, unknown));
+        }
+
+        /// <summary>
+        /// The manual choice window's lists show the controller's lists they are named after (the properties to choose,
+        /// in their cascading order, then the device they give), and the window lets the choice be made among the
+        /// alternate solutions or the whole catalogue, each while the controller allows it.
+        /// </summary>
+        [Fact]
+        public void TheManualChoiceWindowShowsItsControllersListsAndCatalogues()
+        {
+            XDocument view = XDocument.Load(Path.Combine(Root(), Screens.Single(s => s[0].EndsWith("ManualChoiceWizardView.xaml", StringComparison.Ordinal))[0]));
+            Func<string, string> listSource = name => BindingParts((string)view.Descendants()
+                .Single(e => (string)e.Attribute(XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml")) == name).Attribute("ItemsSource"))["Path"];
+            List<string> enabledBy = view.Descendants().Select(e => (string)e.Attribute("IsEnabled")).Where(v => v != null).Select(v => BindingParts(v)["Path"]).ToList();
+
+            Assert.Equal("ManualChoiceController.ChooseOrderList", listSource("OrderList"));
+            Assert.Equal("ManualChoiceController.ResultOrderList", listSource("ResultList"));
+            Assert.Equal("ManualChoiceController.SecondResultOrderList", listSource("SecondResultList"));
+            Assert.Equal(new[] { "AlternateCatalogCanBeSelected", "FullCatalogCanBeSelected" }, enabledBy);
         }
 
         /// <summary>

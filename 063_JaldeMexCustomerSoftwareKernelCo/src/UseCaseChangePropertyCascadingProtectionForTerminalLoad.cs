@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -45,8 +46,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // A property with no default property link skips the prompt and returns the base
             // result.
-            IDefaultPropertyLink thePropertyLink = ParentController.CurrentProject.CurrentElectricalNetwork.DefaultPropertyManager.FindDefaultPropertyLink(theElectricalPropertyToModify);
-            if (success && thePropertyLink != null)
+            // Every link of the property is applied (the frequency is the HV feeders' and the transformers').
+            List<IDefaultPropertyLink> thePropertyLinks = ParentController.CurrentProject.CurrentElectricalNetwork.DefaultPropertyManager.FindDefaultPropertyLinks(theElectricalPropertyToModify);
+            if (success && thePropertyLinks.Count > 0)
             {
                 LocalizedMessage aMessage = new LocalizedMessage("SRPController.Apply.DefaultProperty",
                     ParentController.MessagesLocalizer);
@@ -56,7 +58,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 MessagesNotifier.Instance.Notify(MessageBehavior.UserOptionsRequestYesNo, aMessage);
                 if (aMessage.UserAnswer)
                 {
-                    thePropertyLink.ApplyDefaultOnAllComponents(ParentController.CurrentProject.CurrentElectricalNetwork);
+                    thePropertyLinks.ForEach(link => link.ApplyDefaultOnAllComponents(ParentController.CurrentProject.CurrentElectricalNetwork));
                 }
                 // Once the base change succeeded, true is returned whichever answer the user gave.
                 return true;

@@ -511,3 +511,6 @@ INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + o.Offset, VoltageMin, Vol
 INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + o.Offset, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn, (SELECT 100 AS Offset UNION SELECT 200) o WHERE CBBreakerId < 100 AND CBBreakerId + o.Offset IN (SELECT CBBreakerId FROM CBBreaker);
 INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + o.Offset, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni, (SELECT 100 AS Offset UNION SELECT 200) o WHERE CBBreakerId < 100 AND CBBreakerId + o.Offset IN (SELECT CBBreakerId FROM CBBreaker);
 INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId + Offset, CBBreakerId, StartClass FROM CurveToCircuitBreaker, TwoPoles WHERE CBTripUnitId < 100 AND CBTripUnitId + Offset IN (SELECT CBTripUnitId FROM CBTripUnit);
+-- The HV/LV transformers at 60 Hz, the network frequency's other value (071), which the transformer choice and the HV
+-- feeder's voltages filter on: the 50 Hz ones' values.
+INSERT INTO TransformerHVLV SELECT TransformerId + 5, Range, Sr, Pkrt, Usc, Qrt0, 60, Insulation, LossesType, PrimaryConnection, SecondaryConnection, HVLVOutputVoltageListId, HVLVInputVoltageListId FROM TransformerHVLV;

@@ -885,28 +885,65 @@ namespace JaldeMex.Tests.KernelController063
             return (CableSolution)cable.SizingResult.CurrentSolution;
         }
 
+        /// <summary>Sets a network setting as the grid does, the user agreeing that it reaches the components.</summary>
+        private static void SetAgreeing(ElectricalProperty setting, string value)
+        {
+            EventHandler<MessageEventArgs> answer = (sender, e) =>
+            {
+                foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "SRPController.Apply.DefaultProperty"))
+                {
+                    question.UserAnswer = true;
+                }
+            };
+            MessagesNotifier.Instance.MessagesAdded += answer;
+            try
+            {
+                setting.DisplayedValue = value;
+            }
+            finally
+            {
+                MessagesNotifier.Instance.MessagesAdded -= answer;
+            }
+        }
+
+        [Fact]
+        public void ANetworkAt60HzTakesA60HzTransformerAndScalesItsCablesReactanceOnce()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                SetAgreeing(project.Network.ElectricalDistributionSolutionItem.Frequency, "60");
+
+                // The transformer follows the network's frequency as the HV feeder does (it stayed at 50 Hz), and its
+                // choice for a new demand finds the catalogue's 60 Hz transformers (it found none).
+                var transformer = (PowerTransformer)project.Network.FunctionalBlocks.Values.OfType<SourceBlock>().Single().TransformerItem.ElectricalComponent;
+                Assert.Equal(60, transformer.Frequency.Value);
+                MessagesNotifier.Instance.ClearAll();
+                var load = project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single();
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "30000";
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "SRPController.UseCaseChoicePowerTransformer.Warning.NoSolution");
+
+                // X = 0.08 mohm/m x 100 m x 60 / 50, scaled once (each reading scaled it again: 1.2^3 at the end), and
+                // the load's drop adds sqrt(3) I (R cos phi + X sin phi) / 400 to the busbar's.
+                CableSolution solution = Calculate(project, cable);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                Assert.Equal(0.08e-3 * 100 * 1.2, solution.PhaseConductorResult.Reactance, 9);
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
+                Func<ElectricalNetworkComponent, double> drop = component => calculation.Single(c => c.DesignElectricalNetworkComponent == component)
+                    .ExploitationComponentCalculationDictionary.Values.Single().TotalVoltageDrop.ThreePhasedVoltageDrop;
+                double current = 30000 / (Math.Sqrt(3) * 400 * 0.8);
+                double own = Math.Sqrt(3) * current * (solution.PhaseConductorResult.Resistance * 0.8 + solution.PhaseConductorResult.Reactance * 0.6) / 400 * 100;
+                Assert.Equal(drop(project.Network.ElectricalComponents.Values.OfType<NetBusbar>().Single()) + own, drop(load.LoadItem), 6);
+            }
+        }
+
         [Fact]
         public void ANetworkCableSettingReachesTheCablesWhenTheUserAgreesAndDeratesThem()
         {
             using (var project = new KernelNetworkScope())
             {
                 NetCable cable = FuseLoadsCable(project);
-                EventHandler<MessageEventArgs> answer = (sender, e) =>
-                {
-                    foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "SRPController.Apply.DefaultProperty"))
-                    {
-                        question.UserAnswer = true;
-                    }
-                };
-                MessagesNotifier.Instance.MessagesAdded += answer;
-                try
-                {
-                    project.Network.ElectricalDistributionSolutionItem.CablesAirAmbientTemperature.DisplayedValue = "50";
-                }
-                finally
-                {
-                    MessagesNotifier.Instance.MessagesAdded -= answer;
-                }
+                SetAgreeing(project.Network.ElectricalDistributionSolutionItem.CablesAirAmbientTemperature, "50");
 
                 // 50 °C in PR insulation takes the table's 0.82: the 63 A fuse asks 63 / 0.82 A of the cable.
                 Assert.Equal(50, cable.ElectricalComponent.AmbientTemperatureAir.Value);

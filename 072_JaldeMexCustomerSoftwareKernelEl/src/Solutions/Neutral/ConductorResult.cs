@@ -205,8 +205,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
             set
             {
                 _normativeConductorSection = value;
-                // Every section or conductor-count change recomputes resistance and reactance, so
-                // each set also multiplies Lambda again by FrequencyRatio inside GetReactance.
+                // Every section or conductor-count change recomputes resistance and reactance.
                 UpdateResistanceAndReactance();
             }
         }
@@ -265,9 +264,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
             // Resistance uses Theta and ConductorCrossSection, so Theta and Rh0 should be set
             // before the sections for the stored value to be meaningful.
             _resistance = GetResistance(Theta);
-            // GetReactance writes the scaled value back into Lambda, so each call here compounds
-            // the frequency ratio: with a ratio of 1.2, two calls leave Lambda at 1.44 times its
-            // start.
             _reactance = GetReactance(FrequencyRatio);
         }
 
@@ -515,9 +511,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
         /// <returns></returns>
         public double GetReactance(double frequencyRatio)
         {
-            // Lambda is overwritten with the scaled value, not only the local copy; repeated calls
-            // keep multiplying it.
-            var lambdaLocal = Lambda = Lambda * frequencyRatio;
+            // Lambda stays the 50 Hz value; the ratio scales this result only.
+            var lambdaLocal = Lambda * frequencyRatio;
 
             double reactanceLocal = 0.0;
             if (_numberOfConductor != 0)

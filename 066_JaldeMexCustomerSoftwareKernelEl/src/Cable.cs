@@ -1037,10 +1037,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             PEConductorType.ReLoadRangeValues();
             if (LiveConductorType != null)
             {
-                // PhaseNeutral cables take the multi-core PE type. PhaseNeutralPE and SinglePhase
-                // cables take the single-core type. Any other live type leaves PEConductorType
-                // unchanged.
-                if (LiveConductorType.Value == CableLiveConductorType.PhaseNeutral.ToString())
+                // PhaseNeutral cables (multi-core, as the list gives them) take the multi-core PE type.
+                // PhaseNeutralPE and SinglePhase cables (single-core) take the single-core type. Any
+                // other live type leaves PEConductorType unchanged.
+                if (LiveConductorType.Value == CableLiveConductorType.PhaseNeutral.ToString() || LiveConductorType.Value == CableLiveConductorType.Multi_core.ToString())
                 {
                     // If several keys match, the last one wins. If none match, the value stays as
                     // it was.
@@ -1053,7 +1053,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                     }
                 }
                 else if (LiveConductorType.Value == CableLiveConductorType.PhaseNeutralPE.ToString()
-                || LiveConductorType.Value == CableLiveConductorType.SinglePhase.ToString())
+                || LiveConductorType.Value == CableLiveConductorType.SinglePhase.ToString() || LiveConductorType.Value == CableLiveConductorType.Single_core.ToString())
                 {
                     foreach (string key in PEConductorType.ValueList.Keys)
                     {

@@ -59,9 +59,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                     if (Convert.ToDouble(theNewValueToSet, CultureInfo.CurrentCulture) > 0)
                     {
                         // A positive THDi3 is only warned about, not refused, when the polarity is
-                        // anything other than NE, because the harmonic setting does not take part
+                        // anything other than three phases and neutral (NE, as the busways carry it
+                        // ThreePhasesNeutral), because the harmonic setting does not take part
                         // in cable sizing for those polarities.
-                        if (theBtsLink.Polarity.Value != PolarityEnumeration.NE.ToString())
+                        if (theBtsLink.Polarity.Value != PolarityEnumeration.NE.ToString() && theBtsLink.Polarity.Value != PolarityEnumeration.ThreePhasesNeutral.ToString())
                         {
                             ElectricalNetworkComponent component = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(theBtsLink.Id);
                             // A network component for this link is assumed to exist here; if none

@@ -1,0 +1,67 @@
+using System.Collections;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using BtsLink = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using Xunit;
+
+namespace JaldeMex.Tests.KernelController063
+{
+    /// <summary>
+    /// Entries of palette blocks changed as the grid changes them: through the text of the value that the
+    /// property's list shows, which reaches the owner's change use case through the delegate that 063 wires.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class ChangePropertyTests
+    {
+        private static void Choose(ElectricalProperty property, string value)
+        {
+            property.DisplayedValue = (string)((IDictionary)property.GetValueList())[value];
+        }
+
+        [Fact]
+        public void ABuswaysHarmonicsAreSaidUnusedOnlyWithoutANeutral()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType);
+                ElectricalComponent busway = blocks[2].ElectricalComponents.Values.Single(c => c.ElectricalComponent is BtsLink).ElectricalComponent;
+                const string unused = "CTRL.USECASE.COMPONENT.BTS.THDI.THDINotUsedForCableSizingBecauseOfPolarity";
+
+                // A three-phase and neutral busway sizes its neutral on the third harmonic, as a cable does.
+                MessagesNotifier.Instance.ClearAll();
+                busway.Thdi3.DisplayedValue = "20";
+                Assert.Equal(20, busway.Thdi3.Value);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == unused);
+
+                // Without a neutral (its load's polarity reaches it) the harmonics are kept but said unused.
+                Choose(((LoadBlock)blocks[2]).LoadItem.ElectricalComponent.Polarity, "ThreePhases");
+                Assert.Equal("ThreePhases", busway.Polarity.Value);
+                busway.Thdi3.DisplayedValue = "30";
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == unused);
+            }
+        }
+
+        [Fact]
+        public void ACablesPeConductorFollowsItsLiveConductorType()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var cable = (Cable)blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent;
+                Assert.Equal("IncludedPE", cable.PEConductorType.Value);
+
+                // Single-core conductors take a separate PE; back to a multi-core cable, the PE is the
+                // multi-core cable's again (it kept the separate PE).
+                Choose(cable.LiveConductorType, "Single_core");
+                Assert.Equal("SeparatedPE", cable.PEConductorType.Value);
+                Choose(cable.LiveConductorType, "Multi_core");
+                Assert.Equal("IncludedPE", cable.PEConductorType.Value);
+            }
+        }
+    }
+}

@@ -141,9 +141,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // We check whether we have a neutral in the distribution its corresponding polarity configuration
                     if (neutralIncludedInDistribution)
                     {
-                        // A distribution that carries a neutral rejects both single-phase
-                        // polarities.
-                        if (newPolarity == PolarityEnumeration.SinglePhase || newPolarity == PolarityEnumeration.SinglePhaseNoNeutral)
+                        // A distribution that carries a neutral rejects the polarities without
+                        // one (ThreePhases, as the lists name them).
+                        if (newPolarity == PolarityEnumeration.SinglePhase || newPolarity == PolarityEnumeration.SinglePhaseNoNeutral || newPolarity == PolarityEnumeration.ThreePhases)
                         {
                             this.SendUseCaseMessage("CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithNeutral", ElectricalPropertyBuilder.Build(string.IsNullOrEmpty(theNewDisplayValueToSet) ? theNewValueToSet : theNewDisplayValueToSet), theNetBts.Name, ElectricalPropertyBuilder.Build(listOfAuthorized));
                             resultCondition = false;
@@ -155,7 +155,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     }
 
                     // We compare the downstream poles count
-                    if ((newPolarity == PolarityEnumeration.ThreePhasesNoNeutral && downStreamPolesCount > 1) ||
+                    if (((newPolarity == PolarityEnumeration.ThreePhasesNoNeutral || newPolarity == PolarityEnumeration.OnePhaseNeutral) && downStreamPolesCount > 1) ||
                         (newPolarity == PolarityEnumeration.SinglePhase && downStreamPolesCount > 2))
                     {
                         // This rule applies when there are more downstream poles than the polarity

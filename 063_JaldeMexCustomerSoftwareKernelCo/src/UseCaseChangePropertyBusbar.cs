@@ -127,19 +127,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             foreach (Terminal terminal in busbarNetwork.AllTerminals.Values)
             {
                 // Only output terminals are concerned
-                if (terminal.Type == TerminalType.Out && terminal.ConnectedConnection != null && terminal.ConnectedConnection.
+                if ((terminal.Type == TerminalType.Out || terminal.Type == TerminalType.Output) && terminal.ConnectedConnection != null && terminal.ConnectedConnection.
                     NetworkComponentInput.OwnerFunctionalBlock.BlockType != FunctionalBlockTypeEnumeration.BusbarToClosingSwitchConnection)
                 {
-                    if (terminal.Polarity == PolarityEnumeration.LLMono)
+                    if (terminal.Polarity == PolarityEnumeration.LLMono || terminal.Polarity == PolarityEnumeration.OnePhaseNeutral)
                     {
                         distributedNeutralOnDownstream = true;
                     }
-                    else if (terminal.Polarity == PolarityEnumeration.LMono)
+                    else if (terminal.Polarity == PolarityEnumeration.LMono || terminal.Polarity == PolarityEnumeration.ThreePhasesNeutral)
                     {
                         distributedNeutralOnDownstream = true;
                         maxNumberOfDownstreamPhases = 3;
                     }
-                    else if (terminal.Polarity == PolarityEnumeration.LNMono)
+                    else if (terminal.Polarity == PolarityEnumeration.LNMono || terminal.Polarity == PolarityEnumeration.ThreePhases)
                     {
                         maxNumberOfDownstreamPhases = 3;
                     }
@@ -169,6 +169,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             {
                 authorizedPolarities.Remove (PolarityEnumeration.LNBi.ToString ());
                 authorizedPolarities.Remove (PolarityEnumeration.LNMono.ToString ());
+                authorizedPolarities.Remove (PolarityEnumeration.ThreePhases.ToString ());
             }
 
             // Conditions on maxNumberOfConnectedDownstreamPhases
@@ -176,9 +177,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             {
                 case 2:
                     authorizedPolarities.Remove (PolarityEnumeration.LLMono.ToString ());
+                    authorizedPolarities.Remove (PolarityEnumeration.OnePhaseNeutral.ToString ());
                     break;
                 case 3:
                     authorizedPolarities.Remove (PolarityEnumeration.LLMono.ToString ());
+                    authorizedPolarities.Remove (PolarityEnumeration.OnePhaseNeutral.ToString ());
                     authorizedPolarities.Remove (PolarityEnumeration.LNBi.ToString ());
                     break;
                 case 1:
@@ -258,7 +261,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     PolarityEnumeration polarityEnumeration = (PolarityEnumeration) Enum.Parse (typeof (PolarityEnumeration), (String) theNewValueToSet);
 
                     if (distributedNeutralOnDownstream &&
-                        (polarityEnumeration == PolarityEnumeration.LNBi || polarityEnumeration == PolarityEnumeration.LNMono))
+                        (polarityEnumeration == PolarityEnumeration.LNBi || polarityEnumeration == PolarityEnumeration.LNMono || polarityEnumeration == PolarityEnumeration.ThreePhases))
                     {
                         if (busbarNetwork.IsSEASourceBusbar ())
                         {
@@ -275,7 +278,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
                         result = false;
                     }
-                    else if ((polarityEnumeration == PolarityEnumeration.LLMono && maxNumberOfDownstreamPhases > 1) ||
+                    else if (((polarityEnumeration == PolarityEnumeration.LLMono || polarityEnumeration == PolarityEnumeration.OnePhaseNeutral) && maxNumberOfDownstreamPhases > 1) ||
                         (polarityEnumeration == PolarityEnumeration.LNBi && maxNumberOfDownstreamPhases > 2))
                     {
                         if (busbarNetwork.IsSEASourceBusbar ())

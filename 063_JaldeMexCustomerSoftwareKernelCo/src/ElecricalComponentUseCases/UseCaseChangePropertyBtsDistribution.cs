@@ -98,7 +98,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                     PolarityEnumeration newValPolEnum = (PolarityEnumeration)System.Enum.Parse(typeof(PolarityEnumeration), (string)theNewValueToSet);
                     if (isNeutralPresent)
                     {
-                        if (newValPolEnum == PolarityEnumeration.P2 || newValPolEnum == PolarityEnumeration.PEN)
+                        if (newValPolEnum == PolarityEnumeration.P2 || newValPolEnum == PolarityEnumeration.PEN || newValPolEnum == PolarityEnumeration.ThreePhases)
                         {
                             // The display value is preferred when one is given, so the message
                             // shows the list label rather than the raw key.
@@ -110,10 +110,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                             return preconditionsOk;
                         }
                     }
-                    // && binds tighter than ||. 3P is rejected when more than one pole is
+                    // && binds tighter than ||. 3P (OnePhaseNeutral) is rejected when more than one pole is
                     // downstream, and P2 when more than two are. For example, P2 with 2 downstream
                     // poles passes this test.
-                    if (newValPolEnum == PolarityEnumeration._3P && nb_pole_downstream > 1 || newValPolEnum == PolarityEnumeration.P2 && nb_pole_downstream > 2)
+                    if ((newValPolEnum == PolarityEnumeration._3P || newValPolEnum == PolarityEnumeration.OnePhaseNeutral) && nb_pole_downstream > 1 || newValPolEnum == PolarityEnumeration.P2 && nb_pole_downstream > 2)
                     {
                         SendUseCaseMessage("CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithDownstreamPolesCount", ElectricalPropertyBuilder.Build(string.IsNullOrEmpty(theNewDisplayValueToSet) ? theNewValueToSet : theNewDisplayValueToSet), myNetBtsDistribution.Name, ElectricalPropertyBuilder.Build((object)PolarityListAValue));
                         preconditionsOk = false;

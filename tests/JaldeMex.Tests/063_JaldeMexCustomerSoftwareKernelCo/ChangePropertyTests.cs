@@ -63,5 +63,29 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal("IncludedPE", cable.PEConductorType.Value);
             }
         }
+        [Fact]
+        public void ABusbarOrBuswayRefusesAPolarityItsFeedersCannotTake()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                Assert.True(project.Connect(blocks[1], feeder));
+                Assert.True(project.Connect(feeder, busway));
+                Assert.True(project.Connect(busway, project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)));
+
+                // Three-phase and neutral feeders: no neutral is too little for the source's busbar, one phase too
+                // few for the busway (each was taken, then overwritten from the feeders without a word).
+                MessagesNotifier.Instance.ClearAll();
+                ElectricalComponent busbar = ((DistributionBlock)blocks[1]).DistributionItem.ElectricalComponent;
+                Choose(busbar.Polarity, "ThreePhases");
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.BUSBAR.POLARITY.WrongPolarityForSourceBusbarWithNeutral");
+                Choose(busway.DistributionItem.ElectricalComponent.Polarity, "OnePhaseNeutral");
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithDownstreamPolesCount");
+                Assert.Equal("ThreePhasesNeutral", busbar.Polarity.Value);
+                Assert.Equal("ThreePhasesNeutral", busway.DistributionItem.ElectricalComponent.Polarity.Value);
+            }
+        }
     }
 }

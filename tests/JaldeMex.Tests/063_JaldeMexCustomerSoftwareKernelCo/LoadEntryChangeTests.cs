@@ -1,0 +1,34 @@
+using System;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using Xunit;
+
+namespace JaldeMex.Tests.KernelController063
+{
+    /// <summary>A load's entries changed through their own delegates, as 039's grid changes them.</summary>
+    [Collection("RegulationArea")]
+    public class LoadEntryChangeTests
+    {
+        [Fact]
+        public void AnLedLampTypeTakesItsIgnitionRatioAndCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(loadType: FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType);
+                var lighting = (Lighting)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                Assert.Equal(2, lighting.IIgnitionDividedByIn.Value);
+
+                // The lamp type's change sets its lamp power, lamp count limits and ignition ratio (071's
+                // lamp table, read per lamp power for an LED module), then 063 its ignition current.
+                lighting.TypeOfLamp.DisplayedValue = "LED module with electronic driver";
+
+                Assert.Equal("LEDModuleWithElectronicDriver", lighting.TypeOfLamp.Value);
+                Assert.Equal(new double[] { 1, 4 }, new double[] { lighting.IIgnitionDividedByIn.Value, lighting.NLamps.Maximum });
+                Assert.Equal(36 * Math.Sqrt(3) / (400 * 0.9), lighting.Ir.Value, 9);
+                Assert.Equal(lighting.Ir.Value, lighting.IIgnition.Value, 9);
+            }
+        }
+    }
+}

@@ -3,6 +3,7 @@ using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using Xunit;
 
 namespace JaldeMex.Tests.KernelController063
@@ -28,6 +29,25 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(new double[] { 1, 4 }, new double[] { lighting.IIgnitionDividedByIn.Value, lighting.NLamps.Maximum });
                 Assert.Equal(36 * Math.Sqrt(3) / (400 * 0.9), lighting.Ir.Value, 9);
                 Assert.Equal(lighting.Ir.Value, lighting.IIgnition.Value, 9);
+            }
+        }
+
+        [Fact]
+        public void ACosPhiAboveOneIsRefusedAndTheDemandStays()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "20000";
+                MessagesNotifier.Instance.ClearAll();
+
+                // A cos phi of 2 gave no real reactive power: the demand's propagation never settled (stack overflow).
+                load.CosPhiRated.DisplayedValue = "2";
+
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Message.UseCaseValueOutOfRangeMessage");
+                Assert.Equal(0.8, load.CosPhiRated.Value);
+                Assert.Equal(25000 / (Math.Sqrt(3) * 400), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1, 9);
             }
         }
     }

@@ -127,6 +127,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
         private PolarityEnumeration newPolarity;
 
+        private int upstreamPhases;
+
         /// <summary>
         /// Tells whether the new polarity takes one or two phases, and so may need balancing.
         /// </summary>
@@ -137,8 +139,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         }
 
         /// <summary>
-        /// Finds the input connection of the owner's block and reads the source power before the
-        /// polarity changes.
+        /// Finds the input connection of the owner's block and reads the source power and the phases
+        /// the block is fed by before the polarity changes (the feeding terminal then takes the new one).
         /// </summary>
         public void Initialize(ElectricalNetwork network, IHasElectricalProperty owner, PolarityEnumeration polarity)
         {
@@ -157,12 +159,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 this.connection = input.ConnectedConnection;
                 Terminal upstream = this.connection.FindOppositeTerminal(input);
                 this.sourcePower = Propagate.ReadSourceThreePhasePower(network, upstream);
+                this.upstreamPhases = PhaseCount(upstream.Polarity);
             }
         }
 
         public override void BalancePhase()
         {
-            if (this.connection != null && this.connection.OutputTerminal != null && PhaseCount(this.newPolarity) < PhaseCount(this.connection.OutputTerminal.Polarity))
+            if (this.connection != null && this.connection.OutputTerminal != null && PhaseCount(this.newPolarity) < this.upstreamPhases)
             {
                 ConnectOnLowestPhases(this.connection, this.sourcePower, PhaseCount(this.newPolarity));
             }

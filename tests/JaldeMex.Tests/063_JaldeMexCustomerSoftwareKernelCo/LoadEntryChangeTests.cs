@@ -50,5 +50,30 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(25000 / (Math.Sqrt(3) * 400), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1, 9);
             }
         }
+
+        [Fact]
+        public void SinglePhaseLoadsAreSpreadOverTheBusbarsPhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                FunctionalBlock[] loads = { blocks[2], project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+                Assert.True(project.Connect(blocks[1], loads[1]) && project.Connect(blocks[1], loads[2]));
+                foreach (FunctionalBlock load in loads)
+                {
+                    ((AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                }
+
+                // Each load's new 1P+N polarity connects it on the phase its source carries least (063's balancer).
+                foreach (FunctionalBlock load in loads)
+                {
+                    ((AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                }
+
+                Assert.Equal(new[] { "Ph1", "Ph2", "Ph3" }, loads.Select(l => l.AllTerminals.Values.Single(t => t.Type == TerminalType.Input).ConnectedConnection.PhaseConnection.Value));
+                var demand = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand;
+                Assert.All(new[] { demand.CurrentPhase1, demand.CurrentPhase2, demand.CurrentPhase3 }, i => Assert.Equal(25000 / 230.94, i, 1));
+            }
+        }
     }
 }

@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using Xunit;
+
+namespace JaldeMex.Tests.KernelController063
+{
+    /// <summary>A load's entries changed through their own delegates, as 039's grid changes them.</summary>
+    [Collection("RegulationArea")]
+    public class LoadEntryChangeTests
+    {
+        [Fact]
+        public void AnLedLampTypeTakesItsIgnitionRatioAndCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(loadType: FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType);
+                var lighting = (Lighting)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                Assert.Equal(2, lighting.IIgnitionDividedByIn.Value);
+
+                // The lamp type's change sets its lamp power, lamp count limits and ignition ratio (071's
+                // lamp table, read per lamp power for an LED module), then 063 its ignition current.
+                lighting.TypeOfLamp.DisplayedValue = "LED module with electronic driver";
+
+                Assert.Equal("LEDModuleWithElectronicDriver", lighting.TypeOfLamp.Value);
+                Assert.Equal(new double[] { 1, 4 }, new double[] { lighting.IIgnitionDividedByIn.Value, lighting.NLamps.Maximum });
+                Assert.Equal(36 * Math.Sqrt(3) / (400 * 0.9), lighting.Ir.Value, 9);
+                Assert.Equal(lighting.Ir.Value, lighting.IIgnition.Value, 9);
+            }
+        }
+
+        [Fact]
+        public void ACosPhiAboveOneIsRefusedAndTheDemandStays()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "20000";
+                MessagesNotifier.Instance.ClearAll();
+
+                // A cos phi of 2 gave no real reactive power: the demand's propagation never settled (stack overflow).
+                load.CosPhiRated.DisplayedValue = "2";
+
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Message.UseCaseValueOutOfRangeMessage");
+                Assert.Equal(0.8, load.CosPhiRated.Value);
+                Assert.Equal(25000 / (Math.Sqrt(3) * 400), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1, 9);
+            }
+        }
+
+        [Fact]
+        public void SinglePhaseLoadsAreSpreadOverTheBusbarsPhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                FunctionalBlock[] loads = { blocks[2], project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+                Assert.True(project.Connect(blocks[1], loads[1]) && project.Connect(blocks[1], loads[2]));
+                foreach (FunctionalBlock load in loads)
+                {
+                    ((AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                }
+
+                // Each load's new 1P+N polarity connects it on the phase its source carries least (063's balancer).
+                foreach (FunctionalBlock load in loads)
+                {
+                    ((AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                }
+
+                Assert.Equal(new[] { "Ph1", "Ph2", "Ph3" }, loads.Select(l => l.AllTerminals.Values.Single(t => t.Type == TerminalType.Input).ConnectedConnection.PhaseConnection.Value));
+                var demand = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand;
+                Assert.All(new[] { demand.CurrentPhase1, demand.CurrentPhase2, demand.CurrentPhase3 }, i => Assert.Equal(25000 / 230.94, i, 1));
+            }
+        }
+    }
+}

@@ -199,7 +199,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             return File.Exists(file) ? file : null;
         }
 
-        private static string Root()
+        internal static string Root()
         {
             string root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "JaldeMex.slnx")))

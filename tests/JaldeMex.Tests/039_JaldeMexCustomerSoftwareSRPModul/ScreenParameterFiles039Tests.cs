@@ -2,8 +2,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Linq;
     using System.Reflection;
+    using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -15,6 +17,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
     using JaldeMex.CustomerSoftware.SRP.Modules.Tools;
     using JaldeMex.SRP.ExcelWrapper;
@@ -31,6 +34,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     public class ScreenParameterFiles039Tests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+        private static readonly string[] ReaderCells = { "ManualChoiceHyperlink", "MotorStarterWizard" };
 
         /// <summary>The kernel type a file names: a component, the switchboard or a display result.</summary>
         private static Type KernelType(string name)
@@ -54,7 +59,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 {
                     var components = ((XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null)).Elements("Component").ToList();
                     Assert.Contains(components, component => component.Attribute("name").Value == "CircuitBreaker");
-                    foreach (XElement property in components.SelectMany(component => component.Elements("Property")))
+                    // The cells the grid's reader makes itself (a manual choice's and a motor starter's link) name no property.
+                    foreach (XElement property in components.SelectMany(component => component.Elements("Property")).Where(p => !ReaderCells.Contains(p.Attribute("name").Value)))
                     {
                         // A result shown from a display result (the component's, its contactor's or thermal relay's) is a property of that display result.
                         string source = (string)property.Attribute("source");
@@ -78,7 +84,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
 
         /// <summary>
         /// As the grid and the tree read them: each row of the component's type, through its source, by source and name,
-        /// with the value a cell (and the grid's Excel export) shows: none where the property does not apply.
+        /// with the value a cell (and the grid's Excel export) shows: none where the property does not apply (a wizard's cell shows no value).
         /// </summary>
         private static IDictionary<string, string> Rows(Type presenter, NetworkItem item, KernelNetworkScope project, Guid? mode = null)
         {
@@ -89,8 +95,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 p => (string)p.Attribute("source") + "." + (string)p.Attribute("name"),
                 p =>
                 {
-                    var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(item, new ElectricalPropertyData((string)p.Attribute("name"), (string)p.Attribute("section"), (string)p.Attribute("source"), null, null, null), main);
-                    return property.IsApplicable ? property.DisplayedValue : string.Empty;
+                    var property = ElectricalPropertyTools.GetPropertyFromName(item, new ElectricalPropertyData((string)p.Attribute("name"), (string)p.Attribute("section"), (string)p.Attribute("source"), null, null, null), main) as ElectricalProperty;
+                    return property != null && property.IsApplicable ? property.DisplayedValue : string.Empty;
                 });
         }
 
@@ -169,6 +175,68 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                         Assert.Equal(double.Parse(row.Item3, System.Globalization.CultureInfo.InvariantCulture), shown(backup));
                         Assert.NotEqual(shown(backup), shown(main));
                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The grid's wizard cells as its presenter makes them from the shipped rows carry what their commands' handlers read
+        /// (the component; a motor's, in its motor block; the cable's method of installation with its drawing), and each
+        /// cell's template raises the command of its kind with the cell's data, which the grid view handles.
+        /// </summary>
+        [Fact]
+        public void TheGridsWizardCells_RaiseTheCommandsTheGridHandlesWithWhatTheHandlersRead()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock motorBlock = project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                var grid = (SE_WPF_ModuleFBGridPresenter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
+                typeof(SE_WPF_ModuleFBGridPresenter).GetField("xElement", Private).SetValue(grid, typeof(SE_WPF_ModuleFBGridPresenter).GetMethod("ReadDescriptionFile", Private).Invoke(null, null));
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                typeof(SE_WPF_ModuleFBGridPresenter).GetField("mainExploitationModeId", Private).SetValue(grid, main);
+                Func<ElectricalNetworkComponent, List<ElectricalPropertyData>> rowsOf = item => ((IEnumerable<ElectricalPropertyData>)typeof(SE_WPF_ModuleFBGridPresenter)
+                    .GetMethod("CreateComponentPropertiesItems", Private).Invoke(grid, new object[] { item.ElectricalComponent.GetType() })).ToList();
+                // An installation cell's drawing reads WPF resources: that cell is checked by the value it is made from.
+                Func<ElectricalNetworkComponent, List<ElectricalPropertyData>> cells = item =>
+                {
+                    var rows = rowsOf(item).Where(row => row.Name != "MethodOfInstallation").ToList();
+                    typeof(SE_WPF_ModuleFBGridPresenter).GetMethod("InsertPropertyForGroup", Private).Invoke(null, new object[] { rows, item });
+                    var entries = new GridPropertiesData(item, item.ElectricalComponent.Id);
+                    var results = new GridPropertiesData(item, item.ElectricalComponent.Id);
+                    typeof(SE_WPF_ModuleFBGridPresenter).GetMethod("CreatePropertyData", Private).Invoke(grid, new object[] { item, rows, entries, results });
+                    return entries.ComponentProperties.Concat(results.ComponentProperties).ToList();
+                };
+
+                var breaker = motorBlock.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                var byKind = cells(breaker).Where(c => c.Component == breaker).ToLookup(c => c.PropertyCellType);
+                Assert.Equal(new[] { null, "RcdDisplaySolution" }, byKind[ElectricalPropertyCellType.ManualChoiceHyperlink].Select(c => c.KernelSource));
+                Assert.Equal(new[] { "DisplaySolution", "RcdDisplaySolution" }, byKind[ElectricalPropertyCellType.AlternativeChoice].Select(c => c.KernelSource));
+                var cable = motorBlock.ElectricalComponents.Values.OfType<NetCable>().Single();
+                List<ElectricalPropertyData> cableCells = cells(cable);
+                Assert.Same(((Cable)cable.ElectricalComponent).MethodOfInstallation, ElectricalPropertyTools.GetPropertyFromName(cable, rowsOf(cable).Single(row => row.Name == "MethodOfInstallation"), main));
+                Assert.Equal(new[] { ElectricalPropertyCellType.ManualChoiceHyperlink, ElectricalPropertyCellType.AlternativeChoice }, cableCells.Where(c => c.Component == cable).Select(c => c.PropertyCellType));
+                var motor = ((LoadBlock)motorBlock).LoadItem;
+                Assert.Single(cells(motor), c => c.PropertyCellType == ElectricalPropertyCellType.MotorStarterWizardHyperlink && c.Component == motor);
+                Assert.IsAssignableFrom<MotorLoadBlock>(motor.OwnerFunctionalBlock);
+
+                // Each kind's template raises its commands (an RCD's cell the RCD's) with the cell, which the grid view binds.
+                Func<string, XDocument> xaml = file => XDocument.Load(Path.Combine(ScreenBindingTests.Root(), "039_JaldeMexCustomerSoftwareSRPModul/src", file));
+                var x = XNamespace.Get("http://schemas.microsoft.com/winfx/2006/xaml");
+                Func<XElement, IEnumerable<string>> commands = e => e.DescendantsAndSelf().SelectMany(d => d.Attributes("Command").Concat(d.Attributes("Value").Where(v => (string)d.Attribute("Property") == "Command")))
+                    .Select(a => Regex.Match(a.Value, @"SE_WPF_ModuleFBGridView\.(\w+)\}").Groups[1].Value);
+                Dictionary<string, XElement> templates = xaml("ModuleFBGrid/View/Controls/GridPropertiesUserControl.xaml").Descendants().Where(e => e.Attribute(x + "Key") != null).ToDictionary(e => e.Attribute(x + "Key").Value);
+                List<string> bound = commands(xaml("View/SE_WPF_ModuleFBGridView.xaml").Root).ToList();
+                foreach (var template in new Dictionary<string, string[]>
+                {
+                    { "GridManualChoicePropertyTemplate", new[] { "OpenManualChoiceWizardCmd", "OpenRcdManualChoiceWizardCmd" } },
+                    { "GridAlternativeChoicePropertyTemplate", new[] { "OpenAlternateChoiceWizardCmd", "OpenRcdAlternateChoiceWizardCmd" } },
+                    { "MotorManualChoicePropertyTemplate", new[] { "OpenMotorStarterWizardCmd" } },
+                    { "MethodOfInstallationTemplate", new[] { "OpenMethodOfInstallationWizardCmd" } },
+                })
+                {
+                    Assert.Equal(template.Value, commands(templates[template.Key]));
+                    Assert.Equal("{Binding}", templates[template.Key].Descendants().Select(e => (string)e.Attribute("CommandParameter")).Single(v => v != null));
+                    Assert.Subset(new HashSet<string>(bound), new HashSet<string>(template.Value));
                 }
             }
         }

@@ -607,6 +607,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
                 case ElectricalPropertyCellType.AlternativeChoice:
                    ret = FindResource("GridAlternativeChoicePropertyTemplate") as DataTemplate;
                     break;
+                case ElectricalPropertyCellType.ManualChoiceHyperlink:
                 case ElectricalPropertyCellType.ManualChoice:
                     ret = FindResource("GridManualChoicePropertyTemplate") as DataTemplate;
                     break;

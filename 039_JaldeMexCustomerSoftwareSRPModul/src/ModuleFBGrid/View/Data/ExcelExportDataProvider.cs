@@ -3,6 +3,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
@@ -35,16 +37,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
                 }
                 List<object[]> sheet = new List<object[]>();
                 List<object> header = new List<object>();
-                foreach (ElectricalPropertyData cell in rows[0].ComponentProperties)
+                foreach (ElectricalPropertyData cell in rows[0].ComponentProperties.Where(IsExported))
                 {
                     ElectricalProperty property = cell.DataSource as ElectricalProperty;
-                    header.Add(property != null ? property.ShortLabel : cell.DefaultShortlabel);
+                    CableMethodOfInstallation installation = cell.DataSource as CableMethodOfInstallation;
+                    header.Add(property != null ? property.ShortLabel : installation != null ? installation.ShortLabel : cell.DefaultShortlabel);
                 }
                 sheet.Add(header.ToArray());
                 foreach (GridPropertiesData row in rows)
                 {
                     List<object> values = new List<object>();
-                    foreach (ElectricalPropertyData cell in row.ComponentProperties)
+                    foreach (ElectricalPropertyData cell in row.ComponentProperties.Where(IsExported))
                     {
                         values.Add(CellValue(cell.DataSource));
                     }
@@ -55,8 +58,21 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
             return workBook;
         }
 
+        /// <summary>The cells that open a wizard (a manual, alternate or motor starter choice) hold no value.</summary>
+        private static bool IsExported(ElectricalPropertyData cell)
+        {
+            return cell.PropertyCellType != ElectricalPropertyCellType.ManualChoiceHyperlink && cell.PropertyCellType != ElectricalPropertyCellType.ManualChoice
+                && cell.PropertyCellType != ElectricalPropertyCellType.AlternativeChoice && cell.PropertyCellType != ElectricalPropertyCellType.MotorStarterWizardHyperlink;
+        }
+
         private static object CellValue(object dataSource)
         {
+            // A cable's installation as its grid cell shows it: its reference method and description.
+            CableMethodOfInstallation installation = dataSource as CableMethodOfInstallation;
+            if (installation != null)
+            {
+                return installation.ReferenceMethod.DisplayedValue + " / " + installation.Description.DisplayedValue;
+            }
             ElectricalProperty property = dataSource as ElectricalProperty;
             if (property != null)
             {

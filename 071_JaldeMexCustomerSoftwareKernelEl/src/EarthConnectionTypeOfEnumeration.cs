@@ -9,7 +9,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         None = 1,
         Earthed = 2,
         AccordingToProject = 3,
-        EEQB = 5,
         Unknown = 8
     }
 }

@@ -65,9 +65,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                     if (downstreamBusbar != null)
                                     {
                                         Busbar downstreamElectricalBusbar = downstreamBusbar.ElectricalComponent as Busbar;
-                                        // The comparison is by enumeration name, so the busbar
-                                        // value must spell exactly "EEQB" to block the change.
-                                        if (downstreamElectricalBusbar != null && downstreamElectricalBusbar.EquipotentialBoundingTypeOf.Value.ToString() == EarthConnectionTypeOfEnumeration.EEQB.ToString())
+                                        // The comparison is by enumeration name: a bonded busbar
+                                        // carries "EquipotentialBounding" and blocks the change.
+                                        if (downstreamElectricalBusbar != null && downstreamElectricalBusbar.EquipotentialBoundingTypeOf.Value.ToString() == EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString())
                                         {
                                             SendUseCaseMessage("CTRL.USECASE.COMPONENT.LVNetworkFeeder.POLARITY.NoEquipotentialBoundingOnDownstreamBusbar");
                                             retValue = false;
@@ -307,7 +307,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 bool findMore = true;
                 while (findMore)
                 {
-                    ElectricalNetworkComponent downstreamElecCompo = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ElectricalNetwork.GetOppositeComponent(theNetComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.SINGLE));
+                    ElectricalNetworkComponent downstreamElecCompo = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ElectricalNetwork.GetOppositeComponent(theNetComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Output));
                     if (downstreamElecCompo == null)
                     {
                         findMore = false;

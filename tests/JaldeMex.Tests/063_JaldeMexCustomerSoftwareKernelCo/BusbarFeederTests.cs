@@ -1023,5 +1023,31 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.InRange(((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 1000, 11000);
             }
         }
+
+        /// <summary>A source's entry changed as the grid changes it, through the change use case its property is wired to.</summary>
+        [Fact]
+        public void AnLvSourceKeepsItsEquipotentialBondingWhileTheBusbarItFeedsIsBonded()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var feeder = (LVNetworkFeeder)((SourceBlock)blocks[0]).SourceItem.ElectricalComponent;
+                var busbar = (Busbar)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent;
+                Assert.Equal("EquipotentialBounding", busbar.EquipotentialBoundingTypeOf.Value);
+
+                // Switched on, then off: the walk down the source block reaches the bonded busbar (it
+                // looked for terminals and a bonding name that none carries), so the change is refused.
+                feeder.IsEquipotentialBonding.DisplayedValue = "True";
+                MessagesNotifier.Instance.ClearAll();
+                feeder.IsEquipotentialBonding.DisplayedValue = "False";
+                Assert.True(feeder.IsEquipotentialBonding.Value);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.LVNetworkFeeder.POLARITY.NoEquipotentialBoundingOnDownstreamBusbar");
+
+                // A busbar without bonding lets it go.
+                busbar.EquipotentialBoundingTypeOf.Value = "None";
+                feeder.IsEquipotentialBonding.DisplayedValue = "False";
+                Assert.False(feeder.IsEquipotentialBonding.Value);
+            }
+        }
     }
 }

@@ -93,6 +93,27 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnUpstreamReactivePowerTypedOnTheCapacitorIsKeptAndCompensated()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+                Capacitor capacitor = bank.CapacitorItem.CapacitorItem;
+
+                // Typed in the grid, 20 kvar upstream locks (the bank's recomputation, which the change starts, wrote
+                // the mode's 0 back before the lock came) and adds to the 150 kvar of the 200 kW at cos phi 0.8.
+                capacitor.UpstreamReactivePowerToCompensate.DisplayedValue = "20000";
+                Assert.True(capacitor.UpstreamReactivePowerToCompensate.IsLocked);
+                Assert.Equal(20000, capacitor.UpstreamReactivePowerToCompensate.Value);
+                Assert.Equal(170000 - (200000 / 0.93 * Math.Sqrt(1 - (0.93 * 0.93))), capacitor.TotalReactivePowerToCompensate.Value, 3);
+                Assert.Equal(200 / Math.Sqrt((200 * 200) + (170 * 170)), capacitor.CosPhiBeforeCompensation.Value, 6);
+            }
+        }
+
+        [Fact]
         public void AFuseProtectedNetworkIsSizedFromTheCatalogueAndTheCalculationEndsWell()
         {
             using (var project = new KernelNetworkScope())

@@ -93,7 +93,7 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
-        public void AnUpstreamReactivePowerTypedOnTheCapacitorIsKeptAndCompensated()
+        public void AnUpstreamReactivePowerAndAPollutionTypedOnTheCapacitorAreKept()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -110,6 +110,11 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(20000, capacitor.UpstreamReactivePowerToCompensate.Value);
                 Assert.Equal(170000 - (200000 / 0.93 * Math.Sqrt(1 - (0.93 * 0.93))), capacitor.TotalReactivePowerToCompensate.Value, 3);
                 Assert.Equal(200 / Math.Sqrt((200 * 200) + (170 * 170)), capacitor.CosPhiBeforeCompensation.Value, 6);
+
+                // So does a network pollution of 20 % (it was written back to the computed 0): the bank to choose is filtered.
+                capacitor.NetworkPollution.DisplayedValue = "20";
+                Assert.Equal(20, capacitor.NetworkPollution.Value);
+                Assert.Equal(CapacitorType.Comfort, bank.CapacitorItem.CapacitorType);
             }
         }
 
@@ -1045,9 +1050,9 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
-        /// <summary>A source's entry changed as the grid changes it, through the change use case its property is wired to.</summary>
+        /// <summary>A source's entries changed as the grid changes them, through the change use case their properties are wired to.</summary>
         [Fact]
-        public void AnLvSourceKeepsItsEquipotentialBondingWhileTheBusbarItFeedsIsBonded()
+        public void AnLvSourceKeepsItsBondingWhileItsBusbarIsBondedAndTheCurrentTypedForIt()
         {
             using (var project = new KernelNetworkScope())
             {
@@ -1068,6 +1073,15 @@ namespace JaldeMex.Tests.KernelController063
                 busbar.EquipotentialBoundingTypeOf.Value = "None";
                 feeder.IsEquipotentialBonding.DisplayedValue = "False";
                 Assert.False(feeder.IsEquipotentialBonding.Value);
+
+                // Its rated current typed in the grid locks, as the lock use case's unlocking (back to the demand) implies:
+                // a new demand leaves it (it followed the demand, 270.6 A for 150 kW at cos phi 0.8).
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "100000";
+                feeder.Ir.DisplayedValue = "250";
+                load.Pr.DisplayedValue = "150000";
+                Assert.True(feeder.Ir.IsLocked);
+                Assert.Equal(250, feeder.Ir.Value);
             }
         }
     }

@@ -692,14 +692,14 @@ namespace JaldeMex.Tests.KernelController063
                 var component = (Ups)ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent;
                 MessagesNotifier.Instance.ClearAll();
 
-                // With its transformer, the UPS's output earthing and voltage are the user's (locked, then typed by their texts:
-                // 066 had no text for the earthing's values, and 074 threw on 063's propagation names Earthing and Voltage).
+                // With its transformer, the UPS's output earthing and voltage are the user's (typed by their texts, they lock:
+                // 066 had no text for the earthing's values, 074 threw on 063's propagation names Earthing and Voltage, and
+                // 071 let the propagation write them back before a lock).
                 component.IsTransformerRequested.DisplayedValue = component.IsTransformerRequested.LocalizeValue(true);
-                component.ROutSystemEarthingArrangement.IsLocked = true;
                 component.ROutSystemEarthingArrangement.DisplayedValue = "TT";
-                component.UROutPropagated.IsLocked = true;
                 component.UROutPropagated.DisplayedValue = "230";
                 Assert.Equal(new object[] { SystemEarthingArrangementEnumeration.TT, 230.0 }, new object[] { load.Input.SEA, load.Input.Vr });
+                Assert.True(component.ROutSystemEarthingArrangement.IsLocked && component.UROutPropagated.IsLocked);
 
                 component.IsTransformerRequested.DisplayedValue = component.IsTransformerRequested.LocalizeValue(false);
                 Assert.Equal(new object[] { SystemEarthingArrangementEnumeration.TNS, 400.0 }, new object[] { load.Input.SEA, load.Input.Vr });

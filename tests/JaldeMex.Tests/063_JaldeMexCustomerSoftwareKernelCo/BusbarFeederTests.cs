@@ -1082,6 +1082,11 @@ namespace JaldeMex.Tests.KernelController063
                 load.Pr.DisplayedValue = "150000";
                 Assert.True(feeder.Ir.IsLocked);
                 Assert.Equal(250, feeder.Ir.Value);
+
+                // So does its short-circuit cos phi: a new Ik3max leaves it (it was evaluated again, 0.3 for 12 kA).
+                feeder.CosPhiShortCircuit.DisplayedValue = "0.6";
+                feeder.Ik3max.DisplayedValue = "12000";
+                Assert.Equal(0.6, feeder.CosPhiShortCircuit.Value);
             }
         }
     }

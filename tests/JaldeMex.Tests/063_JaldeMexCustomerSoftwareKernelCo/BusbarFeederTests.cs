@@ -93,6 +93,32 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnUpstreamReactivePowerAndAPollutionTypedOnTheCapacitorAreKept()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+                Capacitor capacitor = bank.CapacitorItem.CapacitorItem;
+
+                // Typed in the grid, 20 kvar upstream locks (the bank's recomputation, which the change starts, wrote
+                // the mode's 0 back before the lock came) and adds to the 150 kvar of the 200 kW at cos phi 0.8.
+                capacitor.UpstreamReactivePowerToCompensate.DisplayedValue = "20000";
+                Assert.True(capacitor.UpstreamReactivePowerToCompensate.IsLocked);
+                Assert.Equal(20000, capacitor.UpstreamReactivePowerToCompensate.Value);
+                Assert.Equal(170000 - (200000 / 0.93 * Math.Sqrt(1 - (0.93 * 0.93))), capacitor.TotalReactivePowerToCompensate.Value, 3);
+                Assert.Equal(200 / Math.Sqrt((200 * 200) + (170 * 170)), capacitor.CosPhiBeforeCompensation.Value, 6);
+
+                // So does a network pollution of 20 % (it was written back to the computed 0): the bank to choose is filtered.
+                capacitor.NetworkPollution.DisplayedValue = "20";
+                Assert.Equal(20, capacitor.NetworkPollution.Value);
+                Assert.Equal(CapacitorType.Comfort, bank.CapacitorItem.CapacitorType);
+            }
+        }
+
+        [Fact]
         public void AFuseProtectedNetworkIsSizedFromTheCatalogueAndTheCalculationEndsWell()
         {
             using (var project = new KernelNetworkScope())
@@ -666,14 +692,14 @@ namespace JaldeMex.Tests.KernelController063
                 var component = (Ups)ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent;
                 MessagesNotifier.Instance.ClearAll();
 
-                // With its transformer, the UPS's output earthing and voltage are the user's (locked, then typed by their texts:
-                // 066 had no text for the earthing's values, and 074 threw on 063's propagation names Earthing and Voltage).
+                // With its transformer, the UPS's output earthing and voltage are the user's (typed by their texts, they lock:
+                // 066 had no text for the earthing's values, 074 threw on 063's propagation names Earthing and Voltage, and
+                // 071 let the propagation write them back before a lock).
                 component.IsTransformerRequested.DisplayedValue = component.IsTransformerRequested.LocalizeValue(true);
-                component.ROutSystemEarthingArrangement.IsLocked = true;
                 component.ROutSystemEarthingArrangement.DisplayedValue = "TT";
-                component.UROutPropagated.IsLocked = true;
                 component.UROutPropagated.DisplayedValue = "230";
                 Assert.Equal(new object[] { SystemEarthingArrangementEnumeration.TT, 230.0 }, new object[] { load.Input.SEA, load.Input.Vr });
+                Assert.True(component.ROutSystemEarthingArrangement.IsLocked && component.UROutPropagated.IsLocked);
 
                 component.IsTransformerRequested.DisplayedValue = component.IsTransformerRequested.LocalizeValue(false);
                 Assert.Equal(new object[] { SystemEarthingArrangementEnumeration.TNS, 400.0 }, new object[] { load.Input.SEA, load.Input.Vr });
@@ -1058,6 +1084,46 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.Equal(12000, ((BusbarDisplayResult)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult).Ik3max.Value, 6);
                 Assert.InRange(((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 1000, 11000);
+            }
+        }
+
+        /// <summary>A source's entries changed as the grid changes them, through the change use case their properties are wired to.</summary>
+        [Fact]
+        public void AnLvSourceKeepsItsBondingWhileItsBusbarIsBondedAndTheCurrentTypedForIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var feeder = (LVNetworkFeeder)((SourceBlock)blocks[0]).SourceItem.ElectricalComponent;
+                var busbar = (Busbar)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent;
+                Assert.Equal("EquipotentialBounding", busbar.EquipotentialBoundingTypeOf.Value);
+
+                // Switched on, then off: the walk down the source block reaches the bonded busbar (it
+                // looked for terminals and a bonding name that none carries), so the change is refused.
+                feeder.IsEquipotentialBonding.DisplayedValue = "True";
+                MessagesNotifier.Instance.ClearAll();
+                feeder.IsEquipotentialBonding.DisplayedValue = "False";
+                Assert.True(feeder.IsEquipotentialBonding.Value);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.LVNetworkFeeder.POLARITY.NoEquipotentialBoundingOnDownstreamBusbar");
+
+                // A busbar without bonding lets it go.
+                busbar.EquipotentialBoundingTypeOf.Value = "None";
+                feeder.IsEquipotentialBonding.DisplayedValue = "False";
+                Assert.False(feeder.IsEquipotentialBonding.Value);
+
+                // Its rated current typed in the grid locks, as the lock use case's unlocking (back to the demand) implies:
+                // a new demand leaves it (it followed the demand, 270.6 A for 150 kW at cos phi 0.8).
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "100000";
+                feeder.Ir.DisplayedValue = "250";
+                load.Pr.DisplayedValue = "150000";
+                Assert.True(feeder.Ir.IsLocked);
+                Assert.Equal(250, feeder.Ir.Value);
+
+                // So does its short-circuit cos phi: a new Ik3max leaves it (it was evaluated again, 0.3 for 12 kA).
+                feeder.CosPhiShortCircuit.DisplayedValue = "0.6";
+                feeder.Ik3max.DisplayedValue = "12000";
+                Assert.Equal(0.6, feeder.CosPhiShortCircuit.Value);
             }
         }
     }

@@ -344,6 +344,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 if (lElectricalComponent != null)
                 {
                     Terminal lTerminal = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(lElectricalComponent.Id).AllTerminals.GetFirstConnectedTerminal(TerminalType.INPUT);
+                    lTerminal = lTerminal ?? this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(lElectricalComponent.Id).AllTerminals.GetFirstConnectedTerminal(TerminalType.Input);
                     if (lTerminal != null)
                     {
                         lSEA = lTerminal.SEA;

@@ -698,7 +698,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             {
                 // For a BTS, the distribution connected downstream is added so both ends share the
                 // choice.
-                NetBtsDistribution networkBtsDistribution = ElectricalNetwork.GetOppositeComponent(theElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.DownStream)) as NetBtsDistribution;
+                NetBtsDistribution networkBtsDistribution = ElectricalNetwork.GetOppositeComponent(theElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.DownStream)) as NetBtsDistribution
+                    ?? ElectricalNetwork.GetOppositeComponent(theElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Output)) as NetBtsDistribution;
                 if (networkBtsDistribution != null)
                 {
                     returnDic.Add(networkBtsDistribution.ElectricalComponent.Id, networkBtsDistribution);
@@ -709,7 +710,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             if (theElectricalNetworkComponent is NetBtsDistribution)
             {
                 // For a BTS distribution, the upstream BTS is added only when it is installed.
-                NetBts networkBts = ElectricalNetwork.GetOppositeComponent(theElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.UpStream)) as NetBts;
+                NetBts networkBts = ElectricalNetwork.GetOppositeComponent(theElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.UpStream)) as NetBts
+                    ?? ElectricalNetwork.GetOppositeComponent(theElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Input)) as NetBts;
                 if (networkBts != null)
                 {
                     if (networkBts.ElectricalComponent.ComponentChangeChoice.Value != WiringSystemChoice.NotInstalled.ToString())

@@ -1,9 +1,11 @@
 using System.Collections;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using BtsLink = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -85,6 +87,44 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithDownstreamPolesCount");
                 Assert.Equal("ThreePhasesNeutral", busbar.Polarity.Value);
                 Assert.Equal("ThreePhasesNeutral", busway.DistributionItem.ElectricalComponent.Polarity.Value);
+            }
+        }
+
+        [Fact]
+        public void AnUnlockedEarthingArrangementTakesItsFeedsAgain()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ElectricalComponent load = ((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                string fed = load.SystemEarthingArrangement.Value;
+                Assert.NotEqual("UndefinedSchemeType", fed);
+
+                // Unlocked, the load's earthing is its input terminal's again (it read a terminal type set on none).
+                load.SystemEarthingArrangement.IsLocked = true;
+                load.SystemEarthingArrangement.IsLocked = false;
+                Assert.Equal(fed, load.SystemEarthingArrangement.Value);
+            }
+        }
+
+        [Fact]
+        public void ABuswaysManualChoiceIsSharedWithTheDistributionItFeeds()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                Assert.True(project.Connect(project.Add(FunctionalBlockTypeEnumeration.FuseLvlvTransformerFuseBtsInterconnexionBlockType), busway));
+                NetBts link = project.Network.ElectricalComponents.Values.OfType<NetBts>().Single();
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(link, ManualChoiceControllerSelectionListsSourceEnumeration.ManualChoiceCurrentSolution));
+
+                // The busway's choice reaches the distribution behind it (looked up under terminal types set on none).
+                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+                Assert.True(set.LaunchUseCase(link, create.CreatedManualChoiceController, true, false));
+                Assert.All(new ElectricalNetworkComponent[] { link, busway.DistributionItem }, c => Assert.Equal(SolutionChoiceTypeEnumeration.PropertiesSelection, c.SizingResult.SolutionChoiceType));
+                // Removed from the distribution, the choice leaves the busway feeding it too.
+                Assert.True(set.LaunchUseCase(busway.DistributionItem, null, false, false));
+                Assert.All(new ElectricalNetworkComponent[] { link, busway.DistributionItem }, c => Assert.Equal(SolutionChoiceTypeEnumeration.Autosize, c.SizingResult.SolutionChoiceType));
             }
         }
     }

@@ -60,6 +60,27 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AGeneratorsRatedPowerTypedInTheGridStaysAtTheNextDemand()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var generator = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(generator, busbar) && project.Connect(busbar, load));
+                var generatorSr = ((SynchronousGenerator)generator.SourceItem.ElectricalComponent).Sr;
+                var pr = ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr;
+                pr.DisplayedValue = "100000";
+
+                // 125 kVA asked takes 250 kVA; the user's 500 kVA is kept as a manual choice.
+                generatorSr.DisplayedValue = "500000";
+                Assert.True(generatorSr.IsLocked);
+                pr.DisplayedValue = "120000";
+                Assert.Equal(500000, generatorSr.Value);
+            }
+        }
+
+        [Fact]
         public void TheBusbarsKsAndALoadsKuEnteredInTheGridWeightTheDemandTheFeederIsSizedOn()
         {
             using (var project = new KernelNetworkScope())

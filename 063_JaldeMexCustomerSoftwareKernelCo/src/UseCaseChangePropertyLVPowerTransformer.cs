@@ -128,9 +128,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         theLVLVPowerTransfromer.PrimaryPolarity.InputMode = InputMode.Editable;
                     }
 
-                    // Only a busbar on the first connected cubicle terminal is kept in step. Any
+                    // Only a busbar on the first connected cubicle (or output) terminal is kept in step. Any
                     // other opposite component is ignored.
-                    var theConnectedObject = ElectricalNetwork.GetOppositeComponent(theNetLVPowerTransformer.AllTerminals.GetFirstConnectedTerminal(TerminalType.Cubicle)) as NetBusbar;
+                    var theConnectedObject = ElectricalNetwork.GetOppositeComponent(theNetLVPowerTransformer.AllTerminals.GetFirstConnectedTerminal(TerminalType.Cubicle) ?? theNetLVPowerTransformer.AllTerminals.GetFirstConnectedTerminal(TerminalType.Output)) as NetBusbar;
                     if (theConnectedObject != null)
                     {
                         // A Refer type makes the busbar follow the project, unless the busbar's

@@ -205,9 +205,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             foreach (Terminal terminal in ((DistributionBlock)electricalNetworkComponent.OwnerFunctionalBlock).AllTerminals.Values)
                             {
                                 // Only busbars directly fed by a source block are checked, through
-                                // an InputOut terminal whose opposite terminal belongs to a
-                                // SourceBlock.
-                                if (terminal.Type == TerminalType.InputOut &&
+                                // an InputOut (or Input) terminal whose opposite terminal belongs
+                                // to a SourceBlock.
+                                if ((terminal.Type == TerminalType.InputOut || terminal.Type == TerminalType.Input) &&
                                     terminal.ConnectedConnection != null &&
                                     terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock is SourceBlock)
                                 {
@@ -244,7 +244,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         {
                             foreach (Terminal terminal in ((DistributionBlock)electricalNetworkComponent.OwnerFunctionalBlock).AllTerminals.Values)
                             {
-                                if (terminal.Type == TerminalType.InputOut &&
+                                if ((terminal.Type == TerminalType.InputOut || terminal.Type == TerminalType.Input) &&
                                     terminal.ConnectedConnection != null &&
                                     terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock is SourceBlock)
                                 {

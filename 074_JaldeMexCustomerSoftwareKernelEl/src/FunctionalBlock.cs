@@ -1721,6 +1721,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                 case WiringSystemChoice.Bts:
                 case WiringSystemChoice.Busway:
+                case WiringSystemChoice.BusDuct:
                     CreateOrReuseBts(currentBlock, blockToKeep);
                     break;
 

@@ -1,0 +1,69 @@
+using System.IO;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
+using Xunit;
+
+namespace JaldeMex.Tests.KernelController063
+{
+    /// <summary>
+    /// Jobs that look a component up by the type of its terminal or the name of its wiring system, read under
+    /// the types and names that 074's blocks set.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class TerminalTypeReadTests
+    {
+        [Fact]
+        public void AnInterconnectionsCableBecomesABusway()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var link = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+
+                // The grid sets the choice by its displayed text; the block built no busway and threw.
+                link.FirstLVWiringSystemItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Busway";
+                link = (InterconnectionBlock)project.Network.FunctionalBlocks.Values.Single();
+                Assert.Equal(FunctionalBlockTypeEnumeration.FuseBtsInterconnexionBlockType, link.BlockType);
+                Assert.IsType<NetBts>(link.FirstLVWiringSystemItem);
+            }
+        }
+
+        [Fact]
+        public void ABusbarFedFromASourceIsCheckedForCompensation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                // Its cos phi below the target of 0.93, the busbar asks for compensation (its source's terminal was
+                // looked up under a type set on none).
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar");
+            }
+        }
+
+        [Fact]
+        public void AnLvLvTransformersTypeResetsTheBondingOfTheBusbarItFeeds()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var transformerBlock = (LVTransformerBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerInterconnexionBlockType);
+                var busbar = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(transformerBlock, busbar));
+                var bonding = ((NetBusbar)busbar.DistributionItem).ElectricalComponent.EquipotentialBoundingTypeOf;
+                Assert.Equal("None", bonding.Value);
+
+                // An autotransformer leaves the busbar's bonding unknown (the busbar was looked up under a type set on none).
+                var transformer = (LVLVPowerTransformer)transformerBlock.TransformerItem.ElectricalComponent;
+                transformer.Type.DisplayedValue = (string)((System.Collections.IDictionary)transformer.Type.GetValueList())["AutoTransformer"];
+                Assert.Equal("Unknown", bonding.Value);
+            }
+        }
+    }
+}

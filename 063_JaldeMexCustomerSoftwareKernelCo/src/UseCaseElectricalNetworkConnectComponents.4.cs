@@ -151,7 +151,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             #region for each functionnalBlock that is already connected on the busbar
             foreach (Terminal currentTerminal in allTerminalConnected)
             {
-                if (currentTerminal.Type == TerminalType.ElectricalSource && currentTerminal.ConnectedConnection != null)
+                if ((currentTerminal.Type == TerminalType.ElectricalSource || currentTerminal.Type == TerminalType.Input) && currentTerminal.ConnectedConnection != null)
                 {
                     Terminal aTerminal = currentTerminal.ConnectedConnection.FindOppositeTerminal(currentTerminal);
                     if (aTerminal != null)

@@ -65,5 +65,20 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal("Unknown", bonding.Value);
             }
         }
+
+        [Fact]
+        public void ASecondSourceOfTheSameTypeOnABusbarIsOfferedToShareIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+
+                // The busbar's first source is found (it was looked up under a terminal type set on none) and the
+                // user is asked whether to share the busbar between the two; unanswered, the second is connected alone.
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(project.Connect(project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType), blocks[1]));
+                Assert.Single(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMutualizeSources");
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
@@ -71,13 +72,32 @@ namespace JaldeMex.Tests.KernelController063
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var source = (SourceBlock)project.SourceBusbarAndLoad()[0];
+                var second = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+                FunctionalBlock busbar = project.Network.FunctionalBlocks.Values.OfType<DistributionBlock>().Single();
 
-                // The busbar's first source is found (it was looked up under a terminal type set on none) and the
-                // user is asked whether to share the busbar between the two; unanswered, the second is connected alone.
-                MessagesNotifier.Instance.ClearAll();
-                Assert.True(project.Connect(project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType), blocks[1]));
-                Assert.Single(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMutualizeSources");
+                // The busbar's first source is found (it was looked up under a terminal type set on none): the user
+                // is asked once whether to share the busbar between the two, and says yes.
+                int asked = 0;
+                EventHandler<MessageEventArgs> answer = (sender, e) =>
+                {
+                    foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMutualizeSources"))
+                    {
+                        asked++;
+                        question.ActionSelected = true;
+                    }
+                };
+                MessagesNotifier.Instance.MessagesAdded += answer;
+                try
+                {
+                    Assert.True(project.Connect(second, busbar));
+                }
+                finally
+                {
+                    MessagesNotifier.Instance.MessagesAdded -= answer;
+                }
+                Assert.Equal(1, asked);
+                Assert.Same(source.ParentManager, second.ParentManager);
             }
         }
     }

@@ -40,6 +40,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleCalculAlarmeView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleCalculAlarmePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBtreeView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBtreePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBGridView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBGridPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/TreeProperties/Controls/TreePropertiesUserControl.xaml", MyEcodial, MyEcodialWizard + "ModuleFBtree.View.Data.TreePropertiesDatas" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurveView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleNetworkDefinition/View/Controls/NetworkParametersUserControl.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleNetworkDefinitionPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleManualChoiceWizard/View/SE_WPF_ModuleManualChoiceWizardView.xaml", MyEcodial, MyEcodialWizard + "ModuleManualChoiceWizard.SE_WPF_ModuleManualChoiceWizardPresenter" },

@@ -18,6 +18,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
     using JaldeMex.CustomerSoftware.SRP.Modules.Tools;
     using JaldeMex.SRP.ExcelWrapper;
@@ -238,6 +239,39 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.Equal("{Binding}", templates[template.Key].Descendants().Select(e => (string)e.Attribute("CommandParameter")).Single(v => v != null));
                     Assert.Subset(new HashSet<string>(bound), new HashSet<string>(template.Value));
                 }
+            }
+        }
+
+        /// <summary>
+        /// The tree's breaker and cable rows give their alternate choice (the breaker's RCD its own) as a result link, which
+        /// the tree's selector gives the template that raises the tree view's commands with the cell.
+        /// </summary>
+        [Fact]
+        public void TheTreesAlternateChoiceCells_RaiseTheCommandsTheTreeHandles()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock block = project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                var tree = (SE_WPF_ModuleFBtreePresenter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBtreePresenter));
+                typeof(SE_WPF_ModuleFBtreePresenter).GetField("mainExploitationModeId", Private).SetValue(tree, project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                var file = (XElement)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
+                Func<ElectricalNetworkComponent, IEnumerable<string>> links = item =>
+                {
+                    var rows = (List<ElectricalPropertyData>)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("GetPropertiesListFromType", Private)
+                        .Invoke(null, new object[] { file, ElectricalPropertyTools.GetShortNameFromType(item.ElectricalComponent.GetType()) });
+                    rows.ForEach(row => row.Component = item); // as InsertPropertyForGroup does (its labels read WPF resources)
+                    var data = (TreePropertiesData)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("CreatePropertyData", Private).Invoke(tree, new object[] { item, rows, new TreePropertiesData(), true });
+                    return data.ComponentResults.Where(c => c.IsHyperLink && c.Component == item).Select(c => c.KernelSource);
+                };
+                Assert.Equal(new[] { "DisplaySolution", "RcdDisplaySolution" }, links(block.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single()));
+                Assert.Equal(new[] { "DisplaySolution" }, links(block.ElectricalComponents.Values.OfType<NetCable>().Single()));
+
+                XDocument control = XDocument.Load(Path.Combine(ScreenBindingTests.Root(), "039_JaldeMexCustomerSoftwareSRPModul/src/View/TreeProperties/Controls/TreePropertiesUserControl.xaml"));
+                var x = XNamespace.Get("http://schemas.microsoft.com/winfx/2006/xaml");
+                string key = Regex.Match((string)control.Descendants().Single(e => e.Name.LocalName == "TreePropertyTemplateSelector").Attribute("AfterGroupResultTemplate"), @"StaticResource (\w+)").Groups[1].Value;
+                XElement template = control.Descendants().Single(e => (string)e.Attribute(x + "Key") == key);
+                Assert.Equal(new[] { "OpenAlternateChoiceWizardCmd", "OpenRcdAlternateChoiceWizardCmd" }, template.Descendants().Attributes("Value")
+                    .Select(a => Regex.Match(a.Value, @"SE_WPF_ModuleFBtreeView\.(\w+)\}").Groups[1].Value).Where(v => v.Length > 0));
             }
         }
 

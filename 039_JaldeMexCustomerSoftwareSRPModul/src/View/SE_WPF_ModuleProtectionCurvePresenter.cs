@@ -1003,9 +1003,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 protectionCouple.ProtectionIb = protectionCouple.SizingCurrent;
             }
             // The polarity decides which short-circuit currents are drawn and copied into the
-            // ProtectionIk* fields. A polarity not listed here leaves those fields unchanged.
+            // ProtectionIk* fields. A polarity not listed here leaves those fields unchanged. The
+            // polarities the kernel's components carry are read beside this screen's names for them.
             switch (protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.ElectricalComponent.PolarityAsEnum)
             {
+                case PolarityEnumeration.ThreePhases:
                 case PolarityEnumeration.C2P:
                     // Ik3max is drawn only if it falls inside the X range, so the marker cannot
                     // widen the axis beyond the trimmed curves.
@@ -1032,6 +1034,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     protectionCouple.ProtectionIkminName = protectionCouple.ReadLocalizedShortLabel("ProtectionIkminName.Ik2Min");
                     protectionCouple.ProtectionIkmin = protectionCouple.Ik2MinShortCircuit;
                     break;
+                case PolarityEnumeration.ThreePhasesNeutral:
                 case PolarityEnumeration.P1M:
                     if (protectionCouple.Ik3MaxShortCircuit > 0 && protectionCouple.Ik3MaxShortCircuit <= protectionViewContext.MaxX)
                     {
@@ -1095,6 +1098,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     protectionCouple.ProtectionIkminName = protectionCouple.ReadLocalizedShortLabel("ProtectionIkminName.Ik2Min");
                     protectionCouple.ProtectionIkmin = protectionCouple.Ik2MinShortCircuit; 
                     break;
+                case PolarityEnumeration.OnePhaseNeutral:
                 case PolarityEnumeration.C1P:
                     if (protectionCouple.Ik1MaxShortCircuit > 0)
                     {

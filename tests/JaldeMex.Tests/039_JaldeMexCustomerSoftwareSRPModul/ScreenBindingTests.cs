@@ -42,6 +42,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleFBGridView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleFBGridPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/TreeProperties/Controls/TreePropertiesUserControl.xaml", MyEcodial, MyEcodialWizard + "ModuleFBtree.View.Data.TreePropertiesDatas" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurveView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleProtectionCurve/View/Controls/SE_WPF_ModuleProtectionCurveUserControl.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleProtectionCurvePresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleNetworkDefinition/View/Controls/NetworkParametersUserControl.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleNetworkDefinitionPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleManualChoiceWizard/View/SE_WPF_ModuleManualChoiceWizardView.xaml", MyEcodial, MyEcodialWizard + "ModuleManualChoiceWizard.SE_WPF_ModuleManualChoiceWizardPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModulePropertiesSelectorWizard/View/SE_WPF_ModulePropertiesSelectorWizardView.xaml", MyEcodial, MyEcodialWizard + "ModulePropertiesSelectorWizard.SE_WPF_ModulePropertiesSelectorWizardPresenter" },

@@ -250,10 +250,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 
             foreach (var message in messages)
             {
-                // Criticities other than these three are not counted in any field.
-                if (message.Criticity == MessageCriticity.QualityAlarm) countCritical++;
-                else if(message.Criticity == MessageCriticity.FunctionalAlarm) countImportant++;
-                else if (message.Criticity == MessageCriticity.Instruction) countMinor++;
+                // Criticities other than these three are not counted in any field. The kernel's
+                // messages carry Error, Warning and Information, read beside these names.
+                if (message.Criticity == MessageCriticity.QualityAlarm || message.Criticity == MessageCriticity.Error) countCritical++;
+                else if(message.Criticity == MessageCriticity.FunctionalAlarm || message.Criticity == MessageCriticity.Warning) countImportant++;
+                else if (message.Criticity == MessageCriticity.Instruction || message.Criticity == MessageCriticity.Information) countMinor++;
             }
             var messageString = countCritical.ToString() + TrackingSeparator
                                        + countImportant.ToString() + TrackingSeparator

@@ -71,5 +71,23 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void EachRow_IsLabelledByItsPropertysHelpText()
+        {
+            var events = new Microsoft.Practices.Composite.Events.EventAggregator();
+            Session.CreateKernelController();
+            Session.CreateGuiController(events, null);
+            var presenter = new SE_WPF_ModuleNetworkDefinitionPresenter(events);
+            Assert.True(Session.NewProject());
+            events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(string.Empty, true));
+
+            // The view labels each row by its help text, which 066's dictionary gives (its key, such as
+            // "ElectricalDistributionEC.NET.ATT.Frequency.HelpText", showed without it).
+            var rows = presenter.ElectricalNetworkParameters.Concat(presenter.SwitchgearParameters).Concat(presenter.CablesParameters)
+                .Concat(presenter.BTSParameters).Concat(presenter.LoadParameters).ToList();
+            Assert.Equal("Frequency", rows[0].ParameterHelptext);
+            Assert.DoesNotContain(rows, row => row.ParameterHelptext.EndsWith(".HelpText"));
+        }
     }
 }

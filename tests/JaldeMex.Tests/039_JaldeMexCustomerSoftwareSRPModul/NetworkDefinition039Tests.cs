@@ -73,7 +73,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         [Fact]
-        public void EachRow_IsLabelledByItsPropertysHelpText()
+        public void EachRow_IsLabelledByItsPropertysHelpTextAndUnit()
         {
             var events = new Microsoft.Practices.Composite.Events.EventAggregator();
             Session.CreateKernelController();
@@ -88,6 +88,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 .Concat(presenter.BTSParameters).Concat(presenter.LoadParameters).ToList();
             Assert.Equal("Frequency", rows[0].ParameterHelptext);
             Assert.DoesNotContain(rows, row => row.ParameterHelptext.EndsWith(".HelpText"));
+            // Beside it, the unit that 071's parameter file gives the property (the temperatures and voltage drops had none).
+            ElectricalDistribution network = Session.CurrentKernelProject;
+            Assert.Equal("°C", rows.Single(row => row.ParameterElecProp == network.CablesAirAmbientTemperature).ParameterUnit);
+            Assert.Equal("%", rows.Single(row => row.ParameterElecProp == network.MotorsMaxDeltaU).ParameterUnit);
         }
     }
 }

@@ -71,5 +71,27 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void EachRow_IsLabelledByItsPropertysHelpTextAndUnit()
+        {
+            var events = new Microsoft.Practices.Composite.Events.EventAggregator();
+            Session.CreateKernelController();
+            Session.CreateGuiController(events, null);
+            var presenter = new SE_WPF_ModuleNetworkDefinitionPresenter(events);
+            Assert.True(Session.NewProject());
+            events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(string.Empty, true));
+
+            // The view labels each row by its help text, which 066's dictionary gives (its key, such as
+            // "ElectricalDistributionEC.NET.ATT.Frequency.HelpText", showed without it).
+            var rows = presenter.ElectricalNetworkParameters.Concat(presenter.SwitchgearParameters).Concat(presenter.CablesParameters)
+                .Concat(presenter.BTSParameters).Concat(presenter.LoadParameters).ToList();
+            Assert.Equal("Frequency", rows[0].ParameterHelptext);
+            Assert.DoesNotContain(rows, row => row.ParameterHelptext.EndsWith(".HelpText"));
+            // Beside it, the unit that 071's parameter file gives the property (the temperatures and voltage drops had none).
+            ElectricalDistribution network = Session.CurrentKernelProject;
+            Assert.Equal("°C", rows.Single(row => row.ParameterElecProp == network.CablesAirAmbientTemperature).ParameterUnit);
+            Assert.Equal("%", rows.Single(row => row.ParameterElecProp == network.MotorsMaxDeltaU).ParameterUnit);
+        }
     }
 }

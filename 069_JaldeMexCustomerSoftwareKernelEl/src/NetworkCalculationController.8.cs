@@ -268,7 +268,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     }
                 }
                 
-                // This check finds switches whose upstream first LV switchgear is set to OFF,
+                // This check finds switches whose upstream first LV switchgear is set to OFF (or None),
                 // meaning no protection, while they feed a busbar that is coupled to synchronized
                 // sources.
                 if (electricalNetworkComponent is NetCircuitBreaker || electricalNetworkComponent is NetFuseCombinationUnit)
@@ -278,9 +278,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     foreach (KeyValuePair<Guid, Terminal> terminalPair in electricalNetworkComponent.AllTerminals)
                     {
-                        // The first InputOut connection whose output side is a distribution block
+                        // The first InputOut (or Input) connection whose output side is a distribution block
                         // gives both the downstream block and the block holding this switch.
-                        if (terminalPair.Value.ConnectedConnection != null && terminalPair.Value.Type == TerminalType.InputOut &&
+                        if (terminalPair.Value.ConnectedConnection != null && (terminalPair.Value.Type == TerminalType.InputOut || terminalPair.Value.Type == TerminalType.Input) &&
                             terminalPair.Value.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock is DistributionBlock)
                         {
                             distributionBlock = terminalPair.Value.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock as DistributionBlock;
@@ -293,14 +293,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     // A block without a first LV switchgear skips the check.
                     if (distributionBlock != null && functionalBlockContainingTheCB != null && ((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem != null)
                     {
-                        if (((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.LVCircuitBreaker)
+                        if (((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.LVCircuitBreaker || ((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
                         {
                             NetCircuitBreaker netCircuitBreaker = ((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem as NetCircuitBreaker;
                             if (netCircuitBreaker != null)
                             {
                                 // The check applies only when protection is switched off and the
                                 // downstream distribution item is a busbar.
-                                if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.OFF.ToString() &&
+                                if ((netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.OFF.ToString() || netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.None.ToString()) &&
                                     distributionBlock.DistributionItem is NetBusbar)
                                 {
                                     bool isBusBarConnectionAmongOtherFeaturesCommuteOnSopurceBlock = false;
@@ -327,7 +327,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     foreach (Terminal terminal in allTerminals)
                                     {
-                                        if (terminal.Type == TerminalType.InputOut &&
+                                        if ((terminal.Type == TerminalType.InputOut || terminal.Type == TerminalType.Input) &&
                                             isBusBarConnectionAmongOtherFeaturesCommuteOnSopurceBlock == false &&
                                             terminal.ConnectedConnection != null)
                                         {
@@ -367,12 +367,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                         // Same check as above, for a fuse combination unit as the first LV
                         // switchgear.
-                        if (((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.LVFuseCombinationUnit)
+                        if (((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.LVFuseCombinationUnit || ((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
                         {
                             NetFuseCombinationUnit netFuseCombinationUnit = ((IHasFirstLVSwitchgear)functionalBlockContainingTheCB).FirstLVSwitchgearItem as NetFuseCombinationUnit;
                             if (netFuseCombinationUnit != null)
                             {
-                                if (netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.OFF.ToString() &&
+                                if ((netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.OFF.ToString() || netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.None.ToString()) &&
                                     distributionBlock.DistributionItem is NetBusbar)
                                 {
                                     bool isBusBarConnectionAmongOtherFeaturesCommuteOnSopurceBlock = false;
@@ -395,7 +395,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     foreach (Terminal terminal in allTerminals)
                                     {
-                                        if (terminal.Type == TerminalType.InputOut &&
+                                        if ((terminal.Type == TerminalType.InputOut || terminal.Type == TerminalType.Input) &&
                                             isBusBarConnectionAmongOtherFeaturesCommuteOnSopurceBlock == false &&
                                             terminal.ConnectedConnection != null)
                                         {

@@ -100,5 +100,40 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Same(source.ParentManager, second.ParentManager);
             }
         }
+
+        [Fact]
+        public void AFeederWithoutProtectionOnABusbarOfMutualisedSourcesRefusesTheCalculation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var choice = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ElectricalComponent.ComponentChangeChoice;
+                choice.DisplayedValue = (string)((System.Collections.IDictionary)choice.GetValueList())["None"];
+                Assert.Equal("None", choice.Value);
+                EventHandler<MessageEventArgs> answer = (sender, e) =>
+                {
+                    foreach (LocalizedMessage question in e.Messages.Where(m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMutualizeSources"))
+                    {
+                        question.ActionSelected = true;
+                    }
+                };
+                MessagesNotifier.Instance.MessagesAdded += answer;
+                try
+                {
+                    Assert.True(project.Connect(project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType), blocks[1]));
+                }
+                finally
+                {
+                    MessagesNotifier.Instance.MessagesAdded -= answer;
+                }
+
+                // Two transformers in parallel on an unprotected feeder: the calculation refuses it (it read the feeder's and
+                // the busbar's terminals, the feeder's switchgear type and its choice under names set on none).
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.NoProtectionNotApplicableForTheComponent");
+            }
+        }
     }
 }

@@ -160,21 +160,21 @@ INSERT INTO SPDToFuse VALUES(1,1,1,2,32,0,50),(2,2,1,4,100,0,50);
 -- its fuses. Fuse carriers (switch-disconnector-fuses) take the fuses of a technology, type and size within a rating
 -- span; nbPoles as "3P3F".
 CREATE TABLE Fuse(FuseId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, Rating DOUBLE);
-INSERT INTO Fuse VALUES(1,'gG','DIN','NH00',16),(2,'gG','DIN','NH00',32),(3,'gG','DIN','NH00',63),(4,'gG','DIN','NH00',100),(5,'gG','DIN','NH1',160),(6,'gG','DIN','NH2',250),(7,'gG','DIN','NH3',400),(8,'gG','DIN','NH3',630),(9,'aM','DIN','NH00',32),(10,'aM','DIN','NH00',63),(11,'aM','DIN','NH1',160),(12,'aM','DIN','NH2',250);
+INSERT INTO Fuse VALUES(1,'gG','DIN','NH00',16),(2,'gG','DIN','NH00',32),(3,'gG','DIN','NH00',63),(4,'gG','DIN','NH00',100),(5,'gG','DIN','NH1',160),(6,'gG','DIN','NH2',250),(7,'gG','DIN','NH3',400),(8,'gG','DIN','NH3',630),(9,'aM','DIN','NH00',32),(10,'aM','DIN','NH00',63),(11,'aM','DIN','NH1',160),(12,'aM','DIN','NH2',250),(13,'gG','DIN','NH4',800),(14,'gG','DIN','NH4',1000),(15,'gG','DIN','NH4',1250);
 CREATE TABLE FuseSize(FuseSize TEXT, FuseTechnology TEXT, MarketingOrder INT);
-INSERT INTO FuseSize VALUES('NH00','DIN',1),('NH1','DIN',2),('NH2','DIN',3),('NH3','DIN',4);
+INSERT INTO FuseSize VALUES('NH00','DIN',1),('NH1','DIN',2),('NH2','DIN',3),('NH3','DIN',4),('NH4','DIN',5);
 CREATE TABLE FuseRangeRating(FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, RatingMin DOUBLE, RatingMax DOUBLE);
-INSERT INTO FuseRangeRating VALUES('gG','DIN','NH00',16,100),('gG','DIN','NH1',125,160),('gG','DIN','NH2',200,250),('gG','DIN','NH3',315,630),('aM','DIN','NH00',16,63),('aM','DIN','NH1',125,160),('aM','DIN','NH2',200,250);
+INSERT INTO FuseRangeRating VALUES('gG','DIN','NH00',16,100),('gG','DIN','NH1',125,160),('gG','DIN','NH2',200,250),('gG','DIN','NH3',315,630),('aM','DIN','NH00',16,63),('aM','DIN','NH1',125,160),('aM','DIN','NH2',200,250),('gG','DIN','NH4',800,1250);
 CREATE TABLE FuseTypeBreakingCapacity(FuseType TEXT, FuseTechnology TEXT, VoltageMin INT, VoltageMax INT, PDC INT, ApplicationFlags INT);
 INSERT INTO FuseTypeBreakingCapacity VALUES('gG','DIN',220,500,120000,1744830464),('aM','DIN',220,500,100000,134217728);
 CREATE TABLE FuseCarrierRange(FuseCarrierRange TEXT, Designation TEXT, MarketingOrder INT, IsInter BIT, IsSect BIT, IsMobil BIT, ApplicationFlags INT);
 INSERT INTO FuseCarrierRange VALUES('FuseSwA','FuseSwitch A',1,-1,-1,0,1744830464);
 CREATE TABLE FuseCarrier(FuseCarrierId INT, FuseCarrierRange TEXT, Designation TEXT, FuseTechnology TEXT, nbPoles TEXT, IntegratedRCD BIT, SeparatedRCD BIT, CaseSize TEXT, IsMobil BIT, gst_entr TEXT);
-INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0,'GEFSA100'),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0,'GEFSA250'),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0,'GEFSA630');
+INSERT INTO FuseCarrier VALUES(1,'FuseSwA','FSA100','DIN','3P3F',0,-1,'F00',0,'GEFSA100'),(2,'FuseSwA','FSA250','DIN','3P3F',0,-1,'F2',0,'GEFSA250'),(3,'FuseSwA','FSA630','DIN','3P3F',0,-1,'F3',0,'GEFSA630'),(9,'FuseSwA','FSA1250','DIN','3P3F',0,-1,'F4',0,'GEFSA1250');
 CREATE TABLE FuseCarrierToFuse(FuseCarrierId INT, FuseType TEXT, FuseTechnology TEXT, FuseSize TEXT, VoltageMin INT, VoltageMax INT, RatingMin DOUBLE, RatingMax DOUBLE);
-INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','NH00',220,500,16,100),(1,'aM','DIN','NH00',220,500,16,63),(2,'gG','DIN','NH1',220,500,125,160),(2,'gG','DIN','NH2',220,500,200,250),(2,'aM','DIN','NH1',220,500,125,160),(2,'aM','DIN','NH2',220,500,200,250),(3,'gG','DIN','NH3',220,500,315,630);
+INSERT INTO FuseCarrierToFuse VALUES(1,'gG','DIN','NH00',220,500,16,100),(1,'aM','DIN','NH00',220,500,16,63),(2,'gG','DIN','NH1',220,500,125,160),(2,'gG','DIN','NH2',220,500,200,250),(2,'aM','DIN','NH1',220,500,125,160),(2,'aM','DIN','NH2',220,500,200,250),(3,'gG','DIN','NH3',220,500,315,630),(9,'gG','DIN','NH4',220,500,800,1250);
 CREATE TABLE FuseCarrierIcm(Designation TEXT, Icm DOUBLE, VoltageMin INT, VoltageMax INT);
-INSERT INTO FuseCarrierIcm VALUES('FSA100',50000,220,500),('FSA250',50000,220,500),('FSA630',80000,220,500);
+INSERT INTO FuseCarrierIcm VALUES('FSA100',50000,220,500),('FSA250',50000,220,500),('FSA630',80000,220,500),('FSA1250',100000,220,500);
 CREATE TABLE BtsToFuse(BtsRange TEXT, BtsRatingMin DOUBLE, BtsRatingMax DOUBLE, FuseTechnology TEXT, FuseSize TEXT, FuseType TEXT, FuseRatingMax DOUBLE);
 INSERT INTO BtsToFuse VALUES('BarA',100,250,'DIN','NH00','gG',100),('BarA',100,250,'DIN','NH1','gG',160);
 
@@ -314,7 +314,7 @@ INSERT INTO DiscriminationFuseFuse VALUES('gG','DIN','gG','DIN',220,500,100,630,
 -- like the trip units' curves above: X in multiples of the rating, Y the times in s of the low and high curve.
 INSERT INTO Curve VALUES(101,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(102,'Tripping',10000,36000,'Point','Ir-rel;Im-rel'),(103,'Tripping',220,690,'Point','Ir-rel');
 CREATE TABLE CurveToFuse(CurveId INT, FuseId INT);
-INSERT INTO CurveToFuse VALUES(101,1),(101,2),(101,3),(101,4),(101,5),(101,6),(101,7),(101,8),(101,9),(101,10),(101,11),(101,12);
+INSERT INTO CurveToFuse VALUES(101,1),(101,2),(101,3),(101,4),(101,5),(101,6),(101,7),(101,8),(101,9),(101,10),(101,11),(101,12),(101,13),(101,14),(101,15);
 CREATE TABLE CurveToMVFuse(CurveId INT, FuseId INT);
 INSERT INTO CurveToMVFuse VALUES(102,1),(102,2),(102,3),(102,4),(102,5);
 CREATE TABLE CurveToThrel(CurveId INT, ThrelId INT, StartClass TEXT);
@@ -481,12 +481,12 @@ UPDATE CurveToCircuitBreaker SET StartClass = 'Class10a' WHERE StartClass = 'Non
 -- Fuse carriers of the poles 071's polarity table (PolarityCircuit.param) asks of a fuse with neutral under IT (3P+N:
 -- 4P4F, which TT takes as its alternative) and of a one-phase circuit (1P+N: 2P1F, 2P2F): each takes the fuses and Icm
 -- of the 3-pole carrier of its case size.
-INSERT INTO FuseCarrier VALUES(4,'FuseSwA','FSA100-4P4F','DIN','4P4F',0,-1,'F00',0,'GEFSA100-4P4F'),(5,'FuseSwA','FSA250-4P4F','DIN','4P4F',0,-1,'F2',0,'GEFSA250-4P4F'),(6,'FuseSwA','FSA630-4P4F','DIN','4P4F',0,-1,'F3',0,'GEFSA630-4P4F'),
+INSERT INTO FuseCarrier VALUES(4,'FuseSwA','FSA100-4P4F','DIN','4P4F',0,-1,'F00',0,'GEFSA100-4P4F'),(5,'FuseSwA','FSA250-4P4F','DIN','4P4F',0,-1,'F2',0,'GEFSA250-4P4F'),(6,'FuseSwA','FSA630-4P4F','DIN','4P4F',0,-1,'F3',0,'GEFSA630-4P4F'),(10,'FuseSwA','FSA1250-4P4F','DIN','4P4F',0,-1,'F4',0,'GEFSA1250-4P4F'),
 (7,'FuseSwA','FSA100-2P1F','DIN','2P1F',0,-1,'F00',0,'GEFSA100-2P1F'),(8,'FuseSwA','FSA100-2P2F','DIN','2P2F',0,-1,'F00',0,'GEFSA100-2P2F');
 INSERT INTO FuseCarrierToFuse SELECT n.FuseCarrierId, t.FuseType, t.FuseTechnology, t.FuseSize, t.VoltageMin, t.VoltageMax, t.RatingMin, t.RatingMax
-FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierToFuse t ON t.FuseCarrierId = b.FuseCarrierId WHERE n.FuseCarrierId > 3;
+FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierToFuse t ON t.FuseCarrierId = b.FuseCarrierId WHERE n.nbPoles <> '3P3F';
 INSERT INTO FuseCarrierIcm SELECT n.Designation, i.Icm, i.VoltageMin, i.VoltageMax
-FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierIcm i ON i.Designation = b.Designation WHERE n.FuseCarrierId > 3;
+FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierIcm i ON i.Designation = b.Designation WHERE n.nbPoles <> '3P3F';
 -- 4-pole breakers, told apart from the 3-pole ones of the same designation by their poles (as SwitchToCBBreaker and
 -- CB2ModContactorsLink name them): each takes its 3-pole version's trip units (4P3d, which 071's polarity table asks
 -- first of a 3P+N breaker in TN-S and TT) and their versions detecting the neutral too (4P4d: IT, TT's alternative),

@@ -218,6 +218,44 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnEightHundredKvaSiteOnFusesSizesWithTheCataloguesNh4FuseAndThreeParallelCables()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(source, busbar));
+                foreach (string power in new[] { "100000", "100000", "100000", "330000" })
+                {
+                    var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                    Assert.True(project.Connect(busbar, load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = power;
+                }
+                NetCable cable = source.ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.DisplayedValue = "20";
+
+                // 630 kW at cos phi 0.8 asks 787.5 kVA: the catalogue's 800 kVA (6 %, 8400 W), 1136.7 A. Its fuse
+                // is the catalogue's 1250 A gG NH4 (the largest was 630 A: "no fuse for current"), and its cable
+                // three 240 mm2 conductors a phase at the grouping factor of three circuits (0.82).
+                Assert.Equal(800000, ((PowerTransformer)((SourceBlock)source).TransformerItem.ElectricalComponent).Sr.Value);
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+                var fuse = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.FuseCombinationUnitSolution)source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
+                Assert.Equal(new object[] { 1250.0, "NH4" }, new object[] { fuse.PhaseRating, fuse.FuseSize });
+                var conductors = ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.CableSolution)cable.SizingResult.CurrentSolution).PhaseConductorResult;
+                Assert.Equal(new object[] { 3, 240.0, 0.82 }, new object[] { conductors.NumberOfConductor, Math.Round(conductors.ConductorCrossSection, 6), conductors.F });
+
+                // Ik3max at the busbar by hand: the MV network and the transformer, Z = 0.06 x 410^2 / 800000 and
+                // R = 8400 x (410/800000)^2, plus the cable's R and X, each a third of one conductor's.
+                double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.06 * 410 * 410 / 800000, rT = 8400 * Math.Pow(410 / 800000.0, 2);
+                Assert.Equal(0.08e-3 * 20 / 3, conductors.Reactance, 9);
+                double ik3 = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT + conductors.Resistance, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT) + conductors.Reactance, 2)));
+                Assert.Equal(ik3, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult)busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult).Ik3max.Value, 3);
+            }
+        }
+
+        [Fact]
         public void AnLvLvTransformersBreakersAreChosenFromTheCatalogueAsFarAsTheCurveStep()
         {
             using (var project = new KernelNetworkScope())

@@ -297,7 +297,7 @@ INSERT INTO UpsOutputVoltageList VALUES(1,400);
 CREATE TABLE UpsRange(UpsRangeId INT, Range TEXT, UpsOutputVoltageListId INT);
 INSERT INTO UpsRange VALUES(1,'UpsA',1);
 CREATE TABLE Ups(UpsId INT, UpsRangeId INT, Designation TEXT, Type TEXT, Sr INT, CosPhi DOUBLE, AmbientTemperature DOUBLE, BatteryBackupTime TEXT, Is50Hz BIT, Is60Hz BIT, HasInternalTransformer BIT, Ik1 DOUBLE, Ik2 DOUBLE, Ik3 DOUBLE, IsR2Common BIT, OverloadLimit DOUBLE, OverloadLimitTime INT, Losses DOUBLE, MaxParallelNb INT, IsMutualizedByDefault BIT, MarketingOrder INT);
-INSERT INTO Ups VALUES(1,1,'UpsA20','Online',20,0.9,40,'10 min',-1,-1,0,150,100,90,-1,1.25,600,1200,4,0,1),(2,1,'UpsA60','Online',60,0.9,40,'10 min',-1,-1,0,450,300,270,-1,1.25,600,3300,4,0,2);
+INSERT INTO Ups VALUES(1,1,'UpsA20','Online',20,0.9,40,'10',-1,-1,0,150,100,90,-1,1.25,600,1200,4,0,1),(2,1,'UpsA60','Online',60,0.9,40,'10',-1,-1,0,450,300,270,-1,1.25,600,3300,4,0,2);
 CREATE TABLE UpsToCircuitBreaker(UpsId INT, InputCBLinkID INT, InputTripUnitRating DOUBLE, OutputCBLinkID INT, OutputTripUnitRating DOUBLE);
 INSERT INTO UpsToCircuitBreaker VALUES(1,2,32,2,32),(1,3,63,1,16),(2,4,100,3,63),(2,5,250,4,100);
 

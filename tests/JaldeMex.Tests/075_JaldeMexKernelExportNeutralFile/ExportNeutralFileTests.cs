@@ -14,6 +14,7 @@ using FunctionalBlockTypeEnumeration = JaldeMex.CustomerSoftware.Kernel.Electric
 using AbstractLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad;
 using LoadBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.LoadBlock;
 using Switchgear = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switchgear;
+using NetUps = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetUps;
 using JaldeMex.Tests.KernelController063;
 using Xunit;
 
@@ -53,6 +54,27 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 Assert.Equal(new[] { "A" }, rcdClass);
                 Assert.Equal(new[] { "DIN gG NH00", "DIN gG NH00" }, fuses);
                 Assert.Equal(new[] { "MineralOil", "MineralOil" }, insulations);
+            }
+        }
+
+        /// <summary>
+        /// A UPS chosen from the catalogue (073) is written as the exporter converts it: its backup
+        /// time, a number or "min to max", reads 10 to 10 (the catalogue's "10 min" threw FormatException).
+        /// On Linux the full export stops earlier, at the devices the WPF curve step leaves unsized.
+        /// </summary>
+        [Fact]
+        public void ConvertUPS_ReadsTheCatalogueBatteryBackupTime()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var blocks = new[] { FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.BusbarDistributionBlockType,
+                    FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType, FunctionalBlockTypeEnumeration.UpsBlockType }.Select(project.Add).ToList();
+                Assert.True(project.Connect(blocks[0], blocks[1]) && project.Connect(blocks[1], blocks[2]) && project.Connect(blocks[2], blocks[3]));
+
+                var convert = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ProductPackConverter").GetMethod("ConvertUPS");
+                var product = (CommercialProduct_UPS)convert.Invoke(null, new object[] { blocks[3].ElectricalComponents.Values.OfType<NetUps>().Single() });
+
+                Assert.Equal(new[] { 10.0, 10.0 }, new[] { product.BatteryBackupTime.Minimum.Value, product.BatteryBackupTime.Maximum.Value });
             }
         }
 

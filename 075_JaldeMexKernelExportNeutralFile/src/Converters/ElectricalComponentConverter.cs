@@ -301,7 +301,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                 electricalComponent.UPSComponent.Properties = new ElectricalComponent_UPSProperties
                                                               {
                                                                   HasInternalTransfo = netUps.ElectricalComponent.IsTransformerRequested.Value,
-                                                                  R1R2Mutualized = Equals(netUps.ElectricalComponent.R1R2Connection.Value, UpsR1R2Connection.MUTUALIZED.ToString()),
+                                                                  R1R2Mutualized = Equals(netUps.ElectricalComponent.R1R2Connection.Value, UpsR1R2Connection.MUTUALIZED.ToString()) || Equals(netUps.ElectricalComponent.R1R2Connection.Value, UpsR1R2Connection.Mutualized.ToString()),
                                                                   nbR1 = ((UpsSolution)netUps.CurrentSolution).NbR1.ToString(),
                                                                   nbR2 = ((UpsSolution)netUps.CurrentSolution).NbR2.ToString()
                                                               };

@@ -59,7 +59,8 @@ namespace JaldeMex.Tests.ExportNeutralFile
 
         /// <summary>
         /// A UPS chosen from the catalogue (073) is written as the exporter converts it: its backup
-        /// time, a number or "min to max", reads 10 to 10 (the catalogue's "10 min" threw FormatException).
+        /// time, a number or "min to max", reads 10 to 10 (the catalogue's "10 min" threw FormatException),
+        /// and its mutualised inputs are written as such.
         /// On Linux the full export stops earlier, at the devices the WPF curve step leaves unsized.
         /// </summary>
         [Fact]
@@ -75,6 +76,12 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 var product = (CommercialProduct_UPS)convert.Invoke(null, new object[] { blocks[3].ElectricalComponents.Values.OfType<NetUps>().Single() });
 
                 Assert.Equal(new[] { 10.0, 10.0 }, new[] { product.BatteryBackupTime.Minimum.Value, product.BatteryBackupTime.Maximum.Value });
+
+                // Its inputs mutualised, as 074 writes them (Mutualized), are written so (it read MUTUALIZED, set by none).
+                var ups = blocks[3].ElectricalComponents.Values.OfType<NetUps>().Single();
+                ups.ElectricalComponent.R1R2Connection.Value = "Mutualized";
+                var create = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ElectricalComponentConverter").GetMethod("CreateNetUPS", BindingFlags.NonPublic | BindingFlags.Static);
+                Assert.True(((ElectricalComponent)create.Invoke(null, new object[] { ups })).UPSComponent.Properties.R1R2Mutualized);
             }
         }
 

@@ -89,16 +89,20 @@ namespace Syncfusion.Windows.Forms.Diagram
         public HeaderFooterPart Footer { get; private set; }
     }
 
-    /// <summary>The print document of a diagram: its measure unit and header and footer.</summary>
+    /// <summary>The print document of a diagram: its measure unit and header and footer; its view draws each page.</summary>
     public class DiagramPrintDocument : PrintDocument
     {
-        public DiagramPrintDocument(Model model)
+        private readonly View view;
+        public DiagramPrintDocument(View view)
         {
+            this.view = view;
+            Model model = view.Model;
             MeasurementUnits = model != null ? model.MeasurementUnits : MeasureUnits.Pixel;
             HeaderFooterData = model != null ? model.HeaderFooterData : new HeaderFooterData();
         }
         public MeasureUnits MeasurementUnits { get; set; }
         public HeaderFooterData HeaderFooterData { get; private set; }
+        protected override void OnPrintPage(PrintPageEventArgs e) { view.PrintPage(e); base.OnPrintPage(e); }
     }
 
     /// <summary>The page setup dialog; the stand-in shows nothing and hands on default page settings.</summary>
@@ -176,7 +180,9 @@ namespace Syncfusion.Windows.Forms.Diagram
         protected virtual void GetObjectData(SerializationInfo info, StreamingContext context) { }
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) { GetObjectData(info, context); }
 
-        public Model Model { get; set; }
+        private Model model;
+        /// <summary>The view's print document follows its model, for the page borders and the printout.</summary>
+        public Model Model { get { return model; } set { model = value; m_document = new DiagramPrintDocument(this); } }
         public DiagramController Controller { get; set; }
         public Grid Grid { get; private set; }
         public PageSettings PageSettings { get; set; }
@@ -214,7 +220,7 @@ namespace Syncfusion.Windows.Forms.Diagram
         protected virtual void DrawPageBorders(Graphics grfx) { }
         protected virtual void OnMagnificationChanged(ViewMagnificationEventArgs evtArgs) { }
         protected virtual void OnOriginChanged(ViewOriginEventArgs evtArgs) { }
-        protected virtual void PrintPage(PrintPageEventArgs evtArgs) { }
+        protected internal virtual void PrintPage(PrintPageEventArgs evtArgs) { }
         public virtual Image ExportDiagramAsImage(bool bClipModelBounds) { return null; }
     }
 
@@ -509,7 +515,7 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
         /// <summary>Ends an update; with refresh the control is redrawn once the last update ends.</summary>
         public void EndUpdate(bool refresh) { Model.EndUpdate(); Controller.EndUpdate(); if (refresh && !Controller.IsUpdating) Invalidate(); }
         public void UpdateView() { Invalidate(); }
-        public PrintDocument CreatePrintDocument() { return new DiagramPrintDocument(Model); }
+        public PrintDocument CreatePrintDocument() { return new DiagramPrintDocument(View); }
         public Image ExportDiagramAsImage(bool bClipModelBounds) { return View.ExportDiagramAsImage(bClipModelBounds); }
         /// <summary>The control hands its painting to the view and its mouse input to the controller.</summary>
         protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); View.Draw(e.Graphics, e.ClipRectangle); }

@@ -453,7 +453,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                }
             }
 
-            if (Session.GuiController.PrintSetupStructure.PrinterSettings.DefaultPageSettings.PaperSize.PaperName != null && Session.GuiController.PrintSetupStructure.PrinterSettings.DefaultPageSettings.PaperSize.PaperName.Length == 0)
+            if (Session.GuiController.PrintSetupStructure.PrinterSettings.DefaultPageSettings.PaperSize.PaperName != null && Session.GuiController.PrintSetupStructure.PrinterSettings.DefaultPageSettings.PaperSize.PaperName.Length != 0)
             {
                if (this.PaperSizeList.Contains(Session.GuiController.PrintSetupStructure.PrinterSettings.DefaultPageSettings.PaperSize.PaperName))
                {

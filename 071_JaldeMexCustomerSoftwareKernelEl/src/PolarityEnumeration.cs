@@ -163,15 +163,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources
         TripolarWithoutNeutral,
 
         /// <summary>Named by the working screens (039).</summary>
-        C1P = 152,
+        C1P = 156,
 
         /// <summary>Named by the working screens (039).</summary>
-        C2P = 153,
+        C2P = 157,
 
         /// <summary>Named by the working screens (039).</summary>
-        C3P = 154,
+        C3P = 158,
 
         /// <summary>Named by the working screens (039).</summary>
-        P1M = 155
+        P1M = 159
     }
 }

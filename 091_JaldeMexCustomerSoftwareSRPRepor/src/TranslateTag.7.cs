@@ -81,12 +81,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             const string NOTAVAILABLE = "NA";
             string ikmax = NOTAVAILABLE;
             string ikmin = NOTAVAILABLE;
+            // The polarities the kernel's components carry are read beside the names this switch was written for.
             switch (protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.ElectricalComponent.PolarityAsEnum)
             {
+                case PolarityEnumeration.ThreePhases:
                 case PolarityEnumeration.TripolarWithoutNeutral:
                     ikmax = protectionCouple.ReadLocalizedShortLabel("ProtectionIkMaxName.Ik3Max");
                     ikmin = protectionCouple.ReadLocalizedShortLabel("ProtectionIkminName.Ik2Min");
                     break;
+                case PolarityEnumeration.ThreePhasesNeutral:
                 case PolarityEnumeration.TranspositionPhaseNeutral:
                     ikmax = protectionCouple.ReadLocalizedShortLabel("ProtectionIkMaxName.Ik3Max");
                     ikmin = protectionCouple.ReadLocalizedShortLabel("ProtectionIkminName.Ik1Min");
@@ -95,6 +98,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                     ikmax = protectionCouple.ReadLocalizedShortLabel("ProtectionIkMaxName.Ik2Max");
                     ikmin = protectionCouple.ReadLocalizedShortLabel("ProtectionIkminName.Ik2Min");
                     break;
+                case PolarityEnumeration.OnePhaseNeutral:
                 case PolarityEnumeration.TriphasedWithNeutral:
                     ikmax = protectionCouple.ReadLocalizedShortLabel("ProtectionIkMaxName.Ik1Max");
                     ikmin = protectionCouple.ReadLocalizedShortLabel("ProtectionIkminName.Ik1Min");

@@ -6,8 +6,11 @@ namespace JaldeMex.Tests.SrpReport091
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.Report;
     using JaldeMex.Tests.ElectricalDataApi;
     using JaldeMex.Tests.KernelController063;
@@ -135,6 +138,39 @@ namespace JaldeMex.Tests.SrpReport091
 
                 Assert.Equal(new[] { feeder.Id }, walk("Downstream")[mode]);
                 Assert.Equal(new[] { incomer.Id }, walk("Upstream")[mode]);
+            }
+        }
+
+        /// <summary>
+        /// A couple's Ik max and min names, which the report takes from its downstream protection's polarity
+        /// when the curves pane has not named them: each polarity the kernel gives a protection has its names
+        /// (the switch read other names alone, carried by none, and gave "NA"), and each polarity name is its own value.
+        /// </summary>
+        [Theory]
+        [InlineData("3P+N")]
+        [InlineData("3P")]
+        [InlineData("1P+N")]
+        public void ResolveIkName_NamesTheShortCircuitsOfEachPolarityTheKernelGivesAProtection(string loadPolarity)
+        {
+            var expected = new Dictionary<PolarityEnumeration, string> { { PolarityEnumeration.ThreePhases, "Ik3max Ik2min" }, { PolarityEnumeration.ThreePhasesNeutral, "Ik3max Ik1min" }, { PolarityEnumeration.OnePhaseNeutral, "Ik1max Ik1min" } };
+            Assert.Equal(Enum.GetNames(typeof(PolarityEnumeration)).Length, Enum.GetValues(typeof(PolarityEnumeration)).Cast<int>().Distinct().Count());
+            MethodInfo resolve = typeof(TranslateTag).GetMethod("resolveIkName", BindingFlags.NonPublic | BindingFlags.Static);
+            Type symbol = typeof(TranslateTag).GetNestedType("IkSymbol", BindingFlags.NonPublic);
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad()[2];
+                load.LoadItem.ElectricalComponent.Polarity.DisplayedValue = loadPolarity;
+                foreach (ElectricalNetworkComponent protection in network.Network.FunctionalBlocks.Values.SelectMany(b => b.ElectricalComponents.Values).Where(c => c is IHasSelectivity))
+                {
+                    // The couple and its calculation component are made without their constructors (WPF geometry, a calculated network).
+                    var couple = (ProtectionCouple)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(ProtectionCouple));
+                    var downstream = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(CalculationCircuitBreaker));
+                    typeof(CalculationComponent).GetField("designElectricalNetworkComponentProperty", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(downstream, protection);
+                    typeof(ProtectionCouple).GetField("downStreamProtection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(couple, downstream);
+                    typeof(ProtectionCouple).GetField("resources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(couple, CustomerSoftware.Kernel.ElectricalEquipment.Utilities.ElectricalEquipmentResources.Instance);
+
+                    Assert.Equal(expected[protection.ElectricalComponent.PolarityAsEnum], resolve.Invoke(null, new[] { couple, Enum.Parse(symbol, "Max") }) + " " + resolve.Invoke(null, new[] { couple, Enum.Parse(symbol, "Min") }));
+                }
             }
         }
 

@@ -47,6 +47,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
         {
             bool returnValue = true;
 
+            //// A modified project is saved or left as the user answers the save question; Cancel keeps the application open
+            if (!((GUIUseCaseSaveProject)ParentController.GetUseCase(GuiUseCaseType.ProjectSaving)).LaunchUseCase(string.Empty, false, false))
+            {
+                return false;
+            }
+
             //// Closing App Flag
             Session.GuiController.SendClosingAppEvent();
 

@@ -238,6 +238,21 @@ namespace JaldeMex.Tests.GuiController038
             }
         }
 
+        /// <summary>
+        /// Closing the window runs the close use case, which goes through the save use case's question (WPF: not
+        /// answered here), so a modified project does not close unasked and stays modified.
+        /// </summary>
+        [Fact]
+        public void CloseApp_AModifiedProjectIsNotClosedWithoutTheSaveQuestion()
+        {
+            Assert.True(Session.NewProject());
+            var close = (GUIUseCaseCloseApp)Session.GuiController.GetUseCase(GuiUseCaseType.CloseApp);
+            Session.IsCurrentProjectModified = true;
+            Assert.False(close.LaunchUseCase());
+            Assert.True(Session.IsCurrentProjectModified);
+            Session.IsCurrentProjectModified = false;
+        }
+
         [Fact]
         public void IsCurrentProjectModified_ReportsFlipsAndTellsTheControllerToSave()
         {

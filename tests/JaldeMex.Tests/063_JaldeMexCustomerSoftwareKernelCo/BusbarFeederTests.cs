@@ -311,18 +311,7 @@ namespace JaldeMex.Tests.KernelController063
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
-                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
-
-                // The wizard, as the motor's starter command opens it: its start-ups are the catalogue's for the 90 kW fuse motor.
-                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
-                Assert.True(create.LaunchUseCase(motor));
-                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
-                wizard.Pmr.DisplayedValue = pmr.ToString();
-                wizard.StartUpTypeOf.DisplayedValue = startUp.ToString();
-                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+                MotorLoadBlock motor = FuseMotorStartedBy(project, startUp, pmr);
                 Assert.Equal(startUp.ToString(), ((AsynchronousMotor)motor.LoadItem.ElectricalComponent).StartupTypeOf.Value);
                 Assert.Equal(startUp == MotorBlockStartUpTypeOf.SoftStarter, ((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
 
@@ -350,6 +339,66 @@ namespace JaldeMex.Tests.KernelController063
                     Assert.InRange(relay.Ir, motorData.Ir.Value, relay.RatedCurrent);
                 }
             }
+        }
+
+        /// <summary>A 90 kW fuse motor started through a 300 m cable from the busbar, its start-up chosen in its wizard.</summary>
+        [Theory]
+        [InlineData(MotorBlockStartUpTypeOf.DirectOnLine, 7.2)]
+        [InlineData(MotorBlockStartUpTypeOf.StarDeltaAuto, 2.4)]
+        public void TheStartsVoltageDropIsCheckedAgainstTheNetworksStartLimitAndTold(MotorBlockStartUpTypeOf startUp, double ilrByIr)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                MotorLoadBlock motor = FuseMotorStartedBy(project, startUp, 90000);
+                NetCable cable = motor.ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.DisplayedValue = "300";
+
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // The motor takes its start limit from the network's (15 %), and its start current ILR/Ir from its starter.
+                var data = (AsynchronousMotor)motor.LoadItem.ElectricalComponent;
+                Assert.Equal(15, data.DeltaUMaxDem.Value);
+                Assert.Equal(ilrByIr * data.Ir.Value, data.ILR.Value, 6);
+                // By hand through the cable (neutral equal to the phase): the running drop plus
+                // sqrt 3 (R (ILR cos phi d - Ir cos phi) + X (ILR sin phi d - Ir sin phi)), cos phi d = Pmr / (Vr ILR) as 069 takes it.
+                var solution = (CableSolution)cable.SizingResult.CurrentSolution;
+                double r = solution.NeutralOrPENResistance, x = solution.NeutralOrPENReactance, cos = data.CosPhiRated.Value, ir = data.Ir.Value, ilr = data.ILR.Value;
+                double cosD = data.Pmr.Value / (400 * ilr);
+                double running = Math.Sqrt(3) * ir * (r * cos + x * Math.Sqrt(1 - cos * cos));
+                Assert.Equal(running / 4, data.MaximumTotalVoltageDrop, 6);
+                double start = (running + Math.Sqrt(3) * (r * (ilr * cosD - ir * cos) + x * (ilr * Math.Sqrt(1 - cosD * cosD) - ir * Math.Sqrt(1 - cos * cos)))) / 4;
+                Assert.Equal(start, data.MaximumTotalStartupVoltageDrop, 6);
+
+                // Direct on line starts at 17.5 % (above the limit), star-delta at 9 %; the warning tells the drop and
+                // the limit (its text named the motor only).
+                Assert.Equal(start > 15, startUp == MotorBlockStartUpTypeOf.DirectOnLine);
+                LocalizedMessage[] warnings = MessagesNotifier.Instance.Messages.Where(m => m.Identifier == "Sizing.VoltageDrop.Warning.StartupVoltageDropIsToHighForMotorLoad").ToArray();
+                Assert.Equal(start > 15 ? 1 : 0, warnings.Length);
+                if (start > 15)
+                {
+                    Assert.Equal("Motor 3 : Startup voltage drop 17.5 % is to high for motor load (limit 15 %) in operating modes Normal ", warnings[0].Text);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A fuse motor fed from an MV source's busbar, its power and start-up chosen in the wizard as the motor's starter
+        /// command opens it (its start-ups are the catalogue's for the fuse motor's power).
+        /// </summary>
+        private static MotorLoadBlock FuseMotorStartedBy(KernelNetworkScope project, MotorBlockStartUpTypeOf startUp, double pmr)
+        {
+            FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+            Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+            var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+            Assert.True(create.LaunchUseCase(motor));
+            MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+            wizard.Pmr.DisplayedValue = pmr.ToString();
+            wizard.StartUpTypeOf.DisplayedValue = startUp.ToString();
+            Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, wizard));
+            return motor;
         }
 
         [Theory]

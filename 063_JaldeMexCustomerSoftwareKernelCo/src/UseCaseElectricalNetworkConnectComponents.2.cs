@@ -388,7 +388,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             ElectricalNetworkComponent theMainElementSelected = ((ComponentsGroup)myDownstreamFunctionalBlock).ElectricalComponents.Values.First();
                             if (theMainElementSelected != null)
                             {
-                                if (theMainElementSelected.ElectricalComponent.ComponentChangeChoice.ToString() == SwitchgearChoice.FuseCombinationUnit.ToString())
+                                // A fuse's choice is set as Fuse (its parameter file and 063's blocks), read beside FuseCombinationUnit.
+                                if (theMainElementSelected.ElectricalComponent.ComponentChangeChoice.ToString() == SwitchgearChoice.FuseCombinationUnit.ToString()
+                                    || theMainElementSelected.ElectricalComponent.ComponentChangeChoice.ToString() == SwitchgearChoice.Fuse.ToString())
                                 {
                                     // This returns directly, so the BTS distribution check below
                                     // is skipped. That check does not apply here anyway, because

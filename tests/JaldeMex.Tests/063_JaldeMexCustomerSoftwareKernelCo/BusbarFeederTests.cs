@@ -836,6 +836,25 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         /// <summary>
+        /// A UPS's output feeds no line headed by a fuse, as the first commit's rule reads the fuse's choice: it read it
+        /// as FuseCombinationUnit only, while a fuse's is Fuse, so a fuse, cable and switch line was let through.
+        /// </summary>
+        [Fact]
+        public void UpsOutputRefusesALineHeadedByAFuse()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType), ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, ups));
+                MessagesNotifier.Instance.ClearAll();
+
+                Assert.False(project.Connect(ups, project.Add(FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType)));
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.NETWORK.CONNECT.ERROR.MatrixDontAllowConnection");
+            }
+        }
+
+        /// <summary>
         /// A UPS built while the project has a second operating mode holds that mode's state (074's
         /// copy made it a plain one, and connecting it threw), and its R1 input opened in that mode
         /// only takes the demand off its feeder there, as a change of R1 (063 reads it under the

@@ -429,13 +429,38 @@ namespace Syncfusion.Windows.Forms.Diagram
     public class ZoomTool : Tool
     {
         public ZoomTool(DiagramController controller) : base(controller, "ZoomTool") { ZoomIncrement = 25; }
+        /// <summary>What a click adds to the view's magnification, in % (negative to zoom out).</summary>
         public int ZoomIncrement { get; set; }
+
+        /// <summary>A click zooms by the increment around the clicked point; the view never reaches zero.</summary>
+        public override Tool ProcessMouseUp(MouseEventArgs evtArgs)
+        {
+            View view = Controller.View;
+            if (InAction && view != null && view.Magnification + ZoomIncrement > 0)
+            {
+                PointF ptModel = Controller.ConvertToModelCoordinates(evtArgs.Location);
+                view.Magnification += ZoomIncrement;
+                view.Origin = new PointF(ptModel.X - evtArgs.X * 100f / view.Magnification, ptModel.Y - evtArgs.Y * 100f / view.Magnification);
+            }
+            return base.ProcessMouseUp(evtArgs);
+        }
         public void ForceRefreshCursor() { CurrentCursor = ToolCursor; }
     }
 
     public class PanTool : Tool
     {
         public PanTool(DiagramController controller) : base(controller, "PanTool") { }
+
+        /// <summary>A drag moves the view's origin so that the point taken stays under the mouse.</summary>
+        public override Tool ProcessMouseMove(MouseEventArgs evtArgs)
+        {
+            View view = Controller.View;
+            if (InAction && view != null)
+            {
+                view.Origin = new PointF(view.Origin.X - (evtArgs.X - CurrentPoint.X) * 100f / view.Magnification, view.Origin.Y - (evtArgs.Y - CurrentPoint.Y) * 100f / view.Magnification);
+            }
+            return base.ProcessMouseMove(evtArgs);
+        }
     }
 
     public class UserHandleRenderer
@@ -517,11 +542,20 @@ namespace Syncfusion.Windows.Forms.Diagram.Controls
         public void UpdateView() { Invalidate(); }
         public PrintDocument CreatePrintDocument() { return new DiagramPrintDocument(View); }
         public Image ExportDiagramAsImage(bool bClipModelBounds) { return View.ExportDiagramAsImage(bClipModelBounds); }
-        /// <summary>The control hands its painting to the view and its mouse input to the controller.</summary>
-        protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); View.Draw(e.Graphics, e.ClipRectangle); }
+        /// <summary>
+        /// The control hands its painting to the view, through the view's origin and magnification as the
+        /// controller converts the mouse, and its mouse input to the controller; a release repaints.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            e.Graphics.ScaleTransform(View.Magnification / 100f, View.Magnification / 100f);
+            e.Graphics.TranslateTransform(-View.Origin.X, -View.Origin.Y);
+            View.Draw(e.Graphics, Controller.ConvertToModelCoordinates(e.ClipRectangle));
+        }
         protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Controller.OnMouseDown(e); }
-        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); Controller.OnMouseMove(e); }
-        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Controller.OnMouseUp(e); }
+        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); Controller.OnMouseMove(e); if (Controller.ActiveTool is PanTool && Controller.ActiveTool.InAction) Invalidate(); }
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Controller.OnMouseUp(e); Invalidate(); }
         protected virtual void OnHScrollBarValueChanged(object sender, EventArgs e) { }
         protected virtual void OnVScrollBarValueChanged(object sender, EventArgs e) { }
     }

@@ -270,12 +270,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 // The true argument is used when the interconnection is downstream
                                 // of the UPS, and false when it is upstream.
                                 if (((IHasFirstLVSwitchgear)_connectionInformation.DownstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType
-                                        == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker)
+                                        == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker || ((IHasFirstLVSwitchgear)_connectionInformation.DownstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
                                 {
                                     (_connectionInformation.DownstreamFunctionalBlock as InterconnectionBlock).RemoveNoProtectionToInterConnectionBlock(true);
                                 }
                                 if (((IHasFirstLVSwitchgear)_connectionInformation.DownstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType
-                                        == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit)
+                                        == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit || ((IHasFirstLVSwitchgear)_connectionInformation.DownstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
                                 {
                                     (_connectionInformation.DownstreamFunctionalBlock as InterconnectionBlock).RemoveNoProtectionToInterConnectionBlock(true);
                                 }
@@ -287,12 +287,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 // The false argument is used when the interconnection is upstream
                                 // of the UPS.
                                 if (((IHasFirstLVSwitchgear)_connectionInformation.UpstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType
-                                        == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker)
+                                        == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker || ((IHasFirstLVSwitchgear)_connectionInformation.UpstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
                                 {
                                     (_connectionInformation.UpstreamFunctionalBlock as InterconnectionBlock).RemoveNoProtectionToInterConnectionBlock(false);
                                 }
                                 if (((IHasFirstLVSwitchgear)_connectionInformation.UpstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType
-                                        == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit)
+                                        == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit || ((IHasFirstLVSwitchgear)_connectionInformation.UpstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
                                 {
                                     (_connectionInformation.UpstreamFunctionalBlock as InterconnectionBlock).RemoveNoProtectionToInterConnectionBlock(false);
                                 }

@@ -118,7 +118,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			var circuitBreaker = topCB as NetCircuitBreaker;
 			if (circuitBreaker != null)
 			{
-				if (circuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()))
+				if (circuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()) || circuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
 				{
 					var currentValue = circuitBreaker.ElectricalComponent.ComponentChangeChoice.Value;
 					var list = new List<string>();
@@ -129,6 +129,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 					if (circuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.FuseCombination.ToString()))
 					{
 						list.Add(SwitchgearChoice.FuseCombination.ToString());
+					}
+					if (circuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.Fuse.ToString()))
+					{
+						list.Add(SwitchgearChoice.Fuse.ToString());
 					}
 					circuitBreaker.ElectricalComponent.ComponentChangeChoice.UpdateAuthorizedValues(list, currentValue);
 				}
@@ -186,7 +190,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 					var unit = FirstLVSwitchgearItem as NetFuseCombinationUnit;
 					if (unit != null)
 					{
-						if (unit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()))
+						if (unit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()) || unit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
 						{
 							var currentValue = unit.ElectricalComponent.ComponentChangeChoice.Value;
 							var list = new List<string>();
@@ -197,6 +201,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 							if (unit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.FuseCombination.ToString()))
 							{
 								list.Add(SwitchgearChoice.FuseCombination.ToString());
+							}
+							if (unit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.Fuse.ToString()))
+							{
+								list.Add(SwitchgearChoice.Fuse.ToString());
 							}
 							unit.ElectricalComponent.ComponentChangeChoice.UpdateAuthorizedValues(list, currentValue);
 						}

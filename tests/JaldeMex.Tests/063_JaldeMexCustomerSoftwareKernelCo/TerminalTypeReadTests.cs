@@ -33,6 +33,30 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnInterconnectionFeedingAUpsKeepsItsProtection()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                foreach (var type in new[] { FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType, FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType })
+                {
+                    var link = (InterconnectionBlock)project.Add(type);
+                    var choice = link.FirstLVSwitchgearItem.ElectricalComponent.ComponentChangeChoice;
+                    Assert.Contains("None", choice.ValueList.Keys);
+
+                    // Feeding a UPS, its protection can no longer be removed (its switchgear and choices were read
+                    // under names set on none).
+                    Assert.True(project.Connect(link, project.Add(FunctionalBlockTypeEnumeration.UpsBlockType)));
+                    Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, choice.ValueList.Keys.OrderBy(k => k));
+
+                    // Disconnected, it may be left unprotected again.
+                    var disconnect = (UseCaseElectricalNetworkDisconnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDisconnectComponents);
+                    Assert.True(disconnect.LaunchUseCase(link.AllTerminals.Values.Single(t => t.Type == TerminalType.Output)));
+                    Assert.Contains("None", choice.ValueList.Keys);
+                }
+            }
+        }
+
+        [Fact]
         public void ABusbarFedFromASourceIsCheckedForCompensation()
         {
             using (var project = new KernelNetworkScope())

@@ -667,7 +667,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
                 // The neutral impedance is computed only for polarities that carry a neutral.
-                if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
+                if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral) || bts.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral || bts.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral)
                 {
                     impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
                     this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
@@ -690,7 +690,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, 0.0);
             this.ShortCircuitImpedanceSetValue.ZOnConductorPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
+            if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral) || bts.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral || bts.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral)
             {
                 impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, 0.0);
                 this.ShortCircuitImpedanceSetValue.ZNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
@@ -1300,7 +1300,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, false, btsSolution, distanceFromOrigin);
             psLv.ZPhaseIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
+            if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral) || bts.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral || bts.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral)
             {
                 impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Bolted, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
                 psLv.ZNeutralIk1Max = new ComplexImpedance(impedance.Re, impedance.Im);
@@ -1318,7 +1318,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, false, false, btsSolution, distanceFromOrigin);
             psLv.ZOnConductorPhaseIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);
 
-            if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral))
+            if ((bts.PolarityAsEnum == PolarityEnumeration.PhaseAndNeutral) || (bts.PolarityAsEnum == PolarityEnumeration.TwoPhaseAndNeutral) || bts.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral || bts.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral)
             {
                 impedance = impedanceServices.BtsImpedance(bts, electricalDistribution, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, upstreamBreakProtectionTypeOf, false, this.IsTerminalCircuit, 10.0, true, true, btsSolution, distanceFromOrigin);
                 psLv.ZNeutralIk1Min = new ComplexImpedance(impedance.Re, impedance.Im);

@@ -25,7 +25,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
         /// <summary>
         /// Picks the limit that the magnetic (Im) setting must stay under. The base value depends
-        /// on polarity: Ik1Min for NP or P, Ik2Min otherwise. For TN and IT earthing it is then
+        /// on polarity: Ik1Min for NP, P or OnePhaseNeutral, Ik2Min otherwise. For TN and IT earthing it is then
         /// lowered to the fault current If (If2Min for "IT") when that is smaller, and the text
         /// label is swapped to match. Example: TN, If = 800, Ik2Min = 1200 gives a limit of 800
         /// labelled If.
@@ -54,9 +54,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         "ShortCircuitUsedForNormativeRuleRegardingImSetting.If");
             }
 
-            // Any polarity other than NP or P, including values added later to the enumeration,
+            // Any polarity other than NP, P or OnePhaseNeutral (NP as 071 names it), including values added later to the enumeration,
             // falls to Ik2Min.
-            if (polarity == PolarityEnumeration.NP || polarity == PolarityEnumeration.P)
+            if (polarity == PolarityEnumeration.NP || polarity == PolarityEnumeration.P || polarity == PolarityEnumeration.OnePhaseNeutral)
             {
                 returnValue.ShortCircuitImSettingLimit = scIk1Min;
                 returnValue.ShortCircuitUsedForNormativeRuleRegardingImSetting =

@@ -146,7 +146,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
         /// <summary>
         /// Builds the short-circuit limit for the Im setting. IT earthing compares against If2Min
-        /// and every other arrangement against If. Phase-phase and phase-neutral polarities take
+        /// and every other arrangement against If. Phase-phase and phase-neutral (OnePhaseNeutral) polarities take
         /// Ik1Min, and every other polarity takes Ik2Min.
         /// </summary>
         static public ShortCircuitImLimit GetScImSettingLimit(String protectionSEA, PolarityEnumeration polarity, double scIf2Min, double scIf, double scIk1Min, double scIk2Min, bool isShortCircuitForFusingTime)
@@ -165,7 +165,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 sFrShortCircuitUsedVariable = ElectricalNetworkCalculationDictionaryAccessor.Instance.GetString("ShortCircuitUsedForNormativeRuleRegardingImSetting.If");
             }
 
-            if(polarity == PolarityEnumeration.PhasePhase || polarity == PolarityEnumeration.PhaseNeutral)
+            if(polarity == PolarityEnumeration.PhasePhase || polarity == PolarityEnumeration.PhaseNeutral || polarity == PolarityEnumeration.OnePhaseNeutral)
             {
                 returnShortCircuitImLimit.ShortCircuitImSettingLimit = scIk1Min;
                 returnShortCircuitImLimit.ShortCircuitUsedForNormativeRuleRegardingImSetting =

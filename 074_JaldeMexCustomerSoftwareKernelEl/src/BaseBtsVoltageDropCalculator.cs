@@ -99,7 +99,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology {
             // Only tetrapolar and neutral polarities carry a neutral conductor, and only then are
             // phase-neutral drops computed.
             BtsHasNeutral = Bts.PolarityAsEnum == PolarityEnumeration.Tetrapolar ||
-			                Bts.PolarityAsEnum == PolarityEnumeration.Neutral;
+			                Bts.PolarityAsEnum == PolarityEnumeration.Neutral ||
+			                Bts.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral || Bts.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral;
 			BtsImpedance = btsImpedance;
 			
 			// Cos phi values must exist before the specific calculator is created and used, so

@@ -622,6 +622,11 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(start, calculation.SizingWishes.Ik3Max, 3);
                 Assert.Equal(start, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.BtsDisplayResult)busway.DistributionItem.DisplayedResult).Ik3max.Value, 3);
                 Assert.Equal(KernelNetworkScope.TransformerIk3Max(0.0005 * 50, 0.00011 * 50), ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 3);
+                // Its neutral bar is counted on its 3P+N polarity (069 and 074 read it under other names): a phase-neutral
+                // fault behind it runs through it too, and its phase-neutral drop is calculated (Ik1max was Ik3max, the drop 0).
+                var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                Assert.InRange(shown.Ik1Max.Value, 1000, shown.Ik3Max.Value - 500);
+                Assert.True(calculation.ExploitationComponentCalculationDictionary.Values.Single().TotalVoltageDrop.Phase1NeutralVoltageDrop > 0);
             }
         }
 

@@ -98,8 +98,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     }
 
                     // The warning is raised only when the component is not connected to a source
-                    // and has no connected downstream or control terminal.
-                    if (!calculateComponent.ConnectedToPowerSource && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.DownStream) == null && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.ControlConnection) == null)
+                    // and has no connected feeding (DownStream, 074's Input) or control terminal:
+                    // the component where the network is cut off from its sources.
+                    if (!calculateComponent.ConnectedToPowerSource && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.DownStream) == null && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Input) == null && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.ControlConnection) == null)
                     {
                         var dictionnary = ElectricalNetworkCalculationResources.Instance.Dictionary;
                         var message = new SizingMessage(((NetworkItem)calculateComponent.DesignElectricalNetworkComponent).Id, Guid.Empty, "CRTL.NetworkSizing.Warning.ComponentNotConnectedToASource", dictionnary, new INotifyingParameter[] { ((NetworkItem)calculateComponent.DesignElectricalNetworkComponent).Name });

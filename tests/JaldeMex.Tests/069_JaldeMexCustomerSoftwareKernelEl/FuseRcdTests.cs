@@ -38,4 +38,46 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             }
         }
     }
+
+    /// <summary>An incomplete network refused by the calculation, through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class UnfedComponentTests
+    {
+        private static string[] NotConnectedToASource(KernelNetworkScope project)
+        {
+            MessagesNotifier.Instance.ClearAll();
+            Assert.False(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+            Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Error.SomeComponentsNotCalculated" && m.IsError);
+            return MessagesNotifier.Instance.Messages.Where(m => m.Identifier == "CRTL.NetworkSizing.Warning.ComponentNotConnectedToASource")
+                .Select(m => project.Network.ElectricalComponents[m.SizedElectricalNetworkComponentID].Name.DisplayedValue).ToArray();
+        }
+
+        [Fact]
+        public void TheComponentWhereTheNetworkIsCutOffFromItsSourceIsNamed()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                // A busbar with no source feeding a 20 kW load: the busbar is named, not each component behind it.
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                Assert.Equal(new[] { ((DistributionBlock)busbar).DistributionItem.Name.DisplayedValue }, NotConnectedToASource(project));
+
+                // Fed, but refused by a topology rule (an RCD in TN-C) before its components are linked to the
+                // source: none of them is said to be cut off from it.
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                Assert.True(project.Connect(source, busbar));
+                ((SourceBlock)source).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TN-C";
+                var hasRcd = ((Switchgear)load.SwitchgearItem.ElectricalComponent).HasRcd;
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                Assert.Empty(NotConnectedToASource(project));
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Topology.Error.NoRcdInTnc");
+
+                // Mended, the network calculates.
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(false);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+            }
+        }
+    }
 }

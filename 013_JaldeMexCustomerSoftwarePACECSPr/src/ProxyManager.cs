@@ -562,17 +562,11 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 proxyUri = systemProxy.GetProxy(destination);
 
                 // if there is no proxy
-                if (proxyUri == destination)
+                if (proxyUri == null || proxyUri == destination)
                 {
-                    // GetProxy returns the destination itself when the destination bypasses the
-                    // proxy, so equality means a direct connection is used.
+                    // GetProxy returns null (.NET) or the destination itself (.NET Framework) when
+                    // the destination bypasses the proxy: a direct connection is used.
                     return null;
-                }
-                
-                // can not get proxy
-                if (proxyUri == null)
-                {
-                    throw new WrongProxyException(ExceptionResource.msgWrongProxy);
                 }
 
                 // there is a proxy : try NETWORK CREDENTIAL

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using Xceed.Wpf.DataGrid.Settings;
 
 namespace Xceed.Wpf.DataGrid
@@ -61,6 +62,15 @@ namespace Xceed.Wpf.DataGrid
     public class DataRow : ContentControl
     {
         public bool HasValidationError { get; internal set; }
+
+        /// <summary>A click on a row makes its item the grid's current item (after the grid's own mouse-down handlers).</summary>
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonDown(e);
+            DataGridControl grid = ItemsControl.ItemsControlFromItemContainer(this) as DataGridControl;
+            if (grid != null)
+                grid.CurrentItem = grid.ItemContainerGenerator.ItemFromContainer(this);
+        }
     }
 
     public class DataGridControl : ItemsControl

@@ -862,6 +862,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                         return;
                     }
                 }
+                else if (selectedFb is Kernel.ElectricalTopology.FunctionalBlocks.AbstractLoadBlock)
+                {
+                    // 074's load circuits are load blocks (no distribution block is typed Load or Sinewave): the circuit shows its load.
+                    var load = ((Kernel.ElectricalTopology.FunctionalBlocks.AbstractLoadBlock)selectedFb).LoadItem.ElectricalComponent;
+                    selectedComponentType = load.GetType();
+                    SelectedComponentGuid = load.Id;
+                    UpdateSelectorCurrentType(selectedComponentType);
+                    SelectComponent(SelectedComponentGuid, selectedComponentType);
+                    return;
+                }
                 else if (selectedFb is Kernel.ElectricalTopology.FunctionalBlocks.InterconnectionBlock ||
                     selectedFb is Kernel.ElectricalTopology.FunctionalBlocks.CouplerBlock)
                 {

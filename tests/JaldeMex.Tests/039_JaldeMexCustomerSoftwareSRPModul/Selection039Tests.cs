@@ -1,0 +1,55 @@
+namespace JaldeMex.Tests.SRPModulesMyEcodial
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using System.Reflection;
+    using System.Runtime.CompilerServices;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Microsoft.Practices.Composite.Events;
+    using Xunit;
+
+    /// <summary>What is selected on the diagram is selected in the grid, through the controller's selection event.</summary>
+    [Collection("RegulationArea")]
+    public class Selection039Tests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [Fact]
+        public void ALoadCircuitSelectedOnTheDiagramSelectsItsLoadsRowInTheGrid()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                var events = new EventAggregator();
+                Session.CreateKernelController();
+                Session.CreateGuiController(events, null);
+                Assert.True(Session.NewProject());
+                ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
+                Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
+                var circuit = (LoadBlock)network.FunctionalBlocks.Values.Single();
+
+                // The grid, built field by field (its view's resources and its tabs' data are WPF), is the pane shown.
+                var grid = (SE_WPF_ModuleFBGridPresenter)RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
+                Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+                type.GetField("componentTypeDictionnary", Private).SetValue(grid, new Dictionary<string, GridComponentTypeData>());
+                type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
+                events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
+                events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
+
+                // A click on the circuit's frame selects the circuit (the diagram's first click).
+                Session.GuiController.SelectObjects(new Collection<Guid>(), new Collection<Guid> { circuit.Id }, new Collection<Guid>());
+                Guid load = circuit.LoadItem.ElectricalComponent.Id;
+                Assert.Equal(load, grid.SelectedComponentGuid);
+            }
+        }
+    }
+}

@@ -27,28 +27,38 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         [Fact]
         public void ALoadCircuitSelectedOnTheDiagramSelectsItsLoadsRowInTheGrid()
         {
+            // The program's one controller, on the screens' aggregator.
+            var events = new EventAggregator();
+            FieldInfo session = typeof(Session).GetField("_GuiController", BindingFlags.NonPublic | BindingFlags.Static);
+            object previous = session.GetValue(null);
+            Session.CreateKernelController();
+            session.SetValue(null, new GUIController(events, null));
             using (ElectricalDataApiCatalogueScope.Shipped())
             {
-                var events = new EventAggregator();
-                Session.CreateKernelController();
-                Session.CreateGuiController(events, null);
-                Assert.True(Session.NewProject());
-                ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
-                Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
-                var circuit = (LoadBlock)network.FunctionalBlocks.Values.Single();
+                try
+                {
+                    Assert.True(Session.NewProject());
+                    ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
+                    Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
+                    var circuit = (LoadBlock)network.FunctionalBlocks.Values.Single();
 
-                // The grid, built field by field (its view's resources and its tabs' data are WPF), is the pane shown.
-                var grid = (SE_WPF_ModuleFBGridPresenter)RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
-                Type type = typeof(SE_WPF_ModuleFBGridPresenter);
-                type.GetField("componentTypeDictionnary", Private).SetValue(grid, new Dictionary<string, GridComponentTypeData>());
-                type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
-                events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
-                events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
+                    // The grid, built field by field (its view's resources and its tabs' data are WPF), is the pane shown.
+                    var grid = (SE_WPF_ModuleFBGridPresenter)RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
+                    Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+                    type.GetField("componentTypeDictionnary", Private).SetValue(grid, new Dictionary<string, GridComponentTypeData>());
+                    type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
+                    events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
+                    events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
 
-                // A click on the circuit's frame selects the circuit (the diagram's first click).
-                Session.GuiController.SelectObjects(new Collection<Guid>(), new Collection<Guid> { circuit.Id }, new Collection<Guid>());
-                Guid load = circuit.LoadItem.ElectricalComponent.Id;
-                Assert.Equal(load, grid.SelectedComponentGuid);
+                    // A click on the circuit's frame selects the circuit (the diagram's first click).
+                    Session.GuiController.SelectObjects(new Collection<Guid>(), new Collection<Guid> { circuit.Id }, new Collection<Guid>());
+                    Guid load = circuit.LoadItem.ElectricalComponent.Id;
+                    Assert.Equal(load, grid.SelectedComponentGuid);
+                }
+                finally
+                {
+                    session.SetValue(null, previous);
+                }
             }
         }
     }

@@ -1017,9 +1017,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 FunctionalBlock to = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.ToBlockIdentifier);
+                // The diagram gives the new terminals the points the link joins (a busbar's are free points), upstream first.
+                bool fromUpstream = connectionSet.ToConnectionPointType != ConnectionPointType.Output;
+                CurrentShematic.SetWaitingPorts(fromUpstream ? connectionSet.FromConnectionPointIdentifier : connectionSet.ToConnectionPointIdentifier,
+                    fromUpstream ? connectionSet.ToConnectionPointIdentifier : connectionSet.FromConnectionPointIdentifier);
                 bool connection = from != null && to != null && this.RecordKernelChange(() => useCase.LaunchUseCase(
                     from, ToTerminalType(from, connectionSet.FromConnectionPointIdentifier, connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
                     to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true));
+                CurrentShematic.ResetWaitingPorts();
                 if (connection)
                 {
                     this.Publish<ConnectionChangedEvent, ConnectionChangedEventArgs>(new ConnectionChangedEventArgs(from, to));

@@ -170,8 +170,19 @@ namespace JaldeMex.Tests.GuiController038
             // A block's points on the diagram are its own terminals.
             Assert.Equal(source.AllTerminals.Keys, new[] { DiagramPoint(source, ConnectionPointType.Output) });
             Assert.Equal(motor.AllTerminals.Keys, new[] { DiagramPoint(motor, ConnectionPointType.Input) });
+            Assert.True(Connect(Link(busbar, normal), Link(busbar, bypass), Link(busbar, capacitor)));
+            // The diagram lays out a busbar's free points when it shows it; a link is drawn to one of them.
+            var bar = (BusinessResizeableComponent)((BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[busbar.Id]).ClonedBusinessComponents.Values.Single();
+            bar.InitializeSizeAndConnectionPoint();
+            bar.UpdateDynamicConnectionPoint();
+            BusinessConnectionPoint input = bar.ClonedConnectionPoints.Values.Last(p => p.PointType == ConnectionPointType.Input);
+            BusinessConnectionPoint output = bar.ClonedConnectionPoints.Values.Last(p => p.PointType == ConnectionPointType.Output);
 
-            Assert.True(Connect(Link(source, busbar), Link(busbar, motor), Link(busbar, normal), Link(busbar, bypass), Link(busbar, capacitor)));
+            Assert.True(Connect(new ConnectionSet(busbar.Id, input.BusinessIdentifier, source.Id, DiagramPoint(source, ConnectionPointType.Output), ConnectionPointType.Input, ConnectionPointType.Output),
+                new ConnectionSet(motor.Id, DiagramPoint(motor, ConnectionPointType.Input), busbar.Id, output.BusinessIdentifier, ConnectionPointType.Input, ConnectionPointType.Output)));
+            // Both links are in the diagram's data, from the points they were drawn to, which now name the busbar's terminals.
+            Assert.Subset(new HashSet<Guid>(busbar.AllTerminals.Keys), new HashSet<Guid> { input.BusinessIdentifier, output.BusinessIdentifier });
+            Assert.Equal(2, Session.CurrentShematic.ClonedBusinessConnections.Values.Count(c => c.SecondPoint == input || c.FirstPoint == output));
             Assert.True(Connect(Link(normal, ups), Link(bypass, ups, ConnectionPointType.DirectUpsInput)));
             Assert.Same(normal, ups.R1InputTerminal.ConnectedConnection.FindOppositeTerminal(ups.R1InputTerminal).OwnerFunctionalBlock);
             Assert.Same(bypass, ups.R2InputTerminal.ConnectedConnection.FindOppositeTerminal(ups.R2InputTerminal).OwnerFunctionalBlock);

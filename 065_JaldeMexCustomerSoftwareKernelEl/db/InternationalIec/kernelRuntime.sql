@@ -7,7 +7,7 @@ CREATE TABLE NormalizedTripUnitRating(NormalizedRating DOUBLE);
 INSERT INTO NormalizedTripUnitRating VALUES(16),(20),(25),(32),(40),(50),(63),(80),(100),(125),(160),(200),(250),(320),(400),(500),(630);
 
 CREATE TABLE CBBreakerRange(CBBreakerRangeId INT, Range TEXT, SettingMin DOUBLE, RatingMax DOUBLE, Old BIT, MarketingOrder INT, MLVSIncomer BIT, MLVSFeeder BIT, DSIncomer BIT, DSFeeder BIT, BTSFeeder BIT, ApplicationFlags INT);
-INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,101),(2,'CaseB',16,630,0,2,-1,-1,-1,-1,-1,103);
+INSERT INTO CBBreakerRange VALUES(1,'MiniB',6,63,0,1,0,-1,0,-1,0,101),(2,'CaseB',40,630,0,2,-1,-1,-1,-1,-1,103);
 
 CREATE TABLE CBTripUnitFamily(CBTripUnitFamilyId INT, Designation TEXT, Old BIT, SettingMin DOUBLE, RatingMax DOUBLE, ApplicationFlags INT);
 INSERT INTO CBTripUnitFamily VALUES(1,'Curve C',0,6,63,101),(2,'Electronic',0,40,630,103);

@@ -81,6 +81,28 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AGeneratorsBreakerBelowItsRangesSmallestSettingTakesTheSmallestBreaker()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                NetCircuitBreaker breaker = blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+
+                // 18 A asked of the generator's breaker, below the 40 A least setting of the only range with the
+                // generator bit: the first commit takes that range's smallest breaker (the range row read 16 A, so
+                // no breaker was "too weak" and none fitted: RangeCurrentApplication), as far as the curve step.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+                var solution = (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
+                Assert.Equal("CaseB100", solution.IBreakDevice.Designation.Value);
+            }
+        }
+
+        [Fact]
         public void TheBusbarsKsAndALoadsKuEnteredInTheGridWeightTheDemandTheFeederIsSizedOn()
         {
             using (var project = new KernelNetworkScope())

@@ -1225,10 +1225,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         private static VoltageDropValues GetPhaseConnectionVoltageDrop(VoltageDropValues componentVoltageDrop, PhaseConnectionEnumeration phaseConnection, List<PhaseConnectionEnumeration> phaseListForAuto)
         {
             VoltageDropValues finalVoltageDropValues;
-            // Phase_Any (All), and the plain automatic connection keep every value unchanged and return
+            // Phase_Any (All), a source that no connection feeds (still Unknown, as the propagation
+            // reads it) and the plain automatic connection keep every value unchanged and return
             // the same instance.
             if (phaseConnection == PhaseConnectionEnumeration.Phase_Any || phaseConnection == PhaseConnectionEnumeration.All ||
-                phaseConnection == PhaseConnectionEnumeration.PhaseConnectionAuto)
+                phaseConnection == PhaseConnectionEnumeration.Unknown || phaseConnection == PhaseConnectionEnumeration.PhaseConnectionAuto)
             {
                 finalVoltageDropValues = componentVoltageDrop;
             }

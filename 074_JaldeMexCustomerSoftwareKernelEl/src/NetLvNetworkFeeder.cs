@@ -394,7 +394,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 // Neutral drops are filled only for polarities that carry a neutral; for other
                 // polarities they keep whatever the new VoltageDropValues starts with.
                 if (currentFeeder.PolarityAsEnum == PolarityEnumeration.Phase1Phase2Phase3Neutral ||
-                    currentFeeder.PolarityAsEnum == PolarityEnumeration.Phase1Neutral)
+                    currentFeeder.PolarityAsEnum == PolarityEnumeration.Phase1Neutral ||
+                    currentFeeder.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral ||
+                    currentFeeder.PolarityAsEnum == PolarityEnumeration.OnePhaseNeutral)
                 {
                     parentVoltageDrop.Phase1NeutralVoltageDrop = vnPct;
                     parentVoltageDrop.Phase2NeutralVoltageDrop = vnPct;

@@ -54,5 +54,34 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(atBusbar + own, component.MaximumTotalVoltageDrop, 6);
             }
         }
+
+        [Fact]
+        public void AnLvFeedersVoltageDropReachesTheBusbarsPhaseNeutralDropsAndAOnePhaseLoad()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((LVNetworkFeeder)((SourceBlock)blocks[0]).SourceItem.ElectricalComponent).VoltageDropPercentage.DisplayedValue = "2";
+                NetCable cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.DisplayedValue = "50";
+                var component = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                component.Polarity.DisplayedValue = "1P+N";
+                component.Pr.DisplayedValue = "5000";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // The feeder (3P+N, which it read as Phase1Phase2Phase3Neutral) gives its 2 % to every drop, and as a
+                // source that no connection feeds (Unknown) keeps them: the busbar's phase-neutral drops read 0.
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController;
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                NetBusbar busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                var atBusbar = calculation.NetworkComponentCalculationDictionary.Values.Single(x => x.DesignElectricalNetworkComponent == busbar).ExploitationComponentCalculationDictionary[main].TotalVoltageDrop;
+                Assert.Equal(new[] { 2.0, 2, 2, 2 }, new[] { atBusbar.ThreePhasedVoltageDrop, atBusbar.Phase1NeutralVoltageDrop, atBusbar.Phase2NeutralVoltageDrop, atBusbar.Phase3NeutralVoltageDrop });
+
+                // The 1P+N load on Ph1: 2 % + 2 I (R cos phi + X sin phi) / 230.9 (8.94 % alone before).
+                var sized = (CableSolution)cable.SizingResult.CurrentSolution;
+                double own = 2 * component.Ir.Value * (sized.PhaseConductorResult.Resistance * 0.8 + sized.PhaseConductorResult.Reactance * 0.6) / (400 / Math.Sqrt(3)) * 100;
+                Assert.Equal(2 + own, component.MaximumTotalVoltageDrop, 6);
+            }
+        }
     }
 }

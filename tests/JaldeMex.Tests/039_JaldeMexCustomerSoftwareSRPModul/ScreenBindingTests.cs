@@ -46,6 +46,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleNetworkDefinition/View/Controls/NetworkParametersUserControl.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleNetworkDefinitionPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleManualChoiceWizard/View/SE_WPF_ModuleManualChoiceWizardView.xaml", MyEcodial, MyEcodialWizard + "ModuleManualChoiceWizard.SE_WPF_ModuleManualChoiceWizardPresenter" },
             new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModulePropertiesSelectorWizard/View/SE_WPF_ModulePropertiesSelectorWizardView.xaml", MyEcodial, MyEcodialWizard + "ModulePropertiesSelectorWizard.SE_WPF_ModulePropertiesSelectorWizardPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleCableMoiWizard/View/SE_WPF_ModuleCableMoiWizardView.xaml", MyEcodial, MyEcodialWizard + "ModuleCableMoiWizard.SE_WPF_ModuleCableMoiWizardPresenter" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/ModuleCableMoiWizard/View/SE_WPF_ModuleCableMoiDrawingView.xaml", MyEcodial, MyEcodialWizard + "ModuleCableMoiWizard.SE_WPF_ModuleCableMoiWizardPresenter" },
             // The installation drawing's layers: the control's DataContext is a cable's drawing data.
             new[] { "040_JaldeMexCustomerSoftwareSRPModul/src/Control/UCSchemaMoi.xaml", Schema, MoiDrawingData },
             new[] { "040_JaldeMexCustomerSoftwareSRPModul/src/Control/UCSchemaMoiForHto.xaml", Schema, MoiDrawingData },

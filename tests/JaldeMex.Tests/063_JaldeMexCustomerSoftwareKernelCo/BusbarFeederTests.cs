@@ -966,7 +966,7 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         /// <summary>A fuse network whose 20 kW load (36 A, gG 63 A) is fed through a 100 m cable; returns the cable.</summary>
-        private static NetCable FuseLoadsCable(KernelNetworkScope project)
+        internal static NetCable FuseLoadsCable(KernelNetworkScope project)
         {
             FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
             FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);

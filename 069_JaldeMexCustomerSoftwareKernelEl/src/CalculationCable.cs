@@ -884,7 +884,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 }
 
                 // Waring for Neutral with Mono or Tri wihthout neutral
-                if (theCable.Polarity.Value == PolarityEnumeration.Mono_Without_Neutral.ToString() || theCable.Polarity.Value == PolarityEnumeration.Triphase_Without_Neutral.ToString()) {
+                // The polarities are also read under the names the components carry (OnePhase, ThreePhases).
+                if (theCable.Polarity.Value == PolarityEnumeration.Mono_Without_Neutral.ToString() || theCable.Polarity.Value == PolarityEnumeration.Triphase_Without_Neutral.ToString() || theCable.Polarity.Value == PolarityEnumeration.OnePhase.ToString() || theCable.Polarity.Value == PolarityEnumeration.ThreePhases.ToString()) {
                     if ((fixedSolution.NeutralConductorNumber > 0) && (fixedSolution.NeutralCsa > 0)) {
                         this.AddSizingMessageWithComponentName("CRTL.CheckCableSolution.Warning.InvalidNeutralForPolarity");
                     }

@@ -43,5 +43,29 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(cable.Name + " : Invalid total section of the phase conductors (1 A x 2.5 mm²).", refused.Text);
             }
         }
+
+        [Fact]
+        public void AFixedCableWithANeutralOnAThreePhaseCircuitIsWarned()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+                Assert.True(set.LaunchUseCase(cable, create.CreatedManualChoiceController, false));
+
+                // The fixed 3P+N cable keeps its neutral when its circuit becomes 3P: the calculation warns of it
+                // (069 read the polarity as Triphase_Without_Neutral, set by none).
+                cable.ElectricalComponent.Polarity.DisplayedValue = "3P";
+                Assert.True(calculate.LaunchUseCase());
+                Assert.Contains(cable.SizingResult.SizingMessageCollection, m => m.Identifier == "CRTL.CheckCableSolution.Warning.InvalidNeutralForPolarity");
+            }
+        }
     }
 }

@@ -326,6 +326,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             this._useCaseTransactionList = new UseCaseLaunchList();
             this.kernelClipboard = new KernelClipboard();
             this.MessageOnConvertedFileLoad = new List<LocalizedMessage>();
+            // No setting sets it: 1 compares a fixed PE with its sized section (0 passed any PE).
+            this.PECorrectionFactor = 1;
 
         }
 

@@ -45,6 +45,31 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         }
 
         [Fact]
+        public void AFixedPeBelowItsSizedSectionIsRefused()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+
+                // A 1.5 mm² PE typed where the 10 mm² cable offers 10.
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+                ((CableManualChoiceController)create.CreatedManualChoiceController).PEConductorCrossSectionArea.Value = "1.5";
+                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+                Assert.True(set.LaunchUseCase(cable, create.CreatedManualChoiceController, false));
+
+                // Refused (it ended SizingOk: 063's PE correction factor, set by none, was 0).
+                Assert.False(calculate.LaunchUseCase());
+                Assert.Contains(cable.SizingResult.SizingMessageCollection, m => m.Identifier == "CRTL.CheckCableSolution.Error.InvalidTotalSection.PE");
+            }
+        }
+
+        [Fact]
         public void AFixedCableWithANeutralOnAThreePhaseCircuitIsWarned()
         {
             using (var project = new KernelNetworkScope())

@@ -15,24 +15,38 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     [Collection("RegulationArea")]
     public class FixedCableCheckTests
     {
+        /// <summary>A 20 kW fuse load behind the MV source and a busbar, calculated, and the manual choice opened on its cable.</summary>
+        internal static CableManualChoiceController CalculatedLoadCableChoice(KernelNetworkScope project, out NetCable cable, out UseCaseCalculateNetwork calculate)
+        {
+            FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            var load = (LoadBlock)blocks[2];
+            ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+            cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+            calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+            Assert.True(calculate.LaunchUseCase());
+            var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
+            return (CableManualChoiceController)create.CreatedManualChoiceController;
+        }
+
+        /// <summary>Sets the choice on the cable, as the wizard's OK does.</summary>
+        internal static bool SetChoice(KernelNetworkScope project, NetCable cable, CableManualChoiceController choice)
+        {
+            return ((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, false);
+        }
+
         [Fact]
         public void AManuallyChosenCableBelowTheSizedSectionIsRefusedWithItsMessage()
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                var load = (LoadBlock)blocks[2];
-                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
-                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
-                Assert.True(calculate.LaunchUseCase());
+                NetCable cable;
+                UseCaseCalculateNetwork calculate;
+                CableManualChoiceController choice = CalculatedLoadCableChoice(project, out cable, out calculate);
 
                 // The wizard's 2.5 mm² for the 36 A that needs 10 mm².
-                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
-                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
-                ((CableManualChoiceController)create.CreatedManualChoiceController).PhaseConductorCrossSectionArea.Value = "2.5";
-                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
-                Assert.True(set.LaunchUseCase(cable, create.CreatedManualChoiceController, false));
+                choice.PhaseConductorCrossSectionArea.Value = "2.5";
+                Assert.True(SetChoice(project, cable, choice));
 
                 // The check of the fixed cable names its phase conductors (the calculation threw: 069's dictionary
                 // held the id without its conductor's name).
@@ -49,19 +63,13 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                var load = (LoadBlock)blocks[2];
-                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
-                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
-                Assert.True(calculate.LaunchUseCase());
+                NetCable cable;
+                UseCaseCalculateNetwork calculate;
+                CableManualChoiceController choice = CalculatedLoadCableChoice(project, out cable, out calculate);
 
                 // A 1.5 mm² PE typed where the 10 mm² cable offers 10.
-                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
-                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
-                ((CableManualChoiceController)create.CreatedManualChoiceController).PEConductorCrossSectionArea.Value = "1.5";
-                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
-                Assert.True(set.LaunchUseCase(cable, create.CreatedManualChoiceController, false));
+                choice.PEConductorCrossSectionArea.Value = "1.5";
+                Assert.True(SetChoice(project, cable, choice));
 
                 // Refused (it ended SizingOk: 063's PE correction factor, set by none, was 0).
                 Assert.False(calculate.LaunchUseCase());
@@ -74,16 +82,10 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                var load = (LoadBlock)blocks[2];
-                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
-                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
-                Assert.True(calculate.LaunchUseCase());
-                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
-                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.UseDefaultSelectionlists));
-                var set = (UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
-                Assert.True(set.LaunchUseCase(cable, create.CreatedManualChoiceController, false));
+                NetCable cable;
+                UseCaseCalculateNetwork calculate;
+                CableManualChoiceController choice = CalculatedLoadCableChoice(project, out cable, out calculate);
+                Assert.True(SetChoice(project, cable, choice));
 
                 // The fixed 3P+N cable keeps its neutral when its circuit becomes 3P: the calculation warns of it
                 // (069 read the polarity as Triphase_Without_Neutral, set by none).

@@ -638,6 +638,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
                 // becomes the current solution and is written back to the cable component.
                 this.ComponentSizingResult.CurrentSolution = this.CableResultCollection[0];
                 this.CableResultCollection[0].UpdateComponentWithSolution(this._cableSizingWishesItem.CableToSize);
+                // Each parallel count tried wrote its own drop on the cable: the chosen solution's is written last.
+                var wishes = this._cableSizingWishesItem;
+                if (!wishes.IsFixed)
+                {
+                    double current = wishes.MaxCurrentDemand != 0 ? wishes.MaxCurrentDemand : (wishes.SizingConductor == CableActiveConductor.Phase ? wishes.ISizePhase : wishes.ISizeNeutral);
+                    new VoltageDropCheckerForSizing(wishes, this.CableResultCollection[0].ActiveConductorResult).CheckVoltageDrop(current);
+                }
             }
         }
 

@@ -176,6 +176,28 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
             }
         }
     }
+
+    /// <summary>The voltage drop a sized cable shows, on a network built through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class CableVoltageDropShownTests
+    {
+        [Fact]
+        public void ASizedCableShowsTheDropOfTheSolutionChosen()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var cable = (CustomerSoftware.Kernel.ElectricalEquipment.Cable)blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent;
+                cable.Length.DisplayedValue = "400";
+                ((CustomerSoftware.Kernel.Controller.UseCaseCalculateNetwork)project.Controller.GetUseCase(CustomerSoftware.Kernel.Controller.KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                // One 35 mm2 copper cable at 90 degrees C, 36.08 A at cos phi 0.8: sqrt(3) x 36.08 x (0.2708 x 0.8 + 0.032 x 0.6) / 400.
+                // It showed 3.739 %, the drop of the last parallel count tried (8 x 4 mm2).
+                Assert.Equal(3.685, cable.VoltageDrop, 3);
+            }
+        }
+    }
 }
 
 namespace JaldeMex.Tests.ElectricalEquipmentSizing

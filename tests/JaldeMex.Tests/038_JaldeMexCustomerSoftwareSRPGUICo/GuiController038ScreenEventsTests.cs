@@ -470,12 +470,12 @@ namespace JaldeMex.Tests.GuiController038
 
             Assert.Equal(BusinessAnnotationDisplayMode.Computed, Session.CurrentShematic.ClonedBusinessComponents[cable.ElectricalComponent.Id].ComponentAnnotation.DisplayMode);
             // Each value is the calculated one, shown in its mode with its unit (the cumulated drop
-            // of the three-phase cable included).
+            // of the three-phase cable included). 1 x 10 mm2, 100 m, 36.08 A: sqrt(3) x 36.08 x (0.2369 x 0.8 + 0.008 x 0.6) / 400.
             Annotation deltaU = shown(cable, BusinessAnnotationTypes.CableCalculDu);
-            Assert.Equal(new object[] { "2.48 %", BusinessAnnotationDisplayMode.Computed }, new object[] { deltaU.Value.Trim(), deltaU.DisplayMode });
+            Assert.Equal(new object[] { "3.04 %", BusinessAnnotationDisplayMode.Computed }, new object[] { deltaU.Value.Trim(), deltaU.DisplayMode });
             Annotation cumulated = shown(cable, BusinessAnnotationTypes.CableCalculCumulatedDeltaU3Ph);
             Assert.True(cumulated.Visibility);
-            Assert.True(double.Parse(cumulated.Value.Replace("%", ""), System.Globalization.CultureInfo.InvariantCulture) > 2.48);
+            Assert.True(double.Parse(cumulated.Value.Replace("%", ""), System.Globalization.CultureInfo.InvariantCulture) >= 3.04);
             Assert.Equal("1x10 Cu", shown(cable, BusinessAnnotationTypes.CableSolutionPhaseConductor).Value.Trim());
             Assert.Equal(BusinessAnnotationDisplayMode.Solution, shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).DisplayMode);
             Assert.Equal("DIN/gG / 63 A", System.Text.RegularExpressions.Regex.Replace(shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).Value.Trim(), @"\s+", " "));

@@ -841,8 +841,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 return;
             }
             AnyDatas = true;
-            // Load or sinewave distribution blocks, and interconnection or coupler blocks holding
-            // exactly one component, are mapped to that component. Any other block falls through
+            // Load or sinewave distribution blocks, load blocks (to their load), and interconnection or
+            // coupler blocks holding exactly one component, are mapped to that component. Any other block falls through
             // to the component and switchboard lists.
             if (args.SelectedCircuits.Count > 0 &&
                 GuiController.KernelController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.ContainsKey(args.SelectedCircuits[0]))
@@ -864,7 +864,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 }
                 else if (selectedFb is Kernel.ElectricalTopology.FunctionalBlocks.AbstractLoadBlock)
                 {
-                    // 074's load circuits are load blocks (no distribution block is typed Load or Sinewave): the circuit shows its load.
                     var load = ((Kernel.ElectricalTopology.FunctionalBlocks.AbstractLoadBlock)selectedFb).LoadItem.ElectricalComponent;
                     selectedComponentType = load.GetType();
                     SelectedComponentGuid = load.Id;

@@ -532,7 +532,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
         /// Eula of the application to display it on Start Page (if value set)
         /// </summary>
         public static readonly DependencyProperty EulaProperty =
-            DependencyProperty.Register("Eula", typeof(Eula), typeof(StartPageControl), new UIPropertyMetadata(null));
+            DependencyProperty.Register("Eula", typeof(Eula), typeof(StartPageControl), new UIPropertyMetadata(null, OnEulaChanged));
 
         /// <summary>
         /// Gets or sets the eula of the application.
@@ -542,6 +542,17 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
         {
             get { return (Eula)this.GetValue(StartPageControl.EulaProperty); }
             set { this.SetValue(StartPageControl.EulaProperty, value); }
+        }
+
+        /// <summary>
+        /// The about box shows the eula on its License tab, shown while there is one.
+        /// </summary>
+        private static void OnEulaChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var aboutBox = ((StartPageControl)d).AboutBox;
+            aboutBox.eula = (Eula)e.NewValue;
+            aboutBox.SetTabLicenseVisible(e.NewValue != null);
+            aboutBox.FillEula();
         }
 
         /// <summary>

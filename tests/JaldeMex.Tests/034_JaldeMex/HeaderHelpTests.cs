@@ -7,7 +7,7 @@ namespace JaldeMex.Tests.CSEnvironment
     public class HeaderHelpTests
     {
         /// <summary>
-        /// The header's help (and F1) opens HelpFilesDirectory\&lt;UI culture&gt;\EcodialAdvanceCalculation_Help.pdf
+        /// The header's help (and F1) opens the manual its presenter names in HelpFilesDirectory\&lt;UI culture&gt;\
         /// (034's presenter); the application offers en-US and fr-CA (047's AvailableLanguages).
         /// </summary>
         [Fact]

@@ -137,10 +137,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // already held.
             if(iSize!=0)
             {
-                // Type 2 applies if either the cable's stored ProtectionHTTypeOf string or the
-                // requested protection type says so.
+                // The fuse's K3 applies if either the cable's stored ProtectionHTTypeOf string or the
+                // requested protection type says so (069 writes a fuse protection as Fuse).
                 bool typeOf2 = cableToSize.ProtectionHTTypeOf.Value == IBreakProtectionTypeOf.TypeOf2.ToString()
-                    || protectionTypeOf == IBreakProtectionTypeOf.TypeOf2;
+                    || protectionTypeOf == IBreakProtectionTypeOf.TypeOf2 || protectionTypeOf == IBreakProtectionTypeOf.Fuse;
                 conductorResult.K3 = CableNormativeElement.ReadK3(iSize, typeOf2);
             }
             Logger.Unindent();

@@ -1044,11 +1044,11 @@ namespace JaldeMex.Tests.KernelController063
                 NetCable cable = FuseLoadsCable(project);
                 SetAgreeing(project.Network.ElectricalDistributionSolutionItem.CablesAirAmbientTemperature, "50");
 
-                // 50 °C in PR insulation takes the table's 0.82: the 63 A fuse asks 63 / 0.82 A of the cable.
+                // 50 °C in PR insulation takes the table's 0.82: the 63 A gG fuse asks 1.1 x 63 / 0.82 A of the cable.
                 Assert.Equal(50, cable.ElectricalComponent.AmbientTemperatureAir.Value);
                 Calculate(project, cable);
                 Assert.Equal(0.82, cable.ElectricalComponent.F1.Value, 6);
-                Assert.Equal(63 / 0.82, cable.ElectricalComponent.Izth.Value, 6);
+                Assert.Equal(1.1 * 63 / 0.82, cable.ElectricalComponent.Izth.Value, 6);
             }
         }
 
@@ -1062,7 +1062,7 @@ namespace JaldeMex.Tests.KernelController063
                 component.LiveConductorType.DisplayedValue = "Single-core cables";
                 Assert.Equal("Trefoil", component.MethodOfInstallation.ConductorArrangementTrefoilOrFlat.DisplayedValue);
 
-                // Method F (31), three loaded conductors in trefoil: B-52-12's column 5 gives 16 mm² 109 A for 63 A.
+                // Method F (31), three loaded conductors in trefoil: B-52-12's column 5 gives 16 mm² 109 A for 1.1 x 63 A.
                 CableSolution solution = Calculate(project, cable);
                 Assert.Equal(16, solution.PhaseConductorResult.NormativeConductorSection);
                 Assert.Equal(109, component.Iz.Value);
@@ -1082,7 +1082,7 @@ namespace JaldeMex.Tests.KernelController063
                 load.Thdi3.DisplayedValue = "20";
                 Assert.Equal(20, cable.ElectricalComponent.Thdi3.Value);
                 Calculate(project, cable);
-                Assert.Equal(63 / 0.86, cable.ElectricalComponent.Izth.Value, 6);
+                Assert.Equal(1.1 * 63 / 0.86, cable.ElectricalComponent.Izth.Value, 6);
 
                 // Above 33 % the neutral carries 3 x THDi3 of the phase current and sizes the cable (it found no offer).
                 load.Thdi3.DisplayedValue = "40";
@@ -1116,13 +1116,13 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(component.NeutralPhaseCsaRequested.IsApplicable);
                 Assert.NotEmpty(component.NeutralPhaseCsaRequested.AllowedDisplayedValues);
 
-                // 20 % of third harmonics in the neutral take the table's 0.86: 63 / 0.86 A asked of the cable.
+                // 20 % of third harmonics in the neutral take the table's 0.86: 1.1 x 63 / 0.86 A asked of the cable.
                 MessagesNotifier.Instance.ClearAll();
                 component.Thdi3.DisplayedValue = "20";
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.CABLE.THDI.THDINotUsedForCableSizingBecauseOfPolarity");
                 Calculate(project, cable);
                 Assert.Equal(0.86, component.F3NeutralThdi3.Value, 6);
-                Assert.Equal(63 / 0.86, component.Izth.Value, 6);
+                Assert.Equal(1.1 * 63 / 0.86, component.Izth.Value, 6);
 
                 // Without a neutral, no harmonic derating and no neutral entry.
                 component.Polarity.DisplayedValue = "3P";

@@ -177,7 +177,7 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
         }
     }
 
-    /// <summary>The voltage drop a sized cable shows, on a network built through the KernelController.</summary>
+    /// <summary>The voltage drop a sized cable shows and the current it is sized for, on a network built through the KernelController.</summary>
     [Collection("RegulationArea")]
     public class CableVoltageDropShownTests
     {
@@ -195,6 +195,26 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 // One 35 mm2 copper cable at 90 degrees C, 36.08 A at cos phi 0.8: sqrt(3) x 36.08 x (0.2708 x 0.8 + 0.032 x 0.6) / 400.
                 // It showed 3.739 %, the drop of the last parallel count tried (8 x 4 mm2).
                 Assert.Equal(3.685, cable.VoltageDrop, 3);
+            }
+        }
+
+        [Fact]
+        public void AFuseProtectedCableCarriesTheFusesConventionalCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "11085";
+                var cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                ((CustomerSoftware.Kernel.Controller.UseCaseCalculateNetwork)project.Controller.GetUseCase(CustomerSoftware.Kernel.Controller.KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                // 20 A takes the catalogue's 32 A gG fuse, whose I2 = 1.6 In must stay under 1.45 Iz: the cable asks
+                // K3 x In = 1.1 x 32 A of the table (Coefficients.param), so 4 mm2, not the 2.5 mm2 of 33 A
+                // (it read the fuse, set as Fuse, under another name only: K3 1, 51.2 A > 1.45 x 33 A).
+                var result = ((CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.CableSolution)cable.SizingResult.CurrentSolution).PhaseConductorResult;
+                Assert.Equal(1.1, result.K3);
+                Assert.Equal(1.1 * 32, result.MinimalIz, 6);
+                Assert.Equal(4, result.NormativeConductorSection);
             }
         }
     }

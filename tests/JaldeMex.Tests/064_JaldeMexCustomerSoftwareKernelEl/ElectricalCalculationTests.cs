@@ -112,9 +112,9 @@ namespace JaldeMex.Tests.ElectricalCalculation
                 Assert.Equal(0.0087412, zt.Re, 9);
                 Assert.Equal(0.0254359, zt.Im, 7);
 
-                // 100 m of one 25 mm² copper conductor, PR insulation: full-load 90 °C (Calculation/2.param),
-                // rho = 18.51e-9 * (1 + 0.004 * 70) Ohm.m (Coefficients.param), so
-                // R = 1e6 * 23.6928e-9 * 100 / 25 = 0.0947712 Ohm; X = 0.08e-3 Ohm/m * 100 m = 0.008 Ohm.
+                // 100 m of one 25 mm² copper conductor, PR insulation, cold for a maximum current: 20 °C (Calculation/2.param),
+                // rho = 18.51e-9 Ohm.m (Coefficients.param), so
+                // R = 1e6 * 18.51e-9 * 100 / 25 = 0.07404 Ohm (it was taken at 90 °C: 0.0947712); X = 0.08e-3 Ohm/m * 100 m = 0.008 Ohm.
                 NetCable netCable = source.ElectricalComponents.Values.OfType<NetCable>().Single();
                 Cable cable = netCable.ElectricalComponent;
                 cable.Length.Value = 100;
@@ -125,7 +125,7 @@ namespace JaldeMex.Tests.ElectricalCalculation
                 solution.PhaseConductorResult.UpdateDataForImpedanceAndReactance(1, cable.PhaseConductorCore.Value, cable);
                 netCable.SizingResult.CurrentSolution = solution;
                 Complex zc = selector.ComponentImpedance(netCable, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.Breaker, false);
-                Assert.Equal(0.0947712, zc.Re, 9);
+                Assert.Equal(0.07404, zc.Re, 9);
                 Assert.Equal(0.008, zc.Im, 9);
             }
         }

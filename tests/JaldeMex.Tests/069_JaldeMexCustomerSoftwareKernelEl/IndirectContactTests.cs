@@ -40,12 +40,14 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.SizingInformation.Cable.VoltageDrop.Increase");
                 var sized = (CableSolution)cable.SizingResult.CurrentSolution;
                 Assert.Equal(new[] { 10.0, 10 }, new[] { sized.PhaseCsa, sized.PECsa }.Select(a => Math.Round(a * 1e6, 6)));
-                // If = cmin U0 / |Zphase + Zpe|, with the upstream loop and the cable's phase and PE at 20 °C (rho 0.01851).
+                // If = cmin U0 / |Zphase + Zpe|, with the upstream loop and the cable's phase and PE (PR) at full load, 90 °C
+                // (rho 0.01851 x 1.28): 115.1 A (at 20 °C it was 147.0 A). Ik3max takes the cable cold, 20 °C: 322.7 A (253.1 A at 90 °C).
                 var calculation = project.Controller.CurrentProject.NetworkCalculationController;
                 var upstream = calculation.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == cable).ExploitationComponentCalculationDictionary.Values.Single().UpstreamPropagatedImpedanceSet.ZPhaseIf;
-                double r = upstream.Resistance + 2 * 0.01851 * 400 / 10, x = upstream.Reactance + 2 * 0.08e-3 * 400;
+                double r = upstream.Resistance + 2 * 0.01851 * 1.28 * 400 / 10, x = upstream.Reactance + 2 * 0.08e-3 * 400;
                 var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
                 Assert.Equal(0.95 * 400 / Math.Sqrt(3) / Math.Sqrt(r * r + x * x), shown.If.Value, 6);
+                Assert.Equal(KernelNetworkScope.TransformerIk3Max(0.01851 * 400 / 10, 0.08e-3 * 400), shown.Ik3Max.Value, 1);
 
                 // The catalogue's 3-core cable without PE, chosen by hand, is refused in TN-S (the check read TN_S, set by none).
                 var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);

@@ -94,7 +94,7 @@ namespace JaldeMex.Tests.ElectricalResources
             {
                 var factory = ElectricalResourcesFactory.Instance;
                 Assert.Equal(1.05, factory.RetrieveCmaxValue(), 9);
-                Assert.Equal(90, factory.CalculationNormativeElements.ReadTheta(ShortCircuitCableTheta.ThetaOne, 16, CableInsulation.PR));
+                Assert.Equal(90, factory.CalculationNormativeElements.ReadTheta(ShortCircuitCableTheta.ThetaZero, 16, CableInsulation.PR));
                 var node = (XmlNode)PropertyCache.GetPropertyNode(typeof(CustomerSoftware.Kernel.ElectricalEquipment.Switch), "EC.CMP.ATT.CoherenceMode");
                 Assert.Equal("User", node.SelectSingleNode("RangeValues/@defaultValue").Value);
             }

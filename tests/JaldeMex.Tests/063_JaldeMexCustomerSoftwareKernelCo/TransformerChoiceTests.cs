@@ -269,10 +269,10 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(new object[] { 3, 240.0, 0.82 }, new object[] { conductors.NumberOfConductor, Math.Round(conductors.ConductorCrossSection, 6), conductors.F });
 
                 // Ik3max at the busbar by hand: the MV network and the transformer, Z = 0.06 x 410^2 / 800000 and
-                // R = 8400 x (410/800000)^2, plus the cable's R and X, each a third of one conductor's.
+                // R = 8400 x (410/800000)^2, plus the cable's R (cold, 20 °C, for a maximum current) and X, each a third of one conductor's.
                 double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = 0.06 * 410 * 410 / 800000, rT = 8400 * Math.Pow(410 / 800000.0, 2);
                 Assert.Equal(0.08e-3 * 20 / 3, conductors.Reactance, 9);
-                double ik3 = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT + conductors.Resistance, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT) + conductors.Reactance, 2)));
+                double ik3 = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT + 0.01851 * 20 / (3 * 240), 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT) + conductors.Reactance, 2)));
                 Assert.Equal(ik3, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult)busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult).Ik3max.Value, 3);
             }
         }

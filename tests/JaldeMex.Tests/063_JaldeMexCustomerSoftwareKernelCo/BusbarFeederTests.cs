@@ -631,6 +631,41 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ABuswayDistributionsKsWeightsItsTapOffsAndItsDropsAreThoseOfLoadsSpreadAlongIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType)[2];
+                var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                Assert.True(project.Connect(busbar, busway));
+                for (int i = 0; i < 4; i++)
+                {
+                    var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                    Assert.True(project.Connect(busway, load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                }
+
+                // 4 x 10 kW at cos phi 0.8 on 400 V is 72.2 A; a Ks of 0.8 typed on the busway leaves 57.7 A.
+                var bts = (Bts)busway.DistributionItem.ElectricalComponent;
+                bts.Length.DisplayedValue = "100";
+                bts.Ks.DisplayedValue = "0.8";
+                var mode = busway.DistributionItem.ExploitationElectricalComponentDictionary.Values.Single();
+                double current = 0.8 * 4 * 12500 / (Math.Sqrt(3) * 400);
+                Assert.Equal(current, mode.CurrentDemand1.Value, 6);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // Fed from its upstream end with its loads spread evenly (kc 0.5), 100 m of BarA160 (R 0.62, X 0.11 mOhm/m
+                // hot) drops 0.5 x sqrt(3) x I x L x (R cos phi + X sin phi) / 400 V = 0.7025 %, between phases as between a
+                // phase and the neutral (balanced: no neutral current). The phase-neutral drop took no kc: 1.405 %.
+                Assert.Equal("BarA160", ((BtsSolution)busway.DistributionItem.SizingResult.CurrentSolution).Designation);
+                double drop = Math.Round(0.5 * Math.Sqrt(3) * current * 100 * (0.00062 * 0.8 + 0.00011 * 0.6) / 400 * 100, 6);
+                var calculated = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == busway.DistributionItem);
+                var total = calculated.ExploitationComponentCalculationDictionary.Values.Single().TotalVoltageDrop;
+                Assert.Equal(new[] { drop, drop }, new[] { total.ThreePhasedVoltageDrop, total.Phase1NeutralVoltageDrop }.Select(d => Math.Round(d, 6)));
+            }
+        }
+
+        [Fact]
         public void SubstationsInterconnectionsBuswaysCouplersCapacitorsAndUpsConnectAsTheirPaletteGroups()
         {
             using (var project = new KernelNetworkScope())

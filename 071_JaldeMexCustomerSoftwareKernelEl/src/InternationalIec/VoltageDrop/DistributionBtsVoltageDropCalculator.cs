@@ -74,6 +74,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec.
         }
 
         /// <summary>
+        /// Calculate the phase-neutral voltage drop from the phase and neutral currents, weighted as the other drops.
+        /// </summary>
+        public override double CalculatePhaseNeutralVoltageDrop(double phaseCosPhi, double neutralCosPhi, double phaseCurrent, double neutralCurrent)
+        {
+            return ApplyCentralSupplyPowerEffectIfNecessary(kc * base.CalculatePhaseNeutralVoltageDrop(phaseCosPhi, neutralCosPhi, phaseCurrent, neutralCurrent));
+        }
+
+        /// <summary>
         /// Calculate the three phase voltage drop
         /// </summary>
         /// <param name="cosPhi">The cos phi.</param>

@@ -74,6 +74,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 			tIgnitionProperty = new DoubleHashtableElectricalProperty(utilities, "EC.Light.ATT.TIgnition", GetType(), this, "TIgnition");
 			pnBallastFlipFlop = new BooleanElectricalProperty(utilities, "EC.Light.ATT.pnBallastFlipFlop", GetType(), this, "PnBallastFlipFlop");
 			UpdateCosPhiLight();
+			UpdateThdi3DefaultValue();
 		}
 
 		private void AddLinkedProperties()

@@ -1091,6 +1091,40 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ACableSizedOnItsNeutralBehindAFuseUnitWithoutNeutralFuseCarriesThePhaseFuse()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                cable.ElectricalComponent.Length.DisplayedValue = "10";
+                var load = (AbstractLoad)project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single().LoadItem.ElectricalComponent;
+
+                // 50 %: the neutral (3 x 0.5 x 36.1 A) sizes the cable behind the 3P3f fuse unit's 63 A, which has no
+                // neutral fuse; the neutral was sized on that missing fuse's 0 A (1.5 mm², Iz 24 A).
+                load.Thdi3.DisplayedValue = "50";
+                CableSolution solution = Calculate(project, cable);
+                Assert.Equal(CableActiveConductor.Neutral, solution.SizingConductor);
+                Assert.Equal(10, solution.NeutralConductorResult.NormativeConductorSection);
+                Assert.Equal(63, cable.ElectricalComponent.Izth.Value, 6);
+            }
+        }
+
+        [Fact]
+        public void ANewLightingLoadsLampTypeRateReachesItsCable()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType);
+                NetCable cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+
+                // The fluorescent type it starts with gives 25 % (it stayed 0 until the type changed): 0.86 on its 3P+N cable.
+                Assert.Equal(25, ((LoadBlock)blocks[2]).LoadItem.ElectricalComponent.Thdi3.Value);
+                Calculate(project, cable);
+                Assert.Equal(0.86, cable.ElectricalComponent.F3NeutralThdi3.Value, 6);
+            }
+        }
+
+        [Fact]
         public void AnAluminiumCableIsChosenFromTheCataloguesAluminiumConductors()
         {
             using (var project = new KernelNetworkScope())

@@ -509,6 +509,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             switch (polarityEnumeration)
             {
                 case PolarityEnumeration.ThreePhase:
+                case PolarityEnumeration.ThreePhases:
                 case PolarityEnumeration.Single:
                     // Three-phase and single polarity compare the Ik3 equivalent impedance with
                     // the UPS phase impedance for Ik2/Ik3.
@@ -520,6 +521,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 case PolarityEnumeration.TwoPhase:
                      return false;
                 case PolarityEnumeration.PhaseNeutral:
+                case PolarityEnumeration.OnePhaseNeutral:
                     // For a phase-neutral loop, the UPS impedance is phase plus neutral. For
                     // example, 0.02 + 0.03 = 0.05 is compared with ZEquivalentIk1Max.
                     if(equivalentImpedanceSet.ZEquivalentIk1Max.Impedance <= (upsImpedanceSet.ZPhaseIk1Max.Impedance + upsImpedanceSet.ZNeutralIk1Max.Impedance))

@@ -1,0 +1,52 @@
+namespace JaldeMex.Tests.ElectricalNetworkCalculation
+{
+    using System.IO;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>The short-circuit currents behind a UPS on its inverter, calculated through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class UpsShortCircuitTests
+    {
+        /// <summary>
+        /// The UPS limit read the circuit's polarity under another version's names (ThreePhase, PhaseNeutral), so a load
+        /// behind the UPS kept the network's 8907 A. By hand, the 60 kVA UPS chosen for 25 kVA has ZUps3 = 400 V x √2 / 270 A,
+        /// 2.1 Ω, far above the network's 0.027 Ω: its catalogue currents stand (Ik3 270 A, Ik1 450 A).
+        /// </summary>
+        [Theory]
+        [InlineData("20000", "3P", 270, 0)]
+        [InlineData("10000", "1P+N", 0, 450)]
+        public void ALoadBehindAUpsOnItsInverterGetsTheUpsCurrents(string power, string polarity, double ik3, double ik1)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                FunctionalBlock ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock upsOutput = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType);
+                FunctionalBlock upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, upsFeeder) && project.Connect(upsFeeder, ups)
+                    && project.Connect(ups, upsOutput) && project.Connect(upsOutput, upsBusbar) && project.Connect(upsBusbar, load));
+                var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                component.Pr.DisplayedValue = power;
+                component.Polarity.DisplayedValue = polarity;
+
+                // On Linux the calculation stops at the output breaker's curve step (WPF), after the short circuits.
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase());
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                ShortCircuitSet atLoad = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
+                    .Single(c => c.DesignElectricalNetworkComponent == cable).UpstreamConnectionDictionary.Values.Single().MaxShortCircuits;
+                Assert.Equal(new[] { ik3, ik1 }, new[] { atLoad.Ik3Max, atLoad.Ik1Max });
+            }
+        }
+    }
+}

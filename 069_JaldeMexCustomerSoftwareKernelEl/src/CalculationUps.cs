@@ -249,10 +249,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // Requires the displayed result to be a UpsDisplayResult and the downstream set to
             // hold a UPS set.
             myComponentImpedanceSet.UpsImpedanceSet.NbUps = ((UpsDisplayResult)this.DesignElectricalNetworkComponent.DisplayedResult).NbUps.Value;
-            // PM connection: the upstream values are copied, then the UPS's own Ik2 min, Ik1 min,
+            // PM (mutualized) connection: the upstream values are copied, then the UPS's own Ik2 min, Ik1 min,
             // neutral Ik1 min and If impedances are added in series. The max impedances keep their
             // upstream values.
-            if (electricalComponent.R1R2Connection.Value == UpsR1R2Connection.PM.ToString())
+            if (electricalComponent.R1R2Connection.Value == UpsR1R2Connection.PM.ToString() || electricalComponent.R1R2Connection.Value == UpsR1R2Connection.Mutualized.ToString())
             {
                 upstreamMyComponentImpedanceSet.CopyTo(myComponentImpedanceSet);
                 myComponentImpedanceSet.ZPhaseIk2Min += this.ShortCircuitImpedanceSetValue.ZPhaseIk2Min;

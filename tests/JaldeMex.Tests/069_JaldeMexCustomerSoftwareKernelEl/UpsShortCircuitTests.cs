@@ -4,6 +4,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -20,9 +21,10 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         /// 2.1 Ω, far above the network's 0.027 Ω: its catalogue currents stand (Ik3 270 A, Ik1 450 A).
         /// </summary>
         [Theory]
-        [InlineData("20000", "3P", 270, 0)]
-        [InlineData("10000", "1P+N", 0, 450)]
-        public void ALoadBehindAUpsOnItsInverterGetsTheUpsCurrents(string power, string polarity, double ik3, double ik1)
+        [InlineData("20000", "3P", false, 270, 0)]
+        [InlineData("10000", "1P+N", false, 0, 450)]
+        [InlineData("20000", "3P+N", true, 270, 450)]
+        public void ALoadBehindAUpsOnItsInverterGetsTheUpsCurrents(string power, string polarity, bool mutualized, double ik3, double ik1)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -38,6 +40,13 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
                 component.Pr.DisplayedValue = power;
                 component.Polarity.DisplayedValue = polarity;
+                if (mutualized)
+                {
+                    // Mutualised inputs (the user's locked choice) bound the network's currents by the UPS's (069 read them as PM, set by none).
+                    ElectricalProperty inputs = ((Ups)ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent).R1R2Connection;
+                    inputs.IsLocked = true;
+                    inputs.DisplayedValue = (string)((System.Collections.IDictionary)inputs.GetValueList())["Mutualized"];
+                }
 
                 // On Linux the calculation stops at the output breaker's curve step (WPF), after the short circuits.
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);

@@ -72,7 +72,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                     Guid.Empty,
                     VoltageDropIncreaseInfoMessageId, localizer,
                     ElectricalPropertyBuilder.Build(theSizedComponentName),
-                    ElectricalPropertyBuilder.Build(FromSection),
+                    ElectricalPropertyBuilder.Build(FromSection.ToString(CultureInfo.InvariantCulture)),
                     ElectricalPropertyBuilder.Build(NumberOfConductor == 1 ? ToSection.ToString(CultureInfo.InvariantCulture) : NumberOfConductor.ToString(CultureInfo.InvariantCulture) + "*" + ToSection.ToString(CultureInfo.InvariantCulture)));
 
             // The localized text is kept so the report can show it later without the localizer;

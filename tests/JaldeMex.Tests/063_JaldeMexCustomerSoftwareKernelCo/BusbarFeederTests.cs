@@ -1006,6 +1006,32 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AFarLoadsCableIsRaisedToItsPercentLimitAndBeyondAnySectionItsCableIsNamed()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+
+                // 20 kW at 400 m: 10 mm² carries 36.1 A, 35 mm² holds sqrt(3) I (R cos phi + X sin phi) / 400 V under the
+                // cable's 5 % (3.685 %); the section raised from was shown in amperes ("from 10 A to 35").
+                cable.ElectricalComponent.Length.DisplayedValue = "400";
+                MessagesNotifier.Instance.ClearAll();
+                Calculate(project, cable);
+                Assert.Equal("5 %", cable.ElectricalComponent.DeltaUMax.DisplayedValue + " " + cable.ElectricalComponent.DeltaUMax.UnitLabel);
+                Assert.Equal(3.685, cable.ElectricalComponent.VoltageDrop);
+                string raised = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "Sizing.SizingInformation.Cable.VoltageDrop.Increase").Text;
+                Assert.Contains("from 10", raised);
+                Assert.DoesNotContain(" A ", raised);
+
+                // At 100 km even 8 x 240 mm² drops more than 5 %: the calculation is refused and its message names the cable.
+                cable.ElectricalComponent.Length.DisplayedValue = "100000";
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Error.Cable.NoOfferFoundForParameter" && m.Text.StartsWith(cable.Name.Value));
+            }
+        }
+
+        [Fact]
         public void ANetworkAt60HzTakesA60HzTransformerAndScalesItsCablesReactanceOnce()
         {
             using (var project = new KernelNetworkScope())

@@ -1161,12 +1161,12 @@ namespace JaldeMex.Tests.KernelController063
                 var load = (AbstractLoad)project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single().LoadItem.ElectricalComponent;
 
                 // 50 %: the neutral (3 x 0.5 x 36.1 A) sizes the cable behind the 3P3f fuse unit's 63 A, which has no
-                // neutral fuse; the neutral was sized on that missing fuse's 0 A (1.5 mm², Iz 24 A).
+                // neutral fuse; the neutral was sized on that missing fuse's 0 A (1.5 mm², Iz 24 A); it takes the fuse's K3 1.1.
                 load.Thdi3.DisplayedValue = "50";
                 CableSolution solution = Calculate(project, cable);
                 Assert.Equal(CableActiveConductor.Neutral, solution.SizingConductor);
                 Assert.Equal(10, solution.NeutralConductorResult.NormativeConductorSection);
-                Assert.Equal(63, cable.ElectricalComponent.Izth.Value, 6);
+                Assert.Equal(1.1 * 63, cable.ElectricalComponent.Izth.Value, 6);
             }
         }
 

@@ -3,7 +3,11 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System;
     using System.IO;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
@@ -61,7 +65,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 network = Session.CurrentKernelProject;
                 Assert.Equal("3", presenter.CablesParameters.Single(row => row.ParameterElecProp == network.CablesMaxDeltaU).ParameterElecProp.DisplayedValue);
                 Assert.Equal("Half", presenter.CablesParameters.Single(row => row.ParameterElecProp == network.CablesNeutralPhaseCsaRequested).ParameterElecProp.DisplayedValue);
-                Assert.Equal(16, presenter.ElectricalNetworkParameters.Count + presenter.SwitchgearParameters.Count + presenter.FuseCombinationUnitParameters.Count
+                Assert.Equal(18, presenter.ElectricalNetworkParameters.Count + presenter.SwitchgearParameters.Count + presenter.FuseCombinationUnitParameters.Count
                                  + presenter.CablesParameters.Count + presenter.BTSParameters.Count + presenter.LoadParameters.Count);
             }
             finally
@@ -72,8 +76,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             }
         }
 
-        [Fact]
-        public void EachRow_IsLabelledByItsPropertysHelpTextAndUnit()
+        /// <summary>A new project, shown on the network definition screen as the start page's New does.</summary>
+        private static SE_WPF_ModuleNetworkDefinitionPresenter NewProjectShown()
         {
             var events = new Microsoft.Practices.Composite.Events.EventAggregator();
             Session.CreateKernelController();
@@ -81,6 +85,42 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             var presenter = new SE_WPF_ModuleNetworkDefinitionPresenter(events);
             Assert.True(Session.NewProject());
             events.GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs(string.Empty, true));
+            return presenter;
+        }
+
+        [Fact]
+        public void TheFuseRowsAreShown_AndTheirSettingReachesTheNetworksFuses()
+        {
+            var presenter = NewProjectShown();
+            Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock))
+                .LaunchUseCase(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType));
+
+            // The palette's fuse circuits are enabled in this area: the fuse group lists the fuse technology and the
+            // fuse sized alone (071's file gave AreFusesEnabled no default, so the group stayed empty and hidden).
+            ElectricalDistribution network = Session.CurrentKernelProject;
+            Assert.True(presenter.AreFusesEnabled);
+            var fuseRows = presenter.FuseCombinationUnitParameters.Select(row => row.ParameterElecProp).ToList();
+            Assert.Equal(new ElectricalProperty[] { network.FuseTechnology, network.IsFuseSizedAlone }, fuseRows);
+
+            // The user agrees to apply the setting to the network's fuses.
+            EventHandler<MessageEventArgs> agree = (sender, e) => e.Messages.Where(m => m.Identifier == "SRPController.Apply.DefaultProperty").ToList().ForEach(m => m.UserAnswer = true);
+            MessagesNotifier.Instance.MessagesAdded += agree;
+            try
+            {
+                fuseRows[1].DisplayedValue = fuseRows[1].AllowedDisplayedValues.First();
+            }
+            finally
+            {
+                MessagesNotifier.Instance.MessagesAdded -= agree;
+            }
+            Assert.True(Session.KernelController.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.Values
+                .Select(c => c.ElectricalComponent).OfType<FuseCombinationUnit>().Single().IsFuseSizedAlone.Value);
+        }
+
+        [Fact]
+        public void EachRow_IsLabelledByItsPropertysHelpTextAndUnit()
+        {
+            var presenter = NewProjectShown();
 
             // The view labels each row by its help text, which 066's dictionary gives (its key, such as
             // "ElectricalDistributionEC.NET.ATT.Frequency.HelpText", showed without it).

@@ -88,10 +88,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             if (ups != null)
             {
-                // With R1 and R2 not linked, sizing goes ahead only if the network component
+                // With R1 and R2 not linked (separated), sizing goes ahead only if the network component
                 // reports current propagation in separated R1/R2. Otherwise a warning is queued
                 // and sizing is refused.
-                if (Object.Equals(ups.R1R2Connection.Value, UpsR1R2Connection.NoLink.ToString()))
+                if (Object.Equals(ups.R1R2Connection.Value, UpsR1R2Connection.NoLink.ToString()) || Object.Equals(ups.R1R2Connection.Value, UpsR1R2Connection.Separated.ToString()))
                 {
                     // This is a direct cast, so it throws if the network component is not a
                     // NetUps.

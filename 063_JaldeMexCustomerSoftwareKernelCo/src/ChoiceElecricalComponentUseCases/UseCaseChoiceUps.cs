@@ -190,6 +190,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUs
             {
                 case UpsSizingResult.Ok:
                     {
+                        netUps.SizingResult.SolutionList.AddRange(upsSizingController.UpsSolutions.ToArray());
                         if (resetSolutions)
                         {
                             // The chosen solution is replaced only when the caller asked for a
@@ -197,7 +198,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUs
                             // is refreshed.
                             netUps.CurrentSolution = upsSizingController.UpsSolution;
                         }
-                        netUps.SizingResult.SolutionList.AddRange(upsSizingController.UpsSolutions.ToArray());
 
                         break;
                     }

@@ -899,11 +899,20 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
-        [Fact]
-        public void TheCalculationPassesAUpsOnItsNormalInputAndSizesTheLoadBehindIt()
+        /// <summary>
+        /// A UPS's inputs are separate by default: the calculation sizes it only once an operating mode feeds its bypass (R1
+        /// open there), else asks for that mode (069 read the separate inputs as NoLink, set by none, so never asked). Its
+        /// choice lists each UPS once (the chosen one was listed twice).
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheCalculationPassesAUpsOnItsNormalInputAndSizesTheLoadBehindIt(bool bypassMode)
         {
             using (var project = new KernelNetworkScope())
             {
+                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                Assert.True(!bypassMode || ((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
                 FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
@@ -914,13 +923,23 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(project.Connect(source, busbar) && project.Connect(busbar, upsFeeder) && project.Connect(upsFeeder, ups)
                     && project.Connect(ups, upsOutput) && project.Connect(upsOutput, upsBusbar) && project.Connect(upsBusbar, load));
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetUps netUps = ups.ElectricalComponents.Values.OfType<NetUps>().Single();
+                Assert.Equal(new[] { "UpsA60", "UpsA20" }, netUps.SizingResult.SolutionList.Select(s => ((UpsSolution)s).Designation.ToString()));
+                if (bypassMode)
+                {
+                    var backup = netUps.ExploitationElectricalComponentDictionary.Single(m => m.Key != main).Value;
+                    BooleanElectricalProperty r1 = ((IExploitationNetUps)backup).IsR1Closed;
+                    Assert.True(((UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyUps)).LaunchUseCase(backup, r1, false, r1.LocalizeValue(false)));
+                }
 
-                // A UPS's inputs are separate by default; the calculation stops at the output breaker's curve step (WPF).
+                // With its bypass fed, the calculation stops at the output breaker's curve step (WPF); else at the UPS.
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
-                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
+                Assert.Equal(bypassMode, Record.Exception(() => calculate.LaunchUseCase()) is FileNotFoundException);
+                var calculations = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values;
+                Assert.Equal(!bypassMode, calculations.Single(c => c.DesignElectricalNetworkComponent == netUps).ComponentSizingResult.SizingMessageCollection
+                    .Any(m => m.Identifier == "CRTL.CheckExploitationModeUps.Warning.CreateExploitationModeForUps"));
                 NetCable loadCable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
-                Assert.NotNull(project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
-                    .Single(c => c.DesignElectricalNetworkComponent == loadCable).SizingController.ComponentSizingResult.CurrentSolution);
+                Assert.Equal(bypassMode, calculations.Single(c => c.DesignElectricalNetworkComponent == loadCable).SizingController?.ComponentSizingResult.CurrentSolution != null);
             }
         }
 

@@ -28,6 +28,9 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         {
             using (var project = new KernelNetworkScope())
             {
+                // Separate inputs are calculated once a second operating mode feeds the bypass (R1 open there).
+                System.Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                Assert.True(mutualized || ((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
                 FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
@@ -40,7 +43,14 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
                 component.Pr.DisplayedValue = power;
                 component.Polarity.DisplayedValue = polarity;
-                if (mutualized)
+                NetUps netUps = ups.ElectricalComponents.Values.OfType<NetUps>().Single();
+                if (!mutualized)
+                {
+                    var backup = netUps.ExploitationElectricalComponentDictionary.Single(m => m.Key != main).Value;
+                    BooleanElectricalProperty r1 = ((IExploitationNetUps)backup).IsR1Closed;
+                    Assert.True(((UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyUps)).LaunchUseCase(backup, r1, false, r1.LocalizeValue(false)));
+                }
+                else
                 {
                     // Mutualised inputs (the user's locked choice) bound the network's currents by the UPS's (069 read them as PM, set by none).
                     ElectricalProperty inputs = ((Ups)ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent).R1R2Connection;
@@ -53,7 +63,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase());
                 NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
                 ShortCircuitSet atLoad = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
-                    .Single(c => c.DesignElectricalNetworkComponent == cable).UpstreamConnectionDictionary.Values.Single().MaxShortCircuits;
+                    .Single(c => c.DesignElectricalNetworkComponent == cable).UpstreamConnectionDictionary.Values.Single().ExploitationCalculationConnexionDictionary[main].ShortCircuitSetValue;
                 Assert.Equal(new[] { ik3, ik1 }, new[] { atLoad.Ik3Max, atLoad.Ik1Max });
             }
         }

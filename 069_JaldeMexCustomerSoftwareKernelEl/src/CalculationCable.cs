@@ -636,7 +636,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                         var fuseSolution = aSwitchgearSolution as FuseCombinationUnitSolution;
                         if (fuseSolution != null) {
                             this.SizingWishes.ISizePhase = fuseSolution.PhaseRating;
-                            this.SizingWishes.ISizeNeutral = fuseSolution.HasNeutralFuse ? fuseSolution.NeutralRating : this.SizingWishes.ISizePhase;
+                            this.SizingWishes.ISizeNeutral = fuseSolution.HasNeutralFuse ? fuseSolution.NeutralRating : Math.Max(this.SizingWishes.ISizePhase, protection.SizingWishes.ISizeNeutral);
                             this.SizingWishes.ProtectionType = IBreakProtectionTypeOf.Fuse;
                         }
                     }

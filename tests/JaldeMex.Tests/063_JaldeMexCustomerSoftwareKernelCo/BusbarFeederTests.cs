@@ -1140,7 +1140,14 @@ namespace JaldeMex.Tests.KernelController063
                 CableSolution solution = Calculate(project, cable);
                 Assert.Equal(CableActiveConductor.Neutral, solution.SizingConductor);
                 Assert.Equal(10, solution.NeutralConductorResult.NormativeConductorSection);
-                Assert.Equal(63, cable.ElectricalComponent.Izth.Value, 6);
+                Assert.Equal(1.1 * 63, cable.ElectricalComponent.Izth.Value, 6);
+
+                // A neutral current above that fuse sizes it, as a breaker is sized on it: 50 A at 60 % carries 90 A, which
+                // the 63 A sized as 10 mm² (Iz 80 A); now 16 mm², Iz 107 A.
+                load.Pr.DisplayedValue = "27713";
+                load.Thdi3.DisplayedValue = "60";
+                Assert.Equal(16, Calculate(project, cable).NeutralConductorResult.NormativeConductorSection);
+                Assert.True(cable.ElectricalComponent.Iz.Value >= 90);
             }
         }
 

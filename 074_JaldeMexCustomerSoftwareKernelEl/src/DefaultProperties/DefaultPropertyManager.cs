@@ -78,7 +78,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
 
         /// <summary>
         /// Returns every matching link, never null. The list is empty when nothing matches. A
-        /// shared list, such as the Bts one registered under two keys, is scanned once per key, so
+        /// shared list, such as the Bts one registered under three keys, is scanned once per key, so
         /// its matches can appear twice.
         /// </summary>
         public List<IDefaultPropertyLink> FindDefaultPropertyLinks(ElectricalProperty property)
@@ -142,10 +142,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
 
             allDefaultProperties.Add(typeof(Cable).Name, cableDefaultProperties);
             allDefaultProperties.Add(typeof(BtsDistribution).Name, btsDefaultProperties);
-            // BtsDistribution and BtsLink map to the same list, so the links built by
-            // AddBtsDefaultProperty apply to both. Adding a link for one of them also changes the
-            // other.
+            // BtsDistribution, BtsLink and BtsLighting map to the same list, so the links built by
+            // AddBtsDefaultProperty apply to all three. Adding a link for one of them also changes the
+            // others.
             allDefaultProperties.Add(typeof(BtsLink).Name, btsDefaultProperties);
+            allDefaultProperties.Add(typeof(BtsLighting).Name, btsDefaultProperties);
             allDefaultProperties.Add(typeof(PassiveLoad).Name, passiveLoadDefaultProperties);
             allDefaultProperties.Add(typeof(Lighting).Name, ligthningtProperties);
             allDefaultProperties.Add(typeof(Socket).Name, socketProperties);

@@ -108,7 +108,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             ExploitationCalculationConnexion single = CableEnd();
             single.CalculateEquivalentImpedance(SystemEarthingArrangementEnumeration.TNS, 1, false);
             single.CalculateShortCircuit(SystemEarthingArrangementEnumeration.TNS, PolarityEnumeration.ThreePhasesNeutral, 400, true);
-            UpsImpedanceAndShortCircuitObject ups = new UpsImpedanceAndShortCircuitObject { Ik3 = 2000, Ik2 = 1700, Ik1 = 3000, NbUps = 2 };
+            UpsImpedanceAndShortCircuitObject ups = new UpsImpedanceAndShortCircuitObject { Ik3 = 2000, Ik2 = 1700, Ik1 = 3000, NbUps = 1 };
 
             single.UpdateShortCircuitFromUps(ups);
 
@@ -118,6 +118,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             Assert.Equal(2734.1, single.ShortCircuitSetValue.Ik1Min, 1);
 
             // Two mutualized UPS add their currents, never beyond what the network gives.
+            ups.NbUps = 2;
             ExploitationCalculationConnexion mutualized = CableEnd();
             mutualized.CalculateEquivalentImpedance(SystemEarthingArrangementEnumeration.TNS, 1, false);
             mutualized.CalculateShortCircuit(SystemEarthingArrangementEnumeration.TNS, PolarityEnumeration.ThreePhasesNeutral, 400, true);

@@ -22,6 +22,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         /// </summary>
         [Theory]
         [InlineData("20000", "3P", false, 270, 0)]
+        [InlineData("80000", "3P", false, 540, 0)]
         [InlineData("10000", "1P+N", false, 0, 450)]
         [InlineData("20000", "3P+N", true, 270, 450)]
         public void ALoadBehindAUpsOnItsInverterGetsTheUpsCurrents(string power, string polarity, bool mutualized, double ik3, double ik1)

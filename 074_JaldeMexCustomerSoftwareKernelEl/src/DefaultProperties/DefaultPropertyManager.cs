@@ -160,6 +160,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
             allDefaultProperties.Add(typeof(Busbar).Name, busbarDefaultProperties);
             allDefaultProperties.Add(typeof(SurgeArrester).Name, surgeDefaultProperties);
             allDefaultProperties.Add(typeof(PowerTransformer).Name, powerTransformerDefaultProperties);
+            allDefaultProperties.Add(typeof(ElectricalEquipment.InternationalIec.LVLVPowerTransformer).Name, powerTransformerDefaultProperties);
         }
 
         private void IntializeSourceDefaultProperties()

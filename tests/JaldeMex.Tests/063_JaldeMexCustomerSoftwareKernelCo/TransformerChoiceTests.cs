@@ -240,6 +240,24 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AnLvLvTransformerAddedToA60HzNetworkIsChosenAmongTheCatalogues60HzTransformers()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.Network.ElectricalDistributionSolutionItem.Frequency.DisplayedValue = "60";
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+
+                // It takes the network's frequency as the HV/LV transformer does (it kept 50 Hz, and 5 kW took the
+                // catalogue's 25 kVA 400/400 V transformer, made for 50 Hz only): the 60 Hz 10 kVA 400/230 V one.
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                var solution = (LVLVTransformerSolution)transformer.CurrentSolution;
+                Assert.Equal(new object[] { 60, 10000, 230.0 }, new object[] { ((PowerTransformer)transformer.ElectricalComponent).Frequency.Value, solution.Sr, solution.Vr });
+            }
+        }
+
+        [Fact]
         public void AnEightHundredKvaSiteOnFusesSizesWithTheCataloguesNh4FuseAndThreeParallelCables()
         {
             using (var project = new KernelNetworkScope())

@@ -665,6 +665,57 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Theory]
+        [InlineData(null, "0.7", "BarA250", 0.625 * 0.0004 * 0.8 + 0.625 * 0.00009 * 0.6, 63)]
+        [InlineData(null, "0.5", null, 0, 63)]
+        [InlineData(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType, "1.2", "BarA250", 0.0004 * 0.8 + 0.00009 * 0.6, 63)]
+        [InlineData(FunctionalBlockTypeEnumeration.BtsSocketLoadBlockType, "2", "BarA160", 0.00078 * 0.8 + 0.00024 * 0.6, 32)]
+        public void ABuswaysSizingKeepsItsDropUnderTheNetworksBuswayLimit(FunctionalBlockTypeEnumeration? linkLoad, string maxDeltaU, string designation, double impedance, double rating)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.Network.ElectricalDistributionSolutionItem.BtsMaxDeltaU.DisplayedValue = maxDeltaU;
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, linkLoad ?? FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                ElectricalNetworkComponent busway = blocks[2].ElectricalComponents.Values.FirstOrDefault(c => c.ElectricalComponent is Bts);
+                if (linkLoad == null)
+                {
+                    var distribution = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                    Assert.True(project.Connect(blocks[2], distribution));
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                        Assert.True(project.Connect(distribution, load));
+                        ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                    }
+                    busway = distribution.DistributionItem;
+                    ((Bts)busway.ElectricalComponent).Ks.DisplayedValue = "0.8";
+                }
+                else
+                {
+                    // A 1P+N socket's busway link takes its polarity; the passive load's stays 3P+N.
+                    ElectricalComponent load = ((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                    bool socket = linkLoad == FunctionalBlockTypeEnumeration.BtsSocketLoadBlockType;
+                    ((AbstractLoad)load).Pr.DisplayedValue = socket ? "3000" : "20000";
+                    load.Polarity.DisplayedValue = (string)((System.Collections.IDictionary)load.Polarity.GetValueList())[socket ? "OnePhaseNeutral" : "ThreePhasesNeutral"];
+                    Assert.Equal(load.Polarity.Value, busway.ElectricalComponent.Polarity.Value);
+                }
+                ((Bts)busway.ElectricalComponent).Length.DisplayedValue = "100";
+
+                // 100 m sized on its protection's rating (Ks 0.8 keeps the distribution's under 63 A) at cos phi 0.8 drops sqrt(3) x I x L x (R cos phi + X sin phi) / 400 V,
+                // with the tap-offs' kc (4 loads spread from the upstream end: 0.625) on a distribution and the phase-neutral
+                // loop's R and X on 1P+N. BarA160 gives 0.958 % on the distribution and 1.533 % on the 3P+N link, over their
+                // limits, so BarA250 is taken; under 0.638 % no busway is left (the filter read another version's applications
+                // and polarities, found 0 % and kept BarA160 under any limit).
+                MessagesNotifier.Instance.ClearAll();
+                bool sized = ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+                var solution = (BtsSolution)busway.SizingResult.CurrentSolution;
+                Assert.Equal(designation != null, sized);
+                Assert.Equal(designation, solution?.Designation);
+                Assert.Equal(Math.Sqrt(3) * rating * 100 * impedance / 400 * 100, solution?.DeltaU ?? 0, 6);
+                Assert.Equal(designation == null, MessagesNotifier.Instance.Messages.Any(m => m.Identifier == "Sizing.Bts.Error.NoBtsForVoltageDrop" && m.Text == "No bts for voltage drop."));
+            }
+        }
+
         [Fact]
         public void SubstationsInterconnectionsBuswaysCouplersCapacitorsAndUpsConnectAsTheirPaletteGroups()
         {

@@ -53,26 +53,26 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
         /// </summary>
         private static double CaculateDeltaU(double iSize, double cosPhi, double theKc, PolarityEnumeration polarity, double length, BtsApplicationTypeOf btsApplicationTypeOf, BtsSolution btsSolution)
         {
-            if (btsApplicationTypeOf == BtsApplicationTypeOf.TransmissionWithMeasurement || btsApplicationTypeOf == BtsApplicationTypeOf.Transmission)
+            if (btsApplicationTypeOf == BtsApplicationTypeOf.HorizontalTransport || btsApplicationTypeOf == BtsApplicationTypeOf.VerticalTransport)
             {
                 var calculator = new TransmissionBtsVoltageDropCalculator();
                 calculator.Initialize(length, btsSolution.Impedances);
                 switch (polarity)
                 {
-                    case (PolarityEnumeration.Balanced):
-                    case (PolarityEnumeration.TripleBalanced):
+                    case (PolarityEnumeration.ThreePhases):
+                    case (PolarityEnumeration.ThreePhasesNeutral):
                         return calculator.CalculateThreePhaseVoltageDrop(cosPhi, iSize);
                     case (PolarityEnumeration.SinglePhaseLN):
                         // Same power factor and current are passed for both conductors of the
                         // single-phase LN case.
                         return calculator.CalculatePhasePhaseVoltageDrop(cosPhi, cosPhi,iSize, iSize);
-                    case (PolarityEnumeration.SinglePhaseNL):
+                    case (PolarityEnumeration.OnePhaseNeutral):
                         return calculator.CalculatePhaseNeutralVoltageDrop(cosPhi, iSize); 
                     default:
                         throw new NotSupportedException();
                 }
             }
-            if (btsApplicationTypeOf == BtsApplicationTypeOf.Distribution || btsApplicationTypeOf == BtsApplicationTypeOf.DistributionWithMeasurement)
+            if (btsApplicationTypeOf == BtsApplicationTypeOf.HorizontalDistribution || btsApplicationTypeOf == BtsApplicationTypeOf.VerticalDistribution)
             {
                 var calculator = new DistributionBtsVoltageDropCalculator();
                 // Distribution drop depends on supply position and Kc, so Bts15 must already have
@@ -82,8 +82,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
                 calculator.Initialize(isCentral ? ElectricalResources.InternationalIec.VoltageDrop.BtsPowerSupplyLocation.Central : ElectricalResources.InternationalIec.VoltageDrop.BtsPowerSupplyLocation.Extremity, theKc,length,btsSolution.Impedances);
                 switch (polarity)
                 {
-                    case (PolarityEnumeration.Balanced):
-                    case (PolarityEnumeration.TripleBalanced):
+                    case (PolarityEnumeration.ThreePhases):
+                    case (PolarityEnumeration.ThreePhasesNeutral):
                         return calculator.CalculateThreePhaseVoltageDrop(cosPhi, iSize);
                     // Any polarity other than the three-phase ones throws for distribution
                     // trunking.

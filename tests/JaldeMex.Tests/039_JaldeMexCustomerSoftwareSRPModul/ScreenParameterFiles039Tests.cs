@@ -127,9 +127,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.NotEqual(0.0, double.Parse(cableRows["DisplaySolution.DeltaU"], System.Globalization.CultureInfo.CurrentCulture));
                     Assert.Equal("63", Rows(presenter, load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project)["DisplaySolution.PhaseRating"]);
                     // The load's Ik at the end of its 100 m cable, for its three-phase connection (All): by hand, the cable
-                    // cold (20 °C) for a maximum current, KernelNetworkScope.TransformerIk3Max(0.01851 x 100 / 10, 0.08e-3 x 100).
-                    Assert.Equal("1232", Rows(presenter, load.LoadItem, project)["DisplaySolution.Ik3Max"]);
-                    Assert.Equal("8907", Rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+                    // cold (20 °C) for a maximum current, KernelNetworkScope.TransformerIk3Max(0.01851 x 100 / 10, 0.08e-3 x 100),
+                    // the source's impedance times 069's Km 0.911 for the 90 kW motor (1232 and 8907 A without it).
+                    Assert.Equal("1239", Rows(presenter, load.LoadItem, project)["DisplaySolution.Ik3Max"]);
+                    Assert.Equal("9776", Rows(presenter, busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
                     IDictionary<string, string> starter = Rows(presenter, motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single(), project);
                     Assert.Equal(new[] { "Ctr185", "ThR180" }, new[] { starter["ContactorDisplaySolution.Designation"], starter["ThermalRelayDisplaySolution.Designation"] });
                 }

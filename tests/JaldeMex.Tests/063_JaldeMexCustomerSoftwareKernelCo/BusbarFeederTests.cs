@@ -159,9 +159,11 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(5.0, ((IHasThermalRelayResult)motorFuse).ThermalRelayDisplayedResult.TripClass.Value);
 
                 // Ik3max at the 250 kVA transformer's terminals (the cables are 0 m long), by hand as on the small
-                // network: 8907 A. The load's fuse carrier makes Ip = 1.7 x Ik3max (ANSI band to 10 kA); it was sized
+                // network: 8907 A, its source impedance times 069's Km for the 90 kW motor's 110.9 kVA (over a quarter
+                // of 250 kVA): 9776 A. The load's fuse carrier makes Ip = 1.7 x Ik3max (ANSI band to 10 kA); it was sized
                 // on 0 A, no fuse being a short-circuit node.
-                double ik3 = KernelNetworkScope.TransformerIk3Max(0, 0);
+                double motorDemand = source.ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().ExploitationElectricalComponentDictionary.Values.Single().ApparenteMotorPowerDemand.Value;
+                double ik3 = KernelNetworkScope.TransformerIk3Max(0, 0) * (5 * 250000 + (1.1 * motorDemand)) / (5 * 250000);
                 Assert.Equal(1.7 * ik3, fuse(load).FuseCarrierIp, 3);
                 // The motor shows its feeder's currents as the load does (they stayed 0: it had no calculation component).
                 var loadShown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
@@ -449,6 +451,24 @@ namespace JaldeMex.Tests.KernelController063
                 motor = choose(11000, "True", MotorBlockStartUpTypeOf.DirectOnLine);
                 Assert.Equal(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, motor.BlockType);
                 Assert.False(((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
+            }
+        }
+
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType, 3 * 36950.4)]
+        [InlineData(FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType, 0.0)]
+        public void AMotorOnLineIsMotorDemandAtItsTransformerAndADrivenOneIsNot(FunctionalBlockTypeEnumeration type, double motorDemand)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(type);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+
+                // The 90 kW motor's 160 A at 400 V (110.9 kVA) is the motor demand that 069's Km reads; its drive clears it.
+                NetPowerTransformer transformer = source.ElectricalComponents.Values.OfType<NetPowerTransformer>().Single();
+                Assert.Equal(motorDemand, transformer.ExploitationElectricalComponentDictionary.Values.Single().ApparenteMotorPowerDemand.Value, 0);
             }
         }
 

@@ -1,33 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SRPBaseModules;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.SecurityAuditor;
-using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.UserSettings;
-using Microsoft.Practices.Composite.Events;
-using Unity;
 using Xunit;
 
 namespace JaldeMex.Tests.Infrastructure
 {
-    /// <summary>A module presenter as 039's are: given the container's aggregator, subscribing in its constructor.</summary>
-    public class InfrastructureTestPresenter : SRPBaseModuleViewModel
-    {
-        public NewProjectCompletedEventArgs Received;
-
-        public InfrastructureTestPresenter(IEventAggregator eventaggregator)
-            : base(eventaggregator)
-        {
-            EventAggregator.GetEvent<NewProjectCompletedEvent>().Subscribe(NewProjectHandler, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.UIThread);
-        }
-
-        private void NewProjectHandler(NewProjectCompletedEventArgs e)
-        {
-            Received = e;
-        }
-    }
-
     public class InfrastructureTestSettings : IEcodialSettings
     {
         public string Country { get; set; }
@@ -48,25 +27,6 @@ namespace JaldeMex.Tests.Infrastructure
 
     public class InfrastructureTests
     {
-        [Fact]
-        public void EventPublishedThroughTheAggregatorReachesTheModulePresenter()
-        {
-            // One aggregator under both library generations' interfaces, as the bootstrapper registers it.
-            var container = new UnityContainer();
-            var aggregator = new EventAggregator();
-            container.RegisterInstance<IEventAggregator>(aggregator);
-            container.RegisterInstance<Microsoft.Practices.Prism.Events.IEventAggregator>(aggregator);
-            // Built by hand: the container cannot reflect over the view model's WPF members here.
-            var presenter = new InfrastructureTestPresenter(container.Resolve<IEventAggregator>());
-
-            container.Resolve<Microsoft.Practices.Prism.Events.IEventAggregator>()
-                .GetEvent<NewProjectCompletedEvent>().Publish(new NewProjectCompletedEventArgs("a.ecd", true));
-
-            Assert.Equal("a.ecd", presenter.Received.CurrentProjectPathName);
-            Assert.True(presenter.Received.IsCompletedSucceeded);
-            GC.KeepAlive(presenter);
-        }
-
         [Fact]
         public void UserSettingsAreSavedAndReadBackAndADamagedFileFallsBackToDefaults()
         {

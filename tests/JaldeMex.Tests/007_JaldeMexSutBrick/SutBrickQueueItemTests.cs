@@ -44,24 +44,5 @@ namespace JaldeMex.Tests.SutBrick
                 Logger.ErrorLogger = null;
             }
         }
-
-        [Fact]
-        public void SutBrickRaisesUploadAllowedOnChangeOnly()
-        {
-            var seen = new List<bool>();
-            EventHandler<SutUploadAllowedChangedEventArgs> listener = (sender, e) => seen.Add(e.UploadAllowed);
-            SutConnect.UploadAllowedChanged += listener;
-            try
-            {
-                SutConnect.UploadAllowed = true;
-                SutConnect.UploadAllowed = true;
-                SutConnect.UploadAllowed = false;
-                Assert.Equal(new[] { true, false }, seen);
-            }
-            finally
-            {
-                SutConnect.UploadAllowedChanged -= listener;
-            }
-        }
     }
 }

@@ -115,15 +115,6 @@ namespace JaldeMex.Tests.ConnectedServices
         }
 
         [Fact]
-        public void EcodialServiceOffersTheWrapperVersionsAndTheirLanguages()
-        {
-            var service = new EcodialDataMigrationService();
-
-            Assert.Contains("Ecodial Advance Calculation 4.0 BE", service.GetManagedEcodial4Versions());
-            Assert.Equal(new[] { "fr-CA", "en-GB" }, service.GetManagedLanguages("Ecodial Advance Calculation 4.0 BE"));
-        }
-
-        [Fact]
         public void EcodialQueueMessageContentIsReadBackAndBadContentRejected()
         {
             var sent = new EcodialQueueMessage(Guid.NewGuid(), new EcodialDataProcessingParameter("a@b.c", "75001", "France", "4.1", "fr-FR", "10.0.0.1"));

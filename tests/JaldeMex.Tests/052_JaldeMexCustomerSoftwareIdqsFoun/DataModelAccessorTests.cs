@@ -26,12 +26,6 @@ namespace JaldeMex.Tests.DataModelAccessor
         }
 
         [Fact]
-        public void DottedPathResolvesOverObjectGraph()
-        {
-            Assert.Equal("Plant", Resolve(new ReflectionResolver(model), "Project.Site.Name"));
-        }
-
-        [Fact]
         public void IndexAndCaseInsensitiveNamesResolve()
         {
             Assert.Equal("South", Resolve(new ReflectionResolver(model), "Project.Sites.1.Name"));

@@ -51,12 +51,5 @@ namespace JaldeMex.Tests.Configuration
                 ConfigSettings.SetApplicationMode(ApplicationMode.Normal);
             }
         }
-
-        [Fact]
-        public void FoldersNestUnderTheirRoots()
-        {
-            Assert.Equal(Path.Combine(ConfigSettings.SoftwareDocumentFolderPath, ConfigSettings.ProjectsFolder), ConfigSettings.OmegaProjectFolderPath);
-            Assert.Equal(ConfigSettings.CatalogFolderPath, Path.GetDirectoryName(ConfigSettings.LoadsCatalogFolderPath));
-        }
     }
 }

@@ -854,8 +854,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             #region ================================================================ Withdrawability ------------- STEP 11
 
             // Optional feature filters from here on narrow the list only when the wish is not
-            // NotSelected.
-            if (errorsFound == false && wishes.IsWithdrawable != WithDrawability.NotSelected)
+            // NotSelected or Any (the entries' no preference).
+            if (errorsFound == false && wishes.IsWithdrawable != WithDrawability.NotSelected && wishes.IsWithdrawable != WithDrawability.Any)
             {
                 Boolean desiredWithdrawable = false;
 
@@ -880,7 +880,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
             #region ================================================================ Breaking visibility ------------- STEP 12
 
-            if (errorsFound == false && wishes.IsBreakingVisible != BreakingVisibilityTypeEnumeration.NotSelected)
+            if (errorsFound == false && wishes.IsBreakingVisible != BreakingVisibilityTypeEnumeration.NotSelected && wishes.IsBreakingVisible != BreakingVisibilityTypeEnumeration.Any)
             {
                 Boolean desiredBreakingVisibility = false;
 
@@ -907,7 +907,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
             #region ================================================================ Remote Insulation ------------- STEP 13
 
-            if (errorsFound == false && wishes.HasRemoteOpening != HasRemoteOpeningTypeEnumeration.NotSelected)
+            if (errorsFound == false && wishes.HasRemoteOpening != HasRemoteOpeningTypeEnumeration.NotSelected && wishes.HasRemoteOpening != HasRemoteOpeningTypeEnumeration.Any)
             {
                 Boolean desiredRemoteInsulation = false;
 

@@ -177,6 +177,48 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
         }
     }
 
+    /// <summary>The switch chosen from the catalogue for the wishes its calculation builds, on a network built through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class SwitchChoiceTests
+    {
+        [Fact]
+        public void ASwitchWithNoPreferenceForItsBreakingTakesTheCatalogueSwitchOfItsCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                // In TN-C the 3P+N switch breaks 3 poles, as the catalogue's switches do.
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TN-C";
+                FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock load = project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[1], interconnection) && project.Connect(interconnection, busbar) && project.Connect(busbar, load));
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                NetSwitch netSwitch = interconnection.ElectricalComponents.Values.OfType<NetSwitch>().Single();
+
+                // The calculation builds the switch's calculation component (here it refuses the unpowered first load); its
+                // wishes are built as 069 builds them from the switch's own entries (Any for withdrawable, breaking
+                // visibility and remote opening), with no upstream breaker: its run stops before them behind a fuse (README 069).
+                ((CustomerSoftware.Kernel.Controller.UseCaseCalculateNetwork)project.Controller.GetUseCase(CustomerSoftware.Kernel.Controller.KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+                var calculation = (CustomerSoftware.Kernel.ElectricalNetworkCalculation.CalculationSwitch)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == netSwitch);
+                var component = (CustomerSoftware.Kernel.ElectricalEquipment.Switch)netSwitch.ElectricalComponent;
+                Assert.True(calculation.CreateSizingWishes(false, false, false, false, null, -1, -1, 0, 0, 0, false, IProtectApplication.MainSwitchAndFeeder, false, null,
+                    (WithDrawability)Enum.Parse(typeof(WithDrawability), component.IsWithdrawable.Value),
+                    (CustomerSoftware.Kernel.ElectricalEquipment.BreakingVisibilityTypeEnumeration)Enum.Parse(typeof(CustomerSoftware.Kernel.ElectricalEquipment.BreakingVisibilityTypeEnumeration), component.IsBreakingVisible.Value),
+                    (CustomerSoftware.Kernel.ElectricalEquipment.HasRemoteOpeningTypeEnumeration)Enum.Parse(typeof(CustomerSoftware.Kernel.ElectricalEquipment.HasRemoteOpeningTypeEnumeration), component.IsRemoteControl.Value),
+                    component.MotorMechanismRequired.Value, 10000, 0));
+                var controller = SizingFactory.Instance.CreateSwitchSizingController();
+                controller.Size(calculation.SizingWishes, netSwitch.Id, "FB", "SW", false);
+
+                // 200 kW at cos phi 0.8 and 400 V is 361 A: of the catalogue's switches (40 to 125 A modular, 250 and 630 A
+                // case ones) the 630 A one. Any was read as a wish for a fixed switch with no visible break, which no case
+                // switch is, so none above 125 A was offered (NoBreakingVisibilityForCurrentAndVoltage).
+                Assert.Equal(200000 / (Math.Sqrt(3) * 400 * 0.8), calculation.SizingWishes.ISizePhase, 6);
+                Assert.Equal("SwCase630", ((CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.SwitchSolution)controller.ComponentSizingResult.CurrentSolution).Designation);
+            }
+        }
+    }
+
     /// <summary>The voltage drop a sized cable shows and the current it is sized for, on a network built through the KernelController.</summary>
     [Collection("RegulationArea")]
     public class CableVoltageDropShownTests

@@ -61,7 +61,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
         /// A UPS chosen from the catalogue (073) is written as the exporter converts it: its backup
         /// time, a number or "min to max", reads 10 to 10 (the catalogue's "10 min" threw FormatException),
         /// and its mutualised inputs are written as such.
-        /// On Linux the full export stops earlier, at the devices the WPF curve step leaves unsized.
+        /// On Linux the full export stops earlier, at the devices the WPF curve step (in one operating mode, the UPS's separate inputs) leaves unsized.
         /// </summary>
         [Fact]
         public void ConvertUPS_ReadsTheCatalogueBatteryBackupTime()

@@ -511,6 +511,13 @@ INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + o.Offset, VoltageMin, Vol
 INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + o.Offset, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn, (SELECT 100 AS Offset UNION SELECT 200) o WHERE CBBreakerId < 100 AND CBBreakerId + o.Offset IN (SELECT CBBreakerId FROM CBBreaker);
 INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + o.Offset, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni, (SELECT 100 AS Offset UNION SELECT 200) o WHERE CBBreakerId < 100 AND CBBreakerId + o.Offset IN (SELECT CBBreakerId FROM CBBreaker);
 INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId + Offset, CBBreakerId, StartClass FROM CurveToCircuitBreaker, TwoPoles WHERE CBTripUnitId < 100 AND CBTripUnitId + Offset IN (SELECT CBTripUnitId FROM CBTripUnit);
+-- 4-pole switches, told apart from the 3-pole ones of the same designation by their poles (4, which 069's pole list
+-- asks of a 3P+N switch in TN-S): each takes its 3-pole version's values, its coordination with the 4-pole version
+-- of the same breaker, its making capacity under a breaker upstream and its RCDs.
+INSERT INTO Switch SELECT SwitchId + 100, SwitchRangeId, Designation, Rating, VoltageMin, VoltageMax, 4, Icm, Icw05, Icw1, Icw3, Withdrawable, BreakVisible, RemoteOpening, MotorMechanism, IntegratedRCD, SeparatedRCD, StandaloneRCD, AddonRCD, AC21, AC22, AC23, CaseSize, gst_entr FROM Switch;
+INSERT INTO SwitchToCBBreaker SELECT SwitchId + 100, VoltageMin, VoltageMax, CoordinatedIccMax, CBBReakerDesignation, CBBReakerRating, 4 FROM SwitchToCBBreaker;
+INSERT INTO CB2SwitchIcmMax SELECT SwitchId + 100, UpCBDesignation, IcmMax FROM CB2SwitchIcmMax;
+INSERT INTO RcdToSwitch SELECT RCDId, SwitchId + 100 FROM RcdToSwitch;
 -- The HV/LV transformers at 60 Hz, the network frequency's other value (071), which the transformer choice and the HV
 -- feeder's voltages filter on: the 50 Hz ones' values.
 INSERT INTO TransformerHVLV SELECT TransformerId + 5, Range, Sr, Pkrt, Usc, Qrt0, 60, Insulation, LossesType, PrimaryConnection, SecondaryConnection, HVLVOutputVoltageListId, HVLVInputVoltageListId FROM TransformerHVLV;

@@ -40,9 +40,10 @@ namespace JaldeMex.Tests.ElectricalDataApi
         [Fact]
         public void SwitchOffersAndTheirCoordinationWithTheBreakerAbove()
         {
-            Assert.Equal(new[] { "SwCase250", "SwCase630", "SwMod125", "SwMod40", "SwMod63" }, SwitchRuntimeDatabase.ReadSwitchOfferData(false).Select(s => s.Designation).OrderBy(d => d).ToArray());
-            var coordination = Assert.Single(SwitchRuntimeDatabase.ReadSwitchCoordinationOfferData(400, "CaseB250", 250, 3));
-            Assert.Equal(4, coordination.SwitchId);
+            // Each switch in 3 and 4 poles, coordinated with the breaker of its own poles.
+            Assert.Equal(new[] { "SwCase250", "SwCase630", "SwMod125", "SwMod40", "SwMod63" }, SwitchRuntimeDatabase.ReadSwitchOfferData(false).GroupBy(s => s.Designation).Where(g => g.Select(s => s.InterruptedPoles).OrderBy(p => p).SequenceEqual(new[] { 3, 4 })).Select(g => g.Key).OrderBy(d => d).ToArray());
+            Assert.Equal(4, Assert.Single(SwitchRuntimeDatabase.ReadSwitchCoordinationOfferData(400, "CaseB250", 250, 3)).SwitchId);
+            Assert.Equal(104, Assert.Single(SwitchRuntimeDatabase.ReadSwitchCoordinationOfferData(400, "CaseB250", 250, 4)).SwitchId);
             Assert.Equal(1.7f, SwitchRuntimeDatabase.ReadSwitch_MCBC_Ratio(10000));
         }
 

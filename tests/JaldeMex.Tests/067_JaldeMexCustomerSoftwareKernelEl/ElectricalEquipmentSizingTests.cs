@@ -181,14 +181,17 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
     [Collection("RegulationArea")]
     public class SwitchChoiceTests
     {
-        [Fact]
-        public void ASwitchWithNoPreferenceForItsBreakingTakesTheCatalogueSwitchOfItsCurrent()
+        [Theory]
+        // In TN-C the 3P+N switch breaks 3 poles; in TN-S, the default, 069's pole list asks 4 (the catalogue's switches
+        // were all 3-pole, so it found none: NoSwitchForPoleCurrentAndVoltage).
+        [InlineData("TN-C", 3)]
+        [InlineData("TN-S", 4)]
+        public void ASwitchWithNoPreferenceForItsBreakingTakesTheCatalogueSwitchOfItsCurrent(string earthing, int poles)
         {
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                // In TN-C the 3P+N switch breaks 3 poles, as the catalogue's switches do.
-                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TN-C";
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
                 FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType);
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 FunctionalBlock load = project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
@@ -214,7 +217,8 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 // case ones) the 630 A one. Any was read as a wish for a fixed switch with no visible break, which no case
                 // switch is, so none above 125 A was offered (NoBreakingVisibilityForCurrentAndVoltage).
                 Assert.Equal(200000 / (Math.Sqrt(3) * 400 * 0.8), calculation.SizingWishes.ISizePhase, 6);
-                Assert.Equal("SwCase630", ((CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.SwitchSolution)controller.ComponentSizingResult.CurrentSolution).Designation);
+                var solution = (CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.SwitchSolution)controller.ComponentSizingResult.CurrentSolution;
+                Assert.Equal(new object[] { "SwCase630", poles }, new object[] { solution.Designation, solution.InterruptedPoles });
             }
         }
     }

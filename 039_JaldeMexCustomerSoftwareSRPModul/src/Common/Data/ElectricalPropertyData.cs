@@ -418,6 +418,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
 		}
 
 		/// <summary>
+		/// A check box cell's new state, set through the displayed value as the kernel's change use case takes it.
+		/// </summary>
+		public void SetChecked(bool isChecked)
+		{
+			var property = (BooleanElectricalProperty)this.DataSource;
+			property.DisplayedValue = property.LocalizeValue(isChecked);
+		}
+
+		/// <summary>
 		/// Initializes the data source.
 		/// </summary>
 		/// <param name="myDataSource">My data source.</param>

@@ -360,6 +360,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
             fromKeyPress = false;
         }
 
+        /// <summary>
+        /// A check box cell's click passes its state to the kernel through the property's displayed value.
+        /// </summary>
+        private void CheckBoxClick(object sender, RoutedEventArgs args)
+        {
+            var box = (CheckBox)sender;
+            ((ElectricalPropertyData)box.DataContext).SetChecked(box.IsChecked == true);
+        }
+
         private void KeyDownHandler(object sender, KeyEventArgs args)
         {
             try

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
+using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
 
 namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View.TreeProperties.Controls
 {
@@ -44,6 +45,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View.TreeProperties.Co
         protected virtual void OnTreeDatasChanged(DependencyPropertyChangedEventArgs TreeData)
         {
 
+        }
+
+        /// <summary>
+        /// A check box cell's click passes its state to the kernel through the property's displayed value.
+        /// </summary>
+        private void CheckBoxClick(object sender, RoutedEventArgs args)
+        {
+            var box = (CheckBox)sender;
+            ((ElectricalPropertyData)box.DataContext).SetChecked(box.IsChecked == true);
         }
 
         private void TreePropertiesUserControlMouseLeave(object sender, MouseEventArgs e)

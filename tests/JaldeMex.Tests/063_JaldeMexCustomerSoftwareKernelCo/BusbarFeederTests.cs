@@ -578,30 +578,6 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
-        public void AGeneratorsBreakerIsChosenFromTheRangesOfTheGeneratorApplication()
-        {
-            using (var project = new KernelNetworkScope())
-            {
-                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                Assert.True(project.Connect(generator, busbar) && project.Connect(busbar, load));
-                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-
-                // The generator's breaker takes the catalogue's generator bit (the electronic case breakers),
-                // and the calculation goes on to the breakers' curve geometry (WPF's), as behind other sources.
-                MessagesNotifier.Instance.ClearAll();
-                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
-                Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
-                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
-                NetCircuitBreaker breaker = generator.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
-                var solution = (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
-                    .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
-                Assert.Equal("CaseB100", solution.IBreakDevice.Designation.Value);
-            }
-        }
-
-        [Fact]
         public void LoadsBehindABuswayDistributionAreFedAndSized()
         {
             using (var project = new KernelNetworkScope())

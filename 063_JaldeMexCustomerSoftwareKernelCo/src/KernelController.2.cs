@@ -385,6 +385,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 case FunctionalBlockTypeEnumeration.Load_Socket_Unprotected_Busway:
                 case FunctionalBlockTypeEnumeration.BtsSocketLoadBlockType: return FunctionalBlocks.LoadBlock.CreateLoadBlock(SwitchgearChoice.Unprotected, WiringSystemChoice.Busway, LoadChoice.Socket, FunctionalBlockTypeEnumeration.BtsSocketLoadBlockType);
                 case FunctionalBlockTypeEnumeration.CableLightingLoadBlockType: return FunctionalBlocks.LoadBlock.CreateLoadBlock(SwitchgearChoice.Unprotected, WiringSystemChoice.Cable, LoadChoice.Lighting, FunctionalBlockTypeEnumeration.CableLightingLoadBlockType);
+                case FunctionalBlockTypeEnumeration.BtsLightingLoadBlockType: return FunctionalBlocks.LoadBlock.CreateLoadBlock(SwitchgearChoice.Unprotected, WiringSystemChoice.Busway, LoadChoice.Lighting, FunctionalBlockTypeEnumeration.BtsLightingLoadBlockType);
                 case FunctionalBlockTypeEnumeration.Load_Generic_Unprotected_Cable: return FunctionalBlocks.LoadBlock.CreateLoadBlock(SwitchgearChoice.Unprotected, WiringSystemChoice.Cable, LoadChoice.Other, FunctionalBlockTypeEnumeration.Load_Generic_Unprotected_Cable);
                 case FunctionalBlockTypeEnumeration.Load_Generic_Unprotected_Busway: return FunctionalBlocks.LoadBlock.CreateLoadBlock(SwitchgearChoice.Unprotected, WiringSystemChoice.Busway, LoadChoice.Other, FunctionalBlockTypeEnumeration.Load_Generic_Unprotected_Busway);
                 #endregion

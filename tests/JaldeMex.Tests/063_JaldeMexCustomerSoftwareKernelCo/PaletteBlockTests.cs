@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using Xunit;
 
 namespace JaldeMex.Tests.KernelController063
@@ -27,6 +29,25 @@ namespace JaldeMex.Tests.KernelController063
 
                 Assert.Equal(type, block.BlockType);
                 Assert.Equal(components.Split(' ').OrderBy(c => c), block.ElectricalComponents.Values.Select(c => c.GetType().Name).OrderBy(c => c));
+            }
+        }
+
+        [Fact]
+        public void AnUnprotectedLightingCircuitTurnedToABuswayIsPastedAsSuch()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var lighting = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CableLightingLoadBlockType)[2];
+                var choice = lighting.InnerWiringSystem.ElectricalComponent.ComponentChangeChoice;
+                choice.DisplayedValue = (string)((System.Collections.IDictionary)choice.GetValueList())["Bts"];
+                var busway = (LoadBlock)project.Network.FunctionalBlocks.Values.Single(b => b.BlockType == FunctionalBlockTypeEnumeration.BtsLightingLoadBlockType);
+
+                // The grid's change to a busway names the block BtsLightingLoadBlockType, which the kernel did not create
+                // (NotImplementedException on paste, as on a palette drop or a block switch).
+                UseCasePaste paste = project.Copy(busway);
+                Assert.True(paste.Paste());
+                FunctionalBlock pasted = project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[busway.Id]];
+                Assert.Equal(new[] { "NetBts", "NetLighting" }, pasted.ElectricalComponents.Values.Select(c => c.GetType().Name).OrderBy(c => c));
             }
         }
     }

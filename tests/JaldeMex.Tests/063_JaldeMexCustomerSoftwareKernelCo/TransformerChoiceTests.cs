@@ -81,6 +81,26 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AGeneratorTypedBelowItsMotorAndLoadsDemandIsRefusedWithBothPowers()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var generator = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock motor = project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(generator, busbar) && project.Connect(busbar, motor) && project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                MessagesNotifier.Instance.ClearAll();
+
+                // The 90 kW motor's 160 A and the load's 36.1 A: sqrt(3) x 400 x 196.1 A = 135.9 kVA, above the 100 kVA typed.
+                ((SynchronousGenerator)generator.SourceItem.ElectricalComponent).Sr.DisplayedValue = "100000";
+                LocalizedMessage refusal = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "SRPController.UseCaseChoiceSynchronousGenerator.Error.PowerToLow");
+                Assert.Matches("The generator power 100000 +is lower than the demand 135851", refusal.Text);
+            }
+        }
+
+        [Fact]
         public void AGeneratorsBreakerBelowItsRangesSmallestSettingTakesTheSmallestBreaker()
         {
             using (var project = new KernelNetworkScope())

@@ -564,6 +564,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 				case SwitchgearChoice.CircuitBreaker:
 					createOrReuseCircuitBreakerForSecondSwitchGear();
 					break;
+				case SwitchgearChoice.Fuse:
 				case SwitchgearChoice.FuseCombination:
 					createOrReuseFuseCombinationUnitForSecondSwitchGear();
 					break;

@@ -15,6 +15,8 @@ using AbstractLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Abstra
 using LoadBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.LoadBlock;
 using Switchgear = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switchgear;
 using NetUps = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetUps;
+using ExploitationComponentWihtKs = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExploitationComponentWihtKs;
+using ExploitationNetLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExploitationNetLoad;
 using JaldeMex.Tests.KernelController063;
 using Xunit;
 
@@ -24,7 +26,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
     public class ExportNeutralFileExporterTests
     {
         [Fact]
-        public void ExportFile_WritesTheCataloguesFusesRcdAndTransformer()
+        public void ExportFile_WritesTheCataloguesFusesRcdAndTransformerAndTheModesKsAndKu()
         {
             string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
             using (var project = new KernelNetworkScope())
@@ -34,6 +36,9 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
                 Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                // Ks 0.8 and Ku 0.5 typed as the grid types them, in the operating mode.
+                ((ExploitationComponentWihtKs)busbar.ElectricalComponents.Values.Single().ExploitationElectricalComponentDictionary.Values.Single()).Ks.DisplayedValue = "0.8";
+                ((ExploitationNetLoad)load.LoadItem.ExploitationElectricalComponentDictionary.Values.Single()).Ku.DisplayedValue = "0.5";
                 var fuse = (Switchgear)load.SwitchgearItem.ElectricalComponent;
                 Assert.True(((UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyFuseCombinationUnit)).LaunchUseCase(fuse, fuse.HasRcd, true, fuse.HasRcd.LocalizeValue(true)));
                 // Fuses have no curve step: the calculation sizes the DIN gG fuses of the source and the load, and the load's RCD.
@@ -50,8 +55,11 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 var insulations = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Insulation" && (e.Parent.Name.LocalName == "Transformer" || e.Parent.Parent.Name.LocalName == "MvLvTransformer")).Select(e => e.Value).ToList();
                 // The load's separate RCD is of class A (its class, the kernel's RCD_A, was read as A… and left out).
                 var rcdClass = XDocument.Load(path).Descendants(ns + "ResidualCurrentDevice").Elements(ns + "Class").Select(c => c.Value);
+                // The busbar's Ks and the load's Ku are those the calculation used (they were written 1, the component's own, which no screen sets).
+                var ksKu = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Ks" || e.Name.LocalName == "Ku").Select(e => e.Value).ToList();
                 File.Delete(path);
                 Assert.Equal(new[] { "A" }, rcdClass);
+                Assert.Equal(new[] { "0.8", "0.5" }, ksKu);
                 Assert.Equal(new[] { "DIN gG NH00", "DIN gG NH00" }, fuses);
                 Assert.Equal(new[] { "MineralOil", "MineralOil" }, insulations);
             }

@@ -1855,6 +1855,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                 case SwitchgearChoice.Fuse:
                 case SwitchgearChoice.FuseCombinationUnit:
+                case SwitchgearChoice.FuseCombination:
                     CreateOrReuseFirstLVFuse(currentBlock, blockToKeep);
                     break;
 
@@ -1880,6 +1881,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     break;
 
                 case SwitchgearChoice.Fuse:
+                case SwitchgearChoice.FuseCombination:
                     CreateOrReuseSecondLVFuse(currentBlock, blockToKeep);
                     break;
 

@@ -59,5 +59,28 @@ namespace JaldeMex.Tests.ElectricalTopology
                 }
             }
         }
+
+        [Fact]
+        public void AnInterconnectionsFusesTurnedToBreakersInThePropertyGridBecomeFusesAgain()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[1];
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableFuseInterconnexionBlockType), board = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, board));
+                Func<InterconnectionBlock> block = () => project.Network.FunctionalBlocks.Values.OfType<InterconnectionBlock>().Single();
+
+                // The grid's choice asks 074 for a FuseCombination, which it read as no device: the fuse left the block.
+                foreach (Func<Interconnection> device in new Func<Interconnection>[] { () => block().SecondSwitchgearItem, () => block().FirstLVSwitchgearItem })
+                {
+                    device().ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Circuit breaker";
+                    Assert.IsType<NetCircuitBreaker>(device());
+                    device().ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+                    Assert.IsType<NetFuseCombinationUnit>(device());
+                }
+                Assert.Equal(FunctionalBlockTypeEnumeration.FuseCableFuseInterconnexionBlockType, block().BlockType);
+                Assert.Same(board, block().SecondTerminal.ConnectedConnection.FindOppositeTerminal(block().SecondTerminal).OwnerFunctionalBlock);
+            }
+        }
     }
 }

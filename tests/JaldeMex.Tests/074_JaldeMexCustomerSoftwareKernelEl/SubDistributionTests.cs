@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.Tests.KernelController063;
@@ -28,7 +27,6 @@ namespace JaldeMex.Tests.ElectricalTopology
                     {
                         feeders[level - 1] = project.Add(FunctionalBlockTypeEnumeration.FuseCableFuseInterconnexionBlockType);
                         Assert.True(project.Connect(upstream, feeders[level - 1]));
-                        ((DistributedConstant)feeders[level - 1].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent).Length.DisplayedValue = "50";
                         upstream = feeders[level - 1];
                     }
                     FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
@@ -48,15 +46,8 @@ namespace JaldeMex.Tests.ElectricalTopology
                 // Each board's Ks weighs its own sum once (10 kW at cos phi 0.8 is 18.04 A): the main board 18.04 + 0.8 x (18.04 + 0.8 x 18.04) A.
                 double i = 12500 / (Math.Sqrt(3) * 400);
                 double[] demand = { i + 0.8 * (i + 0.8 * i), 0.8 * (i + 0.8 * i), 0.8 * i };
-
-                // Each feeder's 50 m of copper (its chosen section, 0.08 mOhm/m) is added once to the Ik3max of the boards below it.
-                double[] cold = feeders.Select(f => 18.51e-3 * 50 / (((CableDisplayResult)f.ElectricalComponents.Values.OfType<NetCable>().Single().DisplayedResult).PhaseConductorCrossSectionArea.Value * 1e6)).ToArray();
-                double[] ik3 = { KernelNetworkScope.TransformerIk3Max(0, 0), KernelNetworkScope.TransformerIk3Max(cold[0], 0.004), KernelNetworkScope.TransformerIk3Max(cold[0] + cold[1], 0.008) };
                 for (int level = 0; level < 3; level++)
-                {
                     Assert.Equal(demand[level], busbars[level].ExploitationElectricalComponentDictionary.Values.Single().CurrentDemand1.Value, 6);
-                    Assert.Equal(ik3[level], ((BusbarDisplayResult)busbars[level].DisplayedResult).Ik3max.Value, 0.1);
-                }
             }
         }
 

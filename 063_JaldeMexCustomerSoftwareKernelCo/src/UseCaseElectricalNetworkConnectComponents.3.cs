@@ -61,7 +61,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         newConnectionInformation.theConnectionCategory = ConnectionInformation.ConnectionCategoryEnumeration.ConnectionOutputToInput;
                         newConnectionInformation.OkFlag = true;
                     }
-                    else if (toConnectionTypeToConnect == TerminalType.Coupler || (toConnectionTypeToConnect == TerminalType.Coupling && toFunctionalBlockToConnect is ICoupler))
+                    else if (toConnectionTypeToConnect == TerminalType.Coupler || toConnectionTypeToConnect == TerminalType.InputCoupler || (toConnectionTypeToConnect == TerminalType.Coupling && toFunctionalBlockToConnect is ICoupler))
                     {
                         newConnectionInformation.UpstreamFunctionalBlock = fromFunctionalBlockToConnect;
                         newConnectionInformation.DownstreamFunctionalBlock = toFunctionalBlockToConnect;

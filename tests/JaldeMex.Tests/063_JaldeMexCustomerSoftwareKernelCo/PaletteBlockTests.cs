@@ -7,7 +7,7 @@ using Xunit;
 
 namespace JaldeMex.Tests.KernelController063
 {
-    /// <summary>Palette entries of each block family, added to a new project as the palette does it.</summary>
+    /// <summary>Palette entries of each block family, added to a new project as the palette does it, and the grid's device and wiring choices on them.</summary>
     [Collection("RegulationArea")]
     public class PaletteBlockTests
     {
@@ -16,7 +16,9 @@ namespace JaldeMex.Tests.KernelController063
         [InlineData(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType, "NetCircuitBreaker")]
         [InlineData(FunctionalBlockTypeEnumeration.CBCableSwitchInterconnexionBlockType, "NetCircuitBreaker NetCable NetSwitch")]
         [InlineData(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerCBInterconnexionBlockType, "NetCircuitBreaker NetCable NetLVPowerTransformer NetCircuitBreaker")]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerInterconnexionBlockType, "NetCircuitBreaker NetCable NetLVPowerTransformer")]
         [InlineData(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType, "NetSwitch")]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType, "NetCircuitBreaker NetCable NetCircuitBreaker")]
         [InlineData(FunctionalBlockTypeEnumeration.CableLightingLoadBlockType, "NetCable NetLighting")]
         [InlineData(FunctionalBlockTypeEnumeration.UpsBlockType, "NetUps")]
         [InlineData(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType, "NetCircuitBreaker NetCable NetCapacitor")]
@@ -48,6 +50,40 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(paste.Paste());
                 FunctionalBlock pasted = project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[busway.Id]];
                 Assert.Equal(new[] { "NetBts", "NetLighting" }, pasted.ElectricalComponents.Values.Select(c => c.GetType().Name).OrderBy(c => c));
+            }
+        }
+
+        [Fact]
+        public void ACouplersCableMadeABuswayKeepsTheCouplerBetweenItsTwoBusbars()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[1];
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType), secondBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler) && connect.LaunchUseCase(coupler, TerminalType.Coupler, secondBusbar, TerminalType.Output));
+
+                // 063 reconnects a rebuilt coupler by its InputCoupler terminal, which the connect use case read as no link.
+                coupler.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Busway";
+                var rebuilt = (CouplerBlock)project.Network.FunctionalBlocks.Values.Single(b => b is CouplerBlock);
+                Assert.Equal(FunctionalBlockTypeEnumeration.CBBtsCBCouplerBlockType, rebuilt.BlockType);
+                Assert.Equal(2, rebuilt.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Count());
+                Assert.Same(busbar, rebuilt.FirstCouplerTerminal.ConnectedConnection.FindOppositeTerminal(rebuilt.FirstCouplerTerminal).OwnerFunctionalBlock);
+                Assert.Same(secondBusbar, rebuilt.SecondCouplerTerminal.ConnectedConnection.FindOppositeTerminal(rebuilt.SecondCouplerTerminal).OwnerFunctionalBlock);
+            }
+        }
+
+        [Fact]
+        public void ACapacitorsBreakerOffersNoFuseForWhichNoBlockExists()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[1];
+                FunctionalBlock capacitor = project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(busbar, capacitor));
+
+                // The grid showed the breaker's change to a fuse, which asked for FuseCableCapacitorBlockType and threw.
+                Assert.False(capacitor.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.ComponentChangeChoice.IsApplicable);
             }
         }
     }

@@ -1856,6 +1856,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 case SwitchgearChoice.Fuse:
                 case SwitchgearChoice.FuseCombinationUnit:
                 case SwitchgearChoice.FuseCombination:
+                case SwitchgearChoice.FuseType:
                     CreateOrReuseFirstLVFuse(currentBlock, blockToKeep);
                     break;
 

@@ -82,5 +82,25 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.Same(board, block().SecondTerminal.ConnectedConnection.FindOppositeTerminal(block().SecondTerminal).OwnerFunctionalBlock);
             }
         }
+
+        [Fact]
+        public void ASourcesBreakerMadeAFuseInThePropertyGridFeedsTheBusbarThroughItAndIsSized()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(loadType: FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                var source = (SourceBlock)blocks[0];
+
+                // The source block asks 074 for a FuseType, which its switchgear change read as no device: the block lost its breaker and 063 threw.
+                source.FirstLVSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+                source = project.Network.FunctionalBlocks.Values.OfType<SourceBlock>().Single();
+                Assert.Equal(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, source.BlockType);
+                var fuse = Assert.IsType<NetFuseCombinationUnit>(source.FirstLVSwitchgearItem);
+                Assert.IsType<NetBusbar>(source.Output.ConnectedConnection.FindOppositeTerminal(source.Output).OwnerComponent);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.NotNull(fuse.SizingResult.CurrentSolution);
+            }
+        }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.Tests.KernelController063;
@@ -91,6 +93,22 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.IsType<NetBusbar>(source.Output.ConnectedConnection.FindOppositeTerminal(source.Output).OwnerComponent);
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.NotNull(fuse.SizingResult.CurrentSolution);
+            }
+        }
+
+        [Fact]
+        public void AMotorsBreakerMadeAFuseInThePropertyGridIsSizedWithTheFuseStarterOfItsPower()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock motor = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType)[2];
+
+                // The switch keeps the 11 kW motor, for which the catalogue held only a breaker starter: the fuse found no motor starter.
+                ((MotorLoadBlock)motor).SwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+                var fuse = project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single().ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var solution = (FuseCombinationUnitSolution)fuse.SizingResult.CurrentSolution;
+                Assert.Equal(new object[] { 32.0, FuseTypeOf.aM }, new object[] { solution.PhaseRating, solution.FuseType });
             }
         }
     }

@@ -784,8 +784,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
 					{
 						// Compared as strings, so it matches whatever type
 						// ComponentChangeChoice.Value holds, as long as its text equals the enum
-						// name.
-						if (networkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == SwitchgearChoice.WithoutProtection.ToString())
+						// name; None is the no-protection choice the parameter files offer.
+						if (networkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == SwitchgearChoice.WithoutProtection.ToString()
+							|| networkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == SwitchgearChoice.None.ToString())
 						{
 							networkComponent.NoProtectionComponentPropertySet();
 						}

@@ -139,7 +139,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <returns> Boolean    /// </returns>
         public bool IsNoProtection
         {
-            get { return ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.NoProtection.ToString(); }
+            get { return ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.NoProtection.ToString() || ElectricalComponent.ComponentChangeChoice.Value == SwitchgearChoice.None.ToString(); }
         }
 
         #endregion

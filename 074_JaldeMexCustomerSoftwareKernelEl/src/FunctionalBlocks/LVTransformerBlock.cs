@@ -797,9 +797,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
         /// </summary>
         public override void SetNoprotectionForSecondarySwitchgear()
         {
-            // Removes NoProtection from the second switchgear's change list and keeps only
-            // CircuitBreaker and Fuse where they were already offered. Nothing happens if
-            // NoProtection was never listed.
+            // Removes NoProtection (None, as the parameter files offer it) from the second
+            // switchgear's change list and keeps only CircuitBreaker and Fuse where they were
+            // already offered. Nothing happens if neither was listed.
             if ((this as IHasSecondLVSwitchgear).SecondLVSwitchgearItem != null)
             {
                 //CB
@@ -808,7 +808,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     NetCircuitBreaker netCircuitBreaker = (this as IHasSecondLVSwitchgear).SecondLVSwitchgearItem as NetCircuitBreaker;
                     if (netCircuitBreaker != null)
                     {
-                        if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()))
+                        if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()) || netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
                             // The current value is passed on so UpdateAuthorizedValues can keep or
                             // reconcile the user's selection with the reduced list.
@@ -837,7 +837,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     NetFuseCombinationUnit netFuse = (this as IHasSecondLVSwitchgear).SecondLVSwitchgearItem as NetFuseCombinationUnit;
                     if (netFuse != null)
                     {
-                        if (netFuse.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()))
+                        if (netFuse.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()) || netFuse.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
                             string oldValue = netFuse.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> listAuthorizedValues = new List<string>();

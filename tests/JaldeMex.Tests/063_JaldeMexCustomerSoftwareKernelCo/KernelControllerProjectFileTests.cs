@@ -141,5 +141,28 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Empty(MessagesNotifier.Instance.Messages);
             }
         }
+
+        [Fact]
+        public void AnInterconnectionsDeviceWithNoProtectionOpensAgainWithoutProtection()
+        {
+            var stream = new MemoryStream();
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType)[1];
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.FuseBtsFuseInterconnexionBlockType);
+                Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)));
+                ((InterconnectionBlock)feeder).SecondSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "No protection";
+                Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                stream.Position = 0;
+                var controller = new KernelController();
+                Assert.True(((UseCaseOpenProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+
+                // The open set no protection again for WithoutProtection only, while the grid's choice is None.
+                Interconnection fuse = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<InterconnectionBlock>().Single().SecondSwitchgearItem;
+                Assert.Equal("None", fuse.ElectricalComponent.ComponentChangeChoice.Value);
+                Assert.False(fuse.DisplayedResult.IsManualChoiceEnabled);
+                Assert.False(fuse.ElectricalComponent.Polarity.IsApplicable);
+            }
+        }
 }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -73,6 +74,26 @@ namespace JaldeMex.Tests.ElectricalTopology
                 }
                 Assert.Equal(FunctionalBlockTypeEnumeration.FuseCableFuseInterconnexionBlockType, block().BlockType);
                 Assert.Same(board, block().SecondTerminal.ConnectedConnection.FindOppositeTerminal(block().SecondTerminal).OwnerFunctionalBlock);
+            }
+        }
+
+        [Fact]
+        public void AnInterconnectionsDeviceWithNoProtectionIsOfferedAndReadAsTheBlockAllowsIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Func<Interconnection, ICollection> choices = device => ((IDictionary)device.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys;
+
+                // An LV/LV transformer's devices keep a protection: its second one offered None, read as NoProtection.
+                FunctionalBlock transformer = project.Add(FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType);
+                Assert.All(new[] { ((IHasFirstLVSwitchgear)transformer).FirstLVSwitchgearItem, ((IHasSecondLVSwitchgear)transformer).SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, choices(d).Cast<string>().OrderBy(c => c)));
+
+                // A plain interconnection's breaker made "No protection" is read so by the report (it read NoProtection), and back.
+                var feeder = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                feeder.SecondSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "No protection";
+                Assert.True(Assert.IsType<NetCircuitBreaker>(feeder.SecondSwitchgearItem).IsNoProtection);
+                feeder.SecondSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Circuit breaker";
+                Assert.False(((NetCircuitBreaker)feeder.SecondSwitchgearItem).IsNoProtection);
             }
         }
 

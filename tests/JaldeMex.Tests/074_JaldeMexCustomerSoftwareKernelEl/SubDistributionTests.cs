@@ -12,7 +12,7 @@ using Xunit;
 
 namespace JaldeMex.Tests.ElectricalTopology
 {
-    /// <summary>A main board feeding a sub-board that feeds a second one, through fuse-cable-fuse interconnections; and the grid making a fuse of an interconnection's, a source's or a motor's device.</summary>
+    /// <summary>A main board feeding a sub-board that feeds a second one, through fuse-cable-fuse interconnections; and the grid making a fuse of an interconnection's, a source's or a motor's device, or an interconnection's device unprotected.</summary>
     [Collection("RegulationArea")]
     public class SubDistributionTests
     {

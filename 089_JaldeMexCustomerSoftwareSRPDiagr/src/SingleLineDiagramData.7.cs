@@ -264,6 +264,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         {
             Dictionary<SwitchgearChoice, VisualNoProtection> kernelToVisualNoProtectionOfMapping = new Dictionary<SwitchgearChoice, VisualNoProtection>{
 				{SwitchgearChoice.NoProtection, VisualNoProtection.NoProtection},
+				{SwitchgearChoice.None, VisualNoProtection.NoProtection},
 				{SwitchgearChoice.CircuitBreaker, VisualNoProtection.Circuitbreaker}, 
                 {SwitchgearChoice.Fuse, VisualNoProtection.Fuse}};
             return kernelToVisualNoProtectionOfMapping;

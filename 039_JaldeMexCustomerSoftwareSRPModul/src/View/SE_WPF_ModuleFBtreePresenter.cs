@@ -804,8 +804,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 
         /// <summary>
         /// The label key is "Tree_" plus the short type name, for example "Tree_NetBusbar".
-        /// Breakers and fuse combination units whose change choice is Interrupter are labelled as
-        /// "Tree_NoProtection" instead.
+        /// Breakers and fuse combination units whose change choice is Interrupter (or None, the
+        /// no-protection choice the parameter files offer) are labelled as "Tree_NoProtection" instead.
         /// </summary>
         private static string GetLabelFromType(object component)
         {
@@ -823,7 +823,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 NetCircuitBreaker cb = component as NetCircuitBreaker;
                 if (cb != null)
                 {
-                    if (((ElectricalPropertyTyped<string>)((ElectricalComponent)cb.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.Interrupter.ToString())
+                    if (((ElectricalPropertyTyped<string>)((ElectricalComponent)cb.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.Interrupter.ToString()
+                        || ((ElectricalPropertyTyped<string>)((ElectricalComponent)cb.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.None.ToString())
                     {
                         typeString = "NoProtection";
                     }
@@ -834,7 +835,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 NetFuseCombinationUnit fcufCu = component as NetFuseCombinationUnit;
                 if (fcufCu != null)
                 {
-                    if (((ElectricalPropertyTyped<string>)((ElectricalComponent)fcufCu.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.Interrupter.ToString())
+                    if (((ElectricalPropertyTyped<string>)((ElectricalComponent)fcufCu.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.Interrupter.ToString()
+                        || ((ElectricalPropertyTyped<string>)((ElectricalComponent)fcufCu.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.None.ToString())
                     {
                         typeString = "NoProtection";
                     }

@@ -88,5 +88,32 @@ namespace JaldeMex.Tests.Diagram
             Assert.Equal(new[] { second.Id }, diagram.ClonedBusinessComplexeComponents.Keys);
             Assert.Equal(new[] { secondBusbar.BusinessIdentifier }, diagram.ClonedBusinessComponents.Keys);
         }
+
+        [Fact]
+        public void ADeviceWithNoProtectionIsDrawnUnprotected()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                var feeder = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                var visuals = new List<VisualNoProtection>();
+                diagram.SingleLineDiagramDataComponentVisualChanged += (s, e) =>
+                {
+                    if (e.VisualChangedType == VisualChangedType.NoProtection && e.BusinessComponent.BusinessIdentifier == feeder.SecondSwitchgearItem.ElectricalComponent.Id)
+                    {
+                        visuals.Add(e.VisualNoProtection);
+                    }
+                };
+
+                // The grid's choice is None, which the diagram's map did not hold: the change drew nothing, the redraw threw.
+                feeder.SecondSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "No protection";
+                Assert.Equal(VisualNoProtection.NoProtection, Assert.Single(visuals.Distinct()));
+                visuals.Clear();
+                diagram.UpdateDynamicVisualStyle();
+                Assert.Equal(new[] { VisualNoProtection.NoProtection }, visuals);
+            }
+        }
     }
 }

@@ -246,7 +246,8 @@ namespace Syncfusion.Windows.Forms.Diagram
         public Model Model { get; set; }
         public View View { get; set; }
         public View Viewer { get { return View; } }
-        public Tool ActiveTool { get { return activeTool; } set { ActivateTool(value); } }
+        /// <summary>The active tool; set to none, the select tool is (as after a tool's mouse event).</summary>
+        public Tool ActiveTool { get { return activeTool; } set { Continue(value); } }
         private Tool activeTool;
         public NodeCollection SelectionList { get { return selectionList; } }
         public UpdateInfo UpdateInfo { get { return updateInfo; } }

@@ -42,6 +42,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             this.movingNodes = nodes ?? new NodeCollection();
             this.movingType = movingType;
             this.isReadOnly = isReadOnly;
+            // An inserted or pasted circuit is carried from the start, so Escape aborts the tool.
+            this.InAction = movingType != MovingTypes.Normal;
         }
 
         public static SRPMoveTool CreateSRPMoveTool(SRPController controller, Tool toolPrevious, NodeCollection nodes, MovingTypes movingType, bool isReadOnly)

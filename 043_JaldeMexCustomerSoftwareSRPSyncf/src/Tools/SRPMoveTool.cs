@@ -42,8 +42,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             this.movingNodes = nodes ?? new NodeCollection();
             this.movingType = movingType;
             this.isReadOnly = isReadOnly;
-            // An inserted or pasted circuit is carried from the start, so Escape aborts the tool.
-            this.InAction = movingType != MovingTypes.Normal;
+        }
+
+        /// <summary>
+        /// An inserted or pasted circuit is carried as soon as the tool is active (again after a pan), so Escape aborts it.
+        /// </summary>
+        public override void ActivateTool()
+        {
+            base.ActivateTool();
+            if (this.movingType != MovingTypes.Normal)
+            {
+                this.InAction = true;
+            }
         }
 
         public static SRPMoveTool CreateSRPMoveTool(SRPController controller, Tool toolPrevious, NodeCollection nodes, MovingTypes movingType, bool isReadOnly)

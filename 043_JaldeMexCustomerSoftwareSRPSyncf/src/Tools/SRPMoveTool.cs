@@ -44,6 +44,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             this.isReadOnly = isReadOnly;
         }
 
+        /// <summary>
+        /// An inserted or pasted circuit is carried as soon as the tool is active (again after a pan), so Escape aborts it.
+        /// </summary>
+        public override void ActivateTool()
+        {
+            base.ActivateTool();
+            if (this.movingType != MovingTypes.Normal)
+            {
+                this.InAction = true;
+            }
+        }
+
         public static SRPMoveTool CreateSRPMoveTool(SRPController controller, Tool toolPrevious, NodeCollection nodes, MovingTypes movingType, bool isReadOnly)
         {
             return new SRPMoveTool(controller, toolPrevious, nodes, movingType, isReadOnly);

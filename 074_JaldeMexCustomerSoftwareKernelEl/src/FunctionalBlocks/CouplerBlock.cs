@@ -1057,22 +1057,22 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     NetCircuitBreaker circuitBreakerBranch = this.SecondLVSwitchgearItem as NetCircuitBreaker;
                     if (circuitBreakerBranch != null)
                     {
-                        // The NONPROTECTION choice is taken out of the allowed values while the
+                        // The no-protection choice (None, as 071's parameter files offer it) is taken out of the allowed values while the
                         // current value is kept; circuit breaker and fuse stay allowed only if
                         // they were already listed.
-                        if (circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NONPROTECTION.ToString()))
+                        if (circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
                             string value = circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> valueList = new List<string>();
 
-                            if (circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.CIRCUITBREAKER.ToString()))
+                            if (circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.CircuitBreaker.ToString()))
                             {
-                                valueList.Add(SwitchgearChoice.CIRCUITBREAKER.ToString());
+                                valueList.Add(SwitchgearChoice.CircuitBreaker.ToString());
                             }
 
-                            if (circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.FUSE.ToString()))
+                            if (circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.Fuse.ToString()))
                             {
-                                valueList.Add(SwitchgearChoice.FUSE.ToString());
+                                valueList.Add(SwitchgearChoice.Fuse.ToString());
                             }
 
                             circuitBreakerBranch.ElectricalComponent.ComponentChangeChoice.UpdateAuthorizedValues(valueList, value);
@@ -1085,19 +1085,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     NetFuseCombinationUnit fuseBranch = this.SecondLVSwitchgearItem as NetFuseCombinationUnit;
                     if (fuseBranch != null)
                     {
-                        if (fuseBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NONPROTECTION.ToString()))
+                        if (fuseBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
                             string value = fuseBranch.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> valueList = new List<string>();
 
-                            if (fuseBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.CIRCUITBREAKER.ToString()))
+                            if (fuseBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.CircuitBreaker.ToString()))
                             {
-                                valueList.Add(SwitchgearChoice.CIRCUITBREAKER.ToString());
+                                valueList.Add(SwitchgearChoice.CircuitBreaker.ToString());
                             }
 
-                            if (fuseBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.FUSE.ToString()))
+                            if (fuseBranch.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.Fuse.ToString()))
                             {
-                                valueList.Add(SwitchgearChoice.FUSE.ToString());
+                                valueList.Add(SwitchgearChoice.Fuse.ToString());
                             }
 
                             fuseBranch.ElectricalComponent.ComponentChangeChoice.UpdateAuthorizedValues(valueList, value);

@@ -74,6 +74,17 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ACouplersSecondBreakerWithholdsNoProtectionAsItsFirstDoes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                // 074's coupler rule read the second breaker's choices as NONPROTECTION/CIRCUITBREAKER/FUSE: it kept 071's None.
+                var coupler = (CouplerBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType);
+                Assert.All(new[] { coupler.FirstLVSwitchgearItem, coupler.SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, ((System.Collections.IDictionary)d.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys.Cast<string>().OrderBy(c => c)));
+            }
+        }
+
+        [Fact]
         public void ACapacitorsBreakerOffersNoFuseForWhichNoBlockExists()
         {
             using (var project = new KernelNetworkScope())

@@ -1,6 +1,7 @@
 using System;
 
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
@@ -38,6 +39,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                 this.ParentController.Publish<StartCalculationEvent, StartCalculationEventArgs>(new StartCalculationEventArgs { IsCalculating = true, CalculatedComponents = e.CalculatedComponents });
             };
             project.NetworkCalculationControllerChanged += calculationStarted;
+            // The kernel keeps the listed messages across its use cases: the previous calculation's
+            // sizing and selectivity messages (the types the kernel sends) make way for this one's.
+            foreach (MessageType type in new[] { MessageType.Error, MessageType.Warning, MessageType.Selectivity, MessageType.Cascading })
+            {
+                MessagesNotifier.Instance.ClearSpecificType(type);
+            }
             try
             {
                 succeeded = ((UseCaseCalculateNetwork)this.ParentController.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();

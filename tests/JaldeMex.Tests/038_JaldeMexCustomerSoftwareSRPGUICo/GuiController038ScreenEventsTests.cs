@@ -139,6 +139,25 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         [Fact]
+        public void RunCalculationEvent_AfterALimitChange_ListsOnlyTheNewCalculationsWarning()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            LoadBlock load = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+            load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "100";
+            var data = (AbstractLoad)load.LoadItem.ElectricalComponent;
+            Func<string[]> voltageDropAlarms = () => this.controller.ErrorsCollectionType1
+                .Where(m => m.Identifier == "Sizing.VoltageDrop.Warning.VoltageDropIsToHighForPassiveLoad").Select(m => m.Text).ToArray();
+
+            data.DeltaUMax.DisplayedValue = "0.5";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.Contains("limit 0.5", Assert.Single(voltageDropAlarms()));
+
+            data.DeltaUMax.DisplayedValue = "0.6";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.Contains("limit 0.6", Assert.Single(voltageDropAlarms()));
+        }
+
+        [Fact]
         public void SolutionValidity_FollowsTheNetworkOfTheCurrentProject()
         {
             List<SolutionValidityChangedEventArgs> validity = this.Record<SolutionValidityChangedEvent, SolutionValidityChangedEventArgs>();

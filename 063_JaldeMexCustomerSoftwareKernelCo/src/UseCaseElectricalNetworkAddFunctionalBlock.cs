@@ -203,6 +203,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
                         components[index].ElectricalComponent.ComponentChangeChoice.Value = SwitchgearChoice.NoProtection.ToString();
                     }
+                    else if (components[index].ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
+                    {
+                        // 071's choice lists offer "No protection" as None.
+                        components[index].ElectricalComponent.ComponentChangeChoice.Value = SwitchgearChoice.None.ToString();
+                    }
                 }
             }
 

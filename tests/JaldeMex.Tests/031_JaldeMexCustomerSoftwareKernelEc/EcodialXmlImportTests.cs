@@ -47,6 +47,8 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 Assert.Equal("Board", blocks[FunctionalBlockTypeEnumeration.BusbarDistributionBlockType].Name.DisplayedValue);
                 FunctionalBlock heater = blocks[FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType];
                 Assert.Equal(new[] { "Circuit breaker L1", "C2", "L1" }, heater.SortedElectricalComponents().Select(c => c.Name.Value));
+                // The breaker the file leaves out is added unprotected, as the grid's "No protection".
+                Assert.Equal("None", heater.SortedElectricalComponents()[0].ElectricalComponent.ComponentChangeChoice.Value);
                 Assert.DoesNotContain(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.Connection.UnsupportedConnection");
                 Assert.Equal(1, heater.CalculateConnectedTerminalCount(TerminalType.Input));
                 Assert.Equal(1, blocks[FunctionalBlockTypeEnumeration.BusbarDistributionBlockType].CalculateConnectedTerminalCount(TerminalType.Output));

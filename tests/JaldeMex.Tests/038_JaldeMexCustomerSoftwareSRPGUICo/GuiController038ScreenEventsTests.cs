@@ -151,10 +151,17 @@ namespace JaldeMex.Tests.GuiController038
             data.DeltaUMax.DisplayedValue = "0.5";
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
             Assert.Contains("limit 0.5", Assert.Single(voltageDropAlarms()));
+            // The load's state, which the diagram's solution icon shows, follows too.
+            Assert.Equal("Warning", load.LoadItem.DisplayedResult.IsCalculationErrorHappen.Value);
 
             data.DeltaUMax.DisplayedValue = "0.6";
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
             Assert.Contains("limit 0.6", Assert.Single(voltageDropAlarms()));
+
+            data.DeltaUMax.DisplayedValue = "8";
+            this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
+            Assert.Empty(voltageDropAlarms());
+            Assert.Equal("None", load.LoadItem.DisplayedResult.IsCalculationErrorHappen.Value);
         }
 
         [Fact]

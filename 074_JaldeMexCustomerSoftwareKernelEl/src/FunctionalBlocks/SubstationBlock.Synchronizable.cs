@@ -62,9 +62,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     NetCircuitBreaker netCircuitBreaker = ((IHasSecondLVSwitchgear)this).SecondLVSwitchgearItem as NetCircuitBreaker;
                     if (netCircuitBreaker != null)
                     {
-                        // Nothing changes unless No_Protection is currently offered.
+                        // Nothing changes unless No_Protection (None, as 071's lists offer it) is currently offered.
                         if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
-                        SwitchgearChoice.No_Protection.ToString()))
+                        SwitchgearChoice.No_Protection.ToString()) || netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
                             string currentNetCircuitBreakerChoice = ((ElectricalPropertyTyped<string>)netCircuitBreaker.ElectricalComponent.ComponentChangeChoice).Value;
                             List<string> valueListKeys = new List<string>();
@@ -92,7 +92,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     if (netFuseCombinationUnit != null)
                     {
                         if (netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
-                        SwitchgearChoice.No_Protection.ToString()))
+                        SwitchgearChoice.No_Protection.ToString()) || netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
                             string currentNetFuseCombinationUnitChoice = ((ElectricalPropertyTyped<string>)netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice).Value;
                             List<string> valueListKeys = new List<string>();

@@ -73,14 +73,17 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
-        [Fact]
-        public void ACouplersSecondBreakerWithholdsNoProtectionAsItsFirstDoes()
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableCBCableFuseSubstationBlockType)]
+        public void ASecondDeviceWithholdsNoProtectionAsTheFirstDoes(FunctionalBlockTypeEnumeration blockType)
         {
             using (var project = new KernelNetworkScope())
             {
-                // 074's coupler rule read the second breaker's choices as NONPROTECTION/CIRCUITBREAKER/FUSE: it kept 071's None.
-                var coupler = (CouplerBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType);
-                Assert.All(new[] { coupler.FirstLVSwitchgearItem, coupler.SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, ((System.Collections.IDictionary)d.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys.Cast<string>().OrderBy(c => c)));
+                // 074's coupler rule read the second device's choices as NONPROTECTION/CIRCUITBREAKER/FUSE, the
+                // substation's as No_Protection: both kept 071's None.
+                FunctionalBlock block = project.Add(blockType);
+                Assert.All(new[] { ((IHasFirstLVSwitchgear)block).FirstLVSwitchgearItem, ((IHasSecondLVSwitchgear)block).SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, ((System.Collections.IDictionary)d.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys.Cast<string>().OrderBy(c => c)));
             }
         }
 

@@ -76,12 +76,13 @@ namespace JaldeMex.Tests.KernelController063
         [Theory]
         [InlineData(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType)]
         [InlineData(FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableCBCableFuseSubstationBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType)]
         public void ASecondDeviceWithholdsNoProtectionAsTheFirstDoes(FunctionalBlockTypeEnumeration blockType)
         {
             using (var project = new KernelNetworkScope())
             {
                 // 074's coupler rule read the second device's choices as NONPROTECTION/CIRCUITBREAKER/FUSE, the
-                // substation's as No_Protection: both kept 071's None.
+                // substation's as No_Protection, the LV/LV transformer's as NoProtection: each kept 071's None.
                 FunctionalBlock block = project.Add(blockType);
                 Assert.All(new[] { ((IHasFirstLVSwitchgear)block).FirstLVSwitchgearItem, ((IHasSecondLVSwitchgear)block).SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, ((System.Collections.IDictionary)d.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys.Cast<string>().OrderBy(c => c)));
             }

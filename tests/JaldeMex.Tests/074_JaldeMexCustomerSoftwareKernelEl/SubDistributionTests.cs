@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -78,16 +77,10 @@ namespace JaldeMex.Tests.ElectricalTopology
         }
 
         [Fact]
-        public void AnInterconnectionsDeviceWithNoProtectionIsOfferedAndReadAsTheBlockAllowsIt()
+        public void AnInterconnectionsBreakerWithNoProtectionIsReadUnprotected()
         {
             using (var project = new KernelNetworkScope())
             {
-                Func<Interconnection, ICollection> choices = device => ((IDictionary)device.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys;
-
-                // An LV/LV transformer's devices keep a protection: its second one offered None, read as NoProtection.
-                FunctionalBlock transformer = project.Add(FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType);
-                Assert.All(new[] { ((IHasFirstLVSwitchgear)transformer).FirstLVSwitchgearItem, ((IHasSecondLVSwitchgear)transformer).SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, choices(d).Cast<string>().OrderBy(c => c)));
-
                 // A plain interconnection's breaker made "No protection" is read so by the report (it read NoProtection), and back.
                 var feeder = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
                 feeder.SecondSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "No protection";

@@ -24,8 +24,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         public void AddHandler(TEventHandler handler)
         {
             Delegate d = handler as Delegate;
-            // Each add stores a new entry, so subscribing twice invokes the handler twice.
-            _handlers.Add(new WeakDelegate<TEventHandler>(d));
+            // Each add stores a new entry, so subscribing twice invokes the handler twice. The list
+            // is locked: a subscriber's finalizer removes its handler on the finalizer thread.
+            lock (_handlers) _handlers.Add(new WeakDelegate<TEventHandler>(d));
         }
 
         /// <summary>
@@ -36,7 +37,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         {
             // Removal also prunes collected handlers, and removes every matching entry, not just
             // one.
-            _handlers.RemoveAll(wd => (!wd.IsAlive || wd.Equals(handler)));
+            lock (_handlers) _handlers.RemoveAll(wd => (!wd.IsAlive || wd.Equals(handler)));
         }
 
         /// <summary>
@@ -47,7 +48,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         public virtual void Raise(object sender, TEVentType eventType)
         {
             // A snapshot is iterated so handlers may subscribe or unsubscribe during raising.
-            foreach (var @delegate in _handlers.ToArray())
+            WeakDelegate<TEventHandler>[] snapshot;
+            lock (_handlers) snapshot = _handlers.ToArray();
+            foreach (var @delegate in snapshot)
             {
                 if (@delegate.IsAlive)
                 {
@@ -56,7 +59,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
                 else
                 {
                     // Dead handlers are pruned lazily when an event is raised.
-                    _handlers.Remove(@delegate);
+                    lock (_handlers) _handlers.Remove(@delegate);
                 }
             }
         }

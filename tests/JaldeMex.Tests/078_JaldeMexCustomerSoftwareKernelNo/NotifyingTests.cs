@@ -147,5 +147,36 @@ namespace JaldeMex.Tests.KernelNotifying
             notifier.Notify(MessageBehavior.EventList, new LocalizedMessage("Cable.Error.Missing", International, new StringParameter("C5")));
             Assert.Equal(1, NotifyingTestSubscriber.Received);
         }
+
+        [Fact]
+        public void ASubscriberLeavesOnAnotherThreadWhileOthersJoin()
+        {
+            // 063's use cases leave the notifier from their finalizer, on the finalizer thread.
+            MessagesNotifier notifier = new MessagesNotifier();
+            Exception leaving = null;
+            DateTime end = DateTime.UtcNow.AddSeconds(2);
+            System.Threading.Thread finalizer = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (DateTime.UtcNow < end)
+                    {
+                        notifier.MessagesAdded -= new NotifyingTestSubscriber().OnMessagesAdded;
+                    }
+                }
+                catch (Exception e)
+                {
+                    leaving = e;
+                }
+            });
+            finalizer.Start();
+            while (DateTime.UtcNow < end)
+            {
+                notifier.MessagesAdded += new NotifyingTestSubscriber().OnMessagesAdded;
+            }
+
+            finalizer.Join();
+            Assert.Null(leaving);
+        }
     }
 }

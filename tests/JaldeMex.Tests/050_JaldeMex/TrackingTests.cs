@@ -118,6 +118,19 @@ namespace JaldeMex.Tests.CSImprovementProgram
             }
         }
 
+        [Fact]
+        public void ServerTypesOfTheWorkingScreens_PointAtTheirSettingsServers()
+        {
+            // 039's tracker asks for Test, or TestProduction when the application uses the production services.
+            MemoryMonitoringService monitoring = new MemoryMonitoringService();
+
+            Assert.False(new TrackingServerService(TrackingServerType.Test, monitoring).IsServerAvailable());
+            Assert.False(new TrackingServerService(TrackingServerType.TestProduction, monitoring).IsServerAvailable());
+
+            Assert.Contains("http://localhost/TrackingIntegrationServer/TrackingWebService.asmx", monitoring.FeedbackEvents[0].Message);
+            Assert.Contains("http://localhost/Tracking/TrackingWebService.asmx", monitoring.FeedbackEvents[1].Message);
+        }
+
         private static string ReadRequest(NetworkStream stream)
         {
             StringBuilder text = new StringBuilder();

@@ -20,10 +20,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
         /// <summary>A server on this machine.</summary>
         Local,
 
-        /// <summary>Named by the working screens (039).</summary>
+        /// <summary>The integration server, as the working screens (039) name it.</summary>
         Test,
 
-        /// <summary>Named by the working screens (039).</summary>
+        /// <summary>The production server, as the working screens (039) name it.</summary>
         TestProduction
     }
 }

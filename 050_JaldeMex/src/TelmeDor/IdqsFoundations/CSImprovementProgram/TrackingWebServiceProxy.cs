@@ -124,12 +124,14 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                         }
 
                     case TrackingServerType.Project:
+                    case TrackingServerType.Test:
                         {
                             this.Url = Settings.Default.WebServiceURLIntegration;
                             break;
                         }
 
                     case TrackingServerType.Production:
+                    case TrackingServerType.TestProduction:
                         {
                             this.Url = Settings.Default.WebServiceURLProduction;
                             break;

@@ -267,19 +267,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
         }
 
         /// <summary>
-        /// Maps names one to one; any other value throws ArgumentOutOfRangeException.
+        /// Maps each name, and the one RcdSolution's checks give for it (FULL_SELECTIVITY …), to its
+        /// state; any other value throws ArgumentOutOfRangeException.
         /// </summary>
         public static SelectivityStates ConvertSelectivityEnum(RcdSelectivity rcdSelectivity)
         {
             switch (rcdSelectivity)
             {
                 case RcdSelectivity.Limited:
+                case RcdSelectivity.PARTIAL_SELECTIVITY:
                     return SelectivityStates.Limited;
                 case RcdSelectivity.Total:
+                case RcdSelectivity.FULL_SELECTIVITY:
                     return SelectivityStates.Total;
                 case RcdSelectivity.None:
+                case RcdSelectivity.NOT_SELECTIV:
                     return SelectivityStates.None;
                 case RcdSelectivity.NonApplicable:
+                case RcdSelectivity.NOT_INIT:
                     return SelectivityStates.NonApplicable;
                 default:
                     throw new ArgumentOutOfRangeException("rcdSelectivity");

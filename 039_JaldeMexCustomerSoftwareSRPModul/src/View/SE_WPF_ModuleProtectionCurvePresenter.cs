@@ -948,6 +948,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 {
                     case SelectivityStates.None:
                     case SelectivityStates.Null:
+                    case SelectivityStates.Limited:
                         // double.MinValue marks "no limit". Any larger value is shown, rounded
                         // down, as limited discrimination.
                         if (protectionCouple.SelectivityLimit > double.MinValue)
@@ -961,21 +962,25 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                         protectionViewContext.SelectivityIconStatus = SelectivityIconStatusType.None;
                         break;
                     case SelectivityStates.NotApplicable:
+                    case SelectivityStates.NonApplicable:
                             protectionViewContext.SelectivityIconStatus = SelectivityIconStatusType.None;
                             protectionViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Protection_DiscrimanationNonApplicable;
                         
                         break;
                     case SelectivityStates.Nd:
+                    case SelectivityStates.NonApplicableForLvLvTransformer:
                         protectionViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Protection_DiscrimanationNonApplicableForLvLvTransformer;
                         protectionViewContext.SelectivityIconStatus = SelectivityIconStatusType.None;
 
                         break;
                     case SelectivityStates.Ma:
+                    case SelectivityStates.NonApplicableForMutualisation:
                         protectionViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Protection_DiscrimanationNonApplicableForMutualisation;
                         protectionViewContext.SelectivityIconStatus = SelectivityIconStatusType.NonApplicable;
 
                         break;
                     case SelectivityStates.Me:
+                    case SelectivityStates.NonApplicableForCoupling:
                         protectionViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Protection_DiscrimanationNonApplicableForCoupling;
                         protectionViewContext.SelectivityIconStatus = SelectivityIconStatusType.NonApplicable;
 
@@ -1326,16 +1331,18 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                         rcdViewContext.SelectivityIconStatus = SelectivityIconStatusType.Total;
                         break;
 
-                    case SelectivityStates.None:
+                    case SelectivityStates.Limited:
                         rcdViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Rcd_LimitedDiscrimination;
                         rcdViewContext.SelectivityIconStatus = SelectivityIconStatusType.None;
 
                         break;
                     case SelectivityStates.Null:
+                    case SelectivityStates.None:
                         rcdViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Rcd_NoDiscrimination;
                         rcdViewContext.SelectivityIconStatus = SelectivityIconStatusType.None;
                         break;
                     case SelectivityStates.NotApplicable:
+                    case SelectivityStates.NonApplicable:
                         rcdViewContext.SelectivityStatus = Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Rcd_NonApplicableDiscrimination;
                         rcdViewContext.SelectivityIconStatus = SelectivityIconStatusType.NonApplicable;
                         break;

@@ -1,8 +1,10 @@
 namespace JaldeMex.Tests.SRPModulesMyEcodial
 {
+    using System;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -58,6 +60,29 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     Assert.Contains("case PolarityEnumeration." + protection.ElectricalComponent.PolarityAsEnum + ":", presenter);
                 }
             }
+        }
+
+        /// <summary>
+        /// The pane states a protection or RCD couple's discrimination by the state 070 gives the couple (a total one
+        /// falls to the protection switch's default, full discrimination): each has its case and its text.
+        /// </summary>
+        [Theory]
+        [InlineData("protectionCouple", "Limited", "Protection_LimitedDiscrimination")]
+        [InlineData("protectionCouple", "NonApplicable", "Protection_DiscrimanationNonApplicable")]
+        [InlineData("protectionCouple", "NonApplicableForLvLvTransformer", "Protection_DiscrimanationNonApplicableForLvLvTransformer")]
+        [InlineData("protectionCouple", "NonApplicableForMutualisation", "Protection_DiscrimanationNonApplicableForMutualisation")]
+        [InlineData("protectionCouple", "NonApplicableForCoupling", "Protection_DiscrimanationNonApplicableForCoupling")]
+        [InlineData("rcdCouple", "Limited", "Rcd_LimitedDiscrimination")]
+        [InlineData("rcdCouple", "None", "Rcd_NoDiscrimination")]
+        [InlineData("rcdCouple", "NonApplicable", "Rcd_NonApplicableDiscrimination")]
+        public void TheDiscriminationShownIsThatOfTheKernelsCoupleState(string couple, string state, string text)
+        {
+            string presenter = File.ReadAllText(Path.Combine(ScreenBindingTests.Root(), Folder + "View/SE_WPF_ModuleProtectionCurvePresenter.cs"));
+            int start = presenter.IndexOf("switch (" + couple + ".Selectivity)", StringComparison.Ordinal);
+            string selectivitySwitch = presenter.Substring(start, presenter.IndexOf("SelectivityStatus;", start, StringComparison.Ordinal) - start);
+            int label = selectivitySwitch.IndexOf("case SelectivityStates." + state + ":", StringComparison.Ordinal);
+            Assert.True(label >= 0, state);
+            Assert.Equal("CurveModule_" + text, Regex.Match(selectivitySwitch.Substring(label), @"CurveModule_\w+").Value);
         }
     }
 }

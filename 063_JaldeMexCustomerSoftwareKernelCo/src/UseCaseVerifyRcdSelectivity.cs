@@ -64,8 +64,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 {
                     foreach (RcdCouple protectionCouple in mutualisationTransformerProtectionCoupleDictionary.Value.Values)
                     {
-                        // Selectivity not applicable : no warning
-                        if (protectionCouple.Selectivity != SelectivityStates.ApplicableButNotVerified &&  protectionCouple.Selectivity != SelectivityStates.NonApplicable)
+                        // Selectivity total or not applicable : no warning
+                        if (protectionCouple.Selectivity != SelectivityStates.ApplicableButNotVerified &&  protectionCouple.Selectivity != SelectivityStates.NonApplicable && protectionCouple.Selectivity != SelectivityStates.Total)
                         {
                         // An RCD couple may have no upstream component; Guid.Empty and an empty
                         // name stand in for it. The outer key must exist in

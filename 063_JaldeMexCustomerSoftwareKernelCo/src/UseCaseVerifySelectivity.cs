@@ -65,7 +65,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         foreach (ProtectionCouple protectionCouple in downStreamProtectionCoupleList.Value)
                         {
                             // Each non-applicable reason gets its own message key. NonApplicable
-                            // and ApplicableButNotVerified give no warning, and every other state
+                            // ApplicableButNotVerified and Total give no warning, and every other state
                             // is reported as missing selectivity.
                             switch (protectionCouple.Selectivity)
                             {
@@ -129,12 +129,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
                                 case SelectivityStates.NonApplicable:
                                 case SelectivityStates.ApplicableButNotVerified:
+                                case SelectivityStates.Total:
                                     break;
 
                                 default:
-                                    // Any state not listed above, including states added later,
-                                    // falls here and is reported as no selectivity; it needs an
-                                    // upstream protection.
+                                    // Limited, None and any state not listed above are reported as
+                                    // no selectivity; it needs an upstream protection.
                                     sizingMessage = new SizingMessage(protectionCouple.DownStreamProtection.DesignElectricalNetworkComponent.Id,
                                         protectionCouple.DownStreamProtection.ComponentSizingResult.CurrentSolution.Id,
                                         "SRPController.UseCaseVerifySelectivity.Warning.NoSelectivity",

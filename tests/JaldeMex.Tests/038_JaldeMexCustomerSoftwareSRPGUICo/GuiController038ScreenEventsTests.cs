@@ -505,7 +505,7 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal("1x10 Cu", shown(cable, BusinessAnnotationTypes.CableSolutionPhaseConductor).Value.Trim());
             Assert.Equal(BusinessAnnotationDisplayMode.Solution, shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).DisplayMode);
             Assert.Equal("DIN/gG / 63 A", System.Text.RegularExpressions.Regex.Replace(shown(fuse, BusinessAnnotationTypes.FuseSolutionTypeTechnology).Value.Trim(), @"\s+", " "));
-            Assert.Equal("100", shown(cable, BusinessAnnotationTypes.DesignLength).Value.Trim());
+            Assert.Equal("100 m", shown(cable, BusinessAnnotationTypes.DesignLength).Value.Trim());
         }
 
         [Fact]

@@ -96,7 +96,7 @@ namespace JaldeMex.Tests.KernelController063
                 // The 90 kW motor's 160 A and the load's 36.1 A: sqrt(3) x 400 x 196.1 A = 135.9 kVA, above the 100 kVA typed.
                 ((SynchronousGenerator)generator.SourceItem.ElectricalComponent).Sr.DisplayedValue = "100000";
                 LocalizedMessage refusal = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "SRPController.UseCaseChoiceSynchronousGenerator.Error.PowerToLow");
-                Assert.Matches("The generator power 100000 +is lower than the demand 135851", refusal.Text);
+                Assert.Matches("The generator power 100000 VA is lower than the demand 135851", refusal.Text);
             }
         }
 

@@ -48,7 +48,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
             bool returnValue = true;
 
             //// A modified project is saved or left as the user answers the save question; Cancel keeps the application open
-            if (!((GUIUseCaseSaveProject)ParentController.GetUseCase(GuiUseCaseType.ProjectSaving)).LaunchUseCase(string.Empty, false, false))
+            if (Session.IsCurrentProjectModified && !((GUIUseCaseSaveProject)ParentController.GetUseCase(GuiUseCaseType.ProjectSaving)).LaunchUseCase(string.Empty, false, false))
             {
                 return false;
             }

@@ -251,13 +251,15 @@ namespace JaldeMex.Tests.GuiController038
 
         /// <summary>
         /// Closing the window runs the close use case, which goes through the save use case's question (WPF: not
-        /// answered here), so a modified project does not close unasked and stays modified.
+        /// answered here) for a modified project only, so it does not close unasked and stays modified.
         /// </summary>
         [Fact]
         public void CloseApp_AModifiedProjectIsNotClosedWithoutTheSaveQuestion()
         {
             Assert.True(Session.NewProject());
             var close = (GUIUseCaseCloseApp)Session.GuiController.GetUseCase(GuiUseCaseType.CloseApp);
+            // An untouched new project closes unasked (its default name is no file, which made the save a Save As).
+            Assert.True(close.LaunchUseCase());
             Session.IsCurrentProjectModified = true;
             Assert.False(close.LaunchUseCase());
             Assert.True(Session.IsCurrentProjectModified);

@@ -39,7 +39,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Project
                        new StringNotifyingParameter(filePath));
                 }
 
-                if (Path.GetExtension(filePath) != ".eac")
+                if (!string.Equals(Path.GetExtension(filePath), ".eac", StringComparison.OrdinalIgnoreCase))
                 {
                     throw new PersistenceObjectException("PersistenceObject.UnknownFileExtension", PersistenceObjectExceptionDictionaryAccessor.Instance,
                          new StringNotifyingParameter(filePath));

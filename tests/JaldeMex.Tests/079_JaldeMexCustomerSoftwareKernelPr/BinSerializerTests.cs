@@ -86,6 +86,9 @@ namespace JaldeMex.Tests.KernelProject
 
             Assert.True(BinSerializer.CheckIfFileProjectOk(project, false));
             Assert.True(BinSerializer.CheckIfFileProjectOk(Path.Combine(folder, "new.eac"), true));
+            // The save dialog keeps a name typed with ".EAC" (it compares the extension ignoring case), so the open takes it.
+            File.WriteAllText(Path.Combine(folder, "SAVED.EAC"), "x");
+            Assert.True(BinSerializer.CheckIfFileProjectOk(Path.Combine(folder, "SAVED.EAC"), false));
 
             PersistenceObjectException wrongExtension = Assert.Throws<PersistenceObjectException>(() => BinSerializer.CheckIfFileProjectOk(other, false));
             Assert.Equal("PersistenceObject.UnknownFileExtension", wrongExtension.LocalizedMessage.Identifier);

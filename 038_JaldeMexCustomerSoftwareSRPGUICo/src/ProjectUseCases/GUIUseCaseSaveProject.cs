@@ -174,10 +174,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
                     // If path is valid
                     if (!string.IsNullOrEmpty(strFilePath))
                     {
-                        // The backup path is filled inside SaveProject but not passed back, so the
-                        // error message always gets an empty backup path.
+                        // SaveProject fills the backup path that the error message names.
                         var backupFilePath = "";
-                        returnValue = SaveProject(strFilePath, backupFilePath);
+                        returnValue = SaveProject(strFilePath, ref backupFilePath);
 
                         if (!returnValue)
                         {
@@ -221,7 +220,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
         /// <summary>
         /// Save Action
         /// </summary>
-        public bool SaveProject(string saveProjectPath, string backupFilePath)
+        public bool SaveProject(string saveProjectPath, ref string backupFilePath)
         {
             bool hasSaved = false;
             bool hasSavedAndChecked = false;

@@ -250,6 +250,37 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         /// <summary>
+        /// Save (the use case's writing step; its question and dialogs are WPF) writes the project, keeps the previous
+        /// version beside it and names that backup, puts the file first in the recent projects and leaves it unmodified.
+        /// </summary>
+        [Fact]
+        public void Save_KeepsThePreviousVersionAndNamesIt()
+        {
+            Assert.True(Session.NewProject());
+            Assert.True(Session.GuiController.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            var save = (GUIUseCaseSaveProject)Session.GuiController.GetUseCase(GuiUseCaseType.ProjectSaving);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Saved" + Guid.NewGuid().ToString("N") + ".eac");
+            string backup = string.Empty;
+            try
+            {
+                Assert.True(save.SaveProject(file, ref backup));
+                Assert.Equal(string.Empty, backup);
+                Assert.True(save.SaveProject(file, ref backup));
+                Assert.Equal(System.IO.Path.ChangeExtension(file, ".bak"), backup);
+                Assert.True(System.IO.File.Exists(backup));
+                Assert.Equal(file, Session.GuiController.ProjectPathName);
+                Assert.Equal(file, Session.GuiController.LstMru[0].FullName);
+                Assert.False(Session.IsCurrentProjectModified);
+            }
+            finally
+            {
+                Session.GuiController.RemoveFileFromMru(file);
+                System.IO.File.Delete(file);
+                System.IO.File.Delete(System.IO.Path.ChangeExtension(file, ".bak"));
+            }
+        }
+
+        /// <summary>
         /// Closing the window runs the close use case, which goes through the save use case's question (WPF: not
         /// answered here) for a modified project only, so it does not close unasked and stays modified.
         /// </summary>

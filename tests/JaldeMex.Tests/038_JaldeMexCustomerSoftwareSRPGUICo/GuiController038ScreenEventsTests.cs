@@ -749,5 +749,25 @@ namespace JaldeMex.Tests.GuiController038
             Assert.False(this.controller.Undo());
             Assert.Null(input.ConnectedConnection);
         }
+
+        [Fact]
+        public void DeleteKey_ASwitchboardSelectedOnTheDiagramTakesItsBusbarWithIt()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+            LoadBlock load = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            Terminal input = load.AllTerminals.Values.Single(t => t.Type == TerminalType.Input);
+            var busbar = (NetBusbar)input.ConnectedConnection.OutputTerminal.OwnerComponent;
+            Guid switchboard = ((NetLVSwitchboard)busbar.BoxComponent).Id;
+            List<RemoveComponentEventArgs> removed = this.Record<RemoveComponentEvent, RemoveComponentEventArgs>();
+
+            this.controller.SelectObjects(null, null, new Collection<Guid> { switchboard });
+            Assert.True(this.controller.RemoveSelectedCircuit());
+
+            // Both leave the grid and the diagram; the load is fed by nothing.
+            Assert.Equal(new[] { switchboard, busbar.ElectricalComponent.Id }, Assert.Single(removed).RemovedGuidsTypes.Keys);
+            Assert.Empty(Session.CurrentKernelProject.CurrentElectricalNetwork.LVSwitchboardDictionary.Values);
+            Assert.Empty(Session.CurrentShematic.ClonedBusinessSwitchBoards);
+            Assert.Null(input.ConnectedConnection);
+        }
     }
 }

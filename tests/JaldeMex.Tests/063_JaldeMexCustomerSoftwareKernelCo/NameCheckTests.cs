@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -14,6 +15,25 @@ namespace JaldeMex.Tests.KernelController063
     public class NameCheckTests
     {
         private const string DuplicateNames = "CTRL.USECASE.NETWORK.CALCULATENETWORK.WARNING.DUPLICATENAMES";
+
+        [Fact]
+        public void ANameInUseOrBlankTypedInTheGridIsRefusedWithAMessageThatSaysWhy()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                NetworkItemNameElectricalProperty name = ((LoadBlock)blocks[2]).LoadItem.Name;
+                string kept = name.DisplayedValue;
+
+                foreach (string typed in new[] { blocks[1].Name.DisplayedValue, " " })
+                {
+                    MessagesNotifier.Instance.ClearAll();
+                    name.DisplayedValue = typed;
+                    Assert.Equal(kept, name.DisplayedValue);
+                    Assert.Equal("The name is empty or already given to another item of the network.", MessagesNotifier.Instance.Messages.Single().Text);
+                }
+            }
+        }
 
         [Fact]
         public void APaletteNetworkHasNoDuplicateNameAndTwoBlocksRenamedAlikeAreNamedInTheWarning()

@@ -41,7 +41,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
                 {
                     ElectricalProperty property = cell.DataSource as ElectricalProperty;
                     CableMethodOfInstallation installation = cell.DataSource as CableMethodOfInstallation;
-                    header.Add(property != null ? property.ShortLabel : installation != null ? installation.ShortLabel : cell.DefaultShortlabel);
+                    header.Add(property != null ? property.ShortLabel : installation != null ? installation.ShortLabel
+                        : cell.DataSource is NetworkItem ? Resources.SE_WPF_ModuleFBGridViewResource.ResourceManager.GetString("Grid_ComponentName") : cell.DefaultShortlabel);
                 }
                 sheet.Add(header.ToArray());
                 foreach (GridPropertiesData row in rows)

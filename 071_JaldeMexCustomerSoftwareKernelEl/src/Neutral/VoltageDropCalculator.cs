@@ -43,6 +43,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
                 switch (polarity)
                 {
                     case PolarityEnumeration.OnePhase:
+                    case PolarityEnumeration.OnePhaseNeutral:
                         // Example: R=0.1, X=0.08, cosPhi=0.8 (sinPhi 0.6), I=10 gives
                         // (0.08+0.048)*10 = 1.28, times sqrt(3) and 2, about 4.43.
                         voltageDrop = 2.0 * (((resistance * cosPhi) +

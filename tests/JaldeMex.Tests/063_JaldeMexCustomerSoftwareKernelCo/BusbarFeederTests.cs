@@ -1180,6 +1180,25 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AOnePhaseCablesDropCountsItsNeutralReturnWhenItIsSized()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                var load = (AbstractLoad)project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single().LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "5000";
+                load.Polarity.DisplayedValue = "1P+N";
+
+                // 27.06 A over 100 m and back: 2 I (R cos phi + X sin phi) / 230.9 V stays under 5 % from 10 mm² (4.555 %);
+                // read as a three-phase drop it was half, so 6 mm² was kept at 7.5 %.
+                CableSolution solution = Calculate(project, cable);
+                Assert.Equal(10, solution.PhaseConductorResult.NormativeConductorSection);
+                double current = 5000 / (400 / Math.Sqrt(3) * 0.8);
+                Assert.Equal(2 * current * (solution.PhaseConductorResult.Resistance * 0.8 + solution.PhaseConductorResult.Reactance * 0.6) / (400 / Math.Sqrt(3)) * 100, cable.ElectricalComponent.VoltageDrop, 3);
+            }
+        }
+
+        [Fact]
         public void ASingleCoreCableIsSizedInTrefoilOnItsPerforatedTray()
         {
             using (var project = new KernelNetworkScope())

@@ -1363,7 +1363,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 componentTypeDictionnary.TryGetValue(key, out gridComponentTypeData);
                 if (gridComponentTypeData.GridListEntries.Count > 0)
                 {
-                    UpdateSelectorCurrentType(gridComponentTypeData.ComponentType);
+                    SelectTypeCommandAction(gridComponentTypeData.ComponentType);
                     break;
                 }
             }

@@ -1,15 +1,20 @@
 namespace JaldeMex.Tests.SRPModulesMyEcodial
 {
     using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
     using System.Linq;
     using System.Reflection;
     using System.Resources;
     using System.Xml.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
     using JaldeMex.Tests.KernelController063;
     using Xunit;
+    using static System.Runtime.CompilerServices.RuntimeHelpers;
 
     /// <summary>The grid's component types, one tab for each type of the network's components, named and filled as the grid reads them.</summary>
     [Collection("RegulationArea")]
@@ -36,6 +41,45 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 var listed = ((XElement)typeof(SE_WPF_ModuleFBGridPresenter).GetMethod("ReadDescriptionFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null))
                     .Elements("Component").Select(component => component.Attribute("name").Value);
                 Assert.Empty(types.Except(listed));
+            }
+        }
+
+        [Fact]
+        public void TheTabShownAfterItsTypesLastRowIsDeletedShowsTheRowsAddedToIt()
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock circuit = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                // The grid and its breaker and load tabs, built field by field (their collection views are WPF).
+                var grid = (SE_WPF_ModuleFBGridPresenter)GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
+                Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+                var tabs = new Dictionary<string, GridComponentTypeData>();
+                type.GetField("componentTypeDictionnary", Private).SetValue(grid, tabs);
+                type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
+                type.GetField("xElement", Private).SetValue(grid, type.GetMethod("ReadDescriptionFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
+                type.GetField("mainExploitationModeId", Private).SetValue(grid, project.Network.ExploitationModeDictionary.Keys.Single());
+                foreach (Type componentType in new[] { typeof(CircuitBreaker), typeof(PassiveLoad) })
+                {
+                    var tab = (GridComponentTypeData)GetUninitializedObject(typeof(GridComponentTypeData));
+                    typeof(GridComponentTypeData).GetField("gridListEntries", Private).SetValue(tab, new ObservableCollection<GridPropertiesData>());
+                    typeof(GridComponentTypeData).GetField("gridListResults", Private).SetValue(tab, new ObservableCollection<GridPropertiesData>());
+                    tab.ComponentType = componentType;
+                    tabs.Add(componentType.Name, tab);
+                    grid.ComponentTypeListData.Add(tab);
+                }
+                ElectricalNetworkComponent Component<T>(FunctionalBlock block) => block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is T);
+                MethodInfo add = type.GetMethod("AddComponent", Private);
+                add.Invoke(grid, new object[] { Component<CircuitBreaker>(circuit), -1 });
+                add.Invoke(grid, new object[] { Component<PassiveLoad>(circuit), -1 });
+
+                // The load's tab chosen, its only load deleted: the breaker's tab is shown, and a breaker added is shown in it.
+                grid.DoSelectTypeCommandDelegate(typeof(PassiveLoad));
+                type.GetMethod("RemoveDataGridElement", Private).Invoke(grid, new object[] { Component<PassiveLoad>(circuit).ElectricalComponent.Id, typeof(PassiveLoad) });
+                Assert.Same(tabs["CircuitBreaker"], grid.CurrentComponentTypeData);
+                add.Invoke(grid, new object[] { Component<CircuitBreaker>(project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)), -1 });
+                Assert.Equal(2, tabs["CircuitBreaker"].GridListEntries.Count);
+                Assert.True(tabs["CircuitBreaker"].IsSelectedType);
             }
         }
     }

@@ -184,8 +184,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
 
         /// <summary>
         /// This mirrors the helper dictionary in the constructor. A type added there must also be
-        /// added here, or its saved layout is thrown away on closing. BtsLighting has no branch, so
-        /// its layout is never written back.
+        /// added here, or its saved layout is thrown away on closing.
         /// </summary>
         private static void UpdateSettings(SettingsRepository settings, Type type)
         {
@@ -219,6 +218,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
                 EcodialUserSettings.Instance.Grids.SocketGridSettings = settings;
             else if (type == typeof(Kernel.ElectricalEquipment.InternationalIec.BtsDistribution))
                 EcodialUserSettings.Instance.Grids.BtsDistributionGridSettings = settings;
+            else if (type == typeof(Kernel.ElectricalEquipment.InternationalIec.BtsLighting))
+                EcodialUserSettings.Instance.Grids.BtsLightingGridSettings = settings;
             else if (type == typeof(Kernel.ElectricalEquipment.InternationalIec.BtsLink))
                 EcodialUserSettings.Instance.Grids.BtsLinkGridSettings = settings;
             else if (type == typeof(LVNetworkFeeder))

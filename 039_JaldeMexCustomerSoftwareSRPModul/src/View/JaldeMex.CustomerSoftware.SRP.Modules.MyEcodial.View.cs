@@ -1203,8 +1203,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 {
                     // A load whose phase connection changed is removed and then inserted again at
                     // the same index. This keeps its row position while every cell is rebuilt. An
-                    // index of -1, meaning not found, appends the row instead.
-                    int index = RemoveDataGridElement(electricalComponent.ElectricalComponent.Id, GetComponentType(electricalComponent));
+                    // index of -1, meaning not found, appends the row instead. The tab stays, though the row was its last.
+                    GridComponentTypeData componentTypeData;
+                    int index = componentTypeDictionnary.TryGetValue(ElectricalPropertyTools.GetShortNameFromType(GetComponentType(electricalComponent)), out componentTypeData) ? componentTypeData.RemoveElement(electricalComponent.ElectricalComponent.Id) : -1;
                     AddComponent(electricalComponent, index);
                 }
             }

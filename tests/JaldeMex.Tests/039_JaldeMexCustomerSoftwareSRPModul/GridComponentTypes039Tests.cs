@@ -9,6 +9,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System.Xml.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
@@ -44,43 +45,69 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             }
         }
 
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
         [Fact]
         public void TheTabShownAfterItsTypesLastRowIsDeletedShowsTheRowsAddedToIt()
         {
-            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock circuit = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
-                // The grid and its breaker and load tabs, built field by field (their collection views are WPF).
-                var grid = (SE_WPF_ModuleFBGridPresenter)GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
-                Type type = typeof(SE_WPF_ModuleFBGridPresenter);
-                var tabs = new Dictionary<string, GridComponentTypeData>();
-                type.GetField("componentTypeDictionnary", Private).SetValue(grid, tabs);
-                type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
-                type.GetField("xElement", Private).SetValue(grid, type.GetMethod("ReadDescriptionFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
-                type.GetField("mainExploitationModeId", Private).SetValue(grid, project.Network.ExploitationModeDictionary.Keys.Single());
-                foreach (Type componentType in new[] { typeof(CircuitBreaker), typeof(PassiveLoad) })
-                {
-                    var tab = (GridComponentTypeData)GetUninitializedObject(typeof(GridComponentTypeData));
-                    typeof(GridComponentTypeData).GetField("gridListEntries", Private).SetValue(tab, new ObservableCollection<GridPropertiesData>());
-                    typeof(GridComponentTypeData).GetField("gridListResults", Private).SetValue(tab, new ObservableCollection<GridPropertiesData>());
-                    tab.ComponentType = componentType;
-                    tabs.Add(componentType.Name, tab);
-                    grid.ComponentTypeListData.Add(tab);
-                }
-                ElectricalNetworkComponent Component<T>(FunctionalBlock block) => block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is T);
-                MethodInfo add = type.GetMethod("AddComponent", Private);
-                add.Invoke(grid, new object[] { Component<CircuitBreaker>(circuit), -1 });
-                add.Invoke(grid, new object[] { Component<PassiveLoad>(circuit), -1 });
+                var grid = Grid(project, out var tabs, circuit);
 
                 // The load's tab chosen, its only load deleted: the breaker's tab is shown, and a breaker added is shown in it.
                 grid.DoSelectTypeCommandDelegate(typeof(PassiveLoad));
-                type.GetMethod("RemoveDataGridElement", Private).Invoke(grid, new object[] { Component<PassiveLoad>(circuit).ElectricalComponent.Id, typeof(PassiveLoad) });
+                typeof(SE_WPF_ModuleFBGridPresenter).GetMethod("RemoveDataGridElement", Private).Invoke(grid, new object[] { Component<PassiveLoad>(circuit).ElectricalComponent.Id, typeof(PassiveLoad) });
                 Assert.Same(tabs["CircuitBreaker"], grid.CurrentComponentTypeData);
-                add.Invoke(grid, new object[] { Component<CircuitBreaker>(project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)), -1 });
+                typeof(SE_WPF_ModuleFBGridPresenter).GetMethod("AddComponent", Private).Invoke(grid, new object[] { Component<CircuitBreaker>(project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)), -1 });
                 Assert.Equal(2, tabs["CircuitBreaker"].GridListEntries.Count);
                 Assert.True(tabs["CircuitBreaker"].IsSelectedType);
             }
+        }
+
+        [Fact]
+        public void ALoadLinkedWhileItsTabIsShownKeepsTheTabAndItsRow()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), circuit = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                var grid = Grid(project, out var tabs, circuit);
+                grid.DoSelectTypeCommandDelegate(typeof(PassiveLoad));
+
+                // The link rebuilds the load's row in its place (038 publishes ConnectionChangedEvent); it showed the breaker's tab, the first with rows, once the row was out.
+                Assert.True(project.Connect(busbar, circuit));
+                grid.ConnectionChangedEventHandler(new ConnectionChangedEventArgs(busbar, circuit));
+                Assert.Same(tabs["PassiveLoad"], grid.CurrentComponentTypeData);
+                Assert.True(tabs["PassiveLoad"].IsSelectedType);
+                Assert.False(tabs["CircuitBreaker"].IsSelectedType);
+                Assert.Single(tabs["PassiveLoad"].GridListEntries);
+            }
+        }
+
+        private static ElectricalNetworkComponent Component<T>(FunctionalBlock block) => block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is T);
+
+        /// <summary>The grid with its breaker and load tabs (in the order of its type list), built field by field (their collection views are WPF), listing the circuit.</summary>
+        private static SE_WPF_ModuleFBGridPresenter Grid(KernelNetworkScope project, out Dictionary<string, GridComponentTypeData> tabs, FunctionalBlock circuit)
+        {
+            var grid = (SE_WPF_ModuleFBGridPresenter)GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
+            Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+            tabs = new Dictionary<string, GridComponentTypeData>();
+            type.GetField("componentTypeDictionnary", Private).SetValue(grid, tabs);
+            type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
+            type.GetField("xElement", Private).SetValue(grid, type.GetMethod("ReadDescriptionFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
+            type.GetField("mainExploitationModeId", Private).SetValue(grid, project.Network.ExploitationModeDictionary.Keys.Single());
+            foreach (Type componentType in new[] { typeof(CircuitBreaker), typeof(PassiveLoad) })
+            {
+                var tab = (GridComponentTypeData)GetUninitializedObject(typeof(GridComponentTypeData));
+                typeof(GridComponentTypeData).GetField("gridListEntries", Private).SetValue(tab, new ObservableCollection<GridPropertiesData>());
+                typeof(GridComponentTypeData).GetField("gridListResults", Private).SetValue(tab, new ObservableCollection<GridPropertiesData>());
+                tab.ComponentType = componentType;
+                tabs.Add(componentType.Name, tab);
+                grid.ComponentTypeListData.Add(tab);
+            }
+            type.GetMethod("AddComponent", Private).Invoke(grid, new object[] { Component<CircuitBreaker>(circuit), -1 });
+            type.GetMethod("AddComponent", Private).Invoke(grid, new object[] { Component<PassiveLoad>(circuit), -1 });
+            return grid;
         }
     }
 }

@@ -85,8 +85,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
                 return;
             IsInitOK = true;
             // The columns must exist before the saved layout is applied, so the source is set up
-            // first. If the source is still empty here, LoadGridSettings runs against a grid that
-            // has no columns yet.
+            // first. If the source is still empty here, UpdateXceed applies it once it builds them.
             UpdateXceedWithDatasource();
             LoadGridSettings();
 
@@ -335,6 +334,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Cont
             XceedDataGrid.ItemsSource = collectionView;
             XceedDataGrid.CurrentItem = null;
             XceedDataGrid.CurrentChanged += XceedDataGrid_CurrentChanged;
+            LoadGridSettings();
         }
 
         #endregion

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media;
 using Xceed.Wpf.DataGrid.Settings;
 
 namespace Xceed.Wpf.DataGrid
@@ -63,13 +64,30 @@ namespace Xceed.Wpf.DataGrid
     {
         public bool HasValidationError { get; internal set; }
 
-        /// <summary>A click on a row makes its item the grid's current item (after the grid's own mouse-down handlers).</summary>
+        /// <summary>
+        /// A click on a row makes its item the grid's current item (after the grid's own mouse-down handlers) and the
+        /// clicked cell's column the current column; with Shift the selection spans the rows from the one that was current.
+        /// </summary>
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             base.OnPreviewMouseLeftButtonDown(e);
             DataGridControl grid = ItemsControl.ItemsControlFromItemContainer(this) as DataGridControl;
-            if (grid != null)
-                grid.CurrentItem = grid.ItemContainerGenerator.ItemFromContainer(this);
+            if (grid == null)
+                return;
+            int anchor = grid.CurrentItem == null ? -1 : grid.Items.IndexOf(grid.CurrentItem);
+            grid.CurrentItem = grid.ItemContainerGenerator.ItemFromContainer(this);
+            int index = grid.Items.IndexOf(grid.CurrentItem);
+            if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0 && anchor >= 0 && index >= 0)
+            {
+                grid.SelectedCellRanges.Clear();
+                grid.SelectedCellRanges.Add(new SelectionCellRange(new SelectionRange(Math.Min(anchor, index), Math.Max(anchor, index)), new SelectionRange(0, Math.Max(0, grid.Columns.Count - 1))));
+            }
+            StackPanel cells = Content as StackPanel;
+            DependencyObject cell = e.OriginalSource as DependencyObject;
+            while (cells != null && cell != null && !cells.Children.Contains(cell as UIElement))
+                cell = cell is Visual ? VisualTreeHelper.GetParent(cell) : LogicalTreeHelper.GetParent(cell);
+            if (cell != null && cells != null)
+                grid.CurrentColumn = grid.VisibleColumns[cells.Children.IndexOf((UIElement)cell)];
         }
     }
 

@@ -74,9 +74,11 @@ namespace Xceed.Wpf.DataGrid
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
+            // A column keeps the index it was added at when a saved layout moves it: its callers read their data by it.
             for (int i = 0; i < Count; i++)
             {
-                this[i].Index = i;
+                if (e.Action != NotifyCollectionChangedAction.Move)
+                    this[i].Index = i;
                 this[i].Owner = this;
             }
             UpdateVisibleColumns();

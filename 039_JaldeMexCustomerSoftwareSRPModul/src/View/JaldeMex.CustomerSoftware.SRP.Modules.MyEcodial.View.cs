@@ -796,12 +796,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         {
             if (e.SubViewType == SubViewType.Grid)
             {
+                SwitchEntryToResultAction();
                 if (lastShematicSelectionArgs != null)
                 {
                     ShematicSelectionChangedAction(lastShematicSelectionArgs);
                 }
-
-                SwitchEntryToResultAction();
             }
         }
 

@@ -53,7 +53,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock circuit = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
-                var grid = Grid(project, out var tabs, circuit);
+                var grid = Grid(project.Network, out var tabs, circuit);
 
                 // The load's tab chosen, its only load deleted: the breaker's tab is shown, and a breaker added is shown in it.
                 grid.DoSelectTypeCommandDelegate(typeof(PassiveLoad));
@@ -71,7 +71,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), circuit = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
-                var grid = Grid(project, out var tabs, circuit);
+                var grid = Grid(project.Network, out var tabs, circuit);
                 grid.DoSelectTypeCommandDelegate(typeof(PassiveLoad));
 
                 // The link rebuilds the load's row in its place (038 publishes ConnectionChangedEvent); it showed the breaker's tab, the first with rows, once the row was out.
@@ -84,10 +84,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             }
         }
 
-        private static ElectricalNetworkComponent Component<T>(FunctionalBlock block) => block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is T);
+        internal static ElectricalNetworkComponent Component<T>(FunctionalBlock block) => block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is T);
 
-        /// <summary>The grid with its breaker and load tabs (in the order of its type list), built field by field (their collection views are WPF), listing the circuit.</summary>
-        private static SE_WPF_ModuleFBGridPresenter Grid(KernelNetworkScope project, out Dictionary<string, GridComponentTypeData> tabs, FunctionalBlock circuit)
+        /// <summary>The grid with its breaker and load tabs (in the order of its type list), built field by field (their collection views are WPF), showing the entries, listing the circuit.</summary>
+        internal static SE_WPF_ModuleFBGridPresenter Grid(ElectricalNetwork network, out Dictionary<string, GridComponentTypeData> tabs, FunctionalBlock circuit)
         {
             var grid = (SE_WPF_ModuleFBGridPresenter)GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
             Type type = typeof(SE_WPF_ModuleFBGridPresenter);
@@ -95,7 +95,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             type.GetField("componentTypeDictionnary", Private).SetValue(grid, tabs);
             type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
             type.GetField("xElement", Private).SetValue(grid, type.GetMethod("ReadDescriptionFile", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
-            type.GetField("mainExploitationModeId", Private).SetValue(grid, project.Network.ExploitationModeDictionary.Keys.Single());
+            type.GetField("mainExploitationModeId", Private).SetValue(grid, network.ExploitationModeDictionary.Keys.Single());
             foreach (Type componentType in new[] { typeof(CircuitBreaker), typeof(PassiveLoad) })
             {
                 var tab = (GridComponentTypeData)GetUninitializedObject(typeof(GridComponentTypeData));
@@ -105,6 +105,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 tabs.Add(componentType.Name, tab);
                 grid.ComponentTypeListData.Add(tab);
             }
+            grid.DoShowEntries = true;
             type.GetMethod("AddComponent", Private).Invoke(grid, new object[] { Component<CircuitBreaker>(circuit), -1 });
             type.GetMethod("AddComponent", Private).Invoke(grid, new object[] { Component<PassiveLoad>(circuit), -1 });
             return grid;

@@ -61,5 +61,41 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 }
             }
         }
+
+        [Fact]
+        public void TheComponentSelectedWhileTheGridWasHiddenIsTheCurrentRowOfTheListItShows()
+        {
+            var events = new EventAggregator();
+            FieldInfo session = typeof(Session).GetField("_GuiController", BindingFlags.NonPublic | BindingFlags.Static);
+            object previous = session.GetValue(null);
+            Session.CreateKernelController();
+            session.SetValue(null, new GUIController(events, null));
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                try
+                {
+                    Assert.True(Session.NewProject());
+                    ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
+                    Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
+                    var circuit = (LoadBlock)network.FunctionalBlocks.Values.Single();
+                    var grid = GridComponentTypes039Tests.Grid(network, out var tabs, circuit);
+                    Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+                    events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
+                    events.GetEvent<SwitchEntryResultEvent>().Subscribe((Action<SwitchEntryResultEventArgs>)type.GetMethod("SwitchEntryResultEventHandler", Private).CreateDelegate(typeof(Action<SwitchEntryResultEventArgs>), grid));
+                    events.GetEvent<SubViewChangedEvent>().Subscribe((Action<SubViewChangedEventArgs>)type.GetMethod("SubViewChangedEventHandler", Private).CreateDelegate(typeof(Action<SubViewChangedEventArgs>), grid));
+
+                    // With the tree shown, the load is selected and the results asked for; then the grid is shown.
+                    events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Tree));
+                    Session.GuiController.SelectObjects(new Collection<Guid> { circuit.LoadItem.ElectricalComponent.Id }, new Collection<Guid>(), new Collection<Guid>());
+                    events.GetEvent<SwitchEntryResultEvent>().Publish(new SwitchEntryResultEventArgs(false));
+                    events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
+                    Assert.Contains(tabs["PassiveLoad"].CurrentComponent, tabs["PassiveLoad"].GridListResults);
+                }
+                finally
+                {
+                    session.SetValue(null, previous);
+                }
+            }
+        }
     }
 }

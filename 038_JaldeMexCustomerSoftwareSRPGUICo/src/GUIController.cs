@@ -1343,6 +1343,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                     this.reportGenerator.Dispose();
                 }
                 this.generatingReport = null;
+                this.cancelledReportRunning = this.startAfterCancelledReport = false;
                 this.IsNotGeneratingReport = true;
                 this.reportGenerator = new SRPReportGenerator(this.ReportCulture);
                 this.reportGenerator.ReportGenerationComplete += this.ReportGenerationComplete;

@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.GuiController038
     using System.IO;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
@@ -65,6 +66,33 @@ namespace JaldeMex.Tests.GuiController038
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>
+        /// A stopped build runs on to its end (091 cannot abort it); a new builder (a new report language)
+        /// forgets it, so the next start builds at once instead of waiting for an end that is never heard.
+        /// </summary>
+        [Fact]
+        public void ReportStart_AfterAStoppedBuildThatANewBuilderForgot_BuildsTheReport()
+        {
+            var eventAggregator = new EventAggregator();
+            var controller = new GUIController(eventAggregator, null);
+            var updates = new List<GeneralReportUpdateEventType>();
+            eventAggregator.GetEvent<GeneralReportUpdateEvent>().Subscribe(e => updates.Add(e.Type), Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            Action selectAndStart = () =>
+            {
+                controller.RefreshReportGenerationBuilder();
+                controller.ReportStatusList[2].IsChecked = true;
+                controller.ReportStatusList[2].Status = ReportGenerationStatus.Selected;
+                // The build's thread needs STA, which Linux refuses: the start is seen by its event.
+                Record.Exception(() => controller.GendocReportBuilder_ReportGenerationStart());
+            };
+
+            selectAndStart();
+            controller.GendocReportBuilder_ReportGenerationCancel();
+            selectAndStart();
+
+            Assert.Equal(new[] { GeneralReportUpdateEventType.Start, GeneralReportUpdateEventType.Cancel, GeneralReportUpdateEventType.Start }, updates);
         }
 
         /// <summary>

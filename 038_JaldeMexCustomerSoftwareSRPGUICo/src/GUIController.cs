@@ -1330,12 +1330,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         /// <summary>
         /// Makes a new report builder in the report language and splits the current project into
-        /// its reports; a build still running is forgotten.
+        /// its reports; a build still running is forgotten, and the report screen hears it cancelled.
         /// </summary>
         public void RefreshReportGenerationBuilder()
         {
+            ReportItem forgotten;
             lock (this.reportLock)
             {
+                forgotten = this.generatingReport;
                 if (this.reportGenerator != null)
                 {
                     this.reportGenerator.ReportGenerationComplete -= this.ReportGenerationComplete;
@@ -1350,6 +1352,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 this.reportGenerator.ReportTableFailedToUpdate += this.ReportGenerationFailed;
                 this.ReportStatusList = this.reportGenerator.SplitReport(Session.CurrentKernelProject, Session.MaxFunctionalBlocksPerReport);
                 this.InitReportBuilder();
+            }
+            if (forgotten != null)
+            {
+                this.PublishReportUpdate(forgotten, GeneralReportUpdateEventType.Cancel);
             }
         }
 

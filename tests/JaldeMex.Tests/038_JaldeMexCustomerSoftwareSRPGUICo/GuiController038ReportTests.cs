@@ -70,10 +70,11 @@ namespace JaldeMex.Tests.GuiController038
 
         /// <summary>
         /// A stopped build runs on to its end (091 cannot abort it); a new builder (a new report language)
-        /// forgets it, so the next start builds at once instead of waiting for an end that is never heard.
+        /// forgets it, so the next start builds at once instead of waiting for an end that is never heard;
+        /// a build that a new builder forgets is told cancelled (the screen's Generate waits for its end).
         /// </summary>
         [Fact]
-        public void ReportStart_AfterAStoppedBuildThatANewBuilderForgot_BuildsTheReport()
+        public void ReportBuilder_MadeAnewDuringABuild_ForgetsItAndTellsTheScreen()
         {
             var eventAggregator = new EventAggregator();
             var controller = new GUIController(eventAggregator, null);
@@ -91,8 +92,9 @@ namespace JaldeMex.Tests.GuiController038
             selectAndStart();
             controller.GendocReportBuilder_ReportGenerationCancel();
             selectAndStart();
+            controller.RefreshReportGenerationBuilder();
 
-            Assert.Equal(new[] { GeneralReportUpdateEventType.Start, GeneralReportUpdateEventType.Cancel, GeneralReportUpdateEventType.Start }, updates);
+            Assert.Equal(new[] { GeneralReportUpdateEventType.Start, GeneralReportUpdateEventType.Cancel, GeneralReportUpdateEventType.Start, GeneralReportUpdateEventType.Cancel }, updates);
         }
 
         /// <summary>

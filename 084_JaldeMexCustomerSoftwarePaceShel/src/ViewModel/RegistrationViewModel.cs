@@ -32,6 +32,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
 
             this.activationService = activationService;
             isRegistrationSucceeded = IsRegistered;
+            // Heard, the service holds an accepted key by its validity period (Duration), not by the trial's mode.
+            activationService.ActivationSucceeded += (sender, e) => OnPropertyChanged("IsRegistered");
         }
 
         /// <summary>The activation code typed by the user.</summary>
@@ -144,7 +146,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
         /// </summary>
         public void Activate()
         {
-            bool valid = activationService.Activate(ActivationCode);
+            bool valid = !string.IsNullOrEmpty(ActivationCode) && activationService.Activate(ActivationCode);
             IsValidCode = valid;
             if (valid)
             {

@@ -152,7 +152,10 @@ namespace JaldeMex.Tests.Shell
         [Fact]
         public void Registration_WrongCode_IsRefused_AndDoesNotRegister()
         {
-            var registration = new RegistrationViewModel(CreateActivationService());
+            ActivationService service = CreateActivationService();
+            var registration = new RegistrationViewModel(service);
+            // It listens to the service's activation: only then does 051 hold an accepted key by its validity date.
+            Assert.NotNull(typeof(ActivationService).GetField("ActivationSucceeded", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service));
             var changed = new List<string>();
             registration.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
 
@@ -165,6 +168,11 @@ namespace JaldeMex.Tests.Shell
             Assert.False(registration.IsRegistrationSucceeded);
             Assert.False(registration.IsRegistered);
             Assert.Contains("IsKeyValidationRefused", changed);
+
+            // Nothing typed is refused as well (051 takes no empty code).
+            registration.ActivationCode = null;
+            registration.ActivateCommand.Execute(null);
+            Assert.False(registration.IsValidCode);
 
             // Going on without a key hides the panel and registers nothing.
             registration.ContinueCommand.Execute(null);

@@ -150,6 +150,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
             IsValidCode = valid;
             if (valid)
             {
+                OnPropertyChanged("IsRegistrationExpired");
                 IsRegistrationSucceeded = true;
                 IsKeyValidationDone = true;
             }

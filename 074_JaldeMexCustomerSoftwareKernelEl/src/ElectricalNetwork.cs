@@ -1486,6 +1486,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     networkbusbar.DefaultBoxComponent.EnclosedComponentDictionary.Add(networkbusbar);
                 }
             }
+
+            // A busbar sent back to its own switchboard takes the devices still linked to it, which left the other switchboard with it.
+            foreach (NetBusbar networkbusbar in downstreamCollection.OfType<NetBusbar>())
+            {
+                foreach (IEnclosedIntoBoxComponent linked in FindLinkSwitchboardComponentList(networkbusbar.AllTerminals.Values.First()).Values.OfType<IEnclosedIntoBoxComponent>().Where(c => c.BoxComponent == null))
+                {
+                    networkbusbar.BoxComponent.EnclosedComponentDictionary.Add(linked);
+                }
+            }
         }
 
         private Dictionary<Guid, ElectricalNetworkComponent> FindLinkSwitchboardComponentList(Terminal theTerminal)

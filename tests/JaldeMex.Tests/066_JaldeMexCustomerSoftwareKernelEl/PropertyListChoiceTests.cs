@@ -29,6 +29,7 @@ namespace JaldeMex.Tests.ElectricalEquipment
 
                 var owners = new List<object> { (ElectricalDistribution)project.Controller.CurrentProject };
                 owners.AddRange(project.Network.FunctionalBlocks.Values.SelectMany(block => block.ElectricalComponents.Values).Select(component => component.ElectricalComponent));
+                owners.AddRange(project.Network.LVSwitchboardDictionary.Values);
                 var refused = new List<string>();
                 foreach (object owner in owners)
                 {

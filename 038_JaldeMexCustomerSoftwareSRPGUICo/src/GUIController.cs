@@ -102,6 +102,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             MessagesNotifier.Instance.MessagesAdded += this.KernelMessagesChanged;
             MessagesNotifier.Instance.MessagesCleared += this.KernelMessagesChanged;
             MessagesNotifier.Instance.MessagesChanged += this.KernelMessagesChanged;
+            MessagesNotifier.Instance.MessagesAdded += this.AskKernelQuestions;
             if (eventAggregator != null)
             {
                 // The calculate buttons of the task selector, the electrical network screen and its grid.
@@ -733,6 +734,23 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             foreach (LocalizedMessage message in MessagesNotifier.Instance.Messages)
             {
                 this.ErrorsCollectionType1.Add(message);
+            }
+        }
+
+        /// <summary>
+        /// The kernel's yes/no questions (open a project whose manual choices it cannot restore, apply a project
+        /// setting to every component) are asked through the shell's dialog: the kernel reads the answer when the
+        /// message is sent.
+        /// </summary>
+        private void AskKernelQuestions(object sender, MessageEventArgs e)
+        {
+            foreach (LocalizedMessage question in e.Messages.Where(m => this.eventAggregator != null && (m.Behavior == MessageBehavior.CONFIRM_NOTIFY || m.Behavior == MessageBehavior.UserOptionsRequestYesNo)))
+            {
+                var dialog = new DialogInformationExt { Title = GuiControllerResource.RDA_MessageBoxTitle, Instruction = question.Text, Icon = DialogIcon.Question };
+                dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxYes, Result = DialogButtonResult.Yes });
+                dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxNo, Result = DialogButtonResult.No });
+                this.ShowSynchronousErrorMessage(dialog);
+                question.UserAnswer = dialog.DialogResult == DialogButtonResult.Yes;
             }
         }
 

@@ -152,7 +152,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
                         regulationAreaName = ElectricalResourcesResources.Instance.RegulationSoftwareVersionDictionary[projectContext.RegulationAreaSetting];
                     }
-                    if (!RegulationAreaMessageEnable)
+                    if (RegulationAreaMessageEnable)
                     {
                         SendUseCaseMessage("CTRL.USECASE.OPENPROJECT.ERROR.REGULATIONAREA", MessageBehavior.SHOW_NOTIFY,
                             ElectricalPropertyBuilder.Build(regulationAreaName),//0
@@ -184,7 +184,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     if (projectContext.UsedApplicationVersion > developmentVersion)
                     {
                         cleaningRequired = false;
-                        if (!DescendingCompatibilityMessageEnable)
+                        if (DescendingCompatibilityMessageEnable)
                         {
                             SendUseCaseMessage("CTRL.USECASE.OPENPROJECT.ERROR.DIFFERENTVERSION", MessageBehavior.SHOW_NOTIFY,
                             ElectricalPropertyBuilder.Build(""),

@@ -3,6 +3,8 @@ namespace JaldeMex.Tests.GuiController038
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Collections.Specialized;
+    using System.Configuration;
     using System.Drawing;
     using System.IO;
     using System.Linq;
@@ -20,12 +22,16 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.MyEcodialEvent;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.Diagram;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
     using JaldeMex.Tests.ElectricalDataApi;
     using Microsoft.Practices.Composite.Events;
     using Xunit;
@@ -55,6 +61,64 @@ namespace JaldeMex.Tests.GuiController038
         public void Dispose()
         {
             this.scope.Dispose();
+        }
+
+        /// <summary>
+        /// The start page's Open of a project saved for another regulation area, or by a later version: it is refused and
+        /// the refusal, which says why, is still among the messages when the open ends, where the start page looks for it
+        /// and the alarms list it (063 sent it on the first of 038's three tries only, whose next try dropped it; its
+        /// text read "Regulationarea."). The test host lacks the program's Application.Name setting, which it names.
+        /// </summary>
+        [Theory]
+        [InlineData("FranceNfc", 0.48, "CTRL.USECASE.OPENPROJECT.ERROR.REGULATIONAREA", @"regulation area FRA ; JaldeMex +works here for INT")]
+        [InlineData("EuropeCenelec", 0.5, "CTRL.USECASE.OPENPROJECT.ERROR.DIFFERENTVERSION", "later version of JaldeMex")]
+        public void AProjectOfAnotherAreaOrALaterVersionIsRefusedWithItsReason(string area, double version, string id, string reason)
+        {
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            readOnly.SetValue(settings, false);
+            settings["Application.Name"] = "JaldeMex";
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            try
+            {
+                using (var stream = File.Create(file))
+                {
+                    BinSerializer.Save(new KernelProjectContext { RegulationAreaSetting = area, UsedApplicationVersion = version }, stream);
+                    BinSerializer.Save(Session.KernelController.CurrentProject, stream);
+                }
+
+                Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
+                Assert.Null(Session.KernelController.CurrentProject);
+                Assert.Matches(reason, MessagesNotifier.Instance.Messages.Single(m => m.Identifier == id).Text);
+            }
+            finally
+            {
+                settings["Application.Name"] = null;
+                readOnly.SetValue(settings, true);
+                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// A project whose saved manual choice names a component it no longer holds asks, through the shell's dialog,
+        /// whether to open it without that choice (nothing asked, so such a project never opened): Yes opens it, No does not.
+        /// </summary>
+        [Theory]
+        [InlineData(DialogButtonResult.Yes, true)]
+        [InlineData(DialogButtonResult.No, false)]
+        public void TheKernelsQuestionOnOpeningIsAskedAndItsAnswerDecides(DialogButtonResult answer, bool opened)
+        {
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => ((DialogInformationExt)e.DialogInformation).DialogResult = answer, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            var stream = new MemoryStream();
+            BinSerializer.Save(new KernelProjectContext { RegulationAreaSetting = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.RegulationAreaSetting }, stream);
+            BinSerializer.Save(Session.KernelController.CurrentProject, stream);
+            var choices = new NetworkManualChoiceSolution();
+            choices.ManualChoiceComponentDictionary.Add(Guid.NewGuid(), new ComponentSizingResult());
+            BinSerializer.Save(choices, stream);
+            stream.Position = 0;
+
+            Assert.Equal(opened, ((UseCaseOpenProject)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
         }
 
         private List<T> Record<TEvent, T>() where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<T>, new()

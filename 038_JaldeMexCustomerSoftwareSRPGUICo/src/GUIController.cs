@@ -740,17 +740,20 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// <summary>
         /// The kernel's yes/no questions (open a project whose manual choices it cannot restore, apply a project
         /// setting to every component) are asked through the shell's dialog: the kernel reads the answer when the
-        /// message is sent.
+        /// message is sent. A dialog no shell answered leaves it.
         /// </summary>
         private void AskKernelQuestions(object sender, MessageEventArgs e)
         {
-            foreach (LocalizedMessage question in e.Messages.Where(m => this.eventAggregator != null && (m.Behavior == MessageBehavior.CONFIRM_NOTIFY || m.Behavior == MessageBehavior.UserOptionsRequestYesNo)))
+            foreach (LocalizedMessage question in e.Messages.Where(m => m.Behavior == MessageBehavior.CONFIRM_NOTIFY || m.Behavior == MessageBehavior.UserOptionsRequestYesNo))
             {
                 var dialog = new DialogInformationExt { Title = GuiControllerResource.RDA_MessageBoxTitle, Instruction = question.Text, Icon = DialogIcon.Question };
                 dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxYes, Result = DialogButtonResult.Yes });
                 dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxNo, Result = DialogButtonResult.No });
                 this.ShowSynchronousErrorMessage(dialog);
-                question.UserAnswer = dialog.DialogResult == DialogButtonResult.Yes;
+                if (dialog.DialogResult != DialogButtonResult.Cancel)
+                {
+                    question.UserAnswer = dialog.DialogResult == DialogButtonResult.Yes;
+                }
             }
         }
 

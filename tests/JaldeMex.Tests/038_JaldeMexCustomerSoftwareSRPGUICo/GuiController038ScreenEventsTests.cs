@@ -109,7 +109,8 @@ namespace JaldeMex.Tests.GuiController038
         [InlineData(DialogButtonResult.No, false)]
         public void TheKernelsQuestionOnOpeningIsAskedAndItsAnswerDecides(DialogButtonResult answer, bool opened)
         {
-            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => ((DialogInformationExt)e.DialogInformation).DialogResult = answer, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            string asked = null;
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => { asked = e.DialogInformation.Instruction; ((DialogInformationExt)e.DialogInformation).DialogResult = answer; }, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
             var stream = new MemoryStream();
             BinSerializer.Save(new KernelProjectContext { RegulationAreaSetting = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.RegulationAreaSetting }, stream);
             BinSerializer.Save(Session.KernelController.CurrentProject, stream);
@@ -119,6 +120,7 @@ namespace JaldeMex.Tests.GuiController038
             stream.Position = 0;
 
             Assert.Equal(opened, ((UseCaseOpenProject)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+            Assert.Contains("no longer in the catalogue", asked);
         }
 
         private List<T> Record<TEvent, T>() where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<T>, new()

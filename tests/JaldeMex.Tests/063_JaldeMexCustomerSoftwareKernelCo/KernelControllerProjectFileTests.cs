@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -51,6 +55,43 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(saved.CurrentElectricalNetwork.ElectricalComponents.Keys.OrderBy(k => k), network.ElectricalComponents.Keys.OrderBy(k => k));
         }
     
+        /// <summary>
+        /// A project saved by the program reopens without the steps that bring older files up to date: under the
+        /// program's family (047's Application.Family) a busway's coordination with its breaker, set by the user, stays
+        /// (the program's V 4.8.0 marked its own files 0.48, whose step resets it on every reopen).
+        /// </summary>
+        [Fact]
+        public void AProjectSavedByTheProgramReopensWithoutOlderVersionsSteps()
+        {
+            string family = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "JaldeMex.SRP.CompositeApplication.dll.config")).Root
+                .Element("appSettings").Elements("add").Single(add => (string)add.Attribute("key") == "Application.Family").Attribute("value").Value;
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            readOnly.SetValue(settings, false);
+            settings["Application.Family"] = family;
+            try
+            {
+                using (var project = new KernelNetworkScope())
+                {
+                    FunctionalBlock load = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType)[2];
+                    NetBts busway = load.ElectricalComponents.Values.OfType<NetBts>().Single();
+                    ((Bts)busway.ElectricalComponent).CoordinationWithCircuitBreaker.DisplayedValue = "True";
+                    var stream = new MemoryStream();
+                    Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                    stream.Position = 0;
+                    var controller = new KernelController();
+                    Assert.True(((UseCaseOpenProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+
+                    Assert.True(((Bts)controller.CurrentProject.CurrentElectricalNetwork.ElectricalComponents[busway.Id].ElectricalComponent).CoordinationWithCircuitBreaker.Value);
+                }
+            }
+            finally
+            {
+                settings["Application.Family"] = null;
+                readOnly.SetValue(settings, true);
+            }
+        }
+
         [Fact]
         public void SavedOperatingModesOpenWithTheirSwitchStatesAndTheDiagramSwitchesInAMode()
         {

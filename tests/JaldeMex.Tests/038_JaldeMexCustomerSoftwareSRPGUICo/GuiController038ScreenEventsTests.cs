@@ -93,7 +93,7 @@ namespace JaldeMex.Tests.GuiController038
             }
             finally
             {
-                settings["Application.Name"] = null;
+                typeof(NameObjectCollectionBase).GetMethod("BaseRemove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(settings, new object[] { "Application.Name" });
                 readOnly.SetValue(settings, true);
                 File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
                 File.Delete(file);

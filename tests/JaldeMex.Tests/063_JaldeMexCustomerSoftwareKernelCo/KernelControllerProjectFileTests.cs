@@ -87,7 +87,7 @@ namespace JaldeMex.Tests.KernelController063
             }
             finally
             {
-                settings["Application.Family"] = null;
+                typeof(NameObjectCollectionBase).GetMethod("BaseRemove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(settings, new object[] { "Application.Family" });
                 readOnly.SetValue(settings, true);
             }
         }

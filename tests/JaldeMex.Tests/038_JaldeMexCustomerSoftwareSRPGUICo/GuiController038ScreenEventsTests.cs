@@ -110,7 +110,7 @@ namespace JaldeMex.Tests.GuiController038
         public void TheKernelsQuestionOnOpeningIsAskedAndItsAnswerDecides(DialogButtonResult answer, bool opened)
         {
             string asked = null;
-            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => { asked = e.DialogInformation.Instruction; ((DialogInformationExt)e.DialogInformation).DialogResult = answer; }, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => { if (e.DialogInformation.Instruction.Contains("no longer in the catalogue")) { asked = e.DialogInformation.Instruction; ((DialogInformationExt)e.DialogInformation).DialogResult = answer; } }, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
             var stream = new MemoryStream();
             BinSerializer.Save(new KernelProjectContext { RegulationAreaSetting = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.RegulationAreaSetting }, stream);
             BinSerializer.Save(Session.KernelController.CurrentProject, stream);

@@ -32,10 +32,13 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
         protected override bool UseCaseTreatment(params object[] LaunchParameters)
         {
             SizeF offset = (SizeF)LaunchParameters[1];
+            // The diagram tells no overlap between circuits moved together.
+            GUIController.CurrentShematic.CurrentlyMovedBusinessComponents = (Collection<Guid>)LaunchParameters[0];
             foreach (Guid id in (Collection<Guid>)LaunchParameters[0])
             {
                 GUIController.CurrentShematic.TranslateComponentTo(id, new Size(offset.Width, offset.Height));
             }
+            GUIController.CurrentShematic.CurrentlyMovedBusinessComponents = new Collection<Guid>();
             Session.IsCurrentProjectModified = true;
             return true;
         }

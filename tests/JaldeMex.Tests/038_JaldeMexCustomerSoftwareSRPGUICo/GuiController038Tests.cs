@@ -10,6 +10,7 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.SRP.Diagram;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
@@ -135,6 +136,33 @@ namespace JaldeMex.Tests.GuiController038
             FunctionalBlock block = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
             Session.GuiController.MovingObjects(new Collection<Guid> { block.Id }, new SizeF(0, 0), false);
             return block;
+        }
+
+        /// <summary>
+        /// Circuits that overlap are told overlapping when one is moved onto the other, not when both are moved together.
+        /// </summary>
+        [Fact]
+        public void MovingOverlappingCircuitsTogether_TellsNoOverlap()
+        {
+            Assert.True(Session.NewProject());
+            FunctionalBlock first = AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            FunctionalBlock second = AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            // As 043's diagram does, the moved circuit's free point lies on the other.
+            EventHandler<SingleLineDiagramDataComponentMovedEventArg> diagram = (s, e) => { if (e.BusinessComponent.BusinessIdentifier == first.Id) e.NotConnectedOverlappingComponents[second.Id] = first.Id; };
+            Session.CurrentShematic.SingleLineDiagramDataComponentMoved += diagram;
+            MessagesNotifier.Instance.ClearAll();
+            try
+            {
+                Session.GuiController.MovingObjects(new Collection<Guid> { first.Id, second.Id }, new SizeF(40, 0), true);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Message.NonConnectedOverlappedCircuit.Information");
+                Session.GuiController.MovingObjects(new Collection<Guid> { first.Id }, new SizeF(40, 0), true);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Message.NonConnectedOverlappedCircuit.Information");
+            }
+            finally
+            {
+                Session.CurrentShematic.SingleLineDiagramDataComponentMoved -= diagram;
+                MessagesNotifier.Instance.ClearAll();
+            }
         }
 
         /// <summary>A block's point of that type on the diagram (a busbar's points are free ones).</summary>

@@ -950,11 +950,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     }
                 }
 
-                //Check useless and remove
+                //Check useless (free points only: a linked circuit keeps its point) and remove
                 foreach (BusinessConnectionPoint businessConnectionPoint in
                     ClonedConnectionPoints.Values)
                 {
-                    if (businessConnectionPoint.TopLeft.X > Bounding.Width || businessConnectionPoint.TopLeft.X < 0)
+                    if ((businessConnectionPoint.TopLeft.X > Bounding.Width || businessConnectionPoint.TopLeft.X < 0) && dynamicConnectionPoints.ContainsKey(businessConnectionPoint.BusinessIdentifier))
                     {
                         RemoveConnectionPoint(businessConnectionPoint);
                         ComponentConnectionPointRemovedOccured(new ComponentConnectionPointRemovedEventArg(this, businessConnectionPoint));

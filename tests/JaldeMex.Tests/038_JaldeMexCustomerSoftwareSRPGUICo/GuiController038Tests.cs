@@ -165,6 +165,25 @@ namespace JaldeMex.Tests.GuiController038
             }
         }
 
+        [Fact]
+        public void ABusbarShrunkPastALinkedCircuit_KeepsTheCircuitsPoint()
+        {
+            Assert.True(Session.NewProject());
+            FunctionalBlock busbar = AddDropped(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock load = AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            var bar = (BusinessResizeableComponent)((BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[busbar.Id]).ClonedBusinessComponents.Values.Single();
+            var ids = new Collection<Guid> { bar.BusinessIdentifier };
+            Session.GuiController.ResizingObjects(ids, SizeF.Empty, new SizeF(200, 5), new SizeF(520, 5));
+            BusinessConnectionPoint far = bar.ClonedConnectionPoints.Values.OrderBy(p => p.TopLeft.X).Last(p => p.PointType == ConnectionPointType.Output);
+            Assert.True(Connect(new ConnectionSet(load.Id, DiagramPoint(load, ConnectionPointType.Input), busbar.Id, far.BusinessIdentifier, ConnectionPointType.Input, ConnectionPointType.Output)));
+
+            Session.GuiController.ResizingObjects(ids, SizeF.Empty, new SizeF(520, 5), new SizeF(200, 5));
+
+            // The free points beyond the new end go; the linked circuit's point stays (it went, and the link lost its end).
+            Assert.Equal(200, bar.Bounding.Width);
+            Assert.Equal(new[] { far }, bar.ClonedConnectionPoints.Values.Where(p => p.TopLeft.X > 200));
+        }
+
         /// <summary>A block's point of that type on the diagram (a busbar's points are free ones).</summary>
         private static Guid DiagramPoint(FunctionalBlock block, ConnectionPointType type)
         {

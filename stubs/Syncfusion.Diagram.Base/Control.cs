@@ -228,6 +228,9 @@ namespace Syncfusion.Windows.Forms.Diagram
     public class Controller
     {
         private int m_nUpdateRequests;
+        // The content's origin offset and the size-to-content flag, which 043's controller reads and sets by reflection.
+        private SizeF m_szOriginOffset;
+        private bool m_bSizeToContentUpdating;
         public bool IsUpdating { get { return m_nUpdateRequests > 0; } }
         public void BeginUpdate() { m_nUpdateRequests++; }
         public void EndUpdate() { if (m_nUpdateRequests > 0) m_nUpdateRequests--; }

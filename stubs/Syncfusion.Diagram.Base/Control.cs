@@ -416,6 +416,16 @@ namespace Syncfusion.Windows.Forms.Diagram
         protected PointF GetLocalPoint(Node node, PointF ptModel) { return node != null ? node.ConvertToNodeCoordinates(ptModel) : ptModel; }
         protected virtual Tool PerformMove(MouseEventArgs evtArgs) { return null; }
         protected virtual Tool PerformResize(MouseEventArgs evtArgs) { return null; }
+        /// <summary>
+        /// A press on a selected node's resize handle hands on to the resize tool, one on a node to the move tool
+        /// (the tools the derived select tool makes); elsewhere the select tool frames a selection.
+        /// </summary>
+        public override Tool ProcessMouseDown(MouseEventArgs evtArgs)
+        {
+            Tool next = base.ProcessMouseDown(evtArgs);
+            if (CanActivateResizeTool(Controller.MouseLocation)) return PerformResize(evtArgs) ?? next;
+            return CanActivateMoveTool(Controller.MouseLocation) ? PerformMove(evtArgs) ?? next : next;
+        }
         protected virtual bool CanActivateControlPointMoveTools(PointF ptCurrent) { return false; }
         protected virtual bool CanActivateEndPointMoveTools(PointF ptCurrent) { return false; }
         protected virtual bool CanActivateLineSegmentTool(PathNode nodeHit, PointF ptLocation) { return false; }

@@ -10,6 +10,7 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.SRP.Diagram;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
@@ -135,6 +136,52 @@ namespace JaldeMex.Tests.GuiController038
             FunctionalBlock block = Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
             Session.GuiController.MovingObjects(new Collection<Guid> { block.Id }, new SizeF(0, 0), false);
             return block;
+        }
+
+        /// <summary>
+        /// Circuits that overlap are told overlapping when one is moved onto the other, not when both are moved together.
+        /// </summary>
+        [Fact]
+        public void MovingOverlappingCircuitsTogether_TellsNoOverlap()
+        {
+            Assert.True(Session.NewProject());
+            FunctionalBlock first = AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            FunctionalBlock second = AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            // As 043's diagram does, the moved circuit's free point lies on the other.
+            EventHandler<SingleLineDiagramDataComponentMovedEventArg> diagram = (s, e) => { if (e.BusinessComponent.BusinessIdentifier == first.Id) e.NotConnectedOverlappingComponents[second.Id] = first.Id; };
+            Session.CurrentShematic.SingleLineDiagramDataComponentMoved += diagram;
+            MessagesNotifier.Instance.ClearAll();
+            try
+            {
+                Session.GuiController.MovingObjects(new Collection<Guid> { first.Id, second.Id }, new SizeF(40, 0), true);
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Message.NonConnectedOverlappedCircuit.Information");
+                Session.GuiController.MovingObjects(new Collection<Guid> { first.Id }, new SizeF(40, 0), true);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Message.NonConnectedOverlappedCircuit.Information");
+            }
+            finally
+            {
+                Session.CurrentShematic.SingleLineDiagramDataComponentMoved -= diagram;
+                MessagesNotifier.Instance.ClearAll();
+            }
+        }
+
+        [Fact]
+        public void ABusbarShrunkPastALinkedCircuit_KeepsTheCircuitsPoint()
+        {
+            Assert.True(Session.NewProject());
+            FunctionalBlock busbar = AddDropped(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock load = AddDropped(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+            var bar = (BusinessResizeableComponent)((BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[busbar.Id]).ClonedBusinessComponents.Values.Single();
+            var ids = new Collection<Guid> { bar.BusinessIdentifier };
+            Session.GuiController.ResizingObjects(ids, SizeF.Empty, new SizeF(200, 5), new SizeF(520, 5));
+            BusinessConnectionPoint far = bar.ClonedConnectionPoints.Values.OrderBy(p => p.TopLeft.X).Last(p => p.PointType == ConnectionPointType.Output);
+            Assert.True(Connect(new ConnectionSet(load.Id, DiagramPoint(load, ConnectionPointType.Input), busbar.Id, far.BusinessIdentifier, ConnectionPointType.Input, ConnectionPointType.Output)));
+
+            Session.GuiController.ResizingObjects(ids, SizeF.Empty, new SizeF(520, 5), new SizeF(200, 5));
+
+            // The free points beyond the new end go; the linked circuit's point stays (it went, and the link lost its end).
+            Assert.Equal(200, bar.Bounding.Width);
+            Assert.Equal(new[] { far }, bar.ClonedConnectionPoints.Values.Where(p => p.TopLeft.X > 200));
         }
 
         /// <summary>A block's point of that type on the diagram (a busbar's points are free ones).</summary>

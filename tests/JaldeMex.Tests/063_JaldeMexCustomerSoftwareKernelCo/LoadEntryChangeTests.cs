@@ -52,6 +52,26 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ALoadsNumberOfCircuitsReachesItsFeedersCountAndTheBusbarsDemand()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "10000";
+
+                // Three identical circuits of 10 kW at cos phi 0.8: each breaker and cable carries one (18.0 A) and
+                // counts 3, the busbar carries all three (54.1 A) and the source's breaker stays one device.
+                // Before, the count stayed the load's own: the feeder counted 1 and the busbar carried 18.0 A.
+                load.ComponentCount.DisplayedValue = "3";
+
+                Assert.All(blocks[2].ElectricalComponents.Values.Where(c => !(c is NetLoad)), c => Assert.Equal(3, c.ElectricalComponent.ComponentCount.Value));
+                Assert.Equal(1, blocks[0].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.ComponentCount.Value);
+                Assert.Equal(3 * 12500 / (Math.Sqrt(3) * 400), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand.CurrentPhase1, 9);
+            }
+        }
+
+        [Fact]
         public void SinglePhaseLoadsAreSpreadOverTheBusbarsPhases()
         {
             using (var project = new KernelNetworkScope())

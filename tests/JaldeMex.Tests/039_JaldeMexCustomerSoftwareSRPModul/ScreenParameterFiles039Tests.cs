@@ -294,5 +294,33 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal("8907", Rows(typeof(SE_WPF_ModuleFBGridPresenter), breaker, project)["DisplaySolution.Ik3Max"]);
             }
         }
+
+        [Fact]
+        public void EachLoadKindsOwnEntries_AreRowsOfTheGridAndTheTree_AndAValueTypedInOneReachesTheLoad()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                var lighting = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType);
+                Assert.True(project.Connect(busbar, lighting));
+                var kinds = new Dictionary<FunctionalBlockTypeEnumeration, string[]>
+                {
+                    { FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated" } },
+                    { FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated" } },
+                    { FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType, new[] { "ComponentCount", "TypeOfLamp", "NLights", "NLamps", "PnLamp", "PnBallast", "CosPhiRated" } },
+                    { FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, new[] { "ComponentCount", "Pmr", "ILRDividedByIr" } },
+                };
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    // Before, a load showed its polarity, earthing and Ku alone (and a passive load its Pr): none of these could be typed.
+                    Assert.All(kinds, kind => Assert.All(kind.Value, name => Assert.Contains("Component." + name, Rows(presenter, ((LoadBlock)project.Add(kind.Key)).LoadItem, project).Keys)));
+                }
+
+                // 20 luminaires typed in their row: 20 x (36 W + 3.6 W ballast).
+                var row = new ElectricalPropertyData("NLights", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(lighting.LoadItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "20";
+                Assert.Equal(792, ((AbstractLoad)lighting.LoadItem.ElectricalComponent).Pr.Value, 6);
+            }
+        }
     }
 }

@@ -314,6 +314,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 {
                     // Before, a load showed its polarity, earthing and Ku alone (and a passive load its Pr): none of these could be typed.
                     Assert.All(kinds, kind => Assert.All(kind.Value, name => Assert.Contains("Component." + name, Rows(presenter, ((LoadBlock)project.Add(kind.Key)).LoadItem, project).Keys)));
+                    var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                    Assert.Contains("Component.UpstreamReactivePowerToCompensate", Rows(presenter, bank.CapacitorItem, project).Keys);
                 }
 
                 // 20 luminaires typed in their row: 20 x (36 W + 3.6 W ballast).

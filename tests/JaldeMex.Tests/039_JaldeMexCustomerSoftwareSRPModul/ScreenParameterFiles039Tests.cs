@@ -308,7 +308,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     { FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated" } },
                     { FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated" } },
                     { FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType, new[] { "ComponentCount", "TypeOfLamp", "NLights", "NLamps", "PnLamp", "PnBallast", "CosPhiRated" } },
-                    { FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, new[] { "ComponentCount", "Pmr", "ILRDividedByIr" } },
+                    { FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, new[] { "ComponentCount", "ILRDividedByIr" } },
                 };
                 foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
                 {

@@ -7,6 +7,8 @@ using Xunit;
 
 namespace JaldeMex.Tests.ModulesTools
 {
+    // It points the kernel resources' ReportTemplatesDirectory (a process-wide singleton) at a folder of its own.
+    [Collection("RegulationArea")]
     public class ModulesToolsTests
     {
         [Fact]

@@ -5,6 +5,8 @@ namespace JaldeMex.Tests.Configuration
     using JaldeMex.Omega.Modules.AESEncrypteDecrypte;
     using Xunit;
 
+    // It sets the static edition flags that 054's and 059's IConfigSettings read.
+    [Collection("ProcessEnvironment")]
     public class ConfigurationSettingsTests
     {
         [Fact]

@@ -823,8 +823,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 NetCircuitBreaker cb = component as NetCircuitBreaker;
                 if (cb != null)
                 {
-                    if (((ElectricalPropertyTyped<string>)((ElectricalComponent)cb.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.Interrupter.ToString()
-                        || ((ElectricalPropertyTyped<string>)((ElectricalComponent)cb.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.None.ToString())
+                    string choice = ((ElectricalPropertyTyped<string>)((ElectricalComponent)cb.ElectricalComponent).ComponentChangeChoice).Value.ToString();
+                    if (choice == SwitchgearChoice.Interrupter.ToString() || choice == SwitchgearChoice.None.ToString())
                     {
                         typeString = "NoProtection";
                     }
@@ -835,8 +835,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 NetFuseCombinationUnit fcufCu = component as NetFuseCombinationUnit;
                 if (fcufCu != null)
                 {
-                    if (((ElectricalPropertyTyped<string>)((ElectricalComponent)fcufCu.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.Interrupter.ToString()
-                        || ((ElectricalPropertyTyped<string>)((ElectricalComponent)fcufCu.ElectricalComponent).ComponentChangeChoice).Value.ToString() == SwitchgearChoice.None.ToString())
+                    string choice = ((ElectricalPropertyTyped<string>)((ElectricalComponent)fcufCu.ElectricalComponent).ComponentChangeChoice).Value.ToString();
+                    if (choice == SwitchgearChoice.Interrupter.ToString() || choice == SwitchgearChoice.None.ToString())
                     {
                         typeString = "NoProtection";
                     }

@@ -11,6 +11,10 @@ namespace JaldeMex.Tests.SrpReport091
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
+    using JaldeMex.CustomerSoftware.Pace.QuestionForms;
+    using JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared;
+    using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
     using JaldeMex.CustomerSoftware.SRP.Report;
     using JaldeMex.Tests.ElectricalDataApi;
     using JaldeMex.Tests.KernelController063;
@@ -222,6 +226,34 @@ namespace JaldeMex.Tests.SrpReport091
                 string status = Assert.Single(statuses);
                 Assert.Equal(new[] { "Discrimination between the two devices is fully applicable.", "Discrimination between the two devices is partially applicable." },
                     couples.Keys.Select(i => resolve.Invoke(resolver, new object[] { status.Replace(".i.", "." + i + ".") })));
+            }
+        }
+
+        /// <summary>
+        /// The general report (full, main and each part) shows the project's information, its author and company,
+        /// as the header's Settings window sets them (the shipped templates asked for none of the resolver's settings).
+        /// </summary>
+        [Fact]
+        public void GeneralReport_ShowsTheProjectInformationOfTheSettingsInBothLanguages()
+        {
+            var project = new GuiProject();
+            project.ProjectSettingsData.ProjectName = "Plant A";
+            project.ProjectSettingsData.ProjectPlace = "Lyon";
+            project.ProjectSettingsData.ProjectCustomerName = "Acme";
+            project.ProjectSettingsData.ProjectRevision = "B";
+            var author = new Person("Doe", "Jane");
+            var company = new Company("Doe Engineering");
+            project.Settings.SingleQuestion<Person>(QuestionFormsId.UserFieldId).SetAsActive(new List<QuestionValue> { new QuestionValue<Person>(author.Id.ToString(), author) });
+            project.Settings.SingleQuestion<Company>(QuestionFormsId.CompanyFieldId).SetAsActive(new List<QuestionValue> { new QuestionValue<Company>(company.Id.ToString(), company) });
+            var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+            typeof(TranslateTag).GetField("guiProject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, project);
+            MethodInfo resolve = typeof(TranslateTag).GetMethod("ResolveSetting", BindingFlags.NonPublic | BindingFlags.Instance);
+            string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+            foreach (string culture in new[] { "en-US", "fr-CA" })
+            {
+                string[] settings = Fields(DocumentXml(Path.Combine(templates, culture, "GeneralReport.doc")))
+                    .Select(f => System.Text.RegularExpressions.Regex.Match(f, @"TEXT value=\\""(Setting\.\w+)").Groups[1].Value).Where(f => f.Length > 0).ToArray();
+                Assert.Equal(new[] { "Plant A", "Lyon", "Acme", "B", "Jane", "Doe", "Doe Engineering" }, settings.Select(f => resolve.Invoke(resolver, new object[] { f })));
             }
         }
 

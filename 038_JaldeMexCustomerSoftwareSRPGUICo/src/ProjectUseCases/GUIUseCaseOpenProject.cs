@@ -7,8 +7,11 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.CustomerSoftware.Kernel.Project;
 using JaldeMex.CustomerSoftware.Kernel.Project.Exceptions;
+using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox;
+using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Data;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
 using JaldeMex.CustomerSoftware.SRP.GUI.Controller.GuiUseCaseExceptions;
+using JaldeMex.CustomerSoftware.SRP.GUI.Controller.Resources;
 
 namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
 {
@@ -201,7 +204,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
 
         public bool LaunchUseCase(string OpenProjectPath)
         {
-            return base.LaunchUseCase(CheckPreConditions, UseCaseTreatment, null, new object[] {OpenProjectPath});
+            bool returnValue = base.LaunchUseCase(CheckPreConditions, UseCaseTreatment, null, new object[] {OpenProjectPath});
+            // The start page leaves the failure's messages to this method: they are shown through the shell's dialog.
+            foreach (LocalizedMessage message in messageList)
+            {
+                var dialog = new DialogInformationExt { Title = GuiControllerResource.RDA_MessageBoxTitle, Instruction = message.Text, Icon = DialogIcon.Error };
+                dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxOk, Result = DialogButtonResult.OK });
+                ParentController.ShowSynchronousErrorMessage(dialog);
+            }
+            return returnValue;
         }
     }
 }

@@ -101,6 +101,31 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         /// <summary>
+        /// The start page's Open of a file that is no project: the start page leaves the failure's reason to the open use
+        /// case (it skips its own dialog when a PersistenceObject message is listed), which shows it through the shell's
+        /// dialog (its messages were kept in a list nothing read, and the start page hides the alarms).
+        /// </summary>
+        [Fact]
+        public void AFileThatIsNoProject_IsRefusedWithItsReasonInTheShellsDialog()
+        {
+            var shown = new List<string>();
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => shown.Add(e.DialogInformation.Instruction), Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            File.WriteAllText(file, "not a project");
+            try
+            {
+                Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
+
+                Assert.Contains("could not be loaded", Assert.Single(shown));
+            }
+            finally
+            {
+                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// A project whose saved manual choice names a component it no longer holds asks, through the shell's dialog,
         /// whether to open it without that choice (nothing asked, so such a project never opened): Yes opens it, No does not.
         /// </summary>

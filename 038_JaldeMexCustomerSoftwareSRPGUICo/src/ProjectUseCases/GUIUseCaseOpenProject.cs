@@ -58,6 +58,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
                 catch (PersistenceObjectException exception)
                 {
                     MessagesNotifier.Instance.Notify(MessageBehavior.NotifyAndLog, exception.LocalizedMessage);
+                    messageList.Add(exception.LocalizedMessage);
                     returnValue = false;
                 }
             }

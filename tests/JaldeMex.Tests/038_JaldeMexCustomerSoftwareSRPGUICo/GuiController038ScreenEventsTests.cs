@@ -126,6 +126,31 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         /// <summary>
+        /// A read-only project file is refused before it is read (079's check, first commit): the reason reaches the
+        /// shell's dialog too (the check's message went to the alarms alone).
+        /// </summary>
+        [Fact]
+        public void AReadOnlyProjectFile_IsRefusedWithItsReasonInTheShellsDialog()
+        {
+            var shown = new List<string>();
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => shown.Add(e.DialogInformation.Instruction), Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            File.WriteAllText(file, string.Empty);
+            File.SetAttributes(file, FileAttributes.ReadOnly);
+            try
+            {
+                Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
+
+                Assert.Contains("is read-only", Assert.Single(shown));
+            }
+            finally
+            {
+                File.SetAttributes(file, FileAttributes.Normal);
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// A project whose saved manual choice names a component it no longer holds asks, through the shell's dialog,
         /// whether to open it without that choice (nothing asked, so such a project never opened): Yes opens it, No does not.
         /// </summary>

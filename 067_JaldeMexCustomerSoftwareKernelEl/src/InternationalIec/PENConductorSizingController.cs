@@ -161,7 +161,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // Dans le cas d'un polaire neutre ou d'un polaire PE,
             // evalue la solution dans le cas ou le conducteur correspond 
             // a la composition du conducteur de neutre
-            if (CableSizingWishes.Polarity == PolarityEnumeration.Loop || CableSizingWishes.Polarity == PolarityEnumeration.Neutral)
+            if (CableSizingWishes.Polarity == PolarityEnumeration.ThreePhasesNeutral || CableSizingWishes.Polarity == PolarityEnumeration.OnePhaseNeutral)
             {
                 // The neutral controller is given the maximum allowed section but not the PE
                 // maximum or the parallel limit, so it sizes against different constraints from
@@ -190,7 +190,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // This must repeat the same polarity test as the neutral sizing step above, because
             // neutralConductorSizingResult is null for any other polarity and would be
             // dereferenced in the comparison.
-            if (CableSizingWishes.Polarity == PolarityEnumeration.Loop || CableSizingWishes.Polarity == PolarityEnumeration.Neutral)
+            if (CableSizingWishes.Polarity == PolarityEnumeration.ThreePhasesNeutral || CableSizingWishes.Polarity == PolarityEnumeration.OnePhaseNeutral)
             {
                 // A tie on TotalNormativeSection keeps the PE result; the neutral result wins only
                 // when strictly larger. The comparison is on the total section, but the minimum

@@ -863,7 +863,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 }
 
                 // IT, TT , it check that there is a pe
-                if (theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT_Earth_Distributed.ToString() || theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TT_Earth_Distributed.ToString()) {
+                if (theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString() || theCable.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TT.ToString()) {
                     // it doesn't make a sense  in MSB case
                     if (!this.SizingWishes.BetweenMsb) {
                         if (fixedSolution.PEConductorNumber <= 0 || fixedSolution.PECsa <= 0) {

@@ -94,5 +94,32 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Contains(cable.SizingResult.SizingMessageCollection, m => m.Identifier == "CRTL.CheckCableSolution.Warning.InvalidNeutralForPolarity");
             }
         }
+
+        [Fact]
+        public void AFixedCableWithoutPeIsRefusedInTt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TT";
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "20000";
+                load.Polarity.DisplayedValue = "3P";
+                NetCable cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
+                choice.ConductorConstitution.Value = "_3P_FalseN_FalsePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
+                choice.Insulation.Value = "PR";
+                choice.PhaseConductorCrossSectionArea.Value = "16";
+                Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, true, false));
+
+                // The catalogue's 3-core cable without PE is refused for want of it in TT (069 read IT and TT as
+                // IT_Earth_Distributed and TT_Earth_Distributed, set by none).
+                Assert.False(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                LocalizedMessage refused = Assert.Single(cable.SizingResult.SizingMessageCollection, m => m.Identifier == "CRTL.CheckCableSolution.Error.MissingPEWithITorTT");
+                Assert.Equal(cable.Name + " : Missing PE with IT or TT.", refused.Text);
+            }
+        }
     }
 }

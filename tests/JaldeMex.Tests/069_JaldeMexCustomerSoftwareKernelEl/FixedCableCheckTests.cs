@@ -35,6 +35,18 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             return ((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, false);
         }
 
+        /// <summary>Chooses by hand the catalogue's 16 mm² 3-core cable without PE for a 3P circuit's cable, as its wizard does.</summary>
+        internal static void ChooseTheCataloguesCableWithoutPe(KernelNetworkScope project, NetCable cable)
+        {
+            var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+            var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
+            choice.ConductorConstitution.Value = "_3P_FalseN_FalsePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
+            choice.Insulation.Value = "PR";
+            choice.PhaseConductorCrossSectionArea.Value = "16";
+            Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, true, false));
+        }
+
         [Fact]
         public void AManuallyChosenCableBelowTheSizedSectionIsRefusedWithItsMessage()
         {
@@ -106,13 +118,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 load.Pr.DisplayedValue = "20000";
                 load.Polarity.DisplayedValue = "3P";
                 NetCable cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
-                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
-                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
-                var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
-                choice.ConductorConstitution.Value = "_3P_FalseN_FalsePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
-                choice.Insulation.Value = "PR";
-                choice.PhaseConductorCrossSectionArea.Value = "16";
-                Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, true, false));
+                ChooseTheCataloguesCableWithoutPe(project, cable);
 
                 // The catalogue's 3-core cable without PE is refused for want of it in TT (069 read IT and TT as
                 // IT_Earth_Distributed and TT_Earth_Distributed, set by none).

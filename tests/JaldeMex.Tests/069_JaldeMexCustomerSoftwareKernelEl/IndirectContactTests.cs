@@ -7,7 +7,6 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -50,13 +49,7 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(KernelNetworkScope.TransformerIk3Max(0.01851 * 400 / 10, 0.08e-3 * 400), shown.Ik3Max.Value, 1);
 
                 // The catalogue's 3-core cable without PE, chosen by hand, is refused in TN-S (the check read TN_S, set by none).
-                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
-                Assert.True(create.LaunchUseCase(cable, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
-                var choice = (CableManualChoiceController)create.CreatedManualChoiceController;
-                choice.ConductorConstitution.Value = "_3P_FalseN_FalsePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE";
-                choice.Insulation.Value = "PR";
-                choice.PhaseConductorCrossSectionArea.Value = "16";
-                Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(cable, choice, true, false));
+                FixedCableCheckTests.ChooseTheCataloguesCableWithoutPe(project, cable);
                 MessagesNotifier.Instance.ClearAll();
                 Assert.False(calculate.LaunchUseCase());
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.CheckCableSolution.Error.MissingPEWithTNS");

@@ -273,7 +273,7 @@ namespace JaldeMex.Tests.KernelController063
             {
                 LoadBlock load = EarthedFuseNetwork(project, "TN-C", out SourceBlock source);
 
-                // The PEN is sized as the PE would be, and of 10 mm² of copper at least (phase, N, PE, PEN in mm²).
+                // The PEN is sized as the larger of the neutral and the PE, and of 10 mm² of copper at least (phase, N, PE, PEN in mm²).
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.All(new FunctionalBlock[] { source, load }, block =>
                 {

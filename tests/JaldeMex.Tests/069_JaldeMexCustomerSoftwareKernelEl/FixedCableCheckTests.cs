@@ -59,6 +59,34 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         }
 
         [Fact]
+        public void AChosenNumberOfConductorsInParallelIsCheckedAndDividesTheCablesImpedance()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable;
+                UseCaseCalculateNetwork calculate;
+                CableManualChoiceController choice = CalculatedLoadCableChoice(project, out cable, out calculate);
+
+                // Two 6 mm² a phase where one 10 mm² was sized: checked against the sizing of two in parallel
+                // (grouping 0.88: 1.1 x 63 A / (0.88 x 2) needs 4 mm² each), so it is kept.
+                choice.PhaseConductorNumberOf.Value = "2";
+                choice.PhaseConductorCrossSectionArea.Value = "6";
+                Assert.True(SetChoice(project, cable, choice));
+                cable.ElectricalComponent.Length.DisplayedValue = "50";
+                Assert.True(calculate.LaunchUseCase());
+
+                // 50 m of two 6 mm²: R = 0.01851 x 50 / 12 cold (maximum current) and 1.28 times that at 90 °C
+                // (the drop), X = 0.08 mΩ/m x 50 / 2; 36.08 A at cos phi 0.8, by hand 1.253 % and 2686 A.
+                var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.CableDisplayResult)cable.DisplayedResult;
+                Assert.Equal("2x6 Cu", shown.PhaseConductorSummary.Value);
+                double current = 20000 / (System.Math.Sqrt(3) * 400 * 0.8);
+                Assert.Equal(System.Math.Sqrt(3) * current * (0.01851 * 1.28 * 50 / 12 * 0.8 + 0.08e-3 * 50 / 2 * 0.6) / 400 * 100, shown.DeltaU.Value, 2);
+                var load = (LoadBlock)cable.OwnerFunctionalBlock;
+                Assert.Equal(KernelNetworkScope.TransformerIk3Max(0.01851 * 50 / 12, 0.08e-3 * 50 / 2), ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult).Ik3Max.Value, 3);
+            }
+        }
+
+        [Fact]
         public void AFixedPeBelowItsSizedSectionIsRefused()
         {
             using (var project = new KernelNetworkScope())

@@ -126,6 +126,31 @@ namespace JaldeMex.Tests.GuiController038
         }
 
         /// <summary>
+        /// A failed Open leaves the screens and the kernel on the same project: the open use case clears the session
+        /// (038, first commit), as 063 clears its own project when it refuses a file; a file that is no project made 063
+        /// throw before that, so the kernel kept the previous network, which a Save or a calculation would then have used.
+        /// </summary>
+        [Fact]
+        public void AFileThatIsNoProject_LeavesTheKernelWithoutThePreviousProjectAsTheScreens()
+        {
+            this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            File.WriteAllText(file, "not a project");
+            try
+            {
+                Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
+
+                Assert.Null(Session.CurrentKernelProject);
+                Assert.Null(Session.KernelController.CurrentProject);
+            }
+            finally
+            {
+                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// A read-only project file is refused before it is read (079's check, first commit): the reason reaches the
         /// shell's dialog too (the check's message went to the alarms alone).
         /// </summary>

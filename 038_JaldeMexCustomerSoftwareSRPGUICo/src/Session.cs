@@ -294,7 +294,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             // The kernel's project goes too, as 063's open drops it when it refuses a file (a file it cannot read made it
             // throw before, and the kernel kept the previous network).
             _KernelController.CleanCurrentProject();
-            _KernelController.CurrentProject = null;
             // A new instance replaces the old one before the flag is reset, so the event compares
             // against the new project's flag.
             CurrentProject = new PersistenceProject();

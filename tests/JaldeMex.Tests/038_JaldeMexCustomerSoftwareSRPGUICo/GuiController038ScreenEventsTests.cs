@@ -128,7 +128,7 @@ namespace JaldeMex.Tests.GuiController038
         /// <summary>
         /// A failed Open leaves the screens and the kernel on the same project: the open use case clears the session
         /// (038, first commit), as 063 clears its own project when it refuses a file; a file that is no project made 063
-        /// throw before that, so the kernel kept the previous network, which a Save or a calculation would then have used.
+        /// throw before that, so the kernel kept the previous network while the session held none.
         /// </summary>
         [Fact]
         public void AFileThatIsNoProject_LeavesTheKernelWithoutThePreviousProjectAsTheScreens()

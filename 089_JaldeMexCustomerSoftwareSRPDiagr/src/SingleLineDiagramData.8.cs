@@ -57,7 +57,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
         /// <summary>
         /// This replaces the DesignSr annotation with the property that the load's coherence mode
-        /// controls: Ir for Current, Pr for controlled active power, Sr for variable power factor.
+        /// controls: Ir in Mode01 (current), Pr in Mode02 (active power), Sr in Mode03 (apparent power).
         /// If the mode is anything else, or the load has no diagram component, the annotation is
         /// left as it is.
         /// </summary>
@@ -68,15 +68,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 if (businessComponents.ContainsKey(pl.Id))
                 {
                     ElectricalProperty prop = null;
-                    if (pl.CoherenceMode.Value == PassiveLoadInternationalIecCoherenceMode.Current.ToString())
+                    if (pl.CoherenceMode.Value == PassiveLoadInternationalIecCoherenceMode.Mode01.ToString())
                     {
                         prop = pl.Ir;
                     }
-                    else if (pl.CoherenceMode.Value == PassiveLoadInternationalIecCoherenceMode.ControlledSupplyActivePower.ToString())
+                    else if (pl.CoherenceMode.Value == PassiveLoadInternationalIecCoherenceMode.Mode02.ToString())
                     {
                         prop = pl.Pr;
                     }
-                    else if (pl.CoherenceMode.Value == PassiveLoadInternationalIecCoherenceMode.ControlledVariablePowerFactor.ToString())
+                    else if (pl.CoherenceMode.Value == PassiveLoadInternationalIecCoherenceMode.Mode03.ToString())
                     {
                         prop = pl.Sr;
                     }

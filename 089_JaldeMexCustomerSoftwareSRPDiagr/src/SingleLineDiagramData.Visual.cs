@@ -216,12 +216,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         }
 
         /// <summary>
-        /// Adds an annotation of the given properties, with their units, shown in the given mode.
+        /// Adds an annotation of the given properties, with their units, shown in the given mode
+        /// while they apply to the component (as a change of their value then keeps it).
         /// </summary>
         private static void addAnnotation(ComponentAnnotations annotations, BusinessAnnotationTypes annotationType, BusinessAnnotationDisplayMode displayMode, params ElectricalProperty[] electricalProperties)
         {
             if (Array.TrueForAll(electricalProperties, p => p != null))
-                annotations.Add(annotationType, new Annotation(string.Empty, displayMode, electricalProperties, annotationType, true));
+                annotations.Add(annotationType, new Annotation(string.Empty, displayMode, electricalProperties, annotationType, true)).Visibility = Array.TrueForAll(electricalProperties, p => p.IsApplicable);
         }
     }
 }

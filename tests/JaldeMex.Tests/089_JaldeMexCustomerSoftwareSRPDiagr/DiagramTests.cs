@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.Diagram
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.Diagram;
@@ -113,6 +114,44 @@ namespace JaldeMex.Tests.Diagram
                 visuals.Clear();
                 diagram.UpdateDynamicVisualStyle();
                 Assert.Equal(new[] { VisualNoProtection.NoProtection }, visuals);
+            }
+        }
+
+        [Fact]
+        public void ALoadsAnnotationShowsTheQuantityItsCoherenceModeTakesAsEntry()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                var load = (AbstractLoad)((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)).LoadItem.ElectricalComponent;
+                Func<Annotation> power = () => diagram.ClonedBusinessComponents[load.Id].ComponentAnnotation.Annotation(BusinessAnnotationTypes.DesignSr);
+
+                // A new load takes its current (Mode01); a typed power makes the power its entry (Mode02).
+                Assert.Same(load.Ir, Assert.Single(power().ElectricalProperties));
+                load.Pr.DisplayedValue = "20000";
+
+                Assert.Same(load.Pr, Assert.Single(power().ElectricalProperties));
+                Assert.Equal(load.Pr.DisplayedValue + " " + load.Pr.UnitLabel, power().Value.Trim());
+            }
+        }
+
+        [Fact]
+        public void AnAnnotationOfAValueThatDoesNotApplyIsHiddenFromTheStart()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                var block = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                ComponentAnnotations breaker = diagram.ClonedBusinessComponents[block.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().ElectricalComponent.Id].ComponentAnnotation;
+
+                // A plain breaker has no thermal relay: its trip class line is not shown (a reopened project showed it, "Trip class : 0").
+                Assert.False(breaker.Annotation(BusinessAnnotationTypes.ThermalRelayTripClass).ElectricalProperties.Single().IsApplicable);
+                Assert.False(breaker.Annotation(BusinessAnnotationTypes.ThermalRelayTripClass).Visibility);
+                Assert.True(breaker.Annotation(BusinessAnnotationTypes.CircuitBreakerSolutionDesignation).Visibility);
             }
         }
     }

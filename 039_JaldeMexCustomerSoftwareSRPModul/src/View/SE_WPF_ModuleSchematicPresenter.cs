@@ -481,6 +481,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         private void NewProjectCompletedHandler(NewProjectCompletedEventArgs e)
         {
             SingleLineDiagramData = Session.CurrentShematic;
+            // The annotation choice shows the mode of the diagram handed (a new one's Design, an opened one's as saved;
+            // its Computed is the choice's ComputedCurrent), not the previous project's.
+            if (SingleLineDiagramData != null)
+                AnnotationTypeChangedEventHandler(new AnnotationTypeChangedEventArgs(SingleLineDiagramData.DisplayMode == BusinessAnnotationDisplayMode.Computed ? BusinessAnnotationDisplayMode.ComputedCurrent : SingleLineDiagramData.DisplayMode));
             // AutomaticGeneration is static and shared. It is reset to false right after the
             // network is registered, so a later NewProjectCompleted does not register and
             // rearrange the network a second time. The registration call receives the flag while

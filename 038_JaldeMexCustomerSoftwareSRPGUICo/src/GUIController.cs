@@ -1279,13 +1279,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Shows the annotations of the given mode on the diagram.
+        /// Shows the annotations of the given mode on the diagram, which redraws them at EndUpdate.
         /// </summary>
         public void ChangeSchematicAnnotationType(JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode displayMode)
         {
+            this.BeginUpdate();
             // The screen's computed values (ComputedCurrent) are the diagram's Computed mode.
             CurrentShematic.DisplayMode = displayMode == JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode.ComputedCurrent
                 ? JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode.Computed : displayMode;
+            this.EndUpdate();
             this.Publish<AnnotationTypeChangedEvent, AnnotationTypeChangedEventArgs>(new AnnotationTypeChangedEventArgs(displayMode));
         }
 

@@ -76,6 +76,29 @@ namespace JaldeMex.Tests.GuiController038
             }
         }
 
+        /// <summary>
+        /// The diagram (043) keeps its drawing locked and redraws its annotations' text at EndUpdate only, as its
+        /// own mode change does.
+        /// </summary>
+        [Fact]
+        public void AnAnnotationTypeChosen_IsRedrawnOnTheDiagram()
+        {
+            var view = new RecordingView();
+            Assert.True(Session.NewProject());
+            Session.GuiController.RegisterControlledUpdating(view);
+            try
+            {
+                Session.GuiController.ChangeSchematicAnnotationType(BusinessAnnotationDisplayMode.Solution);
+
+                Assert.Equal(BusinessAnnotationDisplayMode.Solution, Session.CurrentShematic.DisplayMode);
+                Assert.Equal(new[] { 1, 1 }, new[] { view.Begun, view.Ended });
+            }
+            finally
+            {
+                Session.GuiController.RegisterControlledUpdating(null);
+            }
+        }
+
         [Fact]
         public void NewProjectLayoutAndDelete_TheDiagramFollowsTheKernelNetwork()
         {

@@ -1296,13 +1296,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         #region operating modes
 
         /// <summary>
-        /// Shows the given operating mode on the diagram and tells the screens, with the mode shown
-        /// before.
+        /// Shows the given operating mode on the diagram (redrawn at EndUpdate) and tells the screens,
+        /// with the mode shown before.
         /// </summary>
         public void SelectExploitationMode(Guid exploitationMode)
         {
             Guid previous = CurrentShematic.CurrentExploitationMode;
+            this.BeginUpdate();
             CurrentShematic.CurrentExploitationMode = exploitationMode;
+            this.EndUpdate();
             this.Publish<SelectedExploitationModeChangedEvent, SelectedExploitationModeChangedEventArgs>(new SelectedExploitationModeChangedEventArgs(exploitationMode, previous));
         }
 

@@ -99,6 +99,29 @@ namespace JaldeMex.Tests.GuiController038
             }
         }
 
+        /// <summary>The operating mode chosen shows its switches' states and values on the diagram, redrawn the same way.</summary>
+        [Fact]
+        public void AnOperatingModeChosen_IsRedrawnOnTheDiagram()
+        {
+            var view = new RecordingView();
+            Assert.True(Session.NewProject());
+            Guid main = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
+            Assert.True(Session.GuiController.AddExploitationMode(main));
+            Guid copy = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.Keys.Single(id => id != main);
+            Session.GuiController.RegisterControlledUpdating(view);
+            try
+            {
+                Session.GuiController.SelectExploitationMode(copy);
+
+                Assert.Equal(copy, Session.CurrentShematic.CurrentExploitationMode);
+                Assert.Equal(new[] { 1, 1 }, new[] { view.Begun, view.Ended });
+            }
+            finally
+            {
+                Session.GuiController.RegisterControlledUpdating(null);
+            }
+        }
+
         [Fact]
         public void NewProjectLayoutAndDelete_TheDiagramFollowsTheKernelNetwork()
         {

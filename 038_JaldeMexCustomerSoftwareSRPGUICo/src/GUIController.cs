@@ -1279,13 +1279,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         }
 
         /// <summary>
-        /// Shows the annotations of the given mode on the diagram.
+        /// Shows the annotations of the given mode on the diagram, which redraws them at EndUpdate.
         /// </summary>
         public void ChangeSchematicAnnotationType(JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode displayMode)
         {
+            this.BeginUpdate();
             // The screen's computed values (ComputedCurrent) are the diagram's Computed mode.
             CurrentShematic.DisplayMode = displayMode == JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode.ComputedCurrent
                 ? JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessAnnotationDisplayMode.Computed : displayMode;
+            this.EndUpdate();
             this.Publish<AnnotationTypeChangedEvent, AnnotationTypeChangedEventArgs>(new AnnotationTypeChangedEventArgs(displayMode));
         }
 
@@ -1294,13 +1296,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         #region operating modes
 
         /// <summary>
-        /// Shows the given operating mode on the diagram and tells the screens, with the mode shown
-        /// before.
+        /// Shows the given operating mode on the diagram (redrawn at EndUpdate) and tells the screens,
+        /// with the mode shown before.
         /// </summary>
         public void SelectExploitationMode(Guid exploitationMode)
         {
             Guid previous = CurrentShematic.CurrentExploitationMode;
+            this.BeginUpdate();
             CurrentShematic.CurrentExploitationMode = exploitationMode;
+            this.EndUpdate();
             this.Publish<SelectedExploitationModeChangedEvent, SelectedExploitationModeChangedEventArgs>(new SelectedExploitationModeChangedEventArgs(exploitationMode, previous));
         }
 

@@ -76,6 +76,52 @@ namespace JaldeMex.Tests.GuiController038
             }
         }
 
+        /// <summary>
+        /// The diagram (043) keeps its drawing locked and redraws its annotations' text at EndUpdate only, as its
+        /// own mode change does.
+        /// </summary>
+        [Fact]
+        public void AnAnnotationTypeChosen_IsRedrawnOnTheDiagram()
+        {
+            var view = new RecordingView();
+            Assert.True(Session.NewProject());
+            Session.GuiController.RegisterControlledUpdating(view);
+            try
+            {
+                Session.GuiController.ChangeSchematicAnnotationType(BusinessAnnotationDisplayMode.Solution);
+
+                Assert.Equal(BusinessAnnotationDisplayMode.Solution, Session.CurrentShematic.DisplayMode);
+                Assert.Equal(new[] { 1, 1 }, new[] { view.Begun, view.Ended });
+            }
+            finally
+            {
+                Session.GuiController.RegisterControlledUpdating(null);
+            }
+        }
+
+        /// <summary>The operating mode chosen shows its switches' states and values on the diagram, redrawn the same way.</summary>
+        [Fact]
+        public void AnOperatingModeChosen_IsRedrawnOnTheDiagram()
+        {
+            var view = new RecordingView();
+            Assert.True(Session.NewProject());
+            Guid main = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.MainExploitationMode.Id;
+            Assert.True(Session.GuiController.AddExploitationMode(main));
+            Guid copy = Session.CurrentKernelProject.CurrentElectricalNetwork.ExploitationModeDictionary.Keys.Single(id => id != main);
+            Session.GuiController.RegisterControlledUpdating(view);
+            try
+            {
+                Session.GuiController.SelectExploitationMode(copy);
+
+                Assert.Equal(copy, Session.CurrentShematic.CurrentExploitationMode);
+                Assert.Equal(new[] { 1, 1 }, new[] { view.Begun, view.Ended });
+            }
+            finally
+            {
+                Session.GuiController.RegisterControlledUpdating(null);
+            }
+        }
+
         [Fact]
         public void NewProjectLayoutAndDelete_TheDiagramFollowsTheKernelNetwork()
         {

@@ -290,7 +290,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
             {
                 case PowerTransformerType.Seperate :
                     break;
-                case PowerTransformerType.Autotransformer :
+                case PowerTransformerType.AutoTransformer :
                     PrimarySystemEarthingArrangement.Value = SystemEarthingArrangement.Value;                   
                     break;
             }
@@ -331,7 +331,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
                 if(polarityListSeparate.Count > 0)
                     PrimaryPolarity.UpdateAuthorizedValues(polarityListSeparate, polarityListSeparate[0].ToString ());
             }
-            else if (Type.Value == PowerTransformerType.Autotransformer.ToString ())
+            else if (Type.Value == PowerTransformerType.AutoTransformer.ToString ())
             {
                 // An autotransformer's primary polarity can only be the same as its secondary
                 // polarity.

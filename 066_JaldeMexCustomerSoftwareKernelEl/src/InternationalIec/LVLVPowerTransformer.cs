@@ -331,7 +331,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
                 if(polarityListSeparate.Count > 0)
                     PrimaryPolarity.UpdateAuthorizedValues(polarityListSeparate, polarityListSeparate[0].ToString ());
             }
-            else if (Type.Value == PowerTransformerType.AutoTransformer.ToString ())
+            else if (Type.Value == PowerTransformerType.Autotransformer.ToString ())
             {
                 // An autotransformer's primary polarity can only be the same as its secondary
                 // polarity.

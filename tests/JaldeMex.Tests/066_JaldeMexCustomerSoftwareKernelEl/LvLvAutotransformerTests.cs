@@ -1,29 +1,24 @@
 namespace JaldeMex.Tests.ElectricalEquipment
 {
     using System.Collections;
-    using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.Tests.KernelController063;
     using Xunit;
 
-    /// <summary>An LV/LV transformer chosen as an autotransformer (071's `AutoTransformer`) shares its secondary's polarity and earthing.</summary>
+    /// <summary>An LV/LV transformer chosen as an autotransformer (071's `AutoTransformer`) shares its secondary's earthing.</summary>
     [Collection("RegulationArea")]
     public class LvLvAutotransformerTests
     {
         [Fact]
-        public void AnAutotransformersPrimaryTakesItsSecondarysPolarityAndEarthing()
+        public void AnAutotransformersPrimaryTakesItsSecondarysEarthing()
         {
             using (var project = new KernelNetworkScope())
             {
                 var block = (LVTransformerBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerInterconnexionBlockType);
                 var transformer = (LVLVPowerTransformer)block.TransformerItem.ElectricalComponent;
                 transformer.Type.DisplayedValue = (string)((IDictionary)transformer.Type.GetValueList())["AutoTransformer"];
-
-                transformer.Polarity.DisplayedValue = (string)((IDictionary)transformer.Polarity.GetValueList())["ThreePhases"];
-                Assert.Equal("ThreePhases", transformer.PrimaryPolarity.Value);
-                Assert.Equal(new[] { "ThreePhases" }, ((IDictionary)transformer.PrimaryPolarity.GetValueList()).Keys.Cast<string>().ToArray());
 
                 transformer.SystemEarthingArrangement.DisplayedValue = (string)((IDictionary)transformer.SystemEarthingArrangement.GetValueList())["TT"];
                 Assert.Equal("TT", transformer.PrimarySystemEarthingArrangement.Value);

@@ -290,7 +290,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
             {
                 case PowerTransformerType.Seperate :
                     break;
-                case PowerTransformerType.Autotransformer :
+                case PowerTransformerType.AutoTransformer :
                     PrimarySystemEarthingArrangement.Value = SystemEarthingArrangement.Value;                   
                     break;
             }

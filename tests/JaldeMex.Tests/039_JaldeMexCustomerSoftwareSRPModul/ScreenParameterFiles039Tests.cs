@@ -324,5 +324,53 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal(792, ((AbstractLoad)lighting.LoadItem.ElectricalComponent).Pr.Value, 6);
             }
         }
+
+        /// <summary>
+        /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
+        /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
+        /// one, and a load's current and powers carry the symbols under which their row follows them.
+        /// </summary>
+        [Fact]
+        public void EachEntryOfTheGridAndTheTreeHasItsLabel_AndALoadsPowerRowFollowsIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
+                {
+                    try
+                    {
+                        project.Add(type);
+                    }
+                    catch (Exception)
+                    {
+                        // A block type of another version, which the kernel does not build.
+                    }
+                }
+
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    var file = (XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
+                    foreach (NetworkItem item in project.Network.ElectricalComponents.Values.Cast<NetworkItem>().Concat(project.Network.LVSwitchboardDictionary.Values))
+                    {
+                        string type = ElectricalPropertyTools.GetShortNameFromType(item is ElectricalNetworkComponent ? ((ElectricalNetworkComponent)item).ElectricalComponent.GetType() : item.GetType());
+                        foreach (XElement row in file.Elements("Component").Where(c => c.Attribute("name").Value == type).Elements("Property"))
+                        {
+                            var property = ElectricalPropertyTools.GetPropertyFromName(item, new ElectricalPropertyData((string)row.Attribute("name"), (string)row.Attribute("section"), (string)row.Attribute("source"), null, null, null), main) as ElectricalProperty;
+                            Assert.False(property != null && string.IsNullOrEmpty(property.ShortLabel), presenter.Name + ": " + type + "." + row.Attribute("name").Value);
+                        }
+                    }
+                }
+
+                // A passive load's row on its active power tells the grid when the value changes.
+                var load = (AbstractLoad)((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType)).LoadItem.ElectricalComponent;
+                Assert.Equal(new[] { "Ir", "Pr", "Sr" }, new[] { load.Ir.ShortLabel, load.Pr.ShortLabel, load.Sr.ShortLabel });
+                var power = new ElectricalPropertyData("Pr", "Entry", "Component", null, null, null) { DataSource = load.Pr };
+                var announced = new List<string>();
+                power.PropertyChanged += (sender, e) => announced.Add(e.PropertyName);
+                load.Pr.DisplayedValue = "20000";
+                Assert.Contains("DataSource", announced);
+            }
+        }
     }
 }

@@ -115,5 +115,34 @@ namespace JaldeMex.Tests.Diagram
                 Assert.Equal(new[] { VisualNoProtection.NoProtection }, visuals);
             }
         }
+
+        [Fact]
+        public void EachValueAnnotatedOnABlockTheKernelBuildsIsHeadedByItsLabel()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                var added = new List<BusinessComponent>();
+                diagram.SingleLineDiagramDataComponentAdded += (s, e) => added.Add(e.BusinessComponent);
+                foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
+                {
+                    try
+                    {
+                        project.Add(type);
+                    }
+                    catch (Exception)
+                    {
+                        // A block type of another version, which the kernel does not build.
+                    }
+                }
+
+                // An annotation given no label takes its property's short label (a name is drawn without one).
+                var annotations = added.Concat(added.OfType<BusinessComplexeComponent>().SelectMany(block => block.ClonedBusinessComponents.Values)).Where(c => c.ComponentAnnotation != null).SelectMany(c => Enum.GetValues(typeof(BusinessAnnotationTypes)).Cast<BusinessAnnotationTypes>()
+                    .Where(type => type != BusinessAnnotationTypes.Name).Select(type => c.ComponentAnnotation.Annotation(type))).Where(a => a != null).ToList();
+                Assert.Contains(annotations, a => a.ComponentAnnotationType == BusinessAnnotationTypes.MotorPower);
+                Assert.All(annotations, a => Assert.True(a.Label.Trim() != ":", a.ComponentAnnotationType + " " + a.ElectricalProperties[0].OwnerObject.GetType().Name));
+            }
+        }
     }
 }

@@ -1,0 +1,65 @@
+namespace JaldeMex.Tests.ElectricalManualChoiceController
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>
+    /// The manual choice of each device of the blocks the kernel builds, made through 063's use case as 039's wizard makes it:
+    /// each row of its lists is headed by its property's short label (068's dictionary), which the missing-data alert names too.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class ManualChoiceLabelTests
+    {
+        [Fact]
+        public void EachRowOfADevicesManualChoiceHasItsLabel()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
+                {
+                    try
+                    {
+                        project.Add(type);
+                    }
+                    catch (Exception)
+                    {
+                        // A block type of another version, which the kernel does not build.
+                    }
+                }
+
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                var controllers = new List<ManualChoiceController>();
+                foreach (ElectricalNetworkComponent component in project.Network.ElectricalComponents.Values.ToList())
+                {
+                    try
+                    {
+                        create.LaunchUseCase(component, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase);
+                    }
+                    catch (Exception)
+                    {
+                        // A component with no manual choice (a load, a busbar, a source).
+                        continue;
+                    }
+
+                    if (create.CreatedManualChoiceController != null)
+                    {
+                        controllers.Add(create.CreatedManualChoiceController);
+                    }
+                }
+
+                Assert.Contains(controllers, c => c is FuseManualChoiceController);
+                Assert.Contains(controllers, c => c is UpsManualChoiceController);
+                Assert.All(controllers, controller => Assert.All(controller.ChooseOrderList.Concat(controller.ResultOrderList).Concat(controller.SecondResultOrderList ?? Enumerable.Empty<ElectricalProperty>()),
+                    row => Assert.False(string.IsNullOrEmpty(row.ShortLabel), controller.GetType().Name + " " + row.Key)));
+            }
+        }
+    }
+}

@@ -335,17 +335,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         {
             using (var project = new KernelNetworkScope())
             {
-                foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
-                {
-                    try
-                    {
-                        project.Add(type);
-                    }
-                    catch (Exception)
-                    {
-                        // A block type of another version, which the kernel does not build.
-                    }
-                }
+                project.AddEveryBlockTheKernelBuilds();
 
                 Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
                 foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })

@@ -34,6 +34,22 @@ namespace JaldeMex.Tests.KernelController063
             return this.Network.FunctionalBlocks.Values.Single(b => !before.Contains(b.Id));
         }
 
+        /// <summary>Adds a block of each type the kernel builds (the others, of other versions, it refuses).</summary>
+        public void AddEveryBlockTheKernelBuilds()
+        {
+            foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
+            {
+                try
+                {
+                    this.Add(type);
+                }
+                catch (Exception)
+                {
+                    // A block type of another version, which the kernel does not build.
+                }
+            }
+        }
+
         /// <summary>Connects the upstream block's output to the downstream block's input.</summary>
         public bool Connect(FunctionalBlock upstream, FunctionalBlock downstream)
         {

@@ -23,17 +23,7 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
         {
             using (var project = new KernelNetworkScope())
             {
-                foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
-                {
-                    try
-                    {
-                        project.Add(type);
-                    }
-                    catch (Exception)
-                    {
-                        // A block type of another version, which the kernel does not build.
-                    }
-                }
+                project.AddEveryBlockTheKernelBuilds();
 
                 var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
                 var controllers = new List<ManualChoiceController>();

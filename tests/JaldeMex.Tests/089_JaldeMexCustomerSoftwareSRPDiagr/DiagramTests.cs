@@ -125,17 +125,7 @@ namespace JaldeMex.Tests.Diagram
                 diagram.RegisterElectricalNetwork(project.Network, true);
                 var added = new List<BusinessComponent>();
                 diagram.SingleLineDiagramDataComponentAdded += (s, e) => added.Add(e.BusinessComponent);
-                foreach (FunctionalBlockTypeEnumeration type in Enum.GetValues(typeof(FunctionalBlockTypeEnumeration)))
-                {
-                    try
-                    {
-                        project.Add(type);
-                    }
-                    catch (Exception)
-                    {
-                        // A block type of another version, which the kernel does not build.
-                    }
-                }
+                project.AddEveryBlockTheKernelBuilds();
 
                 // An annotation given no label takes its property's short label (a name is drawn without one).
                 var annotations = added.Concat(added.OfType<BusinessComplexeComponent>().SelectMany(block => block.ClonedBusinessComponents.Values)).Where(c => c.ComponentAnnotation != null).SelectMany(c => Enum.GetValues(typeof(BusinessAnnotationTypes)).Cast<BusinessAnnotationTypes>()

@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.Tests.KernelController063;
@@ -49,6 +50,23 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 Assert.Contains(controllers, c => c is UpsManualChoiceController);
                 Assert.All(controllers, controller => Assert.All(controller.ChooseOrderList.Concat(controller.ResultOrderList).Concat(controller.SecondResultOrderList ?? Enumerable.Empty<ElectricalProperty>()),
                     row => Assert.False(string.IsNullOrEmpty(row.ShortLabel), controller.GetType().Name + " " + row.Key)));
+            }
+        }
+
+        [Fact]
+        public void ASwitchsManualChoiceFromTheCatalogueBuildsTheSwitchItsRowsName()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetSwitch component = project.Add(FunctionalBlockTypeEnumeration.CBCableSwitchInterconnexionBlockType).ElectricalComponents.Values.OfType<NetSwitch>().Single();
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+
+                // The catalogue's rating is a whole number of amperes, as 068 reads it (it threw InvalidCastException).
+                Assert.True(create.LaunchUseCase(component, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                var controller = (SwitchManualChoiceController)create.CreatedManualChoiceController;
+                var solution = (SwitchSolution)controller.BuildSelectedSolution();
+                Assert.Equal(controller.Designation.Value, solution.Designation);
+                Assert.Equal(double.Parse(controller.Rating.Value, System.Globalization.CultureInfo.CurrentCulture), solution.Rating);
             }
         }
     }

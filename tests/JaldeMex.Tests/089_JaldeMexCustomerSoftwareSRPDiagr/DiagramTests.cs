@@ -154,5 +154,24 @@ namespace JaldeMex.Tests.Diagram
                 Assert.True(breaker.Annotation(BusinessAnnotationTypes.CircuitBreakerSolutionDesignation).Visibility);
             }
         }
+
+        [Fact]
+        public void EachValueAnnotatedOnABlockTheKernelBuildsIsHeadedByItsLabel()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                var added = new List<BusinessComponent>();
+                diagram.SingleLineDiagramDataComponentAdded += (s, e) => added.Add(e.BusinessComponent);
+                project.AddEveryBlockTheKernelBuilds();
+
+                // An annotation given no label takes its property's short label (a name is drawn without one).
+                var annotations = added.Concat(added.OfType<BusinessComplexeComponent>().SelectMany(block => block.ClonedBusinessComponents.Values)).Where(c => c.ComponentAnnotation != null).SelectMany(c => Enum.GetValues(typeof(BusinessAnnotationTypes)).Cast<BusinessAnnotationTypes>()
+                    .Where(type => type != BusinessAnnotationTypes.Name).Select(type => c.ComponentAnnotation.Annotation(type))).Where(a => a != null).ToList();
+                Assert.Contains(annotations, a => a.ComponentAnnotationType == BusinessAnnotationTypes.MotorPower);
+                Assert.All(annotations, a => Assert.True(a.Label.Trim() != ":", a.ComponentAnnotationType + " " + a.ElectricalProperties[0].OwnerObject.GetType().Name));
+            }
+        }
     }
 }

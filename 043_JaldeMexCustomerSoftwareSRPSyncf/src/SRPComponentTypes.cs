@@ -158,5 +158,6 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         MVProtection = 36,
 
         LinkedBlock = 37,
+        LightingLoadCircuitBreaker = 38,
     }
 }

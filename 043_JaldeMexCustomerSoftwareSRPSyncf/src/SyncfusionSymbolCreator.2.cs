@@ -39,21 +39,21 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 SRPComponent _srpComponent;
                 switch (circuitType)
                 {
-                    case ComplexeComponentType.ACMotorStarterLoad://B2
-                    case ComplexeComponentType.ACMotorBasicLoad://B3
-                    case ComplexeComponentType.InductiveHeatingLoad://B105
-                    case ComplexeComponentType.IndRectifierChargerLoad://B122
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBSourceBlockType://B2
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBSourceBlockType://B3
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseSourceBlockType://B105
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseSourceBlockType://B122
 
                         // Each part is a Clone of a shared prototype, so editing one circuit's
                         // parts never touches the prototypes or other circuits. Adding a prototype
                         // itself instead of a clone would tie every circuit to that one instance.
-                        _srpComponent = simpleComponents[ComponentType.FakeSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.HVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.Transformer].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVSwitchgear].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeEndingClosed].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         // The single-argument overload is used here. The substation cases pass an
@@ -73,24 +73,24 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
-                    case ComplexeComponentType.CondenserMotorStarterLoad://B187
-                    case ComplexeComponentType.CondenserMotorBasicLoad://B188
-                    case ComplexeComponentType.InductionHeatingGeneratorLoad://B189
-                    case ComplexeComponentType.DirectCurrentRectifierLoad://B190
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBSourceBlockType://B187
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBSourceBlockType://B188
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseSourceBlockType://B189
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseSourceBlockType://B190
 
-                        // Same layout as the load cases above, except that the transformer is
-                        // replaced by a current source and a voltage source. This shifts every
+                        // Same layout as the MV source cases above, except that the MV switchgear is
+                        // replaced by an MV protection and an MV cable. This shifts every
                         // later key up by one.
-                        _srpComponent = simpleComponents[ComponentType.FakeSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.HVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeCurrentSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVProtection].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeVoltageSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVCable].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeEndingClosed].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(3, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType);
@@ -103,33 +103,33 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.ACMotorStarterSubstation://B163
-                    case ComplexeComponentType.ACMotorBasicSubstation://B164
-                    case ComplexeComponentType.TransformerStarterSubstation://B165
-                    case ComplexeComponentType.TransformerBasicSubstation://B166
-                    case ComplexeComponentType.CondenserMotorStarterSubstation://B167
-                    case ComplexeComponentType.CondenserMotorBasicSubstation://B168
-                    case ComplexeComponentType.InductionHeatingStarterSubstation://B169
-                    case ComplexeComponentType.InductionHeatingBasicSubstation://B170
-                    case ComplexeComponentType.RectifierChargerStarterSubstation://B171
-                    case ComplexeComponentType.RectifierChargerBasicSubstation://B172
-                    case ComplexeComponentType.DirectCurrentRectifierStarterSubstation://B173
-                    case ComplexeComponentType.DirectCurrentRectifierBasicSubstation://B174
-                    case ComplexeComponentType.FilterVibratorStarterSubstation://B175
-                    case ComplexeComponentType.FilterVibratorBasicSubstation://B176
-                    case ComplexeComponentType.DistributionPanelStarterSubstation://B177
-                    case ComplexeComponentType.DistributionPanelBasicSubstation://B178
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBBtsCBSubstationBlockType://B163
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBBtsFuseSubstationBlockType://B164
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBCableCBSubstationBlockType://B165
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBCableFuseSubstationBlockType://B166
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseBtsCBSubstationBlockType://B167
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseBtsFuseSubstationBlockType://B168
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseCableCBSubstationBlockType://B169
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseCableFuseSubstationBlockType://B170
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBBtsCBSubstationBlockType://B171
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBBtsFuseSubstationBlockType://B172
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBCableCBSubstationBlockType://B173
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBCableFuseSubstationBlockType://B174
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseBtsCBSubstationBlockType://B175
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseBtsFuseSubstationBlockType://B176
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseCableCBSubstationBlockType://B177
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseCableFuseSubstationBlockType://B178
 
                         // Substation layout: a rigid upstream cable and switch, then a non-rigid
                         // downstream cable and switch. The part indices 1, 2 and 3 passed to the
                         // creators pick which cable or switch each slot gets.
-                        _srpComponent = simpleComponents[ComponentType.FakeSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.HVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.Transformer].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVSwitchgear].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeEndingClosed].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 1);
@@ -143,13 +143,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         // this slot.
                         _srpComponent = createCbOrFuseComponentForSubstation(circuitType, 2);
                         // A null part would be stored in the dictionary and later dereferenced, so
-                        // an explicit NoSwitch placeholder keeps the slot filled and the key order
+                        // an explicit CircuitBreaker placeholder keeps the slot filled and the key order
                         // intact.
                         if (_srpComponent == null)
                         {
-                            _srpComponent = simpleComponents[ComponentType.NoSwitch].Clone() as SRPComponent;
+                            _srpComponent = simpleComponents[ComponentType.CircuitBreaker].Clone() as SRPComponent;
                         }
-                        // Keys 4 and 6 always receive a part, either a real switch or NoSwitch.
+                        // Keys 4 and 6 always receive a part, either a real switch or CircuitBreaker.
                         _srpComponents.Add(4, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 2);
@@ -161,7 +161,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent = createCbOrFuseComponentForSubstation(circuitType, 3);
                         if (_srpComponent == null)
                         {
-                            _srpComponent = simpleComponents[ComponentType.NoSwitch].Clone() as SRPComponent;
+                            _srpComponent = simpleComponents[ComponentType.CircuitBreaker].Clone() as SRPComponent;
                         }
                         _srpComponents.Add(6, _srpComponent);
 
@@ -169,24 +169,24 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
-                    case ComplexeComponentType.TransformerStarterRackSubstation://B179
-                    case ComplexeComponentType.TransformerBasicRackSubstation://B180
-                    case ComplexeComponentType.DBTStarterRackLoad://B181
-                    case ComplexeComponentType.DBTBasicRackLoad://B182
-                    case ComplexeComponentType.GeneratorSetStarterRackSubstation://B183
-                    case ComplexeComponentType.GeneratorSetBasicRackSubstation://B184
-                    case ComplexeComponentType.CapacitorBankStarterRackSubstation://B185
-                    case ComplexeComponentType.CapacitorBankBasicRackSubstation://B186
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBBtsSwitchSubstationBlockType://B179
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsCBCableSwitchSubstationBlockType://B180
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseBtsSwitchSubstationBlockType://B181
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerBtsFuseCableSwitchSubstationBlockType://B182
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBBtsSwitchSubstationBlockType://B183
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableCBCableSwitchSubstationBlockType://B184
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseBtsSwitchSubstationBlockType://B185
+                    case ComplexeComponentType.MTSourceCBMvlvTransformerCableFuseCableSwitchSubstationBlockType://B186
 
-                        // Rack variant of the substation layout. It ends in a Source at key 6
+                        // Rack variant of the substation layout. It ends in a Switch at key 6
                         // instead of a second switch.
-                        _srpComponent = simpleComponents[ComponentType.FakeSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.HVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.Transformer].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVSwitchgear].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeEndingClosed].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 1);
@@ -196,7 +196,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent = createCbOrFuseComponentForSubstation(circuitType, 2);
                         if (_srpComponent == null)
                         {
-                            _srpComponent = simpleComponents[ComponentType.NoSwitch].Clone() as SRPComponent;
+                            _srpComponent = simpleComponents[ComponentType.CircuitBreaker].Clone() as SRPComponent;
                         }
                         _srpComponents.Add(4, _srpComponent);
 
@@ -204,45 +204,45 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent.IsRigid = false;
                         _srpComponents.Add(5, _srpComponent);
 
-                        // No null check is needed here, because a Source is always a plain
+                        // No null check is needed here, because a Switch is always a plain
                         // prototype clone.
-                        _srpComponent = simpleComponents[ComponentType.Source].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Switch].Clone() as SRPComponent;
                         _srpComponents.Add(6, _srpComponent);
 
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
-                    case ComplexeComponentType.ACMotorStarterRackSubstation://B191
-                    case ComplexeComponentType.ACMotorBasicRackSubstation://B192
-                    case ComplexeComponentType.DCMotorStarterRackSubstation://B193
-                    case ComplexeComponentType.DCMotorBasicRackSubstation://B194
-                    case ComplexeComponentType.InductionHeatingStarterRackSubstation://B195
-                    case ComplexeComponentType.InductionHeatingBasicRackSubstation://B196
-                    case ComplexeComponentType.RectifierChargerStarterRackSubstation://B197
-                    case ComplexeComponentType.RectifierChargerBasicRackSubstation://B198
-                    case ComplexeComponentType.DirectCurrentRectifierStarterRackSubstation://B199
-                    case ComplexeComponentType.DirectCurrentRectifierBasicRackSubstation://B200
-                    case ComplexeComponentType.FilterVibratorStarterRackSubstation://B201
-                    case ComplexeComponentType.FilterVibratorBasicRackSubstation://B202
-                    case ComplexeComponentType.LoadLCAStarterRackSubstation://B203
-                    case ComplexeComponentType.LoadLCABasicRackSubstation://B204
-                    case ComplexeComponentType.DistributionPanelStarterRackSubstation://B205
-                    case ComplexeComponentType.DistributionPanelBasicRackSubstation://B206
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBBtsCBSubstationBlockType://B191
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBBtsFuseSubstationBlockType://B192
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBCableCBSubstationBlockType://B193
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBCableFuseSubstationBlockType://B194
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseBtsCBSubstationBlockType://B195
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseBtsFuseSubstationBlockType://B196
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseCableCBSubstationBlockType://B197
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseCableFuseSubstationBlockType://B198
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBBtsCBSubstationBlockType://B199
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBBtsFuseSubstationBlockType://B200
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBCableCBSubstationBlockType://B201
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBCableFuseSubstationBlockType://B202
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseBtsCBSubstationBlockType://B203
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseBtsFuseSubstationBlockType://B204
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseCableCBSubstationBlockType://B205
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseCableFuseSubstationBlockType://B206
 
-                        // Same order as the substation cases but with the two fake sources. Here
+                        // Same order as the substation cases but with the MV protection and MV cable. Here
                         // the indices are offset: cables use 2 and 3, and switches use 1 and 2.
                         // Keep each index paired with its own slot when editing.
-                        _srpComponent = simpleComponents[ComponentType.FakeSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.HVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeCurrentSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVProtection].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeVoltageSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVCable].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeEndingClosed].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(3, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 2);
@@ -255,7 +255,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent = createCbOrFuseComponentForSubstation(circuitType, 1);
                         if (_srpComponent == null)
                         {
-                            _srpComponent = simpleComponents[ComponentType.NoSwitch].Clone() as SRPComponent;
+                            _srpComponent = simpleComponents[ComponentType.CircuitBreaker].Clone() as SRPComponent;
                         }
                         _srpComponents.Add(5, _srpComponent);
 
@@ -266,34 +266,34 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent = createCbOrFuseComponentForSubstation(circuitType, 2);
                         if (_srpComponent == null)
                         {
-                            _srpComponent = simpleComponents[ComponentType.NoSwitch].Clone() as SRPComponent;
+                            _srpComponent = simpleComponents[ComponentType.CircuitBreaker].Clone() as SRPComponent;
                         }
                         _srpComponents.Add(7, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
-                    case ComplexeComponentType.CondenserMotorStarterRackSubstation://B207
-                    case ComplexeComponentType.CondenserMotorBasicRackSubstation://B208
-                    case ComplexeComponentType.InductionHeatingGeneratorStarterRackSubstation://B209
-                    case ComplexeComponentType.InductionHeatingGeneratorBasicRackSubstation://B210
-                    case ComplexeComponentType.RectifierTransformerStarterRackSubstation://B211
-                    case ComplexeComponentType.RectifierTransformerBasicRackSubstation://B212
-                    case ComplexeComponentType.DCLoadRectifierStarterRackSubstation://B213
-                    case ComplexeComponentType.DCLoadRectifierBasicRackSubstation://B214
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBBtsSwitchSubstationBlockType://B207
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsCBCableSwitchSubstationBlockType://B208
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseBtsSwitchSubstationBlockType://B209
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerBtsFuseCableSwitchSubstationBlockType://B210
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBBtsSwitchSubstationBlockType://B211
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableCBCableSwitchSubstationBlockType://B212
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseBtsSwitchSubstationBlockType://B213
+                    case ComplexeComponentType.MTSourceMVProtectionMVCableMvlvTransformerCableFuseCableSwitchSubstationBlockType://B214
 
                         // Like the previous rack case, but the second switch is replaced by a
-                        // Source at key 7.
-                        _srpComponent = simpleComponents[ComponentType.FakeSource].Clone() as SRPComponent;
+                        // Switch at key 7.
+                        _srpComponent = simpleComponents[ComponentType.HVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeCurrentSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVProtection].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeVoltageSource].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.MVCable].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.FakeEndingClosed].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(3, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 2);
@@ -303,7 +303,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent = createCbOrFuseComponentForSubstation(circuitType, 1);
                         if (_srpComponent == null)
                         {
-                            _srpComponent = simpleComponents[ComponentType.NoSwitch].Clone() as SRPComponent;
+                            _srpComponent = simpleComponents[ComponentType.CircuitBreaker].Clone() as SRPComponent;
                         }
                         _srpComponents.Add(5, _srpComponent);
 
@@ -311,20 +311,20 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         _srpComponent.IsRigid = false;
                         _srpComponents.Add(6, _srpComponent);
 
-                        _srpComponent = simpleComponents[ComponentType.Source].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Switch].Clone() as SRPComponent;
                         _srpComponents.Add(7, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.MainIncomer://B4
-                    case ComplexeComponentType.MainIncomerWithBusBar://B5
-                    case ComplexeComponentType.MainIncomerWithBusBarFromTransformer://B131
-                    case ComplexeComponentType.MainIncomerWithBusBarFromRack://B133
+                    case ComplexeComponentType.BTSourceCableCBSourceBlockType://B4
+                    case ComplexeComponentType.BTSourceBtsCBSourceBlockType://B5
+                    case ComplexeComponentType.BTSourceBtsFuseSourceBlockType://B131
+                    case ComplexeComponentType.BTSourceCableFuseSourceBlockType://B133
 
                         // Incomer layout from top to bottom: incomer symbol, cable, then switch.
-                        _srpComponent = simpleComponents[ComponentType.MainIncomer].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.LVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
                         _srpComponents.Add(2, createCbOrFuseComponent(circuitType, 1));
@@ -333,11 +333,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.MainIncomerFromTransformer://B6
-                    case ComplexeComponentType.MainIncomerFromRack://B7
-                    case ComplexeComponentType.MainIncomerWithBusBarFromVSDTransformerStarter://B110
-                    case ComplexeComponentType.MainIncomerWithBusBarFromVSDTransformerBasic://B111
-                        _srpComponent = simpleComponents[ComponentType.IncomerFromTransformer].Clone() as SRPComponent;
+                    case ComplexeComponentType.SynchronousGeneratorCableCBSourceBlockType://B6
+                    case ComplexeComponentType.SynchronousGeneratorBtsCBSourceBlockType://B7
+                    case ComplexeComponentType.SynchronousGeneratorCableFuseSourceBlockType://B110
+                    case ComplexeComponentType.SynchronousGeneratorBtsFuseSourceBlockType://B111
+                        _srpComponent = simpleComponents[ComponentType.SynchronousGenerator].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
                         _srpComponents.Add(2, createCbOrFuseComponent(circuitType, 1));
@@ -345,9 +345,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
-                    case ComplexeComponentType.ResizeableLink://B8
+                    case ComplexeComponentType.BusbarDistributionBlockType://B8
                         // Resizeable circuits hold exactly one part at key 0.
-                        _srpComponent = simpleComponents[ComponentType.FreeLink].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Busbar].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
                         // The trailing bool differs between the link (true) and the busbars
@@ -364,8 +364,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsDisconnectable = false;
                         break;
 
-                    case ComplexeComponentType.ResizeableBusbar://B9
-                        _srpComponent = simpleComponents[ComponentType.FreeBusBar].Clone() as SRPComponent;
+                    case ComplexeComponentType.DistributionBTSDistributionBlockType://B9
+                        _srpComponent = simpleComponents[ComponentType.BtsDistribution].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
                         srpCircuit = new SRPResizeableCircuit(getSizeFromComponents(_srpComponents),
@@ -375,8 +375,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsDisconnectable = false;
                         break;
 
-                    case ComplexeComponentType.SwitchBusbar://B40
-                        _srpComponent = simpleComponents[ComponentType.SwitchBusBar].Clone() as SRPComponent;
+                    case ComplexeComponentType.LightingBTSDistributionBlockType://B40
+                        _srpComponent = simpleComponents[ComponentType.BtsLighting].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
                         srpCircuit = new SRPResizeableCircuit(getSizeFromComponents(_srpComponents),
@@ -386,8 +386,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsDisconnectable = false;
                         break;
 
-                    case ComplexeComponentType.RisingMainsIncomer://B37
-                        _srpComponent = simpleComponents[ComponentType.RisingMains].Clone() as SRPComponent;
+                    case ComplexeComponentType.RisingBTSDistributionBlockType://B37
+                        _srpComponent = simpleComponents[ComponentType.RisingBtsDistribution].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
                         srpCircuit = new SRPResizeableCircuit(getSizeFromComponents(_srpComponents),
@@ -397,16 +397,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsDisconnectable = false;
                         break;
 
-                    case ComplexeComponentType.ShortCircuitRisingMainsIncomer://B34
-                    case ComplexeComponentType.ShortCircuitMainIncomer://B33
-                    case ComplexeComponentType.MainIncomerFromVSDTransformerStarter://B39
-                    case ComplexeComponentType.MainIncomerFromVSDTransformerBasic://B38
+                    case ComplexeComponentType.CBBtsSwitchInterconnexionBlockType://B34
+                    case ComplexeComponentType.CBCableSwitchInterconnexionBlockType://B33
+                    case ComplexeComponentType.FuseBtsSwitchInterconnexionBlockType://B39
+                    case ComplexeComponentType.FuseCableSwitchInterconnexionBlockType://B38
 
-                        // Reversed order: the switch comes first at key 0 and the Source at the
+                        // Reversed order: the switch comes first at key 0 and the Switch at the
                         // bottom.
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        _srpComponent = simpleComponents[ComponentType.Source].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Switch].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
@@ -416,99 +416,99 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsRigid = false;
                         break;
 
-                    case ComplexeComponentType.DistributionPanelSwitchBusbarTransformer://B13
-                    case ComplexeComponentType.DistributionPanelSwitchBusbarRack://B14
-                    case ComplexeComponentType.DistributionPanelFromTransformer://B101
-                    case ComplexeComponentType.DistributionPanelFromRack://B102
+                    case ComplexeComponentType.CBCablePassiveLoadBlockType://B13
+                    case ComplexeComponentType.CBBtsPassiveLoadBlockType://B14
+                    case ComplexeComponentType.FuseCablePassiveLoadBlockType://B101
+                    case ComplexeComponentType.FuseBtsPassiveLoadBlockType://B102
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        _srpComponent = simpleComponents[ComponentType.RectifierDiode].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.PassiveLoad].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.TransformerSecondary://B15
-                    case ComplexeComponentType.TransformerSecondaryPrimaryAndSecondary://B16
-                    case ComplexeComponentType.TransformerSecondaryFromRack://B112
-                    case ComplexeComponentType.TransformerSecondaryPrimaryAndSecondaryFromRack://B113
+                    case ComplexeComponentType.CBCableLightingLoadBlockType://B15
+                    case ComplexeComponentType.CBBtsLightingLoadBlockType://B16
+                    case ComplexeComponentType.FuseCableLightingLoadBlockType://B112
+                    case ComplexeComponentType.FuseBtsLightingLoadBlockType://B113
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        _srpComponent = simpleComponents[ComponentType.TransformerSecondary].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Lighting].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.TransformerPrimary://B17
-                    case ComplexeComponentType.TransformerPrimaryPrimaryAndSecondary://B18
-                    case ComplexeComponentType.TransformerPrimaryFromRack://B118
-                    case ComplexeComponentType.TransformerPrimaryPrimaryAndSecondaryFromRack://B119
+                    case ComplexeComponentType.CBCableLvlvTransformerInterconnexionBlockType://B17
+                    case ComplexeComponentType.CBBtsLvlvTransformerInterconnexionBlockType://B18
+                    case ComplexeComponentType.FuseCableLvlvTransformerInterconnexionBlockType://B118
+                    case ComplexeComponentType.FuseBtsLvlvTransformerInterconnexionBlockType://B119
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        _srpComponent = simpleComponents[ComponentType.TransformerPrimary].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.LVLVPowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.TransformerFromRackStarter://B19
-                    case ComplexeComponentType.TransformerFromRackBasic://B20
-                    case ComplexeComponentType.TransformerToRackStarter://B125
-                    case ComplexeComponentType.TransformerToRackBasic://B126
+                    case ComplexeComponentType.CBCableSocketLoadBlockType://B19
+                    case ComplexeComponentType.CBBtsSocketLoadBlockType://B20
+                    case ComplexeComponentType.FuseCableSocketLoadBlockType://B125
+                    case ComplexeComponentType.FuseBtsSocketLoadBlockType://B126
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        _srpComponent = simpleComponents[ComponentType.Load].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Socket].Clone() as SRPComponent;
                         _srpComponents.Add(2, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.TransformerFromRackStarterWithFakeEnding://B21
-                    case ComplexeComponentType.TransformerFromRackBasicWithFakeEnding://B22
+                    case ComplexeComponentType.CableSocketLoadBlockType://B21
+                    case ComplexeComponentType.BtsSocketLoadBlockType://B22
                         _srpComponents.Add(0, createCepOrCableComponent(circuitType));
-                        _srpComponent = simpleComponents[ComponentType.Load].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Socket].Clone() as SRPComponent;
                         _srpComponents.Add(1, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackStarterCircuitBreaker://B23
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackBasicCircuitBreaker://B24
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackStarterCircuitBreakerWithCylinder://B25
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackBasicCircuitBreakerWithCylinder://B26
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackStarterCircuitBreaker://B116
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackBasicCircuitBreaker://B117
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackStarterCircuitBreakerWithCylinder://B114
-                    case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackBasicCircuitBreakerWithCylinder://B115
+                    case ComplexeComponentType.CBCableSwitchLvlvTransformerInterconnexionBlockType://B23
+                    case ComplexeComponentType.CBBtsSwitchLvlvTransformerInterconnexionBlockType://B24
+                    case ComplexeComponentType.CBCableLvlvTransformerSwitchInterconnexionBlockType://B25
+                    case ComplexeComponentType.CBBtsLvlvTransformerSwitchInterconnexionBlockType://B26
+                    case ComplexeComponentType.FuseCableSwitchLvlvTransformerInterconnexionBlockType://B116
+                    case ComplexeComponentType.FuseBtsSwitchLvlvTransformerInterconnexionBlockType://B117
+                    case ComplexeComponentType.FuseCableLvlvTransformerSwitchInterconnexionBlockType://B114
+                    case ComplexeComponentType.FuseBtsLvlvTransformerSwitchInterconnexionBlockType://B115
 
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
                         // Both candidate parts are cloned up front, and the inner switch only
                         // decides their order.
-                        SRPComponent compo1 = simpleComponents[ComponentType.Source].Clone() as SRPComponent;
-                        SRPComponent compo2 = simpleComponents[ComponentType.TransformerPrimary].Clone() as SRPComponent;
-                        // Only the with-cylinder types put TransformerPrimary above Source. Every
+                        SRPComponent compo1 = simpleComponents[ComponentType.Switch].Clone() as SRPComponent;
+                        SRPComponent compo2 = simpleComponents[ComponentType.LVLVPowerTransformer].Clone() as SRPComponent;
+                        // Only the with-cylinder types put LVLVPowerTransformer above Switch. Every
                         // outer case must appear in one of the inner branches; otherwise keys 2
                         // and 3 stay empty and the circuit has only two parts.
                         switch (circuitType)
                         {
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackStarterCircuitBreaker://B23
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackBasicCircuitBreaker://B24
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackStarterCircuitBreaker://B116
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackBasicCircuitBreaker://B117
+                            case ComplexeComponentType.CBCableSwitchLvlvTransformerInterconnexionBlockType://B23
+                            case ComplexeComponentType.CBBtsSwitchLvlvTransformerInterconnexionBlockType://B24
+                            case ComplexeComponentType.FuseCableSwitchLvlvTransformerInterconnexionBlockType://B116
+                            case ComplexeComponentType.FuseBtsSwitchLvlvTransformerInterconnexionBlockType://B117
                                 _srpComponents.Add(2, compo1);
                                 _srpComponents.Add(3, compo2);
                                 break;
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackStarterCircuitBreakerWithCylinder://B25
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorFromRackBasicCircuitBreakerWithCylinder://B26
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackStarterCircuitBreakerWithCylinder://B114
-                            case ComplexeComponentType.PowerFactorCorrectionCapacitorToRackBasicCircuitBreakerWithCylinder://B115
+                            case ComplexeComponentType.CBCableLvlvTransformerSwitchInterconnexionBlockType://B25
+                            case ComplexeComponentType.CBBtsLvlvTransformerSwitchInterconnexionBlockType://B26
+                            case ComplexeComponentType.FuseCableLvlvTransformerSwitchInterconnexionBlockType://B114
+                            case ComplexeComponentType.FuseBtsLvlvTransformerSwitchInterconnexionBlockType://B115
                                 _srpComponents.Add(2, compo2);
                                 _srpComponents.Add(3, compo1);
                                 break;
@@ -518,10 +518,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.FilterVibratorDeviceStarter://B27
-                    case ComplexeComponentType.FilterVibratorDeviceBasic://B28
-                    case ComplexeComponentType.ACMotorStarterLoadWithFakeEndingInverter://B128
-                    case ComplexeComponentType.ACMotorBasicLoadWithFakeEndingInverter://B134
+                    case ComplexeComponentType.CBCableInterconnexionBlockType://B27
+                    case ComplexeComponentType.CBBtsInterconnexionBlockType://B28
+                    case ComplexeComponentType.FuseBtsInterconnexionBlockType://B128
+                    case ComplexeComponentType.FuseCableInterconnexionBlockType://B134
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
                         // compo1 and compo2 are declared in the case above. C# scopes them to the
@@ -542,14 +542,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsRigid = false;
                         break;
 
-                    case ComplexeComponentType.ACMotorStarterSetting://B29
-                        // Two-part circuit: a non-rigid Source that owns the fake ending below it.
-                        compo1 = simpleComponents[ComponentType.Source].Clone() as SRPComponent;
+                    case ComplexeComponentType.SwitchInterconnexionBlockType://B29
+                        // Two-part circuit: a non-rigid Switch that owns the fake ending below it.
+                        compo1 = simpleComponents[ComponentType.Switch].Clone() as SRPComponent;
                         _srpComponents.Add(0, compo1);
                         compo1.IsRigid = false;
                         compo2 = simpleComponents[ComponentType.FakeEnding].Clone() as SRPComponent;
                         _srpComponents.Add(1, compo2);
-                        // Both the flag and the identifier are set so the Source points at its own
+                        // Both the flag and the identifier are set so the Switch points at its own
                         // cloned ending.
                         compo1.HasFakeEnding = true;
                         compo1.FakeEndingGuid = compo2.BusinessIdentifier;
@@ -563,10 +563,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
                         break;
 
-                    case ComplexeComponentType.AutoTransformer://B30
-                    case ComplexeComponentType.AutoTransformerWithoutSwitch://B136
+                    case ComplexeComponentType.CBInterconnexionBlockType://B30
+                    case ComplexeComponentType.FuseInterconnexionBlockType://B136
                         // Same pattern as the setting case, but a switch owns the fake ending
-                        // instead of a Source.
+                        // instead of a Switch.
                         compo1 = createCbOrFuseComponent(circuitType, 1);
                         _srpComponents.Add(0, compo1);
                         compo1.IsRigid = false;
@@ -581,57 +581,57 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
                         break;
 
-                    case ComplexeComponentType.DistributionCapacitorBatteryStarter://B31
-                    case ComplexeComponentType.DistributionCapacitorBatteryBasic://B32
+                    case ComplexeComponentType.CableLightingLoadBlockType://B31
+                    case ComplexeComponentType.BtsLightingLoadBlockType://B32
                         _srpComponents.Add(0, createCepOrCableComponent(circuitType));
-                        compo1 = simpleComponents[ComponentType.TransformerSecondary].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.Lighting].Clone() as SRPComponent;
                         _srpComponents.Add(1, compo1);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.ACMotorStarter://B153
-                    case ComplexeComponentType.ACMotorStarterLCA://B154
-                    case ComplexeComponentType.ACMotorBasic://B155
-                    case ComplexeComponentType.ACMotorBasicLCA://B156
+                    case ComplexeComponentType.CBCableMotorLoadBlockType://B153
+                    case ComplexeComponentType.FuseCableMotorLoadBlockType://B154
+                    case ComplexeComponentType.CBBtsMotorLoadBlockType://B155
+                    case ComplexeComponentType.FuseBtsMotorLoadBlockType://B156
 
                         // Motor-load cases use the dedicated motor-load switch creator instead of
                         // the general one.
                         _srpComponents.Add(0, createCbOrFuseComponentForMotorLoad(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        compo1 = simpleComponents[ComponentType.MotorLink].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.AsynchronousMotor].Clone() as SRPComponent;
                         _srpComponents.Add(2, compo1);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.TransformerStarter://B157
-                    case ComplexeComponentType.TransformerStarterLCA://B158
-                    case ComplexeComponentType.TransformerBasic://B159
-                    case ComplexeComponentType.TransformerBasicLCA://B160
+                    case ComplexeComponentType.CBCableVSDMotorLoadBlockType://B157
+                    case ComplexeComponentType.FuseCableVSDMotorLoadBlockType://B158
+                    case ComplexeComponentType.CBBtsVSDMotorLoadBlockType://B159
+                    case ComplexeComponentType.FuseBtsVSDMotorLoadBlockType://B160
                         _srpComponents.Add(0, createCbOrFuseComponentForMotorLoad(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        // The transformer variants stack PrimaryMotorLink above MotorLink, so they
+                        // The transformer variants stack VariableSpeedDrive above AsynchronousMotor, so they
                         // have four parts instead of three.
-                        compo1 = simpleComponents[ComponentType.PrimaryMotorLink].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.VariableSpeedDrive].Clone() as SRPComponent;
                         _srpComponents.Add(2, compo1);
-                        compo2 = simpleComponents[ComponentType.MotorLink].Clone() as SRPComponent;
+                        compo2 = simpleComponents[ComponentType.AsynchronousMotor].Clone() as SRPComponent;
                         _srpComponents.Add(3, compo2);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.CouplerAutomaticTransferSwitchWithCircuitBrakerToNormalComponent://B10
-                    case ComplexeComponentType.CouplerAutomaticTransferSwitchWithCircuitBrakerToEmergencyComponent://B11
-                    case ComplexeComponentType.NormalAutomaticTransferSwitchComponent://B139
-                    case ComplexeComponentType.EmergencyAutomaticTransferSwitchComponent://B140
-                    case ComplexeComponentType.CouplerATSToNormalComponent://B141
-                    case ComplexeComponentType.CouplerATSToEmergencyComponent://B142
-                    case ComplexeComponentType.NormalAutomaticTransferSwitchWithSourceSwitchComponent://B143
-                    case ComplexeComponentType.EmergencyAutomaticTransferSwitchWithSourceSwitchComponent://B144
+                    case ComplexeComponentType.CBCableCBInterconnexionBlockType://B10
+                    case ComplexeComponentType.CBBtsCBInterconnexionBlockType://B11
+                    case ComplexeComponentType.FuseCableFuseInterconnexionBlockType://B139
+                    case ComplexeComponentType.FuseBtsFuseInterconnexionBlockType://B140
+                    case ComplexeComponentType.CBCableFuseInterconnexionBlockType://B141
+                    case ComplexeComponentType.CBBtsFuseInterconnexionBlockType://B142
+                    case ComplexeComponentType.FuseCableCBInterconnexionBlockType://B143
+                    case ComplexeComponentType.FuseBtsCBInterconnexionBlockType://B144
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
                         // Two switches with a cable between them. Indices 1 and 2 select the upper
@@ -642,31 +642,31 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.CouplerAutomaticTransferSwitchBusbar://B12
-                    case ComplexeComponentType.CouplerAutomaticTransferSwitchBusbarWithISB://B127
+                    case ComplexeComponentType.CBCableBtsInterconnexionBlockType://B12
+                    case ComplexeComponentType.FuseCableBtsInterconnexionBlockType://B127
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         // The forked busbar is split into a begin part and an end part, and they
                         // must stay in this key order.
-                        compo1 = simpleComponents[ComponentType.BeginforkedBusBar].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.Cable].Clone() as SRPComponent;
                         _srpComponents.Add(1, compo1);
-                        compo2 = simpleComponents[ComponentType.EndforkedBusBar].Clone() as SRPComponent;
+                        compo2 = simpleComponents[ComponentType.FakeEnding].Clone() as SRPComponent;
                         _srpComponents.Add(2, compo2);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.CapacitorBranchBodyToSetting://B35
-                    case ComplexeComponentType.CapacitorBranchBodyToSettingCircuitBreaker://B36
-                    case ComplexeComponentType.CapacitorBranchBodyToSettingWithCylinder://B120
-                    case ComplexeComponentType.CapacitorRackCircuitBreakerBody://B121
-                    case ComplexeComponentType.CapacitorBranchBodyToSettingWithRack://B145
-                    case ComplexeComponentType.CapacitorBranchBodyToSettingCircuitBreakerWithRack://B146
-                    case ComplexeComponentType.CapacitorBranchBodyToSettingWithCylinderWithRack://B147
-                    case ComplexeComponentType.CapacitorRackCircuitBreakerBodyWithRack://B148
+                    case ComplexeComponentType.CBCableLvlvTransformerCBInterconnexionBlockType://B35
+                    case ComplexeComponentType.CBBtsLvlvTransformerCBInterconnexionBlockType://B36
+                    case ComplexeComponentType.FuseCableLvlvTransformerFuseInterconnexionBlockType://B120
+                    case ComplexeComponentType.FuseBtsLvlvTransformerFuseInterconnexionBlockType://B121
+                    case ComplexeComponentType.FuseCableLvlvTransformerCBInterconnexionBlockType://B145
+                    case ComplexeComponentType.FuseBtsLvlvTransformerCBInterconnexionBlockType://B146
+                    case ComplexeComponentType.CBCableLvlvTransformerFuseInterconnexionBlockType://B147
+                    case ComplexeComponentType.CBBtsLvlvTransformerFuseInterconnexionBlockType://B148
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        compo1 = simpleComponents[ComponentType.TransformerPrimary].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.LVLVPowerTransformer].Clone() as SRPComponent;
                         _srpComponents.Add(2, compo1);
                         _srpComponents.Add(3, createCbOrFuseComponent(circuitType, 2));
 
@@ -674,10 +674,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.AutoTransferSwitchToNormalCircuitBreaker://B149
+                    case ComplexeComponentType.CBCouplerBlockType://B149
                         // These coupler parts come from dedicated creators fed with annotation
                         // types, not from prototype clones.
-                        compo1 = createLeftCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.NoSwitch));
+                        compo1 = createLeftCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         _srpComponents.Add(0, compo1);
                         compo1.IsRigid = false;
                         // The ending is created with a null argument.
@@ -692,11 +692,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsRigid = false;
                         break;
 
-                    case ComplexeComponentType.AutoTransferSwitchToEmergencyCircuitBreaker://B151
+                    case ComplexeComponentType.SwitchCouplerBlockType://B151
 
-                        // Emergency-side variant: a switch built with Source annotations in place
-                        // of the NoSwitch-annotated breaker.
-                        compo1 = createLeftCouplerSwitchComponent(createSpecificAnnotationTypes(ComponentType.Source));
+                        // Emergency-side variant: a switch built with Switch annotations in place
+                        // of the CircuitBreaker-annotated breaker.
+                        compo1 = createLeftCouplerSwitchComponent(createSpecificAnnotationTypes(ComponentType.Switch));
                         compo1.IsRigid = false;
                         _srpComponents.Add(0, compo1);
                         compo2 = createCouplerFakeEndingComponent(null);
@@ -708,33 +708,33 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsRigid = false;
                         break;
 
-                    case ComplexeComponentType.AutoTransferSwitchGeneratorSetToCircuitBreaker://B150
-                    case ComplexeComponentType.AutoTransferSwitchEmergencyToCircuitBreaker://B152
-                        compo1 = createLeftCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.NoSwitch));
+                    case ComplexeComponentType.CBCableCBCouplerBlockType://B150
+                    case ComplexeComponentType.CBBtsCBCouplerBlockType://B152
+                        compo1 = createLeftCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         _srpComponents.Add(0, compo1);
                         // Left and right coupler breakers with a coupler-specific cable between
                         // them. compo1 is reassigned after being added, so the first breaker is
                         // already stored in the dictionary.
                         _srpComponents.Add(1, createCepOrCableComponentForCoupler(circuitType));
-                        compo1 = createRightCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.NoSwitch));
+                        compo1 = createRightCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         _srpComponents.Add(2, compo1);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true, true);
                         break;
 
-                    case ComplexeComponentType.DynamicCompensatorStarter://B161
-                    case ComplexeComponentType.DynamicCompensatorBasic://B162
+                    case ComplexeComponentType.CBCableCapacitorBlockType://B161
+                    case ComplexeComponentType.CBBtsCapacitorBlockType://B162
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
                         _srpComponents.Add(1, createCepOrCableComponent(circuitType));
-                        compo1 = simpleComponents[ComponentType.CurrentTransformer].Clone() as SRPComponent;
+                        compo1 = simpleComponents[ComponentType.Capacitor].Clone() as SRPComponent;
                         _srpComponents.Add(2, compo1);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         break;
 
-                    case ComplexeComponentType.UPS://B215
+                    case ComplexeComponentType.UpsBlockType://B215
                         // The UPS gets its own fake ending from a dedicated creator, linked in the
                         // same way as the other fake endings.
                         compo1 = simpleComponents[ComponentType.Ups].Clone() as SRPComponent;
@@ -749,26 +749,26 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsRigid = false;
                         break;
 
-                    case ComplexeComponentType.ACInductionMotorStarterSubstation://B224
-                    case ComplexeComponentType.DCMotorStarterSubstation://B225
-                    case ComplexeComponentType.ACInductionMotorBasicSubstation://B226
-                    case ComplexeComponentType.DCMotorBasicSubstation://B227
-                    case ComplexeComponentType.GeneratorSetStarterSubstation://B228
-                    case ComplexeComponentType.RectifierTransformerStarterSubstation://B229
-                    case ComplexeComponentType.CapacitorBankStarterSubstation://B230
-                    case ComplexeComponentType.LoadLCAStarterSubstation://B231
-                    case ComplexeComponentType.GeneratorSetBasicSubstation://B232
-                    case ComplexeComponentType.RectifierTransformerBasicSubstation://B233
-                    case ComplexeComponentType.CapacitorBankBasicSubstation://B234
-                    case ComplexeComponentType.LoadLCABasicSubstation://B235
-                    case ComplexeComponentType.LightingStarterSubstation://B236
-                    case ComplexeComponentType.LightingBasicSubstation://B237
-                    case ComplexeComponentType.HeatingResistorStarterSubstation://B238
-                    case ComplexeComponentType.HeatingResistorBasicSubstation://B239
+                    case ComplexeComponentType.BTSourceCableCBCableCBSubstationBlockType://B224
+                    case ComplexeComponentType.BTSourceCableFuseCableCBSubstationBlockType://B225
+                    case ComplexeComponentType.BTSourceCableFuseCableFuseSubstationBlockType://B226
+                    case ComplexeComponentType.BTSourceCableCBCableFuseSubstationBlockType://B227
+                    case ComplexeComponentType.BTSourceBtsCBCableCBSubstationBlockType://B228
+                    case ComplexeComponentType.BTSourceBtsFuseCableCBSubstationBlockType://B229
+                    case ComplexeComponentType.BTSourceBtsFuseCableFuseSubstationBlockType://B230
+                    case ComplexeComponentType.BTSourceBtsCBCableFuseSubstationBlockType://B231
+                    case ComplexeComponentType.BTSourceCableCBBtsCBSubstationBlockType://B232
+                    case ComplexeComponentType.BTSourceCableFuseBtsCBSubstationBlockType://B233
+                    case ComplexeComponentType.BTSourceCableFuseBtsFuseSubstationBlockType://B234
+                    case ComplexeComponentType.BTSourceCableCBBtsFuseSubstationBlockType://B235
+                    case ComplexeComponentType.BTSourceBtsCBBtsCBSubstationBlockType://B236
+                    case ComplexeComponentType.BTSourceBtsFuseBtsCBSubstationBlockType://B237
+                    case ComplexeComponentType.BTSourceBtsFuseBtsFuseSubstationBlockType://B238
+                    case ComplexeComponentType.BTSourceBtsCBBtsFuseSubstationBlockType://B239
                         // Incomer substation layout: the incomer symbol and the first cable and
                         // switch are rigid, while the second cable and switch keep their prototype
                         // rigidity.
-                        _srpComponent = simpleComponents[ComponentType.MainIncomer].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.LVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 1);
@@ -786,18 +786,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                             diagramDataToDiagramComplexeComponentTypes[circuitType], _srpComponents, 100f, true, true);
                         srpCircuit.IsRigid = false;
                         break;
-                    case ComplexeComponentType.FilterVibratorTesterWithRackSubstation://B240
-                    case ComplexeComponentType.InductionHeatingTesterWithRackSubstation://B241
-                    case ComplexeComponentType.RectifierChargerTesterWithRackSubstation://B242
-                    case ComplexeComponentType.DCLoadRectifierTesterWithRackSubstation://B243
-                    case ComplexeComponentType.FilterVibratorTesterWithoutRackSubstation://B244
-                    case ComplexeComponentType.InductionHeatingTesterWithoutRackSubstation://B245
-                    case ComplexeComponentType.RectifierChargerTesterWithoutRackSubstation://B246
-                    case ComplexeComponentType.DCLoadRectifierTesterWithoutRackSubstation://B247
+                    case ComplexeComponentType.BTSourceCableCBCableSwitchSubstationBlockType://B240
+                    case ComplexeComponentType.BTSourceCableFuseCableSwitchSubstationBlockType://B241
+                    case ComplexeComponentType.BTSourceBtsCBCableSwitchSubstationBlockType://B242
+                    case ComplexeComponentType.BTSourceBtsFuseCableSwitchSubstationBlockType://B243
+                    case ComplexeComponentType.BTSourceCableCBBtsSwitchSubstationBlockType://B244
+                    case ComplexeComponentType.BTSourceCableFuseBtsSwitchSubstationBlockType://B245
+                    case ComplexeComponentType.BTSourceBtsCBBtsSwitchSubstationBlockType://B246
+                    case ComplexeComponentType.BTSourceBtsFuseBtsSwitchSubstationBlockType://B247
 
-                        // Tester variant of the layout above. It ends with a Source at key 4
+                        // Tester variant of the layout above. It ends with a Switch at key 4
                         // instead of a second switch.
-                        _srpComponent = simpleComponents[ComponentType.MainIncomer].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.LVNetworkFeeder].Clone() as SRPComponent;
                         _srpComponents.Add(0, _srpComponent);
 
                         _srpComponent = createCepOrCableComponent(circuitType, 1);
@@ -810,7 +810,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
                         _srpComponents.Add(3, createCepOrCableComponent(circuitType, 2));
 
-                        _srpComponent = simpleComponents[ComponentType.Source].Clone() as SRPComponent;
+                        _srpComponent = simpleComponents[ComponentType.Switch].Clone() as SRPComponent;
                         _srpComponents.Add(4, _srpComponent);
 
                         srpCircuit = new SRPCircuit(getSizeFromComponents(_srpComponents),
@@ -818,18 +818,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         srpCircuit.IsRigid = false;
                         break;
 
-                    case ComplexeComponentType.DistributionCapacitorBatteryStarterWithFakeEnding://B216
-                    case ComplexeComponentType.DistributionCapacitorBatteryBasicWithFakeEnding://B217
-                    case ComplexeComponentType.CapacitorIncomerBody://B218
-                    case ComplexeComponentType.CapacitorRackIncomerBody://B219
-                    case ComplexeComponentType.CapacitorIncomerWithFuseBody://B220
-                    case ComplexeComponentType.CapacitorIncomerWithFuseRackBody://B221
-                    case ComplexeComponentType.DistributionCapacitorBatteryStarterWithFakeEndingWithFuse://B222
-                    case ComplexeComponentType.DistributionCapacitorBatteryBasicWithFakeEndingWithFuse://B223
+                    case ComplexeComponentType.CBLvlvTransformerCBCableInterconnexionBlockType://B216
+                    case ComplexeComponentType.FuseLvlvTransformerCBCableInterconnexionBlockType://B217
+                    case ComplexeComponentType.CBLvlvTransformerFuseCableInterconnexionBlockType://B218
+                    case ComplexeComponentType.FuseLvlvTransformerFuseCableInterconnexionBlockType://B219
+                    case ComplexeComponentType.CBLvlvTransformerCBBtsInterconnexionBlockType://B220
+                    case ComplexeComponentType.FuseLvlvTransformerCBBtsInterconnexionBlockType://B221
+                    case ComplexeComponentType.CBLvlvTransformerFuseBtsInterconnexionBlockType://B222
+                    case ComplexeComponentType.FuseLvlvTransformerFuseBtsInterconnexionBlockType://B223
                         // The cable here sits below the two switches at key 3, and it is that
                         // cable that owns the fake ending added at key 4.
                         _srpComponents.Add(0, createCbOrFuseComponent(circuitType, 1));
-                        _srpComponents.Add(1, simpleComponents[ComponentType.TransformerPrimary].Clone() as SRPComponent);
+                        _srpComponents.Add(1, simpleComponents[ComponentType.LVLVPowerTransformer].Clone() as SRPComponent);
                         _srpComponents.Add(2, createCbOrFuseComponent(circuitType, 2));
                         _srpComponents.Add(3, createCepOrCableComponent(circuitType));
 

@@ -27,7 +27,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
             if (circuitType.ToString().Contains("Bts"))
             {
-                srpComponent = simpleComponents[ComponentType.BtsDistribution].Clone() as SRPComponent;
+                srpComponent = simpleComponents[ComponentType.BtsLink].Clone() as SRPComponent;
             }
             else
             {
@@ -116,7 +116,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             
             if (posC < 0 && posB > 0)
             {
-                return simpleComponents[ComponentType.BtsDistribution].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.BtsLink].Clone() as SRPComponent;
             }
 
             if (posC < 0 && posB < 0)
@@ -127,7 +127,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // Bts occurs first, so the current component is a busway.
             if (posC > posB)
             {
-                return simpleComponents[ComponentType.BtsDistribution].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.BtsLink].Clone() as SRPComponent;
             }
             
             if (posC < posB)
@@ -188,7 +188,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             
             if (posCb < 0 && posFuse > 0)
             {
-                return simpleComponents[ComponentType.Fuse].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.FuseCombinationUnit].Clone() as SRPComponent;
             }
 
             if (posCb < 0 && posFuse < 0)
@@ -199,7 +199,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // The fuse occurs first in the remaining name, so it belongs to this position.
             if (posCb > posFuse)
             {
-                return simpleComponents[ComponentType.Fuse].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.FuseCombinationUnit].Clone() as SRPComponent;
             }
             
             if (posCb < posFuse)
@@ -271,7 +271,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             }
             if (isFuse || isFuseAfter)
             {
-                return simpleComponents[ComponentType.Fuse].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.FuseCombinationUnit].Clone() as SRPComponent;
             }
             // Null when the name has neither token, or when the segment at that position has
             // neither.
@@ -326,11 +326,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // The breaker takes precedence over the fuse, as in createCbOrFuseComponent.
             if (isCB || isCBAfter)
             {
-                return simpleComponents[ComponentType.CircuitBreakerOutput].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.MotorLoadCircuitBreaker].Clone() as SRPComponent;
             }
             if (isFuse || isFuseAfter)
             {
-                return simpleComponents[ComponentType.FuseOutput].Clone() as SRPComponent;
+                return simpleComponents[ComponentType.MotorLoadFuse].Clone() as SRPComponent;
             }
             return null;
         }
@@ -372,8 +372,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.MVProtection:
                         newSrpComponent = createMVProtectionComponent(createSpecificAnnotationTypes(ComponentType.MVProtection));
                         break;
-                    case ComponentType.MVTransformer:
-                        newSrpComponent = createPowerTransformerComponent(createSpecificAnnotationTypes(ComponentType.MVTransformer));
+                    case ComponentType.PowerTransformer:
+                        newSrpComponent = createPowerTransformerComponent(createSpecificAnnotationTypes(ComponentType.PowerTransformer));
                         break;
                     case ComponentType.Cable:
                         newSrpComponent = createCableComponent(createSpecificAnnotationTypes(ComponentType.Cable));
@@ -381,8 +381,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.MVCable:
                         newSrpComponent = createMVCableComponent(createSpecificAnnotationTypes(ComponentType.MVCable));
                         break;
-                    case ComponentType.BtsDistribution:
-                        newSrpComponent = createBtsComponent(createSpecificAnnotationTypes(ComponentType.BtsDistribution));
+                    case ComponentType.BtsLink:
+                        newSrpComponent = createBtsComponent(createSpecificAnnotationTypes(ComponentType.BtsLink));
                         break;
                     case ComponentType.CircuitBreaker:
                         newSrpComponent = createCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
@@ -391,14 +391,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.Busbar:
                         newSrpComponent = createBusbarComponent(createSpecificAnnotationTypes(ComponentType.Busbar));
                         break;
-                    case ComponentType.BtsBusbar:
-                        newSrpComponent = createBtsDistributionComponent(createSpecificAnnotationTypes(ComponentType.BtsBusbar));
+                    case ComponentType.BtsDistribution:
+                        newSrpComponent = createBtsDistributionComponent(createSpecificAnnotationTypes(ComponentType.BtsDistribution));
                         break;
                     case ComponentType.BtsLighting:
                         newSrpComponent = createBtsLightingComponent(createSpecificAnnotationTypes(ComponentType.BtsLighting));
                         break;
-                    case ComponentType.RisingBtsBusbar:
-                        newSrpComponent = createRisingBtsDistributionComponent(createSpecificAnnotationTypes(ComponentType.RisingBtsBusbar));
+                    case ComponentType.RisingBtsDistribution:
+                        newSrpComponent = createRisingBtsDistributionComponent(createSpecificAnnotationTypes(ComponentType.RisingBtsDistribution));
                         break;
                     case ComponentType.Switch:
                         newSrpComponent = createSwitchComponent(createSpecificAnnotationTypes(ComponentType.Switch));
@@ -406,18 +406,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.PassiveLoad:
                         newSrpComponent = createPassiveLoadComponent(createSpecificAnnotationTypes(ComponentType.PassiveLoad));
                         break;
-                    case ComponentType.LightingLoad:
-                        newSrpComponent = createLightingLoadComponent(createSpecificAnnotationTypes(ComponentType.LightingLoad));
+                    case ComponentType.Lighting:
+                        newSrpComponent = createLightingLoadComponent(createSpecificAnnotationTypes(ComponentType.Lighting));
                         break;
-                    case ComponentType.LVPowerTransformer:
-                        newSrpComponent = CreateLVPowerTransfomerComponent(createSpecificAnnotationTypes(ComponentType.LVPowerTransformer));
+                    case ComponentType.LVLVPowerTransformer:
+                        newSrpComponent = CreateLVPowerTransfomerComponent(createSpecificAnnotationTypes(ComponentType.LVLVPowerTransformer));
                         break;
                     
-                    case ComponentType.SocketLoad:
-                        newSrpComponent = createSocketLoadComponent(createSpecificAnnotationTypes(ComponentType.SocketLoad));
+                    case ComponentType.Socket:
+                        newSrpComponent = createSocketLoadComponent(createSpecificAnnotationTypes(ComponentType.Socket));
                         break;
-                    case ComponentType.MotorLoad:
-                        newSrpComponent = createMotorLoadComponent(createSpecificAnnotationTypes(ComponentType.MotorLoad));
+                    case ComponentType.AsynchronousMotor:
+                        newSrpComponent = createMotorLoadComponent(createSpecificAnnotationTypes(ComponentType.AsynchronousMotor));
                         break;
                     case ComponentType.FakeEnding:
                         // Ending markers are built without annotations.
@@ -426,31 +426,31 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     case ComponentType.CouplerFakeEnding:
                         newSrpComponent = createCouplerFakeEndingComponent(null);
                         break;
-                    case ComponentType.LeftCouplerCB:
+                    case ComponentType.CouplerLeftCircuitBreaker:
                         // Coupler breakers, the coupler switch, and the coupler cable and busway
                         // reuse the annotation sets of the plain breaker, cable and busway.
                         newSrpComponent = createLeftCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         break;
-                    case ComponentType.RightCouplerCB:
+                    case ComponentType.CouplerRightCircuitBreaker:
                         newSrpComponent = createRightCouplerCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         break;
-                    case ComponentType.LeftCouplerPassiveLoad:
+                    case ComponentType.CouplerLeftSwitch:
                         newSrpComponent = createLeftCouplerSwitchComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         break;
                     case ComponentType.CouplerCable:
                         newSrpComponent = createCouplerCableComponent(createSpecificAnnotationTypes(ComponentType.Cable));
                         break;
                     case ComponentType.CouplerBts:
-                        newSrpComponent = createCouplerBtsComponent(createSpecificAnnotationTypes(ComponentType.BtsDistribution));
+                        newSrpComponent = createCouplerBtsComponent(createSpecificAnnotationTypes(ComponentType.BtsLink));
                         break;
-                    case ComponentType.FuseOutput:
-                        newSrpComponent = createFuseForMotorLoadComponent(createSpecificAnnotationTypes(ComponentType.FuseOutput));
+                    case ComponentType.MotorLoadFuse:
+                        newSrpComponent = createFuseForMotorLoadComponent(createSpecificAnnotationTypes(ComponentType.MotorLoadFuse));
                         break;
-                    case ComponentType.CircuitBreakerOutput:
-                        newSrpComponent = createCircuitBreakerForMotorLoadComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreakerOutput));
+                    case ComponentType.MotorLoadCircuitBreaker:
+                        newSrpComponent = createCircuitBreakerForMotorLoadComponent(createSpecificAnnotationTypes(ComponentType.MotorLoadCircuitBreaker));
                         break;
-                    case ComponentType.Fuse:
-                        newSrpComponent = createFuseComponent(createSpecificAnnotationTypes(ComponentType.Fuse));
+                    case ComponentType.FuseCombinationUnit:
+                        newSrpComponent = createFuseComponent(createSpecificAnnotationTypes(ComponentType.FuseCombinationUnit));
                         break;
                     case ComponentType.VariableSpeedDrive:
                         newSrpComponent = createVariableSpeedDriveComponent(createSpecificAnnotationTypes(ComponentType.VariableSpeedDrive));

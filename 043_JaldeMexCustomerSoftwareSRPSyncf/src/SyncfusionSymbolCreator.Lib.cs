@@ -33,12 +33,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             float maxRelAngleTextAnnotation = 180f;
             switch (componentType)
             {
-                // The circuitbreaker list holds design voltage, the Sk3min/Sk3max pair, the
+                // The HVNetworkFeeder list holds design voltage, the Sk3min/Sk3max pair, the
                 // computed source Ik3 maximum then minimum, and the earthing arrangement, followed
                 // by the common debug block. It has no DesignSwitch entry and no breaker
-                // designation entries; those appear in the contactor, motorstarter and RCD lists.
+                // designation entries; those appear in the CircuitBreaker, MotorLoadCircuitBreaker and Switch lists.
                 // Worked count: 12 entries from this case plus DebugCachedSolution gives 13.
-                case ComponentType.CircuitBreaker:
+                case ComponentType.HVNetworkFeeder:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // DesignSk3minSk3max is a single entry with false as its leading flag. It
@@ -46,7 +46,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         // true.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSk3minSk3max, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // The computed maximum is added before the computed minimum here and in
-                        // the upstream connection list, so the two always read max then min.
+                        // the LVNetworkFeeder list, so the two always read max then min.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SourceComputedIk3Max, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SourceComputedIk3Min, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSystemEarthingArrangement, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -71,27 +71,27 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The upstream connection list is short. It has design voltage, feeder Ir,
+                // The LVNetworkFeeder list is short. It has design voltage, feeder Ir,
                 // earthing arrangement, and the computed source Ik3 maximum and minimum.
                 // DebugIsVoltageDefined is its only debug entry, with no polarity or power and
                 // current entries. Worked count: 6 entries plus DebugCachedSolution gives 7.
-                case ComponentType.upstreamconnection:
+                case ComponentType.LVNetworkFeeder:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // DesignLvNetworkFeederIr appears only in this case.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignLvNetworkFeederIr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSystemEarthingArrangement, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // The earthing arrangement comes before the computed Ik3 pair here, while
-                        // the circuitbreaker list puts it after them.
+                        // the HVNetworkFeeder list puts it after them.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SourceComputedIk3Max, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SourceComputedIk3Min, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
                 // The generator list starts with DesignSr and then DesignVr. From the earthing
-                // arrangement on, it matches the sourcepv and compositesource lists entry for
+                // arrangement on, it matches the MVProtection and MVSwitchgear lists entry for
                 // entry.
-                case ComponentType.generatorinsource:
+                case ComponentType.SynchronousGenerator:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -105,9 +105,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The sourcepv list starts with DesignProtectionMVTime instead of DesignSr. It has
+                // The MVProtection list starts with DesignProtectionMVTime instead of DesignSr. It has
                 // no other entry specific to this type.
-                case ComponentType.sourcepv:
+                case ComponentType.MVProtection:
                     {
                         // DesignProtectionMVTime appears only in this case.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignProtectionMVTime, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -122,9 +122,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The composite source list carries two solution names, range first and then fuse
+                // The MVSwitchgear list carries two solution names, range first and then fuse
                 // range, before the design voltage. It has no DesignSr entry.
-                case ComponentType.compositesource:
+                case ComponentType.MVSwitchgear:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRangeName, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // SolutionFuseRangeName appears only in this case.
@@ -144,7 +144,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // a plain DesignVr. Each is a separate annotation type, so both show up in the
                 // list. TransformerCalculUkr sits between them and is the only entry in this case,
                 // before the debug block, that passes true.
-                case ComponentType.singlesource:
+                case ComponentType.PowerTransformer:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRangeName, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -181,11 +181,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableSolutionPEConductor, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableSolutionPENConductor, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculIb, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
-                        // CableCalculDu appears only in the cable list. Busway and rawcable carry
+                        // CableCalculDu appears only in the cable list. BtsLink and MVCable carry
                         // fewer calculation entries.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculDu, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // The cumulated drops are ordered three-phase, two-phase, then
-                        // single-phase. The busway list keeps only the three-phase one.
+                        // single-phase. The BtsLink list keeps only the three-phase one.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculCumulatedDeltaU3Ph, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculCumulatedDeltaU2Ph, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculCumulatedDeltaU1Ph, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -203,7 +203,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // Rawcable replaces the four conductor entries with a single CableSolutionSummary,
                 // which passes false where the conductor entries pass true. Ib is its only
                 // calculation entry.
-                case ComponentType.rawcable:
+                case ComponentType.MVCable:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignLength, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // CableSolutionSummary appears only in this case.
@@ -220,77 +220,77 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // Busway has no polarity or power and current debug entries and no earthing
+                // BtsLink has no polarity or power and current debug entries and no earthing
                 // arrangement. Its list ends with DebugIsVoltageDefined before the shared last
                 // entry. Worked count: 6 entries plus DebugCachedSolution gives 7.
-                case ComponentType.busway:
+                case ComponentType.BtsLink:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignLength, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // The solution range and rating entries come in the same order here as in
-                        // the ASI, busbargroup and ITM lists: range name first, then rating.
+                        // the BtsDistribution, BtsLighting and RisingBtsDistribution lists: range name first, then rating.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRangeName, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRating, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculIb, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
-                        // Only the three-phase cumulated drop is listed for busway. The cable list
+                        // Only the three-phase cumulated drop is listed for BtsLink. The cable list
                         // has all three.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CableCalculCumulatedDeltaU3Ph, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // Contactor has no body of its own and shares the motorstarter case. Anything
-                // added here outside the motorstarter check applies to both types.
-                case ComponentType.contactor:
-                case ComponentType.motorstarter:
+                // CircuitBreaker has no body of its own and shares the MotorLoadCircuitBreaker case. Anything
+                // added here outside the MotorLoadCircuitBreaker check applies to both types.
+                case ComponentType.CircuitBreaker:
+                case ComponentType.MotorLoadCircuitBreaker:
                     {
                         // The earthing arrangement comes first in the switching-device lists
-                        // (contactor, motorstarter, fuse, fuseswitch, RCD). In most other lists it
+                        // (CircuitBreaker, MotorLoadCircuitBreaker, MotorLoadFuse, FuseCombinationUnit, Switch). In most other lists it
                         // comes after the design voltage.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSystemEarthingArrangement, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
-                        // Contactors and motorstarters use CircuitBreakerCalculIb, the same
-                        // calculation entry as the RCD list. Fuses use FuseCalculIb instead.
+                        // CircuitBreaker and MotorLoadCircuitBreaker use CircuitBreakerCalculIb, the same
+                        // calculation entry as the Switch list. Fuses use FuseCalculIb instead.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerCalculIb, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerSolutionDesignation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
-                        // The protection designation is added for contactor and motorstarter only.
-                        // The RCD list goes from designation straight to polarity.
+                        // The protection designation is added for CircuitBreaker and MotorLoadCircuitBreaker only.
+                        // The Switch list goes from designation straight to polarity.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerSolutionProtectionDesignation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerSolutionPolarity, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
 
                         // DesignSwitch is the only entry here built with the six-argument
                         // overload. It passes -1 where the debug entries pass
                         // maxRelAngleTextAnnotation, a trailing false, and an explicit Color.Red.
-                        // Only the switching-device cases add it: contactor, motorstarter, fuse,
-                        // fuseswitch and RCD. The same call is repeated in the fuse and RCD cases,
+                        // Only the switching-device cases add it: CircuitBreaker, MotorLoadCircuitBreaker, MotorLoadFuse,
+                        // FuseCombinationUnit and Switch. The same call is repeated in the FuseCombinationUnit and Switch cases,
                         // so a change to its arguments has to be made in all three places.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, -1, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSwitch, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false, Color.Red));
 
-                        // Contactor and motorstarter share one case body, and only motorstarter
+                        // CircuitBreaker and MotorLoadCircuitBreaker share one case body, and only MotorLoadCircuitBreaker
                         // enters this block. Its four extra entries go after DesignSwitch and
-                        // before DesignVr, so every later entry of a motorstarter sits four places
-                        // further down. Worked count: a contactor gets 15 entries from this case
+                        // before DesignVr, so every later entry of a MotorLoadCircuitBreaker sits four places
+                        // further down. Worked count: a CircuitBreaker gets 15 entries from this case
                         // plus the final DebugCachedSolution, 16 in all, with DesignVr at index 6.
-                        // A motorstarter gets 20, with DesignVr at index 10.
-                        if (componentType == ComponentType.motorstarter)
+                        // A MotorLoadCircuitBreaker gets 20, with DesignVr at index 10.
+                        if (componentType == ComponentType.MotorLoadCircuitBreaker)
                         {
                             // The thermal relay entries come before the contactor entries, and the
                             // designation comes before the trip class and coordination. Only
-                            // motorstarter lists contain any of these four types.
+                            // MotorLoadCircuitBreaker lists contain any of these four types.
                             collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.ThermalRelayDesignation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                             collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.ThermalRelayTripClass, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                             // ContactorDesignation and ContactorCoordination are added for
-                            // motorstarter only, even though a plain contactor goes through this
+                            // MotorLoadCircuitBreaker only, even though a plain CircuitBreaker goes through this
                             // same case.
                             collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.ContactorDesignation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                             collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.ContactorCoordination, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         }
-                        // For both contactor and motorstarter, DesignVr comes after the switch
-                        // entry and any motorstarter entries, not near the top.
+                        // For both CircuitBreaker and MotorLoadCircuitBreaker, DesignVr comes after the switch
+                        // entry and any MotorLoadCircuitBreaker entries, not near the top.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugPolarity, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugPower1, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugPowerMotor, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIDemand, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
-                        // DebugBreakingTimeDDR appears only in the contactor/motorstarter,
-                        // fuse/fuseswitch, RCD and UPS lists. In each of them it sits between
+                        // DebugBreakingTimeDDR appears only in the CircuitBreaker/MotorLoadCircuitBreaker,
+                        // MotorLoadFuse/FuseCombinationUnit, Switch and UPS lists. In each of them it sits between
                         // DebugIDemand and DebugISource and uses the same shared angle value.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugBreakingTimeDDR, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugISource, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
@@ -298,12 +298,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // Fuse and fuseswitch share one case and always get the same list. A fuse-only
-                // entry would need a type check like the one used for motorstarter.
-                case ComponentType.Fuse:
-                case ComponentType.fuseswitch:
+                // MotorLoadFuse and FuseCombinationUnit share one case and always get the same list. A MotorLoadFuse-only
+                // entry would need a type check like the one used for MotorLoadCircuitBreaker.
+                case ComponentType.MotorLoadFuse:
+                case ComponentType.FuseCombinationUnit:
                     {
-                        // The fuse list mirrors the contactor list: earthing arrangement, Ib, then
+                        // The FuseCombinationUnit list mirrors the CircuitBreaker list: earthing arrangement, Ib, then
                         // the solution entries, then DesignSwitch, then DesignVr and the debug
                         // block. It uses its own fuse annotation types.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSystemEarthingArrangement, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -314,7 +314,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.FuseSolutionTypeTechnology, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.FuseSolutionPolarity, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
 
-                        // This is the same DesignSwitch entry as in the contactor case, with -1, a
+                        // This is the same DesignSwitch entry as in the CircuitBreaker case, with -1, a
                         // trailing false and Color.Red. Keep it identical to the other two copies
                         // unless fuses are meant to differ.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, -1, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSwitch, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false, Color.Red));
@@ -330,23 +330,23 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The RCD list has no protection designation and no DebugPolarity entry. It does
+                // The Switch list has no protection designation and no DebugPolarity entry. It does
                 // carry DebugBreakingTimeDDR in the same place as the other switching devices.
                 // Worked count: 14 entries plus DebugCachedSolution gives 15.
-                case ComponentType.RCD:
+                case ComponentType.Switch:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSystemEarthingArrangement, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerCalculIb, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerSolutionDesignation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
-                        // This is the last solution entry for RCDs, after which the switch entry
+                        // This is the last solution entry for Switch, after which the switch entry
                         // follows directly.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.CircuitBreakerSolutionPolarity, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
 
-                        // This is the third copy of the DesignSwitch entry. In the RCD list it is
+                        // This is the third copy of the DesignSwitch entry. In the Switch list it is
                         // followed directly by DesignVr, with no DebugPolarity between them.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, -1, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSwitch, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false, Color.Red));
                         // DesignVr follows the switch entry with nothing in between. The
-                        // DebugPolarity that other lists put here is absent for RCDs.
+                        // DebugPolarity that other lists put here is absent for Switch.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugPower1, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, maxRelAngleTextAnnotation, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugPowerMotor, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None, false));
@@ -359,12 +359,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     }
                 // The junction box list has the busbar-style values: DesignSr, DesignQr, DesignKs,
                 // then the four busbar fault-current entries. It has no solution range or rating
-                // entries, which is the only difference from the ASI, busbargroup and ITM lists.
-                case ComponentType.junctionbox:
+                // entries, which is the only difference from the BtsDistribution, BtsLighting and RisingBtsDistribution lists.
+                case ComponentType.Busbar:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
-                        // DesignQr appears only in the four busbar-style lists: junctionbox, ASI,
-                        // busbargroup and ITM.
+                        // DesignQr appears only in the four busbar-style lists: Busbar, BtsDistribution,
+                        // BtsLighting and RisingBtsDistribution.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignQr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // DesignKs passes true while the DesignSr and DesignQr entries before it
                         // pass false, even though all three are Design entries.
@@ -386,11 +386,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The ASI list is identical to the busbargroup and ITM lists. It is the junction
+                // The BtsDistribution list is identical to the BtsLighting and RisingBtsDistribution lists. It is the junction
                 // box list with SolutionRangeName and SolutionRating inserted after the
                 // fault-current entries. Worked count: 18 entries plus DebugCachedSolution gives
                 // 19.
-                case ComponentType.ASI:
+                case ComponentType.BtsDistribution:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignQr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -400,7 +400,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.BusbarCalculIf, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.BusbarCalculIf2min, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // The solution entries come after the computed busbar values and before
-                        // DesignVr. In the busway list they come right after the length.
+                        // DesignVr. In the BtsLink list they come right after the length.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRangeName, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRating, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignVr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -415,10 +415,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
                         break;
                     }
-                // The busbargroup list matches the ASI list entry for entry, so a change meant for
-                // every busbar-style type has to be repeated in the ASI, ITM and junctionbox
+                // The BtsLighting list matches the BtsDistribution list entry for entry, so a change meant for
+                // every busbar-style type has to be repeated in the BtsDistribution, RisingBtsDistribution and Busbar
                 // cases.
-                case ComponentType.busbargroup:
+                case ComponentType.BtsLighting:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignQr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -440,8 +440,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The ITM list matches the ASI and busbargroup lists entry for entry.
-                case ComponentType.ITM:
+                // The RisingBtsDistribution list matches the BtsDistribution and BtsLighting lists entry for entry.
+                case ComponentType.RisingBtsDistribution:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignQr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -464,10 +464,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
                         break;
                     }
-                // The MV/LV transformer list is the same as the load and lighting lists. It has
+                // The PassiveLoad list is the same as the Socket and Lighting lists. It has
                 // DesignSr, DesignPf, DesignLoadNumber and the full set of computed load fault
                 // currents. Worked count: 19 entries plus DebugCachedSolution gives 20.
-                case ComponentType.transformerMVLV:
+                case ComponentType.PassiveLoad:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // DesignPf and DesignLoadNumber pass true, unlike DesignSr just before
@@ -495,8 +495,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The load list is identical to the MV/LV transformer and lighting lists.
-                case ComponentType.Load:
+                // The Socket list is identical to the PassiveLoad and Lighting lists.
+                case ComponentType.Socket:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignPf, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -522,7 +522,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // The LV/LV transformer list uses DesignLVLVTransformerSr instead of DesignSr. It
                 // has the no-load voltage pair and CalculLVLVTransformerUcc, and no DesignPf or
                 // computed fault-current entries.
-                case ComponentType.transformerLVLV:
+                case ComponentType.LVLVPowerTransformer:
                     {
                         // DesignLVLVTransformerSr appears only in this case.
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignLVLVTransformerSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -541,7 +541,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(true, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DebugIsVoltageDefined, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         break;
                     }
-                // The lighting list is identical to the load and MV/LV transformer lists.
+                // The Lighting list is identical to the Socket and PassiveLoad lists.
                 case ComponentType.Lighting:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.DesignSr, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
@@ -569,7 +569,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // passing false, in place of DesignSr. Of the computed load values it keeps only
                 // Ik3Max, Ik1Min, If and If2min. Worked count: 17 entries plus DebugCachedSolution
                 // gives 18.
-                case ComponentType.motor:
+                case ComponentType.AsynchronousMotor:
                     {
 
                         // MotorEfficiency and MotorPower appear only in this case.
@@ -597,7 +597,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // The VSD list has the solution range name and VSDCSAMaxDownstream but no computed
                 // current or fault-current entries, only the design values and the common debug
                 // block.
-                case ComponentType.VSD:
+                case ComponentType.VariableSpeedDrive:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRangeName, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // VSDCSAMaxDownstream appears only in this case.
@@ -614,9 +614,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         break;
                     }
                 // The capacitor bank list has no DesignSystemEarthingArrangement entry, the only
-                // list here without one apart from busway. Its specific entries pass a mix of true
+                // list here without one apart from BtsLink. Its specific entries pass a mix of true
                 // and false.
-                case ComponentType.capacitorbank:
+                case ComponentType.Capacitor:
                     {
                         collection.Add(new JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.AnnotationConfiguration(false, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionDiagramAnnotationType.SolutionRangeName, JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes.SyncfusionAnnotationDisplayMode.None));
                         // The installed reactive power and CapacitorPollution pass true, while the

@@ -468,6 +468,33 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <summary>
         /// Ups Ik
         /// </summary>
-        UpsIk3
+        UpsIk3,
+
+        /// <summary>
+        /// Diagram annotation types (089) that no symbol shows a line for
+        /// </summary>
+        CircuitBreakerSolutionEnhancedBreakingCapacity,
+        CircuitBreakerSolutionDiscrimination,
+        CircuitBreakerSolutionRcdDiscrimination,
+        ModularContactorDesignation,
+        ModularContactorRating,
+        ModularContactorInterruptedPoles,
+        SurgeArresterType,
+        SurgeArresterImax,
+        SurgeArresterRiskCategory,
+        SurgeArresterUn,
+        FuseDiscrimination,
+        FuseRcdDiscrimination,
+        SwitchDiscrimination,
+        SoftStarterDesignation,
+        LoadFactorKu,
+        CircuitBreakerCalculIf,
+        CircuitBreakerCalculIk1Max,
+        CircuitBreakerCalculIk2Max,
+        CircuitBreakerCalculIk3Max,
+        CircuitBreakerCalculIk1Min,
+        CircuitBreakerCalculIk2Min,
+        SwitchBoardHeatTag,
+        SwitchBoardGateWay
     }
 }

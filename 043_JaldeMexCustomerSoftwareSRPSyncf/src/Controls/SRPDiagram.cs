@@ -270,6 +270,29 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
             dico.Add(BusinessAnnotationTypes.DebugCachedSolution, SyncfusionDiagramAnnotationType.DebugCachedSolution);
             dico.Add(BusinessAnnotationTypes.DebugIsVoltageDefined, SyncfusionDiagramAnnotationType.DebugIsVoltageDefined);
             dico.Add(BusinessAnnotationTypes.DebugUpsSEA, SyncfusionDiagramAnnotationType.DebugUpsSEA);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerSolutionEnhancedBreakingCapacity, SyncfusionDiagramAnnotationType.CircuitBreakerSolutionEnhancedBreakingCapacity);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerSolutionDiscrimination, SyncfusionDiagramAnnotationType.CircuitBreakerSolutionDiscrimination);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerSolutionRcdDiscrimination, SyncfusionDiagramAnnotationType.CircuitBreakerSolutionRcdDiscrimination);
+            dico.Add(BusinessAnnotationTypes.ModularContactorDesignation, SyncfusionDiagramAnnotationType.ModularContactorDesignation);
+            dico.Add(BusinessAnnotationTypes.ModularContactorRating, SyncfusionDiagramAnnotationType.ModularContactorRating);
+            dico.Add(BusinessAnnotationTypes.ModularContactorInterruptedPoles, SyncfusionDiagramAnnotationType.ModularContactorInterruptedPoles);
+            dico.Add(BusinessAnnotationTypes.SurgeArresterType, SyncfusionDiagramAnnotationType.SurgeArresterType);
+            dico.Add(BusinessAnnotationTypes.SurgeArresterImax, SyncfusionDiagramAnnotationType.SurgeArresterImax);
+            dico.Add(BusinessAnnotationTypes.SurgeArresterRiskCategory, SyncfusionDiagramAnnotationType.SurgeArresterRiskCategory);
+            dico.Add(BusinessAnnotationTypes.SurgeArresterUn, SyncfusionDiagramAnnotationType.SurgeArresterUn);
+            dico.Add(BusinessAnnotationTypes.FuseDiscrimination, SyncfusionDiagramAnnotationType.FuseDiscrimination);
+            dico.Add(BusinessAnnotationTypes.FuseRcdDiscrimination, SyncfusionDiagramAnnotationType.FuseRcdDiscrimination);
+            dico.Add(BusinessAnnotationTypes.SwitchDiscrimination, SyncfusionDiagramAnnotationType.SwitchDiscrimination);
+            dico.Add(BusinessAnnotationTypes.SoftStarterDesignation, SyncfusionDiagramAnnotationType.SoftStarterDesignation);
+            dico.Add(BusinessAnnotationTypes.LoadFactorKu, SyncfusionDiagramAnnotationType.LoadFactorKu);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerCalculIf, SyncfusionDiagramAnnotationType.CircuitBreakerCalculIf);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerCalculIk1Max, SyncfusionDiagramAnnotationType.CircuitBreakerCalculIk1Max);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerCalculIk2Max, SyncfusionDiagramAnnotationType.CircuitBreakerCalculIk2Max);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerCalculIk3Max, SyncfusionDiagramAnnotationType.CircuitBreakerCalculIk3Max);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerCalculIk1Min, SyncfusionDiagramAnnotationType.CircuitBreakerCalculIk1Min);
+            dico.Add(BusinessAnnotationTypes.CircuitBreakerCalculIk2Min, SyncfusionDiagramAnnotationType.CircuitBreakerCalculIk2Min);
+            dico.Add(BusinessAnnotationTypes.SwitchBoardHeatTag, SyncfusionDiagramAnnotationType.SwitchBoardHeatTag);
+            dico.Add(BusinessAnnotationTypes.SwitchBoardGateWay, SyncfusionDiagramAnnotationType.SwitchBoardGateWay);
             return dico;
         }
 

@@ -1,0 +1,32 @@
+namespace JaldeMex.Tests.SyncfusionDiagram043
+{
+    using System;
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using System.Reflection;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
+    using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram;
+    using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
+    using Xunit;
+
+    /// <summary>
+    /// The symbol creator's annotation lines (its templates and circuits need GDI+, absent here).
+    /// </summary>
+    public class SymbolCreator043Tests
+    {
+        [Fact]
+        public void ThePartsOfAKernelBlockGetTheirOwnAnnotationLines()
+        {
+            // 089 names a block's parts by these types; the creator read the lines under another version's names and threw
+            // for a source, busbar or load, so their symbols had no template, and the breaker showed the MV source's lines.
+            MethodInfo lines = typeof(SyncfusionSymbolCreator).GetMethod("createSpecificAnnotationTypes", BindingFlags.Static | BindingFlags.NonPublic);
+            Func<ComponentType, SyncfusionDiagramAnnotationType[]> of = part =>
+                ((Collection<AnnotationConfiguration>)lines.Invoke(null, new object[] { part })).Select(l => l.AnnotationType).ToArray();
+
+            Assert.Contains(SyncfusionDiagramAnnotationType.DesignSk3minSk3max, of(ComponentType.HVNetworkFeeder));
+            Assert.Contains(SyncfusionDiagramAnnotationType.BusbarCalculIk3max, of(ComponentType.Busbar));
+            Assert.Contains(SyncfusionDiagramAnnotationType.DesignSr, of(ComponentType.PassiveLoad));
+            Assert.Contains(SyncfusionDiagramAnnotationType.CircuitBreakerSolutionProtectionDesignation, of(ComponentType.CircuitBreaker));
+        }
+    }
+}

@@ -288,9 +288,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
             // autotransformer shares the secondary earthing arrangement.
             switch (TypeAsEnum)
             {
-                case PowerTransformerType.Seperate :
+                case PowerTransformerType.TwoWindings :
                     break;
-                case PowerTransformerType.Autotransformer :
+                case PowerTransformerType.AutoTransformer :
                     PrimarySystemEarthingArrangement.Value = SystemEarthingArrangement.Value;                   
                     break;
             }
@@ -474,7 +474,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
                                                                                                                                                                      LossesType.Value,
                                                                                                                                                                      ConnectionInput.Value,
                                                                                                                                                                      ConnectionOutput.Value,
-                                                                                                                                                                     Type.Value == PowerTransformerType.Autotransformer.ToString(),
+                                                                                                                                                                     Type.Value == PowerTransformerType.AutoTransformer.ToString(),
                                                                                                                                                                     Is3PhasesTransformers);
             }
             else

@@ -336,6 +336,23 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Fact]
+        public void AnLvLvAutotransformersPrimaryTakesItsSecondarysEarthing()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LvLvNetwork(project, "Fuse", out lvlv);
+                var transformer = (LVLVPowerTransformer)lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent;
+
+                // The type as 071 names it (066's IEC transformer read another version's Autotransformer and Seperate,
+                // so an autotransformer's primary kept TN-S).
+                transformer.Type.DisplayedValue = transformer.Type.ValueList["AutoTransformer"];
+                transformer.SystemEarthingArrangement.DisplayedValue = "IT";
+                Assert.Equal("IT", transformer.PrimarySystemEarthingArrangement.Value);
+            }
+        }
+
         /// <summary>Source, busbar, LV/LV transformer block, second busbar and load, of the protection given (Fuse or CB).</summary>
         private static LoadBlock LvLvNetwork(KernelNetworkScope project, string protection, out FunctionalBlock lvlv)
         {

@@ -324,5 +324,30 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal(792, ((AbstractLoad)lighting.LoadItem.ElectricalComponent).Pr.Value, 6);
             }
         }
+
+        [Fact]
+        public void ATransformersCatalogueFiltersAndOwnValues_AreRowsOfTheGridAndTheTree_AndAUkrTypedInOneIsCalculated()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetPowerTransformer transformer = blocks[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single();
+                string[] names = { "Insulation", "LossesType", "Ukr", "Pr", "Uit0", "VrOutputNoLoad" };
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    // The catalogue's 250 kVA transformer (its filters, and its own values that 039's grid keeps editable among
+                    // the results); they showed its polarity, earthing and Sr alone.
+                    IDictionary<string, string> rows = Rows(presenter, transformer, project);
+                    Assert.Equal(new[] { "Mineral oil", "Normal", "4", "3250", "24000", "410" }, names.Select(name => rows["Component." + name]));
+                }
+
+                // 6 % typed in its row is the transformer's in the calculation: the busbar's Ik3max 5961 A by hand (8907 A at 4 %).
+                var row = new ElectricalPropertyData("Ukr", "Result", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(transformer, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "6";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("5961", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+            }
+        }
     }
 }

@@ -37,6 +37,27 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void EachCoherenceModeTheTransformerOffersChoosesItFromTheCatalogue()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
+                var pr = ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr;
+
+                // 071's file offered Db ("Database") beside Method1, which the IEC transformer and its sizing alone
+                // read: chosen, the transformer stayed 250 kVA behind 451 A with "No transformer found".
+                foreach (string mode in transformer.CoherenceMode.AllowedDisplayedValues)
+                {
+                    pr.DisplayedValue = "20000";
+                    transformer.CoherenceMode.DisplayedValue = mode;
+                    pr.DisplayedValue = "250000";
+                    Assert.Equal(400000, transformer.Sr.Value);
+                }
+            }
+        }
+
+        [Fact]
         public void AGeneratorFollowsTheDemandAsATransformerDoes()
         {
             using (var project = new KernelNetworkScope())

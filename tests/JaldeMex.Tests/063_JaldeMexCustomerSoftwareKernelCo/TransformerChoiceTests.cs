@@ -374,6 +374,29 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Fact]
+        public void AnLvLvAutotransformerIsChosenAmongTheCataloguesAutotransformersAndItsNetworkSizes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                var component = (LVLVPowerTransformer)transformer.ElectricalComponent;
+                component.Vr.DisplayedValue = "230";
+                component.Type.DisplayedValue = component.Type.ValueList["AutoTransformer"];
+
+                // 5 kW behind a 400/230 V autotransformer: the catalogue's 10 kVA one, 3 % (it held none: "No transformer found").
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                var solution = (LVLVTransformerSolution)transformer.CurrentSolution;
+                Assert.Equal(new object[] { 10000, 3.0 }, new object[] { solution.Sr, solution.UkrT });
+                Assert.Equal(new[] { 10000.0, 25000.0 }, component.Sr.ValueList.Keys.Select(Convert.ToDouble));
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+            }
+        }
+
         /// <summary>Source, busbar, LV/LV transformer block, second busbar and load, of the protection given (Fuse or CB).</summary>
         private static LoadBlock LvLvNetwork(KernelNetworkScope project, string protection, out FunctionalBlock lvlv)
         {

@@ -347,8 +347,8 @@ UPDATE CurveToCircuitBreaker SET StartClass = 'None' WHERE StartClass IS NULL;
 INSERT INTO TransformerLVLVOutputVoltageList(LVLVOutputVoltageListId, OutputVoltage, OutputTransformerNoLoadVoltage) VALUES(2,400,410);
 INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(3,'DryL',25,520,4.5,'Dry','Normal','D','yn',-1,0,-1,0,2,1),(4,'DryL',63,1100,4.5,'Dry','Normal','D','yn',-1,0,-1,0,2,1);
 INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTripUnitId, VoltageMin, VoltageMax) VALUES(3,3,3,380,415),(4,4,4,380,415);
--- LV/LV autotransformers (400/230 V, 50 Hz), the other type an LV/LV transformer offers; no winding connections.
-INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(5,'DryL',10,200,3,'Dry','Normal',NULL,NULL,-1,0,-1,-1,1,1),(6,'DryL',25,420,3.5,'Dry','Normal',NULL,NULL,-1,0,-1,-1,1,1);
+-- LV/LV autotransformers (400/230 V, 50 and 60 Hz, as the two-winding ones of that voltage), the other type an LV/LV transformer offers; no winding connections.
+INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(5,'DryL',10,200,3,'Dry','Normal',NULL,NULL,-1,-1,-1,-1,1,1),(6,'DryL',25,420,3.5,'Dry','Normal',NULL,NULL,-1,-1,-1,-1,1,1);
 INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTripUnitId, VoltageMin, VoltageMax) VALUES(5,1,1,380,415),(6,2,2,380,415);
 
 -- Single copper conductors (PR and Pvc): phase (1P), neutral (N), PE and PEN (TN-C, from 10 mm²). The sizing looks up each conductor of a

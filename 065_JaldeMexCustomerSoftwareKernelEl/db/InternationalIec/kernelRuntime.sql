@@ -350,6 +350,9 @@ INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTr
 -- LV/LV autotransformers (400/230 V, 50 and 60 Hz, as the two-winding ones of that voltage), the other type an LV/LV transformer offers; no winding connections.
 INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(5,'DryL',10,200,3,'Dry','Normal',NULL,NULL,-1,-1,-1,-1,1,1),(6,'DryL',25,420,3.5,'Dry','Normal',NULL,NULL,-1,-1,-1,-1,1,1);
 INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTripUnitId, VoltageMin, VoltageMax) VALUES(5,1,1,380,415),(6,2,2,380,415);
+-- Single-phase LV/LV transformers (400 V between phases to 230 V, 50 and 60 Hz), for a one-phase secondary; no winding connections.
+INSERT INTO TransformerLVLV(TransformerId, Range, Sr, Pkrt, Ukrt, Insulation, LossesType, PrimaryConnection, SecondaryConnection, Is50Hz, Is60Hz, [3Phases], IsAutoTransformer, LVLVOutputVoltageListId, LVLVInputVoltageListId) VALUES(7,'DryL',5,150,4,'Dry','Normal',NULL,NULL,-1,-1,0,0,1,1),(8,'DryL',10,250,4,'Dry','Normal',NULL,NULL,-1,-1,0,0,1,1);
+INSERT INTO TransformerLVLVToCircuitBreaker(TransformerLVLVId, CBBreakerId, CBTripUnitId, VoltageMin, VoltageMax) VALUES(7,1,1,380,415),(8,1,1,380,415);
 
 -- Single copper conductors (PR and Pvc): phase (1P), neutral (N), PE and PEN (TN-C, from 10 mm²). The sizing looks up each conductor of a
 -- cable on its own (CableRuntimeDatabase.GetCables), and the largest PE bounds a cable's PE section (GetMaxPECsa).

@@ -397,6 +397,29 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Fact]
+        public void AnLvLvTransformerWithAOnePhaseSecondaryIsChosenAmongTheCataloguesSinglePhaseOnesAndItsNetworkSizes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                transformer.ElectricalComponent.Vr.DisplayedValue = "230";
+                transformer.ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                var consumer = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                consumer.Polarity.DisplayedValue = "1P+N";
+
+                // 2 kW at cos phi 0.8 on 230 V: the catalogue's 5 kVA single-phase transformer (it held three-phase ones
+                // alone, so the calculation ended in "No solution found" for the transformer's fuse).
+                consumer.Pr.DisplayedValue = "2000";
+                Assert.Equal(5000, ((LVLVTransformerSolution)transformer.CurrentSolution).Sr);
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+            }
+        }
+
         /// <summary>Source, busbar, LV/LV transformer block, second busbar and load, of the protection given (Fuse or CB).</summary>
         private static LoadBlock LvLvNetwork(KernelNetworkScope project, string protection, out FunctionalBlock lvlv)
         {

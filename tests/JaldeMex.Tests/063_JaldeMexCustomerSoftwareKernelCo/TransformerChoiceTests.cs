@@ -37,6 +37,27 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void EachCoherenceModeTheTransformerOffersChoosesItFromTheCatalogue()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
+                var pr = ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr;
+
+                // 071's file offered Db ("Database") beside Method1, which the IEC transformer and its sizing alone
+                // read: chosen, the transformer stayed 250 kVA behind 451 A with "No transformer found".
+                foreach (string mode in transformer.CoherenceMode.AllowedDisplayedValues)
+                {
+                    pr.DisplayedValue = "20000";
+                    transformer.CoherenceMode.DisplayedValue = mode;
+                    pr.DisplayedValue = "250000";
+                    Assert.Equal(400000, transformer.Sr.Value);
+                }
+            }
+        }
+
+        [Fact]
         public void AGeneratorFollowsTheDemandAsATransformerDoes()
         {
             using (var project = new KernelNetworkScope())
@@ -333,6 +354,69 @@ namespace JaldeMex.Tests.KernelController063
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<System.IO.FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
+            }
+        }
+
+        [Fact]
+        public void AnLvLvAutotransformersPrimaryTakesItsSecondarysEarthing()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LvLvNetwork(project, "Fuse", out lvlv);
+                var transformer = (LVLVPowerTransformer)lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent;
+
+                // The type as 071 names it (066's IEC transformer read another version's Autotransformer and Seperate,
+                // so an autotransformer's primary kept TN-S).
+                transformer.Type.DisplayedValue = transformer.Type.ValueList["AutoTransformer"];
+                transformer.SystemEarthingArrangement.DisplayedValue = "IT";
+                Assert.Equal("IT", transformer.PrimarySystemEarthingArrangement.Value);
+            }
+        }
+
+        [Fact]
+        public void AnLvLvAutotransformerIsChosenAmongTheCataloguesAutotransformersAndItsNetworkSizes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                var component = (LVLVPowerTransformer)transformer.ElectricalComponent;
+                component.Vr.DisplayedValue = "230";
+                component.Type.DisplayedValue = component.Type.ValueList["AutoTransformer"];
+
+                // 5 kW behind a 400/230 V autotransformer: the catalogue's 10 kVA one, 3 % (it held none: "No transformer found").
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                var solution = (LVLVTransformerSolution)transformer.CurrentSolution;
+                Assert.Equal(new object[] { 10000, 3.0 }, new object[] { solution.Sr, solution.UkrT });
+                Assert.Equal(new[] { 10000.0, 25000.0 }, component.Sr.ValueList.Keys.Select(Convert.ToDouble));
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
+            }
+        }
+
+        [Fact]
+        public void AnLvLvTransformerWithAOnePhaseSecondaryIsChosenAmongTheCataloguesSinglePhaseOnesAndItsNetworkSizes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                transformer.ElectricalComponent.Vr.DisplayedValue = "230";
+                transformer.ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                var consumer = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                consumer.Polarity.DisplayedValue = "1P+N";
+
+                // 2 kW at cos phi 0.8 on 230 V: the catalogue's 5 kVA single-phase transformer (it held three-phase ones
+                // alone, so the calculation ended in "No solution found" for the transformer's fuse).
+                consumer.Pr.DisplayedValue = "2000";
+                Assert.Equal(5000, ((LVLVTransformerSolution)transformer.CurrentSolution).Sr);
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
             }
         }
 

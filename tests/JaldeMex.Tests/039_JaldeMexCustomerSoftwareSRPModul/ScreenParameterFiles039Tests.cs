@@ -387,5 +387,27 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal("5961", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
             }
         }
+
+        [Fact]
+        public void ATransformersTypedUkr_ClearedFromTheTreesRow_GivesTheCatalogueValueBackToTheNextCalculation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetPowerTransformer transformer = blocks[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single();
+                transformer.Transformer.Ukr.DisplayedValue = "6";
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+                Assert.True(transformer.Transformer.IsAlternateResult);
+
+                // The tree row's clear command: the catalogue's 4 % again, and the busbar's 8907 A (it kept 6 % and 5961 A).
+                CommonCommandActions.ClearAlternateResultAction(transformer);
+                Assert.True(calculate.LaunchUseCase());
+                Assert.False(transformer.Transformer.IsAlternateResult);
+                Assert.Equal("4", Rows(typeof(SE_WPF_ModuleFBtreePresenter), transformer, project)["Component.Ukr"]);
+                Assert.Equal("8907", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+            }
+        }
     }
 }

@@ -68,6 +68,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
                 INetTransformer aTransformer = theElectricalNetworkComponent as INetTransformer;
                 if (aTransformer != null)
                 {
+                    aTransformer.Transformer.IsAlternateResult = false;
                     aTransformer.AlternativeResultPropertyChanged();
                 }
             }

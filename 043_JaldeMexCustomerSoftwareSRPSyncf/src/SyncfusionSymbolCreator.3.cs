@@ -385,6 +385,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         newSrpComponent = createBtsComponent(createSpecificAnnotationTypes(ComponentType.BtsLink));
                         break;
                     case ComponentType.CircuitBreaker:
+                    case ComponentType.LightingLoadCircuitBreaker:
                         newSrpComponent = createCircuitBreakerComponent(createSpecificAnnotationTypes(ComponentType.CircuitBreaker));
                         break;
 

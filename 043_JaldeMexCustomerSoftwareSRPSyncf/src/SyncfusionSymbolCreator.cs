@@ -21,10 +21,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             {
                 try
                 {
-                    // Kinds are matched by name only; a kind with no same-named symbol kind makes
+                    // Kinds are matched by name (a lighting block's breaker, drawn with the plain breaker
+                    // symbol, by that symbol's); a kind with no same-named symbol kind makes
                     // Enum.Parse throw ArgumentException, and the catch below skips it without a
                     // template.
-                    SRPComponentTypes diagramType = (SRPComponentTypes)Enum.Parse(typeof(SRPComponentTypes), eType.ToString());
+                    SRPComponentTypes diagramType = eType == ComponentType.LightingLoadCircuitBreaker ? SRPComponentTypes.CircuitBreaker : (SRPComponentTypes)Enum.Parse(typeof(SRPComponentTypes), eType.ToString());
                     // The maps are static but filled per constructor run, so a second construction
                     // would throw on the duplicate key, and those kinds would get no template.
                     diagramDataToDiagramComponentTypes.Add(eType, diagramType);

@@ -94,20 +94,20 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 			
 			this.lineStyles = lineStyles;
 			// The caller's dictionary is mutated in place and kept by reference, so it must
-			// contain FakeVisualStyle whenever Unknown is missing, or the lookup throws
+			// contain Unfeed whenever Unknown is missing, or the lookup throws
 			// KeyNotFoundException.
 			if(!lineStyles.ContainsKey(VisualFeedTypeOfTypes.Unknown))
 			{
 				// Unknown is the initial feedStyle, so this entry guarantees InitializePort and
 				// ApplyWpfStyle can look up the starting style.
-				lineStyles.Add(VisualFeedTypeOfTypes.Unknown, lineStyles[VisualFeedTypeOfTypes.FakeVisualStyle]);
+				lineStyles.Add(VisualFeedTypeOfTypes.Unknown, lineStyles[VisualFeedTypeOfTypes.Unfeed]);
 			}
 			this.fillStyles = fillStyles;
-			// Same rule as for lineStyles: without an Unknown entry, FakeVisualStyle must be
+			// Same rule as for lineStyles: without an Unknown entry, Unfeed must be
 			// present.
 			if(!fillStyles.ContainsKey(VisualFeedTypeOfTypes.Unknown))
 			{
-				fillStyles.Add(VisualFeedTypeOfTypes.Unknown, fillStyles[VisualFeedTypeOfTypes.FakeVisualStyle]);
+				fillStyles.Add(VisualFeedTypeOfTypes.Unknown, fillStyles[VisualFeedTypeOfTypes.Unfeed]);
 			}
 
 			Collection<AnnotationConfiguration> annotationTypes = defaultAnnotationTypes();
@@ -422,13 +422,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
 		public void ApplyWpfStyle()
 		{
-			ApplyWpfStyle(VisualFeedTypeOfTypes.BetaLib);
+			ApplyWpfStyle(VisualFeedTypeOfTypes.Unknown);
 			applyEditStyle(EditStyle);
 		}
 
 		public void ApplyFakeWpfStyle()
 		{
-			ApplyWpfStyle(VisualFeedTypeOfTypes.FakeVisualStyle);
+			ApplyWpfStyle(VisualFeedTypeOfTypes.Unknown);
 			applyEditStyle(EditStyle);
 		}
 

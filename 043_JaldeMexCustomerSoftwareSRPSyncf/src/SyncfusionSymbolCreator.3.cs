@@ -575,7 +575,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
             // The default fill styles are cloned before they are edited, so other components keep
             // the shared defaults.
-            var networkFeederFeedEnableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.FeedEnable].Clone();
+            var networkFeederFeedEnableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Feed].Clone();
             networkFeederFeedEnableStyle.Color = Color.White;
             networkFeederFeedEnableStyle.ForeColor = FeedColor;
             // The hatch draws ForeColor over the white Color, so the fed/unfed colour shows as the
@@ -584,14 +584,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             networkFeederFeedEnableStyle.HatchBrushStyle = System.Drawing.Drawing2D.HatchStyle.DiagonalCross;
             
 
-            var networkFeederFeedUnenableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.FeedUnenable].Clone();
+            var networkFeederFeedUnenableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Unfeed].Clone();
             networkFeederFeedUnenableStyle.Color = Color.White;
             networkFeederFeedUnenableStyle.ForeColor = UnfeedColor;
             networkFeederFeedUnenableStyle.Type = FillStyleType.Hatch;
             networkFeederFeedUnenableStyle.HatchBrushStyle = System.Drawing.Drawing2D.HatchStyle.DiagonalCross;
 
-            fillsStyle.Add(VisualFeedTypeOfTypes.FeedEnable, networkFeederFeedEnableStyle);
-            fillsStyle.Add(VisualFeedTypeOfTypes.FeedUnenable, networkFeederFeedUnenableStyle);
+            fillsStyle.Add(VisualFeedTypeOfTypes.Feed, networkFeederFeedEnableStyle);
+            fillsStyle.Add(VisualFeedTypeOfTypes.Unfeed, networkFeederFeedUnenableStyle);
 
             var newSrpComponent = new SRPComponent(new SizeF(40.0f, 40.0f),
                                                    SRPComponentTypes.HVNetworkFeeder,
@@ -623,16 +623,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         {
             var fillsStyle = new Dictionary<VisualFeedTypeOfTypes, FillStyle>();
 
-            var networkFeederFeedEnableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.FeedEnable].Clone();
+            var networkFeederFeedEnableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Feed].Clone();
             networkFeederFeedEnableStyle.Type = FillStyleType.Solid;
             networkFeederFeedEnableStyle.Color = FeedColor;
 
-            var networkFeederFeedUnenableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.FeedUnenable].Clone();
+            var networkFeederFeedUnenableStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Unfeed].Clone();
             networkFeederFeedUnenableStyle.Type = FillStyleType.Solid;
             networkFeederFeedUnenableStyle.Color = UnfeedColor;
 
-            fillsStyle.Add(VisualFeedTypeOfTypes.FeedEnable, networkFeederFeedEnableStyle);
-            fillsStyle.Add(VisualFeedTypeOfTypes.FeedUnenable, networkFeederFeedUnenableStyle);
+            fillsStyle.Add(VisualFeedTypeOfTypes.Feed, networkFeederFeedEnableStyle);
+            fillsStyle.Add(VisualFeedTypeOfTypes.Unfeed, networkFeederFeedUnenableStyle);
 
             var newSrpComponent = new SRPComponent(new SizeF(40.0f, 40.0f),
                                                    SRPComponentTypes.LVNetworkFeeder,

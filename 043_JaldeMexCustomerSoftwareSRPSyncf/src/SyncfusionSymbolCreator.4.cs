@@ -29,12 +29,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // The default fill styles are cloned before their colour is changed, so the feed and
             // unfeed colours go into this symbol's own dictionary and the shared defaults keep
             // their original colours.
-            FillStyle defaultFeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Default].Clone();
+            FillStyle defaultFeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Feed].Clone();
             defaultFeedFillStyle.Color = FeedColor;
-            FillStyle defaultUnfeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.None].Clone();
+            FillStyle defaultUnfeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Unfeed].Clone();
             defaultUnfeedFillStyle.Color = UnfeedColor;
-            fillStyles.Add(VisualFeedTypeOfTypes.Default, defaultFeedFillStyle);
-            fillStyles.Add(VisualFeedTypeOfTypes.None, defaultUnfeedFillStyle);
+            fillStyles.Add(VisualFeedTypeOfTypes.Feed, defaultFeedFillStyle);
+            fillStyles.Add(VisualFeedTypeOfTypes.Unfeed, defaultUnfeedFillStyle);
 
             //  On creer le symbole proprement dit.
             SRPComponent component = new SRPComponent(new SizeF(40f, 30f), SRPComponentTypes.MVSwitchgear, specificsAnnotationTypes, true, defaultLineStyles, fillStyles, false, null, null, OrientationTypes.Vertical);
@@ -78,12 +78,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 new Dictionary<VisualFeedTypeOfTypes, FillStyle>();
             // As in the switchgear, the shared defaults are cloned so that recolouring them here
             // does not change the styles of other symbols.
-            FillStyle defaultFeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Default].Clone();
+            FillStyle defaultFeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Feed].Clone();
             defaultFeedFillStyle.Color = FeedColor;
-            FillStyle defaultUnfeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.None].Clone();
+            FillStyle defaultUnfeedFillStyle = (FillStyle)defaultFillStyles[VisualFeedTypeOfTypes.Unfeed].Clone();
             defaultUnfeedFillStyle.Color = UnfeedColor;
-            fillStyles.Add(VisualFeedTypeOfTypes.Default, defaultFeedFillStyle);
-            fillStyles.Add(VisualFeedTypeOfTypes.None, defaultUnfeedFillStyle);
+            fillStyles.Add(VisualFeedTypeOfTypes.Feed, defaultFeedFillStyle);
+            fillStyles.Add(VisualFeedTypeOfTypes.Unfeed, defaultUnfeedFillStyle);
 
             // Each call to the initializer creates a fresh collection, so items are not shared
             // between symbols.

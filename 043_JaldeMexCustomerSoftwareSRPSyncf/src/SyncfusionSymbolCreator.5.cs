@@ -26,7 +26,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
             // The style is built on a clone so the shared entry in defaultFillStyles is not edited
             // in place. Every other symbol that uses the defaults keeps the plain energized look.
-            FillStyle feedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.Energized].Clone();
+            FillStyle feedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.Feed].Clone();
             feedStyle.Color = Color.White;
             feedStyle.ForeColor = FeedColor;
             feedStyle.Type = FillStyleType.Hatch;
@@ -35,7 +35,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // This also works on a clone, for the same reason as the energized style. It differs
             // from the energized style only in ForeColor, so the energized and de-energized states
             // are told apart by the colour of the diagonal-cross hatch on a white ground.
-            FillStyle unfeedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.UnEnergized].Clone();
+            FillStyle unfeedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.Unfeed].Clone();
             unfeedStyle.Color = Color.White;
             unfeedStyle.ForeColor = UnfeedColor;
             unfeedStyle.Type = FillStyleType.Hatch;
@@ -43,8 +43,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             
             // Dictionary.Add throws on a duplicate key, so each feed state must be added exactly
             // once. Both states are needed so the component has a fill for either state.
-            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.Energized, feedStyle);
-            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.UnEnergized, unfeedStyle);
+            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.Feed, feedStyle);
+            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.Unfeed, unfeedStyle);
 
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
             // This is a resizeable component. It uses its own hatched feed styles instead of
@@ -69,14 +69,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             // Only the base colour changes here: light gray when energized and gray when
             // de-energized. All other fill settings are inherited from the cloned defaults, and
             // the shared defaults stay untouched.
-            FillStyle feedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.Energized].Clone();
+            FillStyle feedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.Feed].Clone();
             feedStyle.Color = Color.LightGray;
 
-            FillStyle unfeedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.UnEnergized].Clone();
+            FillStyle unfeedStyle = (FillStyle)defaultFillStyles[Diagram.VisualFeedTypeOfTypes.Unfeed].Clone();
             unfeedStyle.Color = Color.Gray;
             
-            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.Energized, feedStyle);
-            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.UnEnergized, unfeedStyle);
+            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.Feed, feedStyle);
+            visualFeedStyles.Add(Diagram.VisualFeedTypeOfTypes.Unfeed, unfeedStyle);
 
             Collection<SyncfusionDiagram.BaseNodes.SRPNotificationBarItem> componentNotificationBarItems = initializeComponentNotificationBarItems();
             SRPResizeableComponent srpComponent = new SRPResizeableComponent(new SizeF(10f, 5f), SRPComponentTypes.RisingBtsDistribution, specificsAnnotationTypes, new SizeF(10f, -45f), defaultLineStyles, visualFeedStyles, componentNotificationBarItems);

@@ -28,5 +28,24 @@ namespace JaldeMex.Tests.SyncfusionDiagram043
             Assert.Contains(SyncfusionDiagramAnnotationType.DesignSr, of(ComponentType.PassiveLoad));
             Assert.Contains(SyncfusionDiagramAnnotationType.CircuitBreakerSolutionProtectionDesignation, of(ComponentType.CircuitBreaker));
         }
+
+        [Theory]
+        [InlineData("createHVNetworkFeederComponent")]
+        [InlineData("createLVNetworkFeederComponent")]
+        [InlineData("createMVSwitchgearComponent")]
+        [InlineData("createMVProtectionComponent")]
+        [InlineData("createBtsLightingComponent")]
+        [InlineData("createRisingBtsDistributionComponent")]
+        [InlineData("createBtsDistributionComponent")]
+        public void ASymbolReadsItsStylesUnderTheFeedStatesTheSharedStylesHold(string symbol)
+        {
+            // The shared styles hold Feed and Unfeed, the states 089 sets; these symbols read other versions' states
+            // (FeedEnable, Default/None, Energized, FedChannel) and threw, so the creator was never built. Past the
+            // styles, a symbol needs GDI+, absent here.
+            MethodInfo create = typeof(SyncfusionSymbolCreator).GetMethod(symbol, BindingFlags.Static | BindingFlags.NonPublic);
+            Exception thrown = Record.Exception(() => create.Invoke(null, new object[] { new Collection<AnnotationConfiguration>() }));
+
+            Assert.IsNotType<System.Collections.Generic.KeyNotFoundException>(thrown == null ? null : thrown.InnerException);
+        }
     }
 }

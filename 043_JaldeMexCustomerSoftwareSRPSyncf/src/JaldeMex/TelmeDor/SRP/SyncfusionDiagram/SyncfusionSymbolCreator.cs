@@ -388,12 +388,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             Collection<SRPNotificationBarItem> notificationBarItems = initializeComponentNotificationBarItems();
             // The default fill styles are cloned before recolouring so that defaultFillStyles,
             // shared by every component, keeps its own colours.
-            FillStyle fedFill = defaultFillStyles[VisualFeedTypeOfTypes.FedChannel].Clone() as FillStyle;
+            FillStyle fedFill = defaultFillStyles[VisualFeedTypeOfTypes.Feed].Clone() as FillStyle;
             fedFill.Color = FeedColor;
-            FillStyle unfedFill = defaultFillStyles[VisualFeedTypeOfTypes.UnfedChannel].Clone() as FillStyle;
+            FillStyle unfedFill = defaultFillStyles[VisualFeedTypeOfTypes.Unfeed].Clone() as FillStyle;
             unfedFill.Color = UnfeedColor;
-            fillStyles.Add(VisualFeedTypeOfTypes.FedChannel, fedFill);
-            fillStyles.Add(VisualFeedTypeOfTypes.UnfedChannel, unfedFill);          
+            fillStyles.Add(VisualFeedTypeOfTypes.Feed, fedFill);
+            fillStyles.Add(VisualFeedTypeOfTypes.Unfeed, unfedFill);          
 
             // No child shapes are added; the busbar is drawn only from its fill styles, starting
             // at a 10x5 size.
@@ -413,12 +413,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             Dictionary<VisualFeedTypeOfTypes, FillStyle> fillStyles = new Dictionary<VisualFeedTypeOfTypes, FillStyle>();
             // Cloned like the busbar fills; both fed and unfed states are set to transparent, so
             // the busway run shows no fill colour whether it is fed or not.
-            FillStyle fedFill = defaultFillStyles[VisualFeedTypeOfTypes.FedChannel].Clone() as FillStyle;
+            FillStyle fedFill = defaultFillStyles[VisualFeedTypeOfTypes.Feed].Clone() as FillStyle;
             fedFill.Color = Color.Transparent;
-            FillStyle unfedFill = defaultFillStyles[VisualFeedTypeOfTypes.UnfedChannel].Clone() as FillStyle;
+            FillStyle unfedFill = defaultFillStyles[VisualFeedTypeOfTypes.Unfeed].Clone() as FillStyle;
             unfedFill.Color = Color.Transparent;
-            fillStyles.Add(VisualFeedTypeOfTypes.FedChannel, fedFill);
-            fillStyles.Add(VisualFeedTypeOfTypes.UnfedChannel, unfedFill);
+            fillStyles.Add(VisualFeedTypeOfTypes.Feed, fedFill);
+            fillStyles.Add(VisualFeedTypeOfTypes.Unfeed, unfedFill);
             Collection<SRPNotificationBarItem> notificationBarItems = initializeComponentNotificationBarItems();
 
             SRPResizeableComponent sRPBusDistribution = new SRPResizeableComponent(new SizeF(10, 5), SRPComponentTypes.BtsDistribution, specificsAnnotationTypes,

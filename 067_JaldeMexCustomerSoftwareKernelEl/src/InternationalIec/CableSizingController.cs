@@ -354,6 +354,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                                                                                                                                                             this.maxAllowedSection);
 
                             this.CurrentCableSolution.PENConductorResult = this.neutralActiveConductorSizingController.Size(sizingMessageList);
+                            this.CurrentCableSolution.SizingConductor = CableActiveConductor.PEN;
 
                             if (this.CurrentCableSolution.PENConductorResult == null)
                             {

@@ -30,5 +30,27 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 Assert.Equal(new[] { 95.0, 0, 95 }, new[] { cable.PhaseCsa, cable.PECsa, cable.PENCsa }.Select(a => Math.Round(a * 1e6, 6)));
             }
         }
+
+        [Fact]
+        public void ATncPenCarryingTheThirdHarmonicsSizesTheCable()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "100000";
+                load.Thdi3.DisplayedValue = "40";
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TN-C";
+
+                // Above 33 % the neutral, here the PEN, sizes the cable: its result is the PEN's (the sizing read it as a
+                // neutral's, which a TN-C cable has none of, and threw).
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var cable = (CableSolution)blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
+                Assert.Same(cable.PENConductorResult, cable.ActiveConductorResult);
+                // 180 A a phase, 216.5 A in the PEN behind its 250 A fuse: 1.1 x 250 / 0.86 asked of it, 95 mm² as the phases.
+                Assert.Equal(1.1 * 250 / 0.86, cable.PENConductorResult.MinimalIz, 6);
+                Assert.Equal(new[] { 95.0, 95 }, new[] { cable.PhaseCsa, cable.PENCsa }.Select(a => Math.Round(a * 1e6, 6)));
+            }
+        }
     }
 }

@@ -2183,13 +2183,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
             {
                 case ComponentType.Primitive:
                     break;
-                case ComponentType.Complexe:
+                case ComponentType.ComplexeComponent:
                     BusinessComplexeComponent businessComplexeComponent = e.BusinessComponent as BusinessComplexeComponent;
                     if (businessComplexeComponent != null)
                     {
                         switch (businessComplexeComponent.ComplexeComponentType)
                         {
                             case ComplexeComponentType.FakeEnding:
+                            case ComplexeComponentType.LVSwitchboardComplexeComponent:
                                 //il n'y a pas d'objet graphique correspondant
                                 //mais l'objet metier doit etre cree pour gerer les cables
                                 //il ne faut pas creer d'objet graphique

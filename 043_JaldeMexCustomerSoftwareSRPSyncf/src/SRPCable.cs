@@ -99,61 +99,61 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.OnePhaseAndNeutral:
+                    case VisualConductorTypes.P1N:
                         numberOfN = 1;
                         numberOfP = 1;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.OnePhaseAndProtectiveEarthConductor:
+                    case VisualConductorTypes.P1NPE:
                         numberOfN = 1;
                         numberOfP = 1;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.OnePhaseWithProtectiveAndNeutral:
+                    case VisualConductorTypes.P1PEN:
                         numberOfN = 0;
                         numberOfP = 1;
                         numberOfPE = 0;
                         numberOfPEN = 1;
                         break;
-                    case VisualConductorTypes.TwoPhasesWithoutNeutral:
+                    case VisualConductorTypes.P2:
                         numberOfN = 0;
                         numberOfP = 2;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.TwoPhasesAndProtectiveEarthConductor:
+                    case VisualConductorTypes.P2PE:
                         numberOfN = 0;
                         numberOfP = 2;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.ThreePhasesWithoutNeutralNorEarth:
+                    case VisualConductorTypes.P3:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.ThreePhasesAndNeutral:
+                    case VisualConductorTypes.P3N:
                         numberOfN = 1;
                         numberOfP = 3;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.ThreePhasesAndEarthConductor:
+                    case VisualConductorTypes.P3PE:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.FourPhasesAndEarthConductor:
+                    case VisualConductorTypes.P3NPE:
                         numberOfN = 1;
                         numberOfP = 3;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.ThreePhasesWithProtectiveAndNeutral:
+                    case VisualConductorTypes.P3PEN:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 0;

@@ -79,61 +79,61 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LN:
+                    case VisualConductorTypes.P1N:
                         numberOfN = 1;
                         numberOfP = 1;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LN_PE:
+                    case VisualConductorTypes.P1NPE:
                         numberOfN = 1;
                         numberOfP = 1;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.PEN_L:
+                    case VisualConductorTypes.P1PEN:
                         numberOfN = 0;
                         numberOfP = 1;
                         numberOfPE = 0;
                         numberOfPEN = 1;
                         break;
-                    case VisualConductorTypes.LL:
+                    case VisualConductorTypes.P2:
                         numberOfN = 0;
                         numberOfP = 2;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LL_PE:
+                    case VisualConductorTypes.P2PE:
                         numberOfN = 0;
                         numberOfP = 2;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LLL:
+                    case VisualConductorTypes.P3:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LLLN:
+                    case VisualConductorTypes.P3N:
                         numberOfN = 1;
                         numberOfP = 3;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LLLN_PE:
+                    case VisualConductorTypes.P3NPE:
                         numberOfN = 1;
                         numberOfP = 3;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LLL_PE:
+                    case VisualConductorTypes.P3PE:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
-                    case VisualConductorTypes.LLL_PEN:
+                    case VisualConductorTypes.P3PEN:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 0;

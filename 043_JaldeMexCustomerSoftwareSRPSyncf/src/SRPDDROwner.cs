@@ -196,7 +196,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             DashStyle cachedStyle;
             switch (visualDDRType)
             {
-                case VisualDDRTypes.Normal: 
+                case VisualDDRTypes.DDR:
 
                     switch (OrientationType)
                     {

@@ -398,70 +398,70 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.NSepP:
+                    case VisualConductorTypes.P1N:
                         numberOfN = 1;
                         numberOfP = 1;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.NSepPSepPE:
+                    case VisualConductorTypes.P1NPE:
                         numberOfN = 1;
                         numberOfP = 1;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.NPENComP:
+                    case VisualConductorTypes.P1PEN:
                         numberOfN = 0;
                         numberOfP = 1;
                         numberOfPE = 0;
                         numberOfPEN = 1;
                         break;
 
-                    case VisualConductorTypes.TripleP:
+                    case VisualConductorTypes.P2:
                         numberOfN = 0;
                         numberOfP = 2;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.DoublePSepPE:
+                    case VisualConductorTypes.P2PE:
                         numberOfN = 0;
                         numberOfP = 2;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.TripleP2:
+                    case VisualConductorTypes.P3:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.NSepTripleP:
+                    case VisualConductorTypes.P3N:
                         numberOfN = 1;
                         numberOfP = 3;
                         numberOfPE = 0;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.NSepTriplePSepPE:
+                    case VisualConductorTypes.P3NPE:
                         numberOfN = 1;
                         numberOfP = 3;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.TriplePSepPE:
+                    case VisualConductorTypes.P3PE:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 1;
                         numberOfPEN = 0;
                         break;
 
-                    case VisualConductorTypes.TriplePPEN:
+                    case VisualConductorTypes.P3PEN:
                         numberOfN = 0;
                         numberOfP = 3;
                         numberOfPE = 0;

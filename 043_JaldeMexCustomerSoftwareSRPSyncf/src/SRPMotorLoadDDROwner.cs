@@ -194,7 +194,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             #region DDR visual
             switch (this.visualDDRType)
             {
-                case VisualDDRTypes.Disconnector:
+                case VisualDDRTypes.DDR:
                     {
                         SizeF size = this.Size;
                         // The height of the dashed link is derived from the symbol height. For a
@@ -202,7 +202,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         // ellipse centre.
                         float DDRHOFFSET = size.Height / 2;
 
-                        if (ComponentType == SRPComponentTypes.MotorLoadFuse || ComponentType == SRPComponentTypes.MotorLoadCircuitBreaker)
+                        if (ComponentType == SRPComponentTypes.FuseCombinationUnit || ComponentType == SRPComponentTypes.MotorLoadCircuitBreaker)
                         {
                             // Fuse and circuit-breaker variants halve the offset, so the link
                             // rises half as far (5 instead of 10 for a height of 60).

@@ -47,5 +47,21 @@ namespace JaldeMex.Tests.SyncfusionDiagram043
 
             Assert.IsNotType<System.Collections.Generic.KeyNotFoundException>(thrown == null ? null : thrown.InnerException);
         }
+
+        [Theory]
+        [InlineData(typeof(SRPCable))]
+        [InlineData(typeof(SRPCouplerCable))]
+        [InlineData(typeof(SRPMotorLoad))]
+        public void ASymbolCountsTheConductorsOfTheLayout089Sends(Type symbol)
+        {
+            // 089 sends a cable's conductors as P3NPE, P1PEN …; the symbols counted them under other versions' names
+            // and drew no conductor mark for any layout. The symbol is made without its constructor, which needs GDI+.
+            object node = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(symbol);
+            symbol.GetMethod("ApplyVisualType", new[] { typeof(JaldeMex.CustomerSoftware.SRP.Diagram.VisualConductorTypes) })
+                .Invoke(node, new object[] { JaldeMex.CustomerSoftware.SRP.Diagram.VisualConductorTypes.P3NPE });
+            Func<string, int> count = name => (int)symbol.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(node);
+
+            Assert.Equal(new[] { 3, 1, 1, 0 }, new[] { count("numberOfP"), count("numberOfN"), count("numberOfPE"), count("numberOfPEN") });
+        }
     }
 }

@@ -201,7 +201,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             float zoom = gfx.PageScale;
             switch (visualLVLVTransformerType)
             {
-                case VisualLVLVTransformerTypes.withCoupledCoil:
+                case VisualLVLVTransformerTypes.AutoTransformer:
                     // The coupled-coil variant draws a lead and a Bezier curve in place of the
                     // second winding circle.
                     gfx.DrawLine(pen, new PointF(20, 10), new PointF(20, 15));

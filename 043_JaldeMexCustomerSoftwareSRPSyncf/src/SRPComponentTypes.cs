@@ -158,6 +158,5 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         MVProtection = 36,
 
         LinkedBlock = 37,
-        LightingLoadCircuitBreaker = 38,
     }
 }

@@ -27,43 +27,48 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         [Fact]
         public void ALoadCircuitSelectedOnTheDiagramSelectsItsLoadsRowInTheGrid()
         {
-            // The program's one controller, on the screens' aggregator.
-            var events = new EventAggregator();
-            FieldInfo session = typeof(Session).GetField("_GuiController", BindingFlags.NonPublic | BindingFlags.Static);
-            object previous = session.GetValue(null);
-            Session.CreateKernelController();
-            session.SetValue(null, new GUIController(events, null));
-            using (ElectricalDataApiCatalogueScope.Shipped())
+            WithOneLoadCircuit((events, network, circuit) =>
             {
-                try
-                {
-                    Assert.True(Session.NewProject());
-                    ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
-                    Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
-                    var circuit = (LoadBlock)network.FunctionalBlocks.Values.Single();
+                // The grid, built field by field (its view's resources and its tabs' data are WPF), is the pane shown.
+                var grid = (SE_WPF_ModuleFBGridPresenter)RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
+                Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+                type.GetField("componentTypeDictionnary", Private).SetValue(grid, new Dictionary<string, GridComponentTypeData>());
+                type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
+                events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
+                events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
 
-                    // The grid, built field by field (its view's resources and its tabs' data are WPF), is the pane shown.
-                    var grid = (SE_WPF_ModuleFBGridPresenter)RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBGridPresenter));
-                    Type type = typeof(SE_WPF_ModuleFBGridPresenter);
-                    type.GetField("componentTypeDictionnary", Private).SetValue(grid, new Dictionary<string, GridComponentTypeData>());
-                    type.GetField("componentTypeListData", Private).SetValue(grid, new ObservableCollection<GridComponentTypeData>());
-                    events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
-                    events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
-
-                    // A click on the circuit's frame selects the circuit (the diagram's first click).
-                    Session.GuiController.SelectObjects(new Collection<Guid>(), new Collection<Guid> { circuit.Id }, new Collection<Guid>());
-                    Guid load = circuit.LoadItem.ElectricalComponent.Id;
-                    Assert.Equal(load, grid.SelectedComponentGuid);
-                }
-                finally
-                {
-                    session.SetValue(null, previous);
-                }
-            }
+                // A click on the circuit's frame selects the circuit (the diagram's first click).
+                Session.GuiController.SelectObjects(new Collection<Guid>(), new Collection<Guid> { circuit.Id }, new Collection<Guid>());
+                Guid load = circuit.LoadItem.ElectricalComponent.Id;
+                Assert.Equal(load, grid.SelectedComponentGuid);
+            });
         }
 
         [Fact]
         public void TheComponentSelectedWhileTheGridWasHiddenIsTheCurrentRowOfTheListItShows()
+        {
+            WithOneLoadCircuit((events, network, circuit) =>
+            {
+                var grid = GridComponentTypes039Tests.Grid(network, out var tabs, circuit);
+                Type type = typeof(SE_WPF_ModuleFBGridPresenter);
+                events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
+                events.GetEvent<SwitchEntryResultEvent>().Subscribe((Action<SwitchEntryResultEventArgs>)type.GetMethod("SwitchEntryResultEventHandler", Private).CreateDelegate(typeof(Action<SwitchEntryResultEventArgs>), grid));
+                events.GetEvent<SubViewChangedEvent>().Subscribe((Action<SubViewChangedEventArgs>)type.GetMethod("SubViewChangedEventHandler", Private).CreateDelegate(typeof(Action<SubViewChangedEventArgs>), grid));
+
+                // With the tree shown, the load is selected and the results asked for; then the grid is shown.
+                events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Tree));
+                Session.GuiController.SelectObjects(new Collection<Guid> { circuit.LoadItem.ElectricalComponent.Id }, new Collection<Guid>(), new Collection<Guid>());
+                events.GetEvent<SwitchEntryResultEvent>().Publish(new SwitchEntryResultEventArgs(false));
+                events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
+                Assert.Contains(tabs["PassiveLoad"].CurrentComponent, tabs["PassiveLoad"].GridListResults);
+            });
+        }
+
+        /// <summary>
+        /// Runs a test on a new project holding one load circuit, with the program's one controller on the screens'
+        /// aggregator in the session (the previous one is put back).
+        /// </summary>
+        private static void WithOneLoadCircuit(Action<EventAggregator, ElectricalNetwork, LoadBlock> test)
         {
             var events = new EventAggregator();
             FieldInfo session = typeof(Session).GetField("_GuiController", BindingFlags.NonPublic | BindingFlags.Static);
@@ -78,18 +83,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     ElectricalNetwork network = Session.CurrentKernelProject.CurrentElectricalNetwork;
                     Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType));
                     var circuit = (LoadBlock)network.FunctionalBlocks.Values.Single();
-                    var grid = GridComponentTypes039Tests.Grid(network, out var tabs, circuit);
-                    Type type = typeof(SE_WPF_ModuleFBGridPresenter);
-                    events.GetEvent<ShematicSelectionChangedEvent>().Subscribe((Action<ShematicSelectionChangedEventArgs>)type.GetMethod("ShematicSelectionChangedHandler", Private).CreateDelegate(typeof(Action<ShematicSelectionChangedEventArgs>), grid));
-                    events.GetEvent<SwitchEntryResultEvent>().Subscribe((Action<SwitchEntryResultEventArgs>)type.GetMethod("SwitchEntryResultEventHandler", Private).CreateDelegate(typeof(Action<SwitchEntryResultEventArgs>), grid));
-                    events.GetEvent<SubViewChangedEvent>().Subscribe((Action<SubViewChangedEventArgs>)type.GetMethod("SubViewChangedEventHandler", Private).CreateDelegate(typeof(Action<SubViewChangedEventArgs>), grid));
-
-                    // With the tree shown, the load is selected and the results asked for; then the grid is shown.
-                    events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Tree));
-                    Session.GuiController.SelectObjects(new Collection<Guid> { circuit.LoadItem.ElectricalComponent.Id }, new Collection<Guid>(), new Collection<Guid>());
-                    events.GetEvent<SwitchEntryResultEvent>().Publish(new SwitchEntryResultEventArgs(false));
-                    events.GetEvent<SubViewChangedEvent>().Publish(new SubViewChangedEventArgs(SubViewType.Gridview));
-                    Assert.Contains(tabs["PassiveLoad"].CurrentComponent, tabs["PassiveLoad"].GridListResults);
+                    test(events, network, circuit);
                 }
                 finally
                 {

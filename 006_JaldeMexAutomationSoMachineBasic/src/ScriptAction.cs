@@ -80,7 +80,7 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
 
         public const string ComunicationTypeUsb = "usb";
 
-        public const string CommunicationTypeSerial = "Serial";
+        public const string CommunicationTypeSerial = "serial";
 
         public const string CommunicationTypeEth = "ethernet";
 

@@ -151,6 +151,24 @@ namespace JaldeMex.Tests.TransfertTool
         }
 
         [Fact]
+        public void Tt006SerialOptionPreparesTheSerialLink()
+        {
+            string script = Path.Combine(folder, "serial.txt");
+            File.WriteAllLines(script, new[] { "Backup MW 0 1 serial.csv" });
+            var commandLine = new CommandLine("TransfertTool");
+            commandLine.SetCommand(new[] { "-f" + script, "-cSerial" });
+            var scriptAction = new ScriptAction();
+            scriptAction.InitScriptFile(script);
+            scriptAction.InitCommunicationType(commandLine.communicationTypeCommand);
+            scriptAction.Init();
+
+            var error = Assert.ThrowsAny<Exception>(() => scriptAction.ExecuteScriptActions(scriptAction.ReadScriptActions()));
+
+            // No serial controller here: the link fails where it is prepared, not later for want of one.
+            Assert.Equal("PrepareCommunicationType unsuccessful", error.InnerException.InnerException.Message);
+        }
+
+        [Fact]
         public void Tt006UpdateSendsTheFirmwareFile()
         {
             File.WriteAllBytes(Path.Combine(folder, "fw_1_4.bin"), new byte[] { 1, 2, 3 });

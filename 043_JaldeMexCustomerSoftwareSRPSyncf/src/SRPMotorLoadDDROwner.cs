@@ -250,8 +250,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             this.pen.Width = 2;
             switch (this.visualUpstreamProtectionType)
             {
-                case VisualUpstreamProtectionTypes.Lock:
-                    // Lock: the conductor between 1/2 and 3/4 of the height detours right by a
+                case VisualUpstreamProtectionTypes.ThermalRelay:
+                    // Thermal relay: the conductor between 1/2 and 3/4 of the height detours right by a
                     // quarter of the width. It leaves 7 units below the start and comes back 7
                     // units above the end, so the ends still meet the conductor.
                     gfx.DrawLine(pen, new PointF(Size.Width / 2, Size.Height / 2), new PointF(Size.Width / 2, Size.Height / 2 + 7));
@@ -313,10 +313,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             #region MotorStarterType visual
             switch (this.visualMotorStarterType)
             {
-                // Star-delta reversing: contacts at +15 and +35, a short bar across the top of the
+                // Star-delta starter: contacts at +15 and +35, a short bar across the top of the
                 // +35 contact, a link back to the main conductor, and a dashed interlock with an
                 // arrow between the two contacts.
-                case VisualMotorStarterTypes.Reversing_StarDeltaStarter:
+                case VisualMotorStarterTypes.StarDelta:
                     pen.Width = 2;
                     gfx.DrawLine(pen, new PointF(Size.Width / 2 + 15, Size.Height * 3 / 4), new PointF(Size.Width / 2 + 15, Size.Height * 3 / 4 + 7));
                     gfx.DrawLine(pen, new PointF(Size.Width * 1 / 4 + 15, Size.Height * 3 / 4 + 7), new PointF(Size.Width / 2 + 15, Size.Height - 7));

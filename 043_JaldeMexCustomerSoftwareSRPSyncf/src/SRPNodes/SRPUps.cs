@@ -128,12 +128,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
 
             switch (this.visualUpsType)
             {
-                case VisualUpsTypes.HasUpstreamFeed:
-                    // With an upstream feed, a horizontal line across the top joins the feed.
-                    // Without one, only a short stub is drawn at x = 45.
+                case VisualUpsTypes.Mutualized:
+                    // Mutualized, a horizontal line across the top joins the bypass to the main
+                    // input. Separated, only a short stub is drawn at x = 45, to its own input.
                     gfx.DrawLine(pen, new PointF(15f, 5f), new PointF(46f, 5f));
                     break;
-                case VisualUpsTypes.HasNoUpstreamFeed:
+                case VisualUpsTypes.NotMutualized:
                     gfx.DrawLine(pen, new PointF(45f, 3f), new PointF(45f, 5f));
                     break;
             }
@@ -142,15 +142,15 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
 
             switch (this.visualTransfoUpsTypes)
             {
-                case VisualTransfoUpsTypes.WithDoubleWinding:
+                case VisualTransfoUpsTypes.WithTransformer:
                     // Two overlapping circles, offset by 15 vertically, draw the double-winding
-                    // transformer. The single-winding variant draws a straight line over the same
+                    // transformer. Without a transformer, it draws a straight line over the same
                     // span.
                     gfx.DrawEllipse(pen, 15, 55, 30, 30);
                     gfx.DrawEllipse(pen, 15, 70, 30, 30);
                     break;
 
-                case VisualTransfoUpsTypes.WithSingleWinding:
+                case VisualTransfoUpsTypes.NoTransformer:
                     gfx.DrawLine(pen, new PointF(30f, 55),
                                             new PointF(30f, 100f));
                     break;
@@ -170,11 +170,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
             if (this.visualUpsType != visualUpsType)
             {
                 this.visualUpsType = visualUpsType;
-                // The DirectInPort in-port is shown only when there is no upstream feed. Only the
+                // The DirectInPort in-port is shown only for a separated bypass. Only the
                 // first port with that name is changed. If none exists, only the visual changes.
                 switch (visualUpsType)
                 {
-                    case VisualUpsTypes.HasUpstreamFeed:
+                    case VisualUpsTypes.Mutualized:
                         foreach (SRPConnectionPoint connectionPoint in InPorts)
                         {
                             if (connectionPoint.CustomName == "DirectInPort")
@@ -184,7 +184,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.SRPNodes
                             }
                         }
                         break;
-                    case VisualUpsTypes.HasNoUpstreamFeed:
+                    case VisualUpsTypes.NotMutualized:
                         foreach (SRPConnectionPoint connectionPoint in InPorts)
                         {
                             if (connectionPoint.CustomName == "DirectInPort")

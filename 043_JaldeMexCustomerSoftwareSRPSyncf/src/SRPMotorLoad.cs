@@ -147,11 +147,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
             switch (visualMotorStarterType)
             {
-                case VisualMotorStarterTypes.M3C:
+                case VisualMotorStarterTypes.SoftStarter:
 
-                    // The M3C box spans x 0..40 and y 10..30, so its centre is (20, 20). Both
-                    // coordinates reuse CONDUCTORWIDTH as 20. The feed line is split around the
-                    // box and reaches VERTICAL_OFFSET (45) in total.
+                    // The soft starter box spans x 0..40 and y 10..30, so its centre is (20, 20).
+                    // Both coordinates reuse CONDUCTORWIDTH as 20. The feed line is split around
+                    // the box and reaches VERTICAL_OFFSET (45) in total.
                     gfx.DrawLine(pen, new PointF(CONDUCTORWIDTH, 0), new PointF(CONDUCTORWIDTH, 10));
                     gfx.DrawLine(pen, new PointF(CONDUCTORWIDTH, 30), new PointF(CONDUCTORWIDTH, VERTICAL_OFFSET));
                     gfx.DrawRectangle(pen, 0, 10, 40, 20);

@@ -313,10 +313,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             #region MotorStarterType visual
             switch (this.visualMotorStarterType)
             {
-                // Star-delta starter: contacts at +15 and +35, a short bar across the top of the
+                // Star-delta reversing: contacts at +15 and +35, a short bar across the top of the
                 // +35 contact, a link back to the main conductor, and a dashed interlock with an
                 // arrow between the two contacts.
-                case VisualMotorStarterTypes.StarDelta:
+                case VisualMotorStarterTypes.Reversing_StarDeltaStarter:
                     pen.Width = 2;
                     gfx.DrawLine(pen, new PointF(Size.Width / 2 + 15, Size.Height * 3 / 4), new PointF(Size.Width / 2 + 15, Size.Height * 3 / 4 + 7));
                     gfx.DrawLine(pen, new PointF(Size.Width * 1 / 4 + 15, Size.Height * 3 / 4 + 7), new PointF(Size.Width / 2 + 15, Size.Height - 7));

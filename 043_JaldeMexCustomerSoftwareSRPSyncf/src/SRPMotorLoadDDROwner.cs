@@ -250,8 +250,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             this.pen.Width = 2;
             switch (this.visualUpstreamProtectionType)
             {
-                case VisualUpstreamProtectionTypes.Lock:
-                    // Lock: the conductor between 1/2 and 3/4 of the height detours right by a
+                case VisualUpstreamProtectionTypes.ThermalRelay:
+                    // Thermal relay: the conductor between 1/2 and 3/4 of the height detours right by a
                     // quarter of the width. It leaves 7 units below the start and comes back 7
                     // units above the end, so the ends still meet the conductor.
                     gfx.DrawLine(pen, new PointF(Size.Width / 2, Size.Height / 2), new PointF(Size.Width / 2, Size.Height / 2 + 7));

@@ -249,6 +249,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
                     return ((DateTime)value).ToString(DateTimeFormat, CultureInfo.InvariantCulture);
                 case DataFieldType.Char:
                     return XmlConvert.ToString((char)value);
+                case DataFieldType.Boolean:
+                    return XmlConvert.ToString(Convert.ToBoolean(value, CultureInfo.InvariantCulture));
+                case DataFieldType.Float32:
+                    return XmlConvert.ToString(Convert.ToSingle(value, CultureInfo.InvariantCulture));
+                case DataFieldType.Float64:
+                    return XmlConvert.ToString(Convert.ToDouble(value, CultureInfo.InvariantCulture));
                 default:
                     return Convert.ToString(value, CultureInfo.InvariantCulture);
             }

@@ -48,6 +48,17 @@ namespace JaldeMex.Tests.Persistence
         public double Radius;
     }
 
+    [ImplicitFormat("T81.Switch")]
+    [PreferredFormat("T81.Switch", 1)]
+    public class PersistenceTestSwitch
+    {
+        [PersistentField("Switch.Closed", DataFieldType.Boolean, "1", false)]
+        public bool Closed;
+
+        [PersistentField("Switch.Rating", DataFieldType.Float64, "1", false)]
+        public double Rating;
+    }
+
     /// <summary>The persistence tests share the global format registry, so they run one after another.</summary>
     [Collection("Persistence registry")]
     public class PersistencePersistenceTests : IDisposable
@@ -125,6 +136,18 @@ namespace JaldeMex.Tests.Persistence
             Assert.Equal("c", read.Name);
             Assert.Equal(new[] { "a", "b" }, read.Tags);
             Assert.Contains("<Child name=\"super\" format=\"T81.Shape\" version=\"2\"", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void XmlStore_BooleanAndInfiniteValuesReadBackAsWritten()
+        {
+            PersistenceManager manager = CreateManager();
+
+            IList<object> roots = WriteAndReadBack(manager, new PersistenceTestSwitch { Closed = true, Rating = double.PositiveInfinity });
+
+            PersistenceTestSwitch read = Assert.IsType<PersistenceTestSwitch>(Assert.Single(roots));
+            Assert.True(read.Closed);
+            Assert.Equal(double.PositiveInfinity, read.Rating);
         }
 
         [Fact]

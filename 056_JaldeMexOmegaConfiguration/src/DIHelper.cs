@@ -6,7 +6,7 @@ namespace JaldeMex.Omega.Configuration
 {
     /// <summary>
     /// Process-wide service registry. Registrations may be added or removed at any time; the
-    /// provider is rebuilt on the next resolve after a change.
+    /// provider is rebuilt on the next resolve after a change, and keeps the singletons already made.
     /// </summary>
     public static class DIHelper
     {
@@ -46,7 +46,14 @@ namespace JaldeMex.Omega.Configuration
             {
                 provider = services.BuildServiceProvider();
             }
-            return provider.GetRequiredService(serviceType);
+            var service = provider.GetRequiredService(serviceType);
+            // The instance made stands in its registration, so a rebuilt provider hands out the same one.
+            var index = services.IndexOf(services.LastOrDefault(d => d.ServiceType == serviceType));
+            if (index >= 0 && services[index].ImplementationInstance == null)
+            {
+                services[index] = ServiceDescriptor.Singleton(serviceType, service);
+            }
+            return service;
         }
     }
 }

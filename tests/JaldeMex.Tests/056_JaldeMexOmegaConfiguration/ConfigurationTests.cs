@@ -32,6 +32,31 @@ namespace JaldeMex.Tests.Configuration
             }
         }
 
+        private class PanelViewModel
+        {
+        }
+
+        // A service the host registered stays the one instance when a panel registers its view models later
+        // (016's DiagnosticsView adds and removes its own while the configurator runs).
+        [Fact]
+        public void SingletonSurvivesLaterRegistrations()
+        {
+            DIHelper.AddSingleton<IConfigSettings, ConfigSettings>();
+            var config = DIHelper.GetRequiredService<IConfigSettings>();
+            DIHelper.AddSingleton<PanelViewModel>();
+            try
+            {
+                var panel = DIHelper.GetRequiredService<PanelViewModel>();
+                Assert.Same(config, DIHelper.GetRequiredService<IConfigSettings>());
+                Assert.Same(panel, DIHelper.GetRequiredService<PanelViewModel>());
+            }
+            finally
+            {
+                DIHelper.Remove<PanelViewModel>();
+            }
+            Assert.Same(config, DIHelper.GetRequiredService<IConfigSettings>());
+        }
+
         [Fact]
         public void EditionFlagsGiveProductAndMode()
         {

@@ -195,7 +195,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                 if (this.useNat != value)
                 {
                     this.useNat = value;
-                    this.OnPropertyChanged("useNat");
+                    this.OnPropertyChanged("UseNat");
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                 if (this.server != value)
                 {
                     this.server = value;
-                    this.OnPropertyChanged("server");
+                    this.OnPropertyChanged("Server");
                 }
             }
         }

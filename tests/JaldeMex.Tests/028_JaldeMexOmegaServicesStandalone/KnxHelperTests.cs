@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using JaldeMex.Omega.Services.Standalone.EtsManagement;
 using JaldeMex.Omega.Services.Standalone.Helper;
 using Welsaria.Omega.Core.Configuration.Ets;
 using Welsaria.Omega.Core.Design;
@@ -23,6 +24,18 @@ namespace JaldeMex.Tests.ServicesStandalone
             public Task<int> ReadObjectIndex(int ia, int objectType, int instance) => Task.FromResult(0);
             public Task<byte[]> ReadPropertyAsync(int ia, int objectIndex, int propertyId, PropertyType type, int startIndex, int count) => Task.FromResult(new[] { Property36 });
             public Task WritePropertyAsync(int ia, int objectIndex, int propertyId, PropertyType type, int startIndex, int count, byte[] data) { Property36 = data[0]; return Task.CompletedTask; }
+        }
+
+        // The interface dialog's bindings follow an interface's settings by their property names.
+        [Fact]
+        public void InterfaceSettingsNotifyUnderTheirNames()
+        {
+            var connection = new DisplayConnectionInterface(null);
+            var changed = new List<string>();
+            connection.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            connection.UseNat = true;
+            connection.Server = "knx-gateway";
+            Assert.Equal(new[] { nameof(connection.UseNat), nameof(connection.Server) }, changed);
         }
 
         [Fact]

@@ -246,6 +246,30 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void TransformerLossesTypedAboveWhatItsUkrAllowsRaiseTheUkrAndTheBusbarKeepsItsShortCircuitCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                PowerTransformer transformer = blocks[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().Transformer;
+
+                // 24 kW of load losses typed in the grid give R1 = 24000 x (410 / 250000)^2 = 0.0646 ohm, above the
+                // 0.0269 ohm of 4 %: the Ukr is raised 1 % above R1 x Sr x 100 / 410^2, 9.70 % (it was held to a maximum of 0).
+                transformer.Pr.DisplayedValue = "24000";
+                double rT = 24000 * Math.Pow(410 / 250000.0, 2), ukr = rT * 250000 * 100 / (410.0 * 410) * 1.01;
+                Assert.Equal(ukr, transformer.Ukr.Value, 9);
+
+                // The busbar's Ik3max by hand through the 500 MVA network and this transformer: 3715 A (it was 0, calculated as a success).
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                double xHv = 20000.0 * 20000 / 500e6 * 0.995 * Math.Pow(410 / 20000.0, 2), zT = ukr / 100 * 410 * 410 / 250000;
+                double ik3max = 1.05 * 400 / (Math.Sqrt(3) * Math.Sqrt(Math.Pow(0.1 * xHv + rT, 2) + Math.Pow(xHv + Math.Sqrt(zT * zT - rT * rT), 2)));
+                var busbar = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().DisplayedResult;
+                Assert.Equal(ik3max, busbar.Ik3max.Value, 0);
+            }
+        }
+
+        [Fact]
         public void AnLvLvTransformerBetweenTwoBusbarsIsChosenForTheDemandBehindItAndItsSecondaryIsSized()
         {
             using (var project = new KernelNetworkScope())

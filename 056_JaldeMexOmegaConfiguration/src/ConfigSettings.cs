@@ -16,7 +16,9 @@ namespace JaldeMex.Omega.Configuration
 		string IConfigSettings.GlobalAESKey => GlobalAESKey;
 		string IConfigSettings.UserDataFolder => UserDataFolder;
 		string IConfigSettings.PreferencesFileName => PreferencesFileName;
-		string IConfigSettings.CatalogFolderPath => CatalogFolderPath;
+		// The ETS6 catalogue import (059) reads the installed version where 058 extracts the catalogue (Standalone6);
+		// the static CatalogFolderPath stays the ETS5 configurator's.
+		string IConfigSettings.CatalogFolderPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"JaldeMex\eConfigure\Standalone6", "Catalog");
 		string IConfigSettings.CatalogVersionFileName => CatalogVersionFileName;
 		bool IConfigSettings.IsIntegratorVersion => IsIntegratorVersion;
 

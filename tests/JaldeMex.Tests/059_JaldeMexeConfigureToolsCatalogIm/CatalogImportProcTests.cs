@@ -67,5 +67,23 @@ namespace JaldeMex.Tests.CatalogImport
             Assert.Equal(CatalogImportErrorCode.NoApplicationInstalled,
                          Assert.Throws<CatalogImportException>(() => proc.CheckApplicationCompatibility()).Code);
         }
+
+        [Fact]
+        public void TheInstalledVersionIsTheCatalogueTheImportExtracted()
+        {
+            // 058's import extracts the archive's Catalog\Config.txt under Standalone6 of the common data folder.
+            string standalone6 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"JaldeMex\eConfigure\Standalone6");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(standalone6, "Catalog")).FullName, "Config.txt"), "Version: 2.3.4");
+            try
+            {
+                DIHelper.AddSingleton<IConfigSettings, ConfigSettings>();
+                DIHelper.AddSingleton<IRegistryHelper, CatalogImportRegistry>();
+                Assert.Equal(new Version(2, 3, 4), new CatalogImportProc(new EtsHelper(new CatalogImportRegistry())).CurrentCatalogVersion);
+            }
+            finally
+            {
+                Directory.Delete(standalone6, true);
+            }
+        }
     }
 }

@@ -363,9 +363,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 
                     break;
                 case ExportToExcelGridResultEnum.Nothing:
+                case ExportToExcelGridResultEnum.NoExportGridData:
                     break;
                 default:
-                    // An unknown enum value throws. Nothing exports nothing.
+                    // An unknown enum value throws. Nothing, or NoExportGridData (the presenter's value when
+                    // the export window closed without a choice), exports nothing.
                     throw new ArgumentOutOfRangeException("args", "TypeOfExport in args cannot be empty or without valid value");
             }
         }

@@ -63,6 +63,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/TaskContainerControl.xaml", Shell, ContainerViewModel },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/TaskSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel.TaskSelectorViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ViewSelectorControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.ViewSelector.ViewModel.ViewSelectorViewModel" },
+            new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleSolutionView.xaml", MyEcodial, MyEcodialView + "SE_WPF_ModuleSolutionPresenter" },
         };
 
         /// <summary>The controls that a screen's binding finds as its ancestor, by full name, with the assembly and
@@ -84,6 +85,25 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.True(checkedPaths > 0, screen[0] + " binds nothing that is checked");
             }
             Assert.True(unknown.Count == 0, string.Join(Environment.NewLine, unknown));
+        }
+
+        /// <summary>
+        /// The report and solution previews are a Windows Forms text control in 045's switcher, which covers the
+        /// screen's message: the switcher shows while the presenter holds a preview (ShowTextControl) and the message
+        /// while it holds none (HideTextControl), the two values the presenter keeps opposite.
+        /// </summary>
+        [Fact]
+        public void APreviewsSwitcherShowsWhileThereIsAPreview_AndItsMessageWhileThereIsNone()
+        {
+            foreach (string view in new[] { "se_wpf_modulereportview.xaml", "SE_WPF_ModuleSolutionView.xaml" })
+            {
+                XDocument xaml = XDocument.Load(Path.Combine(Root(), "039_JaldeMexCustomerSoftwareSRPModul/src/View", view));
+                Func<string, string> shownBy = name => BindingPath((string)xaml.Descendants()
+                    .Single(e => (string)e.Attribute(XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml")) == name).Attribute("Visibility"));
+
+                Assert.Equal("ShowTextControl", shownBy("XamlSwitcher"));
+                Assert.Equal("HideTextControl", shownBy("Message"));
+            }
         }
 
         /// <summary>

@@ -258,7 +258,17 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
         public TaskSelectorControl UserTaskSelector { get; set; }
 
-        public bool IsAlarmDisplayed { get; private set; }
+        /// <summary>
+        /// Whether the electrical network task shows its alarms view (the task layout's state of that view).
+        /// </summary>
+        public bool IsAlarmDisplayed
+        {
+            get
+            {
+                IUserView alarms = this.AlarmView();
+                return alarms != null && this.AlarmTask().Layout.GetState(alarms) != ItemState.Hidden;
+            }
+        }
 
         public bool IsNotGeneratingReport { get; set; }
 
@@ -698,9 +708,37 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             this.Publish<StartDiscriminationMessageEvent, StartDiscriminationMessageEventArgs>(new StartDiscriminationMessageEventArgs());
         }
 
+        /// <summary>
+        /// Shows or hides the electrical network task's alarms view in that task's layout, which the task container
+        /// follows; a maximized alarms view is left as it is.
+        /// </summary>
         public void ShowHideAlarm(bool show)
         {
-            this.IsAlarmDisplayed = show;
+            IUserView alarms = this.AlarmView();
+            if (alarms == null)
+            {
+                return;
+            }
+            ItemState state = this.AlarmTask().Layout.GetState(alarms);
+            if (show && state == ItemState.Hidden)
+            {
+                this.AlarmTask().Layout.SetState(alarms, ItemState.Normal);
+            }
+            else if (!show && state != ItemState.Hidden && state != ItemState.Maximized)
+            {
+                this.AlarmTask().Layout.SetState(alarms, ItemState.Hidden);
+            }
+        }
+
+        private IUserTask AlarmTask()
+        {
+            return this.RdaUserTaskManager == null ? null : this.RdaUserTaskManager.GetTask("TaskId_ElectricalNetwork");
+        }
+
+        private IUserView AlarmView()
+        {
+            IUserTask task = this.AlarmTask();
+            return task == null ? null : task.GetView("ViewId_CalculAlarme");
         }
 
         /// <summary>

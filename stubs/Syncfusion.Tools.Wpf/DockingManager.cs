@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion's DockingManager (Syncfusion.Tools.Wpf, paid, not served): a plain docking panel
-// with the members the shell (084) calls. Children dock to the side given by SideInDockedMode; closing hides
+// with the members the shell (084) calls. Children dock to the side given by SideInDockedMode around the main
+// view, which fills the rest; closing hides
 // a child, activating shows it again; the dock state is saved and loaded as a list of DockingParams. There
 // are no floating windows and no dragging, so WindowDragStart and WindowDragEnd are never raised.
 using System;
@@ -143,6 +144,34 @@ namespace Syncfusion.Windows.Tools.Controls
 
             SetState(element, state);
             element.Visibility = state == DockState.Hidden ? Visibility.Collapsed : Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Each shown child docks to its side of what the children before it leave, and the first shown child that
+        /// is docked to no other (the task's main view) fills the rest; with none, the last shown child does.
+        /// </summary>
+        protected override Size ArrangeOverride(Size arrangeSize)
+        {
+            List<UIElement> shown = Children.OfType<UIElement>().Where(c => c.Visibility != Visibility.Collapsed).ToList();
+            UIElement fill = shown.FirstOrDefault(c => string.IsNullOrEmpty((string)c.GetValue(TargetNameInDockedModeProperty))) ?? shown.LastOrDefault();
+            Rect rest = new Rect(arrangeSize);
+            foreach (UIElement child in shown.Where(c => c != fill))
+            {
+                double width = Math.Min(child.DesiredSize.Width, rest.Width);
+                double height = Math.Min(child.DesiredSize.Height, rest.Height);
+                switch (GetDock(child))
+                {
+                    case Dock.Left: child.Arrange(new Rect(rest.X, rest.Y, width, rest.Height)); rest.X += width; rest.Width -= width; break;
+                    case Dock.Right: child.Arrange(new Rect(rest.Right - width, rest.Y, width, rest.Height)); rest.Width -= width; break;
+                    case Dock.Top: child.Arrange(new Rect(rest.X, rest.Y, rest.Width, height)); rest.Y += height; rest.Height -= height; break;
+                    default: child.Arrange(new Rect(rest.X, rest.Bottom - height, rest.Width, height)); rest.Height -= height; break;
+                }
+            }
+            if (fill != null)
+            {
+                fill.Arrange(rest);
+            }
+            return arrangeSize;
         }
 
         public void SaveDockState(XmlWriter writer)

@@ -56,6 +56,10 @@ namespace JaldeMex.Tests.CompositeApplication
                 Assert.Contains(fullName[0], constructible);
             }
             Assert.All(layout.Descendants("AvailableView"), v => Assert.Contains(layout.Descendants("View"), view => view.Attribute("id").Value == v.Attribute("id").Value));
+            // Each task displays every view it holds: no shell control shows a view that its task keeps hidden.
+            Assert.All(layout.Descendants("Task"), task => Assert.Equal(
+                task.Descendants("AvailableView").Select(v => v.Attribute("id").Value).OrderBy(id => id),
+                layout.Descendants("TaskLayout").Single(l => l.Attribute("id").Value == task.Attribute("id").Value).Descendants("DisplayedView").Select(v => v.Attribute("id").Value).OrderBy(id => id)));
         }
     }
 }

@@ -485,14 +485,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             CircuitBreakerSolution currentSolution = this.BuildSelectedSolution() as CircuitBreakerSolution;
             if (currentSolution != null)
             {
-                // Breaking capacity is updated only for IEC and UL. Any other standard leaves the
+                // Breaking capacity is updated only for industrial and household breakers (073's names). Any other standard leaves the
                 // previous value in place.
                 SwitchgearStandardTypeOf newStandardType = (SwitchgearStandardTypeOf)Enum.Parse(typeof(SwitchgearStandardTypeOf), StandardTypeOf.Value);
-                if (newStandardType == SwitchgearStandardTypeOf.Iec)
+                if (newStandardType == SwitchgearStandardTypeOf.Industrial)
                 {
                     BreakingCapacity.Value = currentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value;
                 }
-                else if (newStandardType == SwitchgearStandardTypeOf.Ul)
+                else if (newStandardType == SwitchgearStandardTypeOf.Household)
                 {
                     BreakingCapacity.Value = currentSolution.IBreakDevice.CircuitBreakerComponent.Icn.Value;
                 }
@@ -573,7 +573,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
 
             if (isIndustrial)
             {
-                circuitBreakerComponent.StandardTypeOf.Value = SwitchgearStandardTypeOf.Iec.ToString();
+                circuitBreakerComponent.StandardTypeOf.Value = SwitchgearStandardTypeOf.IEC.ToString();
             }
             else
             {
@@ -585,7 +585,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             // raises an error message and yields no solution.
             if (isIndustrial && !isHouseHold)
             {
-                circuitBreakerComponent.StandardTypeOf.Value = SwitchgearStandardTypeOf.Iec.ToString();
+                circuitBreakerComponent.StandardTypeOf.Value = SwitchgearStandardTypeOf.IEC.ToString();
             }
             else if (!isIndustrial && isHouseHold)
             {

@@ -1008,7 +1008,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             return CircuitBreakerRuntimeDatabase.LoadBreakingCapacityData
                 (
                     voltage,
-                    SwitchgearStandardTypeOf.Industrial,
+                    SwitchgearStandardTypeOf.IEC,
                     breakerId
                 );
         }

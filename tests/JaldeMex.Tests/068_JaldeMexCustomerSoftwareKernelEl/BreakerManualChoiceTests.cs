@@ -33,16 +33,16 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase());
 
-                // The wizard shows the chosen miniature breaker's breaking capacity at 400 V (it stayed 0: 068 read the
-                // catalogue's standard Industrial as Iec).
+                // The wizard shows the chosen miniature breaker's breaking capacity at 400 V, its Icu as the sizing reads it
+                // (it stayed 0: 068 read the catalogue's standard Industrial as Iec; then 10 kA, 073 reading the Icn for Industrial).
                 var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
                 Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
                 var choice = (SwitchgearManualChoiceController)create.CreatedManualChoiceController;
                 choice.BreakDeviceDesignation.Value = "MiniB32";
-                Assert.Equal(10000, choice.BreakingCapacity.Value);
+                Assert.Equal(15000, choice.BreakingCapacity.Value);
                 Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(breaker, choice, true, false));
 
-                // 069 checks it as the industrial breaker it is, and refuses its 10 kA below the busbar's Ik3max (it was
+                // 069 checks it as the industrial breaker it is, and refuses its 15 kA below the busbar's Ik3max (it was
                 // refused as a household breaker, 068 naming the standard Iec where the breaker and 069 read IEC).
                 MessagesNotifier.Instance.ClearAll();
                 Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase());

@@ -7,6 +7,7 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -48,6 +49,11 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase());
                 Assert.DoesNotContain(breaker.SizingResult.SizingMessageCollection, m => m.Identifier.StartsWith("CRTL.CheckCircuitBreakerSolution.Error.InvalidSolutionFor", StringComparison.Ordinal));
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.CheckCircuitBreakerSolution.Error.InvalidSolutionIk3Max" && m.SizedElectricalNetworkComponentID == breaker.Id);
+                // The Ik3max it is checked against, by hand: the 500 MVA network seen through (410/20000)², X/Z 0.995, R/X 0.1,
+                // and the transformer's 4 % and 6500 W, at 1.05 x 400 V: 22.03 kA.
+                double zNetwork = 20000.0 * 20000 / 500e6 * Math.Pow(410 / 20000.0, 2), z = 0.04 * 410 * 410 / 630000, r = 6500 * Math.Pow(410 / 630000.0, 2);
+                var wishes = ((CalculationCircuitBreaker)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == breaker)).SizingWishes;
+                Assert.Equal(1.05 * 400 / Math.Sqrt(3) / Math.Sqrt(Math.Pow(0.0995 * zNetwork + r, 2) + Math.Pow(0.995 * zNetwork + Math.Sqrt(z * z - r * r), 2)), wishes.Ik3max, 1);
             }
         }
     }

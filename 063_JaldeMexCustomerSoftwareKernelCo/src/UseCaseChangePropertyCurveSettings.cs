@@ -148,7 +148,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 break;
                             case "MAS.MAS.ATT.I2T":
                                 break;
-                            case "MAS.MAS.ATT.SelectedFragmentIndex":
+                            case "MAS.MAS.ATT.SelectedModuleIndex":
                                 break;
                         }
 
@@ -275,7 +275,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     // short-time setting changes how the cable is protected.
                                     ParentController.CurrentProject.CurrentElectricalNetwork.IsSizingResultValid = verifyThermalConstraint(netCircuitBreaker, netCable, localizedMessages);
                                     break;
-                                case "MAS.MAS.ATT.SelectedFragmentIndex":
+                                case "MAS.MAS.ATT.SelectedModuleIndex":
                                         // The selected-fragment key is checked only when it
                                         // belongs to magnetic settings; fragments of other curve
                                         // parts need no breaking-time check.

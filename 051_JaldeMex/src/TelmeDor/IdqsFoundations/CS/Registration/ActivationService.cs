@@ -1099,11 +1099,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration
         {
             // configuring proxy used by the WebClient
             var rootUri = this.RegistrationService.KeyValidationWebsiteGet;
-            ProxyManager.ConfigureProxy(rootUri, ProxyManager.GetDefaultStrategy());
+            IWebProxy proxy = ProxyManager.ConfigureProxy(rootUri, ProxyManager.GetDefaultStrategy());
 
             // send version update request
             Uri keyVersionUpdateUrl = this.RegistrationService.BuildCompleteKeyVersionUpdateWebsiteGet(this.state.LicenseKey);
             WebClient client = new WebClient();
+            client.Proxy = proxy;
             client.DownloadStringCompleted += this.clientVersionUpdateRequestCompleted;
             client.DownloadStringAsync(keyVersionUpdateUrl);
         }
@@ -1138,11 +1139,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CS.Registration
         {
             // configuring proxy used by the WebClient
             var rootUri = this.RegistrationService.KeyValidationWebsiteGet;
-            ProxyManager.ConfigureProxy(rootUri, ProxyManager.GetDefaultStrategy());
+            IWebProxy proxy = ProxyManager.ConfigureProxy(rootUri, ProxyManager.GetDefaultStrategy());
 
             // send key validation request
             Uri keyValidationUrl = this.RegistrationService.BuildCompleteKeyValidationWebsiteGet(validate, key);
             WebClient client = new WebClient();
+            client.Proxy = proxy;
             client.DownloadStringCompleted += this.clientValidationRequestCompleted;
             client.DownloadStringAsync(keyValidationUrl);
         }

@@ -15,8 +15,6 @@ namespace FlxDotNetClient
         string ProxyServer { get; set; }
 
         ICredentials ProxyCredentials { get; set; }
-
-        string Server { get; set; }
     }
 
     public interface IConnect
@@ -62,8 +60,6 @@ namespace FlxDotNetClient
         public string ProxyServer { get; set; }
 
         public ICredentials ProxyCredentials { get; set; }
-
-        public string Server { get; set; }
     }
 
     internal sealed class Connect : IConnect, IClient

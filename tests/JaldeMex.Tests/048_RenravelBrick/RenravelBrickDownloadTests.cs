@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.RenravelBrick
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Net;
     using System.Reflection;
     using System.Threading;
     using FlxDotNetClient;
@@ -21,8 +22,11 @@ namespace JaldeMex.Tests.RenravelBrick
 
         public ManualResetEventSlim Gate { get; } = new ManualResetEventSlim(true);
 
+        public IComm Comm { get; private set; }
+
         public void Download(string directory, string fileName, UpdateStatusDelegate statusDelegate, IComm comm)
         {
+            Comm = comm;
             Gate.Wait(10000);
             string path = Path.Combine(directory, fileName);
             File.WriteAllText(path, "update");
@@ -160,6 +164,23 @@ namespace JaldeMex.Tests.RenravelBrick
             Assert.Equal(Path.Combine(folder, "setup.msi"), update.LastTriedDownloadPath);
             Assert.True(File.Exists(update.LastTriedDownloadPath));
             Assert.Equal(5, update.NumDownloadProgressEvents);
+        }
+
+        [Fact]
+        public void RenravelDownloadGoesThroughTheGivenProxy()
+        {
+            var notification = new RenravelTestNotification();
+            var update = CreateUpdate(notification);
+            var ended = new ManualResetEventSlim();
+            Record(update, ended);
+            var credential = new NetworkCredential("user", "secret");
+
+            Assert.Equal(StartDownloadResult.Succeeded, update.StartDownload(folder, "p.msi", new ProxyDescription { ProxyAddress = "http://proxy.invalid:3128/", ProxyCredential = credential }));
+            Assert.True(ended.Wait(10000));
+
+            // The communicator handed to the download carries the proxy as its proxy, as the update check's does.
+            Assert.Equal("http://proxy.invalid:3128/", notification.Comm.ProxyServer);
+            Assert.Same(credential, notification.Comm.ProxyCredentials);
         }
 
         [Fact]

@@ -190,13 +190,13 @@ namespace JaldeMex.RenravelBrick
                     freeContext.communicator.ProxyUseDefaultCredentials = true;
                     if (proxy != null)
                     {
-                        freeContext.communicator.Server = proxy.ProxyAddress;
+                        freeContext.communicator.ProxyServer = proxy.ProxyAddress;
                         freeContext.communicator.ProxyCredentials = proxy.ProxyCredential;
                         Logger.LogInfo(StringTable.GetString32() + proxy.ProxyAddress);
                     }
                     else
                     {
-                        freeContext.communicator.Server = null;
+                        freeContext.communicator.ProxyServer = null;
                         freeContext.communicator.ProxyCredentials = null;
                     }
                     freeContext.Worker.DoWork += doWork;

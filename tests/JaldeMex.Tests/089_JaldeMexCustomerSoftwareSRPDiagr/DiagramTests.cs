@@ -118,6 +118,24 @@ namespace JaldeMex.Tests.Diagram
         }
 
         [Fact]
+        public void AnInterconnectionsOutputIsThePointOfItsEndingAndComesBackLinked()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), downstream = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var feeder = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+                Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, downstream));
+                BusinessComponent cable = diagram.ClonedBusinessComponents[feeder.SecondTerminal.OwnerComponent.ElectricalComponent.Id];
+
+                // 043 draws the feeder's link from the ending below its cable.
+                Assert.Equal(feeder.SecondTerminal.Id, EndingJoinedAcrossAReopening(project, diagram, cable).FirstOutput.BusinessIdentifier);
+            }
+        }
+
+        [Fact]
         public void ALoadsAnnotationShowsTheQuantityItsCoherenceModeTakesAsEntry()
         {
             using (var project = new KernelController063.KernelNetworkScope())
@@ -172,6 +190,22 @@ namespace JaldeMex.Tests.Diagram
                 Assert.Contains(annotations, a => a.ComponentAnnotationType == BusinessAnnotationTypes.MotorPower);
                 Assert.All(annotations, a => Assert.True(a.Label.Trim() != ":", a.ComponentAnnotationType + " " + a.ElectricalProperties[0].OwnerObject.GetType().Name));
             }
+        }
+
+        /// <summary>
+        /// The part's ending, which the part's output feeds by the ending's input; set up again as an opened project is,
+        /// the diagram joins them (the ending had no input for it: the set-up threw).
+        /// </summary>
+        private static BusinessComponent EndingJoinedAcrossAReopening(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, BusinessComponent part)
+        {
+            BusinessComponent ending = diagram.ClonedBusinessComponents[part.LinkedBusinessComponentIdentifier];
+            Assert.Equal(ComponentType.FakeEnding, ending.ComponentType);
+            Assert.Equal(ConnectionPointType.Output, part.FirstOutput.PointType);
+            Assert.Equal(ConnectionPointType.Input, ending.FirstInput.PointType);
+            diagram.RegisterElectricalNetwork(project.Network, false);
+            BusinessConnection link = diagram.GetBusinessConnectionFromPoint(ending.FirstInput.BusinessIdentifier);
+            Assert.Equal(new[] { part.FirstOutput, ending.FirstInput }.Select(p => p.BusinessIdentifier).OrderBy(p => p), new[] { link.FirstPoint, link.SecondPoint }.Select(p => p.BusinessIdentifier).OrderBy(p => p));
+            return ending;
         }
     }
 }

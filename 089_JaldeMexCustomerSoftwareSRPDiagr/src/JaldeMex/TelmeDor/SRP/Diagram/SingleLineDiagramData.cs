@@ -453,11 +453,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                             if (cloneCnxPointToRemoveTat != null)
                             {
                                 // The coupling point is moved off the last component. That
-                                // component gets a fresh input-type point in its place, and the
-                                // FakeEnding gets an output-type point plus the moved coupler.
+                                // component gets a fresh output-type point in its place, and the
+                                // FakeEnding gets an input-type point plus the moved coupler.
                                 businessComponentCurrentModeMV.RemoveConnectionPoint(cloneCnxPointToRemoveTat);
-                                businessComponentCurrentModeMV.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), businessComponentCurrentModeMV.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Input]));
-                                outputComponent.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), outputComponent.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Output]));
+                                businessComponentCurrentModeMV.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), businessComponentCurrentModeMV.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Output]));
+                                outputComponent.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), outputComponent.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Input]));
                                 outputComponent.AddConnectionPoint(cloneCnxPointToRemoveTat);
                             }
                             // Null when nothing matched. In that case the ending gets no
@@ -506,6 +506,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         case FunctionalBlockTypeEnumeration.SocketLoadForBtsDistribution:
                         case FunctionalBlockTypeEnumeration.LightingLoadForBtsDistribution:
                         case FunctionalBlockTypeEnumeration.OtherLoadForBtsDistribution:
+                        // The interconnections that 043 draws with an ending below their last part.
+                        case FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.CBBtsInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.FuseBtsInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.SwitchInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.CBInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.FuseInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.CBCableBtsInterconnexionBlockType:
+                        case FunctionalBlockTypeEnumeration.FuseCableBtsInterconnexionBlockType:
 
                             // Load and circuit blocks end with a FakeEnding built the same way as
                             // for output feeders. The difference is the point that moves: an
@@ -529,11 +539,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                             if (cloneCnxPointToRemoveTat1 != null)
                             {
                                 businessComponentCurrentModeMV.RemoveConnectionPoint(cloneCnxPointToRemoveTat1);
-                                // The last component gets a new input-type point in place of the
-                                // moved output. The FakeEnding then holds an output-type point and
+                                // The last component gets a new output-type point in place of the
+                                // moved output. The FakeEnding then holds an input-type point and
                                 // the original output point.
-                                businessComponentCurrentModeMV.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), businessComponentCurrentModeMV.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Input]));
-                                outputComponent1.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), outputComponent1.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Output]));
+                                businessComponentCurrentModeMV.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), businessComponentCurrentModeMV.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Output]));
+                                outputComponent1.AddConnectionPoint(new BusinessConnectionPoint(Guid.NewGuid(), outputComponent1.BusinessIdentifier, kernelToSchematicConnectionPointTypeMapping[TerminalType.Input]));
                                 outputComponent1.AddConnectionPoint(cloneCnxPointToRemoveTat1);
                             }
                             if (exploitationElectricalNetworkComponent != null)

@@ -168,9 +168,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                 bool hasUpstreams = false;
                 foreach (Terminal terminal in bus.AllTerminals.Values)
                 {
-                    // An output terminal with a connection means something feeds the busbar from
+                    // An input terminal with a connection means something feeds the busbar from
                     // above.
-                    if (terminal.Type == TerminalType.Output && terminal.ConnectedConnection != null)
+                    if (terminal.Type == TerminalType.Input && terminal.ConnectedConnection != null)
                     {
                         hasUpstreams = true;
                         SourceBlock sourceBlock = terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock as SourceBlock;
@@ -204,7 +204,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                                     bool hasDirectUpstream = false;
                                     foreach (Terminal outputTerminal in firstMostOutputComponent.AllTerminals.Values)
                                     {
-                                        if (outputTerminal.Type == TerminalType.Input && outputTerminal.ConnectedConnection != null)
+                                        if (outputTerminal.Type == TerminalType.Output && outputTerminal.ConnectedConnection != null)
                                         {
                                             if (outputTerminal.ConnectedConnection.FindOppositeTerminal(outputTerminal).OwnerComponent == bus)
                                             {

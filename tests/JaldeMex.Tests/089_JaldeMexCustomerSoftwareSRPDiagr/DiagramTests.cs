@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.Diagram
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -117,6 +118,41 @@ namespace JaldeMex.Tests.Diagram
             }
         }
 
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCouplerBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType)]
+        public void ASingleDeviceCouplersSecondPointIsTheRightHandPointOfItsEndingAndComesBackLinked(FunctionalBlockTypeEnumeration type)
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                var coupler = (CouplerBlock)CoupledBusbars(project, diagram, type)[1];
+                BusinessComponent device = diagram.ClonedBusinessComponents[coupler.FirstCouplerTerminal.OwnerComponent.ElectricalComponent.Id];
+
+                // 043 draws the device's first point on its left, the second on its ending's right-hand port.
+                BusinessComponent ending = EndingJoinedAcrossAReopening(project, diagram, device);
+                Assert.True(ending.ClonedConnectionPoints[coupler.SecondCouplerTerminal.Id].IsRightCoupler);
+                Assert.False(device.ClonedConnectionPoints[coupler.FirstCouplerTerminal.Id].IsRightCoupler);
+            }
+        }
+
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCouplerBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType)]
+        public void RearrangedTwoBusbarsJoinedByACouplerStandSideBySideItsSecondSideOnTheRight(FunctionalBlockTypeEnumeration type)
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                FunctionalBlock[] coupled = CoupledBusbars(project, diagram, type);
+
+                new DiagramLayout(diagram).LayoutDiagramRoot();
+
+                BusinessResizeableComponent left = Bar(diagram, coupled[0]), right = Bar(diagram, coupled[2]);
+                Assert.True(right.TopLeft.X >= left.TopLeft.X + left.Bounding.Width, left.TopLeft.X + " " + right.TopLeft.X);
+            }
+        }
+
         [Fact]
         public void AnInterconnectionsOutputIsThePointOfItsEndingAndComesBackLinked()
         {
@@ -193,6 +229,34 @@ namespace JaldeMex.Tests.Diagram
         }
 
         /// <summary>
+        /// An MV source feeding a busbar that the coupler joins to a second one, on a registered diagram; a link drawn to a
+        /// busbar ends on a free point of it, which its new terminal takes (GUIController's waiting ports). Returns the
+        /// busbars and the coupler, left to right.
+        /// </summary>
+        private static FunctionalBlock[] CoupledBusbars(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, FunctionalBlockTypeEnumeration type)
+        {
+            diagram.RegisterElectricalNetwork(project.Network, true);
+            diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+            var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType), left = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock coupler = project.Add(type), right = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            Action<FunctionalBlock, ConnectionPointType> dropOn = (busbar, side) =>
+            {
+                Bar(diagram, busbar).UpdateDynamicConnectionPoint();
+                Guid free = Bar(diagram, busbar).ClonedConnectionPoints.Values.First(p => p.PointType == side && !busbar.AllTerminals.ContainsKey(p.BusinessIdentifier)).BusinessIdentifier;
+                diagram.SetWaitingPorts(free, free);
+            };
+            dropOn(left, ConnectionPointType.Input);
+            Assert.True(project.Connect(source, left));
+            dropOn(left, ConnectionPointType.Output);
+            Assert.True(connect.LaunchUseCase(left, TerminalType.Output, coupler, TerminalType.Coupler));
+            dropOn(right, ConnectionPointType.Output);
+            Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, right, TerminalType.Output));
+            diagram.ResetWaitingPorts();
+            return new[] { left, coupler, right };
+        }
+
+        /// <summary>
         /// The part's ending, which the part's output feeds by the ending's input; set up again as an opened project is,
         /// the diagram joins them (the ending had no input for it: the set-up threw).
         /// </summary>
@@ -206,6 +270,11 @@ namespace JaldeMex.Tests.Diagram
             BusinessConnection link = diagram.GetBusinessConnectionFromPoint(ending.FirstInput.BusinessIdentifier);
             Assert.Equal(new[] { part.FirstOutput, ending.FirstInput }.Select(p => p.BusinessIdentifier).OrderBy(p => p), new[] { link.FirstPoint, link.SecondPoint }.Select(p => p.BusinessIdentifier).OrderBy(p => p));
             return ending;
+        }
+
+        private static BusinessResizeableComponent Bar(SingleLineDiagramData diagram, FunctionalBlock busbar)
+        {
+            return (BusinessResizeableComponent)diagram.ClonedBusinessComponents[busbar.ElectricalComponents.Values.Single().ElectricalComponent.Id];
         }
     }
 }

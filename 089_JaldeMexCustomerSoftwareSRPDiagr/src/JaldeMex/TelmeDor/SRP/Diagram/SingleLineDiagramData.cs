@@ -431,6 +431,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         //Raccordement dans le cas Output
                         case FunctionalBlockTypeEnumeration.OutputFeeder:
                         case FunctionalBlockTypeEnumeration.OutputMotorFeeder:
+                        // The single-device couplers: 043 draws their second coupling point on their ending.
+                        case FunctionalBlockTypeEnumeration.CBCouplerBlockType:
+                        case FunctionalBlockTypeEnumeration.SwitchCouplerBlockType:
 
                             // On cree un FakeEnding
                             BusinessComponent outputComponent = new BusinessComponent(Guid.NewGuid(), ComponentType.FakeEnding, businessComponentCurrentModeMV.BusinessIdentifier);
@@ -471,6 +474,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
                         case FunctionalBlockTypeEnumeration.InputFeeder:
                         case FunctionalBlockTypeEnumeration.InputMotorFeeder:
+                        // The two-device couplers: 043 draws their second coupling point on the right of their last device.
+                        case FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType:
+                        case FunctionalBlockTypeEnumeration.CBBtsCBCouplerBlockType:
                             // For input feeders no ending is created. Last throws when the
                             // component has no cloned connection points.
                             var terminalCoupl = businessComponentCurrentModeMV.ClonedConnectionPoints.Values.Last<BusinessConnectionPoint>();

@@ -256,7 +256,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 
                     foreach (BusinessConnectionPoint point in businessComponent.ClonedConnectionPoints.Values)
                     {
-                        if (point.PointType == ConnectionPointType.Cible)
+                        if (point.PointType == ConnectionPointType.Coupling)
                         {
                             isCout = true;
                             if (!point.IsRightCoupler)
@@ -493,7 +493,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
                 }
 
-                case ComponentType.AutomaticSwitch:
+                case ComponentType.Switch:
                     hasRcd =
                         (electricalNetworkComponent as NetSwitch).ElectricalComponent.HasRcd
                             .Value;
@@ -502,7 +502,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 
                     foreach (BusinessConnectionPoint point in businessComponent.ClonedConnectionPoints.Values)
                     {
-                        if (point.PointType == ConnectionPointType.Cible)
+                        if (point.PointType == ConnectionPointType.Coupling)
                         {
                             isCout = true;
                             if (!point.IsRightCoupler)

@@ -54,5 +54,38 @@ namespace JaldeMex.Tests.Export
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ACouplersDevicesAreDrawnAsItsLeftAndRightCouplingDevices()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                var breaker = (CouplerBlock)project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                var switchCoupler = (CouplerBlock)project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
+                var twoBreakers = (CouplerBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType);
+                string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
+                try
+                {
+                    ExportDxf.ExportToDxf(diagram, path);
+
+                    string[] lines = File.ReadAllLines(path).Select(line => line.Trim()).ToArray();
+                    Func<Terminal, string> blockOf = terminal => string.Join("\n", lines.SkipWhile(line => line != terminal.OwnerComponent.ElectricalComponent.Id.ToString()).TakeWhile(line => line != "ENDBLK"));
+                    // The device on a coupler's first point is fed from above at its left end, (1, 1) to (1, 20), as 043 draws it;
+                    // a last breaker holding the second point leaves upwards at its right end, (100, 20) to (100, 0).
+                    string fedFromAboveOnTheLeft = "10\n1.0\n20\n-1.0\n10\n1.0\n20\n-20.0";
+                    Assert.Contains(fedFromAboveOnTheLeft, blockOf(breaker.FirstCouplerTerminal));
+                    Assert.Contains(fedFromAboveOnTheLeft, blockOf(switchCoupler.FirstCouplerTerminal));
+                    Assert.Contains(fedFromAboveOnTheLeft, blockOf(twoBreakers.FirstCouplerTerminal));
+                    Assert.Contains("10\n100.0\n20\n0.0\n10\n100.0\n20\n-20.0", blockOf(twoBreakers.SecondCouplerTerminal));
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
+            }
+        }
     }
 }

@@ -399,8 +399,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                             temporaryDictionnary.Add(businessConnectionPoint.BusinessIdentifier, businessConnectionPoint);
                     }
                 }
-                // When the first and last part are the same (a single-device coupler), its
-                // coupling points are already listed.
+                // When the first and last part are the same, its coupling points are already
+                // listed.
                 businessComponent = businessComponents.Values.LastOrDefault();
                 if (businessComponent != null)
                 {

@@ -246,6 +246,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
                         ParentController.InitializeComponentElectricalPropertiesDelegate(exploitationMode);
                     }
+                    foreach (Connection connection in ParentController.CurrentProject.CurrentElectricalNetwork.Connections.Values)
+                    {
+                        ParentController.InitializeComponentElectricalPropertiesDelegate(connection);
+                    }
 
                     //added to initialize version 3.8 component (ups/gTC) fillings values after comp driven update
                     ParentController.CurrentProject.ManageVersionCompatibilityAfterComponentSubscritption(

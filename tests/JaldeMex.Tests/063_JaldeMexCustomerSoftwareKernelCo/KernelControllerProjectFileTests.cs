@@ -157,6 +157,31 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         /// <summary>
+        /// A circuit's phase, chosen in the grid on its input connection, runs through the connection's use case in a
+        /// reopened project as in a new one (the open handed the use case to the blocks, not to their connections).
+        /// </summary>
+        [Fact]
+        public void AReopenedCircuitsPhaseChoiceRunsThroughTheConnectionsUseCase()
+        {
+            var stream = new MemoryStream();
+            using (var project = new KernelNetworkScope())
+            {
+                var circuit = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType)[2];
+                ((AbstractLoad)circuit.LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                stream.Position = 0;
+                var controller = new KernelController();
+                Assert.True(((UseCaseOpenProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+                var ended = new System.Collections.Generic.List<KernelUseCase>();
+                controller.OnUseCaseEnded += (sender, e) => ended.Add(e.UseCase);
+
+                LoadBlock load = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<LoadBlock>().Single();
+                load.FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue = "Ph2";
+                Assert.Contains(ended, u => u is UseCaseChangePropertyConnection);
+            }
+        }
+
+        /// <summary>
         /// A calculation lists its sizing warnings (the fuses' pole numbers); a project created or
         /// opened afterwards starts with none of them, as the alarms and the header's count read them.
         /// </summary>

@@ -739,6 +739,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 // Keep original factory VrOutputNoLoad, but display it with the after-sizing Vr
                 electricalPowerTransformer.VrOutputNoLoad.Value = (int)(ElectricalResourcesFactory.Instance.RetrieveMValue() * electricalPowerTransformer.Vr.Value);
             }
+
+            // The shown result reads the Ukr written above.
+            ManageNewSizingResultSolution();
         }
         #endregion
 

@@ -601,6 +601,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 currentPowerTransformerComponent.VrOutputNoLoad.Value =
                 (int)((ElectricalResourcesFactory.Instance.RetrieveMValue()) * currentPowerTransformerComponent.Vr.Value);
             }
+
+            // The shown result reads the Ukr written above.
+            ManageNewSizingResultSolution();
         }
 
         public void AlternativeResultPropertyChanged()

@@ -106,12 +106,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
           }
 
           // Only IEC and UL set the breaking capacity; for any other standard it keeps its
-          // previous value.
-          if(this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.IEC)
+          // previous value. 068's manual choice and 071's list name them Industrial (Icu) and
+          // Household or HouseholdOrAnalog (Icn).
+          if(this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.IEC || this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.Industrial)
           {
             tempCircuitBreakerDisplayResult.BreakingCapacity.Value = this.CurrentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value;
           }
-          if(this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.UL)
+          if(this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.UL || this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.Household || this.CurrentSolution.StandardTypeOf == SwitchgearStandardTypeOf.HouseholdOrAnalog)
           {
             tempCircuitBreakerDisplayResult.BreakingCapacity.Value = this.CurrentSolution.IBreakDevice.CircuitBreakerComponent.Icn.Value;
           }

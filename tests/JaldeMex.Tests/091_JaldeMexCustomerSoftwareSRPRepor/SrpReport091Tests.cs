@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.SrpReport091
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
@@ -254,6 +255,35 @@ namespace JaldeMex.Tests.SrpReport091
                 string[] settings = Fields(DocumentXml(Path.Combine(templates, culture, "GeneralReport.doc")))
                     .Select(f => System.Text.RegularExpressions.Regex.Match(f, @"TEXT value=\\""(Setting\.\w+)").Groups[1].Value).Where(f => f.Length > 0).ToArray();
                 Assert.Equal(new[] { "Plant A", "Lyon", "Acme", "B", "Jane", "Doe", "Doe Engineering" }, settings.Select(f => resolve.Invoke(resolver, new object[] { f })));
+            }
+        }
+
+        /// <summary>
+        /// The general and cascading reports print each breaker's breaking capacity: a breaker chosen in the
+        /// grid's manual choice carries 068's standard (Industrial with its Icu, Household with its Icn), which
+        /// 072's result read only as IEC or UL, so every such breaker printed 0. Calculating stops at the
+        /// breakers' curve geometry (WPF's), so the breakers are chosen by hand, as the grid's choice does.
+        /// </summary>
+        [Fact]
+        public void BreakerTags_PrintTheBreakingCapacityOfABreakerChosenInTheGrid()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType)[2];
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                NetCircuitBreaker breaker = network.Network.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                var create = (UseCaseCreateManualChoiceController)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                Assert.True(((UseCaseSetManualChoiceController)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+                var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                typeof(TranslateTag).GetField("culture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, Culture);
+                typeof(TranslateTag).GetField("listElectricalNetworkComponent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
+                    new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCircuitBreaker", new Dictionary<int, NetworkItem> { { 0, breaker } } } });
+
+                double icu = breaker.SizingResult.CurrentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value;
+                Assert.True(icu > 0);
+                Assert.Equal(icu.ToString(Culture), resolver.Resolve(new CustomerSoftware.IdqsFoundations.DataModelAccessor.DataReference("NetComponentInstance=NetCircuitBreaker.0.DisplayedResult.BreakingCapacity.DisplayedValue", '.'), Culture).Content);
             }
         }
 

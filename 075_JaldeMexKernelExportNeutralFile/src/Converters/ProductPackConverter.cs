@@ -913,8 +913,9 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                 }
 
                 // IEC devices report Icu as the breaking capacity. Every other standard reports
-                // Icn. Both are passed through the same rounding helper.
-                if (circuitBreakerSolution.StandardTypeOf == JaldeMex.CustomerSoftware.Kernel.ElectricalResources.SwitchgearStandardTypeOf.IEC)
+                // Icn. Both are passed through the same rounding helper. 068's manual choice names
+                // an IEC (industrial) breaker Industrial.
+                if (circuitBreakerSolution.StandardTypeOf == JaldeMex.CustomerSoftware.Kernel.ElectricalResources.SwitchgearStandardTypeOf.IEC || circuitBreakerSolution.StandardTypeOf == JaldeMex.CustomerSoftware.Kernel.ElectricalResources.SwitchgearStandardTypeOf.Industrial)
                 {
                     circuitBreakerProduct.BreakingCapacity = ConvertEnum.RoundingHelper(circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value);
                     circuitBreakerProduct.BreakingCapacitySpecified = true;

@@ -93,6 +93,31 @@ namespace JaldeMex.Tests.ExportNeutralFile
             }
         }
 
+        /// <summary>
+        /// A breaker chosen in the grid's manual choice carries 068's standard Industrial and its Icu, which the
+        /// export read as a household breaker's Icn (0). The calculation stops at the breakers' curve step (WPF).
+        /// </summary>
+        [Fact]
+        public void ConvertNetCircuitBreaker_WritesTheIcuOfABreakerChosenInTheGrid()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType)[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var breaker = load.ElectricalComponents.Values.OfType<JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetCircuitBreaker>().Single();
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                Assert.True(((JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases.UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+
+                var convert = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ProductPackConverter").GetMethod("ConvertNetCircuitBreaker", BindingFlags.NonPublic | BindingFlags.Static);
+                var product = (CommercialProduct_CircuitBreaker)convert.Invoke(null, new object[] { breaker });
+
+                Assert.Equal(10000.0, breaker.SizingResult.CurrentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value);
+                Assert.Equal(10000.0, product.BreakingCapacity);
+            }
+        }
+
         [Fact]
         public void ConstructorWritesTheVersionsOfTheEmbeddedSchemas()
         {

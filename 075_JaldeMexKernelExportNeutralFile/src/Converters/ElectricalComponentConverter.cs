@@ -1044,10 +1044,10 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
 
                 var circuitBreakerElectricalComponent = new ElectricalComponent_CircuitBreaker
                                                             {Properties = new ElectricalComponent_CircuitBreakerProperties()};
-                // When the standard type text is exactly "Industrial", the breaking capacity is
-                // Icu. Any other text uses Icn. Both are passed through ConvertEnum.RoundingHelper
-                // before being stored.
-                if (electricalComponent.SwitchComponent.Properties.StandardTypeOf == "Industrial")
+                // When the standard type text is "Industrial" (or "IEC", the calculation's name for
+                // it), the breaking capacity is Icu. Any other text uses Icn. Both are passed through
+                // ConvertEnum.RoundingHelper before being stored.
+                if (electricalComponent.SwitchComponent.Properties.StandardTypeOf == "Industrial" || electricalComponent.SwitchComponent.Properties.StandardTypeOf == "IEC")
                 {
                     circuitBreakerElectricalComponent.Properties.BreakingCapacity =
                         ConvertEnum.RoundingHelper(currentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value);

@@ -37,6 +37,32 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(new object[] { "RelayRcd", "Separated", 0.03, breakTimeBounds }, new object[] { shown.Designation.Value, shown.Implementation.Value, shown.Sensivity.Value, shown.BreakTimeBounds.Value });
             }
         }
+
+        [Fact]
+        public void TheRcdClassChosenInTheGridIsTheCataloguesClass()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var fuse = (Switchgear)load.SwitchgearItem.ElectricalComponent;
+                var change = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyFuseCombinationUnit);
+                Assert.True(change.LaunchUseCase(fuse, fuse.HasRcd, true, fuse.HasRcd.LocalizeValue(true)));
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+
+                // Class A, which the catalogue's relay is, is accepted (the calculation threw: "Requested value 'A' was not found").
+                Assert.True(change.LaunchUseCase(fuse, fuse.EarthLeakageClass, "A", "A"));
+                Assert.True(calculate.LaunchUseCase());
+                Assert.Equal("RelayRcd", ((IHasRcdResult)load.SwitchgearItem).RcdDisplayedResult.Designation.Value);
+
+                // Class AC, which no RCD of the catalogue is, is refused with its message.
+                Assert.True(change.LaunchUseCase(fuse, fuse.EarthLeakageClass, "AC", "AC"));
+                MessagesNotifier.Instance.ClearAll();
+                Assert.False(calculate.LaunchUseCase());
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.RCD.Error.NoRcdForClass");
+            }
+        }
     }
 
     /// <summary>An incomplete network refused by the calculation, through the KernelController.</summary>

@@ -14,6 +14,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         RCD_B,
         RCD_F,
         RCD_RCBO_A,
-        RCD_RCBO_AC
+        RCD_RCBO_AC,
+        // The classes the grid offers (071's EC.SWG.ATT.EarthLeakageClass) and 031's import writes, which 066's
+        // DesiredRcdClass reads as these; declared last, so that ToString() keeps the catalogue's RCD_ names.
+        A = RCD_A,
+        AC = RCD_AC
     }
 }

@@ -113,15 +113,15 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 var convert = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ProductPackConverter").GetMethod("ConvertNetCircuitBreaker", BindingFlags.NonPublic | BindingFlags.Static);
                 var product = (CommercialProduct_CircuitBreaker)convert.Invoke(null, new object[] { breaker });
 
-                Assert.Equal(10000.0, breaker.SizingResult.CurrentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value);
-                Assert.Equal(10000.0, product.BreakingCapacity);
+                Assert.Equal(15000.0, breaker.SizingResult.CurrentSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value);
+                Assert.Equal(15000.0, product.BreakingCapacity);
 
                 // The calculation names an industrial breaker IEC (069's wishes, 067's solution; on Linux it stops at the
                 // curve step before), which the component's conversion read as household (Icn, 0): it read Industrial alone.
                 breaker.SizingResult.CurrentSolution.StandardTypeOf = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.SwitchgearStandardTypeOf.IEC;
                 var component = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ElectricalComponentConverter").GetMethod("CreateNetCircuitBreaker", BindingFlags.NonPublic | BindingFlags.Static);
                 var written = (ElectricalComponent)component.Invoke(null, new object[] { breaker });
-                Assert.Equal(10000.0, ((ElectricalComponent_CircuitBreaker)((ElectricalComponent_Protection)((ElectricalComponent_Power)written.SwitchComponent.Item).Item).Item).Properties.BreakingCapacity);
+                Assert.Equal(15000.0, ((ElectricalComponent_CircuitBreaker)((ElectricalComponent_Protection)((ElectricalComponent_Power)written.SwitchComponent.Item).Item).Item).Properties.BreakingCapacity);
             }
         }
 

@@ -122,8 +122,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
             if (networkComponentHasMotor)
             {
                 if (businessComponent.ComponentType == ComponentType.ContactDDR ||
-                    businessComponent.ComponentType == ComponentType.Fuse ||
-                    businessComponent.ComponentType == ComponentType.CircuitBreaker)
+                    businessComponent.ComponentType == ComponentType.Fuse || businessComponent.ComponentType == ComponentType.FuseCombinationUnit ||
+                    businessComponent.ComponentType == ComponentType.CircuitBreaker || businessComponent.ComponentType == ComponentType.MotorLoadCircuitBreaker)
                 {
                     var motorBlock = electricalNetworkComponent.OwnerFunctionalBlock as MotorLoadBlock;
                     asynchronousMotor =
@@ -223,6 +223,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     AddToBlock(block, line(20, 55, 20, 65));
                     break;
                 case ComponentType.Transformer:
+                case ComponentType.PowerTransformer:
+                case ComponentType.LVLVPowerTransformer:
 
                     var motorElectricalComponent = electricalNetworkComponent.ElectricalComponent as LVLVPowerTransformer;
 
@@ -298,12 +300,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 
                 case ComponentType.ContactDDR:
                 {
-                    if (businessComponent.ComponentType == ComponentType.CircuitBreaker ||
+                    if (businessComponent.ComponentType == ComponentType.CircuitBreaker || businessComponent.ComponentType == ComponentType.MotorLoadCircuitBreaker ||
                         businessComponent.ComponentType == ComponentType.ContactDDR)
                     {
                         drawDxfCircuitBreaker(block, electricalNetworkComponent as NetCircuitBreaker);
                     }
-                    else if (businessComponent.ComponentType == ComponentType.Fuse)
+                    else if (businessComponent.ComponentType == ComponentType.Fuse || businessComponent.ComponentType == ComponentType.FuseCombinationUnit)
                     {
                         drawDxfFuseCombinationUnit(block, electricalNetworkComponent as NetFuseCombinationUnit);
                     }
@@ -494,6 +496,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                 }
 
                 case ComponentType.AutomaticSwitch:
+                case ComponentType.Switch:
                     hasRcd =
                         (electricalNetworkComponent as NetSwitch).ElectricalComponent.HasRcd
                             .Value;
@@ -613,6 +616,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.Fuse:
+                case ComponentType.FuseCombinationUnit:
                     drawDxfFuseCombinationUnit(block, electricalNetworkComponent as NetFuseCombinationUnit);
                     if ((electricalNetworkComponent as NetFuseCombinationUnit).ElectricalComponent.HasRcd
                         .Value)
@@ -661,6 +665,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.Source:
+                case ComponentType.HVNetworkFeeder:
+                case ComponentType.LVNetworkFeeder:
                     AddToBlock(block, line(0, 20, 0, 0));
                     AddToBlock(block, line(0, 0, 40, 0));
                     AddToBlock(block, line(40, 0, 40, 20));
@@ -672,6 +678,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.MotorBlock:
+                case ComponentType.AsynchronousMotor:
                 {
                     AddToBlock(block, ellipse(20, 60, 30, 30));
                     AddToBlock(block, line(15, 65, 15, 55));

@@ -3,6 +3,8 @@ namespace JaldeMex.Tests.Export
     using System;
     using System.IO;
     using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.SRP.Diagram;
@@ -10,6 +12,7 @@ namespace JaldeMex.Tests.Export
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.Export;
     using JaldeMex.Tests.ElectricalDataApi;
+    using JaldeMex.Tests.KernelController063;
     using Xunit;
 
     [Collection("RegulationArea")]
@@ -52,6 +55,61 @@ namespace JaldeMex.Tests.Export
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        /// <summary>The lines of each diagram component's DXF block, after exporting the network's diagram as 038 does.</summary>
+        private static ILookup<ComponentType, string[]> ExportBlocks(KernelNetworkScope project)
+        {
+            var diagram = new SingleLineDiagramData();
+            diagram.RegisterElectricalNetwork(project.Network, true);
+            diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
+            try
+            {
+                ExportDxf.ExportToDxf(diagram, path);
+                string[] lines = File.ReadAllLines(path).Select(line => line.Trim()).ToArray();
+                return diagram.ClonedBusinessComponents.Values.ToLookup(c => c.ComponentType,
+                    c => lines.SkipWhile(line => line != c.BusinessIdentifier.ToString()).TakeWhile(line => line != "ENDBLK").ToArray());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void EveryBlockKindsTransformersFusesSwitchesMotorsAndFeedersAreDrawnAsTheirSymbols()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.AddEveryBlockTheKernelBuilds();
+
+                ILookup<ComponentType, string[]> blocks = ExportBlocks(project);
+
+                // The diagram names them as 089 does; 037 read only another version's names (Transformer, Fuse,
+                // AutomaticSwitch, MotorBlock, Source) and drew each as its fallback: a frame holding its identifier.
+                var kinds = new[] { ComponentType.PowerTransformer, ComponentType.LVLVPowerTransformer, ComponentType.FuseCombinationUnit, ComponentType.Switch,
+                    ComponentType.AsynchronousMotor, ComponentType.MotorLoadCircuitBreaker, ComponentType.HVNetworkFeeder, ComponentType.LVNetworkFeeder };
+                Assert.All(kinds, kind => Assert.NotEmpty(blocks[kind]));
+                Assert.All(kinds.SelectMany(kind => blocks[kind].Select(block => new { kind, block })), c => Assert.True(c.block.Length > 1 && !c.block.Contains("TEXT"), c.kind.ToString()));
+            }
+        }
+
+        [Fact]
+        public void AStarDeltaMotorsBreakerIsDrawnWithItsStarAndDeltaContactors()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (AsynchronousMotor)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType).ElectricalComponents.Values.Single(c => c.ElectricalComponent is AsynchronousMotor).ElectricalComponent;
+                int direct = ExportBlocks(project)[ComponentType.MotorLoadCircuitBreaker].Single().Length;
+
+                // The kernel names the star-delta start StarDeltaAuto (037 drew these contactors for a Reversing start, which it never sets).
+                motor.StartupTypeOf.Value = MotorBlockStartUpTypeOf.StarDeltaAuto.ToString();
+                string[] starDelta = ExportBlocks(project)[ComponentType.MotorLoadCircuitBreaker].Single();
+
+                Assert.Equal(MotorBlockStartUpTypeOf.StarDeltaAuto.ToString(), motor.StartupTypeOf.Value);
+                Assert.True(starDelta.Length > direct);
             }
         }
     }

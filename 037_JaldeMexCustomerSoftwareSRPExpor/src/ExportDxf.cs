@@ -131,7 +131,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     componentType = ComponentType.ContactDDR;
                     networkComponentHasMotorAttachedAbove = electricalNetworkComponent.ElectricalNetworkComponentType ==
                                                             ElectricalNetworkComponentTypeEnumeration.ChangeoverD;
-                    if (asynchronousMotor.StartupTypeOf.Value == MotorBlockStartUpTypeOf.Reversing.ToString())
+                    if (asynchronousMotor.StartupTypeOf.Value == MotorBlockStartUpTypeOf.StarDeltaAuto.ToString())
                     {
                         networkComponentHasMotorAttachedAboveAndIsStartOrReversing = true;
                     }

@@ -116,5 +116,28 @@ namespace JaldeMex.Tests.ExportRapsodie
                 Assert.Equal(new[] { "ThR180", "160", "5" }, new[] { value("NF"), value("CDE_REGTH"), value("CDE_DEMAR") });
             }
         }
+
+        [Fact]
+        public void ExportElements_WritesAMotorsBreakerAsAMotorCircuitBreaker()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock motor = project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                FunctionalBlock load = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor) && project.Connect(busbar, load));
+                var exporter = new ExporterRapsodie();
+                NetLVSwitchboard switchboard = exporter.ListElements(project.Controller.CurrentProject).Single();
+
+                exporter.ExportElements(new List<NetLVSwitchboard> { switchboard }, this.folder);
+
+                // Each breaker's type, by the circuit it protects (the motor's was written a plain breaker:
+                // 076 read motor feeders under another version's block types, which no block carries).
+                string[][] lines = File.ReadAllLines(Path.Combine(this.folder, switchboard.Name + exporter.RapsodieExt)).Select(l => l.TrimEnd('\r').Split('\t')).ToArray();
+                Func<FunctionalBlock, string> type = block => lines.Single(l => l[2] == "TYPE" && l[0] == lines.First(n => n[2] == "LOCAL" && n[3] == block.Name.DisplayedValue)[0])[3];
+                Assert.Equal(new[] { "ECD_DISJMOTEUR", "ECD_DISJONCTEUR" }, new[] { type(motor), type(load) });
+            }
+        }
     }
 }

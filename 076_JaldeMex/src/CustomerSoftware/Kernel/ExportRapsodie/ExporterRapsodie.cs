@@ -317,7 +317,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ExportRapsodie
                                 // breakers. All other breakers are exported as plain breakers.
                                 if (cb.OwnerFunctionalBlock != null && (cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerPrimaryMotorFeeders || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerSecondaryMotorFeeders
                                 || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerPrimaryDynamicCompensationFeeders
-                                || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerSecondaryDynamicCompensationFeeders))
+                                || cb.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.TransformerSecondaryDynamicCompensationFeeders || cb.OwnerFunctionalBlock.IsMotorBlock()))
                                 {
                                     // Change device type for motor feeder
                                     this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "TYPE", "ECD_DISJMOTEUR", output.Id);

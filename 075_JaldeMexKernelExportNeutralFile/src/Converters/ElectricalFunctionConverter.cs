@@ -45,6 +45,9 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                 {
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeLoads:
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeAsynchronousMotor:
+                    case ElectricalNetworkComponentTypeEnumeration.NetLoad:
+                    case ElectricalNetworkComponentTypeEnumeration.NetAsynchronousMotor:
+                    case ElectricalNetworkComponentTypeEnumeration.NetBtsLighting:
 					// Share components are exported with the receiver role, next to loads and
 					// motors.
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeShare:
@@ -54,6 +57,10 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
 
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeSources:
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeGenerator:
+                    case ElectricalNetworkComponentTypeEnumeration.NetSource:
+                    case ElectricalNetworkComponentTypeEnumeration.NetSynchronousGenerator:
+                    case ElectricalNetworkComponentTypeEnumeration.NetLVNetworkFeeder:
+                    case ElectricalNetworkComponentTypeEnumeration.NetUps:
                     // Interface transformers and compensation are exported as sources, not
                     // converters. FindSourceType then leaves their subtype unspecified unless the
                     // object is a NetSource or NetUps.
@@ -66,18 +73,25 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeBts:
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeMediumVoltageCable:
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeLineResistance:
+                    case ElectricalNetworkComponentTypeEnumeration.NetBts:
+                    case ElectricalNetworkComponentTypeEnumeration.NetMVCable:
+                    case ElectricalNetworkComponentTypeEnumeration.NetCable:
                         newFunction.TransmissionFunction = new ElectricalFunction_Transmission();
                         FindTransmissionType(netComponent, newFunction);
                         break;
 
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeRowTransformer:
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypePowerTransformer:
+                    case ElectricalNetworkComponentTypeEnumeration.NetPowerTransformer:
+                    case ElectricalNetworkComponentTypeEnumeration.NetLVPowerTransformer:
                         newFunction.ConverterFunction = new ElectricalFunction_Converter();
                         FindConverterType(netComponent, newFunction);
                         break;
 
                     case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeDistribution:
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeBusBar:
+					case ElectricalNetworkComponentTypeEnumeration.NetBusbar:
+					case ElectricalNetworkComponentTypeEnumeration.NetBtsDistribution:
 					// The Coupler component type falls under distribution here. Only membership of
 					// a coupler block produces the coupling role.
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeCoupler:
@@ -91,12 +105,18 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeSoftStarter:
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeSwitchFuse:
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeSwitchLbs:
+					case ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker:
+					case ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit:
+					case ElectricalNetworkComponentTypeEnumeration.NetSwitch:
+					case ElectricalNetworkComponentTypeEnumeration.NetMVSwitchgear:
+					case ElectricalNetworkComponentTypeEnumeration.NetMVProtection:
 						newFunction.SwitchgearFunction = new ElectricalFunction_Switchgear();
                         FindProtection(newFunction);
                         break;
 
 					// Capacitors get an empty capacitor role with no subtype lookup.
 					case ElectricalNetworkComponentTypeEnumeration.ElectricalNetworkComponentTypeCapacitorCompensation:
+					case ElectricalNetworkComponentTypeEnumeration.NetCapacitor:
 						newFunction.CapacitorFunction = new ElectricalFunction_Capacitor();   
                         break;
                 }

@@ -94,6 +94,26 @@ namespace JaldeMex.Tests.ExportNeutralFile
         }
 
         [Fact]
+        public void ExportFile_GivesEachComponentsFunctionItsRoleByTheKernelsComponentType()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // Each function's role and type (every role was left out: 075 read another version's component types, which no component carries).
+                var roles = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Function" && e.Parent.Name.LocalName == "Functions")
+                    .Select(f => string.Join(" ", f.Elements().Where(r => r.Name.LocalName.EndsWith("Function", StringComparison.Ordinal)).Select(r => r.Name.LocalName + " " + (string)r.Attribute("Type")))).ToList();
+                File.Delete(path);
+                Assert.Equal(new[] { "ConverterFunction Transformer MV/LV", "DistributionFunction Busbar", "ReceiverFunction Motor", "SourceFunction MV source", "SwitchgearFunction ", "TransmissionFunction Cable" },
+                    roles.Distinct().OrderBy(r => r, StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
         public void ConstructorWritesTheVersionsOfTheEmbeddedSchemas()
         {
             var project = new ElectricalProject();

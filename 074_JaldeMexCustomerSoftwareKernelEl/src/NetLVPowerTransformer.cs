@@ -147,6 +147,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
         #region Miscellaneous management
         /// <summary>
+        /// Subscribe to electrical component events
+        /// </summary>
+        /// <param name="theExploitationModeId">The exploitation mode ID to check</param>
+        public override void SubscribeToElectricalComponentEvent(Guid theExploitationModeId)
+        {
+            base.SubscribeToElectricalComponentEvent(theExploitationModeId);
+            this.ElectricalComponent.Sr.PropertyChanged += new PropertyChangedEventHandler(Sr_PropertyChanged);
+            this.ElectricalComponent.VrInput.PropertyChanged += new PropertyChangedEventHandler(VrInput_PropertyChanged);
+            this.ElectricalComponent.Polarity.PropertyChanged += new PropertyChangedEventHandler(Polarity_PropertyChanged);
+            this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop.ValueChanged += new EventHandler(PowerDemandModifiedFlipFlop);
+        }
+
+        /// <summary>
         /// Unsubscribe to electrical component events
         /// </summary>
         /// <param name="theExploitationModeId">The exploitation mode ID to check</param>

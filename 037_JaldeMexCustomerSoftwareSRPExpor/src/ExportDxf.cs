@@ -250,6 +250,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.CircuitBreaker:
+                case ComponentType.LightingLoadCircuitBreaker:
                     bool hasRcd =
                         (electricalNetworkComponent as NetCircuitBreaker).ElectricalComponent.HasRcd
                             .Value;

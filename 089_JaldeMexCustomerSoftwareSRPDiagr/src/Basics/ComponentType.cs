@@ -185,7 +185,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Basics
         /// SurgeArrester block type
         /// </summary>
         SurgeArrester = 41,
-        AmpereMeterConnection,
+        AmpereMeterConnection = 43,
         Ats,
         AutomaticSwitch,
         AvrIndicatorConnection,

@@ -130,6 +130,23 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void ALightingCircuitsBreakerIsDrawnAsABreaker()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType);
+                project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+
+                ILookup<ComponentType, string[]> blocks = ExportBlocks(project);
+
+                // 089 names a lighting circuit's breaker LightingLoadCircuitBreaker (42), which an added member,
+                // AmpereMeterConnection, also took: 037 drew the breaker as that meter's bare frame.
+                Func<string[], string[]> drawing = block => block.Where(line => !Guid.TryParse(line, out _)).ToArray();
+                Assert.Equal(drawing(blocks[ComponentType.CircuitBreaker].Single()), drawing(blocks[ComponentType.LightingLoadCircuitBreaker].Single()));
+            }
+        }
+
+        [Fact]
         public void AStarDeltaMotorsBreakerIsDrawnWithItsStarAndDeltaContactors()
         {
             using (var project = new KernelNetworkScope())

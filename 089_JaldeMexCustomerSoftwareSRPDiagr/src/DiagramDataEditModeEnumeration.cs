@@ -14,10 +14,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         Reading,
 
         /// <summary>Named by the working screens (039).</summary>
-        CurveEditor = 2,
+        CurveEditor = Reading,
 
         /// <summary>Named by the working screens (039).</summary>
-        NetworkEditor = 3
+        NetworkEditor = Edition
     }
 
     /// <summary>

@@ -1049,8 +1049,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 
             conversionDictionary.Add("Diazed", "diazed");
 
-            conversionDictionary.Add("direct", "Direct");
-            conversionDictionary.Add("triangle", "StarDelta");
+            conversionDictionary.Add("direct", "DirectOnLine");
+            conversionDictionary.Add("triangle", "StarDeltaAuto");
 
             conversionDictionary.Add("variateur", "VariableSpeedDrive");
             conversionDictionary.Add("electronique", "SoftStarter");

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.Tests.ElectricalDataApi;
+using Xunit;
+
+namespace JaldeMex.Tests.Ecodial34Compatibility031
+{
+    /// <summary>
+    /// Component kinds of the older version's file beside the workshop's busbar and heater, imported as the converter
+    /// program does it: each reaches its block with the setting the file gives it.
+    /// </summary>
+    [Collection("RegulationArea")]
+    public class EcodialXmlComponentSettingsTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "ecodial031_" + Guid.NewGuid().ToString("N"));
+
+        public EcodialXmlComponentSettingsTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private static string Link(string upstream, string downstream)
+        {
+            return "<Connection IdComponent1=\"" + upstream + "\" IdComponent2=\"" + downstream + "\" PinType1=\"S\" PinType2=\"E\" />";
+        }
+
+        private T Imported<T>(string components, string connections) where T : ElectricalComponent
+        {
+            var controller = new KernelController();
+            bool result;
+            Ecodial031Samples.Import(controller, folder, Ecodial031Samples.Workshop(components, connections), out result);
+            Assert.True(result);
+            return controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Cast<FunctionalBlock>()
+                .SelectMany(b => b.SortedElectricalComponents()).Select(c => c.ElectricalComponent).OfType<T>().Single();
+        }
+
+        [Fact]
+        public void TransformerSourceTakesItsMvFuseProtection()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                string transformer = Ecodial031Samples.Component("T1", "TRANSFO", "1_Source", Ecodial031Samples.Property("HT_PCC", "double", "500000000"),
+                    Ecodial031Samples.Property("TR_RX", "double", "0.1"), Ecodial031Samples.Property("TR_XZ", "double", "0.995"), Ecodial031Samples.Property("HT_TF", "string", "FUSE"),
+                    Ecodial031Samples.Property("TR_UN", "double", "400"), Ecodial031Samples.Property("REGN", "string", "tns"), Ecodial031Samples.Property("TR_TYPE", "string", "immerge"));
+
+                MVSwitchgear switchgear = this.Imported<MVSwitchgear>(transformer + Ecodial031Samples.Cable("C1", "1_Source") + Ecodial031Samples.Breaker("Q1", "1_Source"),
+                    Link("T1", "C1") + Link("C1", "Q1") + Link("Q1", "B1"));
+
+                // 069 reads the fuse under this name for the PE's MV fault time (it refused every value but Generic and Relay).
+                Assert.Equal("FuseCombinationUnit", switchgear.ProtectionMVTypeOf.Value);
+                Assert.Equal(0.2, switchgear.ProtectionMVTime.Value);
+            }
+        }
+
+        [Fact]
+        public void SwitchTakesItsRemoteOpening()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                string link = Ecodial031Samples.Breaker("Q4", "4_Link") + Ecodial031Samples.Cable("C4", "4_Link") + Ecodial031Samples.Component("I4", "INTER", "4_Link",
+                    Ecodial031Samples.Property("PR_DR", "string", "false"), Ecodial031Samples.Property("DJ_TELECOMMANDE", "string", "false"), Ecodial031Samples.Property("SW_OUVERTURE", "string", "MX"));
+                string board = Ecodial031Samples.Component("B5", "BUSBAR", "5_Board2", Ecodial031Samples.Property("RC_POL", "string", "tetra"))
+                    + Ecodial031Samples.Cable("C6", "6_Oven") + Ecodial031Samples.Load("L6", "6_Oven");
+
+                Switch inter = this.Imported<Switch>(link + board, Link("B1", "Q4") + Link("Q4", "C4") + Link("C4", "I4") + Link("I4", "B5") + Link("B5", "C6") + Link("C6", "L6"));
+
+                // 069 reads it as HasRemoteOpeningTypeEnumeration.Yes (the list held Any alone, so the import threw).
+                Assert.Equal("Yes", inter.IsRemoteControl.Value);
+            }
+        }
+
+        [Fact]
+        public void MotorTakesItsStarDeltaStart()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                string motor = Ecodial031Samples.Breaker("Q4", "4_Pump") + Ecodial031Samples.Cable("C4", "4_Pump") + Ecodial031Samples.Component("M4", "MOTOR", "4_Pump",
+                    Ecodial031Samples.Property("RC_PUIS_MECA", "double", "22000"), Ecodial031Samples.Property("RC_TYPE_DEMARRAGE", "string", "triangle"), Ecodial031Samples.Property("RC_NBCIRCUITS", "short", "1"));
+
+                AsynchronousMotor pump = this.Imported<AsynchronousMotor>(motor, Link("B1", "Q4") + Link("Q4", "C4") + Link("C4", "M4"));
+
+                Assert.Equal(22000, pump.Pmr.Value);
+                // The kernel's star-delta start, as 066, 068 and 073 read it (the import wrote another version's StarDelta).
+                Assert.Equal("StarDeltaAuto", pump.StartupTypeOf.Value);
+            }
+        }
+    }
+}

@@ -1034,7 +1034,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             conversionDictionary.Add("tetra", "ThreePhasesNeutral");
             conversionDictionary.Add("tri", "ThreePhases");
             conversionDictionary.Add("bi", "TwoPhases");
-            conversionDictionary.Add("mono", "OnePhase");
+            conversionDictionary.Add("mono", "OnePhaseNeutral");
 
             conversionDictionary.Add("bs", "BS");
             conversionDictionary.Add("din", "DIN");

@@ -79,6 +79,21 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         }
 
         [Fact]
+        public void SingleSocketTakesItsPhaseAndNeutral()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                string socket = Ecodial031Samples.Breaker("Q4", "4_Desk") + Ecodial031Samples.Cable("C4", "4_Desk") + Ecodial031Samples.Component("S4", "PRISEDECOURANT", "4_Desk",
+                    Ecodial031Samples.Property("RC_IB", "double", "16"), Ecodial031Samples.Property("RC_POL", "string", "mono"), Ecodial031Samples.Property("RC_COS", "double", "0.8"), Ecodial031Samples.Property("RC_NBCIRCUITS", "short", "1"));
+
+                Socket desk = this.Imported<Socket>(socket, Link("B1", "Q4") + Link("Q4", "C4") + Link("C4", "S4"));
+
+                // The single phase the kernel's lists offer (the import wrote OnePhase, refused, so the socket stayed three-phase).
+                Assert.Equal("OnePhaseNeutral", desk.Polarity.Value);
+            }
+        }
+
+        [Fact]
         public void MotorTakesItsStarDeltaStart()
         {
             using (ElectricalDataApiCatalogueScope.Shipped())

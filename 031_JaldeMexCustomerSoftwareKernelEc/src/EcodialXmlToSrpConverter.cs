@@ -1034,7 +1034,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             conversionDictionary.Add("tetra", "ThreePhasesNeutral");
             conversionDictionary.Add("tri", "ThreePhases");
             conversionDictionary.Add("bi", "TwoPhases");
-            conversionDictionary.Add("mono", "OnePhase");
+            conversionDictionary.Add("mono", "OnePhaseNeutral");
 
             conversionDictionary.Add("bs", "BS");
             conversionDictionary.Add("din", "DIN");
@@ -1049,8 +1049,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 
             conversionDictionary.Add("Diazed", "diazed");
 
-            conversionDictionary.Add("direct", "Direct");
-            conversionDictionary.Add("triangle", "StarDelta");
+            conversionDictionary.Add("direct", "DirectOnLine");
+            conversionDictionary.Add("triangle", "StarDeltaAuto");
 
             conversionDictionary.Add("variateur", "VariableSpeedDrive");
             conversionDictionary.Add("electronique", "SoftStarter");

@@ -997,7 +997,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
         private static void drawDxfCircuitBreaker(Block block, NetCircuitBreaker netCircuitBreaker)
         {
             if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ToString() !=
-                SwitchgearChoice.D.ToString())
+                SwitchgearChoice.D.ToString() && netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ToString() != SwitchgearChoice.None.ToString())
             {
                 AddToBlock(block, line(20, 0, 20, 20));
                 AddToBlock(block, line(15, 5, 25, 15));
@@ -1014,7 +1014,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 
         private static void drawDxfFuseCombinationUnit(Block block, NetFuseCombinationUnit netFuse)
         {
-            if (netFuse.ElectricalComponent.ComponentChangeChoice.ToString() != SwitchgearChoice.D.ToString())
+            if (netFuse.ElectricalComponent.ComponentChangeChoice.ToString() != SwitchgearChoice.D.ToString() && netFuse.ElectricalComponent.ComponentChangeChoice.ToString() != SwitchgearChoice.None.ToString())
             {
                 AddToBlock(block, line(20, 0, 20, 5));
                 AddToBlock(block, line(10, 5, 20, 25));

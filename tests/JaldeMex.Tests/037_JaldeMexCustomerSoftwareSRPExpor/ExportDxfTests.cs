@@ -147,6 +147,29 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void ABreakerOrFuseMadeNoProtectionInTheGridIsDrawnAsAPlainLine()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Func<ComponentType, string> drawing = kind => string.Join("\n", ExportBlocks(project)[kind].Single().Where(line => !Guid.TryParse(line, out _)));
+                string breaker = drawing(ComponentType.CircuitBreaker), fuse = drawing(ComponentType.FuseCombinationUnit);
+
+                // The grid's "No protection" is carried as None; 037 drew a plain line only for another version's D.
+                foreach (Type device in new[] { typeof(NetCircuitBreaker), typeof(NetFuseCombinationUnit) })
+                {
+                    project.Network.FunctionalBlocks.Values.SelectMany(b => b.ElectricalComponents.Values).Single(c => c.GetType() == device).ElectricalComponent.ComponentChangeChoice.DisplayedValue = "No protection";
+                }
+
+                string plainLine = "LWPOLYLINE\n8\n0\n62\n0\n90\n2\n70\n1\n10\n20.0\n20\n0.0\n10\n20.0\n20\n-60.0";
+                Assert.All(new[] { breaker, fuse }, before => Assert.DoesNotContain(plainLine, before));
+                Assert.All(new[] { ComponentType.CircuitBreaker, ComponentType.FuseCombinationUnit }, kind => Assert.Contains(plainLine, drawing(kind)));
+                Assert.All(new[] { ComponentType.CircuitBreaker, ComponentType.FuseCombinationUnit }, kind => Assert.Single(drawing(kind).Split("LWPOLYLINE").Skip(1)));
+            }
+        }
+
+        [Fact]
         public void AStarDeltaMotorsBreakerIsDrawnWithItsStarAndDeltaContactors()
         {
             using (var project = new KernelNetworkScope())

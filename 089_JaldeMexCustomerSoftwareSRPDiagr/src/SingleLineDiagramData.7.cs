@@ -415,6 +415,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         {
             Dictionary<WiringSystemChoice, VisualDirectLink> kernelToVisualDirectLinkOfMapping = new Dictionary<WiringSystemChoice, VisualDirectLink>{
 				{WiringSystemChoice.DirectLink, VisualDirectLink.DirectLink}, 
+				{WiringSystemChoice.None, VisualDirectLink.DirectLink},
                 {WiringSystemChoice.Cable, VisualDirectLink.Cable},
 				{WiringSystemChoice.Bts, VisualDirectLink.Bts}};
             return kernelToVisualDirectLinkOfMapping;

@@ -92,6 +92,34 @@ namespace JaldeMex.Tests.Diagram
         }
 
         [Fact]
+        public void ACableMadeADirectLinkInTheGridIsDrawnAsADirectLink()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                NetCable cable = project.Network.FunctionalBlocks.Values.Single().ElectricalComponents.Values.OfType<NetCable>().Single();
+                var visuals = new List<VisualDirectLink>();
+                diagram.SingleLineDiagramDataComponentVisualChanged += (s, e) =>
+                {
+                    if (e.VisualChangedType == VisualChangedType.DirectLink && e.BusinessComponent.BusinessIdentifier == cable.ElectricalComponent.Id)
+                    {
+                        visuals.Add(e.VisualDirectLink);
+                    }
+                };
+
+                // The grid's "Direct link" is carried as None, which the diagram's map did not hold: the change drew nothing, the redraw threw.
+                cable.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Direct link";
+                Assert.Equal(VisualDirectLink.DirectLink, Assert.Single(visuals.Distinct()));
+                visuals.Clear();
+                diagram.UpdateDynamicVisualStyle();
+                Assert.Equal(new[] { VisualDirectLink.DirectLink }, visuals);
+            }
+        }
+
+        [Fact]
         public void ADeviceWithNoProtectionIsDrawnUnprotected()
         {
             using (var project = new KernelController063.KernelNetworkScope())

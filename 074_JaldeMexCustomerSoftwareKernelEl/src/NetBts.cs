@@ -84,8 +84,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             get
             {
                 // A direct link is recognised only by the component's change choice holding the
-                // LINK name of WiringSystemChoice; any other value counts as a sized busbar.
-                if (this.ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.LINK.ToString())
+                // LINK name of WiringSystemChoice or None (the grid's Direct link); any other value counts as a sized busbar.
+                if (this.ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.LINK.ToString() || this.ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.None.ToString())
                     return true;
                 return false;
             }

@@ -107,7 +107,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 // The choice is stored as a string, so it is compared with the enum name. A choice
                 // of any other value, including empty, means the cable is not a direct link.
-                if (ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.DirectLink.ToString())
+                if (ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.DirectLink.ToString() || ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.None.ToString())
                     return true;
                 else
                     return false;

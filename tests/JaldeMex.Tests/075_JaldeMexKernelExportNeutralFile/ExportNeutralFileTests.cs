@@ -146,6 +146,32 @@ namespace JaldeMex.Tests.ExportNeutralFile
         }
 
         [Fact]
+        public void ExportFile_LeavesOutACableOrBuswayMadeADirectLinkInTheGrid()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var busway = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[1], busway));
+                // The grid's "Direct link" is carried as None; 074's direct-link tests read another version's DirectLink and LINK.
+                foreach (var load in new[] { (LoadBlock)blocks.Last(), busway })
+                {
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                    load.ElectricalComponents.Values.Single(c => c.ElectricalComponent is JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cable || c.ElectricalComponent is JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Bts).ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Direct link";
+                }
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // Only the source's cable is written; the direct links were written as a cable and a busway.
+                var functions = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "TransmissionFunction").Select(f => (string)f.Attribute("Type")).ToList();
+                File.Delete(path);
+                Assert.Equal(new[] { "Cable" }, functions);
+            }
+        }
+
+        [Fact]
         public void ConstructorWritesTheVersionsOfTheEmbeddedSchemas()
         {
             var project = new ElectricalProject();

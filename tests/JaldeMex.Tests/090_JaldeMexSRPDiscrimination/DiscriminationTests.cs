@@ -153,3 +153,30 @@ namespace JaldeMex.Tests.Discrimination
         }
     }
 }
+
+namespace JaldeMex.Tests.Discrimination
+{
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
+    using JaldeMex.SRP.Discrimination;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+
+    /// <summary>The breaking capacity of a breaker of the shipped catalogue, under the standard
+    /// its list names.</summary>
+    [Collection("RegulationArea")]
+    public class DiscriminationBreakingCapacityTests
+    {
+        [Fact]
+        public void AnIndustrialBreakerGivesItsIcu()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("InternationalIec"))
+            {
+                var manager = new DiscriminationManagerEnhanced();
+                var breaker = new CircuiBreakerDevice("CaseB", "CaseB250", 250, PolesTypeEnum.Poles_3P3d, "E250", 250, null);
+
+                // The list names the standard Industrial; such a breaker has an Icu and no Icn.
+                Assert.Equal(36000.0, manager.GetBreakingCapacity(breaker, "Industrial", 400));
+            }
+        }
+    }
+}

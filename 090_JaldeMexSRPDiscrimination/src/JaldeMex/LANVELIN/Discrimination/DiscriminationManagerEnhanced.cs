@@ -270,8 +270,8 @@ namespace JaldeMex.SRP.Discrimination
             SwitchgearStandardTypeOf standardType = GetValueToStandardType(standard);
             CircuitBreakerSolution upStreamDeviceSolution = SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(circuitBreakerDeviceUp, standardType, voltage) as CircuitBreakerSolution;
 
-            // IEC devices report Icu; any other standard reports Icn.
-            if (standardType == SwitchgearStandardTypeOf.IEC)
+            // Industrial (IEC) devices report Icu; any other standard reports Icn.
+            if (standardType == SwitchgearStandardTypeOf.Industrial)
                 return ((ElectricalPropertyTyped<double>)upStreamDeviceSolution.IBreakDevice.CircuitBreakerComponent.Icu).Value;
             return ((ElectricalPropertyTyped<double>)upStreamDeviceSolution.IBreakDevice.CircuitBreakerComponent.Icn).Value;
         }

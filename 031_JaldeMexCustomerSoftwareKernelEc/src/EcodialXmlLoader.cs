@@ -1058,11 +1058,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 							// is then locked against later edits.
 							if (ecodialXmlEquipement.IsUpsMutualize)
 							{
-								ups.R1R2Connection.Value = UpsR1R2Connection.DoubleConversion.ToString();
+								ups.R1R2Connection.Value = UpsR1R2Connection.Mutualized.ToString();
 							}
 							else
 							{
-								ups.R1R2Connection.Value = UpsR1R2Connection.SingleConversion.ToString();
+								ups.R1R2Connection.Value = UpsR1R2Connection.Separated.ToString();
 							}
 
 							ups.R1R2Connection.IsLocked = true;

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.Tests.ElectricalDataApi;
@@ -106,6 +108,38 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 Assert.Equal(22000, pump.Pmr.Value);
                 // The kernel's star-delta start, as 066, 068 and 073 read it (the import wrote another version's StarDelta).
                 Assert.Equal("StarDeltaAuto", pump.StartupTypeOf.Value);
+            }
+        }
+
+        [Fact]
+        public void UpsOfTheOtherSourceApplicationTakesItsMutualizedInputs()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                string busbar = Ecodial031Samples.Property("RC_POL", "string", "tetra") + Ecodial031Samples.Property("BB_KS", "double", "1") + Ecodial031Samples.Property("REGN", "string", "tns");
+                string load = Ecodial031Samples.Load("L5", "5_Server").Replace("</Component>", Ecodial031Samples.Property("RC_KU", "double", "1") + Ecodial031Samples.Property("RC_PUI", "double", "8000") + "</Component>");
+                string file = "<Network Name=\"Server room\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                    + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", busbar) + Ecodial031Samples.Component("U4", "UPS", "4_Ups", Ecodial031Samples.Property("RC_PUI", "double", "20000"))
+                    + Ecodial031Samples.Component("B6", "BUSBAR", "6_Safe", busbar) + Ecodial031Samples.Breaker("Q5", "5_Server") + Ecodial031Samples.Cable("C5", "5_Server") + load
+                    + "</ListeComponents><ListeConnections>" + Link("B1", "U4") + Link("U4", "B6") + Link("B6", "Q5") + Link("Q5", "C5") + Link("C5", "L5") + "</ListeConnections></Network>";
+                var controller = new KernelController();
+                bool result;
+                try
+                {
+                    Ecodial031Samples.Import(controller, folder, file, out result);
+                }
+                finally
+                {
+                    // The file's source application stays in a static of 031 for the next imports: give it back its start value.
+                    typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+                }
+
+                Assert.True(result);
+                Ups ups = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Cast<FunctionalBlock>()
+                    .SelectMany(b => b.SortedElectricalComponents()).Select(c => c.ElectricalComponent).OfType<Ups>().Single();
+                // One supply for both inputs, under the name 066, 069 and 074 read and 071's list offers (031 wrote another version's
+                // DoubleConversion, locked: the UPS counted as neither mutualized nor separated).
+                Assert.Equal("Mutualized", ups.R1R2Connection.Value);
             }
         }
     }

@@ -17,8 +17,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerati
         PM = 6,
         Parallel = 8,
         R1R21 = 9,
-        ExclusiveR1 = 10,
-        SingleConversion,
-        DoubleConversion
+        ExclusiveR1 = 10
     }
 }

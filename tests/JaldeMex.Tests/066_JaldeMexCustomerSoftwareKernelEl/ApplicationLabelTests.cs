@@ -6,6 +6,7 @@ namespace JaldeMex.Tests.ElectricalEquipment
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.Tests.KernelController063;
     using Xunit;
@@ -34,6 +35,20 @@ namespace JaldeMex.Tests.ElectricalEquipment
                 Assert.Contains("Motor", shown);
                 Assert.All(shown, text => Assert.DoesNotContain("EC.SWG.ATT.ApplicationTypeOf", text));
             }
+        }
+
+        [Fact]
+        public void TheNeutralAndTheRcdThatASizingMessageNamesShowTheirText()
+        {
+            // The neutral ratios 069 wishes a breaker for (its wiring system's, or none: "…Error.PoleNumbers"), and the RCD
+            // classes and implementations 067 asks for ("Sizing.RCD.Error.NoRcdForClass" …): 071's lists, Any as A2.
+            var values = new object[]
+            {
+                NeutralPhaseRatioEnum.Full, NeutralPhaseRatioEnum.Half, NeutralPhaseRatioEnum.Reduced, NeutralPhaseRatioEnum.System3P3Wire,
+                RcdClass.A2, RcdClass.AC, RcdClass.A, RcdImplementation.Any, RcdImplementation.MultiFunctionsTesysU, RcdImplementation.Separated,
+            };
+
+            Assert.All(values, value => Assert.DoesNotContain("EC.", ((ElectricalProperty)ElectricalPropertyBuilder.Build(value)).ToString()));
         }
     }
 }

@@ -390,7 +390,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     SizingMessage lockDeletedMessage = new SizingMessage(electricalNetworkComponent.Id, Guid.Empty,
                                         "CTRL.USECASE.OPENPROJECT.WARNING.SRUNLOCKED",
                                         ParentController.MessagesLocalizer, srCopy, electricalNetworkComponent.Name);
-                                    lockDeletedMessage.Criticity = MessageCriticity.WARNING;
+                                    lockDeletedMessage.Criticity = MessageCriticity.Warning;
                                     lockDeletedMessage.SetContext(electricalNetworkComponent.Id);
                                     SendUseCaseMessage(lockDeletedMessage, MessageBehavior.SHOW_ERROR);
                                 }

@@ -135,6 +135,39 @@ namespace JaldeMex.Tests.KernelController063
         /// The open recomputes each component's demand from its output terminals: the MV/LV transformer's
         /// carries the LV demand, so the reopened transformer keeps its choice (it read its MV rated current).
         /// </summary>
+        /// <summary>
+        /// A project whose transformer is locked at a rating the catalogue no longer offers opens with the transformer freed
+        /// and a warning under the criticity the alarms list reads (063 sent another version's WARNING, which 039's alarms
+        /// cannot name and do not sort).
+        /// </summary>
+        [Fact]
+        public void AReopenedTransformerLockedAtARatingNoLongerOfferedIsFreedWithAWarning()
+        {
+            var stream = new MemoryStream();
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType);
+                var rating = project.Controller.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().ElectricalComponent.Sr;
+                rating.Value = 123456.0;
+                rating.IsLocked = true;
+                Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
+                stream.Position = 0;
+                var sent = new System.Collections.Generic.List<LocalizedMessage>();
+                EventHandler<MessageEventArgs> record = (sender, e) => sent.AddRange(e.Messages);
+                MessagesNotifier.Instance.MessagesAdded += record;
+                try
+                {
+                    Assert.True(((UseCaseOpenProject)new KernelController().GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));
+                }
+                finally
+                {
+                    MessagesNotifier.Instance.MessagesAdded -= record;
+                }
+
+                Assert.Equal(MessageCriticity.Warning, sent.Single(m => m.Identifier == "CTRL.USECASE.OPENPROJECT.WARNING.SRUNLOCKED").Criticity);
+            }
+        }
+
         [Fact]
         public void AReopenedTransformerCarriesTheSameDemandAndKeepsItsPower()
         {

@@ -68,8 +68,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                         string type = property.Parent.Attribute("name").Value;
                         string owner = source == "DisplaySolution" ? (type.EndsWith("Load") || type == "Lighting" || type == "Socket" ? "Load" : type) + "DisplayResult"
                             : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : type;
-                        // A switch's state is read from the component's state in the mode shown.
-                        Type ownerType = property.Attribute("name").Value == "IsClosed" ? typeof(IExploitationModeSwitch) : KernelType(owner);
+                        // A switch's state and a UPS's R1 are read from the component's state in the mode shown.
+                        Type ownerType = property.Attribute("name").Value == "IsClosed" ? typeof(IExploitationModeSwitch) : property.Attribute("name").Value == "IsR1Closed" ? typeof(IExploitationNetUps) : KernelType(owner);
                         Assert.True(ElectricalProperty.GetMostSpecificProperty(ownerType, property.Attribute("name").Value) != null || ownerType.GetProperty(property.Attribute("name").Value) != null, owner + "." + property.Attribute("name").Value);
                     }
                 }
@@ -178,6 +178,27 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                         Assert.Equal(double.Parse(row.Item3, System.Globalization.CultureInfo.InvariantCulture), shown(backup));
                         Assert.NotEqual(shown(backup), shown(main));
                     }
+                }
+            }
+        }
+
+        [Fact]
+        public void AUpsR1_IsARowOfTheGridAndTheTree_WhoseCheckBoxOpensItInTheOperatingModeShown()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetUps ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType).ElectricalComponents.Values.OfType<NetUps>().Single();
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+
+                // The R1 cell of the backup mode, clicked open (no file listed it: the UPS showed its polarity and earthing alone).
+                var row = new ElectricalPropertyData("IsR1Closed", "Entry", null, null, null, null);
+                row.DataSource = ElectricalPropertyTools.GetPropertyFromName(ups, row, backup);
+                row.SetChecked(false);
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    Assert.Equal(new[] { "True", "False" }, new[] { main, backup }.Select(mode => Rows(presenter, ups, project, mode)[".IsR1Closed"]));
                 }
             }
         }

@@ -719,14 +719,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 return;
             }
-            ItemState state = this.AlarmTask().Layout.GetState(alarms);
+            IUserLayout<IUserView> layout = this.AlarmTask().Layout;
+            ItemState state = layout.GetState(alarms);
             if (show && state == ItemState.Hidden)
             {
-                this.AlarmTask().Layout.SetState(alarms, ItemState.Normal);
+                layout.SetState(alarms, ItemState.Normal);
             }
             else if (!show && state != ItemState.Hidden && state != ItemState.Maximized)
             {
-                this.AlarmTask().Layout.SetState(alarms, ItemState.Hidden);
+                layout.SetState(alarms, ItemState.Hidden);
             }
         }
 

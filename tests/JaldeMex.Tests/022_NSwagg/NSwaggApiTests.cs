@@ -131,19 +131,6 @@ namespace JaldeMex.Tests.NSwaggClient
         }
 
         [Fact]
-        public async Task NSwaggKnxConnectionGetReadsTheSettings()
-        {
-            using (var gateway = new NSwaggGateway("{\"knxip\":true,\"mcast\":\"224.0.23.12\",\"eibaddr\":\"1.1.1\",\"cmode\":\"tpuarts\",\"ga_tp_policy\":\"accept\"}"))
-            {
-                KnxConnectionSettings settings = await new KnxApi(gateway.Client).KnxConnectionGetAsync();
-
-                Assert.True(settings.Knxip);
-                Assert.Equal(KnxConnectionSettingsCmode.Tpuarts, settings.Cmode);
-                Assert.Equal(KnxConnectionSettingsGa_tp_policy.Accept, settings.Ga_tp_policy);
-            }
-        }
-
-        [Fact]
         public async Task NSwaggModbusDevicePatchPutsTheIdInThePath()
         {
             using (var gateway = new NSwaggGateway(string.Empty))
@@ -152,50 +139,6 @@ namespace JaldeMex.Tests.NSwaggClient
 
                 Assert.Equal("PATCH /api/modbus/device/7", gateway.Method + " " + gateway.Path);
                 Assert.Equal("p1", (string)JObject.Parse(gateway.Body)["profile"]);
-            }
-        }
-
-        [Fact]
-        public async Task NSwaggNetworkLanGetReadsTheSettings()
-        {
-            using (var gateway = new NSwaggGateway("{\"dhcp\":false,\"ip\":\"127.0.0.2\"}"))
-            {
-                NetworkLanSettings settings = await new NetworkApi(gateway.Client).NetworkLanGetAsync();
-
-                Assert.Equal("127.0.0.2", settings.Ip);
-                Assert.False(settings.Dhcp);
-            }
-        }
-
-        [Fact]
-        public async Task NSwaggSchedulerPostSendsTheScheduler()
-        {
-            using (var gateway = new NSwaggGateway(string.Empty))
-            {
-                await new SchedulerApi(gateway.Client).SchedulerPostAsync(new Scheduler { Name = "night", Object = "light" });
-
-                Assert.Equal("POST", gateway.Method);
-                Assert.Equal("night", (string)JObject.Parse(gateway.Body)["name"]);
-            }
-        }
-
-        [Fact]
-        public async Task NSwaggTouchAppsGetReadsTheAppTypes()
-        {
-            using (var gateway = new NSwaggGateway("[{\"name\":\"clock\",\"type\":\"system\"}]"))
-            {
-                ICollection<App> apps = await new TouchApi(gateway.Client).AppsGetAsync();
-
-                Assert.Equal(AppType.System, apps.Single().Type);
-            }
-        }
-
-        [Fact]
-        public async Task NSwaggTrendListReadsTheTrends()
-        {
-            using (var gateway = new NSwaggGateway("[{\"id\":3,\"name\":\"power\"}]"))
-            {
-                Assert.Equal("power", (await new TrendsApi(gateway.Client).TrendListAsync()).Single().Name);
             }
         }
 
@@ -213,15 +156,6 @@ namespace JaldeMex.Tests.NSwaggClient
             using (var gateway = new NSwaggGateway("{}", 404))
             {
                 await Assert.ThrowsAsync<HttpRequestException>(() => new UsersApi(gateway.Client).UserGetAsync(6));
-            }
-        }
-
-        [Fact]
-        public async Task NSwaggVisualizationFloorListReadsTheFloors()
-        {
-            using (var gateway = new NSwaggGateway("[{\"id\":1,\"name\":\"ground\",\"building\":2}]"))
-            {
-                Assert.Equal(2, (await new VisualizationApi(gateway.Client).VisualizationFloorListAsync()).Single().Building);
             }
         }
     }

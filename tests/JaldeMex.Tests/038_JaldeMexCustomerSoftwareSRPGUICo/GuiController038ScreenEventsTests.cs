@@ -103,11 +103,15 @@ namespace JaldeMex.Tests.GuiController038
         /// <summary>
         /// The start page's Open of a file that is no project: the start page leaves the failure's reason to the open use
         /// case (it skips its own dialog when a PersistenceObject message is listed), which shows it through the shell's
-        /// dialog (its messages were kept in a list nothing read, and the start page hides the alarms).
+        /// dialog (its messages were kept in a list nothing read, and the start page hides the alarms). The failed Open
+        /// leaves the screens and the kernel on the same project: the open use case clears the session (038, first
+        /// commit), as 063 clears its own project when it refuses a file (063 threw before that, so the kernel kept the
+        /// previous network while the session held none).
         /// </summary>
         [Fact]
         public void AFileThatIsNoProject_IsRefusedWithItsReasonInTheShellsDialog()
         {
+            this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
             var shown = new List<string>();
             this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => shown.Add(e.DialogInformation.Instruction), Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
@@ -117,29 +121,6 @@ namespace JaldeMex.Tests.GuiController038
                 Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
 
                 Assert.Contains("could not be loaded", Assert.Single(shown));
-            }
-            finally
-            {
-                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(file)));
-                File.Delete(file);
-            }
-        }
-
-        /// <summary>
-        /// A failed Open leaves the screens and the kernel on the same project: the open use case clears the session
-        /// (038, first commit), as 063 clears its own project when it refuses a file; a file that is no project made 063
-        /// throw before that, so the kernel kept the previous network while the session held none.
-        /// </summary>
-        [Fact]
-        public void AFileThatIsNoProject_LeavesTheKernelWithoutThePreviousProjectAsTheScreens()
-        {
-            this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
-            File.WriteAllText(file, "not a project");
-            try
-            {
-                Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
-
                 Assert.Null(Session.CurrentKernelProject);
                 Assert.Null(Session.KernelController.CurrentProject);
             }

@@ -45,7 +45,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// by its polarity: each polarity the kernel gives a protective device has its case in the presenter.
         /// </summary>
         [Theory]
-        [InlineData("3P+N")]
+        // A 3P load makes its source's breaker 3P too; behind a 1P+N load the source's breaker stays 3P+N.
         [InlineData("3P")]
         [InlineData("1P+N")]
         public void TheShortCircuitsShownFollowThePolaritiesOfTheKernelsProtections(string loadPolarity)

@@ -181,17 +181,15 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
     [Collection("RegulationArea")]
     public class SwitchChoiceTests
     {
-        [Theory]
-        // In TN-C the 3P+N switch breaks 3 poles; in TN-S, the default, 069's pole list asks 4 (the catalogue's switches
-        // were all 3-pole, so it found none: NoSwitchForPoleCurrentAndVoltage).
-        [InlineData("TN-C", 3)]
-        [InlineData("TN-S", 4)]
-        public void ASwitchWithNoPreferenceForItsBreakingTakesTheCatalogueSwitchOfItsCurrent(string earthing, int poles)
+        [Fact]
+        // In TN-S 069's pole list asks 4 poles of the 3P+N switch first (the catalogue's switches were all
+        // 3-pole, so it found none: NoSwitchForPoleCurrentAndVoltage); TN-C's 3 poles are the pole rule's test above.
+        public void ASwitchWithNoPreferenceForItsBreakingTakesTheCatalogueSwitchOfItsCurrent()
         {
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TN-S";
                 FunctionalBlock interconnection = project.Add(FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType);
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 FunctionalBlock load = project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
@@ -218,7 +216,7 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 // switch is, so none above 125 A was offered (NoBreakingVisibilityForCurrentAndVoltage).
                 Assert.Equal(200000 / (Math.Sqrt(3) * 400 * 0.8), calculation.SizingWishes.ISizePhase, 6);
                 var solution = (CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.SwitchSolution)controller.ComponentSizingResult.CurrentSolution;
-                Assert.Equal(new object[] { "SwCase630", poles }, new object[] { solution.Designation, solution.InterruptedPoles });
+                Assert.Equal(new object[] { "SwCase630", 4 }, new object[] { solution.Designation, solution.InterruptedPoles });
             }
         }
     }

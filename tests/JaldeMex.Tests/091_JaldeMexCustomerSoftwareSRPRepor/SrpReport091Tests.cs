@@ -152,7 +152,7 @@ namespace JaldeMex.Tests.SrpReport091
         /// (the switch read other names alone, carried by none, and gave "NA"), and each polarity name is its own value.
         /// </summary>
         [Theory]
-        [InlineData("3P+N")]
+        // A 3P load makes its source's breaker 3P too; behind a 1P+N load the source's breaker stays 3P+N.
         [InlineData("3P")]
         [InlineData("1P+N")]
         public void ResolveIkName_NamesTheShortCircuitsOfEachPolarityTheKernelGivesAProtection(string loadPolarity)

@@ -10,8 +10,8 @@ using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
 namespace JaldeMex.CustomerSoftware.Pace.ContactGui
 {
     /// <summary>
-    /// Edits a <see cref="Person"/> or a <see cref="Company"/>: name, work phone and work address, plus first
-    /// name, mobile phone and work e-mail for a person.
+    /// Edits a <see cref="Person"/> or a <see cref="Company"/>: name, work phone and work address, plus title, first
+    /// name, mobile phone and work e-mail for a person and the web site for a company.
     /// </summary>
     public class ContactControl : UserControl
     {
@@ -74,10 +74,17 @@ namespace JaldeMex.CustomerSoftware.Pace.ContactGui
             Person person = contact as Person;
             if (person != null)
             {
+                AddField("Title", () => person.Title, v => person.Title = v);
                 AddField("First name", () => person.FirstName, v => person.FirstName = v);
             }
 
             AddField("Name", () => contact.Name, v => contact.Name = v);
+            Company company = contact as Company;
+            if (company != null)
+            {
+                AddField("Web site", () => company.Website == null ? null : company.Website.Uri, v => company.Website = v.Length == 0 ? null : new UriAddress(v, false));
+            }
+
             AddField("Phone", () => Phone(contact, PhoneNumber.Work), v => SetPhone(contact, PhoneNumber.Work, v));
 
             if (person != null)
@@ -95,6 +102,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ContactGui
             AddField("Street", () => WorkAddress(contact, a => a.Street), v => SetWorkAddress(contact, a => a.Street = v));
             AddField("Zip code", () => WorkAddress(contact, a => a.ZipCode), v => SetWorkAddress(contact, a => a.ZipCode = v));
             AddField("City", () => WorkAddress(contact, a => a.Locality), v => SetWorkAddress(contact, a => a.Locality = v));
+            AddField("State", () => WorkAddress(contact, a => a.Region), v => SetWorkAddress(contact, a => a.Region = v));
             AddField("Country", () => WorkAddress(contact, a => a.Country), v => SetWorkAddress(contact, a => a.Country = v));
         }
 

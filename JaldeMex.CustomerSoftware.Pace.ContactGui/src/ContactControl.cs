@@ -74,7 +74,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ContactGui
             Person person = contact as Person;
             if (person != null)
             {
-                AddField("Title", () => person.Title, v => person.Title = v);
+                AddField("Title", () => person.Title, v => person.Title = v, false);
                 AddField("First name", () => person.FirstName, v => person.FirstName = v);
             }
 
@@ -82,7 +82,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ContactGui
             Company company = contact as Company;
             if (company != null)
             {
-                AddField("Web site", () => company.Website == null ? null : company.Website.Uri, v => company.Website = v.Length == 0 ? null : new UriAddress(v, false));
+                AddField("Web site", () => company.Website == null ? null : company.Website.Uri, v => company.Website = v.Length == 0 ? null : new UriAddress(v, false), false);
             }
 
             AddField("Phone", () => Phone(contact, PhoneNumber.Work), v => SetPhone(contact, PhoneNumber.Work, v));
@@ -102,23 +102,23 @@ namespace JaldeMex.CustomerSoftware.Pace.ContactGui
             AddField("Street", () => WorkAddress(contact, a => a.Street), v => SetWorkAddress(contact, a => a.Street = v));
             AddField("Zip code", () => WorkAddress(contact, a => a.ZipCode), v => SetWorkAddress(contact, a => a.ZipCode = v));
             AddField("City", () => WorkAddress(contact, a => a.Locality), v => SetWorkAddress(contact, a => a.Locality = v));
-            AddField("State", () => WorkAddress(contact, a => a.Region), v => SetWorkAddress(contact, a => a.Region = v));
+            AddField("State", () => WorkAddress(contact, a => a.Region), v => SetWorkAddress(contact, a => a.Region = v), false);
             AddField("Country", () => WorkAddress(contact, a => a.Country), v => SetWorkAddress(contact, a => a.Country = v));
         }
 
-        private void AddField(string label, Func<string> read, Action<string> write)
+        private void AddField(string label, Func<string> read, Action<string> write, bool required = true)
         {
             int row = grid.RowDefinitions.Count;
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            var text = new TextBlock { Text = ShowRequiredFields ? label + " *" : label, Margin = new Thickness(2), VerticalAlignment = VerticalAlignment.Center };
+            var text = new TextBlock { Text = ShowRequiredFields && required ? label + " *" : label, Margin = new Thickness(2), VerticalAlignment = VerticalAlignment.Center };
             var box = new TextBox { Text = read() ?? string.Empty, Margin = new Thickness(2) };
             box.TextChanged += (s, e) =>
             {
                 write(box.Text);
-                MarkRequired(box);
+                MarkRequired(box, required);
             };
-            MarkRequired(box);
+            MarkRequired(box, required);
 
             Grid.SetRow(text, row);
             Grid.SetRow(box, row);
@@ -127,9 +127,9 @@ namespace JaldeMex.CustomerSoftware.Pace.ContactGui
             grid.Children.Add(box);
         }
 
-        private void MarkRequired(TextBox box)
+        private void MarkRequired(TextBox box, bool required)
         {
-            box.BorderBrush = ShowRequiredFields && box.Text.Length == 0 ? Brushes.Red : SystemColors.ControlDarkBrush;
+            box.BorderBrush = ShowRequiredFields && required && box.Text.Length == 0 ? Brushes.Red : SystemColors.ControlDarkBrush;
         }
 
         private static string Phone(Contact contact, string key)

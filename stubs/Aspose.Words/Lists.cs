@@ -4,6 +4,5 @@ namespace Aspose.Words.Lists
     /// <summary>List formatting of a paragraph.</summary>
     public class ListFormat
     {
-        public bool IsListItem { get; set; }
     }
 }

@@ -42,16 +42,6 @@ namespace Aspose.Words
             }
         }
 
-        public Node PreviousSibling
-        {
-            get
-            {
-                if (parent == null) return null;
-                int i = parent.children.IndexOf(this);
-                return i > 0 ? parent.children[i - 1] : null;
-            }
-        }
-
         public virtual bool IsComposite { get { return false; } }
 
         public void Remove()
@@ -137,11 +127,6 @@ namespace Aspose.Words
         public Node AppendChild(Node newChild)
         {
             return InsertAt(children.Count, newChild);
-        }
-
-        public Node PrependChild(Node newChild)
-        {
-            return InsertAt(0, newChild);
         }
 
         public Node InsertBefore(Node newChild, Node refChild)

@@ -23,8 +23,6 @@ namespace Aspose.Words.Tables
 
         public Row FirstRow { get { return (Row)GetChildNodes(NodeType.Row, false).ToList().Find(n => true); } }
 
-        public Row LastRow { get { return (Row)GetChildNodes(NodeType.Row, false).ToList().FindLast(n => true); } }
-
         public override bool Accept(DocumentVisitor visitor)
         {
             return AcceptComposite(visitor, () => visitor.VisitTableStart(this), () => visitor.VisitTableEnd(this));
@@ -47,8 +45,6 @@ namespace Aspose.Words.Tables
         public override NodeType NodeType { get { return NodeType.Row; } }
 
         public CellCollection Cells { get { return new CellCollection(this); } }
-
-        public Cell FirstCell { get { return (Cell)FirstChild; } }
 
         public Table ParentTable { get { return ParentNode as Table; } }
 
@@ -86,8 +82,6 @@ namespace Aspose.Words.Tables
         public override NodeType NodeType { get { return NodeType.Cell; } }
 
         public CellFormat CellFormat { get { return cellFormat; } }
-
-        public Row ParentRow { get { return ParentNode as Row; } }
 
         internal override Node CloneTo(DocumentBase doc, bool deep)
         {

@@ -1,7 +1,7 @@
 namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore.UserNotification
 {
     /// <summary>
-    /// One line of a report: its level, its text and whether it is shown to the user.
+    /// One line of a report: its level and its text.
     /// </summary>
     public class ReportMessage
     {
@@ -9,14 +9,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore.UserNotification
         {
             Level = level;
             Message = message;
-            IsVisible = isVisible;
         }
 
         public DeviceMessageLevel Level { get; private set; }
 
         public string Message { get; private set; }
-
-        public bool IsVisible { get; private set; }
 
         public override string ToString()
         {

@@ -7,14 +7,5 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore
     /// </summary>
     public class ProgressChangeEventArgs : EventArgs
     {
-        public ProgressChangeEventArgs(int percentage, string message)
-        {
-            Percentage = percentage;
-            Message = message;
-        }
-
-        public int Percentage { get; private set; }
-
-        public string Message { get; private set; }
     }
 }

@@ -10,7 +10,6 @@ namespace JaldeMex.Automation.SoMachineBasic.Entities
         public ProjectDescriptor(string name, bool isNewProject)
         {
             Name = name;
-            IsNewProject = isNewProject;
             HardwareConfiguration = new HardwareConfiguration();
             GlobalProperties = new GlobalProperties();
         }
@@ -22,8 +21,6 @@ namespace JaldeMex.Automation.SoMachineBasic.Entities
         }
 
         public string Name { get; set; }
-
-        public bool IsNewProject { get; set; }
 
         public ManagementLevel ManagementLevel { get; set; }
 
@@ -38,7 +35,6 @@ namespace JaldeMex.Automation.SoMachineBasic.Entities
         public void Load(ProjectDescriptor project)
         {
             Name = project.Name;
-            IsNewProject = project.IsNewProject;
             ManagementLevel = project.ManagementLevel;
             HardwareConfiguration = project.HardwareConfiguration;
             GlobalProperties = project.GlobalProperties;

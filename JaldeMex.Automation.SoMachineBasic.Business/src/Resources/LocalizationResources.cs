@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace JaldeMex.Automation.SoMachineBasic.Business.Resources
@@ -22,30 +21,28 @@ namespace JaldeMex.Automation.SoMachineBasic.Business.Resources
             }
         }
 
-        public static CultureInfo Culture { get; set; }
-
         /// <summary>Looks up "{0} of {1} {2} succeeded".</summary>
         public static string lblMemMgtSucceeded
         {
-            get { return ResourceManager.GetString("lblMemMgtSucceeded", Culture); }
+            get { return ResourceManager.GetString("lblMemMgtSucceeded"); }
         }
 
         /// <summary>Looks up "{0} of {1} {2} unsuccessful".</summary>
         public static string lblMemMgtUnsuccessful
         {
-            get { return ResourceManager.GetString("lblMemMgtUnsuccessful", Culture); }
+            get { return ResourceManager.GetString("lblMemMgtUnsuccessful"); }
         }
 
         /// <summary>Looks up "Unknown error".</summary>
         public static string UnknownError
         {
-            get { return ResourceManager.GetString("UnknownError", Culture); }
+            get { return ResourceManager.GetString("UnknownError"); }
         }
 
         /// <summary>Looks up "Previous operation failed".</summary>
         public static string PreviousOperationFailed
         {
-            get { return ResourceManager.GetString("PreviousOperationFailed", Culture); }
+            get { return ResourceManager.GetString("PreviousOperationFailed"); }
         }
     }
 }

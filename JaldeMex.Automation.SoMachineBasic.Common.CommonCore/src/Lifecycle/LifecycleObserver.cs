@@ -9,11 +9,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Lifecycle
     {
         public static event EventHandler Started;
 
-        public static bool IsStarted { get; private set; }
-
         public static void InformStarted()
         {
-            IsStarted = true;
             EventHandler handler = Started;
             if (handler != null)
             {

@@ -43,16 +43,10 @@ namespace Syncfusion.Windows.Forms.Diagram
 
     public class ViewOriginEventArgs : EventArgs
     {
-        public ViewOriginEventArgs(PointF oldOrigin, PointF newOrigin) { OldOrigin = oldOrigin; NewOrigin = newOrigin; }
-        public PointF OldOrigin { get; private set; }
-        public PointF NewOrigin { get; private set; }
     }
 
     public class ViewMagnificationEventArgs : EventArgs
     {
-        public ViewMagnificationEventArgs(float oldMagnification, float newMagnification) { OldMagnification = oldMagnification; NewMagnification = newMagnification; }
-        public float OldMagnification { get; private set; }
-        public float NewMagnification { get; private set; }
     }
 
     /// <summary>The snapping grid of a view.</summary>
@@ -173,8 +167,6 @@ namespace Syncfusion.Windows.Forms.Diagram
             PageSettings = new PageSettings();
             PageBorderStyle = new PageBorderStyle();
             BackgroundColor = Color.White;
-            MaxExportDiagramAsImageWidth = 10000;
-            MaxExportDiagramAsImageHeight = 10000;
         }
 
         protected virtual void GetObjectData(SerializationInfo info, StreamingContext context) { }
@@ -190,8 +182,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         public PrintZoom PrintZoom { get { return prtZoom; } set { prtZoom = value; } }
         public Color BackgroundColor { get; set; }
         public UserHandleRenderer CustomHandleRenderer { get; set; }
-        public virtual int MaxExportDiagramAsImageWidth { get; set; }
-        public virtual int MaxExportDiagramAsImageHeight { get; set; }
         public PointF Location { get; set; }
         public float Width { get; set; }
         public float Height { get; set; }
@@ -203,13 +193,13 @@ namespace Syncfusion.Windows.Forms.Diagram
         public PointF Origin
         {
             get { return origin; }
-            set { PointF old = origin; origin = value; OnOriginChanged(new ViewOriginEventArgs(old, value)); }
+            set { origin = value; OnOriginChanged(new ViewOriginEventArgs()); }
         }
 
         public float Magnification
         {
             get { return magnification; }
-            set { float old = magnification; magnification = value; OnMagnificationChanged(new ViewMagnificationEventArgs(old, value)); }
+            set { magnification = value; OnMagnificationChanged(new ViewMagnificationEventArgs()); }
         }
 
         public void RefreshPageSettings() { }
@@ -387,7 +377,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         protected void UpdateCursor(bool allowed) { CurrentCursor = allowed ? ActionCursor : Cursors.No; }
 
         protected PointF GetStartPoint(bool inModel) { return inModel && Controller != null ? Controller.ConvertToModelCoordinates(startPoint) : startPoint; }
-        protected void SetStartPoint(PointF pt) { startPoint = pt; }
 
         public virtual Tool Abort() { InAction = false; return m_toolPreceding; }
         public virtual void ActivateTool() { }

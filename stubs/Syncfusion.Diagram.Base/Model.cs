@@ -50,8 +50,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class EventHandlerPriorityAttribute : Attribute
     {
-        public EventHandlerPriorityAttribute(bool high) { High = high; }
-        public bool High { get; private set; }
+        public EventHandlerPriorityAttribute(bool high) { }
     }
 
     /// <summary>Raises the model's events to their subscribers unless it is paused.</summary>
@@ -188,7 +187,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         public float BottomMargin { get; set; }
         public NodeCollection Children { get { return Nodes; } }
 
-        public bool InUpdate { get { return m_bInUpdate; } }
         public void BeginUpdate() { if (m_iUpdateRequests++ == 0) { m_bInUpdate = true; eventSink.RaiseDocumentBeginUpdate(); } }
         public void EndUpdate() { if (m_iUpdateRequests > 0 && --m_iUpdateRequests == 0) { m_bInUpdate = false; eventSink.RaiseDocumentEndUpdate(); } }
         public HeaderFooterData HeaderFooterData { get; private set; }

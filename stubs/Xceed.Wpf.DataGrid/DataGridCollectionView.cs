@@ -84,7 +84,6 @@ namespace Xceed.Wpf.DataGrid
         public DataGridCollectionView(IEnumerable source, Type itemType, bool autoCreateItemProperties, bool autoCreateForeignKeyDescriptions)
             : base(source as IList ?? new ArrayList(new List<object>(Cast(source))))
         {
-            ItemType = itemType;
             ItemProperties = new ObservableCollection<DataGridItemPropertyBase>();
             ItemProperties.CollectionChanged += ItemProperties_CollectionChanged;
             base.Filter = PassesAutoFilter;
@@ -95,8 +94,6 @@ namespace Xceed.Wpf.DataGrid
             : this(source, null, true, false)
         {
         }
-
-        public Type ItemType { get; private set; }
 
         public ObservableCollection<DataGridItemPropertyBase> ItemProperties { get; private set; }
 

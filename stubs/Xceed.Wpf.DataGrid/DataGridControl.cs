@@ -15,15 +15,6 @@ namespace Xceed.Wpf.DataGrid
 {
     public class DataGridCurrentChangedEventArgs : EventArgs
     {
-        public DataGridCurrentChangedEventArgs(object oldCurrentItem, object newCurrentItem)
-        {
-            OldCurrentItem = oldCurrentItem;
-            NewCurrentItem = newCurrentItem;
-        }
-
-        public object OldCurrentItem { get; private set; }
-
-        public object NewCurrentItem { get; private set; }
     }
 
     public class DataGridSelectionChangedEventArgs : EventArgs
@@ -47,16 +38,13 @@ namespace Xceed.Wpf.DataGrid
 
     public struct SelectionCellRange
     {
-        public SelectionCellRange(SelectionRange itemRange, SelectionRange columnRange)
+        public SelectionCellRange(SelectionRange itemRange)
             : this()
         {
             ItemRange = itemRange;
-            ColumnRange = columnRange;
         }
 
         public SelectionRange ItemRange { get; private set; }
-
-        public SelectionRange ColumnRange { get; private set; }
     }
 
     /// <summary>The container of one item in the grid.</summary>
@@ -80,7 +68,7 @@ namespace Xceed.Wpf.DataGrid
             if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0 && anchor >= 0 && index >= 0)
             {
                 grid.SelectedCellRanges.Clear();
-                grid.SelectedCellRanges.Add(new SelectionCellRange(new SelectionRange(Math.Min(anchor, index), Math.Max(anchor, index)), new SelectionRange(0, Math.Max(0, grid.Columns.Count - 1))));
+                grid.SelectedCellRanges.Add(new SelectionCellRange(new SelectionRange(Math.Min(anchor, index), Math.Max(anchor, index))));
             }
             StackPanel cells = Content as StackPanel;
             DependencyObject cell = e.OriginalSource as DependencyObject;
@@ -121,7 +109,7 @@ namespace Xceed.Wpf.DataGrid
             set { currentColumn = value; }
         }
 
-        /// <summary>Setting the current item selects its row, all columns.</summary>
+        /// <summary>Setting the current item selects its row.</summary>
         public object CurrentItem
         {
             get { return currentItem; }
@@ -129,14 +117,13 @@ namespace Xceed.Wpf.DataGrid
             {
                 if (Equals(currentItem, value))
                     return;
-                object old = currentItem;
                 currentItem = value;
                 SelectedCellRanges.Clear();
                 int index = value == null ? -1 : Items.IndexOf(value);
                 if (index >= 0)
-                    SelectedCellRanges.Add(new SelectionCellRange(new SelectionRange(index, index), new SelectionRange(0, Math.Max(0, Columns.Count - 1))));
+                    SelectedCellRanges.Add(new SelectionCellRange(new SelectionRange(index, index)));
                 if (CurrentChanged != null)
-                    CurrentChanged(this, new DataGridCurrentChangedEventArgs(old, value));
+                    CurrentChanged(this, new DataGridCurrentChangedEventArgs());
                 if (SelectionChanged != null)
                     SelectionChanged(this, new DataGridSelectionChangedEventArgs());
             }

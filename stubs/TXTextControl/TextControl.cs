@@ -1,6 +1,6 @@
 // Stand-in for TX Text Control (paid word-processor control, not served). A plain Windows Forms
-// control: it keeps the document that is loaded into it, its links and its view settings, and
-// renders nothing of the document (no served package renders these formats).
+// control: it keeps its links and view settings, and renders nothing of the document loaded into
+// it (no served package renders these formats).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,16 +67,6 @@ namespace TXTextControl
     {
         private readonly List<DocumentLink> links = new List<DocumentLink>();
 
-        public int Count
-        {
-            get { return links.Count; }
-        }
-
-        internal void Add(DocumentLink link)
-        {
-            links.Add(link);
-        }
-
         /// <summary>Removes the link; keepText tells whether the link's text stays in the document.</summary>
         public bool Remove(DocumentLink link, bool keepText)
         {
@@ -108,8 +98,6 @@ namespace TXTextControl
 
     public class TextControl : Control
     {
-        private byte[] document;
-
         public TextControl()
         {
             DocumentLinks = new DocumentLinkCollection();
@@ -133,20 +121,11 @@ namespace TXTextControl
 
         public TableCollection Tables { get; private set; }
 
-        /// <summary>The bytes of the document last loaded, in the format it was loaded with.</summary>
-        public byte[] Document
-        {
-            get { return document; }
-        }
-
-        public BinaryStreamType DocumentFormat { get; private set; }
-
         public override string Text
         {
             get { return base.Text; }
             set
             {
-                document = null;
                 DocumentLinks = new DocumentLinkCollection();
                 base.Text = value;
             }
@@ -154,17 +133,9 @@ namespace TXTextControl
 
         public void Load(byte[] data, BinaryStreamType format)
         {
-            document = data;
-            DocumentFormat = format;
             DocumentLinks = new DocumentLinkCollection();
             ScrollLocation = Point.Empty;
             Invalidate();
-        }
-
-        protected virtual void OnDocumentLinkClicked(DocumentLinkEventArgs e)
-        {
-            if (DocumentLinkClicked != null)
-                DocumentLinkClicked(this, e);
         }
     }
 }

@@ -1,8 +1,8 @@
 // Plain stand-in for the commercial DocuComp comparison engine (DocuComp.DocuRun.docuRun), written
 // from its one caller in 025 SyleVia; only the members it calls. It reads the two documents named
 // last on its command line and compares them page by page: a page is one block, the same when its
-// content stream is byte for byte the same, changed otherwise; extra pages are inserted or deleted
-// blocks. Files that are not PDFs are compared as one block of bytes. With "-op <path>" it writes
+// content stream is byte for byte the same, moved when it is the same as another page of the first,
+// changed otherwise; extra pages are inserted or deleted blocks. Files that are not PDFs are compared as one block of bytes. With "-op <path>" it writes
 // a report PDF: a summary page, then the pages of the second document.
 namespace DocuComp.DocuRun
 {
@@ -49,7 +49,7 @@ namespace DocuComp.DocuRun
             summary = new int[8];
             int common = Math.Min(blocks1.Count, blocks2.Count);
             for (int i = 0; i < common; i++)
-                summary[blocks1[i].SequenceEqual(blocks2[i]) ? Same : Changed]++;
+                summary[blocks1[i].SequenceEqual(blocks2[i]) ? Same : blocks1.Any(b => b.SequenceEqual(blocks2[i])) ? Moved : Changed]++;
             summary[Inserted] = Math.Max(0, blocks2.Count - common);
             summary[Deleted] = Math.Max(0, blocks1.Count - common);
 
@@ -106,7 +106,7 @@ namespace DocuComp.DocuRun
         {
             using (PdfDocument report = new PdfDocument())
             {
-                report.Info.Subject = string.Format("{0} same, {1} changed, {2} inserted, {3} deleted blocks", summary[Same], summary[Changed], summary[Inserted], summary[Deleted]);
+                report.Info.Subject = string.Format("{0} same, {1} moved, {2} changed, {3} inserted, {4} deleted blocks", summary[Same], summary[Moved], summary[Changed], summary[Inserted], summary[Deleted]);
                 report.AddPage();
                 try
                 {

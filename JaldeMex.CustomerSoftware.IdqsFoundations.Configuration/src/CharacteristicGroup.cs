@@ -13,7 +13,6 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Configuration
         private readonly IList<ConfigurableCharacteristic> characteristics;
         private readonly bool visible;
         private readonly string id;
-        private readonly bool expanded;
 
         public CharacteristicGroup(IGlobalObject<string> name, IList<ConfigurableCharacteristic> characteristics, bool visible, string id, bool expanded)
         {
@@ -24,7 +23,6 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Configuration
             this.characteristics = characteristics;
             this.visible = visible;
             this.id = id;
-            this.expanded = expanded;
         }
 
         public IGlobalObject<string> Name
@@ -45,14 +43,6 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Configuration
         public string Id
         {
             get { return id; }
-        }
-
-        /// <summary>
-        /// Whether the group is first shown opened.
-        /// </summary>
-        public bool Expanded
-        {
-            get { return expanded; }
         }
     }
 }

@@ -22,11 +22,8 @@ namespace System.Messaging
                 throw new MessageQueueException("The queue does not exist: " + path);
             }
 
-            this.Path = path;
             this.folder = FolderOf(path);
         }
-
-        public string Path { get; private set; }
 
         public IMessageFormatter Formatter { get; set; }
 

@@ -25,8 +25,6 @@ namespace System.Web.Services.Protocols
 
         public IWebProxy Proxy { get; set; }
 
-        public int Timeout { get; set; } = 100000;
-
         /// <summary>
         /// Calls the web method named <paramref name="methodName"/> of this proxy class with the
         /// given arguments and returns its result as the only element of the array.
@@ -40,7 +38,6 @@ namespace System.Web.Services.Protocols
 
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
             request.Method = "POST";
-            request.Timeout = Timeout;
             if (Proxy != null)
             {
                 request.Proxy = Proxy;

@@ -296,11 +296,6 @@ namespace Aspose.Words
             node.Remove();
         }
 
-        public void RemoveAt(int index)
-        {
-            this[index].Remove();
-        }
-
         public void Clear()
         {
             foreach (Node node in ToList())
@@ -367,8 +362,6 @@ namespace Aspose.Words
         }
 
         public string Text { get { return node.GetText(); } }
-
-        public Fields.FieldCollection Fields { get { return new Fields.FieldCollection(node as CompositeNode); } }
     }
 
     public abstract class DocumentVisitor

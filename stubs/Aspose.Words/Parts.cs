@@ -99,9 +99,6 @@ namespace Aspose.Words.Tables
 
 namespace Aspose.Words.Fields
 {
-    using System.Collections;
-    using System.Collections.Generic;
-
     public enum FieldType { FieldNone = 0, FieldComments = 19, FieldMergeField = 59, FieldPage = 33, FieldNumPages = 26, FieldDate = 31, FieldOther = 1000 }
 
     public abstract class FieldChar : Inline
@@ -184,40 +181,6 @@ namespace Aspose.Words.Fields
         public override bool Accept(DocumentVisitor visitor)
         {
             return visitor.VisitFormField(this) != VisitorAction.Stop;
-        }
-    }
-
-    /// <summary>A field of the tree: its start, separator and end nodes.</summary>
-    public class Field
-    {
-        internal Field(FieldStart start)
-        {
-            Start = start;
-        }
-
-        public FieldStart Start { get; private set; }
-
-        public FieldType Type { get { return Start.FieldType; } }
-    }
-
-    public class FieldCollection : IEnumerable
-    {
-        private readonly List<Field> fields = new List<Field>();
-
-        internal FieldCollection(CompositeNode node)
-        {
-            if (node != null)
-                foreach (Node start in node.GetChildNodes(NodeType.FieldStart, true))
-                    fields.Add(new Field((FieldStart)start));
-        }
-
-        public int Count { get { return fields.Count; } }
-
-        public Field this[int index] { get { return fields[index]; } }
-
-        public IEnumerator GetEnumerator()
-        {
-            return fields.GetEnumerator();
         }
     }
 }

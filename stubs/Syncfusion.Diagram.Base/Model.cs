@@ -78,8 +78,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     public class HistoryManager
     {
         private int paused, atomic;
-        public bool Stopped { get; private set; }
-        public void Stop() { Stopped = true; }
+        public void Stop() { }
         public void Pause() { paused++; }
         public void Resume() { if (paused > 0) paused--; }
         public void StartAtomicAction(string name) { atomic++; }

@@ -42,16 +42,6 @@ namespace Aspose.Words
             }
         }
 
-        public Node PreviousSibling
-        {
-            get
-            {
-                if (parent == null) return null;
-                int i = parent.children.IndexOf(this);
-                return i > 0 ? parent.children[i - 1] : null;
-            }
-        }
-
         public virtual bool IsComposite { get { return false; } }
 
         public void Remove()
@@ -137,11 +127,6 @@ namespace Aspose.Words
         public Node AppendChild(Node newChild)
         {
             return InsertAt(children.Count, newChild);
-        }
-
-        public Node PrependChild(Node newChild)
-        {
-            return InsertAt(0, newChild);
         }
 
         public Node InsertBefore(Node newChild, Node refChild)
@@ -311,11 +296,6 @@ namespace Aspose.Words
             node.Remove();
         }
 
-        public void RemoveAt(int index)
-        {
-            this[index].Remove();
-        }
-
         public void Clear()
         {
             foreach (Node node in ToList())
@@ -382,8 +362,6 @@ namespace Aspose.Words
         }
 
         public string Text { get { return node.GetText(); } }
-
-        public Fields.FieldCollection Fields { get { return new Fields.FieldCollection(node as CompositeNode); } }
     }
 
     public abstract class DocumentVisitor

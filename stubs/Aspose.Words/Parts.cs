@@ -23,8 +23,6 @@ namespace Aspose.Words.Tables
 
         public Row FirstRow { get { return (Row)GetChildNodes(NodeType.Row, false).ToList().Find(n => true); } }
 
-        public Row LastRow { get { return (Row)GetChildNodes(NodeType.Row, false).ToList().FindLast(n => true); } }
-
         public override bool Accept(DocumentVisitor visitor)
         {
             return AcceptComposite(visitor, () => visitor.VisitTableStart(this), () => visitor.VisitTableEnd(this));
@@ -47,8 +45,6 @@ namespace Aspose.Words.Tables
         public override NodeType NodeType { get { return NodeType.Row; } }
 
         public CellCollection Cells { get { return new CellCollection(this); } }
-
-        public Cell FirstCell { get { return (Cell)FirstChild; } }
 
         public Table ParentTable { get { return ParentNode as Table; } }
 
@@ -87,8 +83,6 @@ namespace Aspose.Words.Tables
 
         public CellFormat CellFormat { get { return cellFormat; } }
 
-        public Row ParentRow { get { return ParentNode as Row; } }
-
         internal override Node CloneTo(DocumentBase doc, bool deep)
         {
             Cell copy = (Cell)base.CloneTo(doc, deep);
@@ -105,9 +99,6 @@ namespace Aspose.Words.Tables
 
 namespace Aspose.Words.Fields
 {
-    using System.Collections;
-    using System.Collections.Generic;
-
     public enum FieldType { FieldNone = 0, FieldComments = 19, FieldMergeField = 59, FieldPage = 33, FieldNumPages = 26, FieldDate = 31, FieldOther = 1000 }
 
     public abstract class FieldChar : Inline
@@ -190,40 +181,6 @@ namespace Aspose.Words.Fields
         public override bool Accept(DocumentVisitor visitor)
         {
             return visitor.VisitFormField(this) != VisitorAction.Stop;
-        }
-    }
-
-    /// <summary>A field of the tree: its start, separator and end nodes.</summary>
-    public class Field
-    {
-        internal Field(FieldStart start)
-        {
-            Start = start;
-        }
-
-        public FieldStart Start { get; private set; }
-
-        public FieldType Type { get { return Start.FieldType; } }
-    }
-
-    public class FieldCollection : IEnumerable
-    {
-        private readonly List<Field> fields = new List<Field>();
-
-        internal FieldCollection(CompositeNode node)
-        {
-            if (node != null)
-                foreach (Node start in node.GetChildNodes(NodeType.FieldStart, true))
-                    fields.Add(new Field((FieldStart)start));
-        }
-
-        public int Count { get { return fields.Count; } }
-
-        public Field this[int index] { get { return fields[index]; } }
-
-        public IEnumerator GetEnumerator()
-        {
-            return fields.GetEnumerator();
         }
     }
 }

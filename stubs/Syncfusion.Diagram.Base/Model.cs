@@ -50,8 +50,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class EventHandlerPriorityAttribute : Attribute
     {
-        public EventHandlerPriorityAttribute(bool high) { High = high; }
-        public bool High { get; private set; }
+        public EventHandlerPriorityAttribute(bool high) { }
     }
 
     /// <summary>Raises the model's events to their subscribers unless it is paused.</summary>
@@ -79,8 +78,7 @@ namespace Syncfusion.Windows.Forms.Diagram
     public class HistoryManager
     {
         private int paused, atomic;
-        public bool Stopped { get; private set; }
-        public void Stop() { Stopped = true; }
+        public void Stop() { }
         public void Pause() { paused++; }
         public void Resume() { if (paused > 0) paused--; }
         public void StartAtomicAction(string name) { atomic++; }
@@ -188,7 +186,6 @@ namespace Syncfusion.Windows.Forms.Diagram
         public float BottomMargin { get; set; }
         public NodeCollection Children { get { return Nodes; } }
 
-        public bool InUpdate { get { return m_bInUpdate; } }
         public void BeginUpdate() { if (m_iUpdateRequests++ == 0) { m_bInUpdate = true; eventSink.RaiseDocumentBeginUpdate(); } }
         public void EndUpdate() { if (m_iUpdateRequests > 0 && --m_iUpdateRequests == 0) { m_bInUpdate = false; eventSink.RaiseDocumentEndUpdate(); } }
         public HeaderFooterData HeaderFooterData { get; private set; }

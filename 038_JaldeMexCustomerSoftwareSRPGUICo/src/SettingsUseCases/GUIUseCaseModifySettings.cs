@@ -46,12 +46,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.SettingsUseCases
 
             try
             {
+                // Labels are refreshed before the window is built, so the dialog displays them in the
+                // current UI culture and its change watch does not count them as edits.
+                UpdateProjectTranslations(Session.CurrentGuiProject.Settings);
                 // The window binds to the same Settings object that is saved below, so edits in
                 // the dialog change the project's settings in place whether or not OK is pressed.
                 var window = new SettingsWindow(Session.CurrentGuiProject.Settings);
-                // Labels are refreshed after the window is built but before it is shown, so the
-                // dialog displays them in the current UI culture.
-                UpdateProjectTranslations(Session.CurrentGuiProject.Settings);
 
                 // The main view is disabled while the modal dialog is open and re-enabled after
                 // the try block, so it is released on success and on failure alike.

@@ -115,6 +115,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
                     // A null or empty path skips the export and shows no message.
                     if (!string.IsNullOrEmpty(path))
                     {
+                        rootFolder = path;
                         WPFHelpers.StartWaitCursor();
 
 

@@ -347,6 +347,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A cable's length, which every cable starts at 0 m and no other screen takes, is a row of the grid and the tree,
+        /// and a length typed in it reaches the cable (neither file listed it, so its voltage drop could not be had).
+        /// </summary>
+        [Fact]
+        public void ACablesLength_IsARowOfTheGridAndTheTree_AndALengthTypedInItReachesTheCable()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = project.SourceBusbarAndLoad()[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                var row = new ElectricalPropertyData("Length", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(cable, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "120";
+
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("120", Rows(presenter, cable, project)["Component.Length"]));
+                Assert.Equal(120, ((Cable)cable.ElectricalComponent).Length.Value);
+            }
+        }
+
+        /// <summary>
         /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
         /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
         /// one, and a load's current and powers carry the symbols under which their row follows them.

@@ -365,6 +365,27 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// After a calculation, a one-phase load shows its Ik in the grid and the tree: the kernel makes a load's Ik3max
+        /// apply to a three-phase circuit only, its Ik1max to a one-phase one (the files listed Ik3max alone, blank for it).
+        /// </summary>
+        [Fact]
+        public void AOnePhaseLoadsIk_IsShownInTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                var data = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                data.Polarity.DisplayedValue = "1P+N";
+                data.Pr.DisplayedValue = "3000";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                string ik1 = ((LoadDisplayResult)load.LoadItem.DisplayedResult).Ik1Max.DisplayedValue;
+                Assert.NotEqual(0.0, double.Parse(ik1, System.Globalization.CultureInfo.CurrentCulture));
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal(ik1, Rows(presenter, load.LoadItem, project)["DisplaySolution.Ik1Max"]));
+            }
+        }
+
+        /// <summary>
         /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
         /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
         /// one, and a load's current and powers carry the symbols under which their row follows them.

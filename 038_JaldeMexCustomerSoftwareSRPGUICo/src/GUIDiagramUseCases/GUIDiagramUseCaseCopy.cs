@@ -94,8 +94,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
                 }
             }
 
-            // A selected switchboard copies the incoming, outgoing, coupling and generator
-            // incoming blocks of its enclosed components, not the switchboard itself.
+            // A selected switchboard copies the blocks of its enclosed components (its busbar and the
+            // incoming, outgoing, coupling and generator circuits linked to it), not the switchboard itself.
             foreach (Guid lFunctionalBlockId in ParentController.ClonedSelectedSelectedSwitchBoards)
             {
                 if ((Session.KernelController.CurrentProject.CurrentElectricalNetwork as ElectricalNetwork).LVSwitchboardDictionary.ContainsKey(lFunctionalBlockId))
@@ -108,22 +108,17 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
                         // OwnerFunctionalBlock is read without a null check.
                         FunctionalBlock lFunctionalBlock = (lComponent as ElectricalNetworkComponent).OwnerFunctionalBlock;
 
-                        if (lFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.FunctionalBlockIncoming || lFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.FunctionalBlockOutgoing
-                            || lFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.FunctionalBlockCouplingLink ||
-                            lFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.GeneratorFunctionalBlockIncoming)
-                        {
-                            // link already done previousely                 
-                            if (Session.CurrentShematic.ClonedBusinessComplexeComponents.ContainsKey(lFunctionalBlock.Id) && !theLinkedBusinessComponents.ContainsKey(Session.CurrentShematic.ClonedBusinessComplexeComponents[lFunctionalBlock.Id].BusinessIdentifier))
-                            { 
-                                // Guarded by ContainsKey because the block may already have been
-                                // linked through a selected circuit.
-                                theLinkedBusinessComponents.Add(Session.CurrentShematic.ClonedBusinessComplexeComponents[lFunctionalBlock.Id].BusinessIdentifier, Session.CurrentShematic.ClonedBusinessComplexeComponents[lFunctionalBlock.Id] as BusinessComplexeComponent);
-                            }
+                        // link already done previousely                 
+                        if (Session.CurrentShematic.ClonedBusinessComplexeComponents.ContainsKey(lFunctionalBlock.Id) && !theLinkedBusinessComponents.ContainsKey(Session.CurrentShematic.ClonedBusinessComplexeComponents[lFunctionalBlock.Id].BusinessIdentifier))
+                        { 
+                            // Guarded by ContainsKey because the block may already have been
+                            // linked through a selected circuit.
+                            theLinkedBusinessComponents.Add(Session.CurrentShematic.ClonedBusinessComplexeComponents[lFunctionalBlock.Id].BusinessIdentifier, Session.CurrentShematic.ClonedBusinessComplexeComponents[lFunctionalBlock.Id] as BusinessComplexeComponent);
+                        }
 
-                            if (!theFunctionalBlocks.Contains(lFunctionalBlock))
-                            {
-                                theFunctionalBlocks.Add(lFunctionalBlock);
-                            }
+                        if (!theFunctionalBlocks.Contains(lFunctionalBlock))
+                        {
+                            theFunctionalBlocks.Add(lFunctionalBlock);
                         }
                     }
                 }

@@ -891,5 +891,40 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Empty(Session.CurrentShematic.ClonedBusinessSwitchBoards);
             Assert.Null(input.ConnectedConnection);
         }
+
+        /// <summary>The kernel's copy, whose refusal of an empty selection resets the WPF cursor (it does not load here).</summary>
+        private sealed class CopyOfASelection : UseCaseCopy
+        {
+            public CopyOfASelection(KernelController controller) : base(controller)
+            {
+            }
+
+            protected override bool CheckPreconditions(params object[] launchParameters)
+            {
+                return ((Collection<FunctionalBlock>)launchParameters[0]).Count > 0;
+            }
+        }
+
+        [Fact]
+        public void CopyKey_ASwitchboardSelectedOnTheDiagramCopiesItsBusbarAndCircuits()
+        {
+            var cache = (UseCaseCacheManager)typeof(KernelController).GetProperty("UseCaseCachingManagerController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Session.KernelController);
+            cache.AddCachedObject("KernelController", "GetUseCase", new CopyOfASelection(Session.KernelController), KernelUseCaseTypeEnumeration.UseCaseCopy.ToString());
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            LoadBlock socket = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.FuseCableSocketLoadBlockType);
+            var busbar = (NetBusbar)socket.AllTerminals.Values.Single(t => t.Type == TerminalType.Input).ConnectedConnection.OutputTerminal.OwnerComponent;
+            FunctionalBlock lighting = this.AddCircuit(FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(busbar.OwnerFunctionalBlock.Id, Guid.Empty, lighting.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
+
+            // A floor's sub-board clicked on the diagram is copied with its busbar and its circuits (the copy read
+            // another version's block kinds, which no block has: nothing was copied).
+            this.controller.SelectObjects(null, null, new Collection<Guid> { ((NetLVSwitchboard)busbar.BoxComponent).Id });
+            Assert.True(this.controller.CopySelectedCircuits());
+            Assert.True(this.controller.PasteCopiedCircuits());
+            var pasted = (NetBusbar)Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.SelectMany(b => b.ElectricalComponents.Values).OfType<NetBusbar>().Single(b => b != busbar);
+            var fed = pasted.AllTerminals.Values.Where(t => t.ConnectedConnection != null).Select(t => t.ConnectedConnection.FindOppositeTerminal(t).OwnerFunctionalBlock.BlockType).ToList();
+            Assert.Contains(socket.BlockType, fed);
+            Assert.Contains(lighting.BlockType, fed);
+        }
     }
 }

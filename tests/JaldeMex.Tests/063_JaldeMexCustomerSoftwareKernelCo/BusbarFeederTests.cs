@@ -708,7 +708,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(designation != null, sized);
                 Assert.Equal(designation, solution?.Designation);
                 Assert.Equal(Math.Sqrt(3) * rating * 100 * impedance / 400 * 100, solution?.DeltaU ?? 0, 6);
-                Assert.Equal(designation == null, MessagesNotifier.Instance.Messages.Any(m => m.Identifier == "Sizing.Bts.Error.NoBtsForVoltageDrop" && m.Text == "No bts for voltage drop."));
+                Assert.Equal(designation == null, MessagesNotifier.Instance.Messages.Any(m => m.Identifier == "Sizing.Bts.Error.NoBtsForVoltageDrop" && m.Text.StartsWith("No bts for voltage drop (", StringComparison.Ordinal)));
             }
         }
 

@@ -85,7 +85,7 @@ namespace JaldeMex.Tests.ElectricalSolution072
                 // row "ampere" was dropped by the build beside "Ampere").
                 var message = new SizingMessage(Guid.Empty, Guid.Empty, "CRTL.CheckBusbarSolution.Error.OfferRatingSmallerThanCalculatedCurrent", ElectricalNetworkCalculationResources.Instance.Dictionary,
                     ElectricalPropertyBuilder.Build(630.0, Power10Ratio.e0, MksaUnit.ampere), ElectricalPropertyBuilder.Build("Switchboard 1"));
-                Assert.Equal("630 A: Offer rating smaller than calculated current.", message.Text);
+                Assert.Equal("Switchboard 1 : Offer rating smaller than calculated current (630 A).", message.Text);
                 // 069's switch checks, 063's LV/LV transformer check and 067's variable speed drive check.
                 Assert.Equal("A", ElectricalPropertyBuilder.Build(630.0, Power10Ratio.NONE, MksaUnit.CURRENT).UnitLabel);
                 Assert.Equal("V", ElectricalPropertyBuilder.Build(400.0, Power10Ratio.NONE, MksaUnit.VOLTAGE).UnitLabel);

@@ -14,6 +14,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
 	using Kernel.ElectricalEquipment.ElectricalProperties;
 	using Kernel.ElectricalTopology;
+	using Kernel.ElectricalTopology.FunctionalBlocks;
 
 	using log4net;
 
@@ -259,15 +260,15 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
 			if (electricalNetworkComponent is NetCircuitBreaker)
 			{
-				// A breaker inside a coupling or cable block that has both an input and a
-				// bidirectional terminal is followed through its input terminals instead of its
-				// outputs. One with an input but no bidirectional terminal ends the walk here.
-				if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupling || electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Cable)
+				// A breaker inside a coupler block that has both an input and a coupler
+				// terminal is followed through its input terminals instead of its
+				// outputs. One with an input but no coupler terminal ends the walk here.
+				if (electricalNetworkComponent.OwnerFunctionalBlock is CouplerBlock)
 				{
 					if (electricalNetworkComponent.AllTerminals.ToList().Where(terminal => terminal.Value != null && terminal.Value.Type == TerminalType.Input).Any())
 					{
 						if (electricalNetworkComponent.AllTerminals.ToList().Where(terminal => terminal.Value != null && terminal.Value.Type == TerminalType.Input).Any()
-							&& electricalNetworkComponent.AllTerminals.ToList().Where(terminal => terminal.Value != null && terminal.Value.Type == TerminalType.Bidirectional).Any())
+							&& electricalNetworkComponent.AllTerminals.ToList().Where(terminal => terminal.Value != null && terminal.Value.Type == TerminalType.Coupler).Any())
 						{
 							foreach (var inputTerminal in electricalNetworkComponent.AllTerminals.Where(terminal => terminal.Value != null && terminal.Value.Type == TerminalType.Input))
 							{

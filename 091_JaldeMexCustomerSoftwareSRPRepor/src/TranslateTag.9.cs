@@ -8,6 +8,7 @@ using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Logging;
 using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure;
 
@@ -274,8 +275,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 return;
             }
 
-            if (electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.CbCableCbCoupler ||
-                electricalNetworkComponent.OwnerFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.Coupler)
+            if (electricalNetworkComponent.OwnerFunctionalBlock is CouplerBlock)
             {
                 foreach (var terminal in
                     electricalNetworkComponent.AllTerminals.Where(

@@ -147,6 +147,44 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// A CB-cable-CB coupler joins two busbars that stay in two switchboards, and the second board's part
+        /// holds the coupler without the first busbar: its discrimination couples are those whose downstream
+        /// device the walk from its own busbar finds. That walk crosses the coupler backward, through the
+        /// breaker's input and coupler terminals (it asked for another version's block and terminal kinds,
+        /// Coupling/Cable/CbCableCbCoupler/Coupler and Bidirectional, set by none, and stopped at the near breaker).
+        /// </summary>
+        [Fact]
+        public void DownstreamBreakerWalk_FromEitherBusbarOfACoupler_FindsBothOfItsBreakers()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock first = network.SourceBusbarAndLoad()[1];
+                FunctionalBlock coupler = network.Add(FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType), second = network.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(first, TerminalType.Output, coupler, TerminalType.Coupler) && connect.LaunchUseCase(coupler, TerminalType.Coupler, second, TerminalType.Output));
+                Assert.True(network.Connect(network.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType), second));
+                using (var generator = new SRPReportGenerator(Culture))
+                {
+                    var items = generator.SplitReport(network.Controller.CurrentProject, 0);
+                    var reports = (Dictionary<Guid, List<Guid>>)typeof(SRPReportGenerator).GetField("reports", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+                    Assert.Contains(items, i => i.Type == ReportType.Part && reports[i.Id].Contains(second.Id) && reports[i.Id].Contains(coupler.Id) && !reports[i.Id].Contains(first.Id));
+                }
+
+                Guid mode = network.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Guid[] breakers = coupler.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Select(c => c.Id).OrderBy(id => id).ToArray();
+                foreach (FunctionalBlock busbar in new[] { first, second })
+                {
+                    var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                    var found = new Dictionary<Guid, List<Guid>>();
+                    typeof(TranslateTag).GetField("_downstreamCircuitBreakerExploitationDictionary", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, found);
+                    typeof(TranslateTag).GetMethod("RetrieveDownstreamCircuitBreaker", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ElectricalNetworkComponent) }, null)
+                        .Invoke(resolver, new object[] { busbar.ElectricalComponents.Values.OfType<NetBusbar>().Single() });
+                    Assert.Equal(breakers, found[mode].Intersect(breakers).OrderBy(id => id));
+                }
+            }
+        }
+
+        /// <summary>
         /// A couple's Ik max and min names, which the report takes from its downstream protection's polarity
         /// when the curves pane has not named them: each polarity the kernel gives a protection has its names
         /// (the switch read other names alone, carried by none, and gave "NA"), and each polarity name is its own value.

@@ -934,7 +934,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 Guid circuit = this.nonPlacedCircuit.Id;
                 this.nonPlacedCircuit = null;
+                // A circuit never dropped leaves the project as modified as it was before the palette click.
+                bool modified = Session.IsCurrentProjectModified;
                 ((GUIDiagramUseCaseDelete)this.GetUseCase(GuiUseCaseType.DiagramUseCaseDelete)).Delete(circuit);
+                Session.IsCurrentProjectModified = modified;
             }
         }
 
@@ -1046,7 +1049,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             bool added = useCase != null && blockType is FunctionalBlockTypeEnumeration && useCase.LaunchUseCase((FunctionalBlockTypeEnumeration)blockType);
             if (added)
             {
-                Session.IsCurrentProjectModified = true;
                 this.nonPlacedCircuit = CurrentElectricalNetwork.FunctionalBlocks.Values.First(b => !circuits.Contains(b.Id));
                 this.Publish<ComponentCreatedEvent, ComponentCreatedEventArgs>(new ComponentCreatedEventArgs(this.nonPlacedCircuit.Id));
             }

@@ -354,6 +354,19 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(2, added.Count);
         }
 
+        /// <summary>A palette circuit taken back with Escape before it is dropped leaves the project as it was: unmodified.</summary>
+        [Fact]
+        public void EscapeBeforeTheDrop_LeavesANewProjectUnmodified()
+        {
+            Session.IsCurrentProjectModified = false;
+
+            Assert.True(this.controller.AddNewCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType));
+            this.eventAggregator.GetEvent<CancelCurrentActionEvent>().Publish(new CancelCurrentActionEventArgs());
+
+            Assert.Empty(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks);
+            Assert.False(Session.IsCurrentProjectModified);
+        }
+
         [Fact]
         public void SecondPaletteClick_RemovesTheCircuitNotYetDropped()
         {

@@ -69,7 +69,10 @@ namespace JaldeMex.Tests.KernelController063
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
-                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar");
+                // The alarm names the busbar, its cos phi and the target (it showed the cos phi where the name stands: "0.8 : Compensation ...").
+                string text = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar").Text;
+                Assert.StartsWith(blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().Name.DisplayedValue, text);
+                Assert.Contains("0.93", text);
             }
         }
 

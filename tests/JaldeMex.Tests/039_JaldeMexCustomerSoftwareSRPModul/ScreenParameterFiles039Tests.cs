@@ -386,6 +386,36 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// What a source is given, which no other screen takes, is a row of the grid and the tree: the MV network's short-circuit
+        /// powers, the LV supply's short-circuit and fault currents, a generator's power (they showed polarity and earthing alone,
+        /// so every MV network stayed 500 MVA and every LV supply 10 kA); a value typed in one reaches the calculation.
+        /// </summary>
+        [Fact]
+        public void ASourcesShortCircuitDataAndPower_AreRowsOfTheGridAndTheTree_AndAValueTypedInOneReachesTheCalculation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                // 250 MVA typed in the MV network's row (in VA, as the kernel holds it): the busbar's Ik3max by hand 8801 A (8907 A at 500 MVA).
+                var row = new ElectricalPropertyData("Sk3max", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(((SourceBlock)blocks[0]).SourceItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "250000000";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("8801", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+
+                var sources = new Dictionary<NetworkItem, string[]>
+                {
+                    { ((SourceBlock)blocks[0]).SourceItem, new[] { "Sk3max", "Sk3min" } },
+                    { ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType)).SourceItem, new[] { "Ik3max", "Ik1min", "If" } },
+                    { ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType)).SourceItem, new[] { "Sr" } },
+                };
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.All(sources, source => Assert.All(source.Value, name => Assert.Contains("Component." + name, Rows(presenter, source.Key, project).Keys))));
+            }
+        }
+
+        /// <summary>
         /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
         /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
         /// one, and a load's current and powers carry the symbols under which their row follows them.

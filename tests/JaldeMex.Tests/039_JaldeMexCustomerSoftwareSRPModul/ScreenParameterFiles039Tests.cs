@@ -416,6 +416,35 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A source's earth electrodes Ra and Rb, which 069's fault loops take in IT (a transformer's, a generator's) or TT (an
+        /// LV/LV transformer's, an LV supply's) and no other screen takes, are rows of the grid and the tree, shown where the
+        /// earthing uses them; a value typed in one reaches the source (no file listed them: they stayed 0 Ω).
+        /// </summary>
+        [Fact]
+        public void ASourcesEarthElectrodes_AreRowsOfTheGridAndTheTree_AndAValueTypedInOneReachesTheSource()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var source = (SourceBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[0];
+                source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "IT";
+                var sources = new NetworkItem[]
+                {
+                    source.TransformerItem,
+                    ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType)).SourceItem,
+                    ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType)).SourceItem,
+                    project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerCBInterconnexionBlockType).ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single(),
+                };
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.All(sources, item => Assert.Subset(new HashSet<string>(Rows(presenter, item, project).Keys), new HashSet<string> { "Component.Ra", "Component.Rb" })));
+
+                var row = new ElectricalPropertyData("Rb", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(source.TransformerItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
+                Assert.Equal(new[] { "0", "10" }, new[] { "Component.Ra", "Component.Rb" }.Select(name => Rows(typeof(SE_WPF_ModuleFBGridPresenter), source.TransformerItem, project)[name]));
+                Assert.Equal(10, ((PowerTransformer)source.TransformerItem.ElectricalComponent).Rb.Value);
+            }
+        }
+
+        /// <summary>
         /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
         /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
         /// one, and a load's current and powers carry the symbols under which their row follows them.

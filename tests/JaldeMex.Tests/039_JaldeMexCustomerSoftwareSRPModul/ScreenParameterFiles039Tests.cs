@@ -445,6 +445,28 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A generator's reactances x''d, x'd and x0, typical until the user enters the machine's own and no other screen takes,
+        /// are rows of the grid and the tree, and one typed there gives the calculation its short-circuit currents.
+        /// </summary>
+        [Fact]
+        public void AGeneratorsReactances_AreRowsOfTheGridAndTheTree_AndOneTypedThereGivesTheBusbarItsIk()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = ElectricalSolution072.DisplayResultLabelTests.CalculatedFuseNetwork(project, FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+                NetworkItem generator = ((SourceBlock)blocks[0]).SourceItem;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(new[] { "15", "30", "6" }, new[] { "XsubdPercent", "XpdPercent", "X0Percent" }.Select(name => Rows(presenter, generator, project)["Component." + name])));
+
+                // x''d 10 % typed in its row: by hand 1.05 x 400 / (√3 x 0.10 x 400² / 100 kVA) = 1516 A at the busbar (1010 A at 15 %).
+                var row = new ElectricalPropertyData("XsubdPercent", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(generator, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("1516", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+            }
+        }
+
+        /// <summary>
         /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
         /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
         /// one, and a load's current and powers carry the symbols under which their row follows them.

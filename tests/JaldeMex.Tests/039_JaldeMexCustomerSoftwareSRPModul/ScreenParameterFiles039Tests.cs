@@ -386,6 +386,87 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// What a source is given, which no other screen takes, is a row of the grid and the tree: the MV network's short-circuit
+        /// powers, the LV supply's short-circuit and fault currents, a generator's power (they showed polarity and earthing alone,
+        /// so every MV network stayed 500 MVA and every LV supply 10 kA); a value typed in one reaches the calculation.
+        /// </summary>
+        [Fact]
+        public void ASourcesShortCircuitDataAndPower_AreRowsOfTheGridAndTheTree_AndAValueTypedInOneReachesTheCalculation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                // 250 MVA typed in the MV network's row (in VA, as the kernel holds it): the busbar's Ik3max by hand 8801 A (8907 A at 500 MVA).
+                var row = new ElectricalPropertyData("Sk3max", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(((SourceBlock)blocks[0]).SourceItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "250000000";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("8801", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+
+                var sources = new Dictionary<NetworkItem, string[]>
+                {
+                    { ((SourceBlock)blocks[0]).SourceItem, new[] { "Sk3max", "Sk3min" } },
+                    { ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType)).SourceItem, new[] { "Ik3max", "Ik1min", "If" } },
+                    { ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType)).SourceItem, new[] { "Sr" } },
+                };
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.All(sources, source => Assert.All(source.Value, name => Assert.Contains("Component." + name, Rows(presenter, source.Key, project).Keys))));
+            }
+        }
+
+        /// <summary>
+        /// A source's earth electrodes Ra and Rb, which 069's fault loops take in IT (a transformer's, a generator's) or TT (an
+        /// LV/LV transformer's, an LV supply's) and no other screen takes, are rows of the grid and the tree, shown where the
+        /// earthing uses them; a value typed in one reaches the source (no file listed them: they stayed 0 Ω).
+        /// </summary>
+        [Fact]
+        public void ASourcesEarthElectrodes_AreRowsOfTheGridAndTheTree_AndAValueTypedInOneReachesTheSource()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var source = (SourceBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[0];
+                source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "IT";
+                var sources = new NetworkItem[]
+                {
+                    source.TransformerItem,
+                    ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType)).SourceItem,
+                    ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType)).SourceItem,
+                    project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerCBInterconnexionBlockType).ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single(),
+                };
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.All(sources, item => Assert.Subset(new HashSet<string>(Rows(presenter, item, project).Keys), new HashSet<string> { "Component.Ra", "Component.Rb" })));
+
+                var row = new ElectricalPropertyData("Rb", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(source.TransformerItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
+                Assert.Equal(new[] { "0", "10" }, new[] { "Component.Ra", "Component.Rb" }.Select(name => Rows(typeof(SE_WPF_ModuleFBGridPresenter), source.TransformerItem, project)[name]));
+                Assert.Equal(10, ((PowerTransformer)source.TransformerItem.ElectricalComponent).Rb.Value);
+            }
+        }
+
+        /// <summary>
+        /// A generator's reactances x''d, x'd and x0, typical until the user enters the machine's own and no other screen takes,
+        /// are rows of the grid and the tree, and one typed there gives the calculation its short-circuit currents.
+        /// </summary>
+        [Fact]
+        public void AGeneratorsReactances_AreRowsOfTheGridAndTheTree_AndOneTypedThereGivesTheBusbarItsIk()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = ElectricalSolution072.DisplayResultLabelTests.CalculatedFuseNetwork(project, FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+                NetworkItem generator = ((SourceBlock)blocks[0]).SourceItem;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(new[] { "15", "30", "6" }, new[] { "XsubdPercent", "XpdPercent", "X0Percent" }.Select(name => Rows(presenter, generator, project)["Component." + name])));
+
+                // x''d 10 % typed in its row: by hand 1.05 x 400 / (√3 x 0.10 x 400² / 100 kVA) = 1516 A at the busbar (1010 A at 15 %).
+                var row = new ElectricalPropertyData("XsubdPercent", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(generator, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("1516", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
+            }
+        }
+
+        /// <summary>
         /// A grid column's title and a tree row's label are the property's short label, which the kernel's dictionaries give
         /// under the property's key and its component's type: each entry the two screens show on the blocks the kernel builds has
         /// one, and a load's current and powers carry the symbols under which their row follows them.

@@ -1,0 +1,39 @@
+namespace JaldeMex.Tests.ElectricalNetworkCalculation
+{
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>An LV utility source whose rated current is locked below its busbar's demand, calculated through the KernelController.</summary>
+    [Collection("RegulationArea")]
+    public class LvNetworkFeederMessageTests
+    {
+        /// <summary>
+        /// 069's check hands the feeder's current and the demand to its message (20 kW at cos φ 0.8: 36 A); its text read
+        /// the current as the component's name ("0 : Current to low.") and showed no demand.
+        /// </summary>
+        [Fact]
+        public void AFeederBelowItsDemandIsToldWithItsCurrentAndTheDemand()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ElectricalComponent feeder = blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single().ElectricalComponent;
+                feeder.Ir.DisplayedValue = "10";
+                feeder.Ir.IsLocked = true;
+
+                MessagesNotifier.Instance.ClearAll();
+                ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                LocalizedMessage message = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CRTL.CheckLVNetworkFeederSolution.Warning.CurrentToLow");
+                Assert.Matches(@"demand 36\b", message.Text);
+            }
+        }
+    }
+}

@@ -9,9 +9,9 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     using JaldeMex.Tests.KernelController063;
     using Xunit;
 
-    /// <summary>An LV utility source whose rated current is locked below its busbar's demand, calculated through the KernelController.</summary>
+    /// <summary>The messages of 069's checks that hand values rather than a name, calculated through the KernelController.</summary>
     [Collection("RegulationArea")]
-    public class LvNetworkFeederMessageTests
+    public class SizingMessageTextTests
     {
         /// <summary>
         /// 069's check hands the feeder's current and the demand to its message (20 kW at cos φ 0.8: 36 A); its text read
@@ -33,6 +33,26 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
 
                 LocalizedMessage message = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CRTL.CheckLVNetworkFeederSolution.Warning.CurrentToLow");
                 Assert.Matches(@"demand 36\b", message.Text);
+            }
+        }
+        /// <summary>
+        /// The compensation check hands the busbar's cos φ, its target and its name: the text showed the cos φ as the name
+        /// ("0.8 : Compensation needed on busbar.").
+        /// </summary>
+        [Fact]
+        public void ABusbarAskingForCompensationIsToldWithItsNameAndCosPhi()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+
+                MessagesNotifier.Instance.ClearAll();
+                ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                LocalizedMessage message = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar");
+                Assert.StartsWith(blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().Name.DisplayedValue, message.Text);
+                Assert.Matches(@"cos φ 0\.8\b.*target 0\.93\b", message.Text);
             }
         }
     }

@@ -195,8 +195,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 }
             }
 
-            // Calculate the service current
+            // Calculate the service current; the feeder supplies the Ir it takes
             this.CalculateServiceCurrent(theExploitationModeId);
+            netLvNetworkFeeder.CalculateSourceCurrent();
 
             // Return propagation array
             return result;

@@ -14,8 +14,8 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     public class SizingMessageTextTests
     {
         /// <summary>
-        /// 069's check hands the feeder's current and the demand to its message (20 kW at cos φ 0.8: 36 A); its text read
-        /// the current as the component's name ("0 : Current to low.") and showed no demand.
+        /// 069's check hands the feeder's current (its locked Ir, 10 A) and the demand to its message (20 kW at cos φ 0.8:
+        /// 36 A); its text read the current as the component's name ("0 : Current to low.") and showed no demand.
         /// </summary>
         [Fact]
         public void AFeederBelowItsDemandIsToldWithItsCurrentAndTheDemand()
@@ -23,16 +23,16 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 ElectricalComponent feeder = blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single().ElectricalComponent;
                 feeder.Ir.DisplayedValue = "10";
                 feeder.Ir.IsLocked = true;
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
 
                 MessagesNotifier.Instance.ClearAll();
                 ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
 
                 LocalizedMessage message = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CRTL.CheckLVNetworkFeederSolution.Warning.CurrentToLow");
-                Assert.Matches(@"demand 36\b", message.Text);
+                Assert.Matches(@"source 10\b.*demand 36\b", message.Text);
             }
         }
         /// <summary>

@@ -35,6 +35,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         {
             base.SubscribeToElectricalComponentEvent(theExploitationModeId);
             ((ElectricalProperty)this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop).ValueChanged += this.PowerDemandModifiedFlipFlop;
+            this.ElectricalComponent.Ir.ValueChanged -= this.IrValueChanged;
+            this.ElectricalComponent.Ir.ValueChanged += this.IrValueChanged;
+        }
+
+        /// <summary>
+        /// The feeder supplies its Ir, taken from the demand or typed: each mode's source current follows it.
+        /// </summary>
+        private void IrValueChanged(object sender, EventArgs e)
+        {
+            foreach (ExploitationElectricalNetworkComponent exploitationFeeder in this.ExploitationElectricalComponentDictionary.Values)
+            {
+                exploitationFeeder.CalculateSourceCurrent();
+            }
         }
 
         /// <summary>
@@ -195,9 +208,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 }
             }
 
-            // Calculate the service current; the feeder supplies the Ir it takes
+            // Calculate the service current
             this.CalculateServiceCurrent(theExploitationModeId);
-            netLvNetworkFeeder.CalculateSourceCurrent();
 
             // Return propagation array
             return result;

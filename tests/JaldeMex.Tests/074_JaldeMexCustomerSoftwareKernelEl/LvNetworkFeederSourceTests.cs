@@ -2,6 +2,7 @@ namespace JaldeMex.Tests.ElectricalTopology
 {
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -14,8 +15,8 @@ namespace JaldeMex.Tests.ElectricalTopology
     public class LvNetworkFeederSourceTests
     {
         /// <summary>
-        /// The feeder's Ir follows the demand (20 kW at cos φ 0.8: 36.08 A) and it supplies its Ir: 069's check found
-        /// its source current 0 and told every LV-fed network "Current to low".
+        /// The feeder's Ir follows the demand (20 kW at cos φ 0.8: 36.08 A), or is typed in the grid, and it supplies its
+        /// Ir: 069's check found its source current 0 and told every LV-fed network "Current to low".
         /// </summary>
         [Fact]
         public void AFeederSuppliesTheIrItTakesFromTheDemand()
@@ -31,6 +32,14 @@ namespace JaldeMex.Tests.ElectricalTopology
                 NetLvNetworkFeeder feeder = blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
                 Assert.Equal(36.08, feeder.CurrentMaxSource, 2);
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.CheckLVNetworkFeederSolution.Warning.CurrentToLow");
+
+                // 10 A typed in the grid is what it supplies, below the demand.
+                ElectricalComponent lvNetwork = feeder.ElectricalComponent;
+                Assert.True(((UseCaseChangePropertyLVNetworkFeeder)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyLVNetworkFeeder)).LaunchUseCase(lvNetwork, lvNetwork.Ir, 10.0, "10"));
+                MessagesNotifier.Instance.ClearAll();
+                ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+                Assert.Equal(10, feeder.CurrentMaxSource, 2);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.CheckLVNetworkFeederSolution.Warning.CurrentToLow");
             }
         }
     }

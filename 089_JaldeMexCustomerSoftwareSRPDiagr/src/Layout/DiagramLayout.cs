@@ -412,13 +412,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                     }
                     else
                     {
-                        // Despite the name, this is true when no output terminal is connected,
+                        // Despite the name, this is true when no input terminal is connected,
                         // meaning nothing feeds the block. Only such blocks become roots, keyed by
                         // their first sorted component.
                         bool hasUpstream = true;
                         foreach (Terminal outputTerminal in fb.AllTerminals.Values)
                         {
-                            if (outputTerminal.Type == TerminalType.Output && outputTerminal.ConnectedConnection != null)
+                            if (outputTerminal.Type == TerminalType.Input && outputTerminal.ConnectedConnection != null)
                             {
                                 hasUpstream = false;
                                 break;

@@ -261,6 +261,30 @@ namespace JaldeMex.Tests.Diagram
         /// busbar ends on a free point of it, which its new terminal takes (GUIController's waiting ports). Returns the
         /// busbars and the coupler, left to right.
         /// </summary>
+        /// <summary>
+        /// A network whose load circuit comes before its busbar and source in the network's blocks, as 031's import
+        /// creates them from an older version's file, is laid out from its source when the diagram is generated for it
+        /// (the load was taken for a root, and the layout threw on reaching it again from the busbar).
+        /// </summary>
+        [Fact]
+        public void ALoadListedBeforeItsSourceIsLaidOutBelowItsBusbar()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock load = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+
+                new DiagramLayout(diagram).LayoutDiagramRoot();
+
+                BusinessComponent breaker = diagram.ClonedBusinessComponents[load.SortedElectricalComponents()[0].ElectricalComponent.Id];
+                Assert.True(breaker.TopLeft.Y > Bar(diagram, busbar).TopLeft.Y, breaker.TopLeft.Y + " " + Bar(diagram, busbar).TopLeft.Y);
+            }
+        }
+
         private static FunctionalBlock[] CoupledBusbars(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, FunctionalBlockTypeEnumeration type)
         {
             diagram.RegisterElectricalNetwork(project.Network, true);

@@ -109,13 +109,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
         }
 
         /// <summary>
-        /// Takes its name from the first equipment in sorted order, or returns null when the
-        /// circuit is empty.
+        /// Takes its name from the first equipment of the file in sorted order (an equipment the import adds carries its
+        /// kind as its circuit name), else from the first equipment, or returns null when the circuit is empty.
         /// </summary>
         public string Name
         {
             get
             {
+                foreach (EcodialXmlEquipment equipment in sortedEcodialXmlEquipments)
+                    if (!equipment.IsFake)
+                        return equipment.CircuitName;
                 if (sortedEcodialXmlEquipments.Count > 0)
                     return sortedEcodialXmlEquipments[0].CircuitName;
                 else

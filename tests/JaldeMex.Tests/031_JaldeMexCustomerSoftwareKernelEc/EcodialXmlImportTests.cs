@@ -47,6 +47,8 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 Assert.Equal("Board", blocks[FunctionalBlockTypeEnumeration.BusbarDistributionBlockType].Name.DisplayedValue);
                 FunctionalBlock heater = blocks[FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType];
                 Assert.Equal(new[] { "Circuit breaker L1", "C2", "L1" }, heater.SortedElectricalComponents().Select(c => c.Name.Value));
+                // The circuit keeps the file's name, not the breaker added in front of it.
+                Assert.Equal("Heater", heater.Name.DisplayedValue);
                 // The breaker the file leaves out is added unprotected, as the grid's "No protection".
                 Assert.Equal("None", heater.SortedElectricalComponents()[0].ElectricalComponent.ComponentChangeChoice.Value);
                 Assert.DoesNotContain(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.Connection.UnsupportedConnection");

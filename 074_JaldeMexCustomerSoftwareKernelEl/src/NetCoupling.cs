@@ -1141,12 +1141,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             // Set the polarity 
             PolarityEnumeration newPolarity = PolarityEnumeration.Undefined;
-            // The fold starts from Undefined and combines the polarities pairwise through
-            // Distribution.GetPolarityFromTwoOutput. The dictionary's order sets the order of
+            // The fold starts from the first defined polarity and combines the others pairwise through
+            // Distribution.GetPolarityFromTwoOutput, which turns an Undefined side into OnePhase: a
+            // couplable with no polarity yet (no load) is skipped. The dictionary's order sets the order of
             // combination.
-            foreach (var polaritiesByCouplab in polaritiesByCouplable)
+            foreach (var polaritiesByCouplab in polaritiesByCouplable.Where(p => p.Value != PolarityEnumeration.Undefined))
             {
-                newPolarity = Distribution.GetPolarityFromTwoOutput(polaritiesByCouplab.Value, newPolarity);
+                newPolarity = newPolarity == PolarityEnumeration.Undefined ? polaritiesByCouplab.Value : Distribution.GetPolarityFromTwoOutput(polaritiesByCouplab.Value, newPolarity);
             }
 
             foreach (var coupler in couplers.Values)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.Tests.KernelController063;
@@ -40,6 +41,45 @@ namespace JaldeMex.Tests.ElectricalTopology
                 incomer(generatorBreaker).IsClosed.Value = true;
 
                 Assert.Equal(new[] { false, true }, new[] { incomer(transformerFuse).IsClosed.Value, incomer(generatorBreaker).IsClosed.Value });
+            }
+        }
+
+        /// <summary>
+        /// An LV utility and a generator on two busbars joined by a closed switch coupler, each source's fuse open
+        /// in the other's mode: in the generator-only mode the generator carries the loads of both busbars.
+        /// </summary>
+        [Fact]
+        public void InTheGeneratorOnlyModeTheGeneratorCarriesTheLoadsCurrentThroughTheCoupler()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+                FunctionalBlock generatorBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
+                Guid standby = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Func<FunctionalBlock, NetFuseCombinationUnit> fuse = b => b.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                ((IExploitationModeSwitch)fuse(generator).ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
+                ((IExploitationModeSwitch)fuse(utility).ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
+                Assert.True(project.Connect(utility, busbar) && project.Connect(generator, generatorBusbar));
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+                Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, generatorBusbar, TerminalType.Output));
+                foreach (var power in new[] { "20000", "10000" })
+                {
+                    var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                    Assert.True(project.Connect(busbar, load));
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = power;
+                }
+
+                // 30 kW at cos phi 0.8 (54.1 A) in either mode, from the busbar's own source or through the coupler.
+                NetSynchronousGenerator machine = generator.ElectricalComponents.Values.OfType<NetSynchronousGenerator>().Single();
+                NetLvNetworkFeeder feeder = utility.ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
+                Func<ElectricalNetworkComponent, Guid, double> current = (c, mode) => Math.Round(c.ExploitationElectricalComponentDictionary[mode].MaximumPhaseCurrent, 1);
+                Assert.Equal(new[] { 54.1, 54.1, 54.1 }, new[] { current(feeder, main), current(fuse(generator), standby), current(machine, standby) });
             }
         }
     }

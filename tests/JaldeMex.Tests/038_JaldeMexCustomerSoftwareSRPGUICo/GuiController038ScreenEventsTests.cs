@@ -247,6 +247,8 @@ namespace JaldeMex.Tests.GuiController038
             LoadBlock load = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
             // A long cable is sized up for its voltage drop, which the sizing reports.
             load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "400";
+            // and still exceeds a tight limit, which it warns.
+            ((AbstractLoad)load.LoadItem.ElectricalComponent).DeltaUMax.DisplayedValue = "0.5";
 
             this.eventAggregator.GetEvent<RunCalculationEvent>().Publish(new RunCalculationEventArgs());
 
@@ -256,7 +258,7 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(Session.CurrentKernelProject.CurrentElectricalNetwork.IsSizingResultValid);
             string[] alarms = this.controller.ErrorsCollectionType1.Select(m => m.Identifier).ToArray();
             Assert.Contains("Sizing.SizingInformation.Cable.VoltageDrop.Increase", alarms);
-            Assert.Contains("Sizing.Fuse.Warning.PoleNumbers", alarms);
+            Assert.Contains("Sizing.VoltageDrop.Warning.VoltageDropIsToHighForPassiveLoad", alarms);
             Assert.True(this.controller.IsOneWarningInMessageStack() > 0);
         }
 

@@ -192,6 +192,24 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Theory]
+        [InlineData("TN-S", "4P3f")]
+        [InlineData("TN-C", "3P3f")]
+        public void ATnFuseNetworkWithNeutralTakesTheCarrierOfItsPolesWithoutWarning(string earthing, string poles)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                LoadBlock load = EarthedFuseNetwork(project, earthing, out SourceBlock source);
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+
+                // 071's polarity table asks a 3P+N fuse for 4 poles with 3 fuses in TN-S (the catalogue's carriers
+                // had 3 or 4 fuses only, so every one took its 3-pole alternative with the pole warning), 3 in TN-C.
+                Assert.True(calculate.LaunchUseCase());
+                Assert.All(new FunctionalBlock[] { source, load }, block => Assert.Equal(poles, FuseOf(block).FuseCarrierPolarity.ToString()));
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Fuse.Warning.PoleNumbers");
+            }
+        }
+
+        [Theory]
         [InlineData("TT")]
         [InlineData("IT")]
         public void TtAndItNetworksWithNeutralTakeFourPoleFuseCarriersAndItGivesTheDoubleFaultCurrent(string earthing)
@@ -204,14 +222,12 @@ namespace JaldeMex.Tests.KernelController063
                 var results = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
                 double tnIf = results.If.Value;
 
-                // 071's polarity table asks a 3P+N fuse for 4 poles, all fused in IT; TT's 3 fused ones are not in the
-                // catalogue, so TT takes its alternative, 4 fused, and says so.
+                // 071's polarity table asks a 3P+N fuse for 4 poles, 3 fused in TT and all fused in IT.
                 source.TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
                 MessagesNotifier.Instance.ClearAll();
                 Assert.True(calculate.LaunchUseCase());
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
-                Assert.All(new FunctionalBlock[] { source, load }, block => Assert.Equal("4P4f", FuseOf(block).FuseCarrierPolarity.ToString()));
-                Assert.Equal(earthing == "TT", MessagesNotifier.Instance.Messages.Any(m => m.Identifier == "Sizing.Fuse.Warning.PoleNumbers"));
+                Assert.All(new FunctionalBlock[] { source, load }, block => Assert.Equal(earthing == "TT" ? "4P3f" : "4P4f", FuseOf(block).FuseCarrierPolarity.ToString()));
                 // In IT a double fault runs through two such loops: If2 is half the TN-S fault current.
                 Assert.Equal(earthing == "IT" ? tnIf / 2 : 0, results.If2MinCurrent.Value, 6);
             }

@@ -229,7 +229,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.True(calculate.LaunchUseCase());
-                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.Fuse.Warning.PoleNumbers");
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
 
                 stream.Position = 0;
                 Assert.True(((UseCaseOpenProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseOpenProject)).LaunchUseCase(stream));

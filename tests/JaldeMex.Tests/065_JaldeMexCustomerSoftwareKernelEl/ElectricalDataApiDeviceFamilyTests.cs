@@ -34,7 +34,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             Assert.Empty(FuseCombinationUnitRuntimeDatabase.ReadFuseOfferData(690, -1));
 
             // A fuse carrier takes the fuses of its technology, type and size within its rating span (3 and 4 poles).
-            Assert.Equal(new[] { "FSA250", "FSA250-4P4F" }, FuseCombinationUnitRuntimeDatabase.ReadFuseCarrierOfferData(6, true).Select(c => c.FuseCarrierDesignation).OrderBy(d => d));
+            Assert.Equal(new[] { "FSA250", "FSA250-4P3F", "FSA250-4P4F" }, FuseCombinationUnitRuntimeDatabase.ReadFuseCarrierOfferData(6, true).Select(c => c.FuseCarrierDesignation).OrderBy(d => d));
         }
 
         [Fact]

@@ -152,8 +152,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
                 Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid backup = project.DuplicateMode(main);
                 NetCircuitBreaker breaker = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
                 ((IExploitationModeSwitch)breaker.ExploitationElectricalComponentDictionary[backup]).IsClosed.Value = false;
 
@@ -189,8 +188,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             {
                 NetUps ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType).ElectricalComponents.Values.OfType<NetUps>().Single();
                 Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid backup = project.DuplicateMode(main);
 
                 // The R1 cell of the backup mode, clicked open (no file listed it: the UPS showed its polarity and earthing alone).
                 var row = new ElectricalPropertyData("IsR1Closed", "Entry", null, null, null, null);

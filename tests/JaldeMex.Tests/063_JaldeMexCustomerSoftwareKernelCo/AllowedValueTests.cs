@@ -105,8 +105,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
                 var ups = (UpsBlock)project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
                 Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid backup = project.DuplicateMode(main);
                 Func<FunctionalBlock, ElectricalNetworkComponent> component = b => b.SortedElectricalComponents().First();
                 ((ExploitationComponentWihtKs)component(blocks[1]).ExploitationElectricalComponentDictionary[backup]).Ks.DisplayedValue = "0.6";
                 ((ExploitationNetLoad)((LoadBlock)blocks[2]).LoadItem.ExploitationElectricalComponentDictionary[backup]).Ku.DisplayedValue = "0.3";

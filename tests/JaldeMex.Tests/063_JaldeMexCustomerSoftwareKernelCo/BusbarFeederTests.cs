@@ -876,8 +876,7 @@ namespace JaldeMex.Tests.KernelController063
 
                 // The coupler is open in the main mode; in a second mode it is closed and the second source is off.
                 Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid backup = project.DuplicateMode(main);
                 FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
                 NetSwitch couplerSwitch = coupler.ElectricalComponents.Values.OfType<NetSwitch>().Single();
                 ((IExploitationModeSwitch)couplerSwitch.ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
@@ -1037,8 +1036,7 @@ namespace JaldeMex.Tests.KernelController063
             using (var project = new KernelNetworkScope())
             {
                 Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid backup = project.DuplicateMode(main);
                 FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 FunctionalBlock upsFeeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);

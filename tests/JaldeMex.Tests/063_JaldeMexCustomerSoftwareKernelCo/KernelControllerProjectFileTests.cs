@@ -104,8 +104,7 @@ namespace JaldeMex.Tests.KernelController063
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 // A second mode in which the load's breaker is open.
                 Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid backup = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid backup = project.DuplicateMode(main);
                 Guid loadBreaker = load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
                 Guid sourceBreaker = source.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().Id;
                 ((IExploitationModeSwitch)project.Network.ElectricalComponents[loadBreaker].ExploitationElectricalComponentDictionary[backup]).IsClosed.Value = false;

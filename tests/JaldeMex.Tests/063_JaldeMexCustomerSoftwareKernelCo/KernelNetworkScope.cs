@@ -50,6 +50,13 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        /// <summary>Duplicates the operating mode, as the operating-modes window does, and returns the other mode's id.</summary>
+        public Guid DuplicateMode(Guid mode)
+        {
+            Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)this.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(mode));
+            return this.Network.ExploitationModeDictionary.Keys.Single(k => k != mode);
+        }
+
         /// <summary>Connects the upstream block's output to the downstream block's input.</summary>
         public bool Connect(FunctionalBlock upstream, FunctionalBlock downstream)
         {

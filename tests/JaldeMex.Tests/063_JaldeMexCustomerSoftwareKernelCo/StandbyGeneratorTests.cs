@@ -25,8 +25,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
-                Assert.True(((UseCaseElectricalNetworkDuplicateExploitationMode)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode)).LaunchUseCase(main));
-                Guid standby = project.Network.ExploitationModeDictionary.Keys.Single(k => k != main);
+                Guid standby = project.DuplicateMode(main);
                 Func<FunctionalBlock, NetFuseCombinationUnit> fuse = b => b.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
                 ((IExploitationModeSwitch)fuse(generator).ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
                 ((IExploitationModeSwitch)fuse(transformer).ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;

@@ -325,6 +325,80 @@ namespace JaldeMex.Tests.SrpReport091
             }
         }
 
+        /// <summary>
+        /// The cables' lines of the general, cable and preview reports print each cable's conductors in the report's
+        /// language: the kernel's summary (1x2.5 Cu) is text written at the calculation in the application's culture,
+        /// so a fr-CA report showed 1x2.5 beside a length of 92,5 m (and an en-US one 1x2,5 after a French calculation).
+        /// The network (fuses, which size completely here) is calculated through the KernelController; the resolver's
+        /// lists are given as its constructor builds them (it holds a local of 070's RcdCouple, WPF's).
+        /// </summary>
+        [Fact]
+        public void CableLines_PrintTheKernelsSectionAndLengthInTheReportsCulture()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                load.LoadItem.ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.Value = 20.5;
+                Assert.True(((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+                var expected = new Dictionary<string, string> { { "fr-CA", " 20,5 m 1x2,5 mm² Copper" }, { "en-US", " 20.5 m 1x2.5 mm² Copper" } };
+                System.Globalization.CultureInfo saved = System.Globalization.CultureInfo.CurrentCulture;
+                try
+                {
+                    foreach (string name in expected.Keys)
+                    {
+                        // The report's worker formats in the report's culture (SRPReportGenerator.BuildReportAsync).
+                        var culture = new System.Globalization.CultureInfo(name);
+                        System.Globalization.CultureInfo.CurrentCulture = culture;
+                        var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                        typeof(TranslateTag).GetField("culture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, culture);
+                        typeof(TranslateTag).GetField("emptyList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new List<object>());
+                        typeof(TranslateTag).GetField("guiProject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new GuiProject());
+                        var previewed = new ReportElementList<ReportFunctionalBlock>();
+                        previewed.AddReportElement(new ReportFunctionalBlock(load));
+                        typeof(TranslateTag).GetField("reportFunctionalBlockList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, previewed);
+                        typeof(TranslateTag).GetField("currentFunctionalBlockType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, "");
+                        typeof(TranslateTag).GetProperty("ResolverExceptionList").SetValue(resolver, new List<Exception>());
+                        typeof(TranslateTag).GetField("listElectricalNetworkComponent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
+                            new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCable", new Dictionary<int, NetworkItem> { { 0, cable } } } });
+                        typeof(TranslateTag).GetField("reportNetCableSortedList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new List<NetCableSorted> { new NetCableSorted(cable) });
+                        foreach (string template in new[] { "GeneralReport.doc", "CableReport.doc", "FunctionalBlockPreview.doc" })
+                        {
+                            string line = Assert.Single(Merge(resolver, Path.Combine(templates, name, template), culture), l => l.Contains(cable.Name.DisplayedValue));
+                            Assert.Contains(cable.Name.DisplayedValue + expected[name] + ";", line);
+                        }
+                    }
+                }
+                finally
+                {
+                    System.Globalization.CultureInfo.CurrentCulture = saved;
+                }
+            }
+        }
+
+        /// <summary>Merges a shipped template with the resolver, as the report's worker does, and returns its paragraphs' texts.</summary>
+        private static string[] Merge(TranslateTag resolver, string templatePath, System.Globalization.CultureInfo culture)
+        {
+            var generator = new CustomerSoftware.IdqsFoundations.DocumentGenerator.DocumentGenerator(culture) { DataDelimiter = '.' };
+            var template = new CustomerSoftware.IdqsFoundations.DocumentGenerator.CustomReportTemplate(new CustomerSoftware.IdqsFoundations.Internationalization.GlobalObject<string>(culture, "GeneralReport"));
+            template.Add(new CustomerSoftware.IdqsFoundations.DocumentGenerator.ReportElement(new CustomerSoftware.IdqsFoundations.Internationalization.GlobalObject<string>(culture, Path.GetFileName(templatePath)),
+                new CustomerSoftware.IdqsFoundations.DocumentGenerator.MutableGlobalFileInfo(Path.GetFileName(templatePath), new DirectoryInfo(Path.GetDirectoryName(templatePath)))));
+            using (var stream = new MemoryStream())
+            {
+                generator.Merge(resolver, template, stream, true);
+                stream.Position = 0;
+                using (var zip = new System.IO.Compression.ZipArchive(stream, System.IO.Compression.ZipArchiveMode.Read))
+                using (var reader = new StreamReader(zip.GetEntry("word/document.xml").Open()))
+                {
+                    return System.Text.RegularExpressions.Regex.Split(reader.ReadToEnd(), "</w:p>")
+                        .Select(p => string.Concat(System.Text.RegularExpressions.Regex.Matches(p, "<w:t(?: [^>]*)?>([^<]*)</w:t>").Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)))).ToArray();
+                }
+            }
+        }
+
         private static string DocumentXml(string path)
         {
             using (var zip = System.IO.Compression.ZipFile.OpenRead(path))

@@ -367,14 +367,47 @@ namespace JaldeMex.Tests.SrpReport091
                         typeof(TranslateTag).GetField("reportNetCableSortedList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new List<NetCableSorted> { new NetCableSorted(cable) });
                         foreach (string template in new[] { "GeneralReport.doc", "CableReport.doc", "FunctionalBlockPreview.doc" })
                         {
-                            string line = Assert.Single(Merge(resolver, Path.Combine(templates, name, template), culture), l => l.Contains(cable.Name.DisplayedValue));
-                            Assert.Contains(cable.Name.DisplayedValue + expected[name] + ";", line);
+                            string[] lines = Merge(resolver, Path.Combine(templates, name, template), culture).Where(l => l.Contains(cable.Name.DisplayedValue)).ToArray();
+                            Assert.NotEmpty(lines);
+                            Assert.All(lines, line => Assert.Contains(cable.Name.DisplayedValue + expected[name] + ";", line));
                         }
                     }
                 }
                 finally
                 {
                     System.Globalization.CultureInfo.CurrentCulture = saved;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The report the application builds (the general one, for the full report, the main one and each part) holds the
+        /// cascading, discrimination and cable parts: the builder is handed their templates, but the report screen builds the
+        /// general one alone, and its template included none of them (the resolver's TEMPLATEFILE tags are the way in), so no
+        /// report printed the breakers' breaking capacities with cascading, the discrimination couples or the sorted cables.
+        /// </summary>
+        [Fact]
+        public void GeneralReport_HoldsTheCascadingDiscriminationAndCablePartsInBothLanguages()
+        {
+            string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+            foreach (string name in new[] { "en-US", "fr-CA" })
+            {
+                var culture = new System.Globalization.CultureInfo(name);
+                var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                foreach (var field in new Dictionary<string, object> { { "culture", culture }, { "emptyList", new List<object>() }, { "guiProject", new GuiProject() }, { "templateDirectoryPath", templates },
+                    { "missingFiles", new List<string>() }, { "listElectricalNetworkComponent", new Dictionary<string, Dictionary<int, NetworkItem>>() }, { "listProtectionCoupleForDiscrimination", new Dictionary<string, Dictionary<int, ProtectionCouple>>() } })
+                {
+                    typeof(TranslateTag).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, field.Value);
+                }
+                typeof(TranslateTag).GetProperty("ResolverExceptionList").SetValue(resolver, new List<Exception>());
+
+                string[] report = Merge(resolver, Path.Combine(templates, name, "GeneralReport.doc"), culture);
+                foreach (string part in new[] { "CascadingReport.doc", "DiscriminationReport.doc", "CableReport.doc" })
+                {
+                    // Each part's title, the first paragraph of its template.
+                    string title = System.Net.WebUtility.HtmlDecode(string.Concat(System.Text.RegularExpressions.Regex.Matches(
+                        System.Text.RegularExpressions.Regex.Split(DocumentXml(Path.Combine(templates, name, part)), "</w:p>")[0], "<w:t(?: [^>]*)?>([^<]*)</w:t>").Select(m => m.Groups[1].Value)));
+                    Assert.Contains(title, report);
                 }
             }
         }

@@ -353,17 +353,10 @@ namespace JaldeMex.Tests.SrpReport091
                         // The report's worker formats in the report's culture (SRPReportGenerator.BuildReportAsync).
                         var culture = new System.Globalization.CultureInfo(name);
                         System.Globalization.CultureInfo.CurrentCulture = culture;
-                        var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
-                        typeof(TranslateTag).GetField("culture", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, culture);
-                        typeof(TranslateTag).GetField("emptyList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new List<object>());
-                        typeof(TranslateTag).GetField("guiProject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new GuiProject());
                         var previewed = new ReportElementList<ReportFunctionalBlock>();
                         previewed.AddReportElement(new ReportFunctionalBlock(load));
+                        TranslateTag resolver = MergingResolver(culture, templates, new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCable", new Dictionary<int, NetworkItem> { { 0, cable } } } });
                         typeof(TranslateTag).GetField("reportFunctionalBlockList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, previewed);
-                        typeof(TranslateTag).GetField("currentFunctionalBlockType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, "");
-                        typeof(TranslateTag).GetProperty("ResolverExceptionList").SetValue(resolver, new List<Exception>());
-                        typeof(TranslateTag).GetField("listElectricalNetworkComponent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
-                            new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCable", new Dictionary<int, NetworkItem> { { 0, cable } } } });
                         typeof(TranslateTag).GetField("reportNetCableSortedList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new List<NetCableSorted> { new NetCableSorted(cable) });
                         foreach (string template in new[] { "GeneralReport.doc", "CableReport.doc", "FunctionalBlockPreview.doc" })
                         {
@@ -393,13 +386,7 @@ namespace JaldeMex.Tests.SrpReport091
             foreach (string name in new[] { "en-US", "fr-CA" })
             {
                 var culture = new System.Globalization.CultureInfo(name);
-                var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
-                foreach (var field in new Dictionary<string, object> { { "culture", culture }, { "emptyList", new List<object>() }, { "guiProject", new GuiProject() }, { "templateDirectoryPath", templates },
-                    { "missingFiles", new List<string>() }, { "listElectricalNetworkComponent", new Dictionary<string, Dictionary<int, NetworkItem>>() }, { "listProtectionCoupleForDiscrimination", new Dictionary<string, Dictionary<int, ProtectionCouple>>() } })
-                {
-                    typeof(TranslateTag).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, field.Value);
-                }
-                typeof(TranslateTag).GetProperty("ResolverExceptionList").SetValue(resolver, new List<Exception>());
+                TranslateTag resolver = MergingResolver(culture, templates, new Dictionary<string, Dictionary<int, NetworkItem>>());
 
                 string[] report = Merge(resolver, Path.Combine(templates, name, "GeneralReport.doc"), culture);
                 foreach (string part in new[] { "CascadingReport.doc", "DiscriminationReport.doc", "CableReport.doc" })
@@ -410,6 +397,56 @@ namespace JaldeMex.Tests.SrpReport091
                     Assert.Contains(title, report);
                 }
             }
+        }
+
+        /// <summary>
+        /// The cascading part prints a breaker's breaking capacity with cascading only where the kernel gives it one, as the
+        /// results show it: without cascading the kernel writes 0 and makes it not applicable, and the report printed "/ 0".
+        /// The calculation stops at the breakers' curve geometry (WPF's), so the breakers are chosen by hand, as the grid's
+        /// choice does, and the second is given the capacity that cascading would.
+        /// </summary>
+        [Fact]
+        public void CascadingPart_PrintsTheBreakingCapacityWithCascadingWhereTheKernelGivesOne()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad()[2];
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var breakers = new Dictionary<int, NetworkItem>();
+                foreach (NetCircuitBreaker breaker in network.Network.ElectricalComponents.Values.OfType<NetCircuitBreaker>())
+                {
+                    var create = (UseCaseCreateManualChoiceController)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                    Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                    Assert.True(((UseCaseSetManualChoiceController)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+                    breakers.Add(breakers.Count, breaker);
+                }
+                var shown = breakers.Values.Cast<NetCircuitBreaker>().Select(b => (CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.CircuitBreakerDisplayResult)b.DisplayedResult).ToArray();
+                Assert.Equal(new[] { false, false }, shown.Select(r => r.EnhancedBreakingCapacity.IsApplicable));
+                shown[1].EnhancedBreakingCapacity.Value = 36000;
+                shown[1].EnhancedBreakingCapacity.IsApplicable = true;
+
+                string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+                foreach (string name in new[] { "en-US", "fr-CA" })
+                {
+                    var culture = new System.Globalization.CultureInfo(name);
+                    string line = Merge(MergingResolver(culture, templates, new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCircuitBreaker", breakers } }), Path.Combine(templates, name, "CascadingReport.doc"), culture).Last(l => l.Length > 0);
+                    Assert.EndsWith(string.Concat(breakers.Values.Cast<NetCircuitBreaker>().Select((b, i) => b.Name.DisplayedValue + " " + shown[i].BreakerDesignation.Value + " " + shown[i].BreakingCapacity.Value + (i == 1 ? " / 36000" : "") + "; ")), line);
+                }
+            }
+        }
+
+        /// <summary>A resolver made without its constructor (it holds a local of 070's RcdCouple, WPF's), with the lists it builds given.</summary>
+        private static TranslateTag MergingResolver(System.Globalization.CultureInfo culture, string templates, Dictionary<string, Dictionary<int, NetworkItem>> components)
+        {
+            var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+            foreach (var field in new Dictionary<string, object> { { "culture", culture }, { "emptyList", new List<object>() }, { "guiProject", new GuiProject() }, { "templateDirectoryPath", templates }, { "currentFunctionalBlockType", "" },
+                { "missingFiles", new List<string>() }, { "listElectricalNetworkComponent", components }, { "listProtectionCoupleForDiscrimination", new Dictionary<string, Dictionary<int, ProtectionCouple>>() } })
+            {
+                typeof(TranslateTag).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, field.Value);
+            }
+            typeof(TranslateTag).GetProperty("ResolverExceptionList").SetValue(resolver, new List<Exception>());
+            return resolver;
         }
 
         /// <summary>Merges a shipped template with the resolver, as the report's worker does, and returns its paragraphs' texts.</summary>

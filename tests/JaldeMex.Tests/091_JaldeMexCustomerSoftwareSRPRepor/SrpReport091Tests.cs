@@ -328,7 +328,7 @@ namespace JaldeMex.Tests.SrpReport091
         /// <summary>
         /// The cables' lines of the general, cable and preview reports print each cable's conductors in the report's
         /// language: the kernel's summary (1x2.5 Cu) is text written at the calculation in the application's culture,
-        /// so a fr-CA report showed 1x2.5 beside a length of 92,5 m (and an en-US one 1x2,5 after a French calculation).
+        /// so a fr-CA report showed 1x2.5 beside a length of 20,5 m (and an en-US one 1x2,5 after a French calculation).
         /// The network (fuses, which size completely here) is calculated through the KernelController; the resolver's
         /// lists are given as its constructor builds them (it holds a local of 070's RcdCouple, WPF's).
         /// </summary>

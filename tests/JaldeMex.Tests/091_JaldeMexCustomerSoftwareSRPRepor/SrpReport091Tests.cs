@@ -325,6 +325,150 @@ namespace JaldeMex.Tests.SrpReport091
             }
         }
 
+        /// <summary>
+        /// The cables' lines of the general, cable and preview reports print each cable's conductors in the report's
+        /// language: the kernel's summary (1x2.5 Cu) is text written at the calculation in the application's culture,
+        /// so a fr-CA report showed 1x2.5 beside a length of 20,5 m (and an en-US one 1x2,5 after a French calculation).
+        /// The network (fuses, which size completely here) is calculated through the KernelController; the resolver's
+        /// lists are given as its constructor builds them (it holds a local of 070's RcdCouple, WPF's).
+        /// </summary>
+        [Fact]
+        public void CableLines_PrintTheKernelsSectionAndLengthInTheReportsCulture()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                load.LoadItem.ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.Value = 20.5;
+                Assert.True(((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+                var expected = new Dictionary<string, string> { { "fr-CA", " 20,5 m 1x2,5 mm² Copper" }, { "en-US", " 20.5 m 1x2.5 mm² Copper" } };
+                System.Globalization.CultureInfo saved = System.Globalization.CultureInfo.CurrentCulture;
+                try
+                {
+                    foreach (string name in expected.Keys)
+                    {
+                        // The report's worker formats in the report's culture (SRPReportGenerator.BuildReportAsync).
+                        var culture = new System.Globalization.CultureInfo(name);
+                        System.Globalization.CultureInfo.CurrentCulture = culture;
+                        var previewed = new ReportElementList<ReportFunctionalBlock>();
+                        previewed.AddReportElement(new ReportFunctionalBlock(load));
+                        TranslateTag resolver = MergingResolver(culture, templates, new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCable", new Dictionary<int, NetworkItem> { { 0, cable } } } });
+                        typeof(TranslateTag).GetField("reportFunctionalBlockList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, previewed);
+                        typeof(TranslateTag).GetField("reportNetCableSortedList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, new List<NetCableSorted> { new NetCableSorted(cable) });
+                        foreach (string template in new[] { "GeneralReport.doc", "CableReport.doc", "FunctionalBlockPreview.doc" })
+                        {
+                            string[] lines = Merge(resolver, Path.Combine(templates, name, template), culture).Where(l => l.Contains(cable.Name.DisplayedValue)).ToArray();
+                            Assert.NotEmpty(lines);
+                            Assert.All(lines, line => Assert.Contains(cable.Name.DisplayedValue + expected[name] + ";", line));
+                        }
+                    }
+                }
+                finally
+                {
+                    System.Globalization.CultureInfo.CurrentCulture = saved;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The report the application builds (the general one, for the full report, the main one and each part) holds the
+        /// cascading, discrimination and cable parts: the builder is handed their templates, but the report screen builds the
+        /// general one alone, and its template included none of them (the resolver's TEMPLATEFILE tags are the way in), so no
+        /// report printed the breakers' breaking capacities with cascading, the discrimination couples or the sorted cables.
+        /// </summary>
+        [Fact]
+        public void GeneralReport_HoldsTheCascadingDiscriminationAndCablePartsInBothLanguages()
+        {
+            string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+            foreach (string name in new[] { "en-US", "fr-CA" })
+            {
+                var culture = new System.Globalization.CultureInfo(name);
+                TranslateTag resolver = MergingResolver(culture, templates, new Dictionary<string, Dictionary<int, NetworkItem>>());
+
+                string[] report = Merge(resolver, Path.Combine(templates, name, "GeneralReport.doc"), culture);
+                foreach (string part in new[] { "CascadingReport.doc", "DiscriminationReport.doc", "CableReport.doc" })
+                {
+                    // Each part's title, the first paragraph of its template.
+                    string title = System.Net.WebUtility.HtmlDecode(string.Concat(System.Text.RegularExpressions.Regex.Matches(
+                        System.Text.RegularExpressions.Regex.Split(DocumentXml(Path.Combine(templates, name, part)), "</w:p>")[0], "<w:t(?: [^>]*)?>([^<]*)</w:t>").Select(m => m.Groups[1].Value)));
+                    Assert.Contains(title, report);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The cascading part prints a breaker's breaking capacity with cascading only where the kernel gives it one, as the
+        /// results show it: without cascading the kernel writes 0 and makes it not applicable, and the report printed "/ 0".
+        /// The calculation stops at the breakers' curve geometry (WPF's), so the breakers are chosen by hand, as the grid's
+        /// choice does, and the second is given the capacity that cascading would.
+        /// </summary>
+        [Fact]
+        public void CascadingPart_PrintsTheBreakingCapacityWithCascadingWhereTheKernelGivesOne()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad()[2];
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var breakers = new Dictionary<int, NetworkItem>();
+                foreach (NetCircuitBreaker breaker in network.Network.ElectricalComponents.Values.OfType<NetCircuitBreaker>())
+                {
+                    var create = (UseCaseCreateManualChoiceController)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                    Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                    Assert.True(((UseCaseSetManualChoiceController)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+                    breakers.Add(breakers.Count, breaker);
+                }
+                var shown = breakers.Values.Cast<NetCircuitBreaker>().Select(b => (CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.CircuitBreakerDisplayResult)b.DisplayedResult).ToArray();
+                Assert.Equal(new[] { false, false }, shown.Select(r => r.EnhancedBreakingCapacity.IsApplicable));
+                shown[1].EnhancedBreakingCapacity.Value = 36000;
+                shown[1].EnhancedBreakingCapacity.IsApplicable = true;
+
+                string templates = JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities.ElectricalResourcesResources.Instance.ReportTemplatesDirectory;
+                foreach (string name in new[] { "en-US", "fr-CA" })
+                {
+                    var culture = new System.Globalization.CultureInfo(name);
+                    string line = Merge(MergingResolver(culture, templates, new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetCircuitBreaker", breakers } }), Path.Combine(templates, name, "CascadingReport.doc"), culture).Last(l => l.Length > 0);
+                    Assert.EndsWith(string.Concat(breakers.Values.Cast<NetCircuitBreaker>().Select((b, i) => b.Name.DisplayedValue + " " + shown[i].BreakerDesignation.Value + " " + shown[i].BreakingCapacity.Value + (i == 1 ? " / 36000" : "") + "; ")), line);
+                }
+            }
+        }
+
+        /// <summary>A resolver made without its constructor (it holds a local of 070's RcdCouple, WPF's), with the lists it builds given.</summary>
+        private static TranslateTag MergingResolver(System.Globalization.CultureInfo culture, string templates, Dictionary<string, Dictionary<int, NetworkItem>> components)
+        {
+            var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+            foreach (var field in new Dictionary<string, object> { { "culture", culture }, { "emptyList", new List<object>() }, { "guiProject", new GuiProject() }, { "templateDirectoryPath", templates }, { "currentFunctionalBlockType", "" },
+                { "missingFiles", new List<string>() }, { "listElectricalNetworkComponent", components }, { "listProtectionCoupleForDiscrimination", new Dictionary<string, Dictionary<int, ProtectionCouple>>() } })
+            {
+                typeof(TranslateTag).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, field.Value);
+            }
+            typeof(TranslateTag).GetProperty("ResolverExceptionList").SetValue(resolver, new List<Exception>());
+            return resolver;
+        }
+
+        /// <summary>Merges a shipped template with the resolver, as the report's worker does, and returns its paragraphs' texts.</summary>
+        private static string[] Merge(TranslateTag resolver, string templatePath, System.Globalization.CultureInfo culture)
+        {
+            var generator = new CustomerSoftware.IdqsFoundations.DocumentGenerator.DocumentGenerator(culture) { DataDelimiter = '.' };
+            var template = new CustomerSoftware.IdqsFoundations.DocumentGenerator.CustomReportTemplate(new CustomerSoftware.IdqsFoundations.Internationalization.GlobalObject<string>(culture, "GeneralReport"));
+            template.Add(new CustomerSoftware.IdqsFoundations.DocumentGenerator.ReportElement(new CustomerSoftware.IdqsFoundations.Internationalization.GlobalObject<string>(culture, Path.GetFileName(templatePath)),
+                new CustomerSoftware.IdqsFoundations.DocumentGenerator.MutableGlobalFileInfo(Path.GetFileName(templatePath), new DirectoryInfo(Path.GetDirectoryName(templatePath)))));
+            using (var stream = new MemoryStream())
+            {
+                generator.Merge(resolver, template, stream, true);
+                stream.Position = 0;
+                using (var zip = new System.IO.Compression.ZipArchive(stream, System.IO.Compression.ZipArchiveMode.Read))
+                using (var reader = new StreamReader(zip.GetEntry("word/document.xml").Open()))
+                {
+                    return System.Text.RegularExpressions.Regex.Split(reader.ReadToEnd(), "</w:p>")
+                        .Select(p => string.Concat(System.Text.RegularExpressions.Regex.Matches(p, "<w:t(?: [^>]*)?>([^<]*)</w:t>").Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)))).ToArray();
+                }
+            }
+        }
+
         private static string DocumentXml(string path)
         {
             using (var zip = System.IO.Compression.ZipFile.OpenRead(path))

@@ -1,7 +1,11 @@
 namespace JaldeMex.Tests.ElectricalEquipmentSizing
 {
+    using System;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.InternationalIec.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -28,6 +32,17 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 LocalizedMessage refused = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "Sizing.VariableSpeedDrive.Error.NoVariableSpeedDriveForIk3Max");
                 Assert.Matches(@"^No variable speed drive for ik3 max \([\d.,]+ k?A\)\.$", refused.Text);
             }
+        }
+
+        [Fact]
+        public void TheBreakersPoleAndOnePoleCapacityWarningsNameTheirValues()
+        {
+            // As 067's breaker sizing hands them (CircuitBreakerSizingController.6): the polarities asked and the ones the
+            // solution breaks; the solution and the Ik1max (the texts, written since, showed none).
+            Func<string, string, string, string> text = (id, first, second) => new SizingMessage(Guid.NewGuid(), Guid.NewGuid(), "Sizing.CircuitBreaker.Warning." + id,
+                InternationalIecDictionaryAccessor.Instance, MessageType.Warning, ElectricalPropertyBuilder.Build(first), ElectricalPropertyBuilder.Build(second)).Text;
+            Assert.Matches(@"^Pole numbers \(3P\+N ?, 3P ?\)\.$", text("PoleNumbers", "3P+N", "3P"));
+            Assert.Matches(@"^One pole capacity tns2 P2 d \(MiniB16 ?, 6 kA ?\)\.$", text("OnePoleCapacityTns2P2D", "MiniB16", "6 kA"));
         }
     }
 }

@@ -622,7 +622,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // No solution found for the transformer, impossible to find an associated CB
                 // Message: CBE0035
                 // "Functional Block <PBI_0_4_4_18>: No solution found for the transformer, impossible to find an associated CB!"
-                SizingMessage theSizingMessage = new SizingMessage(this.Id,
+                SizingMessage theSizingMessage = new SizingMessage(this.DesignElectricalNetworkComponent.Id,
                                                                    Guid.Empty,
                                                                    "Sizing.FuseCombinationUnit.Error.PowerTransformer.NoSolutionFound",
                                                                    this.MessagesLocalizer,

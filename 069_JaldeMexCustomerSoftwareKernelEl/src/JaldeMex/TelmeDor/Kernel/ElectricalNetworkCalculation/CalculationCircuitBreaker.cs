@@ -20,7 +20,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             IComparable[] context = new IComparable[] { DesignElectricalNetworkComponent.OwnerFunctionalBlock.Id.ToString() };
             if ((transformerBlock != null) && (transformerBlock.TransformerItem.CurrentSolution == null))
             {
-                SizingMessage noSolutionFoundMessage = new SizingMessage(Id
+                SizingMessage noSolutionFoundMessage = new SizingMessage(DesignElectricalNetworkComponent.Id
                                                 , System.Guid.Empty
                                                 , "Sizing.CircuitBreaker.Error.PowerTransformer.NoSolutionFound"
                                                 , MessagesLocalizer

@@ -10,8 +10,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.TaskManagerEvent;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
+    using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View;
     using JaldeMex.Tests.ElectricalDataApi;
@@ -68,6 +70,30 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// Runs a test on a new project holding one load circuit, with the program's one controller on the screens'
         /// aggregator in the session (the previous one is put back).
         /// </summary>
+        [Fact]
+        public void AClickOnAnAlarmSelectsTheComponentItNamesWhereTheScreensLookItUp()
+        {
+            WithOneLoadCircuit((events, network, circuit) =>
+            {
+                var selected = new List<ShematicSelectionChangedEventArgs>();
+                events.GetEvent<ShematicSelectionChangedEvent>().Subscribe(selected.Add, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+                // A circuit fed by no source: the calculation warns on its breaker, where the network is cut off.
+                Assert.False(((UseCaseCalculateNetwork)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Guid sized = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "CRTL.NetworkSizing.Warning.ComponentNotConnectedToASource").SizedElectricalNetworkComponentID;
+                ElectricalNetworkComponent breaker = circuit.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                Assert.Same(breaker, network.ElectricalComponents[sized]);
+
+                // The alarm holds the component its message names (the presenter's list reads its texts through the WPF view).
+                var alarm = (LocalizedMessageData)RuntimeHelpers.GetUninitializedObject(typeof(LocalizedMessageData));
+                typeof(LocalizedMessageData).GetProperty("Component").SetValue(alarm, network.ElectricalComponents[sized]);
+                SE_WPF_ModuleCalculAlarmePresenter.ChangeSelectedElement(alarm);
+
+                // The diagram, the tree, the grid and the solution find a selected component by its electrical component's id.
+                Guid clicked = Assert.Single(Assert.Single(selected).SelectedComponents);
+                Assert.Same(breaker, network.GetElectricalNetworkComponentWithElectricalComponent(clicked));
+            });
+        }
+
         private static void WithOneLoadCircuit(Action<EventAggregator, ElectricalNetwork, LoadBlock> test)
         {
             var events = new EventAggregator();

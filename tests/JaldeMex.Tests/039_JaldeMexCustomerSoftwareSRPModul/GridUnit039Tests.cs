@@ -13,6 +13,14 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     [Collection("RegulationArea")]
     public class GridUnit039Tests
     {
+        /// <summary>The unit beside a cell, as the grid fills the cell from its property (its InitializeDataSource).</summary>
+        private static string Unit(ElectricalProperty property)
+        {
+            var cell = new ElectricalPropertyData();
+            typeof(ElectricalPropertyData).GetMethod("InitializeDataSource", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cell, new object[] { property });
+            return cell.Unity;
+        }
+
         [Fact]
         public void TheGridsEntriesShowTheUnitOfTheirValue()
         {
@@ -20,18 +28,25 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
                 var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
-                // As the grid fills a cell from its component's property (its InitializeDataSource).
-                System.Func<ElectricalProperty, string> unit = property =>
-                {
-                    var cell = new ElectricalPropertyData();
-                    typeof(ElectricalPropertyData).GetMethod("InitializeDataSource", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cell, new object[] { property });
-                    return cell.Unity;
-                };
 
-                Assert.Equal("(W)", unit(load.Pr));
-                Assert.Equal("(VA)", unit(blocks[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().ElectricalComponent.Sr));
-                Assert.Equal("(m)", unit(blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length));
-                Assert.True(string.IsNullOrEmpty(unit(load.Polarity)));
+                Assert.Equal("(W)", Unit(load.Pr));
+                Assert.Equal("(VA)", Unit(blocks[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().ElectricalComponent.Sr));
+                Assert.Equal("(m)", Unit(blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length));
+                Assert.True(string.IsNullOrEmpty(Unit(load.Polarity)));
+            }
+        }
+
+        /// <summary>
+        /// A transformer's values that the grid and the tree show among the results, read on the transformer itself (its
+        /// impedance voltage, insulation voltage and no-load voltage), show their unit as the display results' do.
+        /// </summary>
+        [Fact]
+        public void ATransformersResultRowsShowTheirUnit()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var transformer = (PowerTransformer)project.SourceBusbarAndLoad()[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().ElectricalComponent;
+                Assert.Equal(new[] { "(%)", "(V)", "(V)" }, new ElectricalProperty[] { transformer.Ukr, transformer.Uit0, transformer.VrOutputNoLoad }.Select(Unit));
             }
         }
     }

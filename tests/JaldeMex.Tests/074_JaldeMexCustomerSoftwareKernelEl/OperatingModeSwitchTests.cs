@@ -53,33 +53,71 @@ namespace JaldeMex.Tests.ElectricalTopology
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType);
-                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
-                FunctionalBlock generatorBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
-                Guid standby = project.DuplicateMode(main);
-                Func<FunctionalBlock, NetFuseCombinationUnit> fuse = b => b.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
-                ((IExploitationModeSwitch)fuse(generator).ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
-                ((IExploitationModeSwitch)fuse(utility).ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
-                Assert.True(project.Connect(utility, busbar) && project.Connect(generator, generatorBusbar));
-                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
-                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
-                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
-                Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, generatorBusbar, TerminalType.Output));
-                foreach (var power in new[] { "20000", "10000" })
-                {
-                    var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                    Assert.True(project.Connect(busbar, load));
-                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = power;
-                }
+                Guid main, standby;
+                FunctionalBlock[] blocks = CoupledUtilityAndGenerator(project, FunctionalBlockTypeEnumeration.SwitchCouplerBlockType, out main, out standby);
 
                 // 30 kW at cos phi 0.8 (54.1 A) in either mode, from the busbar's own source or through the coupler.
-                NetSynchronousGenerator machine = generator.ElectricalComponents.Values.OfType<NetSynchronousGenerator>().Single();
-                NetLvNetworkFeeder feeder = utility.ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
-                Func<ElectricalNetworkComponent, Guid, double> current = (c, mode) => Math.Round(c.ExploitationElectricalComponentDictionary[mode].MaximumPhaseCurrent, 1);
-                Assert.Equal(new[] { 54.1, 54.1, 54.1 }, new[] { current(feeder, main), current(fuse(generator), standby), current(machine, standby) });
+                NetSynchronousGenerator machine = blocks[2].ElectricalComponents.Values.OfType<NetSynchronousGenerator>().Single();
+                NetLvNetworkFeeder feeder = blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
+                Assert.Equal(new[] { 54.1, 54.1, 54.1 }, new[] { Current(feeder, main), Current(Fuse(blocks[2]), standby), Current(machine, standby) });
             }
+        }
+
+        /// <summary>
+        /// The same network: the coupler's switch carries the 54.1 A it passes in the generator-only mode, none in
+        /// the utility's (the busbars' own demands, without the flow their coupler output carried before).
+        /// </summary>
+        [Fact]
+        public void TheCouplerSwitchCarriesTheLoadsCurrentInTheGeneratorOnlyMode()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Guid main, standby;
+                FunctionalBlock coupler = CoupledUtilityAndGenerator(project, FunctionalBlockTypeEnumeration.SwitchCouplerBlockType, out main, out standby)[4];
+
+                NetSwitch device = coupler.ElectricalComponents.Values.OfType<NetSwitch>().Single();
+                Assert.Equal(new[] { 0, 54.1 }, new[] { Current(device, main), Current(device, standby) });
+            }
+        }
+
+        private static NetFuseCombinationUnit Fuse(FunctionalBlock block)
+        {
+            return block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+        }
+
+        private static double Current(ElectricalNetworkComponent component, Guid mode)
+        {
+            return Math.Round(component.ExploitationElectricalComponentDictionary[mode].MaximumPhaseCurrent, 1);
+        }
+
+        /// <summary>
+        /// An LV utility and a generator (fuses), each on its busbar, joined by the coupler; the generator's fuse open in
+        /// the main mode, the utility's in its copy; 20 and 10 kW on the utility's busbar. Returns the utility, its busbar,
+        /// the generator, its busbar and the coupler.
+        /// </summary>
+        private static FunctionalBlock[] CoupledUtilityAndGenerator(KernelNetworkScope project, FunctionalBlockTypeEnumeration couplerType, out Guid main, out Guid standby)
+        {
+            FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType);
+            FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+            FunctionalBlock generatorBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            main = project.Network.ExploitationModeDictionary.Keys.Single();
+            standby = project.DuplicateMode(main);
+            ((IExploitationModeSwitch)Fuse(generator).ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
+            ((IExploitationModeSwitch)Fuse(utility).ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
+            Assert.True(project.Connect(utility, busbar) && project.Connect(generator, generatorBusbar));
+            FunctionalBlock coupler = project.Add(couplerType);
+            var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+            Assert.True(connect.LaunchUseCase(coupler, TerminalType.Coupler, generatorBusbar, TerminalType.Output));
+            foreach (var power in new[] { "20000", "10000" })
+            {
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(busbar, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = power;
+            }
+
+            return new[] { utility, busbar, generator, generatorBusbar, coupler };
         }
     }
 }

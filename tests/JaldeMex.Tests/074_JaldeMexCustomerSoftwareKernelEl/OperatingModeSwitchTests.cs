@@ -80,6 +80,26 @@ namespace JaldeMex.Tests.ElectricalTopology
             }
         }
 
+        /// <summary>
+        /// A CB-cable-CB coupler with 5 kW (9.0 A) on the generator's busbar too: both breakers carry the flow, from
+        /// the utility's busbar in its mode and from the generator's in the other.
+        /// </summary>
+        [Fact]
+        public void BothBreakersOfACableCouplerCarryItsFlowEitherWay()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Guid main, standby;
+                FunctionalBlock[] blocks = CoupledUtilityAndGenerator(project, FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType, out main, out standby);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[3], load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+
+                NetCircuitBreaker[] breakers = blocks[4].ElectricalComponents.Values.OfType<NetCircuitBreaker>().ToArray();
+                Assert.Equal(new[] { 9.0, 9.0, 54.1, 54.1 }, new[] { Current(breakers[0], main), Current(breakers[1], main), Current(breakers[0], standby), Current(breakers[1], standby) });
+            }
+        }
+
         private static NetFuseCombinationUnit Fuse(FunctionalBlock block)
         {
             return block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();

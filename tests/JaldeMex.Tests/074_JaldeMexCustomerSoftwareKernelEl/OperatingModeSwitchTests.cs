@@ -100,6 +100,28 @@ namespace JaldeMex.Tests.ElectricalTopology
             }
         }
 
+        /// <summary>
+        /// A CB-cable-CB coupler with 5 kW on the generator's busbar, opened in the utility's mode once the loads are on:
+        /// its devices carry nothing there (they kept the 9.0 A that a mode had handed to their components, as a load
+        /// keeps its own demand).
+        /// </summary>
+        [Fact]
+        public void ACouplerOpenedInAModeCarriesNothingThere()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Guid main, standby;
+                FunctionalBlock[] blocks = CoupledUtilityAndGenerator(project, FunctionalBlockTypeEnumeration.CBCableCBCouplerBlockType, out main, out standby);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[3], load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+
+                ((IExploitationModeSwitch)blocks[4].ElectricalComponents.Values.OfType<NetCircuitBreaker>().First().ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
+
+                Assert.All(blocks[4].ElectricalComponents.Values, device => Assert.Equal(0, Current(device, main)));
+            }
+        }
+
         private static NetFuseCombinationUnit Fuse(FunctionalBlock block)
         {
             return block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();

@@ -158,9 +158,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 SizingWishes.Voltage = global::JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWishes.SizingWishes.ConvertPhasePhaseToPhaseNeutralVoltage((int)DesignElectricalNetworkComponent.ElectricalComponent.Vr.Value);
             }
             SizingWishes.IsWithdrawable = (WithDrawability)Enum.Parse(typeof(WithDrawability), SizingWishes.SwitchgearItem.IsWithdrawable.Value);
-            // A switchboard with a non-external range takes precedence over the busway. Find
+            // A switchboard of a catalogue range (not Any) takes precedence over the busway. Find
             // returns null for an unknown range name, so DbId would then throw.
-            if (busbar != null && busbar.Range.Value != ProtectionSituation.External.ToString())
+            if (busbar != null && busbar.Range.Value != NetLVSwitchBoardRange.Any.ToString())
             {
                 // Attention de taper dans la base de données    
                 SizingWishes.TheLVSwitchBoardRangeId = LVSwitchBoardSearch.Instance.Ranges.Find(x => x.Name == busbar.Range.Value).DbId;

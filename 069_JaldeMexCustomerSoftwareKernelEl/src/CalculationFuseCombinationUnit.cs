@@ -482,7 +482,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
 
             //Protection situation n°1 : LV Switchboard
-            if(busbar != null && busbar.Range.Value != ProtectionSituation.DeviceAlone.ToString())
+            if(busbar != null && busbar.Range.Value != NetLVSwitchBoardRange.Any.ToString())
             {
                 // Find returns null when no range matches the busbar range name, and this line
                 // throws in that case.

@@ -502,6 +502,29 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             }
         }
 
+        /// <summary>
+        /// A lighting's entries in the grid and the tree are what it takes as typed: its current, which it calculates from
+        /// its luminaires, lamps and cos phi, is none (typed there it threw NotSupportedException, 063 asking the lighting for
+        /// a passive load's coherence mode, and the lighting no longer followed its luminaires).
+        /// </summary>
+        [Fact]
+        public void ALightingsEntries_AreNoneOfTheValuesItCalculates()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var lighting = ((LoadBlock)project.SourceBusbarAndLoad(loadType: FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType)[2]).LoadItem;
+                foreach (Type presenter in new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) })
+                {
+                    var file = (XElement)presenter.GetMethod("ReadDescriptionFile", Private).Invoke(null, null);
+                    foreach (XElement row in file.Elements("Component").Single(c => c.Attribute("name").Value == "Lighting").Elements("Property").Where(p => (string)p.Attribute("section") == "Entry" && (string)p.Attribute("source") == "Component"))
+                    {
+                        var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(lighting, new ElectricalPropertyData(row.Attribute("name").Value, "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                        Assert.True(property.InputMode != InputMode.Calculable, presenter.Name + ": " + row.Attribute("name").Value);
+                    }
+                }
+            }
+        }
+
         [Fact]
         public void ATransformersCatalogueFiltersAndOwnValues_AreRowsOfTheGridAndTheTree_AndAUkrTypedInOneIsCalculated()
         {

@@ -503,6 +503,31 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A load's third-harmonic rate, which its cable and protection take (a cable's own row shows the rate its loads
+        /// give it, taken again at each new demand), is a row of the grid and the tree for each passive load kind, and 40 %
+        /// typed there sizes the load's cable on its neutral (no file listed it: no screen took a load's rate).
+        /// </summary>
+        [Fact]
+        public void ALoadsThirdHarmonicRate_IsARowOfTheGridAndTheTree_AndOneTypedThereSizesItsCableOnItsNeutral()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = ElectricalSolution072.DisplayResultLabelTests.CalculatedFuseNetwork(project, FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                NetworkItem load = ((LoadBlock)blocks[2]).LoadItem;
+
+                // 40 %: the 20 kW load's 50 m cable carries 3 x 0.4 x 36.1 A on its neutral, 16 mm² (10 mm² at 0 %).
+                var row = new ElectricalPropertyData("Thdi3", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(load, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "40";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("16", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single(), project)["DisplaySolution.PhaseConductorCrossSectionArea"]);
+
+                var loads = new[] { load, ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType)).LoadItem, ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType)).LoadItem };
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.All(loads, item => Assert.Contains("Component.Thdi3", Rows(presenter, item, project).Keys)));
+            }
+        }
+
+        /// <summary>
         /// A lighting's entries in the grid and the tree are what it takes as typed: its current, which it calculates from
         /// its luminaires, lamps and cos phi, is none (typed there it threw NotSupportedException, 063 asking the lighting for
         /// a passive load's coherence mode, and the lighting no longer followed its luminaires).

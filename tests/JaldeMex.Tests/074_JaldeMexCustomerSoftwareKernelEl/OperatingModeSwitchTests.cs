@@ -5,6 +5,7 @@ using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using JaldeMex.Tests.KernelController063;
 using Xunit;
 
@@ -79,6 +80,32 @@ namespace JaldeMex.Tests.ElectricalTopology
                 NetLvNetworkFeeder feeder = utility.ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
                 Func<ElectricalNetworkComponent, Guid, double> current = (c, mode) => Math.Round(c.ExploitationElectricalComponentDictionary[mode].MaximumPhaseCurrent, 1);
                 Assert.Equal(new[] { 54.1, 54.1, 54.1 }, new[] { current(feeder, main), current(fuse(generator), standby), current(machine, standby) });
+            }
+        }
+
+        /// <summary>
+        /// A closed breaker coupler between a transformer's busbar and a generator's is refused, and the
+        /// message names the sources it would join (the text dropped them).
+        /// </summary>
+        [Fact]
+        public void ACouplerThatWouldJoinTwoSourcesIsRefusedNamingThem()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var transformer = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var generator = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+                FunctionalBlock generatorBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(project.Connect(transformer, busbar) && project.Connect(generator, generatorBusbar));
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler));
+                MessagesNotifier.Instance.ClearAll();
+
+                Assert.False(connect.LaunchUseCase(coupler, TerminalType.Coupler, generatorBusbar, TerminalType.Output));
+                string text = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "Message.Coupling.ClosingSwitchError.CouplingFeededByToMuchSources").Text;
+                Assert.Contains(transformer.Name.DisplayedValue, text);
+                Assert.Contains(generator.Name.DisplayedValue, text);
             }
         }
     }

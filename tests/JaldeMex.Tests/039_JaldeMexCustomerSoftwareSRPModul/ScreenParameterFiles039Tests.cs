@@ -548,5 +548,32 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal("8907", Rows(typeof(SE_WPF_ModuleFBGridPresenter), blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single(), project)["DisplaySolution.Ik3max"]);
             }
         }
+
+        /// <summary>
+        /// An LV/LV transformer's secondary voltage, a choice among the catalogue's output voltages that no other screen takes,
+        /// is a row of the grid and the tree: typed 230 V there, a one-phase isolating transformer for 230 V sockets is the
+        /// catalogue's 5 kVA one (at 400 V the catalogue has none).
+        /// </summary>
+        [Fact]
+        public void AnLvLvTransformersSecondaryVoltage_IsARowOfTheGridAndTheTree_AndTheTransformerIsChosenForIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLvlvTransformerFuseInterconnexionBlockType);
+                FunctionalBlock board = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var socket = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[2], board) && project.Connect(board, socket));
+                NetLVPowerTransformer transformer = blocks[2].ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("400", Rows(presenter, transformer, project)["Component.Vr"]));
+
+                var row = new ElectricalPropertyData("Vr", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(transformer, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "230";
+                var load = (AbstractLoad)socket.LoadItem.ElectricalComponent;
+                load.Polarity.DisplayedValue = "1P+N";
+                load.Pr.DisplayedValue = "2000";
+                transformer.ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                Assert.Equal(5000, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.LVLVTransformerSolution)transformer.CurrentSolution).Sr);
+            }
+        }
     }
 }

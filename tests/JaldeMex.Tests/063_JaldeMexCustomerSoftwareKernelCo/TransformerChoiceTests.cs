@@ -425,6 +425,30 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        /// <summary>
+        /// An LV/LV transformer made one-phase, then given its 230 V secondary, goes from the 25 kVA one (520 W of losses) to the
+        /// catalogue's 5 kVA one: its losses are first capped at 10 % of the new rating, 500 W, a cap its maximum now admits (the
+        /// change threw "Pr: the value 500 must be lower than 500").
+        /// </summary>
+        [Fact]
+        public void AnLvLvTransformerChosenSmallerThanATenthOfItsLossesTakesTheSmallerOne()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
+                var consumer = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                consumer.Polarity.DisplayedValue = "1P+N";
+                consumer.Pr.DisplayedValue = "2000";
+                transformer.ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                Assert.Equal(520, transformer.ElectricalComponent.Pr.Value);
+
+                transformer.ElectricalComponent.Vr.DisplayedValue = "230";
+                Assert.Equal(new[] { 5000.0, 150 }, new[] { ((LVLVTransformerSolution)transformer.CurrentSolution).Sr, transformer.ElectricalComponent.Pr.Value });
+            }
+        }
+
         /// <summary>Source, busbar, LV/LV transformer block, second busbar and load, of the protection given (Fuse or CB).</summary>
         private static LoadBlock LvLvNetwork(KernelNetworkScope project, string protection, out FunctionalBlock lvlv)
         {

@@ -190,16 +190,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             
 
 
+            // Ra and Rb are passed on in every arrangement, as a transformer does: TT's and IT's fault loops downstream take them.
+            propagatedImpedanceSet.ZRa = ShortCircuitImpedanceSetValue.ZRa;
+            propagatedImpedanceSet.ZRb = ShortCircuitImpedanceSetValue.ZRb;
+
             //NTC Neutral distribué
             if ((SystemEarthingArrangementEnumeration)Enum.Parse(typeof(SystemEarthingArrangementEnumeration), DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement.Value) == SystemEarthingArrangementEnumeration.TNC)
             {
                 // TN-C mirrors CalculateShortCircuitImpedance: the protective-earth values come
-                // from ZRb, and Ra and Rb are also passed on. Other arrangements pass the computed
-                // protective-earth impedances and do not set ZRa or ZRb here.
+                // from ZRb. Other arrangements pass the computed protective-earth impedances.
                 propagatedImpedanceSet.ZProtectiveEarthIf = ShortCircuitImpedanceSetValue.ZRb;
                 propagatedImpedanceSet.ZOnConductorProtectiveEarthIf = ShortCircuitImpedanceSetValue.ZRb;
-                propagatedImpedanceSet.ZRa = ShortCircuitImpedanceSetValue.ZRa;
-                propagatedImpedanceSet.ZRb = ShortCircuitImpedanceSetValue.ZRb; 
             }
             else
             {

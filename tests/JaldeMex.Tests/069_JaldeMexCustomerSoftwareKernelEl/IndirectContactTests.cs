@@ -81,6 +81,27 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
             }
         }
 
+        [Fact]
+        public void ATtLvSupplysEarthElectrodesReachTheFaultLoopOfItsLoads()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var feeder = (LVNetworkFeeder)blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single().ElectricalComponent;
+                feeder.SystemEarthingArrangement.DisplayedValue = "TT";
+                feeder.Ra.DisplayedValue = "30";
+                feeder.Rb.DisplayedValue = "10";
+                var load = (LoadBlock)blocks[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // The load's fault loop closes through the supply's electrodes, Ra + Rb = 40 ohms (the feeder handed them
+                // on in TN-C only, so in TT its loads' If was the phase-PE loop's, 9 kA).
+                var shown = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)load.LoadItem.DisplayedResult;
+                Assert.Equal(0.95 * 400 / Math.Sqrt(3) / 40, shown.If.Value, 0);
+            }
+        }
+
         [Theory]
         [InlineData("TN-S", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNSandIT")]
         [InlineData("TN-C", "ShortCircuitUsedForNormativeRuleRegardingImSetting.If", "Sizing.CircuitBreaker.Error.DirectProtectionNotSatisfiedForTNC")]

@@ -443,6 +443,31 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// An LV supply's upstream voltage drop, which 074 puts at the head of its loads' cumulated drop and no other screen takes,
+        /// is a row of the grid and the tree; 2 % typed there adds 2 % to a load's cumulated drop (it stayed 0 %).
+        /// </summary>
+        [Fact]
+        public void AnLvSupplysUpstreamVoltageDrop_IsARowOfTheGridAndTheTree_AndAddsToItsLoadsDrop()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                NetCable cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                cable.ElectricalComponent.Length.DisplayedValue = "50";
+                NetworkItem supply = ((SourceBlock)blocks[0]).SourceItem;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal("0", Rows(presenter, supply, project)["Component.VoltageDropPercentage"]));
+
+                var row = new ElectricalPropertyData("VoltageDropPercentage", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(supply, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "2";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var shown = (CableDisplayResult)cable.DisplayedResult;
+                Assert.Equal(shown.DeltaU.Value + 2, shown.CumulatedDeltaU3Ph.Value, 2);
+            }
+        }
+
+        /// <summary>
         /// A generator's reactances x''d, x'd and x0, typical until the user enters the machine's own and no other screen takes,
         /// are rows of the grid and the tree, and one typed there gives the calculation its short-circuit currents.
         /// </summary>

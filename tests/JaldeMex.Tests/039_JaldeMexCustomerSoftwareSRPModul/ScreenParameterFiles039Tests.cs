@@ -15,6 +15,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.CustomerSoftware.Kernel.Notifying;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data;
     using JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data;
@@ -439,6 +440,33 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(source.TransformerItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
                 Assert.Equal(new[] { "0", "10" }, new[] { "Component.Ra", "Component.Rb" }.Select(name => Rows(typeof(SE_WPF_ModuleFBGridPresenter), source.TransformerItem, project)[name]));
                 Assert.Equal(10, ((PowerTransformer)source.TransformerItem.ElectricalComponent).Rb.Value);
+            }
+        }
+
+        /// <summary>
+        /// An LV supply's Ir, the current it supplies, which follows the demand until typed and which no other screen takes, is a
+        /// row of the grid and the tree (none listed it): it shows a 3 kW load's 16.2 A, and 10 A typed there stays and is told too low.
+        /// </summary>
+        [Fact]
+        public void AnLvSupplysIr_IsARowOfTheGridAndTheTree_AndATypedOneIsWhatItSupplies()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                NetworkItem supply = ((SourceBlock)blocks[0]).SourceItem;
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                Assert.True(calculate.LaunchUseCase());
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal("16.2", Rows(presenter, supply, project)["Component.Ir"]));
+
+                var row = new ElectricalPropertyData("Ir", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(supply, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
+                MessagesNotifier.Instance.ClearAll();
+                calculate.LaunchUseCase();
+                Assert.Equal("10", Rows(typeof(SE_WPF_ModuleFBGridPresenter), supply, project)["Component.Ir"]);
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.CheckLVNetworkFeederSolution.Warning.CurrentToLow");
             }
         }
 

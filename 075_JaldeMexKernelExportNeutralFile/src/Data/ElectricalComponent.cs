@@ -326,15 +326,5 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Data {
                 this.idField = value;
             }
         }
-        [XmlAttribute]
-        public double Ra { get; set; }
-        [XmlAttribute]
-        public double Rb { get; set; }
-        [XmlAttribute]
-        public double XsubdPercent { get; set; }
-        [XmlAttribute]
-        public double XpdPercent { get; set; }
-        [XmlAttribute]
-        public double X0Percent { get; set; }
     }
 }

@@ -146,6 +146,28 @@ namespace JaldeMex.Tests.ExportNeutralFile
         }
 
         [Fact]
+        public void ExportFile_GivesAnLvSupplysRaAsItsPropertyAlone()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock supply = blocks[0];
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.LVNetworkFeeder)supply.ElectricalComponents.Values.OfType<JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetLvNetworkFeeder>().Single().ElectricalComponent).Ra.Value = 30;
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // Every component carried Ra, Rb, XsubdPercent, XpdPercent and X0Percent attributes at 0, set by nothing (the supply's Ra 0 beside its property's 30).
+                XDocument file = XDocument.Load(path);
+                File.Delete(path);
+                Assert.Equal(new[] { "30" }, file.Descendants().Where(e => e.Name.LocalName == "EarthingMassResistanceRa").Select(e => e.Value));
+                Assert.Empty(file.Descendants().Attributes().Where(a => new[] { "Ra", "Rb", "XsubdPercent", "XpdPercent", "X0Percent" }.Contains(a.Name.LocalName)));
+            }
+        }
+
+        [Fact]
         public void ExportFile_LeavesOutACableOrBuswayMadeADirectLinkInTheGrid()
         {
             string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");

@@ -471,6 +471,28 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// An LV supply's short-circuit cos phi, which 066 evaluates from its Ik3max until typed and no other screen takes, is a
+        /// row of the grid and the tree; one typed there locks and stays through a calculation (it was re-evaluated).
+        /// </summary>
+        [Fact]
+        public void AnLvSupplysShortCircuitCosPhi_IsARowOfTheGridAndTheTree_AndATypedOneStays()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                NetworkItem supply = ((SourceBlock)blocks[0]).SourceItem;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.True(Rows(presenter, supply, project).ContainsKey("Component.CosPhiShortCircuit")));
+
+                var row = new ElectricalPropertyData("CosPhiShortCircuit", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(supply, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "0.6";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("0.6", Rows(typeof(SE_WPF_ModuleFBGridPresenter), supply, project)["Component.CosPhiShortCircuit"]);
+            }
+        }
+
+        /// <summary>
         /// An LV supply's upstream voltage drop, which 074 puts at the head of its loads' cumulated drop and no other screen takes,
         /// is a row of the grid and the tree; 2 % typed there adds 2 % to a load's cumulated drop (it stayed 0 %).
         /// </summary>

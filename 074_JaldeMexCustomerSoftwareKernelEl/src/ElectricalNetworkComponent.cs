@@ -966,7 +966,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <returns><c>true</c> if the electrical component has an update. </returns>
         public virtual bool UpdatePowerDemand(Guid theExploitationModeId)
         {
-            return ExploitationElectricalComponents[theExploitationModeId].UpdatePowerDemand(false);
+            return ExploitationElectricalComponents[theExploitationModeId].UpdatePowerDemand(false, true);
         }
 
         /// <summary>

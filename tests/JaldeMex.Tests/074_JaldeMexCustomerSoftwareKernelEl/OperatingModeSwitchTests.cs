@@ -122,6 +122,27 @@ namespace JaldeMex.Tests.ElectricalTopology
             }
         }
 
+        /// <summary>
+        /// The same network with 5 kW (9.0 A) on the generator's busbar: each busbar carries what its own source feeds
+        /// it, its loads and what leaves through the coupler, less what enters (it showed its own loads only).
+        /// </summary>
+        [Fact]
+        public void ACoupledBusbarCarriesTheFlowItPassesThroughTheCoupler()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Guid main, standby;
+                FunctionalBlock[] blocks = CoupledUtilityAndGenerator(project, FunctionalBlockTypeEnumeration.SwitchCouplerBlockType, out main, out standby);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[3], load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+
+                NetBusbar utilityBusbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                NetBusbar generatorBusbar = blocks[3].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                Assert.Equal(new[] { 63.1, 0, 0, 63.1 }, new[] { Current(utilityBusbar, main), Current(generatorBusbar, main), Current(utilityBusbar, standby), Current(generatorBusbar, standby) });
+            }
+        }
+
         private static NetFuseCombinationUnit Fuse(FunctionalBlock block)
         {
             return block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();

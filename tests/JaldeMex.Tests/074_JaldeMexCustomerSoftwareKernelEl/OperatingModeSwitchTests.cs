@@ -140,6 +140,10 @@ namespace JaldeMex.Tests.ElectricalTopology
                 NetBusbar utilityBusbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
                 NetBusbar generatorBusbar = blocks[3].ElectricalComponents.Values.OfType<NetBusbar>().Single();
                 Assert.Equal(new[] { 63.1, 0, 0, 63.1 }, new[] { Current(utilityBusbar, main), Current(generatorBusbar, main), Current(utilityBusbar, standby), Current(generatorBusbar, standby) });
+
+                // Its Ks weights its own loads only (4.5 A), not the flow through the coupler, as its source's share does.
+                ((ExploitationComponentWihtKs)generatorBusbar.ExploitationElectricalComponentDictionary[standby]).Ks.Value = 0.5;
+                Assert.Equal(58.6, Current(generatorBusbar, standby));
             }
         }
 

@@ -2369,6 +2369,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             foreach (Terminal terminal in theConnectedTerminalList.Values)
             {
                 terminal.Polarity = polarity;
+            }
+
+            foreach (Terminal terminal in theConnectedTerminalList.Values)
+            {
                 Propagate.DoPropagateInsideTerminalOwnerComponent(this, null, PropagationTypeEnumeration.PolarityPropagation, terminal);
             }
         }

@@ -54,6 +54,24 @@ namespace JaldeMex.Tests.ElectricalTopology
         }
 
         [Fact]
+        public void ALightingLoadConnectedBehindAnEmptySubBoardLoadsTheMainBoardOnItsThreePhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), feeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableFuseInterconnexionBlockType), board = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var source = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                Assert.True(project.Connect(source, main) && project.Connect(main, feeder) && project.Connect(feeder, board));
+                Assert.True(project.Connect(board, project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType)));
+
+                // The connection from the interconnection's cable to its lower fuse stood at Ph1 while the board was empty: the lighting's 1.37 A a phase came up as 4.12 A on phase 1.
+                Func<FunctionalBlock, double[]> currents = b => { var e = b.ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single(); return new[] { e.CurrentDemand1.Value, e.CurrentDemand2.Value, e.CurrentDemand3.Value }; };
+                Assert.Equal(currents(board), currents(main));
+                var se = source.FirstLVSwitchgearItem.ExploitationElectricalComponentDictionary.Values.Single();
+                Assert.Equal(currents(board), new[] { se.CurrentDemand1.Value, se.CurrentDemand2.Value, se.CurrentDemand3.Value });
+            }
+        }
+
+        [Fact]
         public void AnInterconnectionsFusesTurnedToBreakersInThePropertyGridBecomeFusesAgain()
         {
             using (var project = new KernelNetworkScope())

@@ -698,5 +698,39 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal(5000, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.LVLVTransformerSolution)transformer.CurrentSolution).Sr);
             }
         }
+    
+
+        /// <summary>
+        /// A UPS's own entries, which 063's UPS use cases handle and the UPS choice reads (its R1/R2 inputs joined or not, its
+        /// redundancy, its internal transformer and, with it, its output's earthing and voltage), are rows of the grid and the
+        /// tree (no file listed them: a UPS with its own output earthing or joined inputs could not be set from the screens);
+        /// typed there, they reach the UPS and the loads behind it.
+        /// </summary>
+        [Fact]
+        public void AUpsInputsRedundancyTransformerAndOutput_AreRowsOfTheGridAndTheTree_AndWhatIsTypedThereReachesTheLoads()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType), block = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock output = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType), upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, block) && project.Connect(block, output) && project.Connect(output, upsBusbar) && project.Connect(upsBusbar, load));
+                NetUps ups = block.ElectricalComponents.Values.OfType<NetUps>().Single();
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                Func<string, ElectricalProperty> row = name => (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(ups, new ElectricalPropertyData(name, "Entry", "Component", null, null, null), main);
+                string[] names = { "R1R2Connection", "Redundancy", "IsTransformerRequested", "ROutSystemEarthingArrangement", "UROutPropagated" };
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(new[] { "Separated", "0", "False", string.Empty, string.Empty }, names.Select(name => Rows(presenter, ups, project)["Component." + name])));
+
+                row("R1R2Connection").DisplayedValue = "Shared";
+                row("Redundancy").DisplayedValue = "50";
+                ((BooleanElectricalProperty)row("IsTransformerRequested")).DisplayedValue = ((BooleanElectricalProperty)row("IsTransformerRequested")).LocalizeValue(true);
+                row("ROutSystemEarthingArrangement").DisplayedValue = "TT";
+                row("UROutPropagated").DisplayedValue = "230";
+                var component = (Ups)ups.ElectricalComponent;
+                Assert.Equal(new object[] { true, 50.0, CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.TT, 230.0 }, new object[] { component.IsMutualized, component.Redundancy.Value, load.Input.SEA, load.Input.Vr });
+            }
+        }
     }
 }

@@ -194,9 +194,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ChoiceElecricalComponentUs
                         if (resetSolutions)
                         {
                             // The chosen solution is replaced only when the caller asked for a
-                            // reset. Otherwise a manual choice is kept, and only the solution list
-                            // is refreshed.
+                            // reset, and is the automatic choice again. Otherwise a manual choice is
+                            // kept, and only the solution list is refreshed.
                             netUps.CurrentSolution = upsSizingController.UpsSolution;
+                            netUps.SizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.Autosize;
                         }
 
                         break;

@@ -964,7 +964,8 @@ namespace JaldeMex.Tests.KernelController063
         /// <summary>
         /// A UPS's inputs are separate by default: the calculation sizes it only once an operating mode feeds its bypass (R1
         /// open there), else asks for that mode (069 read the separate inputs as NoLink, set by none, so never asked). Its
-        /// choice lists each UPS once (the chosen one was listed twice).
+        /// choice lists each UPS once (the chosen one was listed twice), and, chosen again once its load is behind it, is no
+        /// manual sizing (the mark of its first choice, made with nothing behind it and no solution, stayed).
         /// </summary>
         [Theory]
         [InlineData(false)]
@@ -1002,6 +1003,8 @@ namespace JaldeMex.Tests.KernelController063
                     .Any(m => m.Identifier == "CRTL.CheckExploitationModeUps.Warning.CreateExploitationModeForUps"));
                 NetCable loadCable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
                 Assert.Equal(bypassMode, calculations.Single(c => c.DesignElectricalNetworkComponent == loadCable).SizingController?.ComponentSizingResult.CurrentSolution != null);
+                var parameters = project.Controller.CurrentProject.NetworkCalculationParameterComponentDictionary;
+                Assert.False(parameters != null && parameters.ContainsKey(netUps.Id) && parameters[netUps.Id].IsManualSizing);
             }
         }
 

@@ -158,6 +158,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             {
                 this.connection = input.ConnectedConnection;
                 Terminal upstream = this.connection.FindOppositeTerminal(input);
+
+                // An interconnection takes the new polarity with the block it feeds, so the branch meets its supply above it.
+                while (upstream.OwnerFunctionalBlock is ElectricalTopology.FunctionalBlocks.InterconnectionBlock)
+                {
+                    input = upstream.OwnerFunctionalBlock.AllTerminals.Values.FirstOrDefault(t => t.Type == TerminalType.Input && t.ConnectedConnection != null);
+                    if (input == null)
+                    {
+                        break;
+                    }
+
+                    this.connection = input.ConnectedConnection;
+                    upstream = this.connection.FindOppositeTerminal(input);
+                }
+
                 this.sourcePower = Propagate.ReadSourceThreePhasePower(network, upstream);
                 this.upstreamPhases = PhaseCount(upstream.Polarity);
             }

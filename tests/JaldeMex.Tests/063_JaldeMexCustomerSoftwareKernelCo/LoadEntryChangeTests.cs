@@ -95,5 +95,32 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.All(new[] { demand.CurrentPhase1, demand.CurrentPhase2, demand.CurrentPhase3 }, i => Assert.Equal(25000 / 230.94, i, 1));
             }
         }
+
+        [Fact]
+        public void ASubBoardMade1PNBehindAnInterconnectionIsPutOnTheLeastLoadedPhaseOfTheBoardAbove()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableCBInterconnexionBlockType);
+                FunctionalBlock sub = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(blocks[2], sub));
+                foreach (FunctionalBlock load in new[] { project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType) })
+                {
+                    Assert.True(project.Connect(sub, load));
+                    var item = (AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent;
+                    item.Pr.DisplayedValue = "3000";
+                    item.Polarity.DisplayedValue = "1P+N";
+                }
+
+                // The two 3 kW 1P+N loads stand on Ph1 and Ph2; the sub-board made 1P+N takes both (32.48 A) on Ph3 of the main
+                // board, where its interconnection meets it: the choice was written below the interconnection, on a 1P+N to 1P+N
+                // connection that carries no phase choice, so the main board kept it on Ph1.
+                sub.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                var demand = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand;
+                Assert.Equal(0, demand.CurrentPhase1, 1);
+                Assert.Equal(0, demand.CurrentPhase2, 1);
+                Assert.Equal(2 * 3000 / (230.94 * 0.8), demand.CurrentPhase3, 1);
+            }
+        }
     }
 }

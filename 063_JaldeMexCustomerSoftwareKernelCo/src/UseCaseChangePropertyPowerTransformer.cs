@@ -107,7 +107,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             {
                                 // The message is only sent when the transformer has a network
                                 // component, because it needs that component's name.
-                                this.SendUseCaseMessage("CTRL.USECASE.COMPONENT.POWERTRANSFORMER.PkrT.UkrChanged", MessageBehavior.DisplayMsgBoxInformative, theNetPowerTransformer.Name, ElectricalPropertyBuilder.Build(z1, Power10Ratio.Kilo, MksaUnit.Volt), powerTransformer.Pr);
+                                this.SendUseCaseMessage("CTRL.USECASE.COMPONENT.POWERTRANSFORMER.PkrT.UkrChanged", MessageBehavior.DisplayMsgBoxInformative, theNetPowerTransformer.Name, ElectricalPropertyBuilder.Build(z1, Power10Ratio.Kilo, MksaUnit.W), powerTransformer.Pr);
                             }
                             // Stored 1 % below the limit so that Pr stays under it. Example: 1000
                             // becomes 990.

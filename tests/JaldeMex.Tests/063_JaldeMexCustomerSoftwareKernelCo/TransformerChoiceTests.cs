@@ -251,6 +251,24 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AUkrTypedBelowWhatTheLoadLossesAllowLowersThemAndTheMessageGivesThemInKilowatts()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                PowerTransformer transformer = blocks[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().Transformer;
+                MessagesNotifier.Instance.ClearAll();
+
+                // 1 % on 250 kVA allows Z1 x (Sr / 410)^2 = 2500 W of the catalogue's 3250 W: the message gave them in kV.
+                transformer.Ukr.DisplayedValue = "1";
+                Assert.Equal(2475, transformer.Pr.Value, 6);
+                LocalizedMessage lowered = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "CTRL.USECASE.COMPONENT.POWERTRANSFORMER.PkrT.UkrChanged");
+                Assert.Contains("2.5 kW", lowered.Text);
+            }
+        }
+
+        [Fact]
         public void AnLvLvTransformerBetweenTwoBusbarsIsChosenForTheDemandBehindItAndItsSecondaryIsSized()
         {
             using (var project = new KernelNetworkScope())

@@ -36,6 +36,23 @@ namespace JaldeMex.Tests.ElectricalSolution072
         }
 
         [Fact]
+        public void ACableSizedOnItsNeutralSaysSoInItsSizingInformation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock load = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                var power = (AbstractLoad)((LoadBlock)load).LoadItem.ElectricalComponent;
+                power.Pr.DisplayedValue = "20000";
+                power.Thdi3.DisplayedValue = "40";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // Above 33 % the neutral sizes the cable; its result said a phase did (072 read another version's `N`).
+                var cable = (CableDisplayResult)load.ElectricalComponents.Values.OfType<NetCable>().Single().DisplayedResult;
+                Assert.Contains("the neutral conductor is the sizing conductor", cable.SizingInformation.Value);
+            }
+        }
+
+        [Fact]
         public void AfterACalculationEachResultShowsItsLabelValueAndUnit()
         {
             using (var project = new KernelNetworkScope())

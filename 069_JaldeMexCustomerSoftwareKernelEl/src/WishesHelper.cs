@@ -21,11 +21,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Calculat
 
         /// <summary>
         /// The conductor that sizes the device: the neutral when the third-harmonic rate of a
-        /// circuit with a neutral exceeds 33 %, else the phase.
+        /// three-phase circuit with a neutral exceeds 33 %, else the phase.
         /// </summary>
         public static CableActiveConductor GetSizingConductor(ElectricalNetworkComponent component)
         {
-            if (HasNeutral(component) && component.ElectricalComponent.Thdi3.Value > NeutralSizingThdi3)
+            if (component.ElectricalComponent.PolarityAsEnum == PolarityEnumeration.ThreePhasesNeutral && component.ElectricalComponent.Thdi3.Value > NeutralSizingThdi3)
             {
                 return CableActiveConductor.Neutral;
             }

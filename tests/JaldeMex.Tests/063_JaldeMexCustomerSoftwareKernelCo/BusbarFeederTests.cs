@@ -1254,6 +1254,24 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void AOnePhaseLoadsNeutralCarriesItsPhaseCurrentWhateverItsThirdHarmonics()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                LoadBlock load = EarthedFuseNetwork(project, "TN-S", out SourceBlock source);
+                var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                component.Pr.DisplayedValue = "5000";
+                component.Polarity.DisplayedValue = "1P+N";
+                component.Thdi3.DisplayedValue = "40";
+
+                // Only three phases add their third harmonics in the neutral: a 1P+N circuit's neutral carries its phase's
+                // current (E-52-1 derates 3P+N alone); it was sized on 3 x 40 % of it, 1.2 times.
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                Assert.Equal(CableActiveConductor.Phase, Calculate(project, cable).SizingConductor);
+            }
+        }
+
+        [Fact]
         public void ACableSizedOnItsNeutralBehindAFuseUnitWithoutNeutralFuseCarriesThePhaseFuse()
         {
             using (var project = new KernelNetworkScope())

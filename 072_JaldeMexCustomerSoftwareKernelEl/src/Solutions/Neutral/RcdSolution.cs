@@ -425,10 +425,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
             _tempoSettingsInsideBounds =
                 (TempoSettings.Where(t => NormativeBreakTime.ValueIsInside(t.BreakTime))).ToList();
             _tempoSettingsInsideBounds.Sort();
-            // Sorted in descending order, largest sensitivity first. Only the list's order
-            // changes, and this is done in place. In the data constructor the list is the very
-            // instance returned by dataSolution.Sensitivities, so that source list gets reordered
-            // too. Sensitivities are not filtered against the bounds here.
+            // Likewise only the sensitivities inside the normative bounds are kept, in a list of
+            // its own, sorted in descending order, largest sensitivity first.
+            _sensitivitiesInsideBound = Sensitivities.Where(s => NormativeSensivity.ValueIsInside(s)).ToList();
             _sensitivitiesInsideBound.Sort(IsSuperior); // Because it exists a sort on list, we make an usual method instead of lamdba
         }
 

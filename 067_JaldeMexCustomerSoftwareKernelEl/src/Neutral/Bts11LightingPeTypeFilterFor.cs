@@ -76,7 +76,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
                                             ElectricalPropertyBuilder.Build( Wishes.ISize,
                                                                              Power10Ratio.None,
                                                                              MksaUnit.Ampere ),
-                                            ElectricalPropertyBuilder.Build( Wishes.SizedBtsWhishes.MaxDeltaU ),
+                                            ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent),
                                             ElectricalPropertyBuilder.Build( Wishes.Ik3Max,
                                                                              Power10Ratio.None,
                                                                              MksaUnit.Ampere ),

@@ -99,13 +99,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
             // Automatic sizing reports the limit and currents; a check of a fixed choice names the
             // requested designation.
             if (!IsFixedSizing)
-                return BuildBtsErrorMessage("Sizing.Bts.Error.NoBtsForVoltageDrop", ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU),
+                return BuildBtsErrorMessage("Sizing.Bts.Error.NoBtsForVoltageDrop", ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent),
                     ElectricalPropertyBuilder.Build(Wishes.Conductore),
                     ElectricalPropertyBuilder.Build(Wishes.GetMaxFeederCurrent(), Power10Ratio.One, MksaUnit.Ampere),
                     ElectricalPropertyBuilder.Build(Wishes.ISize, Power10Ratio.One, MksaUnit.Ampere));
 
             return BuildBtsErrorMessage("Sizing.Bts.Error.CheckNoBtsForVoltageDrop", ElectricalPropertyBuilder.Build(Wishes.RequestedDesignation),
-                ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU));
+                ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent));
 
         }
     }

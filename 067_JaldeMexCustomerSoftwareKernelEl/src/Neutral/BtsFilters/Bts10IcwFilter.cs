@@ -40,7 +40,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
                     ElectricalPropertyBuilder.Build(Wishes.Conductore),
                     ElectricalPropertyBuilder.Build(Wishes.GetMaxFeederCurrent(), Power10Ratio.None, MksaUnit.Ampere),
                     ElectricalPropertyBuilder.Build(Wishes.ISize, Power10Ratio.None, MksaUnit.Ampere),
-                    ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU),
+                    ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent),
                     ElectricalPropertyBuilder.Build(Wishes.Ik3Max, Power10Ratio.None, MksaUnit.Ampere));
             }
             return BuildBtsErrorMessage(

@@ -108,8 +108,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
             // With no tap-off current, or zero, a message variant without the feeder current is
             // used.
             if (!Wishes.GetMaxFeederCurrent().HasValue || Wishes.GetMaxFeederCurrent().Value == 0)
-                return BuildBtsErrorMessage("Sizing.Bts.Error.NoBtsForIk3MaxNoTapOff", ElectricalPropertyBuilder.Build(Wishes.Ik3Max, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.Conductore), ElectricalPropertyBuilder.Build(Wishes.ISize, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU));
-            return BuildBtsErrorMessage("Sizing.Bts.Error.NoBtsForIk3Max", ElectricalPropertyBuilder.Build(Wishes.Ik3Max, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.Conductore), ElectricalPropertyBuilder.Build(Wishes.GetMaxFeederCurrent(), Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.ISize, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU));
+                return BuildBtsErrorMessage("Sizing.Bts.Error.NoBtsForIk3MaxNoTapOff", ElectricalPropertyBuilder.Build(Wishes.Ik3Max, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.Conductore), ElectricalPropertyBuilder.Build(Wishes.ISize, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent));
+            return BuildBtsErrorMessage("Sizing.Bts.Error.NoBtsForIk3Max", ElectricalPropertyBuilder.Build(Wishes.Ik3Max, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.Conductore), ElectricalPropertyBuilder.Build(Wishes.GetMaxFeederCurrent(), Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.ISize, Power10Ratio.One, MksaUnit.Ampere), ElectricalPropertyBuilder.Build(Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent));
         }
 
     }

@@ -95,7 +95,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
                     ElectricalPropertyBuilder.Build(this.Wishes.Conductore),
                     ElectricalPropertyBuilder.Build(this.Wishes.GetMaxFeederCurrent(), Power10Ratio.Unit, MksaUnit.Ampere),
                     ElectricalPropertyBuilder.Build(this.Wishes.ISize, Power10Ratio.Unit, MksaUnit.Ampere),
-                    ElectricalPropertyBuilder.Build(this.Wishes.SizedBtsWhishes.MaxDeltaU),
+                    ElectricalPropertyBuilder.Build(this.Wishes.SizedBtsWhishes.MaxDeltaU, Power10Ratio.One, MksaUnit.Percent),
                     ElectricalPropertyBuilder.Build(this.Wishes.Ik3Max, Power10Ratio.Unit, MksaUnit.Ampere),
                     ElectricalPropertyBuilder.Build(this.Wishes.UpstreamCircuitBreakerMaximumIcc1second, Power10Ratio.Unit, MksaUnit.Ampere));
             }

@@ -64,10 +64,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     // The cells the grid's reader makes itself (a manual choice's and a motor starter's link) name no property.
                     foreach (XElement property in components.SelectMany(component => component.Elements("Property")).Where(p => !ReaderCells.Contains(p.Attribute("name").Value)))
                     {
-                        // A result shown from a display result (the component's, its contactor's or thermal relay's) is a property of that display result.
+                        // A result shown from a display result (the component's, its contactor's or thermal relay's; every busway's is a BtsDisplayResult) is a property of that display result.
                         string source = (string)property.Attribute("source");
                         string type = property.Parent.Attribute("name").Value;
-                        string owner = source == "DisplaySolution" ? (type.EndsWith("Load") || type == "Lighting" || type == "Socket" ? "Load" : type) + "DisplayResult"
+                        string owner = source == "DisplaySolution" ? (type.EndsWith("Load") || type == "Lighting" || type == "Socket" ? "Load" : type.StartsWith("Bts", StringComparison.Ordinal) ? "Bts" : type) + "DisplayResult"
                             : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : type;
                         // A switch's state and a UPS's R1 are read from the component's state in the mode shown.
                         Type ownerType = property.Attribute("name").Value == "IsClosed" ? typeof(IExploitationModeSwitch) : property.Attribute("name").Value == "IsR1Closed" ? typeof(IExploitationNetUps) : KernelType(owner);
@@ -349,6 +349,28 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// A cable's length, which every cable starts at 0 m and no other screen takes, is a row of the grid and the tree,
         /// and a length typed in it reaches the cable (neither file listed it, so its voltage drop could not be had).
         /// </summary>
+        /// <summary>
+        /// After a calculation, a hotel corridor's lighting busway shows the busway chosen for it and its rating in the grid and
+        /// the tree (the files listed its entries alone, so no screen showed which busway was taken).
+        /// </summary>
+        [Fact]
+        public void ABuswaysChoiceAndRating_AreResultRowsOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType)[2];
+                var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.LightingBTSDistributionBlockType);
+                Assert.True(project.Connect(busbar, busway) && project.Connect(busway, project.Add(FunctionalBlockTypeEnumeration.CableLightingLoadBlockType)));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                {
+                    IDictionary<string, string> rows = Rows(presenter, busway.DistributionItem, project);
+                    Assert.Equal(new[] { "BarA160", "160" }, new[] { rows["DisplaySolution.Designation"], rows["DisplaySolution.Rating"] });
+                });
+            }
+        }
+
         [Fact]
         public void ACablesLength_IsARowOfTheGridAndTheTree_AndALengthTypedInItReachesTheCable()
         {

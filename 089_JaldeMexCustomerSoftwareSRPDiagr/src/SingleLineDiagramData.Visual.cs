@@ -113,7 +113,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// <summary>
         /// The annotation of a network component: its name, shown in every display mode; its
         /// entries in the Design mode; its sizing results (range, cross-sections, device and
-        /// rating, motor starter) in the Solution mode; its calculated currents and voltage drops
+        /// rating, motor starter, capacitor bank) in the Solution mode; its calculated currents and voltage drops
         /// in the Computed mode. Each is read from the kernel property that the calculation sets,
         /// which updates it, under the annotation type that 043's symbols show.
         /// </summary>
@@ -196,6 +196,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 addAnnotation(annotations, BusinessAnnotationTypes.FuseCarrierDesignation, solution, fuse.FuseCarrierDesignation);
                 addAnnotation(annotations, BusinessAnnotationTypes.FuseSolutionTypeTechnology, solution, fuse.FuseTypeTechnology, fuse.PhaseRating);
                 addAnnotation(annotations, BusinessAnnotationTypes.FuseSolutionPolarity, solution, fuse.Polarity);
+            }
+            var capacitor = result as CapacitorDisplayResult;
+            if (capacitor != null)
+            {
+                addAnnotation(annotations, BusinessAnnotationTypes.CapacitorReactivePowerInstalled, solution, capacitor.ReactivePowerInstalled);
+                addAnnotation(annotations, BusinessAnnotationTypes.CapacitorPollution, solution, capacitor.Pollution);
+                addAnnotation(annotations, BusinessAnnotationTypes.CapacitorNatureType, solution, capacitor.Nature);
+                addAnnotation(annotations, BusinessAnnotationTypes.CapacitorTotalReactivePowerToCompensate, computed, capacitor.TotalReactivePowerToCompensate);
             }
             var contactor = electricalNetworkComponent as IHasContactorResult;
             if (contactor != null && contactor.ContactorDisplayedResult != null)

@@ -238,6 +238,30 @@ namespace JaldeMex.Tests.Diagram
         }
 
         [Fact]
+        public void ACapacitorBanksAnnotationShowsItsChosenBank()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+
+                // The bank chosen for the busbar's 71 kvar (200 kW at cos phi 0.8 to 0.93) is the catalogue's 100 kvar automatic one,
+                // shown under the capacitor's annotation types that 043 draws (089 gave a capacitor its name only).
+                ComponentAnnotations annotations = diagram.ClonedBusinessComponents[bank.CapacitorItem.ElectricalComponent.Id].ComponentAnnotation;
+                var result = (CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.CapacitorDisplayResult)bank.CapacitorItem.DisplayedResult;
+                Assert.Same(result.ReactivePowerInstalled, annotations.Annotation(BusinessAnnotationTypes.CapacitorReactivePowerInstalled).ElectricalProperties.Single());
+                Assert.Equal(result.ReactivePowerInstalled.DisplayedValue + " " + result.ReactivePowerInstalled.UnitLabel, annotations.Annotation(BusinessAnnotationTypes.CapacitorReactivePowerInstalled).Value.Trim());
+                Assert.Equal(100000, result.ReactivePowerInstalled.Value);
+                Assert.Same(result.Nature, annotations.Annotation(BusinessAnnotationTypes.CapacitorNatureType).ElectricalProperties.Single());
+            }
+        }
+
+        [Fact]
         public void EachValueAnnotatedOnABlockTheKernelBuildsIsHeadedByItsLabel()
         {
             using (var project = new KernelController063.KernelNetworkScope())

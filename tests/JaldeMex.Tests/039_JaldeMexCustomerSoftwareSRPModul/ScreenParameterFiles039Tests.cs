@@ -8,6 +8,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
@@ -599,6 +600,76 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 var loads = new[] { load, ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType)).LoadItem, ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType)).LoadItem };
                 Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
                     Assert.All(loads, item => Assert.Contains("Component.Thdi3", Rows(presenter, item, project).Keys)));
+            }
+        }
+
+        /// <summary>
+        /// A motor's third-harmonic rate (a drive's pump draws a distorted current; 066 makes it an entry of the motor as of a
+        /// passive load) is a row of the grid and the tree, and a rate typed there reaches the motor's cable (no file listed it for a motor).
+        /// </summary>
+        [Fact]
+        public void AMotorsThirdHarmonicRate_IsARowOfTheGridAndTheTree_AndOneTypedThereReachesItsCable()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType)[2];
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Contains("Component.Thdi3", Rows(presenter, motor.LoadItem, project).Keys));
+
+                var row = new ElectricalPropertyData("Thdi3", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(motor.LoadItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "30";
+                Assert.Equal("30", Rows(typeof(SE_WPF_ModuleFBGridPresenter), motor.ElectricalComponents.Values.OfType<NetCable>().Single(), project)[".Thdi3"]);
+            }
+        }
+
+        /// <summary>
+        /// A soft-started motor's soft starter, which the diagram annotates beside its contactor, is a result row of the grid
+        /// and the tree as its contactor and relay are (039's reader serves SoftStarterDisplaySolution, which no row asked for).
+        /// </summary>
+        [Fact]
+        public void AMotorsSoftStarter_IsAResultRowOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                create.CreatedManualChoiceController.Pmr.DisplayedValue = "90000";
+                create.CreatedManualChoiceController.StartUpTypeOf.DisplayedValue = "SoftStarter";
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, create.CreatedManualChoiceController));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                NetFuseCombinationUnit fuse = project.Network.FunctionalBlocks[motor.Id].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal("SoSt110", Rows(presenter, fuse, project)["SoftStarterDisplaySolution.Designation"]));
+            }
+        }
+
+        /// <summary>
+        /// A capacitor bank's chosen bank, its installed reactive power and the power factor it gives, are result rows of the
+        /// grid and the tree (a bank showed its entries alone): 200 kW at cos phi 0.8 takes the catalogue's 100 kvar bank.
+        /// </summary>
+        [Fact]
+        public void ACapacitorBanksKvarAndPowerFactor_AreResultRowsOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+
+                var result = (CapacitorDisplayResult)bank.CapacitorItem.DisplayedResult;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                {
+                    IDictionary<string, string> rows = Rows(presenter, bank.CapacitorItem, project);
+                    Assert.Equal(new[] { result.ReactivePowerInstalled.DisplayedValue, result.FinalCosPhi.DisplayedValue, "CapA100ACB" },
+                        new[] { rows["DisplaySolution.ReactivePowerInstalled"], rows["DisplaySolution.FinalCosPhi"], rows["DisplaySolution.CapacitorDesignation"] });
+                });
+                Assert.Equal(100000, result.ReactivePowerInstalled.Value);
             }
         }
 

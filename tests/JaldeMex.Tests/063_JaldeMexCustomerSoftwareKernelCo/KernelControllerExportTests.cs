@@ -6,6 +6,7 @@ using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ProjectUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.Kernel.ExportNeutralFile.Utilities;
@@ -89,6 +90,40 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(new[] { "3Ph+N", "TN-S" }, new[] { (string)terminal.Attribute("Polarity"), (string)terminal.Attribute("SystemEarthingManagement") });
             // The busbar's Ks, which no one typed, is the neutral 1 that each operating mode's Ks starts from (it read 0).
             Assert.Equal(new[] { "1" }, XDocument.Load(this.path).Descendants().Where(e => e.Name.LocalName == "Ks").Select(ks => ks.Value));
+        }
+
+        /// <summary>
+        /// A capacitor bank is written with the power factor its chosen bank gives (its sizing keeps it as the bank's final
+        /// cos phi; the component the export reads stayed 0): 200 kW at 0.8 with the catalogue's 100 kvar bank.
+        /// </summary>
+        [Fact]
+        public void ExportNeutralFile_WritesACapacitorBanksPowerFactorAfterCompensation()
+        {
+            var controller = new KernelController();
+            FunctionalBlock[] blocks = BuildFeederNetwork(controller);
+            ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+            var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+            Assert.True(add.LaunchUseCase(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType));
+            ElectricalNetwork network = controller.CurrentProject.CurrentElectricalNetwork;
+            CapacitorBlock bank = network.FunctionalBlocks.Values.OfType<CapacitorBlock>().Single();
+            Assert.True(((UseCaseElectricalNetworkConnectComponents)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents)).LaunchUseCase(blocks[1], TerminalType.Output, bank, TerminalType.Input));
+            Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+            var create = (UseCaseCreateManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+            var set = (UseCaseSetManualChoiceController)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController);
+            foreach (NetCircuitBreaker breaker in network.ElectricalComponents.Values.OfType<NetCircuitBreaker>().ToList())
+            {
+                Assert.True(create.LaunchUseCase(breaker, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                Assert.True(set.LaunchUseCase(breaker, create.CreatedManualChoiceController, true, false));
+            }
+
+            Assert.True(((UseCaseExportNeutralFile)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(this.path, new NeutralProject()));
+
+            var solution = (CapacitorSolution)bank.CapacitorItem.SizingResult.CurrentSolution;
+            Assert.Equal(100000, solution.ReactivePowerInstalled);
+            XElement capacitor = XDocument.Load(this.path).Descendants().Single(e => e.Name.LocalName == "CapacitorComponent");
+            string written = capacitor.DescendantsAndSelf().SelectMany(e => e.Attributes().Where(x => x.Name.LocalName == "CosPhiAfterCompensation").Select(x => x.Value)
+                .Concat(e.Name.LocalName == "CosPhiAfterCompensation" ? new[] { e.Value } : new string[0])).Single();
+            Assert.Equal(solution.FinalCosPhi, double.Parse(written, System.Globalization.CultureInfo.InvariantCulture), 6);
         }
     }
 }

@@ -79,7 +79,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             {
                 object property = ElectricalPropertyTools.GetPropertyFromName(component, item, this.mainExploitationModeId);
                 item.InitializeDataSource(property);
-                if (property == null || (item.OnlyFirstComponentOfCircuit && !isFirstComponentOfCircuit))
+                if ((property == null && item.PropertyCellType != ElectricalPropertyCellType.MotorStarterWizardHyperlink) || (item.OnlyFirstComponentOfCircuit && !isFirstComponentOfCircuit))
                 {
                     continue;
                 }

@@ -604,6 +604,34 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The tree's motor row gives the motor starter's wizard cell, as the grid's does (its power and start-up are chosen there):
+        /// the tree's selector gives it the template that raises the tree view's motor starter command with the cell (the tree's
+        /// file had no such row, its presenter left out a cell that names no property, and its control gave the selector no template).
+        /// </summary>
+        [Fact]
+        public void TheTreesMotorStarterCell_RaisesTheMotorStarterWizardCommandTheTreeHandles()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetworkItem motor = ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType)).LoadItem;
+                var tree = (SE_WPF_ModuleFBtreePresenter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBtreePresenter));
+                typeof(SE_WPF_ModuleFBtreePresenter).GetField("mainExploitationModeId", Private).SetValue(tree, project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                var rows = (List<ElectricalPropertyData>)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("GetPropertiesListFromType", Private)
+                    .Invoke(null, new object[] { (XElement)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("ReadDescriptionFile", Private).Invoke(null, null), "AsynchronousMotor" });
+                rows.ForEach(row => row.Component = motor);
+                var data = (TreePropertiesData)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("CreatePropertyData", Private).Invoke(tree, new object[] { motor, rows, new TreePropertiesData(), true });
+                Assert.Single(data.ComponentResults, c => c.PropertyCellType == ElectricalPropertyCellType.MotorStarterWizardHyperlink);
+
+                XDocument control = XDocument.Load(Path.Combine(ScreenBindingTests.Root(), "039_JaldeMexCustomerSoftwareSRPModul/src/View/TreeProperties/Controls/TreePropertiesUserControl.xaml"));
+                var x = XNamespace.Get("http://schemas.microsoft.com/winfx/2006/xaml");
+                string key = Regex.Match((string)control.Descendants().Single(e => e.Name.LocalName == "TreePropertyTemplateSelector").Attribute("MotorStarterTemplate") ?? string.Empty, @"StaticResource (\w+)").Groups[1].Value;
+                XElement link = control.Descendants().Single(e => (string)e.Attribute(x + "Key") == key).Descendants().Single(e => e.Attribute("Command") != null);
+                Assert.Equal("OpenMotorStarterWizardCmd", Regex.Match(link.Attribute("Command").Value, @"SE_WPF_ModuleFBtreeView\.(\w+)\}").Groups[1].Value);
+                Assert.Equal("{Binding}", (string)link.Attribute("CommandParameter"));
+            }
+        }
+
+        /// <summary>
         /// A motor's third-harmonic rate (a drive's pump draws a distorted current; 066 makes it an entry of the motor as of a
         /// passive load) is a row of the grid and the tree, and a rate typed there reaches the motor's cable (no file listed it for a motor).
         /// </summary>

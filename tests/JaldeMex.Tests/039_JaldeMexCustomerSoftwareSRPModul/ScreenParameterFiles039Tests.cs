@@ -677,6 +677,24 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A pump's drive, chosen by its sizing, is a result row of the grid and the tree, read on the drive's display result
+        /// (its grid tab showed polarity and earthing alone, and no other screen names the drive).
+        /// </summary>
+        [Fact]
+        public void AVariableSpeedDrivesChoice_IsAResultRowOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (MotorLoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType)[2];
+                var result = (VariableSpeedDriveDisplayResult)motor.MotorCommand.DisplayedResult;
+                var row = new ElectricalPropertyData("Designation", "Result", "DisplaySolution", null, null, null);
+                Assert.Same(result.Designation, ElectricalPropertyTools.GetPropertyFromName(motor.MotorCommand, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id));
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Contains("DisplaySolution.Designation", Rows(presenter, motor.MotorCommand, project).Keys));
+            }
+        }
+
+        /// <summary>
         /// A capacitor bank's chosen bank, its installed reactive power and the power factor it gives, are result rows of the
         /// grid and the tree (a bank showed its entries alone): 200 kW at cos phi 0.8 takes the catalogue's 100 kvar bank.
         /// </summary>

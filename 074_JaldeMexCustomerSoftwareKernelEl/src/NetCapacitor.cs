@@ -475,10 +475,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // makes the member access below throw.
             CapacitorSolution currentSolution = this.SizingResult.CurrentSolution as CapacitorSolution;
 
-            //Update the Ir & Qr, and the cos phi the bank gives
+            //Update the Ir & Qr, and the cos phi and nature of the bank
             capacitor.Ir.Value = BasicCalculations.CurrentFromPQV(capacitor.PolarityAsEnum, 0, currentSolution.ReactivePowerInstalled, capacitor.Vr.Value);
             capacitor.Qr.Value = currentSolution.ReactivePowerInstalled;
             capacitor.CosPhiAfterCompensation.Value = currentSolution.FinalCosPhi;
+            capacitor.Nature.Value = currentSolution.Nature.ToString();
 
             // update the power demand
             foreach (var componentCouple in this.ExploitationElectricalComponents)

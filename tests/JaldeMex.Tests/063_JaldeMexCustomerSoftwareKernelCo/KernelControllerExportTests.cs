@@ -93,11 +93,11 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         /// <summary>
-        /// A capacitor bank is written with the power factor its chosen bank gives (its sizing keeps it as the bank's final
-        /// cos phi; the component the export reads stayed 0): 200 kW at 0.8 with the catalogue's 100 kvar bank.
+        /// A capacitor bank is written with the power factor and the nature of its chosen bank (its sizing keeps them in the bank's
+        /// solution; the component the export reads stayed 0 and empty): 200 kW at 0.8 with the catalogue's 100 kvar bank.
         /// </summary>
         [Fact]
-        public void ExportNeutralFile_WritesACapacitorBanksPowerFactorAfterCompensation()
+        public void ExportNeutralFile_WritesACapacitorBanksPowerFactorAfterCompensationAndNature()
         {
             var controller = new KernelController();
             FunctionalBlock[] blocks = BuildFeederNetwork(controller);
@@ -124,6 +124,8 @@ namespace JaldeMex.Tests.KernelController063
             string written = capacitor.DescendantsAndSelf().SelectMany(e => e.Attributes().Where(x => x.Name.LocalName == "CosPhiAfterCompensation").Select(x => x.Value)
                 .Concat(e.Name.LocalName == "CosPhiAfterCompensation" ? new[] { e.Value } : new string[0])).Single();
             Assert.Equal(solution.FinalCosPhi, double.Parse(written, System.Globalization.CultureInfo.InvariantCulture), 6);
+            Assert.Equal("Automatic", capacitor.DescendantsAndSelf().SelectMany(e => e.Attributes().Where(x => x.Name.LocalName == "CapacitorNature").Select(x => x.Value)
+                .Concat(e.Name.LocalName == "CapacitorNature" ? new[] { e.Value } : new string[0])).Single());
         }
     }
 }

@@ -8,6 +8,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
     using System.Text.RegularExpressions;
     using System.Xml.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
@@ -621,6 +622,122 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 var loads = new[] { load, ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType)).LoadItem, ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType)).LoadItem };
                 Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
                     Assert.All(loads, item => Assert.Contains("Component.Thdi3", Rows(presenter, item, project).Keys)));
+            }
+        }
+
+        /// <summary>
+        /// The tree's motor row gives the motor starter's wizard cell, as the grid's does (its power and start-up are chosen there):
+        /// the tree's selector gives it the template that raises the tree view's motor starter command with the cell (the tree's
+        /// file had no such row, its presenter left out a cell that names no property, and its control gave the selector no template).
+        /// </summary>
+        [Fact]
+        public void TheTreesMotorStarterCell_RaisesTheMotorStarterWizardCommandTheTreeHandles()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetworkItem motor = ((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType)).LoadItem;
+                var tree = (SE_WPF_ModuleFBtreePresenter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(SE_WPF_ModuleFBtreePresenter));
+                typeof(SE_WPF_ModuleFBtreePresenter).GetField("mainExploitationModeId", Private).SetValue(tree, project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                var rows = (List<ElectricalPropertyData>)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("GetPropertiesListFromType", Private)
+                    .Invoke(null, new object[] { (XElement)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("ReadDescriptionFile", Private).Invoke(null, null), "AsynchronousMotor" });
+                rows.ForEach(row => row.Component = motor);
+                var data = (TreePropertiesData)typeof(SE_WPF_ModuleFBtreePresenter).GetMethod("CreatePropertyData", Private).Invoke(tree, new object[] { motor, rows, new TreePropertiesData(), true });
+                Assert.Single(data.ComponentResults, c => c.PropertyCellType == ElectricalPropertyCellType.MotorStarterWizardHyperlink);
+
+                XDocument control = XDocument.Load(Path.Combine(ScreenBindingTests.Root(), "039_JaldeMexCustomerSoftwareSRPModul/src/View/TreeProperties/Controls/TreePropertiesUserControl.xaml"));
+                var x = XNamespace.Get("http://schemas.microsoft.com/winfx/2006/xaml");
+                string key = Regex.Match((string)control.Descendants().Single(e => e.Name.LocalName == "TreePropertyTemplateSelector").Attribute("MotorStarterTemplate") ?? string.Empty, @"StaticResource (\w+)").Groups[1].Value;
+                XElement link = control.Descendants().Single(e => (string)e.Attribute(x + "Key") == key).Descendants().Single(e => e.Attribute("Command") != null);
+                Assert.Equal("OpenMotorStarterWizardCmd", Regex.Match(link.Attribute("Command").Value, @"SE_WPF_ModuleFBtreeView\.(\w+)\}").Groups[1].Value);
+                Assert.Equal("{Binding}", (string)link.Attribute("CommandParameter"));
+            }
+        }
+
+        /// <summary>
+        /// A motor's third-harmonic rate (a drive's pump draws a distorted current; 066 makes it an entry of the motor as of a
+        /// passive load) is a row of the grid and the tree, and a rate typed there reaches the motor's cable (no file listed it for a motor).
+        /// </summary>
+        [Fact]
+        public void AMotorsThirdHarmonicRate_IsARowOfTheGridAndTheTree_AndOneTypedThereReachesItsCable()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType)[2];
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Contains("Component.Thdi3", Rows(presenter, motor.LoadItem, project).Keys));
+
+                var row = new ElectricalPropertyData("Thdi3", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(motor.LoadItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "30";
+                Assert.Equal("30", Rows(typeof(SE_WPF_ModuleFBGridPresenter), motor.ElectricalComponents.Values.OfType<NetCable>().Single(), project)[".Thdi3"]);
+            }
+        }
+
+        /// <summary>
+        /// A soft-started motor's soft starter, which the diagram annotates beside its contactor, is a result row of the grid
+        /// and the tree as its contactor and relay are (039's reader serves SoftStarterDisplaySolution, which no row asked for).
+        /// </summary>
+        [Fact]
+        public void AMotorsSoftStarter_IsAResultRowOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                create.CreatedManualChoiceController.Pmr.DisplayedValue = "90000";
+                create.CreatedManualChoiceController.StartUpTypeOf.DisplayedValue = "SoftStarter";
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, create.CreatedManualChoiceController));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                NetFuseCombinationUnit fuse = project.Network.FunctionalBlocks[motor.Id].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal("SoSt110", Rows(presenter, fuse, project)["SoftStarterDisplaySolution.Designation"]));
+            }
+        }
+
+        /// <summary>
+        /// A pump's drive, chosen by its sizing, is a result row of the grid and the tree, read on the drive's display result
+        /// (its grid tab showed polarity and earthing alone, and no other screen names the drive).
+        /// </summary>
+        [Fact]
+        public void AVariableSpeedDrivesChoice_IsAResultRowOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (MotorLoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType)[2];
+                var result = (VariableSpeedDriveDisplayResult)motor.MotorCommand.DisplayedResult;
+                var row = new ElectricalPropertyData("Designation", "Result", "DisplaySolution", null, null, null);
+                Assert.Same(result.Designation, ElectricalPropertyTools.GetPropertyFromName(motor.MotorCommand, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id));
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Contains("DisplaySolution.Designation", Rows(presenter, motor.MotorCommand, project).Keys));
+            }
+        }
+
+        /// <summary>
+        /// A capacitor bank's chosen bank, its installed reactive power and the power factor it gives, are result rows of the
+        /// grid and the tree (a bank showed its entries alone): 200 kW at cos phi 0.8 takes the catalogue's 100 kvar bank.
+        /// </summary>
+        [Fact]
+        public void ACapacitorBanksKvarAndPowerFactor_AreResultRowsOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+
+                var result = (CapacitorDisplayResult)bank.CapacitorItem.DisplayedResult;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                {
+                    IDictionary<string, string> rows = Rows(presenter, bank.CapacitorItem, project);
+                    Assert.Equal(new[] { result.ReactivePowerInstalled.DisplayedValue, result.FinalCosPhi.DisplayedValue, "CapA100ACB" },
+                        new[] { rows["DisplaySolution.ReactivePowerInstalled"], rows["DisplaySolution.FinalCosPhi"], rows["DisplaySolution.CapacitorDesignation"] });
+                });
+                Assert.Equal(100000, result.ReactivePowerInstalled.Value);
             }
         }
 

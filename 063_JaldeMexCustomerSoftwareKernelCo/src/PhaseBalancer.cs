@@ -107,9 +107,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 return;
             }
 
-            PolarityEnumeration componentPolarity;
+            // The supply's own polarity: once the connection is in the network, its output terminal has taken the branch's.
+            PolarityEnumeration componentPolarity, supplyPolarity;
             if (Enum.TryParse(this.connection.NetworkComponentInput.ElectricalComponent.Polarity.Value, out componentPolarity)
-                && NeedBalancing(componentPolarity, this.connection.OutputTerminal.Polarity))
+                && Enum.TryParse(this.connection.NetworkComponentOutput.ElectricalComponent.Polarity.Value, out supplyPolarity)
+                && NeedBalancing(componentPolarity, supplyPolarity))
             {
                 ConnectOnLowestPhases(this.connection, this.sourcePower, PhaseCount(componentPolarity));
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -93,6 +94,31 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(new[] { "Ph1", "Ph2", "Ph3" }, loads.Select(l => l.AllTerminals.Values.Single(t => t.Type == TerminalType.Input).ConnectedConnection.PhaseConnection.Value));
                 var demand = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand;
                 Assert.All(new[] { demand.CurrentPhase1, demand.CurrentPhase2, demand.CurrentPhase3 }, i => Assert.Equal(25000 / 230.94, i, 1));
+            }
+        }
+
+        [Fact]
+        public void PastedSinglePhaseCircuitsConnectedToTheBusbarGoOnItsLeastLoadedPhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var heater = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                heater.Pr.DisplayedValue = "3000";
+                heater.Polarity.DisplayedValue = "1P+N";
+
+                // Two copies of the 1P+N heater on Ph1, pasted and connected: the new connection's supply terminal had
+                // already taken their one phase when the balancer read it, so both went on Ph1 too (9 kW on one phase).
+                var phases = Enumerable.Range(0, 2).Select(_ =>
+                {
+                    UseCasePaste paste = project.Copy(blocks[2]);
+                    Assert.True(paste.Paste());
+                    var pasted = project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[blocks[2].Id]];
+                    Assert.True(project.Connect(blocks[1], pasted));
+                    return pasted.FirstInputTerminal.ConnectedConnection.PhaseConnection.Value;
+                }).ToList();
+
+                Assert.Equal(new[] { "Ph2", "Ph3" }, phases);
             }
         }
 

@@ -732,5 +732,33 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal(new object[] { true, 50.0, CustomerSoftware.Kernel.ElectricalResources.SystemEarthingArrangementEnumeration.TT, 230.0 }, new object[] { component.IsMutualized, component.Redundancy.Value, load.Input.SEA, load.Input.Vr });
             }
         }
+
+        /// <summary>
+        /// A circuit's residual current protection, which a TT circuit needs (063 sizes the RCD a fuse asks for), is a row of a
+        /// breaker and a fuse in the grid and the tree (no file listed it: no circuit could be given its 30 mA RCD from the
+        /// screens); ticked there, the fuse's RCD is chosen by the calculation.
+        /// </summary>
+        [Fact]
+        public void ABreakersAndAFusesResidualCurrentProtection_IsARowOfTheGridAndTheTree_AndTickedThereTheFuseTakesItsRcd()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var breaker = project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType).ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("False", Rows(presenter, breaker, project)["Component.HasRcd"]));
+            }
+
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("False", Rows(presenter, fuse, project)["Component.HasRcd"]));
+
+                var row = (BooleanElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(fuse, new ElectricalPropertyData("HasRcd", "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                row.DisplayedValue = row.LocalizeValue(true);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal(0.03, fuse.RcdSizingResult.CurrentSolution.Sensivity, 6);
+            }
+        }
     }
 }

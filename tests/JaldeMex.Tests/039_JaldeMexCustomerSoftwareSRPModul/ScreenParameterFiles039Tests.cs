@@ -68,7 +68,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                         string source = (string)property.Attribute("source");
                         string type = property.Parent.Attribute("name").Value;
                         string owner = source == "DisplaySolution" ? (type.EndsWith("Load") || type == "Lighting" || type == "Socket" ? "Load" : type) + "DisplayResult"
-                            : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : type;
+                            : source != null && source.EndsWith("DisplaySolution") ? source.Replace("DisplaySolution", "DisplayResult") : source == "Connection" ? source : type;
                         // A switch's state and a UPS's R1 are read from the component's state in the mode shown.
                         Type ownerType = property.Attribute("name").Value == "IsClosed" ? typeof(IExploitationModeSwitch) : property.Attribute("name").Value == "IsR1Closed" ? typeof(IExploitationNetUps) : KernelType(owner);
                         Assert.True(ElectricalProperty.GetMostSpecificProperty(ownerType, property.Attribute("name").Value) != null || ownerType.GetProperty(property.Attribute("name").Value) != null, owner + "." + property.Attribute("name").Value);
@@ -758,6 +758,32 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 row.DisplayedValue = row.LocalizeValue(true);
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.Equal(0.03, fuse.RcdSizingResult.CurrentSolution.Sensivity, 6);
+            }
+        }
+
+        /// <summary>
+        /// The phase a one-phase circuit stands on, which the grid's first-commit code reads from the circuit's input connection
+        /// (source Connection) and offers as a choice, is a row of a passive load, a lighting and a socket in the grid and the tree
+        /// (no file listed it: the phase balance of a board's 1P+N circuits was neither seen nor changed from the screens); a phase
+        /// chosen there moves the load's current onto it.
+        /// </summary>
+        [Fact]
+        public void AOnePhaseCircuitsPhase_IsARowOfTheGridAndTheTree_AndChosenThereMovesItsCurrent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var loads = new[] { (LoadBlock)blocks[2], (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType), (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableSocketLoadBlockType) };
+                Assert.True(project.Connect(blocks[1], loads[1]) && project.Connect(blocks[1], loads[2]));
+                ((AbstractLoad)loads[0].LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                Assert.All(loads, load => ((AbstractLoad)load.LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N");
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(loads.Select(load => load.FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue), loads.Select(load => Rows(presenter, load.LoadItem, project)["Connection.PhaseConnection"])));
+
+                var row = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(loads[0].LoadItem, new ElectricalPropertyData("PhaseConnection", "Entry", "Connection", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                row.DisplayedValue = "Ph3";
+                var demand = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand;
+                Assert.Equal(3000 / (230.94 * 0.8), demand.CurrentPhase3 - loads.Where(load => load != loads[0] && load.FirstInputTerminal.ConnectedConnection.PhaseConnection.Value == "Ph3").Sum(load => ((AbstractLoad)load.LoadItem.ElectricalComponent).Ir.Value), 1);
             }
         }
     }

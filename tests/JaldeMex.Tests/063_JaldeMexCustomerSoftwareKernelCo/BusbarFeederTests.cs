@@ -1295,6 +1295,25 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void ACablesTraysAreTypedAndDerateItAsB5220Gives()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                var installation = cable.ElectricalComponent.MethodOfInstallation;
+                installation.AdditionalTouchingCircuitsNumberOf.DisplayedValue = "1";
+
+                // Two touching circuits on one tray keep 10 mm² (0.88, 78.8 A of 80 A); on three trays B-52-20 gives
+                // 0.86 and 16 mm² (the tray count was refused, and past one tray the touching circuits' maximum, read
+                // by the sizing, was 0).
+                Assert.Equal(10, Calculate(project, cable).PhaseConductorResult.NormativeConductorSection);
+                installation.NumberOfTrays.DisplayedValue = "3";
+                Assert.Equal(16, Calculate(project, cable).PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(0.86, cable.ElectricalComponent.F2TouchingConductors.Value, 6);
+            }
+        }
+
+        [Fact]
         public void AnAluminiumCableIsChosenFromTheCataloguesAluminiumConductors()
         {
             using (var project = new KernelNetworkScope())

@@ -122,7 +122,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 
 			// get all matching solutions
 			solutions = new List<SynchronousGeneratorSolution>();
-			solutions = SynchronousGeneratorRuntimeDatabase.GetSynchronousGenerators(theSynchronousGenerator, threePhasePowerMax);
+			// A locked Sr (typed in the grid) is the lower bound itself, so the solution shown is the typed generator.
+			solutions = SynchronousGeneratorRuntimeDatabase.GetSynchronousGenerators(theSynchronousGenerator, theSynchronousGenerator.Sr.IsLocked ? null : threePhasePowerMax);
 			if (solutions.Count > 0)
 			{
 				// message of power incompatibility

@@ -82,6 +82,28 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        /// <summary>
+        /// A generator's power typed in the grid is the generator its results show after the calculation, the one whose
+        /// reactances give the short circuits (they showed the smallest catalogue generator above the demand, 100 kVA).
+        /// </summary>
+        [Fact]
+        public void AGeneratorsRatedPowerTypedInTheGridIsTheGeneratorItsResultsShow()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                NetSynchronousGenerator generator = blocks[0].ElectricalComponents.Values.OfType<NetSynchronousGenerator>().Single();
+                var change = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertySynchronousGenerator);
+
+                Assert.True(change.LaunchUseCase(generator.ElectricalComponent, generator.ElectricalComponent.Sr, 250000.0, "250"));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.Equal(250000, ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.SynchronousGeneratorDisplayResult)generator.DisplayedResult).Sr.Value);
+                Assert.Equal(1.05 * 400 / (Math.Sqrt(3) * 0.15 * 400 * 400 / 250000), ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.LoadDisplayResult)((LoadBlock)blocks[2]).LoadItem.DisplayedResult).Ik3Max.Value, 0);
+            }
+        }
+
         [Fact]
         public void AGeneratorTypedBelowItsMotorAndLoadsDemandIsRefusedWithBothPowers()
         {

@@ -779,11 +779,13 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// <summary>
         /// The kernel's yes/no questions (open a project whose manual choices it cannot restore, apply a project
         /// setting to every component) are asked through the shell's dialog: the kernel reads the answer when the
-        /// message is sent. A dialog no shell answered leaves it.
+        /// message is sent. A dialog no shell answered leaves it. So is each source the kernel offers to mutualise a
+        /// source with (a question under a title, sent as one batch), Yes selecting it.
         /// </summary>
         private void AskKernelQuestions(object sender, MessageEventArgs e)
         {
-            foreach (LocalizedMessage question in e.Messages.Where(m => m.Behavior == MessageBehavior.CONFIRM_NOTIFY || m.Behavior == MessageBehavior.UserOptionsRequestYesNo))
+            foreach (LocalizedMessage question in e.Messages.Where(m => m.Behavior == MessageBehavior.CONFIRM_NOTIFY || m.Behavior == MessageBehavior.UserOptionsRequestYesNo
+                || (m.Behavior == (MessageBehavior.Question | MessageBehavior.Title | MessageBehavior.CancelBehavior) && !(m is QuestionTitleMessage))))
             {
                 var dialog = new DialogInformationExt { Title = GuiControllerResource.RDA_MessageBoxTitle, Instruction = question.Text, Icon = DialogIcon.Question };
                 dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxYes, Result = DialogButtonResult.Yes });
@@ -791,7 +793,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 this.ShowSynchronousErrorMessage(dialog);
                 if (dialog.DialogResult != DialogButtonResult.Cancel)
                 {
-                    question.UserAnswer = dialog.DialogResult == DialogButtonResult.Yes;
+                    question.UserAnswer = question.ActionSelected = dialog.DialogResult == DialogButtonResult.Yes;
                 }
             }
         }

@@ -179,6 +179,27 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Contains("no longer in the catalogue", asked);
         }
 
+        /// <summary>
+        /// A second generator linked on the diagram to the busbar of the first: the kernel asks whether to mutualise it with
+        /// the source already there, through the shell's dialog, and Yes runs them in parallel (nothing asked, so the second
+        /// stayed cut off in every mode and the calculation stopped at it).
+        /// </summary>
+        [Fact]
+        public void ASecondGeneratorOnTheBusbar_IsMutualisedWhenTheUserSaysYes()
+        {
+            var first = (SourceBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+            var second = (SourceBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            string asked = null;
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => { asked = e.DialogInformation.Instruction; ((DialogInformationExt)e.DialogInformation).DialogResult = DialogButtonResult.Yes; }, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            Func<FunctionalBlock, bool> link = source => this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) });
+
+            Assert.True(link(first) && link(second));
+
+            Assert.Contains(first.Name.DisplayedValue, asked);
+            Assert.Same(first.ParentManager, second.ParentManager);
+        }
+
         private List<T> Record<TEvent, T>() where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<T>, new()
         {
             var payloads = new List<T>();

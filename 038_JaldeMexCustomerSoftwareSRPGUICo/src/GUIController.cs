@@ -785,7 +785,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private void AskKernelQuestions(object sender, MessageEventArgs e)
         {
             foreach (LocalizedMessage question in e.Messages.Where(m => m.Behavior == MessageBehavior.CONFIRM_NOTIFY || m.Behavior == MessageBehavior.UserOptionsRequestYesNo
-                || (m.Behavior == (MessageBehavior.Question | MessageBehavior.Title | MessageBehavior.CancelBehavior) && !(m is QuestionTitleMessage))))
+                || ((m.Behavior == (MessageBehavior.Question | MessageBehavior.Title | MessageBehavior.CancelBehavior) || m.Behavior == MessageBehavior.SimpleYesNoQuestion) && !(m is QuestionTitleMessage))))
             {
                 var dialog = new DialogInformationExt { Title = GuiControllerResource.RDA_MessageBoxTitle, Instruction = question.Text, Icon = DialogIcon.Question };
                 dialog.AddButtonItem(new DialogButtonItem { Caption = GuiControllerResource.RDA_MessageBoxYes, Result = DialogButtonResult.Yes });

@@ -198,6 +198,14 @@ namespace JaldeMex.Tests.GuiController038
 
             Assert.Contains(first.Name.DisplayedValue, asked);
             Assert.Same(first.ParentManager, second.ParentManager);
+
+            // A third on its own busbar, joined by a breaker coupler: the two groups are merged on Yes.
+            var third = (SourceBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+            FunctionalBlock other = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), coupler = this.AddCircuit(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+            var connect = (UseCaseElectricalNetworkConnectComponents)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+            Assert.True(connect.LaunchUseCase(third, TerminalType.Output, other, TerminalType.Input) && connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler)
+                && connect.LaunchUseCase(coupler, TerminalType.Coupler, other, TerminalType.Output));
+            Assert.Same(first.ParentManager, third.ParentManager);
         }
 
         private List<T> Record<TEvent, T>() where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<T>, new()

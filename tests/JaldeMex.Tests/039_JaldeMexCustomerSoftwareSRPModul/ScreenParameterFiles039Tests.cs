@@ -471,6 +471,28 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// An LV supply made IT takes its double-fault current If2min in place of If, which no other screen takes: it is a row of
+        /// the grid and the tree (none listed it, so IT kept its default), and 2000 A typed there is the supply's.
+        /// </summary>
+        [Fact]
+        public void AnItLvSupplysDoubleFaultCurrent_IsARowOfTheGridAndTheTree_AndATypedOneIsTheSupplys()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                NetworkItem supply = ((SourceBlock)blocks[0]).SourceItem;
+                var feeder = (LVNetworkFeeder)((ElectricalNetworkComponent)supply).ElectricalComponent;
+                feeder.SystemEarthingArrangement.DisplayedValue = "IT";
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal("4000", Rows(presenter, supply, project)["Component.If2min"]));
+
+                var row = new ElectricalPropertyData("If2min", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(supply, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "2000";
+                Assert.Equal(2000, feeder.If2min.Value);
+            }
+        }
+
+        /// <summary>
         /// An LV supply's short-circuit cos phi, which 066 evaluates from its Ik3max until typed and no other screen takes, is a
         /// row of the grid and the tree; one typed there locks and stays through a calculation (it was re-evaluated).
         /// </summary>

@@ -14,6 +14,7 @@ using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using Xunit;
 
@@ -901,6 +902,38 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error || m.Identifier.Contains("NotConnectedToASource"));
                 Assert.All(new[] { fuse, secondFuse }, f => Assert.NotNull(project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values
                     .Single(c => c.DesignElectricalNetworkComponent == f).ComponentSizingResult.CurrentSolution));
+            }
+        }
+
+        [Fact]
+        public void ABusbarFedWhollyThroughItsCouplerHasNoDemandAndAsksNoCompensation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock second = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock secondBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var loads = new[] { project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType) };
+                Assert.True(project.Connect(source, busbar) && project.Connect(second, secondBusbar) && project.Connect(secondBusbar, loads[0]) && project.Connect(secondBusbar, loads[1]));
+                ((AbstractLoad)((LoadBlock)loads[0]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "13000";
+                ((AbstractLoad)((LoadBlock)loads[1]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "9000";
+
+                // The second busbar's own source is off: its two loads (Ks 0.9) are fed wholly through the coupler.
+                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                ((IExploitationModeSwitch)second.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler) && connect.LaunchUseCase(coupler, TerminalType.Coupler, secondBusbar, TerminalType.Output));
+                NetBusbar fed = secondBusbar.ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                ((ExploitationComponentWihtKs)fed.ExploitationElectricalComponentDictionary[main]).Ks.DisplayedValue = "0.9";
+
+                // Its demand less the coupler's flow left residues (P -1e-12, cos phi -0.98), which asked for compensation.
+                MessagesNotifier.Instance.ClearAll();
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+                calculate.LaunchUseCase();
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar" && m.Text.StartsWith(fed.Name.DisplayedValue + " "));
+                Assert.Equal(ThreePhasesElectricalPower.Zero, fed.ExploitationElectricalComponentDictionary[main].ThreePhaseElectricalPowerDemand);
             }
         }
 

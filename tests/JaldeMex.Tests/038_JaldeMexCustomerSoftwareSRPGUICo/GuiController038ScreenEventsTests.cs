@@ -191,21 +191,30 @@ namespace JaldeMex.Tests.GuiController038
             var second = (SourceBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
             FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
             string asked = null;
-            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => { asked = e.DialogInformation.Instruction; ((DialogInformationExt)e.DialogInformation).DialogResult = DialogButtonResult.Yes; }, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
-            Func<FunctionalBlock, bool> link = source => this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) });
+            // The answer is given in this test alone: the controller stays subscribed to the kernel's notifier after it.
+            Action<ErrorPopupMessageEventArgs> sayYes = e => { asked = e.DialogInformation.Instruction; ((DialogInformationExt)e.DialogInformation).DialogResult = DialogButtonResult.Yes; };
+            this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(sayYes, Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
+            try
+            {
+                Func<FunctionalBlock, bool> link = source => this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(source.Id, Guid.Empty, busbar.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) });
 
-            Assert.True(link(first) && link(second));
+                Assert.True(link(first) && link(second));
 
-            Assert.Contains(first.Name.DisplayedValue, asked);
-            Assert.Same(first.ParentManager, second.ParentManager);
+                Assert.Contains(first.Name.DisplayedValue, asked);
+                Assert.Same(first.ParentManager, second.ParentManager);
 
-            // A third on its own busbar, joined by a breaker coupler: the two groups are merged on Yes.
-            var third = (SourceBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
-            FunctionalBlock other = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), coupler = this.AddCircuit(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
-            var connect = (UseCaseElectricalNetworkConnectComponents)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
-            Assert.True(connect.LaunchUseCase(third, TerminalType.Output, other, TerminalType.Input) && connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler)
-                && connect.LaunchUseCase(coupler, TerminalType.Coupler, other, TerminalType.Output));
-            Assert.Same(first.ParentManager, third.ParentManager);
+                // A third on its own busbar, joined by a breaker coupler: the two groups are merged on Yes.
+                var third = (SourceBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableCBSourceBlockType);
+                FunctionalBlock other = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), coupler = this.AddCircuit(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                var connect = (UseCaseElectricalNetworkConnectComponents)Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(third, TerminalType.Output, other, TerminalType.Input) && connect.LaunchUseCase(busbar, TerminalType.Output, coupler, TerminalType.Coupler)
+                    && connect.LaunchUseCase(coupler, TerminalType.Coupler, other, TerminalType.Output));
+                Assert.Same(first.ParentManager, third.ParentManager);
+            }
+            finally
+            {
+                this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Unsubscribe(sayYes);
+            }
         }
 
         private List<T> Record<TEvent, T>() where TEvent : Microsoft.Practices.Prism.Events.CompositePresentationEvent<T>, new()

@@ -230,7 +230,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     PkrCalcul = theLVLVPowerTransfromer.Ukr.Maximum;
                                 }
                                 SendUseCaseMessage("CTRL.USECASE.COMPONENT.LVLVPOWERTRANSFORMER.Ukr.PkrTChanged", MessageBehavior.WriteInReport
-                                    , theNetLVPowerTransformer.Name, ElectricalPropertyBuilder.Build(PkrCalcul, Power10Ratio.ONE, MksaUnit.none), theLVLVPowerTransfromer.Ukr);
+                                    , theNetLVPowerTransformer.Name, ElectricalPropertyBuilder.Build(PkrCalcul, Power10Ratio.ONE, MksaUnit.Percentage), theLVLVPowerTransfromer.Ukr);
                                 theLVLVPowerTransfromer.Ukr.Value = PkrCalcul;
                             }
 

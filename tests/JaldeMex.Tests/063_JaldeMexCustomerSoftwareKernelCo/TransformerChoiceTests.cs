@@ -489,6 +489,39 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Fact]
+        public void LossesTypedAboveWhatAnLvLvTransformersUkrAllowsRaiseItAndTheMessageGivesItInPercent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock lvlv;
+                LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
+                MessagesNotifier.Instance.ClearAll();
+
+                // As the MV/LV twin's message gives its raised Ukr in % (it read "8.08 " with no unit).
+                lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent.Pr.DisplayedValue = "2000";
+                LocalizedMessage raised = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "CTRL.USECASE.COMPONENT.LVLVPOWERTRANSFORMER.Ukr.PkrTChanged");
+                Assert.Matches(@", [\d.]+ %, ", raised.Text);
+            }
+        }
+
+        [Fact]
+        public void AGeneratorLoadedAboveSeventyPercentWarnsWithItsWordsApart()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                // 60 kW at cos phi 0.8 asks 75 kVA of the 100 kVA generator: above its 70 %.
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "60000";
+                MessagesNotifier.Instance.ClearAll();
+                ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase();
+
+                LocalizedMessage warning = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CRTL.CheckSynchronousGeneratorSolution.Warning.PowerToLow70Percent");
+                Assert.StartsWith("Power to low 70 percent (", warning.Text);
+            }
+        }
+
         /// <summary>Source, busbar, LV/LV transformer block, second busbar and load, of the protection given (Fuse or CB).</summary>
         private static LoadBlock LvLvNetwork(KernelNetworkScope project, string protection, out FunctionalBlock lvlv)
         {

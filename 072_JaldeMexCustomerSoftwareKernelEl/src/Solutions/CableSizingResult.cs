@@ -119,9 +119,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
             // block at the end guards against it.
             if (cable.Thdi3.Value > 0)
             {
-                // The enum values are compared through their names; the sizing names the neutral
-                // Neutral (another version's name for it is N).
-                if (CurrentSolution.SizingConductor.ToString() == CableActiveConductor.N.ToString() || CurrentSolution.SizingConductor == CableActiveConductor.Neutral)
+                // The sizing names the neutral Neutral; N is another version's name for it.
+                if (CurrentSolution.SizingConductor == CableActiveConductor.Neutral || CurrentSolution.SizingConductor == CableActiveConductor.N)
                 {
 
                     localizedMessage = new LocalizedMessage("Sizing.SizingInformation.Cable.THDI.SizingConductorIsNeutral", DisplayResults.Neutral.Utilities.NeutralDictionaryAccessor.Instance);

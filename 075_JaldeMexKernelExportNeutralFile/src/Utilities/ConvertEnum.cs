@@ -446,9 +446,9 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
                         
             switch (conductorCore)
             {
-                case DistributedConstantConductorCore.CopperConductor:
+                case DistributedConstantConductorCore.Copper:
                     return Data.ConductorCore.Copper;
-                case DistributedConstantConductorCore.AluminiumConductor:
+                case DistributedConstantConductorCore.Aluminium:
                     return Data.ConductorCore.Aluminium;
                 default:
                     return Data.ConductorCore.Copper;

@@ -298,6 +298,13 @@ namespace JaldeMex.Tests.ExportNeutralFile
             }
         }
 
+        /// <summary>A busway's core is the catalogue's, Copper or Aluminium (072's BtsRange); it was read as CopperConductor or AluminiumConductor, set by none, so every busway was written copper.</summary>
+        [Fact]
+        public void ABuswaysAluminiumCoreIsWrittenAluminium()
+        {
+            Assert.Equal(ConductorCore.Aluminium, Call("ConvertBtsConductor", JaldeMex.CustomerSoftware.Kernel.ElectricalResources.DistributedConstantConductorCore.Aluminium));
+        }
+
         [Fact]
         public void RoundingDropsTheUnits()
         {

@@ -387,6 +387,25 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A cable's phase and PE conductor materials are entry rows of the grid and the tree (neither file listed them, so
+        /// aluminium was out of reach but through a manual choice): aluminium typed in the row is sized on B-52-13 (16 mm², 83 A).
+        /// </summary>
+        [Fact]
+        public void ACablesConductorMaterials_AreRowsOfTheGridAndTheTree_AndAluminiumTypedReachesTheSizing()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = BusbarFeederTests.FuseLoadsCable(project);
+                var row = new ElectricalPropertyData("PhaseConductorCore", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(cable, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "Aluminium";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal(new[] { "Aluminium", "Copper", "16" },
+                    new[] { "Component.PhaseConductorCore", "Component.PEConductorCore", "DisplaySolution.PhaseConductorCrossSectionArea" }.Select(key => Rows(presenter, cable, project)[key])));
+            }
+        }
+
+        /// <summary>
         /// After a calculation, a one-phase load shows its Ik in the grid and the tree: the kernel makes a load's Ik3max
         /// apply to a three-phase circuit only, its Ik1max to a one-phase one (the files listed Ik3max alone, blank for it).
         /// </summary>

@@ -397,7 +397,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             // the general Icm and Icw checks, and CoordinatedIcm is set to -1.
                             if (switchCircuitBreakerData.CoordinatedIccMax < this.SizingWishes.Ikmax)
                             {
-                                SizingMessage coordinationSizeMessage = new SizingMessage(this.DesignElectricalNetworkComponent.Id, theSolution.Id, "CRTL.CheckSwitchSolution.Error.InvalidCoordinatedIcm", keyManager, this.DesignElectricalNetworkComponent.Name, ElectricalPropertyBuilder.Build(ipCurrent, Power10Ratio.NONE, MksaUnit.TIME));
+                                SizingMessage coordinationSizeMessage = new SizingMessage(this.DesignElectricalNetworkComponent.Id, theSolution.Id, "CRTL.CheckSwitchSolution.Error.InvalidCoordinatedIcm", keyManager, this.DesignElectricalNetworkComponent.Name, ElectricalPropertyBuilder.Build(ipCurrent, Power10Ratio.NONE, MksaUnit.CURRENT));
                                 coordinationCrtlMessageCollection.Add(coordinationSizeMessage);
                                 switchIsCoordinatedWithUpstreamProtection = false;
                                 theSolution.CoordinatedIcm = -1;
@@ -410,7 +410,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         else
                         {
                             // The switch cannot be coordinated with the upstream protection:
-                            SizingMessage coordinationSizeMessage = new SizingMessage(this.DesignElectricalNetworkComponent.Id, theSolution.Id, "CRTL.CheckSwitchSolution.Error.CannotBeCoordinated", keyManager, this.DesignElectricalNetworkComponent.Name, ElectricalPropertyBuilder.Build(ipCurrent, Power10Ratio.NONE, MksaUnit.TIME));
+                            SizingMessage coordinationSizeMessage = new SizingMessage(this.DesignElectricalNetworkComponent.Id, theSolution.Id, "CRTL.CheckSwitchSolution.Error.CannotBeCoordinated", keyManager, this.DesignElectricalNetworkComponent.Name, ElectricalPropertyBuilder.Build(ipCurrent, Power10Ratio.NONE, MksaUnit.CURRENT));
                             coordinationCrtlMessageCollection.Add(coordinationSizeMessage);
                             switchIsCoordinatedWithUpstreamProtection = false;
                         }

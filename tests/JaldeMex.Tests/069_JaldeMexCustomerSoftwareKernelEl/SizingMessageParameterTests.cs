@@ -5,6 +5,9 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -40,6 +43,57 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 // 069 names the relay and the 7.2 A demand (its text, written since, dropped the demand).
                 LocalizedMessage refused = protection.SizingResult.SizingMessageCollection.Single(m => m.Identifier == "Sizing.MVProtection.Error.RatingLowerThanDemand");
                 Assert.Matches(@"^.+: Rating lower than demand \(7[.,]\d+ A\)\.$", refused.Text);
+            }
+        }
+
+        [Fact]
+        public void AFixedSwitchBelowThePeakCurrentIsRefusedWithThePeakInAmperes()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                // A locked 1000 kVA transformer behind its fuse, a busbar, a fuse-cable-switch feeder to a second busbar and 10 kW.
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[2], busbar) && project.Connect(busbar, load));
+                var transformer = (PowerTransformer)((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent;
+                transformer.Sr.DisplayedValue = "1000000";
+                transformer.Sr.IsLocked = true;
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                // The calculation builds the switch's calculation and stops at its wishes behind a fuse (README 069).
+                Assert.Throws<System.NullReferenceException>(() => ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                NetSwitch netSwitch = blocks[2].ElectricalComponents.Values.OfType<NetSwitch>().Single();
+                var calculation = (CalculationSwitch)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == netSwitch);
+                var device = (Switch)netSwitch.ElectricalComponent;
+
+                // Ik3max at the busbar is 23.3 kA, its peak 2.1 x Ik3max (069's factor above 20 kA) 48.9 kA; the switch is the
+                // catalogue's 40 A one (Icm 2 kA, coordinated with the MiniB32 up to 10 kA) below a MiniB32, fixed by the user.
+                double ik3Max = calculation.UpstreamConnectionDictionary.Values.First().MaxShortCircuits.Ik3Max;
+                Assert.InRange(ik3Max, 23000, 23500);
+                Assert.True(calculation.CreateSizingWishes(false, false, false, false, "MiniB32", 32, 3, 0, 0, 0, false, IProtectApplication.MainSwitchAndFeeder, false, null,
+                    (WithDrawability)System.Enum.Parse(typeof(WithDrawability), device.IsWithdrawable.Value),
+                    (BreakingVisibilityTypeEnumeration)System.Enum.Parse(typeof(BreakingVisibilityTypeEnumeration), device.IsBreakingVisible.Value),
+                    (HasRemoteOpeningTypeEnumeration)System.Enum.Parse(typeof(HasRemoteOpeningTypeEnumeration), device.IsRemoteControl.Value),
+                    device.MotorMechanismRequired.Value, ik3Max, 0));
+                int poles = SwitchSizingController.BuildAuthorizedPolesCountList(calculation.SizingWishes.Sea, calculation.SizingWishes.Polarity).First();
+                SwitchSolution chosen = ElectricalSolutionRessources.Instance.SwitchSolutionFactory.CreateSwitchSolution();
+                chosen.Range = "SwMod";
+                chosen.Designation = "SwMod40";
+                chosen.SwitchDatabaseId = 1;
+                chosen.Rating = 40;
+                chosen.VoltageMin = 220;
+                chosen.VoltageMax = 415;
+                chosen.InterruptedPoles = poles;
+                chosen.Icm = 2000;
+                chosen.Icw1 = 700;
+                calculation.ComponentSizingResult.CurrentSolution = chosen;
+                Assert.False(calculation.CheckFixedSolution());
+
+                // Both refusals give the 48.9 kA peak in amperes (the coordination's gave it in seconds).
+                foreach (string id in new[] { "CRTL.CheckSwitchSolution.Error.InvalidCoordinatedIcm", "CRTL.CheckSwitchSolution.Error.InvalidIcm" })
+                {
+                    Assert.Matches(@"\(48[ ,.]?\d{3}([.,]\d+)? A\)\.$", calculation.ComponentSizingResult.SizingMessageCollection.Single(m => m.Identifier == id).Text);
+                }
             }
         }
 

@@ -181,12 +181,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities
             // Throws if the stored insulation text is not an exact CableInsulation member name.
             insulation = (CableInsulation)Enum.Parse(insulation.GetType(), cable.Insulation.Value);
 
-            // Looked up by total section across parallel conductors. Two 95 mm² PE conductors are
-            // read as 190.
-            theta.PETheta = calculationNormativeElements.ReadTheta(theta.PEThetaName, cableSolution.PEOrPENCsa * cableSolution.PEOrPENConductorNumber, insulation);
+            // Looked up by total section across parallel conductors, in mm² as the table holds them
+            // (the solution's sections are in m²). Two 95 mm² PE conductors are read as 190.
+            theta.PETheta = calculationNormativeElements.ReadTheta(theta.PEThetaName, cableSolution.PEOrPENCsa * 1e6 * cableSolution.PEOrPENConductorNumber, insulation);
 
             //read normative element table for Phase
-            theta.PhaseTheta = calculationNormativeElements.ReadTheta(theta.PhaseThetaName, cableSolution.PhaseCsa * cableSolution.PhaseConductorNumber, insulation);
+            theta.PhaseTheta = calculationNormativeElements.ReadTheta(theta.PhaseThetaName, cableSolution.PhaseCsa * 1e6 * cableSolution.PhaseConductorNumber, insulation);
 
             //the method use to calculate the imedance depend on if we have to return (N and PE) or not (Phase)
             if (isReturnLoop)

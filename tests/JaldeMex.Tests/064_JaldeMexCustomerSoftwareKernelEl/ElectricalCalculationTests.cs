@@ -129,5 +129,33 @@ namespace JaldeMex.Tests.ElectricalCalculation
                 Assert.Equal(0.008, zc.Im, 9);
             }
         }
+
+        [Fact]
+        public void AFaultOnALargePvcCableTakesItAtTheEndTemperatureOfItsSection()
+        {
+            using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                var controller = new KernelController();
+                Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+                Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType));
+                NetCable netCable = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<SourceBlock>().Single().ElectricalComponents.Values.OfType<NetCable>().Single();
+                Cable cable = netCable.ElectricalComponent;
+                cable.Insulation.DisplayedValue = "PVC";
+                cable.Length.Value = 100;
+                CableSolution solution = CableSolutionFactory.Instance.CreateSolution();
+                solution.PhaseConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
+                solution.PhaseConductorResult.NumberOfConductor = 1;
+                solution.PhaseConductorResult.OfferConductorSection = 400;
+                solution.PhaseConductorResult.UpdateDataForImpedanceAndReactance(1, cable.PhaseConductorCore.Value, cable);
+                netCable.SizingResult.CurrentSolution = solution;
+
+                // A phase-neutral fault on the cable itself behind a breaker: the conductor at the end of the short
+                // circuit (ThetaTwo), 140 °C for PVC above 300 mm² (Calculation/2.param, sections in mm²):
+                // R = 1e6 * 18.51e-9 * (1 + 0.004 * 120) * 100 / 400 (the section was read in m², so 160 °C: 0.0072189).
+                Complex z = ElectricalCalculationResources.Instance.ElectricalCalculationFactory.CreateImpedanceSelector()
+                    .ComponentImpedance(netCable, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, false, false, IBreakProtectionTypeOf.Breaker, false);
+                Assert.Equal(0.0068487, z.Re, 7);
+            }
+        }
     }
 }

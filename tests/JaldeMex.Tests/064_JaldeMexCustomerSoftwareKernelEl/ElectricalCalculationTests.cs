@@ -95,11 +95,7 @@ namespace JaldeMex.Tests.ElectricalCalculation
         {
             using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
             {
-                var controller = new KernelController();
-                Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
-                var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
-                Assert.True(add.LaunchUseCase(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType));
-                SourceBlock source = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<SourceBlock>().Single();
+                SourceBlock source = NewSourceBlock();
                 ImpedanceSelector selector = ElectricalCalculationResources.Instance.ElectricalCalculationFactory.CreateImpedanceSelector();
 
                 // 250 kVA, 410 V no-load (PowerTransformer.xml), ukr 4 %, 3.25 kW load losses:
@@ -115,15 +111,7 @@ namespace JaldeMex.Tests.ElectricalCalculation
                 // 100 m of one 25 mm² copper conductor, PR insulation, cold for a maximum current: 20 °C (Calculation/2.param),
                 // rho = 18.51e-9 Ohm.m (Coefficients.param), so
                 // R = 1e6 * 18.51e-9 * 100 / 25 = 0.07404 Ohm (it was taken at 90 °C: 0.0947712); X = 0.08e-3 Ohm/m * 100 m = 0.008 Ohm.
-                NetCable netCable = source.ElectricalComponents.Values.OfType<NetCable>().Single();
-                Cable cable = netCable.ElectricalComponent;
-                cable.Length.Value = 100;
-                CableSolution solution = CableSolutionFactory.Instance.CreateSolution();
-                solution.PhaseConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
-                solution.PhaseConductorResult.NumberOfConductor = 1;
-                solution.PhaseConductorResult.OfferConductorSection = 25;
-                solution.PhaseConductorResult.UpdateDataForImpedanceAndReactance(1, cable.PhaseConductorCore.Value, cable);
-                netCable.SizingResult.CurrentSolution = solution;
+                NetCable netCable = CableOfOneConductor(source, 25);
                 Complex zc = selector.ComponentImpedance(netCable, ShortCircuitFaultType.IkPhPh, ShortCircuitFaultMode.Bolted, true, false, IBreakProtectionTypeOf.Breaker, false);
                 Assert.Equal(0.07404, zc.Re, 9);
                 Assert.Equal(0.008, zc.Im, 9);
@@ -135,19 +123,7 @@ namespace JaldeMex.Tests.ElectricalCalculation
         {
             using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
             {
-                var controller = new KernelController();
-                Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
-                Assert.True(((UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock)).LaunchUseCase(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType));
-                NetCable netCable = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<SourceBlock>().Single().ElectricalComponents.Values.OfType<NetCable>().Single();
-                Cable cable = netCable.ElectricalComponent;
-                cable.Insulation.DisplayedValue = "PVC";
-                cable.Length.Value = 100;
-                CableSolution solution = CableSolutionFactory.Instance.CreateSolution();
-                solution.PhaseConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
-                solution.PhaseConductorResult.NumberOfConductor = 1;
-                solution.PhaseConductorResult.OfferConductorSection = 400;
-                solution.PhaseConductorResult.UpdateDataForImpedanceAndReactance(1, cable.PhaseConductorCore.Value, cable);
-                netCable.SizingResult.CurrentSolution = solution;
+                NetCable netCable = CableOfOneConductor(NewSourceBlock(), 400, "PVC");
 
                 // A phase-neutral fault on the cable itself behind a breaker: the conductor at the end of the short
                 // circuit (ThetaTwo), 140 °C for PVC above 300 mm² (Calculation/2.param, sections in mm²):
@@ -156,6 +132,34 @@ namespace JaldeMex.Tests.ElectricalCalculation
                     .ComponentImpedance(netCable, ShortCircuitFaultType.Iphi, ShortCircuitFaultMode.Impedant, false, false, IBreakProtectionTypeOf.Breaker, false);
                 Assert.Equal(0.0068487, z.Re, 7);
             }
+        }
+
+        private static SourceBlock NewSourceBlock()
+        {
+            var controller = new KernelController();
+            Assert.True(((UseCaseNewProject)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseNewProject)).LaunchUseCase());
+            var add = (UseCaseElectricalNetworkAddFunctionalBlock)controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkAddFunctionalBlock);
+            Assert.True(add.LaunchUseCase(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType));
+            return controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.OfType<SourceBlock>().Single();
+        }
+
+        /// <summary>The source block's cable, 100 m, given one copper conductor of the section (mm²) as its solution.</summary>
+        private static NetCable CableOfOneConductor(SourceBlock source, double section, string insulation = null)
+        {
+            NetCable netCable = source.ElectricalComponents.Values.OfType<NetCable>().Single();
+            Cable cable = netCable.ElectricalComponent;
+            if (insulation != null)
+            {
+                cable.Insulation.DisplayedValue = insulation;
+            }
+            cable.Length.Value = 100;
+            CableSolution solution = CableSolutionFactory.Instance.CreateSolution();
+            solution.PhaseConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
+            solution.PhaseConductorResult.NumberOfConductor = 1;
+            solution.PhaseConductorResult.OfferConductorSection = section;
+            solution.PhaseConductorResult.UpdateDataForImpedanceAndReactance(1, cable.PhaseConductorCore.Value, cable);
+            netCable.SizingResult.CurrentSolution = solution;
+            return netCable;
         }
     }
 }

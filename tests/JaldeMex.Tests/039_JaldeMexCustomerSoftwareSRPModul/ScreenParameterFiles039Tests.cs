@@ -516,6 +516,31 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// An LV supply's and a generator's voltage, a choice among 071's LV levels (400, 230, 690 V) that no other screen takes,
+        /// is a row of the grid and the tree (none listed it, so every source stayed at the network's 400 V): 230 V typed on the
+        /// supply reaches its load, whose 20 kW at cos phi 0.8 draw 25000 / (sqrt 3 x 230) = 62.76 A.
+        /// </summary>
+        [Fact]
+        public void AnLvSourcesVoltage_IsARowOfTheGridAndTheTree_AndATypedOneReachesItsLoads()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                NetworkItem supply = ((SourceBlock)blocks[0]).SourceItem;
+                NetworkItem generator = ((SourceBlock)project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType)).SourceItem;
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(new[] { "400", "400" }, new[] { Rows(presenter, supply, project)["Component.Vr"], Rows(presenter, generator, project)["Component.Vr"] }));
+
+                var row = new ElectricalPropertyData("Vr", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(supply, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "230";
+                var load = (AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "20000";
+                Assert.Equal(230, load.Vr.Value);
+                Assert.Equal(25000 / (Math.Sqrt(3) * 230), load.Ir.Value, 6);
+            }
+        }
+
+        /// <summary>
         /// An LV supply's short-circuit cos phi, which 066 evaluates from its Ik3max until typed and no other screen takes, is a
         /// row of the grid and the tree; one typed there locks and stays through a calculation (it was re-evaluated).
         /// </summary>

@@ -637,7 +637,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                         if (fuseSolution != null) {
                             this.SizingWishes.ISizePhase = fuseSolution.PhaseRating;
                             this.SizingWishes.ISizeNeutral = fuseSolution.HasNeutralFuse ? fuseSolution.NeutralRating : Math.Max(this.SizingWishes.ISizePhase, protection.SizingWishes.ISizeNeutral);
-                            this.SizingWishes.ProtectionType = IBreakProtectionTypeOf.Fuse;
+                            // 067 gives a fuse the K3 of 071's gG table; an aM fuse guards its cable against short circuits only.
+                            if (fuseSolution.FuseType != FuseTypeOf.aM) {
+                                this.SizingWishes.ProtectionType = IBreakProtectionTypeOf.Fuse;
+                            }
                         }
                     }
                 }

@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             if(iSize!=0)
             {
                 // The fuse's K3 applies if either the cable's stored ProtectionHTTypeOf string or the
-                // requested protection type says so (069 writes a fuse protection as Fuse).
+                // requested protection type says so (069 writes a fuse protection other than aM as Fuse).
                 bool typeOf2 = cableToSize.ProtectionHTTypeOf.Value == IBreakProtectionTypeOf.TypeOf2.ToString()
                     || protectionTypeOf == IBreakProtectionTypeOf.TypeOf2 || protectionTypeOf == IBreakProtectionTypeOf.Fuse;
                 conductorResult.K3 = CableNormativeElement.ReadK3(iSize, typeOf2);

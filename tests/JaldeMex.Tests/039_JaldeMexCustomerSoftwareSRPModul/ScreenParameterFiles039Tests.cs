@@ -516,6 +516,30 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A load's own voltage-drop limit, which 069 holds its drop from the source to and which only the project's settings gave
+        /// (lighting 6 %, motor 5 % running and 15 % at start), is a row of the grid and the tree, and 3 % typed there is the lighting's.
+        /// </summary>
+        [Fact]
+        public void ALoadsOwnVoltageDropLimits_AreRowsOfTheGridAndTheTree_AndATypedOneIsTheLoads()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var lighting = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType)[2];
+                var motor = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                {
+                    Assert.Equal("6", Rows(presenter, lighting.LoadItem, project)["Component.DeltaUMax"]);
+                    IDictionary<string, string> rows = Rows(presenter, motor.LoadItem, project);
+                    Assert.Equal(new[] { "5", "15" }, new[] { rows["Component.DeltaUMax"], rows["Component.DeltaUMaxDem"] });
+                });
+
+                var row = new ElectricalPropertyData("DeltaUMax", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(lighting.LoadItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "3";
+                Assert.Equal(3, ((AbstractLoad)lighting.LoadItem.ElectricalComponent).DeltaUMax.Value);
+            }
+        }
+
+        /// <summary>
         /// An LV supply's short-circuit cos phi, which 066 evaluates from its Ik3max until typed and no other screen takes, is a
         /// row of the grid and the tree; one typed there locks and stays through a calculation (it was re-evaluated).
         /// </summary>

@@ -126,6 +126,20 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The motor starter's window shows, below its cascading choices, the starting current ratio ILR/Ir of the chosen start-up
+        /// (a property of its controller outside the choice list, which the controller bounds by start-up, 4–10 on line, and hides
+        /// for a drive): the window listed the choices alone, so the ratio could not be seen or typed there.
+        /// </summary>
+        [Fact]
+        public void TheMotorStartersWindowShowsItsStartingCurrentRatio()
+        {
+            XDocument view = XDocument.Load(Path.Combine(Root(), Screens.Single(s => s[0].EndsWith("PropertiesSelectorWizardView.xaml", StringComparison.Ordinal))[0]));
+            List<string> contents = view.Descendants().Select(e => (string)e.Attribute("Content")).Where(v => v != null).Select(v => BindingParts(v)["Path"]).ToList();
+
+            Assert.Equal(new[] { "PropertiesSelectorController.ILRDividedByIr" }, contents);
+        }
+
+        /// <summary>
         /// The diagram's annotation choices pass a mode's name, which the presenter parses as a
         /// BusinessAnnotationDisplayMode; when the controller announces that mode, the presenter sets the flag of
         /// one choice (Design, Solution, ComputedCurrent; any other mode shows Design), which must be the one that

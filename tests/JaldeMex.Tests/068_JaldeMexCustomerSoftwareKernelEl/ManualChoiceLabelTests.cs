@@ -53,6 +53,25 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
             }
         }
 
+        /// <summary>
+        /// The motor starter's window, opened through 063's use case as the grid's starter cell opens it, heads each of its choices
+        /// and its start-up's starting current ratio with a label (068's dictionary held none for its controller: every row was blank).
+        /// </summary>
+        [Fact]
+        public void EachRowOfTheMotorStartersWindowHasItsLabel()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (MotorLoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType)[2];
+                var create = (CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases.UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+
+                Assert.All(wizard.ChooseOrderList.Concat(new ElectricalProperty[] { wizard.ILRDividedByIr }), row => Assert.False(string.IsNullOrEmpty(row.ShortLabel), row.Key));
+                Assert.Equal("Starting current ILR/Ir", wizard.ILRDividedByIr.ShortLabel);
+            }
+        }
+
         [Fact]
         public void ASwitchsManualChoiceFromTheCatalogueBuildsTheSwitchItsRowsName()
         {

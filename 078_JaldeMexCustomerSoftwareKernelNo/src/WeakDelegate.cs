@@ -41,8 +41,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         {
             if (_targetReference != null)
             {
-                // If the target was collected between the IsAlive check and here, Target is null
-                // and creating an instance delegate fails.
                 return Delegate.CreateDelegate(typeof(TDelegate), _targetReference.Target, _method);
             }
             else
@@ -73,8 +71,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
 
         internal void Invoke(params object[] args)
         {
-            // DynamicInvoke wraps a handler's exception in TargetInvocationException.
-            GetDelegateInternal().DynamicInvoke(args);
+            // DynamicInvoke wraps a handler's exception in TargetInvocationException. The target is
+            // held while its handler runs: one collected since the IsAlive check is skipped (it was
+            // called on null).
+            object target = _targetReference != null ? _targetReference.Target : null;
+            if (_targetReference == null || target != null)
+            {
+                (target != null ? Delegate.CreateDelegate(typeof(TDelegate), target, _method) : GetDelegateInternal()).DynamicInvoke(args);
+            }
         }
     }
 }

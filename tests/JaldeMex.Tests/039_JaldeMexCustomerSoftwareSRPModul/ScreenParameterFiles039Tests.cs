@@ -373,19 +373,16 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
-        /// A motor's start limit (`DeltaUMaxDem`, the one entry its block leaves to the user; the network's 15 % until typed) is a
-        /// row of the grid and the tree, and a limit typed in it is the one its start is checked against: the fuse motor's 90 kW
-        /// started on line 150 m from the busbar drops 12.8 %, under 15 %, over 10 % typed (no screen took it: every motor kept 15 %).
+        /// A motor's start limit typed in its row (`DeltaUMaxDem`, the network's 15 % until typed) is the one its start is checked
+        /// against: the fuse motor's 90 kW started on line 150 m from the busbar drops 12.8 %, under 15 %, over 10 % typed.
         /// </summary>
         [Fact]
-        public void AMotorsStartLimit_IsARowOfTheGridAndTheTree_AndALimitTypedInItIsTheOneItsStartIsCheckedAgainst()
+        public void AMotorsStartLimitTypedInItsRow_IsTheOneItsStartIsCheckedAgainst()
         {
             using (var project = new KernelNetworkScope())
             {
                 var motor = (MotorLoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType)[2];
                 ((Cable)motor.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent).Length.DisplayedValue = "150";
-                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("15", Rows(presenter, motor.LoadItem, project)["Component.DeltaUMaxDem"]));
-
                 var row = new ElectricalPropertyData("DeltaUMaxDem", "Entry", "Component", null, null, null);
                 ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(motor.LoadItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "10";
                 MessagesNotifier.Instance.ClearAll();

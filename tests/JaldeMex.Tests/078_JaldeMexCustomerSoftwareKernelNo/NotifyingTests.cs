@@ -148,6 +148,30 @@ namespace JaldeMex.Tests.KernelNotifying
             Assert.Equal(1, NotifyingTestSubscriber.Received);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakDelegate<EventHandler<MessageEventArgs>> HandlerOfACollectedSubscriber()
+        {
+            List<MessageEventArgs> received = new List<MessageEventArgs>();
+            WeakDelegate<EventHandler<MessageEventArgs>> handler = new WeakDelegate<EventHandler<MessageEventArgs>>((EventHandler<MessageEventArgs>)((sender, e) => received.Add(e)));
+            return handler;
+        }
+
+        /// <summary>
+        /// A subscriber collected between the event's IsAlive check and its call (a test run saw a GUI controller's message
+        /// handler called on null, NullReferenceException, on another test's message) is skipped.
+        /// </summary>
+        [Fact]
+        public void ASubscriberCollectedJustBeforeItsCallIsSkipped()
+        {
+            WeakDelegate<EventHandler<MessageEventArgs>> handler = HandlerOfACollectedSubscriber();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.False(handler.IsAlive);
+
+            System.Reflection.MethodInfo invoke = handler.GetType().GetMethod("Invoke", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Assert.Null(Record.Exception(() => invoke.Invoke(handler, new object[] { new object[] { null, null } })));
+        }
+
         [Fact]
         public void ASubscriberLeavesOnAnotherThreadWhileOthersJoin()
         {

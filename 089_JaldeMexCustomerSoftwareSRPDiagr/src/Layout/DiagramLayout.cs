@@ -63,8 +63,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
             // feeds it. A second root reaching the same component is chained as a right brother of
             // the first.
             Dictionary<BusinessResizeableComponent, BusinessComponent> mostRightDownstreamCandidate = new Dictionary<BusinessResizeableComponent, BusinessComponent>();
-            // Not reset between sources, so a value found for one source carries over to later
-            // sources that find none.
+            // The component fed by the current source group, or null for a group that feeds
+            // nothing yet.
             BusinessResizeableComponent mostRightDownstreamError = null;
 
             orderedSourceBusbars = new List<NetBusbar>();
@@ -334,6 +334,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                         if (!synchronizedBlocksProceeded.Contains(block.ParentManager))
                         {
                             synchronizedBlocksProceeded.Add(block.ParentManager);
+                            mostRightDownstreamError = null;
                             foreach (ISynchronizedFunctionalBlock sync_block in block.ParentManager.SynchronizedFunctionalBlocks)
                             {
                                 SourceBlock synchronizedSource = sync_block as SourceBlock;

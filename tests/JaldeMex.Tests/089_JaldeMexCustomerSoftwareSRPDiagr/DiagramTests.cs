@@ -309,6 +309,27 @@ namespace JaldeMex.Tests.Diagram
             }
         }
 
+        /// <summary>
+        /// Two installations in one project: a second MV source dropped and not yet connected is laid out as its own
+        /// root, right of the first installation (it took the first source's busbar as its own and was drawn over that source).
+        /// </summary>
+        [Fact]
+        public void ASecondSourceNotYetConnectedIsLaidOutApartFromTheFirstInstallation()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock[] first = project.SourceBusbarAndLoad();
+                FunctionalBlock second = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+
+                new DiagramLayout(diagram).LayoutDiagramRoot();
+
+                Func<FunctionalBlock, BusinessComponent> mvNetwork = block => diagram.ClonedBusinessComponents[block.SortedElectricalComponents()[0].ElectricalComponent.Id];
+                Assert.True(mvNetwork(second).TopLeft.X > mvNetwork(first[0]).TopLeft.X, mvNetwork(second).TopLeft.X + " " + mvNetwork(first[0]).TopLeft.X);
+            }
+        }
+
         private static FunctionalBlock[] CoupledBusbars(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, FunctionalBlockTypeEnumeration type)
         {
             diagram.RegisterElectricalNetwork(project.Network, true);

@@ -36,5 +36,17 @@ namespace JaldeMex.Tests.ElectricalResources
                 Assert.Equal(20 * 58 / (phaseVoltage * 0.9), lighting.Ir.Value, 9);
             }
         }
+
+        [Fact]
+        public void TheLampAndBallastPowersShowTheirUnitAsTheGridHeadsThem()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var lighting = (Lighting)((LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType)).LoadItem.ElectricalComponent;
+
+                // Given no unit, they were read as Hertz, which has no text: the grid headed their columns "()".
+                Assert.Equal(new[] { "36 W", "3.6 W" }, new[] { lighting.PnLamp.DisplayedValue + " " + lighting.PnLamp.UnitLabel, lighting.PnBallast.DisplayedValue + " " + lighting.PnBallast.UnitLabel });
+            }
+        }
     }
 }

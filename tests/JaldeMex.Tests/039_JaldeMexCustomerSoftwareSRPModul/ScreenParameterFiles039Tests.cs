@@ -967,6 +967,32 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The class of a breaker's and a fuse's RCD, which 069 asks the RCD sizing for (066's DesiredRcdClass), is a row of the
+        /// grid and the tree once the RCD is ticked, and shows its value (no file listed it, so the class was chosen from no
+        /// screen); chosen there, it is the class the sizing reads.
+        /// </summary>
+        [Fact]
+        public void AnRcdsClass_IsARowOfTheGridAndTheTree_AndChosenThereIsTheClassTheSizingReads()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                var fuse = load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var breaker = project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType).ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                foreach (var item in new ElectricalNetworkComponent[] { fuse, breaker })
+                {
+                    var hasRcd = ((Switchgear)item.ElectricalComponent).HasRcd;
+                    hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                    Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("Any", Rows(presenter, item, project)["Component.EarthLeakageClass"]));
+                }
+
+                var row = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(fuse, new ElectricalPropertyData("EarthLeakageClass", "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                row.DisplayedValue = "AC";
+                Assert.Equal(CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations.RcdClass.AC, ((Switchgear)fuse.ElectricalComponent).DesiredRcdClass);
+            }
+        }
+
+        /// <summary>
         /// The phase a one-phase circuit stands on, which the grid's first-commit code reads from the circuit's input connection
         /// (source Connection) and offers as a choice, is a row of a passive load, a lighting and a socket in the grid and the tree
         /// (no file listed it: the phase balance of a board's 1P+N circuits was neither seen nor changed from the screens); a phase

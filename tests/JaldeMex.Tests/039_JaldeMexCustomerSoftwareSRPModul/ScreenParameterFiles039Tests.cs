@@ -993,6 +993,31 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The RCD a calculation chose for a circuit (TT, a fuse load's 30 mA relay) shows its class, sensitivity and time delay
+        /// in the grid's and the tree's results (the RCD's results that 039 reads from source RcdDisplaySolution; no file
+        /// listed them, so the RCD's type and delay were seen on no screen).
+        /// </summary>
+        [Fact]
+        public void AnRcdsClassSensitivityAndDelay_AreResultRowsOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TT";
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var hasRcd = ((Switchgear)fuse.ElectricalComponent).HasRcd;
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                {
+                    IDictionary<string, string> rows = Rows(presenter, fuse, project);
+                    Assert.Equal(new[] { "A", "0.03", "0" }, new[] { "Class", "Sensivity", "TempoLabel" }.Select(name => rows["RcdDisplaySolution." + name]));
+                });
+            }
+        }
+
+        /// <summary>
         /// The phase a one-phase circuit stands on, which the grid's first-commit code reads from the circuit's input connection
         /// (source Connection) and offers as a choice, is a row of a passive load, a lighting and a socket in the grid and the tree
         /// (no file listed it: the phase balance of a board's 1P+N circuits was neither seen nor changed from the screens); a phase

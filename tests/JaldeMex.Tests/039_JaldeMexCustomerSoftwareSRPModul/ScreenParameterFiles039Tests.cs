@@ -1018,6 +1018,32 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The additional protections an RCD is asked for, which 069 hands its sizing (a socket's against direct contact, a
+        /// lighting's, motor's or other load's against fire; 074 makes each applicable by the load), are rows of a breaker and
+        /// a fuse in the grid and the tree (no file listed them); ticked there on a TT lighting circuit, its RCD is sought within
+        /// the additional protection's bounds.
+        /// </summary>
+        [Fact]
+        public void AnRcdsAdditionalProtections_AreRowsOfTheGridAndTheTree_AndTickedThereBoundItsRcd()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType);
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TT";
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var hasRcd = ((Switchgear)fuse.ElectricalComponent).HasRcd;
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(new[] { "False", string.Empty }, new[] { "HasProtectionAgainstFire", "HasDirectContactProtection" }.Select(name => Rows(presenter, fuse, project)["Component." + name])));
+
+                var row = (BooleanElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(fuse, new ElectricalPropertyData("HasProtectionAgainstFire", "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                row.DisplayedValue = row.LocalizeValue(true);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("[0.00 ; 0.03]", fuse.RcdDisplayedResult.SensitivityBounds.Value);
+            }
+        }
+
+        /// <summary>
         /// The phase a one-phase circuit stands on, which the grid's first-commit code reads from the circuit's input connection
         /// (source Connection) and offers as a choice, is a row of a passive load, a lighting and a socket in the grid and the tree
         /// (no file listed it: the phase balance of a board's 1P+N circuits was neither seen nor changed from the screens); a phase

@@ -1011,6 +1011,83 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// The class of a breaker's and a fuse's RCD, which 069 asks the RCD sizing for (066's DesiredRcdClass), is a row of the
+        /// grid and the tree once the RCD is ticked, and shows its value (no file listed it, so the class was chosen from no
+        /// screen); chosen there, it is the class the sizing reads.
+        /// </summary>
+        [Fact]
+        public void AnRcdsClass_IsARowOfTheGridAndTheTree_AndChosenThereIsTheClassTheSizingReads()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                var fuse = load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var breaker = project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType).ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                foreach (var item in new ElectricalNetworkComponent[] { fuse, breaker })
+                {
+                    var hasRcd = ((Switchgear)item.ElectricalComponent).HasRcd;
+                    hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                    Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("Any", Rows(presenter, item, project)["Component.EarthLeakageClass"]));
+                }
+
+                var row = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(fuse, new ElectricalPropertyData("EarthLeakageClass", "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                row.DisplayedValue = "AC";
+                Assert.Equal(CustomerSoftware.Kernel.ElectricalResources.Neutral.Enumerations.RcdClass.AC, ((Switchgear)fuse.ElectricalComponent).DesiredRcdClass);
+            }
+        }
+
+        /// <summary>
+        /// The RCD a calculation chose for a circuit (TT, a fuse load's 30 mA relay) shows its class, sensitivity and time delay
+        /// in the grid's and the tree's results (the RCD's results that 039 reads from source RcdDisplaySolution; no file
+        /// listed them, so the RCD's type and delay were seen on no screen).
+        /// </summary>
+        [Fact]
+        public void AnRcdsClassSensitivityAndDelay_AreResultRowsOfTheGridAndTheTree()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TT";
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var hasRcd = ((Switchgear)fuse.ElectricalComponent).HasRcd;
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                {
+                    IDictionary<string, string> rows = Rows(presenter, fuse, project);
+                    Assert.Equal(new[] { "A", "0.03", "0" }, new[] { "Class", "Sensivity", "TempoLabel" }.Select(name => rows["RcdDisplaySolution." + name]));
+                });
+            }
+        }
+
+        /// <summary>
+        /// The additional protections an RCD is asked for, which 069 hands its sizing (a socket's against direct contact, a
+        /// lighting's, motor's or other load's against fire; 074 makes each applicable by the load), are rows of a breaker and
+        /// a fuse in the grid and the tree (no file listed them); ticked there on a TT lighting circuit, its RCD is sought within
+        /// the additional protection's bounds.
+        /// </summary>
+        [Fact]
+        public void AnRcdsAdditionalProtections_AreRowsOfTheGridAndTheTree_AndTickedThereBoundItsRcd()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType);
+                ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = "TT";
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var hasRcd = ((Switchgear)fuse.ElectricalComponent).HasRcd;
+                hasRcd.DisplayedValue = hasRcd.LocalizeValue(true);
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(new[] { "False", string.Empty }, new[] { "HasProtectionAgainstFire", "HasDirectContactProtection" }.Select(name => Rows(presenter, fuse, project)["Component." + name])));
+
+                var row = (BooleanElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(fuse, new ElectricalPropertyData("HasProtectionAgainstFire", "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                row.DisplayedValue = row.LocalizeValue(true);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal("[0.00 ; 0.03]", fuse.RcdDisplayedResult.SensitivityBounds.Value);
+            }
+        }
+
+        /// <summary>
         /// The phase a one-phase circuit stands on, which the grid's first-commit code reads from the circuit's input connection
         /// (source Connection) and offers as a choice, is a row of a passive load, a lighting and a socket in the grid and the tree
         /// (no file listed it: the phase balance of a board's 1P+N circuits was neither seen nor changed from the screens); a phase

@@ -66,7 +66,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         /// The cross-sections, smallest first, of the given conductor of the cables of the chosen
         /// constitution, insulation and cores. The neutral, PE and PEN sections go with the chosen
         /// phase section; the PE and PEN sections also go with the chosen neutral section when the
-        /// cable has a neutral. A section of 0 or less leaves that size open.
+        /// cable has a neutral. A section of 0 or less leaves that size open. Single conductors are
+        /// each their own row, read by their own core alone.
         /// </summary>
         public static List<string> ReadManualChoiceCrossSection(CableInsulation insulation, CableConductors conductor, bool isMultiConductor, bool hasSeparatedPE, bool hasNeutral, bool hasPE, bool hasPEN, bool hasReducedNeutral,
                                                                  DistributedConstantConductorCore phaseConductorCore, DistributedConstantConductorCore neutralConductorCore, DistributedConstantConductorCore peConductorCore,
@@ -74,11 +75,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         {
             var parameters = new List<IDbDataParameter>();
             string suffix = ColumnSuffix(conductor);
-            var query = "SELECT DISTINCT Size_" + suffix + " FROM Cable WHERE " + ConstitutionFilter(parameters, isMultiConductor, hasNeutral, hasPE, hasPEN, hasReducedNeutral, isSingleConductor) + " AND InsulationType=? AND ConductorType_Phase=?";
+            var query = "SELECT DISTINCT Size_" + suffix + " FROM Cable WHERE " + ConstitutionFilter(parameters, isMultiConductor, hasNeutral, hasPE, hasPEN, hasReducedNeutral, isSingleConductor) + " AND InsulationType=?";
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_insulation", CableRuntimeDatabase.ConvertCodeInsulationToDabataseInsulation(insulation)));
-            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_phaseCore", ConvertConductorCoreEnumerationToDatabaseCode(phaseConductorCore)));
+            if (isSingleConductor)
+            {
+                query += " AND ConductorType_" + suffix + "=?";
+                parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_conductorCore", ConvertConductorCoreEnumerationToDatabaseCode(suffix == "Phase" ? phaseConductorCore : suffix == "Neutral" ? neutralConductorCore : peConductorCore)));
+            }
+            else
+            {
+                query += " AND ConductorType_Phase=?";
+                parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_phaseCore", ConvertConductorCoreEnumerationToDatabaseCode(phaseConductorCore)));
+            }
 
-            if (suffix != "Phase")
+            if (suffix != "Phase" && !isSingleConductor)
             {
                 query += " AND ConductorType_" + suffix + "=?";
                 parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_conductorCore", ConvertConductorCoreEnumerationToDatabaseCode(suffix == "Neutral" ? neutralConductorCore : peConductorCore)));
@@ -124,7 +134,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             string filter = "IsMultiConductor=? AND HasNeutral=? AND HasPE=? AND HasPEN=? AND HasReducedNeutral=?";
             if (isSingleConductor)
             {
-                filter += " AND IsolatedConductorSupported=?";
+                // The catalogue holds single conductors one a row (1P, N, PE, PEN): the constitution is the set's, not a row's.
+                parameters.RemoveRange(parameters.Count - 4, 4);
+                filter = "IsMultiConductor=? AND IsolatedConductorSupported=?";
                 parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_isolatedConductorSupported", true));
             }
             return filter;

@@ -452,6 +452,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 BlockType = GetConvertedBlockTypeComponent(oldComponentType, newComponentType, 1);
                 InitializeRcdProtectionRelativeToLoad(this, LoadChoice);
                 InitializeMotorProtectionRelativeToLoad(this, LoadChoice);
+                ((Switchgear)SwitchgearItem.ElectricalComponent).ISizePhaseUser.IsApplicable = false;
             }
 
             return this;

@@ -143,5 +143,21 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.Equal(new object[] { 32.0, FuseTypeOf.aM }, new object[] { solution.PhaseRating, solution.FuseType });
             }
         }
+
+        [Fact]
+        public void AMotorsDeviceSwappedInThePropertyGridOffersNoUserCurrentAsThePalettesDoesNot()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                Func<Switchgear> device = () => (Switchgear)project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single().SwitchgearItem.ElectricalComponent;
+
+                // The motor's current comes from its starter: the new device's user current stays hidden, both ways.
+                device().ComponentChangeChoice.DisplayedValue = "Fuse";
+                Assert.False(device().ISizePhaseUser.IsApplicable);
+                device().ComponentChangeChoice.DisplayedValue = "Circuit breaker";
+                Assert.False(device().ISizePhaseUser.IsApplicable);
+            }
+        }
     }
 }

@@ -772,6 +772,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                 // BlockType is derived from the old type, the new type and the slot position, so
                 // the next ConnectAll follows the layout of the new combination.
                 this.BlockType = GetConvertedBlockTypeComponent(oldNetLinkType, newComponentType, pos);
+                UpdateISizePhaseUserIsapplicable();
             }
 
             // The same instance is returned, already modified, not a copy.

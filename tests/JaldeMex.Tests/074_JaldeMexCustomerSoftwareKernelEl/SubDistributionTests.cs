@@ -159,5 +159,19 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.False(device().ISizePhaseUser.IsApplicable);
             }
         }
+
+        [Fact]
+        public void AnLvLvTransformersBreakerMadeAFuseOffersNoUserCurrentAsThePalettesDoesNot()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableSwitchLvlvTransformerInterconnexionBlockType);
+                Func<Switchgear> device = () => (Switchgear)project.Network.FunctionalBlocks.Values.OfType<LVTransformerBlock>().Single().FirstLVSwitchgearItem.ElectricalComponent;
+
+                device().ComponentChangeChoice.DisplayedValue = "Fuse";
+                Assert.IsAssignableFrom<FuseCombinationUnit>(device());
+                Assert.False(device().ISizePhaseUser.IsApplicable);
+            }
+        }
     }
 }

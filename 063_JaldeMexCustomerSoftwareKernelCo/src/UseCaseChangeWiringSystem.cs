@@ -1179,6 +1179,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // false. The connect use case may have changed the block, so its settings are
                     // put back last.
                     KernelFunctionalBlockStorage.ApplyPropertiesFromFirstBlockToSecondBlock(elecNetworkFunctionalBlockCopy, newFunctionalBlock, -1, false);                 
+                    // The rebuilt block's input connection takes back its phase, as a paste gives it.
+                    newFunctionalBlock.ComputeNonPastedProperties(elecNetworkFunctionalBlockCopy.InnerElectricalNetworkComponentToCopy[0].PhaseConnection);
 
                     // bSuccess is always true at this point, because the enclosing if already
                     // needs it to be.

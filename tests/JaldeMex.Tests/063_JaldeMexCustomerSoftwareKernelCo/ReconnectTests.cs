@@ -107,5 +107,25 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(SystemEarthingArrangementEnumeration.TNS, load.Input.SEA);
             }
         }
+
+        [Fact]
+        public void AOnePhaseLoadsBreakerMadeAFuseStaysOnItsPhase()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                System.Func<LoadBlock> load = () => project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single();
+                ((AbstractLoad)load().LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
+                load().FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue = "Ph2";
+                ((AbstractLoad)load().LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+
+                load().InnerSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+                Assert.Equal("Ph2", load().FirstInputTerminal.ConnectedConnection.PhaseConnection.Value);
+                // and the busbar carries it there (it moved to phase 1).
+                ElectricalNetworkComponent busbar = project.Network.FunctionalBlocks.Values.OfType<DistributionBlock>().Single().ElectricalComponents.Values.Single();
+                Assert.Equal(0, busbar.MaxCurrentDemand1.Value);
+                Assert.Equal(3000 / 0.8 / (400 / System.Math.Sqrt(3)), busbar.MaxCurrentDemand2.Value, 6);
+            }
+        }
     }
 }

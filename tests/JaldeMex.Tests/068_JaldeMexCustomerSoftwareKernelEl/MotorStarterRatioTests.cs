@@ -41,5 +41,24 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 Assert.Equal(6, create.CreatedManualChoiceController.ILRDividedByIr.Value, 6);
             }
         }
+
+        [Fact]
+        public void ARatioTypedInTheGridIsTheOneTheStarterWizardOpensWith()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+                var asm = (AsynchronousMotor)motor.LoadItem.ElectricalComponent;
+                asm.ILRDividedByIr.DisplayedValue = "6";
+                Assert.Equal(6, asm.ILRDividedByIr.Value, 6);
+
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                Assert.Equal(6, create.CreatedManualChoiceController.ILRDividedByIr.Value, 6);
+            }
+        }
     }
 }

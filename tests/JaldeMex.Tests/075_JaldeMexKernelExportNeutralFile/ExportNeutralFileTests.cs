@@ -17,6 +17,7 @@ using Switchgear = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switchge
 using NetUps = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetUps;
 using ExploitationComponentWihtKs = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExploitationComponentWihtKs;
 using ExploitationNetLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExploitationNetLoad;
+using IExploitationModeSwitch = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.IExploitationModeSwitch;
 using JaldeMex.Tests.KernelController063;
 using Xunit;
 
@@ -204,6 +205,39 @@ namespace JaldeMex.Tests.ExportNeutralFile
             Assert.Equal(1.0m, project.electricalTaxonomyVersion);
             Assert.Equal(1.0m, project.commercialTaxonomyVersion);
             Assert.Equal(1.0m, project.productRangeValuesVersion);
+        }
+
+        /// <summary>
+        /// Two operating modes, the second with one of the two loads' fuses open: each mode's demand is written
+        /// in that mode's entries (the exporter read the modes' PowerDemand, which no calculation filled, and wrote none).
+        /// </summary>
+        [Fact]
+        public void ExportFile_WritesEachOperatingModesOwnDemand()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var second = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[1], second));
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((AbstractLoad)second.LoadItem.ElectricalComponent).Pr.DisplayedValue = "60000";
+                Guid backup = project.DuplicateMode(project.Network.ExploitationModeDictionary.Keys.Single());
+                var state = ((IExploitationModeSwitch)second.SwitchgearItem.ExploitationElectricalComponentDictionary[backup]).IsClosed;
+                state.DisplayedValue = state.LocalizeValue(false);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // Phase 1's demand per mode: the busbar and the source carry 25 + 75 kVA over three phases, then 25 kVA alone.
+                var demands = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "ElectricalFunctionExploitationModesProperties")
+                    .GroupBy(e => (string)e.Attribute("ExploitationMode"))
+                    .ToDictionary(g => g.Key, g => g.Select(e => Math.Round((double?)e.Elements().Single(d => d.Name.LocalName == "ElectricalPowerDemand").Attribute("Phase1") ?? 0)).ToList());
+                File.Delete(path);
+                Assert.Contains(33333, demands["EXM001"]);
+                Assert.Contains(8333, demands["EXM002"]);
+                Assert.DoesNotContain(33333, demands["EXM002"]);
+            }
         }
     }
 

@@ -944,7 +944,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                         //check also voltage drop is consistent: 
                         var voltageDropChecker = new VoltageDropCheckerForSizing(this.SizingWishes, fixedSolution.PhaseConductorResult);
                         if (!voltageDropChecker.CheckVoltageDrop(this.DesignElectricalNetworkComponent.MaximumPhaseCurrent)) {
-                            this.AddSizingMessage("CRTL.CheckCableSolution.Error.VoltageDropIsToHigh", this.DesignElectricalNetworkComponent.Name, ElectricalPropertyBuilder.Build(((Cable)this.DesignElectricalNetworkComponent.ElectricalComponent).VoltageDrop));
+                            this.AddSizingMessage("CRTL.CheckCableSolution.Error.VoltageDropIsToHigh", this.DesignElectricalNetworkComponent.Name, ElectricalPropertyBuilder.Build(((Cable)this.DesignElectricalNetworkComponent.ElectricalComponent).VoltageDrop, Power10Ratio.Unit, MksaUnit.Percent));
                             solutionIsOk = false;
                         }
                     }

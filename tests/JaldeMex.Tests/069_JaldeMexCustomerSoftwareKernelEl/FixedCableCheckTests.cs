@@ -71,6 +71,25 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
         }
 
         [Fact]
+        public void AFixedCableWhoseVoltageDropIsTooHighIsRefusedWithItInPercent()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable;
+                UseCaseCalculateNetwork calculate;
+                CableManualChoiceController choice = CalculatedLoadCableChoice(project, out cable, out calculate);
+                Assert.True(SetChoice(project, cable, choice));
+                cable.ElectricalComponent.Length.DisplayedValue = "300";
+
+                // 300 m of the fixed 10 mm² at 36 A drop about 9 %, above the cable's 5 %: the refusal gives the drop in %
+                // (it was built with no unit, so read as amperes).
+                Assert.False(calculate.LaunchUseCase());
+                LocalizedMessage refused = Assert.Single(cable.SizingResult.SizingMessageCollection, m => m.Identifier == "CRTL.CheckCableSolution.Error.VoltageDropIsToHigh");
+                Assert.Matches(@"^.+: Voltage drop is to high \(\d+([.,]\d+)? %\)\.$", refused.Text);
+            }
+        }
+
+        [Fact]
         public void AChosenNumberOfConductorsInParallelIsCheckedAndDividesTheCablesImpedance()
         {
             using (var project = new KernelNetworkScope())

@@ -72,6 +72,39 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
             }
         }
 
+        /// <summary>
+        /// The starter window's choices (start-ups, overload protection, contactor, coordination, trip class, the drive's entries)
+        /// are shown by their label from 068's dictionary, and a label chosen in its list sets the catalogue's name (they showed
+        /// the raw names, "DirectOnLine").
+        /// </summary>
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType, "Yes", "Star-delta", "StarDeltaAuto")]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType, "No", "Variable speed drive", "VariableSpeedDrive")]
+        public void TheMotorStartersWindowShowsItsChoicesByTheirLabels(FunctionalBlockTypeEnumeration motorType, string overloadProtection, string label, string startUp)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var motor = (MotorLoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, motorType)[2];
+                var create = (CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases.UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                MotorStarterChoiceController wizard = create.CreatedManualChoiceController;
+
+                // Chosen in each row's list, as the window's combo box offers them.
+                Assert.Contains(overloadProtection, wizard.HasUpstreamProtectionBooleanProperty.AllowedDisplayedValues);
+                wizard.HasUpstreamProtectionBooleanProperty.DisplayedValue = overloadProtection;
+                Assert.Contains(label, wizard.StartUpTypeOf.AllowedDisplayedValues);
+                wizard.StartUpTypeOf.DisplayedValue = label;
+                Assert.Equal(startUp, wizard.StartUpTypeOf.Value);
+                foreach (var row in wizard.ChooseOrderList.OfType<ManualChoiceStringCollectionElectricalProperty>().Where(row => row.IsApplicable))
+                {
+                    foreach (string value in row.GetValueList().Keys)
+                    {
+                        Assert.True(string.IsNullOrEmpty(value) || row.AssemblyResources.Dictionary.GetString(row.Key + "." + nameof(MotorStarterChoiceController) + "." + value) == (string)row.GetValueList()[value], row.Key + " " + value);
+                    }
+                }
+            }
+        }
+
         [Fact]
         public void ASwitchsManualChoiceFromTheCatalogueBuildsTheSwitchItsRowsName()
         {

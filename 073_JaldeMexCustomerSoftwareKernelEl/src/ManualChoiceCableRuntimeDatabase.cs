@@ -77,16 +77,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             string suffix = ColumnSuffix(conductor);
             var query = "SELECT DISTINCT Size_" + suffix + " FROM Cable WHERE " + ConstitutionFilter(parameters, isMultiConductor, hasNeutral, hasPE, hasPEN, hasReducedNeutral, isSingleConductor) + " AND InsulationType=?";
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_insulation", CableRuntimeDatabase.ConvertCodeInsulationToDabataseInsulation(insulation)));
-            if (isSingleConductor)
-            {
-                query += " AND ConductorType_" + suffix + "=?";
-                parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_conductorCore", ConvertConductorCoreEnumerationToDatabaseCode(suffix == "Phase" ? phaseConductorCore : suffix == "Neutral" ? neutralConductorCore : peConductorCore)));
-            }
-            else
-            {
-                query += " AND ConductorType_Phase=?";
-                parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_phaseCore", ConvertConductorCoreEnumerationToDatabaseCode(phaseConductorCore)));
-            }
+            string coreColumn = isSingleConductor ? suffix : "Phase";
+            query += " AND ConductorType_" + coreColumn + "=?";
+            parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_core", ConvertConductorCoreEnumerationToDatabaseCode(coreColumn == "Phase" ? phaseConductorCore : coreColumn == "Neutral" ? neutralConductorCore : peConductorCore)));
 
             if (suffix != "Phase" && !isSingleConductor)
             {
@@ -127,19 +120,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         private static string ConstitutionFilter(List<IDbDataParameter> parameters, bool isMultiConductor, bool hasNeutral, bool hasPE, bool hasPEN, bool hasReducedNeutral, bool isSingleConductor)
         {
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_isMultiConductor", isMultiConductor));
+            if (isSingleConductor)
+            {
+                // The catalogue holds single conductors one a row (1P, N, PE, PEN): the constitution is the set's, not a row's.
+                parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_isolatedConductorSupported", true));
+                return "IsMultiConductor=? AND IsolatedConductorSupported=?";
+            }
+
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_hasNeutral", hasNeutral));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_hasPE", hasPE));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_hasPEN", hasPEN));
             parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_hasReducedNeutral", hasReducedNeutral));
-            string filter = "IsMultiConductor=? AND HasNeutral=? AND HasPE=? AND HasPEN=? AND HasReducedNeutral=?";
-            if (isSingleConductor)
-            {
-                // The catalogue holds single conductors one a row (1P, N, PE, PEN): the constitution is the set's, not a row's.
-                parameters.RemoveRange(parameters.Count - 4, 4);
-                filter = "IsMultiConductor=? AND IsolatedConductorSupported=?";
-                parameters.Add(RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("PARAM_isolatedConductorSupported", true));
-            }
-            return filter;
+            return "IsMultiConductor=? AND HasNeutral=? AND HasPE=? AND HasPEN=? AND HasReducedNeutral=?";
         }
 
         private static string ColumnSuffix(CableConductors conductor)

@@ -41,7 +41,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
         {
             if (_targetReference != null)
             {
-                return Delegate.CreateDelegate(typeof(TDelegate), _targetReference.Target, _method);
+                // The target is held while its handler runs: one collected since the IsAlive check
+                // gives no delegate (it was called on null).
+                object target = _targetReference.Target;
+                return target != null ? Delegate.CreateDelegate(typeof(TDelegate), target, _method) : null;
             }
             else
             {
@@ -71,13 +74,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
 
         internal void Invoke(params object[] args)
         {
-            // DynamicInvoke wraps a handler's exception in TargetInvocationException. The target is
-            // held while its handler runs: one collected since the IsAlive check is skipped (it was
-            // called on null).
-            object target = _targetReference != null ? _targetReference.Target : null;
-            if (_targetReference == null || target != null)
+            // DynamicInvoke wraps a handler's exception in TargetInvocationException.
+            Delegate handler = GetDelegateInternal();
+            if (handler != null)
             {
-                (target != null ? Delegate.CreateDelegate(typeof(TDelegate), target, _method) : GetDelegateInternal()).DynamicInvoke(args);
+                handler.DynamicInvoke(args);
             }
         }
     }

@@ -82,6 +82,24 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     }
                     break;
 
+                case "StartupTypeOf":
+                    // The start-up chosen in the motor's starter wizard is drawn on the motor and on its
+                    // breaker or fuse, as UpdateDynamicVisualStyle draws it.
+                    string startUp = property.ReadValue() as string;
+                    ElectricalNetworkComponent netMotor = ElectricalNetwork == null ? null : ElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(businessComponent.BusinessIdentifier);
+                    if (startUp != null && netMotor != null && kernelToSchematicMotorStarterMapping.ContainsKey(startUp))
+                    {
+                        SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessComponent, kernelToSchematicMotorStarterMapping[startUp]));
+                        foreach (ElectricalNetworkComponent incomer in netMotor.OwnerFunctionalBlock.ElectricalComponents.Values)
+                        {
+                            if ((incomer is NetCircuitBreaker || incomer is NetFuseCombinationUnit) && businessComponents.ContainsKey(incomer.ElectricalComponent.Id))
+                            {
+                                SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessComponents[incomer.ElectricalComponent.Id], kernelToSchematicMotorStarterMapping[startUp]));
+                            }
+                        }
+                    }
+                    break;
+
                 case "ComponentChangeChoice":
                     // The change choice of a wiring system tells a cable, a busbar trunking or a
                     // direct link; the one of a switchgear tells whether it protects.

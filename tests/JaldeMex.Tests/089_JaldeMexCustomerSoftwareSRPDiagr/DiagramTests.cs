@@ -4,6 +4,8 @@ namespace JaldeMex.Tests.Diagram
     using System.Collections.Generic;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -143,6 +145,37 @@ namespace JaldeMex.Tests.Diagram
                 visuals.Clear();
                 diagram.UpdateDynamicVisualStyle();
                 Assert.Equal(new[] { VisualNoProtection.NoProtection }, visuals);
+            }
+        }
+
+        [Fact]
+        public void AStarDeltaStartChosenInTheStarterWizardIsDrawnOnTheMotorAndItsFuse()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(project.Connect(source, busbar) && project.Connect(busbar, motor));
+                Guid fuse = motor.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ElectricalComponent.Id;
+                var starters = new List<string>();
+                diagram.SingleLineDiagramDataComponentVisualChanged += (s, e) =>
+                {
+                    if (e.VisualChangedType == VisualChangedType.MotorStarter)
+                    {
+                        starters.Add((e.BusinessComponent.BusinessIdentifier == fuse ? "fuse " : "motor ") + e.VisualMotorStarterChangedType);
+                    }
+                };
+
+                // The wizard's star-delta start reached the motor, but the diagram kept drawing the direct start until it was built again.
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                create.CreatedManualChoiceController.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.StarDeltaAuto.ToString();
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, create.CreatedManualChoiceController));
+                Assert.Equal(new[] { "motor StarDelta", "fuse StarDelta" }, starters.Distinct());
             }
         }
 

@@ -316,6 +316,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                 // Star-delta reversing: contacts at +15 and +35, a short bar across the top of the
                 // +35 contact, a link back to the main conductor, and a dashed interlock with an
                 // arrow between the two contacts.
+                case VisualMotorStarterTypes.StarDelta: // what 089 sends for the kernel's star-delta start (StarDeltaAuto)
                 case VisualMotorStarterTypes.Reversing_StarDeltaStarter:
                     pen.Width = 2;
                     gfx.DrawLine(pen, new PointF(Size.Width / 2 + 15, Size.Height * 3 / 4), new PointF(Size.Width / 2 + 15, Size.Height * 3 / 4 + 7));

@@ -9,6 +9,7 @@ using PowerTransformer = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Po
 using PassiveLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.PassiveLoad;
 using Lighting = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Lighting;
 using HVNetworkFeeder = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.HVNetworkFeeder;
+using LVNetworkFeeder = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.LVNetworkFeeder;
 using FuseCombinationUnit = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FuseCombinationUnit;
 using CircuitBreaker = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.CircuitBreaker;
 using Capacitor = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Capacitor;
@@ -45,6 +46,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
         private readonly List<IDefaultPropertyLink> socketProperties = new List<IDefaultPropertyLink>();
 
         private List<IDefaultPropertyLink> sourceDefaultProperties = new List<IDefaultPropertyLink>();
+
+        private readonly List<IDefaultPropertyLink> lvNetworkFeederDefaultProperties = new List<IDefaultPropertyLink>();
 
         private readonly List<IDefaultPropertyLink> surgeDefaultProperties = new List<IDefaultPropertyLink>();
 
@@ -152,9 +155,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
             allDefaultProperties.Add(typeof(Socket).Name, socketProperties);
             allDefaultProperties.Add(typeof(CircuitBreaker).Name, circuitBreakerDefaultProperties);
             allDefaultProperties.Add(typeof(FuseCombinationUnit).Name, fuseCombinationUnitDefaultProperties);
-            // The source list is registered only for HVNetworkFeeder, so other source types get no
-            // source defaults.
+            // The source list is registered only for HVNetworkFeeder; an LV supply takes the cables'
+            // neutral request, as SourceBlock hands it on, and generators take no source defaults.
             allDefaultProperties.Add(typeof(HVNetworkFeeder).Name, sourceDefaultProperties);
+            allDefaultProperties.Add(typeof(LVNetworkFeeder).Name, lvNetworkFeederDefaultProperties);
             allDefaultProperties.Add(typeof(AsynchronousMotor).Name, motorDefaultProperties);
             allDefaultProperties.Add(typeof(Capacitor).Name, capacitorDefaultProperties);
             allDefaultProperties.Add(typeof(Busbar).Name, busbarDefaultProperties);
@@ -171,6 +175,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.DefaultProperties
             sourceDefaultProperties.Add(vrHvSourcePropertyLink);
             DefaultPropertyLink<HVNetworkFeeder> frequencyLink = new DefaultPropertyLink<HVNetworkFeeder>(sourc => sourc.Frequency, ed => ed.Frequency);
             sourceDefaultProperties.Add(frequencyLink);
+            lvNetworkFeederDefaultProperties.Add(new DefaultPropertyLink<LVNetworkFeeder>(feeder => feeder.CablesNeutralPhaseCsaRequested, ed => ed.CablesNeutralPhaseCsaRequested));
         }
 
         private void InitializeBusbarDefaultProperties()

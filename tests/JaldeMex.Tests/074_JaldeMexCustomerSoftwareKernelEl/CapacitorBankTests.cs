@@ -6,6 +6,7 @@ using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -25,6 +26,28 @@ namespace JaldeMex.Tests.ElectricalTopology
             var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
             Assert.True(project.Connect(blocks[1], bank));
             return bank;
+        }
+
+        /// <summary>
+        /// Battery chargers marked harmonic-distorting beside the 200 kW: their demand is the distorting power that the bank's
+        /// network pollution reads (no load gave any, so the pollution stayed 0 and an unfiltered bank was chosen):
+        /// 50 kW of 250 kW at the same cos phi is 20 %, a filtered (Comfort) bank.
+        /// </summary>
+        [Fact]
+        public void ADistortingLoadsDemandIsThePollutionTheBankIsChosenFor()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                CapacitorBlock bank = BankOn200KilowattsAt08(project);
+                var chargers = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(project.Connect(project.Network.FunctionalBlocks.Values.Single(b => b.BlockType == FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), chargers));
+                var load = (AbstractPassiveLoad)chargers.LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "50000";
+                load.IsHarmonicDistorting.DisplayedValue = "True";
+
+                Assert.Equal(20, bank.CapacitorItem.CapacitorItem.NetworkPollution.Value, 6);
+                Assert.Equal(CapacitorType.Comfort, bank.CapacitorItem.CapacitorType);
+            }
         }
 
         [Fact]

@@ -239,6 +239,32 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 Assert.DoesNotContain(33333, demands["EXM002"]);
             }
         }
+
+        /// <summary>
+        /// A battery charger marked harmonic-distorting: its demand is written as distorting power in the mode's entries
+        /// (the exporter read DistortingPowerDemand, which no calculation filled, and wrote none).
+        /// </summary>
+        [Fact]
+        public void ExportFile_WritesADistortingLoadsDemandAsDistortingPower()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                var charger = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                var load = (JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AbstractPassiveLoad)charger.LoadItem.ElectricalComponent;
+                load.Pr.DisplayedValue = "15000";
+                load.IsHarmonicDistorting.DisplayedValue = "True";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // 15 kW at cos phi 0.8 is 18.75 kVA, 6250 VA a phase.
+                var distorting = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "ElectricalPowerDistorting")
+                    .Select(e => Math.Round((double?)e.Attribute("Phase1") ?? 0)).ToList();
+                File.Delete(path);
+                Assert.Contains(6250, distorting);
+            }
+        }
     }
 
     public class ExportNeutralFileXmlValidatorTests : IDisposable

@@ -68,11 +68,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
             get { return this.cumulatedDeltaU3PhProperty; }
         }
 
+        [NotResetBySetNoResults]
         public StringElectricalProperty IncomeName
         {
             get { return this.incomeNameProperty; }
         }
 
+        [NotResetBySetNoResults]
         public StringElectricalProperty OutcomeName
         {
             get { return this.outcomeNameProperty; }

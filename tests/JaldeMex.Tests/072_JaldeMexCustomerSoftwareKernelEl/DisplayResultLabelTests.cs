@@ -80,6 +80,28 @@ namespace JaldeMex.Tests.ElectricalSolution072
         }
 
         [Fact]
+        public void ACablesEndsStayNamedAfterARefusedCalculation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock load = CalculatedFuseNetwork(project, FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType)[2];
+                NetCable cable = load.ElectricalComponents.Values.OfType<NetCable>().Single();
+                var ends = (DistributedConstantDisplayResult)cable.DisplayedResult;
+                string[] named = { ends.IncomeName.Value, ends.OutcomeName.Value };
+                Assert.DoesNotContain("", named);
+                var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
+
+                // Refused at 100 km, the cable's results are cleared; at 50 m again it shows the ends that its
+                // connections named (they were cleared with the results, and only a new connection names them).
+                cable.ElectricalComponent.Length.DisplayedValue = "100000";
+                Assert.False(calculate.LaunchUseCase());
+                cable.ElectricalComponent.Length.DisplayedValue = "50";
+                Assert.True(calculate.LaunchUseCase());
+                Assert.Equal(named, new[] { ends.IncomeName.Value, ends.OutcomeName.Value });
+            }
+        }
+
+        [Fact]
         public void AGeneratorShowsTheRatedPowerOfTheGeneratorChosenForItsDemand()
         {
             using (var project = new KernelNetworkScope())

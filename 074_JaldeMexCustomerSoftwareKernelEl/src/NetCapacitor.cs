@@ -352,6 +352,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             double activePower = ((ExploitationNetCapacitor)this.ExploitationElectricalComponentDictionary[exploitationModeIdToCompensate]).DownstreamActivePowerToCompensate.Value;
             double apparentPower = Math.Sqrt(Math.Pow(activePower, 2) + Math.Pow(upstreamReactivePower + downstreamReactivePower, 2));
             this.CapacitorItem.CosPhiBeforeCompensation.Value = apparentPower > 0 ? activePower / apparentPower : 0;
+            this.CapacitorItem.DownstreamActivePowerToCompensate.Value = activePower;
             // Reactive power still allowed at the target cos phi: Q = P / cosφ × sin φ. For
             // example, P = 100 kW at a target of 0.8 gives 100 / 0.8 × 0.6 = 75 kvar. A target of
             // zero divides by zero.
@@ -475,10 +476,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // makes the member access below throw.
             CapacitorSolution currentSolution = this.SizingResult.CurrentSolution as CapacitorSolution;
 
-            //Update the Ir & Qr, and the cos phi and nature of the bank
+            //Update the Ir & Qr, and the cos phi, reactive power left and nature of the bank
             capacitor.Ir.Value = BasicCalculations.CurrentFromPQV(capacitor.PolarityAsEnum, 0, currentSolution.ReactivePowerInstalled, capacitor.Vr.Value);
             capacitor.Qr.Value = currentSolution.ReactivePowerInstalled;
             capacitor.CosPhiAfterCompensation.Value = currentSolution.FinalCosPhi;
+            capacitor.ReactivePowerAfterCompensation.Value = capacitor.UpstreamReactivePowerToCompensate.Value + this.DownstreamReactivePower - currentSolution.ReactivePowerInstalled;
             capacitor.Nature.Value = currentSolution.Nature.ToString();
 
             // update the power demand
@@ -495,8 +497,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         protected override void ClearDisplayResult()
         {
             // Clearing zeroes Qr and Ir first, so the power demand computed next no longer
-            // includes the capacitor.
+            // includes the capacitor; the chosen bank's cos phi and reactive power left go with it.
             this.ResetIrAndQr();
+            this.CapacitorItem.CosPhiAfterCompensation.Value = 0;
+            this.CapacitorItem.ReactivePowerAfterCompensation.Value = 0;
 
             // update the power demand
             foreach (var componentCouple in this.ExploitationElectricalComponents)

@@ -80,7 +80,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 aCapacitor.TotalReactivePowerToCompensate.Value,
                 targetInstallationType,
                 netCapacitor.DownstreamReactivePower,
-                netCapacitor.UpstreamReactivePower,
+                aCapacitor.UpstreamReactivePowerToCompensate.Value,
                 netCapacitor.ActivePower,
                 pollution);
             CapacitorSizingResult result = function.Sizing(capacitorSizingWishes);

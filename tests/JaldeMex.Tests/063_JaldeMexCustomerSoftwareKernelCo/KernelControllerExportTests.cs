@@ -126,6 +126,9 @@ namespace JaldeMex.Tests.KernelController063
             Assert.Equal(solution.FinalCosPhi, double.Parse(written, System.Globalization.CultureInfo.InvariantCulture), 6);
             Assert.Equal("Automatic", capacitor.DescendantsAndSelf().SelectMany(e => e.Attributes().Where(x => x.Name.LocalName == "CapacitorNature").Select(x => x.Value)
                 .Concat(e.Name.LocalName == "CapacitorNature" ? new[] { e.Value } : new string[0])).Single());
+            // With the active power it compensates and the reactive power the bank leaves, 150 - 100 kvar (both were written 0).
+            Func<string, double> number = name => double.Parse(capacitor.Descendants().Single(e => e.Name.LocalName == name).Value, System.Globalization.CultureInfo.InvariantCulture);
+            Assert.Equal(new[] { 200000.0, 50000.0 }, new[] { number("DownstreamActivePowerToCompensate"), Math.Round(number("ReactivePowerAfterCompensation"), 6) });
         }
     }
 }

@@ -42,6 +42,36 @@ namespace JaldeMex.Tests.ElectricalTopology
             }
         }
 
+        /// <summary>
+        /// The chosen bank's cos phi after compensation counts the upstream reactive power typed on it: 20 kvar beside the
+        /// 150 kvar of 200 kW at 0.8, less the 100 kvar bank, leaves 70 kvar (the sizing took the mode's 0: 0.970).
+        /// </summary>
+        [Fact]
+        public void TheCosPhiAfterCompensationCountsTheUpstreamReactivePowerTyped()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Capacitor capacitor = BankOn200KilowattsAt08(project).CapacitorItem.CapacitorItem;
+                capacitor.UpstreamReactivePowerToCompensate.DisplayedValue = "20000";
+                Assert.Equal(100000, capacitor.Qr.Value);
+                Assert.Equal(200 / Math.Sqrt((200 * 200) + (70 * 70)), capacitor.CosPhiAfterCompensation.Value, 6);
+            }
+        }
+
+        /// <summary>
+        /// A target the demand already meets (0.8) asks no bank: the last bank's cos phi after compensation goes with it (it stayed 0.970).
+        /// </summary>
+        [Fact]
+        public void ATargetTheDemandMeetsLeavesNoCosPhiAfterCompensation()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                Capacitor capacitor = BankOn200KilowattsAt08(project).CapacitorItem.CapacitorItem;
+                capacitor.TargetCosPhi.DisplayedValue = "0.8";
+                Assert.Equal(new[] { 0.0, 0.0 }, new[] { capacitor.Qr.Value, capacitor.CosPhiAfterCompensation.Value });
+            }
+        }
+
         [Fact]
         public void AnAutomaticBanksBreakerIsSizedOnItsInrushFactor()
         {

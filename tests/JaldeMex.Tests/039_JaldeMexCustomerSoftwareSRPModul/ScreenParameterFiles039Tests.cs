@@ -604,6 +604,30 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A capacitor bank's own target cos phi, which 063 checks against the bank's cos phi before compensation and which the
+        /// network settings reach only when applied to every bank, is a row of the grid and the tree (none listed it): 0.95 typed
+        /// there takes the 200 kW at cos phi 0.8 from 71 to 84 kvar to compensate.
+        /// </summary>
+        [Fact]
+        public void ACapacitorsTargetCosPhi_IsARowOfTheGridAndTheTree_AndATypedOneIsTheBanks()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "200000";
+                var bank = (CapacitorBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableCapacitorBlockType);
+                Assert.True(project.Connect(blocks[1], bank));
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                    Assert.Equal(0.93.ToString(System.Globalization.CultureInfo.CurrentCulture), Rows(presenter, bank.CapacitorItem, project)["Component.TargetCosPhi"]));
+
+                var row = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(bank.CapacitorItem, new ElectricalPropertyData("TargetCosPhi", "Entry", "Component", null, null, null), project.Network.ExploitationModeDictionary.MainExploitationMode.Id);
+                Assert.Equal("Target power factor", row.ShortLabel);
+                row.DisplayedValue = 0.95.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                Assert.Equal(150000 - (200000 / 0.95 * Math.Sqrt(1 - (0.95 * 0.95))), bank.CapacitorItem.CapacitorItem.TotalReactivePowerToCompensate.Value, 3);
+            }
+        }
+
+        /// <summary>
         /// An LV supply's short-circuit cos phi, which 066 evaluates from its Ik3max until typed and no other screen takes, is a
         /// row of the grid and the tree; one typed there locks and stays through a calculation (it was re-evaluated).
         /// </summary>

@@ -518,6 +518,13 @@ INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + o.Offset, VoltageMin, Vol
 INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + o.Offset, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn, (SELECT 100 AS Offset UNION SELECT 200) o WHERE CBBreakerId < 100 AND CBBreakerId + o.Offset IN (SELECT CBBreakerId FROM CBBreaker);
 INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + o.Offset, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni, (SELECT 100 AS Offset UNION SELECT 200) o WHERE CBBreakerId < 100 AND CBBreakerId + o.Offset IN (SELECT CBBreakerId FROM CBBreaker);
 INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId + Offset, CBBreakerId, StartClass FROM CurveToCircuitBreaker, TwoPoles WHERE CBTripUnitId < 100 AND CBTripUnitId + Offset IN (SELECT CBTripUnitId FROM CBTripUnit);
+-- 1-pole miniature breakers (ids + 300) for a 1P+N circuit in TN-C, whose PEN no pole breaks (1P1d; TN-S's
+-- alternative): the 2-pole ones' trip units detecting 1 pole, product link and curves, their 3-pole version's capacities.
+INSERT INTO CBBreaker SELECT CBBreakerId + 100, CBBreakerRangeId, Designation, Rating, SettingMin, VoltageMin, VoltageMax, 1, Industrial, HouseHoldOrAnalog, WithDrawable, MotorMechanism, NoVigiAllowed, CurveType, CaseSize, BreakingCapacityOrder, OnlyBCH, Installation, BreakingCapacityLevel FROM CBBreaker WHERE InterruptedPoles = 2;
+INSERT INTO CircuitBreaker SELECT CBLinkId, CBBreakerId + 100, CBTripUnitId FROM CircuitBreaker WHERE CBBreakerId BETWEEN 200 AND 299 AND CBTripUnitId BETWEEN 200 AND 299;
+INSERT INTO CBBreakingCapacityIcu SELECT CBBreakerId + 300, VoltageMin, VoltageMax, Icu, Ics FROM CBBreakingCapacityIcu WHERE CBBreakerId + 300 IN (SELECT CBBreakerId FROM CBBreaker);
+INSERT INTO CBBreakingCapacityIcn SELECT CBBreakerId + 300, VoltageMin, VoltageMax, Icn FROM CBBreakingCapacityIcn WHERE CBBreakerId + 300 IN (SELECT CBBreakerId FROM CBBreaker);
+INSERT INTO CBBreakingCapacityUni SELECT CBBreakerId + 300, VoltageMin, VoltageMax, OnePoleBreakingCapacity FROM CBBreakingCapacityUni WHERE CBBreakerId + 300 IN (SELECT CBBreakerId FROM CBBreaker);
 -- 4-pole switches, told apart from the 3-pole ones of the same designation by their poles (4, which 069's pole list
 -- asks of a 3P+N switch in TN-S): each takes its 3-pole version's values, its coordination with the 4-pole version
 -- of the same breaker, its making capacity under a breaker upstream and its RCDs.

@@ -239,7 +239,8 @@ namespace JaldeMex.Tests.KernelController063
         [InlineData("IT", "3P+N", "4P4d")]
         [InlineData("TT", "1P+N", "2P1d")]
         [InlineData("IT", "1P+N", "2P2d")]
-        public void TtAndItNetworksWithNeutralTakeTheBreakersPolesAsFarAsTheCurveStep(string earthing, string polarity, string poles)
+        [InlineData("TN-C", "1P+N", "1P1d")]
+        public void NetworksWithNeutralTakeTheBreakersPolesOfTheirEarthingAsFarAsTheCurveStep(string earthing, string polarity, string poles)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -250,8 +251,8 @@ namespace JaldeMex.Tests.KernelController063
                 ((SourceBlock)blocks[0]).TransformerItem.ElectricalComponent.SystemEarthingArrangement.DisplayedValue = earthing;
 
                 // 071's polarity table asks a 3P+N breaker for 4 poles, detecting 3 in TT and 4 in IT, and a 1P+N one
-                // for 2, detecting 1 in TT and 2 in IT: the catalogue's 4- and 2-pole breakers give them, so no breaker
-                // is refused (Error.PoleNumbers) and none warns.
+                // for 2, detecting 1 in TT and 2 in IT, and in TN-C, whose PEN no pole breaks, for 1: the catalogue's 4-,
+                // 2- and 1-pole breakers give them, so no breaker is refused (Error.PoleNumbers) and none warns.
                 MessagesNotifier.Instance.ClearAll();
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.Contains("PresentationCore", Assert.Throws<FileNotFoundException>(() => calculate.LaunchUseCase()).Message);
@@ -263,7 +264,7 @@ namespace JaldeMex.Tests.KernelController063
                         .Single(c => c.DesignElectricalNetworkComponent == breaker).SizingController.ComponentSizingResult.CurrentSolution;
                     return solution.IBreakDevice.CircuitBreakerComponent.InterruptedPoles.Value + "P" + solution.IProtectDevice.TripUnitComponent.DetectedPoles.Value + "d";
                 };
-                Assert.Equal(new[] { earthing == "TT" ? "4P3d" : "4P4d", poles }, new[] { polesOf(blocks[0]), polesOf(blocks[2]) });
+                Assert.Equal(new[] { earthing == "TT" ? "4P3d" : earthing == "IT" ? "4P4d" : "3P3d", poles }, new[] { polesOf(blocks[0]), polesOf(blocks[2]) });
             }
         }
 

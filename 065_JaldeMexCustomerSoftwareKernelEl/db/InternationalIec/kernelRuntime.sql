@@ -485,11 +485,12 @@ UPDATE DeviceSetting SET SettingValueType = '7' WHERE SettingValueType = 'List';
 -- A plain breaker's curve is found under the default trip class that 067's sizing asks for (Class10a); the manual choice reads the same name.
 UPDATE CurveToCircuitBreaker SET StartClass = 'Class10a' WHERE StartClass = 'None';
 -- Fuse carriers of the poles 071's polarity table (PolarityCircuit.param) asks of a fuse with neutral (3P+N: 4P3F under
--- TN-S and TT, 4P4F under IT) and of a one-phase circuit (1P+N: 2P1F, 2P2F): each takes the fuses and Icm
+-- TN-S and TT, 4P4F under IT) and of a one-phase circuit (1P+N: 2P1F, 2P2F; 1P1F under TN-C): each takes the fuses and Icm
 -- of the 3-pole carrier of its case size.
 INSERT INTO FuseCarrier VALUES(4,'FuseSwA','FSA100-4P4F','DIN','4P4F',0,-1,'F00',0,'GEFSA100-4P4F'),(5,'FuseSwA','FSA250-4P4F','DIN','4P4F',0,-1,'F2',0,'GEFSA250-4P4F'),(6,'FuseSwA','FSA630-4P4F','DIN','4P4F',0,-1,'F3',0,'GEFSA630-4P4F'),(10,'FuseSwA','FSA1250-4P4F','DIN','4P4F',0,-1,'F4',0,'GEFSA1250-4P4F'),
 (11,'FuseSwA','FSA100-4P3F','DIN','4P3F',0,-1,'F00',0,'GEFSA100-4P3F'),(12,'FuseSwA','FSA250-4P3F','DIN','4P3F',0,-1,'F2',0,'GEFSA250-4P3F'),(13,'FuseSwA','FSA630-4P3F','DIN','4P3F',0,-1,'F3',0,'GEFSA630-4P3F'),(14,'FuseSwA','FSA1250-4P3F','DIN','4P3F',0,-1,'F4',0,'GEFSA1250-4P3F'),
-(7,'FuseSwA','FSA100-2P1F','DIN','2P1F',0,-1,'F00',0,'GEFSA100-2P1F'),(8,'FuseSwA','FSA100-2P2F','DIN','2P2F',0,-1,'F00',0,'GEFSA100-2P2F');
+(7,'FuseSwA','FSA100-2P1F','DIN','2P1F',0,-1,'F00',0,'GEFSA100-2P1F'),(8,'FuseSwA','FSA100-2P2F','DIN','2P2F',0,-1,'F00',0,'GEFSA100-2P2F'),
+(15,'FuseSwA','FSA100-1P1F','DIN','1P1F',0,-1,'F00',0,'GEFSA100-1P1F');
 INSERT INTO FuseCarrierToFuse SELECT n.FuseCarrierId, t.FuseType, t.FuseTechnology, t.FuseSize, t.VoltageMin, t.VoltageMax, t.RatingMin, t.RatingMax
 FROM (FuseCarrier n INNER JOIN FuseCarrier b ON b.CaseSize = n.CaseSize AND b.nbPoles = '3P3F') INNER JOIN FuseCarrierToFuse t ON t.FuseCarrierId = b.FuseCarrierId WHERE n.nbPoles <> '3P3F';
 INSERT INTO FuseCarrierIcm SELECT n.Designation, i.Icm, i.VoltageMin, i.VoltageMax

@@ -268,19 +268,22 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
-        [Fact]
-        public void AOnePhaseFuseLoadIsCalculatedOnItsPhaseWithATwoPoleCarrier()
+        [Theory]
+        [InlineData("TN-S", "2P1f")]
+        [InlineData("TN-C", "1P1f")]
+        public void AOnePhaseFuseLoadIsCalculatedOnItsPhaseWithTheCarrierOfItsEarthing(string earthing, string poles)
         {
             using (var project = new KernelNetworkScope())
             {
-                LoadBlock load = EarthedFuseNetwork(project, "TN-S", out SourceBlock source);
+                LoadBlock load = EarthedFuseNetwork(project, earthing, out SourceBlock source);
                 var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
                 component.Pr.DisplayedValue = "5000";
                 component.Polarity.DisplayedValue = "1P+N";
 
                 // The load stands on phase 1 (Ph1), whose voltage drop the calculation now reads (it threw ArgumentOutOfRange).
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
-                Assert.Equal("2P1f", FuseOf(load).FuseCarrierPolarity.ToString());
+                // TN-C's PEN takes no fuse (1P1f).
+                Assert.Equal(poles, FuseOf(load).FuseCarrierPolarity.ToString());
             }
         }
 

@@ -10,8 +10,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// KernelController.CreateFunctionnalBlock builds carry their nature in their names: the first
         /// fragment here found in a type's name gives the table's name of that nature, and a type with
         /// none keeps its own name. A substation is a source, a busway distribution a busbar, an
-        /// interconnection feeds a busbar as an LV/LV transformer does, a motor or a capacitor is a
-        /// load, and a UPS is fed by an interconnection and feeds one as a busbar is and does.
+        /// interconnection feeds a busbar as an LV/LV transformer does, a motor, a capacitor or a surge
+        /// arrester is a load, and a UPS is fed by an interconnection and feeds one as a busbar is and does.
         /// </summary>
         private static readonly KeyValuePair<string, FunctionalBlockTypeEnumeration>[] _tableNatureByTypeName =
         {
@@ -27,6 +27,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Coupler", FunctionalBlockTypeEnumeration.FX3BusCoupling),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Motor", FunctionalBlockTypeEnumeration.FX3Load),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Capacitor", FunctionalBlockTypeEnumeration.FX3Load),
+            new KeyValuePair<string, FunctionalBlockTypeEnumeration>("SurgeArrester", FunctionalBlockTypeEnumeration.FX3Load),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("PassiveLoad", FunctionalBlockTypeEnumeration.FX3GenericLoad),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Load_Generic", FunctionalBlockTypeEnumeration.FX3GenericLoad),
             new KeyValuePair<string, FunctionalBlockTypeEnumeration>("Load", FunctionalBlockTypeEnumeration.FX3Load),

@@ -40,9 +40,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                 this.GetType(),
                 this,
                 "Polarity");
-            // Defaults to unipolar so that parsing Polarity to the enumeration has a valid name
-            // before the user picks one.
-            this.Polarity.Value = ElectricalResources.PolarityEnumeration.Unipolar.ToString();
+            // Undefined until the arrester is connected to its distribution, which gives it its
+            // polarity; the name parses to the enumeration and its protection's power reads it.
+            this.Polarity.Value = ElectricalResources.PolarityEnumeration.Undefined.ToString();
         }
         #endregion
 

@@ -218,12 +218,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             switch (polarityEnumeration)
             {
                 case PolarityEnumeration.OnePhasePlusNeutral:
+                case PolarityEnumeration.OnePhaseNeutral:
                     return "1P+N";
                 case PolarityEnumeration.SinglePhase:
                     return "1P";
                 case PolarityEnumeration.ThreePhases:
                     return "3P";
                 case PolarityEnumeration.ThreePhasesPlusNeutral:
+                case PolarityEnumeration.ThreePhasesNeutral:
                     return "3P+N";
                 case PolarityEnumeration.TwoPhases:
                     return "2P";

@@ -103,6 +103,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             }
         }
 
+        /// <summary>
+        /// Nothing to set: the block has no wiring system.
+        /// </summary>
+        public override void SetDirectLinkForCableOrBts()
+        {
+        }
+
         protected override void ConnectAll()
         {
             if (FirstLVSwitchgearItem != null && SurgeItem != null)

@@ -64,6 +64,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
         /// </summary>
         public void UpdateDynamicVisualStyle()
         {
+            updateDynamicVisualStyle(Guid.Empty);
+        }
+
+        /// <summary>
+        /// Sends the visual style of the component of the given identifier, or of every component for Guid.Empty.
+        /// </summary>
+        private void updateDynamicVisualStyle(Guid businessIdentifier)
+        {
             // Only basic components held inside complex components are visited. Every value in
             // this dictionary must be a BusinessComplexeComponent, or the cast on the next line
             // throws InvalidCastException.
@@ -71,6 +79,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 foreach (BusinessComponent businessBasicComponent in ((BusinessComplexeComponent)businessComponent).ClonedBusinessComponents.Values)
                 {
+                    if (businessIdentifier != Guid.Empty && businessBasicComponent.BusinessIdentifier != businessIdentifier)
+                    {
+                        continue;
+                    }
                     // A component with no matching network component, or with no electrical
                     // component, raises no notification at all. Its previous visual state stays as
                     // it was.

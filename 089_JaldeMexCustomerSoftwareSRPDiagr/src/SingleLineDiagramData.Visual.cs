@@ -100,6 +100,20 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     }
                     break;
 
+                case "HasRcd":
+                case "HasUpstreamProtection":
+                case "HasContactor":
+                case "IsReversing":
+                case "NeedModularContactor":
+                case "R1R2Connection":
+                case "IsTransformerRequested":
+                case "Type":
+                    // A switchgear's RCD, upstream protection, contactor, reversing and modular contactor, a
+                    // UPS's inputs and transformer and an LV/LV transformer's type are drawn as
+                    // UpdateDynamicVisualStyle draws them.
+                    updateDynamicVisualStyle(businessComponent.BusinessIdentifier);
+                    break;
+
                 case "ComponentChangeChoice":
                     // The change choice of a wiring system tells a cable, a busbar trunking or a
                     // direct link; the one of a switchgear tells whether it protects.

@@ -179,6 +179,34 @@ namespace JaldeMex.Tests.Diagram
             }
         }
 
+        [Fact]
+        public void AnRcdTickedInTheGridAndAUpsTransformerAreDrawnAtOnce()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                var load = (LoadBlock)project.SourceBusbarAndLoad()[2];
+                var ups = (Ups)project.Add(FunctionalBlockTypeEnumeration.UpsBlockType).ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent;
+                var breaker = (Switchgear)load.SwitchgearItem.ElectricalComponent;
+                var visuals = new List<string>();
+                diagram.SingleLineDiagramDataComponentVisualChanged += (s, e) =>
+                {
+                    if (e.BusinessComponent.BusinessIdentifier == breaker.Id && e.VisualChangedType == VisualChangedType.DDR)
+                        visuals.Add("breaker " + e.VisualDDRChangedType);
+                    if (e.BusinessComponent.BusinessIdentifier == ups.Id && e.VisualChangedType == VisualChangedType.UpsTransfo)
+                        visuals.Add("ups " + e.VisualTransfoUpsChangedTypes);
+                };
+
+                // The diagram watched both, but drew the change only when it was built again.
+                var change = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyCircuitBreaker);
+                Assert.True(change.LaunchUseCase(breaker, breaker.HasRcd, true, breaker.HasRcd.LocalizeValue(true)));
+                ups.IsTransformerRequested.DisplayedValue = ups.IsTransformerRequested.LocalizeValue(true);
+                Assert.Equal(new[] { "breaker DDR", "ups WithTransformer" }, visuals.Distinct());
+            }
+        }
+
         [Theory]
         [InlineData(FunctionalBlockTypeEnumeration.CBCouplerBlockType)]
         [InlineData(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType)]

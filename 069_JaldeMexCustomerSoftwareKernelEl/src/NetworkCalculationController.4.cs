@@ -130,7 +130,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         }
 
                         var upstreamImpedance = upstreamComponent.ReadVoltageDropValues();
-                        myCalculationComponent.PropagateUpstreamVoltageDrop(upstreamComponent.ReadVoltageDropValues());
+                        // Only the drop of the mode in which this connection feeds the component is taken.
+                        myExploitationComponentCalculation.UpstreamVoltageDrop.TakeMax(upstreamExploitationComponentCalculation.TotalVoltageDrop);
                         // The flag is passed in and returned so it stays true once any connection
                         // in any mode has calculated a short circuit.
                         shortCircuitSetUpdated = PropagateUpstreamImpedanceToComponent(myCalculationComponent, hasLE, maxShortCircuitSet, shortCircuitSetUpdated, theUpstreamConnection, theExploitationComponent, theUpstreamExploitationModeConnexion, myExploitationComponentCalculation, upstreamExploitationComponentCalculation, upstreamImpedance);

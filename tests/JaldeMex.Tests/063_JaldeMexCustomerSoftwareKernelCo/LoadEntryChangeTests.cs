@@ -98,6 +98,33 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void SinglePhaseLoadsGivenTheirPowerAfterTheirPolarityAreSpreadOverTheBusbarsPhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
+                FunctionalBlock[] loads = { blocks[2], project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType) };
+                Assert.True(project.Connect(blocks[1], loads[1]) && project.Connect(blocks[1], loads[2]));
+                var items = loads.Select(l => (AbstractLoad)((LoadBlock)l).LoadItem.ElectricalComponent).ToArray();
+                foreach (var item in items)
+                {
+                    item.Polarity.DisplayedValue = "1P+N";
+                }
+
+                // Each load's first rating puts it on the phase its source carries least: 063's check compared the load's
+                // polarity with its own input terminal's, which had taken it, so all three stayed on Ph1 (324.8 A).
+                foreach (var item in items)
+                {
+                    item.Pr.DisplayedValue = "20000";
+                }
+
+                Assert.Equal(new[] { "Ph1", "Ph2", "Ph3" }, loads.Select(l => l.FirstInputTerminal.ConnectedConnection.PhaseConnection.Value));
+                var demand = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ExploitationElectricalComponentDictionary.Values.Single().ThreePhasesCurrentDemand;
+                Assert.All(new[] { demand.CurrentPhase1, demand.CurrentPhase2, demand.CurrentPhase3 }, i => Assert.Equal(25000 / 230.94, i, 1));
+            }
+        }
+
+        [Fact]
         public void PastedSinglePhaseCircuitsConnectedToTheBusbarGoOnItsLeastLoadedPhases()
         {
             using (var project = new KernelNetworkScope())

@@ -116,8 +116,8 @@ namespace JaldeMex.Tests.KernelController063
                 project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
                 System.Func<LoadBlock> load = () => project.Network.FunctionalBlocks.Values.OfType<LoadBlock>().Single();
                 ((AbstractLoad)load().LoadItem.ElectricalComponent).Polarity.DisplayedValue = "1P+N";
-                load().FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue = "Ph2";
                 ((AbstractLoad)load().LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                load().FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue = "Ph2";
 
                 load().InnerSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
                 Assert.Equal("Ph2", load().FirstInputTerminal.ConnectedConnection.PhaseConnection.Value);

@@ -326,7 +326,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.True(project.Connect(busbar, lighting));
                 var kinds = new Dictionary<FunctionalBlockTypeEnumeration, string[]>
                 {
-                    { FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated", "IsHarmonicDistorting" } },
+                    { FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated", "IsHarmonicDistorting", "ContainsMotor" } },
                     { FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType, new[] { "ComponentCount", "Ir", "Pr", "Sr", "CosPhiRated" } },
                     { FunctionalBlockTypeEnumeration.CBCableLightingLoadBlockType, new[] { "ComponentCount", "TypeOfLamp", "NLights", "NLamps", "PnLamp", "PnBallast", "CosPhiRated" } },
                     { FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType, new[] { "ComponentCount", "ILRDividedByIr" } },

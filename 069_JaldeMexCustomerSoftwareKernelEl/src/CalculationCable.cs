@@ -601,6 +601,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             // The NeutralPhaseRatio value Mono selects the branch where the neutral sizing current
             // is raised by 1.6. The other branch sizes the neutral at the same current as the
             // phase.
+            // The choice offers Ir and In (071); IOverload is another version's name for In.
+            string sizingCurrentChoice = ((DistributedConstant)this.DesignElectricalNetworkComponent.ElectricalComponent).SizingCurrentChoice.Value;
+            bool sizeOnRating = sizingCurrentChoice == SizingCurrent.In.ToString() || sizingCurrentChoice == SizingCurrent.IOverload.ToString();
             if (aSwitchgearSolution.NeutralPhaseRatio != NeutralPhaseRatioEnum.Mono) {
                 if (isMotorStart) {
                     // A motor-start breaker does not give the cable thermal protection. The sizing
@@ -608,7 +611,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     // depending on the cable's sizing-current choice.
                     this.SizingWishes.IsThermallyProtected = false;
                     this.SizingWishes.IsProtectedByOsn = false;
-                    if (((DistributedConstant)this.DesignElectricalNetworkComponent.ElectricalComponent).SizingCurrentChoice.Value == SizingCurrent.IOverload.ToString()) {
+                    if (sizeOnRating) {
                         this.SizingWishes.ISizePhase = aSwitchgearSolution.BreakerRating.Value;
                         this.SizingWishes.ISizeNeutral = this.SizingWishes.ISizePhase;
                     } else {
@@ -620,7 +623,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     this.SizingWishes.IsThermallyProtected = true;
                     this.SizingWishes.IsProtectedByOsn = false;
                     if (aSwitchgearSolution is CircuitBreakerSolution) {
-                        if (((DistributedConstant)this.DesignElectricalNetworkComponent.ElectricalComponent).SizingCurrentChoice.Value == SizingCurrent.IOverload.ToString()) {
+                        if (sizeOnRating) {
                             this.SizingWishes.ISizePhase = aSwitchgearSolution.BreakerRating.Value;
                             this.SizingWishes.ISizeNeutral = this.SizingWishes.ISizePhase;
                         } else {
@@ -648,7 +651,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 if (isMotorStart) {
                     this.SizingWishes.IsThermallyProtected = false;
                     this.SizingWishes.IsProtectedByOsn = true;
-                    if (((DistributedConstant)this.DesignElectricalNetworkComponent.ElectricalComponent).SizingCurrentChoice.Value == SizingCurrent.IOverload.ToString()) {
+                    if (sizeOnRating) {
                         //For a cable which doesn't has thermal protection, set isize phase and neutral to 1.6*Ioverload
                         this.SizingWishes.ISizeNeutral = 1.6 * aSwitchgearSolution.BreakerRating.Value;
                         this.SizingWishes.ISizePhase = aSwitchgearSolution.BreakerRating.Value;
@@ -662,7 +665,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     this.SizingWishes.IsThermallyProtected = true;
                     this.SizingWishes.IsProtectedByOsn = true;
                     if (aSwitchgearSolution is CircuitBreakerSolution) {
-                        if (((DistributedConstant)this.DesignElectricalNetworkComponent.ElectricalComponent).SizingCurrentChoice.Value == SizingCurrent.IOverload.ToString()) {
+                        if (sizeOnRating) {
                             //For a cable which doesn't has thermal protection, set isize phase and neutral to 1.6*Ioverload
                             this.SizingWishes.ISizeNeutral = 1.6 * aSwitchgearSolution.BreakerRating.Value;
                             this.SizingWishes.ISizePhase = aSwitchgearSolution.BreakerRating.Value;

@@ -51,12 +51,13 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 // sqrt 3 x 180.4 A x (R x 0.8 + X x 0.6) / 400 V on its 95 mm2.
                 Assert.Equal(((Cable)cable(feeder).ElectricalComponent).VoltageDrop, atBoard, 3);
                 Assert.Equal(atBoard + own, heater.MaximumTotalVoltageDrop, 6);
-                Assert.Equal(atBoard + ((Cable)cable(lighting).ElectricalComponent).VoltageDrop, light.MaximumTotalVoltageDrop, 3);
+                Assert.Equal(atBoard + ((Cable)cable(lighting).ElectricalComponent).VoltageDrop, light.MaximumTotalVoltageDrop, 0.0005);
 
-                // 1.56 % up to the board: the lighting's 6.08 % is above its 6 % and told so, the heater's 6.39 % within its 8 %.
-                Assert.Equal(new[] { true, false }, new[] { light.VoltageDropIsToHigh, heater.VoltageDropIsToHigh });
-                Assert.Equal(new[] { "Lighting 6 : Voltage drop 6.08 % is to high for passive load (limit 6 %) in operating modes Normal " },
-                    MessagesNotifier.Instance.Messages.Where(m => m.Identifier == "Sizing.VoltageDrop.Warning.VoltageDropIsToHighForPassiveLoad").Select(m => m.Text));
+                // 1.56 % up to the board: the lighting's cable is sized on the current it asks (1.37 A at cos phi 0.5), 2.5 mm2
+                // for 4.70 % within its 6 % (on 1.32 A at 0.43 it kept 1.5 mm2, then found 6.08 %), the heater's 6.39 % within its 8 %.
+                Assert.Equal(2.5e-6, ((CableSolution)cable(lighting).SizingResult.CurrentSolution).PhaseCsa, 9);
+                Assert.Equal(new[] { false, false }, new[] { light.VoltageDropIsToHigh, heater.VoltageDropIsToHigh });
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "Sizing.VoltageDrop.Warning.VoltageDropIsToHighForPassiveLoad");
             }
         }
     }

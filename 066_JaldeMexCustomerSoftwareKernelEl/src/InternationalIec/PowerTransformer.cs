@@ -503,11 +503,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         }
 
         /// <summary>
-        /// Ra and Rb apply only to IT earthing. Every other arrangement disables them.
+        /// Ra and Rb apply to TT earthing (069 adds them to a TT fault loop) and IT earthing. Every
+        /// other arrangement disables them.
         /// </summary>
         private void ManagetRaRbIsApplicable()
         {
-            if (SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
+            if (SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString()
+                || SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TT.ToString())
             {
                 Rb.IsApplicable = true;
                 Ra.IsApplicable = true;

@@ -107,9 +107,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 
         private void ManagetRaRbIsApplicable()
         {
-            // Ra and Rb only apply to an IT earthing arrangement; any other arrangement marks them
-            // not applicable.
-            if (SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
+            // Ra and Rb apply to the TT and IT earthing arrangements (069 takes them into a TT
+            // fault loop); any other arrangement marks them not applicable.
+            if (SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString()
+                || SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TT.ToString())
             {
                 Rb.IsApplicable = true;
                 Ra.IsApplicable = true;

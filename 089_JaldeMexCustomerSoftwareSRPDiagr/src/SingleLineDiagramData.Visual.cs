@@ -82,24 +82,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     }
                     break;
 
-                case "StartupTypeOf":
-                    // The start-up chosen in the motor's starter wizard is drawn on the motor and on its
-                    // breaker or fuse, as UpdateDynamicVisualStyle draws it.
-                    string startUp = property.ReadValue() as string;
-                    ElectricalNetworkComponent netMotor = ElectricalNetwork == null ? null : ElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(businessComponent.BusinessIdentifier);
-                    if (startUp != null && netMotor != null && kernelToSchematicMotorStarterMapping.ContainsKey(startUp))
-                    {
-                        SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessComponent, kernelToSchematicMotorStarterMapping[startUp]));
-                        foreach (ElectricalNetworkComponent incomer in netMotor.OwnerFunctionalBlock.ElectricalComponents.Values)
-                        {
-                            if ((incomer is NetCircuitBreaker || incomer is NetFuseCombinationUnit) && businessComponents.ContainsKey(incomer.ElectricalComponent.Id))
-                            {
-                                SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessComponents[incomer.ElectricalComponent.Id], kernelToSchematicMotorStarterMapping[startUp]));
-                            }
-                        }
-                    }
-                    break;
-
                 case "HasRcd":
                 case "HasUpstreamProtection":
                 case "HasContactor":
@@ -108,9 +90,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 case "R1R2Connection":
                 case "IsTransformerRequested":
                 case "Type":
+                case "StartupTypeOf":
                     // A switchgear's RCD, upstream protection, contactor, reversing and modular contactor, a
-                    // UPS's inputs and transformer and an LV/LV transformer's type are drawn as
-                    // UpdateDynamicVisualStyle draws them.
+                    // UPS's inputs and transformer, an LV/LV transformer's type and a motor's start-up (on
+                    // the motor and its breaker or fuse) are drawn as UpdateDynamicVisualStyle draws them.
                     updateDynamicVisualStyle(businessComponent.BusinessIdentifier);
                     break;
 

@@ -196,9 +196,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
         {
             get
             {
-                // Looks up the function by relay type; the indexer's result for a missing entry
-                // decides whether the curve list comes out empty.
-                return this.ProtectionFunctionCollection[ProtectionFunctionType.Relay];
+                // Looks up the function under the type 073 gives an MV fuse's curve; a relay adds
+                // none (it has its RelayCurve), and a missing entry leaves the curve list empty.
+                return this.ProtectionFunctionCollection[ProtectionFunctionType.Settable];
             }
         }
 

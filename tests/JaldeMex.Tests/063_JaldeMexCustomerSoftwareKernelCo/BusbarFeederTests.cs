@@ -1388,6 +1388,28 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        [Theory]
+        [InlineData(true, 0.89)]
+        [InlineData(false, 0.96)]
+        public void AHotProjectAmbientOf35DegreesTakesThe35DegreeRowOfItsTable(bool buried, double f1)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable cable = FuseLoadsCable(project);
+                if (buried)
+                {
+                    cable.ElectricalComponent.MethodOfInstallation.Situation.DisplayedValue = "Buried in ground";
+                }
+
+                // A campsite's buried feeder in a 35 °C ground (B-52-15, PR) or its cable in 35 °C air (B-52-14): the 5 °C
+                // rows that 071's reader steps through were not shipped, so 35 °C read the 40 °C row (0.85, 0.91).
+                ElectricalDistribution settings = project.Network.ElectricalDistributionSolutionItem;
+                SetAgreeing(buried ? settings.CablesGroundAmbientTemperature : settings.CablesAirAmbientTemperature, "35");
+                Calculate(project, cable);
+                Assert.Equal(f1, cable.ElectricalComponent.F1.Value, 6);
+            }
+        }
+
         [Fact]
         public void AnAluminiumCableIsChosenFromTheCataloguesAluminiumConductors()
         {

@@ -1376,14 +1376,15 @@ namespace JaldeMex.Tests.KernelController063
                 NetCable cable = FuseLoadsCable(project);
                 cable.ElectricalComponent.MethodOfInstallation.Situation.DisplayedValue = "Buried in ground";
 
-                // Direct in the ground (D2) at the network's 20 °C in soil of 2.5 K.m/W: B-52-15's 1 and B-52-16's 0.71 ask
-                // 1.1 x 63 / 0.71 A, which B-52-5 (D2, 3 loaded) carries from 25 mm² (107 A); no buried method was offered.
-                Assert.Equal(25, Calculate(project, cable).PhaseConductorResult.NormativeConductorSection);
-                Assert.Equal(1.1 * 63 / 0.71, cable.ElectricalComponent.Izth.Value, 6);
+                // Direct in the ground (D2) at the network's 20 °C in soil of 2.5 K.m/W, the soil of B-52-5's D2 capacities:
+                // B-52-15's and B-52-16's 1 ask 1.1 x 63 A, which B-52-5 (D2, 3 loaded) carries from 16 mm² (84 A); no buried
+                // method was offered, then B-52-16 gave 0.71 for that soil (25 mm²).
+                Assert.Equal(16, Calculate(project, cable).PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(1.1 * 63, cable.ElectricalComponent.Izth.Value, 6);
 
-                // A ground at 40 °C (the network's setting) takes 0.85 more: 35 mm² (129 A).
+                // A ground at 40 °C (the network's setting) takes 0.85: 81.5 A, still 16 mm².
                 SetAgreeing(project.Network.ElectricalDistributionSolutionItem.CablesGroundAmbientTemperature, "40");
-                Assert.Equal(35, Calculate(project, cable).PhaseConductorResult.NormativeConductorSection);
+                Assert.Equal(16, Calculate(project, cable).PhaseConductorResult.NormativeConductorSection);
                 Assert.Equal(0.85, cable.ElectricalComponent.F1.Value, 6);
             }
         }

@@ -35,8 +35,8 @@ namespace JaldeMex.Tests.ElectricalResources
                 // The thermal withstand factor k of XLPE is PR's; a PE inside a large PVC cable takes the lower one.
                 Assert.Equal(143.0, cable.ReadKForPhaseConductor("XLPE", "Copper", false), 9);
                 Assert.Equal(103.0, cable.ReadKForPeConductor("IncludedPE", "Pvc", "Copper", true), 9);
-                // Buried in ducts, a soil of 2.5 K.m/W derates; methods out of the ground take no soil factor.
-                Assert.Equal(0.79, cable.ReadF3RthSoil("D1", 0.7, 2.5), 9);
+                // Buried in ducts, a soil of 3 K.m/W derates (2.5 is the tables' own); methods out of the ground take no soil factor.
+                Assert.Equal(0.96, cable.ReadF3RthSoil("D1", 0.7, 3), 9);
                 Assert.Equal(1.0, cable.ReadF3RthSoil("C", 0.7, 2.5), 9);
             }
         }

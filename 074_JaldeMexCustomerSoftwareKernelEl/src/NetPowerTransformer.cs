@@ -437,9 +437,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         needingToBePropagated = true;
                     }
 
-                    // The MV current demand (Sr at VrInput) is rewritten on every pass on the input terminal, as
-                    // Sr_PropertyChanged writes it; the output keeps the LV demand its connection brings.
+                    // The MV current demand (Sr at VrInput) is rewritten on every pass on the input terminal and
+                    // handed to the MV side, as Sr_PropertyChanged does; the output keeps the LV demand its connection brings.
                     UpdateCurrentDemandOnTerminal(Input.ExploitationTerminalDictionary[theExploitationModeId]);
+                    Propagate.DoPropagateToOppositeConnectedTerminal(OwnerElectricalNetwork, theExploitationModeId, PropagationTypeEnumeration.PowerDemandPropagation, new List<Terminal> { Input });
                 }
                 else
                 {

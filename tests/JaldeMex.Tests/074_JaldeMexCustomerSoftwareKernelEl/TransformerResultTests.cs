@@ -33,5 +33,25 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.Equal(new[] { 25000.0, 4.5 }, new[] { lv.ElectricalComponent.Sr.Value, ((LVLVTransformerDisplayResult)lv.DisplayedResult).Ukr.Value });
             }
         }
+
+        /// <summary>
+        /// A school's 630 kVA transformer typed before its source feeds the main board: its MV side carries the transformer's
+        /// 18.19 A on each phase once the board is connected (the unconnected block stood one-phase, its MV current folded
+        /// onto phase 1, 54.56 A, and stayed so).
+        /// </summary>
+        [Fact]
+        public void ATransformerTypedBeforeItsSourceIsConnectedGivesItsMvSideItsCurrentOnThreePhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var source = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                source.TransformerItem.ElectricalComponent.Sr.DisplayedValue = "630000";
+                Assert.True(project.Connect(source, project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)));
+
+                double current = System.Math.Round(630000 / (System.Math.Sqrt(3) * 20000), 6);
+                ExploitationElectricalNetworkComponent mv = project.Network.ElectricalComponents.Values.OfType<NetMVSwitchgear>().Single().ExploitationElectricalComponentDictionary.Values.Single();
+                Assert.Equal(new[] { current, current, current }, new[] { mv.CurrentDemand1.Value, mv.CurrentDemand2.Value, mv.CurrentDemand3.Value }.Select(i => System.Math.Round(i, 6)));
+            }
+        }
     }
 }

@@ -524,8 +524,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             if (e.CurrentStartedUseCase == 0)
             {
                 // A property changed in the grid or a property grid (a name included), a lock, a manual choice
-                // (the wizard's or lock all's) and a paste are edits to save.
-                if (e.UseCase is UseCaseChangeProperty || e.UseCase is UseCaseChangePropertyLocked || e.UseCase is UseCasePaste
+                // (the wizard's or lock all's) and a paste that adds circuits are edits to save.
+                if (e.UseCase is UseCaseChangeProperty || e.UseCase is UseCaseChangePropertyLocked || (e.UseCase is UseCasePaste && ((UseCasePaste)e.UseCase).AssociatedFunctionalBlockIds.Count > 0)
                     || e.UseCase is UseCaseSetManualChoiceController || e.UseCase is UseCaseSetMotorStarterManualChoiceController)
                 {
                     Session.IsCurrentProjectModified = true;

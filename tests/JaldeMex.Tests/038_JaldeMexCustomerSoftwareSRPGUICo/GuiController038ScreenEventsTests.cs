@@ -582,6 +582,38 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Contains(visuals, v => v.BusinessComponent.BusinessIdentifier == motor && v.VisualMotorStarterChangedType == VisualMotorStarterTypes.StarDelta);
         }
 
+        /// <summary>
+        /// Circuits copied in one project and pasted after New or Open: 063 empties its clipboard with the project it
+        /// leaves (first commit), so the paste adds nothing and leaves the new or opened project unmodified.
+        /// </summary>
+        [Fact]
+        public void PasteAfterNewOrOpen_AddsNothingAndLeavesTheProjectUnmodified()
+        {
+            // A busbar: the open of a breaker or cable rebuilds its choice through Windows Forms' cursor.
+            FunctionalBlock busbar = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            Assert.True(Session.SaveCurrentProject(file));
+            try
+            {
+                this.Copy(busbar);
+                Assert.True(Session.NewProject());
+                Assert.True(this.controller.PasteCopiedCircuits());
+                Assert.Empty(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks);
+                Assert.False(Session.IsCurrentProjectModified);
+
+                Assert.True(Session.OpenProject(file));
+                this.Copy(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Single());
+                Assert.True(Session.OpenProject(file));
+                Assert.True(this.controller.PasteCopiedCircuits());
+                Assert.Single(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks);
+                Assert.False(Session.IsCurrentProjectModified);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void OperatingModesWindow_AddsSelectsAndRemovesModesThroughTheKernel()
         {

@@ -507,6 +507,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private void SwitchedBlockRestored(object sender, JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events.FunctionalBlockEventArgs e)
         {
             this.switchedBlock = e.FunctionalBlock.Id;
+            // The old block is removed, as by a delete: the links recorded before would be replayed on it.
+            this.ClearUndoHistory();
             this.PublishRemoveComponentEvent(this.switchedComponents);
             this.PublishAddComponentEvent(new[] { e.FunctionalBlock });
         }

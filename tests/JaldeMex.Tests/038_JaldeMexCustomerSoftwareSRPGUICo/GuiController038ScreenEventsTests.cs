@@ -925,6 +925,25 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Null(input.ConnectedConnection);
         }
 
+        /// <summary>
+        /// A circuit whose breaker or cable the grid changes, or whose start-up the starter wizard changes, comes back
+        /// in a rebuilt block: as after a delete, the links recorded before it are not replayed on the removed block
+        /// (the first Undo changed nothing and marked the project modified, the next took away the source's link).
+        /// </summary>
+        [Fact]
+        public void Undo_AfterACircuitsBlockIsRebuiltTakesNothingBack()
+        {
+            FunctionalBlock source = this.AddCircuit(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType);
+            LoadBlock heater = this.AddBusbarAndLoad(source, FunctionalBlockTypeEnumeration.CBBtsPassiveLoadBlockType);
+            heater.InnerSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+            Session.IsCurrentProjectModified = false;
+
+            Assert.False(this.controller.Undo());
+            Assert.False(this.controller.Undo());
+            Assert.False(Session.IsCurrentProjectModified);
+            Assert.Equal(8, Session.CurrentKernelProject.CurrentElectricalNetwork.Connections.Count);
+        }
+
         [Fact]
         public void DeleteKey_ASwitchboardSelectedOnTheDiagramTakesItsBusbarWithIt()
         {

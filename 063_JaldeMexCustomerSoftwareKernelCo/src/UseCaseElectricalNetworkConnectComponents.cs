@@ -58,7 +58,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         if (distributionBlockConnect != null && distributionBlockConnect.DistributionItem is NetBusbar
                             && (sourceBlockConnect != null || interconnectionBlockConnect != null))
                         {
-                            if (CheckPossibleMutualisationOnBusbarConnection(distributionBlockConnect, fromFunctionalBlockToConnect) == false)
+                            if (CheckPossibleMutualisationOnBusbarConnection(distributionBlockConnect, _connectionInformation.UpstreamFunctionalBlock) == false)
                             {
                                 isConnectionValid = false;
                             }

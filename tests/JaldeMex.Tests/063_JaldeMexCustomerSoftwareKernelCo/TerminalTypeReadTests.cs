@@ -94,8 +94,10 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
-        [Fact]
-        public void ASecondSourceOfTheSameTypeOnABusbarIsOfferedToShareIt()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ASecondSourceOfTheSameTypeOnABusbarIsOfferedToShareIt(bool drawnFromTheBusbar)
         {
             using (var project = new KernelNetworkScope())
             {
@@ -117,7 +119,10 @@ namespace JaldeMex.Tests.KernelController063
                 MessagesNotifier.Instance.MessagesAdded += answer;
                 try
                 {
-                    Assert.True(project.Connect(second, busbar));
+                    // A link drawn from the busbar to the source reaches the kernel in that order (its source was the busbar).
+                    Assert.True(drawnFromTheBusbar
+                        ? ((UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents)).LaunchUseCase(busbar, TerminalType.Input, second, TerminalType.Output)
+                        : project.Connect(second, busbar));
                 }
                 finally
                 {

@@ -108,6 +108,31 @@ namespace JaldeMex.Tests.KernelController063
             }
         }
 
+        /// <summary>
+        /// An interconnection whose cable or breaker the grid changes becomes a block the palette does not offer; copied,
+        /// it is pasted as it is (063 built none of these types: the paste threw NotImplementedException).
+        /// </summary>
+        [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType, "Busway", FunctionalBlockTypeEnumeration.FuseBtsInterconnexionBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerCBInterconnexionBlockType, "Busway", FunctionalBlockTypeEnumeration.CBBtsLvlvTransformerCBInterconnexionBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType, "Fuse", FunctionalBlockTypeEnumeration.FuseInterconnexionBlockType)]
+        public void AnInterconnectionChangedInTheGridIsPastedAsItIs(FunctionalBlockTypeEnumeration type, string choice, FunctionalBlockTypeEnumeration changed)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock feeder = project.Add(type);
+                Assert.True(project.Connect(project.SourceBusbarAndLoad()[1], feeder));
+                ElectricalNetworkComponent changing = choice == "Busway" ? (ElectricalNetworkComponent)feeder.ElectricalComponents.Values.OfType<NetCable>().First() : feeder.ElectricalComponents.Values.OfType<NetCircuitBreaker>().First();
+                changing.ElectricalComponent.ComponentChangeChoice.DisplayedValue = choice;
+                feeder = project.Network.FunctionalBlocks[feeder.Id];
+                Assert.Equal(changed, feeder.BlockType);
+
+                UseCasePaste paste = project.Copy(feeder);
+                Assert.True(paste.Paste());
+                Assert.Equal(changed, project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[feeder.Id]].BlockType);
+            }
+        }
+
         [Fact]
         public void AOnePhaseLoadsBreakerMadeAFuseStaysOnItsPhase()
         {

@@ -163,8 +163,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology {
 			                                                                      phase1Phase3VoltageDrop,
 			                                                                      phase2Phase3VoltageDrop,
 			                                                                      allPhasesvoltageDrop, Ur );
-			voltageDrop.PhaseImpedance = new ComplexImpedance(BtsImpedance.Rb0Ph, BtsImpedance.XbPh);
-			voltageDrop.NeutralImpedance = new ComplexImpedance(BtsImpedance.Rb0PhN, BtsImpedance.XbPhN);
+			// The busway's impedances over its length (the catalogue's are per metre), as a cable hands its own.
+			voltageDrop.PhaseImpedance = new ComplexImpedance(BtsImpedance.Rb0Ph * Bts.Length.Value, BtsImpedance.XbPh * Bts.Length.Value);
+			voltageDrop.NeutralImpedance = new ComplexImpedance(BtsImpedance.Rb0PhN * Bts.Length.Value, BtsImpedance.XbPhN * Bts.Length.Value);
 			return voltageDrop;
 		}
 	}

@@ -119,6 +119,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                 }
             }
 
+            // A transformer also takes the main one's alternate result, which a change hands on below, so that the
+            // Ukr, Pr, Uit0 and no-load voltage it took are kept from its choice.
+            PowerTransformer transformer = synchronizedElectricalComponent as PowerTransformer;
+            PowerTransformer mainTransformer = this.mainSynchronizedElectricalComponent as PowerTransformer;
+            if (transformer != null && transformer.IsAlternateResult != mainTransformer.IsAlternateResult)
+            {
+                transformer.WriteIsAlternateResult(mainTransformer.IsAlternateResult);
+            }
+
             //// Add electrical transformer technical and calculation mode event
             IPreviewValueChanging previewValueChangingGroup = 
                 synchronizedElectricalComponent as IPreviewValueChanging;

@@ -701,8 +701,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             return;
                         }
                     }
-                    // specific behavior for input when switchgear < Isize
-                    if (sourceElectricalProperty.PropertyKey == "EC.SWG.ATT.ISizePhaseUser"
+                    // specific behavior for input when switchgear < Isize (the user current has no maximum, 0, unless one is set)
+                    if (sourceElectricalProperty.PropertyKey == "EC.SWG.ATT.ISizePhaseUser" && ((DoubleElectricalProperty)destinationElectricalProperty).Maximum > 0
                         && Convert.ToDouble(sourceElectricalProperty.PropertyValue, CultureInfo.InvariantCulture) >= ((DoubleElectricalProperty)destinationElectricalProperty).Maximum)
                     {
                         return;

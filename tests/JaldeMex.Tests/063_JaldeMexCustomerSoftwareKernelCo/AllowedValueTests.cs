@@ -81,6 +81,27 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Fact]
+        public void APastedFuseCircuitKeepsTheUserCurrentLockedOnItsFuse()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType);
+                Func<FunctionalBlock, FuseCombinationUnit> fuse = b => b.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ElectricalComponent;
+                Assert.True(((UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyFuseCombinationUnit)).LaunchUseCase(fuse(blocks[2]), fuse(blocks[2]).ISizePhaseUser, 32.0, "32"));
+                Assert.True(((UseCaseChangePropertyLocked)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyLocked)).LaunchUseCase(fuse(blocks[2]).ISizePhaseUser, true));
+                UseCasePaste paste = project.Copy(blocks[2]);
+
+                // The twin pasted on the same busbar carries its original's 32 A, locked (the paste compared it with a
+                // maximum that the user current has none of, 0, and dropped it and its lock: the twin read 3.73 A, free).
+                Assert.True(paste.Paste());
+                FunctionalBlock pasted = project.Network.FunctionalBlocks[paste.AssociatedFunctionalBlockIds[blocks[2].Id]];
+                Assert.True(project.Connect(blocks[1], pasted));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Assert.Equal(new object[] { 32.0, true }, new object[] { fuse(pasted).ISizePhaseUser.Value, fuse(pasted).ISizePhaseUser.IsLocked });
+            }
+        }
+
+        [Fact]
         public void AMotorCopiedWithItsBusbarBeforeAnyCalculationPastesConnected()
         {
             using (var project = new KernelNetworkScope())

@@ -220,15 +220,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                     // For example, per-phase 10, 12 and 8 kvar give 12 * 3 = 36
                                     // kvar.
                                     double maximumReactivePowerDemandInAbsoluteValue = Math.Max(Math.Max(exploitationNetBusbar.ThreePhaseElectricalPowerDemand.ElectricalPowerPhase1.ReactivePower, exploitationNetBusbar.ThreePhaseElectricalPowerDemand.ElectricalPowerPhase2.ReactivePower), exploitationNetBusbar.ThreePhaseElectricalPowerDemand.ElectricalPowerPhase3.ReactivePower) * 3;
-                                    // Compensation is needed only when phase 1's cos phi is below
+                                    // Compensation is needed only when the most loaded phase's cos phi is below
                                     // the target and the scaled reactive demand also exceeds the
-                                    // threshold. The message reports phase 1's cos phi in the unit
+                                    // threshold. The message reports that cos phi in the unit
                                     // of the rated cos phi.
-                                    if ((exploitationNetBusbar.ThreePhaseElectricalPowerDemand.ElectricalPowerPhase1.CosPhi < busbar.TargetCosPhi.Value) &&
+                                    if ((exploitationNetBusbar.ThreePhaseElectricalPowerDemand.MaxPhases().CosPhi < busbar.TargetCosPhi.Value) &&
                                         (maximumReactivePowerDemandInAbsoluteValue > busbar.ReactivePowerForCompensationThreshold.Value))
                                     {
                                         IMessageLocalizer localizer = ElectricalNetworkCalculationResources.Instance.Dictionary;
-                                        SizingMessage notifyingMessage = new SizingMessage(electricalNetworkComponent.Id, Guid.Empty, "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar", localizer, ElectricalPropertyBuilder.Build(exploitationNetBusbar.ThreePhaseElectricalPowerDemand.ElectricalPowerPhase1.CosPhi, busbar.CosPhiRated.Power10Ratio, busbar.CosPhiRated.MksaUnit), busbar.TargetCosPhi, electricalNetworkComponent.Name);
+                                        SizingMessage notifyingMessage = new SizingMessage(electricalNetworkComponent.Id, Guid.Empty, "CRTL.NetworkSizing.Warning.CompensationNeededOnBusbar", localizer, ElectricalPropertyBuilder.Build(exploitationNetBusbar.ThreePhaseElectricalPowerDemand.MaxPhases().CosPhi, busbar.CosPhiRated.Power10Ratio, busbar.CosPhiRated.MksaUnit), busbar.TargetCosPhi, electricalNetworkComponent.Name);
                                         MessagesNotifier.Instance.Notify(MessageBehavior.Log, notifyingMessage);
 
                                         // One message per busbar is enough, so scanning stops at

@@ -160,8 +160,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 		/// <returns>Number of feeders</returns>
 		public int ReadFeederNumber()
 		{
-			// Only Output terminals count as feeders; input terminals are excluded.
-			return AllTerminals.Values.Count(t => t.Type == TerminalType.Output);
+			// Only Output terminals with a tap-off linked count as feeders; input terminals and the free
+			// output a removed link leaves are excluded.
+			return AllTerminals.Values.Count(t => t.Type == TerminalType.Output && t.ConnectedConnection != null);
 		}
 
 		/// <summary>

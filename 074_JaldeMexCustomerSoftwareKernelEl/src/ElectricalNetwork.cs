@@ -1115,15 +1115,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
         private void StartPropagationAfterConnexion(TerminalDictionary theTerminalDictionary)
         {
-            StartVoltagePropagationAfterConnection(theTerminalDictionary);
-
-
             // When a surge arrester was just connected below a distribution, connection-time
             // polarity propagation is skipped.
             if (IsPolaritySurgeArresterValid == false)
             {
                 StartPolarityPropagationAfterConnection(theTerminalDictionary);
             }
+
+            StartVoltagePropagationAfterConnection(theTerminalDictionary);
 
 
             foreach (Guid exploitationModeId in exploitationModeDictionaryProperty.Keys)

@@ -72,6 +72,25 @@ namespace JaldeMex.Tests.ElectricalTopology
         }
 
         [Fact]
+        public void ASourceConnectedLastToABoardAlreadyLoadedCarriesItsDemandOnItsThreePhases()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var source = (SourceBlock)project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock board = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                Assert.True(project.Connect(board, load) && project.Connect(source, board));
+
+                // Built bottom-up, the source's cable and transformer took the board's 36.08 A a phase through the unconnected block's Ph1 connections (108.25 A on phase 1), as built top-down they do not.
+                Func<ElectricalNetworkComponent, double[]> currents = c => { var e = c.ExploitationElectricalComponentDictionary.Values.Single(); return new[] { e.CurrentDemand1.Value, e.CurrentDemand2.Value, e.CurrentDemand3.Value }; };
+                double[] demand = currents(board.ElectricalComponents.Values.OfType<NetBusbar>().Single());
+                Assert.Equal(demand, currents(source.TransformerItem));
+                Assert.Equal(demand, currents(source.ElectricalComponents.Values.OfType<NetCable>().Single()));
+            }
+        }
+
+        [Fact]
         public void AnInterconnectionsFusesTurnedToBreakersInThePropertyGridBecomeFusesAgain()
         {
             using (var project = new KernelNetworkScope())

@@ -1,4 +1,5 @@
 using System;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
@@ -33,10 +34,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation.Calculat
         }
 
         /// <summary>
-        /// The phase sizing current: the largest demand over the operating modes, with Ku.
+        /// The phase sizing current: the user current locked on the switchgear (ISizePhaseUser,
+        /// which 074 keeps at the computed current while it is free), else the largest demand over
+        /// the operating modes, with Ku.
         /// </summary>
         public static double GetSizingPhaseCurrent(ElectricalNetworkComponent component)
         {
+            Switchgear switchgear = component.ElectricalComponent as Switchgear;
+            if (switchgear != null && switchgear.ISizePhaseUser.IsLocked)
+            {
+                return switchgear.ISizePhaseUser.Value;
+            }
             return component.CurrentMaxDemandWithKu;
         }
 

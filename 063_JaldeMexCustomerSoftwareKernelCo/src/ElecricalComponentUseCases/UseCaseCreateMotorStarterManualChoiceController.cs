@@ -164,6 +164,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             // These wishes drive the database lookup in CheckPreconditions. If they are null, that
             // lookup is skipped.
             this.MotorStarterResultingWishes = MotorLoadBlock.CreateWishesFromFunctionalBlock(motorLoadBlock);
+            // A motor not yet connected has no Vr: the lookup takes the launch voltage, as the wizard's screen does.
+            if (this.MotorStarterResultingWishes != null && this.MotorStarterResultingWishes.Vr <= 0)
+            {
+                this.MotorStarterResultingWishes.Vr = this.MotorStarterResultingWishes.MotorStarterWizardLaunchVr;
+            }
 
             // run the use case
             return base.LaunchUseCase(new object[] { motorLoadBlock });

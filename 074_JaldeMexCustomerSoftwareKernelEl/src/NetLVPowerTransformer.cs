@@ -12,6 +12,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Exceptions;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.Mathematics;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
@@ -321,6 +322,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         // toward zero. For example, 400.7 becomes 400. The comparison above uses
                         // the same cast, so a fractional part alone never triggers a write.
                         this.ElectricalComponent.VrInput.Value = (int)theTerminal.Vr;
+
+                        // The primary current follows the new input voltage: the demand already passed up is handed on again.
+                        foreach (Guid exploitationModeId in new List<Guid>(this.ExploitationElectricalComponentDictionary.Keys))
+                        {
+                            Propagate.DoPropagateToOppositeConnectedTerminal(OwnerElectricalNetwork, exploitationModeId, PropagationTypeEnumeration.PowerDemandPropagation, this.DoPropagatePowerDemand(exploitationModeId, false));
+                        }
                     }
                 }
                 else if (this.SecondTerminal.Id == theTerminal.Id)

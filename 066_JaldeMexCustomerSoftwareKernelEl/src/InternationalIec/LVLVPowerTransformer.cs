@@ -108,6 +108,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
             Sr.ValueChanging += CalculateIrFromSVOutputNoLoad;
             VrOutputNoLoad.ValueChanging += CalculateIrFromSVOutputNoLoad;
             Polarity.ValueChanging += CalculateIrFromSVOutputNoLoad;
+            VrInput.ValueChanging += CalculateIrFromSVOutputNoLoad;
             SystemEarthingArrangement.ValueChanged += SystemEarthingArrangement_ValueChanged;
             // Both handlers run on every earthing change; only the autotransformer case copies the
             // earthing to the primary side.

@@ -128,6 +128,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                 transformer.WriteIsAlternateResult(mainTransformer.IsAlternateResult);
             }
 
+            // A cable also takes the main one's method of installation, which a change hands on below, so that it is
+            // sized on the installation chosen before the join.
+            Cable cable = synchronizedElectricalComponent as Cable;
+            Cable mainCable = this.mainSynchronizedElectricalComponent as Cable;
+            if (cable != null && cable != mainCable)
+            {
+                mainCable.MethodOfInstallation.CopyTo(cable.MethodOfInstallation);
+            }
+
             //// Add electrical transformer technical and calculation mode event
             IPreviewValueChanging previewValueChangingGroup = 
                 synchronizedElectricalComponent as IPreviewValueChanging;

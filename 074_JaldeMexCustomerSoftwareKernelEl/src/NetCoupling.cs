@@ -357,6 +357,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                                 hasChange = true;
                             }
 
+                            // The terminal carries its busbar's count, as a busbar's own demand pass writes it.
+                            int count = t.OwnerComponent.ExploitationElectricalComponentDictionary[guid].ComponentCount.Value;
+                            if (xeTerminal.ComponentCount != count)
+                            {
+                                xeTerminal.ComponentCount = count;
+                                hasChange = true;
+                            }
+
                             // Only terminals whose values were written are returned, so callers
                             // can limit further propagation to them.
                             if (hasChange)

@@ -540,6 +540,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 if (this.ChooseCurrentSolution != null && !this.DisplayedResult.IsManualOrAlternateChoice && isDifferentAndR2)
                 {
                     this.ChooseCurrentSolution(this.ElectricalComponent);
+
+                    // The inputs' demand follows the solution chosen: the demand already passed up is handed on again.
+                    foreach (Guid exploitationModeId in new List<Guid>(this.ExploitationElectricalComponentDictionary.Keys))
+                    {
+                        Propagate.DoPropagateToOppositeConnectedTerminal(OwnerElectricalNetwork, exploitationModeId, PropagationTypeEnumeration.PowerDemandPropagation, this.PropagateComponentPowerToTerminals(exploitationModeId, this.ExploitationElectricalComponentDictionary[exploitationModeId]));
+                    }
                 }
             }
             return propagatedTerminals;

@@ -1173,6 +1173,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             foreach (var couplable in couplables.Values)
             {
+                // A busbar with no input yet (its source connected last) takes the polarity too, as it would through its input.
+                if (!couplable.AllTerminals.Values.Any(t => t.Type == TerminalType.Input))
+                {
+                    ((ElectricalNetworkComponent)couplable).ElectricalComponent.Polarity.Value = newPolarity.ToString();
+                }
+
                 foreach (var terminal in couplable.AllTerminals.Values)
                 {
                     if (terminal.Type == TerminalType.Input)

@@ -40,5 +40,30 @@ namespace JaldeMex.Tests.ElectricalTopology
                     c => Assert.Equal(1, c.ElectricalComponent.ComponentCount.Value));
             }
         }
+
+        [Fact]
+        public void AnUnloadedBoardCoupledToALoadedOneTakesTheCouplingsPolarityAndTakesItsSourceLast()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+                FunctionalBlock standbyBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
+                Guid mode = project.Network.ExploitationModeDictionary.Keys.Single();
+                Guid standby = project.DuplicateMode(mode);
+                ((IExploitationModeSwitch)generator.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ExploitationElectricalComponentDictionary[mode]).IsClosed.Value = false;
+                ((IExploitationModeSwitch)utility.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Last().ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
+                Assert.True(project.Connect(standbyBusbar, project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)));
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(connect.LaunchUseCase(main, TerminalType.Output, coupler, TerminalType.Coupler) && connect.LaunchUseCase(coupler, TerminalType.Coupler, standbyBusbar, TerminalType.Output));
+                Assert.True(project.Connect(generator, standbyBusbar));
+
+                // Built top-down the board takes the coupling's 3P+N; it kept the one phase read of the coupler it met first, which refused its transformer.
+                Assert.Equal("ThreePhasesNeutral", main.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.Value);
+                Assert.True(project.Connect(utility, main));
+            }
+        }
     }
 }

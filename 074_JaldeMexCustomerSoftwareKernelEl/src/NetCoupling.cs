@@ -357,6 +357,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                                 hasChange = true;
                             }
 
+                            // The terminal carries its busbar's count, as a busbar's own demand pass writes it.
+                            int count = t.OwnerComponent.ExploitationElectricalComponentDictionary[guid].ComponentCount.Value;
+                            if (xeTerminal.ComponentCount != count)
+                            {
+                                xeTerminal.ComponentCount = count;
+                                hasChange = true;
+                            }
+
                             // Only terminals whose values were written are returned, so callers
                             // can limit further propagation to them.
                             if (hasChange)
@@ -1165,6 +1173,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             foreach (var couplable in couplables.Values)
             {
+                // A busbar with no input yet (its source connected last) takes the polarity too, as it would through its input.
+                if (!couplable.AllTerminals.Values.Any(t => t.Type == TerminalType.Input))
+                {
+                    ((ElectricalNetworkComponent)couplable).ElectricalComponent.Polarity.Value = newPolarity.ToString();
+                }
+
                 foreach (var terminal in couplable.AllTerminals.Values)
                 {
                     if (terminal.Type == TerminalType.Input)

@@ -148,6 +148,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 					return new SwitchManualChoiceController(_solutionCollection);
 					
 				case ElectricalNetworkComponentTypeEnumeration.NetBts:
+				case ElectricalNetworkComponentTypeEnumeration.NetBtsDistribution:
+				case ElectricalNetworkComponentTypeEnumeration.NetBtsLighting:
 				case ElectricalNetworkComponentTypeEnumeration.BtsHV:
 					// A Bts item whose component is not a Bts leaves the switch and ends in
 					// NotSupportedException below.

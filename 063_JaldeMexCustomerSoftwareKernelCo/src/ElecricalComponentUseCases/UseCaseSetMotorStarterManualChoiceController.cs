@@ -126,7 +126,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                 lSwitchGear.HasSoftStarter.ChangePropertyDelegateToCall(
                                     lSwitchGear, lSwitchGear.HasSoftStarter, true, Boolean.TrueString);
                             }
-                            else if (lSwitchGear.HasSoftStarter.Value)
+                            else if (lSwitchGear.HasSoftStarter.Value && lMotor.StartupTypeOf.Value != MotorBlockStartUpTypeOf.SoftStarter.ToString())
                             {
                                  lSwitchGear.HasSoftStarter.ChangePropertyDelegateToCall(
                                     lSwitchGear, lSwitchGear.HasSoftStarter, false, Boolean.FalseString);

@@ -409,6 +409,22 @@ namespace JaldeMex.Tests.KernelController063
         /// A fuse motor fed from an MV source's busbar, its power and start-up chosen in the wizard as the motor's starter
         /// command opens it (its start-ups are the catalogue's for the fuse motor's power).
         /// </summary>
+        [Fact]
+        public void ASoftStartedMotorsWizardConfirmedAgainKeepsItsSoftStarter()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                MotorLoadBlock motor = FuseMotorStartedBy(project, MotorBlockStartUpTypeOf.SoftStarter, 90000);
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+
+                // Confirmed as it opens (soft starter, 90 kW), the wizard leaves the fuse unit its soft starter, the entry that the
+                // grid shows and 075's export reads (each second confirmation took it away while the start-up stayed soft, at 3.5 Ir).
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, create.CreatedManualChoiceController));
+                Assert.True(((Switchgear)motor.SwitchgearItem.ElectricalComponent).HasSoftStarter.Value);
+            }
+        }
+
         private static MotorLoadBlock FuseMotorStartedBy(KernelNetworkScope project, MotorBlockStartUpTypeOf startUp, double pmr)
         {
             FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);

@@ -7,14 +7,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {
     /// <summary>
     /// Voltage drop of a distribution busbar trunking whose loads are spread evenly along it: the
-    /// drop is weighted by the distribution factor kc (0.5 unless a factor is given) and halved
-    /// when the trunking is supplied at its centre.
+    /// drop is weighted by the distribution factor kc (the busway's Kc over its tap-offs, as its
+    /// sizing takes it, unless a factor is given) and halved when the trunking is supplied at its centre.
     /// </summary>
     public class NetBtsDistributionVoltageDropCalculator : BaseBtsVoltageDropCalculator
     {
         protected virtual double DefaultDistributionFactor
         {
-            get { return 0.5; }
+            get { NetBtsDistribution distribution = this.Netbts as NetBtsDistribution; return distribution != null && distribution.ReadFeederNumber() > 0 ? distribution.CalculateKc() : 0.5; }
         }
 
         protected override BtsVoltageDropCalculator CreateSpecificVoltageDropCalculator()

@@ -687,11 +687,11 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(current, mode.CurrentDemand1.Value, 6);
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
-                // Fed from its upstream end with its loads spread evenly (kc 0.5), 100 m of BarA160 (R 0.62, X 0.11 mOhm/m
-                // hot) drops 0.5 x sqrt(3) x I x L x (R cos phi + X sin phi) / 400 V = 0.7025 %, between phases as between a
-                // phase and the neutral (balanced: no neutral current). The phase-neutral drop took no kc: 1.405 %.
+                // Fed from its upstream end with its 4 tap-offs spread evenly (kc (4 + 1) / 8, as its sizing takes it; it
+                // took 0.5), 100 m of BarA160 (R 0.62, X 0.11 mOhm/m hot) drops kc x sqrt(3) x I x L x (R cos phi + X sin phi)
+                // / 400 V = 0.878 %, between phases as between a phase and the neutral (balanced: no neutral current).
                 Assert.Equal("BarA160", ((BtsSolution)busway.DistributionItem.SizingResult.CurrentSolution).Designation);
-                double drop = Math.Round(0.5 * Math.Sqrt(3) * current * 100 * (0.00062 * 0.8 + 0.00011 * 0.6) / 400 * 100, 6);
+                double drop = Math.Round(0.625 * Math.Sqrt(3) * current * 100 * (0.00062 * 0.8 + 0.00011 * 0.6) / 400 * 100, 6);
                 var calculated = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == busway.DistributionItem);
                 var total = calculated.ExploitationComponentCalculationDictionary.Values.Single().TotalVoltageDrop;
                 Assert.Equal(new[] { drop, drop }, new[] { total.ThreePhasedVoltageDrop, total.Phase1NeutralVoltageDrop }.Select(d => Math.Round(d, 6)));

@@ -407,6 +407,31 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         }
 
         /// <summary>
+        /// A busway distribution's feeders distribution is an entry row of the grid and the tree (neither listed it, so a
+        /// double-fed busway, which 074 gives no drop of its own, was out of reach): typed in the row, the busway drops 0 %.
+        /// </summary>
+        [Fact]
+        public void ABuswaysFeedersDistribution_IsARowOfTheGridAndTheTree_AndDoubleFeedingTypedInItTakesItsDrop()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType)[2];
+                var busway = (DistributionBlock)project.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(busbar, busway) && project.Connect(busway, load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "10000";
+                ((Bts)busway.DistributionItem.ElectricalComponent).Length.DisplayedValue = "100";
+                var row = new ElectricalPropertyData("FeedersDistribution", "Entry", "Component", null, null, null);
+                ((ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(busway.DistributionItem, row, project.Network.ExploitationModeDictionary.MainExploitationMode.Id)).DisplayedValue = "Double feeding";
+
+                Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter => Assert.Equal("Double feeding", Rows(presenter, busway.DistributionItem, project)["Component.FeedersDistribution"]));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var calculated = project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.Single(c => c.DesignElectricalNetworkComponent == busway.DistributionItem);
+                Assert.Equal(0, calculated.ExploitationComponentCalculationDictionary.Values.Single().TotalVoltageDrop.ThreePhasedVoltageDrop);
+            }
+        }
+
+        /// <summary>
         /// A cable's phase and PE conductor materials are entry rows of the grid and the tree (neither file listed them, so
         /// aluminium was out of reach but through a manual choice): aluminium typed in the row is sized on B-52-13 (16 mm², 83 A).
         /// </summary>

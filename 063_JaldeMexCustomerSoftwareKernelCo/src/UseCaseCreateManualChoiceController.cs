@@ -203,6 +203,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 case ElectricalNetworkComponentTypeEnumeration.NetMVProtection:
                     return new MVProtectionManualChoiceController(_solutionCollection);
 
+                case ElectricalNetworkComponentTypeEnumeration.NetSurgeArrester:
                 case ElectricalNetworkComponentTypeEnumeration.MVSurgeArrester:
                     return new SurgeArresterManualChoiceController(_solutionCollection);
 

@@ -501,10 +501,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
         {
             switch (polarityEnumeration)
             {
+                // The catalogue's arresters (072) and the arrester itself carry the names beside this version's.
+                case PolarityEnumeration.OnePhase:
                 case PolarityEnumeration.OneP: return "1P";
+                case PolarityEnumeration.OnePhaseNeutral:
                 case PolarityEnumeration.OnePlusN: return "1P+N";
+                case PolarityEnumeration.ThreePhases:
+                case PolarityEnumeration.ThreePhase:
                 case PolarityEnumeration.ThreeP: return "3P";
+                case PolarityEnumeration.ThreePhasesNeutral:
+                case PolarityEnumeration.ThreePhaseNeutral:
                 case PolarityEnumeration.TPlusN: return "3P+N";
+                case PolarityEnumeration.TwoPhases:
                 case PolarityEnumeration.TwoP: return "2P";
                 default: return String.Empty;
             }

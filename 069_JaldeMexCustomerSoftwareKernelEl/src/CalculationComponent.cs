@@ -1377,7 +1377,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         private void CheckVoltageDropIsCorrectForLoads(NetLoad netLoad, Dictionary<Guid, VoltageDropValues> voltageDropValues)
         {
             AbstractLoad loadAsAbstractLoad = netLoad.ElectricalLoadItem;
-            PhaseConnectionEnumeration phaseConnection = PhaseConnectionFinder.GetPhaseConnectionValue(netLoad.OwnerFunctionalBlock);
+            // Read on the phase the circuit stands on (this component's, under which its drops are written): below a one-phase board its own connection reads Ph1.
+            PhaseConnectionEnumeration phaseConnection = this.PhaseConnection;
 
             List<string> exploitationModeForMaximumStandardThreshold = new List<string>();
 

@@ -83,5 +83,35 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(2 + own, component.MaximumTotalVoltageDrop, 6);
             }
         }
+
+        [Fact]
+        public void ALoadOnAOnePhaseSubBoardOnPhase3ReadsItsDropOnPhase3()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableFuseInterconnexionBlockType);
+                FunctionalBlock sub = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(blocks[2], sub) && project.Connect(sub, load));
+                var component = (AbstractLoad)load.LoadItem.ElectricalComponent;
+                component.Polarity.DisplayedValue = "1P+N";
+                component.Pr.DisplayedValue = "5000";
+                load.ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "50";
+                blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent.Length.DisplayedValue = "30";
+                sub.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.Polarity.DisplayedValue = "1P+N";
+                blocks[2].FirstInputTerminal.ConnectedConnection.PhaseConnection.DisplayedValue = "Ph3";
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                // The load's own connection, below the one-phase sub-board, reads Ph1; its circuit stands on the main
+                // board's Ph3, where 069 writes its drops: its drop (read on Ph1, 0.28 %, the main board's alone) is Ph3's.
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController;
+                var atLoad = calculation.NetworkComponentCalculationDictionary.Values.Single(x => x.DesignElectricalNetworkComponent == load.LoadItem);
+                Assert.Equal(PhaseConnectionEnumeration.Ph3, atLoad.PhaseConnection);
+                double phase3 = atLoad.ExploitationComponentCalculationDictionary.Values.Single().TotalVoltageDrop.Phase3NeutralVoltageDrop;
+                Assert.InRange(phase3, 3, 10);
+                Assert.Equal(phase3, component.MaximumTotalVoltageDrop, 6);
+                Assert.Equal(phase3, ((ExploitationNetLoad)load.LoadItem.ExploitationElectricalComponentDictionary.Values.Single()).TotalVoltageDrop, 6);
+            }
+        }
     }
 }

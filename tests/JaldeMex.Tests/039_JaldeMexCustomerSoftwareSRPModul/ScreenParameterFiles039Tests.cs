@@ -1161,5 +1161,50 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal(3000 / (230.94 * 0.8), demand.CurrentPhase3 - loads.Where(load => load != loads[0] && load.FirstInputTerminal.ConnectedConnection.PhaseConnection.Value == "Ph3").Sum(load => ((AbstractLoad)load.LoadItem.ElectricalComponent).Ir.Value), 1);
             }
         }
+        /// <summary>
+        /// The entries 063's first-commit change use cases take by their key and that no file listed are entry rows of the
+        /// grid and the tree, with their labels: an LV supply's equipotential bonding, a busbar's polarity and its equipotential
+        /// bonding (free once its supply is bonded), a cable's live conductor type and largest cross-section, a breaker's standard, user current and cascading
+        /// wish, a fuse's user current and a switch's residual current protection; typed in a row, each reaches its component.
+        /// </summary>
+        [Fact]
+        public void TheEntriesTheChangeUseCasesTake_AreRowsOfTheGridAndTheTree_AndTypedThereReachTheComponents()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var supply = blocks[0].ElectricalComponents.Values.Single(c => c.ElectricalComponent is LVNetworkFeeder);
+                var busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
+                var cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var breaker = project.Add(FunctionalBlockTypeEnumeration.CBCableSocketLoadBlockType).ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+                var @switch = project.Add(FunctionalBlockTypeEnumeration.FuseCableSwitchInterconnexionBlockType).ElectricalComponents.Values.Single(c => c.ElectricalComponent is Switch);
+                var typed = new (ElectricalNetworkComponent Item, string Name, string Value)[]
+                {
+                    (supply, "IsEquipotentialBonding", "True"), (busbar, "Polarity", null), (busbar, "EquipotentialBoundingTypeOf", "None"),
+                    (cable, "LiveConductorType", "Single-core cables"), (cable, "CsaMaxRequested", null), (breaker, "StandardTypeOf", "Household or similar"),
+                    (breaker, "ISizePhaseUser", "32"), (breaker, "IsFiliationAsked", "True"), (fuse, "ISizePhaseUser", "25"), (@switch, "HasRcd", "True"),
+                };
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                foreach (var entry in typed)
+                {
+                    var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(entry.Item, new ElectricalPropertyData(entry.Name, "Entry", "Component", null, null, null), main);
+                    Assert.False(string.IsNullOrEmpty(property.ShortLabel), entry.Name);
+                    if (entry.Value != null)
+                    {
+                        property.DisplayedValue = property is BooleanElectricalProperty ? ((BooleanElectricalProperty)property).LocalizeValue(true) : entry.Value;
+                    }
+
+                    Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                        Assert.Equal(property.DisplayedValue, Rows(presenter, entry.Item, project)["Component." + entry.Name]));
+                }
+
+                Assert.Equal("None", ((Busbar)busbar.ElectricalComponent).EquipotentialBoundingTypeOf.Value.ToString());
+                Assert.True(((LVNetworkFeeder)supply.ElectricalComponent).IsEquipotentialBonding.Value);
+                Assert.Equal("Single_core", ((Cable)cable.ElectricalComponent).LiveConductorType.Value.ToString());
+                var circuitBreaker = (CircuitBreaker)breaker.ElectricalComponent;
+                Assert.Equal(new object[] { "HouseholdOrAnalog", 32.0, true, 25.0, true }, new object[] { circuitBreaker.StandardTypeOf.Value.ToString(), circuitBreaker.ISizePhaseUser.Value, circuitBreaker.IsFiliationAsked.Value, ((Switchgear)fuse.ElectricalComponent).ISizePhaseUser.Value, ((Switchgear)@switch.ElectricalComponent).HasRcd.Value });
+            }
+        }
     }
 }

@@ -1206,5 +1206,38 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 Assert.Equal(new object[] { "HouseholdOrAnalog", 32.0, true, 25.0, true }, new object[] { circuitBreaker.StandardTypeOf.Value.ToString(), circuitBreaker.ISizePhaseUser.Value, circuitBreaker.IsFiliationAsked.Value, ((Switchgear)fuse.ElectricalComponent).ISizePhaseUser.Value, ((Switchgear)@switch.ElectricalComponent).HasRcd.Value });
             }
         }
+        /// <summary>
+        /// The entries 074's default-property links give each cable, busway and fuse from the project's settings, which 069 and
+        /// 067 read per component, are entry rows of the grid and the tree, with their labels: a cable's neutral cross-section,
+        /// sizing current and largest voltage drop, a busway's (link, distribution, lighting) air temperature, sizing current and
+        /// largest voltage drop, and a fuse's sizing alone; no file listed them, so a circuit could not take its own.
+        /// </summary>
+        [Fact]
+        public void TheEntriesTheProjectDefaultsGive_AreRowsOfTheGridAndTheTree_AndTypedThereAreTheComponentsOwn()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
+                var busways = new[] { FunctionalBlockTypeEnumeration.CBBtsInterconnexionBlockType, FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType, FunctionalBlockTypeEnumeration.CBBtsLightingLoadBlockType }
+                    .Select(type => project.Add(type).ElectricalComponents.Values.Single(c => c.ElectricalComponent is Bts)).ToList();
+                var typed = new List<(ElectricalNetworkComponent Item, string Name, string Value)> { (cable, "NeutralPhaseCsaRequested", "Half"), (cable, "SizingCurrentChoice", "In"), (cable, "DeltaUMax", "3"), (fuse, "IsFuseSizedAlone", "True") };
+                typed.AddRange(busways.SelectMany(busway => new[] { (busway, "AmbientTemperatureAir", "45"), (busway, "SizingCurrentChoice", "In"), (busway, "DeltaUMax", "2") }));
+                Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                foreach (var entry in typed)
+                {
+                    var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(entry.Item, new ElectricalPropertyData(entry.Name, "Entry", "Component", null, null, null), main);
+                    Assert.False(string.IsNullOrEmpty(property.ShortLabel), entry.Name);
+                    property.DisplayedValue = property is BooleanElectricalProperty ? ((BooleanElectricalProperty)property).LocalizeValue(true) : entry.Value;
+                    Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
+                        Assert.Equal(property.DisplayedValue, Rows(presenter, entry.Item, project)["Component." + entry.Name]));
+                }
+
+                var sized = (Cable)cable.ElectricalComponent;
+                Assert.Equal(new object[] { "Half", "In", 3.0, true }, new object[] { sized.NeutralPhaseCsaRequested.Value, sized.SizingCurrentChoice.Value, sized.DeltaUMax.Value, ((FuseCombinationUnit)fuse.ElectricalComponent).IsFuseSizedAlone.Value });
+                Assert.All(busways.Select(busway => (Bts)busway.ElectricalComponent), bts => Assert.Equal(new object[] { 45.0, "In", 2.0 }, new object[] { bts.AmbientTemperatureAir.Value, bts.SizingCurrentChoice.Value, bts.DeltaUMax.Value }));
+            }
+        }
     }
 }

@@ -1189,7 +1189,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 foreach (var entry in typed)
                 {
                     var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(entry.Item, new ElectricalPropertyData(entry.Name, "Entry", "Component", null, null, null), main);
-                    Assert.False(string.IsNullOrEmpty(property.ShortLabel), entry.Name);
+                    Assert.False(string.IsNullOrEmpty(property.ShortLabel) || ElectricalPropertyTools.GetElectricalPropertyCellType(property) == ElectricalPropertyCellType.Empty, entry.Name);
                     if (entry.Value != null)
                     {
                         property.DisplayedValue = property is BooleanElectricalProperty ? ((BooleanElectricalProperty)property).LocalizeValue(true) : entry.Value;
@@ -1228,7 +1228,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                 foreach (var entry in typed)
                 {
                     var property = (ElectricalProperty)ElectricalPropertyTools.GetPropertyFromName(entry.Item, new ElectricalPropertyData(entry.Name, "Entry", "Component", null, null, null), main);
-                    Assert.False(string.IsNullOrEmpty(property.ShortLabel), entry.Name);
+                    Assert.False(string.IsNullOrEmpty(property.ShortLabel) || ElectricalPropertyTools.GetElectricalPropertyCellType(property) == ElectricalPropertyCellType.Empty, entry.Name);
                     property.DisplayedValue = property is BooleanElectricalProperty ? ((BooleanElectricalProperty)property).LocalizeValue(true) : entry.Value;
                     Assert.All(new[] { typeof(SE_WPF_ModuleFBGridPresenter), typeof(SE_WPF_ModuleFBtreePresenter) }, presenter =>
                         Assert.Equal(property.DisplayedValue, Rows(presenter, entry.Item, project)["Component." + entry.Name]));

@@ -1210,7 +1210,8 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
         /// The entries 074's default-property links give each cable, busway and fuse from the project's settings, which 069 and
         /// 067 read per component, are entry rows of the grid and the tree, with their labels: a cable's neutral cross-section,
         /// sizing current and largest voltage drop, a busway's (link, distribution, lighting) air temperature, sizing current and
-        /// largest voltage drop, and a fuse's sizing alone; no file listed them, so a circuit could not take its own.
+        /// largest voltage drop, a fuse's sizing alone, and a busbar's target power factor and compensation threshold, against
+        /// which 069 warns of a board to compensate; no file listed them, so a circuit or a board could not take its own.
         /// </summary>
         [Fact]
         public void TheEntriesTheProjectDefaultsGive_AreRowsOfTheGridAndTheTree_AndTypedThereAreTheComponentsOwn()
@@ -1218,11 +1219,12 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                var busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single();
                 var cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
                 var fuse = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
                 var busways = new[] { FunctionalBlockTypeEnumeration.CBBtsInterconnexionBlockType, FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType, FunctionalBlockTypeEnumeration.CBBtsLightingLoadBlockType }
                     .Select(type => project.Add(type).ElectricalComponents.Values.Single(c => c.ElectricalComponent is Bts)).ToList();
-                var typed = new List<(ElectricalNetworkComponent Item, string Name, string Value)> { (cable, "NeutralPhaseCsaRequested", "Half"), (cable, "SizingCurrentChoice", "In"), (cable, "DeltaUMax", "3"), (fuse, "IsFuseSizedAlone", "True") };
+                var typed = new List<(ElectricalNetworkComponent Item, string Name, string Value)> { (cable, "NeutralPhaseCsaRequested", "Half"), (cable, "SizingCurrentChoice", "In"), (cable, "DeltaUMax", "3"), (fuse, "IsFuseSizedAlone", "True"), (busbar, "TargetCosPhi", "0.95"), (busbar, "ReactivePowerForCompensationThreshold", "10000") };
                 typed.AddRange(busways.SelectMany(busway => new[] { (busway, "AmbientTemperatureAir", "45"), (busway, "SizingCurrentChoice", "In"), (busway, "DeltaUMax", "2") }));
                 Guid main = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
                 foreach (var entry in typed)
@@ -1236,6 +1238,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
 
                 var sized = (Cable)cable.ElectricalComponent;
                 Assert.Equal(new object[] { "Half", "In", 3.0, true }, new object[] { sized.NeutralPhaseCsaRequested.Value, sized.SizingCurrentChoice.Value, sized.DeltaUMax.Value, ((FuseCombinationUnit)fuse.ElectricalComponent).IsFuseSizedAlone.Value });
+                Assert.Equal(new[] { 0.95, 10000 }, new[] { ((Busbar)busbar.ElectricalComponent).TargetCosPhi.Value, ((Busbar)busbar.ElectricalComponent).ReactivePowerForCompensationThreshold.Value });
                 Assert.All(busways.Select(busway => (Bts)busway.ElectricalComponent), bts => Assert.Equal(new object[] { 45.0, "In", 2.0 }, new object[] { bts.AmbientTemperatureAir.Value, bts.SizingCurrentChoice.Value, bts.DeltaUMax.Value }));
             }
         }

@@ -266,7 +266,7 @@ INSERT INTO CB2ModContactorsLink VALUES(1,1,1,3,3,16,3,3,25),(2,2,2,3,3,32,3,3,4
 -- Smart (communicating) breaker options and fire-prevention combinations: read by 073's queries, which no job calls
 -- yet; the tables hold the columns those queries name and a key.
 CREATE TABLE CBLink(CBLinkID INT, CBBreakerDesignation TEXT, CBTripUnitDesignation TEXT, GST_ENTR TEXT, GST_ENTR_UNIBI TEXT, GST_ENTR_MOT TEXT, GST_ENTR_BCH TEXT);
-INSERT INTO CBLink VALUES(1,'MiniB16','C16','GEMiniB16C16','GEMiniB16C162P','',''),(2,'MiniB32','C32','GEMiniB32C32','GEMiniB32C322P','',''),(3,'MiniB63','C63','GEMiniB63C63','GEMiniB63C632P','',''),(4,'CaseB100','E100','GECaseB100E100','','',''),(5,'CaseB250','E250','GECaseB250E250','','',''),(6,'CaseB400','E400','GECaseB400E400','','',''),(7,'CaseB630','E630','GECaseB630E630','','',''),(10,'MiniB20','C20','GEMiniB20C20','GEMiniB20C202P','','');
+INSERT INTO CBLink VALUES(1,'MiniB16','C16','GEMiniB16C16','GEMiniB16C162P','',''),(2,'MiniB32','C32','GEMiniB32C32','GEMiniB32C322P','',''),(3,'MiniB63','C63','GEMiniB63C63','GEMiniB63C632P','',''),(4,'CaseB100','E100','GECaseB100E100','','',''),(5,'CaseB250','E250','GECaseB250E250','','',''),(6,'CaseB400','E400','GECaseB400E400','','',''),(7,'CaseB630','E630','GECaseB630E630','','',''),(8,'MiniB32','MA32','GEMiniB32MA32','','',''),(9,'MiniB63','MA63','GEMiniB63MA63','','',''),(10,'MiniB20','C20','GEMiniB20C20','GEMiniB20C202P','','');
 CREATE TABLE SmartCircuitBreakerRangeModuleRule(CBBreakerRangeID INT, SmartificationCategoryID INT, SmartModuleId INT);
 INSERT INTO SmartCircuitBreakerRangeModuleRule VALUES(2,1,1);
 CREATE TABLE SmartModules(SmartModuleId INT, SmartificationCategoryID INT, Designation TEXT);

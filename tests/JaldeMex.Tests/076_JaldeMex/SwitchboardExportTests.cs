@@ -139,5 +139,30 @@ namespace JaldeMex.Tests.ExportRapsodie
                 Assert.Equal(new[] { "ECD_DISJMOTEUR", "ECD_DISJONCTEUR" }, new[] { type(motor), type(load) });
             }
         }
+
+        [Fact]
+        public void ExportElements_WritesTheProductCodeOfAMotorsMagneticOnlyBreaker()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType);
+                // The calculation stops at the breakers' curve geometry (WPF's), after their search; the
+                // results found are then handed on as its next step does.
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var calculation = project.Controller.CurrentProject.NetworkCalculationController;
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                calculation.GetType().GetMethod("UpdateNewSizing", flags).Invoke(calculation, new[] { calculation.GetType().GetField("newElectricalNetworkSolutionProperty", flags).GetValue(calculation) });
+                var exporter = new ExporterRapsodie();
+                NetLVSwitchboard switchboard = exporter.ListElements(project.Controller.CurrentProject).Single();
+
+                exporter.ExportElements(new List<NetLVSwitchboard> { switchboard }, this.folder);
+
+                // The catalogue's product link for the motor breakers' magnetic-only trip units (the catalogue's
+                // breakers and motor starters name it; it lacked the row, so the code was written "Missing").
+                string[][] lines = File.ReadAllLines(Path.Combine(this.folder, switchboard.Name + exporter.RapsodieExt)).Select(l => l.TrimEnd('\r').Split('\t')).ToArray();
+                string id = lines.Single(l => l[2] == "TYPE" && l[3] == "ECD_DISJMOTEUR")[0];
+                Assert.Equal("GEMiniB63MA63", lines.Single(l => l[0] == id && l[2] == "GST_ENTR")[3]);
+            }
+        }
     }
 }

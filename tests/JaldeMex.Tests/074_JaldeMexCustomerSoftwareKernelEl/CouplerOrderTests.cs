@@ -13,20 +13,28 @@ namespace JaldeMex.Tests.ElectricalTopology
     [Collection("RegulationArea")]
     public class CouplerOrderTests
     {
+        /// <summary>A utility and a generator, each with its busbar and a switch coupler, not connected; the generator is off in the first mode, the utility in a second.</summary>
+        private static FunctionalBlock[] UtilityAndGeneratorInTheirOwnModes(KernelNetworkScope project)
+        {
+            FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+            FunctionalBlock main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
+            FunctionalBlock standbyBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
+            Guid mode = project.Network.ExploitationModeDictionary.Keys.Single();
+            Guid standby = project.DuplicateMode(mode);
+            ((IExploitationModeSwitch)generator.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ExploitationElectricalComponentDictionary[mode]).IsClosed.Value = false;
+            ((IExploitationModeSwitch)utility.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Last().ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
+            return new[] { utility, main, generator, standbyBusbar, coupler };
+        }
+
         [Fact]
         public void ASourceConnectedToAnAlreadyCoupledBusbarCountsItsDevicesOnceAsBuiltTopDown()
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
-                FunctionalBlock main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
-                FunctionalBlock standbyBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
-                Guid mode = project.Network.ExploitationModeDictionary.Keys.Single();
-                Guid standby = project.DuplicateMode(mode);
-                ((IExploitationModeSwitch)generator.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ExploitationElectricalComponentDictionary[mode]).IsClosed.Value = false;
-                ((IExploitationModeSwitch)utility.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Last().ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
+                FunctionalBlock[] blocks = UtilityAndGeneratorInTheirOwnModes(project);
+                FunctionalBlock utility = blocks[0], main = blocks[1], generator = blocks[2], standbyBusbar = blocks[3], coupler = blocks[4];
                 var loads = new[] { project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType) }.Cast<LoadBlock>().ToArray();
                 Assert.True(project.Connect(main, loads[0]) && project.Connect(standbyBusbar, loads[1]));
                 var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
@@ -46,15 +54,8 @@ namespace JaldeMex.Tests.ElectricalTopology
         {
             using (var project = new KernelNetworkScope())
             {
-                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
-                FunctionalBlock main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType);
-                FunctionalBlock standbyBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
-                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType);
-                Guid mode = project.Network.ExploitationModeDictionary.Keys.Single();
-                Guid standby = project.DuplicateMode(mode);
-                ((IExploitationModeSwitch)generator.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ExploitationElectricalComponentDictionary[mode]).IsClosed.Value = false;
-                ((IExploitationModeSwitch)utility.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Last().ExploitationElectricalComponentDictionary[standby]).IsClosed.Value = false;
+                FunctionalBlock[] blocks = UtilityAndGeneratorInTheirOwnModes(project);
+                FunctionalBlock utility = blocks[0], main = blocks[1], generator = blocks[2], standbyBusbar = blocks[3], coupler = blocks[4];
                 Assert.True(project.Connect(standbyBusbar, project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)));
                 var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
                 Assert.True(connect.LaunchUseCase(main, TerminalType.Output, coupler, TerminalType.Coupler) && connect.LaunchUseCase(coupler, TerminalType.Coupler, standbyBusbar, TerminalType.Output));

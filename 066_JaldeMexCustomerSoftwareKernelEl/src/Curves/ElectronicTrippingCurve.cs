@@ -58,7 +58,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             get
             {
-                return (ElectronicFragment)this.FragmentCollection[FragmentTypeEnum.Instantenous];
+                return (ElectronicFragment)this.FragmentCollection[FragmentTypeEnum.Instantaneous];
             }
         }
 
@@ -166,7 +166,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 // inhibited fragments do not.
                 if (fragment.HighVerticalAsymptote > maximumCurrent)
                 {
-                    if ((fragment.Type == FragmentTypeEnum.Instantenous) || !fragment.IsInhibited)
+                    if ((fragment.Type == FragmentTypeEnum.Instantaneous) || !fragment.IsInhibited)
                     {
                         maximumCurrent = fragment.HighVerticalAsymptote;
                     }

@@ -5,6 +5,7 @@ namespace JaldeMex.Tests.ElectricalEquipment
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
     using Xunit;
 
@@ -37,6 +38,21 @@ namespace JaldeMex.Tests.ElectricalEquipment
             Assert.Equal(equation.GetTimeDelay(300), ((Equation)equation).GetTimeDelayMin(300, 0, 0));
             // Just above 100 * 10^0.05 = 112.2 A the delay grows without bound: 113 A takes about 6e5 s.
             Assert.True(equation.GetTimeDelay(113) > 1e5);
+        }
+
+        [Fact]
+        public void AnElectronicCurveFindsItsInstantaneousStageUnderTheTypeTheCatalogueGivesIt()
+        {
+            // 073's curve reading types a catalogue "Inst" fragment FragmentTypeEnum.Instantaneous; the
+            // electronic protection functions and 070's discrimination read it through the electronic curve.
+            var curve = new ElectronicTrippingCurve(null);
+            foreach (FragmentTypeEnum type in new[] { FragmentTypeEnum.Long, FragmentTypeEnum.Short, FragmentTypeEnum.Instantaneous })
+            {
+                curve.FragmentCollection.Add(new ElectronicFragment { Type = type });
+            }
+
+            Assert.NotNull(curve.InstantenousFragment);
+            Assert.Same(((ITrippingCurve)curve).InstantenousFragment, curve.InstantenousFragment);
         }
     }
 

@@ -77,7 +77,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             }
 
             // filter the solutions regarding the Output Voltage defined by user
-            availableSolutions = availableSolutions.Where(upsSolution => upsWishes.OutVoltage == 0 || upsSolution.OutputVoltage == upsWishes.R1Voltage);
+            availableSolutions = availableSolutions.Where(upsSolution => upsWishes.OutVoltage == 0 || upsSolution.OutputVoltage == upsWishes.OutVoltage);
 
             // Check if one of available UPS match, if not return result NoSolutionFound
             if (availableSolutions.Count() == 0)

@@ -388,9 +388,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
 
                 if (upsSolution != null)
                 {
-                    // The NbR2 display value comes from NbR1 here, whereas InitWithSolution uses
-                    // NbR2.
-                    NbR2.Value = upsSolution.NbR1.ToString(CultureInfo.InvariantCulture);
+                    NbR2.Value = upsSolution.NbR2.ToString(CultureInfo.InvariantCulture);
                     Plosses.Value = upsSolution.PLosses.ToString(CultureInfo.InvariantCulture);
                     HasInternalTransfo.Value = upsSolution.HasInternalTransfo.ToString(CultureInfo.InvariantCulture);
                     SrTotal.Value = upsSolution.SrTotal.ToString(CultureInfo.InvariantCulture);

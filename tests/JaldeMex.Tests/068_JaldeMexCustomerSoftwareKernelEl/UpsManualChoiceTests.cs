@@ -1,0 +1,50 @@
+namespace JaldeMex.Tests.ElectricalManualChoiceController
+{
+    using System.Linq;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+    using JaldeMex.Tests.KernelController063;
+    using Xunit;
+
+    /// <summary>The UPS's manual choice, opened through 063's use case as 039's grid opens it on a UPS.</summary>
+    [Collection("RegulationArea")]
+    public class UpsManualChoiceTests
+    {
+        [Fact]
+        public void TheChosenUpsShowsItsCommonBypassOnce()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock source = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType);
+                FunctionalBlock main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock feeder = project.Add(FunctionalBlockTypeEnumeration.FuseCableInterconnexionBlockType);
+                FunctionalBlock ups = project.Add(FunctionalBlockTypeEnumeration.UpsBlockType);
+                FunctionalBlock outBlock = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType);
+                FunctionalBlock board = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "24000";
+                Assert.True(project.Connect(board, load) && project.Connect(outBlock, board) && project.Connect(ups, outBlock)
+                    && project.Connect(feeder, ups) && project.Connect(main, feeder) && project.Connect(source, main));
+
+                NetUps netUps = ups.ElectricalComponents.Values.OfType<NetUps>().Single();
+                var create = (UseCaseCreateManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateManualChoiceController);
+                Assert.True(create.LaunchUseCase(netUps, ManualChoiceControllerSelectionListsSourceEnumeration.SelectionFromDatabase));
+                var controller = (UpsManualChoiceController)create.CreatedManualChoiceController;
+                controller.RangeName.DisplayedValue = "UpsA";
+                controller.Sr.DisplayedValue = "20000";
+                controller.NbUnit.DisplayedValue = "2";
+                controller.NbRedundancy.DisplayedValue = "0";
+
+                // Two 20 kVA units behind one common static bypass (the catalogue's UPS share theirs): the chosen solution has
+                // one R2 input, as the window shows for the current solution (it showed the units' R1 inputs, 2).
+                UpsSolution chosen = netUps.SizingResult.SolutionList.Cast<UpsSolution>().Single(s => s.Sr == 20000);
+                Assert.Equal(1, chosen.NbR2);
+                Assert.Equal("1", controller.NbR2.Value);
+            }
+        }
+    }
+}

@@ -54,7 +54,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 result = new ModularContactorSolutionDictionary();
                 // Keys are the table's row indexes, so each key is unique and Add never meets a
                 // duplicate.
-                for (int iLineCompleteTable = 1; iLineCompleteTable < theDataTableOfferings.Rows.Count; iLineCompleteTable++)
+                for (int iLineCompleteTable = 0; iLineCompleteTable < theDataTableOfferings.Rows.Count; iLineCompleteTable++)
                 {
                     try
                     {
@@ -201,7 +201,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             {
                 DataTable theDataTableOfferings = ReadModularContactorForNonLEDOfferDataTable();
                 result = new ModularContactorSolutionDictionary();
-                for (int iLineCompleteTable = 1;
+                for (int iLineCompleteTable = 0;
                      iLineCompleteTable < theDataTableOfferings.Rows.Count;
                      iLineCompleteTable++)
                 {

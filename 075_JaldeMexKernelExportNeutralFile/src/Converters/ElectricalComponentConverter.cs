@@ -1799,7 +1799,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
  
                 softStarter.Properties = new ElectricalComponent_SoftStarterProperties
                {
-                   RatedCurrentForMotorSizing = currentAsynchronousMotor.ILR.Value,
+                   RatedCurrentForMotorSizing = currentAsynchronousMotor.Ir.Value,
                    RatedCurrentForMotorSizingSpecified = true,
                    StartingCurrentDividedByRatedCurrent = currentAsynchronousMotor.ILRDividedByIr.Value,
                    StartingCurrentDividedByRatedCurrentSpecified = true

@@ -126,6 +126,26 @@ namespace JaldeMex.Tests.ExportNeutralFile
             }
         }
 
+        /// <summary>
+        /// A motor's soft starter is written with the motor's rated current beside its starting-current ratio (it wrote
+        /// the starting current ILR as the rated current, so the two gave ILR x ILR/Ir as the starting current).
+        /// </summary>
+        [Fact]
+        public void CreateSoftStarter_WritesTheMotorsRatedCurrentBesideItsStartingRatio()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock motor = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType)[2];
+                var netMotor = motor.ElectricalComponents.Values.OfType<JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetAsynchronousMotor>().Single();
+                var asm = (JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AsynchronousMotor)netMotor.ElectricalComponent;
+                var create = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ElectricalComponentConverter").GetMethod("CreateSoftStarter", BindingFlags.NonPublic | BindingFlags.Static);
+                var written = (ElectricalComponent_SoftStarter)((ElectricalComponent)create.Invoke(null, new object[] { motor.ElectricalComponents.Values.OfType<JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetCircuitBreaker>().Single(), netMotor })).SwitchComponent.Item;
+
+                Assert.Equal(asm.Ir.Value, written.Properties.RatedCurrentForMotorSizing);
+                Assert.Equal(asm.ILR.Value, written.Properties.RatedCurrentForMotorSizing * written.Properties.StartingCurrentDividedByRatedCurrent, 6);
+            }
+        }
+
         [Fact]
         public void ExportFile_GivesEachComponentsFunctionItsRoleByTheKernelsComponentType()
         {

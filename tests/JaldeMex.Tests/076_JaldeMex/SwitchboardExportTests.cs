@@ -141,6 +141,27 @@ namespace JaldeMex.Tests.ExportRapsodie
         }
 
         [Fact]
+        public void ExportElements_WritesABuswayFeedingABusbarInItsOwnCircuit()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsInterconnexionBlockType);
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(blocks[2], busbar));
+                var exporter = new ExporterRapsodie();
+                List<NetLVSwitchboard> switchboards = exporter.ListElements(project.Controller.CurrentProject);
+
+                exporter.ExportElements(switchboards, this.folder);
+
+                var lines = switchboards.SelectMany(board => File.ReadAllLines(Path.Combine(this.folder, board.Name + exporter.RapsodieExt))).Select(l => l.TrimEnd('\r').Split('\t')).ToArray();
+                // The busway feeding the second busbar is written in its own circuit (it was written in the busbar's,
+                // "Distribution 4", while the line's null checks read the busway's block).
+                string[] busways = lines.Where(l => l[3] == "ECD_CEP").Select(l => l[0]).ToArray();
+                Assert.Equal(new[] { blocks[2].Name.DisplayedValue }, lines.Where(l => busways.Contains(l[0]) && l[2] == "LOCAL").Select(l => l[3]).Distinct());
+            }
+        }
+
+        [Fact]
         public void ExportElements_WritesTheProductCodeOfAMotorsMagneticOnlyBreaker()
         {
             using (var project = new KernelController063.KernelNetworkScope())

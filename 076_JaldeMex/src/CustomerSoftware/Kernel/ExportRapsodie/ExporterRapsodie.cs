@@ -560,18 +560,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ExportRapsodie
                                         {
                                             this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "TYPE", "ECD_CEP", output.Id);
                                             this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "NF", terminal.ConnectedConnection.NetworkComponentInput.Name != null ? terminal.ConnectedConnection.NetworkComponentInput.Name.DisplayedValue : "", output.Id);
-                                            // The location text comes from the terminal's own
-                                            // owner block, while the null checks look at the
-                                            // busway's block. The terminal must therefore have an
-                                            // owner block whenever the busway has a named one.
-                                            this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "LOCAL", terminal.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock != null && terminal.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock.Name != null ? hasMoreThanOne == true ? terminal.OwnerFunctionalBlock.Name.DisplayedValue + " (" + componentId.ToString() + ")" : terminal.OwnerFunctionalBlock.Name.DisplayedValue : "", output.Id);
+                                            // The location is the busway's own block, as for an
+                                            // enclosed busway.
+                                            this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "LOCAL", terminal.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock != null && terminal.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock.Name != null ? hasMoreThanOne == true ? terminal.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock.Name.DisplayedValue + " (" + componentId.ToString() + ")" : terminal.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock.Name.DisplayedValue : "", output.Id);
                                             id += 1;
                                         }
                                         else if (terminal.ConnectedConnection != null && terminal.ConnectedConnection.NetworkComponentOutput is NetBts)
                                         {
                                             this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "TYPE", "ECD_CEP", output.Id);
                                             this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "NF", terminal.ConnectedConnection.NetworkComponentOutput.Name != null ? terminal.ConnectedConnection.NetworkComponentOutput.Name.DisplayedValue : "", output.Id);
-                                            this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "LOCAL", terminal.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock != null && terminal.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock.Name != null ? hasMoreThanOne == true ? terminal.OwnerFunctionalBlock.Name.DisplayedValue + " (" + componentId.ToString() + ")" : terminal.OwnerFunctionalBlock.Name.DisplayedValue : "", output.Id);
+                                            this.AddLine(file, id.ToString(CultureInfo.InvariantCulture), "C", "LOCAL", terminal.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock != null && terminal.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock.Name != null ? hasMoreThanOne == true ? terminal.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock.Name.DisplayedValue + " (" + componentId.ToString() + ")" : terminal.ConnectedConnection.NetworkComponentOutput.OwnerFunctionalBlock.Name.DisplayedValue : "", output.Id);
                                             id += 1;
                                         }
 

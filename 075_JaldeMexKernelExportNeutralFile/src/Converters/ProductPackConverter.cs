@@ -254,7 +254,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                         // type strings. A failure leaves it unspecified.
                         cableProduct.Constitution = ConvertEnum.ConvertCableConstitution(neutralSolution.PhaseCount,
                             neutralSolution.IsNeutralSized, neutralSolution.IsPESized, neutralSolution.IsPENSized,
-                            neutralSolution.IsHalfPE, cableNetwork.LiveConductorType.Value == "Multi_core",
+                            neutralSolution.HalfNeutral, cableNetwork.LiveConductorType.Value == "Multi_core",
                             cableNetwork.LiveConductorType.Value == "Insulated",
                             cableNetwork.PEConductorType.Value == "SeparatedPE");
                         cableProduct.ConstitutionSpecified = true;

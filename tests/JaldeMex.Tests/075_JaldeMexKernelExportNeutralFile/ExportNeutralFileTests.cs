@@ -167,6 +167,25 @@ namespace JaldeMex.Tests.ExportNeutralFile
         }
 
         [Fact]
+        public void ExportFile_WritesACablesConstitutionByItsNeutralNotItsProtectiveConductor()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // The source's multi-core cable, 3 x 50 mm² with a 50 mm² neutral and a 25 mm² PE, has no reduced neutral
+                // (it was written Unknown: its half-size PE was read as a reduced neutral, which no multi-core constitution has).
+                var constitutions = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Constitution").Select(e => e.Value).ToList();
+                File.Delete(path);
+                Assert.Equal(new[] { "3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE" }, constitutions.Distinct());
+            }
+        }
+
+        [Fact]
         public void ExportFile_GivesAnLvSupplysRaAsItsPropertyAlone()
         {
             string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");

@@ -126,6 +126,26 @@ namespace JaldeMex.Tests.ExportNeutralFile
             }
         }
 
+        /// <summary>
+        /// A motor's soft starter is written with the motor's rated current beside its starting-current ratio (it wrote
+        /// the starting current ILR as the rated current, so the two gave ILR x ILR/Ir as the starting current).
+        /// </summary>
+        [Fact]
+        public void CreateSoftStarter_WritesTheMotorsRatedCurrentBesideItsStartingRatio()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock motor = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType)[2];
+                var netMotor = motor.ElectricalComponents.Values.OfType<JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetAsynchronousMotor>().Single();
+                var asm = (JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AsynchronousMotor)netMotor.ElectricalComponent;
+                var create = typeof(XmlValidator).Assembly.GetType("JaldeMex.Kernel.ExportNeutralFile.Converters.ElectricalComponentConverter").GetMethod("CreateSoftStarter", BindingFlags.NonPublic | BindingFlags.Static);
+                var written = (ElectricalComponent_SoftStarter)((ElectricalComponent)create.Invoke(null, new object[] { motor.ElectricalComponents.Values.OfType<JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetCircuitBreaker>().Single(), netMotor })).SwitchComponent.Item;
+
+                Assert.Equal(asm.Ir.Value, written.Properties.RatedCurrentForMotorSizing);
+                Assert.Equal(asm.ILR.Value, written.Properties.RatedCurrentForMotorSizing * written.Properties.StartingCurrentDividedByRatedCurrent, 6);
+            }
+        }
+
         [Fact]
         public void ExportFile_GivesEachComponentsFunctionItsRoleByTheKernelsComponentType()
         {
@@ -143,6 +163,25 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 File.Delete(path);
                 Assert.Equal(new[] { "ConverterFunction Transformer MV/LV", "DistributionFunction Busbar", "ReceiverFunction Motor", "SourceFunction MV source", "SwitchgearFunction ", "TransmissionFunction Cable" },
                     roles.Distinct().OrderBy(r => r, StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void ExportFile_WritesACablesConstitutionByItsNeutralNotItsProtectiveConductor()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+
+                // The source's multi-core cable, 3 x 50 mm² with a 50 mm² neutral and a 25 mm² PE, has no reduced neutral
+                // (it was written Unknown: its half-size PE was read as a reduced neutral, which no multi-core constitution has).
+                var constitutions = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Constitution").Select(e => e.Value).ToList();
+                File.Delete(path);
+                Assert.Equal(new[] { "3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE" }, constitutions.Distinct());
             }
         }
 

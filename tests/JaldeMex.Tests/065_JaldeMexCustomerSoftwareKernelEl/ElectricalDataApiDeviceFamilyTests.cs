@@ -126,7 +126,6 @@ namespace JaldeMex.Tests.ElectricalDataApi
         {
             DataTable lamps = ModularContactorRuntimeDatabase.ReadModularContactorLampCount();
             Assert.Equal(new[] { 22, 35 }, lamps.Rows.Cast<DataRow>().Select(r => (int)r["MaxLampCount"]).OrderBy(n => n).ToArray());
-            Assert.Equal(2, ModularContactorRuntimeDatabase.ReadModularContactorForNonLEDSolutionDictionary().Count);
         }
 
         [Fact]

@@ -961,8 +961,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities
                         else if (lvNetworkFeeder.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNS.ToString()
                                 && !(bool)lvNetworkFeeder.IsEquipotentialBonding.Value)
                         {
-                            impedance.Re = (double)lvNetworkFeeder.RN.Value;
-                            impedance.Im = (double)lvNetworkFeeder.XN.Value;
+                            impedance.Re = (double)lvNetworkFeeder.RPE.Value;
+                            impedance.Im = (double)lvNetworkFeeder.XPE.Value;
                         }
                         //normal operation
                         else

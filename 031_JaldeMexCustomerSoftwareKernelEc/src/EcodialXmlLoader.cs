@@ -428,7 +428,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 												// continue with the next switchboard.
 												this.importMessages.Add(new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable",
 												                                             MessageType.Error, switchboard.Id, Ecodial34CompatibilityDictionaryAccessor.Instance,
-												                                             new StringParameter(""), new StringParameter(switchboard.IP.ShortLabel)));
+												                                             new StringParameter(""), new StringParameter(switchboard.Range.ShortLabel)));
 											}
 
 											try

@@ -45,6 +45,29 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 .SelectMany(b => b.SortedElectricalComponents()).Select(c => c.ElectricalComponent).OfType<T>().Single();
         }
 
+        private static readonly string OtherSourceBusbar = Ecodial031Samples.Property("RC_POL", "string", "tetra") + Ecodial031Samples.Property("BB_KS", "double", "1")
+            + Ecodial031Samples.Property("REGN", "string", "tns");
+
+        /// <summary>
+        /// A file of the other source application (IDSPECPLUS): busbar B1, the given components, and server L5 behind Q5 and C5.
+        /// </summary>
+        private UseCaseImportEcodialXmlFile ImportedFromTheOtherSource(KernelController controller, string components, string connections, out bool result)
+        {
+            string load = Ecodial031Samples.Load("L5", "5_Server").Replace("</Component>", Ecodial031Samples.Property("RC_KU", "double", "1") + Ecodial031Samples.Property("RC_PUI", "double", "8000") + "</Component>");
+            string file = "<Network Name=\"Server room\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", OtherSourceBusbar) + components + Ecodial031Samples.Breaker("Q5", "5_Server") + Ecodial031Samples.Cable("C5", "5_Server") + load
+                + "</ListeComponents><ListeConnections>" + connections + Link("Q5", "C5") + Link("C5", "L5") + "</ListeConnections></Network>";
+            try
+            {
+                return Ecodial031Samples.Import(controller, folder, file, out result);
+            }
+            finally
+            {
+                // The file's source application stays in a static of 031 for the next imports: give it back its start value.
+                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+            }
+        }
+
         [Fact]
         public void TransformerSourceTakesItsMvFuseProtection()
         {
@@ -116,30 +139,34 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         {
             using (ElectricalDataApiCatalogueScope.Shipped())
             {
-                string busbar = Ecodial031Samples.Property("RC_POL", "string", "tetra") + Ecodial031Samples.Property("BB_KS", "double", "1") + Ecodial031Samples.Property("REGN", "string", "tns");
-                string load = Ecodial031Samples.Load("L5", "5_Server").Replace("</Component>", Ecodial031Samples.Property("RC_KU", "double", "1") + Ecodial031Samples.Property("RC_PUI", "double", "8000") + "</Component>");
-                string file = "<Network Name=\"Server room\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
-                    + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", busbar) + Ecodial031Samples.Component("U4", "UPS", "4_Ups", Ecodial031Samples.Property("RC_PUI", "double", "20000"))
-                    + Ecodial031Samples.Component("B6", "BUSBAR", "6_Safe", busbar) + Ecodial031Samples.Breaker("Q5", "5_Server") + Ecodial031Samples.Cable("C5", "5_Server") + load
-                    + "</ListeComponents><ListeConnections>" + Link("B1", "U4") + Link("U4", "B6") + Link("B6", "Q5") + Link("Q5", "C5") + Link("C5", "L5") + "</ListeConnections></Network>";
                 var controller = new KernelController();
                 bool result;
-                try
-                {
-                    Ecodial031Samples.Import(controller, folder, file, out result);
-                }
-                finally
-                {
-                    // The file's source application stays in a static of 031 for the next imports: give it back its start value.
-                    typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
-                }
-
+                this.ImportedFromTheOtherSource(controller, Ecodial031Samples.Component("U4", "UPS", "4_Ups", Ecodial031Samples.Property("RC_PUI", "double", "20000"))
+                    + Ecodial031Samples.Component("B6", "BUSBAR", "6_Safe", OtherSourceBusbar), Link("B1", "U4") + Link("U4", "B6") + Link("B6", "Q5"), out result);
                 Assert.True(result);
                 Ups ups = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Cast<FunctionalBlock>()
                     .SelectMany(b => b.SortedElectricalComponents()).Select(c => c.ElectricalComponent).OfType<Ups>().Single();
                 // One supply for both inputs, under the name 066, 069 and 074 read and 071's list offers (031 wrote another version's
                 // DoubleConversion, locked: the UPS counted as neither mutualized nor separated).
                 Assert.Equal("Mutualized", ups.R1R2Connection.Value);
+            }
+        }
+
+        [Fact]
+        public void SwitchboardWithoutItsTypeIsReportedUnderTheRange()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                var controller = new KernelController();
+                bool result;
+                var import = this.ImportedFromTheOtherSource(controller, Ecodial031Samples.Component("S1", "SB", "2_Board", Ecodial031Samples.Property("SB_MAINBUSBAR", "string", "B1"),
+                    Ecodial031Samples.Property("SB_IP", "string", "31")), Link("B1", "Q5"), out result);
+                NetLVSwitchboard board = controller.CurrentProject.CurrentElectricalNetwork.LVSwitchboardDictionary.Values.Cast<NetLVSwitchboard>().Single();
+                Assert.Equal("IP31", board.IP.Value);
+                // The file gives no type: the warning names the range it was to set (it named the IP, which the file set).
+                var warnings = import.ImportResult.ResultMessages.Where(m => m.Identifier == "EcodialXmlImport.Warning.PropertyValueNotApplicable").Select(m => m.Text).ToList();
+                Assert.Contains(warnings, t => t.EndsWith(board.Range.ShortLabel + ".", StringComparison.Ordinal));
+                Assert.DoesNotContain(warnings, t => t.EndsWith(board.IP.ShortLabel + ".", StringComparison.Ordinal));
             }
         }
     }

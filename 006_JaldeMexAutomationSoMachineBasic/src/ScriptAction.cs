@@ -36,7 +36,7 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
 
         public const string ErrorMessageExecuteAction = "Error Execute Action: {0}";
 
-        public const string ErrorMessageLackParametersForBackupRestore = "Invalid number of parameters for action 'Backup' or 'Restore'. Expecting parameters: typeMemory path firstBit lastBit";
+        public const string ErrorMessageLackParametersForBackupRestore = "Invalid number of parameters for action 'Backup' or 'Restore'. Expecting parameters: typeMemory firstBit lastBit path";
 
         public const string ErrorMessageLackCommandAction = "Error a command {0} is lack";
 

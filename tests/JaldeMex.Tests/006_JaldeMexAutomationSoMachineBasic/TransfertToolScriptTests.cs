@@ -88,6 +88,19 @@ namespace JaldeMex.Tests.TransfertTool
         }
 
         [Fact]
+        public void Tt006BackupWrittenInTheOrderItsErrorNamesRuns()
+        {
+            Controller.Words[30] = 42;
+            var values = new Dictionary<string, string> { { "typeMemory", "MW" }, { "path", "named.csv" }, { "firstBit", "30" }, { "lastBit", "30" } };
+            string order = ScriptAction.ErrorMessageLackParametersForBackupRestore.Split(':').Last().Trim();
+
+            ScriptAction backup = Run("Onerror CONT", "Backup " + string.Join(" ", order.Split(' ').Select(name => values[name])));
+
+            Assert.False(backup.IsOnError);
+            Assert.Equal(new[] { "%MW30,42" }, File.ReadAllLines(Path.Combine(folder, "named.csv")));
+        }
+
+        [Fact]
         public void Tt006RestoreOfABadCsvLineWritesNothing()
         {
             Controller.Words[20] = 5;

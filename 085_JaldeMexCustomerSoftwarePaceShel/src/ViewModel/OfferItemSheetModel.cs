@@ -228,8 +228,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
          get
          {
 
-            // Without compaction, the field list itself is sorted in place when the order is
-            // alphabetic, so the stored composition keeps that order afterwards.
+            // Without compaction, the field list itself is sorted in place, so the native order
+            // sorts it back by index.
             List<ComponentDetail> details = this.composition;
             if (showCompact)
             {
@@ -239,6 +239,10 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
             if (this.componentOrder == DisplayOrder.Alphabetic)
             {
                details.Sort(ComponentDetailComparer.Alphabetic);
+            }
+            else
+            {
+               details.Sort(ComponentDetailComparer.Native);
             }
 
             // A new collection is returned on each read. Setters raise the "Composition" change so
@@ -673,18 +677,18 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
 
          if (item.Picture != null)
          {
+            // When a picture exists but is not available, picture stays null; the no-picture
+            // fallback applies only when item.Picture is null.
             if (item.Picture.IsAvailable)
             {
                if (item.Picture.IsLocal)
                {
-                  // This local file URI is overwritten by the next line, so an available picture
-                  // always ends up as the URI from GetUri.
                   picture = new Uri(item.Picture.GetFile().FullName);
                }
-
-               // When a picture exists but is not available, picture stays null; the no-picture
-               // fallback applies only when item.Picture is null.
-               picture = item.Picture.GetUri();
+               else
+               {
+                  picture = item.Picture.GetUri();
+               }
             }
          }
          else

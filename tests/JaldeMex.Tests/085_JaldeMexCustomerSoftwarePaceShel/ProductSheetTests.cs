@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
@@ -171,6 +172,12 @@ namespace JaldeMex.Tests.ShellBusinessToolkit
             ComponentDetail pair = sheet.Composition[2];
             Assert.Equal(2, pair.Quantity);
             Assert.Equal("7.00 EUR", pair.TotalPrice);
+
+            // Uncompacted, the alphabetic order sorts the composition itself; the native order puts the product's back.
+            sheet.ShowCompact = false;
+            Assert.Equal(new[] { "AB-1", "DOOR", "RAIL", "ab-1" }, sheet.Composition.Select(c => c.Reference));
+            sheet.ComponentOrder = DisplayOrder.Native;
+            Assert.Equal(new[] { "ab-1", "RAIL", "AB-1", "DOOR" }, sheet.Composition.Select(c => c.Reference));
         }
 
         [Fact]
@@ -198,9 +205,13 @@ namespace JaldeMex.Tests.ShellBusinessToolkit
             part.CharacteristicGroups.Add(Group(OfferItemSheetModel.DefaultCharacteristicGroupId, true, Characteristic("rating", "40 A")));
             services.Offer.Parts.Add(part);
             var item = new OfferItem { Name = Text("Breaker 40 A"), LongName = Text("Breaker 40 A, 4 poles"), Reference = "LV429", Content = new PartId("ZX", "LV429", 0) };
+            string photo = Path.Combine(Path.GetTempPath(), "LV429.png");
+            item.Picture = new LocalPicture(photo);
 
             var sheet = new OfferItemSheetModel(item, services.Context);
 
+            // A local picture is read from its file (it has no address).
+            Assert.Equal(new Uri(photo), sheet.Picture);
             Assert.Equal("Breaker 40 A", sheet.Name);
             Assert.Equal("Breaker 40 A, 4 poles", sheet.Description);
             Assert.Equal(1, sheet.Revision);
@@ -214,6 +225,23 @@ namespace JaldeMex.Tests.ShellBusinessToolkit
 
             Assert.Equal("KIT-3 seed", kit.Reference);
             Assert.Equal("DOOR", Assert.Single(kit.Composition).Reference);
+        }
+
+        /// <summary>A picture on this machine, read as a file only.</summary>
+        private sealed class LocalPicture : AbstractExternalResource
+        {
+            private readonly string file;
+
+            public LocalPicture(string file)
+                : base(file, Text(file), "image/png")
+            {
+                this.file = file;
+            }
+
+            public override bool IsAvailable { get { return true; } }
+            public override bool IsLocal { get { return true; } }
+            public override ExternalResourceAccessors AvailableAccessors { get { return ExternalResourceAccessors.File; } }
+            public override FileInfo GetFile() { return new FileInfo(file); }
         }
 
         /// <summary>The services as the application hands them in.</summary>

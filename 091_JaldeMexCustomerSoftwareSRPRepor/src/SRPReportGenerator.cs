@@ -409,7 +409,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 
                             List<Guid> upstreamBlocks = new List<Guid>();
                             int currentList = 0;
-                            // Each connected terminal first checks whether the current chunk is
+                            // Each fed block first checks whether the current chunk is
                             // full and opens a new one, so the fed blocks are cut into chunks of
                             // at most maxFunctionalBlocsPerReport. With a limit of 40 and 95
                             // fed blocks, the chunks hold 40, 40 and 15 blocks.
@@ -417,12 +417,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                             {
                                 if (terminal.ConnectedConnection != null)
                                 {
-                                    if (blockList[currentList].Count >= maxFunctionalBlocsPerReport)
-                                    {
-                                        currentList++;
-                                        blockList.Add(new List<Guid>());
-                                    }
-
                                     // Blocks behind input terminals and coupler blocks go into
                                     // upstreamBlocks, not into a chunk. Every chunk report of this
                                     // busbar repeats them so each part keeps its supply side.
@@ -443,6 +437,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                     }
                                     else if (terminal.Type == TerminalType.Output && terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerComponent != null && blockList[currentList].Count <= maxFunctionalBlocsPerReport)
                                     {
+                                        if (blockList[currentList].Count >= maxFunctionalBlocsPerReport)
+                                        {
+                                            currentList++;
+                                            blockList.Add(new List<Guid>());
+                                        }
                                         Guid id = terminal.ConnectedConnection.FindOppositeTerminal(terminal).OwnerFunctionalBlock.Id;
                                         blockList[currentList].Add(id);
                                         if (!processedGuid.Contains(id))

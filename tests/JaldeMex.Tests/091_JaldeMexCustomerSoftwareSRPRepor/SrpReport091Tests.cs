@@ -94,6 +94,29 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// A busbar over the limit opens a new part for a block it feeds alone: its source, connected after
+        /// a full part, made a part of its own holding no fed block.
+        /// </summary>
+        [Fact]
+        public void SplitReport_OpensANewPartOnlyForABlockTheBusbarFeeds()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = network.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), load = network.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                Assert.True(network.Connect(busbar, load));
+                FunctionalBlock source = network.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableCBSourceBlockType);
+                Assert.True(network.Connect(source, busbar));
+
+                using (var generator = new SRPReportGenerator(Culture))
+                {
+                    ReportItem part = generator.SplitReport(network.Controller.CurrentProject, 1).Single(i => i.Type == ReportType.Part);
+                    var reports = (Dictionary<Guid, List<Guid>>)typeof(SRPReportGenerator).GetField("reports", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+                    Assert.Equal(new[] { source.Id, load.Id, busbar.Id }.OrderBy(id => id), reports[part.Id].OrderBy(id => id));
+                }
+            }
+        }
+
+        /// <summary>
         /// A switchboard's part report holds each of its blocks once: an LV/LV transformer interconnection
         /// encloses its fuse, transformer and breaker in the board, and was listed three times, so the
         /// report listed its devices three times.

@@ -503,7 +503,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             List<Guid> btsGuidList = new List<Guid>();
             // Only blocks not yet in any report, and only distribution, load group or divide
             // blocks, start a BTS entry. Their neighbours across every connected terminal are
-            // added even if already reported elsewhere, so the list may hold duplicates.
+            // added even if already reported elsewhere, each once.
             foreach (Guid fbId in kernelProject.CurrentElectricalNetwork.FunctionalBlocks.Keys)
             {
                 if (!processedGuid.Contains(fbId))
@@ -524,7 +524,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                 if (downTerminal != null)
                                 {
                                     Guid id = downTerminal.OwnerFunctionalBlock.Id;
-                                    btsGuidList.Add(id);
+                                    if (!btsGuidList.Contains(id))
+                                        btsGuidList.Add(id);
                                     if (!processedGuid.Contains(id))
                                         processedGuid.Add(id);
                                 }

@@ -117,6 +117,29 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// The busway part holds each block once: a block joining two busway distributions outside any
+        /// switchboard was listed by each of them.
+        /// </summary>
+        [Fact]
+        public void SplitReport_GivesTheBuswayPartEachOfItsBlocksOnce()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock first = network.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType), link = network.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+                FunctionalBlock second = network.Add(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType);
+                Assert.True(network.Connect(first, link));
+                Assert.True(network.Connect(link, second));
+
+                using (var generator = new SRPReportGenerator(Culture))
+                {
+                    ReportItem part = generator.SplitReport(network.Controller.CurrentProject, 0).Single(i => i.Type == ReportType.Part);
+                    var reports = (Dictionary<Guid, List<Guid>>)typeof(SRPReportGenerator).GetField("reports", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
+                    Assert.Equal(network.Network.FunctionalBlocks.Keys.OrderBy(id => id), reports[part.Id].OrderBy(id => id));
+                }
+            }
+        }
+
+        /// <summary>
         /// A switchboard's part report holds each of its blocks once: an LV/LV transformer interconnection
         /// encloses its fuse, transformer and breaker in the board, and was listed three times, so the
         /// report listed its devices three times.

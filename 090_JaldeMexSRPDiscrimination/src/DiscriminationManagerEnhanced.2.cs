@@ -58,8 +58,13 @@ namespace JaldeMex.SRP.Discrimination
                 // counts below go through Convert instead.
                 int neutralTypeFlags = (int)protectionDevice["NeutralTypeFlags"];
                 // Bit 4 is tested before bit 2, so it wins when both are set: flags 6 and 4 give
-                // half-phase, 3 and 2 give protected, and 1 or 0 give phase.
-                if ((neutralTypeFlags % 8) >= 4)
+                // half-phase, 3 and 2 give protected, 1 gives phase and 0 Equal, as
+                // ConvertToDBNeutralFlagsValue writes them.
+                if (neutralTypeFlags == 0)
+                {
+                    ratio = NeutralPhaseRatioEnum.Equal;
+                }
+                else if ((neutralTypeFlags % 8) >= 4)
                 {
                     ratio = NeutralPhaseRatioEnum.ThreeRatioWithPhasesOversized;
                 }

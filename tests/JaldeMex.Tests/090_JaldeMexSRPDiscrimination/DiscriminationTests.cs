@@ -161,10 +161,10 @@ namespace JaldeMex.Tests.Discrimination
     using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
 
-    /// <summary>The breaking capacity of a breaker of the shipped catalogue, under the standard
-    /// its list names.</summary>
+    /// <summary>A breaker of the shipped catalogue, under the standard its list names: its breaking
+    /// capacity and its poles.</summary>
     [Collection("RegulationArea")]
-    public class DiscriminationBreakingCapacityTests
+    public class DiscriminationShippedBreakerTests
     {
         [Fact]
         public void AnIndustrialBreakerGivesItsIcu()
@@ -176,6 +176,20 @@ namespace JaldeMex.Tests.Discrimination
 
                 // The list names the standard Industrial; such a breaker has an Icu and no Icn.
                 Assert.Equal(36000.0, manager.GetBreakingCapacity(breaker, "Industrial", 400));
+            }
+        }
+
+        /// <summary>The catalogue's trip units carry the neutral flags 0, the flags the pole read back
+        /// is looked up under: a pole offered is the catalogue's and finds its trip unit.</summary>
+        [Fact]
+        public void ABreakersPolesAreTheCataloguesAndFindTheirTripUnit()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("InternationalIec"))
+            {
+                var manager = new DiscriminationManagerEnhanced();
+
+                Assert.Equal(new[] { "3P3d", "4P3d", "4P4d" }, manager.GetPoles("Industrial", "CaseB", "CaseB400", 400, 400));
+                Assert.Equal(new[] { "E400" }, manager.GetProtections("Industrial", "CaseB", "CaseB400", 400, "3P3d", 400));
             }
         }
     }

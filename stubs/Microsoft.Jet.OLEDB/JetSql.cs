@@ -1,8 +1,8 @@
 // Stand-in part of the Jet engine: turns Access SQL into SQLite's. "?", "[?]", "@names" and the bare names that
 // are no column of the query's tables but name a parameter become positional markers, numbered in order of first appearance as Jet
 // binds them; "TOP n" becomes "LIMIT n"; "a ^ b" becomes JETPOW(a, b); Mod, &, True and False become
-// %, ||, -1 and 0; "double-quoted" text becomes 'single-quoted'; a name after a dot is bracketed, so
-// that a column such as Group is no keyword. CBOOL, CDBL, IIF, FORMAT and FIRST are functions of the
+// %, ||, -1 and 0; "double-quoted" text becomes 'single-quoted'; a name after a dot, and Limit (no Jet
+// keyword), is bracketed, so that a column such as Group or Limit is no keyword. CBOOL, CDBL, IIF, FORMAT and FIRST are functions of the
 // connection; the type of a CBOOL/CDBL/CINT/CLNG/CSTR result is kept for the column it is named as
 // (CBOOL gives Jet's Integer -1 or 0), as is the integer type of a whole number literal selected as a column.
 using System;
@@ -89,7 +89,7 @@ namespace Microsoft.Jet.OLEDB
           }
           output.Add(token);
         }
-        else if (previous == ".")
+        else if (previous == "." || upper == "LIMIT")
         {
           output.Add("[" + token + "]");
         }

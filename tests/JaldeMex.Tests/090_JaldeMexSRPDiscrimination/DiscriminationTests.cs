@@ -156,6 +156,7 @@ namespace JaldeMex.Tests.Discrimination
 
 namespace JaldeMex.Tests.Discrimination
 {
+    using System.Collections.Generic;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
     using JaldeMex.SRP.Discrimination;
     using JaldeMex.Tests.ElectricalDataApi;
@@ -190,6 +191,21 @@ namespace JaldeMex.Tests.Discrimination
 
                 Assert.Equal(new[] { "3P3d", "4P3d", "4P4d" }, manager.GetPoles("Industrial", "CaseB", "CaseB400", 400, 400));
                 Assert.Equal(new[] { "E400" }, manager.GetProtections("Industrial", "CaseB", "CaseB400", 400, "3P3d", 400));
+            }
+        }
+
+        /// <summary>The discrimination tables name their column Limit, a word the engine's SQL must read as
+        /// a name: the downstream breakers of an upstream one are looked up with their limit.</summary>
+        [Fact]
+        public void AnUpstreamBreakerFindsItsDownstreamBreakersInTheDiscriminationTable()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("InternationalIec"))
+            {
+                var manager = new DiscriminationManagerEnhanced();
+
+                List<DiscriminationCB> found = manager.GetDiscriminationCBWithUpStreamCB("CaseB400", false, "Industrial", "E400", 400, 400);
+
+                Assert.Contains(found, d => d.Designation == "MiniB16" && d.Limit == "-1");
             }
         }
     }

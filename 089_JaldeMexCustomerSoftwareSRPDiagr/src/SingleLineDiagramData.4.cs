@@ -196,17 +196,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     {
                         bc.AddOrReplaceVisualNotificationItemStateDependency(component.DisplayedResult.ManualChoice);
 
-                        // The RCD and modular contactor results are passed with an extra true
-                        // flag, unlike the main manual choice.
+                        // The RCD result is passed with an extra true flag, unlike the main
+                        // manual choice.
                         var componentWithRcd = component as IHasRcdResult;
                         if (componentWithRcd != null)
                         {
                             bc.AddOrReplaceVisualNotificationItemStateDependency(componentWithRcd.RcdDisplayedResult.ManualChoice, true);
-                        }
-                        var componentWithContactor = component as IHasModularContactorResult;
-                        if (componentWithContactor != null)
-                        {
-                            bc.AddOrReplaceVisualNotificationItemStateDependency(componentWithContactor.ModularContactorDisplayedResult.ManualChoice, true);
                         }
                         bc.AddOrReplaceVisualNotificationItemStateDependency(component.DisplayedResult.IsCalculationErrorHappen);
                         bc.AddOrReplaceVisualNotificationItemStateDependency(component.DisplayedResult.IsFirePrevention);

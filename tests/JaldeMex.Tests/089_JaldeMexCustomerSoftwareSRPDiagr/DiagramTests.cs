@@ -391,6 +391,32 @@ namespace JaldeMex.Tests.Diagram
             }
         }
 
+        /// <summary>
+        /// In an opened project a breaker's RCD chosen by hand shows on its RCD mark, as in a new one (the set-up
+        /// watched the modular contactor's manual choice under the RCD's key, so the RCD's went unheard and the
+        /// contactor's showed on the breaker's own mark).
+        /// </summary>
+        [Fact]
+        public void AnOpenedProjectsBreakerShowsItsRcdChosenByHandOnItsRcdMark()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock load = project.SourceBusbarAndLoad()[2];
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                diagram.RegisterElectricalNetwork(project.Network, false);
+                var marks = new List<string>();
+                diagram.SingleLineDiagramDataComponentManualChoiceStateChanged += (s, e) => marks.Add(e.NotificationManualChoiceStateType + (e.IsDDR ? " RCD" : string.Empty));
+                NetCircuitBreaker breaker = load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+
+                breaker.RcdDisplayedResult.IsManualChoice = true;
+                breaker.ModularContactorDisplayedResult.IsManualChoice = true;
+
+                Assert.Equal(new[] { "Manual RCD" }, marks);
+            }
+        }
+
         private static FunctionalBlock[] CoupledBusbars(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, FunctionalBlockTypeEnumeration type)
         {
             diagram.RegisterElectricalNetwork(project.Network, true);

@@ -417,6 +417,30 @@ namespace JaldeMex.Tests.Diagram
             }
         }
 
+        /// <summary>
+        /// An LV/LV transformer locked by a typed Ukr (063 sets its alternate result) shows its lock mark at once,
+        /// as an MV/LV one does and as it does in an opened project (its part heard no lock).
+        /// </summary>
+        [Fact]
+        public void AnLvLvTransformerLockedByATypedValueShowsItsLockMarkAtOnce()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                FunctionalBlock block = project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerSwitchInterconnexionBlockType);
+                var transformer = (LVLVPowerTransformer)block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is LVLVPowerTransformer).ElectricalComponent;
+                var marks = new List<string>();
+                diagram.SingleLineDiagramDataComponentManualChoiceStateChanged += (s, e) => marks.Add(e.BusinessComponent.ComponentType + " " + e.NotificationManualChoiceStateType);
+
+                transformer.Ukr.DisplayedValue = "5";
+
+                Assert.True(transformer.IsTransformerLocked.Value);
+                Assert.Equal(new[] { "LVLVPowerTransformer Manual" }, marks);
+            }
+        }
+
         private static FunctionalBlock[] CoupledBusbars(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, FunctionalBlockTypeEnumeration type)
         {
             diagram.RegisterElectricalNetwork(project.Network, true);

@@ -100,6 +100,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                                 subBusiness = new BusinessComponent(ppT.Id, ComponentType.LVLVPowerTransformer);
                                 subBusiness.AddOrReplaceVisualDependency(ppT.SystemEarthingArrangement);
                                 subBusiness.AddOrReplaceVisualDependency(ppT.Type);
+                                subBusiness.AddOrReplaceVisualNotificationItemStateDependency(ppT.IsTransformerLocked);
                             }
                         }
 

@@ -426,9 +426,9 @@ namespace JaldeMex.Tests.Diagram
         {
             using (var project = new KernelController063.KernelNetworkScope())
             {
-                var diagram = new SingleLineDiagramData();
+                // Dropped from the palette on a diagram that shows the network.
+                var diagram = new SingleLineDiagramData { CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id };
                 diagram.RegisterElectricalNetwork(project.Network, true);
-                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
                 FunctionalBlock block = project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerSwitchInterconnexionBlockType);
                 var transformer = (LVLVPowerTransformer)block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is LVLVPowerTransformer).ElectricalComponent;
                 var marks = new List<string>();

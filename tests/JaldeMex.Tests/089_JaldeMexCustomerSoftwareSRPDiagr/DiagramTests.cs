@@ -391,6 +391,56 @@ namespace JaldeMex.Tests.Diagram
             }
         }
 
+        /// <summary>
+        /// In an opened project a breaker's RCD chosen by hand shows on its RCD mark, as in a new one (the set-up
+        /// watched the modular contactor's manual choice under the RCD's key, so the RCD's went unheard and the
+        /// contactor's showed on the breaker's own mark).
+        /// </summary>
+        [Fact]
+        public void AnOpenedProjectsBreakerShowsItsRcdChosenByHandOnItsRcdMark()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                FunctionalBlock load = project.SourceBusbarAndLoad()[2];
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                diagram.RegisterElectricalNetwork(project.Network, false);
+                var marks = new List<string>();
+                diagram.SingleLineDiagramDataComponentManualChoiceStateChanged += (s, e) => marks.Add(e.NotificationManualChoiceStateType + (e.IsDDR ? " RCD" : string.Empty));
+                NetCircuitBreaker breaker = load.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
+
+                breaker.RcdDisplayedResult.IsManualChoice = true;
+                breaker.ModularContactorDisplayedResult.IsManualChoice = true;
+
+                Assert.Equal(new[] { "Manual RCD" }, marks);
+            }
+        }
+
+        /// <summary>
+        /// An LV/LV transformer locked by a typed Ukr (063 sets its alternate result) shows its lock mark at once,
+        /// as an MV/LV one does and as it does in an opened project (its part heard no lock).
+        /// </summary>
+        [Fact]
+        public void AnLvLvTransformerLockedByATypedValueShowsItsLockMarkAtOnce()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                // Dropped from the palette on a diagram that shows the network.
+                var diagram = new SingleLineDiagramData { CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id };
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                FunctionalBlock block = project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerSwitchInterconnexionBlockType);
+                var transformer = (LVLVPowerTransformer)block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is LVLVPowerTransformer).ElectricalComponent;
+                var marks = new List<string>();
+                diagram.SingleLineDiagramDataComponentManualChoiceStateChanged += (s, e) => marks.Add(e.BusinessComponent.ComponentType + " " + e.NotificationManualChoiceStateType);
+
+                transformer.Ukr.DisplayedValue = "5";
+
+                Assert.True(transformer.IsTransformerLocked.Value);
+                Assert.Equal(new[] { "LVLVPowerTransformer Manual" }, marks);
+            }
+        }
+
         private static FunctionalBlock[] CoupledBusbars(KernelController063.KernelNetworkScope project, SingleLineDiagramData diagram, FunctionalBlockTypeEnumeration type)
         {
             diagram.RegisterElectricalNetwork(project.Network, true);

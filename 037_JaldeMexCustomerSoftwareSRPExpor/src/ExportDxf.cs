@@ -152,6 +152,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     AddAnnotationToBlock(block, annotationX, annotationY, annotationWidth, annotationHieght,
                         annotationText);
                 }
+            }
 
                 if (electricalNetworkComponent is NetBusbar netBusbar)
                 {
@@ -171,7 +172,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                         }
                     }
                 }
-            }
 
 
             switch (componentType)

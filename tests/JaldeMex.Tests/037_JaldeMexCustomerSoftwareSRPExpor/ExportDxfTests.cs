@@ -170,6 +170,34 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void ASwitchboardsAnnotationIsDrawnAtItsMainBusbar()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var netBusbar = (NetBusbar)busbar.ElectricalComponents.Values.Single();
+                Assert.Same(netBusbar, ((NetLVSwitchboard)netBusbar.BoxComponent).MainBusbar);
+                // The diagram (043) gives the switchboard's annotation under the busbar's block, as it shows it there.
+                ExportDxf.AnnotationInfo = (Guid id, ref float x, ref float y, ref float width, ref float height, ref string text) =>
+                {
+                    if (id == busbar.Id)
+                    {
+                        text = "Switchboard 1";
+                    }
+                };
+                try
+                {
+                    // 037 looked for it only among the components that are no busbar.
+                    Assert.Contains("Switchboard 1", ExportBlocks(project)[ComponentType.Busbar].Single());
+                }
+                finally
+                {
+                    ExportDxf.AnnotationInfo = null;
+                }
+            }
+        }
+
+        [Fact]
         public void AStarDeltaMotorsBreakerIsDrawnWithItsStarAndDeltaContactors()
         {
             using (var project = new KernelNetworkScope())

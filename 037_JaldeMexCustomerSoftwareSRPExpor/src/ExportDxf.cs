@@ -328,7 +328,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     if (hasRcd == yes)
                     {
                         var heigth = businessComponent.Bounding.Heigth / 2;
-                        if (businessComponent.ComponentType == ComponentType.Switchgear ||
+                        if (businessComponent.ComponentType == ComponentType.Switchgear || businessComponent.ComponentType == ComponentType.MotorLoadCircuitBreaker ||
                             businessComponent.ComponentType == ComponentType.ContactDDR)
                         {
                             heigth /= 2;

@@ -711,7 +711,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
                 }
 
-                case ComponentType.Ups:
+                case ComponentType.VariableSpeedDrive:
                     AddToBlock(block, line(20, 0, 20, 15));
                     AddToBlock(block, rectangle(0, 15, 40, 25));
                     AddToBlock(block, line(20, 40, 20, 55));
@@ -733,6 +733,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.Ats:
+                case ComponentType.Ups:
                 {
                     AddToBlock(block, line(15, 0, 15, 15));
                     AddToBlock(block, rectangle(5, 15, DDROFFSET, 30));

@@ -130,6 +130,25 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void AUpsAndADriveAreDrawnAsTheirSymbols()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.AddEveryBlockTheKernelBuilds();
+
+                ILookup<ComponentType, string[]> blocks = ExportBlocks(project);
+
+                // 043's UPS (its 50 x 30 box, below its two inputs) and drive (its 40 x 25 box); 037 drew the drive's
+                // symbol under Ups and the UPS's under Ats, a type 089 never sets, so a drive came out as its fallback frame.
+                Func<string[], string> drawing = block => string.Join("\n", block);
+                Assert.All(blocks[ComponentType.Ups], ups => Assert.Contains("10\n5.0\n20\n-15.0\n10\n55.0\n20\n-15.0\n10\n55.0\n20\n-45.0\n10\n5.0\n20\n-45.0", drawing(ups)));
+                Assert.All(blocks[ComponentType.VariableSpeedDrive], drive => Assert.Contains("10\n0.0\n20\n-15.0\n10\n40.0\n20\n-15.0\n10\n40.0\n20\n-40.0\n10\n0.0\n20\n-40.0", drawing(drive)));
+                Assert.NotEmpty(blocks[ComponentType.Ups]);
+                Assert.NotEmpty(blocks[ComponentType.VariableSpeedDrive]);
+            }
+        }
+
+        [Fact]
         public void ALightingCircuitsBreakerIsDrawnAsABreaker()
         {
             using (var project = new KernelNetworkScope())

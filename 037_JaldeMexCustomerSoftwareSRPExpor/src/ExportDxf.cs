@@ -177,6 +177,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
             switch (componentType)
             {
                 case ComponentType.Delta:
+                case ComponentType.HVNetworkFeeder:
+                case ComponentType.LVNetworkFeeder:
                     verticesOfPolyline = new List<PolylineVertex>();
                     verticesOfPolyline.Add(new PolylineVertex(
                         convertPointCoordinateToDxf2f(new Point(5, 0))));
@@ -207,6 +209,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.Protection:
+                case ComponentType.MVSwitchgear:
+                case ComponentType.MVProtection:
                     AddToBlock(block, line(20, 0, 20, 10));
                     AddToBlock(block, rectangle(15, 10, 10, 10));
                     AddToBlock(block, line(20, 20, 20, 30));
@@ -590,6 +594,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 
                     break;
                 case ComponentType.DDR:
+                case ComponentType.SynchronousGenerator:
                     AddToBlock(block, ellipse(20, 15, 30, 30));
                     AddToBlock(block, line(20, 30, 20, DDROFFSET));
                     var points = new List<Vector3f>();
@@ -600,6 +605,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     AddToBlock(block, new Spline(points));
                     break;
                 case ComponentType.Pecon:
+                case ComponentType.Capacitor:
                     AddToBlock(block, line(20, 0, 20, 10));
                     AddToBlock(block, line(20, 10, 11, 23));
                     AddToBlock(block, line(9, 27, 0, 40));
@@ -627,6 +633,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.ImaginaryLink:
+                case ComponentType.BtsLink:
                     AddToBlock(block, ellipse(20, 2, 4, 4));
                     AddToBlock(block, ellipse(20, 58, 4, 4));
                     AddToBlock(block, line(18, 4, 18, 56));
@@ -653,6 +660,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.MotorPushButton:
+                case ComponentType.Lighting:
                     var offsetMotorPushButton = 4;
                     AddToBlock(block, line(20, 0, 20, 15));
                     AddToBlock(block, line(5 + offsetMotorPushButton, 15 + offsetMotorPushButton,
@@ -665,8 +673,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     break;
 
                 case ComponentType.Source:
-                case ComponentType.HVNetworkFeeder:
-                case ComponentType.LVNetworkFeeder:
+                case ComponentType.Socket:
                     AddToBlock(block, line(0, 20, 0, 0));
                     AddToBlock(block, line(0, 0, 40, 0));
                     AddToBlock(block, line(40, 0, 40, 20));

@@ -149,6 +149,39 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void FeedersSocketsGeneratorsCapacitorsLightingBuswaysAndMvDevicesAreDrawnAsTheDiagramDrawsThem()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.AddEveryBlockTheKernelBuilds();
+
+                ILookup<ComponentType, string[]> blocks = ExportBlocks(project);
+
+                // A line of each of 043's symbols, (x, y) turned upwards: the feeders' triangle, the socket's side, the
+                // generator's lead, the capacitor's plate arm, the lighting's cross, the busway's rail, the MV device's box.
+                // 037 held these drawings under another version's names (Delta, Source, DDR, Pecon, MotorPushButton,
+                // ImaginaryLink, UpStreamDevice) and drew the feeders as the socket, the others as the fallback frame.
+                string triangle = "90\n3\n70\n1\n10\n5.0\n20\n0.0\n10\n35.0\n20\n0.0\n10\n20.0\n20\n-30.0";
+                string box = "10\n15.0\n20\n-10.0\n10\n25.0\n20\n-10.0\n10\n25.0\n20\n-20.0\n10\n15.0\n20\n-20.0";
+                var symbols = new[]
+                {
+                    new { kind = ComponentType.HVNetworkFeeder, line = triangle },
+                    new { kind = ComponentType.LVNetworkFeeder, line = triangle },
+                    new { kind = ComponentType.Socket, line = "10\n0.0\n20\n-20.0\n10\n0.0\n20\n0.0" },
+                    new { kind = ComponentType.SynchronousGenerator, line = "10\n20.0\n20\n-30.0\n10\n20.0\n20\n-50.0" },
+                    new { kind = ComponentType.Capacitor, line = "10\n20.0\n20\n-10.0\n10\n11.0\n20\n-23.0" },
+                    new { kind = ComponentType.Lighting, line = "10\n9.0\n20\n-19.0\n10\n31.0\n20\n-41.0" },
+                    new { kind = ComponentType.BtsLink, line = "10\n18.0\n20\n-4.0\n10\n18.0\n20\n-56.0" },
+                    new { kind = ComponentType.MVSwitchgear, line = box },
+                    new { kind = ComponentType.MVProtection, line = box },
+                };
+                Assert.All(symbols, symbol => Assert.NotEmpty(blocks[symbol.kind]));
+                Assert.All(symbols.SelectMany(symbol => blocks[symbol.kind].Select(block => new { symbol.kind, symbol.line, drawing = string.Join("\n", block) })),
+                    c => Assert.True(c.drawing.Contains(c.line) && !c.drawing.Contains("TEXT"), c.kind.ToString()));
+            }
+        }
+
+        [Fact]
         public void ALightingCircuitsBreakerIsDrawnAsABreaker()
         {
             using (var project = new KernelNetworkScope())

@@ -130,6 +130,58 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void AUpsAndADriveAreDrawnAsTheirSymbols()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.AddEveryBlockTheKernelBuilds();
+
+                ILookup<ComponentType, string[]> blocks = ExportBlocks(project);
+
+                // 043's UPS (its 50 x 30 box, below its two inputs) and drive (its 40 x 25 box); 037 drew the drive's
+                // symbol under Ups and the UPS's under Ats, a type 089 never sets, so a drive came out as its fallback frame.
+                Func<string[], string> drawing = block => string.Join("\n", block);
+                Assert.All(blocks[ComponentType.Ups], ups => Assert.Contains("10\n5.0\n20\n-15.0\n10\n55.0\n20\n-15.0\n10\n55.0\n20\n-45.0\n10\n5.0\n20\n-45.0", drawing(ups)));
+                Assert.All(blocks[ComponentType.VariableSpeedDrive], drive => Assert.Contains("10\n0.0\n20\n-15.0\n10\n40.0\n20\n-15.0\n10\n40.0\n20\n-40.0\n10\n0.0\n20\n-40.0", drawing(drive)));
+                Assert.NotEmpty(blocks[ComponentType.Ups]);
+                Assert.NotEmpty(blocks[ComponentType.VariableSpeedDrive]);
+            }
+        }
+
+        [Fact]
+        public void FeedersSocketsGeneratorsCapacitorsLightingBuswaysAndMvDevicesAreDrawnAsTheDiagramDrawsThem()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                project.AddEveryBlockTheKernelBuilds();
+
+                ILookup<ComponentType, string[]> blocks = ExportBlocks(project);
+
+                // A line of each of 043's symbols, (x, y) turned upwards: the feeders' triangle, the socket's side, the
+                // generator's lead, the capacitor's plate arm, the lighting's cross, the busway's rail, the MV device's box.
+                // 037 held these drawings under another version's names (Delta, Source, DDR, Pecon, MotorPushButton,
+                // ImaginaryLink, UpStreamDevice) and drew the feeders as the socket, the others as the fallback frame.
+                string triangle = "90\n3\n70\n1\n10\n5.0\n20\n0.0\n10\n35.0\n20\n0.0\n10\n20.0\n20\n-30.0";
+                string box = "10\n15.0\n20\n-10.0\n10\n25.0\n20\n-10.0\n10\n25.0\n20\n-20.0\n10\n15.0\n20\n-20.0";
+                var symbols = new[]
+                {
+                    new { kind = ComponentType.HVNetworkFeeder, line = triangle },
+                    new { kind = ComponentType.LVNetworkFeeder, line = triangle },
+                    new { kind = ComponentType.Socket, line = "10\n0.0\n20\n-20.0\n10\n0.0\n20\n0.0" },
+                    new { kind = ComponentType.SynchronousGenerator, line = "10\n20.0\n20\n-30.0\n10\n20.0\n20\n-50.0" },
+                    new { kind = ComponentType.Capacitor, line = "10\n20.0\n20\n-10.0\n10\n11.0\n20\n-23.0" },
+                    new { kind = ComponentType.Lighting, line = "10\n9.0\n20\n-19.0\n10\n31.0\n20\n-41.0" },
+                    new { kind = ComponentType.BtsLink, line = "10\n18.0\n20\n-4.0\n10\n18.0\n20\n-56.0" },
+                    new { kind = ComponentType.MVSwitchgear, line = box },
+                    new { kind = ComponentType.MVProtection, line = box },
+                };
+                Assert.All(symbols, symbol => Assert.NotEmpty(blocks[symbol.kind]));
+                Assert.All(symbols.SelectMany(symbol => blocks[symbol.kind].Select(block => new { symbol.kind, symbol.line, drawing = string.Join("\n", block) })),
+                    c => Assert.True(c.drawing.Contains(c.line) && !c.drawing.Contains("TEXT"), c.kind.ToString()));
+            }
+        }
+
+        [Fact]
         public void ALightingCircuitsBreakerIsDrawnAsABreaker()
         {
             using (var project = new KernelNetworkScope())
@@ -166,6 +218,69 @@ namespace JaldeMex.Tests.Export
                 Assert.All(new[] { breaker, fuse }, before => Assert.DoesNotContain(plainLine, before));
                 Assert.All(new[] { ComponentType.CircuitBreaker, ComponentType.FuseCombinationUnit }, kind => Assert.Contains(plainLine, drawing(kind)));
                 Assert.All(new[] { ComponentType.CircuitBreaker, ComponentType.FuseCombinationUnit }, kind => Assert.Single(drawing(kind).Split("LWPOLYLINE").Skip(1)));
+            }
+        }
+
+        [Fact]
+        public void ASwitchboardsAnnotationIsDrawnAtItsMainBusbar()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                var netBusbar = (NetBusbar)busbar.ElectricalComponents.Values.Single();
+                Assert.Same(netBusbar, ((NetLVSwitchboard)netBusbar.BoxComponent).MainBusbar);
+                // The diagram (043) gives the switchboard's annotation under the busbar's block, as it shows it there.
+                ExportDxf.AnnotationInfo = (Guid id, ref float x, ref float y, ref float width, ref float height, ref string text) =>
+                {
+                    if (id == busbar.Id)
+                    {
+                        text = "Switchboard 1";
+                    }
+                };
+                try
+                {
+                    // 037 looked for it only among the components that are no busbar.
+                    Assert.Contains("Switchboard 1", ExportBlocks(project)[ComponentType.Busbar].Single());
+                }
+                finally
+                {
+                    ExportDxf.AnnotationInfo = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void AMotorBreakersRcdLinkRisesAsTheDiagramDrawsIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var breaker = (CircuitBreaker)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType).ElectricalComponents.Values.Single(c => c.ElectricalComponent is CircuitBreaker).ElectricalComponent;
+                breaker.HasRcd.Value = true;
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                BusinessComponent symbol = diagram.ClonedBusinessComponents.Values.Single(c => c.ComponentType == ComponentType.MotorLoadCircuitBreaker);
+                // The size 043 gives its symbol.
+                symbol.Bounding = new Size(40, 120);
+                string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
+                try
+                {
+                    ExportDxf.ExportToDxf(diagram, path);
+                    string[] lines = File.ReadAllLines(path).Select(line => line.Trim()).SkipWhile(line => line != symbol.BusinessIdentifier.ToString()).TakeWhile(line => line != "ENDBLK").ToArray();
+                    Func<int, float> at = i => float.Parse(lines[i], System.Globalization.CultureInfo.InvariantCulture);
+                    // The two-point lines of the symbol that stand upright on the RCD link's axis, 12 right of the middle.
+                    float axis = symbol.Bounding.Width / 2 + 12;
+                    var rises = Enumerable.Range(0, lines.Length).Where(i => lines[i] == "LWPOLYLINE" && lines[i + 6] == "2")
+                        .Where(i => Math.Abs(at(i + 10) - axis) < 0.01 && Math.Abs(at(i + 14) - axis) < 0.01).Select(i => Math.Abs(at(i + 12) - at(i + 16))).ToList();
+
+                    // 043 raises a motor breaker's link a twelfth of its height (a quarter of it, over three); 037 halved
+                    // it for the motor breaker under another version's name, ContactDDR, and drew it twice as high.
+                    Assert.Equal(symbol.Bounding.Heigth / 12, Assert.Single(rises), 3);
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
             }
         }
 

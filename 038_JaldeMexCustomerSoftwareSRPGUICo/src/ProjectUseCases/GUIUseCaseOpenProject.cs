@@ -205,6 +205,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
 
         public bool LaunchUseCase(string OpenProjectPath)
         {
+            // A refusal before the treatment (which clears the list) shows this Open's reasons only.
+            messageList.Clear();
             bool returnValue = base.LaunchUseCase(CheckPreConditions, UseCaseTreatment, null, new object[] {OpenProjectPath});
             // The start page leaves the failure's messages to this method: they are shown through the shell's dialog.
             foreach (LocalizedMessage message in messageList)

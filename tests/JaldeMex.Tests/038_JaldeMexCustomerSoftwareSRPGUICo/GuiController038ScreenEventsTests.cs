@@ -133,7 +133,8 @@ namespace JaldeMex.Tests.GuiController038
 
         /// <summary>
         /// A read-only project file is refused before it is read (079's check, first commit): the reason reaches the
-        /// shell's dialog too (the check's message went to the alarms alone).
+        /// shell's dialog too (the check's message went to the alarms alone), alone after an earlier failed Open (the
+        /// earlier failure's reason, left in the list by a refusal before the treatment's clearing, was shown again first).
         /// </summary>
         [Fact]
         public void AReadOnlyProjectFile_IsRefusedWithItsReasonInTheShellsDialog()
@@ -141,10 +142,14 @@ namespace JaldeMex.Tests.GuiController038
             var shown = new List<string>();
             this.eventAggregator.GetEvent<ErrorPopupMessageEvent>().Subscribe(e => shown.Add(e.DialogInformation.Instruction), Microsoft.Practices.Composite.Wpf.Events.ThreadOption.PublisherThread, true);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            string noProject = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".eac");
+            File.WriteAllText(noProject, "not a project");
             File.WriteAllText(file, string.Empty);
             File.SetAttributes(file, FileAttributes.ReadOnly);
             try
             {
+                Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(noProject));
+                shown.Clear();
                 Assert.False(((GUIUseCaseOpenProject)this.controller.GetUseCase(GuiUseCaseType.OpenProject)).LaunchUseCase(file));
 
                 Assert.Contains("is read-only", Assert.Single(shown));
@@ -153,6 +158,8 @@ namespace JaldeMex.Tests.GuiController038
             {
                 File.SetAttributes(file, FileAttributes.Normal);
                 File.Delete(file);
+                File.Delete(PathHelper.GetTempPathInApplicationData(Path.GetFileName(noProject)));
+                File.Delete(noProject);
             }
         }
 

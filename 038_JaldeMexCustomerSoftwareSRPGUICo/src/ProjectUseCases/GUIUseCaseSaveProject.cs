@@ -151,6 +151,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
                         Mouse.OverrideCursor = Cursors.Arrow;
 
                         DialogButtonResult result = MessageDialogBox.ShowDialog(seDialogInformation);
+                        Session.GuiController.DisableView(false);
                         WPFHelpers.StartWaitCursor();
                         if (result == DialogButtonResult.No)
                         {

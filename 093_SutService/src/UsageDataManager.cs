@@ -1063,7 +1063,7 @@ public sealed class UsageDataManager
         groupInfos = null;
         Global.Log.Info(StringCache.GetString43() + archivePath);
 
-        String currentArchivePath = GetArchivePath();
+        String currentArchivePath = archivePath;
         String currentArchiveTempWritePath = GetTempArchivePath();
 
         // Both lists are emptied before reading, whether or not the load succeeds.

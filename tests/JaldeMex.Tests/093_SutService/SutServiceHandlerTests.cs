@@ -4,8 +4,13 @@ namespace JaldeMex.Tests.SutService
     using System.Collections.Generic;
     using System.IO;
     using System.IO.Compression;
+    using System.Linq;
+    using System.Reflection;
     using System.Threading;
     using JaldeMex.SutContracts;
+    using log4net;
+    using log4net.Appender;
+    using log4net.Repository.Hierarchy;
     using Xunit;
 
     /// <summary>
@@ -134,6 +139,40 @@ namespace JaldeMex.Tests.SutService
             Assert.True(handler.GetApplicationCharacteristic(selector, "Editor", "Theme", out text));
             Assert.Equal("dark", text);
             Assert.Equal(archiveTime, handler.GetLastArchiveTime());
+        }
+
+        [Fact]
+        public void SutCleanupUploadsTheGroupsOfTheRotatedArchive()
+        {
+            SutGlobals.ServiceDataFolder = Directory.CreateTempSubdirectory("sut").FullName;
+            UsageDataManager manager = UsageDataManager.GetInstance();
+            manager.ClearGroups();
+            GroupSelector lastPeriod = new GroupSelector(Guid.NewGuid(), "1.0", "Usage");
+            handler.IncreaseProductCounter(lastPeriod, "Starts", 4);
+            Assert.True(manager.SaveArchive());
+            typeof(UsageDataManager).GetMethod("RotateArchive", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+            handler.IncreaseProductCounter(selector, "Starts", 1);
+            Assert.True(manager.SaveArchive());
+
+            // Each group's upload is logged with its product code before it is sent.
+            var log = (Hierarchy)LogManager.GetRepository(typeof(JaldeMex.SoftwareUpdate.Global).Assembly);
+            var memory = new MemoryAppender();
+            bool configured = log.Configured;
+            log.Root.AddAppender(memory);
+            log.Configured = true;
+            try
+            {
+                typeof(UsageDataManager).GetMethod("ProcessBackupArchive", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+            }
+            finally
+            {
+                log.Root.RemoveAppender(memory);
+                log.Configured = configured;
+            }
+
+            string[] messages = memory.GetEvents().Select(e => e.RenderedMessage).ToArray();
+            Assert.Contains(messages, m => m.Contains(lastPeriod.ProductCode.ToString()));
+            Assert.DoesNotContain(messages, m => m.Contains(selector.ProductCode.ToString()));
         }
 
         [Fact]

@@ -71,6 +71,23 @@ namespace JaldeMex.Tests.CSImprovementProgram
         }
 
         [Fact]
+        public void CommitAsync_WritesRecordsInTheBackground_AndReportsTheWorkerDone()
+        {
+            MemoryMonitoringService monitoring = new MemoryMonitoringService();
+            TrackingRecordsService service = new TrackingRecordsService(path, "Pending Files", monitoring);
+            StoredDataEventArgs<ICollection<FileInfo>> committed = null;
+            service.DataCommitted += (sender, e) => committed = e;
+            service.Log(Record("offer-async"));
+
+            Assert.True(service.CommitAsync().Success);
+
+            const string completion = "TrackingRecordsService.OnCommitRunWorkerCompleted";
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => monitoring.FeedbackEvents.ToArray().Any(e => e.Emitter == completion), 5000));
+            Assert.Contains("offer-async", File.ReadAllText(Assert.Single(committed.StoredData).FullName));
+            Assert.Equal("The worker is done.", monitoring.FeedbackEvents.ToArray().Single(e => e.Emitter == completion).Message);
+        }
+
+        [Fact]
         public void ServerSend_PostsSoapCallToServer_AndFaultIsAFailure()
         {
             // The Local server type points at this machine (setting WebServiceURLLocal, port 4351).

@@ -711,7 +711,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 }
             }
 
-            this.CreateFeedbackEvent(Resources.CodeAsync, Resources.MessageWorkerStarted, "TrackingRecordsService.OnCommitRunWorkerCompleted", FeedbackEventSeverity.Information);
+            this.CreateFeedbackEvent(Resources.CodeAsync, Resources.MessageWorkerDone, "TrackingRecordsService.OnCommitRunWorkerCompleted", FeedbackEventSeverity.Information);
         }
 
         /// <summary>

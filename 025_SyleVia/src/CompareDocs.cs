@@ -72,7 +72,7 @@ namespace SyleVia
             Node nodeA = this.GetNextNode(docA);
             Node nodeB = this.GetNextNode(docB);
 
-            int pageCounter = 0;
+            int pageCounter = 1;
 
             // The loop ends as soon as either document runs out of nodes, so extra trailing
             // content in the longer document adds no error.
@@ -80,11 +80,6 @@ namespace SyleVia
             {
                 if (!this.CompareNodes(nodeA, nodeB))
                 {
-                    // The counter stays at zero until the first break, so a mismatch before any
-                    // break is still reported as page 1.
-                    if (pageCounter == 0)
-                        pageCounter = 1;
-
                     this.errors.Add(Environment.NewLine + "Page number: " + pageCounter);
 
                     // Only one side's text is added, preferring document 1; when both nodes are

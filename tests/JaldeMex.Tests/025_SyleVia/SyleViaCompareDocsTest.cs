@@ -65,6 +65,26 @@ namespace JaldeMex.Tests.SyleVia
         }
 
         [Fact]
+        public void CompareWordDocumentsNamesThePageOfTheDifference()
+        {
+            string folder = Folder("pages");
+            string first = Path.Combine(folder, "first.doc"), second = Path.Combine(folder, "second.doc");
+            foreach (var (path, total) in new[] { (first, "Total: 12 A"), (second, "Total: 16 A") })
+            {
+                using (WordprocessingDocument word = WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+                {
+                    word.AddMainDocumentPart().Document = new Document(new Body(
+                        new Paragraph(new Run(new Text("Report"), new Break { Type = BreakValues.Page })),
+                        new Paragraph(new Run(new Text(total)))));
+                }
+            }
+
+            IList<string> result = CompareDocs.Instance.CompareWordDocuments(first, second);
+
+            Assert.Contains(Environment.NewLine + "Page number: 2", result);
+        }
+
+        [Fact]
         public void ComparePdfDocumentsReportsPageSettingsAndExtraPagesAndWritesTheReport()
         {
             string folder = Folder("pdf");

@@ -3,6 +3,8 @@ namespace JaldeMex.Tests.XmlToEacConverter
     using System;
     using System.IO;
     using System.Xml;
+    using JaldeMex.CustomerSoftware.Kernel.Controller;
+    using JaldeMex.CustomerSoftware.Kernel.Project;
     using JaldeMex.CustomerSoftware.LANVELIN.XmlToEacConverterWrapper;
     using JaldeMex.Tests.Ecodial34Compatibility031;
     using Xunit;
@@ -51,6 +53,12 @@ namespace JaldeMex.Tests.XmlToEacConverter
             Assert.Equal(ConversionStatus.Warning, Wrapper.StartConversion("Ecodial Advance Calculation 4.1 FRA", "en-GB", xml, eac, log));
 
             Assert.True(new FileInfo(eac).Length > 0);
+            // The project carries the application's family (0.495), as the application's own files do: marked 0.48, each
+            // open in the application ran the 0.48 steps on it.
+            using (FileStream stream = File.OpenRead(eac))
+            {
+                Assert.Equal(0.495, BinSerializer.Load((KernelProjectContext)null, stream).UsedApplicationVersion);
+            }
             Assert.Contains("The value PVC is not applicable to Insulation.", File.ReadAllLines(log));
         }
     }

@@ -210,3 +210,30 @@ namespace JaldeMex.Tests.Discrimination
         }
     }
 }
+
+namespace JaldeMex.Tests.Discrimination
+{
+    using JaldeMex.SRP.Discrimination;
+    using JaldeMex.Tests.ElectricalDataApi;
+    using Xunit;
+
+    /// <summary>The medium voltages offered on the shipped catalogue, and what is found under them.</summary>
+    [Collection("RegulationArea")]
+    public class DiscriminationShippedMvTests
+    {
+        /// <summary>The feeder's voltage list is the catalogue's 20 kV, which its transformers and MV fuses
+        /// carry (it offered the low voltages 400/230/690, under which nothing is found).</summary>
+        [Fact]
+        public void TheMvVoltageOfferedFindsTheTransformersAndFusesOfTheCatalogue()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                var manager = new DiscriminationManagerEnhanced();
+
+                string mv = Assert.Single(manager.GetMVVoltageList());
+                Assert.Contains(400000.0, manager.GetPowerTransfo(mv, 400, null, "MineralOil", "Normal"));
+                Assert.Equal(new[] { 25.0 }, manager.GetMVFuseRating(mv, 400, "Din", "MVFuseA", 24000));
+            }
+        }
+    }
+}

@@ -218,17 +218,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                             }
 
                             // UpstreamProtection
-                            bool upstreamProtectionOnOff = (electricalSwitchgear.HasUpstreamProtection.Value && electricalSwitchgear.UpstreamProtectionImplementation != null && electricalSwitchgear.UpstreamProtectionImplementation.Value == Kernel.ElectricalResources.UpstreamProtectionImplementationEnumeration.IncomerInBreaker.ToString());
-                            // Upstream protection is drawn only when it is present and implemented
-                            // in the breaker. The implementation is compared as a string against
+                            bool upstreamProtectionOnOff = (electricalSwitchgear.HasUpstreamProtection.Value && electricalSwitchgear.UpstreamProtectionImplementation != null && electricalSwitchgear.UpstreamProtectionImplementation.Value == Kernel.ElectricalResources.UpstreamProtectionImplementationEnumeration.External.ToString());
+                            // The thermal relay is drawn only when it is present and apart from the
+                            // starter (External). The implementation is compared as a string against
                             // the enum member name, so the stored text must match that name
                             // exactly.
                             SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessBasicComponent, kernelToSchematicUpstreamProtectionMapping[upstreamProtectionOnOff]));
 
                             // Contactor
-                            bool contactorOnOff = (electricalSwitchgear.HasContactor.Value && electricalSwitchgear.ContactorImplementation != null && electricalSwitchgear.ContactorImplementation.Value == Kernel.ElectricalResources.ContactorImplementation.ContactorInBreaker.ToString());
+                            bool contactorOnOff = (electricalSwitchgear.HasContactor.Value && electricalSwitchgear.ContactorImplementation != null && electricalSwitchgear.ContactorImplementation.Value == Kernel.ElectricalResources.ContactorImplementation.Separated.ToString());
                             // As with upstream protection, the contactor is drawn only when it is
-                            // present and its implementation text equals the ContactorInBreaker
+                            // present and its implementation text equals the Separated
                             // member name.
                             SingleLineDiagramDataComponentVisualChangedOccured(new SingleLineDiagramDataComponentVisualChangedEventArg(businessBasicComponent, kernelToSchematicContactorMapping[contactorOnOff]));
 

@@ -180,6 +180,35 @@ namespace JaldeMex.Tests.Diagram
         }
 
         [Fact]
+        public void AStartersSeparateThermalRelayAndContactorAreDrawnOnItsFuseAndGoWithASoftStartersIntegratedProtection()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                var visuals = new List<string>();
+                diagram.SingleLineDiagramDataComponentVisualChanged += (s, e) =>
+                {
+                    if (e.BusinessComponent.ComponentType == ComponentType.FuseCombinationUnit && e.VisualChangedType == VisualChangedType.UpstreamProtection)
+                        visuals.Add("relay " + e.VisualUpstreamProtectionChangedType);
+                    if (e.BusinessComponent.ComponentType == ComponentType.FuseCombinationUnit && e.VisualChangedType == VisualChangedType.Contactor)
+                        visuals.Add("contactor " + e.VisualContactorChangedType);
+                };
+
+                // The catalogue's direct start has its thermal relay (External) and contactor (Separated) apart; the diagram read other names and drew neither.
+                var motor = (MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
+                Assert.Equal(new[] { "relay ThermalRelay", "contactor Contactor" }, visuals.Distinct());
+                visuals.Clear();
+                var create = (UseCaseCreateMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCreateMotorStarterManualChoiceController);
+                Assert.True(create.LaunchUseCase(motor));
+                create.CreatedManualChoiceController.StartUpTypeOf.Value = MotorBlockStartUpTypeOf.SoftStarter.ToString();
+                Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, create.CreatedManualChoiceController));
+                Assert.Equal(new[] { "relay None", "contactor Contactor" }, visuals.Distinct());
+            }
+        }
+
+        [Fact]
         public void AnRcdTickedInTheGridAndAUpsTransformerAreDrawnAtOnce()
         {
             using (var project = new KernelController063.KernelNetworkScope())

@@ -130,7 +130,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                         motorBlock.LoadItem.ElectricalComponent as AsynchronousMotor;
                     componentType = ComponentType.ContactDDR;
                     networkComponentHasMotorAttachedAbove = electricalNetworkComponent.ElectricalNetworkComponentType ==
-                                                            ElectricalNetworkComponentTypeEnumeration.ChangeoverD;
+                                                            ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit;
                     if (asynchronousMotor.StartupTypeOf.Value == MotorBlockStartUpTypeOf.StarDeltaAuto.ToString())
                     {
                         networkComponentHasMotorAttachedAboveAndIsStartOrReversing = true;

@@ -91,12 +91,17 @@ namespace JaldeMex.Tests.Export
             }
         }
 
-        /// <summary>The lines of each diagram component's DXF block, after exporting the network's diagram as 038 does.</summary>
-        private static ILookup<ComponentType, string[]> ExportBlocks(KernelNetworkScope project)
+        /// <summary>The lines of each diagram component's DXF block, after exporting the network's diagram as 038 does
+        /// (every component given the bounding, if one is given, as 043's symbols give theirs).</summary>
+        private static ILookup<ComponentType, string[]> ExportBlocks(KernelNetworkScope project, Size? bounding = null)
         {
             var diagram = new SingleLineDiagramData();
             diagram.RegisterElectricalNetwork(project.Network, true);
             diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+            foreach (BusinessComponent component in bounding.HasValue ? diagram.ClonedBusinessComponents.Values : Enumerable.Empty<BusinessComponent>())
+            {
+                component.Bounding = bounding.Value;
+            }
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
             try
             {
@@ -281,6 +286,22 @@ namespace JaldeMex.Tests.Export
                 {
                     File.Delete(path);
                 }
+            }
+        }
+
+        [Fact]
+        public void AMotorFusesRcdMarkStandsAboveTheFuseAsTheDiagramDrawsIt()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                ((Switchgear)((MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType)).SwitchgearItem.ElectricalComponent).HasRcd.Value = true;
+                string[] lines = ExportBlocks(project, new Size(40, 120))[ComponentType.FuseCombinationUnit].Single();
+                // The RCD's ellipse (16 wide: its major half-axis is 8), by the height of its centre.
+                var marks = Enumerable.Range(0, lines.Length).Where(i => lines[i] == "ELLIPSE" && lines[i + 12] == "8.0").Select(i => -float.Parse(lines[i + 8], System.Globalization.CultureInfo.InvariantCulture));
+
+                // 043 raises a motor fuse's RCD mark 20 above a breaker's (50), clear of the fuse's body (38 to 54); 037 did so
+                // only for another version's ChangeoverD and drew the mark across the fuse.
+                Assert.Equal(30f, Assert.Single(marks), 3);
             }
         }
 

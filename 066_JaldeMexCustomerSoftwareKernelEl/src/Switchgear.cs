@@ -386,11 +386,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
       {
          get
          {
-            // Always false when no upstream protection is requested, even if Separated is still
+            // Always false when no upstream protection is requested, even if External is still
             // selected.
             if (HasUpstreamProtection.Value == true)
             {
-               return UpstreamProtectionImplementation.Value == UpstreamProtectionImplementationEnumeration.Separated.ToString();
+               return UpstreamProtectionImplementation.Value == UpstreamProtectionImplementationEnumeration.External.ToString();
             }
             return false;
          }

@@ -306,6 +306,21 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void AStartersSeparateThermalRelayIsDrawnOnItsFuse()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var fuse = (Switchgear)((MotorLoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType)).SwitchgearItem.ElectricalComponent;
+                int withRelay = ExportBlocks(project)[ComponentType.FuseCombinationUnit].Single().Length;
+                fuse.HasUpstreamProtection.Value = false;
+
+                // The catalogue's direct starter has its thermal relay apart, External as the kernel writes it (066 read
+                // Separated, set by none, so the DXF drew no relay).
+                Assert.True(withRelay > ExportBlocks(project)[ComponentType.FuseCombinationUnit].Single().Length);
+            }
+        }
+
+        [Fact]
         public void AStarDeltaMotorsBreakerIsDrawnWithItsStarAndDeltaContactors()
         {
             using (var project = new KernelNetworkScope())

@@ -94,7 +94,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                     // A width of zero is accepted; only negative values are rejected.
                     if(columnWidth < 0)
                     {
-                        throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.NegativeWidth), new NotSupportedException());
+                        throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.NegativeWidth, tableHeaderColumnComment.Width), new NotSupportedException());
                     }
                 }
                 catch (UndefinedReferenceException undefinedReferenceException)
@@ -119,7 +119,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                     // not matter; it is refused only when the column is visible.
                     if((newColumnOrder < 0) && columnVisibility)
                     {
-                        throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.NegativeOrder), new NotSupportedException());
+                        throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.NegativeOrder, tableHeaderColumnComment.Order), new NotSupportedException());
                     }
                 }
                 catch (UndefinedReferenceException undefinedReferenceException)

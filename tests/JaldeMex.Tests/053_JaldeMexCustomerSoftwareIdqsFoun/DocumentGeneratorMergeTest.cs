@@ -25,6 +25,8 @@ namespace JaldeMex.Tests.DocumentGenerator
             public string Name { get; set; }
             public bool Vip { get; set; }
             public List<Order> Orders { get; set; }
+            public double Width { get; set; }
+            public int Order { get; set; }
         }
 
         public class Model
@@ -176,6 +178,25 @@ namespace JaldeMex.Tests.DocumentGenerator
                 var rows = word.MainDocumentPart.Document.Body.Descendants<TableRow>().Select(r => r.InnerText).ToArray();
                 Assert.Equal(new[] { "cable", "breaker", "Total" }, rows);
             }
+        }
+
+        [Fact]
+        public void MergeReportsANegativeColumnWidthOrOrderNamingTheColumn()
+        {
+            FileInfo template = WriteTemplate("columns.docx",
+                new Table(
+                    Row(Para(Directive("<HEADERCOLUMN visibility=\"Customer.Vip\" width=\"Customer.Width\" order=\"Customer.Order\">"), "Item")),
+                    Row(Para("cable"))));
+            Model model = Ada(true);
+
+            model.Customer.Width = -1;
+            var width = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(template, model).Errors));
+            Assert.Equal("Column 'Customer.Width' has a negative width.", width.Message);
+
+            model.Customer.Width = 2;
+            model.Customer.Order = -1;
+            var order = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(template, model).Errors));
+            Assert.Equal("Column 'Customer.Order' has a negative order.", order.Message);
         }
 
         [Fact]

@@ -94,7 +94,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             {
                 if (elements.Current == null)
                 {
-                    throw new DocumentGeneratorException(NonLocalizedResources.ListItemIsNull);
+                    throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ListItemIsNull, commentFor.Loop));
                 }
                 numberOfItem++;
             }

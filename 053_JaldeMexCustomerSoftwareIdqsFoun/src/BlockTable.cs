@@ -69,7 +69,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             {
                 if (element == null)
                 {
-                    throw new DocumentGeneratorException(NonLocalizedResources.ListItemIsNull);
+                    throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ListItemIsNull, commentTable.List));
                 }
 
                 numberOfItem++;

@@ -200,6 +200,25 @@ namespace JaldeMex.Tests.DocumentGenerator
         }
 
         [Fact]
+        public void MergeReportsANullListItemNamingTheList()
+        {
+            Model model = Ada(true);
+            model.Customer.Orders.Add(null);
+            FileInfo loop = WriteTemplate("loop.docx",
+                Para(Directive("<FOR list=\"Customer.Orders\" var=\"i\">"), Directive("<TEXT value=\"Customer.Orders.i.Item\">"), Directive("</FOR>")));
+            FileInfo table = WriteTemplate("nulltable.docx",
+                new Table(
+                    Row(Para(Directive("<TABLE list=\"Customer.Orders\" var=\"i\">"))),
+                    Row(Para(Directive("<TEXT value=\"Customer.Orders.i.Item\">")))));
+
+            foreach (FileInfo template in new[] { loop, table })
+            {
+                var error = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(template, model).Errors));
+                Assert.Equal("List 'Customer.Orders' has a null or empty item.", error.Message);
+            }
+        }
+
+        [Fact]
         public void MergeAppliesTheItemsPageHeaderAndOrientation()
         {
             FileInfo header = WriteTemplate("header.docx", Para("For ", Directive("<TEXT value=\"Customer.Name\">")), new OpenXmlElement[] { Para("") });

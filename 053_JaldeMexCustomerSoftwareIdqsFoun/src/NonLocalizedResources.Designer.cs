@@ -331,7 +331,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot find parameter {1} in {0} block..
+        ///   Looks up a localized string similar to Cannot find parameter {0} in {1} block..
         /// </summary>
         internal static string ParameterMissing {
             get {

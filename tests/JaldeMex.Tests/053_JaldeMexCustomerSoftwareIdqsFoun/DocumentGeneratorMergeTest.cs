@@ -219,6 +219,16 @@ namespace JaldeMex.Tests.DocumentGenerator
         }
 
         [Fact]
+        public void MergeReportsAMissingParameterWithItsBlock()
+        {
+            FileInfo template = WriteTemplate("novar.docx",
+                Para(Directive("<FOR list=\"Customer.Orders\">"), "x", Directive("</FOR>")));
+
+            var error = Assert.Single(Merge(template, Ada(true)).Errors);
+            Assert.Equal("Cannot find parameter 'var' in FOR block.", ((Exception)error).Message);
+        }
+
+        [Fact]
         public void MergeAppliesTheItemsPageHeaderAndOrientation()
         {
             FileInfo header = WriteTemplate("header.docx", Para("For ", Directive("<TEXT value=\"Customer.Name\">")), new OpenXmlElement[] { Para("") });

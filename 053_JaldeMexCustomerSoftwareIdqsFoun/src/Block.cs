@@ -113,7 +113,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             object fileObject = null;
             if (commentImage.Name == null)
             {
-                throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ParameterMissing, "'src'"));
+                throw new DocumentGeneratorException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ParameterMissing, "'src'", "IMAGE"));
             }
 
             if (commentImage.Name.Trim().Length == 0)

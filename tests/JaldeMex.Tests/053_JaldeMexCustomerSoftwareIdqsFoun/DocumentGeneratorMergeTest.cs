@@ -226,6 +226,10 @@ namespace JaldeMex.Tests.DocumentGenerator
 
             var error = Assert.Single(Merge(template, Ada(true)).Errors);
             Assert.Equal("Cannot find parameter 'var' in FOR block.", ((Exception)error).Message);
+
+            FileInfo image = WriteTemplate("nosrc.docx", Para(Directive("<IMAGE width=\"2\">")));
+            var noSource = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(image, Ada(true)).Errors));
+            Assert.Equal("Cannot find parameter 'src' in IMAGE block.", noSource.Message);
         }
 
         [Fact]

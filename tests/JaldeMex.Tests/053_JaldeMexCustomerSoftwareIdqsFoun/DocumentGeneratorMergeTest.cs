@@ -25,6 +25,8 @@ namespace JaldeMex.Tests.DocumentGenerator
             public string Name { get; set; }
             public bool Vip { get; set; }
             public List<Order> Orders { get; set; }
+            public double Width { get; set; }
+            public int Order { get; set; }
         }
 
         public class Model
@@ -176,6 +178,58 @@ namespace JaldeMex.Tests.DocumentGenerator
                 var rows = word.MainDocumentPart.Document.Body.Descendants<TableRow>().Select(r => r.InnerText).ToArray();
                 Assert.Equal(new[] { "cable", "breaker", "Total" }, rows);
             }
+        }
+
+        [Fact]
+        public void MergeReportsANegativeColumnWidthOrOrderNamingTheColumn()
+        {
+            FileInfo template = WriteTemplate("columns.docx",
+                new Table(
+                    Row(Para(Directive("<HEADERCOLUMN visibility=\"Customer.Vip\" width=\"Customer.Width\" order=\"Customer.Order\">"), "Item")),
+                    Row(Para("cable"))));
+            Model model = Ada(true);
+
+            model.Customer.Width = -1;
+            var width = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(template, model).Errors));
+            Assert.Equal("Column 'Customer.Width' has a negative width.", width.Message);
+
+            model.Customer.Width = 2;
+            model.Customer.Order = -1;
+            var order = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(template, model).Errors));
+            Assert.Equal("Column 'Customer.Order' has a negative order.", order.Message);
+        }
+
+        [Fact]
+        public void MergeReportsANullListItemNamingTheList()
+        {
+            Model model = Ada(true);
+            model.Customer.Orders.Add(null);
+            FileInfo loop = WriteTemplate("loop.docx",
+                Para(Directive("<FOR list=\"Customer.Orders\" var=\"i\">"), Directive("<TEXT value=\"Customer.Orders.i.Item\">"), Directive("</FOR>")));
+            FileInfo table = WriteTemplate("nulltable.docx",
+                new Table(
+                    Row(Para(Directive("<TABLE list=\"Customer.Orders\" var=\"i\">"))),
+                    Row(Para(Directive("<TEXT value=\"Customer.Orders.i.Item\">")))));
+
+            foreach (FileInfo template in new[] { loop, table })
+            {
+                var error = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(template, model).Errors));
+                Assert.Equal("List 'Customer.Orders' has a null or empty item.", error.Message);
+            }
+        }
+
+        [Fact]
+        public void MergeReportsAMissingParameterWithItsBlock()
+        {
+            FileInfo template = WriteTemplate("novar.docx",
+                Para(Directive("<FOR list=\"Customer.Orders\">"), "x", Directive("</FOR>")));
+
+            var error = Assert.Single(Merge(template, Ada(true)).Errors);
+            Assert.Equal("Cannot find parameter 'var' in FOR block.", ((Exception)error).Message);
+
+            FileInfo image = WriteTemplate("nosrc.docx", Para(Directive("<IMAGE width=\"2\">")));
+            var noSource = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(image, Ada(true)).Errors));
+            Assert.Equal("Cannot find parameter 'src' in IMAGE block.", noSource.Message);
         }
 
         [Fact]

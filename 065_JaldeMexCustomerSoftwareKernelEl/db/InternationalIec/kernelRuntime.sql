@@ -82,12 +82,13 @@ INSERT INTO SwitchBoardBusbarRating VALUES(1,'Bar 630',630,630,550),(1,'Bar 1600
 INSERT INTO SwitchBoardToCBBreakerRange VALUES(1,1,'C63',24),(1,2,'C250',8),(1,2,'C630',2);
 INSERT INTO BtsToCBBreakerRange VALUES(1,1,'C63',6),(1,2,'C250',2);
 
--- Selectivity between two breakers: designations as |-separated lists, Limit in A, -1 for total selectivity.
-CREATE TABLE DiscriminationCBCB4(UpBreakers TEXT, UpTripUnits TEXT, DownBreakers TEXT, DownTripUnits TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, UpInstantaneousEnable TEXT, [Limit] INT);
+-- Selectivity between two breakers: designations as |-separated lists, Limit in A, -1 for total selectivity;
+-- UpSettingMin/Max (here and in DiscriminationCBFuse) the upstream breakers' setting range, that of their ratings.
+CREATE TABLE DiscriminationCBCB4(UpBreakers TEXT, UpTripUnits TEXT, DownBreakers TEXT, DownTripUnits TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, UpInstantaneousEnable TEXT, [Limit] INT, UpSettingMin DOUBLE, UpSettingMax DOUBLE);
 CREATE TABLE EnhancedDiscriminationCBCB(UpBreakers TEXT, UpTripUnits TEXT, DownBreakers TEXT, DownTripUnits TEXT, VoltageMin INT, VoltageMax INT, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
-INSERT INTO DiscriminationCBCB4 VALUES('CaseB400|CaseB630','E400|E630','MiniB16|MiniB32|MiniB63','C16|C32|C63',220,415,160,630,10,63,'',-1),
-('CaseB400|CaseB630','E400|E630','CaseB100|CaseB250','E100|E250',220,415,320,630,40,250,'',6000),
-('CaseB250','E250','MiniB16|MiniB32|MiniB63','C16|C32|C63',220,415,100,250,10,63,'',3000);
+INSERT INTO DiscriminationCBCB4 VALUES('CaseB400|CaseB630','E400|E630','MiniB16|MiniB32|MiniB63','C16|C32|C63',220,415,160,630,10,63,'',-1,160,630),
+('CaseB400|CaseB630','E400|E630','CaseB100|CaseB250','E100|E250',220,415,320,630,40,250,'',6000,320,630),
+('CaseB250','E250','MiniB16|MiniB32|MiniB63','C16|C32|C63',220,415,100,250,10,63,'',3000,100,250);
 
 CREATE TABLE TransformerLVLV(TransformerId INT, Range TEXT, Sr INT, Pkrt DOUBLE, Ukrt DOUBLE, Insulation TEXT, LossesType TEXT, PrimaryConnection TEXT, SecondaryConnection TEXT, Is50Hz BIT, Is60Hz BIT, [3Phases] BIT, IsAutoTransformer BIT, LVLVOutputVoltageListId INT, LVLVInputVoltageListId INT);
 CREATE TABLE TransformerLVLVOutputVoltageList(LVLVOutputVoltageListId INT, OutputVoltage INT, OutputTransformerNoLoadVoltage INT);
@@ -305,8 +306,8 @@ INSERT INTO UpsToCircuitBreaker VALUES(1,2,32,2,32),(1,3,63,1,16),(2,4,100,3,63)
 -- DiscriminationCBCB4, ratings in A, Limit in A (-1 for total selectivity).
 CREATE TABLE DiscriminationFuseCB(UpFuseType TEXT, UpFuseTechnology TEXT, DownBreakers TEXT, DownTripUnits TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
 INSERT INTO DiscriminationFuseCB VALUES('gG','DIN','MiniB16|MiniB32|MiniB63','C16|C32|C63',220,415,100,630,10,63,-1),('gG','DIN','MiniB16|MiniB32','C16|C32',220,415,63,100,10,32,2500);
-CREATE TABLE DiscriminationCBFuse(UpBreakers TEXT, UpTripUnits TEXT, DownFuseType TEXT, DownFuseTechnology TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
-INSERT INTO DiscriminationCBFuse VALUES('CaseB250|CaseB400|CaseB630','E250|E400|E630','gG','DIN',220,415,160,630,16,63,-1),('CaseB630','E630','gG','DIN',220,415,400,630,63,160,8000);
+CREATE TABLE DiscriminationCBFuse(UpBreakers TEXT, UpTripUnits TEXT, DownFuseType TEXT, DownFuseTechnology TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT, UpSettingMin DOUBLE, UpSettingMax DOUBLE);
+INSERT INTO DiscriminationCBFuse VALUES('CaseB250|CaseB400|CaseB630','E250|E400|E630','gG','DIN',220,415,160,630,16,63,-1,160,630),('CaseB630','E630','gG','DIN',220,415,400,630,63,160,8000,400,630);
 CREATE TABLE DiscriminationFuseFuse(UpFuseType TEXT, UpFuseTechnology TEXT, DownFuseType TEXT, DownFuseTechnology TEXT, VoltageMin INT, VoltageMax INT, UpRatingMin DOUBLE, UpRatingMax DOUBLE, DownRatingMin DOUBLE, DownRatingMax DOUBLE, [Limit] INT);
 INSERT INTO DiscriminationFuseFuse VALUES('gG','DIN','gG','DIN',220,500,100,630,16,63,-1),('gG','DIN','aM','DIN',220,500,160,630,16,63,-1);
 

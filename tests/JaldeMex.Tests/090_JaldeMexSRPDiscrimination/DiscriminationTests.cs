@@ -208,6 +208,23 @@ namespace JaldeMex.Tests.Discrimination
                 Assert.Contains(found, d => d.Designation == "MiniB16" && d.Limit == "-1");
             }
         }
+
+        /// <summary>The upstream breakers of a downstream breaker or fuse are read with their setting range,
+        /// columns the discrimination tables now hold (the look-ups threw on the missing UPSettingMin).</summary>
+        [Fact]
+        public void ADownstreamBreakerOrFuseFindsItsUpstreamBreakersWithTheirSettingRange()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("InternationalIec"))
+            {
+                var manager = new DiscriminationManagerEnhanced();
+
+                List<DiscriminationCB> aboveBreaker = manager.GetDiscriminationCBWithDownStreamCB("CaseB100", false, "Industrial", "E100", 400, 100);
+                Assert.Contains(aboveBreaker, d => d.Designation == "CaseB400" && d.Limit == "6000" && d.RatingRange == "320 - 630");
+
+                List<DiscriminationCB> aboveFuse = manager.GetDiscriminationCBWithDownStreamFuse("gG", false, "Industrial", "DIN", 400, 63);
+                Assert.Contains(aboveFuse, d => d.Designation == "CaseB630" && d.Limit == "8000" && d.RatingRange == "400 - 630");
+            }
+        }
     }
 }
 

@@ -68,6 +68,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         private Dictionary<Guid, Type> switchedComponents;
         private PointF? switchedBlockPlace;
         private Guid switchedBlock;
+        private JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection removedLink;
 
         private bool solutionValidity;
         private int startedUseCases;
@@ -1123,6 +1124,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             {
                 FunctionalBlock from = CurrentElectricalNetwork.GetFunctionalBlock(connectionSet.FromBlockIdentifier);
                 Terminal terminal = from != null && from.AllTerminals.ContainsKey(connectionSet.FromConnectionPointIdentifier) ? from.AllTerminals[connectionSet.FromConnectionPointIdentifier] : null;
+                // Undone, the link comes back between the diagram's points it joined (which the diagram renames once it is gone).
+                this.removedLink = terminal != null && terminal.ConnectedConnection != null && CurrentShematic.ClonedBusinessConnections.ContainsKey(terminal.ConnectedConnection.Id) ? CurrentShematic.ClonedBusinessConnections[terminal.ConnectedConnection.Id] : null;
                 bool disconnection = terminal != null && this.RecordKernelChange(() => useCase.LaunchUseCase(terminal));
                 if (disconnection)
                 {
@@ -1155,7 +1158,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             }
             finally
             {
-                var kernelChange = new KernelChangeUndo(this.KernelController);
+                var kernelChange = new KernelChangeUndo(this.KernelController, this.removedLink);
+                this.removedLink = null;
                 this.KernelController.EndTransaction();
                 if (kernelChange.Steps.Count > 0)
                 {
@@ -1171,10 +1175,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         {
             private readonly KernelController kernelController;
             public readonly UseCaseLaunchList Steps = new UseCaseLaunchList();
+            private readonly JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection removedLink;
 
-            public KernelChangeUndo(KernelController kernelController)
+            public KernelChangeUndo(KernelController kernelController, JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessConnection removedLink)
             {
                 this.kernelController = kernelController;
+                this.removedLink = removedLink;
                 this.Steps.AddRange(kernelController.UseCaseTransactionList);
                 this.CanBeUndone = true;
             }
@@ -1186,7 +1192,13 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 this.CanBeUndone = false;
                 this.kernelController.UseCaseTransactionList = this.Steps;
                 Session.IsCurrentProjectModified = true;
-                return this.kernelController.RollBackTransaction();
+                if (this.removedLink != null)
+                {
+                    Session.CurrentShematic.SetWaitingPorts(this.removedLink.FirstPoint.BusinessIdentifier, this.removedLink.SecondPoint.BusinessIdentifier);
+                }
+                bool undone = this.kernelController.RollBackTransaction();
+                Session.CurrentShematic.ResetWaitingPorts();
+                return undone;
             }
         }
 

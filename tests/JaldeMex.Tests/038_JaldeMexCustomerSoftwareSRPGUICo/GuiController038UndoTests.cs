@@ -7,6 +7,7 @@ namespace JaldeMex.Tests.GuiController038
     using System.IO;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+    using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
     using JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Helpers;
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller;
@@ -51,6 +52,39 @@ namespace JaldeMex.Tests.GuiController038
             Assert.True(controller.Undo());
             Assert.Equal(new[] { x + 5, y + 5 }, new[] { busbar.TopLeft.X, busbar.TopLeft.Y });
             Assert.False(controller.Undo());
+        }
+
+        /// <summary>
+        /// A link taken away on the diagram and undone comes back in the diagram's data between the points it joined
+        /// (the kernel linked them again, but the diagram had renamed the freed points, so it drew no link).
+        /// </summary>
+        [Fact]
+        public void Undo_OfADisconnectionDrawsTheLinkBetweenItsPointsAgain()
+        {
+            Session.CreateKernelController();
+            Session.CreateGuiController(null, null);
+            GUIController controller = Session.GuiController;
+            Assert.True(Session.NewProject());
+            var blocks = new List<FunctionalBlock>();
+            foreach (FunctionalBlockTypeEnumeration type in new[] { FunctionalBlockTypeEnumeration.BusbarDistributionBlockType, FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType })
+            {
+                Assert.True(controller.AddNewCircuit(type));
+                blocks.Add(Session.CurrentKernelProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Last());
+                controller.MovingObjects(new Collection<Guid> { blocks.Last().Id }, SizeF.Empty, false);
+            }
+            var bar = (BusinessResizeableComponent)((BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[blocks[0].Id]).ClonedBusinessComponents.Values.Single();
+            bar.InitializeSizeAndConnectionPoint();
+            bar.UpdateDynamicConnectionPoint();
+            BusinessConnectionPoint output = bar.ClonedConnectionPoints.Values.Last(p => p.PointType == ConnectionPointType.Output);
+            BusinessConnectionPoint input = Session.CurrentShematic.ClonedBusinessComplexeComponents[blocks[1].Id].ClonedConnectionPoints.Values.Single();
+            var link = new Collection<ConnectionSet> { new ConnectionSet(blocks[1].Id, input.BusinessIdentifier, blocks[0].Id, output.BusinessIdentifier, ConnectionPointType.Input, ConnectionPointType.Output) };
+            Assert.True(controller.ConnectComponents(link));
+            Assert.True(controller.DisconnectComponents(link));
+
+            Assert.True(controller.Undo());
+            Guid connection = blocks[1].AllTerminals.Values.Single().ConnectedConnection.Id;
+            BusinessConnection drawn = Session.CurrentShematic.ClonedBusinessConnections[connection];
+            Assert.Equal(new[] { output, input }, new[] { drawn.FirstPoint, drawn.SecondPoint });
         }
 
         [Fact]

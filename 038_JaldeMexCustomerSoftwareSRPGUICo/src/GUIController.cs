@@ -1078,6 +1078,11 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// </summary>
         public bool ConnectComponents(Collection<ConnectionSet> connectionsSet)
         {
+            // The links a drop makes are one change: Undo takes them back together.
+            if (!this.KernelController.IsUseCaseRollBackTrackingEnabled)
+            {
+                return this.RecordKernelChange(() => this.ConnectComponents(connectionsSet));
+            }
             var useCase = (UseCaseElectricalNetworkConnectComponents)this.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
             bool connected = connectionsSet.Count > 0;
             foreach (ConnectionSet connectionSet in connectionsSet)

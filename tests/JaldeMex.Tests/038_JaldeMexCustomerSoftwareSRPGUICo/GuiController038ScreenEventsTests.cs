@@ -955,6 +955,8 @@ namespace JaldeMex.Tests.GuiController038
             // The link added before them goes next: the load is fed by nothing again.
             Assert.True(this.controller.Undo());
             Assert.Null(input.ConnectedConnection);
+            // The links of one drop go together: the source's, made with the load's, went with it.
+            Assert.Null(source.AllTerminals.Values.Single().ConnectedConnection);
             // A delete is not undone, and a link taken from the deleted block is not put back on it (that threw).
             Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet> { new ConnectionSet(other.Id, Guid.Empty, heater.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input) }));
             Assert.True(this.controller.DisconnectComponents(new Collection<ConnectionSet> { new ConnectionSet(heater.Id, input.Id, other.Id, Guid.Empty, ConnectionPointType.Input, ConnectionPointType.Output) }));

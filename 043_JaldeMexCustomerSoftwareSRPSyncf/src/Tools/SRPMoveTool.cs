@@ -124,7 +124,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
                 if (offset != SizeF.Empty || this.movingType != MovingTypes.Normal)
                 {
                     this.Moved = this.Moved || offset != SizeF.Empty;
-                    MovingEventArgs movingEventArgs = new MovingEventArgs(offset, true, this.movingType);
+                    // A palette circuit's or a paste's drop places what was added, which is no undo step.
+                    MovingEventArgs movingEventArgs = new MovingEventArgs(offset, this.movingType == MovingTypes.Normal, this.movingType);
                     foreach (Node node in this.movingNodes)
                     {
                         movingEventArgs.AddNode(node);

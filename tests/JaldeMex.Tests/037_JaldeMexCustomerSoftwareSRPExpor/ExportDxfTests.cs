@@ -261,31 +261,18 @@ namespace JaldeMex.Tests.Export
             {
                 var breaker = (CircuitBreaker)project.Add(FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType).ElectricalComponents.Values.Single(c => c.ElectricalComponent is CircuitBreaker).ElectricalComponent;
                 breaker.HasRcd.Value = true;
-                var diagram = new SingleLineDiagramData();
-                diagram.RegisterElectricalNetwork(project.Network, true);
-                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
-                BusinessComponent symbol = diagram.ClonedBusinessComponents.Values.Single(c => c.ComponentType == ComponentType.MotorLoadCircuitBreaker);
                 // The size 043 gives its symbol.
-                symbol.Bounding = new Size(40, 120);
-                string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
-                try
-                {
-                    ExportDxf.ExportToDxf(diagram, path);
-                    string[] lines = File.ReadAllLines(path).Select(line => line.Trim()).SkipWhile(line => line != symbol.BusinessIdentifier.ToString()).TakeWhile(line => line != "ENDBLK").ToArray();
-                    Func<int, float> at = i => float.Parse(lines[i], System.Globalization.CultureInfo.InvariantCulture);
-                    // The two-point lines of the symbol that stand upright on the RCD link's axis, 12 right of the middle.
-                    float axis = symbol.Bounding.Width / 2 + 12;
-                    var rises = Enumerable.Range(0, lines.Length).Where(i => lines[i] == "LWPOLYLINE" && lines[i + 6] == "2")
-                        .Where(i => Math.Abs(at(i + 10) - axis) < 0.01 && Math.Abs(at(i + 14) - axis) < 0.01).Select(i => Math.Abs(at(i + 12) - at(i + 16))).ToList();
+                var size = new Size(40, 120);
+                string[] lines = ExportBlocks(project, size)[ComponentType.MotorLoadCircuitBreaker].Single();
+                Func<int, float> at = i => float.Parse(lines[i], System.Globalization.CultureInfo.InvariantCulture);
+                // The two-point lines of the symbol that stand upright on the RCD link's axis, 12 right of the middle.
+                float axis = size.Width / 2 + 12;
+                var rises = Enumerable.Range(0, lines.Length).Where(i => lines[i] == "LWPOLYLINE" && lines[i + 6] == "2")
+                    .Where(i => Math.Abs(at(i + 10) - axis) < 0.01 && Math.Abs(at(i + 14) - axis) < 0.01).Select(i => Math.Abs(at(i + 12) - at(i + 16))).ToList();
 
-                    // 043 raises a motor breaker's link a twelfth of its height (a quarter of it, over three); 037 halved
-                    // it for the motor breaker under another version's name, ContactDDR, and drew it twice as high.
-                    Assert.Equal(symbol.Bounding.Heigth / 12, Assert.Single(rises), 3);
-                }
-                finally
-                {
-                    File.Delete(path);
-                }
+                // 043 raises a motor breaker's link a twelfth of its height (a quarter of it, over three); 037 halved
+                // it for the motor breaker under another version's name, ContactDDR, and drew it twice as high.
+                Assert.Equal(size.Heigth / 12, Assert.Single(rises), 3);
             }
         }
 

@@ -1093,9 +1093,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                 bool fromUpstream = connectionSet.ToConnectionPointType != ConnectionPointType.Output;
                 CurrentShematic.SetWaitingPorts(fromUpstream ? connectionSet.FromConnectionPointIdentifier : connectionSet.ToConnectionPointIdentifier,
                     fromUpstream ? connectionSet.ToConnectionPointIdentifier : connectionSet.FromConnectionPointIdentifier);
-                bool connection = from != null && to != null && this.RecordKernelChange(() => useCase.LaunchUseCase(
+                bool connection = from != null && to != null && useCase.LaunchUseCase(
                     from, ToTerminalType(from, connectionSet.FromConnectionPointIdentifier, connectionSet.FromConnectionPointType), connectionSet.FromConnectionPointIdentifier,
-                    to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true));
+                    to, ToTerminalType(to, connectionSet.ToConnectionPointIdentifier, connectionSet.ToConnectionPointType), connectionSet.ToConnectionPointIdentifier, true);
                 CurrentShematic.ResetWaitingPorts();
                 if (connection)
                 {
@@ -1150,8 +1150,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// </summary>
         private bool RecordKernelChange(Func<bool> change)
         {
-            // A reconnection is one change: its disconnection and connection are undone together,
-            // in the transaction it opened.
+            // A reconnection, or a drop's links, is one change: its disconnection and connections
+            // are undone together, in the transaction it opened.
             if (this.KernelController.IsUseCaseRollBackTrackingEnabled)
             {
                 return change();

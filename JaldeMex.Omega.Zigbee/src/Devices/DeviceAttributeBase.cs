@@ -8,7 +8,7 @@ namespace JaldeMex.Omega.Zigbee.Devices
     {
         public int? Value { get; set; }
 
-        public string GetName()
+        public virtual string GetName()
         {
             return GetType().Name;
         }

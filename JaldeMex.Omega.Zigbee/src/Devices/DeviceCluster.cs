@@ -8,15 +8,15 @@ namespace JaldeMex.Omega.Zigbee.Devices
         OnOffSwitchConfiguration = 0x0007,
         LevelControl = 0x0008,
         Level = LevelControl,
-        ClosuresAnalogOutput = 0x000D,
         MultistateInput = 0x0012,
         WindowCovering = 0x0102,
         Thermostat = 0x0201,
         BallastConfiguration = 0x0301,
+        ClosuresAnalogOutput = BallastConfiguration,
         IlluminanceSensing = 0x0400,
         OccupancySensing = 0x0406,
         IASZone = 0x0500,
         ManufacturerSpecific = 0xFF17,
-        CustomJaldeMexServer = 0xFF19
+        CustomJaldeMexServer = 0xFC04
     }
 }

@@ -1,5 +1,8 @@
+using JaldeMex.Omega.Zigbee.Devices;
+using JaldeMex.Omega.Zigbee.Devices.DeviceAttributes;
 using JaldeMex.Omega.Zigbee.Devices.Models;
 using JaldeMex.Omega.Zigbee.UI.Devices;
+using JaldeMex.Omega.Zigbee.UI.Devices.Resources;
 using JaldeMex.Omega.Zigbee.UI.Devices.Views;
 using JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Messages;
 using Xunit;
@@ -32,6 +35,14 @@ namespace JaldeMex.Tests.ZigbeeDevicesView
             Assert.Equal("0012 4B00 1F2A 3C4D", ZigbeeHelper.FormatIeeeAddress("00124b001f2a3c4d"));
             Assert.Equal("123", ZigbeeHelper.FormatIeeeAddress("123"));
             Assert.Equal(ParameterId2Name.Convert("attr_onoff_addr"), ParameterId2Name.Convert("attr_onoff_addr_12"));
+        }
+
+        [Fact]
+        public void AvatarParametersAreReadFromTheClustersTheirPagesNameAndLabelled()
+        {
+            Assert.Equal(0xFC04u, (uint)DeviceCluster.CustomJaldeMexServer);
+            Assert.Equal(0x0301u, (uint)DeviceCluster.ClosuresAnalogOutput);
+            Assert.Equal(Resources_Hybrid.txtParameterSwitchIndication, ParameterId2Name.ConvertParameterLabel(new SwitchIndicationAvatar().GetName()));
         }
     }
 }

@@ -1,9 +1,9 @@
 namespace JaldeMex.Omega.Zigbee.Devices.DeviceAttributes
 {
-    // Attributes read from devices by name; each is identified by its class name.
+    // Attributes read from devices by name; each is identified by its class name (the Avatar switch indication as SwitchIndication).
     public class IndicatorLevel : DeviceAttributeBase { }
     public class IndicatorColor : DeviceAttributeBase { }
-    public class SwitchIndicationAvatar : DeviceAttributeBase { }
+    public class SwitchIndicationAvatar : DeviceAttributeBase { public override string GetName() => nameof(SwitchIndication); }
     public class MinLevel : DeviceAttributeBase { }
     public class MaxLevel : DeviceAttributeBase { }
     public class StartUpCurrentLevel : DeviceAttributeBase { }

@@ -108,12 +108,14 @@ namespace JaldeMex.eConfigure.Tools.CatalogImport
                     }
                     _viewModel.CloseButtonEnabled = true;
                     _logger.Error(exc.Message);
+                    return;
                 }
                 catch (Exception exc)
                 {
                     _viewModel.ErrorMessage = Resources_CatalogImport.txtPreparingGeneralError;
                     _viewModel.CloseButtonEnabled = true;
                     _logger.Fatal(exc);
+                    return;
                 }
                 finally
                 {
@@ -122,8 +124,7 @@ namespace JaldeMex.eConfigure.Tools.CatalogImport
 
                 try
                 {
-                    // AutoStart imports even if one of the checks above failed, because the catch
-                    // blocks only record the error and do not stop this code.
+                    // AutoStart imports only when the checks above passed (their catch blocks return).
                     if (AutoStart)
                     {
                         _logger.Info("Catalog Import started automatically");

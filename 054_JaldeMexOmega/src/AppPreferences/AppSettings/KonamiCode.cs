@@ -17,7 +17,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         /// <summary>
         /// Index into Konami of the last key matched; -1 means nothing is matched yet.
         /// </summary>
-        private int myIndex { get; set; }
+        private int myIndex { get; set; } = -1;
 
         public KonamiCode()
         {

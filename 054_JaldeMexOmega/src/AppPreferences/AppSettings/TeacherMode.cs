@@ -39,9 +39,9 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         }
 
         /// <summary>
-        /// Index of the last matched key, or -1 after a reset. It starts at 0.
+        /// Index of the last matched key; -1 means nothing is matched yet.
         /// </summary>
-        private int myIndex { get; set; }
+        private int myIndex { get; set; } = -1;
 
         /// <summary>
         /// Feeds one key at a time. It returns true only when the last key of the sequence is

@@ -89,7 +89,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
                     else
                         commentControl.Text = string.Empty;
 
-                    // Listens for typing only when no value was selected yet, so the first edit
+                    // Listens for typing only when no value was selected yet, so each edit
                     // makes the shown text the selected value.
                     commentControl.TextChanged += Comment_TextChanged;
                 }
@@ -140,10 +140,6 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
             // The text itself serves both as the value key and as the value.
             Question.SetAsActive(new System.Collections.Generic.List<QuestionValue>() { new QuestionValue<string>(me.Text.ToString(), me.Text) });
             Question.SelectedValuesChanged += newQuestion_SelectedValuesChanged;
-
-            // Handles only the first change; after it the handler is removed, because the text is
-            // now the selected value.
-            me.TextChanged -= Comment_TextChanged;
         }
 
         #endregion

@@ -62,6 +62,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     if (curve.ProtectionFunctionSetting.ThermalSettings.ILongThreshold.IsApplicable)
                     {
                         protectionCurve.Settings.ThermalSettings.IsILongDelayApplicable = true;
+                        protectionCurve.Settings.ThermalSettings.ILongThreshold = curve.ProtectionFunctionSetting.ThermalSettings.ILongThreshold.Value;
                         // Dictionary keys are the allowed values; values from an earlier fill are
                         // not stacked because the curve is new.
                         foreach (var value in curve.ProtectionFunctionSetting.ThermalSettings.ILongThresholdPropertyParameterValues)
@@ -71,6 +72,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     if (curve.ProtectionFunctionSetting.ThermalSettings.TLongDelay.IsApplicable)
                     {
                         protectionCurve.Settings.ThermalSettings.IsTLongDelayApplicable = true;
+                        protectionCurve.Settings.ThermalSettings.TLongDelay = curve.ProtectionFunctionSetting.ThermalSettings.TLongDelay.Value;
                         foreach (var value in curve.ProtectionFunctionSetting.ThermalSettings.TLongDelayPropertyParameterValues)
                             protectionCurve.Settings.ThermalSettings.TLongDelayValues.Add(value.Key);
                     }
@@ -79,6 +81,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     if (curve.ProtectionFunctionSetting.MagneticSettings.IShortThreshold.IsApplicable)
                     {
                         protectionCurve.Settings.MagneticSettings.IsIShortDelayApplicable = true;
+                        protectionCurve.Settings.MagneticSettings.IShortThreshold = curve.ProtectionFunctionSetting.MagneticSettings.IShortThreshold.Value;
                         foreach (var value in curve.ProtectionFunctionSetting.MagneticSettings.IShortThresholdPropertyParameterValues)
                             protectionCurve.Settings.MagneticSettings.IShortDelayValues.Add(value.Key);
                     }
@@ -93,6 +96,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     if (curve.ProtectionFunctionSetting.MagneticSettings.TShortDelay.IsApplicable)
                     {
                         protectionCurve.Settings.MagneticSettings.IsTShortDelayApplicable = true;
+                        protectionCurve.Settings.MagneticSettings.TShortDelay = curve.ProtectionFunctionSetting.MagneticSettings.TShortDelay.Value;
                         foreach (var value in curve.ProtectionFunctionSetting.MagneticSettings.TShortDelayPropertyParameterValues)
                             protectionCurve.Settings.MagneticSettings.TShortDelayValues.Add(value.Key);
                     }
@@ -101,6 +105,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     if (curve.ProtectionFunctionSetting.InstantaneousSettings.IInstantaneousThreshold.IsApplicable)
                     {
                         protectionCurve.Settings.InstantaneousSettings.IsIInstantaneousApplicable = true;
+                        protectionCurve.Settings.InstantaneousSettings.IInstantaneousThreshold = curve.ProtectionFunctionSetting.InstantaneousSettings.IInstantaneousThreshold.Value;
                         foreach (var value in curve.ProtectionFunctionSetting.InstantaneousSettings.IInstantaneousThresholdPropertyParameterValues)
                             protectionCurve.Settings.InstantaneousSettings.IInstantaneousValues.Add(value.Key);
                     }
@@ -108,6 +113,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
                     if (curve.ProtectionFunctionSetting.InstantaneousSettings.TInstantaneousDelay.IsApplicable)
                     {
                         protectionCurve.Settings.InstantaneousSettings.IsTInstantaneousApplicable = true;
+                        protectionCurve.Settings.InstantaneousSettings.TInstantaneousDelay = curve.ProtectionFunctionSetting.InstantaneousSettings.TInstantaneousDelay.Value;
                         foreach (var value in curve.ProtectionFunctionSetting.InstantaneousSettings.TInstantaneousDelayPropertyParameterValues)
                             protectionCurve.Settings.InstantaneousSettings.TInstantaneousValues.Add(value.Key);
                     }

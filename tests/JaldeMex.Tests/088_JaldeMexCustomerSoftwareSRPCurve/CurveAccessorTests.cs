@@ -67,6 +67,21 @@ namespace JaldeMex.Tests.CurveAccessor
             Assert.Equal(curve.HighPoints.Count, solution.ProtectionCurve.HighPoints.Count);
         }
 
+        /// <summary>A settable trip unit's settings hold the solution's values (they read 0, and an update wrote
+        /// that 0 back for every setting the caller had not set).</summary>
+        [Fact]
+        public void ABreakerSolutionCarriesItsCurrentSettings()
+        {
+            this.manager.OpenSession("FR");
+
+            SwitchgearSolution solution = this.manager.GetSwitchgearSolution(UsageTypes.Industrial, "CaseB", "CaseB400", 400, PoleTypes.Poles_3P3d, "E400", 400);
+
+            ProtectionFunctionSettings settings = solution.ProtectionCurve.Settings;
+            Assert.True(settings.ThermalSettings.IsILongDelayApplicable);
+            Assert.Equal(400.0, settings.ThermalSettings.ILongThreshold);
+            Assert.Equal(4000.0, settings.MagneticSettings.IShortThreshold);
+        }
+
         /// <summary>A breaker the catalogue does not hold: the manual choice under the browser tells the
         /// user through the manual-choice dictionary.</summary>
         [Fact]

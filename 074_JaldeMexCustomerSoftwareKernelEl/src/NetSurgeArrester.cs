@@ -139,14 +139,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             SurgeArresterSizingWishes spdSizingWishes = new SurgeArresterSizingWishes();
             SurgeArresterImaxReader reader = ElectricalResourcesResources.Instance.ElectricalRessourcesFactory.CreateSurgeArresterImaxReader();
             ElectricalDistribution spdDistribution = this.OwnerElectricalNetwork.ElectricalDistributionSolutionItem;
-            // Where never returns null, so this check is always true; with no SurgeArresterBlock
-            // in the network, the [0] index below throws ArgumentOutOfRangeException.
-            IEnumerable<FunctionalBlock> spdBlock = this.OwnerElectricalNetwork.FunctionalBlocks.Values.Where(fb => fb.GetType() == typeof(SurgeArresterBlock));
+            FunctionalBlock spdBlock = this.OwnerFunctionalBlock;
             if (spdBlock != null)
             {
-                // The first SurgeArresterBlock found decides this for every surge arrester in the
-                // network, and the type is matched by class name only.
-                if (spdBlock.ToList()[0].CircuitBreakerOrFuseCombinationUnitNetworkComponent.ElectricalComponent.GetType().Name == "FuseCombinationUnit")
+                // The arrester's own block decides, and the type is matched by class name only.
+                if (spdBlock.CircuitBreakerOrFuseCombinationUnitNetworkComponent.ElectricalComponent.GetType().Name == "FuseCombinationUnit")
                 {
                     spdSizingWishes.IsFuseCombinationUnit = true;
                 }

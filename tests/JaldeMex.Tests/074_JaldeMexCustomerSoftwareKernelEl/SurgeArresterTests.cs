@@ -60,5 +60,19 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.Contains(SurgeArresterRuntimeDatabase.GetAllSurgeArresters(wishes), s => s.Designation == "SurgeA20 3P+N");
             }
         }
+
+        [Fact]
+        public void EachArresterIsSoughtWithItsOwnBlocksProtection()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetSurgeArrester breakerArrester = ArresterOnTheMainBusbar(project, FunctionalBlockTypeEnumeration.CBSurgeArresterBlockType).SurgeItem;
+                NetSurgeArrester fuseArrester = ArresterOnTheMainBusbar(project, FunctionalBlockTypeEnumeration.FuseSurgeArresterBlockType).SurgeItem;
+
+                // The first arrester block of the network decided for all, so the fuse's was sought among breaker links.
+                Assert.False(breakerArrester.InitWishes().IsFuseCombinationUnit);
+                Assert.True(fuseArrester.InitWishes().IsFuseCombinationUnit);
+            }
+        }
     }
 }

@@ -33,8 +33,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult busbarDisplayedResult = netBusbar.DisplayedResult as JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.BusbarDisplayResult;
                 busbarDisplayedResult.Ib.Value = netBusbar.CurrentMaxDemand;
                 // The earthing arrangement is stored as text and compared with the enum name.
-                // Under TNC-S, If2Min is shown instead of If. Every other arrangement shows If.
-                if (netBusbar.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNCS.ToString())
+                // Under IT, its double-fault current If2Min is shown instead of If. Every other arrangement shows If.
+                if (netBusbar.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
                 {
                     busbarDisplayedResult.IfCurrent.IsApplicable = false;
                     busbarDisplayedResult.If2MinCurrent.IsApplicable = true;
@@ -67,7 +67,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 btsDisplayResult.Ik3max.Value = maxShortCircuitSet.Ik3Max;
                 btsDisplayResult.Ik1min.Value = maxShortCircuitSet.Ik1Min;
 
-                if (netBtsLighting.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNCS.ToString())
+                if (netBtsLighting.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
                 {
                     btsDisplayResult.IfCurrent.IsApplicable = false;
                     btsDisplayResult.If2MinCurrent.IsApplicable = true;
@@ -163,8 +163,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         }
                 }
 
-                // Same TNC-S rule as for the busbar: If2Min replaces If.
-                if (netLoad.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNCS.ToString())
+                // Same IT rule as for the busbar: If2Min replaces If.
+                if (netLoad.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
                 {
                     loadDisplayResult.If.IsApplicable = false;
                     loadDisplayResult.If2MinCurrent.IsApplicable = true;

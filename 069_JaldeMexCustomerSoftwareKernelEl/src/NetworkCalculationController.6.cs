@@ -81,9 +81,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             BtsDisplayResult btsDisplayResult = netBtsDistribution.DisplayedResult as BtsDisplayResult;
             btsDisplayResult.Ik3max.Value = maxShortCircuitSet.Ik3Max;
             btsDisplayResult.Ik1min.Value = maxShortCircuitSet.Ik1Min;
-            // In a TNC arrangement the If2Min current is shown instead of If. Both values are
+            // In an IT arrangement the If2Min current is shown instead of If. Both values are
             // still written, and only the applicability flag decides which one is displayed.
-            if (netBtsDistribution.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNC.ToString())
+            if (netBtsDistribution.ElectricalComponent.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
             {
                 btsDisplayResult.IfCurrent.IsApplicable = false;
                 btsDisplayResult.If2MinCurrent.IsApplicable = true;

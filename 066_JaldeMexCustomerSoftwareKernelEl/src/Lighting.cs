@@ -171,9 +171,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 		    pnLampElectricalProperty.Value = pnLampProperty.Value;
 		    pnLampProperty = pnLampElectricalProperty;
 
-		    // No value is copied for the ballast loss, unlike the other rebuilt properties, so it
-		    // starts from the new property's default.
 		    pnBallastElectricalProperty = new DoubleElectricalProperty(resourcesAssembly, "EC.Light.ATT.PnBallast", GetType(), this, "PnBallast");
+		    pnBallastElectricalProperty.Value = pnBallastProperty.Value;
 			pnBallastProperty = pnBallastElectricalProperty;
 
 			iIgnitionDividedByInElectricalProperty = new DoubleHashtableElectricalProperty(resourcesAssembly, "EC.Light.ATT.IignitionDividedByIn", GetType(), this, "IIgnitionDividedByIn");

@@ -58,10 +58,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ParameterMissing, "'var'", "FOR"));
             }
 
-            // The message names the argument 'loop', but the template key being read is "list".
             if (string.IsNullOrEmpty(this.loop))
             {
-                throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ParameterMissing, "'loop'", "FOR"));
+                throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.ParameterMissing, "'list'", "FOR"));
             }
         }
 

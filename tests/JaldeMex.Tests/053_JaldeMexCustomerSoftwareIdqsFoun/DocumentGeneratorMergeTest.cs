@@ -227,6 +227,10 @@ namespace JaldeMex.Tests.DocumentGenerator
             var error = Assert.Single(Merge(template, Ada(true)).Errors);
             Assert.Equal("Cannot find parameter 'var' in FOR block.", ((Exception)error).Message);
 
+            FileInfo noList = WriteTemplate("nolist.docx",
+                Para(Directive("<FOR var=\"order\">"), "x", Directive("</FOR>")));
+            Assert.Equal("Cannot find parameter 'list' in FOR block.", ((Exception)Assert.Single(Merge(noList, Ada(true)).Errors)).Message);
+
             FileInfo image = WriteTemplate("nosrc.docx", Para(Directive("<IMAGE width=\"2\">")));
             var noSource = Assert.IsType<DocumentGeneratorException>(Assert.Single(Merge(image, Ada(true)).Errors));
             Assert.Equal("Cannot find parameter 'src' in IMAGE block.", noSource.Message);

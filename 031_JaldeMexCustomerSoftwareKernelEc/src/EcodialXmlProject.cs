@@ -1960,10 +1960,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 EcodialXmlEquipment ouputEqpt = inputConnections.First().OutputEcodialXmlEquipment;
                 if (inputEqpt.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.BUSBAR || (inputEqpt.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.CEP && inputEqpt.GetPropertyFromCode("CP_APPLICATION").Value != "LI"))
                 {
-                    // The second test checks inputEqpt again, not ouputEqpt. So when the device's
-                    // downstream side is a non-LI CEP, this branch is taken whatever lies
-                    // upstream.
-                    if (ouputEqpt.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.BUSBAR || (inputEqpt.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.CEP && inputEqpt.GetPropertyFromCode("CP_APPLICATION").Value != "LI"))
+                    if (ouputEqpt.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.BUSBAR || (ouputEqpt.EcodialXmlEquipmentType == EcodialXmlEquipmentTypes.CEP && ouputEqpt.GetPropertyFromCode("CP_APPLICATION").Value != "LI"))
                     {
                         newCircuit.Insert(extractedSwitch);
                         ecodialXmlCircuits.Add(newCircuit.Id, newCircuit);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Xml;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility;
@@ -57,6 +59,33 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
             Assert.Equal(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(project.EcodialXmlCircuits["2_Board"]).FbType);
             // A drive has no kernel block: the loader reports such a circuit instead of adding it.
             Assert.Equal(FunctionalBlockTypeEnumeration.UnknownBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(project.EcodialXmlCircuits["4_Drive"]).FbType);
+        }
+
+        [Fact]
+        public void FeederOfTheOtherSourceApplicationKeepsItsBreakerAndCableBeforeItsSwitch()
+        {
+            string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";
+            var document = new XmlDocument();
+            document.LoadXml("<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Breaker("Q4", "4_Feed") + Ecodial031Samples.Cable("C4", "4_Feed")
+                + Ecodial031Samples.Component("S4", "SW", "4_Feed") + Ecodial031Samples.Component("P5", "CEP", "5_Busway", Ecodial031Samples.Property("CP_APPLICATION", "string", "DPD"))
+                + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "Q4") + string.Format(link, "Q4", "C4") + string.Format(link, "C4", "S4")
+                + string.Format(link, "S4", "P5") + "</ListeConnections></Network>");
+            try
+            {
+                EcodialXmlProject project = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document);
+
+                // Busbar, breaker, cable, switch, busway: the switch's circuit takes the cable and breaker that feed it from the
+                // busbar (its busbar-to-busbar test read the busway's side twice, so the switch stood alone and Q4, C4 were lost).
+                EcodialXmlCircuit feeder = Assert.Single(project.EcodialXmlCircuits.Values, c => c.SortedEcodialXmlEquipments.Any(e => e.Id == "C4"));
+                Assert.Equal(new[] { "Q4", "C4" }, feeder.SortedEcodialXmlEquipments.Take(2).Select(e => e.Id));
+                Assert.Equal(EcodialXmlEquipmentTypes.SW, feeder.SortedEcodialXmlEquipments[2].EcodialXmlEquipmentType);
+            }
+            finally
+            {
+                // The file's source application stays in a static of 031 for the next imports: give it back its start value.
+                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+            }
         }
     }
 }

@@ -147,9 +147,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
         }
 
 		/// <summary>
-		/// True when the phase section is exactly twice the PE, or else PEN, section. PECsa is in
-		/// m² while PEN ConductorCrossSection is read unscaled, so the two branches compare
-		/// different quantities.
+		/// True when the phase section is exactly twice the PE, or else PEN, section, both in m².
 		/// </summary>
 		public bool IsHalfPE
 		{
@@ -162,7 +160,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
                 }
 				else if (PENConductorResult != null)
 				{
-                    csaPE = PENConductorResult.ConductorCrossSection;
+                    csaPE = PENCsa;
 				}
 
                 // Double.Epsilon makes this an exact-equality test. With no phase, PE or PEN

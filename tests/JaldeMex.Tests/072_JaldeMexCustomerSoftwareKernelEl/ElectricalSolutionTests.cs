@@ -80,6 +80,25 @@ namespace JaldeMex.Tests.ElectricalSolution
         }
     }
 
+    /// <summary>A cable solution's sections, as 064's fault loop reads them.</summary>
+    public class ElectricalSolutionCableTests
+    {
+        [Fact]
+        public void PenOfHalfThePhaseIsHalfAsAPeIs()
+        {
+            CableSolutionFactory factory = ElectricalSolutionRessources.Instance.CableSolutionFactory;
+            CableSolution cable = factory.CreateSolution();
+            cable.PhaseConductorResult = factory.CreateConductorResult();
+            cable.PhaseConductorResult.OfferConductorSection = 70;
+            cable.PENConductorResult = factory.CreateConductorResult();
+            cable.PENConductorResult.OfferConductorSection = 35;
+            // A TN-C cable's PEN of 35 mm² under 70 mm² phases is half, as a PE of 35 mm² is.
+            Assert.True(cable.IsHalfPE);
+            cable.PENConductorResult.OfferConductorSection = 70;
+            Assert.False(cable.IsHalfPE);
+        }
+    }
+
     /// <summary>The sizing wishes: the keys under which computed solutions are cached.</summary>
     public class ElectricalSolutionWishesTests
     {

@@ -374,15 +374,13 @@ public sealed class UsageDataManager
 
             Global.Log.Info(StringCache.GetString14() + GetBackupPath());
 
-            // Saved before ClearGroups, so the groups still in memory are written to the new
-            // archive file.
+            ClearGroups();
+
             lock (_Lock)
             {
                 // Force update of archive to start from scratch in the new format.
                 SaveArchive();
             }
-
-            ClearGroups();
         }
         catch (Exception ex)
         {

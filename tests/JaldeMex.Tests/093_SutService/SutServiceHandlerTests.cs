@@ -176,6 +176,22 @@ namespace JaldeMex.Tests.SutService
         }
 
         [Fact]
+        public void SutRotatedArchiveStartsTheNewPeriodEmpty()
+        {
+            SutGlobals.ServiceDataFolder = Directory.CreateTempSubdirectory("sut").FullName;
+            UsageDataManager manager = UsageDataManager.GetInstance();
+            GroupSelector lastPeriod = new GroupSelector(Guid.NewGuid(), "1.0", "Usage");
+            handler.IncreaseProductCounter(lastPeriod, "Starts", 4);
+            Assert.True(manager.SaveArchive());
+            typeof(UsageDataManager).GetMethod("RotateArchive", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+
+            // A restart before the next change reads the new archive: the ended period stays out.
+            manager.LoadArchive();
+            double counter;
+            Assert.False(handler.GetProductCounter(lastPeriod, "Starts", out counter));
+        }
+
+        [Fact]
         public void SutArchiveWorkerSavesOnceMoreThan100ChangesArePending()
         {
             SutGlobals.ServiceDataFolder = Directory.CreateTempSubdirectory("sut").FullName;

@@ -1366,9 +1366,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     earthLeakageImplementation = "Separated";
                     break;
                 default:
-                    // The warning carries an empty string, since the value is only set by the
-                    // matched cases above.
-                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(earthLeakageImplementation), new StringParameter(switchgear.EarthLeakageImplementation.ShortLabel)));
+                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ecodialXmlElectricalProperty.Value), new StringParameter(switchgear.EarthLeakageImplementation.ShortLabel)));
             }
 
             // The mapped value is checked against the switchgear's allowed list, so a switchgear
@@ -1425,8 +1423,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     earthLeakageClass = "B";
                     break;
                 default:
-                    // The warning carries an empty value because no class was matched.
-                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(earthLeakageClass), new StringParameter(switchgear.EarthLeakageClass.ShortLabel)));
+                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ecodialXmlElectricalProperty.Value), new StringParameter(switchgear.EarthLeakageClass.ShortLabel)));
             }
 
             if (switchgear.EarthLeakageClass.GetValueList().Contains(earthLeakageClass))
@@ -1477,8 +1474,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     ip = "IP42";
                     break;
                 default:
-                    // The unknown value is not carried into the warning; ip is still empty here.
-                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ip), new StringParameter(netLVSwitchboard.IP.ShortLabel)));
+                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ecodialXmlElectricalProperty.Value), new StringParameter(netLVSwitchboard.IP.ShortLabel)));
             }
 
             if (netLVSwitchboard.IP.GetValueList().Contains(ip))
@@ -1546,7 +1542,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                     typeOfLamp = "StandardLowPressureSodiumVapour";
                     break;
                 default:
-                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(typeOfLamp), new StringParameter(lighting.TypeOfLamp.ShortLabel)));
+                    return new EcodialXmlPropertyConverterResult(ImportStatus.Warning, new LocalizedMessage("EcodialXmlImport.Warning.PropertyValueNotApplicable", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(ecodialXmlElectricalProperty.Value), new StringParameter(lighting.TypeOfLamp.ShortLabel)));
             }
 
             if (lighting.TypeOfLamp.GetValueList().Contains(typeOfLamp))

@@ -169,5 +169,23 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 Assert.DoesNotContain(warnings, t => t.EndsWith(board.IP.ShortLabel + ".", StringComparison.Ordinal));
             }
         }
+
+        [Fact]
+        public void UnknownRcdValuesAreReportedByTheirValue()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                var controller = new KernelController();
+                bool result;
+                string breaker = Ecodial031Samples.Component("Q4", "CB", "4_Lab", Ecodial031Samples.Property("PR_DR", "string", "true"), Ecodial031Samples.Property("DJ_TELECOMMANDE", "string", "false"),
+                    Ecodial031Samples.Property("DJ_DDRINTEGRE", "string", "module"), Ecodial031Samples.Property("DJ_DDRCLASSE", "string", "F"));
+                var import = Ecodial031Samples.Import(controller, folder, Ecodial031Samples.Workshop(breaker + Ecodial031Samples.Cable("C4", "4_Lab") + Ecodial031Samples.Load("L4", "4_Lab"),
+                    Link("B1", "Q4") + Link("Q4", "C4") + Link("C4", "L4")), out result);
+                var warnings = import.ImportResult.ResultMessages.Where(m => m.Identifier == "EcodialXmlImport.Warning.PropertyValueNotApplicable").Select(m => m.Text).ToList();
+                // The warnings name the file's values (they named an empty one).
+                Assert.Contains(warnings, t => t.Contains("module"));
+                Assert.Contains(warnings, t => t.Contains(" F "));
+            }
+        }
     }
 }

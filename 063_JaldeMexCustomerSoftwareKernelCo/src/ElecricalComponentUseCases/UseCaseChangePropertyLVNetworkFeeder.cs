@@ -264,10 +264,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                     var newDoubleValue = (double)theNewValueToSet;
                     // A zero or negative value never warns. Example: Ir 80 against a max demand of
                     // 100 warns; Ir 0 or Ir 120 does not.
-                    if ((newDoubleValue > 0) && (newDoubleValue < netSource.CurrentMaxDemand))
+                    if ((newDoubleValue > 0) && (newDoubleValue < netSource.CurrentMaxDemandWithKu))
                     {
-                        // The message shows the demand with Ku applied, but the trigger compares
-                        // against CurrentMaxDemand without Ku.
                         sizingMessage = new SizingMessage(netSource.Id, Guid.Empty, "SRPController.UseCaseChoiceLVNetworkFeeder.Warning.CurrentToLow", this.ParentController.MessagesLocalizer, ElectricalPropertyBuilder.Build(theNewValueToSet, Power10Ratio.None, netSource.ElectricalComponent.Ir.MksaUnit), ElectricalPropertyBuilder.Build(netSource.Name, Power10Ratio.None, MksaUnit.LabelWithoutUnit), ElectricalPropertyBuilder.Build(netSource.CurrentMaxDemandWithKu, Power10Ratio.None, netSource.ElectricalComponent.Ir.MksaUnit));
                     }
 

@@ -127,5 +127,30 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.All(new ElectricalNetworkComponent[] { link, busway.DistributionItem }, c => Assert.Equal(SolutionChoiceTypeEnumeration.Autosize, c.SizingResult.SolutionChoiceType));
             }
         }
+
+        /// <summary>
+        /// An LV supply's Ir typed in the grid is told too low against the demand with Ku, which its message shows and the
+        /// calculation checks: 20 kW at Ku 0.5 asks 18.04 A, so 20 A passes and 10 A is told (20 A was told, against 36.08 A).
+        /// </summary>
+        [Fact]
+        public void AnLvSupplysTypedIrIsToldTooLowAgainstTheDemandWithKu()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                ((ExploitationNetLoad)((LoadBlock)blocks[2]).LoadItem.ExploitationElectricalComponentDictionary.Values.Single()).Ku.DisplayedValue = "0.5";
+                NetLvNetworkFeeder feeder = blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
+                Assert.Equal(18.04, feeder.CurrentMaxDemandWithKu, 2);
+
+                var change = (UseCaseChangePropertyLVNetworkFeeder)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyLVNetworkFeeder);
+                ElectricalComponent lvNetwork = feeder.ElectricalComponent;
+                MessagesNotifier.Instance.ClearAll();
+                Assert.True(change.LaunchUseCase(lvNetwork, lvNetwork.Ir, 20.0, "20"));
+                Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "SRPController.UseCaseChoiceLVNetworkFeeder.Warning.CurrentToLow");
+                Assert.True(change.LaunchUseCase(lvNetwork, lvNetwork.Ir, 10.0, "10"));
+                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "SRPController.UseCaseChoiceLVNetworkFeeder.Warning.CurrentToLow");
+            }
+        }
     }
 }

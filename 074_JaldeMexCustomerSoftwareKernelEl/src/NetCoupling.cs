@@ -898,12 +898,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <summary>
         /// Shares source current for one mode over each group. The surplus of sources over demands
         /// is split per feeding source and assigned to each busbar. Capacitor terminals receive
-        /// summed source power, and coupler components receive the largest source current seen.
-        /// Returns the capacitor terminals that changed.
+        /// summed source power, and coupler components receive the largest source current of their
+        /// group. Returns the capacitor terminals that changed.
         /// </summary>
         public List<Terminal> DoPropagateSourceCurrent(Guid guid, Terminal theTerminal)
         {
-            var maximumSourceCurrentPhase = ThreePhasesCurrent.Zero;
             var ret = new List<Terminal>();
             var electricalDemandsByCouplables = new Dictionary<ICouplable, ElectricalDemands>();
             var electricalSourcesByCouplables = new Dictionary<ICouplable, ElectricalSources>();
@@ -938,6 +937,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             foreach (var linkedCouplable in linkedCouplables)
             {
+                var maximumSourceCurrentPhase = ThreePhasesCurrent.Zero;
                 var sumOfConnectedNetBusbarDemands2 = ThreePhasesCurrent.Zero;
                 var sumOfConnectedNetBusbarSourcesCurrent = ThreePhasesCurrent.Zero;
                 int countFeedingSourceSum = 0;
@@ -950,8 +950,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     electricalSourcesByCouplables.Add(couplable, sources);
                     sumOfConnectedNetBusbarDemands2 = sumOfConnectedNetBusbarDemands2 + demands.NewThreePhasesCurrentDemand;
                     sumOfConnectedNetBusbarSourcesCurrent = sumOfConnectedNetBusbarSourcesCurrent + sources.NewThreePhasesSourcesCurrent;
-                    // The maximum is kept across all groups handled so far, not only the current
-                    // one, because the variable is declared outside the group loop.
+                    // The largest source current of this group's busbars.
                     maximumSourceCurrentPhase = ThreePhasesCurrent.GetMaximumThreePhaseCurrent(maximumSourceCurrentPhase,
                                                                                                sources.NewThreePhasesSourcesCurrent);
                     countFeedingSourceSum = countFeedingSourceSum + couplable.NumberOfFeedingSource(guid);
@@ -1088,8 +1087,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                     foreach (var electricalNetworkComponent in coupler.ElectricalComponents.Values)
                     {
-                        // Every component of a coupler in the group gets the maximum source
-                        // current found so far, whatever the direction of flow.
+                        // Every component of a coupler in the group gets the group's maximum
+                        // source current, whatever the direction of flow.
                         electricalNetworkComponent.ExploitationElectricalComponentDictionary[guid].ThreePhasesSourceCurrent = maximumSourceCurrentPhase;
 
                         // The sizing current of an interconnection switch follows the component's

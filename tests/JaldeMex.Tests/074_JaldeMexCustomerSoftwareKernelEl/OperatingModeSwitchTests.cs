@@ -148,6 +148,34 @@ namespace JaldeMex.Tests.ElectricalTopology
             }
         }
 
+        /// <summary>
+        /// A utility's busbar (30 kW) joined by an open switch coupler to a busbar that a breaker coupler joins to a
+        /// third, neither of them fed: the breaker coupler carries no source current, so 063 lets its rating go below
+        /// the utility's (it took the largest source current of every group before its own, 54.1 A).
+        /// </summary>
+        [Fact]
+        public void ACouplerBehindAnOpenCouplerTakesNoSourceCurrentFromTheOtherSide()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType);
+                FunctionalBlock[] busbars = Enumerable.Range(0, 3).Select(i => project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)).ToArray();
+                FunctionalBlock open = project.Add(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType), closed = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                Guid main = project.Network.ExploitationModeDictionary.Keys.Single();
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(project.Connect(utility, busbars[0]));
+                Assert.True(connect.LaunchUseCase(busbars[0], TerminalType.Output, open, TerminalType.Coupler) && connect.LaunchUseCase(open, TerminalType.Coupler, busbars[1], TerminalType.Output));
+                Assert.True(connect.LaunchUseCase(busbars[1], TerminalType.Output, closed, TerminalType.Coupler) && connect.LaunchUseCase(closed, TerminalType.Coupler, busbars[2], TerminalType.Output));
+                ((IExploitationModeSwitch)open.ElectricalComponents.Values.OfType<NetSwitch>().Single().ExploitationElectricalComponentDictionary[main]).IsClosed.Value = false;
+                var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(project.Connect(busbars[0], load));
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "30000";
+
+                Assert.Equal(54.1, Math.Round(utility.ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single().CurrentMaxSource, 1));
+                Assert.Equal(0, closed.ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single().CurrentMaxSource);
+            }
+        }
+
         private static NetFuseCombinationUnit Fuse(FunctionalBlock block)
         {
             return block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();

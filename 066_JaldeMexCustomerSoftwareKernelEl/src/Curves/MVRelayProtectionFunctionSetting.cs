@@ -163,9 +163,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
         public void OnDeserialization(object sender)
         {
-            // Resources are not restored by deserialization, so the lock property gets them back
-            // here; the rating property is not rebound here.
+            // Resources are not restored by deserialization, so both properties get them back here.
             isLockedItem.AssemblyResources = ElectricalEquipmentResources.Instance;
+            ratingCurrentValueProperty.AssemblyResources = ElectricalEquipmentResources.Instance;
         }
 
         internal void UpdateRating(double newRating)

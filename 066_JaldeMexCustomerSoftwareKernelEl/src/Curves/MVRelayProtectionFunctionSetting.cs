@@ -209,6 +209,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// </summary>
         /// <param name="newRating"></param>
         public abstract void UpdateRating(double newRating);
+
+        public override void OnDeserialization(object sender)
+        {
+            base.OnDeserialization(sender);
+
+            iLongThresholdProperty.AssemblyResources = ElectricalEquipmentResources.Instance;
+            tLongDelayProperty.AssemblyResources = ElectricalEquipmentResources.Instance;
+        }
         #endregion Methods
 
         #region IMVRelayCurveSettings Members

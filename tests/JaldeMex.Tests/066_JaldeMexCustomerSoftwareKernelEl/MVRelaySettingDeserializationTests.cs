@@ -8,14 +8,19 @@ namespace JaldeMex.Tests.ElectricalEquipment
     public class MVRelaySettingDeserializationTests
     {
         [Fact]
-        public void ARelayReadBackNamesItsRatingAsBefore()
+        public void ARelayReadBackNamesItsRatingAndFragmentSettingsAsBefore()
         {
-            var setting = new MVRelayProtectionFunctionSetting(null, null, null, null, null);
+            var fragment = new MVRelayGenericCurveFragmentSettings(null);
+            var setting = new MVRelayProtectionFunctionSetting(null, fragment, null, null, null);
 
             var copy = CustomerSoftware.Kernel.Controller.KernelFunctionalBlockStorage.Clone(setting);
 
-            // 039's curve settings show the rating under its label (it threw NullReferenceException).
+            // 039's curve settings show the rating and each fragment's threshold and delay under their labels
+            // (each threw NullReferenceException).
             Assert.Equal(setting.RatingCurrentValue.ShortLabel, copy.RatingCurrentValue.ShortLabel);
+            var copiedFragment = (MVRelayCurveFragmentSettings)copy.FirstFragmentSettings;
+            Assert.Equal(fragment.ILongThreshold.ShortLabel, copiedFragment.ILongThreshold.ShortLabel);
+            Assert.Equal(fragment.TLongDelay.ShortLabel, copiedFragment.TLongDelay.ShortLabel);
         }
     }
 }

@@ -405,14 +405,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
         /// </summary>
         public new void ShowDisplayedResultPropertyForDirectLink(bool show)
         {
-            // Only hiding is handled here: with show true none of these flags are set back, so
-            // conductor details and summaries stay as they were (hidden from construction unless
-            // set elsewhere), and the base method is not called either.
+            // The base properties, the summary, the sizing constraint and the sizing information
+            // follow show both ways; the conductor details, the neutral Iz and the maximum length
+            // are only hidden here, and the next sizing and calculation show them again.
+            base.ShowDisplayedResultPropertyForDirectLink(show);
+            this.Summary.IsApplicable = show;
+            this.SizingConstraint.IsApplicable = show;
+            this.sizingInformation.IsApplicable = show;
             if (!show)
             {
-                // The base properties are hidden first, then each cable property below gets the
-                // same false value.
-                base.ShowDisplayedResultPropertyForDirectLink(show);
                 this.PhaseConductorNumberOf.IsApplicable = show;
                 this.PhaseConductorCrossSectionArea.IsApplicable = show;
                 this.NeutralConductorNumberOf.IsApplicable = show;
@@ -425,17 +426,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
                 this.NeutralConductorSummary.IsApplicable = show;
                 this.PEConductorSummary.IsApplicable = show;
                 this.PENConductorSummary.IsApplicable = show;
-                this.Summary.IsApplicable = show;
-                this.SizingConstraint.IsApplicable = show;
                 // Both IzWithoutCorrectionFactor values and PhaseRealIz are left out of this
                 // block; PhaseRealIz is handled after it.
-                this.sizingInformation.IsApplicable = show;
                 this.neutralRealIz.IsApplicable = show;
                 this.maximumLengthTNSorTNC.IsApplicable = show;
             }
 
-            // Runs for both values of show, so PhaseRealIz is the only property here that a true
-            // argument makes applicable again.
+            // Runs for both values of show.
             this.PhaseRealIz.IsApplicable = show;
         }
 

@@ -53,6 +53,21 @@ namespace JaldeMex.Tests.ElectricalSolution072
         }
 
         [Fact]
+        public void ACableMadeADirectLinkAndBackShowsItsRangeAndSummaryAgain()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                NetCable netCable = project.SourceBusbarAndLoad()[2].ElectricalComponents.Values.OfType<NetCable>().Single();
+                var cable = (CableDisplayResult)netCable.DisplayedResult;
+                // 063's wiring change calls these two; going back left them hidden.
+                netCable.DirectLinkComponentPropertySet();
+                Assert.False(cable.Summary.IsApplicable);
+                netCable.DirectLinkComponentPropertyReSet();
+                Assert.True(cable.Summary.IsApplicable && cable.SizingConstraint.IsApplicable && cable.RangeName.IsApplicable);
+            }
+        }
+
+        [Fact]
         public void AfterACalculationEachResultShowsItsLabelValueAndUnit()
         {
             using (var project = new KernelNetworkScope())

@@ -61,22 +61,10 @@ namespace JaldeMex.Tests.ElectricalTopology
                 NetSynchronousGenerator machine = blocks[2].ElectricalComponents.Values.OfType<NetSynchronousGenerator>().Single();
                 NetLvNetworkFeeder feeder = blocks[0].ElectricalComponents.Values.OfType<NetLvNetworkFeeder>().Single();
                 Assert.Equal(new[] { 54.1, 54.1, 54.1 }, new[] { Current(feeder, main), Current(Fuse(blocks[2]), standby), Current(machine, standby) });
-            }
-        }
 
-        /// <summary>
-        /// The same network: the coupler's switch carries the 54.1 A it passes in the generator-only mode, none in
-        /// the utility's (the busbars' own demands, without the flow their coupler output carried before).
-        /// </summary>
-        [Fact]
-        public void TheCouplerSwitchCarriesTheLoadsCurrentInTheGeneratorOnlyMode()
-        {
-            using (var project = new KernelNetworkScope())
-            {
-                Guid main, standby;
-                FunctionalBlock coupler = CoupledUtilityAndGenerator(project, FunctionalBlockTypeEnumeration.SwitchCouplerBlockType, out main, out standby)[4];
-
-                NetSwitch device = coupler.ElectricalComponents.Values.OfType<NetSwitch>().Single();
+                // The coupler's switch carries the 54.1 A it passes in the generator-only mode, none in the utility's (the
+                // busbars' own demands, without the flow their coupler output carried before).
+                NetSwitch device = blocks[4].ElectricalComponents.Values.OfType<NetSwitch>().Single();
                 Assert.Equal(new[] { 0, 54.1 }, new[] { Current(device, main), Current(device, standby) });
             }
         }

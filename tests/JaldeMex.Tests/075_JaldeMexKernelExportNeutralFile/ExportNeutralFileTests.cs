@@ -160,27 +160,12 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 // Each function's role and type (every role was left out: 075 read another version's component types, which no component carries).
                 var roles = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Function" && e.Parent.Name.LocalName == "Functions")
                     .Select(f => string.Join(" ", f.Elements().Where(r => r.Name.LocalName.EndsWith("Function", StringComparison.Ordinal)).Select(r => r.Name.LocalName + " " + (string)r.Attribute("Type")))).ToList();
-                File.Delete(path);
-                Assert.Equal(new[] { "ConverterFunction Transformer MV/LV", "DistributionFunction Busbar", "ReceiverFunction Motor", "SourceFunction MV source", "SwitchgearFunction ", "TransmissionFunction Cable" },
-                    roles.Distinct().OrderBy(r => r, StringComparer.Ordinal));
-            }
-        }
-
-        [Fact]
-        public void ExportFile_WritesACablesConstitutionByItsNeutralNotItsProtectiveConductor()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
-            using (var project = new KernelNetworkScope())
-            {
-                project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType);
-                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
-
-                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
-
                 // The source's multi-core cable, 3 x 50 mm² with a 50 mm² neutral and a 25 mm² PE, has no reduced neutral
                 // (it was written Unknown: its half-size PE was read as a reduced neutral, which no multi-core constitution has).
                 var constitutions = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "Constitution").Select(e => e.Value).ToList();
                 File.Delete(path);
+                Assert.Equal(new[] { "ConverterFunction Transformer MV/LV", "DistributionFunction Busbar", "ReceiverFunction Motor", "SourceFunction MV source", "SwitchgearFunction ", "TransmissionFunction Cable" },
+                    roles.Distinct().OrderBy(r => r, StringComparer.Ordinal));
                 Assert.Equal(new[] { "3P_TrueN_TruePE_FalsePEN_FalseNr_TrueMulti_FalseInsulated_FalseSepPE" }, constitutions.Distinct());
             }
         }

@@ -537,7 +537,6 @@ namespace JaldeMex.Tests.KernelController063
         [InlineData(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)]
         [InlineData(FunctionalBlockTypeEnumeration.BTSourceBtsFuseCableFuseSubstationBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)]
         [InlineData(FunctionalBlockTypeEnumeration.MTSourceMVProtectionMVCableMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)]
-        [InlineData(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType)]
         public void OtherSourceAndLoadFamiliesSizeAFuseNetworkToTheEnd(FunctionalBlockTypeEnumeration sourceType, FunctionalBlockTypeEnumeration loadType)
         {
             using (var project = new KernelNetworkScope())
@@ -546,15 +545,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 var load = (LoadBlock)project.Add(loadType);
                 Assert.True(project.Connect(source, busbar) && project.Connect(busbar, load));
-                // A lighting load takes its power from its default lights; a passive load is given 20 kW.
-                if (load.LoadItem is NetLighting)
-                {
-                    Assert.Equal(396, ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.Value, 6);
-                }
-                else
-                {
-                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
-                }
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
 
                 // An LV network feeder is a source whose rated current follows the demand, an MV cable
                 // is chosen from the catalogue for the 20 kV network, and each is sized to the end.
@@ -1358,7 +1349,9 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCableLightingLoadBlockType);
                 NetCable cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single();
 
-                // The fluorescent type it starts with gives 25 % (it stayed 0 until the type changed): 0.86 on its 3P+N cable.
+                // Its power comes from its default lights, and the fluorescent type it starts with gives 25 % (it stayed 0 until
+                // the type changed): 0.86 on its 3P+N cable.
+                Assert.Equal(396, ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.Value, 6);
                 Assert.Equal(25, ((LoadBlock)blocks[2]).LoadItem.ElectricalComponent.Thdi3.Value);
                 Calculate(project, cable);
                 Assert.Equal(0.86, cable.ElectricalComponent.F3NeutralThdi3.Value, 6);

@@ -82,7 +82,11 @@ namespace JaldeMex.Tests.KernelController063
                 MessagesNotifier.Instance.ClearAll();
                 ElectricalComponent busbar = ((DistributionBlock)blocks[1]).DistributionItem.ElectricalComponent;
                 Choose(busbar.Polarity, "ThreePhases");
-                Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.BUSBAR.POLARITY.WrongPolarityForSourceBusbarWithNeutral");
+                // 063 sends the polarity typed, the busbar and the polarities it takes (063's text, written since, showed none).
+                string refused = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CTRL.USECASE.COMPONENT.BUSBAR.POLARITY.WrongPolarityForSourceBusbarWithNeutral").Text;
+                Assert.StartsWith("Wrong polarity for source busbar with neutral (", refused);
+                Assert.Contains(((DistributionBlock)blocks[1]).DistributionItem.Name.DisplayedValue, refused);
+                Assert.DoesNotContain("{", refused);
                 Choose(busway.DistributionItem.ElectricalComponent.Polarity, "OnePhaseNeutral");
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithDownstreamPolesCount");
                 Assert.Equal("ThreePhasesNeutral", busbar.Polarity.Value);

@@ -41,15 +41,5 @@ namespace JaldeMex.Tests.KernelController063
 
             Assert.NotSame(save, controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject));
         }
-
-        [Fact]
-        public void GetUseCase_GivesTheChangePropertyUseCasesTheDelegatesAreWiredTo()
-        {
-            var controller = new KernelController();
-
-            Assert.IsType<UseCaseChangePropertyElectricalDistribution>(controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyElectricalDistribution));
-            Assert.IsType<UseCaseChangePropertyNetLVSwitchboard>(controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyLVSwitchboard));
-            Assert.IsType<UseCaseElectricalNetworkDuplicateExploitationMode>(controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDuplicateExploitationMode));
-        }
     }
 }

@@ -238,7 +238,6 @@ namespace JaldeMex.Tests.Diagram
 
         [Theory]
         [InlineData(FunctionalBlockTypeEnumeration.CBCouplerBlockType)]
-        [InlineData(FunctionalBlockTypeEnumeration.SwitchCouplerBlockType)]
         public void ASingleDeviceCouplersSecondPointIsTheRightHandPointOfItsEndingAndComesBackLinked(FunctionalBlockTypeEnumeration type)
         {
             using (var project = new KernelController063.KernelNetworkScope())

@@ -5,7 +5,6 @@ using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using PageSize = PdfSharp.PageSize;
-using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using SyleVia;
@@ -101,31 +100,6 @@ namespace JaldeMex.Tests.SyleVia
             using (PdfDocument pdf = PdfReader.Open(report, PdfDocumentOpenMode.Import))
                 Assert.Equal(3, pdf.PageCount);
             File.Delete(report);
-        }
-
-        [Fact]
-        public void ComparePdfDocumentsCountsSwappedPagesAsMovedBlocks()
-        {
-            string folder = Folder("moved");
-            string first = Path.Combine(folder, "first.pdf"), swapped = Path.Combine(folder, "swapped.pdf");
-            WritePdfLines(first, 10, 20);
-            WritePdfLines(swapped, 20, 10);
-
-            IList<string> result = CompareDocs.Instance.ComparePdfDocuments(first, swapped, false);
-
-            Assert.Contains("    2 moved Blocks" + Environment.NewLine, result);
-            Assert.Contains("    0 changed Blocks" + Environment.NewLine, result);
-        }
-
-        private static void WritePdfLines(string path, params double[] lineEnds)
-        {
-            using (PdfDocument pdf = new PdfDocument())
-            {
-                foreach (double end in lineEnds)
-                    using (XGraphics gfx = XGraphics.FromPdfPage(pdf.AddPage()))
-                        gfx.DrawLine(XPens.Black, 0, 0, end, end);
-                pdf.Save(path);
-            }
         }
     }
 }

@@ -65,9 +65,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing
                 throw new System.ArgumentOutOfRangeException("wishes", ElectricalEquipmentSizingExceptionResources.GetString(
                     "Sizing.FuseCombinationUnit.Exception.NullValue"));
             }
-            // This repeats the phase current test, so a zero or negative voltage is not rejected
-            // here, even though the message formats the voltage.
-            if (wishes.ISizePhase <= 0)
+            if (wishes.Voltage <= 0)
             {
                 throw new System.ArgumentOutOfRangeException("wishes", ElectricalEquipmentSizingExceptionResources.GetString(
                     "Sizing.FuseCombinationUnit.Exception.LowerValue",

@@ -49,7 +49,7 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
         }
 
         [Fact]
-        public void CableSizingRefusesAMissingCurrent()
+        public void CableAndFuseSizingRefuseAMissingInput()
         {
             var resources = ElectricalResourcesResources.Instance;
             string previous = resources.RegulationAreaSetting;
@@ -61,6 +61,12 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 Assert.Contains("must be above 0", noCurrent.Message);
                 var unknown = Assert.Throws<ArgumentOutOfRangeException>(() => cable.Size(new CableSizingWishes { ISizePhase = double.NaN }, Guid.NewGuid(), "FB", "C1", false));
                 Assert.Contains("Unavailable value", unknown.Message);
+
+                // The fuse's input check tested the current a second time in place of the voltage (README 067).
+                resources.RegulationAreaSetting = "InternationalIec";
+                var fuse = SizingFactory.Instance.CreateFuseCombinationUnitSizingController();
+                var wishes = new FuseCombinationUnitSizingWishes { ISizePhase = 32, Voltage = 0, PolarityList = new System.Collections.Generic.List<CustomerSoftware.Kernel.ElectricalResources.Neutral.PolarityForSizing>() };
+                Assert.Contains("Lower value: 0", Assert.Throws<ArgumentOutOfRangeException>(() => fuse.Size(wishes, Guid.NewGuid(), "FB", "F1", false)).Message);
             }
             finally
             {

@@ -554,7 +554,7 @@ namespace JaldeMex.SRP.Discrimination
             }
 
             device.MagneticSettings.IShortDelay = Convert.ToDouble(solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.IShortThreshold.DisplayedValue);
-            device.MagneticSettings.IShortDelay = Convert.ToDouble(solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.IShortThreshold.DisplayedValue);
+            device.MagneticSettings.TShortDelay = Convert.ToDouble(solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.TShortDelay.DisplayedValue);
             device.MagneticSettings.IsEnabled = ((ElectricalPropertyTyped<bool>)solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings.IsInhibited).Value;
             (device.InstantaneousSettings as InstantaneousSettings).IInstantaneousValues = new System.Collections.ObjectModel.Collection<double>();
             foreach (var item in solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.InstantaneousSettings.IInstantaneousThresholdPropertyParameterValues)

@@ -156,8 +156,13 @@ namespace JaldeMex.Tests.Discrimination
 
 namespace JaldeMex.Tests.Discrimination
 {
+    using System;
     using System.Collections.Generic;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
     using JaldeMex.SRP.Discrimination;
     using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
@@ -223,6 +228,26 @@ namespace JaldeMex.Tests.Discrimination
 
                 List<DiscriminationCB> aboveFuse = manager.GetDiscriminationCBWithDownStreamFuse("gG", false, "Industrial", "DIN", 400, 63);
                 Assert.Contains(aboveFuse, d => d.Designation == "CaseB630" && d.Limit == "8000" && d.RatingRange == "400 - 630");
+            }
+        }
+
+        /// <summary>A breaker's settings are read back from its solution's curve, the short-time delay
+        /// with the short-time threshold (the threshold was read twice and the delay kept the caller's).</summary>
+        [Fact]
+        public void ABreakerTakesItsShortTimeDelayFromItsSolution()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("InternationalIec"))
+            {
+                var breaker = new CircuiBreakerDevice("CaseB", "CaseB400", 400, PolesTypeEnum.Poles_3P3d, "E400", 400, null);
+                var solution = (SwitchgearSolution)SwitchgearManualChoiceController.BuildDbSolutionFromUserSelection(breaker, SwitchgearStandardTypeOf.IEC, 400);
+                CurveController.UpdateSolutionCurve(solution, false);
+                breaker.MagneticSettings.TShortDelay = -1;
+
+                new DiscriminationManager().ApplySettings(breaker, solution);
+
+                var magnetic = solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings;
+                Assert.Equal(Convert.ToDouble(magnetic.TShortDelay.DisplayedValue), breaker.MagneticSettings.TShortDelay);
+                Assert.Equal(Convert.ToDouble(magnetic.IShortThreshold.DisplayedValue), breaker.MagneticSettings.IShortDelay);
             }
         }
     }

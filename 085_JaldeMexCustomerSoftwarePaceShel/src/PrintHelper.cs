@@ -67,7 +67,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet
                 pageGrid.RowDefinitions[1].Height = new GridLength(110);
                 pageGrid.ColumnDefinitions.Add(new ColumnDefinition());
                 pageGrid.ColumnDefinitions.Add(new ColumnDefinition());
-                pageGrid.ColumnDefinitions[1].Width = new GridLength(727);
+                pageGrid.ColumnDefinitions[0].Width = new GridLength(727);
                 pageGrid.ColumnDefinitions[1].Width = new GridLength(25);
 
                 canvas.SetValue(Grid.RowProperty, 0);

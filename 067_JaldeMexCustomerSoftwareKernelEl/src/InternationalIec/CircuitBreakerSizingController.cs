@@ -225,7 +225,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     // The motor starter flag is true only when the application type value equals
                     // MotorStarter exactly. If no thermal relay result exists, motorThermalRelay
                     // stays null.
-                    TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(firstSolution, (int)cbWishes.ApplicationType == (int)PowerSwitchEnum.MotorStarter, motorThermalRelay, thermalClassTripUnit);
+                    CurveController.UpdateSolutionCurve(firstSolution, (int)cbWishes.ApplicationType == (int)PowerSwitchEnum.MotorStarter, motorThermalRelay, thermalClassTripUnit);
                     if (this.SizingTracking != null)
                     {
                         this.SizingTracking.EndTracking("UpdateCurve");

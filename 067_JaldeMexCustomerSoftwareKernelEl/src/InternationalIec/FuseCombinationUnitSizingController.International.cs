@@ -164,7 +164,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
                 if (solution != null)
                 {
-                    TrippingCurveRuntimeDatabase.GetCurves(solution);
+                    CurveController.UpdateSolutionCurve(solution, false);
                 }
             }
 

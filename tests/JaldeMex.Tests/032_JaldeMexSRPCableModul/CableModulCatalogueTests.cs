@@ -101,6 +101,11 @@ namespace JaldeMex.Tests.CableModul
             values["LengthKey"].CurrentDisplayedValue = "10";
             Assert.Equal(2 * drop, manager.ComputeVoltageDropForCable(session, inputs), 6);
 
+            // The current is the load's at the given voltage too: half the voltage, twice the current, four times the drop.
+            double voltage = double.Parse(values["LoadVoltageKey"].CurrentDisplayedValue);
+            values["LoadVoltageKey"].CurrentDisplayedValue = (voltage / 2).ToString();
+            Assert.Equal(8 * drop, manager.ComputeVoltageDropForCable(session, inputs), 6);
+
             // An input that does not parse is reported by its key.
             values["PhaseCsamm2Key"].CurrentDisplayedValue = "";
             Assert.Equal("PhaseCsamm2Key", Assert.Throws<ArgumentException>(() => manager.ComputeVoltageDropForCable(session, inputs)).Message);

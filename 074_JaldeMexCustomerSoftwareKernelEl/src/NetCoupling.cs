@@ -101,11 +101,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         }
 
         /// <summary>
-        /// Couplers and couplables are snapshotted with ToList because each Add removes the item
-        /// from the other coupling's dictionaries, and iterating them live would throw. The other
-        /// coupling ends up empty, and this instance is returned.
-        /// </summary>
-        /// <summary>
         /// Returns the number of sources feeding the given couplable of this coupling in the mode.
         /// </summary>
         public int GetCurrentUsedFeederNumberOnCoupledForExploitationMode(Guid coupled, Guid exploitationMode)
@@ -113,6 +108,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             return CouplingManager.GetFeederNumberOnCouplable(couplables[coupled], exploitationMode);
         }
 
+        /// <summary>
+        /// Couplers and couplables are snapshotted with ToList because each Add removes the item
+        /// from the other coupling's dictionaries, and iterating them live would throw. The other
+        /// coupling ends up empty, and this instance is returned.
+        /// </summary>
         public ICoupling Merge(ICoupling coupling)
         {
             foreach (var c in coupling.Couplers.Values.ToList())

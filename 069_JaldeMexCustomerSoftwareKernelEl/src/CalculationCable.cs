@@ -704,7 +704,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 this.SizingWishes.Polarity = this.SizingWishes.CableToSize.PolarityAsEnum;
             }
             // Unknown polarity on the cable falls back to the component's default polarity.
-            if (this.SizingWishes.Polarity == PolarityEnumeration.Undefined) {
+            if (this.SizingWishes.Polarity == PolarityEnumeration.Unknown) {
                 this.SizingWishes.Polarity = this.DefaultSizingPolarity;
             }
 

@@ -279,11 +279,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     if ((ProtectionFunctionType)this.SizingWishes.ApplicationType == ProtectionFunctionType.MotorProtection)
                                     {
-                                        TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(tempSolution as SwitchgearSolution, true, thermalRelaySolution, jmStartClass);
+                                        CurveController.UpdateSolutionCurve(tempSolution as SwitchgearSolution, true, thermalRelaySolution, jmStartClass);
                                     }
                                     else
                                     {
-                                        TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(tempSolution as SwitchgearSolution, false, thermalRelaySolution, jmStartClass);
+                                        CurveController.UpdateSolutionCurve(tempSolution as SwitchgearSolution, false, thermalRelaySolution, jmStartClass);
                                     }
 
                                     // This is a recursive check of the B solution with messages
@@ -300,7 +300,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     // The B attempt failed, so the curve of the current solution
                                     // is restored before the warning is reported.
-                                    TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(this.ComponentSizingResult.CurrentSolution as SwitchgearSolution, (ProtectionFunctionType)this.SizingWishes.ApplicationType == ProtectionFunctionType.MotorProtection, thermalRelaySolution, jmStartClass);
+                                    CurveController.UpdateSolutionCurve(this.ComponentSizingResult.CurrentSolution as SwitchgearSolution, (ProtectionFunctionType)this.SizingWishes.ApplicationType == ProtectionFunctionType.MotorProtection, thermalRelaySolution, jmStartClass);
 
                                     string errorKey = GetDirectProtectionErrorKey(currentScImLimit);
 

@@ -149,7 +149,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // A known polarity keeps the rated voltage as it is. An unknown polarity has its
             // phase-to-phase rating converted to phase-to-neutral, truncated to int first.
-            if (SizingWishes.SwitchgearItem.Polarity.Value.ToString() != PolarityEnumeration.Undefined.ToString())
+            if (SizingWishes.SwitchgearItem.Polarity.Value.ToString() != PolarityEnumeration.Unknown.ToString())
             {
                 SizingWishes.Voltage = DesignElectricalNetworkComponent.ElectricalComponent.Vr.Value;
             }

@@ -738,7 +738,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     trtriateclass = theWishes.MotorStarterWishes.TripClass;
                 }
 
-                TrippingCurveRuntimeDatabase.AddANSI5051LVProtectionFunctions(theSolution, theWishes.ApplicationType == IProtectApplication.MotorProtection, curveMotorStarterThermalRelaySolution, trtriateclass);
+                CurveController.UpdateSolutionCurve(theSolution, theWishes.ApplicationType == IProtectApplication.MotorProtection, curveMotorStarterThermalRelaySolution, trtriateclass);
             }
 
             return toReturn;

@@ -83,7 +83,7 @@ namespace JaldeMex.Tests.KernelController063
                 ElectricalComponent busbar = ((DistributionBlock)blocks[1]).DistributionItem.ElectricalComponent;
                 Choose(busbar.Polarity, "ThreePhases");
                 // 063 sends the polarity typed, the busbar and the polarities it takes (063's text, written since, showed none).
-                string refused = MessagesNotifier.Instance.Messages.First(m => m.Identifier == "CTRL.USECASE.COMPONENT.BUSBAR.POLARITY.WrongPolarityForSourceBusbarWithNeutral").Text;
+                string refused = MessagesNotifier.Instance.Messages.Single(m => m.Identifier == "CTRL.USECASE.COMPONENT.BUSBAR.POLARITY.WrongPolarityForSourceBusbarWithNeutral").Text;
                 Assert.StartsWith("Wrong polarity for source busbar with neutral (", refused);
                 Assert.Contains(((DistributionBlock)blocks[1]).DistributionItem.Name.DisplayedValue, refused);
                 Assert.DoesNotContain("{", refused);

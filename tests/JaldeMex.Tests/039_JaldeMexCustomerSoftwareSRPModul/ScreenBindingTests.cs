@@ -294,7 +294,10 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
                     string relativeSource = binding["RelativeSource"];
                     string ancestorType = relativeSource.Contains("{x:Type ") ? relativeSource.Split(new[] { "{x:Type " }, StringSplitOptions.None)[1].Split('}')[0] : null;
                     string[] ancestorContext;
-                    if (relativeSource.Contains("AncestorType=UserControl"))
+                    // An ancestor of the screen's own XAML (the screen itself, or a list around a template) that
+                    // no element below it gives another DataContext: it has the DataContext in force here.
+                    XElement ancestor = element.Ancestors().FirstOrDefault(a => relativeSource.Contains("AncestorType=" + a.Name.LocalName + "}"));
+                    if (ancestor != null && !element.AncestorsAndSelf().TakeWhile(e => e != ancestor).Any(e => e.Attribute("DataContext") != null))
                         source = Properties(assembly, dataContextType);
                     else if (ancestorType != null && AncestorDataContexts.TryGetValue(ClrName(screen, ancestorType), out ancestorContext))
                         source = Properties(ancestorContext[0], ancestorContext[1]);

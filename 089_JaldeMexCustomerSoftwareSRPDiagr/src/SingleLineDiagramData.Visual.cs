@@ -141,7 +141,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             const BusinessAnnotationDisplayMode computed = BusinessAnnotationDisplayMode.Computed;
             ElectricalComponent component = electricalNetworkComponent.ElectricalComponent;
             if (component is PowerTransformer)
-                addAnnotation(annotations, BusinessAnnotationTypes.DesignSr, design, component.Sr);
+                addAnnotation(annotations, component is LVLVPowerTransformer ? BusinessAnnotationTypes.DesignLVLVTransformerSr : BusinessAnnotationTypes.DesignSr, design, component.Sr);
             if (component is AsynchronousMotor)
                 addAnnotation(annotations, BusinessAnnotationTypes.MotorPower, design, component.Pr);
             DisplayResult result = electricalNetworkComponent.DisplayedResult;

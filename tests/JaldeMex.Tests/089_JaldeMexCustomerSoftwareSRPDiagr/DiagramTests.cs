@@ -351,6 +351,24 @@ namespace JaldeMex.Tests.Diagram
         }
 
         [Fact]
+        public void AnLvLvTransformersPowerIsAnnotatedUnderTheTypeItsSymbolShows()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData { CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id };
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                FunctionalBlock block = project.Add(FunctionalBlockTypeEnumeration.CBCableLvlvTransformerCBInterconnexionBlockType);
+                var transformer = (LVLVPowerTransformer)block.ElectricalComponents.Values.Single(c => c.ElectricalComponent is LVLVPowerTransformer).ElectricalComponent;
+
+                // 043's LV/LV transformer symbol shows its power as DesignLVLVTransformerSr; 089 gave it the MV/LV
+                // transformer's DesignSr, which that symbol does not list, so no LV/LV transformer showed its power.
+                ComponentAnnotations annotations = diagram.ClonedBusinessComponents[transformer.Id].ComponentAnnotation;
+                Assert.Same(transformer.Sr, Assert.Single(annotations.Annotation(BusinessAnnotationTypes.DesignLVLVTransformerSr).ElectricalProperties));
+                Assert.Null(annotations.Annotation(BusinessAnnotationTypes.DesignSr));
+            }
+        }
+
+        [Fact]
         public void EachValueAnnotatedOnABlockTheKernelBuildsIsHeadedByItsLabel()
         {
             using (var project = new KernelController063.KernelNetworkScope())

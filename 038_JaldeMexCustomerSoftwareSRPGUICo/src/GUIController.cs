@@ -503,6 +503,15 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
             this.switchedComponents = e.FunctionalBlock.ElectricalComponents.Values.OfType<ElectricalNetworkComponent>().ToDictionary(c => c.ElectricalComponent.Id, c => c.ElectricalComponent.GetType());
             JaldeMex.CustomerSoftware.SRP.Diagram.Components.BusinessComponent shown;
             this.switchedBlockPlace = CurrentShematic.ClonedBusinessComplexeComponents.TryGetValue(e.FunctionalBlock.Id, out shown) ? new PointF(shown.TopLeft.X, shown.TopLeft.Y) : (PointF?)null;
+            // The kernel links the rebuilt block on new busbar terminals: the busbar points the old block was linked to
+            // keep their identifiers and wait for them, upstream and downstream, until the kernel use case ends.
+            CurrentShematic.InCableSwitchingMode = true;
+            if (shown != null)
+            {
+                var linked = shown.ClonedConnectionPoints.Values.Select(CurrentShematic.GetOppositeConnectedConnectionPoint).Where(p => p != null).ToList();
+                CurrentShematic.SetWaitingPorts(linked.Where(p => p.PointType == ConnectionPointType.Output).Select(p => p.BusinessIdentifier).FirstOrDefault(),
+                    linked.Where(p => p.PointType == ConnectionPointType.Input).Select(p => p.BusinessIdentifier).FirstOrDefault());
+            }
         }
 
         private void SwitchedBlockRestored(object sender, JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Events.FunctionalBlockEventArgs e)
@@ -541,6 +550,11 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
                     this.MovingObjects(new Collection<Guid> { this.switchedBlock }, new SizeF(this.switchedBlockPlace.Value.X - shown.TopLeft.X, this.switchedBlockPlace.Value.Y - shown.TopLeft.Y), false);
                 }
                 this.switchedBlockPlace = null;
+                if (CurrentShematic != null && CurrentShematic.InCableSwitchingMode)
+                {
+                    CurrentShematic.InCableSwitchingMode = false;
+                    CurrentShematic.ResetWaitingPorts();
+                }
                 this.EndUpdate();
             }
         }

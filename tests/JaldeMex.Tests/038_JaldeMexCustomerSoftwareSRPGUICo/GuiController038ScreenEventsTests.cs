@@ -985,6 +985,43 @@ namespace JaldeMex.Tests.GuiController038
             Assert.Equal(8, Session.CurrentKernelProject.CurrentElectricalNetwork.Connections.Count);
         }
 
+        /// <summary>
+        /// The rebuilt block keeps its links to its busbars on the live diagram, on the busbars' points the old links were
+        /// drawn to, upstream and downstream (the kernel links it on new busbar terminals, which no point carried once the
+        /// freed points were renamed, so the diagram lost the links until the project was opened again).
+        /// </summary>
+        [Fact]
+        public void AGridChangeThatRebuildsABlock_KeepsItsBusbarLinksOnTheDiagram()
+        {
+            FunctionalBlock upstream = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            FunctionalBlock downstream = this.AddCircuit(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+            var interconnection = (InterconnectionBlock)this.AddCircuit(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+            BusinessConnectionPoint output = BusbarPoint(upstream, ConnectionPointType.Output);
+            BusinessConnectionPoint input = BusbarPoint(downstream, ConnectionPointType.Input);
+            Assert.True(this.controller.ConnectComponents(new Collection<ConnectionSet>
+            {
+                new ConnectionSet(upstream.Id, output.BusinessIdentifier, interconnection.Id, Guid.Empty, ConnectionPointType.Output, ConnectionPointType.Input),
+                new ConnectionSet(interconnection.Id, Guid.Empty, downstream.Id, input.BusinessIdentifier, ConnectionPointType.Output, ConnectionPointType.Input),
+            }));
+            ConnectionDictionary connections = Session.CurrentKernelProject.CurrentElectricalNetwork.Connections;
+            Assert.Subset(new HashSet<Guid>(Session.CurrentShematic.ClonedBusinessConnections.Keys), new HashSet<Guid>(connections.Keys));
+
+            interconnection.FirstLVSwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
+
+            Assert.Subset(new HashSet<Guid>(Session.CurrentShematic.ClonedBusinessConnections.Keys), new HashSet<Guid>(connections.Keys));
+            Assert.Contains(Session.CurrentShematic.ClonedBusinessConnections.Values, c => c.FirstPoint == output);
+            Assert.Contains(Session.CurrentShematic.ClonedBusinessConnections.Values, c => c.SecondPoint == input);
+        }
+
+        /// <summary>A busbar's last free point of a type, which the diagram lays out when it shows the busbar.</summary>
+        private static BusinessConnectionPoint BusbarPoint(FunctionalBlock busbar, ConnectionPointType type)
+        {
+            var bar = (BusinessResizeableComponent)((BusinessComplexeComponent)Session.CurrentShematic.ClonedBusinessComplexeComponents[busbar.Id]).ClonedBusinessComponents.Values.Single();
+            bar.InitializeSizeAndConnectionPoint();
+            bar.UpdateDynamicConnectionPoint();
+            return bar.ClonedConnectionPoints.Values.Last(p => p.PointType == type);
+        }
+
         [Fact]
         public void DeleteKey_ASwitchboardSelectedOnTheDiagramTakesItsBusbarWithIt()
         {

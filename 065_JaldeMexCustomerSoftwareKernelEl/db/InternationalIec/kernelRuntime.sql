@@ -108,7 +108,7 @@ CREATE TABLE CurveFragment(FragmentId INT, FragmentIndex INT, FragmentType TEXT,
 CREATE TABLE CurveSetting(SettingId INT, CurveId INT, FragmentId INT, DataType TEXT, DataCode TEXT, CBBreakerIdList TEXT);
 CREATE TABLE CurveSettingValue(SettingId INT, PlugTypes TEXT, Value DOUBLE, ValueMin DOUBLE, ValueMax DOUBLE, Step DOUBLE, Label TEXT);
 INSERT INTO Curve VALUES(1,'Tripping',220,690,'Point','Ir-rel;Im-rel'),(2,'Tripping',220,690,'Point','Ir-rel;Im-rel');
-INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL),(2,4,-1,'Type_10'),(2,5,-1,'Type_10'),(1,10,-1,NULL);
+INSERT INTO CurveToCircuitBreaker VALUES(1,1,-1,NULL),(1,2,-1,NULL),(1,3,-1,NULL),(1,8,-1,'Type_10'),(1,9,-1,'Type_10'),(2,4,-1,NULL),(2,5,-1,NULL),(2,6,-1,NULL),(2,7,-1,NULL),(1,10,-1,NULL);
 INSERT INTO CurveFragment VALUES(1,0,'Long','','','',0),(2,1,'Short','','','',0),(3,0,'Long','','','',0),(4,1,'Short','','','',0);
 INSERT INTO CurveSetting VALUES(1,1,1,'X0','',''),(2,1,1,'Y0','',''),(3,1,1,'X1','',''),(4,1,1,'Y1','',''),(5,1,1,'X2','',''),(6,1,1,'Y2','',''),
 (7,1,2,'X0','',''),(8,1,2,'Y0','',''),(9,1,2,'X1','',''),(10,1,2,'Y1','',''),
@@ -341,8 +341,10 @@ UPDATE CBTripUnit SET ProtectionAgainstList = 'Overload,ShortCircuit' WHERE CBTr
 UPDATE CBTripUnit SET ProtectionAgainstList = 'LongTime,ShortCircuit' WHERE CBTripUnitFamilyId = 2;
 UPDATE CBTripUnit SET ProtectionAgainstList = 'ShortCircuit' WHERE NoThermalProtection = -1;
 
--- Manual breaker choice: the trip class of the plain breakers' curves (a ThermalRelayStartClass name).
-UPDATE CurveToCircuitBreaker SET StartClass = 'None' WHERE StartClass IS NULL;
+-- Manual breaker choice: the trip class of the plain breakers' curves (a ThermalRelayStartClass name). E100 and E250,
+-- also the drive's and the soft starter's trip units, keep their one curve without a class: 065's CurveSearch gives it
+-- to a lookup naming any class (its fallback) and, as their one row, to a lookup naming none (088, 090).
+UPDATE CurveToCircuitBreaker SET StartClass = 'None' WHERE StartClass IS NULL AND CBTripUnitId NOT IN (4, 5);
 
 -- LV/LV transformers with a 400 V output (isolating, 400/400 V, 50 Hz), protected by the breakers of their current.
 INSERT INTO TransformerLVLVOutputVoltageList(LVLVOutputVoltageListId, OutputVoltage, OutputTransformerNoLoadVoltage) VALUES(2,400,410);

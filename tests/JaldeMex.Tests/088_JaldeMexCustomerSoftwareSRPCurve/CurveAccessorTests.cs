@@ -48,10 +48,24 @@ namespace JaldeMex.Tests.CurveAccessor
             Assert.Equal(new[] { 400.0 }, this.manager.GetProtectionRating(UsageTypes.Industrial, "CaseB", "CaseB400", 400, PoleTypes.Poles_3P3d, "E400"));
         }
 
+        /// <summary>Each breaker of the catalogue, in each of its poles and trip units, carries its curve (the solution
+        /// swallows the curve search's error into an empty curve: CaseB100 and CaseB250, whose trip units serve the
+        /// drive and soft starter too, had two curve rows and none).</summary>
         [Fact]
         public void ABreakerSolutionCarriesItsTrippingCurve()
         {
             this.manager.OpenSession("FR");
+
+            var u = UsageTypes.Industrial;
+            Assert.Empty(from range in this.manager.GetRanges(u)
+                         from breaker in this.manager.GetBreakers(u, range)
+                         from rating in this.manager.GetRatings(u, range, breaker)
+                         from pole in this.manager.GetPoles(u, range, breaker, rating)
+                         from protection in this.manager.GetProtections(u, range, breaker, rating, pole)
+                         from protectionRating in this.manager.GetProtectionRating(u, range, breaker, rating, pole, protection)
+                         let found = this.manager.GetSwitchgearSolution(u, range, breaker, rating, pole, protection, protectionRating).ProtectionCurve
+                         where found.HighPoints.Count == 0 || found.LowPoints.Count == 0
+                         select breaker + " " + pole + " " + protection);
 
             SwitchgearSolution solution = this.manager.GetSwitchgearSolution(UsageTypes.Industrial, "MiniB", "MiniB32", 32, PoleTypes.Poles_3P3d, "C32", 32);
 

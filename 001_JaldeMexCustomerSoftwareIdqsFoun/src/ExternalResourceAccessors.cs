@@ -25,7 +25,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ExternalResourceManager {
         /// <summary>
         ///   URI access.
         /// </summary>
-        Uri = 0x3,
+        Uri = 0x8,
 
         /// <summary>
         ///   FILE access.
@@ -35,11 +35,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ExternalResourceManager {
         /// <summary>
         ///   External viewer access.
         /// </summary>
-        ExternalViewer = 0x5,
+        ExternalViewer = 0x10,
 
         /// <summary>
         ///   Custom accessor access.
         /// </summary>
-        Custom = 0x6,
+        Custom = 0x20,
     }
 }

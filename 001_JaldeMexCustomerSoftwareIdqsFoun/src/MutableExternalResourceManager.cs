@@ -333,9 +333,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ExternalResourceManager {
 
             IDictionary<string, IExternalResourceSet> c = this.cultureToSets.ContainsKey(culture) ? this.cultureToSets[culture] : null;
             IDictionary<CultureInfo, IExternalResourceSet> i = this.idToSets.ContainsKey(id) ? this.idToSets[id] : null;
-            // True only when both the culture and the ID are known. The method can therefore
-            // return true even when no set existed for this exact pair.
-            bool result = c != null && i != null;
+            // True only when a set exists for this exact ID and culture pair.
+            bool result = c != null && i != null && c.ContainsKey(id);
 
             if (result) {
                 if (c.ContainsKey(id)) {
@@ -386,8 +385,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ExternalResourceManager {
                 get { 
                     return base.Name; 
                 } 
-                // This setter does not check the owner's Lock state.
+                // This setter checks the owner's Lock state.
                 set { 
+                    if (this.owner.IsReadOnly) {
+                        throw new InvalidOperationException();
+                    }
                     base.SetName(value); 
                 } 
             }
@@ -397,6 +399,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ExternalResourceManager {
                     return base.Comment; 
                 } 
                 set { 
+                    if (this.owner.IsReadOnly) {
+                        throw new InvalidOperationException();
+                    }
                     base.SetComment(value); 
                 } 
             }

@@ -99,6 +99,18 @@ namespace JaldeMex.Tests.ExternalResourceManager
             Assert.Throws<InvalidOperationException>(() => set.Remove("text/plain"));
         }
 
+        [Fact]
+        public void RemovingAnUnknownPairFailsAndRenamingALockedSetIsRefused()
+        {
+            var manager = CreateManager();
+            var set = manager.CreateSet("D", En);
+
+            Assert.False(manager.RemoveSet("B", EnCa));
+
+            manager.Lock();
+            Assert.Throws<InvalidOperationException>(() => set.Name = new NeutralObject<string>("D"));
+        }
+
         private static List<string> Sorted(ICollection<string> items)
         {
             var list = new List<string>(items);

@@ -177,13 +177,20 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
 
                 // The picture is saved to a temporary file and its bytes are read back. The stored
                 // data is whatever Image.Save wrote to that path, and Init reverses this through
-                // Image.FromFile.
+                // Image.FromStream.
                 if (com.Picture != null)
                 {
                     FileInfo tempFile = new FileInfo(Path.GetTempFileName());
-                    com.Picture.Save(tempFile.FullName);
-                    byte[] imageData = File.ReadAllBytes(tempFile.FullName);
-                    destination.AddBinaryData("Contact.Picture", imageData);
+                    try
+                    {
+                        com.Picture.Save(tempFile.FullName);
+                        byte[] imageData = File.ReadAllBytes(tempFile.FullName);
+                        destination.AddBinaryData("Contact.Picture", imageData);
+                    }
+                    finally
+                    {
+                        tempFile.Delete();
+                    }
                 }
 
                 // Each type key and its value are added as a pair in the same order. Init relies
@@ -335,14 +342,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
                     c.Website = new UriAddress(source.GetString("Company.Website", 0), false);
                 }
 
-                // The bytes go through a temporary file because the image is loaded with
-                // Image.FromFile.
+                // The image is loaded from the bytes in memory, so no temporary file is left.
                 if (source.Contains ("Contact.Picture"))
                 {
                     byte[] imageData = source.GetBinaryData("Contact.Picture", 0);
-                    FileInfo tempFile = new FileInfo(Path.GetTempFileName());
-                    File.WriteAllBytes(tempFile.FullName, imageData);
-                    c.Picture = Image.FromFile(tempFile.FullName);
+                    c.Picture = Image.FromStream(new MemoryStream(imageData));
                 }
 
                 if (source.Contains ("Contact.AddressType"))

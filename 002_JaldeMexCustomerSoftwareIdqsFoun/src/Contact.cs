@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Persistence;
@@ -74,8 +73,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
 			this.name = info.GetString("name");
 			this.id = (Guid)info.GetValue("id", typeof(Guid));
 			this.picture = info.GetValue("picture", typeof(Image)) as Image;
-			Version version = Assembly.GetAssembly(typeof(Contact)).GetName().Version;
-			if (version < new Version("4.2.0.1"))
+			object storedAdditionalInformation = info.GetValue("additionalInformation", typeof(object));
+			if (!(storedAdditionalInformation is CustomDictionary<string, string>))
 			{
 				this.additionalInformation = new CustomDictionary<string, string>(info.GetValue("additionalInformation", typeof(Dictionary<string, string>)) as Dictionary<string, string>);
 				this.addressCollection = new CustomDictionary<string, Address>(info.GetValue("addressCollection", typeof(Dictionary<string, Address>)) as Dictionary<string, Address>);

@@ -98,8 +98,14 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
                         try
                         {
                             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(path);
-                            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                            newContact.Picture = Image.FromStream(response.GetResponseStream());
+                            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                            using (Stream stream = response.GetResponseStream())
+                            {
+                                MemoryStream picture = new MemoryStream();
+                                stream.CopyTo(picture);
+                                picture.Position = 0;
+                                newContact.Picture = Image.FromStream(picture);
+                            }
                         }
                         catch (WebException)
                         {
@@ -108,9 +114,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
 
                     if (attr == "ENCODING")
                     {
-                        FileInfo temp = new FileInfo(Path.GetTempFileName());
-                        File.WriteAllBytes(temp.FullName, Convert.FromBase64String(value));
-                        newContact.Picture = Image.FromFile(temp.FullName);
+                        newContact.Picture = Image.FromStream(new MemoryStream(Convert.FromBase64String(value)));
                     }
                 }
 
@@ -127,7 +131,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
                         {
                             Email email = new Email(item.Groups["strValue"].Value);
                             string misc = item.Groups["strMisc"].Value;
-                            string type = misc.Contains("PREF") ? "WORK" : "PERSONAL";
+                            string type = misc.Contains("WORK") || (misc.Contains("PREF") && !misc.Contains("HOME")) ? "WORK" : "PERSONAL";
                             if (!string.IsNullOrEmpty(type) && !newContact.EmailCollection.ContainsKey(type)) newContact.EmailCollection.Add(type, email);
                         }
                         catch (ArgumentNullException)

@@ -89,6 +89,17 @@ namespace JaldeMex.Tests.ContactManagement
         }
 
         [Fact]
+        public void ImportFromVCF_FilesTheWorkEmailAsWork_AndKeepsTheHomeOne()
+        {
+            File.WriteAllText(vcf, "BEGIN:VCARD\r\nN:Smith;John;;;\r\nEMAIL;WORK;INTERNET:john@globex.com\r\nEMAIL;HOME;PREF;INTERNET:john@home.org\r\nEND:VCARD\r\n");
+
+            Person person = ContactServices.ImportFromVCF(vcf);
+
+            Assert.Equal("john@globex.com", person.EmailCollection["WORK"].EmailAddress);
+            Assert.Equal("john@home.org", person.EmailCollection["PERSONAL"].EmailAddress);
+        }
+
+        [Fact]
         public void ImportFromVCF_WithoutNameLine_ReturnsNull()
         {
             File.WriteAllText(vcf, "BEGIN:VCARD\r\nVERSION:2.1\r\nORG:Globex\r\nEND:VCARD\r\n");

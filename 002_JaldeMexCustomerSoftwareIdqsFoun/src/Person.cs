@@ -202,6 +202,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
                         FileInfo tempFile = new FileInfo(Path.GetTempFileName());
                         person.Picture.Save(tempFile.FullName);
                         byte[] buf = File.ReadAllBytes(tempFile.FullName);
+                        tempFile.Delete();
                         destination.AddBinaryData("Contact.Picture", buf);
                     }
 
@@ -313,7 +314,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
             /// <param name="destination">The instance to initialize.</param>
             /// <param name="context">Specialized information for customers <see cref="IPersistenceContext"/>.</param>
             /// <param name="tag">Receives the value from <see cref="Allocate"/>.</param>
-            /// <returns>This function returns true on success, otherwise false.</returns>
+            /// <returns>True to request a fixup after the call.</returns>
             public bool Init(
                 IPersistentObject source,
                 object destination,
@@ -358,9 +359,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
                     if (source.Contains("Contact.Picture"))
                     {
                         byte[] buf = source.GetBinaryData("Contact.Picture", 0);
-                        FileInfo tempFile = new FileInfo(Path.GetTempFileName());
-                        File.WriteAllBytes(tempFile.FullName, buf);
-                        person.Picture = System.Drawing.Image.FromFile(tempFile.FullName);
+                        person.Picture = System.Drawing.Image.FromStream(new MemoryStream(buf));
                     }
 
                     // Addresses

@@ -79,7 +79,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
 				}
 				// the phone number is not validated in this code block, because apparently phone
 				// numbers can be of any format (to include extension numbers, etc)
-				if (!string.Equals(this.number, value, StringComparison.CurrentCulture))
+				if (!string.Equals(this.number, value, StringComparison.Ordinal))
 				{
 					this.number = value;
 					this.OnPropertyChanged(new PropertyChangedEventArgs("Number"));

@@ -285,13 +285,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.GUIToolKit
         {
             var lstOptionInst = new ObservableCollection<String>();
 
-            // Only installed features are listed, named in CurrentCulture, whereas the other texts
-            // here use CurrentUICulture.
+            // Only installed features are listed, named in CurrentUICulture like the other texts
+            // here.
             foreach (var feature in package.Features)
             {
                 if (feature.Installed)
                 {
-                    var s = feature.Name[System.Globalization.CultureInfo.CurrentCulture];
+                    var s = feature.Name[System.Globalization.CultureInfo.CurrentUICulture];
                     lstOptionInst.Add(s);
                 }
             }
@@ -365,9 +365,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.GUIToolKit
             elt = new InfoDGElement();
 
             // Reads the name of the first processor only; throws if the key or value is missing.
-            String processor = Registry.LocalMachine
-                        .OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0")
-                        .GetValue("ProcessorNameString").ToString();
+            String processor;
+            using (RegistryKey processorKey = Registry.LocalMachine
+                        .OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0"))
+                processor = processorKey.GetValue("ProcessorNameString").ToString();
 
             elt.Info = manager["Processor"][System.Globalization.CultureInfo.CurrentUICulture];
             // Some processors report their name with leading spaces.

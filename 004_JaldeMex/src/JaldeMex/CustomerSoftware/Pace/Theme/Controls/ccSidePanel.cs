@@ -32,6 +32,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Theme.Controls
 
         public ccSidePanel()
         {
+            Orientation = "Left";
             this.Loaded += new RoutedEventHandler(ccSidePanel_Loaded);
         }
 
@@ -42,6 +43,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Theme.Controls
 
         public override void OnApplyTemplate()
         {
+            base.OnApplyTemplate();
             // The close icon restores the configured Orientation, undoing the switch to Top made
             // by clicking a tab.
             DependencyObject closeIcon = GetTemplateChild("CloseIcon");

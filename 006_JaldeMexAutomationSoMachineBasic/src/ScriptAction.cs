@@ -315,17 +315,19 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
             actionLines = new List<string>();
             // Lines that are blank after trimming, and lines starting with "#", are skipped. Every
             // other line becomes one action.
-            StreamReader sr = new StreamReader(ScriptFile);
-            string scriptLine = "";
-            while (!sr.EndOfStream)
+            using (StreamReader sr = new StreamReader(ScriptFile))
             {
-                scriptLine = sr.ReadLine().Trim();
-                if (scriptLine.Length != 0)
+                string scriptLine = "";
+                while (!sr.EndOfStream)
                 {
-                    if (!scriptLine.StartsWith(CommentInScriptAction))
+                    scriptLine = sr.ReadLine().Trim();
+                    if (scriptLine.Length != 0)
                     {
-                        _logger.LogDebug("Command: " + scriptLine, _logger);
-                        actionLines.Add(scriptLine);
+                        if (!scriptLine.StartsWith(CommentInScriptAction))
+                        {
+                            _logger.LogDebug("Command: " + scriptLine, _logger);
+                            actionLines.Add(scriptLine);
+                        }
                     }
                 }
             }

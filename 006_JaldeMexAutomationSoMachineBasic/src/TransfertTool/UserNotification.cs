@@ -34,9 +34,13 @@ namespace TransfertTool
                 Console.Write("    >");
                 Console.ResetColor();
 
-                // ReadLine returns null at end of input, so a redirected input that runs out makes
-                // ToLower throw.
+                // ReadLine returns null at end of input, so a redirected input that runs out is
+                // treated as a cancel.
                 string tmp = Console.ReadLine();
+                if (tmp == null)
+                {
+                    return QuestionResponses.No;
+                }
                 // Matching ignores case but not surrounding spaces, so " y" is rejected.
                 if (lYes.Contains(tmp.ToLower()))
                 {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using CommonServiceLocator;
 using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log;
+using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.UserNotification;
 using JaldeMex.Automation.SoMachineBasic.Entities;
 using JaldeMex.Automation.SoMachineBasic.PersistenceLayer;
 using Xunit;
@@ -194,6 +195,22 @@ namespace JaldeMex.Tests.TransfertTool
 
     public class TransfertToolCommandLineTests
     {
+        [Fact]
+        public void Tt006AQuestionOnAnInputThatHasRunOutIsCancelled()
+        {
+            var user = (INotifyUser)Activator.CreateInstance(typeof(Tool).Assembly.GetType("TransfertTool.UserNotification"));
+            TextReader input = Console.In;
+            Console.SetIn(new StringReader(""));
+            try
+            {
+                Assert.Equal(QuestionResponses.No, user.Ask("Overwrite the controller's project?", QuestionResponses.YesNo));
+            }
+            finally
+            {
+                Console.SetIn(input);
+            }
+        }
+
         [Fact]
         public void Tt006CommandLineTakesTheValuesGluedToTheirOptions()
         {

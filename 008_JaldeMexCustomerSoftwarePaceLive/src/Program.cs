@@ -207,11 +207,13 @@ namespace JaldeMex.CustomerSoftware.Pace.LiveUpdate.UpdateLauncher
                                                 CreateNoWindow = true
                                             };
 
-                        Process process = Process.Start(startInfo);
-                        // Draining redirected stdout to its end is what blocks until the installer
-                        // closes its output, normally at exit; skipping it would let the delete
-                        // loop race a still-running installer.
-                        process.StandardOutput.ReadToEnd();
+                        using (Process process = Process.Start(startInfo))
+                        {
+                            // Draining redirected stdout to its end is what blocks until the installer
+                            // closes its output, normally at exit; skipping it would let the delete
+                            // loop race a still-running installer.
+                            process.StandardOutput.ReadToEnd();
+                        }
 
                         int deleteTimeout = 0;
 
@@ -227,6 +229,9 @@ namespace JaldeMex.CustomerSoftware.Pace.LiveUpdate.UpdateLauncher
                                 File.Delete(currentUpdatePath);
                             }
                             catch (UnauthorizedAccessException)
+                            {
+                            }
+                            catch (IOException)
                             {
                             }
                         }

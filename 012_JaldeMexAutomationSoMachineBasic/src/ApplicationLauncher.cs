@@ -97,6 +97,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
             // CreateProcessAsUser needs a primary token, so the impersonation token from the
             // session is duplicated as TokenPrimary.
             var isDuplicateTokenSucceeded = Win32.DuplicateTokenEx(userToken, Win32.MAXIMUM_ALLOWED, ref securityAttributes, Win32.SECURITY_IMPERSONATION_LEVEL.SecurityIdentification, Win32.TOKEN_TYPE.TokenPrimary, out duplicateToken);
+            Win32.CloseHandle(userToken);
 
             if (!isDuplicateTokenSucceeded)
             {
@@ -129,7 +130,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
 
             // CREATE_UNICODE_ENVIRONMENT must match the block from CreateEnvironmentBlock, which
             // is Unicode.
-            if (!Win32.CreateProcessAsUser(duplicateToken, programFile, arguments, ref securityAttributes, ref securityAttributes, false, Win32.NORMAL_PRIORITY_CLASS | Win32.CREATE_UNICODE_ENVIRONMENT, userEnvironment, dir, ref startupinfo, out processInformation))
+            if (!Win32.CreateProcessAsUser(duplicateToken, programFile, "\"" + programFile + "\" " + arguments, ref securityAttributes, ref securityAttributes, false, Win32.NORMAL_PRIORITY_CLASS | Win32.CREATE_UNICODE_ENVIRONMENT, userEnvironment, dir, ref startupinfo, out processInformation))
             {
                 Win32.CloseHandle(duplicateToken);
                 Win32.DestroyEnvironmentBlock(userEnvironment);
@@ -207,6 +208,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
                 Win32.SECURITY_ATTRIBUTES securityAttributes = new Win32.SECURITY_ATTRIBUTES();
 
                 var isDuplicateTokenSucceeded = Win32.DuplicateTokenEx(userToken, Win32.MAXIMUM_ALLOWED, ref securityAttributes, Win32.SECURITY_IMPERSONATION_LEVEL.SecurityIdentification, Win32.TOKEN_TYPE.TokenPrimary, out duplicateToken);
+                Win32.CloseHandle(userToken);
                 if (!isDuplicateTokenSucceeded)
                 {
                     this.LogDebug("NotSupportedException DuplicateTokenEx-{0}", sessionId);
@@ -241,6 +243,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
                 // With a null application name, the first quoted token of the command line picks
                 // the executable, and a null directory inherits the service's working directory.
                 var isCreateProcessAsUserSucceed = Win32.CreateProcessAsUser(duplicateToken, null, commandLine, ref securityAttributes, ref securityAttributes, false, Win32.NORMAL_PRIORITY_CLASS | Win32.CREATE_UNICODE_ENVIRONMENT,userEnvironment, null, ref startupinfo, out processInformation);
+                ManualResetEvent helperResultRead = null;
                 int errorCode;
                 if (!isCreateProcessAsUserSucceed)
                 {
@@ -254,12 +257,20 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
                 else
                 {
                     this.LogDebug("Create process as user succeeded");
+                    helperResultRead = new ManualResetEvent(false);
                     WaitCallback callBackProcess = null;
                     if (callBackProcess == null)
                     {
                         callBackProcess = o =>
                                               {
-                                                  WaitForRunasHelperResult(processInformation.hProcess, exitProcessEventArgs);
+                                                  try
+                                                  {
+                                                      WaitForRunasHelperResult(processInformation.hProcess, exitProcessEventArgs);
+                                                  }
+                                                  finally
+                                                  {
+                                                      helperResultRead.Set();
+                                                  }
                                               };
                     }
                     // One worker reports the helper's exit code through RunasHelperExit.
@@ -270,9 +281,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
                 if (isCreateProcessAsUserSucceed)
                 {
                     // A second worker waits on the same process handle and then closes the
-                    // handles. Both workers use hProcess, so the reporting worker may still be
-                    // inside WaitForSingleObject or GetExitCodeProcess when the handle is closed
-                    // here.
+                    // handles. Both workers use hProcess, so the handle is closed here only after
+                    // the reporting worker has finished with it.
                     ThreadPool.QueueUserWorkItem(new WaitCallback(o =>
                     {
                         this.LogDebug("QueueUserWorkItem ");
@@ -286,6 +296,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
                             this.LogDebug("AutoResetEvent Wait");
                             processExitEvent.WaitOne();
                             this.LogDebug("AutoResetEvent Close");
+                            helperResultRead.WaitOne();
+                            helperResultRead.Close();
 
                             //When the process is terminated, close handle
                             Win32.CloseHandle(processInformation.hProcess);

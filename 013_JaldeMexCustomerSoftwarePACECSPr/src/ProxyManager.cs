@@ -308,6 +308,8 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                     proxySettings = new ProxySettings();
 
                     StreamReader sr = new StreamReader(proxySettingsFileFullname);
+                    try
+                    {
                     // The file layout is: line 1 is the version tag, line 2 is the method as an
                     // integer, and line 3 is the host, present only for SpecificProxy. This must
                     // stay in step with the writer in ShareProxySettings.
@@ -324,7 +326,11 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                         proxyUri = new UriBuilder(urlString).Uri;
                     }
 
-                    sr.Close();
+                    }
+                    finally
+                    {
+                        sr.Close();
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -383,13 +389,19 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
 
                 // The file is rewritten completely on every call.
                 StreamWriter sw = new StreamWriter(proxySettingsFileFullname);
+                try
+                {
                 sw.WriteLine("VERSION_V1");
                 sw.WriteLine((int)settings.Method);
                 if (settings.Method == ProxyMethod.SpecificProxy)
                 {
                     sw.WriteLine(settings.ManualProxyParameters.Host);
                 }
-                sw.Close();
+                }
+                finally
+                {
+                    sw.Close();
+                }
             }
             catch (System.Exception ex)
             {
@@ -538,7 +550,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 }
                 catch (WrongProxyException ex2)
                 {
-                    ex2.TestedWebProxy = webProxy;
+                    ex2.TestedWebProxy = ex2.TestedWebProxy ?? webProxy;
                     throw;
                 }
 
@@ -583,7 +595,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 }
                 catch (WrongProxyException ex)
                 {
-                    ex.TestedWebProxy = webProxy;
+                    ex.TestedWebProxy = ex.TestedWebProxy ?? webProxy;
                     throw;
                 }
 
@@ -640,7 +652,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                     }
                     catch (WrongProxyException ex)
                     {
-                        ex.TestedWebProxy = webProxy;
+                        ex.TestedWebProxy = ex.TestedWebProxy ?? webProxy;
                         throw;
                     }
                 }
@@ -707,7 +719,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                     }
                     catch (WrongProxyException ex)
                     {
-                        ex.TestedWebProxy = webProxy;
+                        ex.TestedWebProxy = ex.TestedWebProxy ?? webProxy;
                         throw;
                     }
                 }
@@ -788,7 +800,9 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                     // A 407 response is the only answer read as a credential problem. Any other
                     // HTTP status, even an error such as 404 or 500, shows that the proxy
                     // forwarded the request, so the proxy is returned as working.
-                    if (res.StatusCode == HttpStatusCode.ProxyAuthenticationRequired)
+                    HttpStatusCode statusCode = res.StatusCode;
+                    res.Close();
+                    if (statusCode == HttpStatusCode.ProxyAuthenticationRequired)
                     {
                         throw new WrongCredentialsException(ExceptionResource.msgWrongCredentials);
                     }
@@ -1086,12 +1100,21 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                     Persist = CredentialPersistence.Enterprise
                 });
 
+            try
+            {
             if (!CredWrite(ref userCredential, 0))
             {
                 int lastError = Marshal.GetLastWin32Error();
                 throw new ApplicationException(
                     string.Format(CultureInfo.CurrentCulture, "CredWrite failed with the error code {0}.", lastError)
                     );
+            }
+            }
+            finally
+            {
+                Marshal.ZeroFreeCoTaskMemUnicode(userCredential.CredentialBlob);
+                Marshal.FreeCoTaskMem(userCredential.TargetName);
+                Marshal.FreeCoTaskMem(userCredential.UserName);
             }
 
             return 0;

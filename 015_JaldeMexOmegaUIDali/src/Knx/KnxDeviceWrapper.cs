@@ -118,9 +118,9 @@ namespace JaldeMex.Omega.UI.Dali.Knx
 
 		private async Task DeviceOpenAsync(CancellationToken token)
 		{
-			// Serializes opening and closing of dev so two callers cannot open it twice. Wait()
-			// blocks the calling thread.
-			semaphoreSlimDevice.Wait();
+			// Serializes opening and closing of dev so two callers cannot open it twice. WaitAsync()
+			// does not block the calling thread.
+			await semaphoreSlimDevice.WaitAsync();
 			try
 			{
 				await Task.Run(delegate
@@ -163,7 +163,7 @@ namespace JaldeMex.Omega.UI.Dali.Knx
 
 		public async Task DeviceCloseAsync(CancellationToken token)
 		{
-			semaphoreSlimDevice.Wait();
+			await semaphoreSlimDevice.WaitAsync();
 			try
 			{
 				await Task.Run(delegate
@@ -186,7 +186,7 @@ namespace JaldeMex.Omega.UI.Dali.Knx
 			// This runs before semaphoreSlim is taken because it may call BusClose, which waits on
 			// the same non-reentrant one-slot semaphore.
 			CheckBusConnectivityValidity();
-			semaphoreSlim.Wait();
+			await semaphoreSlim.WaitAsync();
 			try
 			{
 				await Task.Run(delegate
@@ -210,6 +210,7 @@ namespace JaldeMex.Omega.UI.Dali.Knx
 			// AssureBusIsInitialized then builds a new one for the current selection.
 			if (bus != null && connectedInterface != _interfaceHelper.SelectedInterface)
 			{
+				DeviceClose();
 				BusClose();
 				connectedInterface = null;
 			}

@@ -19,7 +19,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			// Add the TM2-3 interface
 			ExpansionBus = new CommonInterface
 			{
-				Id = new Guid(),
+				Id = Guid.NewGuid(),
 				Name = "TM2-3"
 			};
 			this.AddInterface(ExpansionBus);

@@ -172,6 +172,15 @@ namespace JaldeMex.Tests.ImprovementProgram
         }
 
         [Fact]
+        public void ValuesWithTagLettersOrNoParameterMarkerReadBack()
+        {
+            var software = TrackingDataFormatter.RetrieveSoftwareConfiguration(TrackingDataFormatter.FormatSoftwareConfiguration(
+                new SoftwareConfiguration { OperatingSystem = "macOS", OperatingSystemSP = "14", WebBrowser = "Tor Browser" }), V);
+            Assert.Equal(new[] { "macOS", "14", "Tor Browser" }, new[] { software.OperatingSystem, software.OperatingSystemSP, software.WebBrowser });
+            Assert.Equal(ApplicationSessionEventKind.Started, TrackingDataFormatter.RetrieveApplicationSession("ApplicationSession: Started ; " + Guid.Empty, V).SessionEvent);
+        }
+
+        [Fact]
         public void OtherFormatVersionReadsNothing()
         {
             Assert.Null(TrackingDataFormatter.RetrieveFunctionCall("Open(a)", "0.9").Name);

@@ -194,7 +194,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
                 }
 
                 // Save data.
-                string parameters = value.Substring(value.IndexOf("!!"));
+                string parameters = value.IndexOf("!!") >= 0 ? value.Substring(value.IndexOf("!!")) : string.Empty;
                 // All "!!" markers are removed, so parameters that contain "!!" lose them when
                 // read back.
                 session.EventParameters = parameters.Replace("!!", string.Empty);
@@ -258,7 +258,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
             {
                 // The file is opened with the default share mode, so a file held open for writing
                 // by another process fails here and yields an empty string.
-                fstream = File.Open(fileName, FileMode.Open);
+                fstream = File.Open(fileName, FileMode.Open, FileAccess.Read);
 
                 // Create the byte array for the encoding
                 byte[] filebytes = new byte[fstream.Length];
@@ -653,8 +653,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
             try
             {
                 StringBuilder content = new StringBuilder();
-                // Written as "OS name : sp" and "Browser name"; the reader strips every "OS" and
-                // "Browser" substring, including any inside the values.
+                // Written as "OS name : sp" and "Browser name"; the reader strips the leading "OS"
+                // and "Browser" tags.
                 content.AppendLine(string.Format(CultureInfo.CurrentCulture, "OS {0} : {1}", softwareConfiguration.OperatingSystem, softwareConfiguration.OperatingSystemSP));
                 content.AppendLine(string.Format(CultureInfo.CurrentCulture, "Browser {0}", softwareConfiguration.WebBrowser));
 
@@ -687,7 +687,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
                 try
                 {
                     // Retrieve data.
-                    string[] operatingSystemValues = value.Replace("OS", string.Empty).Split(new string[] { LineSeparator }, 2, StringSplitOptions.None);
+                    string[] operatingSystemValues = (value.StartsWith("OS", StringComparison.Ordinal) ? value.Substring(2) : value).Split(new string[] { LineSeparator }, 2, StringSplitOptions.None);
                     if (operatingSystemValues.Length >= 2)
                     {
                         // An operating system name that contains ':' splits in the wrong place.
@@ -698,7 +698,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
                             softwareConfiguration.OperatingSystemSP = operatingSystems[1].Trim();
                         }
 
-                        softwareConfiguration.WebBrowser = operatingSystemValues[1].Replace("Browser", string.Empty).Trim();
+                        softwareConfiguration.WebBrowser = (operatingSystemValues[1].StartsWith("Browser", StringComparison.Ordinal) ? operatingSystemValues[1].Substring(7) : operatingSystemValues[1]).Trim();
                     }
                 }
                 catch (ArgumentException)

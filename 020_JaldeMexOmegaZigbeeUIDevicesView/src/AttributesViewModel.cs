@@ -205,10 +205,8 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
                 Humidity = (string)attributes.GetValue("humidity");
                 Detection = (bool?)attributes.GetValue("detection");
                 BatteryLow = (bool?)attributes.GetValue("batterylow");
-                // Read as a whole number and then widened, so the UI value type matches the one
-                // used by messages.
-                var illuminance = (int?)attributes.GetValue("illuminance");
-                Illuminance = illuminance == null ? null : (float?)illuminance;
+                // Read as a float, the type that messages use.
+                Illuminance = (float?)attributes.GetValue("illuminance");
                 LocalTemperature = (string)attributes.GetValue("localtemperature");
                 OnOff = (bool?)attributes.GetValue("onoff");
                 // The level is read from the "level_3" key only.

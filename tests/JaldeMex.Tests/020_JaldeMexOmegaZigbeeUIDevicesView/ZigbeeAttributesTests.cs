@@ -30,6 +30,12 @@ namespace JaldeMex.Tests.ZigbeeDevicesView
         }
 
         [Fact]
+        public void SnapshotKeepsFractionalIlluminance()
+        {
+            Assert.Equal(12.5f, new AttributesViewModel("{\"illuminance\":12.5}").Illuminance);
+        }
+
+        [Fact]
         public void IeeeAddressAndParameterIdsAreShownReadable()
         {
             Assert.Equal("0012 4B00 1F2A 3C4D", ZigbeeHelper.FormatIeeeAddress("00124b001f2a3c4d"));

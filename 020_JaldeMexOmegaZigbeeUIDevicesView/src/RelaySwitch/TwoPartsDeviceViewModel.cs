@@ -168,7 +168,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views.RelaySwitch
                     switchIndication,
                 },
                 DeviceCluster.ManufacturerSpecific,
-                null,
+                DeviceManufacturer.Zallanex,
                 token);
             AddParameter(switchIndication);
         }

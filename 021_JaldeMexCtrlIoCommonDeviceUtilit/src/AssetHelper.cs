@@ -29,15 +29,14 @@ namespace JaldeMex.CtrlIo.CommonDeviceUtilities
             }
 
             // IMPORTANT: Refer to the remark in the "Bitmap" constructor's documentation http://msdn.microsoft.com/en-us/library/2f8stft8.aspx
-            using (MemoryStream ms = new MemoryStream())
-            {
-                image.Save(ms, format);
-                // Rewinds after Save so the Bitmap reads the encoded data from the start.
-                ms.Seek(0, SeekOrigin.Begin);
+            // The stream is left open because the Bitmap reads from it for its whole lifetime.
+            MemoryStream ms = new MemoryStream();
+            image.Save(ms, format);
+            // Rewinds after Save so the Bitmap reads the encoded data from the start.
+            ms.Seek(0, SeekOrigin.Begin);
 
-                // Create a new bitmap based on a stream.
-                return new Bitmap(ms, false);
-            }
+            // Create a new bitmap based on a stream.
+            return new Bitmap(ms, false);
         }
 
         /// <summary></summary>
@@ -67,14 +66,14 @@ namespace JaldeMex.CtrlIo.CommonDeviceUtilities
             // Compute missing dimension values if needed.
             if (width.HasValue && !height.HasValue)
             {
-                // The result is truncated toward zero: a 200x100 image has ratio 2, so width 50
-                // gives height 25. When both sizes are given, they are used as is and the aspect
-                // ratio may change.
-                height = (int)(width.Value / ratio);
+                // The result is truncated toward zero, but kept at least 1: a 200x100 image has
+                // ratio 2, so width 50 gives height 25. When both sizes are given, they are used as
+                // is and the aspect ratio may change.
+                height = Math.Max(1, (int)(width.Value / ratio));
             }
             else if (height.HasValue && !width.HasValue)
             {
-                width = (int)(height.Value * ratio);
+                width = Math.Max(1, (int)(height.Value * ratio));
             }
             else if (!width.HasValue && !height.HasValue)
             {

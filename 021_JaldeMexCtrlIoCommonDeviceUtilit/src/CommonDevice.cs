@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace JaldeMex.CtrlIo.CommonDeviceUtilities
 {
     /// <summary></summary>
-    public class CommonDevice : ICommonDevice2, ICommonDevice, ICustomObjectProvider
+    public class CommonDevice : ICommonDevice2, ICommonDevice, ICustomObjectProvider, IDisposable
     {
         private IDeviceReference _reference;
         private List<ICommonInterface> _interfaces;
@@ -25,15 +25,14 @@ namespace JaldeMex.CtrlIo.CommonDeviceUtilities
             _reference = DeviceReferenceProvider.Instance.Create(descriptorFilePath);
         }
 
-        /// <summary>Disposes the _reference member if not null.</summary>
-        ~CommonDevice()
+        /// <summary>Disposes the reference; it has its own finalizer for devices not disposed.</summary>
+        public void Dispose()
         {
-            // Reads the virtual Reference, so an override decides which object the finalizer
-            // disposes.
             if (null != Reference)
-	        {
+            {
                 Reference.Dispose();
-	        }
+            }
+            GC.SuppressFinalize(this);
         }
 
         #region ICommonDevice implementation

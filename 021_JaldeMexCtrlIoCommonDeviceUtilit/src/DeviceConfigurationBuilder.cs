@@ -128,12 +128,12 @@ namespace JaldeMex.CtrlIo.CommonDeviceUtilities
                         if (AllowSplitting)
                         {
                             // Split the configuration into N blocks.
-                            IEnumerable<byte[]> splittedConfig = GetConfigurationBlocks(devicePayload, blockPayloadBytes.Count, devicesPerBlockCount);
+                            IEnumerable<byte[]> splittedConfig = GetConfigurationBlocks(devicePayload, blockPayloadBytes.Count, 1);
                             // This is reached only with an empty buffer, so the oversized device
                             // gets its own blocks and the next device starts a new one.
                             configBlocks.AddRange(splittedConfig);
 
-                            // Reset here because we used the count in the GetConfigurationBlocks().
+                            // Reset count for next block.
                             devicesPerBlockCount = 0;
                         }
                         else

@@ -174,6 +174,14 @@ namespace JaldeMex.Tests.CommonDeviceUtilities
         }
 
         [Fact]
+        public void BlocksSplitAfterAClosedBlockCountTheDeviceTheyCarry()
+        {
+            var blocks = new MarkerBuilder(allowSplitting: true).GenerateConfigurationBlocks(Bus(new byte[] { 1 }, new byte[] { 2, 3, 4, 5, 6 }));
+
+            Assert.Equal(new[] { new byte[] { 1, 1, 0xEE }, new byte[] { 1, 2, 3, 4, 5, 0xEE }, new byte[] { 1, 6, 0xEE } }, blocks);
+        }
+
+        [Fact]
         public void EmptyInterfaceGivesOneEmptyBlockOnlyWhenAllowed()
         {
             Assert.Empty(new MarkerBuilder().GenerateConfigurationBlocks(Bus()));

@@ -85,8 +85,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
         /// </summary>
         protected override CultureInfo CurrentResourcesCultureInfo
         {
-            // The culture comes from the shared resource class, so emails use the culture last set
-            // by a processing constructor.
+            // No processing sets the shared resource culture, so this is null and emails use the
+            // current UI culture, which the processing sets to its request's culture.
             get { return HilToXmlUserFriendlyMessages.Culture; }
         }
 

@@ -35,6 +35,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
         private string zipCode;
 
         /// <summary>
+        /// The culture used for the messages of this request.
+        /// </summary>
+        private CultureInfo messageCulture;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="EcodialGlobalProcessing"/> class.
         /// </summary>
         /// <param name="processIdentifier">The process identifier.</param>
@@ -45,7 +50,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 
             // Initialize the message culture
             CultureInfo messageCulture = new CultureInfo(parameter.Culture);
-            Resources.HilToXmlUserFriendlyMessages.Culture = messageCulture;
+            this.messageCulture = messageCulture;
             // The thread culture is switched as well, so resources and culture dependent
             // formatting on this thread follow the request's culture.
             Thread.CurrentThread.CurrentCulture = messageCulture;
@@ -180,6 +185,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 
         protected override void StartDataProcessing()
         {
+            Thread.CurrentThread.CurrentCulture = this.messageCulture;
+            Thread.CurrentThread.CurrentUICulture = this.messageCulture;
+
             // The BI folder is created first because every single file processing stores its
             // copies under it.
             string storageForBiPath = this.CreateBasicBiData();

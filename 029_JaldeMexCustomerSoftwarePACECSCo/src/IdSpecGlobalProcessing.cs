@@ -25,7 +25,6 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec {
         public IdSpecGlobalProcessing(Guid processIdentifier, IdSpecDataProcessingParameter parameter) {
             CurrentProcessGuid = processIdentifier;
             CultureInfo messageCulture = new CultureInfo(parameter.Culture);
-            IdSpecDataMigrationProcessing.Culture = messageCulture;
             Thread.CurrentThread.CurrentCulture = messageCulture;
             Thread.CurrentThread.CurrentUICulture = messageCulture;
 

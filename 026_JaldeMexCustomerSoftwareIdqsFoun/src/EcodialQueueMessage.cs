@@ -233,11 +233,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
         /// </summary>
         public void SendMessage()
         {
-            // The getter is read twice here, so two MessageQueue instances are built for a single
-            // send.
-            if (EcodialMessageQueue != null)
+            // The getter is read once here, and the instance is disposed after the send.
+            using (MessageQueue messageQueue = EcodialMessageQueue)
             {
-                EcodialMessageQueue.Send(MessageContent);
+                if (messageQueue != null)
+                {
+                    messageQueue.Send(MessageContent);
+                }
             }
         }
     }

@@ -82,10 +82,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
                 psi.RedirectStandardOutput = true;
                 psi.UseShellExecute = false;
                 psi.CreateNoWindow = true;
-                var p = Process.Start(psi);
-
-                // This line is added to avoid deadlock.
-                var output = p.StandardOutput.ReadToEnd();
+                using (var p = Process.Start(psi))
+                {
+                    // This line is added to avoid deadlock.
+                    var output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                }
             }
             else
             {

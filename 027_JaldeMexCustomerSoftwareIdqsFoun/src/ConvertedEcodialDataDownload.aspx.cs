@@ -87,6 +87,24 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 		public ConvertedEcodialDataDownload()
 		{
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.Unload += new System.EventHandler(this.Page_Unload);
+		}
+
+		/// <see cref="System.Web.UI.Control.Unload"/>
+		private void Page_Unload(object sender, EventArgs e)
+		{
+			if (this.serviceClient != null)
+			{
+				try
+				{
+					this.serviceClient.Close();
+				}
+				catch (Exception)
+				{
+					this.serviceClient.Abort();
+				}
+				this.serviceClient = null;
+			}
 		}
 
 		/// <see cref="System.Web.UI.Control.Load"/>

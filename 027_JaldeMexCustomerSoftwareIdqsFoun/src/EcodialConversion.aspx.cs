@@ -145,6 +145,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 		public EcodialConversion()
 		{
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.Unload += new System.EventHandler(this.Page_Unload);
 		}
 
 		/// <see cref="System.Web.UI.Control.Load"/>
@@ -157,6 +158,23 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 			}
 			this.InitializeCultureElements();
 			this.InitializeComboItems();
+		}
+
+		/// <see cref="System.Web.UI.Control.Unload"/>
+		private void Page_Unload(object sender, EventArgs e)
+		{
+			if (this.serviceClient != null)
+			{
+				try
+				{
+					this.serviceClient.Close();
+				}
+				catch (Exception)
+				{
+					this.serviceClient.Abort();
+				}
+				this.serviceClient = null;
+			}
 		}
 
 		private void InitializeCultureElements()
@@ -201,16 +219,22 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 				this.Log("Version : " + this.ecodialVersionParameter, true);
 				this.Log("Culture : " + this.cultureParameter, true);
 				this.Log("IP : " + this.clientIPAddress, true);
-				if (false == string.IsNullOrEmpty(this.clientIPAddress))
+				try
 				{
-					this.serviceClient.ConvertEcodialDataFromIPAddress(this.emailInput.Text, this.zipCodeInput.Text, this.countryInput.Text, this.ecodialVersionParameter, this.cultureParameter, this.zippedFile, this.clientIPAddress);
+					if (false == string.IsNullOrEmpty(this.clientIPAddress))
+					{
+						this.serviceClient.ConvertEcodialDataFromIPAddress(this.emailInput.Text, this.zipCodeInput.Text, this.countryInput.Text, this.ecodialVersionParameter, this.cultureParameter, this.zippedFile, this.clientIPAddress);
+					}
+					else
+					{
+						this.serviceClient.ConvertEcodialData(this.emailInput.Text, this.zipCodeInput.Text, this.countryInput.Text, this.ecodialVersionParameter, this.cultureParameter, this.zippedFile);
+					}
 				}
-				else
+				finally
 				{
-					this.serviceClient.ConvertEcodialData(this.emailInput.Text, this.zipCodeInput.Text, this.countryInput.Text, this.ecodialVersionParameter, this.cultureParameter, this.zippedFile);
+					this.CleanTemporaryFiles();
 				}
 
-				this.CleanTemporaryFiles();
 				this.Log("Request launched", true);
 				this.Response.Redirect(string.Format(CultureInfo.InvariantCulture, "EcodialConversionRequested.aspx?{0}={1}&{2}={3}", "language", this.cultureParameter, "version", this.ecodialVersionParameter));
 			}
@@ -304,13 +328,21 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 					{
 						DirectoryInfo unzippedFolder = Directory.CreateDirectory(System.IO.Path.Combine(this.temporaryFolder.FullName, "archive_content"));
 						bool entriesInsideFolder;
-						using (var zippedTemporaryFolder = new ZipFile(this.temporaryFile.FullName))
+						try
 						{
-							entriesInsideFolder = AreEntriesInsideFolder(zippedTemporaryFolder, unzippedFolder);
-							if (entriesInsideFolder)
+							using (var zippedTemporaryFolder = new ZipFile(this.temporaryFile.FullName))
 							{
-								zippedTemporaryFolder.ExtractAll(unzippedFolder.FullName);
+								entriesInsideFolder = AreEntriesInsideFolder(zippedTemporaryFolder, unzippedFolder);
+								if (entriesInsideFolder)
+								{
+									zippedTemporaryFolder.ExtractAll(unzippedFolder.FullName);
+								}
 							}
+						}
+						catch
+						{
+							this.CleanTemporaryFiles();
+							throw;
 						}
 
 						this.Log("Zip file case : archive content extracted", true);

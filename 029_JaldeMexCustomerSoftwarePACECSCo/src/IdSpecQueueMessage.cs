@@ -140,10 +140,12 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec {
         /// Sends a message containing Ecodial conversion data.
         /// </summary>
         public void SendMessage() {
-            // Each access to IdSpecMessageQueue opens a new queue object, so the check and the
-            // send use two different instances.
-            if (IdSpecMessageQueue != null) {
-                IdSpecMessageQueue.Send(MessageContent);
+            // Each access to IdSpecMessageQueue opens a new queue object, so one instance is
+            // taken for both the check and the send, then disposed.
+            using (MessageQueue queue = IdSpecMessageQueue) {
+                if (queue != null) {
+                    queue.Send(MessageContent);
+                }
             }
         }        
     }

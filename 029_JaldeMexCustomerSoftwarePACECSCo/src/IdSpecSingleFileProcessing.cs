@@ -66,10 +66,11 @@ namespace JaldeMex.CustomerSoftware.PACE.CSConnectedServices.IdSpec {
                 idsToXmlExecutablePsi.RedirectStandardOutput = true;
                 idsToXmlExecutablePsi.UseShellExecute = false;
                 idsToXmlExecutablePsi.CreateNoWindow = true;
-                Process idsToXmlExecutable = Process.Start(idsToXmlExecutablePsi);
-                // Reading standard output to the end is what makes this call wait until the
-                // converter has finished writing its output stream.
-                string output = idsToXmlExecutable.StandardOutput.ReadToEnd();            
+                using (Process idsToXmlExecutable = Process.Start(idsToXmlExecutablePsi)) {
+                    // Reading standard output to the end is what makes this call wait until the
+                    // converter has finished writing its output stream.
+                    string output = idsToXmlExecutable.StandardOutput.ReadToEnd();            
+                }
             } else {
                 // We force a fail behavior, to create the log file, which is used for further information.
                 File.Create(this.SourceToXmlTechnicalLogFullPath).Close();

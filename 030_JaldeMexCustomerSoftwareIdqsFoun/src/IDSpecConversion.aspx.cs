@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using System.IO;
 using System.Globalization;
+using System.ServiceModel;
 using Ionic.Zip;
 using JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices.Properties;
 
@@ -176,6 +177,33 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
         {
             // Page_Load is wired here, so it runs on every request, postbacks included.
             this.Load += new EventHandler(Page_Load);
+            this.Unload += new EventHandler(Page_Unload);
+        }
+
+        /// <summary>
+        /// Closes the service client at the end of the request.
+        /// </summary>
+        private void Page_Unload(object sender, EventArgs e)
+        {
+            if (serviceClient == null)
+            {
+                return;
+            }
+
+            try
+            {
+                serviceClient.Close();
+            }
+            catch (CommunicationException)
+            {
+                serviceClient.Abort();
+            }
+            catch (TimeoutException)
+            {
+                serviceClient.Abort();
+            }
+
+            serviceClient = null;
         }
 
         /// <summary>
@@ -247,11 +275,16 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
                 Log("Version : " + this.ecodialVersionParameter, true);
                 Log("Culture : " + this.cultureParameter, true);
 
-                serviceClient.ConvertIdSpecData(this.emailInput.Text, this.ecodialVersionParameter, this.cultureParameter, this.idSpecVersionParameter, zippedFile);
-
-                // Cleanup happens before the redirect: Response.Redirect ends the request by
-                // default, so code placed after it would not run.
-                CleanTemporaryFiles();
+                try
+                {
+                    serviceClient.ConvertIdSpecData(this.emailInput.Text, this.ecodialVersionParameter, this.cultureParameter, this.idSpecVersionParameter, zippedFile);
+                }
+                finally
+                {
+                    // Cleanup happens before the redirect: Response.Redirect ends the request by
+                    // default, so code placed after it would not run.
+                    CleanTemporaryFiles();
+                }
                 Log("Request launched", true);
 
                 // The confirmation page receives the chosen values so its link can reopen this

@@ -40,7 +40,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 
                 // The Id is always "output_input", whichever component comes first in the XML; the
                 // pin types decide which side is which.
-                if (connectorPinType1 == "E" && connectorPinType2 == "S")
+                if ((connectorPinType1 == "E" || connectorPinType1 == "Ch" || connectorPinType1 == "B") && connectorPinType2 == "S")
                 {
                     Id = node.Attributes["IdComponent2"].Value + "_" + node.Attributes["IdComponent1"].Value;
                     // Both component ids must already be in the dictionary, otherwise

@@ -62,6 +62,18 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         }
 
         [Fact]
+        public void AConnectionWrittenFromItsLoadsEndLinksTheLoadAsWrittenTheOtherWay()
+        {
+            var document = new XmlDocument();
+            document.LoadXml(Ecodial031Samples.Workshop().Replace("IdComponent1=\"C2\" IdComponent2=\"L1\" PinType1=\"S\" PinType2=\"E\"",
+                "IdComponent1=\"L1\" IdComponent2=\"C2\" PinType1=\"Ch\" PinType2=\"S\""));
+
+            // The load's pin (Ch) comes first: the cable's output still feeds the load.
+            EcodialXmlCircuit heater = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits["3_Heater"];
+            Assert.Equal(new[] { "C2", "L1" }, heater.SortedEcodialXmlEquipments.Skip(1).Select(e => e.Id));
+        }
+
+        [Fact]
         public void FeederOfTheOtherSourceApplicationKeepsItsBreakerAndCableBeforeItsSwitch()
         {
             string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";

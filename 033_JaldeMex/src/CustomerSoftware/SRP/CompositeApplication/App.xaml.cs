@@ -20,6 +20,18 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
     /// </summary>
     public partial class App : System.Windows.Application
     {
+        private Bootstrapper bootstrapper;
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            if (bootstrapper != null)
+            {
+                bootstrapper.Dispose();
+                bootstrapper = null;
+            }
+            base.OnExit(e);
+        }
+
         /// <summary>
         /// Culture is applied before anything else so the language dialog, the bootstrapper and the
         /// views all format text and numbers with the user's chosen language.
@@ -44,7 +56,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
                 }
             }
             XceedLicense.RegisterXceedLicense();
-            Bootstrapper bootstrapper = new Bootstrapper();
+            bootstrapper = new Bootstrapper();
             bootstrapper.Run();
             ApplicationServices.Getinstance().controllerService = new WinDropPlus.Services.UIController();
             ApplicationServices.Getinstance().controllerService.Register("ModesExploitation", typeof(Modules.MyEcodial.ModuleElectricalNetwork.View.Controls.ModesExploitation));

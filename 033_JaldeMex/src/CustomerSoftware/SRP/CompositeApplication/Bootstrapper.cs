@@ -89,14 +89,16 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
             bool found = false;
             // Requires an installed runtime reporting 3.5.30729 or later; without one the
             // application shuts down before any module loads.
-            RegistryKey ndpKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP");
+            using (RegistryKey ndpKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP"))
             if (ndpKey != null)
             {
                 string[] subKeys = ndpKey.GetSubKeyNames();
                 for (int indans = 0; indans < subKeys.Length; indans++)
                 {
                     // Subkeys without a Version value are skipped.
-                    object versionObject = ndpKey.OpenSubKey(subKeys[indans]).GetValue("Version");
+                    object versionObject;
+                    using (RegistryKey subKey = ndpKey.OpenSubKey(subKeys[indans]))
+                        versionObject = subKey.GetValue("Version");
                     if (versionObject != null)
                     {
                         // get the version of the framework, example: (3.5.30729.01), (4.0.30319)

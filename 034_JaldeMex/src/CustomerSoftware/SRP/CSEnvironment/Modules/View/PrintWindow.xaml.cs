@@ -130,12 +130,12 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
         private void TxtpageWeidth_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Cancelling the input (Handled = true) stops the typed text from reaching the box.
-            e.Handled = !validNumericChars(TxtpageWeidth.Text, e.Text, "Width");           
+            e.Handled = !validNumericChars(TxtpageWeidth.Text.Remove(TxtpageWeidth.SelectionStart, TxtpageWeidth.SelectionLength), e.Text, "Width");           
         }
 
         private void TxtpageHight_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            e.Handled = !validNumericChars(TxtpageHight.Text, e.Text, "Height");
+            e.Handled = !validNumericChars(TxtpageHight.Text.Remove(TxtpageHight.SelectionStart, TxtpageHight.SelectionLength), e.Text, "Height");
         }
 
 

@@ -396,10 +396,10 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                 this.IsTrackingEnabled = false;
             }
 
-            // The user may change tracking only while it is enabled. For example, unavailable
+            // The user may change tracking whenever it is available. For example, unavailable
             // tracking gives false and false; available and not disabled by the user gives true
             // and true.
-            this.AllowTrackingModification = this.IsTrackingEnabled;
+            this.AllowTrackingModification = trackingAvailable;
 
             // Set through the field so construction neither rewrites the settings file nor raises
             // a change notification.

@@ -174,7 +174,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             
             this.OnPropertyChanged("IsTrackingEnabled");
             this.OnPropertyChanged("IsHardwareAccelerated");
-            this.AllowTrackingModification = enabletracking;
+            this.AllowTrackingModification = ((SE_WPF_ModuleStartPagePresenter)dataContext).AllowTrackingModification;
 
             // Calling this again while the worker is still busy throws, so InitOptions must run
             // only once per instance.

@@ -127,6 +127,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
 		private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // TaskSelectorControl events connection
+            TaskSelector.SelectedTaskChanging -= OnTaskSelectorSelectedTaskChanging;
             TaskSelector.SelectedTaskChanging += OnTaskSelectorSelectedTaskChanging;
 
             // DataContext fields data binding
@@ -194,7 +195,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                     return;
                 }
             }
-            else if (e.NewSelectedTask != null && e.OldSelectedTask.Id == "TaskId_Report" && !GUI.Controller.Session.GuiController.IsNotGeneratingReport)
+            else if (e.NewSelectedTask != null && e.OldSelectedTask != null && e.OldSelectedTask.Id == "TaskId_Report" && !GUI.Controller.Session.GuiController.IsNotGeneratingReport)
             {
                 // A switch away from the report during generation always fails. The dialog offers
                 // only OK and is there just to inform.

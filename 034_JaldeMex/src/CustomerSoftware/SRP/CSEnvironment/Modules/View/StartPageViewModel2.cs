@@ -292,6 +292,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
                             }
                         }
 
+                        if (result.Versions != null)
                         foreach (var localizedVersion in result.Versions)
                         {
                             this._versions.Add(localizedVersion);
@@ -318,8 +319,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             {
                 var document = XElement.Load(ElectricalResourcesResources.ParametersDirectory + "SyndicationUris.xml");
 
-                // Versions and Videos can be null; the completed handler then throws while
-                // enumerating them, and the worker reports that as an error.
+                // Versions can be null; the completed handler then adds no versions.
                 var result = new ResultContext
                 {
                     Versions = this.LoadVersions(document),
@@ -432,9 +432,9 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
             if (appCountryCode == "INT")
             {
                 // For an INT installation only the non-INT versions are kept, e.g. keys INT, FR,
-                // DE give FR, DE. This comparison is case-sensitive, unlike the one in the else
-                // branch.
-                var items2Remove = versions.Where(x => x.Key != "INT");
+                // DE give FR, DE. Like the one in the else branch, this comparison ignores
+                // case.
+                var items2Remove = versions.Where(x => x.Key.ToUpperInvariant() != "INT");
 
                 if (items2Remove != null && items2Remove.Count() > 0)
                 {

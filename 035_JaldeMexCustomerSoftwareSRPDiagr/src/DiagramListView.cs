@@ -105,6 +105,13 @@ namespace JaldeMex.CustomerSoftware.SRP.DiagramListViewer
                 // with it.
                 this.Nodes.Remove(group);
                 srpGroups.Remove(e.BusinessComponent.BusinessIdentifier);
+                foreach (TreeNode child in group.Nodes)
+                {
+                    if (child.Tag is Guid && getSRPGroupFromGuid((Guid)child.Tag) == child)
+                    {
+                        srpGroups.Remove((Guid)child.Tag);
+                    }
+                }
             }
         }
 

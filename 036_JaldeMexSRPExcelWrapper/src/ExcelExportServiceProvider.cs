@@ -47,9 +47,9 @@ namespace JaldeMex.SRP.ExcelWrapper
 
                         var values = item.Value;
                         worksheet_product_copy = workbook.CopyAndMoveWorkSheet(item.Key, worksheet_to_copy);
-                        // Writes the whole jagged array at once into rows 1 to the row count and
+                        // Writes all rows at once, made rectangular, into rows 1 to the row count and
                         // columns 1 to the width of the first row.
-                        worksheet_product_copy.SelectRange(1, values.Length, 1, values[0].Length).SetValue(values);
+                        worksheet_product_copy.SelectRange(1, values.Length, 1, values[0].Length).SetValue(ConvertJaggedArrayToNormalArray(values));
 
                     }
 

@@ -168,6 +168,19 @@ namespace JaldeMex.SRP.ExcelWrapper
                 // Closes with SaveChanges false, so unsaved edits are discarded.
                 __workbook.GetType().InvokeMember("Close", BindingFlags.InvokeMethod,
                                                               null, __workbook, new object[] { false, Type.Missing, Type.Missing }, CultureInfo.GetCultureInfo("en-US"));
+                foreach (var worksheet in _workSheets)
+                {
+                    IDisposable typedWrapper = worksheet.Value;
+                    if (typedWrapper != null)
+                    {
+                        typedWrapper.Dispose();
+                    }
+                }
+                _workSheets.Clear();
+                ReleaseObject(__worksheets);
+                ReleaseObject(__workbook);
+                __worksheets = null;
+                __workbook = null;
             }
         }
 
@@ -215,8 +228,7 @@ namespace JaldeMex.SRP.ExcelWrapper
                 throw new WorkbookNotExistsException();
             }
 
-            // An open workbook is closed before another is opened, though its sheets remain in the
-            // map.
+            // An open workbook is closed before another is opened, which also empties the map.
             if (__workbook != null)
             {
                 this.Close();
@@ -285,6 +297,13 @@ namespace JaldeMex.SRP.ExcelWrapper
             sheetToCopy.GetType().InvokeMember(
                         "Copy", BindingFlags.InvokeMethod,
                         null, sheetToCopy, new object[] { Type.Missing, lastSheet }, CultureInfo.GetCultureInfo("en-US"));
+
+            object copiedSheet = __workbook.GetType().InvokeMember(
+                        "Worksheets", BindingFlags.GetProperty, null,
+                        __workbook, new object[] { Worksheets.Count + 1 }, CultureInfo.GetCultureInfo("en-US"));
+            object copiedName = copiedSheet.GetType().InvokeMember("Name", BindingFlags.GetProperty, null, copiedSheet,
+                                                                   null, CultureInfo.GetCultureInfo("en-US"));
+            _workSheets.Add(copiedName.ToString(), new Worksheet(copiedSheet));
         }
 
         ~ExcelWorkBook()

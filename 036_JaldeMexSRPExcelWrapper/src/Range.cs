@@ -44,10 +44,10 @@ namespace JaldeMex.SRP.ExcelWrapper
 
 		public void SetRotation(int angle)
 		{
-			// Accepts only 0 to 180. Values outside that range throw before any COM call is made.
-			if (angle < 0 || angle > 180)
+			// Accepts only -90 to 90. Values outside that range throw before any COM call is made.
+			if (angle < -90 || angle > 90)
 			{
-				throw new ArgumentException("Angle should be between 0 and 180 degrees");
+				throw new ArgumentException("Angle should be between -90 and 90 degrees");
 			}
 
 			__range.GetType().InvokeMember("Orientation", BindingFlags.SetProperty, null, __range, new object[] {angle}, new CultureInfo("en-US", false));
@@ -92,9 +92,8 @@ namespace JaldeMex.SRP.ExcelWrapper
 			Object font = __range.GetType().InvokeMember("Font", BindingFlags.GetProperty, null, __range, null, new CultureInfo("en-US", false));
 			font.GetType().InvokeMember("Size", BindingFlags.SetProperty, null, font, new object[] { size }, new CultureInfo("en-US", false));
 			font.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, font, new object[] { fontName }, new CultureInfo("en-US", false));
-			// The colour is passed as a System.Drawing.Color built from colorCode, not as the raw
-			// int.
-			font.GetType().InvokeMember("Color", BindingFlags.SetProperty, null, font, new object[] { Color.FromArgb(colorCode) }, new CultureInfo("en-US", false));
+			// The colour is passed as the raw int colorCode.
+			font.GetType().InvokeMember("Color", BindingFlags.SetProperty, null, font, new object[] { colorCode }, new CultureInfo("en-US", false));
 			font.GetType().InvokeMember("Bold", BindingFlags.SetProperty, null, font, new object[] { fontStyle.Equals(FontStyle.Bold) }, new CultureInfo("en-US", false));
 			font.GetType().InvokeMember("Italic", BindingFlags.SetProperty, null, font, new object[] { fontStyle.Equals(FontStyle.Italic) }, new CultureInfo("en-US", false));
 			font.GetType().InvokeMember("Strikethrough", BindingFlags.SetProperty, null, font, new object[] { fontStyle.Equals(FontStyle.Strikeout) }, new CultureInfo("en-US", false));

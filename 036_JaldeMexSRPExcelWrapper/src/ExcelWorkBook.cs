@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace JaldeMex.SRP.ExcelWrapper
 {
@@ -45,6 +46,10 @@ namespace JaldeMex.SRP.ExcelWrapper
             if (__workbook == null)
             {
                 return null;
+            }
+            if (__worksheets != null)
+            {
+                Marshal.ReleaseComObject(__worksheets);
             }
             __worksheets = __workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null,
                                                              __workbook, null, CultureInfo.GetCultureInfo("en-US"));
@@ -93,6 +98,7 @@ namespace JaldeMex.SRP.ExcelWrapper
             // Positional arguments are Before, After, Count and Type; only After is given.
             object workSheet = __worksheets.GetType().InvokeMember("Add", BindingFlags.InvokeMethod,
                                            null, __worksheets, new object[] { Type.Missing, wsRef, Type.Missing, Type.Missing }, CultureInfo.GetCultureInfo("en-US"));
+            Marshal.ReleaseComObject(wsRef);
 
             workSheet.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, workSheet,
                              new object[] { name }, CultureInfo.GetCultureInfo("en-US"));

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 namespace JaldeMex.SRP.ExcelWrapper
 {
@@ -69,6 +70,10 @@ namespace JaldeMex.SRP.ExcelWrapper
 				return null;
 			}
 
+			if (__worksheets != null)
+			{
+				Marshal.ReleaseComObject(__worksheets);
+			}
 			__worksheets = __workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, __workbook, null, new CultureInfo("en-US", false));
 
 			return __worksheets;
@@ -96,6 +101,7 @@ namespace JaldeMex.SRP.ExcelWrapper
 			// Excel's sheet count.
 			before = __workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, __workbook, new object[] { Worksheets.Count }, new CultureInfo("en-US", false));
 			Object __worksheet = __worksheets.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, __worksheets, new object[] { Type.Missing, before, Type.Missing, Type.Missing }, new CultureInfo("en-US", false));
+			Marshal.ReleaseComObject(before);
 
 			__worksheet.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, __worksheet, new object[] { name }, new CultureInfo("en-US", false));
 
@@ -212,11 +218,11 @@ namespace JaldeMex.SRP.ExcelWrapper
 			{
 				throw new WorkbookNotExistsException();
 			}
-			// A loaded workbook is closed first, and Close also quits the application. The sheet
-			// dictionary is not cleared here, so names from the previous workbook remain tracked.
+			// A loaded workbook is closed first, without quitting the application, and its sheet
+			// wrappers are disposed and untracked.
 			if (__workbook != null)
 			{
-				Close();
+				CloseWorkbook();
 			}
 
 			__workbooks = __application.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, __application, null, new CultureInfo("en-US", false));
@@ -240,7 +246,7 @@ namespace JaldeMex.SRP.ExcelWrapper
 			}
 			if (__workbook != null)
 			{
-				Close();
+				CloseWorkbook();
 			}
 
 			__workbooks = __application.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, __application, null, new CultureInfo("en-US", false));
@@ -252,6 +258,20 @@ namespace JaldeMex.SRP.ExcelWrapper
 
 			Worksheet worksheet = new Worksheet(__worksheet);
 			_workSheets.Add(name, worksheet);
+		}
+
+		private void CloseWorkbook()
+		{
+			foreach (KeyValuePair<string, Worksheet> keyValue in _workSheets)
+			{
+				IDisposable disposable = keyValue.Value;
+				if (disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			_workSheets.Clear();
+			__workbook.GetType().InvokeMember("Close", BindingFlags.InvokeMethod, null, __workbook, new object[] { false, Type.Missing, Type.Missing }, new CultureInfo("en-US", false));
 		}
 
 		~Workbook()
@@ -306,8 +326,8 @@ namespace JaldeMex.SRP.ExcelWrapper
 		#endregion
 
 		/// <summary>
-		/// Copies beforeOf to a position before itself, then wraps the sheet at index
-		/// Worksheets.Count as the new copy. That lookup relies on the copy landing at that index.
+		/// Copies beforeOf to a position before itself, then wraps the sheet just before beforeOf
+		/// as the new copy.
 		/// The new name is not checked against existing keys before Add.
 		/// </summary>
 		public Worksheet CopyAndMoveWorkSheet(string theNaame, Worksheet beforeOf)
@@ -315,7 +335,8 @@ namespace JaldeMex.SRP.ExcelWrapper
 			// Ceate a new worksheet
 			object[] arguments = new object[] { beforeOf.__worksheet, Type.Missing };
 			beforeOf.__worksheet.GetType().InvokeMember("Copy", BindingFlags.InvokeMethod, null, beforeOf.__worksheet, arguments, new CultureInfo("en-US", false));
-			object newWorkSheet = __workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, __workbook, new object[] { Worksheets.Count }, new CultureInfo("en-US", false));
+			int sourceIndex = (int)beforeOf.__worksheet.GetType().InvokeMember("Index", BindingFlags.GetProperty, null, beforeOf.__worksheet, null, new CultureInfo("en-US", false));
+			object newWorkSheet = __workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, __workbook, new object[] { sourceIndex - 1 }, new CultureInfo("en-US", false));
 			Worksheet worksheet = new Worksheet(newWorkSheet);
 			worksheet.Rename(theNaame);
 			_workSheets.Add(theNaame, worksheet);

@@ -42,19 +42,27 @@ namespace JaldeMex.SRP.ExcelWrapper
 		/// </summary>
 		public Range SelectRange(int startRowIndex, int numberOfRows, int startColumnIndex, int numberOfColumns)
 		{
-			// Range object (start position)
-			Object rangeObject1 = __worksheet.GetType().InvokeMember("Cells", BindingFlags.GetProperty, null, __worksheet, new object[] { startRowIndex, startColumnIndex }, new CultureInfo("en-US", false));
+			Object rangeObject1 = null;
+			Object rangeObject2 = null;
+			Object selectedRange;
+			try
+			{
+				// Range object (start position)
+				rangeObject1 = __worksheet.GetType().InvokeMember("Cells", BindingFlags.GetProperty, null, __worksheet, new object[] { startRowIndex, startColumnIndex }, new CultureInfo("en-US", false));
 
-			// Range object (end position)
-			Object rangeObject2 = __worksheet.GetType().InvokeMember("Cells", BindingFlags.GetProperty, null, __worksheet, new object[] { startRowIndex + numberOfRows - 1, startColumnIndex + numberOfColumns - 1 }, new CultureInfo("en-US", false));
+				// Range object (end position)
+				rangeObject2 = __worksheet.GetType().InvokeMember("Cells", BindingFlags.GetProperty, null, __worksheet, new object[] { startRowIndex + numberOfRows - 1, startColumnIndex + numberOfColumns - 1 }, new CultureInfo("en-US", false));
 
 
-			Object selectedRange = __worksheet.GetType().InvokeMember("Range", BindingFlags.GetProperty, null, __worksheet, new Object[] { rangeObject1, rangeObject2 }, new CultureInfo("en-US", false));
-
-			// The corner cells are only needed to build the range, so they are released
-			// immediately.
-			ReleaseObject(rangeObject1);
-			ReleaseObject(rangeObject2);
+				selectedRange = __worksheet.GetType().InvokeMember("Range", BindingFlags.GetProperty, null, __worksheet, new Object[] { rangeObject1, rangeObject2 }, new CultureInfo("en-US", false));
+			}
+			finally
+			{
+				// The corner cells are only needed to build the range, so they are released
+				// immediately.
+				ReleaseObject(rangeObject1);
+				ReleaseObject(rangeObject2);
+			}
 
 			Range range = new Range(selectedRange);
 			_ranges.Add(range);

@@ -84,6 +84,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 #if DEBUG
                 Console.WriteLine(e);
 #endif
+                throw;
             }
         }
 
@@ -872,7 +873,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                 {
                     var offset = (2 * (numberOfP + numberOfN - 1) - numberOfP + 1) *
                                    deltalineYoffset + (numberOfP + numberOfN + numberOfPE - 1 - (numberOfP + numberOfN) + 1) *
-                                 3 * deltalineYoffset + (counter - numberOfP + numberOfN + numberOfPE + 1) *
+                                 3 * deltalineYoffset + (counter - (numberOfP + numberOfN + numberOfPE) + 1) *
                                  3 * deltalineYoffset +
                                  3;
                     AddToBlock(block,
@@ -944,7 +945,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                 {
                     var offset = (2 * (numberOfP + numberOfN - 1) - numberOfP + 1) *
                                    deltaLineXoffset + (numberOfP + numberOfN + numberOfPE - 1 - (numberOfP + numberOfN) + 1) *
-                                 3 * deltaLineXoffset + (counter - numberOfP + numberOfN + numberOfPE + 1) *
+                                 3 * deltaLineXoffset + (counter - (numberOfP + numberOfN + numberOfPE) + 1) *
                                  3 * deltaLineXoffset;
                     AddToBlock(block, line(topLeftX, topLeftY + offset + deltatineYoffset, topLeftX + width * 3 / 2,
                         topLeftY + offset - deltatineYoffset * 2));

@@ -59,6 +59,14 @@ namespace JaldeMex.Tests.Export
         }
 
         [Fact]
+        public void ADxfThatCannotBeSavedIsReportedToTheCaller()
+        {
+            // A folder that does not exist: no file is written, so the export must not look done.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "diagram.dxf");
+            Assert.ThrowsAny<IOException>(() => ExportDxf.ExportToDxf(new SingleLineDiagramData(), path));
+        }
+
+        [Fact]
         public void ACouplersDevicesAreDrawnAsItsLeftAndRightCouplingDevices()
         {
             using (var project = new KernelController063.KernelNetworkScope())

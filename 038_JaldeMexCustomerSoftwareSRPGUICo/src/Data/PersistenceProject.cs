@@ -124,67 +124,87 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.Data
             }
 
             string saveProjectName = Path.GetFileNameWithoutExtension(saveProjectPath);
+            string tempProjectPath = saveProjectPath + ".tmp";
 
-            using (FileStream fs = new FileStream(saveProjectPath, FileMode.Create, FileAccess.Write))
+            try
             {
-                using (GZipOutputStream gzOut = new GZipOutputStream(fs))
+                using (FileStream fs = new FileStream(tempProjectPath, FileMode.Create, FileAccess.Write))
                 {
-                    gzOut.SetLevel(9);
-
-                    Session.KernelController.CurrentProject.CurrentElectricalNetwork.Name.DisplayedValue = saveProjectName;
-
-                    if (saveShematic)
+                    using (GZipOutputStream gzOut = new GZipOutputStream(fs))
                     {
-                        Session.KernelController.CurrentProject.PersistedSingleLineDiagram = this._currentShematic;
-                    }
+                        gzOut.SetLevel(9);
 
-                    UseCaseSaveProject saveProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject) as UseCaseSaveProject;
-                    if (null == saveProjectUseCase)
-                    {
-                        return false;
-                    }
+                        Session.KernelController.CurrentProject.CurrentElectricalNetwork.Name.DisplayedValue = saveProjectName;
 
-                    if (saveProjectUseCase.LaunchUseCase(gzOut))
-                    {
-                      ////Set Current Kernel Project
-                      this._currentKernelProject = Session.KernelController.CurrentProject;
-                    }
-                    else
-                    {
-                        return false;
-                    }
+                        if (saveShematic)
+                        {
+                            Session.KernelController.CurrentProject.PersistedSingleLineDiagram = this._currentShematic;
+                        }
+
+                        UseCaseSaveProject saveProjectUseCase = Session.KernelController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject) as UseCaseSaveProject;
+                        if (null == saveProjectUseCase)
+                        {
+                            return false;
+                        }
+
+                        if (saveProjectUseCase.LaunchUseCase(gzOut))
+                        {
+                          ////Set Current Kernel Project
+                          this._currentKernelProject = Session.KernelController.CurrentProject;
+                        }
+                        else
+                        {
+                            return false;
+                        }
                     
-                    ////Save Project
-                    bool serializationReturn = true;
+                        ////Save Project
+                        bool serializationReturn = true;
 
-                    if (saveAppSettings)
-                    {
-                        serializationReturn = BinSerializer.Save(this._currentAppSettings, gzOut);
-
-                        if (!serializationReturn)
+                        if (saveAppSettings)
                         {
-                            return false;
+                            serializationReturn = BinSerializer.Save(this._currentAppSettings, gzOut);
+
+                            if (!serializationReturn)
+                            {
+                                return false;
+                            }
+                        }
+
+                        if (saveGuiProject)
+                        {
+                            serializationReturn = BinSerializer.Save(this._currentGuiProject, gzOut);
+
+                            if (!serializationReturn)
+                            {
+                                return false;
+                            }
+                        }
+
+                        if (saveImportResult && null != importResult)
+                        {
+                            serializationReturn = BinSerializer.Save(importResult, gzOut);                        
+                            if (!serializationReturn)
+                            {
+                                return false;
+                            }
                         }
                     }
+                }
 
-                    if (saveGuiProject)
-                    {
-                        serializationReturn = BinSerializer.Save(this._currentGuiProject, gzOut);
-
-                        if (!serializationReturn)
-                        {
-                            return false;
-                        }
-                    }
-
-                    if (saveImportResult && null != importResult)
-                    {
-                        serializationReturn = BinSerializer.Save(importResult, gzOut);                        
-                        if (!serializationReturn)
-                        {
-                            return false;
-                        }
-                    }
+                if (File.Exists(saveProjectPath))
+                {
+                    File.Replace(tempProjectPath, saveProjectPath, null);
+                }
+                else
+                {
+                    File.Move(tempProjectPath, saveProjectPath);
+                }
+            }
+            finally
+            {
+                if (File.Exists(tempProjectPath))
+                {
+                    File.Delete(tempProjectPath);
                 }
             }
 

@@ -72,8 +72,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
                 string saveFile = BrowseDialog();
                 if (!string.IsNullOrEmpty(saveFile))
                 {
-                    // If the export throws, the success dialog is skipped and the user gets no
-                    // message, because the catch below is empty.
+                    // If the export throws, the success dialog is skipped and the catch below
+                    // shows the error to the user.
                     GUIController.ExportDiagramAsDxf(saveFile);
 
                     // The cursor and view are restored before the success dialog so the user can
@@ -98,8 +98,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
                     MessageDialogBox.ShowDialog(dialogInformation);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                WPFHelpers.StopWaitCursor();
+                Session.GuiController.DisableView(false);
+                System.Windows.MessageBox.Show(ex.Message, ResourcesProvider.ExportToDxf_Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
             }
             finally
             {
@@ -107,7 +111,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
                 Session.GuiController.DisableView(false);
             }
 
-            // The result is true whether the export succeeded, failed or was cancelled, so callers
+            // The result is true whether the export succeeded or was cancelled, so callers
             // cannot tell these cases apart from the return value.
             returnValue = true;
             return returnValue;

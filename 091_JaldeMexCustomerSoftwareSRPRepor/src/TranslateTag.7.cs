@@ -447,14 +447,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                         currentContentFound = company.Name;
                         break;
                     case "CompanyStreet":
-                        // Empty company fields map to null, which CheckResult turns into "-".
-                        currentContentFound = string.IsNullOrEmpty(company.AddressCollection["WORK"].Street) ? null : company.AddressCollection["WORK"].Street;
+                        // Empty or missing company fields map to null, which CheckResult turns into "-".
+                        currentContentFound = !company.AddressCollection.ContainsKey("WORK") || string.IsNullOrEmpty(company.AddressCollection["WORK"].Street) ? null : company.AddressCollection["WORK"].Street;
                         break;
                     case "CompanyCity":
-                        currentContentFound = string.IsNullOrEmpty(company.AddressCollection["WORK"].Locality) ? null : company.AddressCollection["WORK"].Locality;
+                        currentContentFound = !company.AddressCollection.ContainsKey("WORK") || string.IsNullOrEmpty(company.AddressCollection["WORK"].Locality) ? null : company.AddressCollection["WORK"].Locality;
                         break;
                     case "CompanyZipcode":
-                        currentContentFound = string.IsNullOrEmpty(company.AddressCollection["WORK"].ZipCode) ? null : company.AddressCollection["WORK"].ZipCode;
+                        currentContentFound = !company.AddressCollection.ContainsKey("WORK") || string.IsNullOrEmpty(company.AddressCollection["WORK"].ZipCode) ? null : company.AddressCollection["WORK"].ZipCode;
                         break;
                     case "CompanyPhone":
                         currentContentFound = string.IsNullOrEmpty(company.PhoneCollection["WORK"].Number) ? null : company.PhoneCollection["WORK"].Number;

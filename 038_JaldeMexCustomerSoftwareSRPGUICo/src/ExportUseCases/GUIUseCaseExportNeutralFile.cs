@@ -193,10 +193,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
                                 _contractorCompany.Logo.Value = QuestionFormHelper.GetImageByteArray(companyLogoQuestion.SelectedValues[0].Value.OriginalImage);
                             }
 
-                            if (company.AddressCollection != null && company.AddressCollection.Count>0)
+                            if (company.AddressCollection != null && company.AddressCollection.Count>0 && company.AddressCollection.ContainsKey("WORK"))
                             {
-                                // Only the "WORK" address is exported; the collection must contain
-                                // that key whenever it is not empty.
+                                // Only the "WORK" address is exported; it is omitted when the
+                                // collection does not contain that key.
                                 _contractorCompany.Address = this.CreateAddress(company.AddressCollection["WORK"]);
                             }
 
@@ -234,7 +234,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
 
                     // Unlike the company, the user's address and email collections are read with
                     // no null check.
-                    if (user.AddressCollection.Count > 0)
+                    if (user.AddressCollection.Count > 0 && user.AddressCollection.ContainsKey("WORK"))
                     {
                         _contractor.Address = this.CreateAddress(user.AddressCollection["WORK"]);
                     }

@@ -10,6 +10,8 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
     using JaldeMex.CustomerSoftware.Kernel.Notifying;
+    using JaldeMex.CustomerSoftware.Pace.QuestionForms;
+    using JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared;
     using JaldeMex.CustomerSoftware.SRP.Diagram;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Components;
@@ -18,6 +20,8 @@ namespace JaldeMex.Tests.GuiController038
     using JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases;
     using JaldeMex.Tests.ElectricalDataApi;
     using Xunit;
+    using Contacts = JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
+    using Neutral = JaldeMex.Kernel.ExportNeutralFile.Data;
 
     /// <summary>
     /// The controller as the application starts it: through Session, which holds one kernel
@@ -447,6 +451,29 @@ namespace JaldeMex.Tests.GuiController038
                 MessagesNotifier.Instance.ClearAll();
             }
             Assert.Empty(Session.GuiController.ErrorsCollectionType1);
+        }
+
+        /// <summary>
+        /// The neutral-file export's contacts (its file dialog is WPF) carry the author's and company's work address
+        /// only: a contact with a home address alone is exported without one, and the export goes on.
+        /// </summary>
+        [Fact]
+        public void NeutralFileContacts_LeaveOutAnAddressThatIsNotTheWorkOne()
+        {
+            Assert.True(Session.NewProject());
+            var author = new Contacts.Person("Doe", "Jane");
+            author.AddressCollection.Add("HOME", new Contacts.Address());
+            var company = new Contacts.Company("Acme");
+            company.AddressCollection.Add("HOME", new Contacts.Address());
+            Session.CurrentGuiProject.Settings.SingleQuestion<Contacts.Person>(QuestionFormsId.UserFieldId).SetAsActive(new List<QuestionValue> { new QuestionValue<Contacts.Person>(author.Id.ToString(), author) });
+            Session.CurrentGuiProject.Settings.SingleQuestion<Contacts.Company>(QuestionFormsId.CompanyFieldId).SetAsActive(new List<QuestionValue> { new QuestionValue<Contacts.Company>(company.Id.ToString(), company) });
+            object export = Session.GuiController.GetUseCase(GuiUseCaseType.ExportNeutralFile);
+
+            object[] contacts = (object[])export.GetType().GetMethod("CreateContacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(export, null);
+
+            Assert.Equal("Acme", ((Neutral.Company)contacts[0]).Name);
+            Assert.Null(((Neutral.Company)contacts[0]).Address);
+            Assert.Null(((Neutral.Person)contacts[1]).Address);
         }
     }
 }

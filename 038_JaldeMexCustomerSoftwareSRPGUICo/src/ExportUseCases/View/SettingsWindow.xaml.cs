@@ -147,6 +147,57 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases.View
                 projectCustomerName.PropertyChanged += question_PropertyChanged;
                 projectCustomerName.SelectedValuesChanged += question_SelectedValuesChanged;
             }
+
+            Closed += (sender, e) =>
+                          {
+                              if (question != null)
+                              {
+                                  question.PropertyChanged -= question_PropertyChanged;
+                                  question.SelectedValuesChanged -= question_SelectedValuesChanged;
+                                  foreach (var questionValue in question.SelectedValues)
+                                  {
+                                      questionValue.Value.PropertyChanged -= Value_PropertyChanged;
+                                  }
+                              }
+                              if (logo != null)
+                              {
+                                  logo.PropertyChanged -= question_PropertyChanged;
+                                  logo.SelectedValuesChanged -= question_SelectedValuesChanged;
+                                  foreach (var questionValue in logo.SelectedValues)
+                                  {
+                                      questionValue.Value.PropertyChanged -= Value_PropertyChanged;
+                                  }
+                              }
+                              if (company != null)
+                              {
+                                  company.PropertyChanged -= question_PropertyChanged;
+                                  company.SelectedValuesChanged -= question_SelectedValuesChanged;
+                                  foreach (var questionValue in company.SelectedValues)
+                                  {
+                                      questionValue.Value.PropertyChanged -= Value_PropertyChanged;
+                                  }
+                              }
+                              if (projectName != null)
+                              {
+                                  projectName.PropertyChanged -= question_PropertyChanged;
+                                  projectName.SelectedValuesChanged -= question_SelectedValuesChanged;
+                              }
+                              if (projectRevision != null)
+                              {
+                                  projectRevision.PropertyChanged -= question_PropertyChanged;
+                                  projectRevision.SelectedValuesChanged -= question_SelectedValuesChanged;
+                              }
+                              if (projectPlace != null)
+                              {
+                                  projectPlace.PropertyChanged -= question_PropertyChanged;
+                                  projectPlace.SelectedValuesChanged -= question_SelectedValuesChanged;
+                              }
+                              if (projectCustomerName != null)
+                              {
+                                  projectCustomerName.PropertyChanged -= question_PropertyChanged;
+                                  projectCustomerName.SelectedValuesChanged -= question_SelectedValuesChanged;
+                              }
+                          };
         }
 
         private void Value_PropertyChanged(object sender, PropertyChangedEventArgs e)

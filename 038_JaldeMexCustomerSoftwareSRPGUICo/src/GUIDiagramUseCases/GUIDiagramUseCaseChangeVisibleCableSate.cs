@@ -32,7 +32,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
 
         /// <summary>
         /// LaunchParameters[0] must be a boxed Guid, otherwise the cast throws. The method returns
-        /// false even after the change has been applied.
+        /// true once the change has been applied.
         /// </summary>
         protected override bool UseCaseTreatment(params object[] LaunchParameters)
         {
@@ -50,6 +50,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
 
                 Session.IsCurrentProjectModified = true;
                 ParentController.EndUpdate();
+                Result = true;
             }
 
             return Result;

@@ -166,8 +166,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
                             Guid inputComponent = lUseCasePaste.AssociatedElectricalNetworkComponentIds[connectionPosition.Value.InputComponent];
                             Guid outputComponent = lUseCasePaste.AssociatedElectricalNetworkComponentIds[connectionPosition.Value.OutputComponent];
 
-                            BusinessComponent inBC = Session.CurrentShematic.ClonedBusinessComponents[inputComponent];
-                            BusinessComponent outBC = Session.CurrentShematic.ClonedBusinessComponents[outputComponent];
+                            BusinessComponent inBC = Session.CurrentShematic.ClonedBusinessComponents.ContainsKey(inputComponent) ? Session.CurrentShematic.ClonedBusinessComponents[inputComponent] : null;
+                            BusinessComponent outBC = Session.CurrentShematic.ClonedBusinessComponents.ContainsKey(outputComponent) ? Session.CurrentShematic.ClonedBusinessComponents[outputComponent] : null;
+                            if ((inBC == null) || (outBC == null))
+                            {
+                                continue;
+                            }
                             if ( (outBC != null) && outBC.IsLinkedToFake)
                             {
                                 if (Session.CurrentShematic.ClonedBusinessComponents.ContainsKey(outBC.LinkedBusinessComponentIdentifier))

@@ -82,8 +82,8 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
 
         protected override bool UseCaseTreatment(params object[] LaunchParameters)
         {
-            // The view is disabled only while the details dialog is modal. The export itself
-            // re-disables the view from InitializeProgressWindow.
+            // The view is disabled while the details dialog is modal. A started export keeps it
+            // disabled until the worker's completed handler re-enables it.
             Session.GuiController.DisableView(true);
 
             try
@@ -97,7 +97,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
             }
             finally
             {
-                Session.GuiController.DisableView(false);
+                if (_workerProcess == null || !_workerProcess.IsBusy)
+                {
+                    Session.GuiController.DisableView(false);
+                }
             }
 
             return true;
@@ -204,13 +207,14 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
                         // shows a message whether or not the request was accepted.
                         exception = HandleResponse(restClient, postValidateRequest);
 
-                        // The temporary file is deleted only after a request was sent. If the
-                        // service call throws, the catch below leaves the file in the temp folder.
+                        // The temporary file is deleted once the request was sent. If the
+                        // service call throws, the catch below deletes it as well.
                         DeleteTempFile(saveProjectPath);
                     }
                     catch (Exception generalException)
                     {
                         exception = new GuiUseCaseException(GuiUseCaseExceptionCodeEnumeration.UnknownException, GuiUseCaseExceptionDictionaryAccessor.Instance, new StringParameter(generalException.Message));
+                        DeleteTempFile(saveProjectPath);
                     }
                 }
                 else

@@ -10,9 +10,9 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase.Hel
     {
         public static string EncodeTo64(string toEncode)
         {
-            // ASCII turns every non-ASCII character into '?', so a name such as "José" comes back
-            // as "Jos?" after decoding. A null input throws.
-            byte[] toEncodeAsBytes = Encoding.ASCII.GetBytes(toEncode);
+            // UTF-8 keeps non-ASCII characters, so a name such as "José" survives the round trip.
+            // A null input throws.
+            byte[] toEncodeAsBytes = Encoding.UTF8.GetBytes(toEncode);
             string returnValue = Convert.ToBase64String(toEncodeAsBytes);
 
             return returnValue;
@@ -23,7 +23,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase.Hel
             // Throws FormatException when the input is not valid Base64, for example when its
             // length is not a multiple of four.
             byte[] encodedDataAsBytes = Convert.FromBase64String(encodedData);
-            string returnValue = Encoding.ASCII.GetString(encodedDataAsBytes);
+            string returnValue = Encoding.UTF8.GetString(encodedDataAsBytes);
 
             return returnValue;
         }

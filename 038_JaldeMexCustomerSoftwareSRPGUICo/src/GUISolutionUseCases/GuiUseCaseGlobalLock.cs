@@ -391,13 +391,29 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                     case ElectricalNetworkComponentTypeEnumeration.Fuse:
                         {
                             // On unlock a fuse clears its sizing choice and, when RCD sizing has
-                            // solutions, its RCD choice. Its curve settings are not unlocked on
-                            // this path.
+                            // solutions, its RCD choice and RCD curve. Its selectivity curves are
+                            // unlocked as well.
                             ReSetManualChoiceForComponents(theElectricalNetworkComponent, false);
                             var fuseRCDComponent = theElectricalNetworkComponent as IHasRcdResult;
                             if (fuseRCDComponent != null && fuseRCDComponent.RcdSizingResult != null && fuseRCDComponent.RcdSizingResult.SolutionList.Count > 0)
                             {
                                 ReSetManualChoiceForComponents(theElectricalNetworkComponent, true);
+                                if (fuseRCDComponent.RcdSizingResult.CurrentSolution != null && fuseRCDComponent.RcdSizingResult.CurrentSolution.RcdCurve != null && fuseRCDComponent.RcdSizingResult.CurrentSolution.RcdCurve.RcdFunctionSetting != null)
+                                    LockCurveForRCD(false, (RcdFunctionSetting)fuseRCDComponent.RcdSizingResult.CurrentSolution.RcdCurve.RcdFunctionSetting);
+                            }
+
+                            //Selectivity
+                            if (Session.CurrentKernelProject.NetworkSelectivityController != null)
+                            {
+                                List<JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple> couples = Session.CurrentKernelProject.NetworkSelectivityController.GetProtectionCouple( Session.CurrentShematic.CurrentExploitationMode, theElectricalNetworkComponent.ElectricalComponent.Id );
+                                if (couples != null)
+                                {
+                                    JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple couple = couples[0];
+                                    if (couple.DownStreamProtectionFunctionSettings != null)
+                                        LockCurveForCbFuse(false, couple.DownStreamProtectionFunctionSettings as ProtectionFunctionSetting);
+                                    if (couple.UpStreamProtectionFunctionSettings != null)
+                                        LockCurveForCbFuse(false, couple.UpStreamProtectionFunctionSettings as ProtectionFunctionSetting);
+                                }
                             }
 
                             break;
@@ -441,11 +457,34 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                 }
                 else
                 {
-                // Shared components keep their sizing choice on unlock as well. Only the MV cell
-                // circuit breaker's downstream MV relay curve is unlocked. The upstream relay
-                // curve and all breaker and fuse curves locked by the shared path stay locked.
+                // Shared components keep their sizing choice on unlock as well. The curves locked
+                // by the shared path are unlocked here: RCD curves and breaker or fuse curves for
+                // RCD devices and fuses, and breaker and MV relay curves for MV cell circuit
+                // breakers.
                 switch (theElectricalNetworkComponent.ElectricalNetworkComponentType)
                 {
+                    case ElectricalNetworkComponentTypeEnumeration.RcdDevice:
+                    case ElectricalNetworkComponentTypeEnumeration.Fuse:
+                        {
+                            var sharedRCDComponent = theElectricalNetworkComponent as IHasRcdResult;
+                            if (sharedRCDComponent != null && sharedRCDComponent.RcdSizingResult != null && sharedRCDComponent.RcdSizingResult.SolutionList.Count > 0 && sharedRCDComponent.RcdSizingResult.CurrentSolution != null && sharedRCDComponent.RcdSizingResult.CurrentSolution.RcdCurve != null && sharedRCDComponent.RcdSizingResult.CurrentSolution.RcdCurve.RcdFunctionSetting != null)
+                                LockCurveForRCD(false, (RcdFunctionSetting)sharedRCDComponent.RcdSizingResult.CurrentSolution.RcdCurve.RcdFunctionSetting);
+
+                            //Selectivity
+                            if (Session.CurrentKernelProject.NetworkSelectivityController != null)
+                            {
+                                List<JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple> couples = Session.CurrentKernelProject.NetworkSelectivityController.GetProtectionCouple( Session.CurrentShematic.CurrentExploitationMode, theElectricalNetworkComponent.ElectricalComponent.Id );
+                                if (couples != null)
+                                {
+                                    JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity.ProtectionCouple couple = couples[0];
+                                    if (couple.DownStreamProtectionFunctionSettings != null)
+                                        LockCurveForCbFuse(false, couple.DownStreamProtectionFunctionSettings as ProtectionFunctionSetting);
+                                    if (couple.UpStreamProtectionFunctionSettings != null)
+                                        LockCurveForCbFuse(false, couple.UpStreamProtectionFunctionSettings as ProtectionFunctionSetting);
+                                }
+                            }
+                            break;
+                        }
                     case ElectricalNetworkComponentTypeEnumeration.MVCellCircuitBreakerSwitch:
                         {
                             if (Session.CurrentKernelProject.NetworkSelectivityController != null)
@@ -454,10 +493,16 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUISolutionUseCases
                                 if (couples != null)
                                 {                                 
                                 var couple = couples[0];
+                                if (couple.DownStreamProtectionFunctionSettings != null)
+                                    LockCurveForCbFuse(false, couple.DownStreamProtectionFunctionSettings as ProtectionFunctionSetting);
+                                if (couple.UpStreamProtectionFunctionSettings != null)
+                                    LockCurveForCbFuse(false, couple.UpStreamProtectionFunctionSettings as ProtectionFunctionSetting);
                                 if (couple.DownStreamMVRelayProtectionFunctionSettings != null)
                                 {
                                     LockCurveForCbMvRelay(false, couple.DownStreamMVRelayProtectionFunctionSettings as MVRelayProtectionFunctionSetting);
                                 }
+                                if (couple.UpStreamMVRelayProtectionFunctionSettings != null)
+                                    LockCurveForCbMvRelay(false, couple.UpStreamMVRelayProtectionFunctionSettings as MVRelayProtectionFunctionSetting);
                             }
                             }
                             break;

@@ -131,10 +131,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
 
             string exceptionMessage = null;
 
-            if (thePreConditionUseCaseDelegate != null)
-            {
-                returnValue = thePreConditionUseCaseDelegate(LaunchParameters);
-            }
+            returnValue = thePreConditionUseCaseDelegate != null ? thePreConditionUseCaseDelegate(LaunchParameters) : this.CheckPreConditions(LaunchParameters);
 
             if (!returnValue)
             {

@@ -241,9 +241,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
             }
             else
             {
-                // Reads the main SizingResult even when forRcd is set. If it has no current
+                // Reads the sizing result passed in, the RCD one when forRcd is set. If it has no current
                 // solution, nothing happens.
-                if(theElectricalNetworkComponent.SizingResult.CurrentSolution != null)
+                if(sizingResult.CurrentSolution != null)
                 {
                     var theUseCaseCreateManualChoiceController = GetTheUseCaseCreateManualChoiceController(forRcd);
                     theUseCaseCreateManualChoiceController.LaunchUseCase(theElectricalNetworkComponent, Kernel.Controller.ManualChoiceControllerSelectionListsSourceEnumeration.ManualChoiceCurrentSolution);

@@ -1,5 +1,6 @@
 namespace JaldeMex.Tests.SRPModulesMyEcodial
 {
+    using System;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
@@ -47,6 +48,19 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             {
                 var transformer = (PowerTransformer)project.SourceBusbarAndLoad()[0].ElectricalComponents.Values.OfType<NetPowerTransformer>().Single().ElectricalComponent;
                 Assert.Equal(new[] { "(%)", "(V)", "(V)" }, new ElectricalProperty[] { transformer.Ukr, transformer.Uit0, transformer.VrOutputNoLoad }.Select(Unit));
+            }
+        }
+
+        /// <summary>A column's cells of other kinds (a text, a number, a manual choice) sort as equal both ways, and the sort goes on.</summary>
+        [Fact]
+        public void TheGridsCellsOfOtherKindsCompareAsEqualBothWays()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (AbstractLoad)((LoadBlock)project.SourceBusbarAndLoad()[2]).LoadItem.ElectricalComponent;
+                IComparable[] cells = new object[] { load.Polarity, load.Pr, new CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities.BooleanDisplayResult() }
+                    .Select(source => (IComparable)new ElectricalPropertyData { DataSource = source }).ToArray();
+                Assert.All(cells, cell => Assert.All(cells.Where(other => other != cell), other => Assert.Equal(0, cell.CompareTo(other))));
             }
         }
     }

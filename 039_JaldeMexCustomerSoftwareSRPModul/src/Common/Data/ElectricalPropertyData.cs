@@ -437,6 +437,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
 			if (this.PropertyCellType == ElectricalPropertyCellType.InOutComingName)
 				return;
 
+			// A row that was showing a method of installation stops listening to its cable before
+			// the new source is taken.
+			if (this.DataSource is CableMethodOfInstallation)
+				((ElectricalComponent)((CableMethodOfInstallation)this.DataSource).OwnerCable).PropertyChanged -= this.OwnerCable_PropertyChanged;
+
 			// DataSource is set before the type checks, so it also holds sources that match none
 			// of the branches below. Those keep whatever PropertyCellType was already set.
 			this.DataSource = myDataSource;
@@ -615,7 +620,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Data
 
 				// The cast of obj assumes the other item is also an ElectricalPropertyData. Any
 				// other object type makes the cast throw.
-				if (!(edObj.DataSource is ElectricalProperty))
+				if (!(edObj.DataSource is ElectricalProperty) || !(this.DataSource is ElectricalProperty)
+					|| edObj.DataSource is DoubleElectricalProperty || edObj.DataSource is IntegerElectricalProperty)
 					return 0;
 
 				ElectricalProperty edEp = (ElectricalProperty)edObj.DataSource;

@@ -32,12 +32,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Tools
                     if (TheTextBoxControl.DataContext is ElectricalPropertyData)
                     {
                         ElectricalPropertyData TheElectricalPropertyData = TheTextBoxControl.DataContext as ElectricalPropertyData;
-                        // No DisplayedValue is written back into the text here, unlike the other
-                        // branches, so any reformatting by the property is not shown until the
-                        // text box rebinds.
+                        // As in the other branches, DisplayedValue is written back into the text,
+                        // so any reformatting by the property is shown at once.
                         if ((TheElectricalPropertyData.DataSource is ElectricalProperty) && ((TheElectricalPropertyData.DataSource as ElectricalProperty).DisplayedValue != TheTextBoxControl.Text))
                         {
                             (TheElectricalPropertyData.DataSource as ElectricalProperty).DisplayedValue = TheTextBoxControl.Text;
+                            TheTextBoxControl.Text = (TheElectricalPropertyData.DataSource as ElectricalProperty).DisplayedValue;
                         }
                     }
                     else if (TheTextBoxControl.DataContext is ElectricalProperty)

@@ -46,9 +46,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCableMoiWizard
             set
             {
                 cableMoiDrawingData = value;
-                // This raises "MoiData", not "CableMoiDrawingData", so bindings to
-                // CableMoiDrawingData are not refreshed by this setter.
-                OnPropertyChanged("MoiData");
+                // This raises "CableMoiDrawingData" and "MoiDrawingSituation", so bindings to
+                // both are refreshed by this setter.
+                OnPropertyChanged("CableMoiDrawingData");
+                OnPropertyChanged("MoiDrawingSituation");
             }
         }
 
@@ -95,7 +96,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCableMoiWizard
         public MethodOfInstallationDrawingData MoiDrawingSituation
         {
             // This reads from CableMoiDrawingData, so replacing that object changes the value
-            // without raising this property.
+            // and the CableMoiDrawingData setter raises this property.
             get { return CableMoiDrawingData.MoiDrawingSituation; }
             set
             {

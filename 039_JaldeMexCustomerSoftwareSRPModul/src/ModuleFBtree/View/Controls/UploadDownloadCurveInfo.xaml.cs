@@ -137,9 +137,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Cont
                     SetForegroundWindow(handle);
                 }
             }
+            catch (IOException)
+            {
+                // The template file or its folder does not exist.
+                var messageLocalizer = ElectricalTopologyResources.Instance.Dictionary;
+                var message = new LocalizedMessage("Message.WrongInputFile.Error", messageLocalizer) { Criticity = MessageCriticity.Error };
+                MessagesNotifier.Instance.Notify(MessageBehavior.Default, message);
+            }
             catch (Exception)
             {
-                // Every failure in this handler, including a missing Excel process or a path
+                // Every other failure in this handler, including a missing Excel process or a path
                 // without the URI prefix, is reported as a missing Excel component.
                 var messageLocalizer = ElectricalTopologyResources.Instance.Dictionary;
                 var message = new LocalizedMessage("Message.ExcelComponentMissing.Information", messageLocalizer) { Criticity = MessageCriticity.Information };
@@ -168,6 +175,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Cont
                 FileStream file = File.Open(Regex.Split(excelPath, "file:\\\\")[1], FileMode.Open, FileAccess.Read);
                 file.Dispose();
                 return true;
+            }
+            catch (FileNotFoundException)
+            {
+                throw;
+            }
+            catch (DirectoryNotFoundException)
+            {
+                throw;
             }
             catch (IOException)
             {

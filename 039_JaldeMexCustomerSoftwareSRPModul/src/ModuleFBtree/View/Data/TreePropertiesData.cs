@@ -233,7 +233,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Data
 
         /// <summary>
         /// Clears the collections in place rather than replacing them, so bound views keep their
-        /// sources; the backing field is set directly, so no change notification is sent.
+        /// sources; the selection backing field is set directly, so no IsSelectedComponent notification is sent.
         /// </summary>
         public void ClearTreeData()
         {
@@ -243,6 +243,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBtree.View.Data
             ComponentContactorResults.Clear();
             ComponentGuid = Guid.Empty;
             isSelectedComponent = false;
+            this.IsWholeCircuitSelected = false;
         }
 
         private void InitTreeData()

@@ -62,6 +62,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleManualChoiceWiza
             }
             set
             {
+                SwitchgearManualChoiceController previousController = _ManualChoiceController as SwitchgearManualChoiceController;
+                if (previousController != null)
+                {
+                    previousController.CurrentVoltageChanged -= new EventHandler(ControllerCurrentVoltageChanged);
+                }
+
                 _ManualChoiceController = value;
 
                 SwitchgearManualChoiceController switchgearController = _ManualChoiceController as SwitchgearManualChoiceController;

@@ -15,6 +15,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModulePropertiesSelect
         {
             InitializeComponent();
             this.Loaded += PropertySelectorUserControl_Loaded;            
+            this.Unloaded += (s, args) => { if (dataContextProperty != null) dataContextProperty.IsApplicableChanged -= dataContextProperty_IsApplicableChanged; };
         }
 
         /// <summary>
@@ -23,6 +24,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModulePropertiesSelect
         /// </summary>
         void PropertySelectorUserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (dataContextProperty != null) dataContextProperty.IsApplicableChanged -= dataContextProperty_IsApplicableChanged;
             dataContextProperty = (ElectricalProperty)this.DataContext;
 
             if (dataContextProperty.IsApplicable)

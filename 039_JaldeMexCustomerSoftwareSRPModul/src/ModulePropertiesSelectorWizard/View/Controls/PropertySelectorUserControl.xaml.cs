@@ -14,6 +14,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModulePropertiesSelect
         public PropertySelectorUserControl()
         {
             InitializeComponent();
+            this.Unloaded += PropertySelectorUserControl_Unloaded;
             this.Loaded += PropertySelectorUserControl_Loaded;            
         }
 
@@ -23,6 +24,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModulePropertiesSelect
         /// </summary>
         void PropertySelectorUserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (dataContextProperty != null)
+                dataContextProperty.IsApplicableChanged -= dataContextProperty_IsApplicableChanged;
             dataContextProperty = (ElectricalProperty)this.DataContext;
 
             if (dataContextProperty.IsApplicable)
@@ -36,6 +39,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModulePropertiesSelect
             }
 
             dataContextProperty.IsApplicableChanged += dataContextProperty_IsApplicableChanged;
+        }
+
+        void PropertySelectorUserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (dataContextProperty != null)
+                dataContextProperty.IsApplicableChanged -= dataContextProperty_IsApplicableChanged;
         }
 
         /// <summary>

@@ -164,7 +164,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
             var stream = Application.GetResourceStream(uriSource);
             if (stream != null)
             {
-                this.handCursor = new Cursor(stream.Stream);
+                using (stream.Stream)
+                {
+                    this.handCursor = new Cursor(stream.Stream);
+                }
             }
             else
             {
@@ -262,6 +265,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
                 foreach (ProtectionCurve child in this.curvesStuf)
                 {
                     this.Children.Remove(child.Path);
+                    this.Children.Remove(child.StrokePath);
                 }
 
                 this.curvesStuf.Clear();
@@ -1629,6 +1633,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
                     curveThermal.StrokePath.StrokeThickness = curveThermal.Thickness / this.scaleTransform.ScaleX;
                 }
 
+                foreach (var secondCurveThermal in this.secondConductorThermalCurveStuf)
+                {
+                    secondCurveThermal.StrokePath.StrokeThickness = secondCurveThermal.Thickness / this.scaleTransform.ScaleX;
+                }
+
                 foreach (var curveRcd in this.rcdCurveStuf)
                 {
                     curveRcd.StrokePath.StrokeThickness = curveRcd.Thickness / this.scaleTransform.ScaleX;
@@ -1753,13 +1762,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
         {
             if (disposing)
             {
-                // The current cursor is disposed, and then the hand cursor is disposed too.
+                // The current cursor is released, and then the hand cursor is disposed when it is
+                // not a shared system cursor.
                 if (this.Cursor != null)
                 {
-                    this.Cursor.Dispose();
+                    this.Cursor = null;
                 }
 
-                this.handCursor.Dispose();
+                if (this.handCursor != null && this.handCursor != Cursors.Hand)
+                {
+                    this.handCursor.Dispose();
+                }
             }
         }
         #endregion

@@ -38,7 +38,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
         }
 
         /// <summary>
-        /// Rejects any composed text holding a character that is neither a digit nor the UI
+        /// Rejects any composed text holding a character that is neither a digit nor the current
         /// culture's decimal separator; minus signs and exponents are blocked too.
         /// </summary>
         private void TextBox_PreviewTextInput(Object sender, TextCompositionEventArgs e)
@@ -50,7 +50,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
                 foreach(char z in st)
                 {
                     if (
-                        !(char.IsDigit(z) || (z.ToString() == CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator))                        
+                        !(char.IsDigit(z) || (z.ToString() == CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator))                        
                     )
                     {
                         b = false;

@@ -76,9 +76,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleProtectionCurve.
     public static readonly DependencyProperty SensitivitySettingProperty = DependencyProperty.Register("SensitivitySetting", typeof(CurveSetting), typeof(HMIRcdCurveSettings), new FrameworkPropertyMetadata(null));
 
     /// <summary>
-    /// Identifies the TempoCurveSetting dependency property.
+    /// Identifies the TempoSetting dependency property.
     /// </summary>
-    public static readonly DependencyProperty TempoSettingProperty = DependencyProperty.Register("TempoCurveSetting", typeof(CurveSetting), typeof(HMIRcdCurveSettings), new FrameworkPropertyMetadata(null));
+    public static readonly DependencyProperty TempoSettingProperty = DependencyProperty.Register("TempoSetting", typeof(CurveSetting), typeof(HMIRcdCurveSettings), new FrameworkPropertyMetadata(null));
 
 
     /// <summary>

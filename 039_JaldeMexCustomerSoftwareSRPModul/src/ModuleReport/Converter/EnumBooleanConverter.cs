@@ -36,15 +36,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleReport.Converter
         }
 
         /// <summary>
-        /// A checked button writes back its own member. A cleared button or a missing parameter
-        /// writes back the enum's zero value.
+        /// A checked button writes back its own member. A cleared button writes back nothing, and a
+        /// missing parameter writes back the enum's zero value.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             string parameterString = parameter as string;
             bool boolvalue = (bool)value;
             object result;
-            if (parameterString == null || boolvalue == false)
+            if (boolvalue == false)
+                return Binding.DoNothing;
+            if (parameterString == null)
             {
                 try
                 {

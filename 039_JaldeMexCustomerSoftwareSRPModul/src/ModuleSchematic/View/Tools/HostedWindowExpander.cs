@@ -109,7 +109,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.T
         /// <see cref="DependencyProperty"/> for the header site visibility
         /// </summary>
         public static readonly DependencyProperty HeaderSiteVisibilityProperty =
-            DependencyProperty.Register("HeaderSiteVisibility", typeof(Visibility), typeof(HostedWindowExpander), new UIPropertyMetadata(Visibility.Visible));
+            DependencyProperty.Register("HeaderSiteVisibility", typeof(Visibility), typeof(HostedWindowExpander), new UIPropertyMetadata(Visibility.Visible, OnHeaderSiteVisibilityChanged));
+
+        private static void OnHeaderSiteVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            HostedWindowExpander expander = (HostedWindowExpander)d;
+            if (expander.headerSite != null)
+                expander.headerSite.Visibility = (Visibility)e.NewValue;
+        }
 
         #endregion
 
@@ -154,10 +161,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.T
                               if (parentWindow != null)
                               {
                                   // attach to move event of the parent window
+                                  parentWindow.LocationChanged -= OnParentWindowLocationChanged;
                                   parentWindow.LocationChanged += OnParentWindowLocationChanged;
                                   // attach to resize event of the parent window
+                                  parentWindow.SizeChanged -= OnParentWindowSizeChanged;
                                   parentWindow.SizeChanged += OnParentWindowSizeChanged;
                                   // attach to close event of the parent window
+                                  parentWindow.Closed -= OnParentWindowClosed;
                                   parentWindow.Closed += OnParentWindowClosed;
 
                                   // Only the first load with a parent window can show the popup
@@ -186,6 +196,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.T
         /// </summary>
         protected override void OnExpanded()
         {
+            base.OnExpanded();
             // In the designer no popup window is opened.
             if (!IsInDesignMode)
             {
@@ -245,6 +256,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.T
         /// </summary>
         protected override void OnCollapsed()
         {
+            base.OnCollapsed();
             // Unlike showHostedWindow, this runs without the isLoaded check; the window is only
             // hidden, never closed, so it can be shown again.
             if (!IsInDesignMode)
@@ -345,17 +357,22 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleSchematic.View.T
                     }
                     else if (ExpandDirection == ExpandDirection.Left)
                     {
-                        // Left: the window is moved left by the header width plus
-                        // HostedContentWidth, e.g. 100 - 20 - 150 = -70 with the default width.
-                        hostWindow.Left = hostPosition.X - (headerSite.ActualWidth) - HostedContentWidth;
+                        // Left: the window is moved left by
+                        // HostedContentWidth, e.g. 100 - 150 = -50 with the default width.
+                        hostWindow.Left = hostPosition.X - HostedContentWidth;
                         hostWindow.Top = hostPosition.Y;
                     }
                     else if (ExpandDirection == ExpandDirection.Down)
                     {
-                        // Down: with X=100, width 20 and the default width 150, Left = 100 - 20 -
-                        // 300 = -220; Top is below the header plus the window's own height.
-                        hostWindow.Left = hostPosition.X - (headerSite.ActualWidth) - HostedContentWidth*2;
-                        hostWindow.Top = hostPosition.Y + (headerSite.ActualHeight) + hostWindow.ActualHeight;
+                        // Down: the window sits directly under the header, e.g. header at X=100,
+                        // Y=100, height 20 gives Left=100, Top=120.
+                        hostWindow.Left = hostPosition.X;
+                        hostWindow.Top = hostPosition.Y + (headerSite.ActualHeight);
+                    }
+                    else if (ExpandDirection == ExpandDirection.Up)
+                    {
+                        hostWindow.Left = hostPosition.X;
+                        hostWindow.Top = hostPosition.Y - hostWindow.ActualHeight;
                     }
                 }
                 catch (InvalidOperationException)

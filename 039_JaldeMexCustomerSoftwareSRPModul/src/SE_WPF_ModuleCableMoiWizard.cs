@@ -55,11 +55,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
                                     DrawingViewType,
                                     new ContainerControlledLifetimeManager());
             
+            var drawingView = (System.Windows.FrameworkElement)Container.Resolve(IDrawingViewType);
+
             // Set DataContext
-            DrawingView.DataContext = ViewModel;
+            drawingView.DataContext = ViewModel;
             
             // Set the drawing name
-            DrawingView.Name = IDrawingViewType.Name;
+            drawingView.Name = IDrawingViewType.Name;
 
         }//Initialize
 

@@ -62,14 +62,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
         {
             base.Initialize();
 
-            // This registration has to come before the DrawingView reads below; otherwise those
-            // reads return null.
+            // This registration has to come before the drawing view is resolved below.
             Container.RegisterType(IDrawingViewType, DrawingViewType, new ContainerControlledLifetimeManager());
+            var drawingView = (System.Windows.FrameworkElement)Container.Resolve(IDrawingViewType);
             
             // The drawing view gets the same presenter as the main wizard view, so both show one
             // shared state.
-            DrawingView.DataContext = ViewModel;
-            DrawingView.Name = IDrawingViewType.Name;
+            drawingView.DataContext = ViewModel;
+            drawingView.Name = IDrawingViewType.Name;
         }
 
         #region IModule Membres

@@ -49,14 +49,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial
         public new void Initialize()
         {
             base.Initialize();
-            // The drawing view is registered as a container-controlled singleton. Each read of
-            // DrawingView then returns the same instance, so the DataContext and Name set on the
-            // two separate reads below land on one object.
+            // The drawing view is registered as a container-controlled singleton, so the view
+            // resolved here is the one that DrawingView returns later.
             Container.RegisterType(IDrawingViewType, DrawingViewType,
                                    new ContainerControlledLifetimeManager());
+            var drawingView = (FrameworkElement)Container.Resolve(IDrawingViewType);
 
-            DrawingView.DataContext = ViewModel;
-            DrawingView.Name = IDrawingViewType.Name;
+            drawingView.DataContext = ViewModel;
+            drawingView.Name = IDrawingViewType.Name;
         }
 
         public override void InitializeModule()

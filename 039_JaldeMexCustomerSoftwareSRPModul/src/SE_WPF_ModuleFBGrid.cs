@@ -236,6 +236,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
             DataGridCollectionView currentView = DoShowEntries ? XceedEntriesCollectionView : XceedResultsCollectionView;
 
             using (currentView.DeferRefresh()) {
+                if (currentView.Count == 0)
+                    return false;
                 int currentIndex = currentView.IndexOf(currentItem);
                 object nextItem;
                 // On the last row the same item is selected again, so moving past the end stays
@@ -487,12 +489,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
         }
 
         /// <summary>
-        /// InitGridData runs before Component is set, so the name cell's DataSource is captured as
-        /// null at that point.
+        /// Component is set before InitGridData runs, so the name cell's DataSource is the
+        /// component.
         /// </summary>
         public GridPropertiesData(NetworkItem component, Guid componentGuid) {
-            InitGridData();
             Component = component;
+            InitGridData();
             ComponentGuid = componentGuid;
         }
 
@@ -507,8 +509,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleFBGrid.View.Data
         private void InitGridData() {
             ComponentProperties = new ObservableCollection<ElectricalPropertyData>();
            
-            // Built while Component is still unset, so its DataSource is whatever Component held,
-            // null from both constructors.
+            // Built from the current Component, so its DataSource is whatever Component holds,
+            // null from the parameterless constructor.
             ElectricalPropertyData elecProperty = new ElectricalPropertyData();
             elecProperty.DataSource = Component;
             elecProperty.PropertyCellType = ElectricalPropertyCellType.TextBoxComponentName;

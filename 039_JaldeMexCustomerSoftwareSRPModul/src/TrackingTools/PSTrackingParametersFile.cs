@@ -97,11 +97,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.TrackingTools
                 try
                 {
                     XmlSerializer deSerializer = new XmlSerializer(typeof(PSTrackingParametersFile));
-                    TextReader reader = new StreamReader(fileName);
-                    // Exceptions not caught below propagate, and the reader is only closed when
-                    // deserialisation succeeds.
-                    spTrackingParametersFile = (PSTrackingParametersFile)deSerializer.Deserialize(reader);
-                    reader.Close();
+                    using (TextReader reader = new StreamReader(fileName))
+                    {
+                        // Exceptions not caught below propagate; the reader is closed in either case.
+                        spTrackingParametersFile = (PSTrackingParametersFile)deSerializer.Deserialize(reader);
+                        reader.Close();
+                    }
                 }
                 catch (ArgumentException )
                 {
@@ -212,9 +213,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.TrackingTools
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(PSTrackingParametersFile));
-                TextWriter writer = new StreamWriter(regFileName);
-                serializer.Serialize(writer, this);
-                writer.Close();
+                using (TextWriter writer = new StreamWriter(regFileName))
+                {
+                    serializer.Serialize(writer, this);
+                    writer.Close();
+                }
             }
             catch (UnauthorizedAccessException )
             {

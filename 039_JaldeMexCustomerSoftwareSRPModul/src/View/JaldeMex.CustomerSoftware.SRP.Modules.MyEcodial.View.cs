@@ -568,10 +568,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                         {
                             dico["cName"] = company.Name;
                             dico["cWebsite"] = company.Website == null ? string.Empty : company.Website.Uri;
-                            if (company.AddressCollection != null && company.AddressCollection.Count > 0)
+                            if (company.AddressCollection != null && company.AddressCollection.Count > 0 && company.AddressCollection.ContainsKey("WORK"))
                             {
-                                // Any address present is assumed to include a "WORK" entry. No key
-                                // check is made, unlike for phones.
+                                // The address fields are filled only when a "WORK" entry exists,
+                                // as for phones.
                                 dico["cStreet"] = company.AddressCollection["WORK"].Street;
                                 dico["cCity"] = company.AddressCollection["WORK"].Locality;
                                 dico["cZipcode"] = company.AddressCollection["WORK"].ZipCode;
@@ -657,11 +657,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 ShowMessage(exception.Message);
 
                 // The window is closed only if it was opened. If the failure came before the
-                // window was created, the adorner stays and the view stays disabled.
+                // window was created, the adorner is removed and the view is enabled here.
                 if (_exportWindow != null)
                 {
                     mainAdornerLayer.Remove(dailogAdorner);
                     _exportWindow.Close();
+                }
+                else
+                {
+                    mainAdornerLayer.Remove(dailogAdorner);
+                    GuiController.DisableView(false);
                 }
 
                 WPFHelpers.StopWaitCursor();

@@ -108,6 +108,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     if(ReportItemModel.Status != ReportGenerationStatus.Finished)
                     {
                         ReportItemModel.Status = ReportGenerationStatus.NotSelected;
+                        ReportItemModel.IsChecked = false;
                         OnPropertyChanged("Status");
                     }                   
                     

@@ -152,8 +152,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 var component = (ElectricalNetworkComponent)((LocalizedMessageData)obj).Component;
 
                 var nodeGuid = component.ElectricalComponent.Id;
-                // Both branches pass the id as the component guid, with Guid.Empty for the
-                // switchboard.
+                // A network component passes its id as the component guid, with Guid.Empty for
+                // the switchboard.
                 PublishSelectedElement(nodeGuid, Guid.Empty);
             }
             else
@@ -163,7 +163,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     var switchBoard = (NetLVSwitchboard)((LocalizedMessageData)obj).Component;
 
                     var nodeGuid = switchBoard.Id;
-                    PublishSelectedElement(nodeGuid, Guid.Empty);
+                    PublishSelectedElement(Guid.Empty, nodeGuid);
                 }
             }
         }
@@ -203,10 +203,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         [SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "AllocationTypeIndex class could not be disposable")]
         private void ErrorMessages_CollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
-            var componentName = SeLocExtension.GetStringFromKey("Alarme_DefaultComponentName", SE_WPF_ModuleCalculAlarmeView.CalculAlarmeViewResourceManager);
-            var solutionName = SeLocExtension.GetStringFromKey("Alarme_DefaultSolutionName", SE_WPF_ModuleCalculAlarmeView.CalculAlarmeViewResourceManager);
-            NetworkItem foundComponent = null;
-
             // On Reset both lists are emptied. Reset carries no NewItems, so the method returns
             // below without reapplying the filter.
             if (args.Action == NotifyCollectionChangedAction.Reset)
@@ -220,11 +216,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 return;
             }
 
-            // foundComponent, componentName and solutionName are declared outside this loop, so a
-            // value found for one message stays in place for every later message of the same
-            // change notification unless a later lookup overwrites it.
+            // foundComponent, componentName and solutionName are declared inside this loop, so
+            // each message starts from the defaults.
             foreach (LocalizedMessage localizedMessage in args.NewItems)
             {
+                var componentName = SeLocExtension.GetStringFromKey("Alarme_DefaultComponentName", SE_WPF_ModuleCalculAlarmeView.CalculAlarmeViewResourceManager);
+                var solutionName = SeLocExtension.GetStringFromKey("Alarme_DefaultSolutionName", SE_WPF_ModuleCalculAlarmeView.CalculAlarmeViewResourceManager);
+                NetworkItem foundComponent = null;
                 LocalizedMessageData errorMessageData = null;
 
                 // A message with an empty component id keeps the localized default component and

@@ -40,7 +40,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View {
         }
 
         /// <summary>
-        /// Runs on every Loaded, so reloading the view subscribes the handlers again; DataContext
+        /// Runs on every Loaded; handlers are detached before being attached so a reload does not add duplicates. DataContext
         /// must already be the presenter or the cast throws.
         /// </summary>
         void SE_WPF_ModuleCalculAlarmeView_Loaded(object sender, RoutedEventArgs args) {
@@ -48,8 +48,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View {
             CascadingWarning.IsChecked = EcodialUserSettings.Instance.Alarms.IsCascading;
 
             SE_WPF_ModuleCalculAlarmePresenter presenter = (SE_WPF_ModuleCalculAlarmePresenter)DataContext;
+            presenter.ClosingEvent -= SE_WPF_ModuleCalculAlarmeView_ClosingEvent;
             presenter.ClosingEvent += SE_WPF_ModuleCalculAlarmeView_ClosingEvent;
 
+            ((SE_WPF_ModuleCalculAlarmePresenter)DataContext).ErrorMessageDatas.CollectionChanged -= ErrorMessageDatas_CollectionChanged;
             ((SE_WPF_ModuleCalculAlarmePresenter)DataContext).ErrorMessageDatas.CollectionChanged += ErrorMessageDatas_CollectionChanged;
 
             // Layout is restored last, after the toggles and event handlers are in place.

@@ -128,9 +128,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 		private void ClearManualOrAlternateChoiceWizardExecuted(object sender, ExecutedRoutedEventArgs re)
 		{
 			ElectricalPropertyData electricalPropertyData = (ElectricalPropertyData)re.Parameter;
-			// Unlike the RCD handler, this cast throws when Component is another NetworkItem type.
+			// As in the RCD handler, any other NetworkItem type becomes null here.
 			// A null Component passes the cast and is skipped by the check below.
-			ElectricalNetworkComponent component = (ElectricalNetworkComponent)electricalPropertyData.Component;
+			ElectricalNetworkComponent component = electricalPropertyData.Component as ElectricalNetworkComponent;
 			if (component != null)
 			{
 				CommonCmdActions.ClearManualOrAlternateChoiceWizardAction(component, false);

@@ -91,9 +91,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         private void ClearManualOrAlternateChoiceWizardExecuted(Object sender, ExecutedRoutedEventArgs re)
         {
             var data = (TreePropertiesData)re.Parameter;
-            // Unlike the RCD handler, this is a direct cast, so a non-network component throws;
-            // only a null component is skipped.
-            var component = (ElectricalNetworkComponent)data.Component;
+            // As in the RCD handler, a component that is not an ElectricalNetworkComponent is
+            // ignored.
+            var component = data.Component as ElectricalNetworkComponent;
             if (component != null)
             {
                 CommonCommandActions.ClearManualOrAlternateChoiceWizardAction(component, false);

@@ -24,6 +24,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging; 
@@ -181,9 +182,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         {
             if (e.SubViewType == SubViewType.PropertyGrid)
             {
-                // Subscribing again each time the grid is shown relies on the event tolerating a
-                // repeated subscription of the same handler, since the opposite branch is the only
-                // place that unsubscribes.
+                // Any existing subscription is removed first so that showing the grid again keeps
+                // a single subscription of the handler.
+                this.UnsubscribeToEvent();
                 this.SubscribeToEvent();
                 if (lastShematicSelectionArgs!=null)
                 {
@@ -767,6 +768,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
         #endregion
 
         #region Additional methods
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private static ThumbnailData ComponentToBrush(ElectricalComponent component)
         {
             System.Drawing.Image drawing = GuiController.GetComponentImage(component);
@@ -786,7 +791,16 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             var bitmap = new System.Drawing.Bitmap(drawing);
             // The GDI bitmap is copied into a WPF BitmapSource so it can be drawn through a
             // DrawingBrush at the bitmap's own pixel size.
-            BitmapSource bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            BitmapSource bitmapSource;
+            try
+            {
+                bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
             Rect imageSize = new Rect(new Size(bitmap.Width, bitmap.Height));
             var image = new ImageDrawing(bitmapSource, imageSize);
             DrawingBrush drawBr = new DrawingBrush(image);
@@ -798,6 +812,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 ThumbHeight = bitmap.Height,
                 ComponentGuid = component.Id
             };
+            bitmap.Dispose();
 
             return thumbData;
         }

@@ -611,6 +611,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     // The RCD context is handled separately below.
                     protectionViewContext.ResetContext(stateOfCurveDecoratorVisibility);
                     cableViewContext.ResetContext(stateOfCurveDecoratorVisibility);
+                    if (currentLoadedProtectionCouple != null)
+                    {
+                        currentLoadedProtectionCouple.ProtectionCoupleChanged -= new EventHandler<EventArgs>(protectionCouple_ProtectionCoupleChanged);
+                        currentLoadedProtectionCouple = null;
+                    }
                 }
                 RcdCouple rcdCouple = Session.CurrentKernelProject.NetworkSelectivityController.GetRcdCouple(Session.CurrentShematic.CurrentExploitationMode, Session.GuiController.ClonedSelectedComponents[0]);
                 if (rcdCouple != null)
@@ -763,6 +768,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     loadProtectionCoupleSecondWiring(secondProtectionCouple);
                 }
             }
+            if (Session.GuiController.ClonedSelectedComponents.Count >= 1)
+            {
+                RcdCouple rcdCouple = Session.CurrentKernelProject.NetworkSelectivityController.GetRcdCouple(Session.CurrentShematic.CurrentExploitationMode, Session.GuiController.ClonedSelectedComponents[0]);
+                if (rcdCouple != null)
+                {
+                    loadRcdCouple(rcdCouple);
+                }
+            }
         }
 
         RcdCouple currentLoadedRcdCouple;
@@ -838,17 +851,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             protectionViewContext.MaxX = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMaxX);
             protectionViewContext.MinY = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMinY);
             // Math.Pow returns infinity when the exponent is too large. In that case MinY is set
-            // from MaxY + 1 instead, which puts MinY ten times above MaxY.
+            // from MaxY - 1 instead, which puts MinY one decade below MaxY.
             if(double.IsInfinity(protectionViewContext.MinY))
-                protectionViewContext.MinY = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMaxY + 1);
+                protectionViewContext.MinY = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMaxY - 1);
 
             protectionViewContext.MaxY = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMaxY);
 
-            // The cable view uses the same X and Y range as the protection view, but it has no
-            // infinity guard on MinY.
+            // The cable view uses the same X and Y range as the protection view, MinY with the
+            // same infinity guard.
             cableViewContext.MinX = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMinX);
             cableViewContext.MaxX = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMaxX);
-            cableViewContext.MinY = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMinY);
+            cableViewContext.MinY = protectionViewContext.MinY;
             cableViewContext.MaxY = Math.Pow(10, protectionCouple.CoupleSquaredLogGeometryLimits.NoInfinityMaxY);
 
 
@@ -928,11 +941,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 }
                 // For an MV relay, one extra low point is added at the X of the first high point,
                 // raised to MaxY. This closes the back of the curve with a vertical edge. The
-                // point is added to the shared couple, so every reload adds it again.
+                // point is added to the shared couple only if it is not already there.
                 if (protectionCouple.UpStreamMVRelayProtectionFunctionSettings != null && protectionCouple.UpstreamHightPoints.Count > 0)
                 {
                     Point mvProtectionBackCurveVerticalEndPoint = new Point(protectionCouple.UpstreamHightPoints[0].X, protectionViewContext.MaxY);
-                    protectionCouple.UpstreamLowPoints.Add(mvProtectionBackCurveVerticalEndPoint);
+                    if (!protectionCouple.UpstreamLowPoints.Contains(mvProtectionBackCurveVerticalEndPoint))
+                        protectionCouple.UpstreamLowPoints.Add(mvProtectionBackCurveVerticalEndPoint);
                 }
                 protectionViewContext.Title += "\r";
                 protectionViewContext.Title += protectionCouple.UpStreamProtection.DesignElectricalNetworkComponent.Name.DisplayedValue + " : " + upStreamProtectionExportLabel;
@@ -1271,8 +1285,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             var minXAxis = 3d;
             double maxXAxis = -1;
             // The If and If2min markers and axis widening come from the protection couple that was
-            // loaded last. If no protection couple was ever loaded, neither the markers nor the
-            // extra range are added.
+            // loaded last. If no protection couple is loaded, neither the markers nor the extra
+            // range on the right are added.
             if (currentLoadedProtectionCouple != null)
             {
                 if (currentLoadedProtectionCouple.IfShortCircuit > 0)
@@ -1288,12 +1302,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     rcdViewContext.AddDecoratorCurve(new VerticalDecoratorCurve(currentLoadedProtectionCouple.If2minShortCircuit, Colors.Green, Resources.SE_WPF_ModuleProtectionCurveViewResource.CurveModule_Protection_If2min), stateOfCurveDecoratorVisibility);
                     minXAxis = Math.Max(minXAxis, Math.Floor(Math.Log10(currentLoadedProtectionCouple.If2minShortCircuit) + 1));
                 }
-
-                // maxXAxis starts at -1 and only ever goes lower through Math.Min, so the RCD
-                // axis's left edge is at most 10^-1. Example: a downstream left-top X of 0.03
-                // gives Floor(Log10(0.03)) = -2, so MinX becomes 10^-2 = 0.01.
-                maxXAxis = Math.Min(maxXAxis, Math.Floor(Math.Log10(currentLoadedRcdCouple.DownStreamRcdCurveLeftTop.X)));
             }
+
+            // maxXAxis starts at -1 and only ever goes lower through Math.Min, so the RCD
+            // axis's left edge is at most 10^-1. Example: a downstream left-top X of 0.03
+            // gives Floor(Log10(0.03)) = -2, so MinX becomes 10^-2 = 0.01.
+            maxXAxis = Math.Min(maxXAxis, Math.Floor(Math.Log10(currentLoadedRcdCouple.DownStreamRcdCurveLeftTop.X)));
 
             // The top of each RCD curve is forced to Y = 10000, which is above the fixed MaxY of
             // 10^3. The vertical leg therefore always runs off the top of the plot. The new point

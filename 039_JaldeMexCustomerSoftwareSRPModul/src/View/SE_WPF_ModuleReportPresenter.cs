@@ -341,6 +341,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             {
                 canBeGenerated = value;
                 OnPropertyChanged("CanBeGenerated");
+                GenerateReportCommandDelegate.RaiseCanExecuteChanged();
             }
         }
 

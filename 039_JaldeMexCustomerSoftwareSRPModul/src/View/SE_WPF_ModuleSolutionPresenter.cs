@@ -24,7 +24,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
     {        
         private Stream reportStream;
         private object selectedCircuit = null;
-        private Visibility showTextControl;
+        private Visibility showTextControl = Visibility.Hidden;
         private Visibility hideTextControl;
 
         public Stream ReportStream

@@ -84,9 +84,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 textControl.Text = "";
                 return;
             }
-            // GetBuffer returns the whole underlying array, which may be longer than the written
-            // length, so any trailing unused bytes are passed too.
-            textControl.Load(report.GetBuffer(), TXTextControl.BinaryStreamType.InternalUnicodeFormat);
+            // ToArray copies only the written length of the stream, without unused capacity.
+            textControl.Load(report.ToArray(), TXTextControl.BinaryStreamType.InternalUnicodeFormat);
         }
 
         void textControl_MouseLeave(object sender, EventArgs e)

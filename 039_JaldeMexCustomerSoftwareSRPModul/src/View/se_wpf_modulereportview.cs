@@ -129,9 +129,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             }
             try
             {
-                // GetBuffer returns the whole internal buffer, which may be longer than the
-                // written data.
-                textControl.Load(report.GetBuffer(), BinaryStreamType.MSWord);
+                // ToArray copies only the written data, not the whole internal buffer, which may
+                // be longer.
+                textControl.Load(report.ToArray(), BinaryStreamType.MSWord);
             }
             catch (Exception)
             {

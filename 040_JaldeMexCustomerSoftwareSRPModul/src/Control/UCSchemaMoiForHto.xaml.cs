@@ -36,10 +36,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Schema.Control
             viewbox.Child = contentToSave;
 
             // Measure and arrange the control to update its size and layout
-            viewbox.Measure(new System.Windows.Size(200, 200));
+            viewbox.Measure(new System.Windows.Size(200 * 96.0 / 150, 200 * 96.0 / 150));
             // Measure and Arrange must run before Render; an element that has not been arranged
             // renders nothing.
-            viewbox.Arrange(new Rect(0, 0, 200, 200));
+            viewbox.Arrange(new Rect(0, 0, 200 * 96.0 / 150, 200 * 96.0 / 150));
             viewbox.Dispatcher.Invoke(() => viewbox.UpdateLayout());
 
             // Create a RenderTargetBitmap from the Viewbox

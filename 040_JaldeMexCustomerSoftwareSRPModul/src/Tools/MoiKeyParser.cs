@@ -192,8 +192,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Schema.Tools
             }
             #endregion
 
-            //If only one distinct result is found, it's the good one.
-            if (moiKeyList.Distinct().Count() == 1)
+            //The first result found, in priority order, is the good one.
+            if (moiKeyList.Count > 0)
             {
                 returnValue = moiKeyList[0];
             }

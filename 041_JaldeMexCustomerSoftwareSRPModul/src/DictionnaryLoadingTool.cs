@@ -31,11 +31,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Tools
         {
             get
             {
-                // The list is loaded only once; changing the regulation area later does not reload
-                // it.
+                // The list is loaded once and reloaded after ClearDictionnaries resets it.
                 if (backgroundExceptionList == null)
                 {
-                    backgroundExceptionList = new List<string>();
                     var fi = ParameterFilesManager.GetLocalizedHMIFile("BackgroundExceptions.xml");
                     XDocument xmlTree = XDocument.Load(fi.FullName);
 
@@ -56,12 +54,13 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Tools
             {
                 if (cableDico == null)
                 {
-                    cableDico = new ResourceDictionary();
+                    var dico = new ResourceDictionary();
 
                     // GetLocalizedHMIFile throws FileNotFoundException when the file is absent for
-                    // the current regulation area. The field is already non-null by then, so a
-                    // later call returns the empty dictionary instead of retrying.
-                    cableDico.Source = new System.Uri(ParameterFilesManager.GetLocalizedHMIFile("SE_WPF_MethodOfInstallationSchema_Cable_Dictionnary.xaml").FullName, System.UriKind.RelativeOrAbsolute);
+                    // the current regulation area. The field is assigned only after loading
+                    // succeeds, so a later call tries again.
+                    dico.Source = new System.Uri(ParameterFilesManager.GetLocalizedHMIFile("SE_WPF_MethodOfInstallationSchema_Cable_Dictionnary.xaml").FullName, System.UriKind.RelativeOrAbsolute);
+                    cableDico = dico;
                     // Inside a running application the dictionary goes into application resources
                     // so keys resolve globally; otherwise, as in tests or tools, it is kept in
                     // moiDico.
@@ -84,9 +83,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Tools
             {
                 if (conduitDico == null)
                 {
-                    conduitDico = new ResourceDictionary();
+                    var dico = new ResourceDictionary();
 
-                    conduitDico.Source = new System.Uri(ParameterFilesManager.GetLocalizedHMIFile("SE_WPF_MethodOfInstallationSchema_Lead_Dictionnary.xaml").FullName, System.UriKind.RelativeOrAbsolute);
+                    dico.Source = new System.Uri(ParameterFilesManager.GetLocalizedHMIFile("SE_WPF_MethodOfInstallationSchema_Lead_Dictionnary.xaml").FullName, System.UriKind.RelativeOrAbsolute);
+                    conduitDico = dico;
                     if (Application.Current != null)
                     {
                         Application.Current.Resources.MergedDictionaries.Add(conduitDico);
@@ -106,8 +106,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Tools
             {
                 if (backgroundDico == null)
                 {
-                    backgroundDico = new ResourceDictionary();
-                    backgroundDico.Source = new System.Uri(ParameterFilesManager.GetLocalizedHMIFile("SE_WPF_MethodOfInstallationSchema_Situation_Dictionnary.xaml").FullName, System.UriKind.RelativeOrAbsolute);
+                    var dico = new ResourceDictionary();
+                    dico.Source = new System.Uri(ParameterFilesManager.GetLocalizedHMIFile("SE_WPF_MethodOfInstallationSchema_Situation_Dictionnary.xaml").FullName, System.UriKind.RelativeOrAbsolute);
+                    backgroundDico = dico;
                     if (Application.Current != null)
                     {
                         Application.Current.Resources.MergedDictionaries.Add(backgroundDico);
@@ -159,6 +160,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Tools
             cableDico = null;
             conduitDico = null;
             backgroundDico = null;
+            backgroundExceptionList = null;
         }
 
         #endregion Publics methods

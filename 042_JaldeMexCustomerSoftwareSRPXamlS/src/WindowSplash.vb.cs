@@ -207,6 +207,10 @@ namespace JaldeMex.CustomerSoftware.SRP.XamlSplashScreen
                 {
                     this._stateTimer.Dispose();
                 }
+                if (_instance == this)
+                {
+                    _instance = null;
+                }
             }
         }
 
@@ -355,6 +359,7 @@ namespace JaldeMex.CustomerSoftware.SRP.XamlSplashScreen
                     story.Begin(this._winSplash);
                 }
             }));
+            ((WaitHandle)stateInfo).Close();
         }
         
         ///<Remarks>if we apply the intro animation, we don't see the parent window at the end, so we directly close the window at the end</Remarks>
@@ -363,6 +368,7 @@ namespace JaldeMex.CustomerSoftware.SRP.XamlSplashScreen
             this._winSplash.Close();
             // Maximizes the parent only after the splash has closed.
             this._winSplash.ParentWindow_Show();
+            this._winSplash.Dispose();
         }
     }
     #endregion

@@ -113,12 +113,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <param name="label">Label of the text</param>
         public void SetLabel(string label)
         {
-            // The label is ignored when the text has no label. Setting the label does not mark the
-            // text as changed, so call SetValue or change the visibility afterwards, or the cached
-            // line stays stale.
-            if (HasLabel)
+            // The label is ignored when the text has no label. Changing the label marks the text
+            // and the parent as changed, so the cached line is rebuilt.
+            if (HasLabel && textAnnotationLabel != label)
             {
                 textAnnotationLabel = label;
+                textHasChanged = true;
+                parent.TextHasChanged = true;
             }
         }
 

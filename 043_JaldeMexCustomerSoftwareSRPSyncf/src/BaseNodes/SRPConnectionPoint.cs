@@ -186,9 +186,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// </summary>
         public override string ToString()
         {
-            // This throws if customName is null, which happens for instances restored by the
-            // serialization constructor.
-            return customName.ToString() + " of ID : " + businessIdentifier.ToString();
+            // customName is null for instances restored by the serialization constructor, and
+            // then shows as empty.
+            return customName + " of ID : " + businessIdentifier.ToString();
         }
 
         protected override void Render(Graphics gfx)

@@ -825,6 +825,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                             // applied.
                             if( !tmpPath.GetBounds().Size.IsEmpty )
                             {
+                                if( matrix != null )
+                                    matrix.Dispose();
                                 matrix = GetTransformations( node );
                                 if( matrix != null )
                                 {
@@ -835,7 +837,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                         }
                     }
                     // Only the last matrix is disposed here; matrices fetched for earlier children
-                    // are replaced without being disposed.
+                    // are disposed before being replaced.
                     if( matrix != null )
                     {
                         matrix.Dispose();

@@ -118,6 +118,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 		protected SRPGroupBase(SerializationInfo info, StreamingContext context) : base( info, context )
 		{
             m_bInitialize = true;
+            m_bCanUngroup = true;
             // Entries are matched by name so a stream without "CanUngroup" still loads and keeps
             // the constructor's value; the children are reparented later in OnDeserialized.
             foreach ( SerializationEntry entry in info )
@@ -203,6 +204,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 								continue;
 
 							// Applying transformations to take into account the children's rotation
+							if ( mtxGraphics != null )
+								mtxGraphics.Dispose();
 							mtxGraphics = SRPGroupBase.GetTransformations(node);
 							if ( mtxGraphics != null )
 								gfxpath.Transform ( mtxGraphics );
@@ -210,8 +213,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 							gfxPathClone.AddPath ( gfxpath, false );						
 						}
 
-						// Only the matrix of the last child with a transform is disposed here;
-						// matrices built for earlier children are replaced without disposal.
+						// The matrix of the last child with a transform is disposed here;
+						// matrices built for earlier children are disposed before being replaced.
 						if ( mtxGraphics != null )
 						{
 							mtxGraphics.Dispose();
@@ -532,13 +535,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 						ecItem.Port =epContainer.HeadEndPoint.Port;
 
 						EndPointCollection epList = new EndPointCollection();
-						epList.Add(epContainer.HeadEndPoint);
+						epList.AddRange(ecItem.Port.Connections);
 						ecItem.EndPoints = epList;
 						
 						savedConnectionsList.Add(ecItem);
 
-						// The whole port is disconnected, including endpoints other than the one
-						// saved, so only the saved endpoint is restored.
+						// The whole port is disconnected, so every endpoint on it is saved
+						// and restored.
 						ecItem.Port.DisconnectAll();
 					}
 					if(epContainer.TailEndPoint.Port!=null)
@@ -547,7 +550,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 						ecItem.Port = epContainer.TailEndPoint.Port;
 
 						EndPointCollection epList = new EndPointCollection();
-						epList.Add(epContainer.TailEndPoint);
+						epList.AddRange(ecItem.Port.Connections);
 						ecItem.EndPoints = epList;
 						
 						savedConnectionsList.Add(ecItem);
@@ -1118,15 +1121,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 		public bool CanAppendChild ( ICompositeNode parent, Node nodeAppending )
 		{
 			// The search recurses into nested groups, so a node already anywhere in the tree is
-			// refused; a nested group's result is overwritten by later siblings unless the node is
-			// found directly.
+			// refused; the search stops as soon as the node is found at any depth.
 			bool bCanAppend = true;
 			for ( int i = 0; i < parent.ChildCount; ++ i )
 			{
 				Node child = parent.GetChild ( i );
 				ICompositeNode nodeGroup = child as ICompositeNode;
 				if ( nodeGroup != null )
+				{
 					bCanAppend = CanAppendChild ( nodeGroup, nodeAppending );
+					if ( !bCanAppend )
+						break;
+				}
 				else if ( child.Equals ( nodeAppending ) )
 				{
 					bCanAppend = false;
@@ -1383,9 +1389,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 			int nCurIndex = -1;
 			int nNoOfNodes = Nodes.Count;
 			ZOrderUpdate eChange = ZOrderUpdate.SendToBack;
-			int nIndex=nNoOfNodes-1;
-			// This condition is always true; the event reports the last index as the new z-order
-			// even though the node moves to index 0.
+			int nIndex=0;
+			// This condition is always true; the event reports index 0, where the node moves, as
+			// the new z-order.
 			if((nNoOfNodes >= nIndex) && OnZOrderChanging( node, eChange, nIndex ))
 			{
 				lock ( Nodes )

@@ -33,6 +33,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         public SRPNotificationBar(SRPNotificationBar source)
             : base(source)
         {
+            this.vertical = source.vertical;
+            this.componentIdentifier = source.componentIdentifier;
             // The base copy has already cloned the children, so items are mapped to the clones by
             // name; item names must be unique within the bar or the wrong clone is mapped.
             foreach (KeyValuePair<int, SRPNotificationBarItem> kvp in source.notificationBarItems)
@@ -118,9 +120,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                 if (vertical)
                 {
                     // Vertical: placed under the previous slot, with a 2-pixel gap; an item 16
-                    // high at y=2 puts the next at y=20. This throws KeyNotFoundException when
-                    // slot index - 1 is empty and another item exists.
-                    if (notificationBarItems.Count > 1 && index > 0)
+                    // high at y=2 puts the next at y=20. When slot index - 1 is empty the default
+                    // spot is kept.
+                    if (notificationBarItems.Count > 1 && index > 0 && notificationBarItems.ContainsKey(index - 1))
                     {
                         RectangleF p = notificationBarItems[index - 1].BoundingRectangle;
                         pinPoint = new PointF(p.Left, notificationBarItems[index - 1].BoundingRectangle.Bottom + itemOffset);
@@ -130,7 +132,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                 {
                     // Horizontal: placed to the right of the previous slot, aligned to its top; an
                     // item 16 wide at x=2 puts the next at x=20.
-                    if (notificationBarItems.Count > 1 && index > 0)
+                    if (notificationBarItems.Count > 1 && index > 0 && notificationBarItems.ContainsKey(index - 1))
                     {
                         RectangleF p = notificationBarItems[index - 1].BoundingRectangle;
                         pinPoint = new PointF(p.Right + itemOffset, notificationBarItems[index - 1].BoundingRectangle.Top);

@@ -35,6 +35,17 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <param name="context">The streaming Context.</param>
         protected SRPNotificationBarItem(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "SRPNotificationBarItemType")
+                {
+                    this.notificationBarItemType = (SRPNotificationBarItemType)info.GetValue(entry.Name, typeof(SRPNotificationBarItemType));
+                }
+                else if (entry.Name == "SRPNotificationBarItemComponentIdentifier")
+                {
+                    this.componentIdentifier = (Guid)info.GetValue(entry.Name, typeof(Guid));
+                }
+            }
         }
 
         /// <summary>
@@ -43,9 +54,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <param name="source">The source.</param>
         public SRPNotificationBarItem(SRPNotificationBarItem source) : base(source) 
         { 
-            // The component identifier is not copied, so a clone starts with an empty Guid and the
-            // caller must set it again.
             this.notificationBarItemType = source.notificationBarItemType;
+            this.componentIdentifier = source.componentIdentifier;
         }
 
         /// <summary>
@@ -55,9 +65,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <param name="context">The context.</param>
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // Only the base state is written, so the notification bar item type and component
-            // identifier are not stored and come back as their defaults after deserialization.
+            // The base state is written along with the notification bar item type and component
+            // identifier.
             base.GetObjectData(info, context);
+            info.AddValue("SRPNotificationBarItemType", this.notificationBarItemType, typeof(SRPNotificationBarItemType));
+            info.AddValue("SRPNotificationBarItemComponentIdentifier", this.componentIdentifier, typeof(Guid));
         }
 
         /// <summary>

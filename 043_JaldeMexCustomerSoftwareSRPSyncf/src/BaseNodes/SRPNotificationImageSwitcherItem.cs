@@ -113,6 +113,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <param name="context">The streaming Context.</param>
         protected SRPNotificationImageSwitcherItem(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            this.iconStates = new Dictionary<string, BitmapNode>();
+            this.toolTipStates = new Dictionary<string, string>();
         }
 
         /// <summary>
@@ -144,7 +146,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             // The icon, tooltip and warning dictionaries are not serialized, so an item built by
-            // the serialization constructor has null dictionaries and ShowStateNode would throw.
+            // the serialization constructor starts with empty icon and tooltip dictionaries.
             base.GetObjectData(info, context);
         }
 
@@ -160,8 +162,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             }
 
             // The keys Automatic, Ok and Selectif, and unknown keys, leave every icon hidden and
-            // keep the previous tooltip text. A known key that is missing from toolTipStates
+            // clear the tooltip text. A known key that is missing from toolTipStates
             // throws KeyNotFoundException.
+            this.toolTipText = null;
             if (key != "Automatic" && key != "Ok" && key != "Selectif" && this.iconStates.ContainsKey(key))
             {
                 this.iconStates[key].Visible = true;

@@ -83,6 +83,26 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         protected SRPOrthogonalLink(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "srpIdInCircuit":
+                        this.idInCircuit = (int)entry.Value;
+                        break;
+                    case "srpIsHorizontal":
+                        this.isHorizontal = (bool)entry.Value;
+                        break;
+                    case "srpBusinessIdentifier":
+                        this.businessIdentifier = (Guid)entry.Value;
+                        break;
+                    case "srpIsReferenceLink":
+                        this.isReferenceLink = (bool)entry.Value;
+                        break;
+                    default:
+                        break;
+                }
+            }
         }
 
         /// <summary>
@@ -145,9 +165,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <param name="context">The context.</param>
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // Nothing SRP-specific is written, so idInCircuit, isHorizontal, the business
-            // identifier and the reference flag do not round-trip through serialization.
+            // idInCircuit, isHorizontal, the business identifier and the reference flag are
+            // written alongside the base data.
             base.GetObjectData(info, context);
+            info.AddValue("srpIdInCircuit", this.idInCircuit);
+            info.AddValue("srpIsHorizontal", this.isHorizontal);
+            info.AddValue("srpBusinessIdentifier", this.businessIdentifier);
+            info.AddValue("srpIsReferenceLink", this.isReferenceLink);
         }
 
         /// <summary>
@@ -323,7 +347,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
 
                             return pathPoints;
                         }
-                        else if (startPoint.X < endPoint.X && startPoint.Y > endPoint.Y)
+                        else if (startPoint.X > endPoint.X && startPoint.Y < endPoint.Y)
                         {
                             pathPoints = new PointF[4];
                             pathPoints[0] = endPoint;
@@ -485,7 +509,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         {
             get
             {
-                return getSrpConnectionPointFromType(ConnectionPointType.Incoming);
+                return getSrpConnectionPointFromType(ConnectionPointType.Incoming) ?? getSrpConnectionPointFromType(ConnectionPointType.Inout);
             }
         }
 

@@ -187,6 +187,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                 Size = rectanglePathBounds.Size;
                 // The hit-test region cache is replaced directly so that hit tests use the new
                 // bounds.
+                if (m_rgnCache != null)
+                {
+                    foreach (Region oldRegion in m_rgnCache)
+                    {
+                        if (oldRegion != null)
+                            oldRegion.Dispose();
+                    }
+                }
                 m_rgnCache = new Region[] { new Region(rectanglePathBounds) };
                 if (roundRectanglePathCache != null)
                 {

@@ -105,6 +105,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
       protected SRPRoundRect(SerializationInfo info, StreamingContext context)
          : base(info, context)
       {
+         // The pen and brush are not saved, so they are taken again from the shared objects of
+         // the style creator, chosen by the restored name.
+         if (Name == "annotationBackground")
+         {
+            pen = SRPStyleCreator.SrpAnnotationBackgroundBorderPen;
+            brush = SRPStyleCreator.SrpAnnotationBackGroundBrush;
+         }
+         else
+         {
+            pen = SRPStyleCreator.SrpTextLineAnnotationBackgroundBorderPen;
+            brush = SRPStyleCreator.SrpTextLineAnnotationBackGroundBrush;
+         }
       }
       #endregion
       #region Overridings

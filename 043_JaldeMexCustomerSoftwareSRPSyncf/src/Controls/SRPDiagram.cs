@@ -422,8 +422,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
             // value set through ZoomWheelIncrementStep before.
             m_zoomWheelIncrementStep = 10;
             this.View.Magnification = DefaultMagnification;
-            // These tool events are static, so every diagram laid out subscribes, and each one
-            // re-raises them.
+            // These tool events are static, so the diagram drops its earlier subscriptions before
+            // subscribing again, and Dispose drops them.
+            this.unsubscribeToolEvents();
             SRPMoveTool.ConnectionAsking += new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_OnAskConnection);
             SRPMoveTool.ReconnectionAsking += new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_ReconnectionAsking);
             SRPMoveTool.Connecting += new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_Connecting);
@@ -434,6 +435,36 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
             SRPSelectTool.SelectingNode += new EventHandler<SelectingEventArgs>(this.SRPSelectTool_SelectingNode);
             SRPResizeTool.ResizingNode += new EventHandler<ResizingEventArgs>(this.SRPResizeTool_ResizingNode);
             SRPSelectTool.ToolTipShow += new EventHandler<ToolTipToolEventArgs>(this.SRPSelectTool_ToolTipShow);
+        }
+
+        /// <summary>
+        /// Detaches this diagram from the static tool events.
+        /// </summary>
+        private void unsubscribeToolEvents()
+        {
+            SRPMoveTool.ConnectionAsking -= new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_OnAskConnection);
+            SRPMoveTool.ReconnectionAsking -= new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_ReconnectionAsking);
+            SRPMoveTool.Connecting -= new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_Connecting);
+            SRPMoveTool.Reconnecting -= new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_Reconnecting);
+            SRPMoveTool.Disconnecting -= new EventHandler<AskConnectionEventArgs>(this.SRPMoveTool_Disconnecting);
+            SRPMoveTool.NodeMoving -= new EventHandler<MovingEventArgs>(this.SRPMoveTool_OnNodeMoving);
+            SRPMoveTool.SelectingNode -= new EventHandler<SelectingEventArgs>(this.SRPSelectTool_SelectingNode);
+            SRPSelectTool.SelectingNode -= new EventHandler<SelectingEventArgs>(this.SRPSelectTool_SelectingNode);
+            SRPResizeTool.ResizingNode -= new EventHandler<ResizingEventArgs>(this.SRPResizeTool_ResizingNode);
+            SRPSelectTool.ToolTipShow -= new EventHandler<ToolTipToolEventArgs>(this.SRPSelectTool_ToolTipShow);
+        }
+
+        /// <summary>
+        /// Releases the static tool event subscriptions.
+        /// </summary>
+        /// <param name="disposing">True when called from Dispose.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.unsubscribeToolEvents();
+            }
+            base.Dispose(disposing);
         }
 
         /// <summary>
@@ -458,7 +489,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
             //IF NOT DOING THAT THEN A SMALL EXCEPTION FROM TIME TO TIME
             if (this.View != null)
             {
-                if (this.Bounds.Contains(e.Location))
+                if (this.ClientRectangle.Contains(e.Location))
                 {
                     // Zooms by a fixed step per wheel notch, whatever the size of Delta; only its
                     // sign picks the direction.
@@ -608,7 +639,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                 case Keys.D:
                     if (e.Control)
                     {
-                        ExportDxf.ExportToDxf(this.singleLineDiagramData, "c:\\test.dxf");
+                        try
+                        {
+                            ExportDxf.ExportToDxf(this.singleLineDiagramData, "c:\\test.dxf");
+                        }
+                        catch (UnauthorizedAccessException)
+                        {
+                        }
                     }
                     break;
                 case Keys.S:
@@ -1495,9 +1532,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "All the events needs to be unregistered.")]
         private void unRegisterSingleLineDiagramData()
         {
-            // Detaches every handler that registerSingleLineDiagramData attached except the paste
-            // handler, then empties the model and both lookups. It does this even when no data was
-            // set.
+            // Detaches every handler that registerSingleLineDiagramData attached, then empties the
+            // model and both lookups. It does this even when no data was set.
             if (this.singleLineDiagramData != null)
             {
                 this.singleLineDiagramData.SingleLineDiagramDataComponentAdded -= new EventHandler<SingleLineDiagramDataComponentEventArg>(this.singleLineDiagramData_SingleLineDiagramDataComponentAdded);
@@ -1519,6 +1555,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                 this.singleLineDiagramData.SingleLineDiagramDataComponentSelectivityStateChanged -= new EventHandler<SingleLineDiagramDataComponentSelectivityStateChangedEventArg>(this.singleLineDiagramData_SingleLineDiagramDataComponentSelectivityStateChanged);
                 this.singleLineDiagramData.SingleLineDiagramDataComponentVisibilityChanged -= new EventHandler<SingleLineDiagramDataComponentVisibilityChangedEventArg>(this.singleLineDiagramData_SingleLineDiagramDataComponentVisibilityChanged);
                 this.singleLineDiagramData.SingleLineDiagramDataEditModeChanged -= new EventHandler<SingleLineDiagramDataEditModeChangedEventArg>(this.singleLineDiagramData_SingleLineDiagramDataEditModeChanged);
+                this.singleLineDiagramData.SingleLineDiagramDataComponentsPasted -= new EventHandler<SingleLineDiagramDataComponentsPastedEventArg>(singleLineDiagramData_SingleLineDiagramDataComponentsPasted);
 
 
             }
@@ -2257,7 +2294,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
                             srpAnnotationText.SetValue(businessComponent.ComponentAnnotation.Annotation(e.Annotation.ComponentAnnotationType).Value);
                         break;
                     case ComponentAnnotationChangedType.VisibilityChanged:
-                        if (schematicToSyncfusionAnnotationTypeMapping.ContainsKey(e.Annotation.ComponentAnnotationType))
+                        if (schematicToSyncfusionAnnotationTypeMapping.ContainsKey(e.Annotation.ComponentAnnotationType) && srpComponent.MainAnnotation != null)
                         {
                             srpComponent.MainAnnotation.ShowHideAnnotationType(schematicToSyncfusionAnnotationTypeMapping[e.Annotation.ComponentAnnotationType], businessComponent.ComponentAnnotation.Annotation(e.Annotation.ComponentAnnotationType).Visibility);
                         }
@@ -2947,11 +2984,19 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
             zoomTool.ZoomIncrement = (int)factor;
             if (factor > 0)
             {
-                zoomTool.ToolCursor = new Cursor(ToolsResources.ZoomPlus.GetHicon());
+                if (zoomPlusCursor == null)
+                {
+                    zoomPlusCursor = new Cursor(ToolsResources.ZoomPlus.GetHicon());
+                }
+                zoomTool.ToolCursor = zoomPlusCursor;
             }
             else
             {
-                zoomTool.ToolCursor = new Cursor(ToolsResources.ZoomMinus.GetHicon());
+                if (zoomMinusCursor == null)
+                {
+                    zoomMinusCursor = new Cursor(ToolsResources.ZoomMinus.GetHicon());
+                }
+                zoomTool.ToolCursor = zoomMinusCursor;
             }
 
             if (this.ActivateTool("ZoomTool"))
@@ -2985,6 +3030,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
         /// the default magnification parameter value
         /// </summary>
         private const float DefaultMagnification = 80f;
+
+        /// <summary>
+        /// Zoom cursors, created once and shared.
+        /// </summary>
+        private static Cursor zoomPlusCursor;
+        private static Cursor zoomMinusCursor;
         #endregion // zoom
 
         /// <summary>

@@ -67,6 +67,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             // source's item, so items are looked up again by name.
             this.actionBarItems = new SortedDictionary<int, SRPActionBarItem>();
             this.LineHitTestPadding = source.LineHitTestPadding;
+            this.vertical = source.vertical;
+            this.componentIdentifier = source.componentIdentifier;
 
             foreach (KeyValuePair<int, SRPActionBarItem> kvp in source.actionBarItems)
             {
@@ -100,6 +102,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             StreamingContext context)
             : base(info, context)
         {
+            actionBarItems = new SortedDictionary<int, SRPActionBarItem>();
         }
 
         /// <summary>
@@ -134,9 +137,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                 if (vertical)
                 {
                     // An item is laid out relative to index - 1 only; if that key was never
-                    // inserted, the indexer throws KeyNotFoundException, and index 0 always goes
-                    // to the origin.
-                    if (this.actionBarItems.Count > 1 && index > 0)
+                    // inserted, or for index 0, it goes to the origin.
+                    if (this.actionBarItems.Count > 1 && index > 0 && this.actionBarItems.ContainsKey(index - 1))
                     {
                         RectangleF previousBounds = this.actionBarItems[index - 1].BoundingRectangle;
                         // Vertical bar: same left edge as the previous item, top at its bottom
@@ -147,7 +149,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                 }
                 else
                 {
-                    if (this.actionBarItems.Count > 1 && index > 0)
+                    if (this.actionBarItems.Count > 1 && index > 0 && this.actionBarItems.ContainsKey(index - 1))
                     {
                         RectangleF previousBounds = this.actionBarItems[index - 1].BoundingRectangle;
                         // Horizontal bar: top aligned with the previous item, left edge at its

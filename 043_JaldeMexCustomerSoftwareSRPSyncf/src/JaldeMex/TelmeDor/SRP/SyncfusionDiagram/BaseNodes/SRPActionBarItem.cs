@@ -43,6 +43,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             base(source)
         {         
             this.actionBarItemActionType = source.actionBarItemActionType;
+            this.componentIdentifier = source.componentIdentifier;
             this.LineHitTestPadding = source.LineHitTestPadding;
         }
         #endregion

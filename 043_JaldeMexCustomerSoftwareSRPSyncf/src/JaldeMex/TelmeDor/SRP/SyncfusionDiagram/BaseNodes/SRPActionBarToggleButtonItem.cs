@@ -102,16 +102,29 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         }
 
         /// <summary>
+        /// The bitmaps are found again among the children once the whole graph is deserialized.
+        /// </summary>
+        protected override void OnDeserialized()
+        {
+            base.OnDeserialized();
+            this.unpressedBitmap = this.GetChildByName(unpressedBitmapName) as BitmapNode;
+            this.depressedBitmap = this.GetChildByName(depressedBitmapName) as BitmapNode;
+        }
+
+        /// <summary>
         /// Constructor used for clone support
         /// </summary>
         /// <param name="source">The source toggle button used to create this instance.</param>
         public SRPActionBarToggleButtonItem(SRPActionBarToggleButtonItem source) :
             base(source)
         {          
-            this.toolTipStates = new Dictionary<string, string>();
-            foreach (KeyValuePair<string, string> states in source.toolTipStates)
+            if (source.toolTipStates != null)
             {
-                toolTipStates.Add(states.Key, states.Value);
+                this.toolTipStates = new Dictionary<string, string>();
+                foreach (KeyValuePair<string, string> states in source.toolTipStates)
+                {
+                    toolTipStates.Add(states.Key, states.Value);
+                }
             }
             // The bitmaps come from children copied by the base clone, matched by name, so the
             // clone does not share nodes with the source.

@@ -202,6 +202,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             base(source)
         {
             this.hasLabel = source.hasLabel;
+            this.displayMode = source.displayMode;
             // Reuses the text node copied by the base clone, found by the name set in the
             // constructor.
             this.annotationSrpRectangleRoundedTextNode = this.GetChildByName("AnnotationText") as SRPRectangleRoundedTextNode;
@@ -463,7 +464,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// </summary>
         public RectangleF LogicalGraphicsPathBound
         {
-            get { return this.LogicalGraphicsPath.GetBounds(); }
+            get { using (System.Drawing.Drawing2D.GraphicsPath path = this.LogicalGraphicsPath) { return path.GetBounds(); } }
         }
 
         /// <summary>
@@ -497,8 +498,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
                                 graphicsPath = SRPGroupBase.GetGraphicsPath(childNode);
                                 if (!graphicsPath.GetBounds().Size.IsEmpty)
                                 {
-                                    // Only the last matrix is disposed before the return; a matrix
-                                    // replaced inside the loop is not disposed here.
+                                    // A matrix is disposed before it is replaced; the last one is
+                                    // disposed before the return.
+                                    if (matrix != null)
+                                    {
+                                        matrix.Dispose();
+                                        matrix = null;
+                                    }
                                     matrix = SRPGroupBase.GetTransformations(childNode);
                                     if (matrix != null)
                                     {
@@ -596,8 +602,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
             {
                 textHasChanged = value;
                 // Clearing the region cache makes the hit region rebuild at the new size.
-                if (textHasChanged)
+                if (textHasChanged && this.m_rgnCache != null)
                 {
+                    foreach (Region region in this.m_rgnCache)
+                    {
+                        region.Dispose();
+                    }
                     this.m_rgnCache = null;
                 }
             }

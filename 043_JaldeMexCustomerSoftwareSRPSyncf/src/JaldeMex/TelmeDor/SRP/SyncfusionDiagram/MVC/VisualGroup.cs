@@ -184,15 +184,25 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                     }
                 }
                 List<int> InitialPathIndex = new List<int>();
-                // The kept span of the outline to destroy always wraps around the array end. For
-                // example, with length 6, start 4 and end 1, the span is 4,5,0,1.
-                for (int i = IndexStartOutputVGAim; i < VGAimToDestroy.path.Length; i++)
+                // The kept span of the outline to destroy wraps around the array end only when the
+                // start lies after the end. For example, with length 6, start 4 and end 1, the span is 4,5,0,1.
+                if (IndexStartOutputVGAim < IndexEndOutputVGAim + 1)
                 {
-                    InitialPathIndex.Add(i);
+                    for (int i = IndexStartOutputVGAim; i < IndexEndOutputVGAim + 1; i++)
+                    {
+                        InitialPathIndex.Add(i);
+                    }
                 }
-                for (int i = 0 ; i < IndexEndOutputVGAim+1; i++)
+                else
                 {
-                    InitialPathIndex.Add(i);
+                    for (int i = IndexStartOutputVGAim; i < VGAimToDestroy.path.Length; i++)
+                    {
+                        InitialPathIndex.Add(i);
+                    }
+                    for (int i = 0 ; i < IndexEndOutputVGAim+1; i++)
+                    {
+                        InitialPathIndex.Add(i);
+                    }
                 }
                 int IndexStartInputVGKeep = -1, IndexEndInputVGKeep = -1;
                 for (int i = 0; i < VGKeepMe.path.Length; i++)

@@ -60,7 +60,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
         public void RemoveconnectedConnectionPointIdentifiers(SRPOrthogonalLink link)
         {
             ISRPLink srpLink = link;
-            if (srpLink.HeadSRPConnectionPoint != null)
+            if (srpLink.HeadSRPConnectionPoint != null && srpLink.TailSRPConnectionPoint != null)
             {
                 connectedConnectionPointIdentifiers.Remove(srpLink.HeadSRPConnectionPoint.BusinessIdentifier);
                 connectedConnectionPointIdentifiers.Remove(srpLink.TailSRPConnectionPoint.BusinessIdentifier);
@@ -138,6 +138,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
         /// </summary>
         protected SRPModel(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            emptyHelpTextNode = new SRPRectangleRoundedTextNode("NoComponent");
+            EmptyHelpTextNode.ReadOnly = true;
+            EmptyHelpTextNode.Visible = true;
+            EmptyHelpTextNode.PinPoint = new PointF(200, 200);
+            EventSink.NodeCollectionChanged += EventSink_NodeCollectionChanged;
         }
 
         [SecurityCritical]
@@ -401,7 +406,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                             // downstream side is gathered too.
                             if (upstreamComponent.OutPorts.Count > 1)
                             {
-                                addDownstreamLinkedComponents(upstreamCircuit.SrpComponents[0], linkedComponents, componentLevel);
+                                addDownstreamLinkedComponents(upstreamComponent, linkedComponents, componentLevel);
                             }
                         }
                     }
@@ -432,7 +437,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                                 if (upStreamConnectedSrpComponentCollection(upstreamCircuit.SrpComponents[0]).Count > 0)
                                 {
                                     isNotTheFirstComponent = true;
-                                    break;
+                                    continue;
                                 }
                                 if (!isNotTheFirstComponent)
                                 {
@@ -490,7 +495,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                                 if (downStreamConnectedSrpComponentCollection(downstreamCircuit.SrpComponents[downstreamCircuit.SrpComponents.Count - 1]).Count > 0)
                                 {
                                     isNotTheFirstComponent = true;
-                                    break;
+                                    continue;
                                 }
                                 if (!isNotTheFirstComponent)
                                 {

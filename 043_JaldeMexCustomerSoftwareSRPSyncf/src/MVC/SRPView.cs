@@ -82,7 +82,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                 GraphicsState gstate = grfx.Save();
                 ImageAttributes attributes = new ImageAttributes();
                 RectangleF modelBounds = new RectangleF(this.Location.X, (float)this.Location.Y, Width, Height);
-                grfx.FillRectangle(new SolidBrush(Color.White), modelBounds);
+                using (SolidBrush whiteBrush = new SolidBrush(Color.White))
+                    grfx.FillRectangle(whiteBrush, modelBounds);
                 switch (imageLayout)
                 {
                     case ImageLayout.Center:
@@ -120,6 +121,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                         break;
                 }
                 grfx.Restore(gstate);
+                attributes.Dispose();
             }
             
             Model.RenderingStyle.ApplySettings(grfx);
@@ -183,14 +185,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                         foreach (Guid childGuid in childGuids)
                         {
                             SRPComponent srpComponent = this.SRPModel.GetComponentFromBusinessIdentifier(childGuid);
-                            if (srpComponent != null && !busDownNodes.Contains(srpComponent))
+                            if (srpComponent != null)
                             {
                                 SRPFakeEnding fakeEnding = srpComponent as SRPFakeEnding;
                                 if (fakeEnding != null)
                                 {
-                                    busDownNodes.Add(fakeEnding.Parent as SRPCircuit);
+                                    SRPCircuit parentCircuit = fakeEnding.Parent as SRPCircuit;
+                                    if (!busDownNodes.Contains(parentCircuit))
+                                        busDownNodes.Add(parentCircuit);
                                 }
-                                else
+                                else if (!busDownNodes.Contains(srpComponent))
                                 {
                                     busDownNodes.Add(srpComponent);
                                 }
@@ -431,6 +435,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                         this.ExportDiagramToGraphics(gfx, rectOriginal);
                         this.DrawMutualSourceLink(gfx);
                         this.SRPModel.DrawingForExport = false;
+                        gfx.Dispose();
                     }
                 }
                 else
@@ -480,7 +485,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                                         ptModel.Y
                                         + srpCircuit.SrpComponents[0].Size.Height);
 
-                              gfx.DrawLine(srpCircuit.LineStyle.CreatePen(), historyPoint, currentPoint);
+                              using (Pen linePen = srpCircuit.LineStyle.CreatePen())
+                                  gfx.DrawLine(linePen, historyPoint, currentPoint);
                               historyPoint = currentPoint;
 
                             }
@@ -728,6 +734,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                             sizePrintableContent.Width, sizePrintableContent.Height);
 
                         transform.Dispose();
+                        graphics.Dispose();
 
                         pages.Add(page);
                     }
@@ -781,10 +788,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
             }
 
             // Negative margin bounds mean the margins exceed the paper, so nothing is printed and
-            // the job ends. The page counters are not reset on this path.
+            // the job ends. The page counters are not reset on this path, but the header flag is.
             if (evtArgs.MarginBounds.Width < 0 || evtArgs.MarginBounds.Height < 0)
             {
                 evtArgs.HasMorePages = false;
+                this.headerPagePrinted = false;
                 return;
             }
             Graphics gfx = evtArgs.Graphics;
@@ -894,6 +902,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
             m.Translate((-modelLocation.X * fScale * fXScale) - rectModelStep.Width * nMaxCol + fMarginX, (-modelLocation.Y * fScale * fYScale) + ((-rectModelStep.Height * nMaxRow) + fMarginY + fHeaderHeight));
             m.Scale(fScale * fXScale, fScale * fYScale);
             gfx.Transform = m;
+            m.Dispose();
             // The screen DPI is restored before nodes draw, so any unit conversion they do matches
             // the on-screen layout. The transform already accounts for the printer resolution.
             MeasureUnitsConverter.DpiX = MeasureUnitsConverter.s_fPrevDpiX;

@@ -28,5 +28,21 @@ namespace JaldeMex.Tests.SyncfusionDiagram043
             Assert.True(page.HasMorePages);
             Assert.Equal(1, pagesCounted);
         }
+
+        [Fact]
+        public void AJobEndedByMarginsPastThePaperLeavesTheHeaderPageToTheNextJob()
+        {
+            int headers = 0;
+            var view = new SRPView { PrintHeaderPage = e => headers++ };
+            PrintDocument document = new DiagramPrintDocument(view);
+            MethodInfo print = typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic);
+            System.Func<int, PrintPageEventArgs> page = width => new PrintPageEventArgs(null, new Rectangle(0, 0, width, 1100), new Rectangle(0, 0, 850, 1150), new PageSettings());
+
+            print.Invoke(document, new object[] { page(800) });
+            print.Invoke(document, new object[] { page(-10) });
+            print.Invoke(document, new object[] { page(800) });
+
+            Assert.Equal(2, headers);
+        }
     }
 }

@@ -96,7 +96,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// </summary>
         /// <param name="source">Defines the other instance.</param>
         public SRPBts(SRPBts source)
-            : base(source, true)
+            : this(source, true)
         {
         }
 
@@ -230,6 +230,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     // A new 2-wide pen built on the brush replaces the cached one on every Line
                     // paint, so the width of 1 set above is never what gets drawn; the stroke
                     // always takes the brush colour, which was just synced to LineStyle.LineColor.
+                    pen.Dispose();
                     pen = new Pen(brush, 2);
                     // The single vertical line sits at x 20 and runs 60 units, from y 0 to y 60.
                     gfx.DrawLine(pen, new PointF(20, 0), new PointF(20, 60));
@@ -250,6 +251,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
                     // As in the Line case, the pen is rebuilt from the brush with width 2 on each
                     // paint, so both strokes and fills share the current LineStyle.LineColor.
+                    pen.Dispose();
                     pen = new Pen(brush, 2);
                     // The upper dot is a 4x4 circle at x 18 to 22, centred on x 20 like the single
                     // line; it is both stroked and filled so it reads as solid.

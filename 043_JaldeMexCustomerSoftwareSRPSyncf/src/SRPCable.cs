@@ -57,13 +57,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         }
 
         public SRPCable(SRPCable source)
-            : base(source, true)
+            : this(source, true)
         {
         }
 
         /// <summary>
-        /// The conductor counts are rebuilt through ApplyVisualType only for a complete copy. The
-        /// single-argument constructor goes straight to the base, so it does not run this step.
+        /// The conductor counts are rebuilt through ApplyVisualType only for a complete copy.
         /// </summary>
         public SRPCable(SRPCable source, bool complete)
             : base(source, complete)
@@ -182,7 +181,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
         public override object Clone()
         {
-            return new SRPCable(this);
+            return new SRPCable(this, true);
         }
 
         public override object PartialClone()

@@ -198,7 +198,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     PointF pOut = srpComponents[cpt - 1].OutPorts[0].GetPosition();
                     pOut = this.ConvertToNodeCoordinates(pOut);
                     PointF pIn = srpComponents[cpt].InPorts[0].GetPosition();
-                    pIn = this.ConvertToNodeCoordinates(pOut);
+                    pIn = this.ConvertToNodeCoordinates(pIn);
                     // Link k is created as soon as component k exists. For three components (keys
                     // 0, 1, 2) this gives links 1 (0→1) and 2 (1→2).
                     SRPOrthogonalLink link = new SRPOrthogonalLink(pOut, pIn);

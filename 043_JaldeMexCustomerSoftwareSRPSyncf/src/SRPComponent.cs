@@ -287,7 +287,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 			if(actionBarItems.Count>0)
 			{
 				int position = 0;
-				if (actionBar == null)
+				bool isNewBar = actionBar == null;
+				if (isNewBar)
 				{
 					actionBar = new SRPActionBar(false);
 				}
@@ -299,9 +300,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 				    actionBar.Insert(position++, item);
 				// Placed like the constructor's action bar but relative to the current bounding
 				// width rather than the construction size.
-				actionBar.Translate(BoundingRect.Width + annotationOffset.Width, annotationOffset.Height - actionBar.Size.Height - 2);
-				actionBar.Visible = false;
-				AppendChild(actionBar);
+				if (isNewBar)
+				{
+					actionBar.Translate(BoundingRect.Width + annotationOffset.Width, annotationOffset.Height - actionBar.Size.Height - 2);
+					actionBar.Visible = false;
+					AppendChild(actionBar);
+				}
 			}
 		}
 
@@ -385,13 +389,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 								if (tempMatrix != null)
 								{
 									tempPath.Transform(tempMatrix);
+									tempMatrix.Dispose();
+									tempMatrix = null;
 								}
 								path.AddPath(tempPath, false);
 							}
 						}
 					}
-					// The matrix of the last transformed node is disposed here, while matrices
-					// from earlier nodes are overwritten by the next one.
+					// Each node's matrix is disposed right after it is applied.
 					if (tempMatrix != null)
 					{
 						tempMatrix.Dispose();
@@ -591,17 +596,25 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 				graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 				graphics.Clear(Color.White);
 
+				List<SRPConnectionPoint> hiddenPoints = new List<SRPConnectionPoint>();
 				foreach (SRPConnectionPoint point in HeadEndPoints)
 				{
-					// Connection points are hidden for the snapshot and are not made visible again
-					// afterwards.
+					// Connection points are hidden for the snapshot and the visible ones are shown
+					// again afterwards.
+					if (point.Visible) hiddenPoints.Add(point);
 					point.Visible = false;
 				}
 				foreach (SRPConnectionPoint point in TailEndPoints)
 				{
+					if (point.Visible) hiddenPoints.Add(point);
 					point.Visible = false;
 				}
 				Draw(graphics);
+				graphics.Dispose();
+				foreach (SRPConnectionPoint point in hiddenPoints)
+				{
+					point.Visible = true;
+				}
 				// The white background becomes transparent, so any white drawn by the component
 				// also turns transparent.
 				bitmap.MakeTransparent(Color.White);

@@ -43,13 +43,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         {
         }
         public SRPCouplerCable(SRPCouplerCable source)
-            : base(source, true)
+            : this(source, true)
         {
         }
         public SRPCouplerCable(SRPCouplerCable source, bool complete) : base(source, complete)
         {
-            // Only the constructor that takes a complete flag copies the conductor type. With the
-            // same type the early return leaves the counts at zero, so a None type stays blank.
+            // Both copy constructors copy the conductor type here. With the same type the early
+            // return leaves the counts at zero, so a None type stays blank.
             ApplyVisualType(source.visualConductorType);
         }
         #endregion      

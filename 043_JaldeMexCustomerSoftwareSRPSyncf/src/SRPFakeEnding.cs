@@ -57,21 +57,28 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         }
 
         /// <summary>
-        /// This constructor restores only the base data; linkedToIdentifier is not read here.
+        /// This constructor restores the base data and linkedToIdentifier, when present.
         /// </summary>
         protected SRPFakeEnding(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "LinkedToIdentifier")
+                {
+                    linkedToIdentifier = (Guid)entry.Value;
+                }
+            }
         }
 
         /// <summary>
-        /// Only the base data is written; linkedToIdentifier is not added to the serialized data
+        /// The base data is written, and linkedToIdentifier is added to the serialized data
         /// here.
         /// </summary>
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("LinkedToIdentifier", linkedToIdentifier);
         }
         #endregion
     }

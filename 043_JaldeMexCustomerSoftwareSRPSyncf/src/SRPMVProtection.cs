@@ -56,7 +56,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected SRPMVProtection(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "SRPMVProtection.visualProtectionMVTypeOf")
+                {
+                    this.visualProtectionMVTypeOf = (VisualProtectionMVTypeOf)info.GetValue("SRPMVProtection.visualProtectionMVTypeOf", typeof(VisualProtectionMVTypeOf));
+                }
+            }
         }
 
         /// <summary>
@@ -85,6 +91,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("SRPMVProtection.visualProtectionMVTypeOf", this.visualProtectionMVTypeOf, typeof(VisualProtectionMVTypeOf));
         }
 
         public override object Clone()

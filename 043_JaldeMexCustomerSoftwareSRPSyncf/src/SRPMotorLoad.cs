@@ -80,6 +80,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         public SRPMotorLoad(SRPMotorLoad source, bool complete)
             : base(source, complete)
         {
+            visualMotorStarterType = source.visualMotorStarterType;
+            visualConductorType = source.visualConductorType;
+            numberOfN = source.numberOfN;
+            numberOfP = source.numberOfP;
+            numberOfPE = source.numberOfPE;
+            numberOfPEN = source.numberOfPEN;
         }
 
         /// <summary>
@@ -89,7 +95,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         public override object PartialClone()
         {
             // A partial clone passes complete = false to the base copy. The starter and conductor
-            // settings of this class are not copied by either constructor shown.
+            // settings of this class are copied either way.
             return new SRPMotorLoad(this, false);
         }
 

@@ -82,7 +82,22 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 
         }
 
-        protected SRPMotorLoadDDROwner(SerializationInfo info, StreamingContext context) : base(info, context) { }
+        protected SRPMotorLoadDDROwner(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "SRPMotorLoadDDROwner.ddrOrigin": this.ddrOrigin = (PointF)entry.Value; break;
+                    case "SRPMotorLoadDDROwner.isFuse": this.isFuse = (bool)entry.Value; break;
+                    case "SRPMotorLoadDDROwner.visualDDRType": this.visualDDRType = (VisualDDRTypes)entry.Value; break;
+                    case "SRPMotorLoadDDROwner.visualUpstreamProtectionType": this.visualUpstreamProtectionType = (VisualUpstreamProtectionTypes)entry.Value; break;
+                    case "SRPMotorLoadDDROwner.visualContactorType": this.visualContactorType = (VisualContactorTypes)entry.Value; break;
+                    case "SRPMotorLoadDDROwner.visualReversingType": this.visualReversingType = (VisualReversingTypes)entry.Value; break;
+                    case "SRPMotorLoadDDROwner.visualMotorStarterType": this.visualMotorStarterType = (VisualMotorStarterTypes)entry.Value; break;
+                }
+            }
+        }
 
         #region ISRPDynamicDDRVisual
         public void ApplyVisualType(VisualDDRTypes visualDDRType)
@@ -152,6 +167,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("SRPMotorLoadDDROwner.ddrOrigin", this.ddrOrigin);
+            info.AddValue("SRPMotorLoadDDROwner.isFuse", this.isFuse);
+            info.AddValue("SRPMotorLoadDDROwner.visualDDRType", this.visualDDRType);
+            info.AddValue("SRPMotorLoadDDROwner.visualUpstreamProtectionType", this.visualUpstreamProtectionType);
+            info.AddValue("SRPMotorLoadDDROwner.visualContactorType", this.visualContactorType);
+            info.AddValue("SRPMotorLoadDDROwner.visualReversingType", this.visualReversingType);
+            info.AddValue("SRPMotorLoadDDROwner.visualMotorStarterType", this.visualMotorStarterType);
         }
 
         public override object Clone()

@@ -92,6 +92,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         {}
 
         /// <summary>
+        /// Binds the resizeable component again once the children are restored; the component
+        /// table is not serialized, but the child keeps the name the constructor gave it.
+        /// </summary>
+        protected override void OnDeserialized()
+        {
+            base.OnDeserialized();
+            this.resizeableComponent = this.GetChildByName("resizeableComponent") as SRPResizeableComponent;
+        }
+
+        /// <summary>
         /// Populates a SerializationInfo with the data needed to serialize the target object.
         /// </summary>
         /// <param name="info">The SerializationInfo to populate with data. </param>
@@ -183,8 +193,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             if (srpModel != null && resizeableComponent != null)
             {
                 List<Guid> childsComponents = srpModel.GetSwitchboardGuidComponentList(resizeableComponent.BusinessIdentifier);
-                SortedDictionary<float, BoudingRectangleForComponent> boundingRectangleInputs = new SortedDictionary<float, BoudingRectangleForComponent>();
-                SortedDictionary<float, BoudingRectangleForComponent> boundingRectangleOutputs = new SortedDictionary<float, BoudingRectangleForComponent>();
+                SortedDictionary<double, BoudingRectangleForComponent> boundingRectangleInputs = new SortedDictionary<double, BoudingRectangleForComponent>();
+                SortedDictionary<double, BoudingRectangleForComponent> boundingRectangleOutputs = new SortedDictionary<double, BoudingRectangleForComponent>();
 
                 Collection<SRPComponent> inputs = srpModel.GetConnectedComponent(resizeableComponent, false);
                 foreach (SRPComponent cmpt in inputs)
@@ -195,13 +205,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     if (childsComponents.Contains(cmpt.BusinessIdentifier))
                     {
                         RectangleF inputBoundingRectangle = new RectangleF(cmpt.ConvertToModelCoordinates(PointF.Empty), cmpt.BoundingRectangle.Size);
-                        float newX = inputBoundingRectangle.X;
+                        double newX = inputBoundingRectangle.X;
                         // The dictionary is keyed by X so components come out sorted left to
                         // right. Equal X values are nudged by 0.001 until unique, so components
                         // that share a position are kept instead of throwing on Add.
                         while (boundingRectangleInputs.ContainsKey(newX))
                         {
-                            newX += 0.001f;
+                            newX += 0.001;
                         }
                         boundingRectangleInputs.Add(newX, new BoudingRectangleForComponent(inputBoundingRectangle, cmpt));
                     }
@@ -213,10 +223,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     if (childsComponents.Contains(cmpt.BusinessIdentifier))
                     {
                         RectangleF outputBoundingRectangle = new RectangleF(cmpt.ConvertToModelCoordinates(PointF.Empty), cmpt.BoundingRectangle.Size);
-                        float newX = outputBoundingRectangle.X;
+                        double newX = outputBoundingRectangle.X;
                         while (boundingRectangleOutputs.ContainsKey(newX))
                         {
-                            newX += 0.001f;
+                            newX += 0.001;
                         }
                         boundingRectangleOutputs.Add(newX, new BoudingRectangleForComponent(outputBoundingRectangle, cmpt));
                     }

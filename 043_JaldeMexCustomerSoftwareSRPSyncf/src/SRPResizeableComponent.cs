@@ -61,8 +61,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 		{
 			// child objects
 			this.resizeRectangle = this.GetChildByName(source.resizeRectangle.Name) as SRPBusbarRectangle;
-		    // The SEA visual type is not copied, so the clone keeps its default.
+		    // The visual types and the step setting are copied from the source.
 		    this.visualEarthConnectionTypeOfType = source.visualEarthConnectionTypeOfType;
+		    this.visualSEAType = source.visualSEAType;
+		    this.increaseStep = source.increaseStep;
 		}
 
         protected override float NotificationBarItemsOffset
@@ -76,6 +78,27 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 		protected SRPResizeableComponent(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
+			foreach (SerializationEntry entry in info)
+			{
+				switch (entry.Name)
+				{
+					case "visualEarthConnectionTypeOfType":
+						this.visualEarthConnectionTypeOfType = (VisualEarthConnectionTypeOfTypes)info.GetValue(entry.Name, typeof(VisualEarthConnectionTypeOfTypes));
+						break;
+					case "visualSEAType":
+						this.visualSEAType = (VisualSeaTypes)info.GetValue(entry.Name, typeof(VisualSeaTypes));
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Binds the resize rectangle again once the children are restored.
+		/// </summary>
+		protected override void OnDeserialized()
+		{
+			base.OnDeserialized();
+			this.resizeRectangle = this.GetChildByName("resizeRectangle") as SRPBusbarRectangle;
 		}
 
         public float IncreaseStep
@@ -87,6 +110,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 		protected override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
+			info.AddValue("visualEarthConnectionTypeOfType", this.visualEarthConnectionTypeOfType);
+			info.AddValue("visualSEAType", this.visualSEAType);
 		}
 
 		public override object Clone()
@@ -730,6 +755,11 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             gfx.DrawLine(this.bluePen, topLeft.X + 5, topLeft.Y + 9, topLeft.X + 6, topLeft.Y + 9);
             gfx.DrawLine(this.bluePen, topLeft.X + 5, topLeft.Y + 12, topLeft.X + 6, topLeft.Y + 12);
 
+            if (this.pen == null)
+            {
+                this.pen = LineStyle.CreatePen();
+                this.pen.Width = 1;
+            }
             gfx.DrawRectangle(this.pen, topLeft.X, topLeft.Y, 8, this.Size.Height - 2 * topLeft.Y);
         }
 

@@ -22,11 +22,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         private VisualSeaTypes visualSEAType;
         private PointF seaOrigin;
         /// <summary>
-        /// Static: every constructor call overwrites these with triangles built from that
-        /// instance's seaOrigin.
+        /// Triangles of this instance's earthing symbol, built from its seaOrigin.
         /// </summary>
-        private static PointF[] triangle1;
-        private static PointF[] triangle2;
+        private PointF[] triangle1;
+        private PointF[] triangle2;
         private string zres = "zRes";
         private string rb = "RB";
         /// <summary>
@@ -105,7 +104,23 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// <param name="context">THe serialisation context</param>
         protected SRPTransformer(SerializationInfo info, StreamingContext context)
             : base(info, context)
-        { }
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "seaOrigin":
+                        seaOrigin = (PointF)info.GetValue(entry.Name, typeof(PointF));
+                        break;
+                    case "visualSEAType":
+                        visualSEAType = (VisualSeaTypes)info.GetValue(entry.Name, typeof(VisualSeaTypes));
+                        break;
+                    case "visualLVLVTransformerType":
+                        visualLVLVTransformerType = (VisualLVLVTransformerTypes)info.GetValue(entry.Name, typeof(VisualLVLVTransformerTypes));
+                        break;
+                }
+            }
+        }
         #endregion Serialization
 
         #region ISRPVisibility Members
@@ -166,6 +181,15 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("seaOrigin", seaOrigin);
+            info.AddValue("visualSEAType", visualSEAType);
+            info.AddValue("visualLVLVTransformerType", visualLVLVTransformerType);
+        }
+
+        private void BuildTriangles()
+        {
+            triangle1 = new PointF[] { new PointF(seaOrigin.X - 25f - 2f, seaOrigin.Y), new PointF(seaOrigin.X - 25f + 2f, seaOrigin.Y - 2f), new PointF(seaOrigin.X - 25f + 2f, seaOrigin.Y + 2f) };
+            triangle2 = new PointF[] { new PointF(seaOrigin.X - 37.5f + 2f, seaOrigin.Y), new PointF(seaOrigin.X - 37.5f - 2f, seaOrigin.Y - 2f), new PointF(seaOrigin.X - 37.5f - 2f, seaOrigin.Y + 2f) };
         }
         #endregion ISerializable Members
 
@@ -267,6 +291,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                     // 8 below it. The stubs on each side join it to the leads.
                     gfx.DrawRectangle(pen, seaOrigin.X - SEAOFFSET * 13 / 16, seaOrigin.Y + SEALINEVOFFSET * 2, SEAOFFSET * 3 / 8, SEALINEVOFFSET * 2);
 
+                    BuildTriangles();
                     Brush brush = new SolidBrush(pen.Color);
                     gfx.FillClosedCurve(brush, triangle1);
                     gfx.FillClosedCurve(brush, triangle2);

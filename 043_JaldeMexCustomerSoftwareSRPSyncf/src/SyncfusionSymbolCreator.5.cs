@@ -216,7 +216,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             component.RemoveChild(component.MainAnnotation);
             component.ShowBackground = true;
             //Build the reference shape : 
-            Line line = new Line(new PointF(30, 0), new PointF(30, 7));
+            Line line = new Line(new PointF(30, 0), new PointF(30, 10));
             component.AppendChild(line);
 
             SyncfusionDiagram.BaseNodes.SRPConnectionPoint inPort = new SyncfusionDiagram.BaseNodes.SRPConnectionPoint("MainInPort");

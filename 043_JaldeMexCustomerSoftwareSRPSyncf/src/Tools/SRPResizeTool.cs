@@ -153,6 +153,19 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             base.DeactivateTool();
             // Snapshots hold images per node, so they are dropped when the tool ends to avoid
             // keeping stale previews.
+            ClearSnapshots();
+        }
+
+        private void ClearSnapshots()
+        {
+            foreach (var value in Snapshots.Values)
+            {
+                var snapshot = value as Image;
+                if (snapshot != null)
+                {
+                    snapshot.Dispose();
+                }
+            }
             Snapshots.Clear();
         }
 
@@ -162,7 +175,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             // without a new tool.
             m_nodeResizing = null;
             m_nodeRenderingHelper = null;
-            Snapshots.Clear();
+            ClearSnapshots();
             return base.Abort();
         }
 
@@ -207,10 +220,14 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             {
                 var image = MakeControlNodeSnapshot(controlNode);
                 // Only the first snapshot per node is stored. A repeated mouse-down on the same
-                // node keeps the older image, and a new snapshot is still made for it.
+                // node keeps the older image and disposes the new one.
                 if (!Snapshots.ContainsKey(controlNode))
                 {
                     Snapshots.Add(controlNode, image);
+                }
+                else if (image != null)
+                {
+                    image.Dispose();
                 }
             }
             CurrentPoint = Geometry.ConvertPoint(TransformMousePoint((PointF)new Point(evtArgs.X, evtArgs.Y)));
@@ -252,8 +269,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
                     {
                         // Pin change is the helper's pixel pin minus the real node's pin, so a
                         // drag that did not move the pin reports zero.
-                        var pinChange = new SizeF(pinPoint.X - m_nodeResizing.PinPoint.X, pinPoint.Y - m_nodeResizing.PinPoint.Y);
-                        var originalSize = m_nodeResizing.Size;
+                        var nodePinPoint = ((IUnitIndependent)m_nodeResizing).GetPinPoint(MeasureUnits.Pixel);
+                        var pinChange = new SizeF(pinPoint.X - nodePinPoint.X, pinPoint.Y - nodePinPoint.Y);
+                        var originalSize = ((IUnitIndependent)m_nodeResizing).GetSize(MeasureUnits.Pixel);
                         var newSize = size;
                         var e = new ResizingEventArgs(pinChange, originalSize, newSize, m_nodeResizing);
                         ResizingNode(this, e);
@@ -308,17 +326,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
         public static BoxPosition GetResizeCursors(BoxPosition handlePos, Node node)
         {
             handlePos = AppendHandleFlip(handlePos, node);
-            // Handle indexes wrap into the four cursor directions. Negative indexes are shifted up
-            // by one full cycle before the modulo.
+            // Handle indexes wrap into the four cursor directions, TopLeft (1) to Right (4).
             int num = 4;
             int num2 = GetIndexHandle(handlePos, node);
-            if (num2 < 0)
+            if (num2 < 1)
             {
-                num2 = Math.Abs(num + num2) % num;
+                num2 = ((num2 % num) + num - 1) % num + 1;
             }
             else if (num2 > num)
             {
-                num2 %= num;
+                num2 = (num2 - 1) % num + 1;
             }
             return (BoxPosition)Enum.ToObject(typeof(BoxPosition), num2);
         }
@@ -751,15 +768,15 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             result.Width = pointF3.X - pointF2.X;
             result.Height = pointF3.Y - pointF2.Y;
             ConsiderHandleHit(ref pointF, ref result);
-            // Disallowed axes are zeroed after ConsiderHandleHit, so m_szOriginalResize still
-            // holds the unzeroed change.
+            // Disallowed axes are zeroed after ConsiderHandleHit, and so is their share of
+            // m_szOriginalResize.
             if (!m_nodeResizing.EditStyle.AllowChangeWidth)
             {
-                pointF.X = (result.Width = 0f);
+                pointF.X = (result.Width = m_szOriginalResize.Width = 0f);
             }
             if (!m_nodeResizing.EditStyle.AllowChangeHeight)
             {
-                pointF.Y = (result.Height = 0f);
+                pointF.Y = (result.Height = m_szOriginalResize.Height = 0f);
             }
             return result;
         }

@@ -320,6 +320,7 @@ namespace JaldeMex.CustomerSoftware.LANVELIN.XmlToEacConverterWrapper
                 // Indicate TimeOut
                 toReturn = ConversionStatus.TimeOut;
             }
+            convertProc.Dispose();
 
             // A killed converter may have left a partial log, so it is replaced by one holding
             // only "TimeOut". That way readers of the log see the same status this method returns.

@@ -550,7 +550,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
             // This feed address is shared by all countries; the culture and country are appended
             // as query parameters.
             System.Xml.XmlNode xmlNodeFeed = xmlDocument.SelectSingleNode("Datas/News/RssFeed");
-            string syndicationUri = xmlNodeFeed.InnerText;
+            string syndicationUri = xmlNodeFeed != null ? xmlNodeFeed.InnerText : string.Empty;
 
             string pattern = string.Empty;
             if (xmlNodeFeed != null)

@@ -651,8 +651,8 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication
             }
 
             System.Xml.XmlNode rssFeedNode = rssDocument.SelectSingleNode("Datas/News/RssFeed");
-            // InnerText is read before the null check, so a missing RssFeed node throws here.
-            string syndicationUri = rssFeedNode.InnerText;
+            // A missing RssFeed node gives an empty syndication URI.
+            string syndicationUri = rssFeedNode != null ? rssFeedNode.InnerText : string.Empty;
             string rssPath = string.Empty;
             if (rssFeedNode != null)
             {

@@ -37,7 +37,9 @@ namespace JaldeMex.RenravelBrick
                                SerializationInfo serializationInfo,
                                StreamingContext streamingContext)
             : base(serializationInfo, streamingContext)
-        { }
+        {
+            _productCode = (Guid)serializationInfo.GetValue("ProductCode", typeof(Guid));
+        }
         public Guid ProductCode
         {
             get 
@@ -55,6 +57,7 @@ namespace JaldeMex.RenravelBrick
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("ProductCode", _productCode);
         }
     }
 }

@@ -53,7 +53,10 @@ namespace JaldeMex.RenravelBrick
         /// <param name="serializationInfo">The <see cref="System.Runtime.Serialization.SerializationInfo"/> that holds the serialized object data about the exception being thrown.</param>
         /// <param name="streamingContext">The <see cref="System.Runtime.Serialization.StreamingContext"/> that contains contextual information about the source or destination.</param>
         protected NoConnectionException(SerializationInfo serializationInfo, StreamingContext streamingContext) :
-            base(serializationInfo, streamingContext) { }
+            base(serializationInfo, streamingContext)
+        {
+            SetServerProperty(serializationInfo.GetString("Server"));
+        }
 
         /// <summary>
         /// GetObjectData
@@ -63,8 +66,8 @@ namespace JaldeMex.RenravelBrick
         [SecurityPermission(SecurityAction.Demand, SerializationFormatter = true)]
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // Only adds the SerializationFormatter permission demand to the base behaviour.
             base.GetObjectData(info, context);
+            info.AddValue("Server", Server);
         }
         
 

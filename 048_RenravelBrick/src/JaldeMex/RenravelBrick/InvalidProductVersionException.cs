@@ -38,7 +38,10 @@ namespace JaldeMex.RenravelBrick
             SerializationInfo serializationInfo,
             StreamingContext streamingContext)
             : base(serializationInfo, streamingContext)
-        { }
+        {
+            SetProductCode((Guid)serializationInfo.GetValue("ProductCode", typeof(Guid)));
+            SetProductVersion(serializationInfo.GetString("ProductVersion"));
+        }
 
         public Guid ProductCode
         {
@@ -70,6 +73,8 @@ namespace JaldeMex.RenravelBrick
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("ProductCode", _productCode);
+            info.AddValue("ProductVersion", _productVersion);
         }
     }
 }

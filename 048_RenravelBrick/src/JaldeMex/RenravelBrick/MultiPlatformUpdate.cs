@@ -495,13 +495,14 @@ namespace JaldeMex.RenravelBrick
 
             // On failure the events come in this order: WORKER_EXCEPTION, then WORKER_ENDING or
             // WORKER_DOWNLOAD_CANCELLED. The -1 sizes mark events that carry no byte counts.
-            if (workerException != null && update._downloadProgressHandler != null)
+            var progressHandler = update._downloadProgressHandler;
+            if (workerException != null && progressHandler != null)
             {
                 var endingEventArgs = new DownloadProgressEventArgs(DownloadStage.WORKER_EXCEPTION, -1, -1, workerException);
-                update._downloadProgressHandler(update, endingEventArgs);
+                progressHandler(update, endingEventArgs);
             }
 
-            if (update._downloadProgressHandler != null)
+            if (progressHandler != null)
             {
                 var endingEventArgs = new DownloadProgressEventArgs(DownloadStage.WORKER_ENDING, -1, -1, null);
 
@@ -513,7 +514,7 @@ namespace JaldeMex.RenravelBrick
                     update.cancelPending = false;
                 }
 
-                update._downloadProgressHandler(update, endingEventArgs);
+                progressHandler(update, endingEventArgs);
             }
 
             Logger.LogInfo(StringTable.GetString160() + update.Title);
@@ -601,9 +602,10 @@ namespace JaldeMex.RenravelBrick
 
             // Subscribers run synchronously on the download thread, before throttling and before
             // the OK or Cancel answer is returned.
-            if (_downloadProgressHandler != null)
+            var progressHandler = _downloadProgressHandler;
+            if (progressHandler != null)
             {
-                _downloadProgressHandler(this, eventArgs);
+                progressHandler(this, eventArgs);
             }
 
             if (cancelPending)
@@ -655,7 +657,8 @@ namespace JaldeMex.RenravelBrick
 
             // The error text and the FNC_DOWNLOAD_FAIL event are produced only when there is a
             // subscriber. Without one, only the flag changes.
-            if (_downloadProgressHandler != null)
+            var progressHandler = _downloadProgressHandler;
+            if (progressHandler != null)
             {
                 string cancelEvent = StringTable.GetString169();
                 if (!string.IsNullOrEmpty(reason))
@@ -666,7 +669,7 @@ namespace JaldeMex.RenravelBrick
                 ErrorsDuringLastDownload = cancelEvent;
                 var eventArgs = new DownloadProgressEventArgs(DownloadStage.FNC_DOWNLOAD_FAIL, -1, -1, null);
 
-                _downloadProgressHandler(this, eventArgs);
+                progressHandler(this, eventArgs);
             }
         }
 

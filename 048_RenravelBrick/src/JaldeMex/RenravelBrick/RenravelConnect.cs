@@ -427,11 +427,11 @@ namespace JaldeMex.RenravelBrick
         /// Any failure yields null instead of an exception, so construction still succeeds. Members
         /// that need the object check for null.
         /// </summary>
-        private static IConnect CreateConnectObject()
+        private IConnect CreateConnectObject()
         {
             try
             {
-                return ConnectFactory.GetConnect(ConnectConstants.ApplicationId, Constants.FncStoragePath);
+                return ConnectFactory.GetConnect(ConnectConstants.ApplicationId, FncStoragePath.FullName);
             }
             catch (Exception)
             {

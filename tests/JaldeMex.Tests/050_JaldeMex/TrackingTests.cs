@@ -148,6 +148,20 @@ namespace JaldeMex.Tests.CSImprovementProgram
             Assert.Contains("http://localhost/Tracking/TrackingWebService.asmx", monitoring.FeedbackEvents[1].Message);
         }
 
+        [Fact]
+        public void FeedbackEvents_CanBeGoneThroughWhileAnEventIsAdded()
+        {
+            // The commit's worker adds events while the screen reads them.
+            MemoryMonitoringService monitoring = new MemoryMonitoringService();
+            monitoring.AddFeedbackEvent(new MemoryFeedbackEvent());
+            foreach (IFeedbackEvent feedback in monitoring.FeedbackEvents)
+            {
+                monitoring.AddFeedbackEvent(new MemoryFeedbackEvent());
+            }
+
+            Assert.Equal(2, monitoring.FeedbackEvents.Count);
+        }
+
         private static string ReadRequest(NetworkStream stream)
         {
             StringBuilder text = new StringBuilder();

@@ -48,10 +48,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 IList<IFeedbackEvent> events;
                 lock (this.monitoringLock)
                 {
-                    // AsReadOnly wraps the live list rather than copying it, so callers see later
-                    // additions and clears, and enumerating it outside the lock can race with Add
-                    // or Clear on another thread.
-                    events = this.feedbackEvents.AsReadOnly();
+                    // A snapshot is taken under the lock, so callers can enumerate it safely while
+                    // Add or Clear runs on another thread; later additions and clears are not seen.
+                    events = new List<IFeedbackEvent>(this.feedbackEvents).AsReadOnly();
                 }
 
                 return events;

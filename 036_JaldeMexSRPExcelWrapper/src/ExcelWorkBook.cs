@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace JaldeMex.SRP.ExcelWrapper
 {
@@ -45,6 +46,10 @@ namespace JaldeMex.SRP.ExcelWrapper
             if (__workbook == null)
             {
                 return null;
+            }
+            if (__worksheets != null)
+            {
+                Marshal.ReleaseComObject(__worksheets);
             }
             __worksheets = __workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null,
                                                              __workbook, null, CultureInfo.GetCultureInfo("en-US"));
@@ -93,6 +98,7 @@ namespace JaldeMex.SRP.ExcelWrapper
             // Positional arguments are Before, After, Count and Type; only After is given.
             object workSheet = __worksheets.GetType().InvokeMember("Add", BindingFlags.InvokeMethod,
                                            null, __worksheets, new object[] { Type.Missing, wsRef, Type.Missing, Type.Missing }, CultureInfo.GetCultureInfo("en-US"));
+            Marshal.ReleaseComObject(wsRef);
 
             workSheet.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, workSheet,
                              new object[] { name }, CultureInfo.GetCultureInfo("en-US"));
@@ -168,6 +174,19 @@ namespace JaldeMex.SRP.ExcelWrapper
                 // Closes with SaveChanges false, so unsaved edits are discarded.
                 __workbook.GetType().InvokeMember("Close", BindingFlags.InvokeMethod,
                                                               null, __workbook, new object[] { false, Type.Missing, Type.Missing }, CultureInfo.GetCultureInfo("en-US"));
+                foreach (var worksheet in _workSheets)
+                {
+                    IDisposable typedWrapper = worksheet.Value;
+                    if (typedWrapper != null)
+                    {
+                        typedWrapper.Dispose();
+                    }
+                }
+                _workSheets.Clear();
+                ReleaseObject(__worksheets);
+                ReleaseObject(__workbook);
+                __worksheets = null;
+                __workbook = null;
             }
         }
 
@@ -215,8 +234,7 @@ namespace JaldeMex.SRP.ExcelWrapper
                 throw new WorkbookNotExistsException();
             }
 
-            // An open workbook is closed before another is opened, though its sheets remain in the
-            // map.
+            // An open workbook is closed before another is opened, which also empties the map.
             if (__workbook != null)
             {
                 this.Close();
@@ -285,6 +303,13 @@ namespace JaldeMex.SRP.ExcelWrapper
             sheetToCopy.GetType().InvokeMember(
                         "Copy", BindingFlags.InvokeMethod,
                         null, sheetToCopy, new object[] { Type.Missing, lastSheet }, CultureInfo.GetCultureInfo("en-US"));
+
+            object copiedSheet = __workbook.GetType().InvokeMember(
+                        "Worksheets", BindingFlags.GetProperty, null,
+                        __workbook, new object[] { Worksheets.Count + 1 }, CultureInfo.GetCultureInfo("en-US"));
+            object copiedName = copiedSheet.GetType().InvokeMember("Name", BindingFlags.GetProperty, null, copiedSheet,
+                                                                   null, CultureInfo.GetCultureInfo("en-US"));
+            _workSheets.Add(copiedName.ToString(), new Worksheet(copiedSheet));
         }
 
         ~ExcelWorkBook()

@@ -329,14 +329,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             // Handle indexes wrap into the four cursor directions, TopLeft (1) to Right (4).
             int num = 4;
             int num2 = GetIndexHandle(handlePos, node);
-            if (num2 < 1)
-            {
-                num2 = ((num2 % num) + num - 1) % num + 1;
-            }
-            else if (num2 > num)
-            {
-                num2 = (num2 - 1) % num + 1;
-            }
+            num2 = ((num2 - 1) % num + num) % num + 1;
             return (BoxPosition)Enum.ToObject(typeof(BoxPosition), num2);
         }
 

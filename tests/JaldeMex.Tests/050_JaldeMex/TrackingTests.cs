@@ -68,6 +68,8 @@ namespace JaldeMex.Tests.CSImprovementProgram
 
             Assert.True(service.ClearStoredRecords(new List<FileInfo> { files[1] }).Success);
             Assert.Equal(files[2].FullName, Assert.Single(service.StoredData).FullName);
+            Assert.True(service.ClearStoredRecords(service.StoredData).Success);
+            Assert.Empty(service.StoredData);
         }
 
         [Fact]

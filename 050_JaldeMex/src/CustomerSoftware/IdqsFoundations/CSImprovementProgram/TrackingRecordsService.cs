@@ -259,9 +259,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
             ITrackingResult result = new TrackingSuccess();
             // Only one background commit can run at a time; if the worker is busy the request is
             // remembered and replayed when the running commit completes.
-            if (!this.commitWorker.IsBusy)
+            lock (this.loggedRecordsLock)
             {
-                lock (this.loggedRecordsLock)
+                if (!this.commitWorker.IsBusy)
                 {
                     if (this.loggedRecords.Count > 0)
                     {
@@ -279,15 +279,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                         result = new TrackingSuccess(feedbackEvent);
                     }
                 }
-            }
-            else
-            {
-                // A busy worker is not an error: the flag makes the completion handler start
-                // another commit with whatever has been logged by then.
-                this.isPendingCommit = true;
-                var feedbackEvent = this.CreateFeedbackEvent(string.Empty, Resources.MessageServiceCommitWorkerNotReady, "TrackingRecordsService.CommitAsync", FeedbackEventSeverity.Information);
+                else
+                {
+                    // A busy worker is not an error: the flag makes the completion handler start
+                    // another commit with whatever has been logged by then.
+                    this.isPendingCommit = true;
+                    var feedbackEvent = this.CreateFeedbackEvent(string.Empty, Resources.MessageServiceCommitWorkerNotReady, "TrackingRecordsService.CommitAsync", FeedbackEventSeverity.Information);
 
-                result = new TrackingSuccess(feedbackEvent);
+                    result = new TrackingSuccess(feedbackEvent);
+                }
             }
             
             return result;
@@ -387,7 +387,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 
                     // Files not in the stored list are skipped silently; only tracked files are
                     // deleted.
-                    foreach (FileInfo rc in dataToClear)
+                    foreach (FileInfo rc in new List<FileInfo>(dataToClear))
                     {
                         if (hash.ContainsKey(rc.FullName))
                         {
@@ -481,14 +481,17 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
             {
                 // An empty list returns 0 without serializing, since the serialized form of an
                 // empty list is not zero bytes.
-                if (this.loggedRecords.Count == 0)
+                lock (this.loggedRecordsLock)
                 {
-                    return 0;
-                }
+                    if (this.loggedRecords.Count == 0)
+                    {
+                        return 0;
+                    }
 
-                // The size is the length of the binary-serialized list, which includes
-                // serialization overhead and is not the size of the files that would be written.
-                return ComputeSize(this.loggedRecords);
+                    // The size is the length of the binary-serialized list, which includes
+                    // serialization overhead and is not the size of the files that would be written.
+                    return ComputeSize(this.loggedRecords);
+                }
             }
             catch (Exception ex)
             {

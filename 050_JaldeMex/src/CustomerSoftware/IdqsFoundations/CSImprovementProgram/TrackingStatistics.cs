@@ -43,9 +43,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 // whatever it had summed so far.
                 try
                 {
-                    ManagementObjectSearcher mosBaseboard = new ManagementObjectSearcher("Select * from Win32_BaseBoard");
-
-                    foreach (ManagementObject queryObj in mosBaseboard.Get())
+                    using (ManagementObjectSearcher mosBaseboard = new ManagementObjectSearcher("Select * from Win32_BaseBoard"))
+                    using (ManagementObjectCollection baseboardResults = mosBaseboard.Get())
+                    foreach (ManagementObject queryObj in baseboardResults)
                     {
                         // With several baseboards, the manufacturer of the last one enumerated
                         // wins.
@@ -61,9 +61,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 
                 try
                 {
-                    ManagementObjectSearcher mosProcessor = new ManagementObjectSearcher("Select * from Win32_Processor");
                     int intTemp;
-                    foreach (ManagementObject queryObj in mosProcessor.Get())
+                    using (ManagementObjectSearcher mosProcessor = new ManagementObjectSearcher("Select * from Win32_Processor"))
+                    using (ManagementObjectCollection processorResults = mosProcessor.Get())
+                    foreach (ManagementObject queryObj in processorResults)
                     {
                         processorsTypes.Add(queryObj["Name"] + " " + queryObj["Version"]);
                         if (Int32.TryParse(queryObj["MaxClockSpeed"].ToString(), out intTemp))
@@ -94,9 +95,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 
                 try
                 {
-                    ManagementObjectSearcher mosDrives = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive");
                     long drives;
-                    foreach (ManagementObject queryObj in mosDrives.Get())
+                    using (ManagementObjectSearcher mosDrives = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive"))
+                    using (ManagementObjectCollection driveResults = mosDrives.Get())
+                    foreach (ManagementObject queryObj in driveResults)
                     {
                         if (Int64.TryParse(queryObj["Size"].ToString(), out drives))
                         {
@@ -115,9 +117,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 {
                     // Capacity is summed over all memory modules, so two 8 GiB modules give
                     // 17179869184.
-                    ManagementObjectSearcher mosRam = new ManagementObjectSearcher("Select * from CIM_PhysicalMemory");
                     long ram;
-                    foreach (ManagementObject queryObj in mosRam.Get())
+                    using (ManagementObjectSearcher mosRam = new ManagementObjectSearcher("Select * from CIM_PhysicalMemory"))
+                    using (ManagementObjectCollection ramResults = mosRam.Get())
+                    foreach (ManagementObject queryObj in ramResults)
                     {
                         if (Int64.TryParse(queryObj["Capacity"].ToString(), out ram))
                         {
@@ -134,8 +137,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
 
                 try
                 {
-                    ManagementObjectSearcher mosScreen = new ManagementObjectSearcher("Select * from CIM_PCVideoController");
-                    foreach (ManagementObject queryObj in mosScreen.Get())
+                    using (ManagementObjectSearcher mosScreen = new ManagementObjectSearcher("Select * from CIM_PCVideoController"))
+                    using (ManagementObjectCollection screenResults = mosScreen.Get())
+                    foreach (ManagementObject queryObj in screenResults)
                     {
                         // Controllers with no current resolution are neither counted nor listed.
                         if (queryObj["CurrentHorizontalResolution"] != null
@@ -204,9 +208,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
             {
                 try
                 {
-                    ManagementObjectSearcher searcher =
-                           new ManagementObjectSearcher("Select * from  CIM_OperatingSystem");
-                    foreach (ManagementObject os in searcher.Get())
+                    using (ManagementObjectSearcher searcher =
+                           new ManagementObjectSearcher("Select * from  CIM_OperatingSystem"))
+                    using (ManagementObjectCollection osResults = searcher.Get())
+                    foreach (ManagementObject os in osResults)
                     {
                         OperatingSystem = os["Name"].ToString();
                         // Keeps only the text before the first '|' in Name. If Name has no '|',
@@ -307,7 +312,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 //in case it has path seperated by a /
                 if (name.Contains("/"))
                 {
-                    name = name.Substring(name.LastIndexOf("/"));
+                    name = name.Substring(name.LastIndexOf("/") + 1);
                 }
             }
             catch (ArgumentException)
@@ -351,9 +356,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 {
                     string[] subKeyNames = regKey.GetSubKeyNames();
 
-                    for (int i = 0; i < regKey.SubKeyCount; ++i)
+                    for (int i = 0; i < subKeyNames.Length; ++i)
                     {
-                        RegistryKey subKey = regKey.OpenSubKey(subKeyNames[i]);
+                        using (RegistryKey subKey = regKey.OpenSubKey(subKeyNames[i]))
                         if (subKey != null)
                         {
                             string displayName = subKey.GetValue("DisplayName", "")
@@ -371,6 +376,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
             }
             catch (NullReferenceException)
             {
+            }
+            finally
+            {
+                if (regKey != null && regKey != Registry.LocalMachine)
+                {
+                    regKey.Close();
+                }
             }
 
             return result;

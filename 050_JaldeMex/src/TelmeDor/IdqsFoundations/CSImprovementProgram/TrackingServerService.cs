@@ -188,12 +188,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
             {
                 try
                 {
-                    // Sleep time is data.Length divided by the stored bandwidth, rounded up and
-                    // used as milliseconds. With 8000 bytes and a bandwidth of 4000 the sleep is 2
-                    // ms. When the bandwidth is still zero the quotient is infinity, or NaN for
+                    // Sleep time is data.Length divided by the stored bandwidth, converted from
+                    // seconds to milliseconds and rounded up. With 8000 bytes and a bandwidth of
+                    // 4000 the sleep is 2000 ms. When the bandwidth is still zero the quotient is infinity, or NaN for
                     // empty data. Neither parses as an int, so the pause becomes 0 instead of
                     // throwing.
-                    if (!int.TryParse(Math.Ceiling(data.Length / this.bandwidth).ToString(CultureInfo.CurrentCulture), out sleepingTime))
+                    if (!int.TryParse(Math.Ceiling((1000.0 * data.Length) / this.bandwidth).ToString(CultureInfo.CurrentCulture), out sleepingTime))
                     {
                         sleepingTime = 0;
                     }
@@ -415,8 +415,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSImprovementProgram
                 result.Close();
                 return true;
             }
-            catch (WebException)
+            catch (WebException exception)
             {
+                if (exception.Response != null)
+                {
+                    exception.Response.Close();
+                }
+
                 return false;
             }
         }

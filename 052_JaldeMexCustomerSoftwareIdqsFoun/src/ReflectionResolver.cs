@@ -124,6 +124,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor
 							rootType.Name
 							)
 							);
+					} catch (OverflowException) {
+						throw new UndefinedReferenceException(
+							string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.PropertyNotAvailable, path.Current, rootType.Name)
+							);
+					} catch (AmbiguousMatchException) {
+						throw new UndefinedReferenceException(NonLocalizedResources.IndexerInvokeBadMethod);
 					} catch (TargetException ex) {
 						throw new UndefinedReferenceException(
 							string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.IndexerNotFound, ex)

@@ -42,6 +42,7 @@ namespace JaldeMex.Tests.DataModelAccessor
             ex = Assert.Throws<UndefinedReferenceException>(() => Resolve(resolver, "Project.Size"));
             Assert.Equal("The property 'Size' is not available on 'Project'.", ex.Message);
             Assert.Throws<UndefinedReferenceException>(() => Resolve(resolver, "Project.Site.2"));
+            Assert.Throws<UndefinedReferenceException>(() => Resolve(resolver, "Project.Sites.99999999999"));
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor
 			}
 
 			// A null Current, meaning an exhausted path, is also rejected here.
-			if (!pathToDataReferenceResolver.Contains(path.Current)) {
+			if (path.Current == null || !pathToDataReferenceResolver.Contains(path.Current)) {
 				throw new UndefinedReferenceException(string.Format(CultureInfo.InvariantCulture, NonLocalizedResources.UnableToResolveNull, path.Current));
 			}
 

@@ -58,7 +58,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         {
             // With no default template, an empty file name in the current directory is used so the
             // copy can still be built.
-            IMutableGlobalObject<FileInfo> mutableGlobalFileInfo =  new MutableGlobalFileInfo(WordTemplate.Default != null? WordTemplate.Default.Name: "", new DirectoryInfo(WordTemplate.Default != null ? WordTemplate.Default.DirectoryName : ".")); 
+            IMutableGlobalObject<FileInfo> mutableGlobalFileInfo =  new MutableGlobalFileInfo(WordTemplate != null && WordTemplate.Default != null? WordTemplate.Default.Name: "", new DirectoryInfo(WordTemplate != null && WordTemplate.Default != null ? WordTemplate.Default.DirectoryName : ".")); 
                 GlobalObject<string> mutableName = new GlobalObject<string>(System.Globalization.CultureInfo.CurrentCulture, Name.Default);
 
             // The current culture already holds Name.Default, so it is skipped to avoid adding

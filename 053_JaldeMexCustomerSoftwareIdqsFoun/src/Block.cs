@@ -150,6 +150,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             double? height = commentImage.Height;
 
             Image img = null;
+            bool imgFromFile = false;
             // Any Image subclass is used as it is; FileInfo, localized file info and path strings
             // are loaded from disk, and any other type is rejected.
             Type type = fileObject.GetType();
@@ -192,6 +193,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 try
                 {
                     img = Image.FromFile(imagePath);
+                    imgFromFile = true;
                 }
                 catch (FileNotFoundException fnfEx)
                 {
@@ -257,7 +259,17 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             // was missing.
             blockVisitor = new BlockImageVisitor((CommentImage)this.BlockStart, img, width.Value, height.Value);
 
-            asposeTemplate.Accept(blockVisitor);
+            try
+            {
+                asposeTemplate.Accept(blockVisitor);
+            }
+            finally
+            {
+                if (imgFromFile)
+                {
+                    img.Dispose();
+                }
+            }
 
             return false;
         }

@@ -491,9 +491,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 }
             }
             //Check if block need to be resolve again
-            if (blockStart && !remove)
+            if (blockStart && !remove && Comment.GetCommentType(fieldStart) != CommentType.UnKnown)
             {
-                needToBeResolvedAgain = (Comment.GetCommentType(fieldStart) != CommentType.UnKnown);
+                needToBeResolvedAgain = true;
             }
             // A marker's own field start is removed together with the region it opens.
             if (remove)

@@ -476,8 +476,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 }
                 else
                 {
-                    // Other types use their own ToString, so a null value throws at this point.
-                    strText = fieldValue.ToString();
+                    // Other types use their own ToString; a null value yields empty text.
+                    strText = fieldValue == null ? string.Empty : fieldValue.ToString();
                 }
 
                 BlockTextVisitor blockVisitor = new BlockTextVisitor((CommentText)this.BlockStart, strText);

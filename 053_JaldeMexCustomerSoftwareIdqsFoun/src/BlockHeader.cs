@@ -176,9 +176,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 }
                 else
                 {
-                    // A resolved value of null reaches this branch and throws a
-                    // NullReferenceException.
-                    textValue = dataItem.ToString();
+                    // A resolved value of null reaches this branch and yields empty text.
+                    textValue = dataItem == null ? String.Empty : dataItem.ToString();
                 }
                 BlockHeaderVisitor blockVisitor = new BlockHeaderVisitor(((CommentHeader)BlockStart), textValue);
                 // The visitor is run over the whole template, so it writes the formatted value at

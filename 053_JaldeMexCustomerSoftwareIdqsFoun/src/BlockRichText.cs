@@ -90,8 +90,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                     throw new DocumentGeneratorException(exception.Message);
                 }
 
-                // Throws NullReferenceException if the resolver returns null content.
-                parameter = text.ToString();
+                // Null content from the resolver yields empty text.
+                parameter = text == null ? string.Empty : text.ToString();
 
                 BlockRichTextVisitor visitor = new BlockRichTextVisitor((CommentRichText)BlockStart, parameter);
                 asposeTemplate.Accept(visitor);

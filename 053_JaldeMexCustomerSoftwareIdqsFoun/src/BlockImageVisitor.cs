@@ -73,7 +73,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 builder.InsertImage(image, width, height);
                 commentImage.RemoveComment();
                 // Only one marker matches, so traversal ends once the image is in place.
-                return VisitorAction.StopTraversal;
+                return VisitorAction.Stop;
             }
             return VisitorAction.Continue;
         }

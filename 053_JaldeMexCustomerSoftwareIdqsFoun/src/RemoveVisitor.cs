@@ -268,7 +268,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             if (fieldEnd == end)
             {
                 // Stopping here leaves all content after the ENDFOR marker in place.
-                return VisitorAction.StopTraversal;
+                return VisitorAction.Stop;
             }
             return base.VisitFieldEnd(fieldEnd);
         }

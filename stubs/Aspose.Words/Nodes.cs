@@ -14,7 +14,7 @@ namespace Aspose.Words
         GroupShape, Shape, Comment, Footnote, Run, FieldStart, FieldSeparator, FieldEnd, FormField, SpecialChar
     }
 
-    public enum VisitorAction { Continue, SkipThisNode, Stop, StopTraversal = Stop }
+    public enum VisitorAction { Continue, SkipThisNode, Stop }
 
     public abstract class Node
     {

@@ -82,13 +82,23 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 // parses the rich text. The name gets an .rtf suffix on top of the temp file name.
                 // StreamWriter writes UTF-8 by default, so non-ASCII characters are stored as
                 // UTF-8 bytes.
-                string tempFile = Path.GetTempFileName() + ".rtf";
-                using (TextWriter textWriter = new StreamWriter(tempFile))
+                string tempBaseFile = Path.GetTempFileName();
+                string tempFile = tempBaseFile + ".rtf";
+                Document rtfInsert;
+                try
                 {
-                    textWriter.Write(this.content);
-                }
+                    using (TextWriter textWriter = new StreamWriter(tempFile))
+                    {
+                        textWriter.Write(this.content);
+                    }
 
-                Document rtfInsert = new Document(tempFile);
+                    rtfInsert = new Document(tempFile);
+                }
+                finally
+                {
+                    File.Delete(tempFile);
+                    File.Delete(tempBaseFile);
+                }
 
                 // Unlike template insertion, source formatting is kept, so the rich text keeps its
                 // own look instead of taking the host's styles.

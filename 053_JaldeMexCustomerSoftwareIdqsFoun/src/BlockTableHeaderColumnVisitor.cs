@@ -91,6 +91,18 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         }
 
         /// <summary>
+        /// Visits the table end.
+        /// </summary>
+        /// <param name="table">The table.</param>
+        /// <returns>VisitorAction.</returns>
+        public override VisitorAction VisitTableEnd(Table table)
+        {
+            Table = table.GetAncestor(NodeType.Table) as Table;
+            currentCell = table.GetAncestor(NodeType.Cell) as Cell;
+            return base.VisitTableEnd(table);
+        }
+
+        /// <summary>
         /// Visits the cell start.
         /// </summary>
         /// <param name="cell">The cell.</param>

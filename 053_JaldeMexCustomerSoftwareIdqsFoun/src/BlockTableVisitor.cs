@@ -189,7 +189,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         {
             // Indexes outside the first row's cells are ignored, and that header keeps its width.
             // Example: with 4 cells, indexes 0 to 3 are applied and 4 is skipped.
-            if (columnIndex < this.currentTable.FirstRow.Cells.Count && columnIndex >= 0)
+            if (this.currentTable.FirstRow != null && columnIndex < this.currentTable.FirstRow.Cells.Count && columnIndex >= 0)
             {
                 headerShape.Width = this.currentTable.FirstRow.Cells[columnIndex].CellFormat.Width;
             }
@@ -213,7 +213,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// <returns>Allows to control the continuation of the visitor algorithm when leaving the node.</returns>
         public override VisitorAction VisitTableEnd(Table table)
         {
-            this.currentTable = null;
+            this.currentTable = table.GetAncestor(NodeType.Table) as Table;
             return base.VisitTableEnd(table);
         }
 

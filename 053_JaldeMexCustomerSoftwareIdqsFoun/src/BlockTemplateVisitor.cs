@@ -116,8 +116,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 {
                     Node nodeToInsert = this.document.ImportNode(node, true);
                     builder.InsertNode(nodeToInsert);
+                    Node nextNode = node.NextSibling;
                     node.Remove();
-                    node = node.NextSibling;
+                    node = nextNode;
                 }
 
                 // Sub-template content goes after the paragraph that holds the comment's field

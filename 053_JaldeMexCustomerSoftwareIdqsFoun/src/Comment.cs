@@ -182,7 +182,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             while (nodeReturned != null && nodeReturned.GetType() != typeof(FieldSeparator))
             {
                 // get all the comment content
-                comment.fieldResult.Add(nodeReturned as Run);
+                if (nodeReturned is Run)
+                {
+                    comment.fieldResult.Add(nodeReturned as Run);
+                }
 
                 // find next node
                 nodeReturned = nodeReturned.NextSibling;

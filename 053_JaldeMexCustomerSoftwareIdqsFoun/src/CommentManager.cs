@@ -188,7 +188,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                                 FieldStart commentElse = CommentElse.GetCommentElse(fieldStartsVisitor.Fields, i);
 
                                 // Update index i after retrieve all comments
-                                i = i + fieldComments.Count - 1;
+                                i = fieldStartsVisitor.Fields.IndexOf(fieldComments[fieldComments.Count - 1]);
 
                                 if (commentElse != null)
                                 {
@@ -211,7 +211,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                                         CommentType.EndFor);
 
                                 // Update index i after retrieve all comments
-                                i = i + fieldComments.Count - 1;
+                                i = fieldStartsVisitor.Fields.IndexOf(fieldComments[fieldComments.Count - 1]);
 
                                 block = new BlockLoop(new CommentFor(fieldComments[0]), new CommentEndFor(fieldComments[fieldComments.Count - 1]));
 
@@ -345,7 +345,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 
             // Selecting node has benn useful because ParentNode was not working for cells.
             // SelectNodes("field/fieldstart").count; although is not faster than List<FieldStart>.
-            NodeList s = nextRow.SelectNodes("//FieldStart");
+            NodeList s = nextRow.SelectNodes(".//FieldStart");
 
             return s.Count;
         }

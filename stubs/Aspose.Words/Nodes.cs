@@ -184,12 +184,14 @@ namespace Aspose.Words
             return new NodeCollection(this, nodeType, isDeep);
         }
 
-        /// <summary>Supports the "//Name" form (every descendant of that node type) that the callers use.</summary>
+        /// <summary>Supports the forms that the callers use: "//Name" (every node of that type in the
+        /// document, as XPath reads it) and ".//Name" (every descendant of this node).</summary>
         public NodeList SelectNodes(string xpath)
         {
-            string name = xpath.TrimStart('/');
+            CompositeNode root = xpath.StartsWith(".") ? this : (CompositeNode)Document;
+            string name = xpath.TrimStart('.', '/');
             NodeType type = (NodeType)Enum.Parse(typeof(NodeType), name, true);
-            return new NodeList(new NodeCollection(this, type, true).ToList());
+            return new NodeList(new NodeCollection(root, type, true).ToList());
         }
 
         internal override Node CloneTo(DocumentBase doc, bool deep)

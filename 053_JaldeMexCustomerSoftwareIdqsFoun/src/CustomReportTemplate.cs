@@ -68,7 +68,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 		{
 			if (templateItem == null)
 			{
-                throw new System.ArgumentNullException("itemIndex");
+                throw new System.ArgumentNullException("templateItem");
 			}
 			// Valid targets are 0 to Count - 1, and the index is checked before membership.
 			// Example: [X, Y, Z] with Z moved to 0: removing gives [X, Y], inserting at 0 gives

@@ -245,11 +245,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                     // name in an item template loses its own formatting.
                     Node node = asposeMergeTemplate.ImportNode(section, true, ImportFormatMode.UseDestinationStyles);
                     Aspose.Words.Section destinationSection = node as Aspose.Words.Section;
-                    // Because the first section of every item is joined to the previous last
-                    // section, that section's page setup, headers and footers are dropped and the
-                    // earlier section's are kept. For the first item the count is zero, so its
-                    // first section is added as a new section.
-                    if (section == asposeTemplate.FirstSection && asposeMergeTemplate.Sections.Count > 0)
+                    // When the original settings are used, the first section of every item is
+                    // joined to the previous last section, so that section's page setup, headers
+                    // and footers are dropped and the earlier section's are kept. When item
+                    // settings are applied, every section is added as a new section so the applied
+                    // settings are kept. For the first item the count is zero, so its first
+                    // section is added as a new section.
+                    if (useOriginalSetting && section == asposeTemplate.FirstSection && asposeMergeTemplate.Sections.Count > 0)
                     {
                         // The first section of a template item is appended to the content
                         // of the last section already in the merge template.

@@ -20,6 +20,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         private FieldEnd end;
         private bool remove;
         private bool paragraphStart;
+        private Stack<bool> paragraphStartStack;
         private bool sectionStart;
         private bool bodyStart;
         /// <summary>
@@ -29,6 +30,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         private Stack<bool> tableStart;
         private bool cellStart;
         private bool rowStart;
+        private Stack<bool> cellStartStack;
+        private Stack<bool> rowStartStack;
         private bool shapeStart;
         private bool bookmarkStart;
         private bool commentStart;
@@ -51,6 +54,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             this.start = start;
             this.end = end;
             tableStart = new Stack<bool>();
+            paragraphStartStack = new Stack<bool>();
+            cellStartStack = new Stack<bool>();
+            rowStartStack = new Stack<bool>();
         }
         #endregion
 
@@ -76,8 +82,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             {
                 body.Remove();
             }
-            // The single flag is cleared at every end visit, so after a nested container of the
-            // same type closes, an outer one is no longer marked.
+            // Bodies do not nest, so a single flag is cleared at the end visit; paragraphs, rows
+            // and cells, which can nest, restore the enclosing one's flag from a stack.
             bodyStart = false;
             return base.VisitBodyEnd(body);
         }
@@ -153,7 +159,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             {
                 cell.Remove();
             }
-            cellStart = false;
+            cellStart = cellStartStack.Pop();
             return base.VisitCellEnd(cell);
         }
 
@@ -165,6 +171,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// <returns>The <see cref="T:Aspose.Words.VisitorAction"/> value that will determine what the visitor does next.</returns>
         public override VisitorAction VisitCellStart(Cell cell)
         {
+            cellStartStack.Push(cellStart);
             if (remove)
             {
                 cellStart = true;
@@ -463,7 +470,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             {
                 paragraph.Remove();
             }
-            paragraphStart = false;
+            paragraphStart = paragraphStartStack.Pop();
             return base.VisitParagraphEnd(paragraph);
         }
 
@@ -475,6 +482,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// <returns>The <see cref="T:Aspose.Words.VisitorAction"/> value that will determine what the visitor does next.</returns>
         public override VisitorAction VisitParagraphStart(Paragraph paragraph)
         {
+            paragraphStartStack.Push(paragraphStart);
             if (remove)
             {
                 paragraphStart = true;
@@ -499,7 +507,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             {
                 row.Remove();
             }
-            rowStart = false;
+            rowStart = rowStartStack.Pop();
             return base.VisitRowEnd(row);
         }
 
@@ -511,6 +519,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
         /// <returns>The <see cref="T:Aspose.Words.VisitorAction"/> value that will determine what the visitor does next.</returns>
         public override VisitorAction VisitRowStart(Row row)
         {
+            rowStartStack.Push(rowStart);
             if (remove)
             {
                 rowStart = true;

@@ -56,6 +56,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                  NodeCollection shapeCol = sec.GetChildNodes(NodeType.Shape, true, true);
                  if (shapeCol.Count > 0)
                  { 
+                   Image previousImg = null;
                    // Every shape in the section, headers and footers included, is checked; when
                    // several match, the last one wins.
                    foreach (Shape item in shapeCol)
@@ -68,6 +69,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                        {
                            MemoryStream ms = new MemoryStream(item.ImageData.ImageBytes);
                            Image img = Image.FromStream(ms);
+                           if (previousImg != null)
+                           {
+                               previousImg.Dispose();
+                           }
+                           previousImg = img;
                            this.DocumentSettings.PageBackground = img;
                        }
                    }

@@ -93,15 +93,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 
             // A template already held (by Equals) is ignored silently. No added event is raised
             // for templates added this way.
-            if (this.reportTemplates.Contains(template)) 
-            {
-                return;
-            }
-
             readWritLock.AcquireWriterLock(-1);
 
 			try
 			{
+                if (this.reportTemplates.Contains(template))
+                {
+                    return;
+                }
+
 				this.reportTemplates.Add(template);
 			}
 
@@ -313,15 +313,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 
             // Already-held templates return before the event, so subscribers hear one added event
             // per template.
-            if (this.reportTemplates.Contains(documentTemplate))
-            {
-                return;
-            }
-
             readWritLock.AcquireWriterLock(-1);
 
 			try
 			{
+                if (this.reportTemplates.Contains(documentTemplate))
+                {
+                    return;
+                }
+
 				this.reportTemplates.Add(documentTemplate);
 			}
 			finally
@@ -400,15 +400,14 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 
             // An element already held in any list (by Equals) is ignored, and no event is raised
             // here.
-            if (this.Contains(element))
-            {
-                return;
-            }
-
             readWritLock.AcquireWriterLock(-1);
 
 			try
 			{
+                if (this.Contains(element))
+                {
+                    return;
+                }
 				// Only the concrete CustomReportElement class goes to the custom list. Any other
 				// IReportElement, including other ICustomReportElement implementations, is stored
 				// as standard.
@@ -714,6 +713,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 			{
                 throw new ArgumentNullException("reportTemplate");
 			} 
+            readWritLock.AcquireWriterLock(-1);
+
+			try
+			{
 			if (!this.reportTemplates.Contains(reportTemplate)) 
 			{
                 throw new InvalidOperationException(reportTemplate.ToString());
@@ -732,7 +735,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 			{
 				this.reportTemplates.Remove(reportTemplate);
 				this.reportTemplates.Insert(itemIndex, reportTemplate);
-			}		
+			}
+			}
+			finally
+			{
+				readWritLock.ReleaseWriterLock();
+			}
         }
 
 		/// <summary>

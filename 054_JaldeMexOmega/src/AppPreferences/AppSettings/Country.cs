@@ -57,7 +57,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         /// Display order for the country picker, with Selection first. Every Country returned to
         /// callers should also appear here, otherwise a lookup by enum will not find it.
         /// </summary>
-        private static readonly List<Country> AllCountries = new List<Country> { Selection, Argentina, Australia, Belgium, Brazil, Chile, Colombia, Denmark, Germany, Spain, France, Israel, Italy, Mexico, Netherlands, Norway, Austria, Poland, Portugal, Romania, Switzerland, Finland, Sweden, Turkey, UnitedArabEmirates, Egypt, India };
+        private static readonly List<Country> AllCountries = new List<Country> { Selection, Argentina, Australia, Belgium, Brazil, Chile, Colombia, Denmark, Germany, Spain, France, Israel, Italy, Mexico, Netherlands, Norway, Austria, Poland, Portugal, Romania, Switzerland, Finland, Sweden, Turkey, Russia, UnitedArabEmirates, Egypt, India };
         
         public string Label => label;
         public CountryEnum AsCountryEnum => country;

@@ -238,6 +238,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
                     return Poland;
 
                 case "sv-FI":
+                case "fi-FI":
                     return Finland;
 
                 case "ru-RU":
@@ -250,18 +251,22 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
                     return Spain;
 
                 case "au-AU":
+                case "en-AU":
                     return Australia;
 
                 case "es-CL":
                     return Chile;
 
                 case "mx-MX":
+                case "es-MX":
                     return Mexico;
 
                 case "co-CO":
+                case "es-CO":
                     return Colombia;
 
                 case "br-BR":
+                case "pt-BR":
                     return Brazil;
 
                 case "nl-BE":

@@ -45,7 +45,7 @@ namespace JaldeMex.Omega.Common.Toolkit
         {
             add
             {
-                _canExecuteChanged = value;
+                _canExecuteChanged += value;
                 // Also subscribing to RequerySuggested lets WPF re-check the command whenever the
                 // CommandManager re-queries, without an explicit raise.
                 CommandManager.RequerySuggested += value;
@@ -53,7 +53,7 @@ namespace JaldeMex.Omega.Common.Toolkit
 
             remove
             {
-                _canExecuteChanged = null;
+                _canExecuteChanged -= value;
                 CommandManager.RequerySuggested -= value;
             }                
         }

@@ -204,10 +204,10 @@ namespace JaldeMex.Omega.Configuration
 			get
 			{
 				var path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-				// A documents folder on a UNC share starts with two backslashes; one more is
-				// prepended before combining. Example: "\\srv\docs" becomes "\\\srv\docs".
+				// A documents folder on a UNC share starts with two backslashes; exactly two are
+				// kept before combining. Example: "\\srv\docs" stays "\\srv\docs".
 				if (path.StartsWith(@"\\"))
-					path = @"\" + path;
+					path = @"\\" + path.TrimStart('\\');
 				return Path.Combine(path, JaldeMexFolder, OmegaFolder, ProjectsFolder);
 			}
 		}

@@ -62,7 +62,10 @@ namespace JaldeMex.Omega.Services.AppSettings.CatalogImport
 
         public static void CheckCatalogArchiveFile(string path)
         {
-            CheckCatalogArchiveFromStream(File.OpenRead(path));
+            using (var stream = File.OpenRead(path))
+            {
+                CheckCatalogArchiveFromStream(stream);
+            }
         }
 
         public static void CheckCatalogArchiveFromStream(Stream stream)
@@ -165,7 +168,10 @@ namespace JaldeMex.Omega.Services.AppSettings.CatalogImport
 
         public static Version GetCatalogVersionFromFile(string catalogArchiveFilePath)
         {
-            return GetCatalogVersionFromStream(File.OpenRead(catalogArchiveFilePath));
+            using (var stream = File.OpenRead(catalogArchiveFilePath))
+            {
+                return GetCatalogVersionFromStream(stream);
+            }
         }
 
         public static Version GetCatalogVersionFromStream(Stream stream)

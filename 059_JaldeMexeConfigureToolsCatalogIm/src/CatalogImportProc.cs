@@ -163,7 +163,7 @@ namespace JaldeMex.eConfigure.Tools.CatalogImport
         /// </summary>
         private bool IsCompatitibleVersion(Version appVersion, Version importCatalogVersion)
         {
-            appVersion = new Version(appVersion.Major == 9999 ? 1 : appVersion.Major, appVersion.Minor, appVersion.Build);
+            appVersion = new Version(appVersion.Major == 9999 ? 1 : appVersion.Major, appVersion.Minor);
             return appVersion.Major == importCatalogVersion.Major && appVersion.Minor == importCatalogVersion.Minor;
         }
 

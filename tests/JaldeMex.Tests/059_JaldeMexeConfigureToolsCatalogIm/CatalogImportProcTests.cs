@@ -60,6 +60,8 @@ namespace JaldeMex.Tests.CatalogImport
 
             CatalogImportRegistry.LiteVersion = new Version(2, 3, 1);
             proc.CheckApplicationCompatibility();
+            CatalogImportRegistry.LiteVersion = new Version(2, 3);
+            proc.CheckApplicationCompatibility();
             CatalogImportRegistry.LiteVersion = new Version(2, 4, 0);
             Assert.Equal(CatalogImportErrorCode.ApplicationIsNotCompatible,
                          Assert.Throws<CatalogImportException>(() => proc.CheckApplicationCompatibility()).Code);

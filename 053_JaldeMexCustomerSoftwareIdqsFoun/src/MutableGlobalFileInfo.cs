@@ -30,7 +30,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
             get
             {
                 FileInfo fileInfo;
-                return languageToFileInfo.TryGetValue(culture, out fileInfo) ? fileInfo : Default;
+                return languageToFileInfo.TryGetValue(culture, out fileInfo) || (!culture.IsNeutralCulture && languageToFileInfo.TryGetValue(culture.Parent, out fileInfo)) ? fileInfo : Default;
             }
         }
 

@@ -65,6 +65,7 @@ namespace JaldeMex.Tests.Internationalization
 
                 Assert.Equal(Path.Combine(dir.FullName, "fr-FR", "help.txt"), file[new CultureInfo("fr-FR")].FullName);
                 Assert.Equal(Path.Combine(dir.FullName, "help.txt"), file[new CultureInfo("it-IT")].FullName);
+                Assert.Equal(0, file.CompareTo(new GlobalFileInfo("help.txt", dir)));
             }
             finally
             {

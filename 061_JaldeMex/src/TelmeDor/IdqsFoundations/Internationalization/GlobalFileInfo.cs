@@ -92,9 +92,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
         #endregion
 
         /// <summary>
-        /// Looks only at cultures that have an exact entry. A culture with no folder of its own
-        /// goes straight to Default and never falls back to its parent, and Default itself may be
-        /// null.
+        /// Looks first for an exact entry. A culture with no folder of its own falls back to its
+        /// parent and then to Default, and Default itself may be null.
         /// </summary>
         public FileInfo this[CultureInfo culture]
         {
@@ -105,10 +104,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
                 if (languageToFileInfo.ContainsKey(culture))
                 {
                     fileInfo = languageToFileInfo[culture];
-
-                    if (fileInfo == null && !culture.IsNeutralCulture)
-                        fileInfo = languageToFileInfo[culture.Parent];
                 }
+
+                if (fileInfo == null && !culture.IsNeutralCulture && languageToFileInfo.ContainsKey(culture.Parent))
+                    fileInfo = languageToFileInfo[culture.Parent];
 
                 return fileInfo ?? Default;
             }
@@ -139,13 +138,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
 
 
         /// <summary>
-        /// Only objects that cast to GlobalObject&lt;FileInfo&gt; are compared by their Default
-        /// full names. Any other argument, including another GlobalFileInfo, sorts before this
-        /// instance.
+        /// Only objects that cast to IGlobalObject&lt;FileInfo&gt; are compared by their Default
+        /// full names. Any other argument sorts before this instance.
         /// </summary>
         public int CompareTo(object obj)
         {
-            var other = obj as GlobalObject<FileInfo>;
+            var other = obj as IGlobalObject<FileInfo>;
             if (other == null)
                 return 1;
 
@@ -160,6 +158,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
             }
             else
             {
+                if (other.Default == null)
+                    return 1;
                 return fileInfo.FullName.CompareTo(other.Default.FullName);
             }
         }
@@ -195,7 +195,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
                 sb.Append(this.assembly.GetName().GetPublicKey());
                 sb.Append(".");
                 sb.Append(this.assembly.GetName().Version);
-                // No separator is added between the version and the name.
+                // A separator is added between the version and the name.
+                sb.Append(".");
                 sb.Append(this.name);
             }
             else

@@ -16,8 +16,13 @@ namespace JaldeMex.Tests.Internationalization
             text.Add(new CultureInfo("fr"), "porte");
 
             Assert.Equal("porte", text[new CultureInfo("fr")]);
+            Assert.Equal("porte", text[new CultureInfo("fr-CA")]);
             Assert.Equal("door", text[new CultureInfo("de-DE")]);
             Assert.Throws<ArgumentException>(() => text.Add(new CultureInfo("fr"), "huis"));
+
+            var count = new GlobalObject<int>(new CultureInfo("en"), 5);
+            count.Add(new CultureInfo("fr"), 0);
+            Assert.Equal(0, count[new CultureInfo("fr")]);
         }
 
         [Fact]

@@ -109,9 +109,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
         }
 
         /// <summary>
-        /// Only an exact culture match is used. A null value, or one equal to default(T) such as 0
-        /// or false, is replaced by Default, so a stored 0 cannot be returned for a non-default
-        /// culture.
+        /// Looks first for an exact entry. A culture with no entry falls back to its parent and
+        /// then to Default, so a stored 0 or false is returned as stored.
         /// </summary>
         public T this[CultureInfo culture]
         {
@@ -121,12 +120,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
                 if (languageToObject.ContainsKey(culture))
                 {
                     value = languageToObject[culture];
-
-                    if (value == null && !culture.IsNeutralCulture)
-                        value = (languageToObject[culture.Parent]);
                 }
-
-                if(value == null || value.Equals(default(T)))
+                else if (!culture.IsNeutralCulture && languageToObject.ContainsKey(culture.Parent))
+                    value = (languageToObject[culture.Parent]);
+                else
 					value = Default; 
 
                 return value;
@@ -200,8 +197,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
         }
 
         /// <summary>
-        /// Equality is defined by CompareTo on the default values, while GetHashCode stays
-        /// reference-based. Two objects can therefore be equal but hash differently.
+        /// Equality is defined by CompareTo on the default values. GetHashCode returns the same
+        /// value for every instance with the same T, so equal objects always hash alike.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -243,7 +240,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return typeof(T).GetHashCode();
         }
     }
 }

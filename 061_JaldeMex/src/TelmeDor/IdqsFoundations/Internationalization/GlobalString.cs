@@ -32,8 +32,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
         #endregion
 
         /// <summary>
-        /// Unlike GlobalObject&lt;T&gt;, this type only falls back when the value is null. An empty
-        /// string is returned as stored.
+        /// Like GlobalObject&lt;T&gt;, a culture with no entry falls back to its parent and then to
+        /// Default. An empty string is returned as stored.
         /// </summary>
         public string this[CultureInfo culture]
         {
@@ -43,10 +43,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization
                 if (languageToString.ContainsKey(culture))
                 {
                     value = languageToString[culture];
-
-                    if (value == null && !culture.IsNeutralCulture)
-                        value = (languageToString[culture.Parent]);
                 }
+
+                if (value == null && !culture.IsNeutralCulture && languageToString.ContainsKey(culture.Parent))
+                    value = (languageToString[culture.Parent]);
 
                 if (value == null)
                     value = Default; 

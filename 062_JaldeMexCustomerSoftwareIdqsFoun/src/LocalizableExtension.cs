@@ -92,7 +92,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 
 		protected LocalizableExtension(string resource)
 		{
-			if (string.IsNullOrEmpty("resource"))
+			if (string.IsNullOrEmpty(resource))
 			{
 				throw new System.ArgumentNullException("resource");
 			}
@@ -250,7 +250,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 				}
 			}
 			Type type2 = null;
-			if (assemblyResources.ContainsKey(empty) && assemblyResources[empty].ContainsKey(Resource) && assemblyResources[empty][Resource].ContainsKey(Key))
+			if (Key != null && assemblyResources.ContainsKey(empty) && assemblyResources[empty].ContainsKey(Resource) && assemblyResources[empty][Resource].ContainsKey(Key))
 			{
 				return assemblyResources[empty][Resource][Key];
 			}
@@ -281,7 +281,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 				{
 					ResourceManager resourceManager = new ResourceManager(type2);
 					// Without a Key, the target's x:Name is used as the key.
-					if (string.IsNullOrEmpty(Key) && provideValueTarget != null && provideValueTarget.TargetObject != null)
+					if (string.IsNullOrEmpty(Key) && provideValueTarget != null && provideValueTarget.TargetObject is DependencyObject)
 					{
 						object value = (provideValueTarget.TargetObject as DependencyObject).GetValue(FrameworkElement.NameProperty);
 						if (value != null)
@@ -306,7 +306,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 					}
 					// Only this path fills the cache; Default and not-found results are recomputed
 					// each time.
-					assemblyResources[empty][Resource][Key] = text3;
+					if (Key != null)
+						assemblyResources[empty][Resource][Key] = text3;
 					return text3;
 				}
 				catch (MissingManifestResourceException)

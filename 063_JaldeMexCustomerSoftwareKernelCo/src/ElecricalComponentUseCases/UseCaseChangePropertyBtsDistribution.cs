@@ -188,7 +188,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                         {
                             NetCircuitBreaker netCircuitBreaker = allTerminalsTerminal.ConnectedConnection.NetworkComponentInput as NetCircuitBreaker;
                             NetFuseCombinationUnit netFuseCombinationUnit = allTerminalsTerminal.ConnectedConnection.NetworkComponentInput as NetFuseCombinationUnit;
-                            if (theElectricalPropertyToModify.ToString() == Feedersdistributiontypeof.Mixed.ToString())
+                            if (System.Convert.ToString(theNewValueToSet) == Feedersdistributiontypeof.Mixed.ToString())
                             {
                                 // Circuit breakers in a ChoiceIsolator block keep their distance
                                 // in the mixed layout. Such a breaker is not a fuse combination
@@ -206,7 +206,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                     netFuseCombinationUnit.ElectricalComponent.DistanceFromOrigin.Value = 0;
                                 }
                             }
-                            else if (theElectricalPropertyToModify.ToString() == Feedersdistributiontypeof.Back_to_back.ToString())
+                            else if (System.Convert.ToString(theNewValueToSet) == Feedersdistributiontypeof.Back_to_back.ToString())
                             {
                                 if (netCircuitBreaker != null)
                                 {

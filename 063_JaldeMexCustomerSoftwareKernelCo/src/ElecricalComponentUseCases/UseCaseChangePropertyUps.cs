@@ -87,11 +87,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 
 						NetUps theNetUpsForModif = ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(((ElectricalComponent)ownerComponent).Id) as NetUps;
 
-						////Settings for the Residual Current Device and UROut to default since the value will be automatically resetted by closed propagation done in SrCorebackEnd
-						theNetUpsForModif.DoPropagate(null, PropagationTypeEnumeration.Voltage, null);
-						// Voltage is propagated before earthing, with the UPS taken from the
-						// network as the starting point.
-						theNetUpsForModif.DoPropagate(null, PropagationTypeEnumeration.Earthing, null);
+						if (theNetUpsForModif != null)
+						{
+							////Settings for the Residual Current Device and UROut to default since the value will be automatically resetted by closed propagation done in SrCorebackEnd
+							theNetUpsForModif.DoPropagate(null, PropagationTypeEnumeration.Voltage, null);
+							// Voltage is propagated before earthing, with the UPS taken from the
+							// network as the starting point.
+							theNetUpsForModif.DoPropagate(null, PropagationTypeEnumeration.Earthing, null);
+						}
 					}
 				}
 			}

@@ -202,8 +202,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
 				JaldeMex.CustomerSoftware.Kernel.Notifying.MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoiceSynchronousGenerator.Error.PowerToLow", context);
 			}
 
-			// On the fallback path the solutions were already added above, so this adds them a
-			// second time.
+			// On the fallback path the solutions were already added above, so the list is reset
+			// before they are added here.
+			theNetSynchronousGenerator.SizingResult.SolutionList.Clear();
 			theNetSynchronousGenerator.SizingResult.SolutionList.AddRange(solutions.ToArray());
 			theNetSynchronousGenerator.CurrentSolution = GetSolutionWithLowestSr(solutions);
 			theNetSynchronousGenerator.SizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.AutomaticSizing;

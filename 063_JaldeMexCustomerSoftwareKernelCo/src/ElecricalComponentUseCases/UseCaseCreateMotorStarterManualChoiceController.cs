@@ -118,8 +118,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             // Compute the mstarter wishes
             bool isSuccessfull = true;
             // Any failure while building the wishes or the controller is reported as a false
-            // result instead of an exception. The controller field may then be null, or may hold a
-            // partly initialized controller if the delegate threw.
+            // result instead of an exception. The controller field is then null.
             try
             {
                 // The wishes are rebuilt from the block at treatment time. This copy can differ
@@ -135,6 +134,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             }
             catch (Exception)
             {
+                this._createdPropertiesSelectorControllerProperty = null;
                 isSuccessfull = false;
             }
 
@@ -185,8 +185,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
         protected override bool CheckPreconditions(params object[] launchParameters)
         {
             bool isOk = false;
-            // The base result is kept unless no starter matches the wishes. In that case it is
-            // replaced by true below.
+            // The base result is kept whether or not a starter matches the wishes.
             isOk = base.CheckPreconditions(launchParameters);
 
             if (this.MotorStarterResultingWishes != null)
@@ -207,9 +206,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                     LocalizedMessage localizedMessage = new LocalizedMessage("Sizing.CircuitBreaker.Error.ErrorOnMotorStarterVoltageChanged_UpdateMessage", messageLocalizer, new StringParameter(this.MotorStarterResultingWishes.Vr.ToString()));
                     MessagesNotifier.Instance.Notify(MessageBehavior.ShowImmediately, localizedMessage);
                     // The launch goes on after the motor's power setting is reset and the user is
-                    // notified. The selection controller is therefore still created when no
-                    // starter matched.
-                    isOk = true;
+                    // notified, if the base preconditions passed. The selection controller is
+                    // therefore still created when no starter matched.
                 }
                 else
                 {

@@ -179,7 +179,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                     if (spdResult != null)
                     {
                         // INT-I6-21 : Update RiskProtectionLevel from Imax (maybe not satisfy risk, but set by users)
-                        spdResult.RiskCategory.Value = SetSpdRiskCategoryFromManualChoice(ele);
+                        if (ele.SizingResult.CurrentSolution is SurgeArresterSolution)
+                        {
+                            spdResult.RiskCategory.Value = SetSpdRiskCategoryFromManualChoice(ele);
+                        }
                         if (surgeArrester != null)
                         {
                             // Un is only filled when it is still zero, so a value already shown or
@@ -213,7 +216,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                             ApplySelectedSolutionToComponent(theManualChoiceController, ele);
 
                             //Re-mark that this sizing result use managed solution.
-                            FindSizingResult(theElectricalNetworkComponent).CalculatedSolutionLocked = false;
+                            FindSizingResult(ele).CalculatedSolutionLocked = false;
                         }
                         else
                         {

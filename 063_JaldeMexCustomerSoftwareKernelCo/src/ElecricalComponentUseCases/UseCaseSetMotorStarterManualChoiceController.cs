@@ -248,10 +248,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                         lCurrentManualChoicecontroller.StartingClass.DisplayedValue);
                                 }
                             }
-                            // Unlike the checks above, HasUpstreamProtectionBooleanProperty is not
-                            // null-checked here, so a null property or a value Boolean.Parse
-                            // rejects throws and aborts the rest of the update.
-                            bool isEnable = Boolean.Parse(lCurrentManualChoicecontroller.HasUpstreamProtectionBooleanProperty.Value)
+                            // A null HasUpstreamProtectionBooleanProperty falls back to the
+                            // switchgear's current value; a value Boolean.Parse rejects throws and
+                            // aborts the rest of the update.
+                            bool isEnable = (lCurrentManualChoicecontroller.HasUpstreamProtectionBooleanProperty != null
+                                    ? Boolean.Parse(lCurrentManualChoicecontroller.HasUpstreamProtectionBooleanProperty.Value)
+                                    : lSwitchGear.HasUpstreamProtection.Value)
                                 && (MotorBlockStartUpTypeOf)Enum.Parse(
                                    typeof(MotorBlockStartUpTypeOf), lMotor.StartupTypeOf.Value) != MotorBlockStartUpTypeOf.VariableSpeedDrive;
                             // Upstream protection implementation and trip class are applicable

@@ -119,7 +119,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
                 // The branch is chosen by the runtime class name of ElectricalSourceItem. Renaming
                 // that class would silently skip this assignment.
-                if (theSourceBlock.SourceItem.ElectricalSourceItem.GetType().Name == "SynchronousGenerator")
+                if (theSourceBlock.SourceItem != null && theSourceBlock.SourceItem.ElectricalSourceItem.GetType().Name == "SynchronousGenerator")
                 {
                     UseCaseChoiceSynchronousGenerator currentSolutionUseCase =
                         GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChoiceSynchronousGenerator) as
@@ -127,7 +127,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     theSourceBlock.SourceItem.ChooseCurrentSolution = currentSolutionUseCase.LaunchUseCase;
                 }
 
-                if (theSourceBlock.SourceItem.ElectricalSourceItem.GetType().Name == "LVNetworkFeeder")
+                if (theSourceBlock.SourceItem != null && theSourceBlock.SourceItem.ElectricalSourceItem.GetType().Name == "LVNetworkFeeder")
                 {
                     UseCaseChoiceLVNetworkFeeder currentSolutionUseCase =
                         GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChoiceLVNetworkFeeder) as UseCaseChoiceLVNetworkFeeder;
@@ -480,7 +480,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         JaldeMex.CustomerSoftware.Kernel.Notifying.LocalizedMessage theLocalizedMessage =
                             new JaldeMex.CustomerSoftware.Kernel.Notifying.LocalizedMessage(
                                 "SRPController.RollBackErrorPropertyDelegateTargetIsNotAUseCase", MessagesLocalizer,
-                                JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyBuilder.Build(changePropertyDelegate.Method.Name),
+                                JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyBuilder.Build(changeIsLockedPropertyDelegate.Method.Name),
                                 JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyBuilder.Build(theElectricalPropertyToModify.OwnerObjectPropertyName.ToString()),
                                 JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyBuilder.Build(theElectricalPropertyToModify.OwnerObject.GetType().ToString()));
                         JaldeMex.CustomerSoftware.Kernel.Notifying.MessagesNotifier.Instance.Notify(JaldeMex.CustomerSoftware.Kernel.Notifying.MessageBehavior.Default, theLocalizedMessage);

@@ -196,23 +196,25 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             // => don't copy component from source to destination block
             if (electricalNetworkComponentCopyToApplyProperty.Length > sortedElectricalNetworkComponentToCopy.Length)
             {
+                int offset = 0;
                 for (int i = 0; i < sortedElectricalNetworkComponentToCopy.Length; i++)
                 {
-                    if (electricalNetworkComponentCopyToApplyProperty[i].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i].ElectricalNetworkComponentType)
+                    if (electricalNetworkComponentCopyToApplyProperty[i + offset].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i].ElectricalNetworkComponentType)
                     {
                         // Dictionary.Add throws on a repeated source component guid, which can
                         // happen when two destination slots are paired to the same source entry.
                         this.AssociatedElectricalNetworkComponentIds.Add(
-                            electricalNetworkComponentCopyToApplyProperty[i].InnerElectricalComponentCopy.ElectricalComponentCopyGuid, sortedElectricalNetworkComponentToCopy[i].ElectricalComponent.Id);
+                            electricalNetworkComponentCopyToApplyProperty[i + offset].InnerElectricalComponentCopy.ElectricalComponentCopyGuid, sortedElectricalNetworkComponentToCopy[i].ElectricalComponent.Id);
                         // Phase connection is carried only during a plain copy and paste; other
                         // callers only record the id mapping.
                         if (calledOnUseCaseCopyPaste)
                         {
-                            sortedElectricalNetworkComponentToCopy[i].PhaseConnection = electricalNetworkComponentCopyToApplyProperty[i].PhaseConnection;
+                            sortedElectricalNetworkComponentToCopy[i].PhaseConnection = electricalNetworkComponentCopyToApplyProperty[i + offset].PhaseConnection;
                         }
                     }
                     else
                     {
+                        offset = 1;
                         // Relies on the source having at least one more entry than the
                         // destination, so i + 1 stays inside the source array.
                         this.AssociatedElectricalNetworkComponentIds.Add(
@@ -226,19 +228,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             }
             else if (electricalNetworkComponentCopyToApplyProperty.Length < sortedElectricalNetworkComponentToCopy.Length)
             {
+                int offset = 0;
                 for (int i = 0; i < electricalNetworkComponentCopyToApplyProperty.Length; i++)
                 {
-                    if (electricalNetworkComponentCopyToApplyProperty[i].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i].ElectricalNetworkComponentType)
+                    if (electricalNetworkComponentCopyToApplyProperty[i].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i + offset].ElectricalNetworkComponentType)
                     {
                         this.AssociatedElectricalNetworkComponentIds.Add(
-                            electricalNetworkComponentCopyToApplyProperty[i].InnerElectricalComponentCopy.ElectricalComponentCopyGuid, sortedElectricalNetworkComponentToCopy[i].ElectricalComponent.Id);
+                            electricalNetworkComponentCopyToApplyProperty[i].InnerElectricalComponentCopy.ElectricalComponentCopyGuid, sortedElectricalNetworkComponentToCopy[i + offset].ElectricalComponent.Id);
                         if (calledOnUseCaseCopyPaste)
                         {
-                            sortedElectricalNetworkComponentToCopy[i].PhaseConnection = electricalNetworkComponentCopyToApplyProperty[i].PhaseConnection;
+                            sortedElectricalNetworkComponentToCopy[i + offset].PhaseConnection = electricalNetworkComponentCopyToApplyProperty[i].PhaseConnection;
                         }
                     }
                     else
                     {
+                        offset = 1;
                         this.AssociatedElectricalNetworkComponentIds.Add(
                             electricalNetworkComponentCopyToApplyProperty[i].InnerElectricalComponentCopy.ElectricalComponentCopyGuid, sortedElectricalNetworkComponentToCopy[i + 1].ElectricalComponent.Id);
                         if (calledOnUseCaseCopyPaste)
@@ -286,28 +290,32 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             // => don't copy component from source to destination block
             if (electricalNetworkComponentCopyToApplyProperty.Length > sortedElectricalNetworkComponentToCopy.Length)
             {
+                int offset = 0;
                 for (int i = 0; i < sortedElectricalNetworkComponentToCopy.Length; i++)
                 {
-                    if (electricalNetworkComponentCopyToApplyProperty[i].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i].ElectricalNetworkComponentType)
+                    if (electricalNetworkComponentCopyToApplyProperty[i + offset].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i].ElectricalNetworkComponentType)
                     {
-                        ApplyPropertiesFromFirstElectricalComponentToSecondElectricalComponent(electricalNetworkComponentCopyToApplyProperty[i], sortedElectricalNetworkComponentToCopy[i], currentCount, beforeConnection);
+                        ApplyPropertiesFromFirstElectricalComponentToSecondElectricalComponent(electricalNetworkComponentCopyToApplyProperty[i + offset], sortedElectricalNetworkComponentToCopy[i], currentCount, beforeConnection);
                     }
                     else
                     {
+                        offset = 1;
                         ApplyPropertiesFromFirstElectricalComponentToSecondElectricalComponent(electricalNetworkComponentCopyToApplyProperty[i + 1], sortedElectricalNetworkComponentToCopy[i], currentCount, beforeConnection);
                     }
                 }
             }
             else if (electricalNetworkComponentCopyToApplyProperty.Length < sortedElectricalNetworkComponentToCopy.Length)
             {
+                int offset = 0;
                 for (int i = 0; i < electricalNetworkComponentCopyToApplyProperty.Length; i++)
                 {
-                    if (electricalNetworkComponentCopyToApplyProperty[i].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i].ElectricalNetworkComponentType)
+                    if (electricalNetworkComponentCopyToApplyProperty[i].ElectricalNetworkComponentType == sortedElectricalNetworkComponentToCopy[i + offset].ElectricalNetworkComponentType)
                     {
-                        ApplyPropertiesFromFirstElectricalComponentToSecondElectricalComponent(electricalNetworkComponentCopyToApplyProperty[i], sortedElectricalNetworkComponentToCopy[i], currentCount, beforeConnection);
+                        ApplyPropertiesFromFirstElectricalComponentToSecondElectricalComponent(electricalNetworkComponentCopyToApplyProperty[i], sortedElectricalNetworkComponentToCopy[i + offset], currentCount, beforeConnection);
                     }
                     else
                     {
+                        offset = 1;
                         ApplyPropertiesFromFirstElectricalComponentToSecondElectricalComponent(electricalNetworkComponentCopyToApplyProperty[i], sortedElectricalNetworkComponentToCopy[i + 1], currentCount, beforeConnection);
                     }
                 }

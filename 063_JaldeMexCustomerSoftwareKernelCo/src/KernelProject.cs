@@ -317,10 +317,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
 
 				if (NetworkSelectivityController != null)
 				{
-					// This builds the args from NetworkCalculationController. That controller must
-					// already be set before a non-null selectivity controller is assigned;
-					// otherwise this throws NullReferenceException.
-					OnNetworkCalculationControllerChanged(new NetworkCalculationControllerEventArgs(NetworkCalculationController.NetworkComponentCalculationInSearchOrder));
+					// The args carry the calculated components, or null while no calculation
+					// controller is set.
+					OnNetworkSelectivityControllerChanged(new NetworkSelectivityControllerEventArgs(NetworkCalculationController != null ? NetworkCalculationController.NetworkComponentCalculationInSearchOrder : null));
 				}
 			}
 		}

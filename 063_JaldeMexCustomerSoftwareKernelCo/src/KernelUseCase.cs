@@ -91,9 +91,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// <param name="e">arguments passed when event is raised</param>
         void Instance_MessagesAdded(object sender, MessageEventArgs e)
         {
-            // Only the newest message of each MessagesAdded event is recorded, so a batch of
-            // several messages adds just its last one here.
-            messageCollectionReceivedDuringUseCaseExecutionProperty.Add(e.Messages.Last());
+            // Every message of each MessagesAdded event is recorded.
+            foreach (LocalizedMessage message in e.Messages)
+            {
+                messageCollectionReceivedDuringUseCaseExecutionProperty.Add(message);
+            }
         }
 
         /// <summary>
@@ -101,9 +103,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// </summary>
         protected KernelUseCase(KernelController theParentController)
         {
-            // The handler is attached to the process-wide notifier, so this use case records every
-            // message notified by anyone until the finalizer detaches it.
-            MessagesNotifier.Instance.MessagesAdded += Instance_MessagesAdded;
             mutualisationAvaiable = true;
             // The use case type comes from the concrete class name: a subclass whose name matches
             // an enumeration member gets that member, any other subclass gets Unknown.
@@ -123,8 +122,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// </summary>
         ~KernelUseCase()
         {
-            // This unsubscription only runs at finalization, but the static notifier's event keeps
-            // a reference to this instance, so it stays reachable while subscribed.
+            // Detaches the handler in case a launch left it attached.
             MessagesNotifier.Instance.MessagesAdded -= Instance_MessagesAdded;
             MessageCollectionReceivedDuringUseCaseExecution.Clear();
             _parentController = null;
@@ -213,6 +211,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             // Messages from a previous launch are cleared so the collection only reflects this
             // execution.
             messageCollectionReceivedDuringUseCaseExecutionProperty.Clear();
+            MessagesNotifier.Instance.MessagesAdded += Instance_MessagesAdded;
             bool executionStatusOk = false;
             // Start is passed null as the trace message.
             executionStatusOk = Start(null);
@@ -262,7 +261,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
                         Finish(executionStatusOk, null);
                     }
+                    MessagesNotifier.Instance.MessagesAdded -= Instance_MessagesAdded;
                 }
+            }
+            else
+            {
+                MessagesNotifier.Instance.MessagesAdded -= Instance_MessagesAdded;
             }
             return executionStatusOk;
         }

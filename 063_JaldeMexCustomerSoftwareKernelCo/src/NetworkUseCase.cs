@@ -84,7 +84,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             Stopwatch aStopWatch = new Stopwatch();
             // Suspension is counted per nesting level, so inner use cases share one suspension and
             // do not each raise property display events.
-            bool wasSuccessful = true;
+            bool wasSuccessful = false;
             aStopWatch.Start();
             //If nested calls to use cases, avoid sending multiple electricalPropertyChanged events
             SuspendElectricalPropertyDisplayEvent.EnableSuspendComponentDisplayEvent(true);

@@ -410,15 +410,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             return theOkFlag;
         }
          /// <summary>
-         /// Only a six-element call passes terminal guids. Every other count is read as the
-         /// four-parameter form and runs with Guid.Empty for both terminals, so there is no
-         /// seven-element form here.
+         /// A six- or seven-element call passes terminal guids, and the reconnection flag is not
+         /// used here. Every other count is read as the four-parameter form and runs with
+         /// Guid.Empty for both terminals.
          /// </summary>
          protected override bool UseCaseTreatment(params object[] launchParameters)
          {
 
              #region Launch Parameters are fromFunctionalBlockToConnect, fromTerminalType, fromTerminalGuid, ToFunctionalBlockToConnect, ToTerminalType, ToTerminalGuid
-             if (launchParameters.Length == 6)
+             if (launchParameters.Length == 6 || launchParameters.Length == 7)
              {//fromFunctionalBlockToConnect, fromTerminalType, fromTerminalGuid, ToFunctionalBlockToConnect, ToTerminalType, ToTerminalGuid
                  return UseCaseTreatment((FunctionalBlock)launchParameters[0], (TerminalType)launchParameters[1], (Guid)launchParameters[2],
                                          (FunctionalBlock)launchParameters[3], (TerminalType)launchParameters[4], (Guid)launchParameters[5]);

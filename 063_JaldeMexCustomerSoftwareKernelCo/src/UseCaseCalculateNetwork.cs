@@ -297,6 +297,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             if (!calculationParameterComponentDictionaryChanged)
             {
+                RuntimeDatabaseManager.SolutionCachingManager.CurrentReaderSessionKey = null;
+                RuntimeDatabaseManager.DatabaseDataCatchManager.CurrentReaderSessionKey = null;
+                RuntimeDatabaseManager.ObjectDataCatchManager.CurrentReaderSessionKey = null;
+                RcdSolutionRepository.Instance.CurrentRcdPreferenceList.Clear();
                 return false;
             }
             // The controller's rebuilt dictionary replaces the project one, so the next run starts

@@ -109,9 +109,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             throw new InvalidPropertyValueException();
                         }
 
-                        // The new name is checked against the whole current network, so giving a
-                        // component its current name also counts as a duplicate.
-                        if (ParentController.CurrentProject.CurrentElectricalNetwork.NameExistsInNetwork(theNewDisplayValueToSet))
+                        // The new name is checked against the whole current network, unless it is
+                        // the component's current name.
+                        if (!string.Equals(theNewDisplayValueToSet, theElectricalPropertyToModify.DisplayedValue) &&
+                            ParentController.CurrentProject.CurrentElectricalNetwork.NameExistsInNetwork(theNewDisplayValueToSet))
                         {
                             throw new InvalidPropertyValueException();
                         }
@@ -238,8 +239,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 throw new System.ArgumentNullException("theElectricalPropertyToModify");
             }
 
-            // This step is traced as TreatmentStep, not PostConditionsStep.
-            TraceUseCase(TraceUseCaseMessageStep.TreatmentStep, theElectricalPropertyToModify.Key);
+            // This step is traced as PostConditionsStep.
+            TraceUseCase(TraceUseCaseMessageStep.PostConditionsStep, theElectricalPropertyToModify.Key);
             bool checkPostConditionsStatus = true;
             if (CheckComponentType(ownerComponent) == false)
             {

@@ -187,7 +187,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         protected override bool UseCaseTreatment(IHasElectricalProperty ownerComponent, ElectricalProperty theElectricalPropertyToModify, object theNewValueToSet, string theNewDisplayValueToSet, params object[] optionalParameters)
         {
             // For Ks only: each exploitation Ks that is still unlocked and equals the component's
-            // current Ks is given the new value and locked. This must run before the property
+            // current Ks is given the new value. This must run before the property
             // itself is set, because the comparison uses the old component value.
             if (KsHelper.IsKsProperty(theElectricalPropertyToModify))
             {
@@ -208,7 +208,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             if ((!theExploitatioKSItem.Ks.IsLocked) && (theExploitatioKSItem.Ks.Value == theKsBts.Ks.Value))  // if the K is the same as the component
                             {   // Update it
                                 theExploitatioKSItem.Ks.Value = (double)theNewValueToSet;
-                                theExploitatioKSItem.Ks.IsLocked = true;
                             }
                         }
                     }

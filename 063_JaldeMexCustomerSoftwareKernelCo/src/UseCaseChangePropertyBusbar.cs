@@ -369,13 +369,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             ExploitationComponentWihtKs theExploitationComponentWihtKs = (ExploitationComponentWihtKs) exploitationElectricalNetworkComponent;
                             // Downstream exploitation components take on the new Ks only if they
                             // are unlocked and still hold the busbar's current value, meaning they
-                            // were following the busbar. Each one updated is then locked. This
+                            // were following the busbar. Each one updated stays unlocked. This
                             // must run before SetThePropertyValue, because busbar.Ks.Value has to
                             // still hold the old value for the comparison.
                             if (!theExploitationComponentWihtKs.Ks.IsLocked && theExploitationComponentWihtKs.Ks.Value == busbar.Ks.Value)
                             {
                                 theExploitationComponentWihtKs.Ks.Value = (Double) theNewValueToSet;
-                                theExploitationComponentWihtKs.Ks.IsLocked = true;
+                                theExploitationComponentWihtKs.Ks.IsLocked = false;
                             }
                         }
                     }

@@ -165,10 +165,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                             if (!expoBusbar.Ks.IsLocked && expoBusbar.Ks.Value == myBtsDistribution.Ks.Value)
                             {
                                 expoBusbar.Ks.Value = (double)theNewValueToSet;
-                                // Locking the scenario Ks means later changes to the component Ks
-                                // no longer reach this scenario, because the test above skips
-                                // locked entries.
-                                expoBusbar.Ks.IsLocked = true;
                             }
                         }
                     }

@@ -690,6 +690,24 @@ namespace JaldeMex.Tests.KernelController063
         }
 
         [Theory]
+        [InlineData(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType)]
+        [InlineData(FunctionalBlockTypeEnumeration.DistributionBTSDistributionBlockType)]
+        public void AKsTypedTwiceOnABusbarOrABuswayReachesItsOperatingModeBothTimes(FunctionalBlockTypeEnumeration type)
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var distribution = (DistributionBlock)project.Add(type);
+                var mode = (ExploitationComponentWihtKs)distribution.DistributionItem.ExploitationElectricalComponentDictionary.Values.Single();
+                // The mode followed the first Ks and was locked on it, so the second stopped short of it.
+                foreach (string typed in new[] { "0.8", "0.6" })
+                {
+                    ((IKs)distribution.DistributionItem.ElectricalComponent).Ks.DisplayedValue = typed;
+                    Assert.Equal(double.Parse(typed, System.Globalization.CultureInfo.InvariantCulture), mode.Ks.Value);
+                }
+            }
+        }
+
+        [Theory]
         [InlineData(null, "0.7", "BarA250", 0.625 * 0.0004 * 0.8 + 0.625 * 0.00009 * 0.6, 63)]
         [InlineData(null, "0.5", null, 0, 63)]
         [InlineData(FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType, "1.2", "BarA250", 0.0004 * 0.8 + 0.00009 * 0.6, 63)]

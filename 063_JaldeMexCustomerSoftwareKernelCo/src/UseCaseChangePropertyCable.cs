@@ -56,7 +56,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 }
                 // Changes of 0.001 or less are ignored and the use case returns false, which
                 // avoids needless updates from rounding.
-                if (Math.Abs((double)theNewValueToSet - (theElectricalPropertyToModify as DoubleElectricalProperty).Value) > (double)1e-3)
+                if (Math.Abs(Convert.ToDouble(theNewValueToSet, CultureInfo.CurrentCulture) - (theElectricalPropertyToModify as DoubleElectricalProperty).Value) > (double)1e-3)
                 {
                     SetThePropertyValue(theElectricalPropertyToModify, theNewValueToSet);
                 }

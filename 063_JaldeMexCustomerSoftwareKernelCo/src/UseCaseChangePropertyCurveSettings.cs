@@ -717,8 +717,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             if (netComponent != null)
             {
                 // This throws if the component's solution is not a CircuitBreakerSolution. Note
-                // the test is for Ratio100, while the Ir/Iz check below tests Ratio200.
-                bool isOverSizedNeutral = ((netComponent.CurrentSolution as CircuitBreakerSolution).NeutralPhaseRatio == NeutralPhaseRatioEnum.Ratio100);
+                // the test is for Ratio200, like the Ir/Iz check below.
+                bool isOverSizedNeutral = ((netComponent.CurrentSolution as CircuitBreakerSolution).NeutralPhaseRatio == NeutralPhaseRatioEnum.Ratio200);
                 double current = GetCurrentForSetting(isOverSizedNeutral, netComponent);
                 // Equality passes; only a value strictly below the design current fails.
                 if (theDoubleCorrectedNewValueToSet < current)

@@ -81,11 +81,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         if (lCalculatedIrFromLightsLampsAndBallast < lLighting.Ir.Minimum)
                         {
                             // The message carries the computed current rounded to two decimals
-                            // (for example 0.4567 A becomes 0.46 A) and the maximum of Ir, both in
+                            // (for example 0.4567 A becomes 0.46 A) and the minimum of Ir, both in
                             // amperes.
                             this.SendUseCaseMessage("SRPController.UseCasePreconditionsWrong.CosphiImpactOnIr"
                                             , ElectricalPropertyBuilder.Build(Math.Round(lCalculatedIrFromLightsLampsAndBallast, 2), Power10Ratio.NotUsed, ElectricalResources.MksaUnit.Ampere)
-                                            , ElectricalPropertyBuilder.Build(lLighting.Ir.Maximum, Power10Ratio.NotUsed, ElectricalResources.MksaUnit.Ampere));
+                                            , ElectricalPropertyBuilder.Build(lLighting.Ir.Minimum, Power10Ratio.NotUsed, ElectricalResources.MksaUnit.Ampere));
                             lRetCheckPreconditions = false;
                             theElectricalPropertyToModify.DispatchLockedChanged();
                         }

@@ -123,11 +123,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         result = currentRcdSolution.UpdateParameter();
                         if (result)
                         {
-                            // Can return null when no network component holds this solution; the
-                            // next line would then throw.
+                            // Can return null when no network component holds this solution.
                             IHasRcdResult curentNetworkComponent = this.findElectricalNetworkComponentFromRcdSolution(currentRcdSolution);
 
-                            curentNetworkComponent.RcdSizingResult.CurveLocked = true;
+                            if (curentNetworkComponent != null)
+                            {
+                                curentNetworkComponent.RcdSizingResult.CurveLocked = true;
+                            }
 
                             ElectricalNetworkComponent theElectricalComponent = curentNetworkComponent as ElectricalNetworkComponent;
                             if (theElectricalComponent != null)

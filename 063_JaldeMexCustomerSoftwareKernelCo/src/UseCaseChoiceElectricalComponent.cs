@@ -25,7 +25,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
         protected override bool UseCaseTreatment(params object[] launchParameters)
         {
-            return UseCaseTreatment(new object[] { (IHasElectricalProperty)launchParameters[0] });
+            return UseCaseTreatment((IHasElectricalProperty)launchParameters[0]);
+        }
+
+        /// <summary>
+        /// Subclasses override this to treat the owner component; by default nothing is done and false is returned.
+        /// </summary>
+        protected virtual bool UseCaseTreatment(IHasElectricalProperty ownerComponent)
+        {
+            return false;
         }
 
         /// <summary>

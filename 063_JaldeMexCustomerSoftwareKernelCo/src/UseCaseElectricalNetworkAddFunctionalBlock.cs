@@ -197,7 +197,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             if(_noProtectionComponentIndex != null){
                 var components = functionalBlock.SortedElectricalComponents();
                 // Indices refer to positions in SortedElectricalComponents; an out-of-range index
-                // throws. The list is kept across later launches until it is set again.
+                // throws. The list is cleared when its launch ends.
                 foreach(int index in _noProtectionComponentIndex){
                     if (components[index].ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.NoProtection.ToString()))
                     {
@@ -222,13 +222,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         }
 
         /// <summary>
-        /// Stores indices for the next treatment; the other overloads leave any earlier list in
-        /// place.
+        /// Stores indices for this launch's treatment only.
         /// </summary>
         public bool LaunchUseCase(FunctionalBlockTypeEnumeration functionalBlockType, List<int> positionalIndex)
         {
             _noProtectionComponentIndex = positionalIndex;
-            return base.LaunchUseCase(functionalBlockType);
+            try
+            {
+                return base.LaunchUseCase(functionalBlockType);
+            }
+            finally
+            {
+                _noProtectionComponentIndex = null;
+            }
         }
 
         public bool LaunchUseCase(FunctionalBlock functionalBlock)

@@ -317,12 +317,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 {
                                     foreach (Terminal sourceTerminal in enc.OwnerFunctionalBlock.AllTerminals.Values)
                                     {
-                                        // Every terminal of the arrester's block is dereferenced
-                                        // without a null test on ConnectedConnection. Each match
+                                        // Terminals of the arrester's block with no
+                                        // ConnectedConnection are skipped. Each match
                                         // whose output side is this busbar adds one to spdCount,
                                         // so an arrester block with two terminals tied to the
                                         // busbar counts twice.
-                                        if (sourceTerminal.ConnectedConnection.NetworkComponentOutput.Id == netBusbar.Id)
+                                        if (sourceTerminal.ConnectedConnection != null && sourceTerminal.ConnectedConnection.NetworkComponentOutput.Id == netBusbar.Id)
                                         {
                                             spdCount++;
                                         }
@@ -416,7 +416,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         // Same per-terminal counting as the busbar rule: every
                                         // terminal of the found arrester's block whose connection
                                         // output is this busway adds one to spdCount.
-                                        if (sourceTerminal.ConnectedConnection.NetworkComponentOutput.Id == netBts.Id)
+                                        if (sourceTerminal.ConnectedConnection != null && sourceTerminal.ConnectedConnection.NetworkComponentOutput.Id == netBts.Id)
                                         {
                                             spdCount++;
                                         }

@@ -186,6 +186,37 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         }
                     }
 
+                    // Check the size limit of every selected merge before changing anything
+                    Dictionary<ElectricalTopology.ISynchronizedFunctionalBlockManager, int> plannedManagerSizes = new Dictionary<ElectricalTopology.ISynchronizedFunctionalBlockManager, int>();
+                    foreach (LocalizedMessage actionMessage in listOfAllLocalizedMessages)
+                    {
+                        if (actionMessage.ActionSelected == true)
+                        {
+                            AskUserForMutualization plannedMerge = askUserForMutualizationDictionary[actionMessage.ActionIdentifier];
+                            if (plannedMerge.SynchronizedFunctionalBlockManager != null && plannedMerge.SynchronizedFunctionalBlockManagerToMergeWith != null)
+                            {
+                                int fromCount;
+                                if (!plannedManagerSizes.TryGetValue(plannedMerge.SynchronizedFunctionalBlockManager, out fromCount))
+                                {
+                                    fromCount = plannedMerge.SynchronizedFunctionalBlockManager.SynchronizedFunctionalBlocks.Count;
+                                }
+                                int toCount;
+                                if (!plannedManagerSizes.TryGetValue(plannedMerge.SynchronizedFunctionalBlockManagerToMergeWith, out toCount))
+                                {
+                                    toCount = plannedMerge.SynchronizedFunctionalBlockManagerToMergeWith.SynchronizedFunctionalBlocks.Count;
+                                }
+                                if (fromCount + toCount > 4)
+                                {
+                                    // Notify error
+                                    LocalizedMessage errorMessage = new LocalizedMessage("CTRL.USECASE.NETWORK.CONNECT.ERROR.MaxNumberOfSourceInMutualSourceReached", this.ParentController.MessagesLocalizer, ElectricalPropertyBuilder.Build(4));
+                                    MessagesNotifier.Instance.Notify(MessageBehavior.Error, errorMessage);
+                                    return false;
+                                }
+                                plannedManagerSizes[plannedMerge.SynchronizedFunctionalBlockManagerToMergeWith] = fromCount + toCount;
+                            }
+                        }
+                    }
+
                     // Merge source with user choice
                     foreach (LocalizedMessage actionMessage in listOfAllLocalizedMessages)
                     {

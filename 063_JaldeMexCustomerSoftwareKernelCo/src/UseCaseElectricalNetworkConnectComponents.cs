@@ -332,7 +332,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         }
                         //Set Earthing System Arrangement with Downstream not set to "Intelligent" 
                         if (_connectionInformation.DownstreamFunctionalBlock.BlockType == FunctionalBlockTypeEnumeration.DistributionBlockInterconnection
-                            && !_connectionInformation.DownstreamFunctionalBlock.IsCouplerBlock()
+                            && !_connectionInformation.UpstreamFunctionalBlock.IsCouplerBlock()
                             && _connectionInformation.UpstreamFunctionalBlock.SortedElectricalComponents().Count == 1)
                         {
                             NetInterconnectionSwitch source = (_connectionInformation.UpstreamFunctionalBlock.SortedElectricalComponents()[_connectionInformation.UpstreamFunctionalBlock.SortedElectricalComponents().Count - 1]) as NetInterconnectionSwitch;

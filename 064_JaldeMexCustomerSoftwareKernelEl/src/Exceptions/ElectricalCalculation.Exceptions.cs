@@ -32,9 +32,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Exceptions
 		/// <returns>formatted text of message resource of specific culture</returns>
 		public static string GetString(string id, params string[] parameters)
 		{
-			// The lookup uses the current culture of the calling thread, so the language of the
+			// The lookup uses the current UI culture of the calling thread, so the language of the
 			// message follows that thread.
-			return ElectricalResourcesExceptionResources.Format(resourceManagerItem.GetString(id, CultureInfo.CurrentCulture), parameters);
+			return ElectricalResourcesExceptionResources.Format(resourceManagerItem.GetString(id, CultureInfo.CurrentUICulture), parameters);
 		}	
 		#endregion
 	}

@@ -42,7 +42,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Exceptions
     {
       // GetString returns null for an unknown id, and that null is passed on to Format as the
       // message.
-      string message = resourceManagerItem.GetString(id, CultureInfo.CurrentCulture);
+      string message = resourceManagerItem.GetString(id, CultureInfo.CurrentUICulture);
 
       // The parameters are substituted into the translated message by the shared exception
       // resource formatter.

@@ -28,7 +28,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData.Excepti
 
         public string GetString(string id, params string[] parameters)
         {
-            return ElectricalResourcesExceptionResources.Format(resourceManagerItem.GetString(id, CultureInfo.CurrentCulture), parameters);
+            return ElectricalResourcesExceptionResources.Format(resourceManagerItem.GetString(id, CultureInfo.CurrentUICulture), parameters);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics.Exceptions {
         /// Returns the localized string with a specified id.
         /// </summary>
         public static string GetString(string id, params string[] parameters) {
-            string result = resourceManagerItem.GetString(id, CultureInfo.CurrentCulture);
+            string result = resourceManagerItem.GetString(id, CultureInfo.CurrentUICulture);
             result = string.Format(System.Globalization.CultureInfo.CurrentCulture, result, parameters);
             return result;
         }

@@ -517,9 +517,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities
 
             //withPe
             bool withPE = false;
-            // withPE is true only for TNS. The return path then uses the PEN columns; otherwise it
+            // withPE is true only for TNC. The return path then uses the PEN columns; otherwise it
             // uses N for Iphi and PE for insulation faults.
-            if (bts.SystemEarthingArrangement.Value.ToString() == SystemEarthingArrangementEnumeration.TNS.ToString())
+            if (bts.SystemEarthingArrangement.Value.ToString() == SystemEarthingArrangementEnumeration.TNC.ToString())
             {
                 withPE = true;
             }

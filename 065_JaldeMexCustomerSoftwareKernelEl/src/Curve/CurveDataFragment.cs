@@ -72,20 +72,20 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
                           // Module
                           + "Fragments Module ( " + this.Module.Count + " ) : \r\n";
 
-            // ToString throws NullReferenceException if PointsMin or PointsMax is still null.
+            // PointsMin or PointsMax that is still null is listed as empty.
             foreach (CurveFragmentModule module in this.Module)
             {
                 text += module.ToString() + "\r\n";
             }
 
             text += "Points min : \r\n";
-            foreach (CurvePoint point in this.PointsMin)
+            foreach (CurvePoint point in this.PointsMin ?? new List<CurvePoint>())
             {
                 text += point.ToString() + "\r\n";
             }
 
             text += "Points max : \r\n";
-            foreach (CurvePoint point in this.PointsMax)
+            foreach (CurvePoint point in this.PointsMax ?? new List<CurvePoint>())
             {
                 text += point.ToString() + "\r\n";
             }

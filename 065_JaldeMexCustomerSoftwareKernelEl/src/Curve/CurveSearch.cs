@@ -43,6 +43,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
             deviceSettingsCache = new Dictionary<String, DeviceSettingCollection>();
         }
 
+        static CurveSearch()
+        {
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened -= RegulationAreaChanged;
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened += RegulationAreaChanged;
+        }
+
         private CurveSearch()
         {
             // Removing the handler before adding it keeps at most one subscription per instance,
@@ -101,15 +107,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
                 case CurveStorage.Point:
                     solution = FindCurvePoint(curveInformations);
                     // FindCurvePoint returns null when the curve has no data rows. In that case
-                    // this call throws before any settings are added.
-                    if (solution.HasIrAdjustable() || solution.HasImAdjustable())
+                    // no settings are added.
+                    if (solution != null && (solution.HasIrAdjustable() || solution.HasImAdjustable()))
                     {
                         AddSettingToFragments(ref solution, parameters.BreakerId, parameters.TripUnitId);
                     }
                     break;
                 case CurveStorage.Coef:
                     solution = FindCurveCoef(parameters, curveInformations);
-                    if (solution.HasIrAdjustable() || solution.HasImAdjustable())
+                    if (solution != null && (solution.HasIrAdjustable() || solution.HasImAdjustable()))
                     {
                         AddSettingToFragments(ref solution, parameters.BreakerId, parameters.TripUnitId);
                     }
@@ -1058,10 +1064,10 @@ where CBTripUnit.CBTripUnitId = ? and SettingType='Im-rel' and SettingValueType=
 
                     //We must save previous fragment informations
                     previousFragmentType = (string)settingRow["FragmentType"];
-                    previousFragmentCode = (string)settingRow["FragmentCode"];
+                    previousFragmentCode = settingRow["FragmentCode"].ToString();
                     previousFragmentId = (int)settingRow["FragmentId"];
                     previousModuleType = (string)settingRow["FragmentModuleType"];
-                    previousModuleCode = (string)settingRow["FragmentModuleCode"];
+                    previousModuleCode = settingRow["FragmentModuleCode"].ToString();
                     fragmentIndex = (int)settingRow["FragmentIndex"];
                     isFirstTime = false;
                 }
@@ -1225,22 +1231,27 @@ where CBTripUnit.CBTripUnitId = ? and SettingType='Im-rel' and SettingValueType=
                 if ((string) settingRow["FragmentType"] == CurveFragment.AllFragments.ToString())
                 {
                     //2.5.1.1 Just add all values
-                    extractValues(values, settingRow, tInfMinList, tSupMinList);
-                    extractLabels(labels, settingRow);
+                    List<double> commonValues = new List<double>();
+                    List<string> commonLabels = new List<string>();
+                    List<double> commonTInfList = new List<double>();
+                    List<double> commonTSupList = new List<double>();
+                    extractValues(commonValues, settingRow, commonTInfList, commonTSupList);
+                    extractLabels(commonLabels, settingRow);
 
                     //2.5.1.2 Manage multiple values
-                    DataRow nextRow = dataTable.Rows[currentRow + 1];
-                    while (((string) nextRow["FragmentType"] == (string) settingRow["FragmentType"]) &&
+                    DataRow nextRow = currentRow + 1 < dataTable.Rows.Count ? dataTable.Rows[currentRow + 1] : null;
+                    while (nextRow != null &&
+                           ((string) nextRow["FragmentType"] == (string) settingRow["FragmentType"]) &&
                            ((string) nextRow["FragmentModuleType"] == (string) settingRow["FragmentModuleType"]) &&
                            ((string) nextRow["DataType"] == (string) settingRow["DataType"]))
                     {
                         currentRow++;
 
                         settingRow = dataTable.Rows[currentRow];
-                        nextRow = dataTable.Rows[currentRow + 1];
+                        nextRow = currentRow + 1 < dataTable.Rows.Count ? dataTable.Rows[currentRow + 1] : null;
 
-                        extractValues(values, settingRow, tInfMinList, tSupMinList);
-                        extractLabels(labels, settingRow);
+                        extractValues(commonValues, settingRow, commonTInfList, commonTSupList);
+                        extractLabels(commonLabels, settingRow);
                     }
 
                     //2.5.1.3 We can jump to next setting !
@@ -1260,7 +1271,7 @@ where CBTripUnit.CBTripUnitId = ? and SettingType='Im-rel' and SettingValueType=
                             newSetting.Value = CurveValueType.Value;
                         }
 
-                    newSetting.AddValues(values, new List<string>());
+                    newSetting.AddValues(commonValues, new List<string>());
                     curve.CommonDataForAllFragments.Add(newSetting);
                 }
                 else

@@ -160,9 +160,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
             bool isMethodname = true;
             foreach (string item in methodParameterValueNameThenValue)
             {
-                // A null item appends the text null in place of a name or value and does not flip
-                // the name/value toggle, so the next item keeps the same role. For example ("a",
-                // null, "1") yields (a=null1).
+                // A null item appends the text null in place of a name or value and flips the
+                // name/value toggle like any other item. For example ("a", null, "b", "1") yields
+                // (a=null,b=1).
                 if (item != null)
                 {
                     if (isMethodname)
@@ -185,7 +185,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
                 }
                 else
                 {
-                    bufKeyName.Append("null");
+                    bufKeyName.Append(isMethodname ? separator + "null=" : "null");
+                    separator = isMethodname ? separator : ",";
+                    isMethodname = !isMethodname;
                 }
             }
 

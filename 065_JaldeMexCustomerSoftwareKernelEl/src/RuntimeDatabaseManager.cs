@@ -189,6 +189,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
     {
       Logger.Indent();
       String databaseFilename = null;
+      try
+      {
       if (regulationArea == null)
       {
         // A null area means the parent chain ran out without finding a file.
@@ -208,7 +210,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
           databaseFilename = GetDatabaseFilename(RegulationAreaManager.GetParentRegulationArea(regulationArea));
         }
       }
-      Logger.Unindent();
+      }
+      finally
+      {
+        Logger.Unindent();
+      }
       return databaseFilename;
     }
 

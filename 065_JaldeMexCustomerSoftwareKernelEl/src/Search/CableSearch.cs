@@ -15,8 +15,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
         private static readonly CableSearch           cableSearcherItem = new CableSearch();
         private static List<string>                   insulationItems;
         /// <summary>
-        /// Unlike the insulation list, this one is not reset when DatabaseOpened fires, so it keeps
-        /// the sections of the first database read.
+        /// Like the insulation list, this one is reset when DatabaseOpened fires, so it holds
+        /// the sections of the database currently open.
         /// </summary>
         private static List<double> offerSectionsAvaibleInDb = null;
 
@@ -65,8 +65,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
         /// <param name="e"></param>
         private static void RegulationAreaChanged(object source, EventArgs e)
         {
-            // Only clears the insulation list; the section list stays cached.
+            // Clears both the insulation list and the section list.
             insulationItems = null;
+            offerSectionsAvaibleInDb = null;
         }
 
         /// <summary>

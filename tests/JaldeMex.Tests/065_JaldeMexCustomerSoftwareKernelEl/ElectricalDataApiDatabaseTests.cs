@@ -94,6 +94,18 @@ namespace JaldeMex.Tests.ElectricalDataApi
         }
 
         [Fact]
+        public void CableSectionsAreReadAgainWhenTheCatalogueReopens()
+        {
+            this.provider.Result = sql => sql.Contains("from Cable") ? Table("Size_Phase", new object[] { 16.0 }) : new DataTable();
+            RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
+            Assert.Equal(new List<double> { 16 }, CableSearch.OfferSectionsAvaibleInDb);
+
+            this.provider.Result = sql => sql.Contains("from Cable") ? Table("Size_Phase", new object[] { 25.0 }) : new DataTable();
+            RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
+            Assert.Equal(new List<double> { 25 }, CableSearch.OfferSectionsAvaibleInDb);
+        }
+
+        [Fact]
         public void TransformerFiltersCarryEveryValueAsAParameter()
         {
             QueryFilters locked = TransformerSearch.GenerateTransformerQueryFilters(630, null, true, 50, "Oil", 20000, 410, "Normal", "D", "yn", false);

@@ -83,10 +83,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
         public static bool GetCosPhiEfficiencyIrFromPmr(double power, double voltage, out double cosPhi, out double ie, out double efficiency)
         {
             bool found        = false;
-            string rowToFound = "MotorPower = " + power.ToString();
-            // The filter is built from double.ToString in the current culture. A value like 7.5
-            // may be written with a comma, which the DataTable filter syntax would not read as a
-            // decimal point.
+            string rowToFound = "MotorPower = " + power.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            // The filter is built from double.ToString in the invariant culture, so a value like
+            // 7.5 is written with a point, which the DataTable filter syntax reads as a decimal
+            // point.
             DataRow[] result  = table.Select(rowToFound);
             cosPhi            = double.NaN;
             ie                = double.NaN;
@@ -121,7 +121,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
         /// <returns></returns>
         public static double GetCosPhiFromPmr(double power)
         {
-            string rowToFound = "MotorPower = " + power.ToString();
+            string rowToFound = "MotorPower = " + power.ToString(System.Globalization.CultureInfo.InvariantCulture);
             DataRow[] result  = table.Select(rowToFound);
             double cosphi     = double.NaN;
             if (result.Length > 0)

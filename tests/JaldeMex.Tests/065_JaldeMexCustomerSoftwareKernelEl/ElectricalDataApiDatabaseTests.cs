@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
     using System;
     using System.Collections.Generic;
     using System.Data;
+    using System.Globalization;
     using System.Linq;
     using System.Reflection;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
@@ -136,11 +137,12 @@ namespace JaldeMex.Tests.ElectricalDataApi
         [Fact]
         public void MotorDataIsScaledFromFourHundredVolts()
         {
-            this.provider.Result = sql => Table("MotorPower,CosPhi,Efficency,IEC_400V", new object[] { 11.0, 0.85, 0.9, 20.0 });
+            this.provider.Result = sql => Table("MotorPower,CosPhi,Efficency,IEC_400V", new object[] { 11.0, 0.85, 0.9, 20.0 }, new object[] { 5.5, 0.8, 0.88, 11.0 });
             // The motor list is read once per process: drop what a test before read from another
             // catalogue, and the fake rows afterwards.
             FieldInfo powers = typeof(MotorSearch).GetField("powers", BindingFlags.NonPublic | BindingFlags.Static);
             powers.SetValue(null, null);
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
                 Assert.Contains(11.0, MotorSearch.Powers);
@@ -152,9 +154,15 @@ namespace JaldeMex.Tests.ElectricalDataApi
                 Assert.Equal(0.9, efficiency);
                 Assert.False(MotorSearch.GetCosPhiEfficiencyIrFromPmr(12, 200, out cosPhi, out ie, out efficiency));
                 Assert.True(double.IsNaN(ie));
+
+                // A fractional power is found under a culture that writes it with a comma.
+                CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+                Assert.True(MotorSearch.GetCosPhiEfficiencyIrFromPmr(5.5, 400, out cosPhi, out ie, out efficiency));
+                Assert.Equal(0.8, MotorSearch.GetCosPhiFromPmr(5.5));
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 powers.SetValue(null, null);
             }
         }

@@ -36,10 +36,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
         /// </summary>
         protected override void CacheMethod(string key, MethodParametersGenericCacheDictionary methodParametersDictionary)
         {
-            // An entry is still added when the count equals the maximum, so the dictionary can
-            // hold one more entry than the maximum. Once it is over, new keys are dropped without
+            // An entry is only added while the count is below the maximum, so the dictionary
+            // holds at most the maximum. Once it is full, new keys are dropped without
             // an error and the caller is not told.
-            if (MethodCache.Count <= MaximumMethodCachedObjectCacheDictionnaryCount)
+            if (MethodCache.Count < MaximumMethodCachedObjectCacheDictionnaryCount)
             {
                 MethodCache.Add(key, methodParametersDictionary);
             }
@@ -49,9 +49,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
                                                       string key,
                                                       GenericCache<object> methodParameters)
         {
-            // The same limit rule applies per method: the count is checked before adding, so one
+            // The same limit rule applies per method: the count is checked before adding, so no
             // entry beyond the maximum is allowed and later ones are ignored.
-            if (methodParametersDictionary.Count <= MaximumMethodParametersGenericCacheDictionaryCount)
+            if (methodParametersDictionary.Count < MaximumMethodParametersGenericCacheDictionaryCount)
             {
                 methodParametersDictionary.Add(key, methodParameters);
             }

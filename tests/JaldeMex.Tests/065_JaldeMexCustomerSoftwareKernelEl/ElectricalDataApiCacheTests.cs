@@ -40,7 +40,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
         }
 
         [Fact]
-        public void SolutionCacheAdmitsOneEntryBeyondEachMaximumThenDropsNewOnes()
+        public void SolutionCacheAdmitsEntriesUpToEachMaximumThenDropsNewOnes()
         {
             var cache = new SolutionCacheManager("test solutions", 1, 1, false);
             cache.AddCachedObject("Sizing", "A", "a1", "k1");
@@ -50,9 +50,9 @@ namespace JaldeMex.Tests.ElectricalDataApi
             cache.AddCachedObject("Sizing", "C", "c1", "k1");
 
             Assert.Equal("a1", cache.RetrieveCachedObject("Sizing", "A", true, "k1"));
-            Assert.Equal("a2", cache.RetrieveCachedObject("Sizing", "A", true, "k2"));
+            Assert.Null(cache.RetrieveCachedObject("Sizing", "A", true, "k2"));
             Assert.Null(cache.RetrieveCachedObject("Sizing", "A", true, "k3"));
-            Assert.Equal("b1", cache.RetrieveCachedObject("Sizing", "B", true, "k1"));
+            Assert.Null(cache.RetrieveCachedObject("Sizing", "B", true, "k1"));
             Assert.Null(cache.RetrieveCachedObject("Sizing", "C", true, "k1"));
         }
 

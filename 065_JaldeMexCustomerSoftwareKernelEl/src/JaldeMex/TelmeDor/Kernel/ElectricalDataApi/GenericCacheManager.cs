@@ -124,7 +124,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
         /// <param name="methodParametersDictionary">the parameters dictionary</param>
         protected virtual void CacheMethod(string key, MethodParametersGenericCacheDictionary methodParametersDictionary)
         {
-            if (this.MethodCache.Count <= this.MaximumMethodCachedObjectCacheDictionnaryCount)
+            if (this.MethodCache.Count < this.MaximumMethodCachedObjectCacheDictionnaryCount)
             {
                 this.MethodCache.Add(key, methodParametersDictionary);
             }
@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
         /// <param name="methodParameters">the result</param>
         protected virtual void CacheMethodParameters(MethodParametersGenericCacheDictionary methodParametersDictionary, string key, GenericCache<T> methodParameters)
         {
-            if (methodParametersDictionary.Count <= this.MaximumMethodParametersGenericCacheDictionaryCount)
+            if (methodParametersDictionary.Count < this.MaximumMethodParametersGenericCacheDictionaryCount)
             {
                 methodParametersDictionary.Add(key, methodParameters);
             }

@@ -547,7 +547,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
                 AddSecondaryConnectionFilter(ref filters, secondaryConnection);
             }
 
-            string sql = "SELECT distinct TransformerHVLV.Sr " + UpsFromQuery;
+            string sql = "SELECT distinct TransformerLVLV.Sr " + UpsFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;

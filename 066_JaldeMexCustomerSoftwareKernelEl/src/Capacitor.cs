@@ -42,9 +42,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
 			networkPollution = new DoubleElectricalProperty(ar, "EC.CAP.ATT.NetworkPollution", GetType(), this, "NetworkPollution");
 			cosPhiAfterCompensation = new DoubleElectricalProperty(ar, "EC.CAP.ATT.CosPhiAfterCompensation", GetType(), this, "CosPhiAfterCompensation");
 			reactivePowerAfterCompensation = new DoubleElectricalProperty(ar, "EC.CAP.ATT.ReactivePowerAfterCompensation", GetType(), this, "ReactivePowerAfterCompensation");
-            // The resource key and display name here are the same as for
-            // ReactivePowerAfterCompensation on the line above.
-            downstreamActivePowerToCompensate = new DoubleElectricalProperty(ar, "EC.CAP.ATT.ReactivePowerAfterCompensation", GetType(), this, "ReactivePowerAfterCompensation");
+            downstreamActivePowerToCompensate = new DoubleElectricalProperty(ar, "EC.CAP.ATT.DownstreamActivePowerToCompensate", GetType(), this, "DownstreamActivePowerToCompensate");
             // Thresholds are read once, at construction. Objects restored by deserialization keep
             // the values that were saved with them.
             UpdateThresholds();

@@ -27,6 +27,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
         #region Event
 
+        [field: NonSerialized]
         public event EventHandler<EventArgs> I2tModeChanged;
 
         #endregion
@@ -205,6 +206,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
         private void i2tParameterCollectionItem_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+            {
+                foreach (Parameter fragmentParameter in e.OldItems)
+                {
+                    if (ParameterCollection.Contains(fragmentParameter))
+                    {
+                        ParameterCollection.Remove(fragmentParameter);
+                    }
+                }
+            }
+
             ChangeI2tMode();
         }
 

@@ -265,13 +265,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 				kParameter = fragment.ParameterCollection[ParameterSymbol.K];
 				if (k0Parameter != null)
 				{
-					// The long threshold here is not multiplied by Rating, unlike the short
-					// fallback below. Example: K0 0.8 and K 0.9 give 0.72.
-					threshold = k0Parameter.Value * kParameter.Value;
+					// The long threshold is the rating scaled by K0 and K, as in the min and max
+					// values. Example: rating 100, K0 0.8 and K 0.9 give 72.
+					threshold = Rating * k0Parameter.Value * kParameter.Value;
 				}
 				else
 				{
-					threshold = kParameter.Value;
+					threshold = Rating * kParameter.Value;
 				}
 				fragment.VerticalAsymptote = threshold;
 				fragment.HorizontalAsymptote = threshold;
@@ -290,7 +290,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 				if (fragment != null)
 				{
 					// The short threshold is relative to the long threshold when one exists,
-					// otherwise to the rating. Example: long 0.72, K 10 gives 7.2.
+					// otherwise to the rating. Example: long 72, K 10 gives 720.
 					threshold = fragment.Threshold * kParameter.Value;
 				}
 				else
@@ -313,7 +313,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 				kParameter = fragment1.ParameterCollection[ParameterSymbol.K];
 				
 				// K is read as a multiple of the rating when it is below the short threshold;
-				// otherwise it is taken as is. Example: K 5, short threshold 7.2 gives 5 times
+				// otherwise it is taken as is. Example: K 5, short threshold 720 gives 5 times
 				// Rating.
 				if (fragment2 != null && kParameter.Value < fragment2.Threshold)
 				{

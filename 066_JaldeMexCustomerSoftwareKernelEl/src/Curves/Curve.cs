@@ -41,10 +41,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             {
                 if (value == null) throw new ArgumentNullException("value");
 
-                // Removal uses the same type and static test as add but ignores the attribute, so
-                // an attributed handler on a serializable type is removed from the serializable
-                // list, where it was never added, and stays subscribed.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // Removal uses the same type, static and attribute test as add, so a handler is
+                // removed from the list it was added to.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) &&
+                    value.Method.GetCustomAttributes(typeof (NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableChangedHandler -= value;
                 else
                     _nonSerializableChangedHandler -= value;
@@ -228,9 +228,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         [NonSerialized] private List<Point> lowPointCollectionScaled;
 
         /// <summary>
-        /// The result is cached per scale pair, and only point changes made in place show through
-        /// it. If Generate adds points after a scaled copy was built, the next call with the same
-        /// scales returns the stale copy.
+        /// With unit scales the live list is cached and returned. Scaled copies are rebuilt on
+        /// every call, so points replaced or added by Generate are always reflected.
         /// </summary>
         public List<Point> LowPointCollectionScaled(double xScale, double yScale)
         {
@@ -244,7 +243,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             }
             else
             {
-                if (lowPointCollectionScaled != null)
+                if (lowPointCollectionScaled != null && lowPointCollectionScaled == LowPointCollection)
                 {
                     return lowPointCollectionScaled;
                 }
@@ -288,7 +287,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             }
             else
             {
-                if (highPointCollectionScaled != null) return highPointCollectionScaled;
+                if (highPointCollectionScaled != null && highPointCollectionScaled == HighPointCollection) return highPointCollectionScaled;
             }
             // With unit scales the live HighPointCollection itself is returned and cached, so
             // callers that change the result change the curve.

@@ -165,6 +165,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             {
                 ThermalMagneticFragment shortFragment = (ThermalMagneticFragment)this.TrippingCurve.ShortFragment;
                 shortFragment.WarnOnChanged = false;
+                shortFragment.CurrentAdjustmentWrap.PointListHighWrap.Clear();
+                shortFragment.CurrentAdjustmentWrap.PointListLowWrap.Clear();
 
                 // wraps initialization
                 // Wraps are defined in Per Unit values and relative to In.
@@ -242,6 +244,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                         shortFragment.CurrentAdjustmentWrap.PointListLowWrap[i].Y = fragment.LowHorizontalAsymptote;
                     }
                 }
+                shortFragment.WarnOnChanged = true;
             }
             fragment.WarnOnChanged = true;
             // Assigning the threshold to itself raises one Changed event now that warnings are

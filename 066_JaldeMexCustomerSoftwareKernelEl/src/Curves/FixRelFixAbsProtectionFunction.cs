@@ -154,9 +154,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             {
                 ThermalMagneticFragment shortFragment = (ThermalMagneticFragment)this.TrippingCurve.ShortFragment;
                 shortFragment.WarnOnChanged = false;
+                shortFragment.CurrentAdjustmentWrap.PointListHighWrap.Clear();
+                shortFragment.CurrentAdjustmentWrap.PointListLowWrap.Clear();
 
                 // Short fragment X values are copied unscaled, because they are absolute. The
-                // current lists are not cleared, so calling this again appends duplicates.
+                // current lists are cleared first, so calling this again does not append duplicates.
                 for (int i = 0; i < shortFragment.MaxAdjustmentWrap.PointListHighWrap.Count; i++)
                 {
                     point = new Point(shortFragment.MaxAdjustmentWrap.PointListHighWrap[i].X, shortFragment.MaxAdjustmentWrap.PointListHighWrap[i].Y);
@@ -176,6 +178,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 // The short threshold is set midway between its two vertical asymptotes.
                 shortFragment.Threshold = (shortFragment.LowVerticalAsymptote + shortFragment.HighVerticalAsymptote) / 2;
                 shortFragment.Temporization = this.T2Value;
+                shortFragment.WarnOnChanged = true;
             }
 
             fragment.WarnOnChanged = true;

@@ -68,7 +68,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 // it returns Count when none is found.
                 int pointIndex = GetPointIndex(fragment.CurrentAdjustmentWrap.PointListLowWrap[maxIntervalIndex].Y, fragment.CurrentAdjustmentWrap.PointListHighWrap);
 
-                if (pointIndex > 0 && pointIndex < maxIntervalIndex)
+                if (pointIndex > 0 && pointIndex < fragment.CurrentAdjustmentWrap.PointListHighWrap.Count)
                 {
                     if (fragment.CurrentAdjustmentWrap.PointListHighWrap[pointIndex].Y == fragment.CurrentAdjustmentWrap.PointListLowWrap[maxIntervalIndex].Y)
                     {
@@ -104,12 +104,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
             fragment.Temporization = this.T1Value;
 
-            // Only the short fragment's points are appended; its current lists are not cleared
-            // first, so a repeated call would duplicate points.
+            // The short fragment's current lists are cleared and then refilled from its max lists.
             if (this.TrippingCurve.FragmentCollection.Count > 1)
             {
                 ThermalMagneticFragment shortFragment = (ThermalMagneticFragment)this.TrippingCurve.ShortFragment;
                 shortFragment.WarnOnChanged = false;
+                shortFragment.CurrentAdjustmentWrap.PointListHighWrap.Clear();
+                shortFragment.CurrentAdjustmentWrap.PointListLowWrap.Clear();
                 double value = 1;   // only able to charge the first phase
 
                 for (int i = 0; i < shortFragment.MaxAdjustmentWrap.PointListHighWrap.Count; i++)
@@ -134,6 +135,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 // example, 800 and 1200 give 1000.
                 shortFragment.Threshold = (shortFragment.LowVerticalAsymptote + shortFragment.HighVerticalAsymptote) / 2;
                 shortFragment.Temporization = this.T2Value;
+                shortFragment.WarnOnChanged = true;
             }
 
             fragment.WarnOnChanged = true;

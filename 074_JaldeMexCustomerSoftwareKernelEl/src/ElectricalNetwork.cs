@@ -2538,9 +2538,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     throw new System.ArgumentNullException("value");
                 }
 
-                // Remove does not check the attribute. A serializable handler added with the
-                // attribute is looked for in the serializable field and stays attached.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // Remove applies the same test as add, attribute included, so a handler is looked
+                // for in the field it was added to.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSynchronisedFunctionalBlockManagerChangedHandler -= value;
                 }

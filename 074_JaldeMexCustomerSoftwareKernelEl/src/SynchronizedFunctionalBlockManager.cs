@@ -95,11 +95,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
                 // We allow to do -= even the delegate is serializable, it allow to retrieve event
                 // function (delegate) serialized doesn't know instance or class that is serializable (no target issue)
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
-                    // Remove uses the same type and static test as add but ignores the attribute,
-                    // so an attributed handler added to the non-serialized list is looked for in
-                    // the serialized list instead and stays attached.
                     this._serializableChildrenChangedHandler -= value;
                     return;
                 }

@@ -91,9 +91,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 {
                     throw new ArgumentNullException("value");
                 }
-                // Removal ignores the attribute, so a handler added with NotSerializedHandler on a
-                // serializable type is looked for in the wrong field and stays subscribed.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // Removal applies the same rule as add, so the handler is looked for in the field
+                // it was stored in.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableChangedHandler -= value;
                 }

@@ -60,10 +60,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                // This test leaves out the NotSerializedHandlerAttribute check used in add, so for
-                // a serializable or static handler carrying that attribute, Delegate.Remove acts
-                // on the serialized list.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // Same test as in add, so Delegate.Remove acts on the list the handler was added to.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableShowNotRigidPartAsReferenceChangedHandler = (EventHandler<EventArgs>)Delegate.Remove(_serializableShowNotRigidPartAsReferenceChangedHandler, value);
                 else
                     _nonSerializableShowNotRigidPartAsReferenceChangedHandler = (EventHandler<EventArgs>)Delegate.Remove(_nonSerializableShowNotRigidPartAsReferenceChangedHandler, value);

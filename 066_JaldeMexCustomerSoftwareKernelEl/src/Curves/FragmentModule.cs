@@ -2,6 +2,8 @@ using System;
 using JaldeMex.CustomerSoftware;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Collections;
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
@@ -123,13 +125,27 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// <param name="e">The <see cref="System.Collections.Specialized.NotifyCollectionChangedEventArgs"/> instance containing the event data.</param>
         private void ParameterCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (this.mirroredParameters == null)
+            {
+                this.mirroredParameters = new List<Parameter>();
+            }
+
             switch (e.Action)
             {
-                case NotifyCollectionChangedAction.Add:
+                case NotifyCollectionChangedAction.Reset:
+                    this.RemoveMirroredParameters(new List<Parameter>(this.mirroredParameters));
+                    break;
+                case NotifyCollectionChangedAction.Remove:
+                    this.RemoveMirroredParameters(e.OldItems);
+                    break;
                 case NotifyCollectionChangedAction.Replace:
+                    this.RemoveMirroredParameters(e.OldItems);
+                    goto case NotifyCollectionChangedAction.Add;
+                case NotifyCollectionChangedAction.Add:
                     foreach (Parameter parameter in e.NewItems)
                     {
                         this.fragmentItem.ParameterCollection.Add(parameter);
+                        this.mirroredParameters.Add(parameter);
                         // The last T parameter added wins as the source of the time wrap. Removals
                         // are ignored, so the reference is kept even after the parameter is
                         // removed.
@@ -141,6 +157,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                     break;
                 default:
                     break;
+            }
+        }
+        private void RemoveMirroredParameters(IList parameters)
+        {
+            foreach (Parameter parameter in parameters)
+            {
+                this.fragmentItem.ParameterCollection.Remove(parameter);
+                this.mirroredParameters.Remove(parameter);
             }
         }
         #endregion Protected Event Handler Methods
@@ -171,6 +195,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         private ParameterCollection parameterCollectionItem;
         private Wrap thresholdWrapItem;
         private Parameter tParameterItem; // To keep reference to T parameter
+        [NonSerialized]
+        private List<Parameter> mirroredParameters;
         #endregion Private Fields
     }
 }

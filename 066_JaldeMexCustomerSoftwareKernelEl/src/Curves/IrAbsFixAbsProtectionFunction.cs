@@ -204,11 +204,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 {
                     // Short-band times are capped at the long band's final times so the short band
                     // never sits above the long band. The point Y values are changed in place.
-                    if (shortFragment.CurrentAdjustmentWrap.PointListHighWrap[i].Y > longFragment.HighHorizontalAsymptote)
-                        shortFragment.CurrentAdjustmentWrap.PointListHighWrap[i].Y = longFragment.HighHorizontalAsymptote;
+                    shortFragment.CurrentAdjustmentWrap.PointListHighWrap[i].Y = Math.Min(shortFragment.MaxAdjustmentWrap.PointListHighWrap[i].Y, longFragment.HighHorizontalAsymptote);
 
-                    if (shortFragment.CurrentAdjustmentWrap.PointListLowWrap[i].Y > longFragment.LowHorizontalAsymptote)
-                        shortFragment.CurrentAdjustmentWrap.PointListLowWrap[i].Y = longFragment.LowHorizontalAsymptote;
+                    shortFragment.CurrentAdjustmentWrap.PointListLowWrap[i].Y = Math.Min(shortFragment.MaxAdjustmentWrap.PointListLowWrap[i].Y, longFragment.LowHorizontalAsymptote);
                 }
             }
             // Warnings come back on before the self-assignment below, so that assignment notifies

@@ -194,8 +194,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                         shortFragment.CurrentAdjustmentWrap.PointListLowWrap[i].Y = longFragment.LowHorizontalAsymptote;
                 }
 
+                shortFragment.WarnOnChanged = true;
             }
-            // The short fragment's warnings are never switched back on in this handler.
+            // Warnings are switched back on once the bands are rebuilt.
             longFragment.WarnOnChanged = true;
 
             //Trigger calculation of curve sliding at this moment so as to avoid this point to become first one in display

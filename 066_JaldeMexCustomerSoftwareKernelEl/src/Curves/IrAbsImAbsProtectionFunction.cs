@@ -24,10 +24,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         public override double I1MaxValue => this.TrippingCurve.LongFragment.ParameterCollection[ParameterSymbol.K].LastValue;
 
         /// <summary>
-        /// Unlike the other I2 properties this one has no fragment-count guard, so it casts the
-        /// short fragment even on a single-fragment curve.
+        /// Threshold of the short fragment, or 0 when the curve has only one fragment, like the
+        /// other I2 properties.
         /// </summary>
-        public override double I2Value => ((ThermalMagneticFragment)this.TrippingCurve.ShortFragment).Threshold;
+        public override double I2Value => this.TrippingCurve.FragmentCollection.Count > 1 ? ((ThermalMagneticFragment)this.TrippingCurve.ShortFragment).Threshold : 0;
 
         /// <summary>
         /// Left end of the short band, read from the low curve while the guard checks the high

@@ -184,7 +184,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             }
 
             var short_fragment = (ThermalMagneticFragment)TrippingCurve.ShortFragment;
-            var parameter2 = short_fragment.ParameterCollection[ParameterSymbol.K];
+            var parameter2 = short_fragment != null ? short_fragment.ParameterCollection[ParameterSymbol.K] : null;
             if (parameter2 != null)
             {
                 short_fragment.CurrentAdjustmentWrap.PointListHighWrap.Clear();

@@ -306,6 +306,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             }
             lowPointCollection.Clear();
             highPointCollection.Clear();
+            lowPointCollectionScaled = null;
+            highPointCollectionScaled = null;
 
             MVRelayCurveFragment previousFragmentUsed = null;
             MVRelayCurveFragment nextFragmentUsed = null;

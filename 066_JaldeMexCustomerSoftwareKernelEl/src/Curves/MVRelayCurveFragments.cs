@@ -188,11 +188,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// <returns><c>double</c></returns>
         public double DelayFromCurrent(double current)
         {
-            // Above 20 times the threshold this segment returns negative infinity instead of a
-            // time.
-            if (current > MaxCurrent)
+            // Outside 8 to 20 times the threshold this segment does not trip.
+            if (current < MinCurrent || current > MaxCurrent)
             {
-                return double.NegativeInfinity;
+                return double.PositiveInfinity;
             }
             return TimeDelay;
         }

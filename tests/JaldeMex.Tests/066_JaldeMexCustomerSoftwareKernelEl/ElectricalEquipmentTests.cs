@@ -54,6 +54,17 @@ namespace JaldeMex.Tests.ElectricalEquipment
             Assert.NotNull(curve.InstantenousFragment);
             Assert.Same(((ITrippingCurve)curve).InstantenousFragment, curve.InstantenousFragment);
         }
+
+        [Fact]
+        public void TheVipDefiniteTimeStepTripsOnlyFromEightToTwentyTimesTheSetting()
+        {
+            var step = new MVRelayVIPThirdFragmentEquation(0.6);
+
+            Assert.Equal(0.6, step.DelayFromCurrent(10));
+            // Below 8 and above 20 times the 1 A setting it does not trip (it gave 0.6 s and minus infinity).
+            Assert.Equal(double.PositiveInfinity, step.DelayFromCurrent(5));
+            Assert.Equal(double.PositiveInfinity, step.DelayFromCurrent(25));
+        }
     }
 
     /// <summary>The component factory of the current regulation area, from the settings.</summary>

@@ -101,9 +101,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             }
             finally
             {
-                // This runs on every exit, so NewRating becomes newRating even after an early
-                // return, zero included.
-                NewRating = newRating;
+                // This runs on every exit, but a zero rating leaves the stored one, so the
+                // threshold multiple is still read against the previous rating.
+                if (newRating != 0)
+                {
+                    NewRating = newRating;
+                }
             }
         }
 

@@ -248,9 +248,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
             if (TrippingCurve.ShortFragment != null)
             {
-                // Passes Rating as the reference for I2, whereas the derived classes pass the long
-                // threshold.
-                ImMicrologicRelToI1(TrippingCurve, TrippingCurve.ShortFragment, Rating);
+                // Passes the long threshold as the reference for I2, or Rating when there is no
+                // long fragment.
+                ImMicrologicRelToI1(TrippingCurve, TrippingCurve.ShortFragment,
+                    TrippingCurve.LongFragment != null ? TrippingCurve.LongFragment.Threshold : Rating);
                 TmAbsSimple(TrippingCurve, TrippingCurve.ShortFragment);
             }
             else

@@ -325,8 +325,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 					{
 						ParameterValueEntry p = new ParameterValueEntry();
 						p.AddLongParameter(p1.Symbol, dv1);
-						// Without K0, Add is unguarded, so repeated K values would throw here.
-						settings.Add(dv1 * Rating, p);
+						// Without K0, only the first entry for each key is kept.
+						if (false == settings.ContainsKey(dv1 * Rating))
+						{
+							settings.Add(dv1 * Rating, p);
+						}
 					}
 				}
 				TrippingCurve.ProtectionFunctionSetting.ThermalSettings.UpdateILongThreshold(settings, threshold * Rating);
@@ -378,7 +381,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 					{
 						ParameterValueEntry p = new ParameterValueEntry();
 						p.AddLongParameter(p1.Symbol, dv1);
-						settings.Add(dv1, p);
+						if (false == settings.ContainsKey(dv1))
+						{
+							settings.Add(dv1, p);
+						}
 					}
 				}
 				TrippingCurve.ProtectionFunctionSetting.ThermalSettings.UpdateILongThreshold(settings, threshold);
@@ -525,8 +531,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 				{
 					ParameterValueEntry p = new ParameterValueEntry();
 					p.AddShortParameter(p1.Symbol, dv);
-					// Add is unguarded here, so a repeated discrete value throws.
-					settings.Add(f1Threshold * dv, p);
+					// Only the first entry for each key is kept.
+					if (false == settings.ContainsKey(f1Threshold * dv))
+					{
+						settings.Add(f1Threshold * dv, p);
+					}
 				}
 				TrippingCurve.ProtectionFunctionSetting.MagneticSettings.UpdateIShortThreshold(settings, p1.Value * f1Threshold);
 			}
@@ -706,7 +715,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 					{
 						ParameterValueEntry p = new ParameterValueEntry();
 						p.AddInstantaneousParameter(ParameterSymbol.K, dv);
-						settings.Add(dv * Rating, p);
+						if (false == settings.ContainsKey(dv * Rating))
+						{
+							settings.Add(dv * Rating, p);
+						}
 					}
 				}
 				if (k != null)

@@ -39,10 +39,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             this.thermalRelayCurveProtectionFunctionSetting = thermalRelayCurveProtectionFunctionSetting;
             this.standardCurveProtectionFunctionSetting = standardCurveProtectionFunctionSetting;
             isLockedItem = new BooleanElectricalProperty(ElectricalEquipmentResources.Instance, "CRV.PFS.ATT.IsLocked", GetType(), this, "IsLocked");
-            // The initial lock is the AND of both sources, but later changes recompute it with OR.
-            // The combined value can therefore depend on whether a change has happened since
+            // The initial lock is the OR of both sources, and later changes recompute it with OR.
+            // The combined value therefore does not depend on whether a change has happened since
             // construction.
-            isLockedItem.Value = thermalRelayCurveProtectionFunctionSetting.IsLocked.Value & standardCurveProtectionFunctionSetting.IsLocked.Value;
+            isLockedItem.Value = thermalRelayCurveProtectionFunctionSetting.IsLocked.Value || standardCurveProtectionFunctionSetting.IsLocked.Value;
             // Both sources keep a reference to this instance through these subscriptions, and none
             // is removed here.
             thermalRelayCurveProtectionFunctionSetting.IsLocked.ValueChanged += new EventHandler(IsLockedIsLockedItemValueChanged);

@@ -84,7 +84,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         private bool IsValidValue(decimal askedValue)
         {
             // dichotomy search in rank list
-            var initialMax = Convert.ToInt32((maxValue - minValue) / stepValue);
+            var initialMax = Convert.ToInt32(Math.Floor((maxValue - minValue) / stepValue));
             double rankMin = 0;
             double rankMax = initialMax;
             int currentIndex;

@@ -65,6 +65,17 @@ namespace JaldeMex.Tests.ElectricalEquipment
             Assert.Equal(double.PositiveInfinity, step.DelayFromCurrent(5));
             Assert.Equal(double.PositiveInfinity, step.DelayFromCurrent(25));
         }
+
+        [Fact]
+        public void AStepSettingRefusesAValuePastItsMaximum()
+        {
+            // 1 to 2.8 by 0.5 offers 1, 1.5, 2 and 2.5; 3 was taken as valid.
+            StepComputedParameter k = StepComputedParameter.CreateStepComputedParameter("K", ParameterSymbol.K, 1, 2.8, 0.5);
+
+            k.Value = 2.5;
+            Assert.Throws<ArgumentOutOfRangeException>(() => k.Value = 3);
+            Assert.Equal(2.5, k.Value);
+        }
     }
 
     /// <summary>The component factory of the current regulation area, from the settings.</summary>

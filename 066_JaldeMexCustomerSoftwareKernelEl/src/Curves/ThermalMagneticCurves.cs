@@ -36,7 +36,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
         /// <see cref="ProtectionFunction.I2Value" />
         public override double I2Value
-        { get { return ((ThermalMagneticFragment)TrippingCurve.ShortFragment).Threshold; } }
+        { get { return TrippingCurve.FragmentCollection.Count > 1 ? ((ThermalMagneticFragment)TrippingCurve.ShortFragment).Threshold : 0; } }
 
         /// <inheritdoc />
         public override double I2MinValue
@@ -420,9 +420,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             if (TrippingCurve.FragmentCollection.Count > 1)
             {
                 ThermalMagneticFragment shortFragment = (ThermalMagneticFragment)TrippingCurve.ShortFragment;
-                // The short band is built only while it is empty. Its points are copied unscaled
-                // from the max band, so after the first build a long setting change never moves
-                // the short band again. Only the join and the cap below run each time.
+                // The short band is emptied and rebuilt on every change, so its threshold follows
+                // the current settings. Its points are copied unscaled from the max band.
+                shortFragment.CurrentAdjustmentWrap.PointListHighWrap.Clear();
                 if (shortFragment.CurrentAdjustmentWrap.PointListHighWrap.Count == 0)
                 {
                     shortFragment.WarnOnChanged = false;
@@ -466,8 +466,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                     // raises it.
                     shortFragment.WarnOnChanged = true;
                 }
-                // Join and cap run on every change, even when the short band was not rebuilt,
-                // because the long band has been rebuilt from scratch.
+                // Join and cap run on every change, because the long band has been rebuilt from
+                // scratch.
                 last = longFragment.CurrentAdjustmentWrap.PointListHighWrap.Count - 1;
                 if (longFragment.CurrentAdjustmentWrap.PointListHighWrap[last].X < shortFragment.CurrentAdjustmentWrap.PointListHighWrap[0].X)
                 {

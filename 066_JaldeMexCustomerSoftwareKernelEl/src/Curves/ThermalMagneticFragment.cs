@@ -359,9 +359,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             // Insert the sampled points.
             List<Point> interp = new List<Point>();
 
+            // Original coordinates, put back when no interpolation replaces the list.
+            List<Point> original = new List<Point>();
+
             // Passing the mesurement space to log-log.
             for (int i = 0; i < pointList.Count; i++)
             {
+                original.Add(new Point(pointList[i].X, pointList[i].Y));
                 pointList[i].X = Math.Log10(pointList[i].X);
                 pointList[i].Y = Math.Log10(pointList[i].Y);
             }
@@ -410,7 +414,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 double X2 = X1;
                 double Y2 = Y1;
                 // Determinant of the two tangent lines; zero means they are parallel, and the
-                // method then returns with the list only partly processed.
+                // method then returns with the original points restored.
                 double ds = (double)s[i] * (double)c[i + 1] - (double)s[i + 1] * (double)c[i];
                 if (ds != 0)
                 {
@@ -420,6 +424,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 }
                 else
                 {
+                    RestorePoints(pointList, original);
                     return;
                 }
 
@@ -468,6 +473,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             {
                 pointList.Clear();
                 pointList.AddRange(interp);
+            }
+            else
+            {
+                RestorePoints(pointList, original);
+            }
+        }
+
+        private static void RestorePoints(List<Point> pointList, List<Point> original)
+        {
+            for (int i = 0; i < original.Count; i++)
+            {
+                pointList[i].X = original[i].X;
+                pointList[i].Y = original[i].Y;
             }
         }
 

@@ -76,6 +76,19 @@ namespace JaldeMex.Tests.ElectricalEquipment
             Assert.Throws<ArgumentOutOfRangeException>(() => k.Value = 3);
             Assert.Equal(2.5, k.Value);
         }
+
+        [Fact]
+        public void ABandOfOnePointKeepsItsCurrentAndTimeWhenRefined()
+        {
+            var fragment = new ThermalMagneticFragment();
+            fragment.CurrentAdjustmentWrap.PointListLowWrap.Add(new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point(100, 10));
+
+            fragment.RefineLowCurve();
+
+            // Nothing to interpolate, so the point stays 100 A at 10 s (it was left as its logarithms, 2 and 1).
+            Assert.Equal(100, fragment.CurrentAdjustmentWrap.PointListLowWrap[0].X, 9);
+            Assert.Equal(10, fragment.CurrentAdjustmentWrap.PointListLowWrap[0].Y, 9);
+        }
     }
 
     /// <summary>The component factory of the current regulation area, from the settings.</summary>

@@ -146,6 +146,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 x = x + (Math.Pow(10, Math.Floor(Math.Log10(x))) / Convert.ToInt32(Settings.Default.CurvePointsPerDecade, CultureInfo.CurrentCulture) * 10);
             }
             while (x < minCurrent);
+            Logger.Unindent();
 
             // High Points
             this.HighPointCollection.Clear();

@@ -625,6 +625,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 // ..., 9, then steps of 10 from 10.
                 x += Math.Pow(10, Math.Floor(Math.Log10(x))) / Convert.ToInt32(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Properties.Settings.Default.CurvePointsPerDecade, System.Globalization.CultureInfo.CurrentCulture) * 10.0;
             } while (x < maxX);
+            Logger.Unindent();
             //To generate the low hight collection 
             this.HighPointCollection.Clear();
             // The high bound is sampled on exactly the same x grid as the low bound, so the two

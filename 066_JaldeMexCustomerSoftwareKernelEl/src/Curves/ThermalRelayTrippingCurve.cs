@@ -413,7 +413,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 {
                     throw new ArgumentNullException("value");
                 }
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableChangedHandler -= value;
                 }
@@ -551,7 +552,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
             if (this.LongFragment != null)
             {
-                minX = Math.Min(this.LongFragment.LowVerticalAsymptote, minX);
+                if (this.LongFragment.LowVerticalAsymptote > 0)
+                {
+                    minX = Math.Min(this.LongFragment.LowVerticalAsymptote, minX);
+                }
                 maxX = Math.Max(this.LongFragment.HighVerticalAsymptote, maxX);
             }
             if (this.ShortFragment != null)
@@ -608,6 +612,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
             //To generate the low point a collection
             this.LowPointCollection.Clear();
+            this.lowPointCollectionScaled = null;
             Logger.Indent();
 
             double x = minX;
@@ -628,6 +633,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
             Logger.Unindent();
             //To generate the low hight collection 
             this.HighPointCollection.Clear();
+            this.highPointCollectionScaled = null;
             // The high bound is sampled on exactly the same x grid as the low bound, so the two
             // lists pair point by point.
             x = minX;

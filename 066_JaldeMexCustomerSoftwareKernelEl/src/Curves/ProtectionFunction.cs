@@ -557,7 +557,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 			SortedList<double, ParameterValueEntry> settings = new SortedList<double, ParameterValueEntry>();
 			Parameter ip = f2.ParameterCollection[ParameterSymbol.K];
 			ThinDiscreteParameter p1 = ip as ThinDiscreteParameter;
-			if (p1 != null)
+			if (p1 != null && p1.StepThinSettingValue > 0)
 			{
 				double SL = p1.FirstValue;
 				double HL = p1.LastValue;

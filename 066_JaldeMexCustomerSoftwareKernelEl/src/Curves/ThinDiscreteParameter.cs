@@ -55,13 +55,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             get
             {
+                if (this.StepThinSettingValue <= 0)
+                {
+                    return base.DiscreteValueCollection;
+                }
                 List<double> list = new List<double>();
                 double firstValue = this.FirstValue;
                 double lastValue = this.LastValue;
                 double num = firstValue;
-                // Step must be positive or this loop never ends. Example: first 0.5, step 0.25,
-                // last 1.5 gives 0.5, 0.75, 1, 1.25, 1.5, so this even grid replaces the fixed
-                // values.
+                // Example: first 0.5, step 0.25, last 1.5 gives 0.5, 0.75, 1, 1.25, 1.5, so this
+                // even grid replaces the fixed values.
                 while (num <= lastValue)
                 {
                     list.Add(num);

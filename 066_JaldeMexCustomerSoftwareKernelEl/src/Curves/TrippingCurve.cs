@@ -1,7 +1,9 @@
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
+    using System.Runtime.Serialization;
     using System.Security.Permissions;
     using System.Xml.Linq;
     using System.Collections.Specialized;
@@ -25,6 +27,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// contains all Fragment.
         /// </summary>
         private FragmentCollection fragmentCollectionItem;
+
+        /// <summary>
+        /// Fragments whose Changed event is currently wired to this curve. Not saved, so a
+        /// project file keeps its layout; it is rebuilt from the fragments after loading.
+        /// </summary>
+        [NonSerialized]
+        private List<Fragment> subscribedFragments = new List<Fragment>();
 
         /// <summary>
         /// def parameters collection of the curve
@@ -186,8 +195,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
         /// <summary>
         /// Subscribes to added fragments and unsubscribes from removed ones, so a removed fragment
-        /// no longer triggers regeneration. Reset and Move are ignored, so after a Reset, fragments
-        /// that were cleared stay subscribed.
+        /// no longer triggers regeneration. On Reset, every tracked fragment is unsubscribed and the
+        /// items still present are subscribed again. Move is ignored.
         /// </summary>
         private void FragmentCollection_Changed(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
@@ -197,6 +206,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                     foreach (Fragment fragment in e.NewItems)
                     {
                         fragment.Changed += new EventHandler<EventArgs>(this.Fragment_Changed);
+                        this.subscribedFragments.Add(fragment);
                     }
                     break;
 
@@ -204,6 +214,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                     foreach (Fragment fragment in e.OldItems)
                     {
                         fragment.Changed -= new EventHandler<EventArgs>(this.Fragment_Changed);
+                        this.subscribedFragments.Remove(fragment);
                     }
                     break;
 
@@ -213,11 +224,29 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                     foreach (Fragment fragment in e.NewItems)
                     {
                         fragment.Changed += new EventHandler<EventArgs>(this.Fragment_Changed);
+                        this.subscribedFragments.Add(fragment);
                     }
 
                     foreach (Fragment fragment in e.OldItems)
                     {
                         fragment.Changed -= new EventHandler<EventArgs>(this.Fragment_Changed);
+                        this.subscribedFragments.Remove(fragment);
+                    }
+
+                    break;
+
+                case NotifyCollectionChangedAction.Reset:
+                    foreach (Fragment fragment in this.subscribedFragments)
+                    {
+                        fragment.Changed -= new EventHandler<EventArgs>(this.Fragment_Changed);
+                    }
+
+                    this.subscribedFragments.Clear();
+
+                    foreach (Fragment fragment in this.fragmentCollectionItem)
+                    {
+                        fragment.Changed += new EventHandler<EventArgs>(this.Fragment_Changed);
+                        this.subscribedFragments.Add(fragment);
                     }
 
                     break;
@@ -225,6 +254,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 default:
                     break;
             }
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            this.subscribedFragments = new List<Fragment>(this.fragmentCollectionItem.OfType<Fragment>());
         }
 
         private void Fragment_Changed(object sender, EventArgs e)

@@ -369,7 +369,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             this.motorsMaxDeltaU = new DoubleElectricalProperty(resources, "EC.NET.ATT.MotorsMaxDeltaU", myType, this, "MotorsMaxDeltaU");
             this.motorsMaxDeltaUStart = new DoubleElectricalProperty(resources, "EC.NET.ATT.MotorsMaxDeltaUStart", myType, this, "MotorsMaxDeltaUStart");
             this.InitializeFuseProperties(resources, myType);
-            this.IsCachingEnabled = new BooleanElectricalProperty(resources, "EC.NET.ATT.IsCachingEnabled", myType, this, "MotorsMaxDeltaU");
+            this.IsCachingEnabled = new BooleanElectricalProperty(resources, "EC.NET.ATT.IsCachingEnabled", myType, this, "IsCachingEnabled");
             this.reactivePowerForCompensationThreshold = new DoubleElectricalProperty(resources, "EC.NET.ATT.ReactivePowerForCompensationThreshold",
                 myType, this, "ReactivePowerForCompensationThreshold");
             // The handler is attached after the property is built, so the default value set at

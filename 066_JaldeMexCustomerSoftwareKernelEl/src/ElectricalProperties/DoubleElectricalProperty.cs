@@ -154,7 +154,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 				ObservableCollection<string> stagedDisplayedValueStringCollection = new ObservableCollection<string>();
 				for (int i = 0; i < this.availableValuesItem.Count; i++)
 				{
-					stagedDisplayedValueStringCollection.Add(this.availableValuesItem[i].ToString(CultureInfo.CurrentCulture));
+					stagedDisplayedValueStringCollection.Add(this.ConvertToDisplayedValue(this.availableValuesItem[i]));
 				}
 
 				return stagedDisplayedValueStringCollection;
@@ -196,14 +196,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 					// read correctly.
 					internalValue = Convert.ToDouble(value, CultureInfo.CurrentCulture);
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					// Try to convert the value in invariant culture
 					try
 					{
-						// Reached only on InvalidCastException; a format error in the current
-						// culture goes to the outer handler and is not retried in invariant
-						// culture.
+						// Reached on a format error in the current culture, which is retried in
+						// invariant culture.
 						internalValue = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 					}
 					catch (FormatException exV)
@@ -217,7 +216,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 						return;
 					}
 				}
-				catch (FormatException exU)
+				catch (InvalidCastException exU)
 				{
 					this.SendWrongInputMessage(exU);
 					return;
@@ -230,13 +229,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
 				try
 				{
-					// The parsed text is in display units but is compared with the stored value
-					// before conversion.
-					if (this.Value != internalValue)
+					// The parsed text is in display units and is converted back to stored units
+					// before being compared with the stored value.
+					double valueToApply = this.ConvertDisplayableValueToValue(internalValue);
+					if (this.Value != valueToApply)
 					{
-						// Display units are converted back to stored units before the value is
-						// set.
-						double valueToApply = this.ConvertDisplayableValueToValue(internalValue);
 						this.SetByDelegateValue(valueToApply, value);
 					}
 				}
@@ -319,7 +316,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 			this.isMaximumAuthorizedValue = newProperty.isMaximumAuthorizedValue;
 			// Flags are copied first because the Maximum setter sets hasAMaximumValue to true and
 			// tests the current value with the new strictness.
-			this.Maximum = newProperty.Maximum;
+			if (newProperty.hasAMaximumValue)
+			{
+				this.Maximum = newProperty.Maximum;
+			}
+			else if (this.IsInitialized)
+			{
+				UpdateValueRange();
+			}
 		}
 
 		/// <summary>

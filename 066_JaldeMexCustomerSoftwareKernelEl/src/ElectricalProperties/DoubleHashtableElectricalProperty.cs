@@ -103,7 +103,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
 			// if there are some modification on liked property we must test value by taking in account relation between the 2 propertes
 			string linkedValue = sender.ToString();
-			if (linkedValue != null)
+			if (linkedValue != null && this.DefaultDoubleCollectionHastableItem.ContainsKey(linkedValue))
 			{
 				this.Value = this.DefaultDoubleCollectionHastableItem[linkedValue];
 			}
@@ -120,9 +120,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 			// Const ValueList = The result of the GetValueList();
 			if (this.ValueList != null)
 			{
-				// Compares the raw value text with display labels, so it matches only when the
-				// labels are unscaled.
-				if (this.ValueList.ContainsValue(this.Value.ToString(CultureInfo.CurrentCulture)) == true)
+				// Compares the raw value with the raw values of the list.
+				if (this.ValueList.ContainsKey(this.Value) == true)
 				{
 					// no more change needed
 					return;
@@ -137,7 +136,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 					double value = (double)this.defaultDoubleCollectionHastableItem[this.LinkedElectricalProperty.ToString()];
 					this.SetByDelegateValue(value, ApplyPower10RatioAndRouding(value).ToString(CultureInfo.CurrentCulture));
 				}
-				else
+				else if (this.defaultDoubleCollectionHastableItem.ContainsKey(strValue))
 				{
 					double value = (double)this.defaultDoubleCollectionHastableItem[strValue];
 					this.SetByDelegateValue(value, ApplyPower10RatioAndRouding(value).ToString(CultureInfo.CurrentCulture));
@@ -224,9 +223,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 			if (this.LinkedElectricalProperty != null && this._doubleCollectionHastableItem.Count > 0)
 			{
 				List<double> valuesList = this._doubleCollectionHastableItem[this.LinkedElectricalProperty.ToString()];
-				// The round trip through current-culture text compares the value as printed, not
-				// the exact double.
-				if (valuesList.Contains(double.Parse(valueToTest.ToString(CultureInfo.CurrentCulture), CultureInfo.CurrentCulture)) == false)
+				// The value and each authorized value are compared as printed in current-culture text.
+				if (valuesList.Exists(v => v.ToString(CultureInfo.CurrentCulture) == valueToTest.ToString(CultureInfo.CurrentCulture)) == false)
 				{
 					List<double> authorizedVal = new List<double>();
 

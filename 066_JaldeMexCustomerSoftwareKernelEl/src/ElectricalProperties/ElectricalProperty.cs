@@ -621,10 +621,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 				clonedObject._forceChangeIsLockedPropertyDelegateToCall = null;
 				
 
-				// DeleteValueChangedSubscriptions raises DeletedValueChanged on the copy. The copy
-				// still holds the original's DeletedValueChanged subscribers, so they receive it
-				// with the copy as sender. InputModeChanged and IsApplicableChanged subscribers
-				// are kept too.
+				// The copy's DeletedValueChanged, InputModeChanged and IsApplicableChanged
+				// subscribers are cleared first, so DeleteValueChangedSubscriptions raises
+				// DeletedValueChanged on the copy with no subscriber attached.
+				clonedObject.deletedValueChangedItem = null;
+				clonedObject.inputModeChangedItem = null;
+				clonedObject.isApplicableChangedItem = null;
 				clonedObject.DeleteValueChangedSubscriptions();
 				clonedObject.DeleteValueChangingSubscriptions();
 				clonedObject.DeleteBeforeValueChangingSubscriptions();
@@ -670,7 +672,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 					    type = type.BaseType;
 					}
                 
-                    Load(type);
+                    LoadAfterDeserialization(type);
 				}
 			} catch (FileNotFoundException) {
 				node = null;
@@ -724,7 +726,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 					type = type.BaseType;
 				}
 
-				Load(type);
+				ReLoadRangeValues(type);
 			}
 		}
 		

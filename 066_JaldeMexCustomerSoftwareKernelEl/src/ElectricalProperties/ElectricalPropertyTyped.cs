@@ -395,7 +395,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 }
 
                 this.WriteIsLockedValue(isLocked);
-                wasLocked = isLocked;
                 this.Value = (TPropertyType)theValue;
             }
             catch

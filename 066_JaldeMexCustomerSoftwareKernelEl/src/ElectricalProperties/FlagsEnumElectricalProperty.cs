@@ -132,7 +132,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 // dash. A label that is not in the list throws ArgumentOutOfRangeException from
                 // AddDisplayedValue. The setter only adds flags and never clears ones that are
                 // absent from the text.
-                string[] displayedValues = value.Split('-');
+                string[] displayedValues = value.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < displayedValues.Length; i++)
                 {
                     AddDisplayedValue(displayedValues[i]);
@@ -214,10 +214,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 }
                 else
                 {
-                    // With no defaultValue attribute, the label for code 0 is parsed as an
-                    // integer. This throws KeyNotFoundException when code 0 is not listed, and
-                    // FormatException when its label is not numeric.
-                    strValue = this.hashtableDisplayedValuesItem[0].ToString();
+                    // With no defaultValue attribute, the default is code 0, meaning no flag is
+                    // set.
+                    strValue = "0";
                 }
                 this.Value = int.Parse(strValue, CultureInfo.InvariantCulture);
 

@@ -139,5 +139,25 @@ namespace JaldeMex.Tests.ElectricalEquipment
                 Assert.Equal("Copper", cable.PhaseConductorCore.Value);
             }
         }
+
+        [Fact]
+        public void AFactoryCableTakesBackTheTextsItShows()
+        {
+            using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                Cable cable = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCable();
+
+                // The section choices are in mm², as the section itself (they listed 4E-06 for 4 mm²).
+                string firstChoice = cable.CsaMaxRequested.DisplayedValueStringCollection[0];
+                cable.CsaMaxRequested.DisplayedValue = firstChoice;
+                Assert.Equal(firstChoice, cable.CsaMaxRequested.DisplayedValue);
+                Assert.Contains(cable.CsaMaxRequested.DisplayedValue, cable.CsaMaxRequested.DisplayedValueStringCollection);
+
+                // No conductor flag set shows an empty text, which can be typed back (it threw).
+                Assert.Equal(string.Empty, cable.Conductors.DisplayedValue);
+                cable.Conductors.DisplayedValue = cable.Conductors.DisplayedValue;
+                Assert.Equal(string.Empty, cable.Conductors.DisplayedValue);
+            }
+        }
     }
 }

@@ -59,7 +59,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 ObservableCollection<String> displayedValueStringCollection = new ObservableCollection<String>();
                 for (int i = 0; i < AuthorizedValues.Count; i++)
                 {
-                    displayedValueStringCollection.Add(AuthorizedValues[i].ToString(CultureInfo.CurrentCulture));
+                    displayedValueStringCollection.Add(ApplyPower10RatioAndRouding(AuthorizedValues[i]).ToString(CultureInfo.CurrentCulture));
                 }
                 return displayedValueStringCollection;
             }

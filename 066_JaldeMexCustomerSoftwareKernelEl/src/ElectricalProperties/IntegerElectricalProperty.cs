@@ -101,7 +101,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                     // are reported through SendWrongInputMessage instead of being thrown.
                     valueToTestInt = Convert.ToInt32(value, CultureInfo.CurrentCulture);
                 }
-                catch (InvalidCastException)
+                catch (FormatException)
                 {
                     try
                     {
@@ -118,7 +118,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                         return;
                     }
                 }
-                catch (FormatException ex)
+                catch (InvalidCastException ex)
                 {
                     SendWrongInputMessage(ex);
                     return;
@@ -217,6 +217,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             {
                 this.isMinimumAuthorizedValue = value;
                 TestMinimumValue(Value);
+                if (IsInitialized)
+                {
+                    UpdateValueRange();
+                }
             }
         }
 
@@ -230,6 +234,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             {
                 this.isMaximumAuthorizedValue = value;
                 TestMaximumValue(Value);
+                if (IsInitialized)
+                {
+                    UpdateValueRange();
+                }
             }
         }
         #endregion Properties

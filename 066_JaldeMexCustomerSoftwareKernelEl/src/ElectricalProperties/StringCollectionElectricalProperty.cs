@@ -324,7 +324,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 string localizedValue = this.LocalizeValue(currentValue);
                 displayedValues.Add(localizedValue);
 
-                if (localizedValue == displayedValue)
+                if (localizedValue == displayedValue || (localizedValue == null && currentValue == displayedValue))
                 {
                     value = currentValue;
                     break;

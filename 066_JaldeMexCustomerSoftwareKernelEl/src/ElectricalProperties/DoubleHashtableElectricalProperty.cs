@@ -68,9 +68,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
 			set
 			{
+				if (base.LinkedElectricalProperty != null)
+				{
+					base.LinkedElectricalProperty.ValueChanged -= this.LinkedElectricalProperty_ValueChanged;
+				}
+
 				base.LinkedElectricalProperty = value;
-				// A handler is added each time this is set; setting it twice handles each change
-				// twice.
+				// The handler of the previous linked property is removed above, so each change is
+				// handled once.
 				base.LinkedElectricalProperty.ValueChanged += this.LinkedElectricalProperty_ValueChanged;
 				this.SetValueAccordingToLinkedProperty();
 			}

@@ -115,9 +115,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
             set
             {
+                ElectricalProperty previousLinkedProperty = base.LinkedElectricalProperty;
+                if (!(previousLinkedProperty is null))
+                {
+                    previousLinkedProperty.ValueChanged -= this.LinkedElectricalProperty_ValueChanged;
+                }
+
                 base.LinkedElectricalProperty = value;
-                // Subscribes on each assignment; assigning the same property twice subscribes
-                // twice.
+                // Subscribes once to the current linked property; the previous one is released
+                // above.
                 this.LinkedElectricalProperty.ValueChanged += this.LinkedElectricalProperty_ValueChanged;
 
                 // A default is derived only when no value is set yet, so an existing value is

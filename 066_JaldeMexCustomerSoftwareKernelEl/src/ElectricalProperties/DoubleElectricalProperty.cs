@@ -194,7 +194,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 				{
 					// Current culture is tried first so a local decimal separator such as "1,5" is
 					// read correctly.
-					internalValue = Convert.ToDouble(value, CultureInfo.CurrentCulture);
+					internalValue = double.Parse(value, NumberStyles.Float, CultureInfo.CurrentCulture);
 				}
 				catch (FormatException)
 				{

@@ -152,7 +152,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 // Tries the user's culture first and falls back to the invariant one, so "0.4"
                 // still parses under a comma-decimal culture. Text valid in neither culture throws
                 // FormatException.
-                convertedValue = Convert.ToDouble(valueToConvert, CultureInfo.CurrentCulture);
+                convertedValue = double.Parse(valueToConvert, NumberStyles.Float, CultureInfo.CurrentCulture);
             }
             catch (FormatException)
             {

@@ -109,6 +109,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
             VrOutputNoLoad.ValueChanging += CalculateIrFromSVOutputNoLoad;
             Polarity.ValueChanging += CalculateIrFromSVOutputNoLoad;
             VrInput.ValueChanging += CalculateIrFromSVOutputNoLoad;
+            Vr.ValueChanging += CalculateIrFromSVOutputNoLoad;
             SystemEarthingArrangement.ValueChanged += SystemEarthingArrangement_ValueChanged;
             // Both handlers run on every earthing change; only the autotransformer case copies the
             // earthing to the primary side.
@@ -421,7 +422,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
                         MessagesNotifier.Instance.MessageFiltering.AddFilter(message.Identifier, message.GetContext());
                     }
                     else if (ParentManager != null)
-                        MessagesNotifier.Instance.MessageFiltering.RemoveFilter("Message.PowerTransformer.SrUnlock", ParentManager.GetHashCode());
+                        MessagesNotifier.Instance.MessageFiltering.RemoveFilter("Message.PowerTransformer.SrUnlock", GetHashCode());
                     // An unauthorized Sr falls back to the largest catalogue rating, not the first
                     // one.
                     selectedValue = srList[srList.Count - 1];

@@ -827,9 +827,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         protected void CalculateIk3max()
         {
             double cmax = ElectricalResourcesFactory.Instance.RetrieveCmaxValue();
-            // Divides by 3·ZPh, whereas CalculateZPhase uses √3·Ik3max. The two are therefore not
-            // inverses of each other.
-            Ik3max.Value = (cmax * Vr.Value) / (3 * ZPh.Value);
+            // Divides by √3·ZPh, matching CalculateZPhase, which uses √3·Ik3max. The two are
+            // therefore inverses of each other.
+            Ik3max.Value = (cmax * Vr.Value) / (Math.Sqrt(3) * ZPh.Value);
         }
 
         /// <summary>

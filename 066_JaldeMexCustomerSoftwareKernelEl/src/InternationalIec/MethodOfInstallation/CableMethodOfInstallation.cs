@@ -113,8 +113,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.
 
 
         /// <summary>
-        /// The polarity handler is added here but not removed in UnSubscribeEvent, so repeated
-        /// subscription adds it again each time.
+        /// The polarity handler is added here and removed again in UnSubscribeEvent.
         /// </summary>
         public override void SubscribeEventOnCoherenceModeChange()
         {
@@ -138,6 +137,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.
             base.UnSubscribeEvent();
             this.ConductorArrangementTrefoilOrFlat.ValueChanged -= this.ConductorArrangementTrefoilOrFlat_ValueChanged;
             this.NumberOfTrays.ValueChanged -= this.NumberOfTrays_ValueChanged;
+            this.OwnerCable.Polarity.ValueChanged -= this.Polarity_ValueChanged;
         }
 
         public string MethodOfInstallationText

@@ -524,8 +524,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
             double Z1 = this.Z1.Value;
             double R1 = this.R1.Value;
             // X1 = √(Z1² − R1²). With the figures above this is √(0.004096 − 0.000256) ≈ 0.062 Ω.
-            // If R1 exceeds Z1 the result is NaN.
-            X1.Value = Math.Sqrt(Math.Pow(Z1, 2) - Math.Pow(R1, 2));
+            // If R1 exceeds Z1, X1 is 0.
+            X1.Value = Math.Sqrt(Math.Max(0d, Math.Pow(Z1, 2) - Math.Pow(R1, 2)));
         }
         private void UpdateVrValueList(object sender, EventArgs e)
         {

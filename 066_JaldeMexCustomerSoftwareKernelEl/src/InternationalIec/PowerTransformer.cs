@@ -86,9 +86,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
 
             // Those event are always applied (whatever the selected coherence)
             Sr.ValueChanging += CalculateIrFromSVOutputNoLoad;
-            // Ir follows Sr, the no-load output voltage and polarity in every mode, so these
+            // Ir follows Sr, the rated and no-load output voltages and polarity in every mode, so these
             // handlers sit outside the switch.
             VrOutputNoLoad.ValueChanging += CalculateIrFromSVOutputNoLoad;
+            Vr.ValueChanging += CalculateIrFromSVOutputNoLoad;
             Polarity.ValueChanging += CalculateIrFromSVOutputNoLoad;
             SystemEarthingArrangement.ValueChanged += SystemEarthingArrangement_ValueChanged;
 
@@ -293,7 +294,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
                         LocalizedMessage localizedMessageSrUnlock =  new LocalizedMessage("Message.PowerTransformer.SrUnlock", dictionary);
 
                         //Add context to know the message
-                        localizedMessageSrUnlock.SetContext(ParentManager.GetHashCode());
+                        if (ParentManager != null)
+                            localizedMessageSrUnlock.SetContext(ParentManager.GetHashCode());
 
                         MessagesNotifier.Instance.Notify(MessageBehavior.UniqueTask, localizedMessageSrUnlock,false);
                         // Add filter on SrUnlock message on parent to avoid it can be view when the parent is modified and modification won't succeed
@@ -412,7 +414,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec
         /// </summary>
         private void UpdateX1CaseMethod1(object sender, EventArgs e)
         {
-            X1.Value = Math.Sqrt(Math.Pow(Z1.Value, 2d) - Math.Pow(R1.Value, 2d));
+            X1.Value = Math.Sqrt(Math.Max(0d, Math.Pow(Z1.Value, 2d) - Math.Pow(R1.Value, 2d)));
         }
 
         private void UpdateVrValueList(object sender, EventArgs e)

@@ -82,9 +82,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Curves
                     throw new ArgumentNullException("value");
                 }
 
-                // Removal ignores the attribute, so an attributed handler on a serializable type
-                // is removed from the wrong list and stays subscribed.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // Removal follows the same rule as addition, so each handler is removed
+                // from the list it was added to.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     this._serializableChangedHandler -= value;
                 }

@@ -41,8 +41,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Electrica
                 double itemValue = Math.Round(item / 1e-06, 1);
                 if (offerSections.Contains(itemValue))
                 {
-                    // Converted back and rounded to six decimals, so 2.5 becomes 2.5e-06 again.
-                    filteredSections.Add(Math.Round(itemValue*1e-06, 6));
+                    // Converted back by dividing by 1e6, so 2.5 becomes 2.5e-06 again.
+                    filteredSections.Add(itemValue / 1e06);
                 }
                 else
                 {

@@ -32,6 +32,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Exception
 
         protected UpdatePowerException(SerializationInfo serializationInfo, StreamingContext streamingContext) : base(serializationInfo, streamingContext)
         {
+            electricalProperty = (DoubleElectricalProperty)serializationInfo.GetValue("ElectricalProperty", typeof(DoubleElectricalProperty));
         }
 
         public UpdatePowerException(string message) : base(message)
@@ -74,6 +75,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.Exception
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("ElectricalProperty", electricalProperty, typeof(DoubleElectricalProperty));
         }
         #endregion
 

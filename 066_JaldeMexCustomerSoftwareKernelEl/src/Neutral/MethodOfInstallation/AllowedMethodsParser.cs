@@ -170,9 +170,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfI
             // Child change events are muted while values cascade, so each assignment does not
             // restart this handling; they are turned back on afterwards.
             ForAllChildSetIsEnableEvent(changedNode, false);
-            List<XElement> possibleRows = GetRowContainingParentSelection(changedNode);
-            HandlePropertyChange(changedNode, possibleRows);
-            ForAllChildSetIsEnableEvent(changedNode, true);
+            try
+            {
+                List<XElement> possibleRows = GetRowContainingParentSelection(changedNode);
+                HandlePropertyChange(changedNode, possibleRows);
+            }
+            finally
+            {
+                ForAllChildSetIsEnableEvent(changedNode, true);
+            }
         }
 
         List<XElement> GetRowContainingParentSelection(DependentPropertyNode changedNode)
@@ -309,6 +315,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfI
         /// <param name="previousSubInstallationSystem"></param>
         public bool IsMethodAllowed(string previousSituation, string previousInstallationSystem, string previousSubInstallationSystem)
         {
+            GetDocumentsIfNeeded();
             // Exact, case-sensitive match on all three columns within the current root choice.
             return allowedMethodsDocument.Descendants("Row").Where(node => DoesRowContainsParentSelection(node, root) && node.Element("Situation").Value.Equals(previousSituation) && node.Element("InstallationSystem").Value.Equals(previousInstallationSystem) && node.Element("SubInstallationSystem").Value.Equals(previousSubInstallationSystem)).ToList().Count > 0;
         }

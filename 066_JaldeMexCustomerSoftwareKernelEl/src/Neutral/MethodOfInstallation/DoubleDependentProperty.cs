@@ -18,7 +18,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfI
             {
                 // A double takes exactly one value; several rows disagreeing on it is a data
                 // error.
-                throw new MoiParsingException("Set values in double" +values.ToString());
+                throw new MoiParsingException("Set values in double" + string.Join(", ", values));
             }
             // Invariant culture, so "0.5" parses the same on every machine locale.
             TypedProperty.Value = double.Parse(values[0], CultureInfo.InvariantCulture);

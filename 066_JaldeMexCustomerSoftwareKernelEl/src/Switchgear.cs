@@ -720,13 +720,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             {
                // For a VIG instantaneous device, Monob is not an allowed implementation.
                valueList.Remove(RcdImplementation.Monob.ToString());
-               // The authorized values are narrowed only when the previously selected value is
-               // still in the list, and that value stays selected.
+               // The previously selected value stays selected when it is still in the list;
+               // otherwise the current value or the first allowed value is chosen.
                if (oldEarthLeakageImplementationProperty != null && valueList.Contains(oldEarthLeakageImplementationProperty.Value))
                {
                   earthLeakageImplementationProperty.UpdateAuthorizedValues(valueList, oldEarthLeakageImplementationProperty.Value.ToString());
                   return;
                }
+               string newValue = valueList.Contains(earthLeakageImplementationProperty.Value) ? earthLeakageImplementationProperty.Value : valueList[0];
+               earthLeakageImplementationProperty.UpdateAuthorizedValues(valueList, newValue);
             }
             else
             {  

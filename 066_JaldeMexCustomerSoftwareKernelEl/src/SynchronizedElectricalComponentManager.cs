@@ -75,7 +75,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             if (this.mainSynchronizedElectricalComponent == null)
             {
                 // The first component added becomes the reference. Every later component copies
-                // its values and lock states from it until the group is emptied.
+                // its values and lock states from the current reference.
                 this.mainSynchronizedElectricalComponent = synchronizedElectricalComponent;
             }
 
@@ -201,9 +201,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
             // values and locks.
             if (this.synchronizedComponents.Count == 0)
             {
-                // If the group is not empty, a removed main component still stays the reference
-                // for components added later.
                 this.mainSynchronizedElectricalComponent = null;
+            }
+            // If the group is not empty, a removed main component is replaced by the first
+            // remaining component.
+            else if (this.mainSynchronizedElectricalComponent == synchronizedElectricalComponent)
+            {
+                this.mainSynchronizedElectricalComponent = this.synchronizedComponents[0];
             }
         }
 
@@ -387,13 +391,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
                                                 // the target, and it is restored afterwards.
                                                 bool setDisplayValueCaller = currentElectricalProperty.IsAutomaticallyLockedBySetDisplayValue;
                                                 currentElectricalProperty.IsAutomaticallyLockedBySetDisplayValue = false;
-                                                // When ChangePropertyDelegateToCall is set,
-                                                // e.NewValue.ToString() is called on it, so a null
-                                                // new value throws here.
+                                                // When ChangePropertyDelegateToCall is set, a null
+                                                // new value is passed with an empty display
+                                                // string.
                                                 if (currentElectricalProperty.ChangePropertyDelegateToCall != null)
                                                 {
                                                     // Affect change
-                                                    currentElectricalProperty.ChangePropertyDelegateToCall(currentElectricalProperty.OwnerObject, currentElectricalProperty, e.NewValue, e.NewValue.ToString());
+                                                    currentElectricalProperty.ChangePropertyDelegateToCall(currentElectricalProperty.OwnerObject, currentElectricalProperty, e.NewValue, Convert.ToString(e.NewValue));
                                                 }
                                                 else
                                                 {

@@ -36,7 +36,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Exceptions
         /// </summary>
         public static string GetString(string id, params string[] parameters)
         {
-            return ElectricalResourcesExceptionResources.Format(resourceManagerItem.GetString(id, CultureInfo.CurrentCulture), parameters);
+            return ElectricalResourcesExceptionResources.Format(resourceManagerItem.GetString(id, CultureInfo.CurrentUICulture), parameters);
         }
         #endregion
     }

@@ -20,7 +20,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Exception
 		/// </summary>
 		public static string GetString(string id, params string[] parameters)
 		{
-     		return Format(resourceManagerItem.GetString(id, System.Globalization.CultureInfo.CurrentCulture), parameters);
+     		return Format(resourceManagerItem.GetString(id, System.Globalization.CultureInfo.CurrentUICulture), parameters);
 		}
 
 		public static string Format(string message, params string[] parameters)

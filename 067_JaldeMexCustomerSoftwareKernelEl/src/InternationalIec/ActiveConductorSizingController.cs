@@ -193,8 +193,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             VoltageDropIncreaseInfo voltageDropInfo = new VoltageDropIncreaseInfo { FromSection = ConductorResult.NormativeConductorSection };
 
             bool hasSectionIncreased = false;
-            // If ReadNextNormativeSection returns NaN the section stays unchanged and the check
-            // repeats with the same values.
+            // If ReadNextNormativeSection returns NaN no larger section exists, so the loop stops
+            // with the check still failing.
             while (!hasDropCorrected && (ConductorResult.NormativeConductorSection < maxCsaLimited))
             {
                 hasSectionIncreased = true;
@@ -205,6 +205,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 {
                     ConductorResult.NormativeIz = izStructNext.IzNormativeRms;
                     ConductorResult.NormativeConductorSection = izStructNext.NormativeSection;
+                }
+                else
+                {
+                    break;
                 }
                 hasDropCorrected = _voltageDropChecker.CheckVoltageDrop(currentDemand);
             }

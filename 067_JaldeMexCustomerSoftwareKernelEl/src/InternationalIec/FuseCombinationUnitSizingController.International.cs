@@ -966,6 +966,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                         fuseCarrierOfferMainDataList = fuseCarrierOfferMainDataList.Where(
                         fuseCarrierData => alternatePolarityList.ContainsKey(fuseCarrierData.Polarity.ToString()));
                     }
+                    else
+                    {
+                        fuseCarrierOfferMainDataList = tempoList;
+                    }
 
                     if (!fuseCarrierOfferMainDataList.Any())
                     {

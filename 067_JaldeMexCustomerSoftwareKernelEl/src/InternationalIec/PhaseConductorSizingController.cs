@@ -149,7 +149,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             while (numberOfParallelConductorSearched2 <= maximumAllowedParallelCableValue && ConductorResult.NormativeConductorSection == 0)
             {
                 var conductorToSize = ElectricalEquipmentSizingFactory.CreateConductorResult ();
-                ElectricalEquipmentSizingFactory.Instance.CreateCableSizingNormativeElement().CalculateF(conductorToSize, cableSizingWishesItem, cableSizingWishesItem.ISizePhase, numberOfTotalConductorInParallel);
+                ElectricalEquipmentSizingFactory.Instance.CreateCableSizingNormativeElement().CalculateF(conductorToSize, cableSizingWishesItem, cableSizingWishesItem.ISizePhase, numberOfParallelConductorSearched2);
                 ConductorResult activeConductorSizingResult = ElectricalEquipmentSizingFactory.Instance.CreateActiveConductorSizingController
                     (conductorToSize, cableSizingWishesItem, cableSizingWishesItem.ISizePhase, numberOfParallelConductorSearched2, phaseConductorCoreValue, numberOfCoreItem).Size(sizingMessageList);
                 //------------------------------------------------

@@ -54,7 +54,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     isAvailable = (rcdSolutionList != null && rcdSolutionList.Count > 0);
                     break;
                 case RcdImplementation.FrequencyTolerant:
-                    List<RcdSolution> rcdSolutionList4 = RcdSolutionRepository.Instance.GetAllRCDWihtImplementation(RcdImplementation.SelfAlimentedElectronic, RcdLocation.ENCLOSURE, switchId, tripId, 0, protectionRating, protectionInterruptedPoles);
+                    List<RcdSolution> rcdSolutionList4 = RcdSolutionRepository.Instance.GetAllRCDWihtImplementation(RcdImplementation.FrequencyTolerant, RcdLocation.ENCLOSURE, switchId, tripId, 0, protectionRating, protectionInterruptedPoles);
                     isAvailable = (rcdSolutionList4 != null && rcdSolutionList4.Count > 0);
                     break;
                 case RcdImplementation.Residual:
@@ -788,7 +788,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 {
                     messageAdded = theSizingSwitchRangeInformation.Add(GenerateSizingMessage(InternationalIecDictionaryAccessor.Instance, "Sizing.Switch.Error.NoSwitchForUpstreamMaximumIcc1secondCurrentAndVoltage",
                                                                                              theSizedComponentId, null,
-                                                                                             ElectricalPropertyBuilder.Build(sizingCurrent, Power10Ratio.Three, MksaUnit.Amp),
+                                                                                             ElectricalPropertyBuilder.Build(sizingCurrent, Power10Ratio.One, MksaUnit.Amp),
                                                                                              ElectricalPropertyBuilder.Build(wishes.Voltage, Power10Ratio.One, MksaUnit.Volt),
                                                                                              ElectricalPropertyBuilder.Build(wishes.UpstreamProtectionMaximumIcc05Second, Power10Ratio.One, MksaUnit.Amp),
                                                                                              ElectricalPropertyBuilder.Build(wishes.UpstreamProtectionMaximumIcc1Second, Power10Ratio.One, MksaUnit.Amp),
@@ -959,7 +959,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     {
                         messageAdded = theSizingSwitchRangeInformation.Add(GenerateSizingMessage(InternationalIecDictionaryAccessor.Instance, "Sizing.Switch.Error.NoSwitchForMotorContextCurrentAndVoltage",
                                                                                                  theSizedComponentId, null,
-                                                                                                 ElectricalPropertyBuilder.Build(sizingCurrent, Power10Ratio.Three, MksaUnit.Amp),
+                                                                                                 ElectricalPropertyBuilder.Build(sizingCurrent, Power10Ratio.One, MksaUnit.Amp),
                                                                                                  ElectricalPropertyBuilder.Build(wishes.Voltage, Power10Ratio.One, MksaUnit.Volt)), 150);
                         errorsFound = true;
                         NoDataRemainAfterRangeStep(theSizingSwitchRangeInformation.SwitchRangeName, theSizingSwitchRangeInformation.SwitchRangeId, "STEP 15");

@@ -46,7 +46,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 bool inductorRequired = false;
 
                 // Order the list in order to sort by ascending performance
-                msdList.OrderBy(msd => msd.VariableSpeedDriveIscMax).ThenBy(msd => msd.VariableSpeedDriveIscMaxWithInductor).ToList();
+                msdList = msdList.OrderBy(msd => msd.VariableSpeedDriveIscMax).ThenBy(msd => msd.VariableSpeedDriveIscMaxWithInductor).ToList();
 
                 // Find the appropriate couple MSD/VSD
                 foreach (MotorStarterData msd in msdList)

@@ -138,7 +138,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
                 }
             }
 
-            // The Indent at the top of this method has no matching Unindent here.
+            // The Indent at the top of this method is matched by this Unindent.
+            Logger.Unindent();
             return sizePE;
         }
 
@@ -172,10 +173,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
                 }
                 else
                 {
+                    Logger.Unindent();
                     throw new InvalidOperationException(ElectricalEquipmentSizingExceptionResources.GetString("Sizing.All.Cable.Error.NoTableFound", this.CableToSize.ToString()));
                 }
             }
             
+            Logger.Unindent();
             return peSection;
         }
     }

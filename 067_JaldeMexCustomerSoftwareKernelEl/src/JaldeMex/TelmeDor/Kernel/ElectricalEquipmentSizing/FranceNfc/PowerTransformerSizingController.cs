@@ -58,14 +58,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
             {
                 this.TransformerSolution = GetSolutionWithLowestSr(this.TransformerSolutions);
 
-                // Both checks below test the same condition, so only the first one can ever
-                // return.
+                // The first check covers an unlocked Sr and the second one a locked Sr.
                 if (!powerTransformer.Sr.IsLocked && (this.TransformerSolution.Sr < requiredPower))
                 {
                     return PowerTransformerSizingResult.TransformerFoundButLesser;
                 }
 
-                if (!powerTransformer.Sr.IsLocked && (this.TransformerSolution.Sr < requiredPower))
+                if (powerTransformer.Sr.IsLocked && (this.TransformerSolution.Sr < requiredPower))
                 {
                     return PowerTransformerSizingResult.TransformerLesserThanRequired;
                 }

@@ -60,7 +60,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral.Bts
             else
             {
                 //And set power supply location
-                btsSolution.PowerSupplyLocation = BtsPowerSupplyLocation.Automatic;
+                btsSolution.PowerSupplyLocation = BtsPowerSupplyLocation.Centralized;
             }
             //We keep all solutions
             return true;

@@ -302,7 +302,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
 
                 // Number of wires in touch greater than maximum cable number found in the DB
                 // => cannot size if more than 1 wire can touch in parallel
-                else if (this.NumberOfParallelCableForActiveConductor + 1 > this.NumberCableMax)
+                else if (this.NumberOfParallelCableForActiveConductor + 1 > this.NumberTouchingCircuitsMax)
                 {
                     // Adding one more cable would exceed the count supported for this installation
                     // method, so the method number, reference method and description are quoted in
@@ -313,7 +313,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
                                             "Sizing.Error.Cable.NoCableFoundTouchingCircuit",
                                             InternationalIecDictionaryAccessor.Instance,
                                             ElectricalPropertyBuilder.Build(theSizedComponentName),
-                                            ElectricalPropertyBuilder.Build(this.NumberCableMax),
+                                            ElectricalPropertyBuilder.Build(this.NumberTouchingCircuitsMax),
                                             ElectricalPropertyBuilder.Build(
                                                 cableWishes.CableToSize.MethodOfInstallation.InstallationMethodNumber.DisplayedValue + "/" +
                                                 cableWishes.CableToSize.MethodOfInstallation.ReferenceMethod.DisplayedValue + " " +

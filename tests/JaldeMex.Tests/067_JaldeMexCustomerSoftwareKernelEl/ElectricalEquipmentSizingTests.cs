@@ -272,6 +272,7 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
 
 namespace JaldeMex.Tests.ElectricalEquipmentSizing
 {
+    using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
@@ -317,6 +318,22 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
                 solution = Size(cable, 90);
                 Assert.Equal(10, solution.PhaseConductorResult.NormativeConductorSection);
                 Assert.Equal(90, solution.PhaseConductorResult.NormativeIz);
+            }
+        }
+
+        [Fact]
+        public void ACurrentNoTouchingCircuitCountCarriesNamesTheTouchingCircuitLimit()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                Cable cable = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCable();
+                cable.Length.Value = 10;
+                var controller = SizingFactory.Instance.CreateCableSizingController();
+                var wishes = new CableSizingWishes { CableToSize = cable, FrequencyRatio = 1, CosPhi = 0.8, Polarity = cable.PolarityAsEnum, PhaseNeutralRatio = NeutralPhaseRatioEnum.Equal, ISizePhase = 3500, ISizeNeutral = 3500 };
+
+                // Up to the 8 touching circuits of method 31/E the tables give sections for 3500 A that no catalogue cable has.
+                Assert.False(controller.Size(wishes, System.Guid.NewGuid(), "Feeder", "C1", false));
+                Assert.Matches(@"^No cable found touching circuit \(C1 ?, 8 ", controller.ComponentSizingResult.SizingMessageCollection.Single(m => m.Identifier == "Sizing.Error.Cable.NoCableFoundTouchingCircuit").Text);
             }
         }
     }

@@ -19,20 +19,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
         {
             if (x.Selectivity != y.Selectivity)
             {
-                // Class order is G, then S, then NS. Unavailable is left unordered against the
-                // other classes, returning 0 even when the classes differ.
+                // Class order is G, then S, then NS, then Unavailable.
                 switch (x.Selectivity)
                 {
                     case RcdSelectivity.G:
                         return -1;
                     case RcdSelectivity.S:
                         // S ranks after G and before NS. So S against G gives 1, and S against NS
-                        // gives -1.
-                        return y.Selectivity != RcdSelectivity.NS ? 1 : -1;
+                        // or Unavailable gives -1.
+                        return y.Selectivity == RcdSelectivity.G ? 1 : -1;
                     case RcdSelectivity.NS:
-                        return 1;
+                        return y.Selectivity == RcdSelectivity.Unavailable ? -1 : 1;
                     case RcdSelectivity.Unavailable:
-                        return 0;
+                        return 1;
                 }
             }
             // Same class, or an unmatched class value, falls through to the sizing preferences.

@@ -247,8 +247,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
                 this.PowerComboSizingController.Size(wishes, this.SizedComponentId, rcDs);
             }
 
-            // The first remaining candidate becomes current, and the others are appended to
-            // SolutionList. After this, SolutionList holds all candidates except the current one.
+            // The first remaining candidate becomes current, which also adds it to SolutionList,
+            // and the others are appended. After this, SolutionList holds all candidates.
             for (int i = 0; i < rcDs.Count; i++)
             {
                 if (i == 0)
@@ -262,7 +262,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
             }
 
             // SingleOrDefault throws if two candidates share the wished trip unit name. A match
-            // replaces the current solution but stays out of SolutionList.
+            // replaces the current solution and stays in SolutionList.
             var GivenTripUnitByUser = rcDs.SingleOrDefault(x => x.Designation == wishes.CBTripUnitName);
             if (GivenTripUnitByUser != null)
             {

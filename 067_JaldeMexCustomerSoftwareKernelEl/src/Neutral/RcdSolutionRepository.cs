@@ -403,7 +403,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral
                 rowsFiltered.AddRange(
                         allRcds.Where(
                             rcdDataSolution =>
-                            rcdDataSolution.CanBeIntegratedOnSwitch && ids.Contains(rcdDataSolution.BddId) && rcdDataSolution.ProtectionRating.ValueIsInside(rating))
+                            rcdDataSolution.CanBeIntegratedOnSwitch && ids.Contains(rcdDataSolution.BddId) && rcdDataSolution.ProtectionRating.ValueIsInside(rating) && rcdDataSolution.Technology == RcdImplementation.Integrated.ToString())
                             .Select(rcdDataSolution => new RcdSolution(rcdDataSolution) { Implementation = RcdImplementation.Integrated }));
         }
         private void  GetRowsIntegratedOnCircuitBreaker(int circuitBreakerId, int tripUnitId, List<RcdSolution> rowsFiltered, double rating)

@@ -150,12 +150,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.PortugalIec
                             }
                             else
                             {
-                                // An unrecognised reference is caught by the empty catch below.
-                                // Factors already written to conductorResult stay as they are.
+                                // An unrecognised reference ends the calculation with this
+                                // error, which reaches the caller.
                                 throw new InvalidOperationException(ElectricalEquipmentSizing.Exceptions.ElectricalEquipmentSizingExceptionResources.GetString("Sizing.All.Cable.Error.NoTableFound", cableToSize.ToString()));
                             }
                         }
                     }
+                    conductorResult.F2TouchingConductorsReference = f2Reference1.Trim();
                 }
 
                 // These sub-results are written only when their table contributed, so an untouched
@@ -186,7 +187,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.PortugalIec
                     conductorResult.F2TouchingConductors *= 0.8;
                 }
             }
-            catch { }
             finally
             {
                 Logger.Unindent();
@@ -194,13 +194,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.PortugalIec
 
             //We can update effective reference since the calculation has already taken place
             var castedConductorResult = conductorResult as ElectricalSolution.Solutions.PortugalIec.ConductorResult;
-            // This runs after the try block, so it also appends references when the calculation
-            // was abandoned partway. The "as" cast yields null for a non-PortugalIec result, which
-            // fails on this line.
+            // The "as" cast yields null for a non-PortugalIec result, which fails on this line.
             if (!string.IsNullOrEmpty(castedConductorResult.F2LayersNumberOfReference))
-                conductorResult.F2TouchingConductorsReference = conductorResult.F2TouchingConductorsReference + ", " + castedConductorResult.F2LayersNumberOfReference.Trim();
+                conductorResult.F2TouchingConductorsReference = string.IsNullOrEmpty(conductorResult.F2TouchingConductorsReference) ? castedConductorResult.F2LayersNumberOfReference.Trim() : conductorResult.F2TouchingConductorsReference + ", " + castedConductorResult.F2LayersNumberOfReference.Trim();
             if (!string.IsNullOrEmpty(castedConductorResult.F2DuctReference))
-                conductorResult.F2TouchingConductorsReference = conductorResult.F2TouchingConductorsReference + ", " + castedConductorResult.F2DuctReference.Trim();
+                conductorResult.F2TouchingConductorsReference = string.IsNullOrEmpty(conductorResult.F2TouchingConductorsReference) ? castedConductorResult.F2DuctReference.Trim() : conductorResult.F2TouchingConductorsReference + ", " + castedConductorResult.F2DuctReference.Trim();
         }
 
         /// <summary>

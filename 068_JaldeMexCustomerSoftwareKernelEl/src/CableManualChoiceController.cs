@@ -1052,12 +1052,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     // This check compares with the culture-default ToString, while the value is
                     // written with CurrentCulture. If the wished section is not offered, the
                     // wishes are dropped, and every later count and section is then left unset.
-                    // This dereferences PhaseConductorResult without a null check.
-                    if (phaseConductorCrossSectionAreaProperty.AllowedDisplayedValues.Contains(cableSolutionWishes.PhaseConductorResult.ConductorCrossSection.ToString()))
+                    // A missing PhaseConductorResult skips only the phase section.
+                    if (cableSolutionWishes.PhaseConductorResult != null && phaseConductorCrossSectionAreaProperty.AllowedDisplayedValues.Contains(cableSolutionWishes.PhaseConductorResult.ConductorCrossSection.ToString()))
                     {
                         ((ElectricalPropertyTyped<string>)phaseConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolutionWishes.PhaseConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    else
+                    else if (cableSolutionWishes.PhaseConductorResult != null)
                     {
                         cableSolutionWishes = null;
                     }

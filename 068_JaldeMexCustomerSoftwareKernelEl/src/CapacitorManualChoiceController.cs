@@ -248,7 +248,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             List<string> listOfValues = new List<string>();
             // In full-catalogue mode no values come from this cache, and an empty list is
             // returned.
-            if (!IsFullDatabaseCatalog)
+            if (!IsFullDatabaseCatalog && capacitorSolutions != null)
             {
                 listOfValues = new List<string>();
                 try
@@ -424,11 +424,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             {
 
                 IEnumerable<CapacitorValue> solutions;
-                // Nature.Value must be the name of a CapacitorNature member here; Enum.Parse
-                // throws on null or an unknown name. A fixed capacitor has no step breakdown, so
+                // Nature.Value must be null or the name of a CapacitorNature member here; Enum.Parse
+                // throws on an unknown name. A fixed capacitor has no step breakdown, so
                 // that branch leaves out the decomposed power, which is not applicable unless the
                 // nature is Automatic.
-                if ((CapacitorNature)Enum.Parse(typeof(CapacitorNature), Nature.Value) == CapacitorNature.Fixed)
+                if (Nature.Value != null && (CapacitorNature)Enum.Parse(typeof(CapacitorNature), Nature.Value) == CapacitorNature.Fixed)
                 {
                     // Sorting by MarketingOrder makes the first element the preferred catalogue
                     // entry when several rows match the same choices.

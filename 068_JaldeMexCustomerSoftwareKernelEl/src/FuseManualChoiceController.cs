@@ -695,17 +695,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             returnValue &= PropertiesSelectorController.CheckRequiredData(this.FuseSize);
             returnValue &= PropertiesSelectorController.CheckRequiredData(this.PhaseRating);
 
-            // bool.Parse accepts "True" or "False" in any letter case. A null value throws
-            // ArgumentNullException, unlike Convert.ToBoolean, so HasNeutralFuse must already hold
-            // a value.
-            if (bool.Parse(this.HasNeutralFuse.Value))
+            // Convert.ToBoolean accepts "True" or "False" in any letter case. A null value gives
+            // false, and the missing value has already made the result false above.
+            if (Convert.ToBoolean(this.HasNeutralFuse.Value, CultureInfo.CurrentCulture))
             {
                 returnValue &= PropertiesSelectorController.CheckRequiredData(this.NeutralRating);
             }
 
             // The carrier fields are required only when a carrier is chosen. NeutralRating above
             // follows the same rule for the neutral fuse.
-            if (bool.Parse(this.HasFuseCarrier.Value))
+            if (Convert.ToBoolean(this.HasFuseCarrier.Value, CultureInfo.CurrentCulture))
             {
                 returnValue &= PropertiesSelectorController.CheckRequiredData(this.FuseCarrierRange);
                 returnValue &= PropertiesSelectorController.CheckRequiredData(this.FuseCarrierDesignation);

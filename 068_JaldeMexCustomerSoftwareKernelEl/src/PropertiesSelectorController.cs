@@ -283,6 +283,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 IMessageLocalizer da = ElectricalManualChoiceControllerResources.Instance.Dictionary;
                 MessagesNotifier.Instance.Notify(MessageBehavior.AlertSingleMessage, new LocalizedMessage("ManualChoiceController.Error.DataErrorException", da, new INotifyingParameter[]{new StringParameter(ex.Message)}));
                 ManualChoiceStringCollectionElectricalProperty manualCollectionProperty = sender as ManualChoiceStringCollectionElectricalProperty;
+                if (manualCollectionProperty == null)
+                {
+                    UpdateAllLowerProperties(null);
+                    return;
+                }
                 int valueListIndex = 0;
                 foreach (KeyValuePair<string, string> eventValue in manualCollectionProperty.ValueList)
                 {

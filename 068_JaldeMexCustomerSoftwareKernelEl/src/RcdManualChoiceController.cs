@@ -288,7 +288,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
          {
 	         var selection = new RcdSelectionValues {
 		         SolutionId = localSolution.Id,
-		         Implementation = localSolution.Technology.ToString(),
+		         Implementation = localSolution.Implementation.ToString(),
 		         Designation = localSolution.Designation,
 		         Rating = localSolution.Rating,
 		         PolesCount = localSolution.PolesCount,

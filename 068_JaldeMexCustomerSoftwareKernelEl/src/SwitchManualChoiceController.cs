@@ -269,7 +269,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 #region IsWithdrawable
                 else if (electricalProperty == IsWithdrawable)
                 {
-                    if (Range.Value != null && Designation.Value != null && _rating.Value != null && _interruptedPolesCount != null)
+                    if (Range.Value != null && Designation.Value != null && _rating.Value != null && _interruptedPolesCount.Value != null)
                     {
                      
                         // Boolean choices are offered as strings and parsed back for the
@@ -291,7 +291,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 else if (electricalProperty == HasRemoteOpening)
                 {
                     if (Range.Value != null && Designation.Value != null && _rating.Value != null
-                        && _interruptedPolesCount != null && _isWithdrawable != null)
+                        && _interruptedPolesCount.Value != null && _isWithdrawable.Value != null)
                     {
                      
                         listToReturn = ConvertIEnumerableToStringList(
@@ -312,7 +312,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 else if (electricalProperty == IsBreakingVisible)
                 {
                     if (Range.Value != null && Designation.Value != null && _rating.Value != null
-                        && _interruptedPolesCount != null && _isWithdrawable != null && _hasRemoteOpening != null)
+                        && _interruptedPolesCount.Value != null && _isWithdrawable.Value != null && _hasRemoteOpening.Value != null)
                     {
                      
                         listToReturn = ConvertIEnumerableToStringList(
@@ -334,8 +334,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 else if (electricalProperty == HasMotorMechanism)
                 {
                     if (Range.Value != null && Designation.Value != null && _rating.Value != null
-                        && _interruptedPolesCount != null && _isWithdrawable != null && _hasRemoteOpening != null
-                        && _isBreakingVisible != null)
+                        && _interruptedPolesCount.Value != null && _isWithdrawable.Value != null && _hasRemoteOpening.Value != null
+                        && _isBreakingVisible.Value != null)
                     {
                       
                         listToReturn = ConvertIEnumerableToStringList(
@@ -358,8 +358,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 else if (electricalProperty == Icm)
                 {
                     if (Range.Value != null && Designation.Value != null && _rating.Value != null
-                        && _interruptedPolesCount != null && _isWithdrawable != null && _hasRemoteOpening != null
-                        && _isBreakingVisible != null && _hasMotorMechanism != null)
+                        && _interruptedPolesCount.Value != null && _isWithdrawable.Value != null && _hasRemoteOpening.Value != null
+                        && _isBreakingVisible.Value != null && _hasMotorMechanism.Value != null)
                     {
                         
                         // Icm, Icw and IcwBreakingTime are exact double comparisons on parsed
@@ -386,8 +386,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 else if (electricalProperty == Icw)
                 {
                     if (Range.Value != null && Designation.Value != null && _rating.Value != null
-                        && _interruptedPolesCount != null && _isWithdrawable != null && _hasRemoteOpening != null
-                        && _isBreakingVisible != null && _hasMotorMechanism != null && _icm != null)
+                        && _interruptedPolesCount.Value != null && _isWithdrawable.Value != null && _hasRemoteOpening.Value != null
+                        && _isBreakingVisible.Value != null && _hasMotorMechanism.Value != null && _icm.Value != null)
                     {
                         
                         listToReturn = ConvertIEnumerableToStringList(
@@ -412,8 +412,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 else if (electricalProperty == IcwBreakingTime)
                 {
                     if (Range.Value != null && Designation.Value != null && _rating.Value != null
-                        && _interruptedPolesCount != null && _isWithdrawable != null && _hasRemoteOpening != null
-                        && _isBreakingVisible != null && _hasMotorMechanism != null && _icm != null && _icw != null)
+                        && _interruptedPolesCount.Value != null && _isWithdrawable.Value != null && _hasRemoteOpening.Value != null
+                        && _isBreakingVisible.Value != null && _hasMotorMechanism.Value != null && _icm.Value != null && _icw.Value != null)
                     {
                      
                         // The last level filters on all ten earlier choices. It is empty when no
@@ -467,6 +467,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             returnValue &= PropertiesSelectorController.CheckRequiredData(_hasMotorMechanism);
             returnValue &= PropertiesSelectorController.CheckRequiredData(_icm);
             returnValue &= PropertiesSelectorController.CheckRequiredData(_icw);
+            returnValue &= PropertiesSelectorController.CheckRequiredData(_icwBreakingTime);
 
             return returnValue;
         }
@@ -487,19 +488,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             {
                 Range.Value = theSwitchSolution.Range;
                 _designation.Value = theSwitchSolution.Designation;
-                // Numbers and booleans are written with CurrentUICulture, the same culture
+                // Numbers are written with CurrentCulture, the culture of the value lists, which
                 // BuildDbSolutionFromUserSelection parses with. For a culture with a comma decimal
                 // separator, 2.5 is stored as "2,5" and reads back as 2.5.
-                _rating.Value = theSwitchSolution.Rating.ToString(CultureInfo.CurrentUICulture);
-                _interruptedPolesCount.Value = theSwitchSolution.InterruptedPoles.ToString(CultureInfo.CurrentUICulture);
+                _rating.Value = theSwitchSolution.Rating.ToString(CultureInfo.CurrentCulture);
+                _interruptedPolesCount.Value = theSwitchSolution.InterruptedPoles.ToString(CultureInfo.CurrentCulture);
                 // bool.ToString gives "True" or "False", which bool.Parse accepts, ignoring case.
                 _isWithdrawable.Value = theSwitchSolution.IsWithdrawable.ToString(CultureInfo.CurrentUICulture);
                 _isBreakingVisible.Value = theSwitchSolution.IsBreakingVisible.ToString(CultureInfo.CurrentUICulture);
                 _hasRemoteOpening.Value = theSwitchSolution.HasRemoteOpening.ToString(CultureInfo.CurrentUICulture);
                 _hasMotorMechanism.Value = theSwitchSolution.HasMotorMechanism.ToString(CultureInfo.CurrentUICulture);
-                _icm.Value = theSwitchSolution.Icm.ToString(CultureInfo.CurrentUICulture);
-                _icw.Value = theSwitchSolution.Icw.ToString(CultureInfo.CurrentUICulture);
-                _icwBreakingTime.Value = theSwitchSolution.IcwBreakingTime.ToString(CultureInfo.CurrentUICulture);
+                _icm.Value = theSwitchSolution.Icm.ToString(CultureInfo.CurrentCulture);
+                _icw.Value = theSwitchSolution.Icw.ToString(CultureInfo.CurrentCulture);
+                _icwBreakingTime.Value = theSwitchSolution.IcwBreakingTime.ToString(CultureInfo.CurrentCulture);
 
                 initok = true;
             }
@@ -595,15 +596,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
         /// </summary>
         protected override Solution BuildDbSolutionFromUserSelection()
         {
-            // Parsing throws when a required value is null or not a number in CurrentUICulture, so
+            // Parsing throws when a required value is null or not a number in CurrentCulture, so
             // this runs only once the choices are complete.
-            double ratingIn = double.Parse(Rating.Value, CultureInfo.CurrentUICulture);
-            int interruptedPoles = int.Parse(InterruptedPolesCount.Value, CultureInfo.CurrentUICulture);
+            double ratingIn = double.Parse(Rating.Value, CultureInfo.CurrentCulture);
+            int interruptedPoles = int.Parse(InterruptedPolesCount.Value, CultureInfo.CurrentCulture);
             bool isWithdrawIn = bool.Parse(IsWithdrawable.Value);
             bool isBreakingVisibleIn = bool.Parse(IsBreakingVisible.Value);
             bool hasRemoteOpeningIn = bool.Parse(HasRemoteOpening.Value);
             bool hasMotorMechanismIn = bool.Parse(HasMotorMechanism.Value);
-            double icm = double.Parse(Icm.Value, CultureInfo.CurrentUICulture);
+            double icm = double.Parse(Icm.Value, CultureInfo.CurrentCulture);
 
             DataTable table = SwitchRuntimeDatabase.GetManualChoiceSwitchSolutionInformation(Range.Value,
                  Designation.Value, ratingIn, interruptedPoles, isWithdrawIn, isBreakingVisibleIn, hasRemoteOpeningIn,

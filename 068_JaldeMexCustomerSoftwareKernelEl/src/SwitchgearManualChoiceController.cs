@@ -263,7 +263,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
 
                 else if (electricalProperty == this.ProtectDeviceDesignation)
                 {
-                    if (this.StandardTypeOf.Value == null || this.Range.Value == null || this.BreakDeviceDesignation.Value == null || this.ratingItem.ValueList.Count == 0 || this.polesCountItem == null)
+                    if (this.StandardTypeOf.Value == null || this.Range.Value == null || this.BreakDeviceDesignation.Value == null || this.ratingItem.ValueList.Count == 0 || this.polesCountItem.Value == null)
                     {
                         returnList = new List<String>();
                     }
@@ -288,7 +288,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
 
                 else if (electricalProperty == this.ProtectionRating)
                 {
-                    if (this.StandardTypeOf.Value == null || this.Range.Value == null || this.BreakDeviceDesignation.Value == null || this.ratingItem.ValueList.Count == 0 || this.polesCountItem == null || this.ProtectDeviceDesignation == null)
+                    if (this.StandardTypeOf.Value == null || this.Range.Value == null || this.BreakDeviceDesignation.Value == null || this.ratingItem.ValueList.Count == 0 || this.polesCountItem.Value == null || this.ProtectDeviceDesignation.Value == null)
                     {
                         returnList = new List<String>();
                     }
@@ -309,7 +309,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
 
                 else if (electricalProperty == this.TripClass)
                 {
-                    if (this.StandardTypeOf.Value == null || this.Range.Value == null || this.BreakDeviceDesignation.Value == null || this.ratingItem.ValueList.Count == 0 || this.polesCountItem == null || this.ProtectDeviceDesignation == null || this.protectionRatingItem.ValueList.Count == 0)
+                    if (this.StandardTypeOf.Value == null || this.Range.Value == null || this.BreakDeviceDesignation.Value == null || this.ratingItem.ValueList.Count == 0 || this.polesCountItem.Value == null || this.ProtectDeviceDesignation.Value == null || this.protectionRatingItem.ValueList.Count == 0)
                     {
                         returnList = new List<String>();
                     }

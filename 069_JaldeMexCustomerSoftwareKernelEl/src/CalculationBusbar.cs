@@ -195,6 +195,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                     if (connectedComponent.OwnerFunctionalBlock.IsLoadBlock())
                                     {
                                         var loadBlock = connectedComponent.OwnerFunctionalBlock as LoadBlock;
+                                        isLoadBlockWithWTSinEnclousing = false;
 
                                         // Counts every load block fed from this busbar, with or
                                         // without a sensitive load.

@@ -415,10 +415,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 } else {
                     // This must run before the maximum-mode impedances are added below, because it
                     // divides this cable's stored values in place by the number of bypass paths.
+                    // The stored values are restored afterwards so that each mode starts from them.
+                    ComplexImpedance storedZPhaseIk23Max = this.ShortCircuitImpedanceSetValue.ZPhaseIk23Max;
+                    ComplexImpedance storedZPhaseIk1Max = this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max;
+                    ComplexImpedance storedZNeutralIk1Max = this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max;
                     this.ComputeImpedenceForBypassMode(exploitationModeId);
                     theDownstreamSet.ZPhaseIk23Max += this.ShortCircuitImpedanceSetValue.ZPhaseIk23Max;
                     theDownstreamSet.ZPhaseIk1Max += this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max;
                     theDownstreamSet.ZNeutralIk1Max += this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max;
+                    this.ShortCircuitImpedanceSetValue.ZPhaseIk23Max = storedZPhaseIk23Max;
+                    this.ShortCircuitImpedanceSetValue.ZPhaseIk1Max = storedZPhaseIk1Max;
+                    this.ShortCircuitImpedanceSetValue.ZNeutralIk1Max = storedZNeutralIk1Max;
                 }
 
                 theDownstreamSet.ZPhaseIk2Min += this.ShortCircuitImpedanceSetValue.ZPhaseIk2Min;
@@ -829,7 +836,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 }
 
                 if (fixedSolution.PENConductorResult != null) {
-                    fixedSolution.PENConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, theCable.NeutralConductorCore.Value, theCable);
+                    fixedSolution.PENConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, theCable.PEConductorCore.Value, theCable);
                 }
                 
                 // In TN-C and TN-S, motor-load cables must carry a PE with a positive count and

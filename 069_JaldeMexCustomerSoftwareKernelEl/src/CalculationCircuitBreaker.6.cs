@@ -242,7 +242,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // Check filiation coordination
             if (theWishes.IsFiliation)
             {
-                isFiliationCoordinationOk = true;
+                // Without an upstream list no cascading can be checked, so the plain
+                // breaking-capacity checks below run.
+                isFiliationCoordinationOk = theWishes.UpstreamProtectionSolutionList != null;
 
                 if (theWishes.UpstreamProtectionSolutionList != null)
                 {
@@ -286,9 +288,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             // Check if it can be supported by the upstream CBs
             theSolution.IBreakDevice.CircuitBreakerComponent.IcuEnhanced.Value = 0;
 
-            // UpstreamProtectionSolutionList is only null-checked inside the filiation branch. If
-            // filiation is off, isFiliationCoordinationOk is false, and the && stops Count from
-            // being read.
+            // isFiliationCoordinationOk is true only when filiation is wished and
+            // UpstreamProtectionSolutionList is set, so otherwise the && stops Count from being
+            // read.
             if (isFiliationCoordinationOk && theWishes.UpstreamProtectionSolutionList.Count > 0)
             {
 
@@ -548,9 +550,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             if (theWishes.SwitchgearItem.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.IT.ToString())
             {
-                // The guard tests IcIT, but the comparison uses Icn against If2max, which is in
+                // The guard tests IcIT, and the comparison uses IcIT against If2max, which is in
                 // amperes.
-                if (theSolution.IBreakDevice.CircuitBreakerComponent.IcIT.Value > 0 && theSolution.IBreakDevice.CircuitBreakerComponent.Icn.Value < theWishes.If2max)
+                if (theSolution.IBreakDevice.CircuitBreakerComponent.IcIT.Value > 0 && theSolution.IBreakDevice.CircuitBreakerComponent.IcIT.Value < theWishes.If2max)
                 {
                     // Breakings capacity are lower than needed
                     // => error

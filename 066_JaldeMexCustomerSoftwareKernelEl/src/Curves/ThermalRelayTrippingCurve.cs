@@ -413,7 +413,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 {
                     throw new ArgumentNullException("value");
                 }
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableChangedHandler -= value;
                 }
@@ -551,7 +552,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
             if (this.LongFragment != null)
             {
-                minX = Math.Min(this.LongFragment.LowVerticalAsymptote, minX);
+                if (this.LongFragment.LowVerticalAsymptote > 0)
+                {
+                    minX = Math.Min(this.LongFragment.LowVerticalAsymptote, minX);
+                }
                 maxX = Math.Max(this.LongFragment.HighVerticalAsymptote, maxX);
             }
             if (this.ShortFragment != null)
@@ -608,6 +612,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 
             //To generate the low point a collection
             this.LowPointCollection.Clear();
+            this.lowPointCollectionScaled = null;
             Logger.Indent();
 
             double x = minX;
@@ -625,8 +630,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 // ..., 9, then steps of 10 from 10.
                 x += Math.Pow(10, Math.Floor(Math.Log10(x))) / Convert.ToInt32(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Properties.Settings.Default.CurvePointsPerDecade, System.Globalization.CultureInfo.CurrentCulture) * 10.0;
             } while (x < maxX);
+            Logger.Unindent();
             //To generate the low hight collection 
             this.HighPointCollection.Clear();
+            this.highPointCollectionScaled = null;
             // The high bound is sampled on exactly the same x grid as the low bound, so the two
             // lists pair point by point.
             x = minX;

@@ -16,8 +16,13 @@ namespace JaldeMex.Tests.Internationalization
             text.Add(new CultureInfo("fr"), "porte");
 
             Assert.Equal("porte", text[new CultureInfo("fr")]);
+            Assert.Equal("porte", text[new CultureInfo("fr-CA")]);
             Assert.Equal("door", text[new CultureInfo("de-DE")]);
             Assert.Throws<ArgumentException>(() => text.Add(new CultureInfo("fr"), "huis"));
+
+            var count = new GlobalObject<int>(new CultureInfo("en"), 5);
+            count.Add(new CultureInfo("fr"), 0);
+            Assert.Equal(0, count[new CultureInfo("fr")]);
         }
 
         [Fact]
@@ -65,6 +70,7 @@ namespace JaldeMex.Tests.Internationalization
 
                 Assert.Equal(Path.Combine(dir.FullName, "fr-FR", "help.txt"), file[new CultureInfo("fr-FR")].FullName);
                 Assert.Equal(Path.Combine(dir.FullName, "help.txt"), file[new CultureInfo("it-IT")].FullName);
+                Assert.Equal(0, file.CompareTo(new GlobalFileInfo("help.txt", dir)));
             }
             finally
             {

@@ -54,6 +54,41 @@ namespace JaldeMex.Tests.ElectricalEquipment
             Assert.NotNull(curve.InstantenousFragment);
             Assert.Same(((ITrippingCurve)curve).InstantenousFragment, curve.InstantenousFragment);
         }
+
+        [Fact]
+        public void TheVipDefiniteTimeStepTripsOnlyFromEightToTwentyTimesTheSetting()
+        {
+            var step = new MVRelayVIPThirdFragmentEquation(0.6);
+
+            Assert.Equal(0.6, step.DelayFromCurrent(10));
+            // Below 8 and above 20 times the 1 A setting it does not trip (it gave 0.6 s and minus infinity).
+            Assert.Equal(double.PositiveInfinity, step.DelayFromCurrent(5));
+            Assert.Equal(double.PositiveInfinity, step.DelayFromCurrent(25));
+        }
+
+        [Fact]
+        public void AStepSettingRefusesAValuePastItsMaximum()
+        {
+            // 1 to 2.8 by 0.5 offers 1, 1.5, 2 and 2.5; 3 was taken as valid.
+            StepComputedParameter k = StepComputedParameter.CreateStepComputedParameter("K", ParameterSymbol.K, 1, 2.8, 0.5);
+
+            k.Value = 2.5;
+            Assert.Throws<ArgumentOutOfRangeException>(() => k.Value = 3);
+            Assert.Equal(2.5, k.Value);
+        }
+
+        [Fact]
+        public void ABandOfOnePointKeepsItsCurrentAndTimeWhenRefined()
+        {
+            var fragment = new ThermalMagneticFragment();
+            fragment.CurrentAdjustmentWrap.PointListLowWrap.Add(new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point(100, 10));
+
+            fragment.RefineLowCurve();
+
+            // Nothing to interpolate, so the point stays 100 A at 10 s (it was left as its logarithms, 2 and 1).
+            Assert.Equal(100, fragment.CurrentAdjustmentWrap.PointListLowWrap[0].X, 9);
+            Assert.Equal(10, fragment.CurrentAdjustmentWrap.PointListLowWrap[0].Y, 9);
+        }
     }
 
     /// <summary>The component factory of the current regulation area, from the settings.</summary>
@@ -102,6 +137,26 @@ namespace JaldeMex.Tests.ElectricalEquipment
                 Assert.Equal(0.2, cable.ProtectionHTTime.Value);
                 // ElectricalComponent.xml, the root of the hierarchy.
                 Assert.Equal("Copper", cable.PhaseConductorCore.Value);
+            }
+        }
+
+        [Fact]
+        public void AFactoryCableTakesBackTheTextsItShows()
+        {
+            using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                Cable cable = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCable();
+
+                // The section choices are in mm², as the section itself (they listed 4E-06 for 4 mm²).
+                string firstChoice = cable.CsaMaxRequested.DisplayedValueStringCollection[0];
+                cable.CsaMaxRequested.DisplayedValue = firstChoice;
+                Assert.Equal(firstChoice, cable.CsaMaxRequested.DisplayedValue);
+                Assert.Contains(cable.CsaMaxRequested.DisplayedValue, cable.CsaMaxRequested.DisplayedValueStringCollection);
+
+                // No conductor flag set shows an empty text, which can be typed back (it threw).
+                Assert.Equal(string.Empty, cable.Conductors.DisplayedValue);
+                cable.Conductors.DisplayedValue = cable.Conductors.DisplayedValue;
+                Assert.Equal(string.Empty, cable.Conductors.DisplayedValue);
             }
         }
     }

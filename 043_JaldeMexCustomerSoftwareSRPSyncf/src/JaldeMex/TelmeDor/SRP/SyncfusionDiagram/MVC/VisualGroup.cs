@@ -183,27 +183,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                         IndexEndOutputVGAim = i;
                     }
                 }
-                List<int> InitialPathIndex = new List<int>();
-                // The kept span of the outline to destroy wraps around the array end only when the
-                // start lies after the end. For example, with length 6, start 4 and end 1, the span is 4,5,0,1.
-                if (IndexStartOutputVGAim < IndexEndOutputVGAim + 1)
-                {
-                    for (int i = IndexStartOutputVGAim; i < IndexEndOutputVGAim + 1; i++)
-                    {
-                        InitialPathIndex.Add(i);
-                    }
-                }
-                else
-                {
-                    for (int i = IndexStartOutputVGAim; i < VGAimToDestroy.path.Length; i++)
-                    {
-                        InitialPathIndex.Add(i);
-                    }
-                    for (int i = 0 ; i < IndexEndOutputVGAim+1; i++)
-                    {
-                        InitialPathIndex.Add(i);
-                    }
-                }
+                List<int> InitialPathIndex = PathSpan(IndexStartOutputVGAim, IndexEndOutputVGAim, VGAimToDestroy.path.Length);
                 int IndexStartInputVGKeep = -1, IndexEndInputVGKeep = -1;
                 for (int i = 0; i < VGKeepMe.path.Length; i++)
                 {
@@ -217,28 +197,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
                     }
                 }
 
-                List<int> EndPathIndex2 = new List<int>();
-                // This span wraps only when the start lies after the end. For example, start 2 and
-                // end 4 gives 2,3,4. With length 7, start 5 and end 1 gives 5,6,0,1.
-                if (IndexStartInputVGKeep < IndexEndInputVGKeep + 1)
-                {
-                    for (int i = IndexStartInputVGKeep; i < IndexEndInputVGKeep + 1; i++)
-                    {
-                        EndPathIndex2.Add(i);
-                    }
-                }
-                else
-                {
-                    for (int i = IndexStartInputVGKeep; i < VGKeepMe.path.Length; i++)
-                    {
-                        EndPathIndex2.Add(i);
-                    }
-                    for (int i = 0; i < IndexEndInputVGKeep + 1; i++)
-                    {
-                        EndPathIndex2.Add(i);
-                    }
-                }
-
+                List<int> EndPathIndex2 = PathSpan(IndexStartInputVGKeep, IndexEndInputVGKeep, VGKeepMe.path.Length);
 
                 BreakablePointF[] newpath = new BreakablePointF[EndPathIndex2.Count + InitialPathIndex.Count];
                    
@@ -286,6 +245,35 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.MVC
             else
                 return 2;
 
+        }
+
+        /// <summary>
+        /// Indices of a path from start to end. The span wraps around the array end only when the
+        /// start lies after the end: start 2 and end 4 give 2,3,4; with length 6, start 4 and end 1
+        /// give 4,5,0,1.
+        /// </summary>
+        private static List<int> PathSpan(int start, int end, int length)
+        {
+            List<int> span = new List<int>();
+            if (start < end + 1)
+            {
+                for (int i = start; i < end + 1; i++)
+                {
+                    span.Add(i);
+                }
+            }
+            else
+            {
+                for (int i = start; i < length; i++)
+                {
+                    span.Add(i);
+                }
+                for (int i = 0; i < end + 1; i++)
+                {
+                    span.Add(i);
+                }
+            }
+            return span;
         }
 #endregion
     }

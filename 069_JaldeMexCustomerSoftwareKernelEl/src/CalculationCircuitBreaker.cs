@@ -263,7 +263,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             if (!cbSizingResult.CurveLocked)
             {
                 // if the magnetic setting not lock, we look all possible magnetic settings until find one who satisfying the protection
-                var possibleMagneticSettingList = possibleMagneticSettings.Where(currentSetting => currentSetting < shortCircuitLimit.ShortCircuitIfToUseForSEA);
+                var possibleMagneticSettingList = possibleMagneticSettings.Where(currentSetting => currentSetting <= shortCircuitLimit.ShortCircuitIfToUseForSEA);
 
                 foreach (var possibleMagneticSetting in possibleMagneticSettingList)
                 {
@@ -294,11 +294,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
 
             // if we didn't found a solution, we check with the RCD's upstream Id2max
-            if (((NetCircuitBreaker)upstreamProtectionComponent.DesignElectricalNetworkComponent).ElectricalComponent.HasRcd.Value &&
+            if (!verifyImSetting &&
+                ((NetCircuitBreaker)upstreamProtectionComponent.DesignElectricalNetworkComponent).ElectricalComponent.HasRcd.Value &&
                 ((NetCircuitBreaker)upstreamProtectionComponent.DesignElectricalNetworkComponent).RcdSizingResult.CurrentSolution.SensitivitiesInsideBound.Max() < shortCircuitLimit.ShortCircuitIfToUseForSEA)
             {
-                verifyImSetting = (VerifyNormativeRuleRegardingImSetting(cbSolution, shortCircuitLimit, true) & NormativeRuleRegardingImSettingEnumeration.NormativeRuleRegardingImSettingSatisfied)
-                                  == NormativeRuleRegardingImSettingEnumeration.NormativeRuleRegardingImSettingSatisfied;
+                verifyImSetting = true;
             }
 
             // if we found no solution we inform the user

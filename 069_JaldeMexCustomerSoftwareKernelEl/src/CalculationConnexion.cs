@@ -84,7 +84,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 			// A negative cardinality is rejected, though the value is otherwise neither stored nor
 			// used here.
 			if (myCardinality < 0)
-				throw new ArgumentNullException("myCardinality");
+				throw new ArgumentOutOfRangeException("myCardinality");
 
 			// Each instance gets a fresh identifier, so two connexions built from the same design
 			// connection still have different Ids.

@@ -168,10 +168,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             set
             {
                 _isFixedVoltageDropImpedance = value;
-                // Unlike the propagated set, setting the flag to true always replaces the
-                // voltage-drop set with an empty one. Set the flag before filling the values, or
-                // they are lost. Setting it to false keeps the set.
-                if (_isFixedVoltageDropImpedance)
+                // As for the propagated set, setting the flag to true creates an empty
+                // voltage-drop set only when none exists, so values already assigned are kept.
+                // Setting it to false keeps the set.
+                if (_isFixedVoltageDropImpedance && (this.VoltageDropImpedanceSetValue == null))
                 {
                     this.VoltageDropImpedanceSetValue = new VoltageDropImpedanceSet();
                 }

@@ -270,7 +270,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // R1 closed with an internal transformer: upstream is not copied. The downstream
                 // set's current values are summed with the UPS's own and then referred to the
                 // output by the squared voltage ratio.
-                if (((UpsSolution)this.DesignElectricalNetworkComponent.CurrentSolution).HasInternalTransfo)
+                if (this.DesignElectricalNetworkComponent.CurrentSolution != null && ((UpsSolution)this.DesignElectricalNetworkComponent.CurrentSolution).HasInternalTransfo)
                 {
                     // A zero UR1 skips the division, and the ratio stays 1. Example: UROut 230
                     // over UR1 400 gives 0.575, and squared this is about 0.331.

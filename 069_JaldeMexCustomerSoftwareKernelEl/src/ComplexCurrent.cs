@@ -136,7 +136,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             return "Pr [" + this.ActiveCurrent.ToString(CultureInfo.CurrentCulture) +
                    "], Qr [" + this.ReactiveCurrent.ToString(CultureInfo.CurrentCulture) +
                    "], Sr [" + this.ApparentCurrent.ToString(CultureInfo.CurrentCulture) +
-                   "], CosPhi [" + this.CosPhi.ToString(CultureInfo.CurrentCulture);
+                   "], CosPhi [" + this.CosPhi.ToString(CultureInfo.CurrentCulture) + "]";
         }
 
         /// <summary>

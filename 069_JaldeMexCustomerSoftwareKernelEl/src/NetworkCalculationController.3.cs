@@ -609,6 +609,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
             Log4NetLogger.Info(typeof(NetworkCalculationController), "****************************************");
         }
+        private static string pendingTraceText;
+
         /// <summary>
         /// Prints one line per branch point or leaf. A chain of single links is gathered onto one
         /// line, because lineSize grows with each segment. After a fork, each child starts a new
@@ -639,12 +641,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             else
             {
                 lineSize += textToPrint.Length;
+                textToPrint = pendingTraceText + textToPrint;
+                pendingTraceText = null;
             }
             // A component with exactly one child is not printed yet. Its text goes on the child's
             // line, except when the component was already printed, which ends the line.
             if (((cc.DownstreamConnectionDictionary.Count == 0) || (cc.DownstreamConnectionDictionary.Count > 1)) || alreadyLinked)
             {
                 Log4NetLogger.Info(typeof(NetworkCalculationController), textToPrint);
+            }
+            else
+            {
+                pendingTraceText = textToPrint;
             }
 
 

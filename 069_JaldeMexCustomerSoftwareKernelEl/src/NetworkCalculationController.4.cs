@@ -106,7 +106,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                             foreach (ExploitationComponentCalculation theExploitationComponent1 in upstreamComponent.ExploitationComponentCalculationDictionary.Values)
                             {
-                                bool isDownstreamFeeder1 = upstreamComponent.ExploitationComponentCalculationDictionary[theExploitationComponent1.ExploitationModeId].IsDownstreamFeeder;
+                                if (theExploitationComponent1.ExploitationModeId != theExploitationComponent.ExploitationModeId)
+                                {
+                                    continue;
+                                }
+                                bool isDownstreamFeeder1 = upstreamComponent1.ExploitationComponentCalculationDictionary[theExploitationComponent1.ExploitationModeId].IsDownstreamFeeder;
                                 if (myDesignExploitableSwitch1 != null)
                                 {
                                     IExploitationModeSwitch myDesignExploCircuitBreaker1 = myDesignExploitableSwitch1.ExploitationElectricalComponentDictionary[theExploitationComponent1.ExploitationModeId] as IExploitationModeSwitch;
@@ -118,8 +122,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                 var theUpstreamExploitationModeConnexion1 = theUpstreamConnection1.ExploitationCalculationConnexionDictionary[theExploitationComponent1.ExploitationModeId];
 
-                                theUpstreamExploitationModeConnexion1.IsDownstreamFeeder = isDownstreamFeeder1;
-                                if (theUpstreamExploitationModeConnexion1.IsDownstreamFeeder)
+                                if (isDownstreamFeeder1)
                                 {
                                     theExploitationComponent1.IsDownstreamFeeder = true;
 
@@ -323,7 +326,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             {
                                 calculationRcd.UpstreamCalculationRcd = theRcd;
                             }
-                            calculationRcd.UpstreamCalculationRcd = theRcd;
                             calculationRcd.ExploitationComponentCalculationDictionary[theExploitationComponentCalculation.ExploitationModeId].SelectivityUpstreamProtectionList.AddRange(theExploitationComponentCalculation.SelectivityRcdUpstreamProtectionList);
                         }
                     }

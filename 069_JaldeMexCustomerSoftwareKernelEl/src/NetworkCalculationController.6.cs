@@ -68,9 +68,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // Ief, Ik1Min and Ik2Min all come from that same weakest source, so the three minimum
             // values stay consistent with each other.
-            cbDisplayResult.Ief.Value = ccdCircuitBreakerDisplayResult.Ief.Value;
-            cbDisplayResult.Ik1Min.Value = ccdCircuitBreakerDisplayResult.Ik1Min.Value;
-            cbDisplayResult.Ik2Min.Value = ccdCircuitBreakerDisplayResult.Ik2Min.Value; 
+            if (ccdCircuitBreakerDisplayResult != null)
+            {
+                cbDisplayResult.Ief.Value = ccdCircuitBreakerDisplayResult.Ief.Value;
+                cbDisplayResult.Ik1Min.Value = ccdCircuitBreakerDisplayResult.Ik1Min.Value;
+                cbDisplayResult.Ik2Min.Value = ccdCircuitBreakerDisplayResult.Ik2Min.Value; 
+            }
             #endregion
         }
         #endregion CircuitBreaker display values for coupler Block

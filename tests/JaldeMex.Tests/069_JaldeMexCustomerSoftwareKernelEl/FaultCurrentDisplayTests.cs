@@ -1,5 +1,6 @@
 namespace JaldeMex.Tests.ElectricalNetworkCalculation
 {
+    using System.IO;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -40,6 +41,36 @@ namespace JaldeMex.Tests.ElectricalNetworkCalculation
                 Assert.Equal(new[] { it, it, it }, new[] { busbar.If2MinCurrent.IsApplicable, bts.If2MinCurrent.IsApplicable, shown.If2MinCurrent.IsApplicable });
                 Assert.Equal(new[] { !it, !it, !it }, new[] { busbar.IfCurrent.IsApplicable, bts.IfCurrent.IsApplicable, shown.If.IsApplicable });
                 Assert.True((it ? shown.If2MinCurrent.Value : shown.If.Value) > 0);
+            }
+        }
+
+        /// <summary>
+        /// A breaker coupling two boards fed through fuses shows its maximum currents; its minimum ones it takes from a
+        /// source's breaker, which neither has (it threw NullReferenceException).
+        /// </summary>
+        [Fact]
+        public void ACouplersBreakerBetweenBoardsFedThroughFusesShowsItsCurrents()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock utility = project.Add(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType), main = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock generator = project.Add(FunctionalBlockTypeEnumeration.SynchronousGeneratorCableFuseSourceBlockType), standby = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock coupler = project.Add(FunctionalBlockTypeEnumeration.CBCouplerBlockType);
+                // The generator is off in the first operating mode, the utility in a second.
+                System.Guid mode = project.Network.ExploitationModeDictionary.Keys.Single(), second = project.DuplicateMode(mode);
+                ((IExploitationModeSwitch)generator.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ExploitationElectricalComponentDictionary[mode]).IsClosed.Value = false;
+                ((IExploitationModeSwitch)utility.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Last().ExploitationElectricalComponentDictionary[second]).IsClosed.Value = false;
+                var loads = new[] { project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType), project.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType) }.Cast<LoadBlock>().ToArray();
+                var connect = (UseCaseElectricalNetworkConnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkConnectComponents);
+                Assert.True(project.Connect(main, loads[0]) && project.Connect(standby, loads[1]) && connect.LaunchUseCase(main, TerminalType.Output, coupler, TerminalType.Coupler) && connect.LaunchUseCase(coupler, TerminalType.Coupler, standby, TerminalType.Output));
+                Assert.True(project.Connect(generator, standby) && project.Connect(utility, main));
+                foreach (LoadBlock load in loads)
+                    ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                // On Linux the calculation stops at the breakers' curve step (WPF), after the short circuits.
+                Assert.Throws<FileNotFoundException>(() => ((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+
+                var shown = (CircuitBreakerDisplayResult)coupler.ElectricalComponents.Values.OfType<NetCircuitBreaker>().First().DisplayedResult;
+                Assert.True(shown.Ik3Max.Value > 0);
             }
         }
     }

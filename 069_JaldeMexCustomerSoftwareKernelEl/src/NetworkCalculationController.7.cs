@@ -269,7 +269,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                 // 11.2CA
                                 // C-Net-SO-20 / C-Net-SO-21 / C-Net-SO-22
-                                if (myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.RequestedSolutionListFromWishes &&
+                                if (myCalculationComponent.ComponentSizingResult != null &&
+                                            myCalculationComponent.ComponentSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.RequestedSolutionListFromWishes &&
                                             !(myCalculationComponent is CalculationCapacitor) &&
                                             !(myCalculationComponent is CalculationMVProtection) &&
                                             myCalculationComponent.ComponentSizingResult != null &&
@@ -336,7 +337,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     }
 
                     // send calculation warning to component
-                    if (!isCheckBeforeSizingOk || !isSizingOk || !isFixedSolutionOk || !isCheckBeforeCalculationOk)
+                    if ((!isCheckBeforeSizingOk || !isSizingOk || !isFixedSolutionOk || !isCheckBeforeCalculationOk) && myCalculationComponent.ComponentSizingResult != null)
                     {
                         if (isCalculationComponentErrorOccured(myCalculationComponent))
                         {

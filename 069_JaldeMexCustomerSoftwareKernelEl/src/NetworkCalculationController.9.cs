@@ -114,7 +114,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     if (calculateComponent.SolutionRequired)
                     {
-                        if (calculateComponent.DesignElectricalNetworkComponent != null || calculateComponent.DesignElectricalNetworkComponent.SizingResult != null || calculateComponent.DesignElectricalNetworkComponent.SizingResult.CurrentSolution == null)
+                        if (calculateComponent.DesignElectricalNetworkComponent != null && (calculateComponent.DesignElectricalNetworkComponent.SizingResult == null || calculateComponent.DesignElectricalNetworkComponent.SizingResult.CurrentSolution == null))
                         {
                             // Circuit breakers and fuse units chosen as switch only do not count
                             // as lacking a solution.
@@ -270,8 +270,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             // or metering device, and that device supplies the current and fault
                             // levels.
                             CBdevice = FindtheCBSwitchFuseinFB(upstreamComponent);
-                            FindIbValues(hasMultipleExploitationMode, CBdevice, ref calculatedIBValues, ref theLVSwitchBoardDisplayResult);
-                            UpdateIk3Ik1IfValues(theLVSwitchBoardDisplayResult, CBdevice);
+                            if (CBdevice != null)
+                            {
+                                FindIbValues(hasMultipleExploitationMode, CBdevice, ref calculatedIBValues, ref theLVSwitchBoardDisplayResult);
+                                UpdateIk3Ik1IfValues(theLVSwitchBoardDisplayResult, CBdevice);
+                            }
                         }
                     }
 
@@ -426,6 +429,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             if (thedeviceToTerminal != null && thedeviceToTerminal.ConnectedConnection != null)
             {
                 theElectricalComponent = thedeviceToTerminal.ConnectedConnection.NetworkComponentOutput;
+            }
+
+            if (theElectricalComponent == null)
+            {
+                return null;
             }
 
             // Recursion stops at the first switch, fuse or metering component. Each step moves one

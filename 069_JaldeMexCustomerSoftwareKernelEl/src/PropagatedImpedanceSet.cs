@@ -449,6 +449,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 	/// <summary>
 	/// Contains Impedance Values
 	/// </summary>
+	[Serializable]
 	public class UpsImpedanceAndShortCircuitObject
 	{
 

@@ -137,7 +137,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 				{
 					throw new ArgumentNullException("value");
 				}
-				if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+				if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
 				{
 					_serializableProtectionCoupleChangedHandler = (EventHandler<EventArgs>)Delegate.Remove(_serializableProtectionCoupleChangedHandler, value);
 				}
@@ -557,7 +557,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 				List<JaldeMex.CustomerSoftware.Kernel.Mathematics.Point> highPoints = protectionCurve.HighPointCollectionScaled(lvToMvScaleFactor);
 				List<JaldeMex.CustomerSoftware.Kernel.Mathematics.Point> lowPoints = protectionCurve.LowPointCollectionScaled(lvToMvScaleFactor);
 				// Swap the point collections when the high and low points are inverted
-				if (protectionCurve.HighPointCollection[0].Y < protectionCurve.LowPointCollection[0].Y)
+				if (protectionCurve.HighPointCollection.Count > 0 && protectionCurve.HighPointCollection[0].Y < protectionCurve.LowPointCollection[0].Y)
 				{
 					var result = highPoints;
 					highPoints = lowPoints;
@@ -574,11 +574,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 				if (protectionCurve is ArgosTrippingCurve || protectionCurve is ElectronicTrippingCurve)
 				{
 					int lastElementIndex = hightList.Count();
+					int lastLowElementIndex = lowPoints.Count();
                     // The step is added only when the last low point trips within 0.1 s, a
                     // breaking capacity is known and the instantaneous part is active. For
                     // example, Icu 50000 and a last high point of (20000, 0.02) add (20000, 0.02)
                     // and (50000, 0.02). A last high point at 0.3 s uses 0.05 s instead.
-                    if (lowPoints[lastElementIndex - 1].Y <= 0.1 && BreakingCapacity != 0 & !isInhibited)
+                    if (lastElementIndex > 0 && lastLowElementIndex > 0 && lowPoints[lastLowElementIndex - 1].Y <= 0.1 && BreakingCapacity != 0 & !isInhibited)
 					{
 						var convertedPoint = new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point();
 						convertedPoint.X = hightList[lastElementIndex - 1].X;
@@ -592,15 +593,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 
 						convertedPoint = new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point();
 						convertedPoint.X = BreakingCapacity;
-						convertedPoint.Y = lowPoints[lastElementIndex - 1].Y;
+						convertedPoint.Y = lowPoints[lastLowElementIndex - 1].Y;
 						lowList.Add(convertPointToNonInfinitPoint(convertedPoint, this.coupleSquaredLogGeometryLimits));
 
 						convertedPoint = new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point();
-						convertedPoint.X = lowPoints[lastElementIndex - 1].X;
-						convertedPoint.Y = lowPoints[lastElementIndex - 1].Y;
+						convertedPoint.X = lowPoints[lastLowElementIndex - 1].X;
+						convertedPoint.Y = lowPoints[lastLowElementIndex - 1].Y;
 						lowList.Add(convertPointToNonInfinitPoint(convertedPoint, this.coupleSquaredLogGeometryLimits));
 					}
-					else if (BreakingCapacity != 0 & isInhibited)
+					else if (lastElementIndex > 0 && lastLowElementIndex > 0 && BreakingCapacity != 0 & isInhibited)
 					{
 						var convertedPoint = new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point();
 						convertedPoint.X = BreakingCapacity;
@@ -609,7 +610,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 
 						convertedPoint = new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point();
 						convertedPoint.X = BreakingCapacity;
-						convertedPoint.Y = lowPoints[lastElementIndex - 1].Y;
+						convertedPoint.Y = lowPoints[lastLowElementIndex - 1].Y;
 						lowList.Add(convertPointToNonInfinitPoint(convertedPoint, this.coupleSquaredLogGeometryLimits));
 
 					}
@@ -986,7 +987,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 		    // the not-found branch.
 		    IsSelectivityFoundInDb = true;
 			selectivityLimit = Double.PositiveInfinity;
-			if (upStreamGeometryCurve != null && downStreamGeometryCurve != null)
+			if (upStreamGeometryCurve != null && downStreamGeometryCurve != null && downStreamHasCurves != null)
 			{
 				var sourceCircuitBreakerSolution = downStreamHasCurves as CircuitBreakerSolution;
 				var destinationCircuitBreakerSolution = upStreamHasCurves as CircuitBreakerSolution;

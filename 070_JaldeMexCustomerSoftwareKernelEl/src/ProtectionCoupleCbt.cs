@@ -124,9 +124,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
                         var curveLimit = ElectricalResourcesResources.Instance.ElectricalRessourcesFactory.CreateCurveLimitRatioReader();
                         var limitRatio = curveLimit.ReadLimitValue();
 
-                        if (downStreamHasCurves.CurveUsedForDownDiscriminationDevice != null && downStreamHasCurves.CurveUsedForDownDiscriminationDevice.ProtectionFunctionSetting != null)
+                        if (upStreamHasCurves.CurveUsedForDownDiscriminationDevice != null && upStreamHasCurves.CurveUsedForDownDiscriminationDevice.ProtectionFunctionSetting != null)
                         {
-                            ProtectionFunctionSetting upStreamProtectionSetting = downStreamHasCurves.CurveUsedForDownDiscriminationDevice.ProtectionFunctionSetting;
+                            ProtectionFunctionSetting upStreamProtectionSetting = upStreamHasCurves.CurveUsedForDownDiscriminationDevice.ProtectionFunctionSetting;
 
                             if (upStreamProtectionSetting.InstantaneousSettings != null && upStreamProtectionSetting.InstantaneousSettings.IInstantaneousThresholdPropertyParameterValues.Count > 0)
                             {

@@ -75,7 +75,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
             }
             else
             {
-                Add(key, new List<ProtectionCouple> { value });
+                base.Add(key, new List<ProtectionCouple> { value });
             }
            OnProtectionCoupleAdded(new ProtectionCoupleEventArgs(new List<ProtectionCouple> { value }));
         }  

@@ -59,7 +59,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
                 {
                     throw new ArgumentNullException("value");
                 }
-                if ((value.Method.DeclaringType.IsSerializable) || (value.Method.IsStatic))
+                if (((value.Method.DeclaringType.IsSerializable) || (value.Method.IsStatic))
+                    && (value.Method.GetCustomAttributes(typeof(ElectricalResources.NotSerializedHandlerAttribute), false).Length == 0))
                 {
                     this._serializableRcdCoupleChangedHandler = (EventHandler<EventArgs>)Delegate.Remove(this._serializableRcdCoupleChangedHandler, value);
                     return;

@@ -973,7 +973,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec
                 // When numberOfCores is 1 or less an ArgumentOutOfRangeException is thrown and
                 // immediately caught by the inner catch. So every failure ends as an
                 // ArgumentException whose parameter name is the original message. For larger core
-                // counts the exception is swallowed and an empty reference is returned.
+                // counts the same ArgumentException is thrown after the inner block.
                 try
                 {
                     if (numberOfCores <= 1)
@@ -985,6 +985,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec
                 {
                     throw new ArgumentException("ReadNormativeSectionReferenceException", exception.Message);
                 }
+
+                throw new ArgumentException("ReadNormativeSectionReferenceException", exception.Message);
             }
 
             return normativeSectionReferenceTable;

@@ -51,11 +51,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec
                 // Section values, so an untabulated section such as 17 must be turned into a
                 // listed one first.
                 double normativeSection = DetermineNextOrHighestNormativeValue(xpathSingle, "value", section);
-                // normativeSection.ToString() uses the current culture, so under a comma-decimal
-                // culture a fractional section would not match the attribute text.
+                // normativeSection is formatted with the invariant culture, so that under a
+                // comma-decimal culture a fractional section still matches the attribute text.
                 string xpathCalcul = "/Table/Insulation[@value='"
                                      + material + "']/" + whichTheta.ToString() + "/Section[@value='"
-                                     + normativeSection.ToString() + "']";
+                                     + normativeSection.ToString(System.Globalization.CultureInfo.InvariantCulture) + "']";
 
                 returnValue = Convert.ToInt32(
                         ReadXmlNodeInnerText(

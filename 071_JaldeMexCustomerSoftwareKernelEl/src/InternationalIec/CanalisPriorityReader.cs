@@ -48,8 +48,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec
                     foreach (XmlNode n in nodeList)
                     {
                         // A Priority node without a name attribute throws NullReferenceException.
-                        // That is caught below, and the entries added before it are still
-                        // returned.
+                        // That is logged below and passed on to the caller.
                         var priorityName = n.Attributes.GetNamedItem("name").Value;
                         Log4NetLogger.Info(GetType(), priorityName);
                         Log4NetLogger.Info(GetType(), n.InnerText);
@@ -67,9 +66,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.InternationalIec
             }
             catch (NullReferenceException)
             {
+                Log4NetLogger.Info(GetType(), "Priority node without name attribute");
+                throw;
             }
-
-            return priorityValue;
         }
 
         #endregion

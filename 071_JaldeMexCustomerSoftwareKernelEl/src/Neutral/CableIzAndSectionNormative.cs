@@ -58,16 +58,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
             bool izEquals = false;
             bool secEquals = false;
 
-            // When either current is NaN, the pair is equal only if both currents and both
-            // sections are NaN. The sections are not compared by tolerance in that case.
+            // When either current is NaN, the pair is equal only if both currents are NaN and
+            // the sections are both NaN or match within the tolerance.
             if (double.IsNaN(IzNormativeRms) ||
                 double.IsNaN(other.IzNormativeRms))
             {
                 izEquals = double.IsNaN(IzNormativeRms) &&
                            double.IsNaN(other.IzNormativeRms);
 
-                secEquals = double.IsNaN(NormativeSection) &&
-                            double.IsNaN(other.NormativeSection);
+                secEquals = (double.IsNaN(NormativeSection) &&
+                             double.IsNaN(other.NormativeSection)) ||
+                            Math.Abs(NormativeSection - other.NormativeSection) <= 1e-09;
             }
             else
             {
@@ -94,8 +95,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
 
         public override int GetHashCode()
         {
-            // The hash comes from the sum only, so (10, 2.5) and (2.5, 10) share a hash.
-            return (IzNormativeRms + NormativeSection).GetHashCode();
+            // Equality uses a tolerance, so no hash taken from the values can agree with it;
+            // every value shares one hash.
+            return 0;
         }
 
         public static bool operator ==(CableIzAndSectionNormative lhs, CableIzAndSectionNormative rhs)

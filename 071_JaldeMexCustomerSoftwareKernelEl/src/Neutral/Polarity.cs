@@ -223,7 +223,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
         public override int GetHashCode()
         {
             // The hash comes from the text form, so equal polarities always give equal hashes.
-            // Fuse polarities that differ only in neutral share one hash.
+            // Polarities that differ only in neutral get different text forms.
             return this.ToString().GetHashCode();
         }
 
@@ -245,21 +245,21 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
             {
                 if (this._isFuse)
                 {
-                    // The fuse branch writes no neutral suffix. Only mechanical ("d") polarities
-                    // print "+Nr" or "+Ns".
                     builder.Append(this._detectedPoles.ToString() + "f");
                 }
                 else
                 {
                     builder.Append(this._detectedPoles.ToString() + "d");
-                    if (this._neutralPhaseCsaRatio == NeutralPhaseRatioEnum.Reduced)
-                    {
-                        builder.Append("+Nr");
-                    }
-                    else if (this._neutralPhaseCsaRatio == NeutralPhaseRatioEnum.Oversized)
-                    {
-                        builder.Append("+Ns");
-                    }
+                }
+
+                // Both fuse ("f") and mechanical ("d") polarities print "+Nr" or "+Ns".
+                if (this._neutralPhaseCsaRatio == NeutralPhaseRatioEnum.Reduced)
+                {
+                    builder.Append("+Nr");
+                }
+                else if (this._neutralPhaseCsaRatio == NeutralPhaseRatioEnum.Oversized)
+                {
+                    builder.Append("+Ns");
                 }
             }
 

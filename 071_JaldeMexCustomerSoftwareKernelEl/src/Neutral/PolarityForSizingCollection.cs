@@ -44,7 +44,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral
 
                     if (toBeRemoved)
                     {
-                        this.Remove(pole);
+                        this.RemoveAt(this.Items.ToList().FindIndex(item => ReferenceEquals(item, pole)));
                         toBeRemoved = false;
                     }
                 }

@@ -82,14 +82,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
                 XmlNode assemblyNameNode = xmlDocument.SelectSingleNode(@"//Dictionary[@RegulationArea='" + regulationAreaItem + @"']/@Assembly");
                 XmlNode classeNameNode = xmlDocument.SelectSingleNode(@"//Dictionary[@RegulationArea='" + regulationAreaItem + @"']/@Class");
 
-                if (assemblyNameNode != null && classeNameNode != null)
+                if (assemblyNameNode != null && classeNameNode != null && !string.IsNullOrEmpty(assemblyNameNode.Value))
                 {
                     assemblyName = assemblyNameNode.Value;
                     className = classeNameNode.Value;
                 }
                 else
                 {
-                    regulationAreaItem = RegulationAreaManager.GetParentRegulationArea(regulationAreaItem);
+                    string parentRegulationArea = RegulationAreaManager.GetParentRegulationArea(regulationAreaItem);
+                    if (string.IsNullOrEmpty(parentRegulationArea))
+                        break;
+                    regulationAreaItem = parentRegulationArea;
                 }
             }
 

@@ -52,9 +52,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices
 		{
 			get
 			{
-				// The lazy scan keeps the first IProtect found in the collection. The event
-				// handler instead keeps the most recently added one, so the result can depend on
-				// which path filled the cache first.
+				// The lazy scan keeps the last IProtect in the collection, as the event handler
+				// keeps the most recently added one.
 				if (iProtectComponentItem == null)
 				{
                     // The electricalComponentCollectionItem may contain zero or several IProtect components.
@@ -62,7 +61,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Devices
                     // The database makes arrive first the TripUnit component, and then the CircuitBreaker component
                     // which are all 2 protections. Now, the right one (because of its currentInMaxSensorCode and currentInSensorCode)
                     // is the CircuitBreaker.
-                    for (int i = 0; i < ElectricalComponentCollection.Count; i++)
+                    for (int i = ElectricalComponentCollection.Count - 1; i >= 0; i--)
                     {
                         // This check stops the scan from overwriting an IProtect once one has been
                         // found.

@@ -430,9 +430,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
             upstreamProtectionImplementation = new StringCollectionElectricalProperty(resources, "ES.DPS.CB.UpstreamProtectionImplementation", GetType(), this, "UpstreamProtectionImplementation");
             contactorImplementation = new StringCollectionElectricalProperty(resources, "ES.DPS.CB.ContactorImplementation", GetType(), this, "ContactorImplementation");
 
-            // Only the backing field is cleared here. The public SizingWithNbR2 auto-property
-            // stays null until it is assigned.
-            sizingWithNbR2 = string.Empty;
+            // The public SizingWithNbR2 auto-property starts as an empty string.
+            SizingWithNbR2 = string.Empty;
 
             // These go through the public properties, so they must stay after the fields are
             // assigned above. Run any earlier and they would throw NullReferenceException.

@@ -77,6 +77,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
 			{ 
 				this.isCurrentSolutionOk = value;
 				this.OnPropertyChanged("IsCurrentSolutionOk");
+				this.OnPropertyChanged("IsManualOrAlternateChoiceEnabledOrCurrentSolutionOk");
 			}
 		}
 

@@ -35,11 +35,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults
             // its own type rather than this one.
             rating = new DoubleElectricalProperty(resources, "ES.DPS.LVS.Rating", GetType(), this, "Rating");
             current = new DoubleElectricalProperty(resources, "ES.DPS.LVS.Current", GetType(), this, "Current");
-            ik3max = new DoubleElectricalProperty(resources, "ES.DPS.LVS.Ik3Max", GetType(), this, "Rating");
-            ik1Min = new DoubleElectricalProperty(resources, "ES.DPS.LVS.Ik1min", GetType(), this, "Rating");
-            ifMin = new DoubleElectricalProperty(resources, "ES.DPS.LVS.If", GetType(), this, "Rating");
+            ik3max = new DoubleElectricalProperty(resources, "ES.DPS.LVS.Ik3Max", GetType(), this, "Ik3Max");
+            ik1Min = new DoubleElectricalProperty(resources, "ES.DPS.LVS.Ik1min", GetType(), this, "Ik1min");
+            ifMin = new DoubleElectricalProperty(resources, "ES.DPS.LVS.If", GetType(), this, "If");
             heatTag = new StringElectricalProperty(resources, "ES.DPS.LVS.HeatTag", GetType(), this, "HeatTag");
-            gateWay = new StringElectricalProperty(resources, "ES.DPS.LVS.Gateway", GetType(), this, "Gateway");
+            gateWay = new StringElectricalProperty(resources, "ES.DPS.LVS.Gateway", GetType(), this, "GateWay");
         }
 
         #region Public properties

@@ -286,8 +286,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neu
             var resourceManager = DisplayResultResources.Instance;
 
             // The last argument names the public property this value is exposed through and must
-            // match it exactly; note the short-circuit ones use "Ik1Min" and "Ik3Max" while the
-            // properties are spelled Ik1min and Ik3max.
+            // match it exactly, including case; the short-circuit ones are spelled Ik1min and
+            // Ik3max.
             rating = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.Rating", GetType(), this, "Rating");
             supportedApplication = new StringElectricalProperty(resourceManager, "ES.DPS.BTS.SupportedApplication", GetType(), this, "SupportedApplication");
             peType = new StringElectricalProperty(resourceManager, "ES.DPS.BTS.PeType", GetType(), this, "PeType");
@@ -297,8 +297,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neu
             intrinsicMaxPeakCurrent = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.IntrinsicMaxPeakCurrent", GetType(), this, "IntrinsicMaxPeakCurrent");
             designation = new StringElectricalProperty(resourceManager, "ES.DPS.BTS.Designation", GetType(), this, "Designation");
             conductorCore = new StringElectricalProperty(resourceManager, "ES.DPS.BTS.ConductorCore", GetType(), this, "ConductorCore");
-            ik1Min = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.Ik1Min", GetType(), this, "Ik1Min");
-            ik3Max = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.Ik3Max", GetType(), this, "Ik3Max");
+            ik1Min = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.Ik1Min", GetType(), this, "Ik1min");
+            ik3Max = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.Ik3Max", GetType(), this, "Ik3max");
             ifCurrent = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.IfCurrent", GetType(), this, "IfCurrent");
             if2MinCurrent = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.If2MinCurrent", GetType(), this, "If2MinCurrent");
             k1 = new DoubleElectricalProperty(resourceManager, "ES.DPS.BTS.K1", GetType(), this, "K1");

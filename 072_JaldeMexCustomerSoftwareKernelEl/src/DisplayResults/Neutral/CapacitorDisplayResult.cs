@@ -123,7 +123,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neu
                 "ES.DPS.Capacitor.CapacitorDesingnationName",
                 GetType(),
                 this,
-                "CapacitorDesingnationName");
+                "CapacitorDesignation");
 
             // Capacitor results take part in manual or alternate choice handling.
             IsManualOrAlternateChoiceManaged = true;

@@ -299,10 +299,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes
         {
             get
             {
-                // A CSA of 0 never counts as reduced, but the unset value -1 does whenever
-                // PhaseCsa is above it; for example, with NeutralCsa 16 and PhaseCsa 25 the result
+                // A CSA of 0 or the unset value -1 never counts as reduced; for example, with
+                // NeutralCsa 16 and PhaseCsa 25 the result
                 // is true.
-                if ((NeutralCsa != 0) && (NeutralCsa < PhaseCsa))
+                if ((NeutralCsa > 0) && (NeutralCsa < PhaseCsa))
                 {
                     return true;
                 }

@@ -1094,7 +1094,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SizingComponentWis
             // public properties and every inherited public property into the key.
             var pinfos = this.GetType().GetProperties();
 
-            pinfos.OrderBy(x => x.Name);
+            pinfos = pinfos.OrderBy(x => x.Name).ToArray();
             var separated = "";
             foreach (PropertyInfo p in pinfos)
             {

@@ -65,8 +65,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 
             _designation = (string)dataRow["Range"];
 
-            // Adds to the existing application list, so a freshly constructed instance starts from
-            // an empty list.
+            // Clears the existing application list in place, then fills it from this row.
+            _availableApplications.Clear();
             UpdateApplication(dataRow);
 
             // The catalogue stores protection ratings as text with a prefix. For example, "IP55"

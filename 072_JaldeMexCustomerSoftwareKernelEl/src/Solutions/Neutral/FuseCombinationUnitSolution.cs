@@ -719,7 +719,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
 			result.Append("\t" + HasFuseCarrier.ToString(CultureInfo.CurrentCulture));
             result.Append("\t" + (FuseCarrierRange == null ? "" : FuseCarrierRange.ToString(CultureInfo.CurrentCulture)));
             result.Append("\t" + (FuseCarrierDesignation == null ? "" : FuseCarrierDesignation.ToString(CultureInfo.CurrentCulture)));
-            result.Append("\t" + (FuseCarrierDesignation == null ? "" : FuseCarrierPolarity.ToString()));
+            result.Append("\t" + (FuseCarrierPolarity == null ? "" : FuseCarrierPolarity.ToString()));
             result.Append("\t" + FuseCarrierIcm.ToString(CultureInfo.CurrentCulture));
 			result.Append("\t" + ISizePhase.ToString(CultureInfo.CurrentCulture));
 			result.Append("\t" + ISizeNeutral.ToString(CultureInfo.CurrentCulture));

@@ -96,7 +96,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
             modularContactorSolution.ModularContactorInterruptedPoles = ModularContactorInterruptedPoles;
             modularContactorSolution.ModularContactorDetectedPoles = ModularContactorDetectedPoles;
 			modularContactorSolution.ModularContactorCompatibleBreakerId = ModularContactorCompatibleBreakerId;
-            // MarketingOrder is not copied, so the clone keeps the factory's default for it.
+            // MarketingOrder is copied as well.
+            modularContactorSolution.MarketingOrder = MarketingOrder;
             modularContactorSolution.LAMPPower = LAMPPower;
             modularContactorSolution.MinLampCount = MinLampCount;
             modularContactorSolution.MaxLampCount = MaxLampCount;

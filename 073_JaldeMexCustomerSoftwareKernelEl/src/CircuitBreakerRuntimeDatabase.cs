@@ -192,10 +192,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
       // FormatException.
       query = string.Format(CultureInfo.InvariantCulture, query, new object[] { mesureRestriction, withdrawUnwithDrawRestriction });
 
-      // 2^x equals 32 only when the application value itself is 5; the power is exact in double,
+      // 2^x equals 32 only when the application exponent is 5; the power is exact in double,
       // so the equality holds. When true, the first mark makes the TUFAMILY.SettingMin test pass
       // for every family.
-      bool disableSettingMinRestriction = (Math.Pow(2, (int)applicationType) == 32);
+      bool disableSettingMinRestriction = (Math.Pow(2, applicationFlags) == 32);
 
       // The marks are positional, so these parameters follow their order in the text. That order
       // is: the setting-min switch, the setting min, trip unit rating min and max, the four

@@ -101,13 +101,16 @@ FROM ((Fuse INNER JOIN FuseRangeRating ON (Fuse.FuseType = FuseRangeRating.FuseT
 FROM ((Fuse INNER JOIN FuseRangeRating ON (Fuse.FuseType = FuseRangeRating.FuseType) AND (Fuse.FuseTechnology = FuseRangeRating.FuseTechnology) AND (Fuse.FuseSize = FuseRangeRating.FuseSize)) INNER JOIN FuseTypeBreakingCapacity ON (Fuse.FuseType = FuseTypeBreakingCapacity.FuseType) AND (Fuse.FuseTechnology = FuseTypeBreakingCapacity.FuseTechnology)) INNER JOIN FuseSize ON (Fuse.FuseSize = FuseSize.FuseSize) AND (Fuse.FuseTechnology = FuseSize.FuseTechnology)";
             }
 
-            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
-            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
+            if (voltage >= 0)
+            {
+                parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
+                parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
+            }
 
             // A negative fuseId reads all fuses; 0 or more narrows the result to that one id.
             if (fuseId >= 0)
             {
-                query += "And FuseId=?";
+                query += voltage >= 0 ? "And FuseId=?" : " WHERE FuseId=?";
 
                 parameters.Add(KernelManager.CreateDBDataParameter("PARAM_FuseId", fuseId));
             }
@@ -213,8 +216,11 @@ FROM ((Fuse INNER JOIN FuseRangeRating ON (Fuse.FuseType = FuseRangeRating.FuseT
                            WHERE (FuseCarrierToFuse.FuseType IS NOT NULL)";
             }
 
-            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
-            parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
+            if (voltage >= 0)
+            {
+                parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
+                parameters.Add(KernelManager.CreateDBDataParameter("PARAM_Voltage", voltage));
+            }
 
             if (fuseId >= 0)
             {

@@ -80,9 +80,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
         {
             bool res = false;
             MethodBase thisMethod = MethodBase.GetCurrentMethod();
-            // The cache key uses the calling method's name (stack frame 1), not this method's. The
-            // same arguments from different callers are therefore cached separately.
-            string methodKeyName = (new StackTrace()).GetFrame(1).GetMethod().Name;
+            // The cache key combines this method's name with the calling method's name (stack
+            // frame 1). The same arguments from different callers are therefore cached separately.
+            string methodKeyName = thisMethod.Name + "." + (new StackTrace()).GetFrame(1).GetMethod().Name;
             string parameterKeySuffix = BaseCacheManager.BuildParameterKey(thisMethod.GetParameters(), breakerId, tripUnitId);
             DataTable resTable = RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("RCDDatabase", methodKeyName, true, new string[] {parameterKeySuffix});
             // An empty cached table counts as a miss. A breaker with no RCD link is queried again

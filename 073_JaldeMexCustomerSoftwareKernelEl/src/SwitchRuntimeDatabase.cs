@@ -420,7 +420,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             // Unlike the other readers, this one is not cached and queries the database on every
             // call.
             var query = @"SELECT ICM_Factor from Switch_MCBC_Ratio 
-                                                where (Max_SC_BreakingCapacity >=?)";
+                                                where (Max_SC_BreakingCapacity >=?)
+                                                order by Max_SC_BreakingCapacity ASC";
 
             var parameters = new List<IDbDataParameter>
                              {

@@ -67,13 +67,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             var thermalRelayDictionary = ReadThermalRelaySolutionDictionary();
             List<ThermalRelaySolution> result = new List<ThermalRelaySolution>();
             // The result keeps the order and any repeats of the input, and an empty input gives an
-            // empty list. One unknown id throws, so no partial list is returned. Unlike
-            // ReadThermalRelaySolution, entries are added without Clone.
+            // empty list. One unknown id throws, so no partial list is returned. As in
+            // ReadThermalRelaySolution, each entry is added as a Clone.
             foreach (int thermalRelayDatabaseId in thermalRelayDatabaseIdList)
             {
                 if (thermalRelayDictionary.ContainsKey(thermalRelayDatabaseId))
                 {
-                    result.Add(thermalRelayDictionary[thermalRelayDatabaseId]);
+                    result.Add(thermalRelayDictionary[thermalRelayDatabaseId].Clone());
                 }
                 else
                 {

@@ -184,7 +184,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 }
             }
 
-            tripUnit.ProtectionFunctionCollection.Add(protectionFunction);
+            if (protectionFunction != null)
+            {
+                tripUnit.ProtectionFunctionCollection.Add(protectionFunction);
+            }
 
             return curveBlock;
         }
@@ -440,9 +443,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     equationMinConstants.Add(new Constant(ThermalMagneticEquationConstantSymbol.Isd.ToString(),
                         eqCurveDataFragment.Rating, ThermalMagneticEquationConstantSymbol.Isd.ToString()));
                     equationMinConstants.Add(new Constant(ThermalMagneticEquationConstantSymbol.Ir2.ToString(),
-                        eqCurveDataFragment.LowIMaxFactor, ThermalMagneticEquationConstantSymbol.Ir2.ToString()));
+                        eqCurveDataFragment.LowIMaxFactor * eqCurveDataFragment.Rating, ThermalMagneticEquationConstantSymbol.Ir2.ToString()));
                     equationMinConstants.Add(new Constant(ThermalMagneticEquationConstantSymbol.IMagMin.ToString(),
-                        eqCurveDataFragment.LowIMinFactor, ThermalMagneticEquationConstantSymbol.IMagMin.ToString()));
+                        eqCurveDataFragment.LowIMinFactor * eqCurveDataFragment.Rating, ThermalMagneticEquationConstantSymbol.IMagMin.ToString()));
                     ThermalMagneticEquation equationMin = new ThermalMagneticEquation(equationMinConstants);
 
                     Collection<Constant> equationMaxConstants = new Collection<Constant>();
@@ -512,7 +515,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     curveFragment.Label = "";
                     if (fragment.Code != null)
                     {
-                        curveFragment.Label = ElectricalEquipmentResources.Instance.Dictionary.GetString("Fragments." + fragment.Code);
+                        curveFragment.Label = ElectricalEquipmentResources.Instance.Dictionary.GetString("Fragments." + fragment.Code.FragmentCode);
                     }
                     curveFragment.CanBeInhibited = fragment.CanDisableFragment;
                     curveFragment.Type = ConvertCurveFragmentToFragmentTypeEnum(fragment.Type);

@@ -129,7 +129,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 {
                     string upStreamComponent = this.NetworkComponentOutput.Name.DisplayedValue + "|";
                     string downStreamComponent = this.NetworkComponentInput != null ? this.NetworkComponentInput.ToString() : null;
-                    if (upStreamComponent + downStreamComponent != null)
+                    if (downStreamComponent != null)
                     {
                         return this.NetworkComponentInput.Name.DisplayedValue;
                     }

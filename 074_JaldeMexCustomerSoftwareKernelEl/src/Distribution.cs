@@ -683,6 +683,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         // component on the far side of its second terminal must be of type
                         // NetBtsLighting.
                         if (outputs.ConnectedConnection.InputTerminal.OwnerComponent.OwnerFunctionalBlock is InterconnectionBlock &&
+                            (outputs.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock as InterconnectionBlock).SecondTerminal.ConnectedConnection != null &&
                             (outputs.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock as InterconnectionBlock).SecondTerminal.ConnectedConnection.NetworkComponentInput.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBtsLighting)
                         {
                             return true;
@@ -725,7 +726,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             foreach (var outputs in this.AllTerminals.Values)
             {
                 if (outputs.Type == TerminalType.Output && outputs.ConnectedConnection != null
-                    && outputs.ConnectedConnection.InputTerminal.OwnerComponent.OwnerFunctionalBlock is InterconnectionBlock && (outputs.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock as InterconnectionBlock).SecondTerminal.ConnectedConnection.NetworkComponentInput.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBtsLighting)
+                    && outputs.ConnectedConnection.InputTerminal.OwnerComponent.OwnerFunctionalBlock is InterconnectionBlock && (outputs.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock as InterconnectionBlock).SecondTerminal.ConnectedConnection != null && (outputs.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock as InterconnectionBlock).SecondTerminal.ConnectedConnection.NetworkComponentInput.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBtsLighting)
                 {
                     foreach (var terminal in (outputs.ConnectedConnection.NetworkComponentInput.OwnerFunctionalBlock as InterconnectionBlock).SecondTerminal.ConnectedConnection.NetworkComponentInput.AllTerminals.Values)
                     {

@@ -121,10 +121,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         powerDemand = exploitationElectricalNetworkComponent.ThreePhaseElectricalPowerDemand.MaxPhases();
                 }
 
-                // For both of these polarities the active and reactive parts are tripled. For
-                // example, 10 kW and 2 kvar become 30 kW and 6 kvar.
-                if (electricalComponentItem.Polarity.Value == PolarityEnumeration.MultipliedBy3.ToString() || electricalComponentItem.Polarity.Value == PolarityEnumeration.MultipliedBy2.ToString())
+                // For the multiplied-by-three polarity the active and reactive parts are tripled,
+                // and for the multiplied-by-two polarity they are doubled. For example, 10 kW and
+                // 2 kvar become 30 kW and 6 kvar when tripled.
+                if (electricalComponentItem.Polarity.Value == PolarityEnumeration.MultipliedBy3.ToString())
                     powerDemand = new ElectricalPower(3 * powerDemand.ActivePower, 3 * powerDemand.ReactivePower);
+                else if (electricalComponentItem.Polarity.Value == PolarityEnumeration.MultipliedBy2.ToString())
+                    powerDemand = new ElectricalPower(2 * powerDemand.ActivePower, 2 * powerDemand.ReactivePower);
                 else
                     powerDemand = new ElectricalPower(powerDemand.ActivePower, powerDemand.ReactivePower);
 

@@ -68,6 +68,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             if (CapacitorItem != null)
             {
                 Remove(CapacitorItem);
+                CapacitorItem = null;
             }
 
             // Creating the new capacitor: any choice but Nothing, a fixed bank included

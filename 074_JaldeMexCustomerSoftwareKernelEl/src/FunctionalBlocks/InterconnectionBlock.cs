@@ -279,10 +279,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 				case InterconnectionChoice.NoProtection_BTS:
 					block = new InterconnectionBlock(WiringSystemChoice.NoWiringSystem);
 					// The WiringSystem property is set as well as the first wiring component, so
-					// the block records a cable even though the constructor received
+					// the block records a bus duct even though the constructor received
 					// NoWiringSystem.
-					block.WiringSystem = WiringSystemChoice.Cable;
-					FunctionalBlock.ChangeFirstWiringSystemType(block, null, WiringSystemChoice.Cable);
+					block.WiringSystem = WiringSystemChoice.BusDuct;
+					FunctionalBlock.ChangeFirstWiringSystemType(block, null, WiringSystemChoice.BusDuct);
 					break;
 				case InterconnectionChoice.CB:
 					block = new InterconnectionBlock(WiringSystemChoice.NoWiringSystem);

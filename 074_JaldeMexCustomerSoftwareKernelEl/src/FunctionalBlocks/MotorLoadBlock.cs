@@ -357,13 +357,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             {
                 Input = SwitchgearItem.FirstTerminal;
             }
-            else if (MotorCommand != null)
-            {
-                Input = MotorCommand.FirstTerminal;
-            }
             else if (FirstLVWiringSystemItem != null)
             {
                 Input = FirstLVWiringSystemItem.FirstTerminal;
+            }
+            else if (MotorCommand != null)
+            {
+                Input = MotorCommand.FirstTerminal;
             }
             else
             {

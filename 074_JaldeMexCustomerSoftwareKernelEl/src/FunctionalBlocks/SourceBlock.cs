@@ -505,6 +505,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             // linked to a component leaving the block. ConnectAll rebuilds them at the end.
             this.DisconnectAll();
 
+            if (this.InnerTransformer != null)
+            {
+                this.InnerTransformer.ElectricalComponent.Vr.ValueChanged -= this.UpdateFeederVrFromTransformer;
+            }
+
+            var oldHvNetworkFeeder = this.InnerSource != null ? this.InnerSource.ElectricalComponent as HVNetworkFeeder : null;
+            if (oldHvNetworkFeeder != null)
+            {
+                oldHvNetworkFeeder.Sk3max.ValueChanged -= this.UpdateFeederVrFromTransformer;
+                oldHvNetworkFeeder.Sk3min.ValueChanged -= this.UpdateFeederVrFromTransformer;
+            }
+
             if (this.InnerSource != null)
             {
                 this.Remove(this.InnerSource);

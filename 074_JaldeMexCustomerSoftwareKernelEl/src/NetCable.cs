@@ -165,6 +165,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // later return to TNC does not swap a second time.
             if (initialSystemEarthingArrangement == "TNC" 
                 && newSystemEarthingArrangement != "Undefined" 
+                && newSystemEarthingArrangement != "TNC"
                 && ElectricalComponent.PolarityAsEnum == PolarityEnumeration.Opposite)
             {
                 this.ElectricalComponent.LiveConductorType.SwapLiveConductorTypeList(false);

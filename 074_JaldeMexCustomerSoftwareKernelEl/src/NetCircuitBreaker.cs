@@ -430,7 +430,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 (SolutionWishes as CircuitBreakerSolutionWishes).CurveLocked = SizingResult.CurveLocked;
 
                 // Initialize the protection function wish
-                if ((foundSolution.ANSI5051TrippingCurves[0]).ProtectionFunctionSetting != null &&
+                if (foundSolution.ANSI5051TrippingCurves[0] != null &&
+                    (foundSolution.ANSI5051TrippingCurves[0]).ProtectionFunctionSetting != null &&
                     (foundSolution.ANSI5051TrippingCurves[0]).ProtectionFunctionSetting.ThermalSettings != null
                         && (foundSolution.ANSI5051TrippingCurves[0]).ProtectionFunctionSetting.MagneticSettings != null
                         && (foundSolution.ANSI5051TrippingCurves[0]).ProtectionFunctionSetting.InstantaneousSettings != null)

@@ -536,7 +536,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 dr.ProtectionRating.IsApplicable = true;
                 dr.EnhancedBreakingCapacity.IsApplicable = true;
             }
-            ElectricalComponent.Polarity.IsApplicable = true;
+            UpdateCoherenceMode();
             ElectricalComponent.HasRcd.Value = false;
             ElectricalComponent.HasRcd.IsApplicable = true;
             ElectricalComponent.IsFiliationAsked.IsApplicable = true;

@@ -322,7 +322,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 				displayRes.Polarity.IsApplicable = true;
 				displayRes.PhaseRating.IsApplicable = true;
 			}
-			ElectricalComponent.Polarity.IsApplicable = true;
+			UpdateCoherenceMode();
 			ElectricalComponent.HasRcd.IsApplicable = true;
 
 			DisplayedResult.IsManualChoiceEnabled = true;

@@ -1000,7 +1000,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 			bool ourIsVoltageDefined = false;
 			foreach (Terminal theT in this.AllTerminals.Values)
 			{
-				if (theT.ExploitationTerminalDictionary[theExploitationModeId].VoltageIsDefined)
+				if (theT.ExploitationTerminalDictionary.ContainsKey(theExploitationModeId)
+					&& theT.ExploitationTerminalDictionary[theExploitationModeId].VoltageIsDefined)
 				{
 					ourIsVoltageDefined = true;
 					break;

@@ -409,9 +409,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             bool definedStatus = false;
             foreach (Terminal currentTerminal in this.AllTerminals.Values)
             {
-                // This indexes each terminal's dictionary directly. A terminal lacking this
-                // exploitation mode throws here, whereas the loops above skip it.
-                if (currentTerminal.ExploitationTerminalDictionary[theExploitationModeId].VoltageIsDefined)
+                // A terminal lacking this exploitation mode is skipped, as in the loops above.
+                if (currentTerminal.ExploitationTerminalDictionary.ContainsKey(theExploitationModeId)
+                    && currentTerminal.ExploitationTerminalDictionary[theExploitationModeId].VoltageIsDefined)
                 {
                     definedStatus = true;
                     break;

@@ -211,9 +211,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 bool retVal = true;
 
-                // The pair counts as standard when Name holds Any, and also when no range matches
+                // The pair counts as standard when Range holds Any, and also when no range matches
                 // the stored range value.
-                if (Name.Value != NetLVSwitchBoardRange.Any.ToString())
+                if (Range.Value != NetLVSwitchBoardRange.Any.ToString())
                 {
                     // Find the corresponding range.
                     LVSwitchBoardRange range = LVSwitchBoardSearch.Instance.Ranges.Find(

@@ -570,8 +570,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 // In separated mode with an internal transformer, the R2 voltage and arrangement
                 // are cleared to 0 and Undefined, and the output follows these cleared values.
-                // This assumes CurrentSolution is a UpsSolution; if it is not, the access throws.
-                if ((this.CurrentSolution as UpsSolution).HasInternalTransfo)
+                // When CurrentSolution is not a UpsSolution, no internal transformer is assumed.
+                UpsSolution upsSolution = this.CurrentSolution as UpsSolution;
+                if (upsSolution != null && upsSolution.HasInternalTransfo)
                 {
                     this.ElectricalComponent.UR2Propagated.Value = 0.0;
                     this.ElectricalComponent.R2SystemEarthingArrangement.Value = SystemEarthingArrangementEnumeration.Undefined.ToString();

@@ -45,11 +45,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
             Log4NetLogger.Info(typeof(Propagate), "Start -->" + DateTime.Now.Millisecond.ToString(CultureInfo.CurrentCulture) + ": DoPropagateInsideComponent [" + thePropagationType + "]");
 
             // First iteration
-            DoPropagateInsideComponent(true, theElectricalNetwork, theExploitationModeId, thePropagationType, theElectricalNetworkComponent, trackedComponentList);
-
-            // Re-subscribes once the recursive walk has finished, so that handlers detached before
-            // the walk are back before the tracking list is returned.
-            theElectricalNetwork.SubscribeToEventAfterPropagation(theExploitationModeId, thePropagationType);
+            try
+            {
+                DoPropagateInsideComponent(true, theElectricalNetwork, theExploitationModeId, thePropagationType, theElectricalNetworkComponent, trackedComponentList);
+            }
+            finally
+            {
+                // Re-subscribes once the recursive walk has finished, so that handlers detached before
+                // the walk are back before the tracking list is returned.
+                theElectricalNetwork.SubscribeToEventAfterPropagation(theExploitationModeId, thePropagationType);
+            }
 
             // Log out
             Log4NetLogger.Info(typeof(Propagate), "End -->" + DateTime.Now.Millisecond.ToString(CultureInfo.CurrentCulture) + ": DoPropagateInsideComponent [" + thePropagationType + "] in [+ " + trackedComponentList.ToString() + "]");
@@ -153,11 +158,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
             Log4NetLogger.Info(typeof(Propagate), "Start -->" + DateTime.Now.Millisecond.ToString(CultureInfo.CurrentCulture) + ": DoPropagateInsideTerminalOwnerComponent [" + thePropagationType + "]");
 
             // First iteration
-            DoPropagateInsideTerminalOwnerComponent(true, theElectricalNetwork, theExploitationModeId, thePropagationType, theTerminal, trackedComponentList);
-
-            // Re-subscribes once the walk from the owner component has finished, so handlers
-            // detached before the walk are back before returning.
-            theElectricalNetwork.SubscribeToEventAfterPropagation(theExploitationModeId, thePropagationType);
+            try
+            {
+                DoPropagateInsideTerminalOwnerComponent(true, theElectricalNetwork, theExploitationModeId, thePropagationType, theTerminal, trackedComponentList);
+            }
+            finally
+            {
+                // Re-subscribes once the walk from the owner component has finished, so handlers
+                // detached before the walk are back before returning.
+                theElectricalNetwork.SubscribeToEventAfterPropagation(theExploitationModeId, thePropagationType);
+            }
 
             // Log out
             Log4NetLogger.Info(typeof(Propagate), "End -->" + DateTime.Now.Millisecond.ToString(CultureInfo.CurrentCulture) + ": DoPropagateInsideTerminalOwnerComponent [" + thePropagationType  + "] in [+ " + trackedComponentList.ToString() + "]");
@@ -223,10 +233,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
             theElectricalNetwork.UnsubscribeToEventBeforePropagation(theExploitationModeId, thePropagationType);
 
             // Unlike the other public entry points, this one writes no start or end log lines.
-            DoPropagateToOppositeConnectedTerminal(true, theElectricalNetwork, theExploitationModeId, thePropagationType, theTerminalList, trackedComponentList);
-
-            // Handlers are reattached only after the whole terminal list has been walked.
-            theElectricalNetwork.SubscribeToEventAfterPropagation(theExploitationModeId, thePropagationType);
+            try
+            {
+                DoPropagateToOppositeConnectedTerminal(true, theElectricalNetwork, theExploitationModeId, thePropagationType, theTerminalList, trackedComponentList);
+            }
+            finally
+            {
+                // Handlers are reattached only after the whole terminal list has been walked.
+                theElectricalNetwork.SubscribeToEventAfterPropagation(theExploitationModeId, thePropagationType);
+            }
 
             return trackedComponentList;
         }
@@ -709,7 +724,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
                         // if there is IsClose and the state is false open --> goAhead = false
                         if (theExploitationModeId.HasValue)
                         {
-                            var exploitationModeSwitch = theStartElectricalNetworkComponent as IExploitationModeSwitch;
+                            var exploitationModeSwitch = theStartElectricalNetworkComponent.ExploitationElectricalComponentDictionary[theExploitationModeId.Value] as IExploitationModeSwitch;
                             // An open switch blocks the search only when a mode is given. Without
                             // a mode the switch state is not read, and the search passes through.
                             if (exploitationModeSwitch != null && !exploitationModeSwitch.IsClosed.Value)

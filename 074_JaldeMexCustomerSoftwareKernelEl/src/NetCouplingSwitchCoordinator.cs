@@ -374,9 +374,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             var exploitationModeSwitch = (e.ExploitationModeItem as IExploitationSwitchCoordinated);
             if (exploitationModeSwitch != null)
             {
-                // Removing a mode id when one switch drops that mode removes it for the whole
-                // coordinator, even if other switches still use it.
-                if (exploitationModeIdentifiers.Contains(exploitationModeSwitch.ExploitationModeId))
+                // The mode id is kept while another switch still uses that mode.
+                bool stillUsed = switchCoordinatedToCoordinate.Any(member => member.ExploitationElectricalComponentDictionary != null && member.ExploitationElectricalComponentDictionary.Values.OfType<IExploitationSwitchCoordinated>().Any(item => item != exploitationModeSwitch && item.ExploitationModeId == exploitationModeSwitch.ExploitationModeId));
+                if (!stillUsed && exploitationModeIdentifiers.Contains(exploitationModeSwitch.ExploitationModeId))
                 {
                     exploitationModeIdentifiers.Remove(exploitationModeSwitch.ExploitationModeId);
                 }

@@ -163,9 +163,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     {
                         // The member being changed is excluded, because its future state is
                         // newState rather than its present one.
-                        if (switchCoordinated != switchCoordinatedToCoordinate && !switchCoordinatedToCoordinate.IsClosed(exploitationModeId))
+                        if (switchCoordinated != switchCoordinatedToCoordinate && switchCoordinatedToCoordinate.IsClosed(exploitationModeId))
                         {
-                            isClosed = false;
+                            isClosed = true;
                             break;
                         }
                     }
@@ -567,7 +567,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 // The Contains check keeps Remove from being called for a mode id that is not in
                 // the list.
-                if (exploitationModeIdentifiers.Contains(exploitationSwitchSubject.ExploitationModeId))
+                bool stillUsed = this.switchCoordinatedToCoordinate.Any(member => member.ExploitationElectricalComponentDictionary != null && member.ExploitationElectricalComponentDictionary.Values.OfType<IExploitationSwitchCoordinated>().Any(item => item != exploitationSwitchSubject && item.ExploitationModeId == exploitationSwitchSubject.ExploitationModeId));
+                if (!stillUsed && exploitationModeIdentifiers.Contains(exploitationSwitchSubject.ExploitationModeId))
                 {
                     this.exploitationModeIdentifiers.Remove(exploitationSwitchSubject.ExploitationModeId);
                 }

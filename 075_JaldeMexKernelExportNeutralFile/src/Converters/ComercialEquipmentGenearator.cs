@@ -131,7 +131,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
             if (properties.FrequencySpecified)
                 properties.Frequency = frequency;
             if (properties.RangeSpecified)
-                properties.Range = ConvertEnum.ConvertRangeBTS(String.Empty);
+                properties.Range = ConvertEnum.ConvertRangeBTS(netLVSwitchboard.Range.Value);
             // Uses the same offer rating that set RatingSpecified, so only a positive rating is
             // written.
             if (properties.RatingSpecified)

@@ -241,16 +241,6 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                         Phase3Specified = exploComponent.CurrentDemand3.Value != 0,
                     };
 
-                    property.CurrentDemand = new ThreePhasesCurrent
-                    {
-                        Phase1 = exploComponent.SourceCurrent1.Value,
-                        Phase1Specified = exploComponent.SourceCurrent1.Value != 0,
-                        Phase2 = exploComponent.SourceCurrent2.Value,
-                        Phase2Specified = exploComponent.SourceCurrent2.Value != 0,
-                        Phase3 = exploComponent.SourceCurrent3.Value,
-                        Phase3Specified = exploComponent.SourceCurrent3.Value != 0,
-                    };
-
 
                     // Calculated values are exported only for modes present in the calculation
                     // results. For the other modes, voltage drops and short-circuit currents stay

@@ -257,7 +257,10 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 var demands = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "ElectricalFunctionExploitationModesProperties")
                     .GroupBy(e => (string)e.Attribute("ExploitationMode"))
                     .ToDictionary(g => g.Key, g => g.Select(e => Math.Round((double?)e.Elements().Single(d => d.Name.LocalName == "ElectricalPowerDemand").Attribute("Phase1") ?? 0)).ToList());
+                // Its phase 1 current, 33333 VA at 230.9 V (the source current, which is none here, was written over it).
+                var currents = XDocument.Load(path).Descendants().Where(e => e.Name.LocalName == "CurrentDemand").Select(e => Math.Round((double?)e.Attribute("Phase1") ?? 0)).ToList();
                 File.Delete(path);
+                Assert.Contains(144, currents);
                 Assert.Contains(33333, demands["EXM001"]);
                 Assert.Contains(8333, demands["EXM002"]);
                 Assert.DoesNotContain(33333, demands["EXM002"]);

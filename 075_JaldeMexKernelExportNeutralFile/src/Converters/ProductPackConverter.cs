@@ -139,7 +139,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                         Designation = ConvertEnum.ConvertBtsDesignation(string.Empty),
                         DesignationDisplayName = btsSolution.Designation,
                         Polarity = ConvertEnum.ConvertPolarity(netComponent.ElectricalComponent.Polarity.Value),
-                        PolaritySpecified = false,
+                        PolaritySpecified = true,
                         Range = ConvertEnum.ConvertBtsRange(string.Empty),
                         RangeDisplayName = btsSolution.RangeDesignation,
                         VoltageRange = new rangeOfDouble()
@@ -1136,7 +1136,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
 
                 return new CommercialProduct_SoftStarter
                 {
-                    Designation = ConvertEnum.ConvertSoftStarterDesignation(string.Empty),
+                    Designation = ConvertEnum.ConvertSoftStarterDesignation(solution.Designation),
                     DesignationDisplayName = (ConvertEnum.ConvertSoftStarterDesignation(solution.Designation)) == default(SoftStarterDesignation) ? solution.Designation : string.Empty,
                     Manufacturer = ProductManufacturer.JaldeMex,
                     Range = ProductRange.Item,
@@ -1345,7 +1345,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
 
                 var vsd = new CommercialProduct_VariableSpeedDrive
                 {
-                    Designation = ConvertEnum.ConvertVariableSpeedDriveDesignation(string.Empty),
+                    Designation = ConvertEnum.ConvertVariableSpeedDriveDesignation(vsdSolution.Designation),
                     DesignationDisplayName = (ConvertEnum.ConvertVariableSpeedDriveDesignation(vsdSolution.Designation)) == default(VariableSpeedDriveDesignation) ? vsdSolution.Designation : string.Empty,
                     Manufacturer = ProductManufacturer.JaldeMex,
                     Range = ProductRange.Item,
@@ -1433,7 +1433,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                     Range = ConvertEnum.ConvertUPSRange(string.Empty),
                     RangeDisplayName = upsSolution.Range,
 
-                    Designation = ConvertEnum.ConvertUPSDesignation(string.Empty),
+                    Designation = ConvertEnum.ConvertUPSDesignation(upsSolution.Designation),
                     DesignationDisplayName = (ConvertEnum.ConvertUPSDesignation(upsSolution.Designation)) == default(UpsDesignation) ? upsSolution.Designation : string.Empty,
 
                     Manufacturer = ProductManufacturer.JaldeMex,

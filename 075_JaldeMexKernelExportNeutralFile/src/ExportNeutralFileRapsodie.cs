@@ -107,9 +107,9 @@ namespace JaldeMex.Kernel.ExportNeutralFile
 						//Add sub dictionary with Ident as key
 						if (x.Key != null && x.Key.Length > 0)
 						{
-							// Entries are keyed by Val1, not Ident; a repeated Val1 within one
+							// Entries are keyed by Ident; a repeated Ident within one
 							// item number throws.
-							subItem.Add(x.Val1, x);
+							subItem.Add(x.Ident, x);
 						}
 						else
 						{

@@ -172,9 +172,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
         /// </summary>
         public void Export(string path)
         {
-            // Reset clears only some of the caches. _componentFunctionBinder, the component
-            // mappers, _productPacks, _equipmentDictionary, _listEquipment, _listTerminal and the
-            // deferred terminal lists keep entries from earlier calls on the same instance.
+            // Reset clears the caches filled by earlier calls on the same instance.
             Reset();
 
             _currentelectricalProject.Network = this.ExportNetwork();
@@ -1070,6 +1068,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
             {
                 
                 ElectricalComponent circuitBreaker = null;
+                List<ElectricalDevice> modularContactorDevices = new List<ElectricalDevice>();
                 for (int i = 0; i < currentComponent.ElectricalComponent.ComponentCount.Value; i++)
                 {
                     circuitBreaker = ElectricalComponentConverter.CreateNetCircuitBreaker(netCircuit);
@@ -1096,8 +1095,8 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                             deviceTypeMapper[DeviceType.OnlyCircuitBreaker].Add(BuildDevices(currentComponent, circuitBreaker));
                             AddToComponentList(currentComponent, circuitBreaker);
                         }
-                        // Both contactor kinds land in the same WithContactor bucket, so when both
-                        // flags are set, each contactor pack lists all the contactor devices.
+                        // Modular contactors are kept apart from the WithContactor bucket, so each
+                        // contactor pack lists only the devices of its own kind.
                         if (netCircuit.ElectricalComponent.HasContactor.Value)
                         {
                             ElectricalComponent contactorComponent = ElectricalComponentConverter.CreateContactor(netCircuit);
@@ -1110,7 +1109,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                         {
                             ElectricalComponent contactorComponent = ElectricalComponentConverter.CreateContactor(netCircuit);
                             this.BuildComponentTerminals(currentComponent, contactorComponent, true);
-                            deviceTypeMapper[DeviceType.WithContactor].Add(BuildDevices(currentComponent, contactorComponent));
+                            modularContactorDevices.Add(BuildDevices(currentComponent, contactorComponent));
                             AddToComponentList(currentComponent, contactorComponent);
                         }
 
@@ -1171,7 +1170,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
 
                 if (netCircuit.ElectricalComponent.NeedModularContactor!=null && netCircuit.ElectricalComponent.NeedModularContactor.Value)
                 {
-                    this.BuildModularContactor(currentComponent, deviceTypeMapper[DeviceType.WithContactor]);
+                    this.BuildModularContactor(currentComponent, modularContactorDevices);
                 }
 
                 if (netCircuit.ElectricalComponent.HasSoftStarter.Value)
@@ -1299,8 +1298,10 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                                 }
                             }
                         }
-                        // Pack creation sits inside the copy loop, so a ComponentCount of n builds
-                        // n sets of packs, each covering the devices collected so far.
+                        // Pack creation sits inside the copy loop but runs only on the last copy,
+                        // so one set of packs covers the devices of all copies.
+                        if (i < currentComponent.ElectricalComponent.ComponentCount.Value - 1)
+                            continue;
                         NetCircuitBreaker netCircuitBreaker = circuitBreakerComponent as NetCircuitBreaker;
                         if (netCircuitBreaker.ElectricalComponent.HasRcd.Value)
                         {
@@ -1614,9 +1615,9 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                         // empty and produces no connection.
                         if (branchConnectionTerminals.Count > 1)
                         {
-                            // Throws if the second terminal of the branch block is not connected,
-                            // because ConnectedConnection is dereferenced without a check.
-                            string otherConnectionName = branchConnectionTerminals[1].ConnectedConnection.Name;
+                            // If the second terminal of the branch block is not connected, no
+                            // connection matches it.
+                            string otherConnectionName = branchConnectionTerminals[1].ConnectedConnection != null ? branchConnectionTerminals[1].ConnectedConnection.Name : null;
                             // Only connections other than the one on the block's second terminal
                             // get the dummy insertion. The matching one is wired directly, just
                             // below.
@@ -1801,9 +1802,8 @@ namespace JaldeMex.Kernel.ExportNeutralFile
             }
 
             // The deferred terminals are paired only if the totals across all unbalanced
-            // connections match. Otherwise none of them produce a connection. _listTerminalA and
-            // _listTerminalB are never cleared in Reset, so a second Export on the same instance
-            // pairs leftovers from the first run.
+            // connections match. Otherwise none of them produce a connection. Reset clears
+            // _listTerminalA and _listTerminalB, so each Export pairs only its own terminals.
             if (_listTerminalB.Count == _listTerminalA.Count)
             {
                 for (int term = 0; term < _listTerminalA.Count; term++)
@@ -1938,8 +1938,8 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                     {
                         _equipmentDictionary[function.Components[0]].Electrical.Functions = new string[] { function.id };
                     }
-                    // Add throws if this exporter already bound this component, and Reset does not
-                    // clear the binder.
+                    // Add throws if this component is already bound. Reset clears the binder
+                    // before each export.
                     _componentFunctionBinder.Add(value.Key, function);
                 }
             }
@@ -1986,8 +1986,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
         #region Commercial Equipment
 
         /// <summary>
-        /// Switchboard and distribution equipment come first, then busway lighting equipment. Reset
-        /// does not clear _listEquipment.
+        /// Switchboard and distribution equipment come first, then busway lighting equipment.
         /// </summary>
         private ElectricalProjectEquipments ExportEquipments()
         {
@@ -2797,6 +2796,15 @@ namespace JaldeMex.Kernel.ExportNeutralFile
             _componentList.Clear();
             _explotationModes.Clear();
             _devices.Clear();
+            _componentFunctionBinder.Clear();
+            _componentToDeviceMapper.Clear();
+            _componentToProductMapper.Clear();
+            _productPacks.Clear();
+            _equipmentDictionary.Clear();
+            _listEquipment.Clear();
+            _listTerminal.Clear();
+            _listTerminalA.Clear();
+            _listTerminalB.Clear();
         }
 
         #endregion

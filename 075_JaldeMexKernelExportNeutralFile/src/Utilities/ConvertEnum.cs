@@ -182,7 +182,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
             switch (sea)
             {
                 case "IT":
-                    return Data.EarthingSystem.TT;
+                    return Data.EarthingSystem.IT;
                 case "TNS":
                     return Data.EarthingSystem.TNS;
                 case "TNC":

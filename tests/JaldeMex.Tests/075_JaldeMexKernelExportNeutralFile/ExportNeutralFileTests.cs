@@ -410,6 +410,7 @@ namespace JaldeMex.Tests.ExportNeutralFile
         [Fact]
         public void EarthingSystemTextMapsAndUnknownTextThrows()
         {
+            Assert.Equal(EarthingSystem.IT, Call("ConvertSEA", "IT"));
             Assert.Equal(EarthingSystem.TNS, Call("ConvertSEA", "TNS"));
             Assert.Equal(EarthingSystem.TNC, Call("ConvertSEA", "TNC"));
             Assert.Throws<ApplicationException>(() => Call("ConvertSEA", "XX"));

@@ -60,13 +60,12 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         public static string LastPersonID
         {
             // Reads the counter without changing it. After a Next call the counter already points
-            // one past the ID just issued, so this returns the ID the next call will hand out, not
-            // the last one issued.
+            // one past the ID just issued, so this steps back one to return the last one issued.
             get
             {
                 // Pads to at least three digits: 7 gives "CP007", 1234 gives "CP1234". Above 999
                 // the width grows, so IDs stop sorting in text order.
-                return string.Format("{0}{1}", "CP", _personIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "CP", (_personIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -76,7 +75,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "CC", _companyIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "CC", (_companyIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -86,7 +85,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "PP", _productPartIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "PP", (_productPartIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -96,7 +95,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "PG", _genericProductIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "PG", (_genericProductIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -106,7 +105,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "PK", _productPackIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "PK", (_productPackIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -116,7 +115,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "PI", _productInstanceIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "PI", (_productInstanceIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -126,7 +125,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "EQ", _equipmentIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "EQ", (_equipmentIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -136,7 +135,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "ED", _electricalDeviceIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "ED", (_electricalDeviceIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -148,7 +147,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
             {
                 // Some prefixes share leading letters ("ED" and "EDL", "EC", "ECT" and "ECX"), so
                 // a prefix test must check the whole prefix and not just its start.
-                return string.Format("{0}{1}", "EDL", _electricalDeviceFunctionalLinkIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "EDL", (_electricalDeviceFunctionalLinkIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -158,7 +157,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "EC", _electricalComponentIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "EC", (_electricalComponentIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -168,7 +167,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "ECT", _electricalComponentTerminalIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "ECT", (_electricalComponentTerminalIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -178,7 +177,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "ECX", _electricalComponentConnectionIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "ECX", (_electricalComponentConnectionIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -188,7 +187,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "EF", _electricalFunctionIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "EF", (_electricalFunctionIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -198,7 +197,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "EFX", _electricalFunctionConnectionIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "EFX", (_electricalFunctionConnectionIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
         /// <summary>
@@ -208,7 +207,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Utilities
         {
             get
             {
-                return string.Format("{0}{1}", "EXM", _electricalNetworkExploitationModeIndex.ToString().PadLeft(3, '0'));
+                return string.Format("{0}{1}", "EXM", (_electricalNetworkExploitationModeIndex - 1).ToString().PadLeft(3, '0'));
             }
         }
 

@@ -270,8 +270,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
         /// </returns>
         public override bool Equals(object obj)
         {
-            // Unboxing throws NullReferenceException for null and InvalidCastException for any
-            // type other than Complex.
+            // Null and any type other than Complex compare unequal.
+            if (!(obj is Complex))
+            {
+                return false;
+            }
+
             Complex secondValue = (Complex)obj;
             return this == secondValue;
         }
@@ -284,9 +288,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
         /// </returns>
         public override string ToString()
         {
-            // Formatted with the current culture. For example, (3, 4) gives "3 + integerValue*4 =>
+            // Formatted with the current culture. For example, (3, 4) gives "3 + i*4 =>
             // Z = 5".
-            return this._Re.ToString() + " + integerValue*" + this._Im.ToString() + " => Z = " + this.Modulus.ToString();
+            return this._Re.ToString() + " + i*" + this._Im.ToString() + " => Z = " + this.Modulus.ToString();
         }
 
         #region Operator overload of Complex type

@@ -62,8 +62,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
 				return true;
 			}
 
-			// A boxed value of any other type makes this cast throw InvalidCastException rather
-			// than return false.
+			// A boxed value of any other type is not equal to this instance.
+			if (!(obj is QuadraticEquationSolution))
+			{
+				return false;
+			}
+
 			return this == (QuadraticEquationSolution)obj;
 		}
 

@@ -336,8 +336,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
     public class LocalizedMessageComparer : IEqualityComparer<LocalizedMessage>
     {
         /// <summary>
-        /// Equality ignores Text, yet GetHashCode includes it; equal messages with different text
-        /// can hash differently.
+        /// Equality ignores Text, and GetHashCode ignores it too, so equal messages hash alike.
         /// </summary>
         public bool Equals(LocalizedMessage x, LocalizedMessage y)
         {
@@ -350,7 +349,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Notifying
 
         public int GetHashCode(LocalizedMessage obj)
         {
-            return obj.Identifier.GetHashCode() ^ obj.Criticity.GetHashCode() ^ obj.Text.GetHashCode();
+            return obj.Identifier.GetHashCode() ^ obj.Criticity.GetHashCode();
         }
     }
 }

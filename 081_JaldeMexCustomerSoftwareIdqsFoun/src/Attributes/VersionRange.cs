@@ -53,6 +53,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence.Attributes
 			}
 
 			List<long> result = new List<long>();
+			long openMin = 0;
 
 			// first, deal with the individual version entries
 			foreach (Capture version in match.Groups["version"].Captures)
@@ -68,6 +69,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence.Attributes
 					// A bare "*" records version 1 as the lower bound and marks the range
 					// open-ended; the bit array then holds a single flag.
 					result.Add(1);
+					openMin = 1;
 					isOpenEnded = true;
 				}
 				else
@@ -98,6 +100,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence.Attributes
 				{
 					// "7-"
 					result.Add(minv);
+					openMin = minv;
 					isOpenEnded = true;
 				}
 				else
@@ -127,6 +130,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence.Attributes
 			foreach (long version in result)
 			{
 				flags[version - offset] = true;
+			}
+			if (isOpenEnded)
+			{
+				for (long v = openMin; v <= maxVersion; v++)
+				{
+					flags[v - offset] = true;
+				}
 			}
 			
 			this.versions = new BitArray(flags);

@@ -90,6 +90,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				// Clearing happens before the scanner is set so its formats are re-added to an
 				// empty table.
 				this.RemoveAll();
+				this.AssemblyScanner = null;
             }
 			this.AssemblyScanner = scanner;
         }

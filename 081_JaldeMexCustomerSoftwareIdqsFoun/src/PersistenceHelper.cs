@@ -620,6 +620,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
             // "name" attribute.
             foreach (XmlNode node in formatListNode.ChildNodes)
             {
+                if (!(node is XmlElement))
+                    continue;
+
                 DataFormat[] formats = ReadDataFormats(node);
                 
                 foreach (DataFormat df in formats)

@@ -234,7 +234,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
         {
             if (!disposed)
             {
-                if (scanner != null)
+                if (disposing && scanner != null)
                 {
                     scanner.Dispose();
                 }
@@ -355,6 +355,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
             scanner.AttributeErrorOccurred -= scanner_AttributeErrorOccurred;
             scanner.Disposed -= scanner_Disposed;
             scanner.PersistenceInfoFound -= scanner_PersistenceInfoFound;
+            scanner.PreferredFormatFound -= scanner_PreferredFormatFound;
             Console.WriteLine(e.Error.Message);
         }
 
@@ -364,6 +365,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
             scanner.AttributeErrorOccurred -= scanner_AttributeErrorOccurred;
             scanner.Disposed -= scanner_Disposed;
             scanner.PersistenceInfoFound -= scanner_PersistenceInfoFound;
+            scanner.PreferredFormatFound -= scanner_PreferredFormatFound;
         }
 
         private void scanner_PersistenceInfoFound(object sender, PersistenceInfoEventArgs e)

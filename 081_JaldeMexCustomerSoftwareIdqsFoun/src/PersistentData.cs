@@ -391,6 +391,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				throw new ArgumentNullException("name");
 			}
 
+			name = CanonicalName(name);
 			IDictionary<long, object> map;
 			// The per-name map is created on first use and shared with every object that uses the
 			// same idToEntry.
@@ -537,6 +538,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				throw new ArgumentNullException("name");
 			}
 
+			name = CanonicalName(name);
 			long keyValue = GetKeyValue(name, index, type);
 
 			return idToEntry[name][keyValue];
@@ -568,6 +570,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 		private Entry CreateEntry(string name, DataFieldType type)
 		{
 			return new Entry(this, name, type);
+		}
+
+		private string CanonicalName(string name)
+		{
+			if (fields != null && fields.Contains(name))
+			{
+				return fields[name].Name;
+			}
+			return name;
 		}
 
 		/// <exception cref="ArgumentNullException"></exception>

@@ -95,6 +95,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 				if (RemoveSection(index))
 				{
 					section.PropertyChanged -= new PropertyChangedEventHandler(section_PropertyChanged);
+					section.SelectedValuesChanged -= section_SelectedValuesChanged;
 					return true;
 				}
 				else
@@ -292,6 +293,8 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 			id = info.GetString("Chapter.Id");
 			name = info.GetValue("Chapter.Name", typeof(IGlobalObject<string>)) as IGlobalObject<string>;
 			description = info.GetValue("Chapter.Description", typeof(IGlobalObject<string>)) as IGlobalObject<string>;
+			isReadOnly = info.GetBoolean("Chapter.IsReadOnly");
+			isVisible = info.GetBoolean("Chapter.IsVisible");
 			sections = info.GetValue("Chapter.Sections", typeof(ObservableCollection<Section>)) as ObservableCollection<Section>;
 		}
 

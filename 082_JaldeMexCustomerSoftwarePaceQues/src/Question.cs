@@ -146,6 +146,13 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
         private ObservableCollection<QuestionValue> availableValuesCollection;
 
         /// <summary>
+        /// Read-only wrappers, made once on first use
+        /// </summary>
+        private ReadOnlyObservableCollection<QuestionValue> defaultValuesReadOnly;
+        private ReadOnlyObservableCollection<QuestionValue> availableValuesReadOnly;
+        private ReadOnlyObservableCollection<QuestionValue> selectedValuesReadOnly;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="Question"/> class with its id.
         /// </summary>
         protected Question(string id)
@@ -401,9 +408,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
         {
             get
             {
-                // A new read-only wrapper is made on each call. It follows later changes of the
-                // inner collection, but two calls never return the same instance.
-                return new ReadOnlyObservableCollection<QuestionValue>(defaultValuesCollection);
+                // A read-only wrapper is made on first call and reused. It follows later changes of the
+                // inner collection.
+                return defaultValuesReadOnly ?? (defaultValuesReadOnly = new ReadOnlyObservableCollection<QuestionValue>(defaultValuesCollection));
             }
         }
 
@@ -414,7 +421,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
         {
             get
             {
-                return new ReadOnlyObservableCollection<QuestionValue>(availableValuesCollection);
+                return availableValuesReadOnly ?? (availableValuesReadOnly = new ReadOnlyObservableCollection<QuestionValue>(availableValuesCollection));
             }
         }
 
@@ -426,7 +433,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
         {
             get
             {
-                return new ReadOnlyObservableCollection<QuestionValue>(selectedValuesCollection);
+                return selectedValuesReadOnly ?? (selectedValuesReadOnly = new ReadOnlyObservableCollection<QuestionValue>(selectedValuesCollection));
             }
         }
 
@@ -705,7 +712,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
             // resolves SelectedValues[1], "2" resolves DefaultValues[2] and "3" throws.
             int index = -1;
 
-            if (int.TryParse(path.Current, NumberStyles.Any, culture, out index))
+            if (int.TryParse(path.Current, NumberStyles.Any, culture, out index) && index >= 0)
             {
                 if (SelectedValues.Count > index)
                 {

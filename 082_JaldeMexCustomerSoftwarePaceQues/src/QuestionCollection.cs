@@ -42,9 +42,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
                 throw new ArgumentNullException("item");
             }
 
-            // The check covers every item, including the one at index, so replacing a question
-            // with one that has the same id is also rejected.
-            Question check = this.SingleOrDefault<Question>(x => string.Equals(x.Id, item.Id, StringComparison.OrdinalIgnoreCase));
+            // The check covers every item except the one at index, so replacing a question
+            // with one that has the same id is allowed.
+            Question check = this.Where((x, i) => i != index && string.Equals(x.Id, item.Id, StringComparison.OrdinalIgnoreCase)).SingleOrDefault<Question>();
             if (check != null)
             {
                 throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, ExceptionResource.QuestionAlreadyExists, check.Id));

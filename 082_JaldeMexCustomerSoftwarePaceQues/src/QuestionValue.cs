@@ -163,6 +163,11 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
                 {
                     IGlobalObject globalValue = property.GetValue(this, null) as IGlobalObject;
 
+                    if (globalValue == null)
+                    {
+                        return new ReflectionResolver(string.Empty);
+                    }
+
                     return new ReflectionResolver(globalValue[culture]);
                 }
 

@@ -170,6 +170,7 @@ namespace JaldeMex.Tests.QuestionForms
             var french = new CultureInfo("fr-FR");
 
             Assert.Equal("Lyon", form.Resolve(new DataReference("CHP.SCT.Q_CITY.0.Value", '.'), french).Content);
+            Assert.Equal(string.Empty, form.Resolve(new DataReference("CHP.SCT.Q_CITY.0.Description", '.'), french).Content);
             Assert.Equal(true, form.Resolve(new DataReference("CHP.SCT.Q_CITY.IsAvailable", '.'), french).Content);
             Assert.Equal("Site", form.Resolve(new DataReference("CHP.Name", '.'), new CultureInfo("en-US")).Content);
             Assert.Throws<UndefinedReferenceException>(() => form.Resolve(new DataReference("CHP.SCT.Q_NOTE.0.Value", '.'), french));

@@ -78,7 +78,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 				if (RemoveRegion(region))
 				{
 					foreach (Question question in collection)
-						question.PropertyChanged -= new PropertyChangedEventHandler(question_PropertyChanged);
+						question.SelectedValuesChanged -= new EventHandler(question_SelectedValuesChanged);
 					// The region list changes only after the dictionary entry is gone, so
 					// RegionsCollectionChanged listeners see the dictionary without the region.
 					regions.Remove(region);

@@ -239,6 +239,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared {
                 // write the resulting image to a temp dir
                 string temp = Path.GetTempFileName();
                 newImage.Save(temp);
+                newImage.Dispose();
                 this.Image = new Uri(temp);
             }
             else {
@@ -248,6 +249,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared {
                     Image newImage = new Bitmap(this.OriginalImage, 260, 260 * this.OriginalImage.Height / this.OriginalImage.Width);
                     string temp = Path.GetTempFileName();
                     newImage.Save(temp);
+                    newImage.Dispose();
                     this.Image = new Uri(temp);
                 }
             }

@@ -68,6 +68,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         {
             // Detaches from the previous question so a reused control no longer reacts to that
             // question's changes.
+            commentControl.TextChanged -= Comment_TextChanged;
             if (oldQuestion != null)
             {
                 oldQuestion.SelectedValuesChanged -= newQuestion_SelectedValuesChanged;
@@ -111,6 +112,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         private void newQuestion_SelectedValuesChanged(object sender, EventArgs e)
         {
             // Mirrors the choice made in Change for the current question.
+            commentControl.TextChanged -= Comment_TextChanged;
             if (Question.SelectedValues.Count > 0)
             {
                 commentControl.Text = Question.SelectedValues[0].Value;

@@ -102,6 +102,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 			}	
 			else
 			{
+				dateTimeControl.DatePicker.SelectedDateChanged -= new EventHandler<SelectionChangedEventArgs>(this.DatePicker_SelectedDateChanged);
 				dateTimeControl.DatePicker.SelectedDate = null;
 			}		
 			
@@ -166,8 +167,8 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 				{
 					picker.SelectedDate = null;
 				}
-				dateTimeControl.DatePicker.SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(this.DatePicker_SelectedDateChanged);
 			}
+			picker.SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(this.DatePicker_SelectedDateChanged);
 			dateTimeControl.DatePicker = picker;
 		}
 	}

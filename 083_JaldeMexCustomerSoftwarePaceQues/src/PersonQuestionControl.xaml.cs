@@ -72,6 +72,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         {
             // Detaches from the previous question so a reused control no longer reacts to that
             // question's changes.
+            if (personControl.Contact != null)
+                personControl.Contact.PropertyChanged -= Contact_PropertyChanged;
+
             if(oldQuestion != null)
             {
                 oldQuestion.SelectedValuesChanged -= newQuestion_SelectedValuesChanged;
@@ -115,6 +118,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void newQuestion_SelectedValuesChanged(object sender, EventArgs e)
         {
+            if (personControl.Contact != null)
+                personControl.Contact.PropertyChanged -= Contact_PropertyChanged;
+
             // Mirrors the choice made in Change for the current question.
             if (Question.SelectedValues.Count > 0)
             {

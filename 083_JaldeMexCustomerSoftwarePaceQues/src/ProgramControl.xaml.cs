@@ -42,16 +42,15 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
 		/// <param name="e">The <see cref="System.Windows.DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
 		private static void OnProgramSubscriptionPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-			// Setting the subscription to null leaves the inner control's previous DataContext in
-			// place.
+			// Setting the subscription to null clears the inner control's DataContext.
 			ProgramControl control = d as ProgramControl;
 			ProgramSubscription newProgramSubscription = e.NewValue as ProgramSubscription;
 
-			if (control != null && newProgramSubscription != null)
+			if (control != null)
 			{
 				// Each new subscription gets its own view model, set on the inner control rather
 				// than on this control.
-				control.programSubscriptionControl.DataContext = new ProgramSubscriptionViewModel(newProgramSubscription);
+				control.programSubscriptionControl.DataContext = newProgramSubscription != null ? new ProgramSubscriptionViewModel(newProgramSubscription) : null;
 			}
 		}
 

@@ -72,6 +72,11 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
             {
                 oldQuestion.SelectedValuesChanged -= new EventHandler(this.newQuestion_SelectedValuesChanged);
             }
+
+            if (this.programControl.ProgramSubscription != null)
+            {
+                this.programControl.ProgramSubscription.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.ProgramSubscription_PropertyChanged);
+            }
             
             if (newQuestion != null)
             {

@@ -278,7 +278,11 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui.ViewModel
         private void Next()
         {
             // Wraps from the last tab to the first; with 4 chapters, index 3 goes to 0.
-            SelectedTabIndex = (SelectedTabIndex + 1) % Chapters.Count;
+            if (this.chapters.Count == 0)
+            {
+                return;
+            }
+            SelectedTabIndex = (SelectedTabIndex + 1) % this.chapters.Count;
         }
 
         private ICommand previousCommand;

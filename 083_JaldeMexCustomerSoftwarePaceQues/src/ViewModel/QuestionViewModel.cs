@@ -413,6 +413,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui.ViewModel
 
                 this.InitMultiValuedListViewModel();
 
+                this.multiListValuesViewModel.PropertyChanged -= this.OnMultiListViewModelPropertyChanged;
                 this.multiListValuesViewModel.PropertyChanged += this.OnMultiListViewModelPropertyChanged ;
             }
 

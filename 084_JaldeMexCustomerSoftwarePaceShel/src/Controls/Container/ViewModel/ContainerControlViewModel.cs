@@ -463,7 +463,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel
                         DockingManager.SetDockAbility(viewControl, DockAbility.All);
                     }
                 }
-                if (this.userLayout.StreamLayout == null)
+                if (this.userLayout.StreamLayout == null && this.viewControlsDictionary.ContainsKey(userView))
                 {
                     this.SetDynamicsValue(userView);
                 }
@@ -677,6 +677,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel
             this.userLayout.StreamLayout = new MemoryStream();
             XmlTextWriter xmlWriter = new XmlTextWriter(this.userLayout.StreamLayout, System.Text.Encoding.UTF8);
             this.dockingManager.SaveDockState(xmlWriter);
+            xmlWriter.Flush();
         }
 
         private void LoadDockingManagerState()
@@ -744,6 +745,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel
             XmlWriter tmpWriter = XmlWriter.Create(tmpStream);
             
             this.dockingManager.SaveDockState(tmpWriter);
+            tmpWriter.Flush();
             tmpStream.Position = 0;
             XmlReader tmpReader = XmlReader.Create(tmpStream);
             XmlSerializer serializer = new XmlSerializer(typeof(List<DockingParams>));
@@ -868,11 +870,18 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.Container.ViewModel
                         v => string.Equals(v.Id, element.UserView.Id, StringComparison.Ordinal));
                 if (userView != null)
                 {
-                    // A maximized panel first has the docking manager's stored state reloaded and
+                    // A maximized panel first has the state saved at maximize reloaded and
                     // the flag cleared, so the other panels are back before this one hides.
                     if (element.IsMaximized)
                     {
-                        this.dockingManager.LoadDockState();
+                        if (this.maximizeState != null)
+                        {
+                            this.maximizeState.Position = 0;
+                            XmlTextReader xmlReader = new XmlTextReader(this.maximizeState);
+                            this.dockingManager.LoadDockState(xmlReader);
+                            xmlReader.Close();
+                            this.maximizeState = null;
+                        }
                         element.IsMaximized = false;
                     }
 

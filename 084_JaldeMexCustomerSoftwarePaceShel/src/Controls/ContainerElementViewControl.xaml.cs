@@ -18,6 +18,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
 
     private object lastClicked;
 
+    private readonly Window dropWindow;
+
     /// <summary>
     /// Shared by all instances; set when a drag starts from a container title.
     /// </summary>
@@ -80,7 +82,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
       this.InitializeComponent();
       // Any drop in the main window clears lastClicked, so another drag needs a fresh press on the
       // title.
-      DragDrop.AddPreviewDropHandler(Application.Current.MainWindow, DropEvent);
+      this.dropWindow = Application.Current.MainWindow;
+      DragDrop.AddPreviewDropHandler(this.dropWindow, DropEvent);
       this.Loaded += this.OnLoaded;
     }
     
@@ -379,6 +382,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
           this.RemoveModule();
           this.UserView.IsDetachedChanged -= OnViewIsDetachedChanged;
         }
+
+        DragDrop.RemovePreviewDropHandler(this.dropWindow, DropEvent);
       }
     }
     #endregion

@@ -41,11 +41,11 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
         public void StartDrag()
         {
             isDragging = true;
-            var mousePosition = Mouse.GetPosition(parentControl);
+            var mousePosition = Mouse.GetPosition(parentWindow);
 
             // Add elements position and margins.
             mousePosition.X += parentWindow.Left + PositionMargin;
-            // Converts the cursor from control coordinates to screen coordinates: a cursor at
+            // Converts the cursor from window coordinates to screen coordinates: a cursor at
             // (100, 50) in a window at (200, 300) gives (320, 370).
             mousePosition.Y += parentWindow.Top + PositionMargin;
 

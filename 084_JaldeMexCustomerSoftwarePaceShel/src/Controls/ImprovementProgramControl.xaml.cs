@@ -54,9 +54,11 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
                                                                 this.rtbImprovementProgramReader.Document.ContentEnd);
                     // Opened read-only and closed right after loading, so the file is not held
                     // open while the terms are shown.
-                    FileStream imprrovementFileStream    = new FileStream(selectedImprovementProgram.ImprovementProgramFile.FullName, FileMode.Open, FileAccess.Read);
-                    documentTextRange.Load(imprrovementFileStream, DataFormats.Rtf);
-                    imprrovementFileStream.Close();
+                    using (FileStream imprrovementFileStream    = new FileStream(selectedImprovementProgram.ImprovementProgramFile.FullName, FileMode.Open, FileAccess.Read))
+                    {
+                        documentTextRange.Load(imprrovementFileStream, DataFormats.Rtf);
+                        imprrovementFileStream.Close();
+                    }
             }
         }
 

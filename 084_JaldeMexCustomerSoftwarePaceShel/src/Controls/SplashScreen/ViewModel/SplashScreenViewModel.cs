@@ -431,8 +431,11 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.SplashScreen.ViewModel
          // Only one timer may drive the smooth value, otherwise two would step it at once.
          if (timerSmoothValue != null)
             timerSmoothValue.Dispose();
-         // Create an AutoResetEvent to signal the timeout threshold in the callback method has been reached.
-         timerSmoothValue = new Timer(OnTimerTick, new AutoResetEvent(false), timerAlarmIntervalInInt, timerAlarmIntervalInInt);
+         // The timer receives its own reference as state, so a tick stops only the timer that fired it.
+         Timer[] firingTimer = new Timer[1];
+         firingTimer[0] = new Timer(OnTimerTick, firingTimer, Timeout.Infinite, Timeout.Infinite);
+         timerSmoothValue = firingTimer[0];
+         timerSmoothValue.Change(timerAlarmIntervalInInt, timerAlarmIntervalInInt);
       }
 
       /// <summary>
@@ -463,7 +466,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.SplashScreen.ViewModel
          {
             // The animation is finished here: the caption catches up and the timer stops itself.
             ProgressBarSmoothCaption = ProgressBarCaption;
-            timerSmoothValue.Dispose();
+            ((Timer[])stateInfo)[0].Dispose();
          }
       }
       #endregion
@@ -600,6 +603,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.SplashScreen.ViewModel
             {
                //no matter the only option is that we won t do any other things and application will launch
                progressBarCaption = string.Empty;
+               OnPropertyChanged("ProgressBarCaption");
             }
          }
          else if (liveUpdateViewModel.IsAnyUpdateAvailable && !Settings.Default.LiveUpdateAutomaticDownload)
@@ -639,12 +643,14 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.SplashScreen.ViewModel
                {
                   // If the download cannot start, the launch simply continues.
                   progressBarCaption = string.Empty;
+                  OnPropertyChanged("ProgressBarCaption");
                }
             }
             else
             {
                //no matter the only option is that we won t do any other things and application will launch
                progressBarCaption = string.Empty;
+               OnPropertyChanged("ProgressBarCaption");
             }
          }
       }

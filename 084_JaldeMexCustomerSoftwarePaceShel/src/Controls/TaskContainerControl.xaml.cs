@@ -210,6 +210,10 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
         {
             // Only Dispose() disposes the view model. The finalizer path touches no managed
             // objects, because they may already be finalized.
+            if ((disposing) && (task != null))
+            {
+                task.TaskStateChanged -= OnTaskStateChanged;
+            }
             if ((disposing) && (containerViewModel != null))
             {
                 containerViewModel.Dispose();

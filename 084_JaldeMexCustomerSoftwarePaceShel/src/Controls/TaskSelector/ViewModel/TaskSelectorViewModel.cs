@@ -127,12 +127,14 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
     {
       // Keeps the selected model task so a rebuild can select its new view model.
       IUserTask selectedModelTask = this.selectedTask != null ? this.selectedTask.Task : null;
+      this.SelectedTask = null;
 
       availableTasks.Clear();
 
       var tasks = userObjective.AvailableTasks.OrderBy(t => userObjective.Layout.GetPosition(t)).ToList();
 
       TaskViewModel firstDisplayedTaskViewModel = null;
+      TaskViewModel defaultDisplayedTaskViewModel = null;
       // Selection rule: the previously selected task if displayed, otherwise the default displayed
       // task, otherwise the first displayed task.
       foreach (IUserTask task in tasks)
@@ -154,11 +156,16 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
           {
             if (selectedModelTask == task)
               this.SelectedTask = taskViewModel;
+            else if (taskViewModel.IsDefault && defaultDisplayedTaskViewModel == null)
+              defaultDisplayedTaskViewModel = taskViewModel;
           }
           else if (taskViewModel.IsDefault)
             this.SelectedTask = taskViewModel;
         }
       }
+
+      if (selectedTask == null && defaultDisplayedTaskViewModel != null)
+        this.SelectedTask = defaultDisplayedTaskViewModel;
 
       // Select the first task in the list if nothing is selected.
       if (selectedTask == null && firstDisplayedTaskViewModel != null)
@@ -170,7 +177,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
       // When the selected task gets hidden, selection moves to the first displayed task.
       if(e.PropertyName == "IsDisplayed" && selectedTask != null && !selectedTask.IsDisplayed)
       {
-        SelectedTask = availableTasks.First(tvm => tvm.IsDisplayed);
+        SelectedTask = availableTasks.FirstOrDefault(tvm => tvm.IsDisplayed);
       }
     }
 
@@ -300,13 +307,13 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
           }
 
           disposed = true;
+
+          if (Application.Current == null)
+            return;
+
+          Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() => availableTasks.Clear()));
         }
       }
-
-      if (Application.Current == null)
-        return;
-
-      Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() => availableTasks.Clear()));
     }
 
     ~TaskSelectorViewModel()

@@ -211,11 +211,14 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
             {
                 // Unsubscribe from the old view model first, otherwise it would keep calling back
                 // into this control.
+                TaskSelectorViewModel oldVm = taskSelectorVm as TaskSelectorViewModel;
                 if (taskSelectorVm != null && taskSelectorVm is TaskSelectorViewModel)
                     ((TaskSelectorViewModel) taskSelectorVm).PropertyChanged -= new PropertyChangedEventHandler(OnViewModelPropertyChanged);
                 taskSelectorVm = new TaskSelectorViewModel(newObjective);
                 DataContext = taskSelectorVm;
                 ((TaskSelectorViewModel) taskSelectorVm).PropertyChanged += new PropertyChangedEventHandler(OnViewModelPropertyChanged);
+                if (oldVm != null)
+                    oldVm.Dispose();
             }
         }
 

@@ -95,10 +95,12 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.ViewSelector.ViewModel
             switch (e.Action)
             {
                 case CollectionChangeAction.Add:
-                    // Entries added here or on refresh are not subscribed to PropertyChanged, so
-                    // their display changes do not trigger the refresh of the others.
+                    // Entries added here or on refresh are subscribed to PropertyChanged, so
+                    // their display changes trigger the refresh of the others.
                     var userView = e.Element as IUserView;
-                    views.Add(new ViewStatusViewModel(task,userView));
+                    var addedViewModel = new ViewStatusViewModel(task, userView);
+                    views.Add(addedViewModel);
+                    addedViewModel.PropertyChanged += StatusViewModelPropertyChanged;
                     break;
                 case CollectionChangeAction.Remove:
                     var oldView = e.Element as IUserView;
@@ -128,7 +130,9 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.ViewSelector.ViewModel
 
                     foreach (var newUserView in task.AvailableViews)
                     {
-                        views.Add(new ViewStatusViewModel(task, newUserView));
+                        var rebuiltViewModel = new ViewStatusViewModel(task, newUserView);
+                        views.Add(rebuiltViewModel);
+                        rebuiltViewModel.PropertyChanged += StatusViewModelPropertyChanged;
                     }
  
                     break;

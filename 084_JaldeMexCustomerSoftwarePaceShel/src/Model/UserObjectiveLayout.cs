@@ -167,7 +167,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
                 if (status.IsAvailable)
                 {
                     // Update the available items.
-                    if (!this.itemsStates.ContainsKey(status.Item))
+                    var isNew = !this.itemsStates.ContainsKey(status.Item);
+                    if (isNew)
                     {
                         this.itemsStates.Add(status.Item, ItemState.Normal);
                     }
@@ -175,6 +176,11 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
                     if (!this.availableItems.Contains(status.Item))
                     {
                         this.availableItems.Add(status.Item);
+                    }
+
+                    if (isNew)
+                    {
+                        this.AddOrUpdateDisplayedItems(status.Item);
                     }
                 }
                 else

@@ -116,6 +116,13 @@ namespace JaldeMex.Tests.Shell
             Assert.Equal("Renamed", manager.GetObjective("o").Name);
             Assert.Equal(new[] { "a" }, manager.GetObjective("o").AvailableTasks.Select(t => t.Id));
 
+            // A task made available again is shown, as the Normal state it gets says.
+            modification = manager.BeginObjectiveChange("o");
+            modification.ItemsStatus.Single(s => s.Item == b).IsAvailable = true;
+            modification.Commit();
+            Assert.Equal(ItemState.Normal, manager.GetObjective("o").Layout.GetState(b));
+            Assert.Contains(b, manager.GetObjective("o").Layout.DisplayedItems);
+
             Assert.Throws<NotSupportedException>(() => manager.BeginObjectiveChange("fixed"));
             var unknown = Assert.Throws<ArgumentException>(() => manager.BeginObjectiveChange("none"));
             Assert.Equal("The objective is unknown or read-only.", unknown.Message);

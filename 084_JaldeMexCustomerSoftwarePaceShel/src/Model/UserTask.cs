@@ -363,6 +363,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
                     // Detach from events
                     LayoutChanged = null;
                     ViewsCollectionChanged = null;
+                    TaskStateChanged = null;
                 }
 
                 // Note disposing has been done.
@@ -375,8 +376,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
         /// </summary>
         public void Dispose()
         {
-            // Dispose(true) clears the LayoutChanged and ViewsCollectionChanged subscribers, and
-            // the disposed flag makes repeated calls a no-op.
+            // Dispose(true) clears the LayoutChanged, ViewsCollectionChanged and TaskStateChanged
+            // subscribers, and the disposed flag makes repeated calls a no-op.
             Dispose(true);
             GC.SuppressFinalize(this);
         }

@@ -290,7 +290,11 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
                         IUserView displayedView = null;
                         if (xEltDisplayedViewId != null)
                         {
-                            displayedView = task.AvailableViews.First(v => string.Equals(v.Id, xEltDisplayedViewId.Value, StringComparison.Ordinal));
+                            displayedView = task.AvailableViews.FirstOrDefault(v => string.Equals(v.Id, xEltDisplayedViewId.Value, StringComparison.Ordinal));
+                            if (displayedView == null)
+                            {
+                                continue;
+                            }
                         }
 
                         XAttribute xEltState = xEltDisplayedView.Attribute("state");
@@ -442,8 +446,6 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
 
             IUserModification<IUserTask> userObjectiveModif = BeginObjectiveChange(selectedObjective.Id);
             userObjectiveModif.ItemsStatus.Add(new UserTaskStatus(userTask, true));
-            userObjectiveModif.Committed += ObjectiveModificationCommitted;
-            userObjectiveModif.Aborted += ObjectiveModificationAborted;
 
             userObjectiveModif.Commit();
 
@@ -942,7 +944,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
 
                         if ((xAttAvailableViewId != null) && ContainsView(xAttAvailableViewId.Value))
                         {
-                            viewsLayout.Add(ExtractView(xmlDoc, xAttAvailableViewId.Value));
+                            viewsLayout.Add(GetView(xAttAvailableViewId.Value));
                         }
                     }
 

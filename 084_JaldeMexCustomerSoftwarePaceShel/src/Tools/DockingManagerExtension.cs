@@ -25,7 +25,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools
             // machine's regional settings.
             var xmlTextWriter = new XmlTextWriter(stateStream, Encoding.Default);
             dockingManager.SaveDockState(xmlTextWriter);
-            // Position is reset without flushing the writer.
+            // The writer is flushed before the position is reset.
+            xmlTextWriter.Flush();
             stateStream.Position = 0;
 
             return stateStream;

@@ -194,6 +194,10 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools
             {
                 border.Style = HotAreaStyle;
             }
+            else
+            {
+                border.Background = HotAreaBackground;
+            }
 
             // Starts collapsed; only HotColdUpdate makes it visible.
             border.Visibility = Visibility.Collapsed;
@@ -214,6 +218,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools
                 border.Width = HotAreaThickness;
             }
 
+            border.Drop -= OnBorderDrop;
             border.Drop += OnBorderDrop;
         }
 

@@ -1,5 +1,6 @@
 namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools.Managers
 {
+  using System;
   using System.Collections.Generic;
   using System.Windows;
   using System.Windows.Media.Animation;
@@ -68,6 +69,17 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Tools.Managers
       }
 
       Storyboard storyboard = Storyboards[id];
+      if (callback != null)
+      {
+        EventHandler handler = null;
+        handler = (sender, args) =>
+        {
+          storyboard.Completed -= handler;
+          callback(state);
+        };
+        storyboard.Completed += handler;
+      }
+
       // Stopping first makes a running storyboard restart from the beginning.
       storyboard.Stop();
       storyboard.Begin();

@@ -401,7 +401,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
                     // two situations:
                     // 1. Check has been triggered automatically -> download update automatically depending parameters
                     // 2. Check has been done on user's request -> nothing to do, download process will run when user will click on Download button
-                    bool isAutomaticDownload = Shell.Properties.Settings.Default.LiveUpdateAutomaticDownload;
+                    bool isAutomaticDownload = isAutomaticCheck && Shell.Properties.Settings.Default.LiveUpdateAutomaticDownload;
                     if (checkUpdateCompletedEventArgs.IsUpdateAvailable == true)
                     {
 

@@ -191,7 +191,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
                                     itemCount++;
                                 }
                                 // Do not take items reporting an error
-                                if (!item.Title.Text.Contains("Error"))
+                                if (item.Title == null || item.Title.Text == null || !item.Title.Text.Contains("Error"))
                                 {
                                     syndicationItems.Add(item);
                                 }
@@ -228,10 +228,9 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
         /// </summary>
         private void DownloadAsync(System.Action callback)
         {
-            backupFeeds = new List<SyndicationFeed>();
-
             if (!backgroundWorker.IsBusy)
             {
+                backupFeeds = new List<SyndicationFeed>();
                 backgroundWorker.RunWorkerAsync();
             }
         }
@@ -272,6 +271,10 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
                 // One WebClient and one proxy setting, taken from the first feed, serve every feed
                 // in the list.
                 ConfigureProxy(wc, RssFeeds.First());
+                wc.DownloadFileCompleted += delegate
+                {
+                    resetEvent.Set();
+                };
 
                 foreach (var rssItem in rssFeeds)
                 {
@@ -282,11 +285,6 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
                     {
                         if (!String.IsNullOrEmpty(rssItem.AbsoluteUri) && Uri.IsWellFormedUriString(rssItem.AbsoluteUri, UriKind.RelativeOrAbsolute))
                         {
-                            wc.DownloadFileCompleted += delegate
-                            {
-                                resetEvent.Set();
-                            };
-
                             // Turns the async download into a blocking one. The worker thread
                             // waits on resetEvent, which the completion handler sets, then resets
                             // it for the next feed.
@@ -314,6 +312,16 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.ViewModel
                     catch (SystemException)
                     {
                         // ignore it
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            fileName.Delete();
+                        }
+                        catch (SystemException)
+                        {
+                        }
                     }
                 }
             }

@@ -23,9 +23,9 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.Converters
                 var discountFormat = DiscountFormat.Percent;
                 try
                 {
-                    // A null values[1] makes ToString throw NullReferenceException, which this
-                    // catch does not handle.
-                    discountFormat = (DiscountFormat) Enum.Parse(typeof (DiscountFormat), values[1].ToString());
+                    // A null values[1] becomes an empty string, which Enum.Parse rejects with
+                    // ArgumentException.
+                    discountFormat = (DiscountFormat) Enum.Parse(typeof (DiscountFormat), System.Convert.ToString(values[1]));
                 }
                 catch (ArgumentException)
                 {

@@ -152,9 +152,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
                     // The unit price is read in Currency and then multiplied, so a unit price of
                     // 12.5 with quantity 4 gives 50.
                     var priceValue = price.GetValue(Currency) * quantity;
-                    // The total carries the price's own unit as its currency, not the Currency
-                    // property used for the lookup.
-                    var totalQuantity = new Price(priceValue, ((Quantity)price).Unit as Currency);
+                    // The total carries the Currency property used for the lookup as its currency.
+                    var totalQuantity = new Price(priceValue, Currency ?? ((Quantity)price).Unit as Currency);
                     return totalQuantity.ToString();
                 }
                 else

@@ -25,7 +25,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
             get { return this.name; }
             set
             {
-                if (!string.Equals(this.name, value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(this.name, value, StringComparison.Ordinal))
                 {
                     this.name = value;
                     this.OnPropertyChanged("Name");

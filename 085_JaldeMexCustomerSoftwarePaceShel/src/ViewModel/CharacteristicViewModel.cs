@@ -51,7 +51,7 @@ public CharacteristicViewModel(ConfiguredCharacteristic configuredCharacteristic
             get { return this.description; }
             set
             {
-                if (!string.Equals(this.description, value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(this.description, value, StringComparison.Ordinal))
                 {
                     this.description = value;
                     this.OnPropertyChanged("Description");
@@ -64,7 +64,7 @@ public CharacteristicViewModel(ConfiguredCharacteristic configuredCharacteristic
             get { return this.name; }
             set
             {
-                if (!string.Equals(this.name, value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(this.name, value, StringComparison.Ordinal))
                 {
                     this.name = value;
                     this.OnPropertyChanged("Name");

@@ -19,8 +19,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
             get { return this.name; }
             set
             {
-                // Case-only changes are ignored and raise no notification.
-                if (!string.Equals(this.name, value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(this.name, value, StringComparison.Ordinal))
                 {
                     this.name = value;
                     this.OnPropertyChanged("Name");
@@ -33,7 +32,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
             get { return this.description; }
             set
             {
-                if (!string.Equals(this.description, value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(this.description, value, StringComparison.Ordinal))
                 {
                     this.description = value;
                     this.OnPropertyChanged("Description");

@@ -22,9 +22,9 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
             get { return this.description; }
             set
             {
-                // Setters ignore case-only changes, so "abc" to "ABC" keeps the old text and
-                // raises no notification.
-                if (!string.Equals(this.description, value, StringComparison.OrdinalIgnoreCase))
+                // Setters compare ordinally, so "abc" to "ABC" replaces the old text and
+                // raises a notification.
+                if (!string.Equals(this.description, value, StringComparison.Ordinal))
                 {
                     this.description = value;
                     this.OnPropertyChanged("Description");
@@ -37,7 +37,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
             get { return name; }
             set
             {
-                if (!string.Equals(name, value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(name, value, StringComparison.Ordinal))
                 {
                     name = value;
                     OnPropertyChanged("Name");

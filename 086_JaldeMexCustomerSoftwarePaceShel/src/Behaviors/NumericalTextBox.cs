@@ -238,10 +238,11 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Behaviors
                     }
                    
                 }
-                else
+                else if (textBox.Text != "-" || textBox.GetValue(IsPositiveProperty).Equals(true))
                 {
                     // Text that arrives without PreviewTextInput, such as pasted or bound text, is
-                    // cleared here if it does not parse.
+                    // cleared here if it does not parse, unless it is a lone minus sign where
+                    // negatives are allowed.
                     textBox.Text = string.Empty;
                 }
                 textBox.TextChanged += textBox_DecimalTextChanged;
@@ -274,7 +275,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Behaviors
                         textBox.Text = textBox.Text.Trim();
                     }
                 }
-                else
+                else if (textBox.Text != "-" || textBox.GetValue(IsPositiveProperty).Equals(true))
                 {
                     textBox.Text = string.Empty;
                 }

@@ -369,7 +369,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox.ViewMod
 
             this.dialogInformation = information;
 
-            // Only this constructor loads TaskArrowIcon; with the other constructor it stays null.
+            // Both constructors load TaskArrowIcon.
             this.taskArrowIcon = DialogWindowViewModel.GetImage("TaskArrow");
         }
 
@@ -378,6 +378,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.DialogBox.ViewMod
             // Not checked for null; every property reads dialogInformation, so a null here throws
             // on first binding.
             this.dialogInformation = dialogInformation;
+            this.taskArrowIcon = DialogWindowViewModel.GetImage("TaskArrow");
         }
 
         #region Methods

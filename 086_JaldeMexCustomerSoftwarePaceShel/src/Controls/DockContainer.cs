@@ -193,6 +193,10 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls
                     if (!this.DynamicallyAdaptSizeToContent)
                     {
                         SetDefaultSize(false);
+                        if (IsHorizontal() && !double.IsNaN(DefaultHeight))
+                            previousHeight = Math.Max(DefaultMinHeight, DefaultHeight);
+                        else if (!IsHorizontal() && !double.IsNaN(DefaultWidth))
+                            previousWidth = Math.Max(DefaultMinWidth, DefaultWidth);
 
                         RestorePreviousSize();
                     }

@@ -26,6 +26,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls
 
         private FileInfo file;
 
+        private XpsDocument document;
+
         #endregion
 
         /// <summary>
@@ -39,6 +41,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls
             this.SizeChanged += this.OnSizeChanged;
             // Maximizing locks resizing; restoring allows it again.
             this.StateChanged += this.ShellWindow_StateChanged;
+            this.Closed += this.DocumentPreview_Closed;
 
             // Add command binding
             this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Close, this.CloseExecute));
@@ -69,6 +72,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls
                     {
                         // Unbind the document first
                         this.viewer.Document = null;
+                        this.CloseDocument();
 
                         if (this.file == null)
                         {
@@ -86,8 +90,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls
                             {
                                 // The XpsDocument is not disposed here because the viewer keeps
                                 // reading pages from it.
-                                var document = new XpsDocument(this.file.FullName, FileAccess.Read);
-                                this.viewer.Document = document.GetFixedDocumentSequence();
+                                this.document = new XpsDocument(this.file.FullName, FileAccess.Read);
+                                this.viewer.Document = this.document.GetFixedDocumentSequence();
                             }
                             catch (FileFormatException)
                             {
@@ -101,6 +105,20 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls
         #endregion
 
         #region Window Events
+        private void DocumentPreview_Closed(object sender, EventArgs e)
+        {
+            this.CloseDocument();
+        }
+
+        private void CloseDocument()
+        {
+            if (this.document != null)
+            {
+                this.document.Close();
+                this.document = null;
+            }
+        }
+
         private void ShellWindow_StateChanged(object sender, EventArgs e)
         {
             // Prevent the window from resizing once it is maximized

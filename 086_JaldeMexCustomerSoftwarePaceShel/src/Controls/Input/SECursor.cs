@@ -80,7 +80,10 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.Input
                         // The cursor being replaced, even null, is saved so that a later null
                         // restores it. OnlyIdle saves nothing, so a single null clears however
                         // many cursors were set.
-                        Stack.Push(Mouse.OverrideCursor);
+                        lock (Stack)
+                        {
+                            Stack.Push(Mouse.OverrideCursor);
+                        }
                     }
                     SetMouseOverrideCursorUIThread(value);
                 }
@@ -102,7 +105,12 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls.Input
             if (Mode != CursorMode.OnlyIdle)
             {
                 // An empty stack clears the override.
-                Mouse.OverrideCursor = Stack.Count > 0 ? Stack.Pop() : null;
+                Cursor previous;
+                lock (Stack)
+                {
+                    previous = Stack.Count > 0 ? Stack.Pop() : null;
+                }
+                SetMouseOverrideCursorUIThread(previous);
             }
             else
             {

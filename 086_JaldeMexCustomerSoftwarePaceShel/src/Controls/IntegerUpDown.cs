@@ -237,6 +237,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls {
         }
 
         public IntegerUpDown() {
+            base.CoerceValue(ValueProperty);
             // Sets ValueString from Value so the text starts in step with the number.
             UpdateValueString();
 
@@ -435,7 +436,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Controls {
             if (host != null) {
                 // Re-applies the clamp when a bound moves, e.g. Value 50 becomes 20 once Maximum
                 // is set to 20. ValueChanged is raised only if the number actually differs.
-                host.Value = Math.Max(host.Minimum, Math.Min(host.Maximum, host.Value));
+                host.CoerceValue(ValueProperty);
             }
         }
 

@@ -34,6 +34,11 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services
       /// or Add and Remove act on stale indices.
       /// </summary>
       private readonly IDictionary<string, int> filesDictionary;
+      /// <summary>
+      /// Copy of files taken by the latest Save; each worker writes the copy current when it runs,
+      /// so the last write holds the latest list.
+      /// </summary>
+      private List<FileSystemInfo> filesToSave;
 
       public DirectoryInfo CurrentDirectory
       {
@@ -237,11 +242,11 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services
          // Creating a new file item
          else
          {
-            // At capacity, the last and oldest entry is dropped before inserting. Example: with a
+            // At capacity, the last and oldest entries are dropped before inserting. Example: with a
             // limit of 10 and 10 entries, index 9 is removed and the list stays at 10.
-            if (files.Count > 0 && files.Count == MaximumOfFiles)
+            while (files.Count > 0 && files.Count >= MaximumOfFiles)
             {
-               files.RemoveAt(MaximumOfFiles - 1);
+               files.RemoveAt(files.Count - 1);
             }
 
             files.Insert(0, item);
@@ -289,6 +294,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services
          BackgroundWorker saveWorker = new BackgroundWorker();
          saveWorker.DoWork += new DoWorkEventHandler(saveWorker_DoWork);
          saveWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.saveWorker_RunWorkerCompleted);
+         filesToSave = new List<FileSystemInfo>(files);
          saveWorker.RunWorkerAsync();
       }
 
@@ -320,7 +326,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.Services
                   currentDirectory.Create();
 
                List<string> filesToSerialize = new List<string>();
-               foreach (FileSystemInfo file in files)
+               foreach (FileSystemInfo file in filesToSave)
                {
                   filesToSerialize.Add(file.FullName);
                }

@@ -118,6 +118,22 @@ namespace JaldeMex.Tests.ShellToolkit
         }
 
         [Fact]
+        public void AddAfterLoadingMoreThanTheLimitCutsTheListToTheLimit()
+        {
+            manager.MaximumOfFiles = 2;
+            folder.Create();
+            using (var writer = new StreamWriter(SavedFile, false))
+            {
+                new XmlSerializer(typeof(List<string>)).Serialize(writer, new List<string> { PathOf("a"), PathOf("b"), PathOf("c") });
+            }
+
+            manager.Load();
+            manager.Add(new FileInfo(PathOf("d")));
+            Assert.Equal(new[] { PathOf("d"), PathOf("a") }, Listed());
+            Assert.Equal(Listed(), WaitForSaved(Listed()));
+        }
+
+        [Fact]
         public void LoadReadsTheSavedListSkipsRepeatsAndKeepsTheListOnABadFile()
         {
             // Written by hand: a background save still in flight would write the current list over it.

@@ -152,11 +152,12 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.User
         /// </summary>
         public void Save() {
             // The writer overwrites any existing file; the folder was created in the constructor.
-            TextWriter writer = new StreamWriter(configurationFilePath);
-            XmlSerializer serializer = new XmlSerializer(typeof(T));
-            serializer.Serialize(writer, settingsItem);
-            writer.Flush();
-            writer.Close();
+            using (TextWriter writer = new StreamWriter(configurationFilePath)) {
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
+                serializer.Serialize(writer, settingsItem);
+                writer.Flush();
+                writer.Close();
+            }
         }
 
     }

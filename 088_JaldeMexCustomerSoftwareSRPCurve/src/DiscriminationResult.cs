@@ -8,9 +8,11 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
     [DataContract]
     public class DiscriminationResult
     {
+        [DataMember]
         private DiscriminationStates discrimination;
 
         // ILimit is the intersection point between the protection time curve of the upstream protection and the cut off time curve of the downstream breaker.		
+        [DataMember]
         private double iLimit;
 
         /// <summary>

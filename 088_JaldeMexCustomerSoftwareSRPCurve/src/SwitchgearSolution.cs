@@ -37,8 +37,8 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
         {
             id = srpSwitchgearSolution.Id;
             protectionCurve = new ProtectionCurve();
-            // Any exception, including a missing first tripping curve, is swallowed, leaving an
-            // empty or half-filled curve with the Id already set.
+            // Any exception, including a missing first tripping curve, is passed on to the caller
+            // with the Id already set.
             try
             {
                 CurveController.UpdateSolutionCurve(srpSwitchgearSolution, false);
@@ -121,6 +121,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CurveAccessor
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>

@@ -48,9 +48,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                // The choice of list here looks only at the declaring type and at whether the
-                // method is static. The attribute is not read on removal.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // The same test as in add picks the list the handler was placed in.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentVisualChangedHandler -= value;
                     return;
@@ -112,7 +111,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentConnectionPointMovedHandler -= value;
                     return;
@@ -171,7 +170,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentConnectionPointChangedHandler -= value;
                     return;
@@ -230,7 +229,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentActionToolItemStateChangedHandler -= value;
                     return;
@@ -289,7 +288,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentManualChoiceStateChangedHandler -= value;
                     return;
@@ -348,7 +347,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentSelectivityStateChangedHandler -= value;
                     return;
@@ -407,7 +406,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentSolutionErrorStateChangedHandler -= value;
                     return;
@@ -466,7 +465,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataComponentPowerComboSymbolStateChangedHandler -= value;
                     return;
@@ -525,7 +524,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataEditModeChangedHandler -= value;
                     return;
@@ -584,7 +583,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     throw new ArgumentNullException("value");
                 }
                 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableSingleLineDiagramDataExploitationModeChangedHandler -= value;
                     return;

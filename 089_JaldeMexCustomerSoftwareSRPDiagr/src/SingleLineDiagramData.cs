@@ -139,7 +139,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentMovedHandler = (EventHandler<SingleLineDiagramDataComponentMovedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentMovedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentMovedHandler = (EventHandler<SingleLineDiagramDataComponentMovedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentMovedHandler, value);
@@ -204,7 +204,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentAddedHandler = (EventHandler<SingleLineDiagramDataComponentEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentAddedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentAddedHandler = (EventHandler<SingleLineDiagramDataComponentEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentAddedHandler, value);
@@ -255,7 +255,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentsPastedHandler = (EventHandler<SingleLineDiagramDataComponentsPastedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentsPastedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentsPastedHandler = (EventHandler<SingleLineDiagramDataComponentsPastedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentsPastedHandler, value);
@@ -305,7 +305,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentRemovedHandler = (EventHandler<SingleLineDiagramDataComponentEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentRemovedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentRemovedHandler = (EventHandler<SingleLineDiagramDataComponentEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentRemovedHandler, value);
@@ -356,7 +356,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDataComponentChangedHandler = (EventHandler<SingleLineDiagramDataComponentChangedEventArg>)System.Delegate.Remove(_serializableSingleLineDataComponentChangedHandler, value);
                 else
                     _nonSerializableSingleLineDataComponentChangedHandler = (EventHandler<SingleLineDiagramDataComponentChangedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDataComponentChangedHandler, value);
@@ -403,7 +403,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataConnectionAddedHandler = (EventHandler<SingleLineDiagramDataConnectionEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataConnectionAddedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataConnectionAddedHandler = (EventHandler<SingleLineDiagramDataConnectionEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataConnectionAddedHandler, value);
@@ -450,7 +450,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataConnectionRemovedHandler = (EventHandler<SingleLineDiagramDataConnectionEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataConnectionRemovedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataConnectionRemovedHandler = (EventHandler<SingleLineDiagramDataConnectionEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataConnectionRemovedHandler, value);
@@ -497,7 +497,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentAnnotationChangedHandler = (EventHandler<SingleLineDiagramDataComponentAnnotationChangedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentAnnotationChangedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentAnnotationChangedHandler = (EventHandler<SingleLineDiagramDataComponentAnnotationChangedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentAnnotationChangedHandler, value);
@@ -544,7 +544,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentVisibilityChangedHandler = (EventHandler<SingleLineDiagramDataComponentVisibilityChangedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentVisibilityChangedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentVisibilityChangedHandler = (EventHandler<SingleLineDiagramDataComponentVisibilityChangedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentVisibilityChangedHandler, value);
@@ -591,7 +591,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentResizedHandler = (EventHandler<SingleLineDiagramDataComponenResizedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentResizedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentResizedHandler = (EventHandler<SingleLineDiagramDataComponenResizedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentResizedHandler, value);
@@ -638,7 +638,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentConnectionPointAddedHandler = (EventHandler<SingleLineDiagramDataComponentConnectionPointAddedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentConnectionPointAddedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentConnectionPointAddedHandler = (EventHandler<SingleLineDiagramDataComponentConnectionPointAddedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentConnectionPointAddedHandler, value);
@@ -685,7 +685,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) && value.Method.GetCustomAttributes(typeof(JaldeMex.CustomerSoftware.SRP.Diagram.Basics.NotSerializedHandlerAttribute), false).Length == 0)
                     _serializableSingleLineDiagramDataComponentConnectionPointRemovedHandler = (EventHandler<SingleLineDiagramDataComponentConnectionPointRemovedEventArg>)System.Delegate.Remove(_serializableSingleLineDiagramDataComponentConnectionPointRemovedHandler, value);
                 else
                     _nonSerializableSingleLineDiagramDataComponentConnectionPointRemovedHandler = (EventHandler<SingleLineDiagramDataComponentConnectionPointRemovedEventArg>)System.Delegate.Remove(_nonSerializableSingleLineDiagramDataComponentConnectionPointRemovedHandler, value);

@@ -70,7 +70,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                 {
                     throw new ArgumentNullException("value");
                 }
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic) &&
+                    value.Method.GetCustomAttributes(typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableComponentMovedHandler -= value;
                 }

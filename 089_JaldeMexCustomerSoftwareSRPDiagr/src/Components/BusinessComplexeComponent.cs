@@ -330,10 +330,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
 
         protected override void UnsubscribeAllEventsFromInheritors()
         {
-            // Only move handlers are removed here; ownership of the parts is left unchanged.
+            // Move handlers and the parts' property subscriptions are removed here; ownership of
+            // the parts is left unchanged.
             foreach (BusinessComponent businessComponent in businessComponents.Values)
             {
                 businessComponent.ComponentMoved -= new EventHandler<ComponentMovedEventArg>(businessComponent_ComponentMoved);
+                businessComponent.UnsubscribeAllEvents();
             }
         }
 

@@ -370,6 +370,18 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components {
         /// UnsubscribeAllEventsFromInheritors.
         /// </summary>
         public void UnsubscribeAllEvents()  {
+            foreach (ElectricalProperty p in visualDependentElectricalProperties.Values) {
+                p.PropertyChanged -= electricalPropertyComponentVisualChanged;
+            }
+            visualDependentElectricalProperties.Clear();
+            foreach (ElectricalProperty p in visualActionToolItemStateDependentElectricalProperties.Values) {
+                p.PropertyChanged -= electricalPropertyComponentActionToolItemStateChanged;
+            }
+            visualActionToolItemStateDependentElectricalProperties.Clear();
+            foreach (ElectricalProperty p in visualNotificationItemStateDependentElectricalProperties.Values) {
+                p.PropertyChanged -= electricalPropertyComponentNotificationItemStateChanged;
+            }
+            visualNotificationItemStateDependentElectricalProperties.Clear();
             UnsubscribeAllEventsFromInheritors();
         }
 

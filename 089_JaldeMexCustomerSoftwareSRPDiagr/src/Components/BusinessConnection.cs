@@ -53,9 +53,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
 		
 		public int CompareTo(object obj)
 		{
-			// Any other object, including null or a non-BusinessConnection, gives 1, so the order
-			// is not symmetric and < is never true.
-			return (this != (obj as BusinessConnection)) ? 1 : 0;
+			// Null or a non-BusinessConnection gives 1; other connections are ordered
+			// by their business identifier.
+			BusinessConnection other = obj as BusinessConnection;
+			if (this == other)
+				return 0;
+			if (other == null)
+				return 1;
+			return businessComponentIdentifier.CompareTo(other.businessComponentIdentifier);
 		}
 		
 		#endregion

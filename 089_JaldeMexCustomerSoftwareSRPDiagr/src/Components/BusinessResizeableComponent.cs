@@ -141,10 +141,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     throw new ArgumentNullException("value");
                 }
 
-                // The attribute is not checked here, so removing a marked handler on a
-                // serializable type targets the serializable list, not the list the add placed it
-                // in.
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                // The same test as in add picks the list, so a handler is removed from the list
+                // the add placed it in.
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(
+                                     typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableComponentConnectionPointChangedHandler -=
                         value;
@@ -219,7 +220,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     throw new ArgumentNullException("value");
                 }
 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(
+                                     typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableComponentConnectionPointMovedHandler -=
                         value;
@@ -291,7 +294,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     throw new ArgumentNullException("value");
                 }
 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(
+                                     typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableComponentConnectionPointAddedHandler -=
                         value;
@@ -363,7 +368,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     throw new ArgumentNullException("value");
                 }
 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(
+                                     typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableComponentConnectionPointRemovedHandler -=
                         value;
@@ -437,7 +444,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     throw new ArgumentNullException("value");
                 }
 
-                if (value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                if ((value.Method.DeclaringType.IsSerializable || value.Method.IsStatic)
+                    && value.Method.GetCustomAttributes(
+                                     typeof(NotSerializedHandlerAttribute), false).Length == 0)
                 {
                     _serializableComponentResizedHandler -=
                         value;
@@ -865,7 +874,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     connectionPoint.TopLeft =
                         new Point(
                         inputPointOffset,
-                        TopLeft.Y);
+                        0);
 
                     AddConnectionPoint(connectionPoint);
                     ComponentConnectionPointAddedOccured(new ComponentConnectionPointAddedEventArg(this, connectionPoint));
@@ -957,6 +966,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                     if ((businessConnectionPoint.TopLeft.X > Bounding.Width || businessConnectionPoint.TopLeft.X < 0) && dynamicConnectionPoints.ContainsKey(businessConnectionPoint.BusinessIdentifier))
                     {
                         RemoveConnectionPoint(businessConnectionPoint);
+                        dynamicConnectionPoints.Remove(businessConnectionPoint.BusinessIdentifier);
                         ComponentConnectionPointRemovedOccured(new ComponentConnectionPointRemovedEventArg(this, businessConnectionPoint));
                     }
                 }

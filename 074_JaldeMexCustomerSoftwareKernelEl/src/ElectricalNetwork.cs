@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Xml;
 using System.Xml.Serialization;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
@@ -1039,6 +1040,28 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             }
         }
 
+        private static readonly ConditionalWeakTable<Connection, List<KeyValuePair<NetworkItemNameElectricalProperty, PropertyChangedEventHandler>>> _connectionNameChangedHandlers =
+            new ConditionalWeakTable<Connection, List<KeyValuePair<NetworkItemNameElectricalProperty, PropertyChangedEventHandler>>>();
+
+        private static void attachNameChangedHandler(Connection connectionItem, NetworkItemNameElectricalProperty name, PropertyChangedEventHandler handler)
+        {
+            name.PropertyChanged += handler;
+            _connectionNameChangedHandlers.GetOrCreateValue(connectionItem).Add(new KeyValuePair<NetworkItemNameElectricalProperty, PropertyChangedEventHandler>(name, handler));
+        }
+
+        private static void detachNameChangedHandlers(Connection connectionItem)
+        {
+            List<KeyValuePair<NetworkItemNameElectricalProperty, PropertyChangedEventHandler>> handlers;
+            if (_connectionNameChangedHandlers.TryGetValue(connectionItem, out handlers))
+            {
+                foreach (KeyValuePair<NetworkItemNameElectricalProperty, PropertyChangedEventHandler> entry in handlers)
+                {
+                    entry.Key.PropertyChanged -= entry.Value;
+                }
+                handlers.Clear();
+            }
+        }
+
         private static void updateCableAndBtsIncomerOuterAfterConnexion(Connection connectionItem)
         {
             if (connectionItem == null || connectionItem.OutputTerminal == null)
@@ -1046,30 +1069,32 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 return;
             }
 
+            detachNameChangedHandlers(connectionItem);
+
             var netOutCable = connectionItem.OutputTerminal.OwnerComponent as NetCable;
             var netOutBts = connectionItem.OutputTerminal.OwnerComponent as NetBts;
 
             if (netOutCable != null && connectionItem.InputTerminal != null && connectionItem.InputTerminal.OwnerComponent != null)
             {
                 ((DistributedConstantDisplayResult)netOutCable.DisplayedResult).IncomeName.DisplayedValue = connectionItem.InputTerminal.OwnerComponent.Name.DisplayedValue;
-                // Each call adds a new anonymous handler to the name's PropertyChanged. These
-                // handlers are never detached, including on disconnection, so repeated calls stack
-                // handlers on the same name.
-                connectionItem.InputTerminal.OwnerComponent.Name.PropertyChanged += delegate(object sender, PropertyChangedEventArgs args)
+                // Each call adds a new anonymous handler to the name's PropertyChanged. The
+                // handlers are recorded per connection and detached on disconnection or before
+                // this method attaches new ones for the same connection.
+                attachNameChangedHandler(connectionItem, connectionItem.InputTerminal.OwnerComponent.Name, delegate(object sender, PropertyChangedEventArgs args)
                                                                                        {
                                                                                            ((DistributedConstantDisplayResult)netOutCable.DisplayedResult).IncomeName.DisplayedValue =
                                                                                                ((NetworkItemNameElectricalProperty)sender).DisplayedValue;
-                                                                                       };
+                                                                                       });
             }
 
             if (netOutBts != null && connectionItem.InputTerminal != null && connectionItem.InputTerminal.OwnerComponent != null)
             {
                 ((DistributedConstantDisplayResult)netOutBts.DisplayedResult).IncomeName.DisplayedValue = connectionItem.InputTerminal.OwnerComponent.Name.DisplayedValue;
-                connectionItem.InputTerminal.OwnerComponent.Name.PropertyChanged += delegate(object sender, PropertyChangedEventArgs args)
+                attachNameChangedHandler(connectionItem, connectionItem.InputTerminal.OwnerComponent.Name, delegate(object sender, PropertyChangedEventArgs args)
                 {
                     ((DistributedConstantDisplayResult)netOutBts.DisplayedResult).IncomeName.DisplayedValue =
                         ((NetworkItemNameElectricalProperty)sender).DisplayedValue;
-                };
+                });
             }
             
 
@@ -1087,7 +1112,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 ((DistributedConstantDisplayResult) netInCable.DisplayedResult).OutcomeName.DisplayedValue =
                     connectionItem.OutputTerminal.OwnerComponent.Name.DisplayedValue;
-                connectionItem.OutputTerminal.OwnerComponent.Name.PropertyChanged += delegate(object sender,
+                attachNameChangedHandler(connectionItem, connectionItem.OutputTerminal.OwnerComponent.Name, delegate(object sender,
                                                                                               PropertyChangedEventArgs
                                                                                                   args)
                                                                                      {
@@ -1098,17 +1123,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                                                                                                   NetworkItemNameElectricalProperty)
 
                                                                                                   sender).DisplayedValue;
-                                                                                     };
+                                                                                     });
             }
 
             if (netInBts != null && connectionItem.OutputTerminal != null && connectionItem.OutputTerminal.OwnerComponent != null)
             {
                 ((DistributedConstantDisplayResult)netInBts.DisplayedResult).OutcomeName.DisplayedValue = connectionItem.OutputTerminal.OwnerComponent.Name.DisplayedValue;
-                connectionItem.OutputTerminal.OwnerComponent.Name.PropertyChanged += delegate(object sender, PropertyChangedEventArgs args)
+                attachNameChangedHandler(connectionItem, connectionItem.OutputTerminal.OwnerComponent.Name, delegate(object sender, PropertyChangedEventArgs args)
                 {
                     ((DistributedConstantDisplayResult)netInBts.DisplayedResult).OutcomeName.DisplayedValue =
                         ((NetworkItemNameElectricalProperty)sender).DisplayedValue;
-                };
+                });
             }
 
         }
@@ -1325,6 +1350,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
         private static void updateCableAndBtsIncomerOuterAfterDeconexion(Connection connectionItem)
         {
+            detachNameChangedHandlers(connectionItem);
             // Unlike the connection-time update, this method does not check terminals for null.
             // Both terminals must be set.
             var netOutCable = connectionItem.OutputTerminal.OwnerComponent as NetCable;
@@ -2686,6 +2712,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 
             networkComponent.ElectricalComponent.SolutionNeedToBeComputed.PropertyChanged -= SolutionNeedToBeComputed_PropertyChanged;
             networkComponent.ElectricalComponent.Polarity.PropertyChanged -= ElectricalComponentPolarityPropertyChanged;
+            if ((networkComponent is NetUps) && (((NetUps)networkComponent).ElectricalComponent.BypassPolarity != null))
+            {
+                ((NetUps)networkComponent).ElectricalComponent.BypassPolarity.PropertyChanged -= ElectricalComponentPolarityPropertyChanged;
+            }
             networkComponent.ElectricalComponent.SystemEarthingArrangement.PropertyChanged -= ElectricalComponentSEAPropertyChanged;
             networkComponent.ElectricalComponent.Vr.PropertyChanged -= ElectricalComponentVrPropertyChanged;
         }
@@ -3109,7 +3139,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                             // For a UPS whose sizing result is Unavailable, the rest of this pass
                             // is abandoned. The following components were already taken off the
                             // queue, so they are not computed in this call.
-                            if (elementComponent is NetUps && elementComponent.SizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Unavailable)
+                            if (elementComponent is NetUps && elementComponent.SizingResult != null && elementComponent.SizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.Unavailable)
                             {
                                 break;
                             }

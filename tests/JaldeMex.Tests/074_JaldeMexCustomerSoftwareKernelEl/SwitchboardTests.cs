@@ -1,5 +1,6 @@
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
 using JaldeMex.Tests.KernelController063;
@@ -32,6 +33,25 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.Equal(2, project.Network.LVSwitchboardDictionary.Count);
                 Assert.Same(busbar.DefaultBoxComponent, sourceBreaker.BoxComponent);
                 Assert.Same(busbar.DefaultBoxComponent, loadBreaker.BoxComponent);
+            }
+        }
+
+        [Fact]
+        public void ACableMovedToAnotherBusbarKeepsThatBusbarsNameWhenTheFirstIsRenamed()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                FunctionalBlock busbar = project.SourceBusbarAndLoad()[1];
+                var link = (InterconnectionBlock)project.Add(FunctionalBlockTypeEnumeration.CBCableInterconnexionBlockType);
+                FunctionalBlock first = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType), second = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                Assert.True(project.Connect(busbar, link) && project.Connect(link, first));
+                var disconnect = (UseCaseElectricalNetworkDisconnectComponents)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseElectricalNetworkDisconnectComponents);
+                Assert.True(disconnect.LaunchUseCase(link.SecondTerminal) && project.Connect(link, second));
+
+                // The first busbar's renaming reached the cable through the handler of their old connection.
+                first.ElectricalComponents.Values.OfType<NetBusbar>().Single().Name.DisplayedValue = "Old board";
+                var ends = (DistributedConstantDisplayResult)link.ElectricalComponents.Values.OfType<NetCable>().Single().DisplayedResult;
+                Assert.Equal(second.ElectricalComponents.Values.OfType<NetBusbar>().Single().Name.DisplayedValue, ends.IncomeName.Value);
             }
         }
     }

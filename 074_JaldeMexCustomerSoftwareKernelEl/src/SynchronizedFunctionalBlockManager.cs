@@ -246,6 +246,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         {
             Collection<ElectricalProperty> collection = new Collection<ElectricalProperty>();
 
+            //check if manager already contains the functionnal block
+            if (this.synchronizedFunctionalBlocks.Contains(synchronizedFunctionalBlock))
+            {
+                return null;
+            }
+
             //Check if main source is alimented by other Block and if not create connection to main source
             if (ownerElectricalNetwork != null && (this.MainSynchronizedFunctionalBlock.MainSource.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetSource))
             {
@@ -263,18 +269,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 ownerElectricalNetwork.Add(connection);
             }
 
-            //check if manager already contains the functionnal block
-            if (this.synchronizedFunctionalBlocks.Contains(synchronizedFunctionalBlock))
-            {
-                return null;
-            }
-
             //Move parent manager to this one
             if (synchronizedFunctionalBlock.ParentManager != this)
             {
                 // The old manager's remove adds the block back to its personal manager, so the
-                // block can pass through that manager before being set to this one.
-                synchronizedFunctionalBlock.ParentManager.RemoveSynchronizedFunctionalBlock(synchronizedFunctionalBlock);
+                // block is then removed from that manager too before being set to this one.
+                var previousManager = synchronizedFunctionalBlock.ParentManager;
+                previousManager.RemoveSynchronizedFunctionalBlock(synchronizedFunctionalBlock);
+                if (synchronizedFunctionalBlock.ParentManager != previousManager && synchronizedFunctionalBlock.ParentManager != this)
+                {
+                    synchronizedFunctionalBlock.ParentManager.RemoveSynchronizedFunctionalBlock(synchronizedFunctionalBlock);
+                }
             }
             synchronizedFunctionalBlock.ParentManager = this;
 

@@ -150,10 +150,17 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases.View
 
             Closed += (sender, e) =>
                           {
+                              foreach (Question watched in new Question[] { question, logo, company, projectName, projectRevision, projectPlace, projectCustomerName })
+                              {
+                                  if (watched != null)
+                                  {
+                                      watched.PropertyChanged -= question_PropertyChanged;
+                                      watched.SelectedValuesChanged -= question_SelectedValuesChanged;
+                                  }
+                              }
+                              // Only the user, logo and company values were given a value-level handler.
                               if (question != null)
                               {
-                                  question.PropertyChanged -= question_PropertyChanged;
-                                  question.SelectedValuesChanged -= question_SelectedValuesChanged;
                                   foreach (var questionValue in question.SelectedValues)
                                   {
                                       questionValue.Value.PropertyChanged -= Value_PropertyChanged;
@@ -161,8 +168,6 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases.View
                               }
                               if (logo != null)
                               {
-                                  logo.PropertyChanged -= question_PropertyChanged;
-                                  logo.SelectedValuesChanged -= question_SelectedValuesChanged;
                                   foreach (var questionValue in logo.SelectedValues)
                                   {
                                       questionValue.Value.PropertyChanged -= Value_PropertyChanged;
@@ -170,32 +175,10 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases.View
                               }
                               if (company != null)
                               {
-                                  company.PropertyChanged -= question_PropertyChanged;
-                                  company.SelectedValuesChanged -= question_SelectedValuesChanged;
                                   foreach (var questionValue in company.SelectedValues)
                                   {
                                       questionValue.Value.PropertyChanged -= Value_PropertyChanged;
                                   }
-                              }
-                              if (projectName != null)
-                              {
-                                  projectName.PropertyChanged -= question_PropertyChanged;
-                                  projectName.SelectedValuesChanged -= question_SelectedValuesChanged;
-                              }
-                              if (projectRevision != null)
-                              {
-                                  projectRevision.PropertyChanged -= question_PropertyChanged;
-                                  projectRevision.SelectedValuesChanged -= question_SelectedValuesChanged;
-                              }
-                              if (projectPlace != null)
-                              {
-                                  projectPlace.PropertyChanged -= question_PropertyChanged;
-                                  projectPlace.SelectedValuesChanged -= question_SelectedValuesChanged;
-                              }
-                              if (projectCustomerName != null)
-                              {
-                                  projectCustomerName.PropertyChanged -= question_PropertyChanged;
-                                  projectCustomerName.SelectedValuesChanged -= question_SelectedValuesChanged;
                               }
                           };
         }

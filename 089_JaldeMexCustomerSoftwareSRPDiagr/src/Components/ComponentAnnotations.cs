@@ -40,8 +40,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
         {
             annotation.Parent = this;
             annotations.Add(annotationType, annotation);
-            // Mode-linked annotations are also listed separately, and Remove never takes them out
-            // of this list.
+            // Mode-linked annotations are also listed separately, and Remove takes them out
+            // of this list as well.
             if (annotation.ExploitationModeLinked)
                 exploitationModeLinkedAnnotation.Add(annotation);
 
@@ -87,6 +87,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Components
                 annotations[annotationType].AnnotationVisibilityChanged -= annotation_AnnotationVisibilityChanged;
                 annotations[annotationType].Parent = null;
                 annotations.Remove(annotationType);
+                exploitationModeLinkedAnnotation.Remove(annotation);
 
             }
             return annotation;

@@ -427,6 +427,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         }
                     }
                     // Raccordement des feeders...
+                    if (businessComponentCurrentModeMV != null)
                     switch (functionalBlock.BlockType)
                     {
                         //Raccordement dans le cas Output

@@ -264,8 +264,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
         #region ADD/REMOVE METHODS
         /// <summary>
         /// Rejects a node that already has a parent, and rejects a node added twice. The new child
-        /// is linked as the right neighbour of the current last entry of SortedChildren, which can
-        /// be the right coupler.
+        /// is linked at the right end of the sibling chain of the current last entry of
+        /// SortedChildren, which can be the right coupler.
         /// </summary>
         public void AddChild(DiagramNode childNode)
         {
@@ -283,7 +283,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                 //We process neighbour management
                 if (this.SortedChildren.Count > 0)
                 {
-                    childNode.leftNode = this.SortedChildren.Last();
+                    childNode.leftNode = this.SortedChildren.Last().MostRightNode;
 
                     if (childNode.leftNode != null)
                     {
@@ -433,14 +433,26 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
         }
 
         /// <summary>
-        /// Clears parentNode and rootNode, but leaves the sibling links and the cached order
-        /// unchanged.
+        /// Clears parentNode and rootNode, unlinks the node from its siblings and clears the
+        /// cached order.
         /// </summary>
         public void RemoveChild(DiagramNode childNode)
         {
             if (children.Contains(childNode))
             {
                 children.Remove(childNode);
+                this.sortedChildrenBuffer = null;
+
+                if (childNode.leftNode != null)
+                {
+                    childNode.leftNode.rightNode = childNode.rightNode;
+                }
+                if (childNode.rightNode != null)
+                {
+                    childNode.rightNode.leftNode = childNode.leftNode;
+                }
+                childNode.leftNode = null;
+                childNode.rightNode = null;
 
                 childNode.parentNode = null;
                 childNode.rootNode = null;
@@ -911,8 +923,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                             if (oppositeConnectedConnectionPoint != null)// It's interconnection
                             {
                                 pointBusinessIdentifierChanges.Add(connectionPoint, oppositeConnectedConnectionPoint.BusinessIdentifier);
-                                break;
                             }
+                            break;
                         }
                     }
                     if (!foundAtLeastOneEmptyPoint)// No empty connection point
@@ -926,6 +938,11 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                         }
                     }
                 }
+            }
+            else if (childDiagramNode == null)
+            {
+                // No child to connect to, the node keeps its position
+                lowPointToUse = upPointToUse;
             }
             else if (diagramNode.businessComponent.IsFake)
             {

@@ -44,6 +44,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 ElectricalNetwork.Connections.ConnectionAdded -= Connections_ConnectionAdded;
                 ElectricalNetwork.Connections.ConnectionRemoved -= Connections_ConnectionRemoved;
                 ElectricalNetwork.SynchronisedFunctionalBlockManagerChanged -= electricalNetwork_SynchronisedFunctionalBlockManagerChanged;
+                ElectricalNetwork.LVSwitchboardsAnnotationChanged -= ElectricalNetwork_LVSwitchboardsAnnotationChanged;
             }
 
             // On prend le nouveau réseau
@@ -217,7 +218,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                     if (pt2 != null)
                     {
                         bc.AddOrReplaceVisualDependency(pt2.Type);
-                        bc.AddOrReplaceVisualNotificationItemStateDependency(pt.IsTransformerLocked);
+                        bc.AddOrReplaceVisualNotificationItemStateDependency(pt2.IsTransformerLocked);
                     }
                     var cable = component.ElectricalComponent as Cable;
                     if (cable != null)

@@ -436,6 +436,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 electricalNetwork.Connections.ConnectionRemoved -= Connections_ConnectionRemoved;
 
                 electricalNetwork.SynchronisedFunctionalBlockManagerChanged -= electricalNetwork_SynchronisedFunctionalBlockManagerChanged;
+                electricalNetwork.LVSwitchboardsAnnotationChanged -= ElectricalNetwork_LVSwitchboardsAnnotationChanged;
 
                 electricalNetwork = null;
             }

@@ -464,6 +464,34 @@ namespace JaldeMex.Tests.Diagram
         }
 
         /// <summary>
+        /// A diagram set up again for its network, as an opened project is, shows a switchboard's annotation once when a
+        /// block is taken out (each set-up added one more listener to the network's annotation change).
+        /// </summary>
+        [Fact]
+        public void ASwitchboardsAnnotationIsShownOnceOnADiagramSetUpAgain()
+        {
+            using (var project = new KernelController063.KernelNetworkScope())
+            {
+                var diagram = new SingleLineDiagramData();
+                diagram.RegisterElectricalNetwork(project.Network, true);
+                diagram.CurrentExploitationMode = project.Network.ExploitationModeDictionary.MainExploitationMode.Id;
+                FunctionalBlock busbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
+                FunctionalBlock load = project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
+                diagram.RegisterElectricalNetwork(project.Network, false);
+                var shown = new List<Guid>();
+                diagram.SingleLineDiagramDataComponentVisualChanged += (s, e) =>
+                {
+                    if (e.VisualChangedType == VisualChangedType.AnnotationVisibleType)
+                        shown.Add(e.BusinessComponent.BusinessIdentifier);
+                };
+
+                project.Network.Remove(load);
+
+                Assert.Equal(new[] { busbar.Id }, shown);
+            }
+        }
+
+        /// <summary>
         /// An LV/LV transformer locked by a typed Ukr (063 sets its alternate result) shows its lock mark at once,
         /// as an MV/LV one does and as it does in an opened project (its part heard no lock).
         /// </summary>

@@ -323,7 +323,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         // right, and neither block is dropped.
                         while (identifiers.ContainsKey(topLeft))
                         {
-                            topLeft += 0.001f; //let's add an arbitrary margin, we just need to have unique key
+                            topLeft += Math.Max(0.001f, Math.Abs(topLeft) * 1e-6f); //let's add an arbitrary margin, we just need to have unique key
                         }
 
                         identifiers.Add(topLeft, synchronizedFunctionalBlock.Id);
@@ -430,7 +430,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 bResizeableComponent.ComponentConnectionPointRemoved += this.signalComponentConnectionPointRemoved;
                 bResizeableComponent.ComponentConnectionPointMoved += this.signalComponentConnectionPointMoved;
                 bResizeableComponent.ComponentConnectionPointChanged += this.signalComponentConnectionPointChanged;
-                bResizeableComponent.ComponentVisualChanged += this.signalComponentVisualChanged;
             }
 
             BusinessComplexeComponent bComplexeComponent = component as BusinessComplexeComponent;

@@ -108,9 +108,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
                         // Get script property instead of getting the property define in the kernel
                         PropertyInfo property = ElectricalProperty.GetMostSpecificProperty(netLVSwitchboard.DisplayedResult.GetType(), "Rating");
-                        // The same variable is reused for Rating, HeatTag and GateWay; when a
-                        // property is not found it keeps the previous value, so HeatTag can show
-                        // the Rating value.
+                        // The same variable is reused for Rating, HeatTag and GateWay; it is
+                        // reset before each lookup, so a property that is not found shows
+                        // nothing.
                         Kernel.ElectricalEquipment.ElectricalProperties.ElectricalProperty electricalProperty = null;
                         if (property != null)
                         {
@@ -123,6 +123,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         functionalBlock.ComponentAnnotation.Add(BusinessAnnotationTypes.SwitchboardIp, new Annotation(string.Empty, BusinessAnnotationDisplayMode.Design | BusinessAnnotationDisplayMode.Solution | BusinessAnnotationDisplayMode.Computed | BusinessAnnotationDisplayMode.MoreInfo, netLVSwitchboard.IP, BusinessAnnotationTypes.SwitchboardIp, false));
 
                         // Get script property instead of getting the property define in the kernel
+                        electricalProperty = null;
                         property = ElectricalProperty.GetMostSpecificProperty(netLVSwitchboard.DisplayedResult.GetType(), "HeatTag");
                         if (property != null)
                         {
@@ -132,6 +133,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         functionalBlock.ComponentAnnotation.Add(BusinessAnnotationTypes.SwitchBoardHeatTag, new Annotation(string.Empty, BusinessAnnotationDisplayMode.SmartSolution, electricalProperty, BusinessAnnotationTypes.SwitchBoardHeatTag, false));
 
                         // Get script property instead of getting the property define in the kernel
+                        electricalProperty = null;
                         property = ElectricalProperty.GetMostSpecificProperty(netLVSwitchboard.DisplayedResult.GetType(), "GateWay");
                         if (property != null)
                         {

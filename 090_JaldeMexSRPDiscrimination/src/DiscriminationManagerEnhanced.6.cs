@@ -128,7 +128,7 @@ namespace JaldeMex.SRP.Discrimination
                 // For these designations the trip class comes from the current long-delay time
                 // setting when downstream settings apply, otherwise from
                 // GetTripClassForProtectionMicroEM.
-                if (((CircuiBreakerDevice)protectionDevice).ProtectionDesignation.StartsWith("Micrologic", StringComparison.Ordinal) && ((CircuiBreakerDevice)protectionDevice).ProtectionDesignation.Contains("M"))
+                if (((CircuiBreakerDevice)protectionDevice).ProtectionDesignation.StartsWith("Micrologic", StringComparison.Ordinal) && ((CircuiBreakerDevice)protectionDevice).ProtectionDesignation.Substring("Micrologic".Length).Contains("M"))
                 {
                     if (isDownSetting)
                     {

@@ -158,8 +158,11 @@ namespace JaldeMex.Tests.Discrimination
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
@@ -248,6 +251,38 @@ namespace JaldeMex.Tests.Discrimination
                 var magnetic = solution.ANSI5051TrippingCurves[0].ProtectionFunctionSetting.MagneticSettings;
                 Assert.Equal(Convert.ToDouble(magnetic.TShortDelay.DisplayedValue), breaker.MagneticSettings.TShortDelay);
                 Assert.Equal(Convert.ToDouble(magnetic.IShortThreshold.DisplayedValue), breaker.MagneticSettings.IShortDelay);
+            }
+        }
+
+        /// <summary>A Micrologic trip unit without motor protection (no M in its variant) keeps the trip class it
+        /// names, upstream and downstream; only an M or E-M unit takes its first class ("Micrologic" holds an M). The shipped
+        /// catalogue, its E400 and E630 named Micrologic 5.0 E with a second trip class.</summary>
+        [Fact]
+        public void AMicrologicTripUnitWithoutMKeepsItsTripClass()
+        {
+            string catalogue = Path.GetTempFileName();
+            try
+            {
+                using (ElectricalDataApiCatalogueScope.Shipped("InternationalIec"))
+                {
+                    File.WriteAllText(catalogue, File.ReadAllText(RuntimeDatabaseManager.KernelManager.DatabaseInfo.FileName)
+                        + "UPDATE CBTripUnit SET Designation = 'Micrologic 5.0 E' WHERE Designation IN ('E400', 'E630');"
+                        + "INSERT INTO CurveToCircuitBreaker SELECT CurveId, CBTripUnitId, CBBreakerId, 'Type_20' FROM CurveToCircuitBreaker WHERE CBTripUnitId IN (6, 7);");
+                    ElectricalResourcesResources.Instance.IsRegulationAreaSupported = false;
+                    ElectricalResourcesResources.Instance.DatabasePath = catalogue;
+                    ElectricalDataApiCatalogueScope.Reopen();
+                    var upstream = new CircuiBreakerDevice("CaseB", "CaseB630", 630, PolesTypeEnum.Poles_3P3d, "Micrologic 5.0 E", 630, "Type_20");
+                    var downstream = new CircuiBreakerDevice("CaseB", "CaseB400", 400, PolesTypeEnum.Poles_3P3d, "Micrologic 5.0 E", 400, "Type_20");
+
+                    // The couple built last holds WPF curve points, which do not load here; the trip classes are chosen before.
+                    Assert.Throws<FileNotFoundException>(() => new DiscriminationManagerEnhanced().GetCurve(upstream, downstream, 400, "Industrial", false, false));
+
+                    Assert.Equal(new[] { "Type_20", "Type_20" }, new[] { upstream.TripClass, downstream.TripClass });
+                }
+            }
+            finally
+            {
+                File.Delete(catalogue);
             }
         }
     }

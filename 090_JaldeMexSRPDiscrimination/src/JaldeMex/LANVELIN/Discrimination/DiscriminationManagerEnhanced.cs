@@ -58,10 +58,10 @@ namespace JaldeMex.SRP.Discrimination
             }
             else
             {
-                // For Micrologic designations containing "M", the trip class comes from the
+                // For Micrologic M and E-M designations, the trip class comes from the
                 // long-delay time when user settings are used. Otherwise it comes from the
                 // protection type. Other breakers recompute it from their current trip class.
-                if (((CircuiBreakerDevice)circuitBreakerDeviceUp).ProtectionDesignation.StartsWith("Micrologic", StringComparison.Ordinal) && ((CircuiBreakerDevice)circuitBreakerDeviceUp).ProtectionDesignation.Contains("M"))
+                if (((CircuiBreakerDevice)circuitBreakerDeviceUp).ProtectionDesignation.StartsWith("Micrologic", StringComparison.Ordinal) && ((CircuiBreakerDevice)circuitBreakerDeviceUp).ProtectionDesignation.Substring("Micrologic".Length).Contains("M"))
                 {
                     if (isUpSetting)
                     {
@@ -93,7 +93,7 @@ namespace JaldeMex.SRP.Discrimination
             }
             else
             {
-                if (((CircuiBreakerDevice)circuitBreakerDeviceDown).ProtectionDesignation.StartsWith("Micrologic", StringComparison.Ordinal) && ((CircuiBreakerDevice)circuitBreakerDeviceDown).ProtectionDesignation.Contains("M"))
+                if (((CircuiBreakerDevice)circuitBreakerDeviceDown).ProtectionDesignation.StartsWith("Micrologic", StringComparison.Ordinal) && ((CircuiBreakerDevice)circuitBreakerDeviceDown).ProtectionDesignation.Substring("Micrologic".Length).Contains("M"))
                 {
                     if (isDownSetting)
                     {

@@ -249,7 +249,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                         listProtectionCoupleForDiscrimination[nameprotectionCouple].Add(listProtectionCoupleForDiscrimination[nameprotectionCouple].Count, pc);
                                         draw = false;
                                     }
-                                    else if ((_upstreamCircuitBreakerExploitationDictionary[exploitationModeId].Contains(pc.DownStreamProtection.DesignElectricalNetworkComponent.Id)) &&
+                                    else if ((pc.DownStreamProtection != null) && (_upstreamCircuitBreakerExploitationDictionary[exploitationModeId].Contains(pc.DownStreamProtection.DesignElectricalNetworkComponent.Id)) &&
                                         (pc.UpStreamProtection.DesignElectricalNetworkComponent.OwnerFunctionalBlock.IsSourceBlock()) &&
                                         (pc.DownStreamProtection.DesignElectricalNetworkComponent.OwnerFunctionalBlock.IsSourceBlock()))
                                     {

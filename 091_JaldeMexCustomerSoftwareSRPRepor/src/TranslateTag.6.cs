@@ -52,11 +52,14 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                     //if not a voltage transformer    
                     if (currentComponentId != component.ElectricalNetworkComponent.ElectricalComponent.Id)
                     {
-                        // This checks that the list for the report component is non-null, but
-                        // calls Count on the list for currentComponentId. Both lists come from
+                        // This checks that the lists for the report component and for
+                        // currentComponentId are non-null, then calls Count on the list for
+                        // currentComponentId. Both lists come from
                         // separate calls. Only the first couple in the list is used.
                         if (project.NetworkSelectivityController.GetProtectionCouple(currentExploitationMode,
                         component.ElectricalNetworkComponent.ElectricalComponent.Id) != null &&
+                        project.NetworkSelectivityController.GetProtectionCouple(currentExploitationMode,
+                        currentComponentId) != null &&
                         project.NetworkSelectivityController.GetProtectionCouple(currentExploitationMode,
                         currentComponentId).Count > 0)
                             {

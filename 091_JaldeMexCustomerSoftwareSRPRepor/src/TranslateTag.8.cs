@@ -170,7 +170,17 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 						// shorter than the path.
 						if (_property != null)
 						{
-							objectReturned = _property.GetValue(objectReturned, null);
+							try
+							{
+								objectReturned = _property.GetValue(objectReturned, null);
+							}
+							catch (TargetInvocationException ex)
+							{
+								log.Error(ex, ex);
+								registerPropertyInfo.Remove(cacheKey);
+								this.exceptionOccuredWhileResolving = true;
+								return "TargetInvocationException Property not found : " + _property.Name;
+							}
 						}
 
 						if (objectReturned != null)

@@ -372,6 +372,28 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// A component's tag whose kernel getter throws (a calculated fuse's solution gives no curve to check Im against)
+        /// prints "Property not found", each time it is asked: the exception escaped and ended the report.
+        /// </summary>
+        [Fact]
+        public void ComponentTag_WhoseGetterThrows_PrintsPropertyNotFoundEachTime()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)network.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                Assert.True(((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                typeof(TranslateTag).GetField("listElectricalNetworkComponent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver,
+                    new Dictionary<string, Dictionary<int, NetworkItem>> { { "NetFuseCombinationUnit", new Dictionary<int, NetworkItem> { { 0, load.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single() } } } });
+                foreach (int call in new[] { 1, 2 })
+                {
+                    Assert.Equal("TargetInvocationException Property not found : CurveUsedToVerifyNormativeRuleRegardingImSetting", resolver.Resolve(new CustomerSoftware.IdqsFoundations.DataModelAccessor.DataReference("NetComponentInstance=NetFuseCombinationUnit.0.CurrentSolution.CurveUsedToVerifyNormativeRuleRegardingImSetting", '.'), Culture).Content);
+                }
+            }
+        }
+
+        /// <summary>
         /// The cables' lines of the general, cable and preview reports print each cable's conductors in the report's
         /// language: the kernel's summary (1x2.5 Cu) is text written at the calculation in the application's culture,
         /// so a fr-CA report showed 1x2.5 beside a length of 20,5 m (and an en-US one 1x2,5 after a French calculation).

@@ -322,11 +322,10 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 								this._downstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 							}
 
-							// The cast to ExploitationNetCircuitBreaker is applied to every
-							// protecting device, including fuse combination units, and only closed
-							// states record the id. A mode key gets an empty list even when the
-							// device is open in that mode.
-							if (((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
+							// Only closed breaker states record the id; exploitation entries that
+							// are not breaker states are skipped. A mode key gets an empty list even
+							// when the device is open in that mode.
+							if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
 							{
 								this._downstreamCircuitBreakerExploitationDictionary[exploitation.Key].Add(networkComponentInput.Id);
 							}
@@ -375,7 +374,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 									this._upstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 								}
 
-								if (((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
+								if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
 								{
 									this._upstreamCircuitBreakerExploitationDictionary[exploitation.Key].Add(networkComponentOutput.Id);
 									// Beyond the first protecting device, the walk continues
@@ -400,7 +399,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 									this._upstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 								}
 
-								if (((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value && networkComponentOutput.OwnerFunctionalBlock.IsSourceBlock())
+								if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value && networkComponentOutput.OwnerFunctionalBlock.IsSourceBlock())
 								{
 									this.RetrieveUpstreamCircuitBreaker(networkComponentOutput, exploitation.Key);
 								}
@@ -451,7 +450,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 									this._upstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 								}
 
-								if (((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
+								if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
 								{
 									// Only the mode being followed is recorded, so a device closed
 									// in another mode does not leak into this mode's list.

@@ -166,9 +166,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                     _upstreamRcdExploitationDictionary.Add(exploitationElectricalNetworkComponent.Key, new List<Guid>());
                                 }
 
-                                // The cast result is not checked for null, so every exploitation
-                                // entry of an RCD upstream device must be a breaker state.
-                                if ((exploitationElectricalNetworkComponent.Value as ExploitationNetCircuitBreaker).IsClosed.Value == true)
+                                // Exploitation entries that are not breaker states are skipped
+                                // for that mode.
+                                if (exploitationElectricalNetworkComponent.Value is ExploitationNetCircuitBreaker && (exploitationElectricalNetworkComponent.Value as ExploitationNetCircuitBreaker).IsClosed.Value == true)
                                 {
                                     _upstreamRcdExploitationDictionary[exploitationElectricalNetworkComponent.Key].Add(electricalNetworkComponentUpstream.Id);
                                     // The walk climbs further only through components whose block
@@ -232,7 +232,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                     _upstreamRcdExploitationDictionary.Add(exploitationElectricalNetworkComponent.Key, new List<Guid>());
                                 }
 
-                                if ((exploitationElectricalNetworkComponent.Value as ExploitationNetCircuitBreaker).IsClosed.Value == true)
+                                if (exploitationElectricalNetworkComponent.Value is ExploitationNetCircuitBreaker && (exploitationElectricalNetworkComponent.Value as ExploitationNetCircuitBreaker).IsClosed.Value == true)
                                 {
                                     // Keeps the path consistent: an upstream RCD is kept only in
                                     // the same mode in which the RCD below it was found closed.
@@ -316,10 +316,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                             }
 
                             var exploitationCircuitBreaker = exploitationElectricalComponent.Value as ExploitationNetCircuitBreaker;
-                            // No null check on the cast result here, unlike the RCD walks, so
-                            // every exploitation entry of a qualifying device is expected to be a
-                            // breaker state.
-                            if (exploitationCircuitBreaker.IsClosed.Value == true)
+                            // Exploitation entries that are not breaker states leave that mode's
+                            // list empty, as in the RCD walks.
+                            if (exploitationCircuitBreaker != null && exploitationCircuitBreaker.IsClosed.Value == true)
                             {
                                 _downstreamCircuitBreakerExploitationDictionary[exploitationElectricalComponent.Key].Add(electricalNetworkComponent.Id);
                             }

@@ -95,12 +95,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations
                     throw new FormatException();
 
 
-                // Path.Combine returns the sub-key alone when it is rooted, such as one starting
-                // with the directory separator, so the parent is dropped. The combined string is
+                // Leading directory separators are removed first, because Path.Combine returns a
+                // rooted sub-key alone and would drop the parent. The combined string is
                 // validated again by the constructor. Two valid parts can still fail the
                 // 255-character limit: a 200-character parent plus a 60-character sub-key gives
                 // 261 characters and throws FormatException.
-                string s = Path.Combine(this.key, subkey);
+                string s = Path.Combine(this.key, subkey.TrimStart(Path.DirectorySeparatorChar));
 
                 return new UserDataKey(s);
             }

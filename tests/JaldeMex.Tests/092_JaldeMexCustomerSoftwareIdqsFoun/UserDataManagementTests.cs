@@ -93,6 +93,7 @@ namespace JaldeMex.Tests.UserDataManagement
         public void SubKeyJoinsWithSeparatorAndInvalidKeysFail()
         {
             Assert.Equal(Path.Combine("root", "child"), new UserDataKey("root").CreateSubKey("child").ToString());
+            Assert.Equal(Path.Combine("root", "child"), new UserDataKey("root").CreateSubKey(Path.DirectorySeparatorChar + "child").ToString());
             Assert.Throws<FormatException>(() => new UserDataKey("  "));
             Assert.Throws<FormatException>(() => new UserDataKey(new string('k', 256)));
         }

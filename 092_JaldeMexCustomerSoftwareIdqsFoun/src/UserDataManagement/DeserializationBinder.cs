@@ -45,7 +45,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 					var fakeType = FindType(fakeTypeName);
 
 					// add to map
-					if (!fakeTypeNames.ContainsKey(fakeTypeName))
+					if (fakeType != null && !fakeTypeNames.ContainsKey(fakeTypeName))
 					{
 						fakeTypeNames.Add(fakeTypeName, fakeType);
 					}
@@ -78,7 +78,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 			// typeName is [NameSpace][Classtype, Namespace, Version=x.x.x.x, Culture=neutral, PublicKeyToken=...
 			var parts = typeName.Split(',');
 			var assembly = FindAssembly(parts[1]);
-			return assembly.GetType(parts[0]);
+			return assembly == null ? null : assembly.GetType(parts[0]);
 		}
     }
 }

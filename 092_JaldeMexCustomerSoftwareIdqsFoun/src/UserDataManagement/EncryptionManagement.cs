@@ -69,25 +69,27 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 					CultureInfo.InvariantCulture, "File to encrypt {0} not found", sourceFilePath));
 			}
 			
-			FileStream fileStreamEncrypt = new FileStream(destinationFilePath, FileMode.Create);
 			RijndaelManaged provider = new RijndaelManaged();
-			CryptoStream cryptoStreamEncrypt = new CryptoStream(fileStreamEncrypt, provider.CreateEncryptor(encryptionKey, encryptionIV), CryptoStreamMode.Write);			
-			BinaryWriter binaryWriterContent = new BinaryWriter(cryptoStreamEncrypt);
-			FileStream fileStreamDecrypted = new FileStream(sourceFilePath, FileMode.Open);
-			BinaryReader binaryReaderDecryptedContent = new BinaryReader(fileStreamDecrypted);
-
-			byte[] buffer = new byte[8192];
-			int numRead;
-			while ((numRead = binaryReaderDecryptedContent.Read(buffer, 0, buffer.Length)) > 0)
+			using (FileStream fileStreamEncrypt = new FileStream(destinationFilePath, FileMode.Create))
+			using (CryptoStream cryptoStreamEncrypt = new CryptoStream(fileStreamEncrypt, provider.CreateEncryptor(encryptionKey, encryptionIV), CryptoStreamMode.Write))
+			using (BinaryWriter binaryWriterContent = new BinaryWriter(cryptoStreamEncrypt))
+			using (FileStream fileStreamDecrypted = new FileStream(sourceFilePath, FileMode.Open, FileAccess.Read))
+			using (BinaryReader binaryReaderDecryptedContent = new BinaryReader(fileStreamDecrypted))
 			{
-				binaryWriterContent.Write(buffer, 0, numRead);
+				byte[] buffer = new byte[8192];
+				int numRead;
+				while ((numRead = binaryReaderDecryptedContent.Read(buffer, 0, buffer.Length)) > 0)
+				{
+					binaryWriterContent.Write(buffer, 0, numRead);
+				}
+
+				binaryReaderDecryptedContent.Close();
+				binaryWriterContent.Close();
+				fileStreamEncrypt.Close();
+				fileStreamDecrypted.Close();
+				cryptoStreamEncrypt.Close();
 			}
 
-			binaryReaderDecryptedContent.Close();
-			binaryWriterContent.Close();
-			fileStreamEncrypt.Close();
-			fileStreamDecrypted.Close();
-			cryptoStreamEncrypt.Close();
 			return true;
 		}
 
@@ -105,12 +107,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 					CultureInfo.InvariantCulture,  "File to decrypt {0} not found", sourceFilePath));
 			}
 			
-			FileStream fileStreamEncrypted = new FileStream(sourceFilePath, FileMode.Open);
 			RijndaelManaged provider = new RijndaelManaged();
-			CryptoStream cryptoStreamDecrypt = new CryptoStream(fileStreamEncrypted, provider.CreateDecryptor(encryptionKey, encryptionIV), CryptoStreamMode.Read);
-			BinaryReader binaryReaderDecryptedContent = new BinaryReader(cryptoStreamDecrypt);			
-			FileStream fileStreamDecrypted = new FileStream(destinationFilePath, FileMode.Create);
-			BinaryWriter binaryWriterDecryptedContent = new BinaryWriter(fileStreamDecrypted);
+			using (FileStream fileStreamEncrypted = new FileStream(sourceFilePath, FileMode.Open))
+			using (CryptoStream cryptoStreamDecrypt = new CryptoStream(fileStreamEncrypted, provider.CreateDecryptor(encryptionKey, encryptionIV), CryptoStreamMode.Read))
+			using (BinaryReader binaryReaderDecryptedContent = new BinaryReader(cryptoStreamDecrypt))
+			using (FileStream fileStreamDecrypted = new FileStream(destinationFilePath, FileMode.Create))
+			using (BinaryWriter binaryWriterDecryptedContent = new BinaryWriter(fileStreamDecrypted))
+			{
 		
 			byte[] buffer = new byte[8192];
 			int numRead;
@@ -124,6 +127,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 			fileStreamDecrypted.Close();
 			fileStreamEncrypted.Close();
 			cryptoStreamDecrypt.Close();
+			}
+
 			return true;
 		}
 
@@ -144,7 +149,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 			
 			SHA1 sha1 = SHA1.Create();
 			byte[] buffer = null;
-			FileStream fileStream = new FileStream(filePath, FileMode.Open);
+			FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 			
 			// Get the sha1 value
 			buffer = sha1.ComputeHash(fileStream);

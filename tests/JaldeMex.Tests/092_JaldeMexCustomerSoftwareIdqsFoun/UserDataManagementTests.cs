@@ -3,6 +3,7 @@ namespace JaldeMex.Tests.UserDataManagement
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Security.Cryptography;
     using JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement;
     using Xunit;
 
@@ -87,6 +88,19 @@ namespace JaldeMex.Tests.UserDataManagement
             {
                 File.Delete(source);
             }
+        }
+
+        [Fact]
+        public void FailedDecryptionLeavesFilesFree()
+        {
+            var source = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            var target = source + ".out";
+            File.WriteAllText(source, "not encrypted");
+            Assert.ThrowsAny<CryptographicException>(() => EncryptionManagement.DecryptFile(source, target));
+            new FileStream(source, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            new FileStream(target, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            File.Delete(source);
+            File.Delete(target);
         }
 
         [Fact]

@@ -388,21 +388,27 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                 storingInstance.WaitOne();
             }
 
-            string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, keyExtension));
-            if (File.Exists(fullDataPath))
+            try
             {
-                File.Delete(fullDataPath);
-                removed = true;
-            }
+                string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, keyExtension));
+                if (File.Exists(fullDataPath))
+                {
+                    File.Delete(fullDataPath);
+                    removed = true;
+                }
 
-            string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
-            if (File.Exists(fullDataPathSec))
+                string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
+                if (File.Exists(fullDataPathSec))
+                {
+                    File.Delete(fullDataPathSec);
+                    removed = true;
+                }
+            }
+            finally
             {
-                File.Delete(fullDataPathSec);
-                removed = true;
+                storingInstance.ReleaseMutex();
+                storingInstance.Close();
             }
-
-            storingInstance.ReleaseMutex();
             return removed;
         }
 
@@ -470,24 +476,32 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                 storingInstance.WaitOne();
             }
 
-            string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", file.Name, UserData.keyExtension));
-            File.Copy(file.FullName, fullDataPath, overwrite);
-
-            if (secured)
+            try
             {
+                string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", file.Name, UserData.keyExtension));
+                File.Copy(file.FullName, fullDataPath, overwrite);
                 string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", file.Name, securedKeyExtension));
-                //crittography
-                if (EncryptionManagement.EncryptFile(fullDataPath, fullDataPathSec))
+                if (!secured && File.Exists(fullDataPathSec))
+                    File.Delete(fullDataPathSec);
+
+                if (secured)
                 {
-                    File.Delete(fullDataPath);
-                }
-                else
-                {
-                    storingInstance.ReleaseMutex();
-                    throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while encrypting {0}", fullDataPath));
+                    //crittography
+                    if (EncryptionManagement.EncryptFile(fullDataPath, fullDataPathSec))
+                    {
+                        File.Delete(fullDataPath);
+                    }
+                    else
+                    {
+                        throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while encrypting {0}", fullDataPath));
+                    }
                 }
             }
-            storingInstance.ReleaseMutex();
+            finally
+            {
+                storingInstance.ReleaseMutex();
+                storingInstance.Close();
+            }
 
             return true;
         }
@@ -534,40 +548,45 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                 storingInstance.WaitOne();
             }
 
-            if (ContainsKeyNormal(key))
+            try
             {
-                string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, UserData.keyExtension));
-                string tmpFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                DirectoryInfo tmpFolder = new DirectoryInfo(tmpFolderPath);
-                if (!tmpFolder.Exists)
-                    tmpFolder.Create();
-                string tempFolderFile = Path.Combine(tmpFolderPath, key);
+                if (ContainsKeyNormal(key))
+                {
+                    string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, UserData.keyExtension));
+                    string tmpFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                    DirectoryInfo tmpFolder = new DirectoryInfo(tmpFolderPath);
+                    if (!tmpFolder.Exists)
+                        tmpFolder.Create();
+                    string tempFolderFile = Path.Combine(tmpFolderPath, key);
 
-                File.Copy(fullDataPath, tempFolderFile);
+                    File.Copy(fullDataPath, tempFolderFile);
 
-                storingInstance.ReleaseMutex();
-                return new FileInfo(tempFolderFile);
+                    return new FileInfo(tempFolderFile);
+                }
+
+                string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
+                string fullDataPathTmp = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, ".temp"));
+                if (EncryptionManagement.DecryptFile(fullDataPathSec, fullDataPathTmp))
+                {
+                    string tmpFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                    DirectoryInfo tmpFolder = new DirectoryInfo(tmpFolderPath);
+                    if (!tmpFolder.Exists)
+                        tmpFolder.Create();
+                    string tempFolderFile = Path.Combine(tmpFolderPath, key);
+
+                    File.Copy(fullDataPathTmp, tempFolderFile);
+                    File.Delete(fullDataPathTmp);
+
+                    return new FileInfo(tempFolderFile);
+                }
+
+                throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while decrypting {0}", fullDataPathSec));
             }
-
-            string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
-            string fullDataPathTmp = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, ".temp"));
-            if (EncryptionManagement.DecryptFile(fullDataPathSec, fullDataPathTmp))
+            finally
             {
-                string tmpFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                DirectoryInfo tmpFolder = new DirectoryInfo(tmpFolderPath);
-                if (!tmpFolder.Exists)
-                    tmpFolder.Create();
-                string tempFolderFile = Path.Combine(tmpFolderPath, key);
-
-                File.Copy(fullDataPathTmp, tempFolderFile);
-                File.Delete(fullDataPathTmp);
-
                 storingInstance.ReleaseMutex();
-                return new FileInfo(tempFolderFile);
+                storingInstance.Close();
             }
-
-            storingInstance.ReleaseMutex();
-            throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while decrypting {0}", fullDataPathSec));
         }
 
 
@@ -642,33 +661,39 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                 storingInstance.WaitOne();
             }
             
-            //serialization
-            string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, UserData.keyExtension));
-            Stream stream = File.Open(fullDataPath, FileMode.Create);
-            using (stream)
+            try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter =
-                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
-                bFormatter.Serialize(stream, data);
-                stream.Close();
-            }
+                //serialization
+                string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, UserData.keyExtension));
+                Stream stream = File.Open(fullDataPath, FileMode.Create);
+                using (stream)
+                {
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter =
+                        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    bFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                    bFormatter.Serialize(stream, data);
+                    stream.Close();
+                }
 
-            if (secured)
-            {
-                string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
-                //crittography
-                if (EncryptionManagement.EncryptFile(fullDataPath, fullDataPathSec))
+                if (secured)
                 {
-                    File.Delete(fullDataPath);
-                }
-                else
-                {
-                    storingInstance.ReleaseMutex();
-                    throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while encrypting {0}", fullDataPath));
+                    string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
+                    //crittography
+                    if (EncryptionManagement.EncryptFile(fullDataPath, fullDataPathSec))
+                    {
+                        File.Delete(fullDataPath);
+                    }
+                    else
+                    {
+                        throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while encrypting {0}", fullDataPath));
+                    }
                 }
             }
-            storingInstance.ReleaseMutex();
+            finally
+            {
+                storingInstance.ReleaseMutex();
+                storingInstance.Close();
+            }
 
            
             return true;
@@ -740,11 +765,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                         T retVal = (T)bFormatter.Deserialize(stream);
                         stream.Close();
                         storingInstance.ReleaseMutex();
+                        storingInstance.Close();
                         return retVal;
                     }
                     catch
                     {
                         storingInstance.ReleaseMutex();
+                        storingInstance.Close();
                         return default(T);
                     }
                 }
@@ -769,16 +796,19 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                         File.Delete(fullDataPathTmp);
 
                         storingInstance.ReleaseMutex();
+                        storingInstance.Close();
                         return retVal;
                     }
                     catch
                     {
                         storingInstance.ReleaseMutex();
+                        storingInstance.Close();
                         return default(T);
                     }
                 }
             }
             storingInstance.ReleaseMutex();
+            storingInstance.Close();
             throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while decrypting {0}", fullDataPathSec));
         }
 

@@ -4,6 +4,7 @@ namespace JaldeMex.Tests.UserDataManagement
     using System.Collections.Generic;
     using System.IO;
     using System.Security.Cryptography;
+    using System.Threading.Tasks;
     using JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement;
     using Xunit;
 
@@ -83,6 +84,12 @@ namespace JaldeMex.Tests.UserDataManagement
                 Assert.Equal(file.Name, retrieved.Name);
                 Assert.Equal("cable list", File.ReadAllText(retrieved.FullName));
                 Assert.Equal(EncryptionManagement.ComputeHashCode(source), EncryptionManagement.ComputeHashCode(retrieved.FullName));
+
+                Assert.True(data.StoreFile(file, true));
+                Assert.False(File.Exists(Path.Combine(data.Directory.FullName, file.Name + ".susd")));
+                using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.None))
+                    Assert.ThrowsAny<IOException>(() => data.StoreFile(file, true));
+                Assert.True(Task.Run(() => data.StoreFile(file, true)).Wait(5000));
             }
             finally
             {

@@ -3,6 +3,8 @@ namespace JaldeMex.Tests.UserDataManagement
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Security.Cryptography;
+    using System.Threading.Tasks;
     using JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement;
     using Xunit;
 
@@ -82,6 +84,12 @@ namespace JaldeMex.Tests.UserDataManagement
                 Assert.Equal(file.Name, retrieved.Name);
                 Assert.Equal("cable list", File.ReadAllText(retrieved.FullName));
                 Assert.Equal(EncryptionManagement.ComputeHashCode(source), EncryptionManagement.ComputeHashCode(retrieved.FullName));
+
+                Assert.True(data.StoreFile(file, true));
+                Assert.False(File.Exists(Path.Combine(data.Directory.FullName, file.Name + ".susd")));
+                using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.None))
+                    Assert.ThrowsAny<IOException>(() => data.StoreFile(file, true));
+                Assert.True(Task.Run(() => data.StoreFile(file, true)).Wait(5000));
             }
             finally
             {
@@ -90,9 +98,23 @@ namespace JaldeMex.Tests.UserDataManagement
         }
 
         [Fact]
+        public void FailedDecryptionLeavesFilesFree()
+        {
+            var source = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            var target = source + ".out";
+            File.WriteAllText(source, "not encrypted");
+            Assert.ThrowsAny<CryptographicException>(() => EncryptionManagement.DecryptFile(source, target));
+            new FileStream(source, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            new FileStream(target, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            File.Delete(source);
+            File.Delete(target);
+        }
+
+        [Fact]
         public void SubKeyJoinsWithSeparatorAndInvalidKeysFail()
         {
             Assert.Equal(Path.Combine("root", "child"), new UserDataKey("root").CreateSubKey("child").ToString());
+            Assert.Equal(Path.Combine("root", "child"), new UserDataKey("root").CreateSubKey(Path.DirectorySeparatorChar + "child").ToString());
             Assert.Throws<FormatException>(() => new UserDataKey("  "));
             Assert.Throws<FormatException>(() => new UserDataKey(new string('k', 256)));
         }

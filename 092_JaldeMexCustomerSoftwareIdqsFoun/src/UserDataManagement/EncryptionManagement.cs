@@ -82,12 +82,6 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 				{
 					binaryWriterContent.Write(buffer, 0, numRead);
 				}
-
-				binaryReaderDecryptedContent.Close();
-				binaryWriterContent.Close();
-				fileStreamEncrypt.Close();
-				fileStreamDecrypted.Close();
-				cryptoStreamEncrypt.Close();
 			}
 
 			return true;
@@ -114,19 +108,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 			using (FileStream fileStreamDecrypted = new FileStream(destinationFilePath, FileMode.Create))
 			using (BinaryWriter binaryWriterDecryptedContent = new BinaryWriter(fileStreamDecrypted))
 			{
-		
-			byte[] buffer = new byte[8192];
-			int numRead;
-			while ((numRead = binaryReaderDecryptedContent.Read(buffer, 0, buffer.Length)) > 0)
-			{
-				binaryWriterDecryptedContent.Write(buffer, 0, numRead);
-			}
-
-			binaryReaderDecryptedContent.Close();
-			binaryWriterDecryptedContent.Close();
-			fileStreamDecrypted.Close();
-			fileStreamEncrypted.Close();
-			cryptoStreamDecrypt.Close();
+				byte[] buffer = new byte[8192];
+				int numRead;
+				while ((numRead = binaryReaderDecryptedContent.Read(buffer, 0, buffer.Length)) > 0)
+				{
+					binaryWriterDecryptedContent.Write(buffer, 0, numRead);
+				}
 			}
 
 			return true;

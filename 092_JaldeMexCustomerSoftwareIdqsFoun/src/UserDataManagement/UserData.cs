@@ -750,66 +750,63 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
 
 
-            //deserialization
-            if (ContainsKeyNormal(key))
+            try
             {
-                string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, UserData.keyExtension));
-                Stream stream = File.Open(fullDataPath, FileMode.Open);
-                using (stream)
+                //deserialization
+                if (ContainsKeyNormal(key))
                 {
-                    try
+                    string fullDataPath = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, UserData.keyExtension));
+                    Stream stream = File.Open(fullDataPath, FileMode.Open);
+                    using (stream)
                     {
-                        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                        bFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
-                        bFormatter.Binder = new DeserializationBinder();
-                        T retVal = (T)bFormatter.Deserialize(stream);
-                        stream.Close();
-                        storingInstance.ReleaseMutex();
-                        storingInstance.Close();
-                        return retVal;
-                    }
-                    catch
-                    {
-                        storingInstance.ReleaseMutex();
-                        storingInstance.Close();
-                        return default(T);
+                        try
+                        {
+                            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                            bFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                            bFormatter.Binder = new DeserializationBinder();
+                            T retVal = (T)bFormatter.Deserialize(stream);
+                            stream.Close();
+                            return retVal;
+                        }
+                        catch
+                        {
+                            return default(T);
+                        }
                     }
                 }
-            }
 
-            string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
-            string fullDataPathTmp = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, ".temp"));
+                string fullDataPathSec = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, securedKeyExtension));
+                string fullDataPathTmp = Path.Combine(this.Directory.FullName, String.Format(CultureInfo.InvariantCulture, "{0}{1}", key, ".temp"));
 
-            if (EncryptionManagement.DecryptFile(fullDataPathSec, fullDataPathTmp))
-            {
-                Stream stream = File.Open(fullDataPathTmp, FileMode.Open);
-                using (stream)
+                if (EncryptionManagement.DecryptFile(fullDataPathSec, fullDataPathTmp))
                 {
-                    try
+                    Stream stream = File.Open(fullDataPathTmp, FileMode.Open);
+                    using (stream)
                     {
-                        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                        bFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
-                        bFormatter.Binder = new DeserializationBinder();
-                        T retVal = (T)bFormatter.Deserialize(stream);
-                        stream.Close();
+                        try
+                        {
+                            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                            bFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                            bFormatter.Binder = new DeserializationBinder();
+                            T retVal = (T)bFormatter.Deserialize(stream);
+                            stream.Close();
 
-                        File.Delete(fullDataPathTmp);
-
-                        storingInstance.ReleaseMutex();
-                        storingInstance.Close();
-                        return retVal;
-                    }
-                    catch
-                    {
-                        storingInstance.ReleaseMutex();
-                        storingInstance.Close();
-                        return default(T);
+                            File.Delete(fullDataPathTmp);
+                            return retVal;
+                        }
+                        catch
+                        {
+                            return default(T);
+                        }
                     }
                 }
+                throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while decrypting {0}", fullDataPathSec));
             }
-            storingInstance.ReleaseMutex();
-            storingInstance.Close();
-            throw new UserDataException(String.Format(CultureInfo.InvariantCulture, "Problem while decrypting {0}", fullDataPathSec));
+            finally
+            {
+                storingInstance.ReleaseMutex();
+                storingInstance.Close();
+            }
         }
 
 

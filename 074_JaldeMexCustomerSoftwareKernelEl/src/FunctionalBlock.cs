@@ -1413,12 +1413,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// </summary>
         public static FunctionalBlockTypeEnumeration ConvertBlockTypeComponent(FunctionalBlockTypeEnumeration blockType, FunctionalBlockTypeComponentNameEnumeration fromFunctionalBlockTypeComponentName, int occurenceIndex, FunctionalBlockTypeComponentNameEnumeration toFunctionalBlockTypeComponentName)
         {
-            string str = blockType.ToString();
+            string blockTypeName = blockType.ToString();
             var oldComponent = fromFunctionalBlockTypeComponentName.ToString();
             var newComponenet = toFunctionalBlockTypeComponentName.ToString();
-            str = ReplaceOccurrence(occurenceIndex, str, oldComponent, newComponenet);
+            blockTypeName = ReplaceOccurrence(occurenceIndex, blockTypeName, oldComponent, newComponenet);
 
-            return (FunctionalBlockTypeEnumeration)(Enum.Parse(typeof(FunctionalBlockTypeEnumeration), str));
+            return (FunctionalBlockTypeEnumeration)(Enum.Parse(typeof(FunctionalBlockTypeEnumeration), blockTypeName));
         }
 
         /// <summary>

@@ -1113,13 +1113,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             var couplables = CouplingManager.GetAllCouplableMutualizerAttachedToGivenCouplable(
                 t1.ConnectedConnection.FindOppositeTerminal(t1).OwnerComponent as ICouplable, coupler, exploitationModeId);
 
-            var num = 0;
+            var feedingSourceCount = 0;
             foreach (var couplable in couplables)
             {
-                num += couplable.NumberOfFeedingSource(exploitationModeId);
+                feedingSourceCount += couplable.NumberOfFeedingSource(exploitationModeId);
             }
 
-            return num;
+            return feedingSourceCount;
         }
 
         #endregion

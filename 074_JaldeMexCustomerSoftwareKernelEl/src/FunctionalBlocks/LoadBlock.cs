@@ -317,35 +317,35 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			ElectricalNetworkComponentTypeEnumeration electricalNetworkComponentType = oldElectricalNetworkComponent.ElectricalNetworkComponentType;
 			if (this.CanComponentBeSwitched())
 			{
-				bool flag = false;
+				bool componentSwitched = false;
 				if (this.InnerWiringSystem != null && oldElectricalNetworkComponent.Id == this.InnerWiringSystem.Id)
 				{
 					if (electricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts)
 					{
 						FunctionalBlock.ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Bts);
-						flag = true;
+						componentSwitched = true;
 					}
 					else if (electricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable)
 					{
 						FunctionalBlock.ChangeFirstWiringSystemType(this, this, WiringSystemChoice.Cable);
-						flag = true;
+						componentSwitched = true;
 					}
 				}
 				// The switchgear is only examined when the wiring system was not the one swapped.
-				if (!flag && this.InnerSwitchgearItem != null && oldElectricalNetworkComponent.Id == this.InnerSwitchgearItem.Id)
+				if (!componentSwitched && this.InnerSwitchgearItem != null && oldElectricalNetworkComponent.Id == this.InnerSwitchgearItem.Id)
 				{
 					if (electricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
 					{
 						FunctionalBlock.ChangeFirstSwitchgearType(this, this, SwitchgearChoice.Fuse);
-						flag = true;
+						componentSwitched = true;
 					}
 					else if (electricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit && newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
 					{
 						FunctionalBlock.ChangeFirstSwitchgearType(this, this, SwitchgearChoice.Breaker);
-						flag = true;
+						componentSwitched = true;
 					}
 				}
-				if (!flag)
+				if (!componentSwitched)
 				{
 					throw new NotSupportedException();
 				}

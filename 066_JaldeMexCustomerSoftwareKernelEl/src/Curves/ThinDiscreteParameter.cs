@@ -62,13 +62,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 List<double> list = new List<double>();
                 double firstValue = this.FirstValue;
                 double lastValue = this.LastValue;
-                double num = firstValue;
+                double gridValue = firstValue;
                 // Example: first 0.5, step 0.25, last 1.5 gives 0.5, 0.75, 1, 1.25, 1.5, so this
                 // even grid replaces the fixed values.
-                while (num <= lastValue)
+                while (gridValue <= lastValue)
                 {
-                    list.Add(num);
-                    num += this.StepThinSettingValue;
+                    list.Add(gridValue);
+                    gridValue += this.StepThinSettingValue;
                 }
                 return list;
             }

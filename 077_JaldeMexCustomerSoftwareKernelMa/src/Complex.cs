@@ -525,11 +525,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             }
 
             // for division see en.wikipedia.org/wiki/Complex_number#Division
-            double result1 = ((a * c) + (b * d)) / invDiv;
-            // Example: (1+2i)/(3+4i) gives result1 = 11/25 = 0.44 and result2 = 2/25 = 0.08.
-            double result2 = ((b * c) - (a * d)) / invDiv;
+            double realPart = ((a * c) + (b * d)) / invDiv;
+            // Example: (1+2i)/(3+4i) gives realPart = 11/25 = 0.44 and imaginaryPart = 2/25 = 0.08.
+            double imaginaryPart = ((b * c) - (a * d)) / invDiv;
 
-            return new Complex(result1, result2);
+            return new Complex(realPart, imaginaryPart);
         }
         #endregion
 

@@ -61,8 +61,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             {
                 return false;
             }
-            ComplexImpedance obj1 = (ComplexImpedance)obj;
-            return this == obj1;
+            ComplexImpedance other = (ComplexImpedance)obj;
+            return this == other;
         }
 
         #region operator

@@ -164,8 +164,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             {
                 return false;
             }
-            ThreePhasesCurrent obj1 = (ThreePhasesCurrent)obj;
-            return this == obj1;
+            ThreePhasesCurrent other = (ThreePhasesCurrent)obj;
+            return this == other;
         }
 
         public static bool operator !=(ThreePhasesCurrent firstValue, ThreePhasesCurrent secondValue)

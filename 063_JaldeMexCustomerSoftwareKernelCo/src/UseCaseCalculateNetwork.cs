@@ -459,8 +459,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// <returns></returns>
         protected override bool CheckPostConditions(params object[] launchParameters)
         {
-            bool ok = base.CheckPostConditions(launchParameters);
-            return ok;
+            return base.CheckPostConditions(launchParameters);
         }
 
         #endregion |Method|--------------------------------------------

@@ -41,8 +41,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         /// </summary>
         public bool CheckPreconditions(FunctionalBlockTypeEnumeration functionalBlockType)
         {
-            bool attemptIsAccepted = true;
-            return attemptIsAccepted;
+            return true;
         }
 
         /// <summary>

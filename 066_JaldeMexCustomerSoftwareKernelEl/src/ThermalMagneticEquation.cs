@@ -130,8 +130,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
         {
             // Only the current is used here; the result is the same curve delay that GetTimeDelay
             // returns.
-            var min = this.GetTimeDelay(current);
-            return min;
+            return this.GetTimeDelay(current);
         }
         #endregion 
     }

@@ -150,8 +150,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
 		{
 			// The denominator reaches zero when (x/Threshold)^Alpha = Kc/Kb, giving an infinite
 			// delay; below that current the result turns negative.
-			double res = (kadValue * (Module.Fragment.Temporization - taValue)) / ((kbValue * Math.Pow(x / Module.Fragment.Threshold, alphaValue)) - kcValue) + tcnstValue;
-			return res;
+			return (kadValue * (Module.Fragment.Temporization - taValue)) / ((kbValue * Math.Pow(x / Module.Fragment.Threshold, alphaValue)) - kcValue) + tcnstValue;
 		}
 
 		/// <summary>

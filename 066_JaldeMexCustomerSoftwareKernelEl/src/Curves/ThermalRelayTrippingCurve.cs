@@ -185,8 +185,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             // This is the midpoint of the band. If either bound is infinite, so is the result,
             // e.g. (2 + inf) / 2 = inf.
-            double res = (GetLowTimeDelay(x) + GetHighTimeDelay(x)) / 2.0;
-            return res;
+            return (GetLowTimeDelay(x) + GetHighTimeDelay(x)) / 2.0;
         }
 
         /// <summary>

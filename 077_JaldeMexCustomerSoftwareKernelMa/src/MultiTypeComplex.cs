@@ -234,8 +234,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             {
                  // The conjugate is always built in RealImaginaryComplex form, whatever form this
                  // value uses.
-                 MultiTypeComplex complex = new MultiTypeComplex(Re, -Im);
-                 return complex;
+                 return new MultiTypeComplex(Re, -Im);
             }
         }
 		#endregion
@@ -790,8 +789,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
             
              // This is the rectangular product, returned in RealImaginaryComplex form whatever the
              // operand forms. Example: (1+2i)(3+4i) gives (3 - 8) + (4 + 6)i, which is -5 + 10i.
-             MultiTypeComplex xValue = new MultiTypeComplex((a * c + (-b * d)), (b * c + a * d));
-              return xValue;
+             return new MultiTypeComplex((a * c + (-b * d)), (b * c + a * d));
         }
 
         /// <summary>
@@ -834,8 +832,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
              return Zero;
 			}
 
-             MultiTypeComplex cValue = new MultiTypeComplex((a*c + b*d)/temp , (b*c - a*d)/temp);
-                return cValue;
+             return new MultiTypeComplex((a*c + b*d)/temp , (b*c - a*d)/temp);
 		}
 
         /// <summary>

@@ -109,7 +109,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 				// connection removal, not this class's component Remove.
 				if( terminalItem.ConnectedConnection != null )
 				{
-					((ConnectionsGroup)this).Remove( terminalItem.ConnectedConnection );
+					this.Remove( terminalItem.ConnectedConnection );
 				}
 			}
 		}

@@ -388,7 +388,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // the cast throws.
             if (group.OwnerElectricalNetwork != null)
             {
-                ((ConnectionsGroup)group.OwnerElectricalNetwork).Remove(this);
+                group.OwnerElectricalNetwork.Remove(this);
             }
 
             group.Remove(this);

@@ -1258,7 +1258,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 // Equipotential bonding is reset to None only when the busbar no longer requires
                 // it and the user has not locked it.
-                if (!inputBusbar.MustHaveEquipotentialBounding() && !((ElectricalProperty)inputBusbar.ElectricalComponent.EquipotentialBoundingTypeOf).IsLocked)
+                if (!inputBusbar.MustHaveEquipotentialBounding() && !inputBusbar.ElectricalComponent.EquipotentialBoundingTypeOf.IsLocked)
                 {
                     if (inputBusbar.ElectricalComponent.EquipotentialBoundingTypeOf.Value != EarthConnectionTypeOfEnumeration.None.ToString())
                     {
@@ -2431,7 +2431,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 else if (terminal.Type == TerminalType.Input && terminal.OwnerFunctionalBlock is SurgeArresterBlock)
                 {
                     terminal.Polarity = PolarityEnumeration.Undefined;
-                    ((ElectricalComponent)((SurgeArresterBlock)terminal.OwnerFunctionalBlock).SurgeItem.ElectricalComponent).Polarity.Value = PolarityEnumeration.Undefined.ToString();
+                    ((SurgeArresterBlock)terminal.OwnerFunctionalBlock).SurgeItem.ElectricalComponent.Polarity.Value = PolarityEnumeration.Undefined.ToString();
                 }
 
                 Propagate.DoPropagateInsideTerminalOwnerComponent(theElectricalNetwork, null, PropagationTypeEnumeration.PolarityPropagation, terminal);
@@ -3062,24 +3062,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                         // therefore queues a component once and only logs it again.
                         if (!capacitorNeedToBeComputeds.ContainsKey(elementComponent.Id))
                         {
-                            Log4NetLogger.Info(GetType(), (string)elementComponent.Name.DisplayedValue + " ======================================> Comput TODO");
+                            Log4NetLogger.Info(GetType(), elementComponent.Name.DisplayedValue + " ======================================> Comput TODO");
                             capacitorNeedToBeComputeds.Add(elementComponent.Id, elementComponent);
                         }
                         else
                         {
-                            Log4NetLogger.Info(GetType(), (string)elementComponent.Name.DisplayedValue + " ======================================> Comput AVOID");
+                            Log4NetLogger.Info(GetType(), elementComponent.Name.DisplayedValue + " ======================================> Comput AVOID");
                         }
                     }
                     else
                     {
                         if (!solutionNeedToBeComputeds.ContainsKey(elementComponent.Id))
                         {
-                            Log4NetLogger.Info(GetType(), (string)elementComponent.Name.DisplayedValue + " ======================================> Comput TODO");
+                            Log4NetLogger.Info(GetType(), elementComponent.Name.DisplayedValue + " ======================================> Comput TODO");
                             solutionNeedToBeComputeds.Add(elementComponent.Id, elementComponent);
                         }
                         else
                         {
-                            Log4NetLogger.Info(GetType(), (string)elementComponent.Name.DisplayedValue + " ======================================> Comput AVOID");
+                            Log4NetLogger.Info(GetType(), elementComponent.Name.DisplayedValue + " ======================================> Comput AVOID");
                         }
                     }
                 }
@@ -3672,7 +3672,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                 synchroMyComponents.Add(sameSynchroElement);
                 foreach (ISynchronizedElectricalComponent identifiableItem in synchroMyComponents)
                 {
-                    sameElectricalNetworkComponents.Add(GetElectricalNetworkComponentWithElectricalComponent(((IIdentifiable)identifiableItem).Id));
+                    sameElectricalNetworkComponents.Add(GetElectricalNetworkComponentWithElectricalComponent(identifiableItem.Id));
                 }
             }
             return sameElectricalNetworkComponents;

@@ -1624,9 +1624,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             this.InvalidateSortedElectricalComponentsList();
             // Iterates over a copy because Remove changes the connection collection. The order
             // cache is cleared first because every link disappears.
-            foreach (Connection connection in ((ConnectionsGroup)this).Connections.Values.ToList())
+            foreach (Connection connection in this.Connections.Values.ToList())
             {
-                ((ConnectionsGroup)this).Remove(connection);
+                this.Remove(connection);
             }
         }
 

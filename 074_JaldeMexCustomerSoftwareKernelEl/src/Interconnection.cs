@@ -89,7 +89,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         // The cast assumes every exploitation component of an ISwitchCoordinated part implements
         // IExploitationSwitchCoordinated and that IsClosed holds a bool; otherwise
         // InvalidCastException is thrown.
-        if (((ElectricalPropertyTyped<bool>)((IExploitationSwitchCoordinated)exploitationElectricalComponent).IsClosed).Value)
+        if (((IExploitationSwitchCoordinated)exploitationElectricalComponent).IsClosed.Value)
         {
           returnListTerminals = this.PropagateComponentPowerToTerminals(
                          theExploitationModeId, exploitationElectricalComponent);

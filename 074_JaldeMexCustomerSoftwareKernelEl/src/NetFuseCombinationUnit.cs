@@ -132,7 +132,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 		/// </summary>
 		public void ModifyForKernelProjectDevVersion0X24Compatibity()
 		{
-			Switchgear switchgear = ElectricalComponent as Switchgear;
+			Switchgear switchgear = ElectricalComponent;
 			if (OwnerFunctionalBlock is MotorLoadBlock)
 			{
 				switchgear.CanHaveMotorProtection = true;

@@ -43,7 +43,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             // PnBallastFlipFLop is an ElectricalProperty. Subscribing twice without unsubscribing
             // attaches the handler twice, so each change would raise two warnings.
             base.SubscribeToElectricalComponentEvent(theExploitationModeId);
-            ((ElectricalProperty)((Lighting)ElectricalComponent).PnBallastFlipFLop).ValueChanged += new System.EventHandler(this.PnBallastFlipFLop_ValueChanged);
+            ((Lighting)ElectricalComponent).PnBallastFlipFLop.ValueChanged += new System.EventHandler(this.PnBallastFlipFLop_ValueChanged);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// <param name="theExploitationModeId">The exploitation mode used.</param>
         public override void UnsubscribeToElectricalComponentEvent(Guid theExploitationModeId)
         {
-            ((ElectricalProperty)((Lighting)ElectricalComponent).PnBallastFlipFLop).ValueChanged -= new System.EventHandler(this.PnBallastFlipFLop_ValueChanged);
+            ((Lighting)ElectricalComponent).PnBallastFlipFLop.ValueChanged -= new System.EventHandler(this.PnBallastFlipFLop_ValueChanged);
             // Removing with a fresh delegate works because delegates for the same method and
             // target compare equal. If the handler was never added, the removal does nothing. The
             // handler is detached before the base unsubscribe, the reverse of the subscribe order.

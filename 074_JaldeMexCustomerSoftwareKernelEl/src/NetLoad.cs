@@ -153,7 +153,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         // Polarity can not be set in PropertyBuilder like other properties, becausewe need to
         // do a cast
         polarity = (PolarityEnumeration)
-                   System.Enum.Parse(typeof(PolarityEnumeration), ((ElectricalPropertyTyped<string>)this.ElectricalComponent.Polarity).Value);
+                   System.Enum.Parse(typeof(PolarityEnumeration), this.ElectricalComponent.Polarity.Value);
 
         // For all input terminals of the load
         foreach (Terminal terminal in this.AllTerminals.Values)

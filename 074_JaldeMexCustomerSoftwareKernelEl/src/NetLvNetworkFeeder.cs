@@ -34,7 +34,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         public override void SubscribeToElectricalComponentEvent(Guid theExploitationModeId)
         {
             base.SubscribeToElectricalComponentEvent(theExploitationModeId);
-            ((ElectricalProperty)this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop).ValueChanged += this.PowerDemandModifiedFlipFlop;
+            this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop.ValueChanged += this.PowerDemandModifiedFlipFlop;
             this.ElectricalComponent.Ir.ValueChanged -= this.IrValueChanged;
             this.ElectricalComponent.Ir.ValueChanged += this.IrValueChanged;
         }
@@ -57,7 +57,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         public override void UnsubscribeToElectricalComponentEvent(Guid theExploitationModeId)
         {
             base.UnsubscribeToElectricalComponentEvent(theExploitationModeId);
-            ((ElectricalProperty)this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop).ValueChanged -= this.PowerDemandModifiedFlipFlop;
+            this.ExploitationElectricalComponents[theExploitationModeId].PowerDemandModifiedFlipFlop.ValueChanged -= this.PowerDemandModifiedFlipFlop;
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
                     // A block whose output owner has no exploitation components is skipped;
                     // otherwise the entry for this mode is read and cast, so it must exist and be
                     // an ExploitationNetCircuitBreaker with a BoolProperty IsClosed.
-                    if ((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary.Count > 0 && (((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary[theExploitationModeId] as ExploitationNetCircuitBreaker).IsClosed as BooleanElectricalProperty).Value)
+                    if ((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary.Count > 0 && ((block as SourceBlock).Output.OwnerComponent.ExploitationElectricalComponentDictionary[theExploitationModeId] as ExploitationNetCircuitBreaker).IsClosed.Value)
                     {
                         closedManualMainCircuitBreakers++;
                     }

@@ -451,7 +451,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             {
                 // Resources are not serialized, so each electrical property gets them again before
                 // use.
-                property.AssemblyResources = ElectricalEquipmentResources.Instance as AbstractAssemblyResources;
+                property.AssemblyResources = ElectricalEquipmentResources.Instance;
             }
 
             // Repeats the constructor's last two steps, so a deserialized board listens to range
@@ -675,7 +675,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// </summary>
         private void BuildProperties()
         {
-            AbstractAssemblyResources assemblyResources = ElectricalEquipmentResources.Instance as AbstractAssemblyResources;
+            AbstractAssemblyResources assemblyResources = ElectricalEquipmentResources.Instance;
             // Each property gets a resource key and the name of its public accessor on this class;
             // the order of creation here has no effect on the event wiring.
             rangeProperty = new StringCollectionElectricalProperty(

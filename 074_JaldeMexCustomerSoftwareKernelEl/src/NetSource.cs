@@ -113,9 +113,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
       {
         // Only terminals whose Vr differs from the equipment's rated voltage are changed and
         // reported, so repeated propagation ends.
-        if (terminal.Vr != ((ElectricalPropertyTyped<double>)this.ElectricalComponent.Vr).Value)
+        if (terminal.Vr != this.ElectricalComponent.Vr.Value)
         {
-          terminal.Vr = ((ElectricalPropertyTyped<double>)this.ElectricalComponent.Vr).Value;
+          terminal.Vr = this.ElectricalComponent.Vr.Value;
           modifiedTerminals.Add(terminal);
         }
       }
@@ -140,12 +140,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         // must contain the mode, or a KeyNotFoundException is thrown.
         if (terminal.ExploitationTerminalDictionary.ContainsKey(theExploitationModeId)
             && terminal.ExploitationTerminalDictionary[theExploitationModeId].VoltageIsDefined
-            != ((ElectricalPropertyTyped<bool>)this.ExploitationElectricalComponentDictionary[
-                  theExploitationModeId].IsVoltageDefined).Value)
+            != this.ExploitationElectricalComponentDictionary[
+                  theExploitationModeId].IsVoltageDefined.Value)
         {
           terminal.ExploitationTerminalDictionary[theExploitationModeId].VoltageIsDefined =
-             ((ElectricalPropertyTyped<bool>)this.ExploitationElectricalComponentDictionary[
-               theExploitationModeId].IsVoltageDefined).Value;
+             this.ExploitationElectricalComponentDictionary[
+               theExploitationModeId].IsVoltageDefined.Value;
           modifiedTerminals.Add(terminal);
         }
       }
@@ -172,10 +172,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
       // SEA, Vr and Polarity are re-copied from the equipment every time, even on a reused
       // terminal. Enum.Parse throws if a stored string is not a valid name.
       outputTerminal.SEA = (SystemEarthingArrangementEnumeration)
-                 System.Enum.Parse(typeof(SystemEarthingArrangementEnumeration), ((ElectricalPropertyTyped<string>)this.ElectricalComponent.SystemEarthingArrangement).Value);
-      outputTerminal.Vr = ((ElectricalPropertyTyped<double>)this.ElectricalComponent.Vr).Value;
+                 System.Enum.Parse(typeof(SystemEarthingArrangementEnumeration), this.ElectricalComponent.SystemEarthingArrangement.Value);
+      outputTerminal.Vr = this.ElectricalComponent.Vr.Value;
       outputTerminal.Polarity = (PolarityEnumeration)
-                 System.Enum.Parse(typeof(PolarityEnumeration), ((ElectricalPropertyTyped<string>)this.ElectricalComponent.Polarity).Value);
+                 System.Enum.Parse(typeof(PolarityEnumeration), this.ElectricalComponent.Polarity.Value);
 
       return outputTerminal;
     }

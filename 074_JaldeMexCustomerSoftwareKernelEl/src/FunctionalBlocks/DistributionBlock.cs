@@ -146,17 +146,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                     break;
                 case DistributionChoice.Bts:
                     Bts bts = ElectricalComponentFactory.Instance.CreateBtsDistribution();
-                    (bts.ApplicationTypeOf as ElectricalPropertyTyped<string>).Value = BtsApplicationTypeOf.HorizontalDistribution.ToString();
+                    bts.ApplicationTypeOf.Value = BtsApplicationTypeOf.HorizontalDistribution.ToString();
                     this.innerDistribution = new NetBtsDistribution(bts, this);
                     break;
 				case DistributionChoice.BtsRising:
                     Bts btsR = ElectricalComponentFactory.Instance.CreateBtsDistribution();
-                    (btsR.ApplicationTypeOf as ElectricalPropertyTyped<string>).Value = BtsApplicationTypeOf.VerticalDistribution.ToString();
+                    btsR.ApplicationTypeOf.Value = BtsApplicationTypeOf.VerticalDistribution.ToString();
                     this.innerDistribution = new NetBtsDistribution(btsR, this);
                     break;
 				case DistributionChoice.BtsLighting:
 					Bts btsL = ElectricalComponentFactory.Instance.CreateBtsLighting();
-					(btsL.ApplicationTypeOf as ElectricalPropertyTyped<string>).Value = BtsApplicationTypeOf.Lighting.ToString();
+					btsL.ApplicationTypeOf.Value = BtsApplicationTypeOf.Lighting.ToString();
 					this.innerDistribution = new NetBtsLighting(btsL, this);
 					break;
             }

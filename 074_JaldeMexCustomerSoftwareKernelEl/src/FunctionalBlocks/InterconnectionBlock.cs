@@ -176,7 +176,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			{
 				if (FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
 				{
-					var topCB = this.FirstLVSwitchgearItem as Interconnection;
+					var topCB = this.FirstLVSwitchgearItem;
 					if (!bUpstreamIsUps)
 						RemoveFromTopCB(topCB);
 				}

@@ -113,7 +113,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			// gap directly to the load.
 			if (this.innerBts != null)
 			{
-				this.Add((ElectricalNetworkComponent)this.innerBts);
+				this.Add(this.innerBts);
 			}
 			this.ConnectAll();
 		}
@@ -156,38 +156,38 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			{
 				if (base.SwitchgearItem.FirstTerminal.ConnectedConnection != null)
 				{
-					base.SwitchgearItem.FirstTerminal.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+					base.SwitchgearItem.FirstTerminal.ConnectedConnection.Disconnect(this);
 				}
 				if (base.SwitchgearItem.SecondTerminal.ConnectedConnection != null)
 				{
-					base.SwitchgearItem.SecondTerminal.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+					base.SwitchgearItem.SecondTerminal.ConnectedConnection.Disconnect(this);
 				}
 			}
 			if (base.FirstLVWiringSystemItem != null)
 			{
 				if (base.FirstLVWiringSystemItem.FirstTerminal.ConnectedConnection != null)
 				{
-					base.FirstLVWiringSystemItem.FirstTerminal.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+					base.FirstLVWiringSystemItem.FirstTerminal.ConnectedConnection.Disconnect(this);
 				}
 				if (base.FirstLVWiringSystemItem.SecondTerminal.ConnectedConnection != null)
 				{
-					base.FirstLVWiringSystemItem.SecondTerminal.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+					base.FirstLVWiringSystemItem.SecondTerminal.ConnectedConnection.Disconnect(this);
 				}
 			}
 			if (this.innerBts != null)
 			{
 				if (this.innerBts.FirstTerminal.ConnectedConnection != null)
 				{
-					this.innerBts.FirstTerminal.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+					this.innerBts.FirstTerminal.ConnectedConnection.Disconnect(this);
 				}
 				if (this.innerBts.SecondTerminal.ConnectedConnection != null)
 				{
-					this.innerBts.SecondTerminal.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+					this.innerBts.SecondTerminal.ConnectedConnection.Disconnect(this);
 				}
 			}
 			if (base.LoadItem != null && base.LoadItem.Input.ConnectedConnection != null)
 			{
-				base.LoadItem.Input.ConnectedConnection.Disconnect((ConnectionsGroup)this);
+				base.LoadItem.Input.ConnectedConnection.Disconnect(this);
 			}
 		}
 

@@ -195,7 +195,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 				switch (choice)
 				{
 				case LoadChoice.Other:
-					base.LoadItem = new NetLoad((AbstractLoad)ElectricalComponentFactory.Instance.CreatePassiveLoad(), (FunctionalBlock)this);
+					base.LoadItem = new NetLoad(ElectricalComponentFactory.Instance.CreatePassiveLoad(), this);
 					break;
 				case LoadChoice.Lighting:
 					base.LoadItem = new NetLighting(ElectricalComponentFactory.Instance.CreateLighting(), this);
@@ -211,7 +211,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 			}
 			if (base.LoadItem != null)
 			{
-				this.Add((ElectricalNetworkComponent)base.LoadItem);
+				this.Add(base.LoadItem);
 			}
 			this.ConnectAll();
 		}
@@ -298,7 +298,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
 				LampPower = ((Lighting)theLightingLoadBlock.LoadItem.ElectricalComponent).PnLamp,
 				LampCount = ((Lighting)theLightingLoadBlock.LoadItem.ElectricalComponent).NLamps,
 				Calibre = theLightingLoadBlock.LoadItem.ElectricalComponent.Ir,
-				Poles = (StringElectricalProperty)((ElectricalComponent)(Lighting)theLightingLoadBlock.LoadItem.ElectricalComponent).Polarity,
+				Poles = ((Lighting)theLightingLoadBlock.LoadItem.ElectricalComponent).Polarity,
 				SelectedLamp = ((Lighting)theLightingLoadBlock.LoadItem.ElectricalComponent).TypeOfLamp
 			};
 		}

@@ -113,7 +113,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             {
                 // If the motor command component is not a VariableSpeedDrive, VSD is null and the
                 // next line throws.
-                VariableSpeedDrive VSD = loadBlock.MotorCommand.ElectricalComponent as VariableSpeedDrive;
+                VariableSpeedDrive VSD = loadBlock.MotorCommand.ElectricalComponent;
 
                 VSD.PermissibleTransient0vertorque.InputMode = InputMode.Calculation;
                 VSD.IP.InputMode = InputMode.Calculation;

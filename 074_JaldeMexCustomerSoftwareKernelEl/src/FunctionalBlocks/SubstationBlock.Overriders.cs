@@ -98,16 +98,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
             substation.ChangeMVProtectionType(sourceBlockToKeep, mvProtection);
             substation.ChangeMVCableType(sourceBlockToKeep, mvCable);
             SubstationBlock.ChangeFirstWiringSystemType(substation,
-                                                       (SubstationBlock)sourceBlockToKeep,
+                                                       sourceBlockToKeep,
                                                         wiringSystem);
             SubstationBlock.ChangeFirstSwitchgearType(substation,
-                                                      (SubstationBlock)sourceBlockToKeep,
+                                                      sourceBlockToKeep,
                                                       switchgear);
             SubstationBlock.ChangeSecondWiringSystemType(substation,
-                                                        (SubstationBlock)sourceBlockToKeep,
+                                                        sourceBlockToKeep,
                                                         secondWiringSystem);
             SubstationBlock.ChangeSecondSwitchgearType(substation,
-                                                      (SubstationBlock)sourceBlockToKeep,
+                                                      sourceBlockToKeep,
                                                       secondSwitchgear);
             // The block type is set before the applicability update because the third switchgear's
             // change rule depends on BlockType.

@@ -94,8 +94,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         newComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts)
                     {
                         ChangeFirstWiringSystemType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             WiringSystemChoice.Bts);
 
                         componentTypeIsChanged = true;
@@ -104,8 +104,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                             newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable)
                     {
                         ChangeFirstWiringSystemType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             WiringSystemChoice.Cable);
 
                         componentTypeIsChanged = true;
@@ -119,8 +119,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         newComponentType == ElectricalNetworkComponentTypeEnumeration.NetBts)
                     {
                         ChangeSecondWiringSystemType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             WiringSystemChoice.Bts);
 
                         componentTypeIsChanged = true;
@@ -129,8 +129,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                             newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCable)
                     {
                         ChangeSecondWiringSystemType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             WiringSystemChoice.Cable);
 
                         componentTypeIsChanged = true;
@@ -146,8 +146,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         newComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
                     {
                         ChangeFirstSwitchgearType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             SwitchgearChoice.Fuse);
 
                         componentTypeIsChanged = true;
@@ -156,8 +156,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                             newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
                     {
                         ChangeFirstSwitchgearType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             SwitchgearChoice.CircuitBreaker);
 
                         componentTypeIsChanged = true;
@@ -172,8 +172,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         newComponentType == ElectricalNetworkComponentTypeEnumeration.NetFuseCombinationUnit)
                     {
                         ChangeSecondSwitchgearType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             SwitchgearChoice.Fuse);
 
                         componentTypeIsChanged = true;
@@ -182,8 +182,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                             newComponentType == ElectricalNetworkComponentTypeEnumeration.NetCircuitBreaker)
                     {
                         ChangeSecondSwitchgearType(
-                            (SubstationBlock)this,
-                            (SubstationBlock)this,
+                            this,
+                            this,
                             SwitchgearChoice.CircuitBreaker);
 
                         componentTypeIsChanged = true;

@@ -66,7 +66,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
                         SwitchgearChoice.No_Protection.ToString()) || netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
-                            string currentNetCircuitBreakerChoice = ((ElectricalPropertyTyped<string>)netCircuitBreaker.ElectricalComponent.ComponentChangeChoice).Value;
+                            string currentNetCircuitBreakerChoice = netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> valueListKeys = new List<string>();
 
                             if (netCircuitBreaker.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
@@ -94,7 +94,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         if (netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
                         SwitchgearChoice.No_Protection.ToString()) || netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(SwitchgearChoice.None.ToString()))
                         {
-                            string currentNetFuseCombinationUnitChoice = ((ElectricalPropertyTyped<string>)netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice).Value;
+                            string currentNetFuseCombinationUnitChoice = netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> valueListKeys = new List<string>();
 
                             if (netFuseCombinationUnit.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
@@ -135,7 +135,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         if (netCable.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
                         WiringSystemChoice.Link.ToString()))
                         {
-                            string currentNetCableChoice = ((ElectricalPropertyTyped<string>)netCable.ElectricalComponent.ComponentChangeChoice).Value;
+                            string currentNetCableChoice = netCable.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> valueListKeys = new List<string>();
 
                             if (netCable.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
@@ -163,7 +163,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks
                         if (netBts.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(
                         WiringSystemChoice.Link.ToString()))
                         {
-                            string currentNetBtsChoice = ((ElectricalPropertyTyped<string>)netBts.ElectricalComponent.ComponentChangeChoice).Value;
+                            string currentNetBtsChoice = netBts.ElectricalComponent.ComponentChangeChoice.Value;
                             List<string> valueListKeys = new List<string>();
 
                             if (netBts.ElectricalComponent.ComponentChangeChoice.ValueList.ContainsKey(

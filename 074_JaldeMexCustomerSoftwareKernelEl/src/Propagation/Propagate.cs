@@ -1192,7 +1192,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
                     }
                     else
                     {
-                        voltage = ((ElectricalComponent)power).Vr.Value;
+                        voltage = power.Vr.Value;
                     }
                 }
 
@@ -1203,7 +1203,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Propagation
                     // gives its propagated output voltage.
                     if (theTerminal.Id == ((Interconnection)myElectricalNetworkComponent).FirstTerminal.Id)
                     {
-                        voltage = ((ElectricalComponent)ups).Vr.Value;
+                        voltage = ups.Vr.Value;
                     }
                     else
                     {

@@ -84,7 +84,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         public override bool IsFirstValue
         {
             // These read from index 0 and Count - 1 and throw on an empty value list.
-            get { return Value == (discreteValueCollectionItem[0] as DiscreteValue).Value; }
+            get { return Value == discreteValueCollectionItem[0].Value; }
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// </summary>
         public override bool IsLastValue
         {
-            get { return Value == (discreteValueCollectionItem[discreteValueCollectionItem.Count - 1] as DiscreteValue).Value; }
+            get { return Value == discreteValueCollectionItem[discreteValueCollectionItem.Count - 1].Value; }
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         /// </summary>
         public override double FirstValue
         {
-            get { return ((DiscreteValue)(this.discreteValueCollectionItem[0])).Value; }
+            get { return this.discreteValueCollectionItem[0].Value; }
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             get
             {
-                return ((DiscreteValue)(this.discreteValueCollectionItem[this.discreteValueCollectionItem.Count - 1])).Value;
+                return this.discreteValueCollectionItem[this.discreteValueCollectionItem.Count - 1].Value;
             }
         }
 

@@ -260,7 +260,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                         {
                             firstShot = false;
                         }
-                        else if (((object)paraPair.Value != (object)presetTShortDelayParamVE) && (paraPair.Key != currentTShort))
+                        else if ((paraPair.Value != presetTShortDelayParamVE) && (paraPair.Key != currentTShort))
                         {
                             alternativeParameterValueEntry = paraPair.Value;
                             break;

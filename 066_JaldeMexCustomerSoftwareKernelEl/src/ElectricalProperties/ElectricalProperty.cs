@@ -361,8 +361,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 					// The label is cached on first read, so later changes to Power10Ratio or
 					// MksaUnit do not refresh it. Both parts come from
 					// ElectricalResourcesResources, not from AssemblyResources.
-					string prefix = ((AbstractAssemblyResources)ElectricalResourcesResources.Instance).Dictionary.GetString(power10RatioItem.ToString());
-					string unit = ((AbstractAssemblyResources)ElectricalResourcesResources.Instance).Dictionary.GetString(MksaUnit.ToString());
+					string prefix = ElectricalResourcesResources.Instance.Dictionary.GetString(power10RatioItem.ToString());
+					string unit = ElectricalResourcesResources.Instance.Dictionary.GetString(MksaUnit.ToString());
 					_unitLabel = prefix + unit;
 				}
 				return _unitLabel;

@@ -203,7 +203,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// See <see cref="IntegerElectricalProperty.LoadValueSettings"/>
         protected override void LoadValueSettings(IXPathNavigable propertyNode)
         {
-            XmlNode valueNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("RangeValues");
+            XmlNode valueNode = ((XmlNode)propertyNode).SelectSingleNode("RangeValues");
             if (valueNode != null)
             {
                 XmlAttribute valueAttribute = valueNode.Attributes["defaultValue"];
@@ -239,7 +239,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             // code 0.
             hashtableDisplayedValuesItem = new Dictionary<int, string>();
             hashtableValuesItem = new Dictionary<int, string>();
-            XmlNode valueListNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("RangeValues");
+            XmlNode valueListNode = ((XmlNode)propertyNode).SelectSingleNode("RangeValues");
             if (valueListNode != null)
             {
                 XmlNodeList valuesNodeList = valueListNode.SelectNodes("Value");

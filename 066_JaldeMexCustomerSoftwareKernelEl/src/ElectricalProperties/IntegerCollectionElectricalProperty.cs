@@ -103,7 +103,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
         protected override void LoadValueSettings(IXPathNavigable propertyNode)
         {
-            XmlNode valueNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("Value");
+            XmlNode valueNode = ((XmlNode)propertyNode).SelectSingleNode("Value");
             if (valueNode != null)
             {
                 XmlAttribute attribut = valueNode.Attributes["defaultValue"];
@@ -117,7 +117,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
             }
             else
             {
-                XmlNode rangeNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("RangeValues");
+                XmlNode rangeNode = ((XmlNode)propertyNode).SelectSingleNode("RangeValues");
                 if (rangeNode != null)
                 {
                     XmlAttribute attribut = rangeNode.Attributes["defaultValue"];
@@ -148,7 +148,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
                 // are added.
                 this._authorizedValues.Clear();
             }
-            XmlNode rangeNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("RangeValues");
+            XmlNode rangeNode = ((XmlNode)propertyNode).SelectSingleNode("RangeValues");
             if (rangeNode != null)
             {
                 XmlNodeList valuesList = rangeNode.SelectNodes("Value");

@@ -250,7 +250,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// <param name="propertyNode">XmlNode of the property.</param>
         protected override void LoadMinimumValueSettings(IXPathNavigable propertyNode)
         {
-            XmlNode minimumNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("Min");
+            XmlNode minimumNode = ((XmlNode)propertyNode).SelectSingleNode("Min");
             // An assignment inside the condition records whether a Min node exists. A strict
             // attribute of "true" excludes the bound, and when the attribute is absent the earlier
             // setting is kept.
@@ -328,7 +328,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         /// <param name="propertyNode">XmlNode of the property.</param>
         protected override void LoadMaximumValueSettings(IXPathNavigable propertyNode)
         {
-            XmlNode maximumNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("Max");
+            XmlNode maximumNode = ((XmlNode)propertyNode).SelectSingleNode("Max");
             if (hasAMaximumValue = (maximumNode != null))
             {
                 maximumValue = int.Parse(maximumNode.InnerText, CultureInfo.InvariantCulture);
@@ -347,7 +347,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
         protected override void LoadValueSettings(IXPathNavigable propertyNode)
         {
             //Part value node.
-            XmlNode valueNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("Value");
+            XmlNode valueNode = ((XmlNode)propertyNode).SelectSingleNode("Value");
             if (valueNode != null)
             {
                 XmlAttribute attribut = valueNode.Attributes["defaultValue"];
@@ -486,7 +486,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalPropert
 
         protected override IDictionary GetValueList(IXPathNavigable propertyNode)
         {
-            XmlNode rangeValuesNode = ((XmlNode)(IXPathNavigable)propertyNode).SelectSingleNode("RangeValues");
+            XmlNode rangeValuesNode = ((XmlNode)propertyNode).SelectSingleNode("RangeValues");
             Dictionary<int, string> valueList = new Dictionary<int, string>();
             if (rangeValuesNode != null)
             {

@@ -25,7 +25,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FranceNfc.Utiliti
             this.Dictionary = new ResourceManager("JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.FranceNfc.Dictionary", Assembly.GetExecutingAssembly());
             // Keys missing here are meant to be looked up in the EuropeCenelec dictionary as
             // parent.
-            this.ParentRegulationAreaDictionaryAccessor = (AbstractDictionaryAccessor)EuropeCenelecDictionaryAccessor.Instance;
+            this.ParentRegulationAreaDictionaryAccessor = EuropeCenelecDictionaryAccessor.Instance;
         }
 
         public static FranceNfcDictionaryAccessor Instance

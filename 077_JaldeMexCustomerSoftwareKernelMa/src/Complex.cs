@@ -36,8 +36,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
         /// <param name="imaginary">The imaginary value.</param>
         public Complex(double real, double imaginary)
         {
-            this._Re = (double)real;
-            this._Im = (double)imaginary;
+            this._Re = real;
+            this._Im = imaginary;
         }
 
         /// <summary>

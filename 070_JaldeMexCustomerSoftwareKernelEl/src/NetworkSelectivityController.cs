@@ -403,7 +403,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
                                     if (calculationProtectionItem.DesignElectricalNetworkComponent.OwnerFunctionalBlock is SourceBlock)
                                     {
                                         numberOfSources++;
-                                        calculationProtection = calculationProtectionItem as CalculationProtection;
+                                        calculationProtection = calculationProtectionItem;
                                     }
                                     else if (calculationProtectionItem.DesignElectricalNetworkComponent.OwnerFunctionalBlock is CouplerBlock)
                                     {
@@ -648,7 +648,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
                                             // The single item's own RCD is taken even when it is
                                             // null, and it is not checked for a coupler, unlike
                                             // the case with several items.
-                                            theCalculationRcd = ((CalculationComponent)exploitationComponentCalculation.SelectivityRcdUpstreamProtectionList[0]).OwnedCalculationRcd;                                           
+                                            theCalculationRcd = exploitationComponentCalculation.SelectivityRcdUpstreamProtectionList[0].OwnedCalculationRcd;                                           
                                         }
                                     }
 
@@ -741,7 +741,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
                 }
                 else
                 {
-                    theCalculationRcd = ((CalculationComponent)calculatedProtection).OwnedCalculationRcd;
+                    theCalculationRcd = calculatedProtection.OwnedCalculationRcd;
                 }
 
                 if (theCalculationRcd != null)

@@ -204,7 +204,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 		/// IsApplicable is always false for a couple built this way, because no components are set.
 		/// </summary>
 		public ProtectionCouple(IHasCurves downStreamHasCurves, IHasCurves upStreamHasCurves, int dhruvasVoltage)
-			: this((double)dhruvasVoltage)
+			: this(dhruvasVoltage)
 		{
 			this.Initialize(downStreamHasCurves, upStreamHasCurves);
 		}
@@ -214,7 +214,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 		/// must carry their discrimination curve.
 		/// </summary>
 		public ProtectionCouple(IHasCurves downStreamHasCurves, IHasCurves upStreamHasCurves, int dhruvasVoltage, LVToMVCoupleInformation lvtoMvCoupleInformation, bool hto)
-			: this((double)dhruvasVoltage)
+			: this(dhruvasVoltage)
 		{
 			this.lvToMVCoupleInformation = lvtoMvCoupleInformation;
 			this.Initialize(downStreamHasCurves, upStreamHasCurves);
@@ -227,7 +227,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 		}
 
 		public ProtectionCouple(IHasCurves downStreamHasCurves, IHasCurves upStreamHasCurves, int dhruvasVoltage, LVToMVCoupleInformation lvtoMvCoupleInformation, bool withoutSettingChange ,bool hto)
-			: this((double)dhruvasVoltage)
+			: this(dhruvasVoltage)
 		{
 			this.withoutSettingChange = withoutSettingChange;
 			this.lvToMVCoupleInformation = lvtoMvCoupleInformation;
@@ -243,7 +243,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 		/// Initializes a new instance of the <see cref="ProtectionCouple"/> class.
 		/// </summary>
 		public ProtectionCouple(IHasCurves downStreamHasCurves, IHasCurves upStreamHasCurves, int dhruvasVoltage, double maxShortCircuitCurrent)
-			: this((double)dhruvasVoltage, maxShortCircuitCurrent)
+			: this(dhruvasVoltage, maxShortCircuitCurrent)
 		{
 			this.Initialize(downStreamHasCurves, upStreamHasCurves);
 		}
@@ -514,7 +514,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 			{
 				try
 				{
-					settingsIcu = (((SwitchgearSolution)(upStreamSwitchGearCurve.ProtectionFunctionSetting.MagneticSettings as CurveSettings).OwnerCurve).IBreakDevice.CircuitBreakerComponent.Icu).Value.ToString();
+					settingsIcu = (((SwitchgearSolution)upStreamSwitchGearCurve.ProtectionFunctionSetting.MagneticSettings.OwnerCurve).IBreakDevice.CircuitBreakerComponent.Icu).Value.ToString();
 					disableInstantaneousFragment = (upStreamSwitchGearCurve as ElectronicTrippingCurve).InstantenousFragment.IsInhibited;
 				}
 				catch (Exception ex)
@@ -531,7 +531,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
 				disableInstantaneousFragment = false;
 				try
 				{
-					settingsIcu = (((SwitchgearSolution)(downStreamSwitchGearCurve.ProtectionFunctionSetting.MagneticSettings as CurveSettings).OwnerCurve).IBreakDevice.CircuitBreakerComponent.Icu).Value.ToString();
+					settingsIcu = (((SwitchgearSolution)downStreamSwitchGearCurve.ProtectionFunctionSetting.MagneticSettings.OwnerCurve).IBreakDevice.CircuitBreakerComponent.Icu).Value.ToString();
 					disableInstantaneousFragment = (downStreamSwitchGearCurve as ElectronicTrippingCurve).InstantenousFragment.IsInhibited;
 				}
 				catch (Exception ex)

@@ -275,7 +275,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity
             {
                 // Vr must be an ElectricalPropertyTyped<double>; any other type makes the cast
                 // throw InvalidCastException.
-                value = SelectivityRuntimeDatabase.GetSelectivityLimit(upstreamSwitchgearSolution, downstreamSwitchgearSolution, ((ElectricalPropertyTyped<double>)UpStreamProtection.DesignElectricalNetworkComponent.ElectricalComponent.Vr).Value, out enhancedSelectivityLimit);
+                value = SelectivityRuntimeDatabase.GetSelectivityLimit(upstreamSwitchgearSolution, downstreamSwitchgearSolution, UpStreamProtection.DesignElectricalNetworkComponent.ElectricalComponent.Vr.Value, out enhancedSelectivityLimit);
             }
 
             return value;

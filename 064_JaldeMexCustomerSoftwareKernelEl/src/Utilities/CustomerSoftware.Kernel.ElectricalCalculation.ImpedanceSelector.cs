@@ -49,7 +49,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities
         public Complex ComponentImpedance(ElectricalNetworkComponent component, ShortCircuitFaultType faultType, ShortCircuitFaultMode faultMode, bool upstreamCircuit, bool isReturnLoop, IBreakProtectionTypeOf protectionTypeOf, bool isTerminalCircuit)
         {
             //distribution
-            ElectricalDistribution distribution = ((NetworkItem)component).OwnerElectricalNetwork.ElectricalDistributionSolutionItem;
+            ElectricalDistribution distribution = component.OwnerElectricalNetwork.ElectricalDistributionSolutionItem;
 
             Complex impedance = new Complex();
             impedance = default(Complex);
@@ -952,14 +952,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalCalculation.Utilities
                     {
                         //test if the neutral is connected so impedancetype is combine
                         if (lvNetworkFeeder.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNC.ToString()
-                             && (bool)lvNetworkFeeder.IsEquipotentialBonding.Value)
+                             && lvNetworkFeeder.IsEquipotentialBonding.Value)
                         {
                             impedance.Re = 0;
                             impedance.Im = 0;
                         }
                         //test if not connected and the earthing arrangement is TnS
                         else if (lvNetworkFeeder.SystemEarthingArrangement.Value == SystemEarthingArrangementEnumeration.TNS.ToString()
-                                && !(bool)lvNetworkFeeder.IsEquipotentialBonding.Value)
+                                && !lvNetworkFeeder.IsEquipotentialBonding.Value)
                         {
                             impedance.Re = (double)lvNetworkFeeder.RPE.Value;
                             impedance.Im = (double)lvNetworkFeeder.XPE.Value;

@@ -49,7 +49,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             IHasRcdResult hasRcdResult = electricalNetworkComponent as IHasRcdResult;
             if (hasRcdResult != null && hasRcdResult.RcdSizingResult != null)
             {
-                this.CurrentRcdSolution = KernelFunctionalBlockStorage.Clone<RcdSolution>(hasRcdResult.RcdSizingResult.CurrentSolution as RcdSolution);
+                this.CurrentRcdSolution = KernelFunctionalBlockStorage.Clone<RcdSolution>(hasRcdResult.RcdSizingResult.CurrentSolution);
                 this.SolutionRcdChoiceType = hasRcdResult.RcdSizingResult.SolutionChoiceType;
             }
         }

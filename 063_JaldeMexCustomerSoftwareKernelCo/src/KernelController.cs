@@ -162,7 +162,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         // before any block is removed, so that no removal step runs while a UPS
                         // still points to a solution.
                         if (((UpsBlock)item).InnerUps != null)
-                            ((ElectricalNetworkComponent)((UpsBlock)item).InnerUps).ChooseCurrentSolution = null;
+                            ((UpsBlock)item).InnerUps.ChooseCurrentSolution = null;
                     }
 
                     foreach (var item in fbs)
@@ -171,7 +171,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         {
                             // the LVTransformerBlock is destroyed because his RTC is destroyed
                             // just need to set the IsLocked propertie to false  
-                            ((PowerTransformer)((LVTransformerBlock)item).TransformerItem.ElectricalComponent).Sr.IsLocked = false;
+                            ((LVTransformerBlock)item).TransformerItem.ElectricalComponent.Sr.IsLocked = false;
                         }
 
 
@@ -376,7 +376,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // The key is the enum name. Two enum values therefore never share a cache entry, even
             // when they build the same class.
-            KernelUseCase useCase = (KernelUseCase)UseCaseCachingManagerController.RetrieveCachedObject("KernelController", "GetUseCase", true, useCaseType.ToString());
+            KernelUseCase useCase = UseCaseCachingManagerController.RetrieveCachedObject("KernelController", "GetUseCase", true, useCaseType.ToString());
 
             if (useCase == null)
             {
@@ -690,7 +690,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 return useCase;
             }
 
-            return (KernelUseCase)useCase;
+            return useCase;
         }
 
         #endregion Creation of use cases

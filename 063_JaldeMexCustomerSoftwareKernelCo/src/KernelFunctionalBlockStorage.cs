@@ -603,7 +603,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         if (networkItem != null && networkItem.OwnerElectricalNetwork != null)
                         {
                             //Check if a block (or a component contained in one) already exist with the value.
-                            foreach (FunctionalBlock functionalBlock in ((NetGroup)networkItem.OwnerElectricalNetwork).FunctionalBlocks.Values)
+                            foreach (FunctionalBlock functionalBlock in networkItem.OwnerElectricalNetwork.FunctionalBlocks.Values)
                             {
                                 if (functionalBlock.Name.DisplayedValue == resultValue)
                                 {
@@ -612,7 +612,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     position++;
                                     break;
                                 }
-                                foreach (ElectricalNetworkComponent electricalNetworkComponent in ((ComponentsGroup)functionalBlock).ElectricalComponents.Values)
+                                foreach (ElectricalNetworkComponent electricalNetworkComponent in functionalBlock.ElectricalComponents.Values)
                                 {
                                     if (electricalNetworkComponent.Name.DisplayedValue == resultValue)
                                     {

@@ -549,7 +549,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
                 {
                     if (this._projectContext.LoadedVersion < KernelProjectDevVersion0x241 && networkComponent.ElectricalComponent != null && networkComponent.ElectricalComponent is Cable)
                     {
-                        ((DistributedConstant)(Cable)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X24Compatibity();
+                        ((Cable)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X24Compatibity();
                     }
                     if (networkComponent.ElectricalComponent != null && networkComponent.ElectricalComponent is Switchgear)
                     {
@@ -913,12 +913,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
 				{
 					if (networkComponent.ElectricalComponent != null && networkComponent.ElectricalComponent is Cable)
 					{
-						((DistributedConstant)(Cable)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X48Compatibity();
+						((Cable)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X48Compatibity();
 					}
 
 					if (networkComponent.ElectricalComponent != null && networkComponent.ElectricalComponent is Bts)
 					{
-						((DistributedConstant)(Bts)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X48Compatibity();
+						((Bts)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X48Compatibity();
 					}
 				}
 			}
@@ -962,7 +962,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
 					
 					if (networkComponent.ElectricalComponent != null && networkComponent.ElectricalComponent is CircuitBreaker)
 					{
-						((Switchgear)((CircuitBreaker)networkComponent.ElectricalComponent)).ModifyForKernelProjectDevVersion0X48Compatibity();
+						((CircuitBreaker)networkComponent.ElectricalComponent).ModifyForKernelProjectDevVersion0X48Compatibity();
 					}
 
 					if (networkComponent.ElectricalComponent != null && networkComponent.ElectricalComponent is DistributedConstant)
@@ -1313,7 +1313,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
 			_projectContext = (KernelProjectContext)info.GetValue("_projectContext", typeof(KernelProjectContext));
 			this.CurrentElectricalNetwork = (JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ElectricalNetwork)info.GetValue("_currentElectricalNetwork", typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ElectricalNetwork));
 
-			_persistedSingleLineDiagram = (Object)info.GetValue("_persistedSingleLineDiagram", typeof(Object));
+			_persistedSingleLineDiagram = info.GetValue("_persistedSingleLineDiagram", typeof(Object));
 
 			//This condition is needed for old versions of project before V5.0.0 which may not contain the _projectId value
 			if (hasProjectId(info, "_projectId"))

@@ -102,9 +102,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             // case-sensitive because it groups by the string itself.
             List<string> listNames = (from value in network.LVSwitchboardDictionary.Values
                                       select value.Name.DisplayedValue).ToList();
-            listNames.AddRange((from value in (network as NetGroup).FunctionalBlocks.Values
+            listNames.AddRange((from value in network.FunctionalBlocks.Values
                                 select value.Name.DisplayedValue).ToList());
-            listNames.AddRange((from value in (network as ComponentsGroup).ElectricalComponents.Values
+            listNames.AddRange((from value in network.ElectricalComponents.Values
                                 select value.Name.DisplayedValue).ToList());
             // Each duplicated name is listed once, however many items carry it.
             List<string> result = (from i in listNames
@@ -137,7 +137,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
         {
             NetworkItem compo = null;
             bool ok = true;
-            IEnumerable<NetUps> enumUps = (ParentController.CurrentProject.CurrentElectricalNetwork as ComponentsGroup).ElectricalComponents.FindByType<NetUps>();
+            IEnumerable<NetUps> enumUps = ParentController.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.FindByType<NetUps>();
             if (enumUps.Count() == 0)
             {
                 return ok;
@@ -169,7 +169,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             // Only UPS units with an exclusive R1 connection go through the later checks. The
             // match is done on the enum name as a string.
-            IEnumerable<NetUps> enumUpsIncomming = from x in enumUps where ((ElectricalPropertyTyped<string>)x.ElectricalComponent.R1R2Connection).Value == UpsR1R2Connection.ExclusiveR1.ToString() select x;
+            IEnumerable<NetUps> enumUpsIncomming = from x in enumUps where x.ElectricalComponent.R1R2Connection.Value == UpsR1R2Connection.ExclusiveR1.ToString() select x;
 
             if (enumUpsIncomming.Count() == 0)
             {
@@ -378,7 +378,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 ParentController.CurrentProject.CurrentElectricalNetwork.IsSizingResultValid = true;
                 SendUseCaseMessage(new SizingMessage(Guid.Empty, Guid.Empty, "CRTL.NetworkSizing.SizingOk",
                     ParentController.MessagesLocalizer, ElectricalPropertyBuilder.Build(
-                    (double)process.TotalSeconds, Power10Ratio.One, MksaUnit.TimeInSecond)));
+                    process.TotalSeconds, Power10Ratio.One, MksaUnit.TimeInSecond)));
             }
             else
             {

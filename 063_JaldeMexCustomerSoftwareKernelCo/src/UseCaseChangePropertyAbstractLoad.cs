@@ -218,7 +218,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller {
                 AbstractLoadBlock alb=((NetLoad)ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(theAbstractPassiveLoad.Id)).OwnerFunctionalBlock as AbstractLoadBlock;
                 // Balancing is needed only when the input is connected and the load polarity and
                 // its supply's polarity call for it (the input terminal has taken the load's).
-                if (alb.Input.ConnectedConnection!=null && NewConnectionPhaseBalancer.NeedBalancing(((PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), ((string)((ElectricalNetworkComponent)alb.LoadItem).ElectricalComponent.Polarity.Value))),(PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), alb.Input.ConnectedConnection.NetworkComponentOutput.ElectricalComponent.Polarity.Value))){
+                if (alb.Input.ConnectedConnection!=null && NewConnectionPhaseBalancer.NeedBalancing(((PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), (alb.LoadItem.ElectricalComponent.Polarity.Value))),(PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), alb.Input.ConnectedConnection.NetworkComponentOutput.ElectricalComponent.Polarity.Value))){
                     needPowerPhaseBalancing=true;
                     // Reads the power seen at the input before the new rating is applied, which is
                     // what the balancer starts from.

@@ -77,7 +77,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
                         // This is the Ir the lamps and ballast would give once the cos phi is back
                         // to its default value.
-                        double lCalculatedIrFromLightsLampsAndBallast = lLighting.CalculateIrFromLightsLampsAndBallast(((ElectricalPropertyTyped<double>)lLighting.CosPhiRated).DefaultValue);
+                        double lCalculatedIrFromLightsLampsAndBallast = lLighting.CalculateIrFromLightsLampsAndBallast(lLighting.CosPhiRated.DefaultValue);
                         if (lCalculatedIrFromLightsLampsAndBallast < lLighting.Ir.Minimum)
                         {
                             // The message carries the computed current rounded to two decimals
@@ -139,7 +139,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 // value. The lock is cleared before writing, because a locked
                                 // property may reject or ignore the new value, and is then set
                                 // back to the source lock state.
-                                if ((lCurrentInterconnectionSwitch.ElectricalComponent.Id != ((ElectricalComponent)lSwitchgear).Id)
+                                if ((lCurrentInterconnectionSwitch.ElectricalComponent.Id != lSwitchgear.Id)
                                     && (((Switchgear)lCurrentInterconnectionSwitch.ElectricalComponent).ISizePhaseUser.Value != lSwitchgear.ISizePhaseUser.Value))
                                 {
                                     ((Switchgear)lCurrentInterconnectionSwitch.ElectricalComponent).ISizePhaseUser.IsLocked = false;
@@ -288,7 +288,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // The default voltage and then the input terminal voltage are read first. Line
                     // 259 then always overwrites both with UR2Propagated on a separated UPS, or
                     // UR1Propagated otherwise.
-                    double lVoltage = ((ElectricalPropertyTyped<double>)lNetUps.ElectricalComponent.Vr).DefaultValue;
+                    double lVoltage = lNetUps.ElectricalComponent.Vr.DefaultValue;
                     Terminal lTerminal = lNetUps.AllTerminals.GetFirstConnectedTerminal(TerminalType.INPUT);
 
                     if (lTerminal != null)
@@ -398,15 +398,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 // FuseCombinationUnit, and that cast throws for any other type.
                                 if (lSwitchgear as CircuitBreaker != null)
                                 {
-                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((CircuitBreaker)lSwitchgear) as ICollection<ISynchronizedElectricalComponent>;
+                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((CircuitBreaker)lSwitchgear);
                                 }
                                 else if (lSwitchgear as Switch != null)
                                 {
-                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((Switch)lSwitchgear) as ICollection<ISynchronizedElectricalComponent>;
+                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((Switch)lSwitchgear);
                                 }
                                 else
                                 {
-                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((FuseCombinationUnit)lSwitchgear) as ICollection<ISynchronizedElectricalComponent>;
+                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((FuseCombinationUnit)lSwitchgear);
                                 }
                                 // If the overload's result is not an ICollection, the "as" gives
                                 // null and the foreach throws.
@@ -476,15 +476,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 ICollection<ISynchronizedElectricalComponent> lSameSwitch;
                                 if (lSwitchgear as CircuitBreaker != null)
                                 {
-                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((CircuitBreaker)lSwitchgear) as ICollection<ISynchronizedElectricalComponent>;
+                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((CircuitBreaker)lSwitchgear);
                                 }
                                 else if (lSwitchgear as Switch != null)
                                 {
-                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((Switch)lSwitchgear) as ICollection<ISynchronizedElectricalComponent>;
+                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((Switch)lSwitchgear);
                                 }
                                 else
                                 {
-                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((FuseCombinationUnit)lSwitchgear) as ICollection<ISynchronizedElectricalComponent>;
+                                    lSameSwitch = lSwitchSource.FindSynchronizedOtherSameElectricalComponents((FuseCombinationUnit)lSwitchgear);
                                 }
                                 foreach (ISynchronizedElectricalComponent lCurrentISyncInterconnectionSwitch in lSameSwitch)
                                 {
@@ -505,12 +505,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                 // On fait le lock du isize phase des switchgear du même FB du même type
                                 foreach (NetInterconnectionSwitch lCurrentInterconnectionSwitch in lSameTypeSwitchPropertyToModify)
                                 {
-                                    if (((NetInterconnectionSwitch)lCurrentInterconnectionSwitch).ElectricalComponent.Id != lSwitchgear.Id)
+                                    if (lCurrentInterconnectionSwitch.ElectricalComponent.Id != lSwitchgear.Id)
                                     {
                                         // A peer is resynchronised when either its value or its
                                         // lock state differs from the source.
-                                        if ((((Switchgear)((NetInterconnectionSwitch)lCurrentInterconnectionSwitch).ElectricalComponent).ISizePhaseUser.Value != lSwitchgear.ISizePhaseUser.Value)
-                                            || (((Switchgear)((NetInterconnectionSwitch)lCurrentInterconnectionSwitch).ElectricalComponent).ISizePhaseUser.IsLocked != lSwitchgear.ISizePhaseUser.IsLocked))
+                                        if ((((Switchgear)lCurrentInterconnectionSwitch.ElectricalComponent).ISizePhaseUser.Value != lSwitchgear.ISizePhaseUser.Value)
+                                            || (((Switchgear)lCurrentInterconnectionSwitch.ElectricalComponent).ISizePhaseUser.IsLocked != lSwitchgear.ISizePhaseUser.IsLocked))
                                         {
                                             ((Switchgear)lCurrentInterconnectionSwitch.ElectricalComponent).ISizePhaseUser.IsLocked = false;
                                             ((Switchgear)lCurrentInterconnectionSwitch.ElectricalComponent).ISizePhaseUser.Value = lSwitchgear.ISizePhaseUser.Value;

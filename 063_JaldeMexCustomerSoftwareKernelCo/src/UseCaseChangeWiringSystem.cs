@@ -721,7 +721,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     // For example, "A, B, " becomes "A, B".
                                     strSources = strSources.TrimEnd(' ');
                                     strSources = strSources.TrimEnd(',');
-                                    MessagesNotifier.Instance.Notify(MessageBehavior.DisplayCaptionAndInformation, new LocalizedMessage("CTRL.USECASE.NETWORK.SWITCHCOMPONENTTYPE.ERROR.DisconnectMutualizedSource", ParentController.MessagesLocalizer, ElectricalPropertyBuilder.Build((object)strSources)));
+                                    MessagesNotifier.Instance.Notify(MessageBehavior.DisplayCaptionAndInformation, new LocalizedMessage("CTRL.USECASE.NETWORK.SWITCHCOMPONENTTYPE.ERROR.DisconnectMutualizedSource", ParentController.MessagesLocalizer, ElectricalPropertyBuilder.Build(strSources)));
                                     ret = false;
                                 }
                             }
@@ -1115,7 +1115,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         if (ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.ContainsKey(functionalBlockCopy.FunctionalBlockCopyGuid))
                         {
                             // Store copy.
-                            this.KernelSwitchComponentStorage.KeepBlockAndComponentReferences(functionalBlockCopy, (FunctionalBlock)ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[functionalBlockCopy.FunctionalBlockCopyGuid], false);
+                            this.KernelSwitchComponentStorage.KeepBlockAndComponentReferences(functionalBlockCopy, ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[functionalBlockCopy.FunctionalBlockCopyGuid], false);
                         }
                         else
                         {
@@ -1165,8 +1165,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             // of the block it now lives in. Both ends must be there, or the
                             // indexer throws. Both dictionaries are cleared at the start of each
                             // swap so ids from an earlier swap are not reused.
-                            FunctionalBlock upperBlock = (FunctionalBlock)ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[this.KernelSwitchComponentStorage.AssociatedFunctionalBlockIds[fromToConnect.FromComponentId]];
-                            FunctionalBlock lowerBlock = (FunctionalBlock)ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[this.KernelSwitchComponentStorage.AssociatedFunctionalBlockIds[fromToConnect.ToComponentId]];
+                            FunctionalBlock upperBlock = ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[this.KernelSwitchComponentStorage.AssociatedFunctionalBlockIds[fromToConnect.FromComponentId]];
+                            FunctionalBlock lowerBlock = ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks[this.KernelSwitchComponentStorage.AssociatedFunctionalBlockIds[fromToConnect.ToComponentId]];
 
                             // The stored links are always rebuilt from an upper Output terminal to
                             // a lower Input terminal. A lower block that is an ICoupler takes

@@ -51,8 +51,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             if (!this.CheckComponentType(ownerComponent))
             {
-                this.SendUseCaseMessage("SRPController.UseCasePreconditionsWrong", ElectricalPropertyBuilder.Build((object)("the component {" + ownerComponent.GetType().ToString() + "} has not the right component type")),
-                                                   ElectricalPropertyBuilder.Build((object)GetType().ToString()));
+                this.SendUseCaseMessage("SRPController.UseCasePreconditionsWrong", ElectricalPropertyBuilder.Build("the component {" + ownerComponent.GetType().ToString() + "} has not the right component type"),
+                                                   ElectricalPropertyBuilder.Build(GetType().ToString()));
                 result = false;
             }
 
@@ -102,7 +102,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
             if (result == false)
             {
-                this.SendUseCaseMessage("SRPController.UseCaseExceptionOccured", ElectricalPropertyBuilder.Build((object)("the component {" + theComponent.GetType().ToString() + "} has not the right component type {" + theType.ToString() + "}")));
+                this.SendUseCaseMessage("SRPController.UseCaseExceptionOccured", ElectricalPropertyBuilder.Build("the component {" + theComponent.GetType().ToString() + "} has not the right component type {" + theType.ToString() + "}"));
                 return false;
             }
 

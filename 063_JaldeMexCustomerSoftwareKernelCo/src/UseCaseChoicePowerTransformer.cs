@@ -223,7 +223,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     NetMVProtection theNetComponentForUseCaseTreatment = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(mvProtection.Id) as NetMVProtection;
                     if (theNetComponentForUseCaseTreatment != null)
                     {
-                        MVProtectionSizingResult mvProtectionSizingResult = theNetComponentForUseCaseTreatment.SizingResult as MVProtectionSizingResult;
+                        MVProtectionSizingResult mvProtectionSizingResult = theNetComponentForUseCaseTreatment.SizingResult;
 
                         if (mvProtectionSizingResult != null)
                         {

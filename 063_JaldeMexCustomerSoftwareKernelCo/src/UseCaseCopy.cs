@@ -75,7 +75,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             else
             {
                 //check if there is a selected circuit with mutualized sources
-                foreach (FunctionalBlock funcBlock in (Collection<FunctionalBlock>)functionalBlocks)
+                foreach (FunctionalBlock funcBlock in functionalBlocks)
                 {
                     if (funcBlock is SourceBlock)
                     {
@@ -97,7 +97,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 if (isValid)
                 {
                     //check if there is a selected coupler
-                    foreach (FunctionalBlock funcBlock in (Collection<FunctionalBlock>)functionalBlocks)
+                    foreach (FunctionalBlock funcBlock in functionalBlocks)
                     {
                         // A coupler only triggers a warning and does not invalidate the selection;
                         // it is filtered out later in the treatment.
@@ -135,7 +135,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             Collection<FunctionalBlock> blocksToCopy = new Collection<FunctionalBlock>();
             // Order of the selection is kept; if every block is a coupler, an empty collection is
             // still passed to the clipboard.
-            foreach (FunctionalBlock funcBlock in (Collection<FunctionalBlock>)functionalBlocks)
+            foreach (FunctionalBlock funcBlock in functionalBlocks)
             {
                 if ((funcBlock is CouplerBlock) == false)
                 {

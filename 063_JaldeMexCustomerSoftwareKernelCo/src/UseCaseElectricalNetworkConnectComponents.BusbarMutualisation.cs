@@ -171,7 +171,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             {
                                 // The cast throws InvalidCastException if the new source does not
                                 // implement ISynchronizedFunctionalBlock.
-                                AskUserForMutualization askMutualization = new AskUserForMutualization(alreadyConnectToMutualizer.ParentManager, (ISynchronizedFunctionalBlock)(fromSourceBlock as SourceBlock), Guid.NewGuid());
+                                AskUserForMutualization askMutualization = new AskUserForMutualization(alreadyConnectToMutualizer.ParentManager, fromSourceBlock as SourceBlock, Guid.NewGuid());
                                 mutualisationToApply.Add(askMutualization.Id, askMutualization);
                                 QuestionTitleMessage titre = new QuestionTitleMessage("CTRL.USECASE.NETWORK.CONNECT.QUESTIONTITLE.DoMutualizeSources", ParentController.MessagesLocalizer, Guid.Empty, fromSourceBlock.Name);
                                 mutualisationLocalizedMessage.Add(titre);

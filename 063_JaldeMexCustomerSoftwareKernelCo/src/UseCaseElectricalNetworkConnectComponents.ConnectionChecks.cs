@@ -385,7 +385,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         if (myDownstreamFunctionalBlock.BlockType.ToString().Contains("Interconnexion"))
                         {
                             // on récupère les fusibles présents sur les lignes d'un block "INTERCONNEXION"
-                            ElectricalNetworkComponent theMainElementSelected = ((ComponentsGroup)myDownstreamFunctionalBlock).ElectricalComponents.Values.First();
+                            ElectricalNetworkComponent theMainElementSelected = myDownstreamFunctionalBlock.ElectricalComponents.Values.First();
                             if (theMainElementSelected != null)
                             {
                                 // A fuse's choice is set as Fuse (its parameter file and 063's blocks), read beside FuseCombinationUnit.
@@ -400,7 +400,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                             }
                             // Only breakers, fuse combination units and switches count. Other
                             // component kinds in the group are ignored.
-                            IEnumerable<ElectricalNetworkComponent> theResultList = ((ComponentsGroup)myDownstreamFunctionalBlock).ElectricalComponents.Values.ToList().Where<ElectricalNetworkComponent>(x => x is NetCircuitBreaker || x is NetFuseCombinationUnit || x is NetSwitch);
+                            IEnumerable<ElectricalNetworkComponent> theResultList = myDownstreamFunctionalBlock.ElectricalComponents.Values.ToList().Where<ElectricalNetworkComponent>(x => x is NetCircuitBreaker || x is NetFuseCombinationUnit || x is NetSwitch);
                             List<string> theTypeElementList = new List<string>();
                             foreach (ElectricalNetworkComponent theElementInterconnect in theResultList)
                             {
@@ -429,17 +429,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // switch disconnector.
                     if (myDownstreamFunctionalBlock is UpsBlock && myUpstreamFunctionalBlock is InterconnectionBlock && ((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem != null)
                     {
-                        if (((ElectricalNetworkComponent)((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem).ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker)
+                        if (((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.CircuitBreaker)
                         {
-                            if ((((ElectricalComponent)((NetCircuitBreaker)((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem).ElectricalComponent).ComponentChangeChoice).ToString() == SwitchgearChoice.SwitchDisconnector.ToString())
+                            if ((((NetCircuitBreaker)((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem).ElectricalComponent.ComponentChangeChoice).ToString() == SwitchgearChoice.SwitchDisconnector.ToString())
                             {
                                 result = false;
                             }
                         }
 
-                        if (((ElectricalNetworkComponent)((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem).ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit)
+                        if (((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem.ElectricalNetworkComponentType == ElectricalNetworkComponentTypeEnumeration.FuseCombinationUnit)
                         {
-                            if ((((ElectricalComponent)((NetFuseCombinationUnit)((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem).ElectricalComponent).ComponentChangeChoice).ToString() == SwitchgearChoice.SwitchDisconnector.ToString())
+                            if ((((NetFuseCombinationUnit)((IHasFirstLVSwitchgear)myUpstreamFunctionalBlock).FirstLVSwitchgearItem).ElectricalComponent.ComponentChangeChoice).ToString() == SwitchgearChoice.SwitchDisconnector.ToString())
                             {
                                 result = false;
                             }

@@ -119,8 +119,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                         // ensures this is a single-block mutualizer on either side
                                         fromSourceBlock.ParentManager == fromSourceBlock.PersonalManager &&
                                         toSourceBlock.ParentManager == toSourceBlock.PersonalManager &&
-                                        ((FunctionalBlock)fromSourceBlock).BlockType == ((FunctionalBlock)toSourceBlock).BlockType &&
-                                        ((FunctionalBlock)fromSourceBlock).CanMutualize() && ((FunctionalBlock)toSourceBlock).CanMutualize())
+                                        fromSourceBlock.BlockType == toSourceBlock.BlockType &&
+                                        fromSourceBlock.CanMutualize() && toSourceBlock.CanMutualize())
                                     {
                                         // Ask user if he would like to mutualize
 

@@ -541,7 +541,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                                     // Ir is synchronised only in exploitation modes where the
                                     // output breaker or fuse is closed. The user phase size is
                                     // copied to both the output device and the first switchgear.
-                                    if (((IExploitationModeSwitch)(IExploitationSwitchCoordinated)exploitationComponent).IsClosed.Value == true)
+                                    if (((IExploitationSwitchCoordinated)exploitationComponent).IsClosed.Value == true)
                                     {
                                         finalComponent.ElectricalComponent.Ir.Value = ((Switchgear)interconnectionBlock.FirstSwitchgearItem.ElectricalComponent).ISizePhaseUser.Value;
                                         interconnectionBlock.FirstSwitchgearItem.ElectricalComponent.Ir.Value = finalComponent.ElectricalComponent.Ir.Value;

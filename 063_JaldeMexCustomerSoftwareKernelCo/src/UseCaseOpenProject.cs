@@ -233,11 +233,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
 
                     ParentController.InitializeComponentElectricalPropertiesDelegate(ParentController.CurrentProject.CurrentElectricalNetwork.ElectricalDistributionSolutionItem);
                     //changing this iteration to manage all the elements by collecting
-                    foreach (FunctionalBlock fb in ((NetGroup)ParentController.CurrentProject.CurrentElectricalNetwork).FunctionalBlocks.Values)
+                    foreach (FunctionalBlock fb in ParentController.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values)
                     {
                         ParentController.InitializeFunctionalBlockAndSubItemsDelegates(fb);
                     }
-                    foreach (NetLVSwitchboard swb in ((NetworkItemDictionary<NetLVSwitchboard>)ParentController.CurrentProject.CurrentElectricalNetwork.LVSwitchboardDictionary).Values)
+                    foreach (NetLVSwitchboard swb in ParentController.CurrentProject.CurrentElectricalNetwork.LVSwitchboardDictionary.Values)
                     {
                         ParentController.InitializeComponentElectricalPropertiesDelegate(swb);
                     }
@@ -322,7 +322,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     if (success)
                     {
                         //Link manual choices and solution wishes
-                        foreach (ElectricalNetworkComponent electricalNetworkComponent in ((ComponentsGroup)ParentController.CurrentProject.CurrentElectricalNetwork).ElectricalComponents.Values)
+                        foreach (ElectricalNetworkComponent electricalNetworkComponent in ParentController.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.Values)
                         {
                             double loadedSrValue = double.NaN;
                             ElectricalProperty srCopy = (ElectricalProperty)electricalNetworkComponent.ElectricalComponent.Sr.Clone();
@@ -443,9 +443,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // [MIG_2.7.7.40] deactivate error notifying
                     AllowErrorNotifying = false;
                     bool contains = theNetworkManualChoiceSolutionWishes != null && theNetworkManualChoiceSolutionWishes.ManualChoiceSolutionWishesDictionaryProperty.ContainsKey(kp.Key);
-                    if (((ComponentsGroup)network).ElectricalComponents.ContainsKey(kp.Key) && !contains)
+                    if (network.ElectricalComponents.ContainsKey(kp.Key) && !contains)
                     {
-                        ElectricalNetworkComponent component = ((ComponentsGroup)network).ElectricalComponents[kp.Key];
+                        ElectricalNetworkComponent component = network.ElectricalComponents[kp.Key];
                         component.SizingResult = kp.Value;
                         CircuitBreakerSolution cbSolution = component.SizingResult.CurrentSolution as CircuitBreakerSolution;
                         if (cbSolution != null)
@@ -503,9 +503,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     // [MIG_2.7.7.40] deactivate error notifying
                     AllowErrorNotifying = false;
                     bool contains = theNetworkManualChoiceSolutionWishes != null && theNetworkManualChoiceSolutionWishes.ManualChoiceSolutionWishesDictionaryProperty.ContainsKey(kp.Key);
-                    if (((ComponentsGroup)network).ElectricalComponents.ContainsKey(kp.Key) && !contains)
+                    if (network.ElectricalComponents.ContainsKey(kp.Key) && !contains)
                     {
-                        ElectricalNetworkComponent component = ((ComponentsGroup)network).ElectricalComponents[kp.Key];
+                        ElectricalNetworkComponent component = network.ElectricalComponents[kp.Key];
 
                         IHasRcdResult componentRcd = (IHasRcdResult)component;
 
@@ -566,11 +566,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 {
                     // [MIG_2.7.7.40] deactivate error notifying
                     AllowErrorNotifying = false;
-                    if (((ComponentsGroup)network).ElectricalComponents.ContainsKey(kp.Key))
+                    if (network.ElectricalComponents.ContainsKey(kp.Key))
                     {
-                        if (!componentIDsMutualisedByMasters.Contains(((ComponentsGroup)network).ElectricalComponents[kp.Key].ElectricalComponent.Id))
+                        if (!componentIDsMutualisedByMasters.Contains(network.ElectricalComponents[kp.Key].ElectricalComponent.Id))
                         {
-                            ElectricalNetworkComponent component = ((ComponentsGroup)network).ElectricalComponents[kp.Key];
+                            ElectricalNetworkComponent component = network.ElectricalComponents[kp.Key];
                             component.SolutionWishes = kp.Value;
 
                             CircuitBreakerSizingResult circuitBreakerSizingResult = component.SizingResult
@@ -820,9 +820,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 {
                     // [MIG_2.7.7.40] deactivate error notifying
                     AllowErrorNotifying = false;
-                    if (((ComponentsGroup)network).ElectricalComponents.ContainsKey(kp.Key))
+                    if (network.ElectricalComponents.ContainsKey(kp.Key))
                     {
-                        ElectricalNetworkComponent component = ((ComponentsGroup)network).ElectricalComponents[kp.Key];
+                        ElectricalNetworkComponent component = network.ElectricalComponents[kp.Key];
 
                         IHasRcdResult componentRcd = (IHasRcdResult)component;
                         componentRcd.RcdWishes = kp.Value;
@@ -872,9 +872,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 try
                 {
                     AllowErrorNotifying = false;
-                    if (((ComponentsGroup)network).ElectricalComponents.ContainsKey(kp.Key))
+                    if (network.ElectricalComponents.ContainsKey(kp.Key))
                     {
-                        ElectricalNetworkComponent electricalComponent = ((ComponentsGroup)network).ElectricalComponents[kp.Key];
+                        ElectricalNetworkComponent electricalComponent = network.ElectricalComponents[kp.Key];
 
                         MethodOfInstallationWishes methodOfInstallationWishes = kp.Value;
 
@@ -1073,7 +1073,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             ElectricalNetwork network = ParentController.CurrentProject.CurrentElectricalNetwork;
             foreach (KeyValuePair<Guid, SolutionWishes> kp in theNetworkManualChoiceSolution.ManualChoiceSolutionWishesDictionaryProperty)
             {
-                if (((ComponentsGroup)network).ElectricalComponents.ContainsKey(kp.Key) && ((ComponentsGroup)network).ElectricalComponents[kp.Key].ElectricalComponent.Id == component.Id)
+                if (network.ElectricalComponents.ContainsKey(kp.Key) && network.ElectricalComponents[kp.Key].ElectricalComponent.Id == component.Id)
                 {
                     return kp.Value;
                 }

@@ -75,7 +75,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
             NetworkManualChoiceSolutionWishes networkManualChoiceWishes = new NetworkManualChoiceSolutionWishes();
             // The cast assumes the current network is a ComponentsGroup; any other type throws
             // InvalidCastException and nothing after this point is written.
-            foreach (ElectricalNetworkComponent electricalComponent in ((ComponentsGroup)this.ParentController.CurrentProject.CurrentElectricalNetwork).ElectricalComponents.Values)
+            foreach (ElectricalNetworkComponent electricalComponent in this.ParentController.CurrentProject.CurrentElectricalNetwork.ElectricalComponents.Values)
             {
                 // Wishes are refreshed from the component just before they are read so the saved
                 // state matches the current choice.
@@ -110,11 +110,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                     {
 
                         JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cable cable =
-                            electricalComponentBis.ElectricalComponent as JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Cable;
+                            electricalComponentBis.ElectricalComponent;
 
                         //direct link : default value is set always
                         if (cable != null
-                            && ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<string>)cable.ComponentChangeChoice).Value != "DirectLink")
+                            && cable.ComponentChangeChoice.Value != "DirectLink")
                         {
                             JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Neutral.MethodOfInstallation.MethodOfInstallationWishes
                                 wish = cable.GetMethodOfInstallationWishesFromCable;

@@ -318,7 +318,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                 // The frequency read from the old block is handed to the add step.
                 if (aUseCaseElectricalNetworkAddFunctionalBlock != null)
                 {
-                    ((KernelUseCase)aUseCaseElectricalNetworkAddFunctionalBlock).LaunchUseCase(new Object[] { _newFunctionalBlock, theFrequency });
+                    aUseCaseElectricalNetworkAddFunctionalBlock.LaunchUseCase(new Object[] { _newFunctionalBlock, theFrequency });
                 }
 
                 //copies properties that can logically be copied, ie all "FromFirstBlockToSecondBlock" type

@@ -102,7 +102,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                         {
                             // The display value is preferred when one is given, so the message
                             // shows the list label rather than the raw key.
-                            SendUseCaseMessage("CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithNeutral", ElectricalPropertyBuilder.Build(string.IsNullOrEmpty(theNewDisplayValueToSet) ? theNewValueToSet : theNewDisplayValueToSet), myNetBtsDistribution.Name, ElectricalPropertyBuilder.Build((object)PolarityListAValue));
+                            SendUseCaseMessage("CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithNeutral", ElectricalPropertyBuilder.Build(string.IsNullOrEmpty(theNewDisplayValueToSet) ? theNewValueToSet : theNewDisplayValueToSet), myNetBtsDistribution.Name, ElectricalPropertyBuilder.Build(PolarityListAValue));
                             preconditionsOk = false;
                             theElectricalPropertyToModify.DispatchPropertyChanged();
                             // The early return stops the downstream-pole check from sending a
@@ -115,7 +115,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                     // poles passes this test.
                     if ((newValPolEnum == PolarityEnumeration._3P || newValPolEnum == PolarityEnumeration.OnePhaseNeutral) && nb_pole_downstream > 1 || newValPolEnum == PolarityEnumeration.P2 && nb_pole_downstream > 2)
                     {
-                        SendUseCaseMessage("CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithDownstreamPolesCount", ElectricalPropertyBuilder.Build(string.IsNullOrEmpty(theNewDisplayValueToSet) ? theNewValueToSet : theNewDisplayValueToSet), myNetBtsDistribution.Name, ElectricalPropertyBuilder.Build((object)PolarityListAValue));
+                        SendUseCaseMessage("CTRL.USECASE.COMPONENT.BTS.POLARITY.WrongPolarityForDistributionWithDownstreamPolesCount", ElectricalPropertyBuilder.Build(string.IsNullOrEmpty(theNewDisplayValueToSet) ? theNewValueToSet : theNewDisplayValueToSet), myNetBtsDistribution.Name, ElectricalPropertyBuilder.Build(PolarityListAValue));
                         preconditionsOk = false;
                         theElectricalPropertyToModify.DispatchPropertyChanged();
                     }

@@ -64,7 +64,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                     NetBusbar downstreamBusbar = FindDownstreamConnectedOtherFunctionalBlockComponent(source) as NetBusbar;
                                     if (downstreamBusbar != null)
                                     {
-                                        Busbar downstreamElectricalBusbar = downstreamBusbar.ElectricalComponent as Busbar;
+                                        Busbar downstreamElectricalBusbar = downstreamBusbar.ElectricalComponent;
                                         // The comparison is by enumeration name: a bonded busbar
                                         // carries "EquipotentialBounding" and blocks the change.
                                         if (downstreamElectricalBusbar != null && downstreamElectricalBusbar.EquipotentialBoundingTypeOf.Value.ToString() == EarthConnectionTypeOfEnumeration.EquipotentialBounding.ToString())
@@ -258,7 +258,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 if (netSource != null)
                 {
                     SizingMessage sizingMessage = null;
-                    IComparable[] context = new IComparable[] { ((NetworkItem)netSource.OwnerFunctionalBlock).Id.ToString() };
+                    IComparable[] context = new IComparable[] { netSource.OwnerFunctionalBlock.Id.ToString() };
                     // This unboxes the value directly, so a boxed value that is not a double
                     // throws InvalidCastException.
                     var newDoubleValue = (double)theNewValueToSet;

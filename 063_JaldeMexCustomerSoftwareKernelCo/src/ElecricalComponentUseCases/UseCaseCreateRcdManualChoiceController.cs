@@ -63,7 +63,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 theRcdLocation = RcdLocation.CircuitBreaker;
                 // The cast assumes the electrical component of a NetCircuitBreaker is always a
                 // Switchgear; anything else throws InvalidCastException.
-                rcdHasCurvePlotterStandardTypeOf = ((Switchgear)((NetCircuitBreaker)theElectricalNetworkComponent).ElectricalComponent).StandardTypeOfAsEnum;
+                rcdHasCurvePlotterStandardTypeOf = ((NetCircuitBreaker)theElectricalNetworkComponent).ElectricalComponent.StandardTypeOfAsEnum;
             }
             else if (theElectricalNetworkComponent is NetSwitch)
             {

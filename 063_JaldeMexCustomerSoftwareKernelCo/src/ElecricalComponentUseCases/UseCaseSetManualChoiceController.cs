@@ -764,7 +764,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
             if (choiceType == SolutionChoiceTypeEnumeration.PropertiesSelection)
             {
                 // Missing required data stops the process before the sizing result is replaced.
-                if (!((PropertiesSelectorController)theManualChoiceController).CheckRequiredData())
+                if (!theManualChoiceController.CheckRequiredData())
                 {
                     SendUseCaseMessage("SRPController.UseCaseSetManualChoiceController.CheckDataNok", theElectricalNetworkComponentToFix.Name);
                     return false;
@@ -953,7 +953,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                 {
                     // The trip class text must match a ThermalRelayStartClass name. Otherwise
                     // Enum.Parse throws.
-                    var startClass = (ThermalRelayStartClass)Enum.Parse(typeof(ThermalRelayStartClass), ((Switchgear)(switchgearSolution.IBreakDevice.CircuitBreakerComponent)).TripClass.Value);
+                    var startClass = (ThermalRelayStartClass)Enum.Parse(typeof(ThermalRelayStartClass), switchgearSolution.IBreakDevice.CircuitBreakerComponent.TripClass.Value);
                     CurveController.UpdateSolutionCurve(switchgearSolution, isMagneticThresholdOverThermal, null, startClass);
                 }
                 else

@@ -142,7 +142,7 @@ namespace JaldeMex.Tests.KernelController063
                 // Each fuse is the catalogue's for its application, written into the block: gG for the
                 // source (the 110 kW demand) and the 20 kW load (36 A), aM from the 90 kW motor's starter.
                 Func<FunctionalBlock, FuseCombinationUnitSolution> fuse = block =>
-                    (FuseCombinationUnitSolution)block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
+                    block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
                 Assert.Equal(new object[] { 250.0, FuseTypeOf.gG }, new object[] { fuse(source).PhaseRating, fuse(source).FuseType });
                 Assert.Equal(new object[] { 63.0, FuseTypeOf.gG }, new object[] { fuse(load).PhaseRating, fuse(load).FuseType });
                 Assert.Equal(new object[] { 160.0, FuseTypeOf.aM }, new object[] { fuse(motor).PhaseRating, fuse(motor).FuseType });
@@ -154,7 +154,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(new[] { 5, 6 }, new[] { data.ContactorId, data.ThermalRelayId });
                 // and reaches the fuse's own results, which the tree, the grid and the report show.
                 var results = (IHasMotorStarterResult)motorFuse;
-                Assert.Equal(5, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).ContactorDatabaseId);
+                Assert.Equal(5, results.ContactorSizingResult.CurrentSolution.ContactorDatabaseId);
                 Assert.NotNull(results.ThermalRelaySizingResult.CurrentSolution);
                 // The catalogue's class 10 relay (Type_10) trips in 5 s (it showed -1, a class no conversion knew).
                 Assert.Equal(5.0, ((IHasThermalRelayResult)motorFuse).ThermalRelayDisplayedResult.TripClass.Value);
@@ -189,7 +189,7 @@ namespace JaldeMex.Tests.KernelController063
 
         private static FuseCombinationUnitSolution FuseOf(FunctionalBlock block)
         {
-            return (FuseCombinationUnitSolution)block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
+            return block.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
         }
 
         [Theory]
@@ -298,7 +298,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.All(new FunctionalBlock[] { source, load }, block =>
                 {
-                    var cable = (CableSolution)block.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
+                    var cable = block.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
                     Assert.Equal(new[] { 10.0, 0, 0, 10 }, new[] { cable.PhaseCsa, cable.NeutralCsa, cable.PECsa, cable.PENCsa }.Select(a => Math.Round(a * 1e6, 6)));
                 });
             }
@@ -356,7 +356,7 @@ namespace JaldeMex.Tests.KernelController063
                 // carry it (a 40 A contactor and relay stood in the 22 kW starter, 150 A ones in the 90 kW ones).
                 var motorData = (AsynchronousMotor)motor.LoadItem.ElectricalComponent;
                 Assert.InRange(pmr / (Math.Sqrt(3) * 400 * motorData.CosPhiRated.Value * (pmr == 22000 ? 0.92 : 0.945)) / motorData.Ir.Value, 0.97, 1);
-                Assert.InRange(motorData.Ir.Value, 0, ((ContactorSolution)results.ContactorSizingResult.CurrentSolution).Rating);
+                Assert.InRange(motorData.Ir.Value, 0, results.ContactorSizingResult.CurrentSolution.Rating);
                 if (results.ThermalRelaySizingResult.CurrentSolution is ThermalRelaySolution relay)
                 {
                     Assert.InRange(relay.Ir, motorData.Ir.Value, relay.RatedCurrent);
@@ -385,7 +385,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal(ilrByIr * data.Ir.Value, data.ILR.Value, 6);
                 // By hand through the cable (neutral equal to the phase): the running drop plus
                 // sqrt 3 (R (ILR cos phi d - Ir cos phi) + X (ILR sin phi d - Ir sin phi)), cos phi d = Pmr / (Vr ILR) as 069 takes it.
-                var solution = (CableSolution)cable.SizingResult.CurrentSolution;
+                var solution = cable.SizingResult.CurrentSolution;
                 double r = solution.NeutralOrPENResistance, x = solution.NeutralOrPENReactance, cos = data.CosPhiRated.Value, ir = data.Ir.Value, ilr = data.ILR.Value;
                 double cosD = data.Pmr.Value / (400 * ilr);
                 double running = Math.Sqrt(3) * ir * (r * cos + x * Math.Sqrt(1 - cos * cos));
@@ -591,10 +591,10 @@ namespace JaldeMex.Tests.KernelController063
                 var shown = (MVProtectionDisplayResult)protection.DisplayedResult;
                 // It is set against the LV minimum at the Dyn transformer's terminals (Ik2min 6896 A) referred
                 // to 20 kV by the 20 kV / 410 V ratio (074 read other winding names and used 1).
-                Assert.Equal(6896.33 * 410 / 20000, ((MVProtectionSolution)protection.SizingResult.CurrentSolution).IkLVMin, 2);
+                Assert.Equal(6896.33 * 410 / 20000, protection.SizingResult.CurrentSolution.IkLVMin, 2);
                 if (type == "Relay")
                 {
-                    var relayCurve = (MVRelayCurve)((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve;
+                    var relayCurve = (MVRelayCurve)protection.SizingResult.CurrentSolution.RelayCurve;
                     Assert.Equal(new[] { rating, rating }, new[] { shown.ProtectionRating.Value, relayCurve.MVRelayProtectionFunctionSetting.RatingCurrentValue.Value });
                     Assert.Equal(relayRange == "Generic" ? "Not applicable." : relayRange, shown.Range.Value);
                 }
@@ -738,7 +738,7 @@ namespace JaldeMex.Tests.KernelController063
                     ElectricalComponent load = ((LoadBlock)blocks[2]).LoadItem.ElectricalComponent;
                     bool socket = linkLoad == FunctionalBlockTypeEnumeration.BtsSocketLoadBlockType;
                     ((AbstractLoad)load).Pr.DisplayedValue = socket ? "3000" : "20000";
-                    load.Polarity.DisplayedValue = (string)((System.Collections.IDictionary)load.Polarity.GetValueList())[socket ? "OnePhaseNeutral" : "ThreePhasesNeutral"];
+                    load.Polarity.DisplayedValue = (string)load.Polarity.GetValueList()[socket ? "OnePhaseNeutral" : "ThreePhasesNeutral"];
                     Assert.Equal(load.Polarity.Value, busway.ElectricalComponent.Polarity.Value);
                 }
                 ((Bts)busway.ElectricalComponent).Length.DisplayedValue = "100";
@@ -871,7 +871,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock output = project.Add(FunctionalBlockTypeEnumeration.CBInterconnexionBlockType), upsBusbar = project.Add(FunctionalBlockTypeEnumeration.BusbarDistributionBlockType);
                 var load = (LoadBlock)project.Add(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType);
                 Assert.True(project.Connect(busbar, feeder) && project.Connect(feeder, ups) && project.Connect(ups, output) && project.Connect(output, upsBusbar) && project.Connect(upsBusbar, load));
-                var component = (Ups)ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent;
+                var component = ups.ElectricalComponents.Values.OfType<NetUps>().Single().ElectricalComponent;
                 MessagesNotifier.Instance.ClearAll();
 
                 // With its transformer, the UPS's output earthing and voltage are the user's (typed by their texts, they lock:
@@ -1161,7 +1161,7 @@ namespace JaldeMex.Tests.KernelController063
         private static CableSolution Calculate(KernelNetworkScope project, NetCable cable)
         {
             Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
-            return (CableSolution)cable.SizingResult.CurrentSolution;
+            return cable.SizingResult.CurrentSolution;
         }
 
         /// <summary>Sets a network setting as the grid does, the user agreeing that it reaches the components.</summary>
@@ -1516,7 +1516,7 @@ namespace JaldeMex.Tests.KernelController063
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
                 var feeder = (LVNetworkFeeder)((SourceBlock)blocks[0]).SourceItem.ElectricalComponent;
-                var busbar = (Busbar)blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent;
+                var busbar = blocks[1].ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent;
                 Assert.Equal("EquipotentialBounding", busbar.EquipotentialBoundingTypeOf.Value);
 
                 // Switched on, then off: the walk down the source block reaches the bonded busbar (it

@@ -50,7 +50,7 @@ namespace JaldeMex.Tests.KernelController063
                     project.Network.ElectricalDistributionSolutionItem.SwitchgearIsCascadingAllowed.DisplayedValue = "True";
                     MessagesNotifier.Instance.MessagesAdded -= agree;
                 }
-                Assert.Equal(cascading, ((CircuitBreaker)breaker.ElectricalComponent).IsFiliationAsked.Value);
+                Assert.Equal(cascading, breaker.ElectricalComponent.IsFiliationAsked.Value);
 
                 // The calculation goes to the breakers' curve geometry (WPF's).
                 MessagesNotifier.Instance.ClearAll();

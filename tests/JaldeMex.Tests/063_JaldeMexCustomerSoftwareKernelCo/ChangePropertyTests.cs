@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
@@ -22,7 +21,7 @@ namespace JaldeMex.Tests.KernelController063
     {
         private static void Choose(ElectricalProperty property, string value)
         {
-            property.DisplayedValue = (string)((IDictionary)property.GetValueList())[value];
+            property.DisplayedValue = (string)property.GetValueList()[value];
         }
 
         [Fact]
@@ -54,7 +53,7 @@ namespace JaldeMex.Tests.KernelController063
             using (var project = new KernelNetworkScope())
             {
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
-                var cable = (Cable)blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent;
+                var cable = blocks[2].ElectricalComponents.Values.OfType<NetCable>().Single().ElectricalComponent;
                 Assert.Equal("IncludedPE", cable.PEConductorType.Value);
 
                 // Single-core conductors take a separate PE; back to a multi-core cable, the PE is the

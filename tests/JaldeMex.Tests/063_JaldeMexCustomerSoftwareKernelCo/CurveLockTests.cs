@@ -37,10 +37,10 @@ namespace JaldeMex.Tests.KernelController063
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 var curve = (UseCaseChangePropertyCurveSettings)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyCurveSettings);
                 System.Func<MVRelayProtectionFunctionSetting> setting = () =>
-                    ((MVRelayCurve)((MVProtectionSolution)protection.SizingResult.CurrentSolution).RelayCurve).MVRelayProtectionFunctionSetting;
+                    ((MVRelayCurve)protection.SizingResult.CurrentSolution.RelayCurve).MVRelayProtectionFunctionSetting;
                 System.Func<double[]> rating = () => new[]
                 {
-                    ((MVProtectionSolution)protection.SizingResult.CurrentSolution).Rating, setting().RatingCurrentValue.Value,
+                    protection.SizingResult.CurrentSolution.Rating, setting().RatingCurrentValue.Value,
                     ((MVProtectionDisplayResult)protection.DisplayedResult).ProtectionRating.Value,
                 };
                 Assert.True(calculate.LaunchUseCase());
@@ -52,7 +52,7 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.True(calculate.LaunchUseCase());
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Criticity == MessageCriticity.Error);
                 Assert.Equal(new[] { 12.0, 12.0, 12.0 }, rating());
-                Assert.True(((MVProtectionSizingResult)protection.SizingResult).CurveLocked);
+                Assert.True(protection.SizingResult.CurveLocked);
 
                 // A locked rating below the 7.2 A demand is checked, not resized: it is refused.
                 Assert.True(curve.LaunchUseCase(setting(), setting().RatingCurrentValue, 6.0, "6"));

@@ -75,7 +75,7 @@ namespace JaldeMex.Tests.KernelController063
                 {
                     FunctionalBlock load = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerBtsFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseBtsPassiveLoadBlockType)[2];
                     NetBts busway = load.ElectricalComponents.Values.OfType<NetBts>().Single();
-                    ((Bts)busway.ElectricalComponent).CoordinationWithCircuitBreaker.DisplayedValue = "True";
+                    busway.ElectricalComponent.CoordinationWithCircuitBreaker.DisplayedValue = "True";
                     var stream = new MemoryStream();
                     Assert.True(((UseCaseSaveProject)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSaveProject)).LaunchUseCase(stream));
                     stream.Position = 0;

@@ -41,7 +41,7 @@ namespace JaldeMex.Tests.KernelController063
             {
                 var lighting = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.CableLightingLoadBlockType)[2];
                 var choice = lighting.InnerWiringSystem.ElectricalComponent.ComponentChangeChoice;
-                choice.DisplayedValue = (string)((System.Collections.IDictionary)choice.GetValueList())["Bts"];
+                choice.DisplayedValue = (string)choice.GetValueList()["Bts"];
                 var busway = (LoadBlock)project.Network.FunctionalBlocks.Values.Single(b => b.BlockType == FunctionalBlockTypeEnumeration.BtsLightingLoadBlockType);
 
                 // The grid's change to a busway names the block BtsLightingLoadBlockType, which the kernel did not create
@@ -84,7 +84,7 @@ namespace JaldeMex.Tests.KernelController063
                 // 074's coupler rule read the second device's choices as NONPROTECTION/CIRCUITBREAKER/FUSE, the
                 // substation's as No_Protection, the LV/LV transformer's as NoProtection: each kept 071's None.
                 FunctionalBlock block = project.Add(blockType);
-                Assert.All(new[] { ((IHasFirstLVSwitchgear)block).FirstLVSwitchgearItem, ((IHasSecondLVSwitchgear)block).SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, ((System.Collections.IDictionary)d.ElectricalComponent.ComponentChangeChoice.GetValueList()).Keys.Cast<string>().OrderBy(c => c)));
+                Assert.All(new[] { ((IHasFirstLVSwitchgear)block).FirstLVSwitchgearItem, ((IHasSecondLVSwitchgear)block).SecondLVSwitchgearItem }, d => Assert.Equal(new[] { "CircuitBreaker", "Fuse" }, d.ElectricalComponent.ComponentChangeChoice.GetValueList().Keys.Cast<string>().OrderBy(c => c)));
             }
         }
 

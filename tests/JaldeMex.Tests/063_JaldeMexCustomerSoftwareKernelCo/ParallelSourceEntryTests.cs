@@ -93,7 +93,7 @@ namespace JaldeMex.Tests.KernelController063
 
                 CableMethodOfInstallation joined = cable(second).ElectricalComponent.MethodOfInstallation;
                 Assert.Equal(new[] { "2", "3", "45" }, new[] { joined.AdditionalTouchingCircuitsNumberOf.DisplayedValue, joined.NumberOfTrays.DisplayedValue, joined.AmbientTemperatureAir.DisplayedValue });
-                Func<FunctionalBlock, double> section = b => ((CableSolution)cable(b).SizingResult.CurrentSolution).PhaseConductorResult.NormativeConductorSection;
+                Func<FunctionalBlock, double> section = b => cable(b).SizingResult.CurrentSolution.PhaseConductorResult.NormativeConductorSection;
                 Assert.Equal(new[] { 70.0, 70.0 }, new[] { section(blocks[0]), section(second) });
             }
         }

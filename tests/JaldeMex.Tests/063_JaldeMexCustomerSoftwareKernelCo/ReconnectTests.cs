@@ -122,7 +122,7 @@ namespace JaldeMex.Tests.KernelController063
             {
                 FunctionalBlock feeder = project.Add(type);
                 Assert.True(project.Connect(project.SourceBusbarAndLoad()[1], feeder));
-                ElectricalNetworkComponent changing = choice == "Busway" ? (ElectricalNetworkComponent)feeder.ElectricalComponents.Values.OfType<NetCable>().First() : feeder.ElectricalComponents.Values.OfType<NetCircuitBreaker>().First();
+                ElectricalNetworkComponent changing = choice == "Busway" ? feeder.ElectricalComponents.Values.OfType<NetCable>().First() : feeder.ElectricalComponents.Values.OfType<NetCircuitBreaker>().First();
                 changing.ElectricalComponent.ComponentChangeChoice.DisplayedValue = choice;
                 feeder = project.Network.FunctionalBlocks[feeder.Id];
                 Assert.Equal(changed, feeder.BlockType);

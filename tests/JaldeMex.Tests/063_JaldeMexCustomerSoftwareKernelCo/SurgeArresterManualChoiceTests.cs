@@ -36,7 +36,7 @@ namespace JaldeMex.Tests.KernelController063
                 choice.Designation.Value = "SurgeA40 3P+N";
                 Assert.True(((UseCaseSetManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController)).LaunchUseCase(arrester, choice, false, false));
                 Assert.True(arrester.SizingResult.IsManualChoice);
-                Assert.Equal("SurgeA40 3P+N", ((SurgeArresterSolution)arrester.SizingResult.CurrentSolution).Designation);
+                Assert.Equal("SurgeA40 3P+N", arrester.SizingResult.CurrentSolution.Designation);
             }
         }
     }

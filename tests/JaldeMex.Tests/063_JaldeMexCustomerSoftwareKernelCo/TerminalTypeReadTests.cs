@@ -88,8 +88,8 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.Equal("None", bonding.Value);
 
                 // An autotransformer leaves the busbar's bonding unknown (the busbar was looked up under a type set on none).
-                var transformer = (LVLVPowerTransformer)transformerBlock.TransformerItem.ElectricalComponent;
-                transformer.Type.DisplayedValue = (string)((System.Collections.IDictionary)transformer.Type.GetValueList())["AutoTransformer"];
+                var transformer = transformerBlock.TransformerItem.ElectricalComponent;
+                transformer.Type.DisplayedValue = (string)transformer.Type.GetValueList()["AutoTransformer"];
                 Assert.Equal("Unknown", bonding.Value);
             }
         }
@@ -141,7 +141,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
                 ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 var choice = blocks[2].ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().ElectricalComponent.ComponentChangeChoice;
-                choice.DisplayedValue = (string)((System.Collections.IDictionary)choice.GetValueList())["None"];
+                choice.DisplayedValue = (string)choice.GetValueList()["None"];
                 Assert.Equal("None", choice.Value);
                 EventHandler<MessageEventArgs> answer = (sender, e) =>
                 {

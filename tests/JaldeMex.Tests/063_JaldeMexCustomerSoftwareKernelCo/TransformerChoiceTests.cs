@@ -339,7 +339,7 @@ namespace JaldeMex.Tests.KernelController063
                 // catalogue's 25 kVA 400/400 V transformer, made for 50 Hz only): the 60 Hz 10 kVA 400/230 V one.
                 ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "5000";
                 var solution = (LVLVTransformerSolution)transformer.CurrentSolution;
-                Assert.Equal(new object[] { 60, 10000, 230.0 }, new object[] { ((PowerTransformer)transformer.ElectricalComponent).Frequency.Value, solution.Sr, solution.Vr });
+                Assert.Equal(new object[] { 60, 10000, 230.0 }, new object[] { transformer.ElectricalComponent.Frequency.Value, solution.Sr, solution.Vr });
             }
         }
 
@@ -367,9 +367,9 @@ namespace JaldeMex.Tests.KernelController063
                 MessagesNotifier.Instance.ClearAll();
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "CRTL.NetworkSizing.SizingOk");
-                var fuse = (JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.FuseCombinationUnitSolution)source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
+                var fuse = source.ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single().SizingResult.CurrentSolution;
                 Assert.Equal(new object[] { 1250.0, "NH4" }, new object[] { fuse.PhaseRating, fuse.FuseSize });
-                var conductors = ((JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.CableSolution)cable.SizingResult.CurrentSolution).PhaseConductorResult;
+                var conductors = cable.SizingResult.CurrentSolution.PhaseConductorResult;
                 Assert.Equal(new object[] { 3, 240.0, 0.82 }, new object[] { conductors.NumberOfConductor, Math.Round(conductors.ConductorCrossSection, 6), conductors.F });
 
                 // Ik3max at the busbar by hand: the MV network and the transformer, Z = 0.06 x 410^2 / 800000 and
@@ -409,7 +409,7 @@ namespace JaldeMex.Tests.KernelController063
             {
                 FunctionalBlock lvlv;
                 LvLvNetwork(project, "Fuse", out lvlv);
-                var transformer = (LVLVPowerTransformer)lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent;
+                var transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single().ElectricalComponent;
 
                 // The type as 071 names it (066's IEC transformer read another version's Autotransformer and Seperate,
                 // so an autotransformer's primary kept TN-S).
@@ -427,7 +427,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock lvlv;
                 LoadBlock load = LvLvNetwork(project, "Fuse", out lvlv);
                 NetLVPowerTransformer transformer = lvlv.ElectricalComponents.Values.OfType<NetLVPowerTransformer>().Single();
-                var component = (LVLVPowerTransformer)transformer.ElectricalComponent;
+                var component = transformer.ElectricalComponent;
                 component.Vr.DisplayedValue = "230";
                 component.Type.DisplayedValue = component.Type.ValueList["AutoTransformer"];
 
@@ -542,7 +542,7 @@ namespace JaldeMex.Tests.KernelController063
                 FunctionalBlock[] blocks = project.SourceBusbarAndLoad();
                 ((AbstractLoad)((LoadBlock)blocks[2]).LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 NetCircuitBreaker breaker = blocks[2].ElectricalComponents.Values.OfType<NetCircuitBreaker>().Single();
-                var item = (CircuitBreaker)breaker.ElectricalComponent;
+                var item = breaker.ElectricalComponent;
                 var change = (UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyCircuitBreaker);
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 SwitchgearSolution Solution() => (SwitchgearSolution)project.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values

@@ -35,7 +35,7 @@ namespace JaldeMex.Tests.ElectricalEquipment
                 Assert.Equal(delay, equation.GetTimeDelay(equation.GetCurrent(delay)), 6);
             }
             Assert.True(equation.GetTimeDelay(200) > equation.GetTimeDelay(300));
-            Assert.Equal(equation.GetTimeDelay(300), ((Equation)equation).GetTimeDelayMin(300, 0, 0));
+            Assert.Equal(equation.GetTimeDelay(300), equation.GetTimeDelayMin(300, 0, 0));
             // Just above 100 * 10^0.05 = 112.2 A the delay grows without bound: 113 A takes about 6e5 s.
             Assert.True(equation.GetTimeDelay(113) > 1e5);
         }

@@ -37,7 +37,7 @@ namespace JaldeMex.Tests.ElectricalTopology
                 create.CreatedManualChoiceController.StartUpTypeOf.DisplayedValue = MotorBlockStartUpTypeOf.DirectOnLine.ToString();
                 Assert.True(((UseCaseSetMotorStarterManualChoiceController)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetMotorStarterManualChoiceController)).LaunchUseCase(motor, create.CreatedManualChoiceController));
                 NetBts link = motor.ElectricalComponents.Values.OfType<NetBts>().Single();
-                ((Bts)link.ElectricalComponent).Length.DisplayedValue = "100";
+                link.ElectricalComponent.Length.DisplayedValue = "100";
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
 
                 // Running, 41 A at cos phi 0.86 on BarA160's hot R (0.62 mOhm/m); starting, ILR = 7.2 Ir at cos phi d = Pmr / (Vr ILR)

@@ -28,7 +28,7 @@ namespace JaldeMex.Tests.ElectricalTopology
                 foreach (LoadBlock load in project.Network.FunctionalBlocks.Values.OfType<LoadBlock>())
                     ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "8000";
                 NetBtsDistribution distribution = busway.ElectricalComponents.Values.OfType<NetBtsDistribution>().Single();
-                ((Bts)distribution.ElectricalComponent).Length.DisplayedValue = "100";
+                distribution.ElectricalComponent.Length.DisplayedValue = "100";
                 var calculate = (UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork);
                 Assert.True(calculate.LaunchUseCase());
                 double drop = ((BtsSolution)distribution.SizingResult.CurrentSolution).DeltaU;

@@ -31,7 +31,7 @@ namespace JaldeMex.Tests.ElectricalTopology
                 Assert.Equal(0.5, lighting.CosPhiRated.Value);
                 Assert.Equal(0.5, cable.PowerDemand.CosPhi, 9);
                 // By hand: sqrt 3 Ir (R cos phi + X sin phi) / 400 V, 0.71 % (it read 0.62 %).
-                var solution = (CableSolution)cable.SizingResult.CurrentSolution;
+                var solution = cable.SizingResult.CurrentSolution;
                 double drop = Math.Sqrt(3) * lighting.Ir.Value * (solution.NeutralOrPENResistance * 0.5 + solution.NeutralOrPENReactance * Math.Sqrt(0.75)) / 400 * 100;
                 Assert.Equal(drop, solution.MaxThreePhasesVoltageDrop, 6);
             }

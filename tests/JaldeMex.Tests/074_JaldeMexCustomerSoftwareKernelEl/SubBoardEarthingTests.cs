@@ -32,8 +32,8 @@ namespace JaldeMex.Tests.ElectricalTopology
 
                 Assert.Equal("TNC", main.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.SystemEarthingArrangement.Value);
                 Assert.Equal("TNS", board.ElectricalComponents.Values.OfType<NetBusbar>().Single().ElectricalComponent.SystemEarthingArrangement.Value);
-                var upstream = (CableSolution)source.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
-                var downstream = (CableSolution)load.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
+                var upstream = source.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
+                var downstream = load.ElectricalComponents.Values.OfType<NetCable>().Single().SizingResult.CurrentSolution;
                 Assert.Equal(new[] { true, false, false }, new[] { upstream.PENCsa > 0, upstream.PECsa > 0, upstream.NeutralCsa > 0 });
                 Assert.Equal(new[] { false, true, true }, new[] { downstream.PENCsa > 0, downstream.PECsa > 0, downstream.NeutralCsa > 0 });
                 Assert.Equal("3P3f", ((FuseCombinationUnitSolution)source.FirstLVSwitchgearItem.SizingResult.CurrentSolution).Poles.ToString());

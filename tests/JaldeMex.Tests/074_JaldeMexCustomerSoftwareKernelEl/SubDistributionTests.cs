@@ -158,7 +158,7 @@ namespace JaldeMex.Tests.ElectricalTopology
                 ((MotorLoadBlock)motor).SwitchgearItem.ElectricalComponent.ComponentChangeChoice.DisplayedValue = "Fuse";
                 var fuse = project.Network.FunctionalBlocks.Values.OfType<MotorLoadBlock>().Single().ElectricalComponents.Values.OfType<NetFuseCombinationUnit>().Single();
                 Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
-                var solution = (FuseCombinationUnitSolution)fuse.SizingResult.CurrentSolution;
+                var solution = fuse.SizingResult.CurrentSolution;
                 Assert.Equal(new object[] { 32.0, FuseTypeOf.aM }, new object[] { solution.PhaseRating, solution.FuseType });
             }
         }

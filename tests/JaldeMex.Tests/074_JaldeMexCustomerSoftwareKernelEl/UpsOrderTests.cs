@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -29,7 +28,7 @@ namespace JaldeMex.Tests.ElectricalTopology
                 ((AbstractLoad)threePhase.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
                 ElectricalComponent load = onePhase.LoadItem.ElectricalComponent;
                 ((AbstractLoad)load).Pr.DisplayedValue = "3000";
-                load.Polarity.DisplayedValue = (string)((IDictionary)load.Polarity.GetValueList())["OnePhaseNeutral"];
+                load.Polarity.DisplayedValue = (string)load.Polarity.GetValueList()["OnePhaseNeutral"];
                 Assert.True(project.Connect(board, threePhase) && project.Connect(board, onePhase) && project.Connect(output, board) && project.Connect(ups, output)
                     && project.Connect(feeder, ups) && project.Connect(main, feeder) && project.Connect(source, main));
 

@@ -28,7 +28,7 @@ namespace JaldeMex.SRP.Discrimination
     /// </summary>
     public partial class DiscriminationManagerEnhanced : DiscriminationManager
     {
-        // The solution fields, voltage and log are those of DiscriminationManagerEnhanced.cs and .6.cs.
+        // The solution fields, voltage and log are those of DiscriminationManagerEnhanced.cs and DiscriminationManagerEnhanced.MvLvCurve.cs.
         /// <summary>
         /// Getting the data from the database and applying it.
         /// </summary>

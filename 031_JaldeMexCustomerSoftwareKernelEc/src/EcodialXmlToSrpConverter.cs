@@ -1573,10 +1573,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             if (lvlvPowerTransformer != null)
             {
                 // Type
-                string value = ecodialXmlEquipment.GetPropertyFromCode("BT_COUPLAGE").Value.ToUpperInvariant();
+                string coupling = ecodialXmlEquipment.GetPropertyFromCode("BT_COUPLAGE").Value.ToUpperInvariant();
                 // An autotransformer skips the primary polarity, earthing and polarity writes;
                 // only the type and the voltage are set for it.
-                if (value == "AUTOTRANSFORMATEUR")
+                if (coupling == "AUTOTRANSFORMATEUR")
                 {
                     lvlvPowerTransformer.Type.WriteValue("AutoTransformer");
                 }
@@ -1584,72 +1584,72 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 {
                     lvlvPowerTransformer.Type.WriteValue("TwoWindings");
                     // 1wire
-                    string value2 = ecodialXmlEquipment.GetPropertyFromCode("BT_POL").Value;
+                    string primaryPolarity = ecodialXmlEquipment.GetPropertyFromCode("BT_POL").Value;
                     // A value missing from the dictionary is written as it stands, so an unknown
                     // polarity code reaches WriteValue unchanged.
-                    if (ConversionDictionary.ContainsKey(value2))
+                    if (ConversionDictionary.ContainsKey(primaryPolarity))
                     {
                         // The cast to string holds because every polarity entry in the dictionary
                         // maps to a string; "true" and "false" map to booleans and would fail this
                         // cast.
-                        value2 = (string)ConversionDictionary[value2];
+                        primaryPolarity = (string)ConversionDictionary[primaryPolarity];
                     }
-                    lvlvPowerTransformer.PrimaryPolarity.WriteValue(value2);
+                    lvlvPowerTransformer.PrimaryPolarity.WriteValue(primaryPolarity);
                     // 2wire_earth
-                    string value3 = ecodialXmlEquipment.GetPropertyFromCode("REGN").Value;
+                    string earthingArrangement = ecodialXmlEquipment.GetPropertyFromCode("REGN").Value;
                     // "amont" and empty values are not written, so the transformer keeps its
                     // current earthing value in those cases.
-                    if (!string.IsNullOrEmpty(value3) && value3 != "amont")
+                    if (!string.IsNullOrEmpty(earthingArrangement) && earthingArrangement != "amont")
                     {
-                        if (ConversionDictionary.ContainsKey(value3))
+                        if (ConversionDictionary.ContainsKey(earthingArrangement))
                         {
-                            value3 = (string)ConversionDictionary[value3];
+                            earthingArrangement = (string)ConversionDictionary[earthingArrangement];
                         }
-                        lvlvPowerTransformer.SystemEarthingArrangement.WriteValue(value3);
+                        lvlvPowerTransformer.SystemEarthingArrangement.WriteValue(earthingArrangement);
                     }
                     // 2wire_polarity
-                    string value4 = ecodialXmlEquipment.GetPropertyFromCode("RC_POL").Value;
-                    if (!string.IsNullOrEmpty(value4) && value4 != "amont")
+                    string polarity = ecodialXmlEquipment.GetPropertyFromCode("RC_POL").Value;
+                    if (!string.IsNullOrEmpty(polarity) && polarity != "amont")
                     {
-                        if (ConversionDictionary.ContainsKey(value4))
+                        if (ConversionDictionary.ContainsKey(polarity))
                         {
-                            value4 = (string)ConversionDictionary[value4];
+                            polarity = (string)ConversionDictionary[polarity];
                         }
-                        lvlvPowerTransformer.Polarity.WriteValue(value4);
+                        lvlvPowerTransformer.Polarity.WriteValue(polarity);
                     }
                 }
 
                 // Vremove
-                string value5 = ecodialXmlEquipment.GetPropertyFromCode("BT_UN").Value;
+                string noLoadVoltageText = ecodialXmlEquipment.GetPropertyFromCode("BT_UN").Value;
                 // int.Parse throws on a decimal or empty BT_UN, and the exception leaves this
                 // handler; nothing here turns it into a warning.
-                int num = int.Parse(value5, CultureInfo.InvariantCulture);
-                IDictionary valueList = lvlvPowerTransformer.VrOutputNoLoad.GetValueList();
-                IDictionary valueList2 = lvlvPowerTransformer.Vr.GetValueList();
+                int noLoadVoltage = int.Parse(noLoadVoltageText, CultureInfo.InvariantCulture);
+                IDictionary noLoadVoltages = lvlvPowerTransformer.VrOutputNoLoad.GetValueList();
+                IDictionary ratedVoltages = lvlvPowerTransformer.Vr.GetValueList();
                 // When the lists differ in length or are empty, no voltage is written and the
                 // handler still reports success.
-                if (valueList.Count == valueList2.Count && valueList.Count > 0)
+                if (noLoadVoltages.Count == ratedVoltages.Count && noLoadVoltages.Count > 0)
                 {
-                    IDictionaryEnumerator dictionaryEnumerator = valueList.GetEnumerator();
-                    IDictionaryEnumerator dictionaryEnumerator2 = valueList2.GetEnumerator();
+                    IDictionaryEnumerator noLoadVoltageEnumerator = noLoadVoltages.GetEnumerator();
+                    IDictionaryEnumerator ratedVoltageEnumerator = ratedVoltages.GetEnumerator();
                     // Walks both value lists in step, pairing the Nth no-load output voltage with
                     // the Nth rated voltage; this relies on the two lists having the same count
                     // and matching order, which is why the count check above guards the loop.
-                    while (dictionaryEnumerator.MoveNext() && dictionaryEnumerator2.MoveNext())
+                    while (noLoadVoltageEnumerator.MoveNext() && ratedVoltageEnumerator.MoveNext())
                     {
                         // The first no-load key above the imported voltage ends the search with an
                         // error, so the loop assumes the keys come in ascending order; with keys
                         // 400 and 415, an imported 410 stops at 415 and is never matched.
-                        if ((int)dictionaryEnumerator.Key > num)
+                        if ((int)noLoadVoltageEnumerator.Key > noLoadVoltage)
                         {
-                            return new EcodialXmlPropertyConverterResult(ImportStatus.Error, new LocalizedMessage("EcodialXmlImport.Error.LVLVTransformer.NotAvailableVrOutputNoLoad", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(value5), new StringParameter(ecodialXmlEquipment.CircuitName)));
+                            return new EcodialXmlPropertyConverterResult(ImportStatus.Error, new LocalizedMessage("EcodialXmlImport.Error.LVLVTransformer.NotAvailableVrOutputNoLoad", MessageType.Warning, electricalNetworkComponentIdentifier, Ecodial34CompatibilityDictionaryAccessor.Instance, new StringParameter(noLoadVoltageText), new StringParameter(ecodialXmlEquipment.CircuitName)));
                         }
-                        if ((int)dictionaryEnumerator.Key == num)
+                        if ((int)noLoadVoltageEnumerator.Key == noLoadVoltage)
                         {
                             // Writes the rated voltage found at the same position as the matching
                             // no-load voltage, not the imported number itself; with keys 400 and
                             // 415 paired with 380 and 400, an imported 415 writes 400.
-                            lvlvPowerTransformer.Vr.WriteValue(dictionaryEnumerator2.Key);
+                            lvlvPowerTransformer.Vr.WriteValue(ratedVoltageEnumerator.Key);
                             break;
                         }
                     }

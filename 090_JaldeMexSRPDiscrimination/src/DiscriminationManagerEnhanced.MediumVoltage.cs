@@ -115,13 +115,13 @@ namespace JaldeMex.SRP.Discrimination
         private double GetMVVoltageValue(string MVVoltageValue)
         {
             double key = 0;
-            foreach (KeyValuePair<double, string> valueList in (new VoltageElectricalProperty(ElectricalEquipmentResources.Instance, "EC.CMP.ATT.Vr", typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.HVNetworkFeeder), null, "Vr") as DoubleCollectionElectricalProperty).ValueList)
+            foreach (KeyValuePair<double, string> voltageEntry in (new VoltageElectricalProperty(ElectricalEquipmentResources.Instance, "EC.CMP.ATT.Vr", typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.HVNetworkFeeder), null, "Vr") as DoubleCollectionElectricalProperty).ValueList)
             {
-                if (valueList.Value != MVVoltageValue)
+                if (voltageEntry.Value != MVVoltageValue)
                 {
                     continue;
                 }
-                key = valueList.Key;
+                key = voltageEntry.Key;
                 break;
             }
             return key;
@@ -138,11 +138,11 @@ namespace JaldeMex.SRP.Discrimination
             // An unmatched label makes GetMVVoltageValue return 0, so the transformer search then
             // runs with a rated voltage of 0 rather than failing here. The voltage key is
             // truncated to an int, so a fractional key such as 5.5 is passed as 5.
-            int num = Convert.ToInt32(this.GetMVVoltageValue(mvVoltage));
+            int vrInput = Convert.ToInt32(this.GetMVVoltageValue(mvVoltage));
 
             // The search is asked at 50 Hz when no frequency is given, so callers wanting 60 Hz
             // must pass it explicitly.
-            return TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(frequency.HasValue ? frequency.Value : 50, insulation, num, voltage, losses, null, null, true);
+            return TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(frequency.HasValue ? frequency.Value : 50, insulation, vrInput, voltage, losses, null, null, true);
         }
 
         /// <summary>

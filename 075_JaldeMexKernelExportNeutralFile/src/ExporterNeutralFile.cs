@@ -294,11 +294,11 @@ namespace JaldeMex.Kernel.ExportNeutralFile
                 eqFunctionList.Clear();
                 eqDeviceList.Clear();
                 eqProductList.Clear();
-                foreach (var item1 in item.EnclosedComponentDictionary.Values)
+                foreach (var enclosedComponent in item.EnclosedComponentDictionary.Values)
                 {
-                    ElectricalNetworkComponent component = item1 as ElectricalNetworkComponent;
+                    ElectricalNetworkComponent component = enclosedComponent as ElectricalNetworkComponent;
 
-                    if (item1 is NetCircuitBreaker || item1 is NetFuseCombinationUnit)
+                    if (enclosedComponent is NetCircuitBreaker || enclosedComponent is NetFuseCombinationUnit)
                     {
                         if (component.ElectricalComponent.ComponentChangeChoice.ToString() != SwitchgearChoice.Supplied.ToString())
                         {

@@ -238,8 +238,7 @@ namespace JaldeMex.SRP.CableModul
         /// </summary>
         internal static IModuleElectricalProperty CreateModuleElectricalProperty(string key, string value)
         {
-            ModuleElectricalProperty moduleElectricalProperty = new ModuleElectricalProperty(key, value, key);
-            return moduleElectricalProperty;
+            return new ModuleElectricalProperty(key, value, key);
         }
     }
 }

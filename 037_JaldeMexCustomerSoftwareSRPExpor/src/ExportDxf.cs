@@ -1158,8 +1158,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
             polylineVertices.Add(new PolylineVertex(new Vector2f(diagramTopLeft.X + width, diagramTopLeft.Y - height)));
             polylineVertices.Add(new PolylineVertex(new Vector2f(diagramTopLeft.X, diagramTopLeft.Y - height)));
 
-            var polyline = new Polyline(polylineVertices, true);
-            return polyline;
+            return new Polyline(polylineVertices, true);
         }
 
         private static IEntityObject line(float startPointX, float startPointY, float endPointX, float endPointY)
@@ -1172,8 +1171,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
             polylineVertices.Add(new PolylineVertex(diagramStartPoint));
             polylineVertices.Add(new PolylineVertex(diagramEndPoint));
 
-            var polyline = new Polyline(polylineVertices, true);
-            return polyline;
+            return new Polyline(polylineVertices, true);
         }
 
         private static IEntityObject ellipse(float centerX, float centerY, float xAxis1, float yAxis1)

@@ -315,11 +315,8 @@ namespace JaldeMex.SRP.Discrimination
 
         public List<double> GetVoltage()
         {
-            var temp_voltage = new List<double>();
-            // Reads authorized transformer voltages using the arguments true and 50; the list
-            // allocated above is replaced.
-            temp_voltage = TransformerSearch.ReadListAuthorizedVrOfTransformer(true, 50);
-            return temp_voltage;
+            // Reads authorized transformer voltages using the arguments true and 50.
+            return TransformerSearch.ReadListAuthorizedVrOfTransformer(true, 50);
         }
 
         public List<string> GetStrandardType(int voltage)

@@ -269,9 +269,9 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                                                   {
                                                       Properties = new ElectricalComponent_SynchronousGeneratorProperties
                                                                    {
-                                                                       SubtransientReactanceXsubdPercentage = Convert.ToDecimal((((double)netSynchronousGenerator.ElectricalComponent.XsubdPercent.Value) / 100)),
-                                                                       TransientDirectReactanceXpdPercentage = Convert.ToDecimal((((double)netSynchronousGenerator.ElectricalComponent.XpdPercent.Value) / 100)),
-                                                                       ZeroSequenceReactanceX0Percentage = Convert.ToDecimal((((double)netSynchronousGenerator.ElectricalComponent.X0Percent.Value) / 100))
+                                                                       SubtransientReactanceXsubdPercentage = Convert.ToDecimal(netSynchronousGenerator.ElectricalComponent.XsubdPercent.Value / 100),
+                                                                       TransientDirectReactanceXpdPercentage = Convert.ToDecimal(netSynchronousGenerator.ElectricalComponent.XpdPercent.Value / 100),
+                                                                       ZeroSequenceReactanceX0Percentage = Convert.ToDecimal(netSynchronousGenerator.ElectricalComponent.X0Percent.Value / 100)
                                                                    }
                                                   };
                 currentElectricalComponent.SourceComponent.Item = currentSynchronousGenerator;

@@ -235,7 +235,7 @@ namespace JaldeMex.SRP.Discrimination
 
 
             // The couple carries the LV voltage parameter passed to this method.
-            return new ProtectionCouple(downstreamDeviceSolution, mvSolution, (int)voltage, lvToMVCoupleInformation, true);
+            return new ProtectionCouple(downstreamDeviceSolution, mvSolution, voltage, lvToMVCoupleInformation, true);
         }               
 
 

@@ -56,14 +56,14 @@ namespace JaldeMex.Tests.CurveAccessor
         {
             this.manager.OpenSession("FR");
 
-            var u = UsageTypes.Industrial;
-            Assert.Empty(from range in this.manager.GetRanges(u)
-                         from breaker in this.manager.GetBreakers(u, range)
-                         from rating in this.manager.GetRatings(u, range, breaker)
-                         from pole in this.manager.GetPoles(u, range, breaker, rating)
-                         from protection in this.manager.GetProtections(u, range, breaker, rating, pole)
-                         from protectionRating in this.manager.GetProtectionRating(u, range, breaker, rating, pole, protection)
-                         let found = this.manager.GetSwitchgearSolution(u, range, breaker, rating, pole, protection, protectionRating).ProtectionCurve
+            var usage = UsageTypes.Industrial;
+            Assert.Empty(from range in this.manager.GetRanges(usage)
+                         from breaker in this.manager.GetBreakers(usage, range)
+                         from rating in this.manager.GetRatings(usage, range, breaker)
+                         from pole in this.manager.GetPoles(usage, range, breaker, rating)
+                         from protection in this.manager.GetProtections(usage, range, breaker, rating, pole)
+                         from protectionRating in this.manager.GetProtectionRating(usage, range, breaker, rating, pole, protection)
+                         let found = this.manager.GetSwitchgearSolution(usage, range, breaker, rating, pole, protection, protectionRating).ProtectionCurve
                          where found.HighPoints.Count == 0 || found.LowPoints.Count == 0
                          select breaker + " " + pole + " " + protection);
 

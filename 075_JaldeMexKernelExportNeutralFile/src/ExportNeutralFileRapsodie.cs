@@ -32,8 +32,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
 			foreach (var line in ecdSwitchboardLineList)
 			{
 				var EcdLineItemList = BuildEcdLineItemList(line.Value);
-				var temp = BuildEcdData(EcdLineItemList);
-				ecdData.AddRange(temp);
+				ecdData.AddRange(BuildEcdData(EcdLineItemList));
 			}
 
 			// Renumbers every group's TYPE key from 1 in list order, so product ids stay unique
@@ -190,9 +189,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile
 			foreach (var data in ecdData)
 				if (data.Count > 0 && data.ContainsKey("GST_ENTR"))
 				{
-					var p = CreateProduct(data);
-
-					productList.Add(p);
+					productList.Add(CreateProduct(data));
 				}
 
 			pl.ProductSet.Product = productList.ToArray();

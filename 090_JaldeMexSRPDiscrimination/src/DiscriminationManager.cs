@@ -424,60 +424,60 @@ namespace JaldeMex.SRP.Discrimination
             {
                 if (downstreamDevice != null)
                 {
-                    var tempDown = downstreamDevice as CircuiBreakerDevice;
+                    var downstreamBreaker = downstreamDevice as CircuiBreakerDevice;
 
-                    ((MagneticSettings)tempDown.MagneticSettings).IsI2T = false;
-                    CurveController.ApplyCurveSettings(downstream, tempDown);
-                    this.ApplySettings(tempDown, downstream);
+                    ((MagneticSettings)downstreamBreaker.MagneticSettings).IsI2T = false;
+                    CurveController.ApplyCurveSettings(downstream, downstreamBreaker);
+                    this.ApplySettings(downstreamBreaker, downstream);
                 }
 
                 if (upstreamDevice != null)
                 {
-                    var tempUp = upstreamDevice as CircuiBreakerDevice;
+                    var upstreamBreaker = upstreamDevice as CircuiBreakerDevice;
                     // Each upstream setting is pushed to the last entry of its value list, then
                     // the curve is reapplied and the lists are read back before the next setting,
                     // because changing one setting can change the values offered for the others. A
                     // setting whose list is empty keeps its current value.
-                    if ((tempUp.ThermalSettings as ThermalSettings).ILongDelayValues.Count > 0)
+                    if ((upstreamBreaker.ThermalSettings as ThermalSettings).ILongDelayValues.Count > 0)
                     {
-                        ((ThermalSettings)tempUp.ThermalSettings).ILongDelay = ((ThermalSettings)tempUp.ThermalSettings).ILongDelayValues[((ThermalSettings)tempUp.ThermalSettings).ILongDelayValues.Count - 1];
-                        CurveController.ApplyCurveSettings(upstream, tempUp);
-                        this.ApplySettings(tempUp, upstream);
+                        ((ThermalSettings)upstreamBreaker.ThermalSettings).ILongDelay = ((ThermalSettings)upstreamBreaker.ThermalSettings).ILongDelayValues[((ThermalSettings)upstreamBreaker.ThermalSettings).ILongDelayValues.Count - 1];
+                        CurveController.ApplyCurveSettings(upstream, upstreamBreaker);
+                        this.ApplySettings(upstreamBreaker, upstream);
                     }
 
-                    if ((tempUp.ThermalSettings as ThermalSettings).TLongDelayValues.Count > 0)
+                    if ((upstreamBreaker.ThermalSettings as ThermalSettings).TLongDelayValues.Count > 0)
                     {
-                        ((ThermalSettings)tempUp.ThermalSettings).TLongDelay = ((ThermalSettings)tempUp.ThermalSettings).TLongDelayValues[((ThermalSettings)tempUp.ThermalSettings).TLongDelayValues.Count - 1];
-                        CurveController.ApplyCurveSettings(upstream, tempUp);
-                        this.ApplySettings(tempUp, upstream);
+                        ((ThermalSettings)upstreamBreaker.ThermalSettings).TLongDelay = ((ThermalSettings)upstreamBreaker.ThermalSettings).TLongDelayValues[((ThermalSettings)upstreamBreaker.ThermalSettings).TLongDelayValues.Count - 1];
+                        CurveController.ApplyCurveSettings(upstream, upstreamBreaker);
+                        this.ApplySettings(upstreamBreaker, upstream);
                     }
 
-                    if ((tempUp.MagneticSettings as MagneticSettings).TShortDelayValues.Count > 0)
+                    if ((upstreamBreaker.MagneticSettings as MagneticSettings).TShortDelayValues.Count > 0)
                     {
-                        ((MagneticSettings)tempUp.MagneticSettings).TShortDelay = ((MagneticSettings)tempUp.MagneticSettings).TShortDelayValues[((MagneticSettings)tempUp.MagneticSettings).TShortDelayValues.Count - 1];
-                        CurveController.ApplyCurveSettings(upstream, tempUp);
-                        this.ApplySettings(tempUp, upstream);
+                        ((MagneticSettings)upstreamBreaker.MagneticSettings).TShortDelay = ((MagneticSettings)upstreamBreaker.MagneticSettings).TShortDelayValues[((MagneticSettings)upstreamBreaker.MagneticSettings).TShortDelayValues.Count - 1];
+                        CurveController.ApplyCurveSettings(upstream, upstreamBreaker);
+                        this.ApplySettings(upstreamBreaker, upstream);
                     }
 
-                    if ((tempUp.MagneticSettings as MagneticSettings).IShortDelayValues.Count > 0)
+                    if ((upstreamBreaker.MagneticSettings as MagneticSettings).IShortDelayValues.Count > 0)
                     {
-                        ((MagneticSettings)tempUp.MagneticSettings).IShortDelay = ((MagneticSettings)tempUp.MagneticSettings).IShortDelayValues[((MagneticSettings)tempUp.MagneticSettings).IShortDelayValues.Count - 1];
-                        CurveController.ApplyCurveSettings(upstream, tempUp);
-                        this.ApplySettings(tempUp, upstream);
+                        ((MagneticSettings)upstreamBreaker.MagneticSettings).IShortDelay = ((MagneticSettings)upstreamBreaker.MagneticSettings).IShortDelayValues[((MagneticSettings)upstreamBreaker.MagneticSettings).IShortDelayValues.Count - 1];
+                        CurveController.ApplyCurveSettings(upstream, upstreamBreaker);
+                        this.ApplySettings(upstreamBreaker, upstream);
                     }
 
-                    ((MagneticSettings)tempUp.MagneticSettings).IsI2T = false;
-                    CurveController.ApplyCurveSettings(upstream, tempUp);
-                    this.ApplySettings(tempUp, upstream);
+                    ((MagneticSettings)upstreamBreaker.MagneticSettings).IsI2T = false;
+                    CurveController.ApplyCurveSettings(upstream, upstreamBreaker);
+                    this.ApplySettings(upstreamBreaker, upstream);
 
                     // The instantaneous threshold is raised only while the instantaneous function
                     // is not enabled and there are values to choose from. Otherwise it keeps the
                     // value read from the database.
-                    if (!tempUp.InstantaneousSettings.IsEnabled && (tempUp.InstantaneousSettings as InstantaneousSettings).IInstantaneousValues.Count > 0)
+                    if (!upstreamBreaker.InstantaneousSettings.IsEnabled && (upstreamBreaker.InstantaneousSettings as InstantaneousSettings).IInstantaneousValues.Count > 0)
                     {
-                        ((InstantaneousSettings)tempUp.InstantaneousSettings).IInstantaneous = ((InstantaneousSettings)tempUp.InstantaneousSettings).IInstantaneousValues[((InstantaneousSettings)tempUp.InstantaneousSettings).IInstantaneousValues.Count - 1];
-                        CurveController.ApplyCurveSettings(upstream, tempUp);
-                        this.ApplySettings(tempUp, upstream);
+                        ((InstantaneousSettings)upstreamBreaker.InstantaneousSettings).IInstantaneous = ((InstantaneousSettings)upstreamBreaker.InstantaneousSettings).IInstantaneousValues[((InstantaneousSettings)upstreamBreaker.InstantaneousSettings).IInstantaneousValues.Count - 1];
+                        CurveController.ApplyCurveSettings(upstream, upstreamBreaker);
+                        this.ApplySettings(upstreamBreaker, upstream);
                     }
                 }
             }

@@ -280,15 +280,15 @@ namespace JaldeMex.SRP.Discrimination
         /// </summary>
         private string GetTempoModeValue(string tempoMode, RcdManualChoiceController rcdController)
         {
-            var temp_sensitivityMode = "Fixed";
+            var temp_tempoMode = "Fixed";
             foreach (KeyValuePair<string, string> item in ((StringCollectionElectricalProperty)rcdController.TempoMode).ValueList)
             {
                 if (item.Value == tempoMode)
                 {
-                    temp_sensitivityMode = item.Key;
+                    temp_tempoMode = item.Key;
                 }
             }
-            return temp_sensitivityMode;
+            return temp_tempoMode;
         }
         public SwitchgearStandardTypeOf GetValueToStandardType(String standard)
         {

@@ -58,13 +58,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 			try
 			{
 				// Xml open
-                StreamWriter steam = patchFileForDTDAnalysis(xmlFilePath);
+                StreamWriter stream = patchFileForDTDAnalysis(xmlFilePath);
 
                 var xmlDoc = new XmlDocument();
 				// Loading from BaseStream relies on the helper having flushed the writer and
 				// rewound the stream to position zero; without the rewind the document would see
 				// an empty stream.
-				xmlDoc.Load(steam.BaseStream);
+				xmlDoc.Load(stream.BaseStream);
 				
 				// Load Mapping properties
 				EcodialXmlMappingUtility.LoadMappings(regulationArea);
@@ -554,7 +554,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 				}
 				// The stream is closed only on the normal path; an exception caught below leaves
 				// it to the garbage collector.
-				steam.Close();
+				stream.Close();
 			}
 			catch (System.Xml.Schema.XmlSchemaException)
 			{

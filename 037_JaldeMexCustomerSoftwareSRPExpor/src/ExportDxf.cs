@@ -105,7 +105,6 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
         private static Block createComponent(BusinessComponent businessComponent,
             ElectricalNetworkComponent electricalNetworkComponent)
         {
-            bool yes = true;
             var guid = businessComponent.BusinessIdentifier;
             Block block = new Block(guid.ToString());
             List<PolylineVertex> verticesOfPolyline = null;
@@ -279,7 +278,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                         if (isConnectionPoints)
                         {
                             drawDxfLeftCircuitBreaker(block);
-                            if (hasRcd == yes)
+                            if (hasRcd)
                             {
                                 drawRcd(block, OrientationTypes.HorizontalLeft, businessComponent,false);
                             }
@@ -287,7 +286,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                         else
                         {
                             drawDxfrightCircuitBreaker(block);
-                            if (hasRcd == yes)
+                            if (hasRcd)
                             {
                                 drawRcd(block, OrientationTypes.HorizontalRight, businessComponent, false);
                             }
@@ -296,7 +295,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     else
                     {
                         drawDxfCircuitBreaker(block, electricalNetworkComponent as NetCircuitBreaker);
-                        if (hasRcd == yes)
+                        if (hasRcd)
                         {
                             drawRcd(block, OrientationTypes.Vertical, businessComponent, false);
                         }
@@ -330,7 +329,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     }
 
                     hasRcd = networkComponentSwitchgear.HasRcd.Value;
-                    if (hasRcd == yes)
+                    if (hasRcd)
                     {
                         var heigth = businessComponent.Bounding.Heigth / 2;
                         if (businessComponent.ComponentType == ComponentType.Switchgear || businessComponent.ComponentType == ComponentType.MotorLoadCircuitBreaker ||
@@ -371,7 +370,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
 
                     var hasSplittedProtectionUpStreamSwitch =
                         networkComponentSwitchgear.HasSeparatedUpstreamProtection;
-                    if (hasSplittedProtectionUpStreamSwitch == yes)
+                    if (hasSplittedProtectionUpStreamSwitch)
                     {
                         AddToBlock(block,
                             line(businessComponent.Bounding.Width / 2, businessComponent.Bounding.Heigth / 2,
@@ -398,7 +397,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     }
 
                     hasRcd = networkComponentSwitchgear.HasSeparatedContactor;
-                    if (hasRcd == yes)
+                    if (hasRcd)
                     {
                         AddToBlock(block,
                             line(businessComponent.Bounding.Width / 2, businessComponent.Bounding.Heigth * 3 / 4,
@@ -421,7 +420,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     }
 
                     hasRcd = networkComponentSwitchgear.IsReversing.Value;
-                    if (hasRcd == yes)
+                    if (hasRcd)
                     {
                         AddToBlock(block,
                             line(businessComponent.Bounding.Width / 2 + 15, businessComponent.Bounding.Heigth * 3 / 4,
@@ -525,7 +524,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                         if (isConnectionPoints)
                         {
                             drawDxfLeftSwitch(block);
-                            if (hasRcd == yes)
+                            if (hasRcd)
                             {
                                 drawRcd(block, OrientationTypes.HorizontalLeft, businessComponent,false);
                             }
@@ -533,7 +532,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                         else
                         {
                             drawDxfRightSwitch(block);
-                            if (hasRcd == yes)
+                            if (hasRcd)
                             {
                                 drawRcd(block, OrientationTypes.HorizontalRight, businessComponent, false);
                             }
@@ -542,7 +541,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Export
                     else
                     {
                         drawDxfSwitch(block);
-                        if (hasRcd == yes)
+                        if (hasRcd)
                         {
                             drawRcd(block, OrientationTypes.Vertical, businessComponent, false);
                         }

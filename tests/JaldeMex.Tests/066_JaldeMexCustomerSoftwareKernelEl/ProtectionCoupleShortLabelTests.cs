@@ -20,7 +20,7 @@ namespace JaldeMex.Tests.ElectricalEquipment
             // The couple's curve geometry needs WPF: the couple is made without it, with the resources its constructor sets.
             var couple = (ProtectionCouple)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(ProtectionCouple));
             typeof(ProtectionCouple).GetField("resources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(couple, ElectricalEquipmentResources.Instance);
-            string[] keys = new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurvePresenter.cs", "091_JaldeMexCustomerSoftwareSRPRepor/src/TranslateTag.7.cs" }
+            string[] keys = new[] { "039_JaldeMexCustomerSoftwareSRPModul/src/View/SE_WPF_ModuleProtectionCurvePresenter.cs", "091_JaldeMexCustomerSoftwareSRPRepor/src/TranslateTag.Resolvers.cs" }
                 .SelectMany(f => Regex.Matches(File.ReadAllText(Path.Combine(ScreenBindingTests.Root(), f)), "ReadLocalizedShortLabel\\(\"([^\"]+)\"\\)").Select(m => m.Groups[1].Value))
                 .Distinct().ToArray();
 

@@ -307,18 +307,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
         /// </summary>
         public static BoxPosition AppendHandleFlip(BoxPosition handle, Node node)
         {
-            int num = (int)handle;
+            int handleIndex = (int)handle;
             if (HandlesHitTesting.GetParentsFlipX(node))
             {
-                num = (CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER_FLIPPED_X - num) % CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER;
+                handleIndex = (CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER_FLIPPED_X - handleIndex) % CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER;
             }
             if (HandlesHitTesting.GetParentsFlipY(node))
             {
-                num = (CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER_FLIPPED_Y - num) % CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER;
+                handleIndex = (CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER_FLIPPED_Y - handleIndex) % CommonUsedValues.ALLOWED_BOX_POSTIONS_NUMBER;
             }
-            if (num != (int)handle)
+            if (handleIndex != (int)handle)
             {
-                return (BoxPosition)Enum.ToObject(typeof(BoxPosition), num);
+                return (BoxPosition)Enum.ToObject(typeof(BoxPosition), handleIndex);
             }
             return handle;
         }
@@ -327,36 +327,36 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
         {
             handlePos = AppendHandleFlip(handlePos, node);
             // Handle indexes wrap into the four cursor directions, TopLeft (1) to Right (4).
-            int num = 4;
-            int num2 = GetIndexHandle(handlePos, node);
-            num2 = ((num2 - 1) % num + num) % num + 1;
-            return (BoxPosition)Enum.ToObject(typeof(BoxPosition), num2);
+            int directionCount = 4;
+            int handleIndex = GetIndexHandle(handlePos, node);
+            handleIndex = ((handleIndex - 1) % directionCount + directionCount) % directionCount + 1;
+            return (BoxPosition)Enum.ToObject(typeof(BoxPosition), handleIndex);
         }
 
         private static int GetIndexHandle(BoxPosition handle, Node node)
         {
-            int num = (int)handle;
-            float num2 = HandlesHitTesting.GetParentsRotation(node);
+            int handleIndex = (int)handle;
+            float parentsRotation = HandlesHitTesting.GetParentsRotation(node);
             // A flipped node turns the opposite way relative to its parents, so the parents'
             // rotation is negated once per flipped axis.
             if (node.FlipX)
             {
-                num2 = -num2;
+                parentsRotation = -parentsRotation;
             }
             if (node.FlipY)
             {
-                num2 = -num2;
+                parentsRotation = -parentsRotation;
             }
-            float num3 = node.RotationAngle + num2;
+            float totalRotation = node.RotationAngle + parentsRotation;
             // The bias has the same sign as the angle. Because the int cast truncates toward zero,
             // the bias moves the switch points symmetrically for clockwise and anticlockwise
             // rotation.
-            float num4 = (num3 < 0f) ? (-CommonUsedValues.fDEF_ANGLE_CURSOR_CHANGE) : CommonUsedValues.fDEF_ANGLE_CURSOR_CHANGE;
+            float bias = (totalRotation < 0f) ? (-CommonUsedValues.fDEF_ANGLE_CURSOR_CHANGE) : CommonUsedValues.fDEF_ANGLE_CURSOR_CHANGE;
             // Each half of DEF_RIGHT_ANGLE of total rotation moves the cursor by one handle index.
-            int num5 = (int)((num3 + num4) / (CommonUsedValues.DEF_RIGHT_ANGLE / 2));
-            FlipValue(node, ref num5);
-            num += num5;
-            return num;
+            int handleShift = (int)((totalRotation + bias) / (CommonUsedValues.DEF_RIGHT_ANGLE / 2));
+            FlipValue(node, ref handleShift);
+            handleIndex += handleShift;
+            return handleIndex;
         }
 
         /// <summary>
@@ -394,12 +394,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             var pinPoint = ((IUnitIndependent)node).GetPinPoint(MeasureUnits.Pixel);
             // Fraction of the size at which the pin sits: a pin offset of 25 on a width of 100
             // gives 0.25. A zero size makes this infinite or NaN.
-            double num = pinPointOffset.Width / size.Width;
-            double num2 = pinPointOffset.Height / size.Height;
+            double widthFactor = pinPointOffset.Width / size.Width;
+            double heightFactor = pinPointOffset.Height / size.Height;
             // Size is applied before the pin, because UpdatePinPosition needs the offset relative
             // to the old pin.
             UpdateSize(node, offset, size);
-            UpdatePinPosition(node, num, num2, offset, pinPoint, posHandle);
+            UpdatePinPosition(node, widthFactor, heightFactor, offset, pinPoint, posHandle);
         }
 
         protected bool CanResize()
@@ -556,10 +556,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             var sizeF = MeasureUnitsConverter.ToPixels(m_nodeResizing.Size, m_nodeResizing.MeasurementUnit);
             sizeF.Width += m_szOriginalResize.Width;
             sizeF.Height += m_szOriginalResize.Height;
-            bool flag = sizeF.Height < min_RESIZE_SIZE;
-            bool flag2 = sizeF.Width < min_RESIZE_SIZE;
-            result.Width = (flag2 ? (-size.Width + min_RESIZE_SIZE) : (sizeF.Width - size.Width));
-            result.Height = (flag ? (-size.Height + min_RESIZE_SIZE) : (sizeF.Height - size.Height));
+            bool heightBelowMinimum = sizeF.Height < min_RESIZE_SIZE;
+            bool widthBelowMinimum = sizeF.Width < min_RESIZE_SIZE;
+            result.Width = (widthBelowMinimum ? (-size.Width + min_RESIZE_SIZE) : (sizeF.Width - size.Width));
+            result.Height = (heightBelowMinimum ? (-size.Height + min_RESIZE_SIZE) : (sizeF.Height - size.Height));
             // A result that would leave a zero width or height throws, so callers get an exception
             // rather than a degenerate node.
             if (size.Width + result.Width == 0f || size.Height + result.Height == 0f)
@@ -579,13 +579,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             // Undoes the node's and parents' rotation and flips around the pin, so pointer deltas
             // are measured along the node's own axes.
             var pinPoint = ((IUnitIndependent)m_nodeResizing).GetPinPoint(MeasureUnits.Pixel);
-            float num = Geometry.ConvertToFullCircle(m_nodeResizing.RotationAngle);
+            float angle = Geometry.ConvertToFullCircle(m_nodeResizing.RotationAngle);
             using (var matrix = new Matrix())
             {
-                matrix.RotateAt(num, pinPoint, MatrixOrder.Append);
+                matrix.RotateAt(angle, pinPoint, MatrixOrder.Append);
                 m_nodeResizing.AppendFlipTransforms(matrix);
-                num = HandlesHitTesting.GetParentsRotation(m_nodeResizing);
-                matrix.RotateAt(num, pinPoint, MatrixOrder.Append);
+                angle = HandlesHitTesting.GetParentsRotation(m_nodeResizing);
+                matrix.RotateAt(angle, pinPoint, MatrixOrder.Append);
                 HandlesHitTesting.AppendParentsFlipTransformations(matrix, m_nodeResizing);
                 matrix.Invert();
                 matrix.TransformPoints(array);
@@ -596,9 +596,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
         private void UpdatePinPosition(Node node, double dWidthFactor, double dHeightFactor, SizeF offset, PointF ptPinPosition, BoxPosition posHandle)
         {
             bool nodeAspectRatio = GetNodeAspectRatio(m_nodeRenderingHelper);
-            PointF pointF = ptPinPosition;
-            double num = offset.Width;
-            double num2 = offset.Height;
+            PointF newPinPosition = ptPinPosition;
+            double offsetX = offset.Width;
+            double offsetY = offset.Height;
             // On a flipped axis the pin fraction is measured from the opposite edge.
             if (node.FlipX)
             {
@@ -618,7 +618,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
                             // Zero factors are skipped throughout to avoid dividing by zero.
                             if (dWidthFactor != 0)
                             {
-                                num -= num / (2 * dWidthFactor);
+                                offsetX -= offsetX / (2 * dWidthFactor);
                             }
 
                             break;
@@ -628,7 +628,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
                         {
                             if (dHeightFactor != 0)
                             {
-                                num2 -= num2 / (2 * dHeightFactor);
+                                offsetY -= offsetY / (2 * dHeightFactor);
                             }
 
                             break;
@@ -637,36 +637,36 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             }
             if (dWidthFactor != 0 && dHeightFactor != 0)
             {
-                num *= dWidthFactor;
-                num2 *= dHeightFactor;
+                offsetX *= dWidthFactor;
+                offsetY *= dHeightFactor;
             }
-            UpdateHelperPinPosition(ref num, ref num2, dWidthFactor, dHeightFactor, posHandle);
+            UpdateHelperPinPosition(ref offsetX, ref offsetY, dWidthFactor, dHeightFactor, posHandle);
             // For side handles the horizontal shift is fixed. With the Right handle the pin does
             // not move horizontally. With the Left handle it moves by minus the width change, so
             // growing by 10 moves it 10 to the left.
             if (posHandle == BoxPosition.Right)
             {
-                num = 0.0;
+                offsetX = 0.0;
             }
             if (posHandle == BoxPosition.Left)
             {
-                num = -offset.Width;
+                offsetX = -offset.Width;
             }
-            pointF.X += (float)num;
-            pointF.Y += (float)num2;
+            newPinPosition.X += (float)offsetX;
+            newPinPosition.Y += (float)offsetY;
             float rotationAngle = GetRotationAngle(node);
             // The shift is worked out in unrotated space and then rotated about the old pin, so
             // the opposite edge stays in place on rotated nodes.
-            Geometry.RotatePointAt(rotationAngle, ptPinPosition, ref pointF);
+            Geometry.RotatePointAt(rotationAngle, ptPinPosition, ref newPinPosition);
             var srpResizeable = node as ISRPResizeable;
             // Resizeable nodes update their own position. Only other nodes have their pin set
             // directly.
             if (srpResizeable != null)
             {
-                srpResizeable.UpdatePosition(pointF);
+                srpResizeable.UpdatePosition(newPinPosition);
                 return;
             }
-            ((IUnitIndependent)node).SetPinPoint(pointF, MeasureUnits.Pixel);
+            ((IUnitIndependent)node).SetPinPoint(newPinPosition, MeasureUnits.Pixel);
         }
 
         private static void UpdateSize(Node node, SizeF offset, SizeF szUnitIndependentSize)
@@ -754,32 +754,32 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
         private SizeF CalculateSizeOffset(PointF ptCurrentPoint)
         {
             var result = SizeF.Empty;
-            var pointF = PointF.Empty;
-            var pointF2 = m_ptPrevious;
-            var pointF3 = SmartSnap(ptCurrentPoint, m_szMouseOffset);
-            pointF3 = Controller.ConvertToModelCoordinates(pointF3);
-            result.Width = pointF3.X - pointF2.X;
-            result.Height = pointF3.Y - pointF2.Y;
-            ConsiderHandleHit(ref pointF, ref result);
+            var location = PointF.Empty;
+            var previousPoint = m_ptPrevious;
+            var currentPoint = SmartSnap(ptCurrentPoint, m_szMouseOffset);
+            currentPoint = Controller.ConvertToModelCoordinates(currentPoint);
+            result.Width = currentPoint.X - previousPoint.X;
+            result.Height = currentPoint.Y - previousPoint.Y;
+            ConsiderHandleHit(ref location, ref result);
             // Disallowed axes are zeroed after ConsiderHandleHit, and so is their share of
             // m_szOriginalResize.
             if (!m_nodeResizing.EditStyle.AllowChangeWidth)
             {
-                pointF.X = (result.Width = m_szOriginalResize.Width = 0f);
+                location.X = (result.Width = m_szOriginalResize.Width = 0f);
             }
             if (!m_nodeResizing.EditStyle.AllowChangeHeight)
             {
-                pointF.Y = (result.Height = m_szOriginalResize.Height = 0f);
+                location.Y = (result.Height = m_szOriginalResize.Height = 0f);
             }
             return result;
         }
 
         private static float GetRotationAngle(Node node)
         {
-            float num = node.RotationAngle;
-            num = Geometry.ConvertToFullCircle(num);
-            FlipValue(node, ref num);
-            return num;
+            float angle = node.RotationAngle;
+            angle = Geometry.ConvertToFullCircle(angle);
+            FlipValue(node, ref angle);
+            return angle;
         }
 
         private bool GetNodeAspectRatio(Node node)

@@ -510,8 +510,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Tools
             {
                 return;
             }
-            bool flag = m_handleHit == BoxPosition.TopRight || m_handleHit == BoxPosition.BottomRight || m_handleHit == BoxPosition.TopLeft || m_handleHit == BoxPosition.BottomLeft;
-            if (flag)
+            if (m_handleHit == BoxPosition.TopRight || m_handleHit == BoxPosition.BottomRight || m_handleHit == BoxPosition.TopLeft || m_handleHit == BoxPosition.BottomLeft)
             {
                 // For corner drags, a shrinking dominant axis is recomputed from the other axis,
                 // so the ratio is taken from the smaller change.

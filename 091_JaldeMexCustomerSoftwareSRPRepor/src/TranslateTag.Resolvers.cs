@@ -595,8 +595,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                 // The numeric test uses double.TryParse with the current thread culture, whereas
                 // ExtractIterationNumberFromPath converts with the report culture. The two can
                 // disagree on the same segment.
-                bool b2 = double.TryParse(tagDescriptions[1], out realInt);
-                if (3 <= tagDescriptions.Length && b2)
+                bool secondSegmentIsNumber = double.TryParse(tagDescriptions[1], out realInt);
+                if (3 <= tagDescriptions.Length && secondSegmentIsNumber)
                 {
                     result = tagDescriptions[2];
                     for (int i = 3; i < tagDescriptions.Length; i++)

@@ -443,8 +443,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         /// <returns></returns>
         public override object PartialClone()
         {
-            SRPGroup group = new SRPGroup( this , false );
-            return group;
+            return new SRPGroup( this , false );
         }
 
         /// <summary>

@@ -353,8 +353,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.Controls
         /// <returns>The SRP model.</returns>
         public override Syncfusion.Windows.Forms.Diagram.Model CreateModel()
         {
-            SRPModel model = new SRPModel();
-            return model;
+            return new SRPModel();
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                 // output.
                 if ((entry.Value.FirstOutput != null) && (entry.Value.FirstOutput.BusinessIdentifier == connectionPointIdentifier))
                 {
-                    return ((StringElectricalProperty)electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name).DisplayedValue;
+                    return electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name.DisplayedValue;
                 }
                 else if ((entry.Value.FirstInput != null) && (entry.Value.FirstInput.BusinessIdentifier == connectionPointIdentifier))
                 {
@@ -57,9 +57,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                         {
                             continue;
                         }
-                        return ((StringElectricalProperty)downstreamNetworkComponentsLinked.First().Value.Name).DisplayedValue;
+                        return downstreamNetworkComponentsLinked.First().Value.Name.DisplayedValue;
                     }
-                    return ((StringElectricalProperty)electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name).DisplayedValue;
+                    return electricalNetwork.GetElectricalNetworkComponentWithElectricalComponent((entry.Value).BusinessIdentifier).Name.DisplayedValue;
 
                 }
             }
@@ -219,7 +219,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
                                 &&
                                 ((connectedTerminal = aTerminal.ConnectedConnection.FindOppositeTerminal(aTerminal))
                                  != null) && (connectedTerminal.Type == TerminalType.Coupler)
-                                && ((IDictionary<Guid, ICoupler>)leftCoupling.Couplers).ContainsKey(((Terminal)connectedTerminal).OwnerFunctionalBlock.Id))
+                                && ((IDictionary<Guid, ICoupler>)leftCoupling.Couplers).ContainsKey(connectedTerminal.OwnerFunctionalBlock.Id))
                             {
                                 // Throws KeyNotFoundException if the connected terminal's
                                 // component was never cloned into ClonedBusinessComponents.

@@ -199,7 +199,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram
 
                         // Only when the functional block holds a single component: a main busbar
                         // alone shows the block, any other lone component hides it.
-                        if (((ComponentsGroup)electricalNetworkComponent.OwnerFunctionalBlock).ElectricalComponents.Count == 1)
+                        if (electricalNetworkComponent.OwnerFunctionalBlock.ElectricalComponents.Count == 1)
                         {
                             BusinessComplexeComponent functionalBusinessComponent = this.businessComplexeComponents[electricalNetworkComponent.OwnerFunctionalBlock.Id] as BusinessComplexeComponent;
                             if (electricalNetworkComponent != switchboard.MainBusbar)

@@ -279,7 +279,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                             case ElectricalNetworkComponentTypeEnumeration.LoadGroupElectricalNetworkComponentType:
                                 // ComponentChangeChoice must be an ElectricalPropertyTyped<string>
                                 // here. Any other type throws InvalidCastException.
-                                isElectricalComponentOk = canElectricalComponentBeNull = (((ElectricalPropertyTyped<string>)(enc.ElectricalComponent.ComponentChangeChoice)).Value.ToString() != SwitchgearChoice.Switchgear_IncompatibleDevice.ToString());
+                                isElectricalComponentOk = canElectricalComponentBeNull = (enc.ElectricalComponent.ComponentChangeChoice.Value.ToString() != SwitchgearChoice.Switchgear_IncompatibleDevice.ToString());
                                 break;
                             case ElectricalNetworkComponentTypeEnumeration.TransformerCPLVElectricalNetworkComponentType:
                                 isElectricalComponentOk = true;
@@ -287,7 +287,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                 break;
                             case ElectricalNetworkComponentTypeEnumeration.JunctionBoxElectricalNetworkComponentType:
                             case ElectricalNetworkComponentTypeEnumeration.ConnectionBoxElectricalNetworkComponentType:
-                                isElectricalComponentOk = canElectricalComponentBeNull = (((ElectricalPropertyTyped<string>)(enc.ElectricalComponent.ComponentChangeChoice)).Value.ToString() != WiringSystemChoice.Wiring_Box.ToString());
+                                isElectricalComponentOk = canElectricalComponentBeNull = (enc.ElectricalComponent.ComponentChangeChoice.Value.ToString() != WiringSystemChoice.Wiring_Box.ToString());
                                 break;
                         }
                         if (isElectricalComponentOk)
@@ -308,7 +308,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                         // A component not handled above passes only when a controller exists and
                         // either its choice is not Wiring_Box or it has a calculation entry.
                         if (kernelProject.NetworkCalculationController != null)
-                            if (!(((ElectricalPropertyTyped<string>)(enc.ElectricalComponent.ComponentChangeChoice)).Value == WiringSystemChoice.Wiring_Box.ToString())
+                            if (!(enc.ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.Wiring_Box.ToString())
                                     || kernelProject.NetworkCalculationController.NetworkComponentCalculationDictionary.ContainsKey(enc.Id))
                                 continue;
 

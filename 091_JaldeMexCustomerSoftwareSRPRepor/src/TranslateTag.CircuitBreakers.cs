@@ -325,7 +325,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 							// Only closed breaker states record the id; exploitation entries that
 							// are not breaker states are skipped. A mode key gets an empty list even
 							// when the device is open in that mode.
-							if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
+							if (exploitation.Value is ExploitationNetCircuitBreaker && (exploitation.Value as ExploitationNetCircuitBreaker).IsClosed.Value)
 							{
 								this._downstreamCircuitBreakerExploitationDictionary[exploitation.Key].Add(networkComponentInput.Id);
 							}
@@ -374,7 +374,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 									this._upstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 								}
 
-								if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
+								if (exploitation.Value is ExploitationNetCircuitBreaker && (exploitation.Value as ExploitationNetCircuitBreaker).IsClosed.Value)
 								{
 									this._upstreamCircuitBreakerExploitationDictionary[exploitation.Key].Add(networkComponentOutput.Id);
 									// Beyond the first protecting device, the walk continues
@@ -399,7 +399,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 									this._upstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 								}
 
-								if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value && networkComponentOutput.OwnerFunctionalBlock.IsSourceBlock())
+								if (exploitation.Value is ExploitationNetCircuitBreaker && (exploitation.Value as ExploitationNetCircuitBreaker).IsClosed.Value && networkComponentOutput.OwnerFunctionalBlock.IsSourceBlock())
 								{
 									this.RetrieveUpstreamCircuitBreaker(networkComponentOutput, exploitation.Key);
 								}
@@ -441,7 +441,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 						var _mv = networkComponentOutput as NetMVProtection;
 						// From the second level up, medium-voltage protections also count as
 						// protecting devices unless their protection type is "Generic".
-						if ((_circuitBreaker != null && !_circuitBreaker.IsNoProtection) || (_fcu != null || (_mv != null && ((ElectricalPropertyTyped<string>)_mv.ElectricalComponent.ProtectionMVTypeOf).Value != "Generic")))
+						if ((_circuitBreaker != null && !_circuitBreaker.IsNoProtection) || (_fcu != null || (_mv != null && _mv.ElectricalComponent.ProtectionMVTypeOf.Value != "Generic")))
 						{
 							foreach (KeyValuePair<Guid, ExploitationElectricalNetworkComponent> exploitation in networkComponentOutput.ExploitationElectricalComponentDictionary)
 							{
@@ -450,7 +450,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
 									this._upstreamCircuitBreakerExploitationDictionary.Add(exploitation.Key, new List<Guid>());
 								}
 
-								if (exploitation.Value is ExploitationNetCircuitBreaker && ((ElectricalPropertyTyped<bool>)(exploitation.Value as ExploitationNetCircuitBreaker).IsClosed).Value)
+								if (exploitation.Value is ExploitationNetCircuitBreaker && (exploitation.Value as ExploitationNetCircuitBreaker).IsClosed.Value)
 								{
 									// Only the mode being followed is recorded, so a device closed
 									// in another mode does not leak into this mode's list.

@@ -35,7 +35,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
             // filled with every functional block of the current network.
             if (functionalBlocks == null)
             {
-                functionalBlocks = ((NetGroup)project.CurrentElectricalNetwork).FunctionalBlocks.Keys.ToList();
+                functionalBlocks = project.CurrentElectricalNetwork.FunctionalBlocks.Keys.ToList();
             }
 
             List<Guid> ccs = new List<Guid>();

@@ -342,7 +342,7 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
             {
                 // Uses the source link's IdInCircuit as a key into this clone's link table, which
                 // resolves to the clone's own link.
-                referenceLink = srpLinks[(int)source.ReferenceLink.IdInCircuit];
+                referenceLink = srpLinks[source.ReferenceLink.IdInCircuit];
             }
         }
 

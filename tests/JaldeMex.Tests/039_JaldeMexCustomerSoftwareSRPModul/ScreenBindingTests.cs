@@ -51,7 +51,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             // The installation drawing's layers: the control's DataContext is a cable's drawing data.
             new[] { "040_JaldeMexCustomerSoftwareSRPModul/src/Control/UCSchemaMoi.xaml", Schema, MoiDrawingData },
             new[] { "040_JaldeMexCustomerSoftwareSRPModul/src/Control/UCSchemaMoiForHto.xaml", Schema, MoiDrawingData },
-            new[] { "034_JaldeMex/src/TelmeDor/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleHeaderView.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
+            new[] { "034_JaldeMex/src/CustomerSoftware/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleHeaderView.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
             // The header bar's title binds the bar's own properties (its panel's DataContext is the control), which 034's header view fills.
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/HeaderBarControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.HeaderBarControl" },
             new[] { "034_JaldeMex/src/CustomerSoftware/SRP/CSEnvironment/Modules/View/PrintWindow.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },

@@ -56,7 +56,7 @@ namespace JaldeMex.Tests.SRPModulesMyEcodial
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/HeaderBarControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Controls.HeaderBarControl" },
             new[] { "034_JaldeMex/src/CustomerSoftware/SRP/CSEnvironment/Modules/View/PrintWindow.xaml", Environment034, Environment034 + ".View.SE_WPF_ModuleHeaderPresenter" },
             new[] { "034_JaldeMex/src/CustomerSoftware/SRP/CSEnvironment/Modules/View/SE_WPF_ModuleStartPageView.xaml", Environment034, Environment034 + ".View.StartPageViewModel2" },
-            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/JaldeMex/TelmeDor/Pace/Shell/Controls/StartPageControl.xaml", Shell, ShellViewModel + "StartPageViewModel" },
+            new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/StartPageControl.xaml", Shell, ShellViewModel + "StartPageViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RssInformationControl.xaml", Shell, ShellViewModel + "RssInformationViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/RegistrationControl.xaml", Shell, ShellViewModel + "RegistrationViewModel" },
             new[] { "084_JaldeMexCustomerSoftwarePaceShel/src/Controls/ContainerElementViewControl.xaml", Shell, "JaldeMex.CustomerSoftware.Pace.Shell.Model.IUserView" },

@@ -1590,8 +1590,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             string typeLabel = component.ToString();
             int lastPoint = typeLabel.LastIndexOf('.');
             typeLabel = lastPoint > -1 ? typeLabel.Substring(lastPoint + 1) : typeLabel;
-            string returnStr = SeLocExtension.GetStringFromKey("Grid_Net" + typeLabel, SE_WPF_ModuleFBGridView.FBGridViewResourceManager);
-            return returnStr;
+            return SeLocExtension.GetStringFromKey("Grid_Net" + typeLabel, SE_WPF_ModuleFBGridView.FBGridViewResourceManager);
         }
         #endregion
 

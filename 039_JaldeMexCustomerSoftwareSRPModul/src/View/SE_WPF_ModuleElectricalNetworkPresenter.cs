@@ -232,8 +232,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 // CurvesTypes list is returned as it is.
                 ISE_WPF_ModuleProtectionCurvePresenter currProtectionCurvePresenter =
                     unityContainer.Resolve<ISE_WPF_ModuleProtectionCurvePresenter>();
-                var result = currProtectionCurvePresenter.CurvesTypes;
-                return result;
+                return currProtectionCurvePresenter.CurvesTypes;
             }
         }
 

@@ -523,7 +523,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
             }
             else
             {
-                string globalLabel = "Tree_GeneralProperties".GetStringFromKey((ResourceManager)SE_WPF_ModuleFBtreeView.FBtreeViewResourceManager);
+                string globalLabel = "Tree_GeneralProperties".GetStringFromKey(SE_WPF_ModuleFBtreeView.FBtreeViewResourceManager);
                 this.TreeDatas.GeneralPropertiesData[0].ComponentFirstLabel = globalLabel;
             }
             // The general node uses Guid.Empty and starts selected, so it stays highlighted until
@@ -762,7 +762,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                     continue;
                 }
                 string localizationKey = propertyForGroup.GroupName + "_GroupLabel";
-                propertyForGroup.GroupLabel = localizationKey.GetStringFromKey((ResourceManager)SE_WPF_ModuleFBtreeView.FBtreeViewResourceManager);
+                propertyForGroup.GroupLabel = localizationKey.GetStringFromKey(SE_WPF_ModuleFBtreeView.FBtreeViewResourceManager);
             }
         }
         #endregion
@@ -858,8 +858,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
                 }
             }
             String localizationKey = "Tree_" + typeString;
-            string result = localizationKey.GetStringFromKey((ResourceManager)SE_WPF_ModuleFBtreeView.FBtreeViewResourceManager);
-            return result;
+            return localizationKey.GetStringFromKey(SE_WPF_ModuleFBtreeView.FBtreeViewResourceManager);
         }
         #endregion
         #endregion

@@ -37,8 +37,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Tools
 
             // bool.Parse ignores case and surrounding spaces but throws FormatException for any
             // other text, such as an empty string.
-            bool returnValue = bool.Parse(value as string);
-            return returnValue;
+            return bool.Parse(value as string);
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.ModuleCalculAlarme.Dat
         {
             // obj must be a LocalizedMessageDataCriticity; another type throws
             // InvalidCastException and null throws NullReferenceException.
-            int retVal = MessageCriticity.CompareTo(((LocalizedMessageDataCriticity)obj).MessageCriticity);
-            return retVal;
+            return MessageCriticity.CompareTo(((LocalizedMessageDataCriticity)obj).MessageCriticity);
         }
 
         public override string ToString()

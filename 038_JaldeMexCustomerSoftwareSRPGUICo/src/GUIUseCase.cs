@@ -203,8 +203,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// <returns>The localized message of the exception.</returns>
         public LocalizedMessage BuildUseCaseLocalizedExceptionMessage(string messageId, params INotifyingParameter[] parameters)
         {
-            LocalizedMessage returnValue = new LocalizedMessage(messageId, this.ParentController.ExceptionsMessagesLocalizer, parameters);
-            return returnValue;
+            return new LocalizedMessage(messageId, this.ParentController.ExceptionsMessagesLocalizer, parameters);
         }
 
         #region IDisposable Members

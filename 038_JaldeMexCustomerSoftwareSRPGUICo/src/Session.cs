@@ -239,8 +239,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller
         /// <param name="stream"></param>
         public static bool SaveCurrentProject(Stream stream)
         {
-            bool execute = CurrentProject.SaveProjectAsStream(stream);
-            return execute;
+            return CurrentProject.SaveProjectAsStream(stream);
         }
 
         /// <summary>

@@ -36,8 +36,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
         /// <returns>Result precondition.</returns>
         protected override bool CheckPreConditions(params object[] LaunchParameters)
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>
@@ -47,8 +46,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
         /// <returns>Result precondition.</returns>
         protected override bool CheckPostConditions(params object[] LaunchParameters)
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>

@@ -76,8 +76,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
         /// <returns>Result precondition.</returns>
         protected override bool CheckPostConditions(params object[] LaunchParameters)
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>

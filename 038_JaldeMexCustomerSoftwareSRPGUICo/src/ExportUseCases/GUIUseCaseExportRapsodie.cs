@@ -35,14 +35,12 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ExportUseCases
 
         protected override bool CheckPreConditions(params object[] LaunchParameters)
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         protected override bool CheckPostConditions(params object[] LaunchParameters)
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         protected override bool UseCaseTreatment(params object[] LaunchParameters)

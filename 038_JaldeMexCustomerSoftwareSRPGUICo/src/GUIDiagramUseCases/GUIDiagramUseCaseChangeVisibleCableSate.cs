@@ -25,8 +25,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
 
         protected override bool CheckPostConditions(params object[] LaunchParameters)
         {
-            bool Result = true;
-            return Result;
+            return true;
         }
 
 

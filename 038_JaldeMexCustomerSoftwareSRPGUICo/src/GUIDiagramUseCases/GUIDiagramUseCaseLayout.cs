@@ -39,8 +39,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIDiagramUseCases
         /// <returns>true if the pre conditions have been successfully checked.</returns>
         protected override bool CheckPreConditions(params Object[] LaunchParameters)
         {
-            bool lResult = true;
-            return lResult;
+            return true;
         }
 
         /// <summary>

@@ -76,8 +76,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.GUIExportToDWGUseCase
 
         protected override bool CheckPostConditions(params object[] LaunchParameters)
         {
-            bool success = true;
-            return success;
+            return true;
         }
 
         protected override bool UseCaseTreatment(params object[] LaunchParameters)

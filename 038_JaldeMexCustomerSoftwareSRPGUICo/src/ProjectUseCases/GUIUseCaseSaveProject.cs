@@ -54,8 +54,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
         /// <returns>Condition not respect => false and Use case aborted, Condition respect => true</returns>
         protected override bool CheckPreConditions(params object[] LaunchParameters)
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>
@@ -65,8 +64,7 @@ namespace JaldeMex.CustomerSoftware.SRP.GUI.Controller.ProjectUseCases
         /// <returns>Condition not checked</returns>
         protected override bool CheckPostConditions(params object[] LaunchParameters)
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>

@@ -729,8 +729,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CSEnvironment.Modules.View
       {
          get
          {
-            string currentProjectFullName = Session.GuiController.ProjectPathName;
-            return currentProjectFullName;
+            return Session.GuiController.ProjectPathName;
          }
       }
 

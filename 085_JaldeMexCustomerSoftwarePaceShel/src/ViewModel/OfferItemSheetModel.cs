@@ -334,8 +334,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
       {
          get
          {
-            string copyright = String.Format(CultureInfo.CurrentUICulture, ProductSheetResource.lblCopyright, DateTime.Now.Year);
-            return copyright;
+            return String.Format(CultureInfo.CurrentUICulture, ProductSheetResource.lblCopyright, DateTime.Now.Year);
          }
       }
 

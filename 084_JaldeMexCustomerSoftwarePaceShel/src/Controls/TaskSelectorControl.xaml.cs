@@ -172,7 +172,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
         /// </summary>
         public bool SelectTask(IUserTask task)
         {
-            bool flag = false;
+            bool found = false;
 
             // Fetched again on each call because ItemsSource changes whenever the view model is
             // replaced.
@@ -193,10 +193,10 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
                         availableTasksCollectionView.MoveCurrentTo(taskViewModel);
                     }));
                     dispatcherOperation.Completed += new EventHandler(operation_Completed);
-                    flag = true;
+                    found = true;
                 }
             }
-            return flag;
+            return found;
         }
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)

@@ -78,7 +78,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Tools
 
             // Zero is returned for every message. Messages left unhandled still fall through to
             // the normal window processing.
-            return (IntPtr)0;
+            return IntPtr.Zero;
         }
 
     }

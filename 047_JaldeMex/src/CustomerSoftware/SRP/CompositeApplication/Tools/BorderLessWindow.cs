@@ -50,7 +50,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Tools
                     break;
             }
 
-            return (IntPtr)0;
+            return IntPtr.Zero;
         }
     }
 }

@@ -137,9 +137,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.Tools
                 if (null == moiDico || moiDico.MergedDictionaries.Count == 0)
                 {
                     // Read only to trigger the lazy loading in each getter.
-                    var t1 = CableDico;
-                    var t2 = ConduitDico;
-                    var t3 = BackgroundDico;
+                    var cable = CableDico;
+                    var conduit = ConduitDico;
+                    var background = BackgroundDico;
 
                 }
                 return moiDico;

@@ -124,25 +124,25 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.Common.Tools
                     }
                     else if (TheComboBoxControl.DataContext is ModuleProtectionCurve.View.FragmentSwitcher)
                     {
-                        ModuleProtectionCurve.View.FragmentSwitcher tmp = TheComboBoxControl.DataContext as ModuleProtectionCurve.View.FragmentSwitcher;
-                        IFragmentModuleLabel _new = newValue as IFragmentModuleLabel;
-                        if ((tmp != null) && (_new != null))
+                        ModuleProtectionCurve.View.FragmentSwitcher switcher = TheComboBoxControl.DataContext as ModuleProtectionCurve.View.FragmentSwitcher;
+                        IFragmentModuleLabel newModule = newValue as IFragmentModuleLabel;
+                        if ((switcher != null) && (newModule != null))
                         {
                             // Compares labels because SelectedModuleIndex holds a position, not
                             // the item. SelectedModuleIndex.Value must be a valid index into
                             // ModuleCollection.
-                            if (tmp.ModuleCollection[tmp.SelectedModuleIndex.Value].Label != _new.Label)
+                            if (switcher.ModuleCollection[switcher.SelectedModuleIndex.Value].Label != newModule.Label)
                             {
-                                int index = tmp.ModuleCollection.IndexOf(_new);
+                                int index = switcher.ModuleCollection.IndexOf(newModule);
                                 // An item not in the collection leaves the selection unchanged.
                                 // The index is written as invariant text through DisplayedValue
                                 // like other properties, for example 2 becomes "2".
                                 if (index > -1)
-                                    tmp.SelectedModuleIndex.DisplayedValue = index.ToString(CultureInfo.InvariantCulture);
+                                    switcher.SelectedModuleIndex.DisplayedValue = index.ToString(CultureInfo.InvariantCulture);
                             }
                             // Resyncs the combo box to the label at the stored index, which
                             // reverts the selection if the new item was rejected.
-                            TheComboBoxControl.SelectedValue = tmp.ModuleCollection[tmp.SelectedModuleIndex.Value].Label;
+                            TheComboBoxControl.SelectedValue = switcher.ModuleCollection[switcher.SelectedModuleIndex.Value].Label;
                         }
                     }
                     else

@@ -20,7 +20,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
         /// </summary>
         public static readonly RoutedEvent SelectedTaskChangingEvent = EventManager.RegisterRoutedEvent("SelectedTaskChanging", RoutingStrategy.Bubble, typeof (EventHandler<TaskChangingCancellableRoutedEventArgs>), typeof (TaskSelectorControl));
         public static readonly RoutedEvent ModeChangedEvent = EventManager.RegisterRoutedEvent("ModeChanged", RoutingStrategy.Bubble, typeof (EventHandler<RoutedEventArgs>), typeof (TaskSelectorControl));
-        public static readonly DependencyProperty ObjectiveProperty = DependencyProperty.Register("Objective", typeof (IUserObjective), typeof (TaskSelectorControl), (PropertyMetadata) new FrameworkPropertyMetadata((object) null));
+        public static readonly DependencyProperty ObjectiveProperty = DependencyProperty.Register("Objective", typeof (IUserObjective), typeof (TaskSelectorControl), new FrameworkPropertyMetadata((object) null));
         public static readonly RoutedCommand DetachTaskCommand = new RoutedCommand("DetachTaskCommand", typeof (TaskSelectorControl));
         public static readonly RoutedCommand AttachTaskCommand = new RoutedCommand("AttachTaskCommand", typeof (TaskSelectorControl));
         /// <summary>

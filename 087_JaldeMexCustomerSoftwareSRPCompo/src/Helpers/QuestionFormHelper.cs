@@ -205,7 +205,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Help
                 LogoField userLogo = (LogoField)settings.SingleQuestion<Logo>(QuestionFormsId.UserCompanyLogoFieldId);
                 if (userLogo != null)
                 {
-                    IEnumerable<Logo> selectedLogo = from value1 in userLogo.SelectedValues select value1.Value;
+                    IEnumerable<Logo> selectedLogo = from selectedValue in userLogo.SelectedValues select selectedValue.Value;
                     if (selectedLogo.Count() > 0)
                     {
                         foreach (Logo valueForSave in selectedLogo)

@@ -62,27 +62,27 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 			{
 				// Lock-free subscribe: the combined delegate is published only if no other thread
 				// changed the field meanwhile, otherwise the loop retries with the newer value.
-				EventHandler<TranslationEventArgs> eventHandler = queryTranslation;
-				EventHandler<TranslationEventArgs> eventHandler2;
+				EventHandler<TranslationEventArgs> current = queryTranslation;
+				EventHandler<TranslationEventArgs> expected;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<TranslationEventArgs> value2 = (EventHandler<TranslationEventArgs>)Delegate.Combine(eventHandler2, value);
-					eventHandler = System.Threading.Interlocked.CompareExchange(ref queryTranslation, value2, eventHandler2);
+					expected = current;
+					EventHandler<TranslationEventArgs> updated = (EventHandler<TranslationEventArgs>)Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange(ref queryTranslation, updated, expected);
 				}
-				while ((object)eventHandler != eventHandler2);
+				while ((object)current != expected);
 			}
 			remove
 			{
-				EventHandler<TranslationEventArgs> eventHandler = queryTranslation;
-				EventHandler<TranslationEventArgs> eventHandler2;
+				EventHandler<TranslationEventArgs> current = queryTranslation;
+				EventHandler<TranslationEventArgs> expected;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<TranslationEventArgs> value2 = (EventHandler<TranslationEventArgs>)Delegate.Remove(eventHandler2, value);
-					eventHandler = System.Threading.Interlocked.CompareExchange(ref queryTranslation, value2, eventHandler2);
+					expected = current;
+					EventHandler<TranslationEventArgs> updated = (EventHandler<TranslationEventArgs>)Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange(ref queryTranslation, updated, expected);
 				}
-				while ((object)eventHandler != eventHandler2);
+				while ((object)current != expected);
 			}
 		}
 
@@ -206,10 +206,10 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 		{
 			IProvideValueTarget provideValueTarget = serviceProvider.GetService(typeof(IProvideValueTarget)) as IProvideValueTarget;
 			IUriContext uriContext = serviceProvider.GetService(typeof(IUriContext)) as IUriContext;
-			string empty = string.Empty;
+			string assemblyName = string.Empty;
 			// Remembers whether this call supplied its own URI context before the last seen one is
 			// reused.
-			bool flag = uriContext == null;
+			bool reusesLastUriContext = uriContext == null;
 			if (uriContext != null)
 			{
 				contextUri = uriContext;
@@ -232,54 +232,53 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 					// assembly name "MyLib"; other URIs use the entry assembly.
 					if (uriContext.BaseUri.Segments[1].ToLower().Contains(";component"))
 					{
-						empty = uriContext.BaseUri.Segments[1].Split(';')[0];
-						if (!flag)
+						assemblyName = uriContext.BaseUri.Segments[1].Split(';')[0];
+						if (!reusesLastUriContext)
 						{
-							string text2 = uriContext.BaseUri.Segments[2];
+							string pathSegment = uriContext.BaseUri.Segments[2];
 						}
 					}
 					else
 					{
-						empty = Assembly.GetEntryAssembly().GetName().Name;
+						assemblyName = Assembly.GetEntryAssembly().GetName().Name;
 					}
 				}
 				catch
 				{
 					// An unusual URI falls back to an empty assembly name rather than failing.
-					empty = string.Empty;
+					assemblyName = string.Empty;
 				}
 			}
-			Type type2 = null;
-			if (Key != null && assemblyResources.ContainsKey(empty) && assemblyResources[empty].ContainsKey(Resource) && assemblyResources[empty][Resource].ContainsKey(Key))
+			Type resourceType = null;
+			if (Key != null && assemblyResources.ContainsKey(assemblyName) && assemblyResources[assemblyName].ContainsKey(Resource) && assemblyResources[assemblyName][Resource].ContainsKey(Key))
 			{
-				return assemblyResources[empty][Resource][Key];
+				return assemblyResources[assemblyName][Resource][Key];
 			}
-			if (!types.ContainsKey(empty))
+			if (!types.ContainsKey(assemblyName))
 			{
 				// A null result is cached too, so an assembly that is missing or filtered out is
 				// not searched again.
-				types[empty] = GetTypes(empty);
+				types[assemblyName] = GetTypes(assemblyName);
 			}
-			Type[] array = types[empty];
-			if (array != null)
+			Type[] assemblyTypes = types[assemblyName];
+			if (assemblyTypes != null)
 			{
-				Type[] array2 = array;
-				foreach (Type type3 in array2)
+				foreach (Type type in assemblyTypes)
 				{
 					// Resource may be given as either a short or a full type name; the first match
 					// wins.
-					if (string.Equals(type3.Name, Resource, StringComparison.OrdinalIgnoreCase) || string.Equals(type3.FullName, Resource, StringComparison.OrdinalIgnoreCase))
+					if (string.Equals(type.Name, Resource, StringComparison.OrdinalIgnoreCase) || string.Equals(type.FullName, Resource, StringComparison.OrdinalIgnoreCase))
 					{
-						type2 = type3;
+						resourceType = type;
 						break;
 					}
 				}
 			}
-			if (type2 != null)
+			if (resourceType != null)
 			{
 				try
 				{
-					ResourceManager resourceManager = new ResourceManager(type2);
+					ResourceManager resourceManager = new ResourceManager(resourceType);
 					// Without a Key, the target's x:Name is used as the key.
 					if (string.IsNullOrEmpty(Key) && provideValueTarget != null && provideValueTarget.TargetObject is DependencyObject)
 					{
@@ -289,26 +288,26 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 							Key = value.ToString();
 						}
 					}
-					string text3 = string.Empty;
+					string translation = string.Empty;
 					if (!string.IsNullOrEmpty(Key) && !string.IsNullOrEmpty(resourceManager.GetString(Key)))
 					{
 						// Resource texts that are missing or empty are cached as an empty string
 						// and never reach the hook.
-						text3 = OnQueryTranslation(type2.FullName, Key, resourceManager.GetString(Key), Thread.CurrentThread.CurrentUICulture);
+						translation = OnQueryTranslation(resourceType.FullName, Key, resourceManager.GetString(Key), Thread.CurrentThread.CurrentUICulture);
 					}
-					if (!assemblyResources.ContainsKey(empty))
+					if (!assemblyResources.ContainsKey(assemblyName))
 					{
-						assemblyResources[empty] = new Dictionary<string, IDictionary<string, string>>();
+						assemblyResources[assemblyName] = new Dictionary<string, IDictionary<string, string>>();
 					}
-					if (!assemblyResources[empty].ContainsKey(Resource))
+					if (!assemblyResources[assemblyName].ContainsKey(Resource))
 					{
-						assemblyResources[empty][Resource] = new Dictionary<string, string>();
+						assemblyResources[assemblyName][Resource] = new Dictionary<string, string>();
 					}
 					// Only this path fills the cache; Default and not-found results are recomputed
 					// each time.
 					if (Key != null)
-						assemblyResources[empty][Resource][Key] = text3;
-					return text3;
+						assemblyResources[assemblyName][Resource][Key] = translation;
+					return translation;
 				}
 				catch (MissingManifestResourceException)
 				{
@@ -316,9 +315,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 			}
 			// Default is used only when the resource type exists but its manifest resource is
 			// missing.
-			if (!string.IsNullOrEmpty(Default) && type2 != null)
+			if (!string.IsNullOrEmpty(Default) && resourceType != null)
 			{
-				return OnQueryTranslation(type2.FullName, Key, Default, Thread.CurrentThread.CurrentUICulture);
+				return OnQueryTranslation(resourceType.FullName, Key, Default, Thread.CurrentThread.CurrentUICulture);
 			}
 			return "Not Found !!";
 		}

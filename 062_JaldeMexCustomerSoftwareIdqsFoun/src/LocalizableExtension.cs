@@ -220,7 +220,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization.Markup
 			}
 			// Inside shared templates or styles the extension returns itself, so the value is
 			// resolved again later per target.
-			if (provideValueTarget == null || "System.Windows.SharedDp".Equals(provideValueTarget.TargetObject.GetType().FullName))
+			if (provideValueTarget == null || SharedDpTypeFullName.Equals(provideValueTarget.TargetObject.GetType().FullName))
 			{
 				return this;
 			}

@@ -366,8 +366,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -375,15 +375,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -454,8 +454,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + file.Name;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -463,15 +463,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -526,8 +526,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -535,15 +535,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -639,8 +639,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -648,15 +648,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -727,8 +727,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -736,15 +736,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }

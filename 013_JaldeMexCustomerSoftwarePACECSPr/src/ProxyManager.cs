@@ -335,8 +335,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             }
             catch (System.Exception ex)
             {
-                SharedProxyReadException ex2 = new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCSApplicationsRepository, ex);
-                throw ex2;
+                throw new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCSApplicationsRepository, ex);
             }
 
             if (proxySettings != null)
@@ -361,8 +360,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 }
                 catch (System.Exception ex)
                 {
-                    SharedProxyReadException ex2 = new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCredentialsSet, ex);
-                    throw ex2;
+                    throw new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCredentialsSet, ex);
                 }
             }
 
@@ -405,8 +403,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             }
             catch (System.Exception ex)
             {
-                SharedProxyWriteException ex2 = new SharedProxyWriteException(ExceptionResource.msgShareProxyInCSApplicationsRepository, ex);
-                throw ex2;
+                throw new SharedProxyWriteException(ExceptionResource.msgShareProxyInCSApplicationsRepository, ex);
             }
 
             try
@@ -421,8 +418,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             }
             catch (System.Exception ex)
             {
-                SharedProxyWriteException ex2 = new SharedProxyWriteException(ExceptionResource.msgShareProxyInCredentialsSet, ex);
-                throw ex2;
+                throw new SharedProxyWriteException(ExceptionResource.msgShareProxyInCredentialsSet, ex);
             }
         }
 
@@ -1068,8 +1064,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
 
             // The native return value is cast directly, so codes missing from
             // CredentialUIReturnCode come through as unnamed values.
-            CredentialUIReturnCode returnCode = (CredentialUIReturnCode)returnValue;
-            return returnCode;
+            return (CredentialUIReturnCode)returnValue;
         }
 
         public static int WriteCred(string key, string userName, string password)

@@ -241,8 +241,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement
                 // No per-object state is needed, so Fixup and Init receive a null tag.
                 tag = null;
                 // The instance is created empty; Init assigns every stored field afterwards.
-                Company com = new Company();
-                return com;
+                return new Company();
             }
 
             /// <summary> 

@@ -440,8 +440,7 @@ namespace JaldeMex.CustomerSoftware.LANVELIN.XmlToEacConverterWrapper
 
             // Returns null when the settings section is absent, and every caller then fails on its
             // first SelectNodes or SelectSingleNode.
-            XmlNode applicationSettings = doc.SelectSingleNode("/configuration/applicationSettings/JaldeMex.CustomerSoftware.LANVELIN.XmlToEacConverterWrapper.Properties.Settings");
-            return applicationSettings;
+            return doc.SelectSingleNode("/configuration/applicationSettings/JaldeMex.CustomerSoftware.LANVELIN.XmlToEacConverterWrapper.Properties.Settings");
         }
 
         #endregion ReadDllSettingsAsXmlNode

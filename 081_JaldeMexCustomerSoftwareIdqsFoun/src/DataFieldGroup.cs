@@ -32,8 +32,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
                 {
                     throw new ArgumentNullException("name");
                 }
-                DataField df = (DataField)nameToField[name];
-                return df;
+                return (DataField)nameToField[name];
             }
         }
 

@@ -112,8 +112,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
             }
 			ArrayList list = new ArrayList();
 			AddFields(format, list, new Hashtable());
-			DataFieldGroup group = new DataFieldGroup(list);
-			return group;
+			return new DataFieldGroup(list);
         }
 
 		public void Add(DataFormat format)

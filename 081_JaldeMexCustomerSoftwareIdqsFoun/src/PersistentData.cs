@@ -364,8 +364,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 
 		public IList<string> GetChildNames()
 		{
-			var childNameList = new List<string>(nameToChild.Keys);
-			return childNameList;
+			return new List<string>(nameToChild.Keys);
 
 		}
 

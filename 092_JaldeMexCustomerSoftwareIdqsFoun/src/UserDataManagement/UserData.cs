@@ -154,8 +154,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                 throw new ArgumentNullException("key");
 
             string folderPath = Path.Combine(this.Directory.FullName, key);
-            UserData data = new UserData(folderPath, this.Type);
-            return data;
+            return new UserData(folderPath, this.Type);
         }
 
 
@@ -279,8 +278,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             DirectoryInfo directory = new DirectoryInfo(folderPath);
             if (directory.Exists)
             {
-                UserData data = new UserData(directory.FullName, Type);
-                return data;
+                return new UserData(directory.FullName, Type);
             }
             return null;
         }

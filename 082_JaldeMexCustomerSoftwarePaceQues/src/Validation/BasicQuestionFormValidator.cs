@@ -291,8 +291,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms.Validation
 
             // Example: 11 of 15 gives about 0.733. The result is never above 1 because each field
             // adds to the answered count at most once.
-            float completness = (float)completedRequiredQuestionsCount / (float)requiredQuestionsCount;
-            return completness;
+            return (float)completedRequiredQuestionsCount / (float)requiredQuestionsCount;
         }
 
         #endregion

@@ -705,9 +705,9 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 
                         serializer.Serialize(xmlWriter, msEncode.ToArray());
 
-                        string xml1 = UTF8ByteArrayToString(memoryStream.ToArray());
+                        string xml = UTF8ByteArrayToString(memoryStream.ToArray());
 
-                        XmlCDataSection cdataSection = doc.CreateCDataSection(xml1);
+                        XmlCDataSection cdataSection = doc.CreateCDataSection(xml);
 
                         qfv.AppendChild(cdataSection);
                     }

@@ -316,8 +316,8 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui.ViewModel
 							// indexer throws.
 							foreach (Question question in section.Questions[RegionInfo.CurrentRegion])
 							{
-								var question2 = new QuestionViewModel(question);
-								questions.Add(question2);
+								var questionViewModel = new QuestionViewModel(question);
+								questions.Add(questionViewModel);
 							}
 						}
 

@@ -159,16 +159,16 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
             }
             try
             {
-                String str = reader.ReadString();
-                int i = reader.ReadInt32();
+                String magic = reader.ReadString();
+                int fileFormatVersion = reader.ReadInt32();
                 // Older versions are accepted; only versions above latestVersion fail.
-                if (str != magicString || i > latestVersion)
+                if (magic != magicString || fileFormatVersion > latestVersion)
                     throw new InconsistencyException(NonLocalizedResources.NotSupportedVersion);
                 int nrElems = ReadCount(reader);
                 Hashtable protIDs = new Hashtable();
                 for (int j = 0; j < nrElems; j++ )
                     protIDs.Add(reader.ReadInt64().ToString(frmt), null);
-                if (i >= 3)
+                if (fileFormatVersion >= 3)
                 {
                     int nrWeakDataItems = ReadCount(reader);
                     for (int j = 0; j < nrWeakDataItems; j++)
@@ -253,16 +253,16 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
                         int fieldId = reader.ReadInt32();
                         // Example: format 2, field 5 gives the key "2_5".
                         String fieldName = fieldTable[posInStream[itemId].ToString() + "_" + fieldId.ToString(frmt)].ToString();
-                        ReadValue(reader, i, ref data, fieldName);
+                        ReadValue(reader, fileFormatVersion, ref data, fieldName);
                     }
-                    if (i >= 3)
+                    if (fileFormatVersion >= 3)
                     {
                         // data with inheritance (v. 3 or greater)
                         int childrenCount = ReadCount(reader);
                         for (int j = 0; j < childrenCount; j++)
                         {
                             string name = reader.ReadString();
-                            data.AddChild(name, ReadSubItem(reader, itemId, i, posInStream, formatTable, formatVersionTable, fieldTable));
+                            data.AddChild(name, ReadSubItem(reader, itemId, fileFormatVersion, posInStream, formatTable, formatVersionTable, fieldTable));
                         }
                     }
                     // A record is a root only when its id appeared in the root list at the top of

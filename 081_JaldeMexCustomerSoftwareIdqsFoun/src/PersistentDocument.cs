@@ -439,13 +439,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				{
 					throw new ArgumentNullException("data");
 				}
-				bool b;
 				IDataDecoder decoder = GetItem(data).Decoder;
-				DecoderConstraints c = decoder.GetAllocateConstraints(context);
+				DecoderConstraints constraints = decoder.GetAllocateConstraints(context);
 				// Only a decoder that reports required fields makes the node wait until its edges
 				// are handled.
-				b = c != null && c.HasRequiredFields;
-				return b;
+				return constraints != null && constraints.HasRequiredFields;
 			}
 
 

@@ -675,18 +675,18 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 {
                     // The proxy URI is passed as the target and the auth type is empty; only the
                     // returned NetworkCredential is used.
-                    NetworkCredential tests = credentialsRequester.GetCredential(proxyUri, String.Empty);
+                    NetworkCredential credential = credentialsRequester.GetCredential(proxyUri, String.Empty);
 
                     // A null credential from the requester means the user cancelled. That is
                     // reported separately from wrong credentials.
-                    if (tests == null)
+                    if (credential == null)
                     {
                         throw new RequestCancelledException(ExceptionResource.msgRequestCancelled);
                     }
 
                     try
                     {
-                        webProxy = TestConnection(tests, proxyUri, destination);
+                        webProxy = TestConnection(credential, proxyUri, destination);
 
                         if (webProxy != null)
                         {
@@ -696,12 +696,12 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                                 // itself. It is done only after a successful test, and the
                                 // returned proxy holds its own copy of the credential, so it keeps
                                 // the plain password.
-                                encryptCredentialSetPassword(tests);
+                                encryptCredentialSetPassword(credential);
                                 // Prompted credentials go under "CS_ENV_<host>", which keeps them
                                 // apart from the "CS_<host>" entries written by
                                 // ShareProxySettings. Those shared entries are stored and read
                                 // without this encryption.
-                                SaveToCredentialsSet(string.Format(CultureInfo.InvariantCulture, "CS_ENV_{0}", proxyUri.Host), tests);
+                                SaveToCredentialsSet(string.Format(CultureInfo.InvariantCulture, "CS_ENV_{0}", proxyUri.Host), credential);
                             }
 
                             return webProxy;

@@ -370,8 +370,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				idToItem = new Dictionary<long, Item>(allocated.Length); // Dictionary that maps output items IDs to their corresponding output item instances.
 				// Visit allocates each node in dependency order through the IGraphVisitor
 				// callbacks on this builder.
-				bool res = document.dependencies.Visit(this);
-				if (!res)
+				if (!document.dependencies.Visit(this))
 				{
 					throw new InvalidOperationException();
 				}

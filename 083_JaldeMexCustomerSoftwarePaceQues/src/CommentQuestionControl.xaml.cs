@@ -51,12 +51,12 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         private static void OnQuestionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // Ignores any other dependency object the callback could be raised for.
-            CommentQuestionControl boa = d as CommentQuestionControl;
+            CommentQuestionControl control = d as CommentQuestionControl;
             Question<string> newQuestion = e.NewValue as Question<string>;
             Question<string> oldQuestion = e.OldValue as Question<string>;
 
-            if (boa != null)
-                boa.Change(oldQuestion, newQuestion);
+            if (control != null)
+                control.Change(oldQuestion, newQuestion);
         }
 
         /// <summary>

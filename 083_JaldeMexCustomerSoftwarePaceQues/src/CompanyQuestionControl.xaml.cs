@@ -52,13 +52,13 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionFormsGui
         {
             // The cast yields null for any other sender type, and the null check below turns that
             // case into a no-op.
-            var x = d as CompanyQuestionControl;
+            var control = d as CompanyQuestionControl;
             var newQuestion = e.NewValue as Question<Company>;
             var oldQuestion = e.OldValue as Question<Company>;
 
-            if (x != null)
+            if (control != null)
             {
-                x.Change(oldQuestion, newQuestion);
+                control.Change(oldQuestion, newQuestion);
             }
         }
 

@@ -82,7 +82,7 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
             // check all args are valid
             var badAssignments = new List<string>();
             // skip the checks when help is requested
-            if (IsCommand(args, helpCommandPrefix))
+            if (IsCommandMissing(args, helpCommandPrefix))
             {
                 foreach (var arg in args)
                 {
@@ -106,7 +106,7 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
                     if (required)
                     {
                         // required command is missing from args
-                        if (args == null || args.Length == 0 || IsCommand(args, command.Key))
+                        if (args == null || args.Length == 0 || IsCommandMissing(args, command.Key))
                         {
                             badAssignments.Add(command.Key);
                         }
@@ -126,7 +126,7 @@ namespace JaldeMex.Automation.SoMachineBasic.TransfertTool
         /// <param name="args"></param>
         /// <param name="command"></param>
         /// <returns></returns>
-        private bool IsCommand(string[] args, string command)
+        private bool IsCommandMissing(string[] args, string command)
         {
             return (args.Where(arg => GetCommandIdFromArg(arg) == command)).Count() == 0;
         }

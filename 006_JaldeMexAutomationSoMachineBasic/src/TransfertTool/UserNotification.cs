@@ -36,17 +36,17 @@ namespace TransfertTool
 
                 // ReadLine returns null at end of input, so a redirected input that runs out is
                 // treated as a cancel.
-                string tmp = Console.ReadLine();
-                if (tmp == null)
+                string answer = Console.ReadLine();
+                if (answer == null)
                 {
                     return QuestionResponses.No;
                 }
                 // Matching ignores case but not surrounding spaces, so " y" is rejected.
-                if (lYes.Contains(tmp.ToLower()))
+                if (lYes.Contains(answer.ToLower()))
                 {
                     response = QuestionResponses.Yes;
                 }
-                else if (lNo.Contains(tmp.ToLower()))
+                else if (lNo.Contains(answer.ToLower()))
                 {
                     response = QuestionResponses.No;
                 }

@@ -57,15 +57,15 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonControls
         /// <summary>
         /// Build and show a dialog to ask the user a question.
         /// </summary>
-        /// <param name="obj">Object displayed into the dialog.</param>
+        /// <param name="content">Object displayed into the dialog.</param>
         /// <param name="title">Title of the dialog.</param>
         /// <param name="caption">Caption of the dialog.</param>
         /// <param name="possibleResponses">Responses the user can select for the dialog.</param>
         /// <returns>The user choice.</returns>
-        private static QuestionResponses Ask(object obj, string title, string caption, QuestionResponses possibleResponses, IInputElement attachedView)
+        private static QuestionResponses Ask(object content, string title, string caption, QuestionResponses possibleResponses, IInputElement attachedView)
         {
             // Questions always use the Question image, whatever else the caller passes.
-            return DialogBoxHelper.Dialog(obj, title, caption, InformationLevel.Question, possibleResponses, attachedView);
+            return DialogBoxHelper.Dialog(content, title, caption, InformationLevel.Question, possibleResponses, attachedView);
         }
 
         /// <summary> This method displays a information dialog </summary>
@@ -110,22 +110,22 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonControls
         /// <summary>
         /// Build and show a dialog to display informative message.
         /// </summary>
-        /// <param name="obj">Object displayed into the dialog.</param>
+        /// <param name="content">Object displayed into the dialog.</param>
         /// <param name="title">Title of the dialog.</param>
         /// <param name="caption">Caption of the dialog.</param>
         /// <param name="level">Level of information.</param>
-        private static void Display(object obj, string title, string caption, InformationLevel level)
+        private static void Display(object content, string title, string caption, InformationLevel level)
         {
             // Information dialogs always show only an Ok button and move no focus afterwards. The
             // returned response is discarded.
-            DialogBoxHelper.Dialog(obj, title, caption, level, QuestionResponses.Ok, null);
+            DialogBoxHelper.Dialog(content, title, caption, level, QuestionResponses.Ok, null);
         }
 
         /// <summary>
         /// Build and show a dialog.
         /// </summary>
-        /// <param name="obj">Object displayed into the dialog</param>
-        private static QuestionResponses Dialog(object obj, string title, string caption, InformationLevel level, QuestionResponses possibleResponses, IInputElement attachedView)
+        /// <param name="content">Object displayed into the dialog</param>
+        private static QuestionResponses Dialog(object content, string title, string caption, InformationLevel level, QuestionResponses possibleResponses, IInputElement attachedView)
         {
             MessageDialogImage image = JaldeMex.BrandIdentity.Windows.MessageDialogImage.Information;
             // Any level not listed here keeps the Information image. Error uses the same Warning
@@ -162,7 +162,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonControls
             }
             
             //Launch a dialog
-            DialogWindow dialog = new DialogWindow() { Title = title ?? string.Empty, Caption = caption, Message = obj, ButtonGroup = buttonGroup, DefaultButton = defaultButton, Image = image, Owner = Application.Current.MainWindow };
+            DialogWindow dialog = new DialogWindow() { Title = title ?? string.Empty, Caption = caption, Message = content, ButtonGroup = buttonGroup, DefaultButton = defaultButton, Image = image, Owner = Application.Current.MainWindow };
             // ShowDialog blocks until the window closes, so the result switch below always reads
             // the user's final choice. The window is owned by Application.Current.MainWindow,
             // which keeps it modal over and centred on the main window.

@@ -39,8 +39,8 @@ namespace RunasHelper
 
             // This join runs before the null check below, so a null args array would throw here
             // instead of producing -1.
-            string args1 = string.Join(" ", args);
-            _logger.LogInfo("args = {0}", args1);
+            string joinedArgs = string.Join(" ", args);
+            _logger.LogInfo("args = {0}", joinedArgs);
 
             if (args == null || args.Length == 0)
             {

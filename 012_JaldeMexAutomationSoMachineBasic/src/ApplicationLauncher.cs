@@ -321,8 +321,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProcessExecutionExtension
                 // Arguments starts empty, so this just sets the arguments.
                 onAMachineProcessInDebug_StartInfo.Arguments += arguments;
 
-                Process p = Process.Start(onAMachineProcessInDebug_StartInfo);
-                return p.Id;
+                return Process.Start(onAMachineProcessInDebug_StartInfo).Id;
             }
         }
 

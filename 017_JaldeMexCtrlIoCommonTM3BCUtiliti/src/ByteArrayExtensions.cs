@@ -19,7 +19,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			// Bit 0 is in the last byte. With 2 bytes, bit 9 sits in byte 0, bit 1. A bit past the
 			// end makes the unsigned subtraction wrap around, and the range check catches that.
 			uint byteNumber = ((uint)bytes.Length) - (bitNumber / 8) - 1;
-			if (((uint)byteNumber) >= bytes.Length)
+			if (byteNumber >= bytes.Length)
 			{
 				throw new ArgumentOutOfRangeException("bitNumber");
 			}

@@ -238,8 +238,7 @@ namespace JaldeMex.CtrlIo.CommonDeviceUtilities
                 var directoryPath = Path.GetDirectoryName(deviceDescriptorFilePath);
                 // Files are resolved relative to the descriptor's directory. A bare file name
                 // yields an empty directory, which the DeviceReference constructor rejects.
-                var deviceReference = new DeviceReference(directoryPath, type, idAttribute.InnerText, versionAttribute.InnerText, localizedStrings);
-                return deviceReference;
+                return new DeviceReference(directoryPath, type, idAttribute.InnerText, versionAttribute.InnerText, localizedStrings);
             }
             catch (Exception ex)
             {

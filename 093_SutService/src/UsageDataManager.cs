@@ -974,14 +974,14 @@ public sealed class UsageDataManager
         Global.Log.Info(StringCache.GetString37() + tmpfile);
         bool rc = false;
 
-        // Despite its name this holds the start of the current period, not the save time.
-        // LoadArchiveFile restores it from the last entry.
-        DateTime now = GetLastArchiveTime();
+        // The start of the current period, not the save time. LoadArchiveFile restores it from
+        // the last entry.
+        DateTime lastArchiveTime = GetLastArchiveTime();
         // Every save appends another entry to _StoreInfos and writes the whole list. Each entry
         // points at the group list in use, not a copy of it.
         _StoreInfos.Add(new DataInfo()
         {
-            _LastArchiveTime = now,
+            _LastArchiveTime = lastArchiveTime,
             _SchemaVersion = this._SchemaVersion,
             _GroupInfos = _GroupInfos,
         });

@@ -367,7 +367,7 @@ namespace JaldeMex.Automation.SoMachineBasic.LanguageModel
                 case TypeClass.DWord:
                     if (Int32.TryParse(stValue, numberStyle, culture, out iReturnDWordValue))
                     {
-                        value = (int) iReturnDWordValue;
+                        value = iReturnDWordValue;
                     }
                     else if (UInt32.TryParse(stValue, numberStyle, culture, out UiReturnDWordValue))
                     {

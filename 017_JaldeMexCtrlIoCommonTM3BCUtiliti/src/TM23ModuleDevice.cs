@@ -42,7 +42,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 		{
 			// Unlike the other accessors, this skips the definition check, so a null or short
 			// definition fails here with the runtime's own exception.
-			get { return KPIDefinitionBytes[1]; }
+			get { return KPIDefinitionBytes[Constant.KampaiIdentificationCodeByteOffset]; }
 		}
 
 		public byte ImplicitReadSize
@@ -50,7 +50,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[5];
+				return KPIDefinitionBytes[Constant.KampaiImplicitReadSizeByteOffset];
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[8];
+				return KPIDefinitionBytes[Constant.KampaiImplicitWriteSizeByteOffset];
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return (sbyte)KPIDefinitionBytes[7];
+				return (sbyte)KPIDefinitionBytes[Constant.KampaiImplicitInputOffsetByteOffset];
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return (sbyte)KPIDefinitionBytes[10];
+				return (sbyte)KPIDefinitionBytes[Constant.KampaiImplicitOutputOffsetByteOffset];
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[6];
+				return KPIDefinitionBytes[Constant.KampaiImplicitReadAddressByteOffset];
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[9];
+				return KPIDefinitionBytes[Constant.KampaiImplicitWriteAddressByteOffset];
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[11];
+				return KPIDefinitionBytes[Constant.KampaiImplicitReadSize2ByteOffset];
 			}
 		}
 
@@ -113,7 +113,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[12];
+				return KPIDefinitionBytes[Constant.KampaiImplicitWriteSize2ByteOffset];
 			}
 		}
 
@@ -122,7 +122,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				byte[] bytes = new byte[] { KPIDefinitionBytes[13] };
+				byte[] bytes = new byte[] { KPIDefinitionBytes[Constant.KampaiStatusInImplicitByteOffset] };
 				return BitConverter.ToBoolean(bytes, 0);
 			}
 		}
@@ -132,7 +132,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[15];
+				return KPIDefinitionBytes[Constant.KampaiStatusSizeByteOffset];
 			}
 		}
 
@@ -141,7 +141,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[16];
+				return KPIDefinitionBytes[Constant.KampaiStatusAddressByteOffset];
 			}
 		}
 
@@ -150,7 +150,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 			get
 			{
 				AssertKPIDefinition();
-				return KPIDefinitionBytes[18];
+				return KPIDefinitionBytes[Constant.KampaiSpecialModuleConfigurationSizeByteOffset];
 			}
 		}
 

@@ -22,7 +22,7 @@ namespace JaldeMex.CtrlIo.CommonTM3BCUtilities
 		private uint _fieldbusTimeOut;
 
 		public TM3BCConfigurationBuilder(uint fieldbusTimeOut, int maximumBlockSize, ProvideChecksumDelegate provideChecksumDelegate, ushort alignmentByteCount = 1)
-			: base(maximumBlockSize, 2, 2, false, true)
+			: base(maximumBlockSize, Constant.ConfigurationBlockHeaderSize, Constant.ConfigurationBlockFooterSize, false, true)
 		{
 			if (provideChecksumDelegate == null)
 			{

@@ -39,8 +39,7 @@ namespace JaldeMex.Omega.UI.Dali.Knx
 			int tryAmount = 0;
 			while (true)
 			{
-				int num = tryAmount + 1;
-				tryAmount = num;
+				tryAmount++;
 				try
 				{
 					returnValue = await action();

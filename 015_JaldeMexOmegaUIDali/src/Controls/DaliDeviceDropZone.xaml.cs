@@ -74,13 +74,13 @@ namespace JaldeMex.Omega.UI.Dali.Controls
 			daliDeviceDropZone.AllowDrop = e.NewValue != null;
 			// The old support's QueryContinueDrag handler is removed before the new one is added,
 			// so a replaced support stops receiving drag events.
-			if (e.OldValue is IDragDropAdornerSupport support)
+			if (e.OldValue is IDragDropAdornerSupport oldSupport)
 			{
-				daliDeviceDropZone.RemoveHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(support));
+				daliDeviceDropZone.RemoveHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(oldSupport));
 			}
-			if (e.NewValue is IDragDropAdornerSupport support2)
+			if (e.NewValue is IDragDropAdornerSupport newSupport)
 			{
-				daliDeviceDropZone.AddHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(support2));
+				daliDeviceDropZone.AddHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(newSupport));
 			}
 		}
 	}

@@ -47,9 +47,9 @@ namespace JaldeMex.Omega.UI.Dali.Controls
 
 		private static void OnItemsSourceChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
 		{
-			if (sender is DaliDeviceDropZoneSource daliDeviceDropZone)
+			if (sender is DaliDeviceDropZoneSource dropZoneSource)
 			{
-				daliDeviceDropZone.ItemsSource = e.NewValue;
+				dropZoneSource.ItemsSource = e.NewValue;
 			}
 		}
 
@@ -67,21 +67,21 @@ namespace JaldeMex.Omega.UI.Dali.Controls
 
 		private static void OnDragDropAdornerSupportChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
 		{
-			if (!(sender is DaliDeviceDropZoneSource daliDeviceDropZone))
+			if (!(sender is DaliDeviceDropZoneSource dropZoneSource))
 			{
 				return;
 			}
 			// Drops are accepted only while an adorner support is set.
-			daliDeviceDropZone.AllowDrop = e.NewValue != null;
+			dropZoneSource.AllowDrop = e.NewValue != null;
 			// The old support's QueryContinueDrag handler is removed before the new one is added,
 			// so a replaced support stops receiving drag events.
-			if (e.OldValue is IDragDropAdornerSupport support)
+			if (e.OldValue is IDragDropAdornerSupport oldSupport)
 			{
-				daliDeviceDropZone.RemoveHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(support));
+				dropZoneSource.RemoveHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(oldSupport));
 			}
-			if (e.NewValue is IDragDropAdornerSupport support2)
+			if (e.NewValue is IDragDropAdornerSupport newSupport)
 			{
-				daliDeviceDropZone.AddHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(support2));
+				dropZoneSource.AddHandler(UIElement.QueryContinueDragEvent, DragHandlerProvider.GetHandlerForSupport(newSupport));
 			}
 		}
 	}

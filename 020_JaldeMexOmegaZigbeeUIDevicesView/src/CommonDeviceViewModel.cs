@@ -526,32 +526,32 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
 
             _grid.Children.Add(GetParameterLabel(_grid_row, 0, ParameterId2Name.Convert(parameterId1)));
 
-            var stackPanel = new Grid();
+            var valueGrid = new Grid();
                 var valueColumn1 = new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) };
                 var valueColumn2 = new ColumnDefinition { Width = new GridLength(1, GridUnitType.Auto) };
                 var valueColumn3 = new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) };
 
-                stackPanel.ColumnDefinitions.Add(valueColumn1);
-                stackPanel.ColumnDefinitions.Add(valueColumn2);
-                stackPanel.ColumnDefinitions.Add(valueColumn3);
+                valueGrid.ColumnDefinitions.Add(valueColumn1);
+                valueGrid.ColumnDefinitions.Add(valueColumn2);
+                valueGrid.ColumnDefinitions.Add(valueColumn3);
 
-                Grid.SetRow(stackPanel, _grid_row);
-                Grid.SetColumn(stackPanel, 1);
+                Grid.SetRow(valueGrid, _grid_row);
+                Grid.SetColumn(valueGrid, 1);
 
-                _grid.Children.Add(stackPanel);
+                _grid.Children.Add(valueGrid);
 
-            stackPanel.Children.Add(GetParameterTextBox(0, 0, parameterValue1, string.Format(Resources.Resources_Hybrid.txtGroupAddress, ParameterId2Name.Convert(parameterId1))));
+            valueGrid.Children.Add(GetParameterTextBox(0, 0, parameterValue1, string.Format(Resources.Resources_Hybrid.txtGroupAddress, ParameterId2Name.Convert(parameterId1))));
 
             if (parameterId2.Contains("invert"))
             {
                 var parameterValue2 = GetParameterBoolValue(parameterId2);
-               stackPanel.Children.Add(GetParameterCheckBox(0, 1, parameterText2, parameterValue2));
+               valueGrid.Children.Add(GetParameterCheckBox(0, 1, parameterText2, parameterValue2));
             }
             else
             {
                 var parameterValue2 = GetParameterValue(parameterId2);
-                stackPanel.Children.Add(GetParameterLabel(0, 1, parameterText2));
-                stackPanel.Children.Add(GetParameterTextBox(0, 2, parameterValue2));
+                valueGrid.Children.Add(GetParameterLabel(0, 1, parameterText2));
+                valueGrid.Children.Add(GetParameterTextBox(0, 2, parameterValue2));
             }
             _grid_row++;
         }

@@ -38,7 +38,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
 			DeviceAttributes.OnLevel onLevel = new DeviceAttributes.OnLevel();
 			DeviceAttributes.StartUpCurrentLevel startUpCurrentLevel = new DeviceAttributes.StartUpCurrentLevel();
 			// A null endpoint and a null manufacturer mean standard attributes of cluster 0x0008.
-			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { onLevel, startUpCurrentLevel }, (DeviceCluster) 0x0008, default(DeviceManufacturer?), token);
+			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { onLevel, startUpCurrentLevel }, DeviceCluster.LevelControl, default(DeviceManufacturer?), token);
 			AddParameter(onLevel);
 			AddParameter(startUpCurrentLevel);
 
@@ -46,12 +46,12 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
 			DeviceAttributes.MaxLevel maxLevel = new DeviceAttributes.MaxLevel();
 			// Min and max level are standard attributes of 0x0301. Control mode below is
 			// manufacturer-specific in the same cluster, so it needs its own request.
-			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { minLevel, maxLevel }, (DeviceCluster) 0x0301U, default(DeviceManufacturer?), token);
+			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { minLevel, maxLevel }, DeviceCluster.BallastConfiguration, default(DeviceManufacturer?), token);
 			AddParameter(minLevel);
 			AddParameter(maxLevel);
 
 			DeviceAttributes.ControlMode controlMode = new DeviceAttributes.ControlMode();
-			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { controlMode }, (DeviceCluster) 0x0301U, DeviceManufacturer.Zallanex, token);
+			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { controlMode }, DeviceCluster.BallastConfiguration, DeviceManufacturer.Zallanex, token);
 			AddParameter(controlMode);
 		}
 	}

@@ -41,7 +41,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
 			DeviceAttributes.TiltOpenCloseAndStepTime tiltOpenCloseAndStepTime = new DeviceAttributes.TiltOpenCloseAndStepTime();
 			// All three timings are manufacturer-specific in cluster 0x0102, so one request reads
 			// them. The AddParameter order below sets their display order.
-			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { liftDriveUpTime, liftDriveDownTime, tiltOpenCloseAndStepTime }, (DeviceCluster) 0x0102, DeviceManufacturer.Zallanex, token);
+			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { liftDriveUpTime, liftDriveDownTime, tiltOpenCloseAndStepTime }, DeviceCluster.WindowCovering, DeviceManufacturer.Zallanex, token);
 			AddParameter(liftDriveUpTime);
 			AddParameter(liftDriveDownTime);
 			AddParameter(tiltOpenCloseAndStepTime);

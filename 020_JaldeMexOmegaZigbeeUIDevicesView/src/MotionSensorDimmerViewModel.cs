@@ -94,12 +94,12 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
 			// Occupancy cluster 0x0406 is read twice, because this attribute is
 			// manufacturer-specific and the delay below is standard. Manufacturer is set per
 			// request.
-			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { occupancyDfltOperationMode }, (DeviceCluster) 0x0406U, DeviceManufacturer.Zallanex, token);
+			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { occupancyDfltOperationMode }, DeviceCluster.OccupancySensing, DeviceManufacturer.Zallanex, token);
 			AddParameter(occupancyDfltOperationMode);
 
 			// PirOToUDelay
 			DeviceAttributes.PirOToUDelay pirOToUDelay = new DeviceAttributes.PirOToUDelay();
-			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { pirOToUDelay }, (DeviceCluster) 0x0406U, default(DeviceManufacturer?), token);
+			await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, null, new System.Collections.Generic.List<DeviceAttributeBase>() { pirOToUDelay }, DeviceCluster.OccupancySensing, default(DeviceManufacturer?), token);
 			AddParameter(pirOToUDelay);
 
 			// AmbienceLightThreshold

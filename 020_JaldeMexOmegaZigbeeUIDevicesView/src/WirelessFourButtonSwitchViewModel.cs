@@ -117,7 +117,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Devices.Views
 					DeviceAttributes.DownScene downScene = new DeviceAttributes.DownScene();
 					// Action and up/down scene are read per endpoint from manufacturer-specific
 					// cluster 0xFF17. The four requests run one after another.
-					await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, i, new System.Collections.Generic.List<DeviceAttributeBase>() { switchAction, upScene, downScene }, ( DeviceCluster ) 0xFF17U, DeviceManufacturer.Zallanex, token);
+					await _webSocketsClient.GetNamedAttributesAsync(IeeeAddress, i, new System.Collections.Generic.List<DeviceAttributeBase>() { switchAction, upScene, downScene }, DeviceCluster.ManufacturerSpecific, DeviceManufacturer.Zallanex, token);
 					switchActions[i] = switchAction;
 					upScenes[i] = upScene;
 					downScenes[i] = downScene;

@@ -417,8 +417,7 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
         /// <returns><see cref="ProgrammingMode"/> Current programming mode of this device.</returns>
         private async Task<byte[]> MemoryReadProgrammingMode(int ia, IEtsRuntimeNetwork etsNetwork)
         {
-            var data = await etsNetwork.ReadMemoryAsync(ia, 0x0060, 1);
-            return data;
+            return await etsNetwork.ReadMemoryAsync(ia, 0x0060, 1);
         }
 
         private async Task MemoryWriteProgrammingMode(int ia, IEtsRuntimeNetwork etsNetwork, byte[] data)
@@ -440,9 +439,7 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
             // starting at index 1.
             var objectIndex = await etsNetwork.ReadObjectIndex(ia, 0000, 0x00);
 
-            var data = await etsNetwork.ReadPropertyAsync(ia, objectIndex, 0x36, PropertyType.BitSet8, 0x01, 0x01);
-            
-            return data;
+            return await etsNetwork.ReadPropertyAsync(ia, objectIndex, 0x36, PropertyType.BitSet8, 0x01, 0x01);
         }
 
         ///<summary>
@@ -467,9 +464,7 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
         {
             var objectIndex = await etsNetwork.ReadObjectIndex(ia, 0000, 0x00);
 
-            var data = await etsNetwork.ReadPropertyAsync(ia, objectIndex, 0x0B, PropertyType.Generic22Octets, 0x01, 0x01);
-
-            return data;
+            return await etsNetwork.ReadPropertyAsync(ia, objectIndex, 0x0B, PropertyType.Generic22Octets, 0x01, 0x01);
         }
 
         /// <summary>

@@ -196,9 +196,9 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
                 using (var bus = new Knx.Falcon.Sdk.Bus(connectionInterface.UsbConnectorParameters))
                 {
                     bus.Connect();
-                    var ets = bus.GetLocalConfiguration();
-                    ets.Address = new Knx.Bus.Common.IndividualAddress("1.1.255");
-                    bus.SetLocalConfiguration(ets);
+                    var localConfiguration = bus.GetLocalConfiguration();
+                    localConfiguration.Address = new Knx.Bus.Common.IndividualAddress("1.1.255");
+                    bus.SetLocalConfiguration(localConfiguration);
                     // The address is recorded only after SetLocalConfiguration has succeeded, so a
                     // failed write leaves the stored preferred address as it was.
                     EtsManager.CurrentPreferredAddressToOpen = "1.1.255";

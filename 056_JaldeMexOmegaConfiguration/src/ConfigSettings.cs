@@ -120,8 +120,7 @@ namespace JaldeMex.Omega.Configuration
 				// The decrypted text must be a flat JSON object of string values, for example
 				// {"Server":"db01"}; nested objects or non-string values do not fit
 				// Dictionary<string, string>.
-				var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonDecrypted);
-				return dic;
+				return JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonDecrypted);
 			}
 		}
 		/// <summary>

@@ -110,9 +110,9 @@ namespace JaldeMex.Omega.Modules.AESEncrypteDecrypte
         public static List<byte[]> GenerateAlgotihmInputs(string password)
         {
             List<byte[]> inputs = new List<byte[]>() ;
-            Rfc2898DeriveBytes k3 = new Rfc2898DeriveBytes(password, Encoding.UTF8.GetBytes(password));
-            var key =k3.GetBytes(16) ;
-            var iv = k3.GetBytes(16);
+            Rfc2898DeriveBytes keyDerivation = new Rfc2898DeriveBytes(password, Encoding.UTF8.GetBytes(password));
+            var key =keyDerivation.GetBytes(16) ;
+            var iv = keyDerivation.GetBytes(16);
             inputs.Add(key);
             inputs.Add(iv);
 

@@ -1,314 +1,224 @@
 using System;
-using System.Linq;
-using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkSelectivity;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.Mathematics;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.Notifying;
-using JaldeMex.CustomerSoftware.Kernel.Project;
 
 namespace JaldeMex.CustomerSoftware.Kernel.Controller
 {
     /// <summary>
-    /// Use case that sizes a low-voltage to low-voltage power transformer for its block's current
-    /// demand and reports the outcome as a localized sizing message.
+    /// This class aims to manage power transformer element insertion by the user.
     /// </summary>
-    public class UseCaseChoiceLVLVPowerTransformer : UseCaseChoiceElectricalComponent
+    public class UseCaseChoicePowerTransformer : UseCaseChoiceElectricalComponent
     {
-        public UseCaseChoiceLVLVPowerTransformer(KernelController theParentController)
-                : base(theParentController)
-        { }
-
+        #region Constructors
         /// <summary>
-        /// Expects launchParameters[0] to be an LVLVPowerTransformer; it is resolved to its network
-        /// counterpart before sizing.
+        /// Constructor.
         /// </summary>
+        /// <param name="theParentController">The use case's parent controller</param>
+        public UseCaseChoicePowerTransformer(KernelController theParentController)
+            : base(theParentController)
+        {
+        }
+        #endregion Constructors
+
+
+        #region Methods
         protected override bool UseCaseTreatment(params object[] launchParameters)
         {
-            LVLVPowerTransformer theLVLVPowerTransformer = launchParameters[0] as LVLVPowerTransformer;
-		            NetLVPowerTransformer theLVLVPowerTransformerForUseCaseTreatment = ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(theLVLVPowerTransformer.Id) as NetLVPowerTransformer;
-            bool theResult = this.UseCaseTreatment(theLVLVPowerTransformerForUseCaseTreatment);
+            // The first launch parameter is expected to be a PowerTransformer. Any other type
+            // gives null, and the Id access on the next line then throws.
+            PowerTransformer powerTransformer = launchParameters[0] as PowerTransformer;
 
-            // The launch is recorded for rollback only when sizing succeeded and tracking is on,
-            // so a failed run leaves no transaction entry.
-            if (theResult && this.ParentController.IsUseCaseRollBackTrackingEnabled)
+            var netPowerTransformer = ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(powerTransformer.Id) as NetPowerTransformer;
+            var retVal = UseCaseTreatment(netPowerTransformer);
+
+            if (retVal)
             {
-                var parameter = new UseCaseChoiceElectricalComponentLaunchParameters(theLVLVPowerTransformer);
-                this.ParentController.UseCaseTransactionList.Add(new UseCaseLaunch(this, parameter));
-            }
-            return theResult;
-        }
-
-        /// <summary>
-        /// Always returns true except through the default branch, which also returns true but skips
-        /// solution assignment and message handling.
-        /// </summary>
-        protected virtual bool UseCaseTreatment(NetLVPowerTransformer netPowerTransformer)
-        {
-            bool result = true;
-
-            // Search for guilty transformer
-            LVLVPowerTransformer guiltyTransformer = netPowerTransformer.ElectricalComponent;
-
-            LVLVPowerTransformerSizingController transformerSizingController = ElectricalEquipmentSizingFactory.Instance.CreateLVLVPowerTransformerSizingController();
-            // The cast assumes the owner block is an LVTransformerBlock; any other owner gives
-            // null and the next access throws.
-            LVTransformerBlock transformerBlock = netPowerTransformer.OwnerFunctionalBlock as LVTransformerBlock;
-
-            // Demand including Ku is the default; blocks whose type name contains "CBLvlv" use the
-            // raw maximum demand instead.
-            double transformerDemand = transformerBlock.TransformerItem.CurrentMaxDemandWithKu;
-            if (transformerBlock.BlockType.ToString().Contains("CBLvlv"))
-            {
-                transformerDemand = transformerBlock.TransformerItem.CurrentMaxDemand;
-            }
-            string sourceId = null;
-
-            sourceId = transformerBlock.Id.ToString();
-            // The block id is the message context, so filters added and removed below apply per
-            // transformer block.
-            IComparable[] context = new IComparable[] { sourceId };
-
-            SizingMessage localizedMessage = null;
-            PowerTransformerSizingResult sizingTransformerResult = transformerSizingController.Sizing(guiltyTransformer, transformerDemand);
-            // Previous solutions and messages are cleared before the new result is interpreted, so
-            // stale warnings never survive a re-sizing.
-            netPowerTransformer.SizingResult.SolutionList.Clear();
-            netPowerTransformer.SizingResult.SizingMessageCollection.Clear();
-            switch (sizingTransformerResult)
-            {
-                case PowerTransformerSizingResult.TransformerFoundButLesser:
-                    localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoicePowerTransformer.Error.Power", this.ParentController.MessagesLocalizer, new INotifyingParameter[] { 
-                                    ElectricalPropertyBuilder.Build(transformerSizingController.TransformerSolution.Sr,
-                                                                    netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
-                                                                    netPowerTransformer.ElectricalComponent.Sr.MksaUnit),
-											ElectricalPropertyBuilder.Build(Math.Round(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower),
-                                                                    netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
-                                                                    netPowerTransformer.ElectricalComponent.Sr.MksaUnit)});
-                    break;
-
-                case PowerTransformerSizingResult.TransformerLesserThanRequired:
-                    localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow", this.ParentController.MessagesLocalizer, new INotifyingParameter[] { 
-                                    ElectricalPropertyBuilder.Build(transformerSizingController.TransformerSolution.Sr,
-                                                                    netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
-                                                                    netPowerTransformer.ElectricalComponent.Sr.MksaUnit),
-											netPowerTransformer.Name,
-                                    ElectricalPropertyBuilder.Build(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower,
-                                                                netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
-                                                                netPowerTransformer.ElectricalComponent.Sr.MksaUnit)});
-                    break;
-
-                case PowerTransformerSizingResult.NoSolutionFound:
-                    // When sizing reports no change, the biggest available transformer is tried
-                    // and the result variable is overwritten with that outcome.
-                    sizingTransformerResult = transformerSizingController.GetBiggestTransformer(guiltyTransformer);
-					if (sizingTransformerResult == PowerTransformerSizingResult.Ok)
-					{
-						// A locked rating gets a lock warning naming the block rather than a power
-						// error, because the rating cannot be changed anyway.
-						if (guiltyTransformer.Sr.IsLocked)
-						{
-							localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoiceLVLVPowerTransformer.Warning.SrLocked", this.ParentController.MessagesLocalizer, new INotifyingParameter[] {
-								netPowerTransformer.OwnerFunctionalBlock.Name });
-						}
-						else
-						{
-							localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoicePowerTransformer.Error.Power", this.ParentController.MessagesLocalizer, new INotifyingParameter[] { 
-                                        ElectricalPropertyBuilder.Build(transformerSizingController.TransformerSolution.Sr,
-                                                                        netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
-                                                                        netPowerTransformer.ElectricalComponent.Sr.MksaUnit),
-										ElectricalPropertyBuilder.Build(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower,
-                                                                        netPowerTransformer.ElectricalComponent.Sr.Power10Ratio,
-                                                                        netPowerTransformer.ElectricalComponent.Sr.MksaUnit)});
-						}
-					}
-					else
-					{
-						// No transformer could be found at all, so the warning carries no
-						// parameters.
-						localizedMessage = new SizingMessage(netPowerTransformer.Id, Guid.Empty, "SRPController.UseCaseChoicePowerTransformer.Warning.NoSolution", this.ParentController.MessagesLocalizer);
-					}
-                    break;
-
-                case PowerTransformerSizingResult.Ok:
-                    break;
-
-                default:
-                    // Unknown results leave the cleared solution list empty and set no current
-                    // solution or choice type.
-                    return result;
-            }
-
-            // Assign solution to component
-            netPowerTransformer.CurrentSolution = transformerSizingController.TransformerSolution;
-            // A locked rating marks the choice as Error even when a solution was assigned, so the
-            // user sees the lock conflict.
-            if (netPowerTransformer.ElectricalComponent.Sr.IsLocked)
-            {
-                netPowerTransformer.SizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.Error;
-            }
-            else
-            {
-                netPowerTransformer.SizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.Requested;
-            }
-
-            if (localizedMessage != null)
-            {
-                localizedMessage.SetContext(context);
-                KernelUseCase.SendUseCaseMessage(localizedMessage);
-                // The filter is keyed by message identifier and block context so the same message
-                // is not raised again for this block.
-                MessagesNotifier.Instance.MessageFiltering.AddFilter(localizedMessage.Identifier, localizedMessage.GetContext());
-                netPowerTransformer.SizingResult.SizingMessageCollection.Add(localizedMessage);
-            }
-
-            // Only a clean sizing lifts the earlier filters for this block, letting those errors
-            // be reported again if they recur.
-            if (sizingTransformerResult == PowerTransformerSizingResult.Ok && localizedMessage == null)
-            {
-                MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Error.Power", context);
-                MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow", context);
-                MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Warning.NoSolution", context);
-            }
-
-            return result;
-        }
-
-        protected override bool CheckComponentType(IHasElectricalProperty theComponent)
-        {
-            return this.CheckElectricalComponentWithType(theComponent, typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.LVLVPowerTransformer));
-        }
-    }
-
-    public class UseCaseChangePropertyMVCable : UseCaseChangeProperty
-    {
-        public UseCaseChangePropertyMVCable(KernelController theParentController) : base(theParentController)
-        {
-        }
-
-        protected override bool CheckComponentType(IHasElectricalProperty theComponent)
-        {
-            return this.CheckElectricalComponentWithType(theComponent, typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.MVCable));
-        }
-    }
-
-    public class UseCaseChangePropertyMVProtection : UseCaseChangeProperty
-    {
-        public UseCaseChangePropertyMVProtection(KernelController theParentController) : base(theParentController)
-        {
-        }
-
-        protected override bool CheckComponentType(IHasElectricalProperty theComponent)
-        {
-            return this.CheckElectricalComponentWithType(theComponent, typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.MVProtection));
-        }
-
-        /// <summary>
-        /// Changing the protection type or relay type unlocks the calculated solution and re-runs
-        /// manual choice before the property itself is written.
-        /// </summary>
-        protected override bool UseCaseTreatment(IHasElectricalProperty ownerComponent, ElectricalProperty theElectricalPropertyToModify, object theNewValueToSet, string theNewDisplayValueToSet, params object[] optionalParameters)
-        {
-            if (theElectricalPropertyToModify.Key == "EC.MVPRO.ATT.ProtectionMVTypeOf" || theElectricalPropertyToModify.Key == "EC.MVPRO.ATT.RelayMVType")
-            {
-                MVProtection mvProtection = ownerComponent as MVProtection;
-                if (mvProtection != null)
+                // The use case is recorded for rollback only when treatment succeeded and tracking
+                // is enabled. The parameters wrap the kernel component, not the network wrapper,
+                // so a replay resolves the component again.
+                if (ParentController.IsUseCaseRollBackTrackingEnabled)
                 {
-                    NetMVProtection theNetComponentForUseCaseTreatment = this.ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(mvProtection.Id) as NetMVProtection;
-                    if (theNetComponentForUseCaseTreatment != null)
+                    UseCaseChoiceElectricalComponentLaunchParameters useCaseParameters =
+                    new UseCaseChoiceElectricalComponentLaunchParameters(powerTransformer);
+                    ParentController.UseCaseTransactionList.Add(new UseCaseLaunch(this, useCaseParameters));
+                }
+            }
+            return retVal;
+        }
+
+        protected virtual bool UseCaseTreatment(NetPowerTransformer netPowerTransformer)
+        {
+            var retVal = true;
+
+            if (netPowerTransformer == null)
+            {
+                return false;
+            }
+
+            PowerTransformer powerTransformer = netPowerTransformer.ElectricalComponent;
+
+            PowerTransformerSizingController sizingController = ElectricalEquipmentSizingFactory.Instance.CreatePowerTransformerSizingController();
+
+            var demand = 0.0;
+            //Get Highest demand
+            var functionalBlock = netPowerTransformer.OwnerFunctionalBlock as ISynchronizedFunctionalBlock;
+            if (functionalBlock != null
+                && functionalBlock.ParentManager != null)
+            {
+                // The demand used for sizing is the largest CurrentMaxDemandWithKu over all
+                // synchronized source blocks, so one transformer size covers the most loaded
+                // source. If there is no synchronized group, the demand stays 0.0 and the sizing
+                // controller decides how to treat it.
+                foreach (SourceBlock sourceBlock in functionalBlock.ParentManager.SynchronizedFunctionalBlocks)
+                {
+                    //Vs parent synchro with ou without transformer we need to go on the transformer behind !!!
+                    if (demand <sourceBlock.TransformerItem.CurrentMaxDemandWithKu)
                     {
-                        MVProtectionSizingResult mvProtectionSizingResult = theNetComponentForUseCaseTreatment.SizingResult;
-
-                        if (mvProtectionSizingResult != null)
-                        {
-                            mvProtectionSizingResult.CalculatedSolutionLocked = false;
-                        }
-
-                        // The type is written only when it is the property changed and the display value is
-                        // one of the allowed list values; the generic write at the end still happens regardless.
-                        if (theElectricalPropertyToModify == mvProtection.ProtectionMVTypeOf && mvProtection.ProtectionMVTypeOf.ValueList.ContainsValue(theNewDisplayValueToSet.ToString()))
-                        {
-                            mvProtection.ProtectionMVTypeOf.WriteValue(theNewValueToSet);
-
-                            // Switching to a relay resets the relay type to "Vip".
-                            if (theNewValueToSet.ToString() == "Relay")
-                            {
-                                mvProtection.RelayMVType.Value = "Vip";
-                            }
-                        }
-
-                        // Clearing the current solution forces the manual choice controller to
-                        // pick a new one for the changed type.
-                        theNetComponentForUseCaseTreatment.CurrentSolution = null;
-                       
-                        UseCaseSetManualChoiceController theUseCaseSetManualChoiceController = this.ParentController.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseSetManualChoiceController) as UseCaseSetManualChoiceController;
-                        theUseCaseSetManualChoiceController.LaunchUseCase(theNetComponentForUseCaseTreatment, null, false);
+                        demand = sourceBlock.TransformerItem.CurrentMaxDemandWithKu;
                     }
                 }
             }
 
-            // Runs for every key, including the two handled above, so the requested value is
-            // always stored.
-            this.SetThePropertyValue(theElectricalPropertyToModify, theNewValueToSet);
-            return true;
-        }
-    }
+            var sizingResult = sizingController.Sizing(powerTransformer, demand);
 
-    public class UseCaseChangePropertyMotorStarterChoiceController : UseCaseChangeProperty
-    {
-        public UseCaseChangePropertyMotorStarterChoiceController(KernelController theParentController) : base(theParentController)
-        {
+            // Set the estimated solutions
+
+            netPowerTransformer.SizingResult.SolutionList.Clear();
+            netPowerTransformer.SizingResult.SizingMessageCollection.Clear();
+
+            var context = default(string);
+            if (functionalBlock != null && functionalBlock.ParentManager != null && functionalBlock.ParentManager.MainSynchronizedFunctionalBlock != null)
+            {
+                // When the transformer belongs to a synchronized group, messages and filters are
+                // keyed on the group's main block, so every member of the group shares one message
+                // context.
+                context = functionalBlock.ParentManager.MainSynchronizedFunctionalBlock.Id.ToString();
+            }
+            else
+            {
+                context = netPowerTransformer.OwnerFunctionalBlock.Id.ToString();
+            }
+
+            var rootContext = new IComparable[] { context };
+            SizingMessage sizingMessage = null;
+
+            switch (sizingResult)
+            {
+                case PowerTransformerSizingResult.TransformerFoundButLesser:
+                {
+                    // The demand shown to the user is rounded here, but not in the PowerToLow
+                    // message.
+                    sizingMessage = new SizingMessage(netPowerTransformer.Id,
+                        Guid.Empty,
+                        "SRPController.UseCaseChoicePowerTransformer.Error.Power",
+                        ParentController.MessagesLocalizer,
+                        ElectricalPropertyBuilder.Build(sizingController.TransformerSolution.Sr, powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit),
+                        ElectricalPropertyBuilder.Build(Math.Round(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower), powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit));
+                }
+                break;
+                case PowerTransformerSizingResult.TransformerLesserThanRequired:
+                {
+                    sizingMessage = new SizingMessage(netPowerTransformer.Id,
+                        Guid.Empty,
+                        "SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow",
+                        ParentController.MessagesLocalizer,
+                        ElectricalPropertyBuilder.Build(sizingController.TransformerSolution.Sr, powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit),
+                        netPowerTransformer.Name,
+                        ElectricalPropertyBuilder.Build(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower, powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit));
+                }
+                break;
+                // When no catalogue size is big enough, the largest transformer is still proposed.
+                // The user then gets the Error.Power message, or Warning.NoSolution if even that
+                // fallback fails.
+                case PowerTransformerSizingResult.NoSolutionFound:
+                {
+                    //In this case we need to use the biggest transformer
+                    sizingResult = sizingController.GetBiggestTransformer(powerTransformer);
+                    if (sizingResult == PowerTransformerSizingResult.Ok)
+                    {
+                        sizingMessage = new SizingMessage(netPowerTransformer.Id,
+                            Guid.Empty,
+                            "SRPController.UseCaseChoicePowerTransformer.Error.Power",
+                            ParentController.MessagesLocalizer,
+                            ElectricalPropertyBuilder.Build(sizingController.TransformerSolution.Sr, powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit),
+                            ElectricalPropertyBuilder.Build(Math.Round(netPowerTransformer.RealPowerDemandCalculatedFromIr.ApparentPower), powerTransformer.Sr.Power10Ratio, powerTransformer.Sr.MksaUnit)
+                            );
+                    }
+                    else
+                    {
+                        sizingMessage = new SizingMessage(netPowerTransformer.Id,
+                            Guid.Empty,
+                            "SRPController.UseCaseChoicePowerTransformer.Warning.NoSolution",
+                            ParentController.MessagesLocalizer);
+                    }
+                }
+                break;
+            }
+
+            // The context must be set before the message is sent and filtered, because AddFilter
+            // reads it back through GetContext.
+            if (sizingMessage != null)
+            {
+                //Set context to allow user to remove filter.
+                sizingMessage.SetContext(rootContext);
+
+                //Calculated and Spread contexts are different children. So it is better to add specific filter.
+                KernelUseCase.SendUseCaseMessage(sizingMessage);
+                MessagesNotifier.Instance.MessageFiltering.AddFilter(sizingMessage.Identifier, sizingMessage.GetContext());
+                netPowerTransformer.SizingResult.SizingMessageCollection.Add(sizingMessage);
+            }
+
+            // The filters for all three message identifiers are removed only on a clean Ok result
+            // with no message. This lets a later, corrected sizing clear warnings that an earlier
+            // run left in the same root context.
+            if (sizingResult == PowerTransformerSizingResult.Ok && sizingMessage == null)
+            {
+                MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Error.Power", rootContext);
+                MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Error.PowerToLow", rootContext);
+                MessagesNotifier.Instance.MessageFiltering.RemoveFilter("SRPController.UseCaseChoicePowerTransformer.Warning.NoSolution", rootContext);
+            }
+
+            // Candidate solutions are copied into the result only when the controller produced a
+            // list. CurrentSolution is assigned in every case, and may be null.
+            if (sizingController.TransformerSolutions != null)
+            {
+                netPowerTransformer.SizingResult.SolutionList.AddRange(sizingController.TransformerSolutions.ToArray());
+            }
+            netPowerTransformer.CurrentSolution = sizingController.TransformerSolution;
+
+            // A locked Sr value marks the chosen size as user-defined. Otherwise it is recorded as
+            // an automatic choice.
+            if (!powerTransformer.Sr.IsLocked)
+            {
+                netPowerTransformer.SizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.AutomaticChoice;
+            }
+            else
+            {
+                netPowerTransformer.SizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.DefinedByUser;
+            }
+
+            // This is always true once a network component exists, even when sizing produced a
+            // warning or no solution.
+            return retVal;
         }
 
+        #endregion Methods
+
+
+        #region Overridden methods
         protected override bool CheckComponentType(IHasElectricalProperty theComponent)
         {
-            return this.CheckElectricalComponentWithType(theComponent, typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController.MotorStarterChoiceController));
+            return CheckElectricalComponentWithType(theComponent, typeof(PowerTransformer));
         }
 
-        protected override bool UseCaseTreatment(IHasElectricalProperty ownerComponent, ElectricalProperty theElectricalPropertyToModify, object theNewValueToSet, string theNewDisplayValueToSet, params object[] optionalParameters)
-        {
-            // Optional parameters are dropped and an empty array passed to the base treatment.
-            return base.UseCaseTreatment(ownerComponent, theElectricalPropertyToModify, theNewValueToSet, theNewDisplayValueToSet, new object[] { });
-        }
-    }
-
-    public class UseCaseChangePropertyConnection : UseCaseChangeProperty
-    {
-        public UseCaseChangePropertyConnection(KernelController theParentController) : base(theParentController)
-        {
-        }
-
-        protected override bool CheckComponentType(IHasElectricalProperty theComponent)
-        {
-            return this.CheckElectricalComponentWithType(theComponent, typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Connection));
-        }
-    }
-
-    public class UseCaseChangePropertyAsynchronousMotor : UseCaseChangePropertyAbstractLoad
-    {
-        public UseCaseChangePropertyAsynchronousMotor(KernelController theParentController) : base(theParentController)
-        {
-        }
-
-        protected override bool CheckComponentType(IHasElectricalProperty theComponent)
-        {
-            return this.CheckElectricalComponentWithType(theComponent, typeof(JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AsynchronousMotor));
-        }
-
-        protected override bool UseCaseTreatment(IHasElectricalProperty ownerComponent, ElectricalProperty theElectricalPropertyToModify, object theNewValueToSet, string theNewDisplayValueToSet, params object[] optionalParameters)
-        {
-            // Optional parameters are dropped here too, so the base load treatment never sees
-            // caller extras.
-            return base.UseCaseTreatment(ownerComponent, theElectricalPropertyToModify, theNewValueToSet, theNewDisplayValueToSet, new object[] { });
-        }
-
-
+        #endregion Overridden methods
 
     }
 }

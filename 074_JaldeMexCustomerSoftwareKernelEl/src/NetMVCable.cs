@@ -1,162 +1,176 @@
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
-using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-
 namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
 {
-	/// <summary>
-	/// Per-operating-mode state of a medium-voltage cable; it recalculates power demand at init and
-	/// whenever the defined voltage changes.
-	/// </summary>
-	[Serializable]
-    public class ExploitationNetMVCable : ExploitationElectricalNetworkComponent, ISynchronizedElectricalComponent, IIdentifiable
+    using System;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.DisplayResults.Neutral.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.SolutionsWishes;
+    using JaldeMex.CustomerSoftware.Kernel.Logging;
+
+    /// <summary>
+    /// The NetMVCable class definition.
+    /// </summary>
+    [Serializable]
+    public class NetMVCable : Interconnection, ISizingResultManagedByController, IHasResult
     {
-        private ISynchronizedElectricalComponentManager parentManager;
-        private Dictionary<string, ElectricalProperty> synchronizedElectricalProperties;
-
-        public ExploitationNetMVCable(NetMVCable theOwnerObject, Guid theExploitationModeId)
-			: base(theOwnerObject, theExploitationModeId)
+        /// <summary>
+        /// Initializes a new instance of the <see cref="NetMVCable" /> class.
+        /// </summary>
+        /// <param name="electricalComponentItem">The electrical mv cable component item.</param>
+        /// <param name="block">The block.</param>
+        public NetMVCable(MVCable electricalComponentItem, FunctionalBlock block) : base(electricalComponentItem, block, ElectricalNetworkComponentTypeEnumeration.NetMVCable)
         {
-            BuildSynchronizableProperties();
         }
 
         /// <summary>
-        /// Copy constructor for Clone; it leaves the synchronized property dictionary unbuilt, so
-        /// the clone builds it afterwards.
+        /// Gets or sets the current solution.
         /// </summary>
-        protected ExploitationNetMVCable(ExploitationNetMVCable source)
-			: base(source)
-        {}
-
-        /// <summary>
-        /// Clone the object
-        /// </summary>
-        public override object Clone(Guid exploitationModeIdentifier)
+        /// <value>The current solution.</value>
+        public MVCableSolution CurrentSolution
         {
-            // The clone gets the new mode id and its own empty dictionary, so it shares no
-            // synchronized-property map with the source.
-            ExploitationNetMVCable returnValue = new ExploitationNetMVCable(this);
-            returnValue.ExploitationModeId = exploitationModeIdentifier;
-            returnValue.BuildSynchronizableProperties();
+            get
+            {
+                return (MVCableSolution)base.CurrentSolution;
+            }
 
-            return returnValue;
+            set
+            {
+                base.CurrentSolution = value;
+            }
         }
 
         /// <summary>
-        /// Manage the voltage value change
-        /// Recalculate the power demand
+        /// Gets or sets the electrical mv cable component.
         /// </summary>
-        protected override void VoltageDefinedValueChanged(Object sender)
+        /// <value>The MVCable electrical component.</value>
+        public MVCable ElectricalComponent
         {
-			// Calculate power demand
-            CalculatePowerDemand();
+            get
+            {
+                return base.ElectricalComponent as MVCable;
+            }
+
+            set
+            {
+                base.ElectricalComponent = value;
+            }
         }
 
         /// <summary>
-        /// Subscribe to electrical component events
+        /// Create a display result.
         /// </summary>
-        public override void SubscribeToElectricalComponentEvent()
+        /// <returns>DisplayResult of the component</returns>
+        protected override DisplayResult CreateDisplayResult()
         {
-            base.SubscribeToElectricalComponentEvent();
-        }
-
-
-        /// <summary>
-        /// Unsubscribe from electrical component events
-        /// </summary>
-        public override void UnsubscribeToElectricalComponentEvent()
-        {
-            base.UnsubscribeToElectricalComponentEvent();
-        }
-
-
-		/// <summary>
-		/// Init component
-		/// </summary>
-		public override void InitComponent()
-		{
-			base.InitComponent();
-
-            // Calculate Power demand
-            CalculatePowerDemand();
-		}
-
-        #region ISynchronizedElectricalComponent Members
-
-        /// <summary>
-        /// Gets if Synchronized
-        /// </summary>
-        public bool IsSynchronized
-        {
-            // Always reports itself as synchronized, even though it lists no synchronized
-            // properties.
-            get { return true; }
+            MVCableDisplayResult result = DisplayResultFactory.Instance.CreateMVCableDisplayResult();
+            // MV cable results allow manual or alternate choice, with manual choice switched on.
+            result.IsManualOrAlternateChoiceManaged = true;
+            result.IsManualChoiceEnabled = true;
+            return result;
         }
 
         /// <summary>
-        /// Gets or sets ParentManager
+        /// Create and the correct type exploitation non electrical component associated.
         /// </summary>
-        public ISynchronizedElectricalComponentManager ParentManager
+        /// <param name="exploitationModeId"><see cref="Guid"/> of the exploitation mode related to the new component.</param>
+        /// <returns>Exploitation non electrical component</returns>
+        protected override ExploitationElectricalNetworkComponent CreateExploitationElectricalNetworkComponent(Guid exploitationModeId)
         {
-            get { return this.parentManager; }
-            set { this.parentManager = value; }
+            return new ExploitationNetMVCable(this, exploitationModeId);
         }
 
         /// <summary>
-        /// Gets Dictionnary between propertyName and corresponding electrical property
+        /// Gets or sets the sizing result.
         /// </summary>
-        public Dictionary<string, ElectricalProperty> SynchronizedElectricalProperties
+        /// <value>The Component Sizing Result.</value>
+        public new CableSizingResult SizingResult
         {
-            get { return this.synchronizedElectricalProperties; }
+            get
+            {
+                // Yields null when the stored result is not a CableSizingResult.
+                return base.SizingResult as CableSizingResult;
+            }
+
+            set
+            {
+                base.SizingResult = value;
+            }
         }
 
         /// <summary>
-        /// Gets the collection of non electrical property names that must
-        /// be monitored by the manager
+        /// Create a sizingResult.
         /// </summary>
-        public System.Collections.ObjectModel.Collection<string> SynchronizedNonElectricalProperties
+        /// <returns>Net component sizing result</returns>
+        public override ComponentSizingResult CreateNewSizingResult()
         {
-            // Null rather than an empty collection: the manager must accept null to mean no
-            // non-electrical properties are watched.
-            get { return null; }
+            return new CableSizingResult();
         }
 
         /// <summary>
-        /// Builds the dictionary of electrical properties that can be synchronized
-        /// between instances of the same ISynchronizableElectricalComponent concrete class.
-        /// No property is synchronized for this component.
+        /// Clear the displayResults.
+        /// Display results should be update for all the allowed exploitation modes
         /// </summary>
-        public void BuildSynchronizableProperties()
+        protected override void ClearDisplayResult()
         {
-            // Always empty, so the manager has nothing to copy between instances of this cable
-            // state.
-            this.synchronizedElectricalProperties = new Dictionary<string, ElectricalProperty>();
+            base.ClearDisplayResult();
+        }
+
+        #region ISizingResultManagedByController Members
+
+        /// <summary>
+        /// Gets a value indicating whether [I sizing result managed by controller].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [I sizing result managed by controller]; otherwise, <c>false</c>.
+        /// </value>
+        public bool ISizingResultManagedByController
+        {
+            get
+            {
+                // Sizing results for this cable are always handled by the controller.
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Updates the net component sizing result.
+        /// </summary>
+        /// <param name="theSizingResult">The sizing result.</param>
+        public void UpdateNetComponentSizingResult(ComponentSizingResult theSizingResult)
+        {
+            // The cast throws if the controller passes a result that is not a CableSizingResult.
+            this.SizingResult = (CableSizingResult)theSizingResult;
+
+            // Update the properties of the Component
+            this.SizingResult.CurrentSolution.UpdateComponentWithSolution(this.ElectricalComponent);
+
+            // Update property linked to the sizing result
+            this.UpdateComponentPropertiesContainingSizingResult();
         }
 
         #endregion
 
-        #region IIdentifiable Members
-
         /// <summary>
-        /// Always Guid.Empty, so every cable state shares the same Id; use
-        /// ExploitationModeIdentifier to tell them apart.
+        /// Updates the solution wishes.
         /// </summary>
-        public Guid Id
+        public override void UpdateSolutionWishes()
         {
-            get { return Guid.Empty; }
-        }
+            // Without a current solution the existing wishes are kept unchanged.
+            Solution currentSolution = this.CurrentSolution;
 
-        #endregion
-
-        /// <summary>
-        /// Gets ExploitationMode Id
-        /// </summary>
-        public Guid ExploitationModeIdentifier
-        {
-            get { return this.ExploitationModeId; }
+            if(currentSolution != null)
+            {
+                // Create the wish object
+                this.SolutionWishes = new MVCableSolutionWishes();
+                (this.SolutionWishes as MVCableSolutionWishes).ConductorNumber = this.CurrentSolution.ConductorNumber;
+                (this.SolutionWishes as MVCableSolutionWishes).ConductorCore = this.CurrentSolution.ConductorCore;
+                (this.SolutionWishes as MVCableSolutionWishes).RatedVoltage = this.CurrentSolution.RatedVoltage;
+                (this.SolutionWishes as MVCableSolutionWishes).CrossSectionArea = this.CurrentSolution.CrossSectionArea;
+                (this.SolutionWishes as MVCableSolutionWishes).LiveConductorType = this.CurrentSolution.LiveConductorType;
+            }
         }
     }
 }

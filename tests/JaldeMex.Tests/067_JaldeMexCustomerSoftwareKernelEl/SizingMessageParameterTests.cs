@@ -58,7 +58,7 @@ namespace JaldeMex.Tests.ElectricalEquipmentSizing
         [Fact]
         public void TheBreakersPoleAndOnePoleCapacityWarningsNameTheirValues()
         {
-            // As 067's breaker sizing hands them (CircuitBreakerSizingController.6): the polarities asked and the ones the
+            // As 067's breaker sizing hands them (CircuitBreakerSizingController.CurrentFilters): the polarities asked and the ones the
             // solution breaks; the solution and the Ik1max (the texts, written since, showed none).
             Func<string, string, string, string> text = (id, first, second) => new SizingMessage(Guid.NewGuid(), Guid.NewGuid(), "Sizing.CircuitBreaker.Warning." + id,
                 InternationalIecDictionaryAccessor.Instance, MessageType.Warning, ElectricalPropertyBuilder.Build(first), ElectricalPropertyBuilder.Build(second)).Text;

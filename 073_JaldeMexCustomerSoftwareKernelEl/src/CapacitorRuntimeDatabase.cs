@@ -54,7 +54,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 // Frame 1 is the method that read this property, not the getter. The cache entry
                 // is named after that caller, so each calling method gets its own entry.
                 string theCurrentMethodName = new StackTrace().GetFrame(1).GetMethod().Name;
-                table = (DataTable)RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CapacitorRuntimeDatabase",
+                table = RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CapacitorRuntimeDatabase",
                     theCurrentMethodName, true, new string[] { });
 
                 if (table == null)

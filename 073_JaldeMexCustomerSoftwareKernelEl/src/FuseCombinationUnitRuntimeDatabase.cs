@@ -975,7 +975,7 @@ FROM ((Fuse INNER JOIN FuseRangeRating ON (Fuse.FuseType = FuseRangeRating.FuseT
                                                                      isResultCachingEnabled.ToString(),
                                                                      ComponentRuntimeDatabase.ObjectArrayToString(whereQuery));
 
-                DataTable theDataTable = (DataTable)DatabaseDataCatchManager.RetrieveCachedObject(
+                DataTable theDataTable = DatabaseDataCatchManager.RetrieveCachedObject(
                     CatchName.FuseCombinationUnitRuntimeDatabase, "LoadDataFromBase_" + calledBy, true,
                     cacheKey);
 

@@ -46,7 +46,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                 "ReadMVCableOfferData",
                 true, parameterKeyString);
 
-            var localDataTable = localDataTableFromCash as DataTable;
+            var localDataTable = localDataTableFromCash;
 
             // Null means nothing is cached yet, so the full table is read once and stored.
             if (localDataTable == null)

@@ -64,7 +64,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             var parameterString = BaseCacheManager.BuildParameterKey(MethodBase.GetCurrentMethod().GetParameters());
 
             var result =
-                (DataTable)
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("MVProtectionFuseRuntimeDatabase",
                                                                                     "ReadMVProtectionFuseOfferData",
                                                                                     true,
@@ -110,7 +109,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             // Shares its first name with the ratings cache. The second name keeps the two entries
             // apart.
             var result =
-                (DataTable)
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("MVProtectionVIPRuntimeDatabase",
                                                                                     "ReadMVProtectionVIPOfferData",
                                                                                     true,
@@ -148,7 +146,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                                                                      relayDesignation);
 
             var result =
-                (DataTable)
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("MVProtectionVIPRuntimeDatabase",
                                                                                     "ReadMVProtectionVIPSettingsData",
                                                                                     true,

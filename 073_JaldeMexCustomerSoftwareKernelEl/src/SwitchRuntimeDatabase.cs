@@ -425,7 +425,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
 
             var parameters = new List<IDbDataParameter>
                              {
-                                 RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("MaxbreakingCapacity", (object)breakingCapacity)
+                                 RuntimeDatabaseManager.KernelManager.CreateDBDataParameter("MaxbreakingCapacity", breakingCapacity)
                              };
 
             var dataRows = RuntimeDatabaseManager.KernelManager.ExecuteQueryToDataTable(query, parameters).Select();

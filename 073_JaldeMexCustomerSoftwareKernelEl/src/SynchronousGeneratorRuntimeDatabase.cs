@@ -33,12 +33,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
             if (powerDemand != null)
             {
                 // Project the powerParameter value to its nearest integer value.
-                powerParameter.Value = (double)Math.Round((double)powerDemand);
+                powerParameter.Value = Math.Round((double)powerDemand);
             }
             else
             {
                 // With no demand given, the design's own rated power Sr is the lower bound.
-                powerParameter.Value = (double)generator.Sr.Value;
+                powerParameter.Value = generator.Sr.Value;
             }
 
             parameters.Add(powerParameter);

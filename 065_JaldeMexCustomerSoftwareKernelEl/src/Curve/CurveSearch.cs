@@ -206,7 +206,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
 
             dataTable =
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CurveInformations", callerName,
-                                                                                      true, paramKey) as DataTable;
+                                                                                      true, paramKey);
 
             if (dataTable == null)
             {
@@ -330,7 +330,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
                             RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CurveInformations",
                                                                                                   callerName,
                                                                                                   true,
-                                                                                                  paramKey) as DataTable;
+                                                                                                  paramKey);
 
                         if (dataTable == null)
                         {
@@ -484,7 +484,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
                              + DataExtensionManager.BuildUniqueKey(lstParams));
             dataTable =
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CurveInformations", callerName,
-                                                                                      true, parameterKey) as DataTable;
+                                                                                      true, parameterKey);
             //**** END ****
 
             if (dataTable == null)
@@ -527,7 +527,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
                              + DataExtensionManager.BuildUniqueKey(lstParams));
             dataTable =
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CurveInformations", callerName,
-                                                                                      true, parameterKey) as DataTable;
+                                                                                      true, parameterKey);
             //**** END ****
 
             if (dataTable == null)
@@ -570,7 +570,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Curve
                              + DataExtensionManager.BuildUniqueKey(lstParams));
             dataTable =
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("CurveInformations", callerName,
-                                                                                      true, parameterKey) as DataTable;
+                                                                                      true, parameterKey);
             //**** END ****
 
             if (dataTable == null)
@@ -660,7 +660,7 @@ ORDER BY fragment.FragmentIndex, fragment.FragmentModuleType, fragment.FragmentM
             // GetTripUnitInformations. The keys still differ because they contain the query text.
             dataTable =
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("DataArgosFragments", callerName,
-                                                                                      true, parameterKey) as DataTable;
+                                                                                      true, parameterKey);
             //**** END ****
 
             if (dataTable == null)
@@ -878,7 +878,7 @@ where CBTripUnit.CBTripUnitId = ? and SettingType='Im-rel' and SettingValueType=
                              + DataExtensionManager.BuildUniqueKey(lstParams));
             dataTable =
                 RuntimeDatabaseManager.DatabaseDataCatchManager.RetrieveCachedObject("DataArgosFragments", callerName,
-                                                                                      true, parameterKey) as DataTable;
+                                                                                      true, parameterKey);
             //**** END ****
 
             if (dataTable == null)

@@ -320,7 +320,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
             result.F3NeutralThdi3Reference = "D-52-1";
             // Harmonic factor read for the neutral; a neutral sized for twice the phase current is
             // read differently.
-            result.F3NeutralThdi3 = ((NeutralCableNormativeElement)CableNormativeElement).ReadF3NeutralThdi(isNentralCarredTwiceCurrentPhase, nfcCableToSize.Thdi3.Value);
+            result.F3NeutralThdi3 = CableNormativeElement.ReadF3NeutralThdi(isNentralCarredTwiceCurrentPhase, nfcCableToSize.Thdi3.Value);
             result.F3SoilThermalResistivityReference = "52M";
             
             if (nfcCableToSize.MethodOfInstallation.IsCableBuried())
@@ -333,7 +333,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
                 result.F3SoilThermalResistivity = 1;
             }
 
-            result.F3Explosion = CableNormativeElement.ReadF3Explosion(((Cable)nfcCableToSize).ExternalInfluenceExplosion.Value);
+            result.F3Explosion = CableNormativeElement.ReadF3Explosion(nfcCableToSize.ExternalInfluenceExplosion.Value);
 
             CableIsSymmetric isCableSymmetric;
             // Single-core cables never take a symmetry factor.

@@ -143,7 +143,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             SizeActiveConductor();
             // A zero section means no table row carried the current, and -1 conductors means the
             // voltage drop could not be met; both return null.
-            return ((ConductorResult.NormativeConductorSection <= 0) || (ConductorResult.NumberOfConductor <= -1)) ? (ConductorResult)null : ConductorResult;
+            return ((ConductorResult.NormativeConductorSection <= 0) || (ConductorResult.NumberOfConductor <= -1)) ? null : ConductorResult;
 
         }
 

@@ -65,7 +65,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
                 // Returns null when there is no cable or no installation method. Any other
                 // installation method type fails here.
-                return (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ReferenceMethod.Value;
+                return this.CableToSize.MethodOfInstallation.ReferenceMethod.Value;
             }
         }
 
@@ -73,7 +73,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         {
             get
             {
-                return this.iecCableNormative as CableNormativeElement;
+                return this.iecCableNormative;
             }
         }
 
@@ -98,7 +98,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // This call must come before the normative reads below, because both reads take
                 // NumberOfCores.
                 DetermineNumberOfCore();
-                var normativeSectionReference = this.CableNormativeElement.ReadNormativeSectionReference((this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ReferenceMethod.Value, this.CableToSize.Insulation.Value, this.NumberOfCores, conductorCore);
+                var normativeSectionReference = this.CableNormativeElement.ReadNormativeSectionReference(this.CableToSize.MethodOfInstallation.ReferenceMethod.Value, this.CableToSize.Insulation.Value, this.NumberOfCores, conductorCore);
                 var maxNormativeSection = this.CableNormativeElement.ReadNormativeMaxSection(normativeSectionReference, this.InstallationReferenceMethod, this.CableToSize.PhaseConductorCore.Value, this.NumberOfCores, this.CableToSize.MethodOfInstallation.ConductorArrangementTrefoilOrFlat.Value, this.CableToSize.ArrangementHorizontalVertical.Value);
 
                 Logger.Unindent();
@@ -118,18 +118,18 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // it is set whenever the value applies. In both cases the stored value is the
             // additional circuits plus one, which counts the circuit itself; for example, a
             // maximum of 3 additional circuits gives 4.
-            if (Int32.TryParse((this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).InstallationMethodNumber.Value, out installationMethodId) &&
-                CableSizingNormativeElement.CableNormativeElement.GetIfSwitchingOfTablesRequired((this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ReferenceMethod.Value, installationMethodId))
+            if (Int32.TryParse(this.CableToSize.MethodOfInstallation.InstallationMethodNumber.Value, out installationMethodId) &&
+                CableSizingNormativeElement.CableNormativeElement.GetIfSwitchingOfTablesRequired(this.CableToSize.MethodOfInstallation.ReferenceMethod.Value, installationMethodId))
             {
-                if ((this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).AdditionalTouchingCircuitsNumberOf.IsApplicable &&
-                    (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).NumberOfTrays.Value != 1)
+                if (this.CableToSize.MethodOfInstallation.AdditionalTouchingCircuitsNumberOf.IsApplicable &&
+                    this.CableToSize.MethodOfInstallation.NumberOfTrays.Value != 1)
                 {
-                    this.NumberTouchingCircuitsMax = (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).AdditionalTouchingCircuitsNumberOf.Maximum + 1;
+                    this.NumberTouchingCircuitsMax = this.CableToSize.MethodOfInstallation.AdditionalTouchingCircuitsNumberOf.Maximum + 1;
                 }
             }
-            else if ((this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).AdditionalTouchingCircuitsNumberOf.IsApplicable)
+            else if (this.CableToSize.MethodOfInstallation.AdditionalTouchingCircuitsNumberOf.IsApplicable)
             {
-                this.NumberTouchingCircuitsMax = (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).AdditionalTouchingCircuitsNumberOf.Maximum + 1;
+                this.NumberTouchingCircuitsMax = this.CableToSize.MethodOfInstallation.AdditionalTouchingCircuitsNumberOf.Maximum + 1;
             }
         }
 
@@ -514,14 +514,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // The result of the read is not used. The call checks only whether the fixed
                 // installation method can be read for this number of current-carrying cables, and
                 // any exception marks the fixed solution as incompatible.
-                this.CableNormativeElement.ReadF2((this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ConvertLiveConductorTypeAsEnum(),
-                                                  (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).InstallationSystem.Value,
-                                                  (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).SubInstallationSystem.Value,
-                                                  (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).InstallationMethodNumber.Value,
-                                                  (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ReferenceMethod.Value,
+                this.CableNormativeElement.ReadF2(this.CableToSize.MethodOfInstallation.ConvertLiveConductorTypeAsEnum(),
+                                                  this.CableToSize.MethodOfInstallation.InstallationSystem.Value,
+                                                  this.CableToSize.MethodOfInstallation.SubInstallationSystem.Value,
+                                                  this.CableToSize.MethodOfInstallation.InstallationMethodNumber.Value,
+                                                  this.CableToSize.MethodOfInstallation.ReferenceMethod.Value,
                                                   this.CableToSize.MethodOfInstallation.ConvertConductorArrangementTrefoilOrFlatAsEnum(),
-                                                  (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ConvertArrangementTouchingCircuitAsEnum(),
-                                                  (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).NumberOfTrays.Value,
+                                                  this.CableToSize.MethodOfInstallation.ConvertArrangementTouchingCircuitAsEnum(),
+                                                  this.CableToSize.MethodOfInstallation.NumberOfTrays.Value,
                                                   NbCableCurrent,
                                                   out logMessage);
             }
@@ -597,13 +597,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // section, so the offer must already be filled.
             return this.CableNormativeElement.ReadIzFromCsa(CurrentCableSolution.ActiveConductorResult.CSAReferenceString,
                                                               this.InstallationReferenceMethod,
-                                                              (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).InstallationMethodNumber.Value,
+                                                              this.CableToSize.MethodOfInstallation.InstallationMethodNumber.Value,
                                                               conductorResult.ConductorCore.ToString(),
                                                               conductorResult.OfferConductorSection,
                                                               this.NumberOfCores,
                                                               this.CableToSize.LiveConductorType.Value,
                                                               this.CableToSize.MethodOfInstallation.ConductorArrangementTrefoilOrFlat.Value,
-                                                              (this.CableToSize.MethodOfInstallation as CableMethodOfInstallation).ReadHorizontalArrangementFromSubInstallationSystem().ToString()
+                                                              this.CableToSize.MethodOfInstallation.ReadHorizontalArrangementFromSubInstallationSystem().ToString()
                                                              );
         }
 

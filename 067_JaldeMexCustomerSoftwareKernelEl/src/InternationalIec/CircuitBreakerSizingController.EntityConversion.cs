@@ -196,15 +196,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             {
                 // The Icc column holds an int, so it is unboxed as int first; unboxing it straight
                 // to double would throw.
-                cb.Icu.Value = (double)(int)circuitBreakerRowSolution["BREAKER_Icc"];
+                cb.Icu.Value = (int)circuitBreakerRowSolution["BREAKER_Icc"];
             }
             else if (wishes.Usage == SwitchgearStandardTypeOf.IEC_SERVICEBREAKING)
             {
-                cb.Icn.Value = (double)(int)circuitBreakerRowSolution["BREAKER_Icc"];
+                cb.Icn.Value = (int)circuitBreakerRowSolution["BREAKER_Icc"];
             }
 
             // add one pole icc
-            cb.OnePoleIcu.Value = (double)(int)circuitBreakerRowSolution["BREAKER_OnePoleIcc"];
+            cb.OnePoleIcu.Value = (int)circuitBreakerRowSolution["BREAKER_OnePoleIcc"];
             // A missing curve type is kept as null rather than failing the string cast.
             cb.CurveType = circuitBreakerRowSolution["BREAKER_CurveType"] is System.DBNull ? null : (string)circuitBreakerRowSolution["BREAKER_CurveType"];
 

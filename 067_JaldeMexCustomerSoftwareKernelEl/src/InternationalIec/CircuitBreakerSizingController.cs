@@ -80,7 +80,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             }
 
             // Clears the solutions.
-            ((List<Solution>)this.ComponentSizingResult.SolutionList).Clear();
+            this.ComponentSizingResult.SolutionList.Clear();
             this.ComponentSizingResult.CurrentSolution = null;
 
             // Clears the messages.
@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 currentSolution = this.ConvertCircuitBreakerDatarowToObjet(arrSolution, cbWishes);
                 if (cbWishes.ApplicationType == IProtectApplication.Lighting)
                 {
-                    if (((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<bool>)cbWishes.SwitchgearItem.NeedModularContactor).Value)
+                    if (cbWishes.SwitchgearItem.NeedModularContactor.Value)
                     {
                         // The contactor check can only succeed if the list already holds at least
                         // one breaker, because the next step reads its first element.
@@ -159,7 +159,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             if (currentSolution != null && currentSolution.Count > 0)
             {
                 // Add all the different circuit breakers solutions.
-                ((List<Solution>)this.ComponentSizingResult.SolutionList).AddRange(currentSolution.ToArray());
+                this.ComponentSizingResult.SolutionList.AddRange(currentSolution.ToArray());
 
                 // The first solution in the list becomes the current solution. Messages, the motor
                 // starter check and the curve update apply to it only.
@@ -209,15 +209,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                             {
                                 BreakerId = currentCircuitBreakerSolution.BddBreakerId,
                                 TripUnitId = currentCircuitBreakerSolution.BddTripUnitId,
-                                TripUnitDesignation = ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<string>)currentCircuitBreakerSolution.IProtectDevice.Designation).Value,
-                                TripUnitRating = ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<double>)currentCircuitBreakerSolution.IProtectDevice.TripUnitComponent.InPhase).Value,
+                                TripUnitDesignation = currentCircuitBreakerSolution.IProtectDevice.Designation.Value,
+                                TripUnitRating = currentCircuitBreakerSolution.IProtectDevice.TripUnitComponent.InPhase.Value,
                                 ThermalClass = thermalClassTripUnit
                             });
                             // The breaker's trip class is overwritten only when the curve search
                             // returns one. Otherwise the existing value stays.
                             if (curve != null && curve.TripClass != null)
                             {
-                                ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<string>)currentCircuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.TripClass).Value = curve.TripClass;
+                                currentCircuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.TripClass.Value = curve.TripClass;
                             }
                         }
                     }
@@ -244,7 +244,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         /// <param name="arrSolution">The array solution.</param>
         private List<Neutral.CircuitBreakerSolution> CheckLightingModularContactor(CircuitBreakerSizingWishes cbWishes, List<Neutral.CircuitBreakerSolution> arrSolution)
         {
-            if (((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<string>)cbWishes.ModularContactorSizingWishes.SelectedLamp).Value == "LEDModuleWithElectronicDriver")
+            if (cbWishes.ModularContactorSizingWishes.SelectedLamp.Value == "LEDModuleWithElectronicDriver")
             {
                 ModularContactorSolutionDictionary dico = new ModularContactorSolutionDictionary();
                 ModularContactorSolutionDictionary dicoModCon = ModularContactorRuntimeDatabase.ReadModularContactorForLEDSolutionDictionary();
@@ -252,7 +252,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // OrderBy is stable, so the second OrderBy decides the order: contactors are
                 // sorted by MarketingOrder, and the rating order only breaks ties within the same
                 // MarketingOrder.
-                List<Neutral.ModularContactorSolution> contactsSol = dicoModCon.Values.Cast<Neutral.ModularContactorSolution>().Where(modConSol => solCache.Where(pole => pole.InterruptedPole.ToString() == modConSol.ModularContactorInterruptedPoles.ToString() && pole.DetectedPole.ToString() == modConSol.ModularContactorDetectedPoles.ToString()).Count() > 0 && modConSol.ModularContactorRating >= ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<double>)cbWishes.ModularContactorSizingWishes.Calibre).Value && modConSol.LAMPPower == ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<double>)cbWishes.ModularContactorSizingWishes.LampPower).Value && modConSol.MinLampCount <= ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<int>)cbWishes.ModularContactorSizingWishes.LampCount).Value && modConSol.MaxLampCount >= ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<int>)cbWishes.ModularContactorSizingWishes.LampCount).Value && arrSolution.Where(arrSol => arrSol.BddBreakerId.ToString() == modConSol.ModularContactorCompatibleBreakerId.ToString()).Count() > 0).OrderBy(x => x.ModularContactorRating).OrderBy(x => x.MarketingOrder).ToList();
+                List<Neutral.ModularContactorSolution> contactsSol = dicoModCon.Values.Cast<Neutral.ModularContactorSolution>().Where(modConSol => solCache.Where(pole => pole.InterruptedPole.ToString() == modConSol.ModularContactorInterruptedPoles.ToString() && pole.DetectedPole.ToString() == modConSol.ModularContactorDetectedPoles.ToString()).Count() > 0 && modConSol.ModularContactorRating >= cbWishes.ModularContactorSizingWishes.Calibre.Value && modConSol.LAMPPower == cbWishes.ModularContactorSizingWishes.LampPower.Value && modConSol.MinLampCount <= cbWishes.ModularContactorSizingWishes.LampCount.Value && modConSol.MaxLampCount >= cbWishes.ModularContactorSizingWishes.LampCount.Value && arrSolution.Where(arrSol => arrSol.BddBreakerId.ToString() == modConSol.ModularContactorCompatibleBreakerId.ToString()).Count() > 0).OrderBy(x => x.ModularContactorRating).OrderBy(x => x.MarketingOrder).ToList();
                 this.GetModularContactorCompatibleWithCircuitBreaker(ref arrSolution, ref contactsSol, cbWishes.ModularContactorSizingWishes);
             }
             else
@@ -263,7 +263,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // This is the same filter as the LED case without the lamp power and lamp count
                 // conditions, because the non-LED table is only matched on poles, rating and
                 // breaker.
-                List<Neutral.ModularContactorSolution> contactsSol = dicoModCon.Values.Cast<Neutral.ModularContactorSolution>().Where(modConSol => solCache.Where(pole => pole.InterruptedPole.ToString() == modConSol.ModularContactorInterruptedPoles.ToString() && pole.DetectedPole.ToString() == modConSol.ModularContactorDetectedPoles.ToString()).Count() > 0 && modConSol.ModularContactorRating >= ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<double>)cbWishes.ModularContactorSizingWishes.Calibre).Value && arrSolution.Where(arrSol => arrSol.BddBreakerId.ToString() == modConSol.ModularContactorCompatibleBreakerId.ToString()).Count() > 0).OrderBy(x => x.ModularContactorRating).OrderBy(x => x.MarketingOrder).ToList();
+                List<Neutral.ModularContactorSolution> contactsSol = dicoModCon.Values.Cast<Neutral.ModularContactorSolution>().Where(modConSol => solCache.Where(pole => pole.InterruptedPole.ToString() == modConSol.ModularContactorInterruptedPoles.ToString() && pole.DetectedPole.ToString() == modConSol.ModularContactorDetectedPoles.ToString()).Count() > 0 && modConSol.ModularContactorRating >= cbWishes.ModularContactorSizingWishes.Calibre.Value && arrSolution.Where(arrSol => arrSol.BddBreakerId.ToString() == modConSol.ModularContactorCompatibleBreakerId.ToString()).Count() > 0).OrderBy(x => x.ModularContactorRating).OrderBy(x => x.MarketingOrder).ToList();
                 this.GetModularContactorCompatibleWithCircuitBreaker(ref arrSolution, ref contactsSol, cbWishes.ModularContactorSizingWishes);
             }
 
@@ -282,7 +282,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // The first breaker solution's Poles string is compared with text built from the
             // contactor, such as "1P1d" for one interrupted and one detected pole. The two only
             // match when they have exactly that format.
-            List<Neutral.ModularContactorSolution> list2 = contactorCompatibleWithCB.Cast<Neutral.ModularContactorSolution>().Where(modSol => ((ElectricalSolution.Solutions.SwitchgearSolution)sol[0]).Poles == modSol.ModularContactorInterruptedPoles.ToString() + "P" + modSol.ModularContactorDetectedPoles.ToString() + "d").ToList();
+            List<Neutral.ModularContactorSolution> list2 = contactorCompatibleWithCB.Cast<Neutral.ModularContactorSolution>().Where(modSol => sol[0].Poles == modSol.ModularContactorInterruptedPoles.ToString() + "P" + modSol.ModularContactorDetectedPoles.ToString() + "d").ToList();
 
             // If no contactor matches the first breaker's poles, the whole filtered list is kept
             // instead, so a contactor can still be offered.
@@ -294,7 +294,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // The lamp power is set on the cloned instance, not on the entry from the read
                 // dictionary.
                 ElectricalSolution.Solutions.Neutral.ModularContactorSolution modCont = contactorCompatibleWithCB[0].Clone();
-                modCont.LAMPPower = ((JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties.ElectricalPropertyTyped<double>)modularContactorSizingWishes.LampPower).Value;
+                modCont.LAMPPower = modularContactorSizingWishes.LampPower.Value;
                 this.ModularContactorSizingResult = new ElectricalSolution.Solutions.ModularContactorSizingResult();
                 this.ModularContactorSizingResult = new ModularContactorSizingResult();
                 this.ModularContactorSizingResult.CurrentSolution = modCont;

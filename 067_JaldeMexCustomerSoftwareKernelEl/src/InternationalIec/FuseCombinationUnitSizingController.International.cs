@@ -214,7 +214,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             SizingFuseCarrierInformation theSizingFuseCarrierInformation = new SizingFuseCarrierInformation();
 
             //// 1 - Verification of inputs
-            VerifyInputData(wishes as FuseCombinationUnitSizingWishes);
+            VerifyInputData(wishes);
 
             //// 2 - Reading all Fuse and filtering
             if (this.SizingTracking != null)

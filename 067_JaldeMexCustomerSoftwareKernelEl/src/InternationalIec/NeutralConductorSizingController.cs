@@ -164,7 +164,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                     while (ConductorResult.NormativeConductorSection > maxAllowedSectionValue)
                     {
                         ConductorResult.NumberOfConductor++;
-                        ConductorResult.NormativeConductorSection = firstComputedNeutral / ((double)ConductorResult.NumberOfConductor);
+                        ConductorResult.NormativeConductorSection = firstComputedNeutral / ConductorResult.NumberOfConductor;
                     }
                     sizeNeutral = ConductorResult.NormativeConductorSection;
 				}

@@ -208,7 +208,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
             // The cast to PowerTransformer reads Sr through the base type, so the same locking
             // rules apply to the low-voltage/low-voltage overload as to the plain transformer.
-            if (!((PowerTransformer)lvPowerTransformer).Sr.IsLocked)
+            if (!lvPowerTransformer.Sr.IsLocked)
             {
                 powerDemand = transformerMaxCurrentMaxDemandedValue;
             }
@@ -217,7 +217,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 InternationalIecPowerTransformerRessources.PowerTransformerInternationalIecCoherenceMode.Method1.ToString())
             {
                 TransformerSolutions =
-                    TransformerRuntimeDatabase.GetTransformers((PowerTransformer)lvPowerTransformer, powerDemand);
+                    TransformerRuntimeDatabase.GetTransformers(lvPowerTransformer, powerDemand);
 
                 if (TransformerSolutions.Count > 0)
                 {
@@ -225,7 +225,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
 
                     if (TransformerSolution.Sr < transformerMaxCurrentMaxDemandedValue)
                     {
-                        if (((PowerTransformer)lvPowerTransformer).Sr.IsLocked)
+                        if (lvPowerTransformer.Sr.IsLocked)
                         {
                             return PowerTransformerSizingResult.TransformerLesserThanRequired;
                         }

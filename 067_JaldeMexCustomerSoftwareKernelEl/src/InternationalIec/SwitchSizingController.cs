@@ -1086,7 +1086,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
         /// </summary>
         public static SwitchSolution ConvertSwitchDataToSwitchSolution(SwitchOfferMainData switchData, ProtectionSizingWishes switchWishes)
         {
-            SwitchSolution switchSolution = ((ElectricalSolutionRessources)ElectricalSolutionRessources.Instance).SwitchSolutionFactory.CreateSwitchSolution();
+            SwitchSolution switchSolution = ElectricalSolutionRessources.Instance.SwitchSolutionFactory.CreateSwitchSolution();
 
             switchSolution.ISizePhase = switchWishes.ISizePhase;
 

@@ -40,7 +40,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             if (vsdWishes != null)
             {
                 // The cast works only when the stored list really is a List of MotorStarterData.
-                List<MotorStarterData> msdList = (List<MotorStarterData>)vsdWishes.UpstreamProtectionMotorStarterSizingResult.SizingMotorStarterDataList;
+                List<MotorStarterData> msdList = vsdWishes.UpstreamProtectionMotorStarterSizingResult.SizingMotorStarterDataList;
 
                 MotorStarterData selectedMsd = null;
                 bool inductorRequired = false;

@@ -181,7 +181,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.PortugalIec
                 conductorResult.F2TouchingConductors = f2TouchingConductor1 * f2TouchingConductor2 * f2TouchingConductor3;
 
                 //Specific case for (table 52-C, method 61) -> We need to apply the limitation factor f0=0.8
-                if (((CableMethodOfInstallation)castedMethodOfInstallation).InstallationMethodNumber.Value == "61")
+                if (castedMethodOfInstallation.InstallationMethodNumber.Value == "61")
                 {
                     //The table only contains results for F2=1.0. Here we need to apply the limitation factor f0
                     conductorResult.F2TouchingConductors *= 0.8;

@@ -353,7 +353,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             Solution sol = BuildSelectedSolution();
             if (sol is BtsSolution)
             {
-                Rating.Value = (double)(sol as BtsSolution).Rating;
+                Rating.Value = (sol as BtsSolution).Rating;
                 IsObsolete.Value = (sol as BtsSolution).IsObsolete;
                 // The obsolete property is marked applicable only when the chosen product is
                 // obsolete.

@@ -339,7 +339,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             // This throws if component is not a Cable, because the cast result is used without a
             // null check.
             Cable theCable = component as Cable;
-            IsCableWithDifferentMetal = ((ElectricalPropertyTyped<bool>)theCable.IsCableWithDifferentMetal).Value;
+            IsCableWithDifferentMetal = theCable.IsCableWithDifferentMetal.Value;
         }
         #endregion
 
@@ -440,37 +440,37 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     // A null insulation falls back to the enum's default member. A non-null text
                     // that is not a member name makes Enum.Parse throw, and the catch below
                     // rethrows it unchanged.
-                    CableInsulation theInsulation = (CableInsulation)Enum.Parse(typeof(CableInsulation), ((ElectricalPropertyTyped<string>)this.Insulation).Value ?? default(CableInsulation).ToString());
+                    CableInsulation theInsulation = (CableInsulation)Enum.Parse(typeof(CableInsulation), this.Insulation.Value ?? default(CableInsulation).ToString());
                     bool theIsMultiConductor = false;
-                    if (((ElectricalPropertyTyped<string>)this.LiveConductorType).Value == CableLiveConductorType.MultiConductor.ToString())
+                    if (this.LiveConductorType.Value == CableLiveConductorType.MultiConductor.ToString())
                     {
                         theIsMultiConductor = true;
                     }
                     bool theIsSingleConductor = false;
-                    if (((ElectricalPropertyTyped<string>)this.LiveConductorType).Value == CableLiveConductorType.SingleConductor.ToString())
+                    if (this.LiveConductorType.Value == CableLiveConductorType.SingleConductor.ToString())
                     {
                         theIsSingleConductor = true;
                     }
-                    DistributedConstantConductorCore thePhaseConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), ((ElectricalPropertyTyped<string>)this.phaseConductorCoreProperty).Value ?? default(DistributedConstantConductorCore).ToString());
+                    DistributedConstantConductorCore thePhaseConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), this.phaseConductorCoreProperty.Value ?? default(DistributedConstantConductorCore).ToString());
                     // When the neutral fields are not applicable, the neutral core and
                     // cross-section are taken from the phase fields. The PE and PEN cross-section
                     // lookups then always get a usable neutral value.
-                    DistributedConstantConductorCore theNeutralConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), ((ElectricalPropertyTyped<string>)(this.neutralConductorCoreProperty.IsApplicable ? this.neutralConductorCoreProperty : this.phaseConductorCoreProperty)).Value ?? default(DistributedConstantConductorCore).ToString());
-                    DistributedConstantConductorCore thePEConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), ((ElectricalPropertyTyped<string>)this.pEConductorCoreProperty).Value ?? default(DistributedConstantConductorCore).ToString());
+                    DistributedConstantConductorCore theNeutralConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), (this.neutralConductorCoreProperty.IsApplicable ? this.neutralConductorCoreProperty : this.phaseConductorCoreProperty).Value ?? default(DistributedConstantConductorCore).ToString());
+                    DistributedConstantConductorCore thePEConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), this.pEConductorCoreProperty.Value ?? default(DistributedConstantConductorCore).ToString());
                     // Every value here is computed before the switch, whichever key is asked for.
                     // A null or unparsable cross-section string therefore fails the call for all
                     // keys, not only for the cross-section ones. Cross-sections are parsed with
                     // the current culture, the same culture used when they are written in
                     // InitWithSolution.
-                    double theNeutralConductorCrossSectionArea = this.neutralConductorCrossSectionAreaProperty.IsApplicable ? Convert.ToDouble(((ElectricalPropertyTyped<string>)this.neutralConductorCrossSectionAreaProperty).Value, CultureInfo.CurrentCulture) : Convert.ToDouble(((ElectricalPropertyTyped<string>)this.phaseConductorCrossSectionAreaProperty).Value, CultureInfo.CurrentCulture);
+                    double theNeutralConductorCrossSectionArea = this.neutralConductorCrossSectionAreaProperty.IsApplicable ? Convert.ToDouble(this.neutralConductorCrossSectionAreaProperty.Value, CultureInfo.CurrentCulture) : Convert.ToDouble(this.phaseConductorCrossSectionAreaProperty.Value, CultureInfo.CurrentCulture);
 
                     switch (electricalProperty.Key)
                     {
                         case "CABLE.MAN.ATT.LiveConductorType":
-                            theResult = ((StringCollectionElectricalProperty)this.LiveConductorType).ValueList.Keys.ToList<string>();
+                            theResult = this.LiveConductorType.ValueList.Keys.ToList<string>();
                             break;
                         case "CABLE.MAN.ATT.MultiConductorHasSeparatedPE":
-                            theResult = ((StringCollectionElectricalProperty)this.multiConductorHasSeparatedPEProperty).ValueList.Keys.ToList<string>();
+                            theResult = this.multiConductorHasSeparatedPEProperty.ValueList.Keys.ToList<string>();
                             break;
                         case "CABLE.MAN.ATT.ConductorConstitution":
                             if (theIsMultiConductor)
@@ -528,74 +528,74 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                             // has* flags passed below match the current ConductorConstitution
                             // value. The conductor lists in the earlier cases use whatever flags
                             // were last parsed.
-                            UpdateConstitutionProperties(((ElectricalPropertyTyped<string>)ConductorConstitution).Value);
+                            UpdateConstitutionProperties(ConductorConstitution.Value);
                             theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.Phase, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, 0.0, 0.0, theIsSingleConductor);
                             break;
                         case "CABLE.MAN.ATT.PhaseConductorNumberOf":
-                            theResult = ((StringCollectionElectricalProperty)PhaseConductorNumberOf).ValueList.Keys.ToList<string>();
+                            theResult = PhaseConductorNumberOf.ValueList.Keys.ToList<string>();
                             break;
                         case "CABLE.MAN.ATT.NeutralConductorCore":
-                            theResult = new List<string>() { ((ElectricalPropertyTyped<string>)PhaseConductorCore).Value };
+                            theResult = new List<string>() { PhaseConductorCore.Value };
                             break;
                         case "CABLE.MAN.ATT.NeutralConductorCrossSectionArea":
-                            UpdateConstitutionProperties(((ElectricalPropertyTyped<string>)ConductorConstitution).Value);
-                            theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.Neutral, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, Convert.ToDouble(((ElectricalPropertyTyped<string>)phaseConductorCrossSectionAreaProperty).Value, CultureInfo.CurrentCulture), 0.0, theIsSingleConductor);
+                            UpdateConstitutionProperties(ConductorConstitution.Value);
+                            theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.Neutral, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, Convert.ToDouble(phaseConductorCrossSectionAreaProperty.Value, CultureInfo.CurrentCulture), 0.0, theIsSingleConductor);
                             break;
                         case "CABLE.MAN.ATT.NeutralConductorNumberOf":
                             // A multi-conductor neutral must have the same count as the phases.
-                            if (((ElectricalPropertyTyped<string>)LiveConductorType).Value == CableLiveConductorType.MultiConductor.ToString())
+                            if (LiveConductorType.Value == CableLiveConductorType.MultiConductor.ToString())
                             {
-                                theResult = new List<string>() { ((ElectricalPropertyTyped<string>)PhaseConductorNumberOf).Value };
+                                theResult = new List<string>() { PhaseConductorNumberOf.Value };
                             }
                             else
                             {
-                                theResult = ((StringCollectionElectricalProperty)PhaseConductorNumberOf).ValueList.Keys.ToList<string>();
+                                theResult = PhaseConductorNumberOf.ValueList.Keys.ToList<string>();
                             }
                             break;
                         case "CABLE.MAN.ATT.PEConductorCore":
                             // For a multi-conductor cable without a separated PE, the PE core
                             // follows the phase core, unless the cable mixes metals.
-                            if (((ElectricalPropertyTyped<string>)LiveConductorType).Value == CableLiveConductorType.MultiConductor.ToString() && !hasSeparatedPEProperty)
+                            if (LiveConductorType.Value == CableLiveConductorType.MultiConductor.ToString() && !hasSeparatedPEProperty)
                             {
                                 // there is no PE in this case
                                 if (IsCableWithDifferentMetal)
                                     theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceConductorCore(theInsulation, CableConductors.PE, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, theIsSingleConductor);
                                 else
-                                    theResult = new List<string>() { ((ElectricalPropertyTyped<string>)PhaseConductorCore).Value };
+                                    theResult = new List<string>() { PhaseConductorCore.Value };
                             }
                             else
                                 theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceConductorCore(theInsulation, CableConductors.PE, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, theIsSingleConductor);
                             break;
                         case "CABLE.MAN.ATT.PEConductorCrossSectionArea":
-                            UpdateConstitutionProperties(((ElectricalPropertyTyped<string>)ConductorConstitution).Value);
-                            theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.PE, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, Convert.ToDouble(((ElectricalPropertyTyped<string>)phaseConductorCrossSectionAreaProperty).Value, CultureInfo.CurrentCulture), theNeutralConductorCrossSectionArea, theIsSingleConductor);
+                            UpdateConstitutionProperties(ConductorConstitution.Value);
+                            theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.PE, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, Convert.ToDouble(phaseConductorCrossSectionAreaProperty.Value, CultureInfo.CurrentCulture), theNeutralConductorCrossSectionArea, theIsSingleConductor);
                             break;
 
                         case "CABLE.MAN.ATT.PEConductorNumberOf":
-                            if (((ElectricalPropertyTyped<string>)LiveConductorType).Value == CableLiveConductorType.MultiConductor.ToString() && !hasSeparatedPEProperty)
+                            if (LiveConductorType.Value == CableLiveConductorType.MultiConductor.ToString() && !hasSeparatedPEProperty)
                             {
-                                theResult = new List<string>() { ((ElectricalPropertyTyped<string>)PhaseConductorNumberOf).Value };
+                                theResult = new List<string>() { PhaseConductorNumberOf.Value };
                             }
                             else
                             {
-                                theResult = ((StringCollectionElectricalProperty)PhaseConductorNumberOf).ValueList.Keys.ToList<string>();
+                                theResult = PhaseConductorNumberOf.ValueList.Keys.ToList<string>();
                             }
                             break;
                         case "CABLE.MAN.ATT.PENConductorCore":
-                            theResult = new List<string>() { ((ElectricalPropertyTyped<string>)PhaseConductorCore).Value };
+                            theResult = new List<string>() { PhaseConductorCore.Value };
                             break;
                         case "CABLE.MAN.ATT.PENConductorCrossSectionArea":
-                            UpdateConstitutionProperties(((ElectricalPropertyTyped<string>)ConductorConstitution).Value);
-                            theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.PEN, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, Convert.ToDouble(((ElectricalPropertyTyped<string>)phaseConductorCrossSectionAreaProperty).Value, CultureInfo.CurrentCulture), theNeutralConductorCrossSectionArea, theIsSingleConductor);
+                            UpdateConstitutionProperties(ConductorConstitution.Value);
+                            theResult = ManualChoiceCableRuntimeDatabase.ReadManualChoiceCrossSection(theInsulation, CableConductors.PEN, theIsMultiConductor, hasSeparatedPEProperty, hasNeutralProperty, hasPEProperty, hasPENProperty, hasReducedNeutralProperty, thePhaseConductorCore, theNeutralConductorCore, thePEConductorCore, Convert.ToDouble(phaseConductorCrossSectionAreaProperty.Value, CultureInfo.CurrentCulture), theNeutralConductorCrossSectionArea, theIsSingleConductor);
                             break;
                         case "CABLE.MAN.ATT.PENConductorNumberOf":
-                            if (((ElectricalPropertyTyped<string>)LiveConductorType).Value == CableLiveConductorType.MultiConductor.ToString() && !hasSeparatedPEProperty)
+                            if (LiveConductorType.Value == CableLiveConductorType.MultiConductor.ToString() && !hasSeparatedPEProperty)
                             {
-                                theResult = new List<string>() { ((ElectricalPropertyTyped<string>)PhaseConductorNumberOf).Value };
+                                theResult = new List<string>() { PhaseConductorNumberOf.Value };
                             }
                             else
                             {
-                                theResult = ((StringCollectionElectricalProperty)PhaseConductorNumberOf).ValueList.Keys.ToList<string>();
+                                theResult = PhaseConductorNumberOf.ValueList.Keys.ToList<string>();
                             }
                             break;
                     }
@@ -774,12 +774,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 if (theCableConstitution.Contains("_TrueSepPE"))
                 {
                     hasSeparatedPEProperty = true;
-                    ((ElectricalPropertyTyped<string>)this.PEConductorType).Value = CablePEConductorType.SeparatedPE.ToString();
+                    this.PEConductorType.Value = CablePEConductorType.SeparatedPE.ToString();
                 }
                 else
                 {
                     hasSeparatedPEProperty = false;
-                    ((ElectricalPropertyTyped<string>)this.PEConductorType).Value = CablePEConductorType.MixedConductor.ToString();
+                    this.PEConductorType.Value = CablePEConductorType.MixedConductor.ToString();
                 }
             }
         }
@@ -796,7 +796,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             // conductor type the method returns true at once. Note that this check re-points
             // fields as a side effect, and BuildDbSolutionFromUserSelection relies on it being run
             // first.
-            if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.MultiConductor.ToString())
+            if (liveConductorTypeProperty.Value == CableLiveConductorType.MultiConductor.ToString())
             {
                 if ((hasNeutralProperty == true) && (neutralConductorCoreProperty.IsApplicable == false))
                 {
@@ -807,7 +807,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     // constitution has no reduced neutral ("TrueNr"), because a reduced neutral
                     // keeps its own section.
                     neutralConductorCoreProperty = phaseConductorCoreProperty;
-                    if (!((ElectricalPropertyTyped<string>)ConductorConstitution).Value.Contains("TrueNr"))
+                    if (!ConductorConstitution.Value.Contains("TrueNr"))
                     {
                         neutralConductorCrossSectionAreaProperty = phaseConductorCrossSectionAreaProperty;
                     }
@@ -818,7 +818,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 // property objects, which may by now be the phase ones. Convert.ToBoolean throws
                 // if the separated-PE value is not "True" or "False" text, and returns false if it
                 // is null.
-                if ((hasPENProperty == true) && (Convert.ToBoolean(((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value, CultureInfo.InvariantCulture) == false))
+                if ((hasPENProperty == true) && (Convert.ToBoolean(multiConductorHasSeparatedPEProperty.Value, CultureInfo.InvariantCulture) == false))
                 {
                     pEConductorCoreProperty = neutralConductorCoreProperty;
                     pEConductorCrossSectionAreaProperty = neutralConductorCrossSectionAreaProperty;
@@ -863,10 +863,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             {
                 // The cable carries Multi_core or Single_core; this controller's list and checks read
                 // MultiConductor and SingleConductor.
-                ((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value = (((ElectricalPropertyTyped<string>)cable.LiveConductorType).Value == CableLiveConductorType.Multi_core.ToString() ? CableLiveConductorType.MultiConductor : CableLiveConductorType.SingleConductor).ToString();
-                ((ElectricalPropertyTyped<string>)pEConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).PEConductorCore).Value;
+                liveConductorTypeProperty.Value = (cable.LiveConductorType.Value == CableLiveConductorType.Multi_core.ToString() ? CableLiveConductorType.MultiConductor : CableLiveConductorType.SingleConductor).ToString();
+                pEConductorCoreProperty.Value = cable.PEConductorCore.Value;
                 bool IsMultiConductor = false;
-                if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.MultiConductor.ToString())
+                if (liveConductorTypeProperty.Value == CableLiveConductorType.MultiConductor.ToString())
                 {
                     IsMultiConductor = true;
                 }
@@ -897,73 +897,73 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     // With no solution, the phase count and presence flags are decoded from the
                     // Conductors bit mask. Bits 2, 4 and 8 are phases, 16 is neutral, 1 is PE and
                     // 32 is PEN. For example, 2|4|8|16|1 = 31 gives 3 phases, a neutral and a PE.
-                    if ((((ElectricalPropertyTyped<int>)cable.Conductors).Value & 2) > 0)
+                    if ((cable.Conductors.Value & 2) > 0)
                     {
                         thePhases = thePhases + 1;
                     }
-                    if ((((ElectricalPropertyTyped<int>)cable.Conductors).Value & 4) > 0)
+                    if ((cable.Conductors.Value & 4) > 0)
                     {
                         thePhases = thePhases + 1;
                     }
-                    if ((((ElectricalPropertyTyped<int>)cable.Conductors).Value & 8) > 0)
+                    if ((cable.Conductors.Value & 8) > 0)
                     {
                         thePhases = thePhases + 1;
                     }
-                    neutralConductors = (((ElectricalPropertyTyped<int>)cable.Conductors).Value & 16) > 0;
-                    pEConductors = (((ElectricalPropertyTyped<int>)cable.Conductors).Value & 1) > 0;
-                    pENConductors = (((ElectricalPropertyTyped<int>)cable.Conductors).Value & 32) > 0;
+                    neutralConductors = (cable.Conductors.Value & 16) > 0;
+                    pEConductors = (cable.Conductors.Value & 1) > 0;
+                    pENConductors = (cable.Conductors.Value & 32) > 0;
                 }
                 // The separated-PE choice is only "True" for a multi-conductor cable whose PE type
                 // is SeparatedPE or SinglePE and that has a PE or PEN. Otherwise it is always
                 // "False".
-                if ((((ElectricalPropertyTyped<string>)cable.PEConductorType).Value == CablePEConductorType.SeparatedPE.ToString() || ((ElectricalPropertyTyped<string>)cable.PEConductorType).Value == CablePEConductorType.SinglePE.ToString()) && IsMultiConductor)
+                if ((cable.PEConductorType.Value == CablePEConductorType.SeparatedPE.ToString() || cable.PEConductorType.Value == CablePEConductorType.SinglePE.ToString()) && IsMultiConductor)
                 {
                     if (pEConductors || pENConductors)
                     {
-                        ((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value = Convert.ToString(true, CultureInfo.InvariantCulture);
+                        multiConductorHasSeparatedPEProperty.Value = Convert.ToString(true, CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        ((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value = Convert.ToString(false, CultureInfo.InvariantCulture);
+                        multiConductorHasSeparatedPEProperty.Value = Convert.ToString(false, CultureInfo.InvariantCulture);
                     }
                 }
                 else
                 {
-                    ((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value = Convert.ToString(false, CultureInfo.InvariantCulture);
+                    multiConductorHasSeparatedPEProperty.Value = Convert.ToString(false, CultureInfo.InvariantCulture);
                 }
                 // The single-conductor flag is passed as the Insulated segment of the
                 // constitution.
                 bool theIsSingleConductor = false;
-                if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.SingleConductor.ToString())
+                if (liveConductorTypeProperty.Value == CableLiveConductorType.SingleConductor.ToString())
                 {
                     theIsSingleConductor = true;
                 }
-                ((ElectricalPropertyTyped<string>)conductorConstitutionProperty).Value = BuildConductorConstitution(Convert.ToBoolean(((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value, CultureInfo.InvariantCulture), thePhases, neutralConductors, pEConductors, pENConductors, halfNeutral, IsMultiConductor, theIsSingleConductor);
-                ((ElectricalPropertyTyped<string>)phaseConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).PhaseConductorCore).Value;
-                ((ElectricalPropertyTyped<string>)neutralConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).NeutralConductorCore).Value;
-                ((ElectricalPropertyTyped<string>)insulationProperty).Value = ((ElectricalPropertyTyped<string>)cable.Insulation).Value;
+                conductorConstitutionProperty.Value = BuildConductorConstitution(Convert.ToBoolean(multiConductorHasSeparatedPEProperty.Value, CultureInfo.InvariantCulture), thePhases, neutralConductors, pEConductors, pENConductors, halfNeutral, IsMultiConductor, theIsSingleConductor);
+                phaseConductorCoreProperty.Value = cable.PhaseConductorCore.Value;
+                neutralConductorCoreProperty.Value = cable.NeutralConductorCore.Value;
+                insulationProperty.Value = cable.Insulation.Value;
                 if (cableSolution != null)
                 {
                     if (cableSolution.PhaseConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)phaseConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolution.PhaseConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        phaseConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolution.PhaseConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)phaseConductorNumberOfProperty).Value = Convert.ToString(cableSolution.PhaseConductorNumber, CultureInfo.InvariantCulture);
+                    phaseConductorNumberOfProperty.Value = Convert.ToString(cableSolution.PhaseConductorNumber, CultureInfo.InvariantCulture);
                     if (cableSolution.NeutralConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)neutralConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolution.NeutralConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        neutralConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolution.NeutralConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)neutralConductorNumberOfProperty).Value = Convert.ToString(cableSolution.NeutralConductorNumber, CultureInfo.InvariantCulture);
+                    neutralConductorNumberOfProperty.Value = Convert.ToString(cableSolution.NeutralConductorNumber, CultureInfo.InvariantCulture);
                     if (cableSolution.PEConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)pEConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolution.PEConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        pEConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolution.PEConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)pEConductorNumberOfProperty).Value = Convert.ToString(cableSolution.PEConductorNumber, CultureInfo.InvariantCulture);
+                    pEConductorNumberOfProperty.Value = Convert.ToString(cableSolution.PEConductorNumber, CultureInfo.InvariantCulture);
                     if (cableSolution.PENConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)pENConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolution.PENConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        pENConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolution.PENConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)pENConductorNumberOfProperty).Value = Convert.ToString(cableSolution.PENConductorNumber, CultureInfo.InvariantCulture);
+                    pENConductorNumberOfProperty.Value = Convert.ToString(cableSolution.PENConductorNumber, CultureInfo.InvariantCulture);
                 }
             }
             return theActionResult;
@@ -978,9 +978,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             {
                 // The cable carries Multi_core or Single_core; this controller's list and checks read
                 // MultiConductor and SingleConductor.
-                ((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value = (((ElectricalPropertyTyped<string>)cable.LiveConductorType).Value == CableLiveConductorType.Multi_core.ToString() ? CableLiveConductorType.MultiConductor : CableLiveConductorType.SingleConductor).ToString();
+                liveConductorTypeProperty.Value = (cable.LiveConductorType.Value == CableLiveConductorType.Multi_core.ToString() ? CableLiveConductorType.MultiConductor : CableLiveConductorType.SingleConductor).ToString();
                 bool IsMultiConductor = false;
-                if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.MultiConductor.ToString())
+                if (liveConductorTypeProperty.Value == CableLiveConductorType.MultiConductor.ToString())
                 {
                     IsMultiConductor = true;
                 }
@@ -1008,45 +1008,45 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 }
                 else
                 {
-                    if ((((ElectricalPropertyTyped<int>)cable.Conductors).Value & 2) > 0)
+                    if ((cable.Conductors.Value & 2) > 0)
                     {
                         thePhases = thePhases + 1;
                     }
-                    if ((((ElectricalPropertyTyped<int>)cable.Conductors).Value & 4) > 0)
+                    if ((cable.Conductors.Value & 4) > 0)
                     {
                         thePhases = thePhases + 1;
                     }
-                    if ((((ElectricalPropertyTyped<int>)cable.Conductors).Value & 8) > 0)
+                    if ((cable.Conductors.Value & 8) > 0)
                     {
                         thePhases = thePhases + 1;
                     }
-                    neutralConductors = (((ElectricalPropertyTyped<int>)cable.Conductors).Value & 16) > 0;
-                    pEConductors = (((ElectricalPropertyTyped<int>)cable.Conductors).Value & 1) > 0;
-                    pENConductors = (((ElectricalPropertyTyped<int>)cable.Conductors).Value & 32) > 0;
+                    neutralConductors = (cable.Conductors.Value & 16) > 0;
+                    pEConductors = (cable.Conductors.Value & 1) > 0;
+                    pENConductors = (cable.Conductors.Value & 32) > 0;
                 }
-                if ((((ElectricalPropertyTyped<string>)cable.PEConductorType).Value == CablePEConductorType.SeparatedPE.ToString() || ((ElectricalPropertyTyped<string>)cable.PEConductorType).Value == CablePEConductorType.SinglePE.ToString()) && IsMultiConductor)
+                if ((cable.PEConductorType.Value == CablePEConductorType.SeparatedPE.ToString() || cable.PEConductorType.Value == CablePEConductorType.SinglePE.ToString()) && IsMultiConductor)
                 {
                     if (pEConductors || pENConductors)
                     {
-                        ((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value = Convert.ToString(true, CultureInfo.InvariantCulture);
+                        multiConductorHasSeparatedPEProperty.Value = Convert.ToString(true, CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        ((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value = Convert.ToString(false, CultureInfo.InvariantCulture);
+                        multiConductorHasSeparatedPEProperty.Value = Convert.ToString(false, CultureInfo.InvariantCulture);
                     }
                 }
                 else
                 {
-                    ((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value = Convert.ToString(false, CultureInfo.InvariantCulture);
+                    multiConductorHasSeparatedPEProperty.Value = Convert.ToString(false, CultureInfo.InvariantCulture);
                 }
                 bool theIsSingleConductor = false;
-                if (((ElectricalPropertyTyped<string>)liveConductorTypeProperty).Value == CableLiveConductorType.SingleConductor.ToString())
+                if (liveConductorTypeProperty.Value == CableLiveConductorType.SingleConductor.ToString())
                 {
                     theIsSingleConductor = true;
                 }
-                ((ElectricalPropertyTyped<string>)conductorConstitutionProperty).Value = BuildConductorConstitution(Convert.ToBoolean(((ElectricalPropertyTyped<string>)multiConductorHasSeparatedPEProperty).Value, CultureInfo.InvariantCulture), thePhases, neutralConductors, pEConductors, pENConductors, halfNeutral, IsMultiConductor, theIsSingleConductor);
-                ((ElectricalPropertyTyped<string>)insulationProperty).Value = ((ElectricalPropertyTyped<string>)cable.Insulation).Value;
-                ((ElectricalPropertyTyped<string>)phaseConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).PhaseConductorCore).Value;
+                conductorConstitutionProperty.Value = BuildConductorConstitution(Convert.ToBoolean(multiConductorHasSeparatedPEProperty.Value, CultureInfo.InvariantCulture), thePhases, neutralConductors, pEConductors, pENConductors, halfNeutral, IsMultiConductor, theIsSingleConductor);
+                insulationProperty.Value = cable.Insulation.Value;
+                phaseConductorCoreProperty.Value = cable.PhaseConductorCore.Value;
                 if (cableSolutionWishes != null)
                 {
                     // This check compares with the culture-default ToString, while the value is
@@ -1055,7 +1055,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     // A missing PhaseConductorResult skips only the phase section.
                     if (cableSolutionWishes.PhaseConductorResult != null && phaseConductorCrossSectionAreaProperty.AllowedDisplayedValues.Contains(cableSolutionWishes.PhaseConductorResult.ConductorCrossSection.ToString()))
                     {
-                        ((ElectricalPropertyTyped<string>)phaseConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolutionWishes.PhaseConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        phaseConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolutionWishes.PhaseConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
                     else if (cableSolutionWishes.PhaseConductorResult != null)
                     {
@@ -1063,34 +1063,34 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     }
                     if (cableSolutionWishes != null)
                     {
-                        ((ElectricalPropertyTyped<string>)phaseConductorNumberOfProperty).Value = Convert.ToString(cableSolutionWishes.PhaseConductorNumber, CultureInfo.InvariantCulture);
+                        phaseConductorNumberOfProperty.Value = Convert.ToString(cableSolutionWishes.PhaseConductorNumber, CultureInfo.InvariantCulture);
                     }
                 }
                 if (cableSolutionWishes != null)
                 {
                     if (cableSolutionWishes.PENConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)pENConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolutionWishes.PENConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        pENConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolutionWishes.PENConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)pENConductorNumberOfProperty).Value = Convert.ToString(cableSolutionWishes.PENConductorNumber, CultureInfo.InvariantCulture);
+                    pENConductorNumberOfProperty.Value = Convert.ToString(cableSolutionWishes.PENConductorNumber, CultureInfo.InvariantCulture);
                 }
-                ((ElectricalPropertyTyped<string>)pEConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).PEConductorCore).Value;
+                pEConductorCoreProperty.Value = cable.PEConductorCore.Value;
                 if (cableSolutionWishes != null)
                 {
                     if (cableSolutionWishes.PEConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)pEConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolutionWishes.PEConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        pEConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolutionWishes.PEConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)pEConductorNumberOfProperty).Value = Convert.ToString(cableSolutionWishes.PEConductorNumber, CultureInfo.InvariantCulture);
+                    pEConductorNumberOfProperty.Value = Convert.ToString(cableSolutionWishes.PEConductorNumber, CultureInfo.InvariantCulture);
                 }
-                ((ElectricalPropertyTyped<string>)neutralConductorCoreProperty).Value = ((ElectricalPropertyTyped<string>)((DistributedConstant)cable).NeutralConductorCore).Value;
+                neutralConductorCoreProperty.Value = cable.NeutralConductorCore.Value;
                 if (cableSolutionWishes != null)
                 {
                     if (cableSolutionWishes.NeutralConductorResult != null)
                     {
-                        ((ElectricalPropertyTyped<string>)neutralConductorCrossSectionAreaProperty).Value = Convert.ToString(cableSolutionWishes.NeutralConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
+                        neutralConductorCrossSectionAreaProperty.Value = Convert.ToString(cableSolutionWishes.NeutralConductorResult.ConductorCrossSection, CultureInfo.CurrentCulture);
                     }
-                    ((ElectricalPropertyTyped<string>)neutralConductorNumberOfProperty).Value = Convert.ToString(cableSolutionWishes.NeutralConductorNumber, CultureInfo.InvariantCulture);
+                    neutralConductorNumberOfProperty.Value = Convert.ToString(cableSolutionWishes.NeutralConductorNumber, CultureInfo.InvariantCulture);
                 }
             }
             return theActionResult;
@@ -1112,14 +1112,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 theManualChoiceSolution = CableSolutionFactory.Instance.CreateSolution();
                 theManualChoiceSolution.PhaseConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
                 theManualChoiceSolution.PhaseCount = phasesCount;
-                theManualChoiceSolution.PhaseConductorResult.NumberOfConductor = Convert.ToInt32(((ElectricalPropertyTyped<string>)PhaseConductorNumberOf).Value, CultureInfo.InvariantCulture);
-                theManualChoiceSolution.PhaseConductorResult.OfferConductorSection = Convert.ToDouble(((ElectricalPropertyTyped<string>)PhaseConductorCrossSectionArea).Value, CultureInfo.CurrentCulture);
+                theManualChoiceSolution.PhaseConductorResult.NumberOfConductor = Convert.ToInt32(PhaseConductorNumberOf.Value, CultureInfo.InvariantCulture);
+                theManualChoiceSolution.PhaseConductorResult.OfferConductorSection = Convert.ToDouble(PhaseConductorCrossSectionArea.Value, CultureInfo.CurrentCulture);
                 if (hasNeutralProperty == true)
                 {
                     theManualChoiceSolution.NeutralConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
                     if (NeutralConductorNumberOf.IsApplicable == true)
                     {
-                        theManualChoiceSolution.NeutralConductorResult.NumberOfConductor = Convert.ToInt32(((ElectricalPropertyTyped<string>)NeutralConductorNumberOf).Value, CultureInfo.InvariantCulture);
+                        theManualChoiceSolution.NeutralConductorResult.NumberOfConductor = Convert.ToInt32(NeutralConductorNumberOf.Value, CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1129,7 +1129,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     }
                     if (NeutralConductorCrossSectionArea.IsApplicable == true)
                     {
-                        theManualChoiceSolution.NeutralConductorResult.OfferConductorSection = Convert.ToDouble(((ElectricalPropertyTyped<string>)NeutralConductorCrossSectionArea).Value, CultureInfo.CurrentCulture);
+                        theManualChoiceSolution.NeutralConductorResult.OfferConductorSection = Convert.ToDouble(NeutralConductorCrossSectionArea.Value, CultureInfo.CurrentCulture);
                     }
                     else
                     {
@@ -1141,14 +1141,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     theManualChoiceSolution.PEConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
                     // Number-of values are parsed with the invariant culture and sections with the
                     // current culture, matching how InitWithSolution writes them.
-                    theManualChoiceSolution.PEConductorResult.NumberOfConductor = Convert.ToInt32(((ElectricalPropertyTyped<string>)PEConductorNumberOf).Value, CultureInfo.InvariantCulture);
-                    theManualChoiceSolution.PEConductorResult.OfferConductorSection = Convert.ToDouble(((ElectricalPropertyTyped<string>)PEConductorCrossSectionArea).Value, CultureInfo.CurrentCulture);
+                    theManualChoiceSolution.PEConductorResult.NumberOfConductor = Convert.ToInt32(PEConductorNumberOf.Value, CultureInfo.InvariantCulture);
+                    theManualChoiceSolution.PEConductorResult.OfferConductorSection = Convert.ToDouble(PEConductorCrossSectionArea.Value, CultureInfo.CurrentCulture);
                 }
                 if (hasPENProperty == true)
                 {
                     theManualChoiceSolution.PENConductorResult = CableSolutionFactory.Instance.CreateConductorResult();
-                    theManualChoiceSolution.PENConductorResult.NumberOfConductor = Convert.ToInt32(((ElectricalPropertyTyped<string>)PENConductorNumberOf).Value, CultureInfo.InvariantCulture);
-                    theManualChoiceSolution.PENConductorResult.OfferConductorSection = Convert.ToDouble(((ElectricalPropertyTyped<string>)PENConductorCrossSectionArea).Value, CultureInfo.CurrentCulture);
+                    theManualChoiceSolution.PENConductorResult.NumberOfConductor = Convert.ToInt32(PENConductorNumberOf.Value, CultureInfo.InvariantCulture);
+                    theManualChoiceSolution.PENConductorResult.OfferConductorSection = Convert.ToDouble(PENConductorCrossSectionArea.Value, CultureInfo.CurrentCulture);
                 }
                 if (hasReducedNeutralProperty == true)
                 {

@@ -49,11 +49,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
         {
             // Properties are built in a different order from the choose order; the choose order is
             // fixed separately by BuildOrderList.
-            liveConductorTypeProperty = (ManualChoiceStringCollectionElectricalProperty)BuildStringCollectionProperty("LiveConductorType");
-            crossSectionAreaProperty = (ManualChoiceDoubleCollectionElectricalProperty)BuildDoubleCollectionProperty("CrossSectionArea");
-            voltageProperty = (ManualChoiceDoubleCollectionElectricalProperty)BuildDoubleCollectionProperty("Voltage");
-            conductorNumberProperty = (ManualChoiceDoubleCollectionElectricalProperty)BuildDoubleCollectionProperty("ConductorNumber");
-            conductorCoreProperty = (ManualChoiceStringCollectionElectricalProperty)BuildStringCollectionProperty("ConductorCore");
+            liveConductorTypeProperty = BuildStringCollectionProperty("LiveConductorType");
+            crossSectionAreaProperty = BuildDoubleCollectionProperty("CrossSectionArea");
+            voltageProperty = BuildDoubleCollectionProperty("Voltage");
+            conductorNumberProperty = BuildDoubleCollectionProperty("ConductorNumber");
+            conductorCoreProperty = BuildStringCollectionProperty("ConductorCore");
 
             // Subscription happens after every property exists, so change handlers never see an
             // unbuilt field.

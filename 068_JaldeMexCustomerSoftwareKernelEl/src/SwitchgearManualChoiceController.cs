@@ -376,9 +376,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                 this.breakDeviceDesignationItem.Value = circuitBreakerSolution.IBreakDesignation.Value;
                 this.ratingItem.Value = circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.InPhase.Value;
                 this.polesCountItem.Value = circuitBreakerSolution.Poles;
-                this.protectDeviceDesignationItem.Value = (circuitBreakerSolution.IProtectDevice as Device).Designation.Value;
+                this.protectDeviceDesignationItem.Value = circuitBreakerSolution.IProtectDevice.Designation.Value;
                 this.protectionRatingItem.Value = circuitBreakerSolution.IProtectDevice.TripUnitComponent.InPhase.Value;
-                this.tripClassItem.Value = (circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent as Switchgear).TripClass.Value;
+                this.tripClassItem.Value = circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.TripClass.Value;
                 initialisationComplete = true;
             }
             return initialisationComplete;
@@ -457,13 +457,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                     selectionValues.BreakDeviceDesignation = circuitBreakerSolution.IBreakDevice.Designation.Value;
                     selectionValues.Rating = circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.InPhase.Value;
                     selectionValues.Poles = circuitBreakerSolution.Poles;
-                    selectionValues.ProtectDeviceDesignation = (circuitBreakerSolution.IProtectDevice as Device).Designation.Value;
+                    selectionValues.ProtectDeviceDesignation = circuitBreakerSolution.IProtectDevice.Designation.Value;
                     selectionValues.ProtectionRating = circuitBreakerSolution.IProtectDevice.TripUnitComponent.InPhase.Value;
                     selectionValues.RangeMarketingOrder = circuitBreakerSolution.RangeMarketingOrder;
                     selectionValues.BreakingCapacityOrder = circuitBreakerSolution.BreakingCapacityOrder;
                     selectionValues.IncomerMarketingOrder = circuitBreakerSolution.IncomerMarketingOrder;
                     selectionValues.OptionOrder = circuitBreakerSolution.OptionOrder;
-                    selectionValues.TripClass = (circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent as Switchgear).TripClass.Value;
+                    selectionValues.TripClass = circuitBreakerSolution.IBreakDevice.CircuitBreakerComponent.TripClass.Value;
                     this.solutionsSelectionValuesListItem.Add(selectionValues);
                 }
             }
@@ -629,12 +629,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             if (isIndustrial)
             {
                 circuitBreakerComponent.Icn.Value = 0.0;
-                circuitBreakerComponent.Icu.Value = ManualChoiceSwitchgearRuntimeDatabase.GetCircuitBreakerIndustrialBreakingCapacity((Int32)designedSolution.BddBreakerId, voltage);
+                circuitBreakerComponent.Icu.Value = ManualChoiceSwitchgearRuntimeDatabase.GetCircuitBreakerIndustrialBreakingCapacity(designedSolution.BddBreakerId, voltage);
             }
             else
             {
                 circuitBreakerComponent.Icu.Value = 0.0;
-                circuitBreakerComponent.Icn.Value = ManualChoiceSwitchgearRuntimeDatabase.GetCircuitBreakerDomesticBreakingCapacity((Int32)designedSolution.BddBreakerId, voltage);
+                circuitBreakerComponent.Icn.Value = ManualChoiceSwitchgearRuntimeDatabase.GetCircuitBreakerDomesticBreakingCapacity(designedSolution.BddBreakerId, voltage);
             }
 
             // Ir and the trip unit rating take the user's requested protection rating, while the
@@ -646,7 +646,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
             // unset.
             if (designRow.Table.Columns.Contains("StartClass") && designRow["StartClass"] != System.DBNull.Value)
             {
-                (designedSolution.IBreakDevice.CircuitBreakerComponent as Switchgear).TripClass.Value = (String)designRow["StartClass"];
+                designedSolution.IBreakDevice.CircuitBreakerComponent.TripClass.Value = (String)designRow["StartClass"];
             }
 
             designedSolution.NeutralPhaseRatioCapacity = (NeutralPhaseRatioCapacityEnum)designRow["NeutralTypeFlags"];

@@ -889,7 +889,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // This repeats the feeder-count query made by the caller for the same mode and
             // couplable, so it gives the same value above 1.
-            var generatorNumber = (int)this.ShortCircuitImpedanceSetValue.MutualSourceManager.GetCurrentUsedFeederNumberForExploitationModeAndCouplable(exploitationModeId, feededCouplable);
+            var generatorNumber = this.ShortCircuitImpedanceSetValue.MutualSourceManager.GetCurrentUsedFeederNumberForExploitationModeAndCouplable(exploitationModeId, feededCouplable);
 
             if (this.IsSourceBlockComponent)
             {
@@ -953,7 +953,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // This repeats the feeder-count query made by the caller for the same mode and
             // couplable, so it gives the same value above 1.
-            var transformerNumber = (int)this.ShortCircuitImpedanceSetValue.MutualSourceManager.GetCurrentUsedFeederNumberForExploitationModeAndCouplable(exploitationModeId, feededCouplable);
+            var transformerNumber = this.ShortCircuitImpedanceSetValue.MutualSourceManager.GetCurrentUsedFeederNumberForExploitationModeAndCouplable(exploitationModeId, feededCouplable);
 
             if (this.IsSourceBlockComponent)
             {

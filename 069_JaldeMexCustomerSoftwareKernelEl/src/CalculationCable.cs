@@ -206,23 +206,23 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     var aCable = (Cable)this.DesignElectricalNetworkComponent.ElectricalComponent;
                     var aSol = (CableSolution)this.ComponentSizingResult.CurrentSolution;
                     if (aSol.PhaseConductorResult != null) {
-                        aSol.PhaseConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, ((DistributedConstant)aCable).PhaseConductorCore.Value, aCable);
+                        aSol.PhaseConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, aCable.PhaseConductorCore.Value, aCable);
                     }
 
                     aSol.PhaseConductorResult.UpdateResistanceAndReactance();
 
                     if (aSol.NeutralConductorResult != null) {
-                        aSol.NeutralConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, ((DistributedConstant)aCable).NeutralConductorCore.Value, aCable);
+                        aSol.NeutralConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, aCable.NeutralConductorCore.Value, aCable);
                         aSol.NeutralConductorResult.UpdateResistanceAndReactance();
                     }
 
                     if (aSol.PEConductorResult != null) {
-                        aSol.PEConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, ((DistributedConstant)aCable).PEConductorCore.Value, aCable);
+                        aSol.PEConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, aCable.PEConductorCore.Value, aCable);
                         aSol.PEConductorResult.UpdateResistanceAndReactance();
                     }
 
                     if (aSol.PENConductorResult != null) {
-                        aSol.PENConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, ((DistributedConstant)aCable).PEConductorCore.Value, aCable);
+                        aSol.PENConductorResult.UpdateDataForImpedanceAndReactance(this.SizingWishes.FrequencyRatio, aCable.PEConductorCore.Value, aCable);
                         aSol.PENConductorResult.UpdateResistanceAndReactance();
                     }
                  
@@ -588,7 +588,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 
             // Datas must be filled in any case.
             bool isMotorStart = false;
-            if (protection is CalculationCircuitBreaker && protection.SizingWishes != null && ((CircuitBreakerSizingWishes)(protection.SizingWishes as CircuitBreakerSizingWishes)).ApplicationType == IProtectApplication.Motor) {
+            if (protection is CalculationCircuitBreaker && protection.SizingWishes != null && (protection.SizingWishes as CircuitBreakerSizingWishes).ApplicationType == IProtectApplication.Motor) {
                 isMotorStart = true;
             }
 
@@ -788,7 +788,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             // freely. Otherwise they go into the stored design solution, and nothing is written
             // when that is null.
             if (!this.IsFixedSizing && this.SizingController != null) {
-                result = (CableSolution)this.SizingController.ComponentSizingResult.CurrentSolution;
+                result = this.SizingController.ComponentSizingResult.CurrentSolution;
             } else {
                 result = (CableSolution)this.DesignElectricalNetworkComponent.SizingResult.CurrentSolution;
             }
@@ -1000,7 +1000,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             // NetherlandsNen setting, a PE not buried in ground uses 0.5 instead. For example, a
             // sized 50 mm² then accepts a fixed 25 mm².
             double pecoef = conductorName == "PE" ? this.PECorrectionFactor : 1;
-            if (ElectricalResourcesResources.Instance.RegulationAreaSetting == "NetherlandsNen" && ((CableMethodOfInstallation)((ElectricalEquipment.InternationalIec.Cable)theCable).MethodOfInstallation).Situation.Value != "Buried_in_ground" && conductorName == "PE") {
+            if (ElectricalResourcesResources.Instance.RegulationAreaSetting == "NetherlandsNen" && ((ElectricalEquipment.InternationalIec.Cable)theCable).MethodOfInstallation.Situation.Value != "Buried_in_ground" && conductorName == "PE") {
                 pecoef = 0.5;
             }
             // On source-block cables a neutral or PEN smaller than the sized section still passes
@@ -1038,7 +1038,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
             if (this.SizingWishes != null) {
                 // Length and polarity come from the sizing wishes, so without wishes the maximum
                 // length is reported as 0.
-                double wiringLength = ((Cable)this.SizingWishes.CableToSize).Length.Value;
+                double wiringLength = this.SizingWishes.CableToSize.Length.Value;
                 PolarityEnumeration wiringPolarity = this.SizingWishes.Polarity;
                 ExploitationModeComponentDictionary<ExploitationComponentCalculation> exploitationCalculationDictionary = this.ExploitationComponentCalculationDictionary;
                 PropagatedImpedanceSet wiringPropagatedImpedanceSet = this.ShortCircuitImpedanceSetValue;

@@ -56,7 +56,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // Works out the Im limits from the earthing arrangement and polarity, using the
                 // minimum fault and short-circuit currents. The same limit object is later updated
                 // with the RCD sensitivity and read by the message builders.
-                var currentScImLimit = GetScImSettingLimit(((ElectricalPropertyTyped<string>)DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement).Value, DesignElectricalNetworkComponent.ElectricalComponent.PolarityAsEnum, if2Min,minimumIcc, ik1Min,ik2Min);
+                var currentScImLimit = GetScImSettingLimit(DesignElectricalNetworkComponent.ElectricalComponent.SystemEarthingArrangement.Value, DesignElectricalNetworkComponent.ElectricalComponent.PolarityAsEnum, if2Min,minimumIcc, ik1Min,ik2Min);
 
                 var rcd = false;
                 var rcdCalculationList = new List<CalculationRcd>();
@@ -200,7 +200,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         // upstream can also give the shortest break time.
                         for (var tempCalculationRcd = calculationRcd; tempCalculationRcd != null; tempCalculationRcd = tempCalculationRcd.UpstreamCalculationRcd)
                         {
-                            var brTime = ((ElectricalPropertyTyped<double>)tempCalculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime).Value;
+                            var brTime = tempCalculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.BreakTime.Value;
                             // One RCD anywhere in the chain tripping within BreakTimeMax is enough
                             // to count the breaking time as compliant. The flag is only ever set
                             // to true here, never cleared.
@@ -221,10 +221,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                 {
                                     directProtection.BreakingTime = rcdMimimumTime;
                                 }
-                                currentScImLimit.MinimumAdmissibleShortCircuitLimitForBreakingTimeRcd = ((ElectricalPropertyTyped<double>)tempCalculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.Sensivity).Value;
+                                currentScImLimit.MinimumAdmissibleShortCircuitLimitForBreakingTimeRcd = tempCalculationRcd.RcdDisplayedResultOwner.RcdDisplayedResult.Sensivity.Value;
 
                                 //Save Rcd ddr
-                                ((ElectricalPropertyTyped<double>)((ExploitationElectricalNetworkComponent)calculationRcd.OwnerCalculationComponent.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary[exploitationModeId]).BreakingTimeDDR).Value = rcdMimimumTime;
+                                calculationRcd.OwnerCalculationComponent.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary[exploitationModeId].BreakingTimeDDR.Value = rcdMimimumTime;
                             }
                         }
                     }
@@ -233,8 +233,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     // The maximum protected wiring length is only computed for the TN
                     // arrangements, and only when short-circuit data exists.
-                    if ((this.SizingWishes as ProtectionSizingWishes).Sea == SystemEarthingArrangementEnumeration.TNC
-                        || (this.SizingWishes as ProtectionSizingWishes).Sea == SystemEarthingArrangementEnumeration.TNS)
+                    if (this.SizingWishes.Sea == SystemEarthingArrangementEnumeration.TNC
+                        || this.SizingWishes.Sea == SystemEarthingArrangementEnumeration.TNS)
                     {
                         if (shortCircuitConnexions != null)
                         {
@@ -261,7 +261,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             if (circuitBreakerSolution.IProtectDesignation.ToString().Equals("C"))
                             {
                                 var tempSolution = ComponentSizingResult.SolutionList.Where(
-                                    solution => (((SwitchgearSolution)(solution as CircuitBreakerSolution)).IProtectDesignation).ToString().Equals("B")).FirstOrDefault();
+                                    solution => ((solution as CircuitBreakerSolution).IProtectDesignation).ToString().Equals("B")).FirstOrDefault();
                                 if (tempSolution != null)
                                 {
                                     ThermalRelaySolution thermalRelaySolution = null;
@@ -340,7 +340,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     // The protection warning is raised only when no tripping path exists at all:
                     // no instantaneous SEA compliance, no upstream RCD, and no built-in RCD.
-                    if ((!breakerNonInstantTrigger && !rcd && !((ElectricalPropertyTyped<bool>)((Switchgear)((NetCircuitBreaker)DesignElectricalNetworkComponent).ElectricalComponent).HasRcd).Value) && addMessages)
+                    if ((!breakerNonInstantTrigger && !rcd && !((NetCircuitBreaker)DesignElectricalNetworkComponent).ElectricalComponent.HasRcd.Value) && addMessages)
                     {
                         string errorKey = GetProtectionErrorKey(currentScImLimit);
                         var message = new SizingMessage(

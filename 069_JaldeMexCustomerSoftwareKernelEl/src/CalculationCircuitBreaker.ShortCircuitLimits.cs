@@ -129,7 +129,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 //setting if needed when comparing with Max Cable Length
                 if (forMaxCableLength == true)
                 {
-                    maxIsdDownStreamCurve = ((ICurve)cbs.CurveUsedToVerifyNormativeRuleRegardingImSetting).CalculateUpperIsd();
+                    maxIsdDownStreamCurve = cbs.CurveUsedToVerifyNormativeRuleRegardingImSetting.CalculateUpperIsd();
                 }
                 //setting to default value if it is to used in the standard computation of current
                 else
@@ -291,7 +291,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     // The cast assumes every non-generator SourceItem is an
                     // ElectricalNetworkComponent; any other type throws InvalidCastException. Only
                     // an LV feeder changes the result, and a grid-supply feeder stays Standard.
-                    LVNetworkFeeder feeder = ((ElectricalNetworkComponent)theSourceBlock.SourceItem).ElectricalComponent as LVNetworkFeeder;
+                    LVNetworkFeeder feeder = theSourceBlock.SourceItem.ElectricalComponent as LVNetworkFeeder;
                     if (feeder != null)
                         result = feeder.TypeOf.Value == LvFeederTypeofSourceEnumeration.GridPowerSupply.ToString() ? IProtectApplication.StandardApplication : IProtectApplication.LvFeeder;
                 }

@@ -812,7 +812,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     if (!this.ComponentCalculationExcludedFromUpstreamShortCircuit.ContainsKey(upstreamconnectedComponent.Id))
                     {
-                        IShortCircuitCurrent shortCircuitComponent = upstreamconnectedComponent as IShortCircuitCurrent;
+                        IShortCircuitCurrent shortCircuitComponent = upstreamconnectedComponent;
                         if (shortCircuitComponent != null)
                         {
                             // Compares on apparent current only. A strict < means the first parent
@@ -984,7 +984,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         /// <returns>Returns true if it the component must be sized.</returns>
         public bool ComponentMustBeSized(Guid myExploitationModeId)
         {
-            return (bool)((this.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary)[myExploitationModeId].IsVoltageDefined.Value);
+            return (this.DesignElectricalNetworkComponent.ExploitationElectricalComponentDictionary)[myExploitationModeId].IsVoltageDefined.Value;
         }
 
         //Interface ICauseVoltageDrop only for core

@@ -450,9 +450,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             SizingWishes.IsMLVSFeederProtection = isMLVSFeederProtection;
             SizingWishes.IsMLVSIncomerProtection = isMLVSIncomerProtection;
 
-            SizingWishes.IsMotorMechanismRequired = ((Switchgear)theFuseCombinationUnit).MotorMechanismRequired.Value;
+            SizingWishes.IsMotorMechanismRequired = theFuseCombinationUnit.MotorMechanismRequired.Value;
 
-            SizingWishes.Usage = ((Switchgear)theFuseCombinationUnit).StandardTypeOfAsEnum;
+            SizingWishes.Usage = theFuseCombinationUnit.StandardTypeOfAsEnum;
 
             SizingWishes.Polarity = (PolarityEnumeration)Enum.Parse(typeof(PolarityEnumeration), theFuseCombinationUnit.Polarity.Value);
 

@@ -178,7 +178,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // referred across a transformer scales with the voltage ratio squared. Example:
                 // 400 V in, 230 V out gives (230/400)^2 = 0.330625, so 1 ohm upstream counts as
                 // about 0.33 ohm downstream.
-                r = (double)electricalPowerTransformer.VrOutputNoLoad.Value / (double)electricalPowerTransformer.VrInput.Value;
+                r = electricalPowerTransformer.VrOutputNoLoad.Value / (double)electricalPowerTransformer.VrInput.Value;
                 r *= r;
             }
 

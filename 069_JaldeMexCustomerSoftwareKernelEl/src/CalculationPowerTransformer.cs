@@ -147,7 +147,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                 // Impedances referred across a transformer scale with the square of the voltage
                 // ratio. For example, 400 V out over 20000 V in gives 0.02, squared to 0.0004.
                 // Both operands are cast to double so the ratio is never truncated.
-                ratio = (double)t.VrOutputNoLoad.Value / (double)t.VrInput.Value;
+                ratio = t.VrOutputNoLoad.Value / (double)t.VrInput.Value;
                 ratio = ratio * ratio;
             }
 

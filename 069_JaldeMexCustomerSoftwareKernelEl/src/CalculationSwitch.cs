@@ -166,7 +166,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                         this.DesignElectricalNetworkComponent.Name.Value,
                         IsFixedSizing);
 
-                SwitchSolution cbSolution = this.SizingController.ComponentSizingResult.CurrentSolution as SwitchSolution;
+                SwitchSolution cbSolution = this.SizingController.ComponentSizingResult.CurrentSolution;
                 if (cbSolution != null)
                 {
                     this.SetRCDPreference(cbSolution);                   

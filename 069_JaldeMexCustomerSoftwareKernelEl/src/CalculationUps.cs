@@ -221,7 +221,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
         protected override void CalculateDownstreamPropagatedImpedance(Guid exploitationModeId)
         {
             // The indexer throws if the mode is not in the dictionary.
-            ExploitationComponentCalculation exploitationComponentCalculation = this.ExploitationComponentCalculationDictionary[exploitationModeId] as ExploitationComponentCalculation;
+            ExploitationComponentCalculation exploitationComponentCalculation = this.ExploitationComponentCalculationDictionary[exploitationModeId];
             NetUps myComponent = this.DesignElectricalNetworkComponent as NetUps;
             if (myComponent == null)
             {
@@ -229,8 +229,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             }
 
             Ups electricalComponent = myComponent.ElectricalComponent;
-            PropagatedImpedanceSet upstreamMyComponentImpedanceSet = exploitationComponentCalculation.UpstreamPropagatedImpedanceSet as PropagatedImpedanceSet;
-            PropagatedImpedanceSet myComponentImpedanceSet = exploitationComponentCalculation.DownstreamPropagatedImpedanceSet as PropagatedImpedanceSet;
+            PropagatedImpedanceSet upstreamMyComponentImpedanceSet = exploitationComponentCalculation.UpstreamPropagatedImpedanceSet;
+            PropagatedImpedanceSet myComponentImpedanceSet = exploitationComponentCalculation.DownstreamPropagatedImpedanceSet;
             // This runs before the downstream set is rewritten below, so it receives the set as it
             // stands at this point.
             this.ShortCircuitImpedanceSetValue.SetImpedanceFromUpstreamUps(myComponentImpedanceSet);

@@ -69,7 +69,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     {
                         if (sourceBlock.SourceItem is NetLvNetworkFeeder)
                         {
-                            if (((ElectricalPropertyTyped<string>)((((NetLvNetworkFeeder)(sourceBlock.SourceItem)).ElectricalComponent as LVNetworkFeeder).TypeOf)).Value == LvFeederTypeofSourceEnumeration.TransformerSecondary.ToString())
+                            if ((((NetLvNetworkFeeder)(sourceBlock.SourceItem)).ElectricalComponent as LVNetworkFeeder).TypeOf.Value == LvFeederTypeofSourceEnumeration.TransformerSecondary.ToString())
                             {
                                 myCalculationComponent.DefaultSizingPolarity = PolarityEnumeration.ThreePhaseNeutral;
                             }
@@ -103,7 +103,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             // traversal continue past them.
                             if ((myCalculationComponent is CalculationCircuitBreaker ||
                                     myCalculationComponent is CalculationFuseCombinationUnit) &&
-                                ((ElectricalPropertyTyped<string>)(myCalculationComponent.DesignElectricalNetworkComponent.ElectricalComponent.ComponentChangeChoice)).Value.ToString() == SwitchgearChoice.NonNormalized.ToString())
+                                myCalculationComponent.DesignElectricalNetworkComponent.ElectricalComponent.ComponentChangeChoice.Value.ToString() == SwitchgearChoice.NonNormalized.ToString())
                             {
                                 isSizingOk = true;
                                 myCalculationComponent.SolutionRequired = false;

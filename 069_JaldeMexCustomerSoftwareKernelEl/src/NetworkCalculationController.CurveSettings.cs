@@ -285,11 +285,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     CircuitBreakerSolution theSolution = calculationCircuitBreaker.DesignElectricalNetworkComponent.SizingResult.CurrentSolution as CircuitBreakerSolution;
                     if (theSolution != null)
                     {
-                        RcdDisplayResult rcdDisplayResult = (RcdDisplayResult)((NetCircuitBreaker)calculationCircuitBreaker.DesignElectricalNetworkComponent).RcdDisplayedResult;
+                        RcdDisplayResult rcdDisplayResult = ((NetCircuitBreaker)calculationCircuitBreaker.DesignElectricalNetworkComponent).RcdDisplayedResult;
                         // Either condition clears the annotation; the cast throws if the sizing
                         // wishes are not ProtectionSizingWishes.
                         if (theSolution.IProtectDesignation.Value.Contains(rcdDisplayResult.Designation.Value)
-                            || (calculationCircuitBreaker.SizingWishes != null && !((ProtectionSizingWishes)calculationCircuitBreaker.SizingWishes).IsDDRAssociation))
+                            || (calculationCircuitBreaker.SizingWishes != null && !calculationCircuitBreaker.SizingWishes.IsDDRAssociation))
                         {
                             rcdDisplayResult.DesignationForAnnotation.Value = "";
                         }

@@ -359,7 +359,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                         // example "Coupler1(Source A)", so that per-source copies
                                         // stay distinguishable. That map is reset only when a new
                                         // source block is toggled.
-                                        CalculationComponent additionalCalculationComponent = ((ICloneGhost)connectedComponent).CloneGhost() as CalculationComponent;
+                                        CalculationComponent additionalCalculationComponent = ((ICloneGhost)connectedComponent).CloneGhost();
                                         additionalCalculationComponent.Name = additionalCalculationComponent.Name + "(" + this.currentCalculationSource.Name.DisplayedValue + ")";
                                         // The original is told that its sizing result is also
                                         // copied into this per-source clone.
@@ -389,7 +389,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                         // null key.
                                         if (!calculationComponentToUseForCurrentSourceAnalyzing.ContainsKey(calculationBusbar))
                                         {
-                                            CalculationComponent additionalCalculationComponent = ((ICloneGhost)calculationBusbar).CloneGhost() as CalculationComponent;
+                                            CalculationComponent additionalCalculationComponent = ((ICloneGhost)calculationBusbar).CloneGhost();
                                             additionalCalculationComponent.Name = additionalCalculationComponent.Name + "(" + this.currentCalculationSource.Name.DisplayedValue + ")";
                                             calculationBusbar.SizingResultCopiedToAnotherComponentCalculations.Add(additionalCalculationComponent);
 

@@ -155,7 +155,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 	                    result &= rcdCalculation.OfferFound;
 	                    // For a free sizing the controller's result replaces the stored one and is
 	                    // marked as an expert solution.
-	                    hasRcdResult.RcdSizingResult = (RcdSizingResult)rcdCalculation.SizingController.ComponentSizingResult;
+	                    hasRcdResult.RcdSizingResult = rcdCalculation.SizingController.ComponentSizingResult;
 	                    hasRcdResult.RcdSizingResult.SolutionChoiceType = SolutionChoiceTypeEnumeration.SolutionExpert;
 	                    foreach (SizingMessage mySizingMessage in rcdCalculation.SizingController.ComponentSizingResult.SizingMessageCollection)
 	                    {

@@ -91,17 +91,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             {
                                 if (switchgearWithProtectionCurveSolution != null)
                                 {
-                                    upStreamProtectionDesignation = ((ElectricalPropertyTyped<string>)circuitBreakerSolution.IBreakDesignation).Value;
+                                    upStreamProtectionDesignation = circuitBreakerSolution.IBreakDesignation.Value;
 
                                     // IEC devices take Itm from Icu. Devices under any other
                                     // standard take it from Icn.
                                     if (switchgearWithProtectionCurveSolution.StandardTypeOf == SwitchgearStandardTypeOf.IEC)
-                                        upStreamProtectionItm = ((ElectricalPropertyTyped<double>)switchgearWithProtectionCurveSolution.IBreakDevice.CircuitBreakerComponent.Icu).Value;
+                                        upStreamProtectionItm = switchgearWithProtectionCurveSolution.IBreakDevice.CircuitBreakerComponent.Icu.Value;
                                     else
-                                        upStreamProtectionItm = ((ElectricalPropertyTyped<double>)switchgearWithProtectionCurveSolution.IBreakDevice.CircuitBreakerComponent.Icn).Value;
+                                        upStreamProtectionItm = switchgearWithProtectionCurveSolution.IBreakDevice.CircuitBreakerComponent.Icn.Value;
                                 }
                            
-                                upStreamProtectionIcs = ((ElectricalPropertyTyped<double>)circuitBreakerSolution.IProtectRating).Value;
+                                upStreamProtectionIcs = circuitBreakerSolution.IProtectRating.Value;
                                 upStreamProtectionPoles = new Polarity(circuitBreakerSolution.Poles).InterruptedPoles;               
                                 // These read the maximum short-circuit current the curve clears at
                                 // 0.5, 1 and 3 time units. The field suffixes 005, 01 and 03 map
@@ -138,7 +138,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                                     ElectricalNetworkComponent connectedToInHighNetSwitch =
                                         ElectricalNetwork.GetOppositeComponent(
-                                            ((NetSwitch) netSwitch).AllTerminals.GetFirstConnectedTerminal(
+                                            netSwitch.AllTerminals.GetFirstConnectedTerminal(
                                                 TerminalType.Power));
 
                                     // If the switch has no connected power terminal, the
@@ -146,7 +146,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                     if (connectedToInHighNetSwitch == null)
                                         connectedToInHighNetSwitch =
                                             ElectricalNetwork.GetOppositeComponent(
-                                                ((NetSwitch) netSwitch).AllTerminals.GetFirstConnectedTerminal(
+                                                netSwitch.AllTerminals.GetFirstConnectedTerminal(
                                                     TerminalType.ControlInput));
 
                                     // The protection side follows the same fallback, from the
@@ -224,14 +224,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 }
 
                 //Get the switch box if exist
-                var UpstreamBox = ((NetInterconnectionSwitch)netSwitch).BoxComponent as NetLVSwitchboard;
+                var UpstreamBox = netSwitch.BoxComponent as NetLVSwitchboard;
 
                 bool IsUpstreamTransfertBoxForInterferenceRisk = false;
                 string switchboardRange = null;
                 if (UpstreamBox != null)
                 {
                     IsUpstreamTransfertBoxForInterferenceRisk = true;
-                    switchboardRange = ((ElectricalPropertyTyped<string>)UpstreamBox.Range).Value;
+                    switchboardRange = UpstreamBox.Range.Value;
                 }
 
                 // Set the maximum Ik over the exploitation connexions of the first upstream connection
@@ -252,16 +252,16 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // together.
                 wishesCreated = calculationSwitch.CreateSizingWishes(isDownstreamStatic || isDownstreamSeaSource,
                     isDownStreamPhaseSwitch, isDownStreamCapacitor,
-                    isUpStreamProtectionExist && Functionnalities.TestFiliation && ((ElectricalPropertyTyped<bool>)electricalSwitch.IsFiliationAsked).Value,
+                    isUpStreamProtectionExist && Functionnalities.TestFiliation && electricalSwitch.IsFiliationAsked.Value,
                     upStreamProtectionDesignation, upStreamProtectionIcs, upStreamProtectionPoles,
                     upStreamProtectionIkMaxAtBreakingTime005, upStreamProtectionIkMaxAtBreakingTime01,
                     upStreamProtectionIkMaxAtBreakingTime03, IsUpStreamProtectionExistAndDirectConnectedTtProtection,
                     upStreamProtectionTypeOf, IsUpstreamTransfertBoxForInterferenceRisk,
                     switchboardRange, 
-                    (WithDrawability)Enum.Parse(typeof(WithDrawability), ((ElectricalPropertyTyped<string>)((Switchgear)electricalSwitch).IsWithdrawable).Value),
-                    (BreakingVisibilityTypeEnumeration)Enum.Parse(typeof(BreakingVisibilityTypeEnumeration), ((ElectricalPropertyTyped<string>)(electricalSwitch).IsBreakingVisible).Value),
-                    (HasRemoteOpeningTypeEnumeration)Enum.Parse(typeof(HasRemoteOpeningTypeEnumeration), ((ElectricalPropertyTyped<string>)((Switchgear)electricalSwitch).IsRemoteControl).Value), 
-                    ((ElectricalPropertyTyped<bool>)((Switchgear)electricalSwitch).MotorMechanismRequired).Value, 
+                    (WithDrawability)Enum.Parse(typeof(WithDrawability), electricalSwitch.IsWithdrawable.Value),
+                    (BreakingVisibilityTypeEnumeration)Enum.Parse(typeof(BreakingVisibilityTypeEnumeration), (electricalSwitch).IsBreakingVisible.Value),
+                    (HasRemoteOpeningTypeEnumeration)Enum.Parse(typeof(HasRemoteOpeningTypeEnumeration), electricalSwitch.IsRemoteControl.Value),
+                    electricalSwitch.MotorMechanismRequired.Value, 
                     switchMaxIkMax, upStreamProtectionItm);
             }
             return wishesCreated;
@@ -277,11 +277,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             var netMvCable = calculationComponentToInit.DesignElectricalNetworkComponent as NetMVCable;
 
             // The stored property strings must match enum member names, or Enum.Parse throws.
-            var phaseConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), ((ElectricalPropertyTyped<string>)((DistributedConstant)netMvCable.ElectricalComponent).PhaseConductorCore).Value);
-            var liveConductorType = (MVCableLiveConductorType)Enum.Parse(typeof(MVCableLiveConductorType), ((ElectricalPropertyTyped<string>)netMvCable.ElectricalComponent.LiveConductorType).Value);
+            var phaseConductorCore = (DistributedConstantConductorCore)Enum.Parse(typeof(DistributedConstantConductorCore), netMvCable.ElectricalComponent.PhaseConductorCore.Value);
+            var liveConductorType = (MVCableLiveConductorType)Enum.Parse(typeof(MVCableLiveConductorType), netMvCable.ElectricalComponent.LiveConductorType.Value);
             return calculationMvCable.CreateSizingWishes(phaseConductorCore,
                 netMvCable.CurrentMaxDemand,
-                ((ElectricalPropertyTyped<double>)netMvCable.ElectricalComponent.Vr).Value, 
+                netMvCable.ElectricalComponent.Vr.Value, 
                 calculationComponentToInit.UpstreamConnectionDictionary.First().Value.MaxShortCircuits.Ik3Max, 
                 liveConductorType);
         }
@@ -310,27 +310,27 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     // Fuse standard and equipment type are compared case-insensitively with the
                     // invariant culture. Unknown values keep Default.
-                    if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.FuseStandardType).Value.ToLower(CultureInfo.InvariantCulture) == "din")
+                    if (mvProtection.ElectricalComponent.FuseStandardType.Value.ToLower(CultureInfo.InvariantCulture) == "din")
                         mvProtectionFuseType = Enumerations.MVProtectionFuseType.Din;
-                    else if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.FuseStandardType).Value.ToLower(CultureInfo.InvariantCulture) == "ute")
+                    else if (mvProtection.ElectricalComponent.FuseStandardType.Value.ToLower(CultureInfo.InvariantCulture) == "ute")
                         mvProtectionFuseType = Enumerations.MVProtectionFuseType.Ute;
                     
                     //Get the fuse Mv protection equipment  type            
                     Enumerations.MVProtectionTypeEquipment mvProtectionTypeEquipment = Enumerations.MVProtectionTypeEquipment.Other;
 
-                    if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.Typeofequipment).Value.ToLower(CultureInfo.InvariantCulture) == "sm6")
+                    if (mvProtection.ElectricalComponent.Typeofequipment.Value.ToLower(CultureInfo.InvariantCulture) == "sm6")
                         mvProtectionTypeEquipment = Enumerations.MVProtectionTypeEquipment.SM6;
-                    else if (((ElectricalPropertyTyped<string>)mvProtection.ElectricalComponent.Typeofequipment).Value.ToLower(CultureInfo.InvariantCulture) == "rm6")
+                    else if (mvProtection.ElectricalComponent.Typeofequipment.Value.ToLower(CultureInfo.InvariantCulture) == "rm6")
                         mvProtectionTypeEquipment = Enumerations.MVProtectionTypeEquipment.RM6;
 
                     wishesCreated = calculationMVProtection.CreateFuseSizingWishes(mvProtectionFuseType,
-                        ((ElectricalPropertyTyped<double>)mvProtection.ElectricalComponent.Vr).Value,
-                        ((ElectricalPropertyTyped<double>)upStreamTransformer.ElectricalComponent.Sr).Value,
+                        mvProtection.ElectricalComponent.Vr.Value,
+                        upStreamTransformer.ElectricalComponent.Sr.Value,
                         mvProtectionTypeEquipment);
                     break;
 
                 case CalculationMVProtectionType.Relay:
-                    wishesCreated = calculationMVProtection.CreateRelaySizingWishes(((ElectricalPropertyTyped<double>)mvProtection.ElectricalComponent.Vr).Value, ((ElectricalPropertyTyped<double>)upStreamTransformer.ElectricalComponent.Sr).Value);
+                    wishesCreated = calculationMVProtection.CreateRelaySizingWishes(mvProtection.ElectricalComponent.Vr.Value, upStreamTransformer.ElectricalComponent.Sr.Value);
                     break;
             }
             return wishesCreated;
@@ -358,7 +358,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             List<ProtectionSolutionForFiliation> upStreamProtections = null;
             // Upstream protections are gathered only when filiation is asked. Otherwise null is
             // passed on to sizing.
-            if (((ElectricalPropertyTyped<bool>)circuitBreaker.IsFiliationAsked).Value)
+            if (circuitBreaker.IsFiliationAsked.Value)
             {
                 upStreamProtections = ReadUpstreamConnectedProtections((CalculationCircuitBreaker)calculationComponentToInit).Values.ToList();
                 // The protections are sorted so the one with the highest IkMax comes first.
@@ -422,7 +422,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
             // A contactor wish is built only for a load block whose breaker has
             // NeedModularContactor set and true. A null property counts as not needed.
-            if ((loadBlock != null) && ((((Switchgear)calculationComponentToInit.DesignElectricalNetworkComponent.ElectricalComponent as CircuitBreaker).NeedModularContactor != null) && ((ElectricalPropertyTyped<bool>)((Switchgear)calculationComponentToInit.DesignElectricalNetworkComponent.ElectricalComponent as CircuitBreaker).NeedModularContactor).Value))            
+            if ((loadBlock != null) && ((((Switchgear)calculationComponentToInit.DesignElectricalNetworkComponent.ElectricalComponent as CircuitBreaker).NeedModularContactor != null) && ((Switchgear)calculationComponentToInit.DesignElectricalNetworkComponent.ElectricalComponent as CircuitBreaker).NeedModularContactor.Value))            
             {
                 contactorSizingWishes = LoadBlock.CreateWishesFromFunctionalBlock(loadBlock);
             }
@@ -455,7 +455,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                             // The accord ratio is the accord value divided by the network
                             // frequency. For example, 135 / 50 = 2.7 still selects 1.12, and
                             // anything above selects 1.31.
-                            double accordFactor = (((capSolution.Accord * 1.0) / ((ElectricalPropertyTyped<int>)electricalNetwork.ElectricalDistributionSolutionItem.Frequency).Value));
+                            double accordFactor = (((capSolution.Accord * 1.0) / electricalNetwork.ElectricalDistributionSolutionItem.Frequency.Value));
                             if (capSolution != null && accordFactor <= 2.7)
                             {
                                 capacitorInrushCurrentFactor = 1.12;
@@ -484,7 +484,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                  {
                      if (calculationComponentToInit.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Bts.Bts != null)
                      {
-                         circuitBreakerCoordinatingBtsIsEnabled = ((ElectricalPropertyTyped<bool>)calculationComponentToInit.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Bts.Bts.CoordinationWithCircuitBreaker).Value;
+                         circuitBreakerCoordinatingBtsIsEnabled = calculationComponentToInit.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Bts.Bts.CoordinationWithCircuitBreaker.Value;
                          if ((calculationComponentToInit.DesignElectricalNetworkComponent.OwnerFunctionalBlock.Bts.BtsCurrentSolution != null) && (circuitBreakerCoordinatingBtsIsEnabled))
                          {
                              // The id stays 0 when coordination is disabled or no busway solution
@@ -506,7 +506,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 connectedBusbar, upStreamBtsSolution,
                 upStreamProtections, Functionnalities.TestFiliation, 
                 downstreamIsConnectedToEnclosedTap,
-                ((ElectricalPropertyTyped<string>)electricalNetwork.ElectricalDistributionSolutionItem.CablesNeutralPhaseCsaRequested).Value 
+                electricalNetwork.ElectricalDistributionSolutionItem.CablesNeutralPhaseCsaRequested.Value 
                                       == NeutralPhaseRatioEnum.Rn_1.ToString(),
                 motorStarterSizingWishes, contactorSizingWishes,
                 capacitorInrushCurrentFactor, isOptimizedCircuitBreakerSizingDisabled,

@@ -103,7 +103,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                     if (!calculateComponent.ConnectedToPowerSource && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.DownStream) == null && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.Input) == null && calculateComponent.DesignElectricalNetworkComponent.AllTerminals.GetFirstConnectedTerminal(TerminalType.ControlConnection) == null)
                     {
                         var dictionnary = ElectricalNetworkCalculationResources.Instance.Dictionary;
-                        var message = new SizingMessage(((NetworkItem)calculateComponent.DesignElectricalNetworkComponent).Id, Guid.Empty, "CRTL.NetworkSizing.Warning.ComponentNotConnectedToASource", dictionnary, new INotifyingParameter[] { ((NetworkItem)calculateComponent.DesignElectricalNetworkComponent).Name });
+                        var message = new SizingMessage(calculateComponent.DesignElectricalNetworkComponent.Id, Guid.Empty, "CRTL.NetworkSizing.Warning.ComponentNotConnectedToASource", dictionnary, new INotifyingParameter[] { calculateComponent.DesignElectricalNetworkComponent.Name });
                         MessagesNotifier.Instance.Notify(MessageBehavior.Internal, message);
                     }
 

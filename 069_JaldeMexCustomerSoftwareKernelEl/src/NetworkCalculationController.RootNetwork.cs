@@ -81,7 +81,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
 
                     // The group is scanned for a cable or busway and for one other member that is
                     // not the feeder itself. If several members match, the last one seen wins.
-                    foreach (ElectricalNetworkComponent df in ((ComponentsGroup)orignalComponentCalculated.OwnerFunctionalBlock).ElectricalComponents.Values)
+                    foreach (ElectricalNetworkComponent df in orignalComponentCalculated.OwnerFunctionalBlock.ElectricalComponents.Values)
                     {
                         if (df is NetCable || df is NetBts)
                         {

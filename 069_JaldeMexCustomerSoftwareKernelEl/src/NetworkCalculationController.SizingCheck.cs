@@ -73,7 +73,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                         // along the busway length. For example, on a 100 m busway
                                         // a tap-off at 120 m is rejected.
                                         if ((netBtsDistribution.ElectricalComponent.PowerSupplyLocation.Value.Equals(BtsPowerSupplyLocation.LeftBranch.ToString()))
-                                        && (((DistributedConstant)netBtsDistribution.ElectricalComponent).Length.Value < distanceFromOrigin))
+                                        && (netBtsDistribution.ElectricalComponent.Length.Value < distanceFromOrigin))
                                         {
                                             IMessageLocalizer localizer = ElectricalNetworkCalculationResources.Instance.Dictionary;
                                             SizingMessage notifyingMessage = new SizingMessage(electricalNetworkComponent.Id, Guid.Empty, "CRTL.CheckBtsSolution.Error.DistanceNotSupported", localizer, oppositeComponent.Name);
@@ -86,7 +86,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                                         // the length. On a 100 m busway a tap-off at 60 m is
                                         // rejected, because 100 / 2 = 50 < 60.
                                         if ((netBtsDistribution.ElectricalComponent.PowerSupplyLocation.Value.Equals(BtsPowerSupplyLocation.MiddleBranch.ToString()))
-                                            && (((DistributedConstant)netBtsDistribution.ElectricalComponent).Length.Value / 2 < distanceFromOrigin))
+                                            && (netBtsDistribution.ElectricalComponent.Length.Value / 2 < distanceFromOrigin))
                                         {
                                             IMessageLocalizer localizer = ElectricalNetworkCalculationResources.Instance.Dictionary;
                                             SizingMessage notifyingMessage = new SizingMessage(electricalNetworkComponent.Id, Guid.Empty, "CRTL.CheckBtsSolution.Error.DistanceNotSupported", localizer, oppositeComponent.Name);

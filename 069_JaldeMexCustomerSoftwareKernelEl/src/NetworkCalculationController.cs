@@ -219,9 +219,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
             foreach (Guid key in myElectricalNetwork.ExploitationModeDictionary.Keys)
             {
                 this.exploitationModeCollectionProperty.Add(key);
-                operatingModeNames.Add(key, ((ElectricalProperty)myElectricalNetwork.ExploitationModeDictionary[key].Name).DisplayedValue);
+                operatingModeNames.Add(key, myElectricalNetwork.ExploitationModeDictionary[key].Name.DisplayedValue);
             }
-            global::JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections.ComponentDictionary electricalComponents = ((ComponentsGroup)this.electricalNetwork).ElectricalComponents;
+            global::JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.Collections.ComponentDictionary electricalComponents = this.electricalNetwork.ElectricalComponents;
             // Each error flag is reset before any topology check, because VerifyTopologyRules
             // writes "Error" into the same property; resetting later would erase the flags of this
             // run. Components without a displayed result are skipped.
@@ -231,7 +231,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 {
                     continue;
                 }
-                ((ElectricalPropertyTyped<string>)networkComponent.DisplayedResult.IsCalculationErrorHappen).Value = "None";
+                networkComponent.DisplayedResult.IsCalculationErrorHappen.Value = "None";
             }
             // Set by any failing component but never cleared, so one error fails the whole build.
             // The loop still visits every component, so all messages are sent and all calculation
@@ -248,7 +248,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation
                 // This is only the default for components marked not connected;
                 // CreateCalculationComponent overwrites it for switches, MV protections, variable
                 // speed drives and surge arresters, so those can still require a solution.
-                if (((ElectricalPropertyTyped<string>)networkComponent.ElectricalComponent.ComponentChangeChoice).Value == WiringSystemChoice.NotConnected.ToString())
+                if (networkComponent.ElectricalComponent.ComponentChangeChoice.Value == WiringSystemChoice.NotConnected.ToString())
                 {
                     solutionRequired = false;
                 }

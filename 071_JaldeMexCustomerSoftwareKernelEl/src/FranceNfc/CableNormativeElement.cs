@@ -724,7 +724,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc
             // invariant culture. Any other current yields Empty rather than the next row up.
             string xPathRequest = string.Format(CultureInfo.InvariantCulture, "Conductor[@type='{0}']/Column[@number='{1}']/Iz[@value='{2}']", coreMetal, column, currentIz);
 
-            XmlNode currentNode = ((XmlNode)this.CurrentTable).SelectSingleNode(xPathRequest);
+            XmlNode currentNode = this.CurrentTable.SelectSingleNode(xPathRequest);
             // NextSibling is the following XML node in document order. The table must therefore
             // hold consecutive Iz elements sorted by current, with no comments or text in between.
             if (currentNode != null && currentNode.NextSibling != null)

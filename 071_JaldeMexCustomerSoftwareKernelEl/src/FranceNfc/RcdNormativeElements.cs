@@ -49,7 +49,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc
         private XmlNode GetRcdBoundsNode(RcdFunctionnalBlock fromFunctionnalBlock, Boolean additionnalProtection)
         {
             string query = GetRcdQuery(fromFunctionnalBlock, additionnalProtection);
-            return ((XmlNode)CurrentTable).SelectSingleNode(query);
+            return CurrentTable.SelectSingleNode(query);
         }
 
         private static string GetRcdQuery(RcdFunctionnalBlock fromFunctionnalBlock, Boolean additionnalProtection)
@@ -102,7 +102,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.FranceNfc
                 {
                     LoadTable ("RcdMaxBreakingTime");
                     XmlNode tableNode = null;
-                    XmlNodeList tableNodeList = ((XmlNode)CurrentTable).SelectNodes("MaxBreakingTime");
+                    XmlNodeList tableNodeList = CurrentTable.SelectNodes("MaxBreakingTime");
                     foreach (XmlNode subNode in tableNodeList)
                     {
                         DoubleBounds uoBounds = DoubleBounds.Parse(subNode.Attributes["Uo"].Value);

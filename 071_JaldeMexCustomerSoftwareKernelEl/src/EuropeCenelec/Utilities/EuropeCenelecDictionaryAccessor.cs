@@ -24,7 +24,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.EuropeCenelec.Uti
             // The resource name must match the embedded resource name, or lookups will fail.
             this.Dictionary = new ResourceManager("JaldeMex.CustomerSoftware.Kernel.ElectricalResources.EuropeCenelec.Dictionary", Assembly.GetExecutingAssembly());
             // Keys missing here are looked up in the international dictionary.
-            this.ParentRegulationAreaDictionaryAccessor = (AbstractDictionaryAccessor)InternationalIec.Utilities.InternationalIecDictionaryAccessor.Instance;
+            this.ParentRegulationAreaDictionaryAccessor = InternationalIec.Utilities.InternationalIecDictionaryAccessor.Instance;
         }
 
         #region Properties

@@ -42,7 +42,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
         {
             this.protectionFunctionCollectionItem = new ProtectionFunctionCollection();
             this.VIPRelayRatings = new List<double>();
-            ((ObservableCollection<IProtectionFunction>)this.protectionFunctionCollectionItem).CollectionChanged += this.protectionFunctionCollectionItem_CollectionChanged;
+            this.protectionFunctionCollectionItem.CollectionChanged += this.protectionFunctionCollectionItem_CollectionChanged;
         }
 
         /// <summary>

@@ -305,8 +305,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral
                 // The displayed text comes from the shared parameter builder, so it follows
                 // whatever display rules that builder applies to the core value.
                 var parameter = ElectricalPropertyBuilder.ParameterBuilderInstance.Build(coreType);
-                string displayedValue = parameter.DisplayedValue;
-                return displayedValue;
+                return parameter.DisplayedValue;
             }
         }
 

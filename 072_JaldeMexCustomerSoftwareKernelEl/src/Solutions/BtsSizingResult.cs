@@ -110,19 +110,19 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions
                         btsDisplayResult.CumulatedDeltaU3Ph.Value = CurrentSolution.MaxThreePhasesVoltageDrop;
                     }
                     btsDisplayResult.F.Value = distributedConstant.F.Value;
-                    LocalizedMessage temp;
+                    LocalizedMessage sizingCurrentChoiceMessage;
                     // Any choice other than In, including an unset value, falls back to the Ir
                     // message.
                     if (distributedConstant.SizingCurrentChoice.Value == SizingCurrent.In.ToString())
                     {
-                        temp = new LocalizedMessage("Sizing.SizingInformation.Cable.SizingCurrentChoice.In", NeutralDictionaryAccessor.Instance);
+                        sizingCurrentChoiceMessage = new LocalizedMessage("Sizing.SizingInformation.Cable.SizingCurrentChoice.In", NeutralDictionaryAccessor.Instance);
                     }
                     else
                     {
-                        temp = new LocalizedMessage("Sizing.SizingInformation.Cable.SizingCurrentChoice.Ir", NeutralDictionaryAccessor.Instance);
+                        sizingCurrentChoiceMessage = new LocalizedMessage("Sizing.SizingInformation.Cable.SizingCurrentChoice.Ir", NeutralDictionaryAccessor.Instance);
                     }
 
-                    btsDisplayResult.SizingInformation.Value = temp.Text;
+                    btsDisplayResult.SizingInformation.Value = sizingCurrentChoiceMessage.Text;
                 }
             }
 

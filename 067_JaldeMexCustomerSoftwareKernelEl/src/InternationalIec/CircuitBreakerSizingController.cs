@@ -282,11 +282,11 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
             // The first breaker solution's Poles string is compared with text built from the
             // contactor, such as "1P1d" for one interrupted and one detected pole. The two only
             // match when they have exactly that format.
-            List<Neutral.ModularContactorSolution> list2 = contactorCompatibleWithCB.Cast<Neutral.ModularContactorSolution>().Where(modSol => sol[0].Poles == modSol.ModularContactorInterruptedPoles.ToString() + "P" + modSol.ModularContactorDetectedPoles.ToString() + "d").ToList();
+            List<Neutral.ModularContactorSolution> contactorsMatchingPoles = contactorCompatibleWithCB.Cast<Neutral.ModularContactorSolution>().Where(modSol => sol[0].Poles == modSol.ModularContactorInterruptedPoles.ToString() + "P" + modSol.ModularContactorDetectedPoles.ToString() + "d").ToList();
 
             // If no contactor matches the first breaker's poles, the whole filtered list is kept
             // instead, so a contactor can still be offered.
-            contactorCompatibleWithCB = list2.Count() > 0 ? list2 : contactorCompatibleWithCB;
+            contactorCompatibleWithCB = contactorsMatchingPoles.Count() > 0 ? contactorsMatchingPoles : contactorCompatibleWithCB;
 
             if (contactorCompatibleWithCB != null && contactorCompatibleWithCB.Count > 0)
             {

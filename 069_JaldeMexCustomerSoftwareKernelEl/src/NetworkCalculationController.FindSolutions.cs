@@ -116,14 +116,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                     // The breaker's Isd setting is checked against the minimum fault currents of
                     // the connections gathered above; its displayed values are then refreshed
                     // whether or not the check passed.
-                    bool result2 = protectionCB.VerifyIsdAgainstIk1Min( myIk1minIk2minIfForThisComponent, myProtection );
+                    bool isIsdVerified = protectionCB.VerifyIsdAgainstIk1Min( myIk1minIk2minIfForThisComponent, myProtection );
                     protectionCB.DesignElectricalNetworkComponent.SizingResult.UpdateDisplayedValue( protectionCB.DesignElectricalNetworkComponent.DisplayedResult, protectionCB.DesignElectricalNetworkComponent.ElectricalComponent, protectionCB.DesignElectricalNetworkComponent.BuildThreePhasesExploitationModeCurrentDemandDictionary(), protectionCB.DesignElectricalNetworkComponent.PhaseConnection );
-                    if( !result2 ) {
+                    if( !isIsdVerified ) {
                         // A failed check is shown on the breaker as a calculation error and makes
                         // the whole method return false.
                         protectionCB.DesignElectricalNetworkComponent.DisplayedResult.IsCalculationErrorHappen.Value = "Error";
                     }
-                    result &= result2;
+                    result &= isIsdVerified;
                 }
             }
             return result;
@@ -135,9 +135,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
 	            IHasRcdResult hasRcdResult = rcdCalculation.DesignElectricalNetworkComponent as IHasRcdResult;
 				IHasContactorResult hasContactorResult = rcdCalculation.DesignElectricalNetworkComponent as IHasContactorResult;
 	            RcdSizingResult rcdSizingResult = hasRcdResult.RcdSizingResult;
-	            bool result2 = rcdCalculation.CreateSizingWishes();
-	            result &= result2;
-	            if( result2 ) {
+	            bool wishesCreated = rcdCalculation.CreateSizingWishes();
+	            result &= wishesCreated;
+	            if( wishesCreated ) {
 	                // Imposed, user-chosen or current-demand-fixed solutions keep the stored
 	                // sizing result and are checked rather than resized.
 	                if( rcdSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.SolutionImposed || rcdSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.SolutionFromUserChoice || rcdSizingResult.SolutionChoiceType == SolutionChoiceTypeEnumeration.FixedToCurrentDemand ) {

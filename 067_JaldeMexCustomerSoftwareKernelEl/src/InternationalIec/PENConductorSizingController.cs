@@ -89,14 +89,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 // An aluminium PEN (the core the cable offers) takes the same minimum.
                 if (CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.ThreeG.ToString() || CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.Aluminium.ToString())
                 {
-                    return 16;
+                    return MinimumCableSection.MinimumAluminiumSectionForPE_PEN;
                 }
 
                 // 2 = 2G = 4G +T # Indique que soit uniquement les solutions de cable 2G mm² et 4G mm²
                 // A copper PEN (the core the cable offers) takes the same minimum.
                 if (CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.TwoG.ToString() || CableSizingWishes.CableToSize.NeutralConductorCore.Value == DistributedConstantConductorCore.Copper.ToString())
                 {
-                    return 10;
+                    return MinimumCableSection.MinimumCopperSectionForPEN;
                 }
 
                 // Failing here rather than returning a default keeps an unsupported core from

@@ -335,8 +335,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             }
             catch (System.Exception ex)
             {
-                SharedProxyReadException ex2 = new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCSApplicationsRepository, ex);
-                throw ex2;
+                throw new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCSApplicationsRepository, ex);
             }
 
             if (proxySettings != null)
@@ -361,8 +360,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 }
                 catch (System.Exception ex)
                 {
-                    SharedProxyReadException ex2 = new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCredentialsSet, ex);
-                    throw ex2;
+                    throw new SharedProxyReadException(ExceptionResource.msgGetShareProxyFromCredentialsSet, ex);
                 }
             }
 
@@ -405,8 +403,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             }
             catch (System.Exception ex)
             {
-                SharedProxyWriteException ex2 = new SharedProxyWriteException(ExceptionResource.msgShareProxyInCSApplicationsRepository, ex);
-                throw ex2;
+                throw new SharedProxyWriteException(ExceptionResource.msgShareProxyInCSApplicationsRepository, ex);
             }
 
             try
@@ -421,8 +418,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             }
             catch (System.Exception ex)
             {
-                SharedProxyWriteException ex2 = new SharedProxyWriteException(ExceptionResource.msgShareProxyInCredentialsSet, ex);
-                throw ex2;
+                throw new SharedProxyWriteException(ExceptionResource.msgShareProxyInCredentialsSet, ex);
             }
         }
 
@@ -679,18 +675,18 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                 {
                     // The proxy URI is passed as the target and the auth type is empty; only the
                     // returned NetworkCredential is used.
-                    NetworkCredential tests = credentialsRequester.GetCredential(proxyUri, String.Empty);
+                    NetworkCredential credential = credentialsRequester.GetCredential(proxyUri, String.Empty);
 
                     // A null credential from the requester means the user cancelled. That is
                     // reported separately from wrong credentials.
-                    if (tests == null)
+                    if (credential == null)
                     {
                         throw new RequestCancelledException(ExceptionResource.msgRequestCancelled);
                     }
 
                     try
                     {
-                        webProxy = TestConnection(tests, proxyUri, destination);
+                        webProxy = TestConnection(credential, proxyUri, destination);
 
                         if (webProxy != null)
                         {
@@ -700,12 +696,12 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
                                 // itself. It is done only after a successful test, and the
                                 // returned proxy holds its own copy of the credential, so it keeps
                                 // the plain password.
-                                encryptCredentialSetPassword(tests);
+                                encryptCredentialSetPassword(credential);
                                 // Prompted credentials go under "CS_ENV_<host>", which keeps them
                                 // apart from the "CS_<host>" entries written by
                                 // ShareProxySettings. Those shared entries are stored and read
                                 // without this encryption.
-                                SaveToCredentialsSet(string.Format(CultureInfo.InvariantCulture, "CS_ENV_{0}", proxyUri.Host), tests);
+                                SaveToCredentialsSet(string.Format(CultureInfo.InvariantCulture, "CS_ENV_{0}", proxyUri.Host), credential);
                             }
 
                             return webProxy;
@@ -1068,8 +1064,7 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
 
             // The native return value is cast directly, so codes missing from
             // CredentialUIReturnCode come through as unnamed values.
-            CredentialUIReturnCode returnCode = (CredentialUIReturnCode)returnValue;
-            return returnCode;
+            return (CredentialUIReturnCode)returnValue;
         }
 
         public static int WriteCred(string key, string userName, string password)

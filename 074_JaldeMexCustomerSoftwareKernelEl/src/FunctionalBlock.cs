@@ -1413,12 +1413,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
         /// </summary>
         public static FunctionalBlockTypeEnumeration ConvertBlockTypeComponent(FunctionalBlockTypeEnumeration blockType, FunctionalBlockTypeComponentNameEnumeration fromFunctionalBlockTypeComponentName, int occurenceIndex, FunctionalBlockTypeComponentNameEnumeration toFunctionalBlockTypeComponentName)
         {
-            string str = blockType.ToString();
+            string blockTypeName = blockType.ToString();
             var oldComponent = fromFunctionalBlockTypeComponentName.ToString();
             var newComponenet = toFunctionalBlockTypeComponentName.ToString();
-            str = ReplaceOccurrence(occurenceIndex, str, oldComponent, newComponenet);
+            blockTypeName = ReplaceOccurrence(occurenceIndex, blockTypeName, oldComponent, newComponenet);
 
-            return (FunctionalBlockTypeEnumeration)(Enum.Parse(typeof(FunctionalBlockTypeEnumeration), str));
+            return (FunctionalBlockTypeEnumeration)(Enum.Parse(typeof(FunctionalBlockTypeEnumeration), blockTypeName));
         }
 
         /// <summary>
@@ -1624,9 +1624,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalTopology
             this.InvalidateSortedElectricalComponentsList();
             // Iterates over a copy because Remove changes the connection collection. The order
             // cache is cleared first because every link disappears.
-            foreach (Connection connection in ((ConnectionsGroup)this).Connections.Values.ToList())
+            foreach (Connection connection in this.Connections.Values.ToList())
             {
-                ((ConnectionsGroup)this).Remove(connection);
+                this.Remove(connection);
             }
         }
 

@@ -370,8 +370,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				idToItem = new Dictionary<long, Item>(allocated.Length); // Dictionary that maps output items IDs to their corresponding output item instances.
 				// Visit allocates each node in dependency order through the IGraphVisitor
 				// callbacks on this builder.
-				bool res = document.dependencies.Visit(this);
-				if (!res)
+				if (!document.dependencies.Visit(this))
 				{
 					throw new InvalidOperationException();
 				}
@@ -439,13 +438,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				{
 					throw new ArgumentNullException("data");
 				}
-				bool b;
 				IDataDecoder decoder = GetItem(data).Decoder;
-				DecoderConstraints c = decoder.GetAllocateConstraints(context);
+				DecoderConstraints constraints = decoder.GetAllocateConstraints(context);
 				// Only a decoder that reports required fields makes the node wait until its edges
 				// are handled.
-				b = c != null && c.HasRequiredFields;
-				return b;
+				return constraints != null && constraints.HasRequiredFields;
 			}
 
 

@@ -280,15 +280,15 @@ namespace JaldeMex.SRP.Discrimination
         /// </summary>
         private string GetTempoModeValue(string tempoMode, RcdManualChoiceController rcdController)
         {
-            var temp_sensitivityMode = "Fixed";
+            var temp_tempoMode = "Fixed";
             foreach (KeyValuePair<string, string> item in ((StringCollectionElectricalProperty)rcdController.TempoMode).ValueList)
             {
                 if (item.Value == tempoMode)
                 {
-                    temp_sensitivityMode = item.Key;
+                    temp_tempoMode = item.Key;
                 }
             }
-            return temp_sensitivityMode;
+            return temp_tempoMode;
         }
         public SwitchgearStandardTypeOf GetValueToStandardType(String standard)
         {
@@ -315,11 +315,8 @@ namespace JaldeMex.SRP.Discrimination
 
         public List<double> GetVoltage()
         {
-            var temp_voltage = new List<double>();
-            // Reads authorized transformer voltages using the arguments true and 50; the list
-            // allocated above is replaced.
-            temp_voltage = TransformerSearch.ReadListAuthorizedVrOfTransformer(true, 50);
-            return temp_voltage;
+            // Reads authorized transformer voltages using the arguments true and 50.
+            return TransformerSearch.ReadListAuthorizedVrOfTransformer(true, 50);
         }
 
         public List<string> GetStrandardType(int voltage)

@@ -154,8 +154,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
                 throw new ArgumentNullException("key");
 
             string folderPath = Path.Combine(this.Directory.FullName, key);
-            UserData data = new UserData(folderPath, this.Type);
-            return data;
+            return new UserData(folderPath, this.Type);
         }
 
 
@@ -279,8 +278,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             DirectoryInfo directory = new DirectoryInfo(folderPath);
             if (directory.Exists)
             {
-                UserData data = new UserData(directory.FullName, Type);
-                return data;
+                return new UserData(directory.FullName, Type);
             }
             return null;
         }
@@ -366,8 +364,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -375,15 +373,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -454,8 +452,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + file.Name;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -463,15 +461,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -526,8 +524,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -535,15 +533,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -639,8 +637,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -648,15 +646,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }
@@ -727,8 +725,8 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
 
             string mutexName = "MUTEX" + key;
             Mutex storingInstance = null;
-            bool fileExist = false;
-            bool flag = false;
+            bool mutexMissing = false;
+            bool createdNew = false;
 
             try
             {
@@ -736,15 +734,15 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.UserDataManagement
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                fileExist = true;
+                mutexMissing = true;
             }
 
-            if (fileExist)
+            if (mutexMissing)
             {
-                storingInstance = new Mutex(true, mutexName, out flag);
+                storingInstance = new Mutex(true, mutexName, out createdNew);
             }
 
-            if (!flag)
+            if (!createdNew)
             {
                 storingInstance.WaitOne();
             }

@@ -803,7 +803,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 
                                             using (MemoryStream msDecode = new MemoryStream(decodeTemp))
                                             {
-                                                BinaryFormatter bfDecode = new BinaryFormatter();
+                                                BinaryFormatter bfDecode = new BinaryFormatter { Binder = new QuestionValueBinder() };
 
                                                 object deserializedObject = bfDecode.Deserialize(msDecode);
 
@@ -940,7 +940,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 
                                         using (MemoryStream msDecode = new MemoryStream(decodeTemp))
                                         {
-                                            BinaryFormatter bfDecode = new BinaryFormatter();
+                                            BinaryFormatter bfDecode = new BinaryFormatter { Binder = new QuestionValueBinder() };
 
                                             object deserializedObject = bfDecode.Deserialize(msDecode);
 

@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared;
@@ -148,6 +149,32 @@ namespace JaldeMex.Tests.QuestionForms
 
             var other = new QuestionForm(Guid.NewGuid(), new Version(1, 2, 0, 0));
             Assert.Throws<ArgumentException>(() => other.Restore(Encoding.UTF8.GetBytes(backup)));
+        }
+
+        [Fact]
+        public void RestoreReadsBackContactsButNoValueOfAnotherType()
+        {
+            Guid id = Guid.NewGuid();
+            ReportForm NewForm()
+            {
+                var report = new ReportForm(id, new Version(1, 0), new List<RegionInfo> { France });
+                report[QuestionFormsId.CommentsChapterId][QuestionFormsId.CommentsSectionId][France].Add(new Question<object>("Q_ANY"));
+                return report;
+            }
+
+            ReportForm form = NewForm();
+            var company = new Company("Volta");
+            company.AdditionalInformation.Add("VAT", "FR01");
+            form.SingleQuestion<Company>(France, QuestionFormsId.CompanyFieldId).SetAsActive(new QuestionValue[] { new QuestionValue<Company>("C1", company) });
+            ReportForm restored = NewForm();
+            restored.Restore(QuestionFormsBackup(form));
+            Company loaded = restored.SingleQuestion<Company>(France, QuestionFormsId.CompanyFieldId).SelectedValues.Single().Value;
+            Assert.Equal("Volta", loaded.Name);
+            Assert.Equal("FR01", loaded.AdditionalInformation["VAT"]);
+
+            // A value of a type that no question value is written with is not read back.
+            form.SingleQuestion<object>(France, "Q_ANY").SetAsActive(new QuestionValue[] { new QuestionValue<object>("V1", new Version(2, 1)) });
+            Assert.Throws<ArgumentException>(() => NewForm().Restore(QuestionFormsBackup(form)));
         }
 
         [Fact]

@@ -149,7 +149,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
 
                                         try
                                         {
-                                            BinaryFormatter bfDecode = new BinaryFormatter();
+                                            BinaryFormatter bfDecode = new BinaryFormatter { Binder = new QuestionValueBinder() };
                                             object deserializedObject = bfDecode.Deserialize(msDecode);
 
                                             QuestionValue questionValue = Activator.CreateInstance(questionValueContructed, xValue.Item1, deserializedObject) as QuestionValue;

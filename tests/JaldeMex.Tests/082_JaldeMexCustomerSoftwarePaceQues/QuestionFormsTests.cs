@@ -117,6 +117,16 @@ namespace JaldeMex.Tests.QuestionForms
             File.WriteAllText(noVersion.FullName, "<QuestionForm id=\"" + FormId + "\" />");
             Assert.Throws<ArgumentException>(() => QuestionForm.Load(noVersion));
             noVersion.Delete();
+
+            // A value of a type that no question value is written with is not read.
+            var foreign = new FileInfo(Path.GetTempFileName());
+            new XDocument(new XElement("QuestionForm", new XAttribute("id", FormId), new XAttribute("version", "1.0"),
+                new XElement("Chapter", new XAttribute("id", "CHP"), new XElement("Section", new XAttribute("id", "SCT"),
+                    new XElement("QuestionFormQuestionsCollection", new XAttribute("region", "FR"),
+                        new XElement("Question", new XAttribute("id", "Q_ANY"), new XAttribute("type", "System.Object"),
+                            new XElement("QuestionFormQuestionValue", new XAttribute("id", "V1"), QuestionFormsEncode(new Version(2, 1))))))))).Save(foreign.FullName);
+            Assert.Throws<ArgumentException>(() => QuestionForm.Load(foreign));
+            foreign.Delete();
         }
 
         [Fact]

@@ -73,6 +73,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Project
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
                 binaryFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                binaryFormatter.Binder = new ProjectSerializationBinder();
 
                 AppDomain.CurrentDomain.AssemblyResolve += LoadComponentAssembly; 
 

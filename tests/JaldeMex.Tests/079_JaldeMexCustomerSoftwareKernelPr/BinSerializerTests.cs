@@ -171,6 +171,13 @@ namespace JaldeMex.Tests.KernelProject
 
             Assert.Equal("PersistenceObject.LoadSerializationFailed", exception.LocalizedMessage.Identifier);
             Assert.StartsWith("The project could not be loaded: ", exception.Message);
+
+            // A graph holding a type that no project is written with fails the same way.
+            MemoryStream foreign = new MemoryStream();
+            Assert.True(BinSerializer.Save(new object[] { new ProjectTestNode(), new Version(2, 1) }, foreign));
+            foreign.Position = 0;
+            exception = Assert.Throws<PersistenceObjectException>(() => BinSerializer.Load<object[]>(null, foreign));
+            Assert.Equal("PersistenceObject.LoadSerializationFailed", exception.LocalizedMessage.Identifier);
         }
     }
 }

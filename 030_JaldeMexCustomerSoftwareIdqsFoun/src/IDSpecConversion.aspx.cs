@@ -7,7 +7,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using System.Web.Configuration;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Globalization;
 using System.ServiceModel;
@@ -426,7 +428,12 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
                             // entries passes this test but fails the content rule below.
                             entriesInside = zip.Entries.All(entry => IsInsideFolder(extractionDirectory.FullName, entry.FileName));
 
-                            if (entriesInside)
+                            // Content larger than the site takes in one upload (httpRuntime's
+                            // maxRequestLength, in KB) is not extracted, so a small archive cannot
+                            // fill the disk; the empty folder then fails the content rule below.
+                            HttpRuntimeSection runtime = (HttpRuntimeSection)ConfigurationManager.GetSection("system.web/httpRuntime");
+
+                            if (entriesInside && (runtime == null || zip.Entries.Sum(entry => entry.UncompressedSize) <= runtime.MaxRequestLength * 1024L))
                             {
                                 zip.ExtractAll(extractionDirectory.FullName);
                             }

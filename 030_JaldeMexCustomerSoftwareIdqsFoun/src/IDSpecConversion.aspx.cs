@@ -435,7 +435,16 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 
                             if (entriesInside && (runtime == null || zip.Entries.Sum(entry => entry.UncompressedSize) <= runtime.MaxRequestLength * 1024L))
                             {
-                                zip.ExtractAll(extractionDirectory.FullName);
+                                try
+                                {
+                                    zip.ExtractAll(extractionDirectory.FullName);
+                                }
+                                catch (ZipException)
+                                {
+                                    // A protected or damaged archive fails the content rule, whose
+                                    // error names these cases, and its files are cleaned up as usual.
+                                    entriesInside = false;
+                                }
                             }
                         }
 

@@ -39,7 +39,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             {
                 // A null part name from the default case adds nothing to the joined name, so an
                 // unmapped equipment type drops out without a trace.
-                string fbToString = RetreiveFBSubPartTypeFromEcodialXmlEquipment(ecodialXmlEquipment);
+                string fbToString = RetreiveFBSubPartTypeFromEcodialXmlEquipment(ecodialXmlEquipment) ?? string.Empty;
 
                 #region Manage exception given ECO-7009 comments
 

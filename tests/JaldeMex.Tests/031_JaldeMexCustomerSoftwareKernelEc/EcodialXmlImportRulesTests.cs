@@ -62,6 +62,19 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         }
 
         [Fact]
+        public void EquipmentWithoutAPartNameIsLeftOutOfItsCircuitsBlockType()
+        {
+            var document = new XmlDocument();
+            document.LoadXml(Ecodial031Samples.Workshop().Replace("<Component ComponentId=\"C2\"",
+                Ecodial031Samples.Component("W2", "LVWS", "3_Heater") + "<Component ComponentId=\"C2\"").Replace("IdComponent1=\"B1\" IdComponent2=\"C2\"",
+                "IdComponent1=\"B1\" IdComponent2=\"W2\" PinType1=\"S\" PinType2=\"E\" /><Connection IdComponent1=\"W2\" IdComponent2=\"C2\""));
+
+            EcodialXmlCircuit heater = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits["3_Heater"];
+            Assert.Contains(heater.SortedEcodialXmlEquipments, e => e.Id == "W2");
+            Assert.Equal(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(heater).FbType);
+        }
+
+        [Fact]
         public void AConnectionWrittenFromItsLoadsEndLinksTheLoadAsWrittenTheOtherWay()
         {
             var document = new XmlDocument();

@@ -674,6 +674,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
             this.doMutualize = false;
             this.circuitNameToMutualizeWith = string.Empty;
 
+            // A circuit of an unsupported type got no blocks, so there is nothing to connect.
+            if (!associatedBlocks.ContainsKey(ecodialXmlProject.EcodialXmlCircuits[circuitToUseAsInput]) || !associatedBlocks.ContainsKey(ecodialXmlProject.EcodialXmlCircuits[outputCircuitRef]))
+            {
+                return;
+            }
+
             // We get FBs associated with circuit and connect the I/O if possible. 
             foreach (IndexedFunctionalBlock fbInput in associatedBlocks[ecodialXmlProject.EcodialXmlCircuits[circuitToUseAsInput]])
             {

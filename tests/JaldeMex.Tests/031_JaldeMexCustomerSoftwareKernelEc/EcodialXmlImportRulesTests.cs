@@ -87,6 +87,29 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         }
 
         [Fact]
+        public void CircuitWithoutABlockIsReportedAndLeftUnconnectedInAFileOfTheOtherSourceApplication()
+        {
+            string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";
+            string xml = "<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", Ecodial031Samples.Property("BB_KS", "double", ""), Ecodial031Samples.Property("REGN", "string", ""))
+                + Ecodial031Samples.Component("S3", "SW", "3_Heater") + Ecodial031Samples.Cable("C3", "3_Heater") + Ecodial031Samples.Load("L3", "3_Heater")
+                + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "S3") + string.Format(link, "S3", "C3") + string.Format(link, "C3", "L3") + "</ListeConnections></Network>";
+            try
+            {
+                // A load behind a switch has no kernel block: it is reported, and its link to the busbar is not made.
+                bool result;
+                UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(new KernelController(), folder, xml, out result);
+
+                Assert.Contains(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.XmlCircuit.UnsupportedCircuit");
+                Assert.Equal(ImportStatus.Warning, import.ImportResult.ImportStatus);
+            }
+            finally
+            {
+                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+            }
+        }
+
+        [Fact]
         public void FeederOfTheOtherSourceApplicationKeepsItsBreakerAndCableBeforeItsSwitch()
         {
             string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";

@@ -125,25 +125,26 @@ namespace JaldeMex.CustomerSoftware.SRP.Modules.MyEcodial.View
 				//CSDEV-1740 : When switching between schematics, the palette needs to be made visible again (code behind, as it is related to PaletteExpander).
 				this.SizeChanged += (s, e) => PaletteExpander.UpdateHostWindowLocation();
 
-				// The palette is opened at ApplicationIdle so the view finishes rendering first;
-				// the expander needs a laid-out host to position its window.
-				this.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
-					new Action(
-						delegate
-						{
-							//We deffere this actions with a low priority so that091 we let the WPF view finish rendering itself.
-							this.paletteToggleButton.IsChecked = true;
-						}));
-
 				// Blocks until work queued at Render priority has run, so the first layout is done
 				// before Loaded returns.
 				JaldeMex.CustomerSoftware.SRP.Infrastructure.CommonTools.WPFHelpers.WaitForPriority(System.Windows.Threading.DispatcherPriority.Render);
 			}
+
+			// Unloaded closes the palette, so it is opened on every load, not only the first. It is
+			// opened at ApplicationIdle so the view finishes rendering first; the expander needs a
+			// laid-out host to position its window.
+			this.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle,
+				new Action(
+					delegate
+					{
+						//We deffere this actions with a low priority so that091 we let the WPF view finish rendering itself.
+						this.paletteToggleButton.IsChecked = true;
+					}));
 		}		
 		
 		/// <summary>
 		/// Closing the palette on unload keeps its hosted window from staying on screen after the
-		/// view is removed; Loaded reopens it only on the first load.
+		/// view is removed; Loaded reopens it each time the view is shown again.
 		/// </summary>
 		private void UserControl_Unloaded(object sender, RoutedEventArgs e)
 		{

@@ -152,11 +152,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagramManager
                      if (!businessLinkedBlocks.Contains(businessComplexComponents.BusinessIdentifier))
                      {
                        businessLinkedBlocks.Add(businessComplexComponents.BusinessIdentifier);
-                       // The flag is set only when the switchboard is newly added. A second
-                       // circuit in an already-added switchboard therefore leaves the flag false
-                       // and is reported as a plain circuit link.
-                       isBlockLinked = true;
                      }
+                     isBlockLinked = true;
                   }
                }
 

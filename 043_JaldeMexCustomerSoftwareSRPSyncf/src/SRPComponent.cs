@@ -221,7 +221,43 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 			}
 		}
 
-		protected SRPComponent(SerializationInfo info, StreamingContext context) : base(info, context) {}
+		protected SRPComponent(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+			// The attributes the clone constructor copies are read back by name.
+			foreach (SerializationEntry entry in info)
+			{
+				switch (entry.Name)
+				{
+					case "componentType":
+						componentType = (SRPComponentTypes)info.GetValue(entry.Name, typeof(SRPComponentTypes));
+						break;
+					case "idInCircuit":
+						idInCircuit = info.GetInt32(entry.Name);
+						break;
+					case "annotationOffset":
+						annotationOffset = (SizeF)info.GetValue(entry.Name, typeof(SizeF));
+						break;
+					case "isRigid":
+						isRigid = info.GetBoolean(entry.Name);
+						break;
+					case "orientationType":
+						orientationType = (OrientationTypes)info.GetValue(entry.Name, typeof(OrientationTypes));
+						break;
+					case "lineStyles":
+						lineStyles = (Dictionary<VisualFeedTypeOfTypes, LineStyle>)info.GetValue(entry.Name, typeof(Dictionary<VisualFeedTypeOfTypes, LineStyle>));
+						break;
+					case "fillStyles":
+						fillStyles = (Dictionary<VisualFeedTypeOfTypes, FillStyle>)info.GetValue(entry.Name, typeof(Dictionary<VisualFeedTypeOfTypes, FillStyle>));
+						break;
+					case "actionBar":
+						actionBar = (SRPActionBar)info.GetValue(entry.Name, typeof(SRPActionBar));
+						break;
+					case "notificationBar":
+						notificationBar = (SRPNotificationBar)info.GetValue(entry.Name, typeof(SRPNotificationBar));
+						break;
+				}
+			}
+		}
 	   
 		/// <summary>
 		/// Access to the idInCircuit.
@@ -349,6 +385,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
 		protected override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
+			// The key names written here must match those read in the serialization constructor.
+			info.AddValue("componentType", componentType);
+			info.AddValue("idInCircuit", idInCircuit);
+			info.AddValue("annotationOffset", annotationOffset);
+			info.AddValue("isRigid", isRigid);
+			info.AddValue("orientationType", orientationType);
+			info.AddValue("lineStyles", lineStyles);
+			info.AddValue("fillStyles", fillStyles);
+			info.AddValue("actionBar", actionBar);
+			info.AddValue("notificationBar", notificationBar);
 		}
 
 		public override object Clone()

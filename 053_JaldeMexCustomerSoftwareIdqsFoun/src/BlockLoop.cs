@@ -98,9 +98,6 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
                 }
                 numberOfItem++;
             }
-            // Reset is not supported by every enumerator, including iterator blocks, which throw
-            // NotSupportedException here.
-            elements.Reset();
 
             CommentFor startComment = (CommentFor)BlockStart;
             CommentEndFor endComment = (CommentEndFor)BlockEnd;

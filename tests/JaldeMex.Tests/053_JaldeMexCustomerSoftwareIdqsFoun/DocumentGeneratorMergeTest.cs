@@ -27,6 +27,15 @@ namespace JaldeMex.Tests.DocumentGenerator
             public List<Order> Orders { get; set; }
             public double Width { get; set; }
             public int Order { get; set; }
+
+            public IEnumerable<Order> Pending
+            {
+                get
+                {
+                    foreach (Order order in Orders)
+                        yield return order;
+                }
+            }
         }
 
         public class Model
@@ -146,6 +155,18 @@ namespace JaldeMex.Tests.DocumentGenerator
             Assert.Equal(new[] { "Dear Ada,", "Thank you for being a VIP.", "[cable][breaker]", "End." }, result.Texts);
         }
     
+        [Fact]
+        public void MergeRepeatsALoopOverALazilyProducedList()
+        {
+            FileInfo template = WriteTemplate("lazy.docx",
+                Para(Directive("<FOR list=\"Customer.Pending\" var=\"i\">"), "[order]", Directive("</FOR>")));
+
+            var result = Merge(template, Ada(true));
+
+            Assert.Empty(result.Errors);
+            Assert.Equal(new[] { "[order][order]" }, result.Texts);
+        }
+
         [Fact]
         public void MergeTakesElseBranchAndReportsUndefinedReferenceWithoutStopping()
         {

@@ -92,10 +92,6 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.DocumentGenerator
 
             objectName = name;
 
-            // The identifier passed in is replaced here by a fresh GUID, so Id never equals the
-            // argument; only the null check on it has effect.
-            this.identifier = GenerateGUID();
-
             // Only this overload creates an empty DocumentSettings; the name-only overload leaves
             // it null until a caller sets it.
             this.documentSetting = new DocumentSettings();

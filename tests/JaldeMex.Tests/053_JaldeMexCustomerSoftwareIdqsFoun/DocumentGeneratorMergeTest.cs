@@ -168,6 +168,23 @@ namespace JaldeMex.Tests.DocumentGenerator
         }
 
         [Fact]
+        public void TemplateManagerFindsATemplateByTheIdItWasBuiltWith()
+        {
+            var manager = new TemplateManager();
+            var stored = new StoredTemplate("stored-template-id");
+            manager.AddReportTemplate(stored);
+
+            Assert.Same(stored, manager.GetReportTemplate("stored-template-id"));
+        }
+
+        private class StoredTemplate : AbstractReportTemplate, IReportTemplate
+        {
+            public StoredTemplate(string id) : base(id, new GlobalObject<string>(CultureInfo.InvariantCulture, "stored"))
+            {
+            }
+        }
+    
+        [Fact]
         public void MergeTakesElseBranchAndReportsUndefinedReferenceWithoutStopping()
         {
             FileInfo template = WriteTemplate("else.docx",

@@ -102,13 +102,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases
                                 }
                             }
 
-                            // The cable default below is changed even when the check above has
-                            // already refused the edit, because nothing here depends on retValue.
+                            // The cable default below is changed only when the check above has
+                            // accepted the edit.
                             SourceBlock block;
                             // If no network component matches the feeder id, reading
                             // OwnerFunctionalBlock throws before the null check on the block.
                             block = ParentController.CurrentProject.CurrentElectricalNetwork.GetElectricalNetworkComponentWithElectricalComponent(fdr.Id).OwnerFunctionalBlock as SourceBlock;
-                            if (block != null)
+                            if (retValue && block != null)
                             {
                                 Cable cable;
                                 cable = block.FirstLVWiringSystemItem.ElectricalComponent as Cable;

@@ -3,6 +3,7 @@ using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Controller.ElecricalComponentUseCases;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.ElectricalProperties;
+using JaldeMex.CustomerSoftware.Kernel.ElectricalResources;
 using BtsLink = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.InternationalIec.BtsLink;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
@@ -153,6 +154,25 @@ namespace JaldeMex.Tests.KernelController063
                 Assert.DoesNotContain(MessagesNotifier.Instance.Messages, m => m.Identifier == "SRPController.UseCaseChoiceLVNetworkFeeder.Warning.CurrentToLow");
                 Assert.True(change.LaunchUseCase(lvNetwork, lvNetwork.Ir, 10.0, "10"));
                 Assert.Contains(MessagesNotifier.Instance.Messages, m => m.Identifier == "SRPController.UseCaseChoiceLVNetworkFeeder.Warning.CurrentToLow");
+            }
+        }
+
+        /// <summary>A UTILITY type refused on a TN-S supply leaves its cable's default polarity as it was (it became NE).</summary>
+        [Fact]
+        public void AnLvSupplysRefusedUtilityTypeLeavesItsCablesPolarity()
+        {
+            using (var project = new KernelNetworkScope())
+            {
+                var source = (SourceBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.BTSourceCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[0];
+                var feeder = (LVNetworkFeeder)source.SourceItem.ElectricalComponent;
+                var cable = (Cable)source.FirstLVWiringSystemItem.ElectricalComponent;
+                feeder.SystemEarthingArrangement.Value = "TN_S";
+                PolarityEnumeration polarity = cable.DefaultConductorsPolarity;
+
+                var change = (UseCaseChangePropertyLVNetworkFeeder)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyLVNetworkFeeder);
+                Assert.False(change.LaunchUseCase(feeder, feeder.TypeOf, "UTILITY", "UTILITY"));
+                Assert.NotEqual("UTILITY", feeder.TypeOf.Value);
+                Assert.Equal(polarity, cable.DefaultConductorsPolarity);
             }
         }
     }

@@ -204,20 +204,24 @@ namespace JaldeMex.CustomerSoftware.Kernel.Controller
                         case FunctionalBlockTypeEnumeration.MotorLoadWithVariableSpeedDriveWithLoadFeederWithPowerFactorCorrectionBank:
                             aTypeFb = FunctionalBlockTypeEnumeration.MotorLoadWithStarterSolidStateWithLoadFeederWithPowerFactorCorrectionBank;
                             break;
-                        // The palette's motor blocks: a starter block and the drive block of the same
-                        // protection and wiring, the one the new start-up needs.
+                        // The palette's motor blocks: a starter or direct-on-line block and the drive
+                        // block of the same protection and wiring, the one the new start-up needs.
+                        case FunctionalBlockTypeEnumeration.MotorLoadDirectOnLine_CB_Cable:
                         case FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType:
                         case FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType:
                             aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.CBCableVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.CBCableMotorLoadBlockType;
                             break;
+                        case FunctionalBlockTypeEnumeration.MotorLoadDirectOnLine_Fuse_Cable:
                         case FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType:
                         case FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType:
                             aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.FuseCableVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.FuseCableMotorLoadBlockType;
                             break;
+                        case FunctionalBlockTypeEnumeration.MotorLoadDirectOnLine_CB_Busway:
                         case FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType:
                         case FunctionalBlockTypeEnumeration.CBBtsVSDMotorLoadBlockType:
                             aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.CBBtsVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.CBBtsMotorLoadBlockType;
                             break;
+                        case FunctionalBlockTypeEnumeration.MotorLoadDirectOnLine_Fuse_Busway:
                         case FunctionalBlockTypeEnumeration.FuseBtsMotorLoadBlockType:
                         case FunctionalBlockTypeEnumeration.FuseBtsVSDMotorLoadBlockType:
                             aTypeFb = switchTo == "VariableSpeedDrive" ? FunctionalBlockTypeEnumeration.FuseBtsVSDMotorLoadBlockType : FunctionalBlockTypeEnumeration.FuseBtsMotorLoadBlockType;

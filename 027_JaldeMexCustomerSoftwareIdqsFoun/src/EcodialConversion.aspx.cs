@@ -6,6 +6,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 	// Standard Microsoft Framework
 	using System;
 	using System.Collections.Generic;
+	using System.Configuration;
 	using System.Data.SqlClient;
 	using System.Data;
 	using System.Globalization;
@@ -13,6 +14,7 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 	using System.Linq;
 	using System.Net.Mail;
 	using System.Web;
+	using System.Web.Configuration;
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
@@ -333,7 +335,11 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.CSConnectedServices
 							using (var zippedTemporaryFolder = new ZipFile(this.temporaryFile.FullName))
 							{
 								entriesInsideFolder = AreEntriesInsideFolder(zippedTemporaryFolder, unzippedFolder);
-								if (entriesInsideFolder)
+								// Content larger than the site takes in one upload (httpRuntime's
+								// maxRequestLength, in KB) is not extracted, so a small archive cannot
+								// fill the disk; the empty folder then fails the content rule below.
+								HttpRuntimeSection runtime = (HttpRuntimeSection)ConfigurationManager.GetSection("system.web/httpRuntime");
+								if (entriesInsideFolder && (runtime == null || zippedTemporaryFolder.Entries.Sum(entry => entry.UncompressedSize) <= runtime.MaxRequestLength * 1024L))
 								{
 									zippedTemporaryFolder.ExtractAll(unzippedFolder.FullName);
 								}

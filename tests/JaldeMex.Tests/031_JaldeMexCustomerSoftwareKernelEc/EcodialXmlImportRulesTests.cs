@@ -62,6 +62,19 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         }
 
         [Fact]
+        public void EquipmentWithoutAPartNameIsLeftOutOfItsCircuitsBlockType()
+        {
+            var document = new XmlDocument();
+            document.LoadXml(Ecodial031Samples.Workshop().Replace("<Component ComponentId=\"C2\"",
+                Ecodial031Samples.Component("W2", "LVWS", "3_Heater") + "<Component ComponentId=\"C2\"").Replace("IdComponent1=\"B1\" IdComponent2=\"C2\"",
+                "IdComponent1=\"B1\" IdComponent2=\"W2\" PinType1=\"S\" PinType2=\"E\" /><Connection IdComponent1=\"W2\" IdComponent2=\"C2\""));
+
+            EcodialXmlCircuit heater = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits["3_Heater"];
+            Assert.Contains(heater.SortedEcodialXmlEquipments, e => e.Id == "W2");
+            Assert.Equal(FunctionalBlockTypeEnumeration.CBCablePassiveLoadBlockType, EcodialXmlToSrpConverter.RetreiveFunctionalBlockTypeFromEcodialXmlCircuit(heater).FbType);
+        }
+
+        [Fact]
         public void AConnectionWrittenFromItsLoadsEndLinksTheLoadAsWrittenTheOtherWay()
         {
             var document = new XmlDocument();
@@ -71,6 +84,29 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
             // The load's pin (Ch) comes first: the cable's output still feeds the load.
             EcodialXmlCircuit heater = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits["3_Heater"];
             Assert.Equal(new[] { "C2", "L1" }, heater.SortedEcodialXmlEquipments.Skip(1).Select(e => e.Id));
+        }
+
+        [Fact]
+        public void CircuitWithoutABlockIsReportedAndLeftUnconnectedInAFileOfTheOtherSourceApplication()
+        {
+            string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";
+            string xml = "<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", Ecodial031Samples.Property("BB_KS", "double", ""), Ecodial031Samples.Property("REGN", "string", ""))
+                + Ecodial031Samples.Component("S3", "SW", "3_Heater") + Ecodial031Samples.Cable("C3", "3_Heater") + Ecodial031Samples.Load("L3", "3_Heater")
+                + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "S3") + string.Format(link, "S3", "C3") + string.Format(link, "C3", "L3") + "</ListeConnections></Network>";
+            try
+            {
+                // A load behind a switch has no kernel block: it is reported, and its link to the busbar is not made.
+                bool result;
+                UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(new KernelController(), folder, xml, out result);
+
+                Assert.Contains(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.XmlCircuit.UnsupportedCircuit");
+                Assert.Equal(ImportStatus.Warning, import.ImportResult.ImportStatus);
+            }
+            finally
+            {
+                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+            }
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using JaldeMex.CustomerSoftware.IdqsFoundations.ContactManagement;
 using JaldeMex.CustomerSoftware.IdqsFoundations.DataModelAccessor;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms;
 using JaldeMex.CustomerSoftware.Pace.QuestionForms.Shared;
@@ -116,6 +117,16 @@ namespace JaldeMex.Tests.QuestionForms
             File.WriteAllText(noVersion.FullName, "<QuestionForm id=\"" + FormId + "\" />");
             Assert.Throws<ArgumentException>(() => QuestionForm.Load(noVersion));
             noVersion.Delete();
+
+            // A value of a type that no question value is written with is not read.
+            var foreign = new FileInfo(Path.GetTempFileName());
+            new XDocument(new XElement("QuestionForm", new XAttribute("id", FormId), new XAttribute("version", "1.0"),
+                new XElement("Chapter", new XAttribute("id", "CHP"), new XElement("Section", new XAttribute("id", "SCT"),
+                    new XElement("QuestionFormQuestionsCollection", new XAttribute("region", "FR"),
+                        new XElement("Question", new XAttribute("id", "Q_ANY"), new XAttribute("type", "System.Object"),
+                            new XElement("QuestionFormQuestionValue", new XAttribute("id", "V1"), QuestionFormsEncode(new Version(2, 1))))))))).Save(foreign.FullName);
+            Assert.Throws<ArgumentException>(() => QuestionForm.Load(foreign));
+            foreign.Delete();
         }
 
         [Fact]
@@ -148,6 +159,32 @@ namespace JaldeMex.Tests.QuestionForms
 
             var other = new QuestionForm(Guid.NewGuid(), new Version(1, 2, 0, 0));
             Assert.Throws<ArgumentException>(() => other.Restore(Encoding.UTF8.GetBytes(backup)));
+        }
+
+        [Fact]
+        public void RestoreReadsBackContactsButNoValueOfAnotherType()
+        {
+            Guid id = Guid.NewGuid();
+            ReportForm NewForm()
+            {
+                var report = new ReportForm(id, new Version(1, 0), new List<RegionInfo> { France });
+                report[QuestionFormsId.CommentsChapterId][QuestionFormsId.CommentsSectionId][France].Add(new Question<object>("Q_ANY"));
+                return report;
+            }
+
+            ReportForm form = NewForm();
+            var company = new Company("Volta");
+            company.AdditionalInformation.Add("VAT", "FR01");
+            form.SingleQuestion<Company>(France, QuestionFormsId.CompanyFieldId).SetAsActive(new QuestionValue[] { new QuestionValue<Company>("C1", company) });
+            ReportForm restored = NewForm();
+            restored.Restore(QuestionFormsBackup(form));
+            Company loaded = restored.SingleQuestion<Company>(France, QuestionFormsId.CompanyFieldId).SelectedValues.Single().Value;
+            Assert.Equal("Volta", loaded.Name);
+            Assert.Equal("FR01", loaded.AdditionalInformation["VAT"]);
+
+            // A value of a type that no question value is written with is not read back.
+            form.SingleQuestion<object>(France, "Q_ANY").SetAsActive(new QuestionValue[] { new QuestionValue<object>("V1", new Version(2, 1)) });
+            Assert.Throws<ArgumentException>(() => NewForm().Restore(QuestionFormsBackup(form)));
         }
 
         [Fact]

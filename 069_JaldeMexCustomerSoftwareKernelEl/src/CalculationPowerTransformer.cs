@@ -181,9 +181,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
                  1 < feederNumber) {
                 couplable = GetFeededCouplableBySourceBlock(simpleSource);
                 if (ShortCircuitImpedanceSetValue.MutualSourceSourceImpedanceSet != null) {
-                    // Multiply scales the shared source set in place on this component's impedance
-                    // set. It runs once per call and mode, so the same set is rescaled on each
-                    // call.
+                    // Multiply scales the source set in place on this component's impedance set.
+                    // The merge from the upstream set above gives it a fresh copy on each call and
+                    // mode, so the ratio is applied once to each copy.
                     ShortCircuitImpedanceSetValue.MutualSourceSourceImpedanceSet.Multiply(ratio);
                 }
                     

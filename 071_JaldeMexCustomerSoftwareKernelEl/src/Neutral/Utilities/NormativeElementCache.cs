@@ -39,10 +39,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalResources.Neutral.Utilities
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "When reading parameter values, no exception is thrown to avoid crash during runtime")]
         public static void ClearCache()
         {
-            // Cached nodes belong to the cached documents, so both caches are cleared together.
-            _XmlNodeCache.Clear();
+            // Cached nodes belong to the cached documents, so both caches are cleared together,
+            // under the same locks and in the same order as GetTable takes them.
+            lock (_XmlNodeCache)
+            {
+                _XmlNodeCache.Clear();
 
-            _XmlDocumentCache.Clear();
+                lock (_XmlDocumentCache)
+                {
+                    _XmlDocumentCache.Clear();
+                }
+            }
 
             Logger.WriteInfoLogEntry(ModuleEnum.KernelElectricalResources, "Regulation area changed => reset cache");
         }

@@ -236,14 +236,14 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData
                     switch (polarity)
                     {
                         case PolarityEnumeration.ThreePhaseMidpointTransformer:
-                            phaseCabletype = "1";
+                            phaseCabletype = "3";
                             break;
                         case PolarityEnumeration.TwoPhaseThreeWire:
                             phaseCabletype = "2";
                             break;
                         case PolarityEnumeration.SinglePhaseTwoWire:
                         case PolarityEnumeration.SinglePhaseCenterTapTransformer:
-                            phaseCabletype = "3";
+                            phaseCabletype = "1";
                             break;
                         default:
                             throw new ArgumentOutOfRangeException("wishes", ElectricalResourcesResources.Instance.Dictionary.GetString("ArgumentOutOfRangeException.UnavailableValue.Message"));

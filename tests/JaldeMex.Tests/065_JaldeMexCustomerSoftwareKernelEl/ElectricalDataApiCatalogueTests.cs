@@ -67,7 +67,7 @@ namespace JaldeMex.Tests.ElectricalDataApi
             var wishes = new CableSolutionWishes
             {
                 LiveConductorType = CableLiveConductorType.ThreeLive,
-                Polarity = PolarityEnumeration.ThreePhaseMidpointTransformer,
+                Polarity = PolarityEnumeration.SinglePhaseTwoWire,
                 Insulation = CableInsulation.Pr,
                 PhaseCore = DistributedConstantConductorCore.Copper,
                 NeutralCore = DistributedConstantConductorCore.Copper,

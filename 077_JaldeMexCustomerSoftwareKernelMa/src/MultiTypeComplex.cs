@@ -341,8 +341,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
 
             MultiTypeComplex cResult = new MultiTypeComplex((a * c - b * d), (a * d + b * c));
 
-            _value1Property = cResult.Re;
-            _value2Property = cResult.Cosphi;
+            // The result is stored back in this instance's own form, as Plus does.
+            _value1Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.ModulusCosphiComplex) ? cResult.Modulus : cResult.Re;
+            _value2Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.RealImaginaryComplex) ? cResult.Im : cResult.Cosphi;
         }
 
         /// <summary>
@@ -371,8 +372,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
                 cResult = new MultiTypeComplex((a * c + b * d) / temp, (b * c - a * d) / temp);
             }
             
-            _value1Property = cResult.Re;
-            _value2Property = cResult.Cosphi;
+            // The result is stored back in this instance's own form, as Plus does.
+            _value1Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.ModulusCosphiComplex) ? cResult.Modulus : cResult.Re;
+            _value2Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.RealImaginaryComplex) ? cResult.Im : cResult.Cosphi;
         }
 
         /// <summary>

@@ -65,6 +65,20 @@ namespace JaldeMex.Tests.Mathematics
             Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(2, 6), polar - new MultiTypeComplex(6, 0), 1e-9));
             Assert.Equal(20, (polar * 2).Modulus);
         }
+
+        [Fact]
+        public void ProductAndQuotientKeepThisValuesForm()
+        {
+            var rectangular = new MultiTypeComplex(1, 2);
+            rectangular.Multiply(new MultiTypeComplex(3, 4));
+            Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(-5, 10), rectangular, 1e-9));
+
+            var polar = new MultiTypeComplex(ComplexCreationTypeEnumeration.ModulusCosphiComplex, 10, 0.8);
+            polar.Multiply(new MultiTypeComplex(2, 0));
+            Assert.Equal(20, polar.Modulus, 9);
+            polar.Divide(new MultiTypeComplex(4, 0));
+            Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(4, 3), polar, 1e-9));
+        }
     }
 
     public class MathematicsImpedanceAndCurrentTests

@@ -209,7 +209,13 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 				return DictionaryType.ListDictionary;
 			}
 
-			return DictionaryType.SortedList;
+			if (type == typeof(SortedList))
+			{
+				return DictionaryType.SortedList;
+			}
+
+			// Any other dictionary would be read back as one of the four types above, or not at all.
+			throw new MissingCodecException(String.Format(System.Globalization.CultureInfo.CurrentUICulture, NonLocalizedResources.MissingCodec, type, DataFormatName, DataFormatVersion));
 		}
 		#endregion
 

@@ -218,11 +218,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.Persistence
 			}
 		}
 
-		public IDictionary<long, object> IdToEntry
+		public IDictionary<string, IDictionary<long, object>> IdToEntry
 		{
-			// This getter returns the property itself, not the field, so reading it recurses
-			// without end.
-			get { return IdToEntry; }
+			get { return idToEntry; }
 		}
 
 		public DataFormatId FormatId

@@ -450,8 +450,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
         /// </summary>
         public void Negate(MultiTypeComplex value)
         {
-             // The negation works on a copy of value. Only the two stored values are copied back,
-             // and this instance keeps its own creation type.
+             // The negation works on a copy of value. Its creation type is copied back with the two
+             // stored values, which only mean something in that form.
              MultiTypeComplex complex = new MultiTypeComplex(value);
 
             switch (complex._complexCreationTypeProperty)
@@ -475,6 +475,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
 
              }
 
+              _complexCreationTypeProperty = complex._complexCreationTypeProperty;
               _value1Property = complex._value1Property;
               _value2Property = complex._value2Property;
         }

@@ -67,7 +67,7 @@ namespace JaldeMex.Tests.Mathematics
         }
 
         [Fact]
-        public void ProductAndQuotientKeepThisValuesForm()
+        public void InPlaceOperationsGiveTheRightValue()
         {
             var rectangular = new MultiTypeComplex(1, 2);
             rectangular.Multiply(new MultiTypeComplex(3, 4));
@@ -78,6 +78,9 @@ namespace JaldeMex.Tests.Mathematics
             Assert.Equal(20, polar.Modulus, 9);
             polar.Divide(new MultiTypeComplex(4, 0));
             Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(4, 3), polar, 1e-9));
+
+            rectangular.Negate(polar);
+            Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(-4, -3), rectangular, 1e-9));
         }
     }
 

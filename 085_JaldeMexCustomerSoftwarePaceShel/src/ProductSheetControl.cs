@@ -98,11 +98,11 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet
                 if (printDlg.ShowDialog().Value)
                 {
                     detail.Visibility = Visibility.Hidden;
-                    var fd = PrintHelper.GetFixedDocument(position, printDlg, productSheet.logo, productSheet.textColorBrush, productSheet.textFontFamily);
                     try
                     {
-                        // Any printing failure is reported to the user instead of propagating out
-                        // of the command.
+                        // Any failure building or printing the document is reported to the user
+                        // instead of propagating out of the command.
+                        var fd = PrintHelper.GetFixedDocument(position, printDlg, productSheet.logo, productSheet.textColorBrush, productSheet.textFontFamily);
                         printDlg.PrintDocument(fd.DocumentPaginator, string.Empty);
                     }
                     catch (Exception)

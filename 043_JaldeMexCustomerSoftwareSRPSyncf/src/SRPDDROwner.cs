@@ -267,14 +267,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
                         RemoveChild(GetChildByName("Line5"), true);
                         RemoveChild(GetChildByName("Line6"), true);
                     }
-                    // A new 2-wide pen replaces the cached one on every render. Later renders and
-                    // Dispose then use this thicker pen.
+                    // A new 2-wide pen replaces the cached one, which is disposed, on every render.
+                    // Later renders and Dispose then use this thicker pen.
+                    pen.Dispose();
                     pen = new Pen(brush, 2f);
                     // The coordinates here and in the cases below are fixed local coordinates that
                     // assume the symbol's default size.
                     gfx.DrawLine(pen, new PointF(20, 0), new PointF(20, 60));
                     goto case VisualNoProtection.None;
                 case VisualNoProtection.Circuitbreaker:
+                    pen.Dispose();
                     pen = new Pen(brush, 2f);
                   
                     gfx.DrawLine(pen, new PointF(20,0), new PointF(20,20));

@@ -69,7 +69,7 @@ namespace JaldeMex.CustomerSoftware.SRP.CompositeApplication.Infrastructure.Secu
 
 	public class PDFSecurityChecker
 	{
-		private const int MIN_SIGNATURE_MATCH_LENGTH = 7;//min token match length
+		private const int MIN_SIGNATURE_MATCH_LENGTH = 16;//min token match length: all tokens of a signature but its last
 
 		private FileSignatureContainer signatureContainer { get; set; }
 

@@ -64,6 +64,9 @@ namespace JaldeMex.Tests.Infrastructure
                 File.WriteAllBytes(path, signature);
                 Assert.False(checker.IsHelpFileSecured("fr-FR", path));
                 Assert.False(checker.IsHelpFileSecured("xx-XX", path));
+
+                File.WriteAllText(path, "%PDF-1.4\n1 0 obj\n<< /Type /Catalog >>\nendobj\n");
+                Assert.False(checker.IsHelpFileSecured("fr-FR", path));
             }
             finally
             {

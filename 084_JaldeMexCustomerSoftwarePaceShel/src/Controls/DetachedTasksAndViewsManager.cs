@@ -243,14 +243,32 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls
                     { continue; }
                                                               SECursor.OverrideCursor = null;
 
-                    var buttonResult = MessageDialogBox.ShowDialog(TaskSelectorResource.TaskChangingErrorTitle,
-                                                                  string.Format(
-                                                                      System.Globalization.CultureInfo.CurrentCulture,
-                                                                      TaskSelectorResource
-                                                                          .TaskChangingErrorInstruction,
-                                                                      userView.ViewName, windowTask.Key.Name),
-                                                                  TaskSelectorResource.TaskChangingErrorContent,
-                                                                  DialogIcon.Error, DialogButtons.Abort);
+                    // The dialog offers Abort and Ignore, and Escape does not close it.
+                    var information = new DialogInformation
+                    {
+                        Title = TaskSelectorResource.TaskChangingErrorTitle,
+                        Instruction = string.Format(
+                            System.Globalization.CultureInfo.CurrentCulture,
+                            TaskSelectorResource
+                                .TaskChangingErrorInstruction,
+                            userView.ViewName, windowTask.Key.Name),
+                        Content = TaskSelectorResource.TaskChangingErrorContent,
+                        Icon = DialogIcon.Error,
+                        NotifyOpen = true,
+                        NotifyClose = true,
+                        IsClosable = false
+                    };
+                    information.AddButtonItem(new DialogButtonItem
+                    {
+                        Caption = TaskSelectorResource.TaskChangingErrorAbort,
+                        Result = DialogButtonResult.Abort
+                    });
+                    information.AddButtonItem(new DialogButtonItem
+                    {
+                        Caption = TaskSelectorResource.TaskChangingErrorIgnore,
+                        Result = DialogButtonResult.Ignore
+                    });
+                    var buttonResult = MessageDialogBox.ShowDialog(information);
 
                     // Abort cancels the task change at once, leaving every detached window open.
                     if (buttonResult == DialogButtonResult.Abort)

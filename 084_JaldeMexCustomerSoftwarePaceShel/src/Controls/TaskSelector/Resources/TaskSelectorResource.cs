@@ -21,5 +21,15 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.Resources
         {
             get { return resourceManager.GetString("TaskChangingErrorContent"); }
         }
+
+        internal static string TaskChangingErrorAbort
+        {
+            get { return resourceManager.GetString("TaskChangingErrorAbort"); }
+        }
+
+        internal static string TaskChangingErrorIgnore
+        {
+            get { return resourceManager.GetString("TaskChangingErrorIgnore"); }
+        }
     }
 }

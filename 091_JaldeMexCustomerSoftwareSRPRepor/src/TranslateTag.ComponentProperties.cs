@@ -68,9 +68,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                             CalculationComponent calculationComponent = project.NetworkCalculationController.NetworkComponentCalculationDictionary[reportElectricalNetworkComponent.ElectricalNetworkComponent.Id];
                             if (calculationComponent.DownstreamConnectionDictionary.Count > 0)
                             {
-                                // Only the first downstream connection is ever examined: both the
-                                // match and the "NA" path break out of the loop, so further
-                                // connections are never checked.
+                                // As upstream, the first connection with an entry and a
+                                // ShortCircuitSetValue wins. If none matches, "NA" is left.
                                 foreach (CalculationConnexion downstreamCalculationConnection in calculationComponent.DownstreamConnectionDictionary.Values)
                                 {
                                     // A connection counts only if it has an entry for this mode
@@ -84,10 +83,9 @@ namespace JaldeMex.CustomerSoftware.SRP.Report
                                         propertyObject = GetPropertyObjectByReflection(downstreamCalculationConnection.ExploitationCalculationConnexionDictionary[guid], propertyName);
                                         break;
                                     }
-                                    // The first downstream connection has no entry for this mode,
-                                    // or its ShortCircuitSetValue is unset.
+                                    // This connection has no entry for this mode, or its
+                                    // ShortCircuitSetValue is unset.
                                     propertyObject = "NA";
-                                    break;
                                 }
                             }
                             else if (calculationComponent.DownCalculationConnexion!=null)

@@ -394,6 +394,43 @@ namespace JaldeMex.Tests.SrpReport091
         }
 
         /// <summary>
+        /// A component's downstream short circuit for an operating mode comes from the first of its downstream connections
+        /// that has one for the mode: a busbar feeding two loads whose first connection has none gave NA.
+        /// </summary>
+        [Fact]
+        public void DownstreamShortCircuitTag_TakesTheFirstDownstreamConnectionThatHasOneForTheMode()
+        {
+            using (var network = new KernelNetworkScope())
+            {
+                FunctionalBlock[] blocks = network.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                FunctionalBlock second = network.Add(FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType);
+                Assert.True(network.Connect(blocks[1], second));
+                foreach (LoadBlock load in new[] { blocks[2], second })
+                {
+                    ((CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "3000";
+                }
+                Assert.True(((UseCaseCalculateNetwork)network.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                Guid mode = network.Network.ExploitationModeDictionary.Keys.Single();
+                CalculationComponent busbar = network.Controller.CurrentProject.NetworkCalculationController.NetworkComponentCalculationDictionary.Values.First(c => c.DownstreamConnectionDictionary.Count == 2);
+                CalculationConnexion[] connections = busbar.DownstreamConnectionDictionary.Values.ToArray();
+                connections[0].ExploitationCalculationConnexionDictionary[mode].ShortCircuitSetValue = null;
+                Assert.NotNull(connections[1].ExploitationCalculationConnexionDictionary[mode].ShortCircuitSetValue);
+
+                var resolver = (TranslateTag)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TranslateTag));
+                typeof(TranslateTag).GetField("project", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, network.Controller.CurrentProject);
+                var component = new ReportElectricalNetworkComponent(busbar.DesignElectricalNetworkComponent);
+                var list = new ReportElementList<ReportElectricalNetworkComponent>();
+                list.AddReportElement(component);
+                list.IncrementIndex(component.MainType);
+                typeof(TranslateTag).GetField("reportElectricalNetworkComponentBlockList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, list);
+                typeof(TranslateTag).GetField("currentGlobalComponentType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(resolver, component.MainType);
+                object shortCircuit = typeof(TranslateTag).GetMethod("ResolveComponent", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string), typeof(ComponentDataTypes), typeof(Guid) }, null)
+                    .Invoke(resolver, new object[] { "ShortCircuitSetValue", ComponentDataTypes.ExploitationComponentCalculationDownStreamConnection, mode });
+                Assert.Same(connections[1].ExploitationCalculationConnexionDictionary[mode].ShortCircuitSetValue, shortCircuit);
+            }
+        }
+
+        /// <summary>
         /// The cables' lines of the general, cable and preview reports print each cable's conductors in the report's
         /// language: the kernel's summary (1x2.5 Cu) is text written at the calculation in the application's culture,
         /// so a fr-CA report showed 1x2.5 beside a length of 20,5 m (and an en-US one 1x2,5 after a French calculation).

@@ -1064,9 +1064,14 @@ public sealed class UsageDataManager
         String currentArchivePath = archivePath;
         String currentArchiveTempWritePath = GetTempArchivePath();
 
-        // Both lists are emptied before reading, whether or not the load succeeds.
-        this._GroupInfos.Clear();
-        this._StoreInfos.Clear();
+        // Loading the current archive empties both lists before reading, whether or not the load
+        // succeeds. Another file (the moved archive) is read aside and leaves the live lists as they are.
+        bool current = archivePath == GetArchivePath();
+        if (current)
+        {
+            this._GroupInfos.Clear();
+            this._StoreInfos.Clear();
+        }
         if (File.Exists(currentArchivePath))
         {
             try
@@ -1084,23 +1089,25 @@ public sealed class UsageDataManager
                     using (FileStream fs = new FileStream(currentArchiveTempWritePath, FileMode.Open))
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(List<DataInfo>));
-                        _StoreInfos = (List<DataInfo>)serializer.Deserialize(fs);
-                        if (_StoreInfos.Count > 0)
+                        List<DataInfo> storeInfos = (List<DataInfo>)serializer.Deserialize(fs);
+                        if (current)
+                            _StoreInfos = storeInfos;
+                        if (storeInfos.Count > 0)
                         {
                             // Only the last entry counts: its period start, schema version and
                             // groups.
-                            lastArchiveTime = _StoreInfos[_StoreInfos.Count - 1]._LastArchiveTime;
-                            string sv = _StoreInfos[_StoreInfos.Count - 1]._SchemaVersion;
+                            lastArchiveTime = storeInfos[storeInfos.Count - 1]._LastArchiveTime;
+                            string sv = storeInfos[storeInfos.Count - 1]._SchemaVersion;
                             // On a schema mismatch the groups are not taken and false is returned.
-                            // The loaded entries still stay in _StoreInfos and are written again
-                            // by the next save.
+                            // Entries loaded from the current archive still stay in _StoreInfos
+                            // and are written again by the next save.
                             if (!sv.Equals(_SchemaVersion, StringComparison.OrdinalIgnoreCase))
                             {
                                 Global.Log.Error(StringCache.GetString44() + sv + StringCache.GetString45() + this._SchemaVersion);
                             }
                             else
                             {
-                                groupInfos = _StoreInfos[_StoreInfos.Count - 1]._GroupInfos;
+                                groupInfos = storeInfos[storeInfos.Count - 1]._GroupInfos;
                                 Global.Log.Info(StringCache.GetString46() + sw.ElapsedMilliseconds + StringCache.GetString39());
                                 rc = true;
                             }

@@ -173,6 +173,11 @@ namespace JaldeMex.Tests.SutService
             string[] messages = memory.GetEvents().Select(e => e.RenderedMessage).ToArray();
             Assert.Contains(messages, m => m.Contains(lastPeriod.ProductCode.ToString()));
             Assert.DoesNotContain(messages, m => m.Contains(selector.ProductCode.ToString()));
+
+            // The new period's groups in memory are kept.
+            double counter;
+            Assert.True(handler.GetProductCounter(selector, "Starts", out counter));
+            Assert.Equal(1, counter);
         }
 
         [Fact]

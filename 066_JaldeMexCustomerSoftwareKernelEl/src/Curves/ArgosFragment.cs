@@ -311,7 +311,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             double y = GetY(x, MinimumPointList);
 
-            //if it is not found, The point is inserted into the list
+            //if it is not found, it is taken from its neighbours; the list itself is left as it is
             if (Math.Abs(y - (-1)) <= Double.Epsilon)
             {
                 int pointIndex = GetPointIndex(x, MinimumPointList);
@@ -331,12 +331,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 {
                     y = GetY(x, MinimumPointList[pointIndex - 1], MinimumPointList[pointIndex]);
                 }
-
-                if (Math.Abs(y - (-1)) > Double.Epsilon)
-                {
-                    Point point = new Point(x, y);
-                    MinimumPointList.Insert(pointIndex, point);
-                }
             }
             return y;
         }
@@ -350,7 +344,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
         {
             double y = GetY(x, MaximumPointList);
 
-            //if it is not found, The point is inserted into the list
+            //if it is not found, it is taken from its neighbours; the list itself is left as it is
             if (Math.Abs(y - (-1)) <= Double.Epsilon)
             {
                 int pointIndex = GetPointIndex(x, MaximumPointList);
@@ -369,12 +363,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Curves
                 else
                 {
                     y = GetY(x, MaximumPointList[pointIndex - 1], MaximumPointList[pointIndex]);
-                }
-
-                if (Math.Abs(y - (-1)) > Double.Epsilon)
-                {
-                    Point point = new Point(x, y);
-                    MaximumPointList.Insert(pointIndex, point);
                 }
             }
             return y;

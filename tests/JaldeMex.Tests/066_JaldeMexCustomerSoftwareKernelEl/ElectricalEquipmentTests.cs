@@ -89,6 +89,26 @@ namespace JaldeMex.Tests.ElectricalEquipment
             Assert.Equal(100, fragment.CurrentAdjustmentWrap.PointListLowWrap[0].X, 9);
             Assert.Equal(10, fragment.CurrentAdjustmentWrap.PointListLowWrap[0].Y, 9);
         }
+
+        [Fact]
+        public void AnArgosCurveKeepsItsUpperIsdAfterATimeIsReadBetweenItsPoints()
+        {
+            var curve = new ArgosTrippingCurve(null, null, null);
+            var fragment = new ArgosFragment { Type = FragmentTypeEnum.Short, VerticalAsymptote = 0 };
+            foreach (var point in new[] { Tuple.Create(1000.0, 1.0), Tuple.Create(1100.0, 0.01), Tuple.Create(5000.0, 0.005) })
+            {
+                fragment.MinimumPointList.Add(new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point(point.Item1, point.Item2));
+                fragment.MaximumPointList.Add(new JaldeMex.CustomerSoftware.Kernel.Mathematics.Point(point.Item1, point.Item2));
+            }
+            curve.FragmentCollection.Add(fragment);
+
+            // The drop from 1 s to 0.01 s ends at 1100 A; reading 1010 A (0.62 s) leaves it there
+            // (the read was kept as a point, a steeper drop to 1010 A).
+            Assert.Equal(1100, curve.CalculateUpperIsd());
+            Assert.Equal(Math.Pow(10, 2 / Math.Log10(1000 / 1100.0) * Math.Log10(1.01)), curve.GetTimeDelay(1010), 9);
+            Assert.Equal(1100, curve.CalculateUpperIsd());
+            Assert.Equal(3, fragment.MaximumPointList.Count);
+        }
     }
 
     /// <summary>The component factory of the current regulation area, from the settings.</summary>

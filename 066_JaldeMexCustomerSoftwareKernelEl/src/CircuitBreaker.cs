@@ -245,9 +245,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment
         /// <value><c>true</c> if this instance is modular; otherwise, <c>false</c>.</value>
         public bool IsModular
         {
-            // A breaker with no curve type, either null or empty, counts as modular. Setting any
-            // curve type text makes it non-modular.
-            get { return string.IsNullOrEmpty(_curveType); }
+            // A breaker with a curve type text counts as modular; one with no curve type, either
+            // null or empty, does not.
+            get { return !string.IsNullOrEmpty(_curveType); }
         }
         /// <summary>
         /// The curve type

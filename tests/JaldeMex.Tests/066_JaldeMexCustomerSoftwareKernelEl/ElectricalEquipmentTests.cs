@@ -179,5 +179,20 @@ namespace JaldeMex.Tests.ElectricalEquipment
                 Assert.Equal(string.Empty, cable.Conductors.DisplayedValue);
             }
         }
+
+        [Fact]
+        public void AFactoryBreakerIsModularOnlyWithATripCurveType()
+        {
+            using (JaldeMex.Tests.ElectricalDataApi.ElectricalDataApiCatalogueScope.Shipped("EuropeCenelec"))
+            {
+                CircuitBreaker breaker = ElectricalEquipmentResources.Instance.ElectricalComponentFactory.CreateCircuitBreaker();
+
+                // A miniature breaker's catalogue row carries its curve letter (it read as not modular).
+                breaker.CurveType = "C";
+                Assert.True(breaker.IsModular);
+                breaker.CurveType = null;
+                Assert.False(breaker.IsModular);
+            }
+        }
     }
 }

@@ -341,8 +341,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
 
             MultiTypeComplex cResult = new MultiTypeComplex((a * c - b * d), (a * d + b * c));
 
-            _value1Property = cResult.Re;
-            _value2Property = cResult.Cosphi;
+            // The result is stored back in this instance's own form, as Plus does.
+            _value1Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.ModulusCosphiComplex) ? cResult.Modulus : cResult.Re;
+            _value2Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.RealImaginaryComplex) ? cResult.Im : cResult.Cosphi;
         }
 
         /// <summary>
@@ -371,8 +372,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
                 cResult = new MultiTypeComplex((a * c + b * d) / temp, (b * c - a * d) / temp);
             }
             
-            _value1Property = cResult.Re;
-            _value2Property = cResult.Cosphi;
+            // The result is stored back in this instance's own form, as Plus does.
+            _value1Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.ModulusCosphiComplex) ? cResult.Modulus : cResult.Re;
+            _value2Property = (_complexCreationTypeProperty == ComplexCreationTypeEnumeration.RealImaginaryComplex) ? cResult.Im : cResult.Cosphi;
         }
 
         /// <summary>
@@ -448,8 +450,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
         /// </summary>
         public void Negate(MultiTypeComplex value)
         {
-             // The negation works on a copy of value. Only the two stored values are copied back,
-             // and this instance keeps its own creation type.
+             // The negation works on a copy of value. Its creation type is copied back with the two
+             // stored values, which only mean something in that form.
              MultiTypeComplex complex = new MultiTypeComplex(value);
 
             switch (complex._complexCreationTypeProperty)
@@ -473,6 +475,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
 
              }
 
+              _complexCreationTypeProperty = complex._complexCreationTypeProperty;
               _value1Property = complex._value1Property;
               _value2Property = complex._value2Property;
         }

@@ -115,6 +115,9 @@ namespace JaldeMex.Tests.ImprovementProgram
 
             var error = TrackingDataFormatter.RetrieveApplicationError(TrackingDataFormatter.FormatApplicationError("boom", "at X", "info"), V);
             Assert.Equal(new[] { "boom", "at X", "info" }, new[] { error.Message, error.StackTrace, error.Information });
+            string trace = "at X" + Environment.NewLine + "at Y";
+            error = TrackingDataFormatter.RetrieveApplicationError(TrackingDataFormatter.FormatApplicationError("boom", trace, "info"), V);
+            Assert.Equal(new[] { "boom", trace, "info" }, new[] { error.Message, error.StackTrace, error.Information });
 
             var guid = Guid.NewGuid();
             var session = TrackingDataFormatter.RetrieveApplicationSession(TrackingDataFormatter.FormatApplicationSession(

@@ -97,8 +97,9 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
         public static string FormatApplicationError(string errorMessage, string stackTrace, string additionInformation)
         {
             StringBuilder errorData = new StringBuilder();
-            // Each of the three parts ends with a newline, so a message or stack trace that itself
-            // holds newlines shifts the later fields on reading.
+            // Each of the three parts ends with a newline; a stack trace may hold newlines of its
+            // own, so the reader takes the first line as the message and the last as the
+            // information.
             errorData.AppendLine(errorMessage);
             errorData.AppendLine(stackTrace);
             errorData.AppendLine(additionInformation);
@@ -119,15 +120,14 @@ namespace JaldeMex.CustomerSoftware.IdqsFoundations.ImprovementProgram.Records
             if (formatVersion == Version)
             {
                 // Retrieve data.
-                string[] values = value.Split(new string[] { LineSeparator }, 4, StringSplitOptions.None);
-                // The split is capped at 4 pieces, and the trailing newline yields an empty fourth
-                // piece, so three fields give length 4; anything after the third separator stays
-                // in the fourth piece.
+                // The trailing newline is dropped, so the lines between the first and the last
+                // are the stack trace, however many there are.
+                string[] values = (value.EndsWith(LineSeparator, StringComparison.Ordinal) ? value.Substring(0, value.Length - LineSeparator.Length) : value).Split(new string[] { LineSeparator }, StringSplitOptions.None);
                 if (values.Length >= 3)
                 {
                     errorDescription.Message = values[0];
-                    errorDescription.StackTrace = values[1];
-                    errorDescription.Information = values[2];
+                    errorDescription.StackTrace = string.Join(LineSeparator, values, 1, values.Length - 2);
+                    errorDescription.Information = values[values.Length - 1];
                 }
             }
 

@@ -190,8 +190,10 @@ namespace SyleVia
                 if (requireOutput)
                     this.RemoveFirstPage(outputFoler);
             }
-            catch
+            catch (Exception ex)
             {
+                // A comparison that could not be run or reported does not count as a match.
+                this.errors.Add("Error running Comparison. " + ex.Message);
             }
             finally
             {

@@ -101,5 +101,24 @@ namespace JaldeMex.Tests.SyleVia
                 Assert.Equal(3, pdf.PageCount);
             File.Delete(report);
         }
+
+        [Fact]
+        public void ComparePdfDocumentsReportsAComparisonThatCouldNotRun()
+        {
+            string name = "sv025_" + Guid.NewGuid().ToString("N") + ".pdf";
+            string first = Path.Combine(Folder("fails"), name), second = Path.Combine(root, "second.pdf");
+            WritePdf(first, PageSize.A4);
+            WritePdf(second, PageSize.A4);
+            // A folder of the report's name in the temp folder stops the report from being written.
+            string report = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), name)).FullName;
+            try
+            {
+                Assert.NotEmpty(CompareDocs.Instance.ComparePdfDocuments(first, second, true));
+            }
+            finally
+            {
+                Directory.Delete(report);
+            }
+        }
     }
 }

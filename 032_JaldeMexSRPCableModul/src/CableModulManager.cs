@@ -224,6 +224,7 @@ namespace JaldeMex.SRP.CableModul
                 }
                 catch
                 {
+                    cable = null;
                 }
                 finally
                 {

@@ -49,6 +49,9 @@ namespace JaldeMex.Tests.CableModul
             Assert.True(File.Exists(CableModulManager.CableStorageDirectory + "MOIW_" + cableId));
             // The stored cable is read back whole.
             Assert.NotNull(manager.GetCableDetails(session, cableId));
+            // Without its wishes file it is not read back at all.
+            File.Delete(CableModulManager.CableStorageDirectory + "MOIW_" + cableId);
+            Assert.Null(manager.GetCableDetails(session, cableId));
 
             // One session per manager.
             Assert.Equal(Guid.Empty, manager.Open(session));

@@ -240,7 +240,10 @@ public sealed class UsageDataManager
     public void ClearGroups()
     {
         Global.Log.Info(StringCache.GetString5());
-        _GroupInfos.Clear();
+        lock (_Lock)
+        {
+            _GroupInfos.Clear();
+        }
     }
 
     /// <summary>
@@ -634,15 +637,18 @@ public sealed class UsageDataManager
     /// <param name="value">Returned value</param>
     public bool TryGetNumericValue(GroupSelector selector, string productVersion, out double value)
     {
-        bool rc = false;
-        // -1 is returned when no group matches, so check the return value rather than the number.
-        value = -1;
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            rc = gi.TryGetNumericValue(productVersion, ref value);
+            bool rc = false;
+            // -1 is returned when no group matches, so check the return value rather than the number.
+            value = -1;
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                rc = gi.TryGetNumericValue(productVersion, ref value);
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -652,15 +658,18 @@ public sealed class UsageDataManager
     /// <param name="value">Returned value</param>
     public bool TryGetStringValue(GroupSelector selector, string productVersion, out string value)
     {
-        bool rc = false;
-        // String.Empty is returned when no group matches.
-        value = String.Empty;
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            rc = gi.TryGetStringValue(productVersion, ref value);
+            bool rc = false;
+            // String.Empty is returned when no group matches.
+            value = String.Empty;
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                rc = gi.TryGetStringValue(productVersion, ref value);
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -684,14 +693,17 @@ public sealed class UsageDataManager
     /// <param name="value">Returned value</param>
     public bool TryGetNumericAggregate(GroupSelector selector, string productVersion, out double value)
     {
-        bool rc = false;
-        value = -1;
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            rc = gi.TryGetCounter(productVersion, ref value);
+            bool rc = false;
+            value = -1;
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                rc = gi.TryGetCounter(productVersion, ref value);
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -699,11 +711,14 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetAllGroupSelectors(out List<GroupSelector> groupSelectors)
     {
-        groupSelectors = new List<GroupSelector>();
-        foreach (GroupInfo gi in _GroupInfos)
+        lock (_Lock)
         {
-            // Selectors built here carry no product version.
-            groupSelectors.Add(new GroupSelector(gi.ProductCode, productVersion: null, groupName: gi.GroupName));
+            groupSelectors = new List<GroupSelector>();
+            foreach (GroupInfo gi in _GroupInfos)
+            {
+                // Selectors built here carry no product version.
+                groupSelectors.Add(new GroupSelector(gi.ProductCode, productVersion: null, groupName: gi.GroupName));
+            }
         }
     }
 
@@ -712,15 +727,18 @@ public sealed class UsageDataManager
     /// </summary>
     public bool GetRegisteredVersions(GroupSelector selector, out List<string> productVersions)
     {
-        bool rc = false;
-        productVersions = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            productVersions = gi.RegisteredProductVersions;
-            rc = true;
+            bool rc = false;
+            productVersions = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                productVersions = gi.RegisteredProductVersions;
+                rc = true;
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -728,13 +746,16 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetProductCounterNames(GroupSelector selector, out List<string> prods)
     {
-        prods = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            foreach (string prod in gi.ProductCounters.Keys)
+            prods = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
             {
-                prods.Add(prod);
+                foreach (string prod in gi.ProductCounters.Keys)
+                {
+                    prods.Add(prod);
+                }
             }
         }
     }
@@ -744,13 +765,16 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetNumericProductNames(GroupSelector selector, out List<string> prods)
     {
-        prods = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            foreach (string prod in gi.NumericProductValues.Keys)
+            prods = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
             {
-                prods.Add(prod);
+                foreach (string prod in gi.NumericProductValues.Keys)
+                {
+                    prods.Add(prod);
+                }
             }
         }
     }
@@ -760,13 +784,16 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetStringProductNames(GroupSelector selector, out List<string> prods)
     {
-        prods = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            foreach (string prod in gi.StringProductValues.Keys)
+            prods = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
             {
-                prods.Add(prod);
+                foreach (string prod in gi.StringProductValues.Keys)
+                {
+                    prods.Add(prod);
+                }
             }
         }
     }
@@ -776,13 +803,16 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetMinMaxAvgProductNames(GroupSelector selector, out List<string> prods)
     {
-        prods = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            foreach (string prod in gi.ProductMinMaxAvgValues.Keys)
+            prods = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
             {
-                prods.Add(prod);
+                foreach (string prod in gi.ProductMinMaxAvgValues.Keys)
+                {
+                    prods.Add(prod);
+                }
             }
         }
     }
@@ -792,13 +822,16 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetApplicationNames(GroupSelector selector, out List<string> applications)
     {
-        applications = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            foreach (string application in gi.ApplicationInfos.Keys)
+            applications = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
             {
-                applications.Add(application);
+                foreach (string application in gi.ApplicationInfos.Keys)
+                {
+                    applications.Add(application);
+                }
             }
         }
     }
@@ -808,16 +841,19 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetApplicationValueNames(GroupSelector selector, string application, out List<string> applications)
     {
-        applications = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null && gi.ApplicationInfos != null && gi.ApplicationInfos.ContainsKey(application))
+        lock (_Lock)
         {
-            ApplicationInfo ai = gi.ApplicationInfos[application];
-            if (ai != null && ai.ApplicationValues != null)
+            applications = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null && gi.ApplicationInfos != null && gi.ApplicationInfos.ContainsKey(application))
             {
-                foreach (string name in ai.ApplicationValues.Keys)
+                ApplicationInfo ai = gi.ApplicationInfos[application];
+                if (ai != null && ai.ApplicationValues != null)
                 {
-                    applications.Add(name);
+                    foreach (string name in ai.ApplicationValues.Keys)
+                    {
+                        applications.Add(name);
+                    }
                 }
             }
         }
@@ -828,16 +864,19 @@ public sealed class UsageDataManager
     /// </summary>
     public void GetApplicationCharacteristicNames(GroupSelector selector, string application, out List<string> characteristics)
     {
-        characteristics = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null && gi.ApplicationInfos != null && gi.ApplicationInfos.ContainsKey(application))
+        lock (_Lock)
         {
-            ApplicationInfo ai = gi.ApplicationInfos[application];
-            if (ai != null && ai.ApplicationCharacteristics != null)
+            characteristics = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null && gi.ApplicationInfos != null && gi.ApplicationInfos.ContainsKey(application))
             {
-                foreach (string name in ai.ApplicationCharacteristics.Keys)
+                ApplicationInfo ai = gi.ApplicationInfos[application];
+                if (ai != null && ai.ApplicationCharacteristics != null)
                 {
-                    characteristics.Add(name);
+                    foreach (string name in ai.ApplicationCharacteristics.Keys)
+                    {
+                        characteristics.Add(name);
+                    }
                 }
             }
         }
@@ -866,14 +905,17 @@ public sealed class UsageDataManager
     /// <param name="value">Returned value</param>
     public bool TryGetMinMaxAvg(GroupSelector selector, string productVersion, out MinMaxAvgNou value)
     {
-        bool rc = false;
-        value = null;
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            rc = gi.TryGetMinMaxAvg(productVersion, ref value);
+            bool rc = false;
+            value = null;
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                rc = gi.TryGetMinMaxAvg(productVersion, ref value);
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -901,14 +943,17 @@ public sealed class UsageDataManager
     /// <param name="value">Returned value</param>
     public bool TryGetApplicationNumericValue(GroupSelector selector, string productVersion, string application, out double value)
     {
-        bool rc = false;
-        value = -1;
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            rc = gi.TryGetApplicationValue(productVersion, application, ref value);
+            bool rc = false;
+            value = -1;
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                rc = gi.TryGetApplicationValue(productVersion, application, ref value);
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -937,14 +982,17 @@ public sealed class UsageDataManager
     /// <param name="value">Returned value</param>
     public bool TryGetApplicationStringValue(GroupSelector selector, string productVersion, string application, out string value)
     {
-        bool rc = false;
-        value = StringCache.GetString36();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            rc = gi.TryGetApplicationCharacteristic(productVersion, application, ref value);
+            bool rc = false;
+            value = StringCache.GetString36();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                rc = gi.TryGetApplicationCharacteristic(productVersion, application, ref value);
+            }
+            return rc;
         }
-        return rc;
     }
 
     /// <summary>
@@ -952,13 +1000,16 @@ public sealed class UsageDataManager
     /// </summary>
     public List<string> GetVersionsForGroup(GroupSelector selector)
     {
-        List<string> cr = new List<string>();
-        GroupInfo gi = GetGroup(selector, create: false);
-        if (gi != null)
+        lock (_Lock)
         {
-            cr = gi.RegisteredProductVersions;
+            List<string> cr = new List<string>();
+            GroupInfo gi = GetGroup(selector, create: false);
+            if (gi != null)
+            {
+                cr = gi.RegisteredProductVersions;
+            }
+            return cr;
         }
-        return cr;
     }
     #endregion GroupInfo operations
 

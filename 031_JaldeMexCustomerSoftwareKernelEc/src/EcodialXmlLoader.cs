@@ -211,10 +211,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                                     // output circuit, so they can be connected after all other
                                     // links exist.
                                     var srcSrcConnections = new List<List<string>>();	// List of source to source connections, to treat them at the end
-									// Despite its comment, this counts only connections that feed
-									// an UPS input; it is shared across all UPS circuits in the
-									// file.
-									int globalCounter = 0;              // counter of the number of sources
+									var upsInputCounters = new Dictionary<string, int>();              // counter of the number of sources feeding each UPS circuit
 
 									// We connect all the Equipements together 
 									foreach (EcodialXmlEquipementConnection ecodialXmlEquipementConnection in ecodialXmlProject.EcodialXmlEquipementConnections.Values)
@@ -240,8 +237,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 												// Only the second connection feeding an UPS goes to
 												// the R2 terminal; the first and any from the third
 												// onwards use the normal input.
-												globalCounter++;
-												if (globalCounter == 2)
+												upsInputCounters.TryGetValue(circuitToUseAsInput, out int upsInputCount);
+												upsInputCounters[circuitToUseAsInput] = ++upsInputCount;
+												if (upsInputCount == 2)
 												{
 													// Connection of the IO of the source to the R2 of the UPS 
                                                     this.connectBlocks(outputCircuitRef, circuitToUseAsInput, ecodialXmlProject, kernelController, true);	

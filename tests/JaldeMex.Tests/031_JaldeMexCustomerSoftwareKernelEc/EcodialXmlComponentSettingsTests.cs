@@ -153,6 +153,33 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         }
 
         [Fact]
+        public void EachUpsFedTwiceTakesItsSecondFeedOnItsR2()
+        {
+            using (ElectricalDataApiCatalogueScope.Shipped())
+            {
+                var controller = new KernelController();
+                bool result;
+                string ups = Ecodial031Samples.Component("U4", "UPS", "4_Ups", Ecodial031Samples.Property("RC_PUI", "double", "20000"))
+                    + Ecodial031Samples.Component("U7", "UPS", "7_Ups2", Ecodial031Samples.Property("RC_PUI", "double", "20000"))
+                    + Ecodial031Samples.Component("B6", "BUSBAR", "6_Safe", OtherSourceBusbar) + Ecodial031Samples.Component("B8", "BUSBAR", "8_Safe2", OtherSourceBusbar);
+                string feeds = "", links = "";
+                foreach (string feed in new[] { "41U4", "42U4", "71U7", "72U7" })
+                {
+                    // Busbar B1 feeds each UPS twice, through breaker and cable circuits 41 and 42 (U4), 71 and 72 (U7).
+                    string id = feed.Substring(0, 2);
+                    feeds += Ecodial031Samples.Breaker("Q" + id, id + "_Feed") + Ecodial031Samples.Cable("C" + id, id + "_Feed");
+                    links += Link("B1", "Q" + id) + Link("Q" + id, "C" + id) + Link("C" + id, feed.Substring(2));
+                }
+                this.ImportedFromTheOtherSource(controller, ups + feeds, links + Link("U4", "B6") + Link("U7", "B8") + Link("B6", "Q5"), out result);
+                var upsBlocks = controller.CurrentProject.CurrentElectricalNetwork.FunctionalBlocks.Values.Cast<FunctionalBlock>()
+                    .Where(b => b.SortedElectricalComponents().Any(c => c.ElectricalComponent is Ups)).ToList();
+                // One counter for the whole file sent only the file's second UPS feed to R2, so the second UPS had none.
+                Assert.Equal(2, upsBlocks.Count);
+                Assert.All(upsBlocks, b => Assert.Equal(1, b.CalculateConnectedTerminalCount(TerminalType.DirectUpsInput)));
+            }
+        }
+
+        [Fact]
         public void SwitchboardWithoutItsTypeIsReportedUnderTheRange()
         {
             using (ElectricalDataApiCatalogueScope.Shipped())

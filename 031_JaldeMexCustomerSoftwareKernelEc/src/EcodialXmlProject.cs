@@ -1014,16 +1014,15 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 extractedUps.IsUpsMutualize = true;
             }
 
-            // Built only the first time for a given circuit Id. In that case the UPS is removed
-            // from the copy, which ends the caller's loop. If a circuit with that Id already
-            // exists, the UPS stays in the copy and the caller's while loop never ends.
+            // The UPS is always removed from the copy, which lets the caller's loop end. Its block is
+            // built only the first time for a given circuit Id.
+            ecodialXmlEquipmentsCopy.Remove(extractedUps.Id);
             if (!EcodialXmlCircuits.ContainsKey(extractedUps.CircuitId))
             {
                 EcodialXmlCircuit newCircuit = new EcodialXmlCircuit(extractedUps.CircuitId);
                 newCircuit.Insert(extractedUps);
                 ecodialXmlCircuits.Add(newCircuit.Id, newCircuit);
                 ecodialXmlEquipments[extractedUps.Id].CircuitId = newCircuit.Id;
-                ecodialXmlEquipmentsCopy.Remove(extractedUps.Id);
 
                 // Create circuit break circuit
                 EcodialXmlCircuit cbCircuit = new EcodialXmlCircuit(getProtectionName(EcodialXmlEquipmentTypes.CB));

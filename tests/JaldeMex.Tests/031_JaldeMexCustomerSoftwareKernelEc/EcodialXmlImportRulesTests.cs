@@ -135,5 +135,27 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
             }
         }
+
+        [Fact]
+        public void TwoUpsOfOneCircuitOfTheOtherSourceApplicationAreRead()
+        {
+            string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";
+            var document = new XmlDocument();
+            document.LoadXml("<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Component("U4", "UPS", "4_Ups") + Ecodial031Samples.Component("U5", "UPS", "4_Ups")
+                + Ecodial031Samples.Component("B6", "BUSBAR", "6_Safe") + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "U4") + string.Format(link, "B1", "U5")
+                + string.Format(link, "U4", "B6") + string.Format(link, "U5", "B6") + "</ListeConnections></Network>");
+            try
+            {
+                // The second UPS of the circuit stayed in the list still to build, so the build never ended.
+                var build = System.Threading.Tasks.Task.Run(() => EcodialXmlProject.CreateEcodialXmlProjectFromXml(document));
+                Assert.True(build.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Contains("4", build.Result.EcodialXmlCircuits.Keys);
+            }
+            finally
+            {
+                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+            }
+        }
     }
 }

@@ -1046,7 +1046,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                 // Connect in input ups
                 foreach (var conn in EcodialXmlEquipementConnections)
                 {
-                    if (conn.Value.OutputEcodialXmlEquipment.Id == extractedUps.Id)
+                    if (conn.Value.OutputEcodialXmlEquipment.Id == extractedUps.Id && conn.Value != eec)
                     {
                         // Remove connection
                         EcodialXmlEquipementConnections.Remove(conn.Key);

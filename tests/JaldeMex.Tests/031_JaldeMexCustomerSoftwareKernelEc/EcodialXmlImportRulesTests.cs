@@ -157,5 +157,23 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
             }
         }
+
+        [Fact]
+        public void UpsFeedingNothingOfTheOtherSourceApplicationIsRead()
+        {
+            var document = new XmlDocument();
+            document.LoadXml("<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Component("U4", "UPS", "4_Ups")
+                + "</ListeComponents><ListeConnections><Connection IdComponent1=\"B1\" IdComponent2=\"U4\" PinType1=\"S\" PinType2=\"E\" /></ListeConnections></Network>");
+            try
+            {
+                // The UPS's new link to its breaker was taken for the UPS's own output and moved to the busbar, a key already used.
+                Assert.Contains("4", EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits.Keys);
+            }
+            finally
+            {
+                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
+            }
+        }
     }
 }

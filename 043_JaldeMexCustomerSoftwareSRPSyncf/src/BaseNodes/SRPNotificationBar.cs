@@ -80,6 +80,15 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         protected SRPNotificationBar(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "SRPNotificationBar.vertical": this.vertical = (bool)entry.Value; break;
+                    case "SRPNotificationBar.componentIdentifier": this.componentIdentifier = (Guid)entry.Value; break;
+                    case "SRPNotificationBar.notificationBarItems": this.notificationBarItems = (SortedDictionary<int, SRPNotificationBarItem>)entry.Value; break;
+                }
+            }
         }
 
         /// <summary>
@@ -92,6 +101,9 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("SRPNotificationBar.vertical", this.vertical);
+            info.AddValue("SRPNotificationBar.componentIdentifier", this.componentIdentifier);
+            info.AddValue("SRPNotificationBar.notificationBarItems", this.notificationBarItems);
         }
 
         #endregion

@@ -94,7 +94,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected SRPDDROwner(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "SRPDDROwner.ddrOrigin": ddrOrigin = (PointF)entry.Value; break;
+                    case "SRPDDROwner.isFuse": isFuse = (bool)entry.Value; break;
+                    case "SRPDDROwner.visualDDRType": visualDDRType = (VisualDDRTypes)entry.Value; break;
+                    case "SRPDDROwner.visualUpstreamProtectionType": visualUpstreamProtectionType = (VisualUpstreamProtectionTypes)entry.Value; break;
+                    case "SRPDDROwner.visualContactorType": visualContactorType = (VisualContactorTypes)entry.Value; break;
+                    case "SRPDDROwner.visualNoProtection": visualNoProtection = (VisualNoProtection)entry.Value; break;
+                }
+            }
         }
 
         #region Visual Management
@@ -151,6 +162,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("SRPDDROwner.ddrOrigin", ddrOrigin);
+            info.AddValue("SRPDDROwner.isFuse", isFuse);
+            info.AddValue("SRPDDROwner.visualDDRType", visualDDRType);
+            info.AddValue("SRPDDROwner.visualUpstreamProtectionType", visualUpstreamProtectionType);
+            info.AddValue("SRPDDROwner.visualContactorType", visualContactorType);
+            info.AddValue("SRPDDROwner.visualNoProtection", visualNoProtection);
         }
 
         /// <summary>

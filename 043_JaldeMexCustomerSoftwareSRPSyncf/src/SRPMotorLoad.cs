@@ -116,6 +116,18 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected SRPMotorLoad(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "SRPMotorLoad.visualMotorStarterType": visualMotorStarterType = (VisualMotorStarterTypes)entry.Value; break;
+                    case "SRPMotorLoad.visualConductorType": visualConductorType = (VisualConductorTypes)entry.Value; break;
+                    case "SRPMotorLoad.numberOfN": numberOfN = (int)entry.Value; break;
+                    case "SRPMotorLoad.numberOfP": numberOfP = (int)entry.Value; break;
+                    case "SRPMotorLoad.numberOfPE": numberOfPE = (int)entry.Value; break;
+                    case "SRPMotorLoad.numberOfPEN": numberOfPEN = (int)entry.Value; break;
+                }
+            }
         }
 
         #endregion Constructors
@@ -331,6 +343,12 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("SRPMotorLoad.visualMotorStarterType", visualMotorStarterType);
+            info.AddValue("SRPMotorLoad.visualConductorType", visualConductorType);
+            info.AddValue("SRPMotorLoad.numberOfN", numberOfN);
+            info.AddValue("SRPMotorLoad.numberOfP", numberOfP);
+            info.AddValue("SRPMotorLoad.numberOfPE", numberOfPE);
+            info.AddValue("SRPMotorLoad.numberOfPEN", numberOfPEN);
         }
 
         /// <summary>

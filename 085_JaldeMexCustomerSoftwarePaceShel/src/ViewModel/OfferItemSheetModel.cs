@@ -1567,7 +1567,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
 
          foreach (ComponentDetail component in composition)
          {
-            if (!references.ContainsKey(component.Reference))
+            // A child without a part code has nothing to be grouped by, so it keeps its own line.
+            if (component.Reference == null || !references.ContainsKey(component.Reference))
             {
                // A new detail is built instead of reusing the original, because adding quantities
                // to the first occurrence would change the uncompacted composition held by this
@@ -1593,7 +1594,10 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
                // The dictionary maps a reference to its position in compactedList, so later
                // duplicates add their quantity to that entry. Quantities 2, 1 and 3 for the same
                // reference end up as a single line with quantity 6.
-               references.Add(component.Reference, compactedList.Count - 1);
+               if (component.Reference != null)
+               {
+                  references.Add(component.Reference, compactedList.Count - 1);
+               }
             }
             else
             {

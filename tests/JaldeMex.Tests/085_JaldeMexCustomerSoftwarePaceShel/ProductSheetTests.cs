@@ -181,6 +181,19 @@ namespace JaldeMex.Tests.ShellBusinessToolkit
         }
 
         [Fact]
+        public void CompactCompositionKeepsEachChildWithoutAPartCodeOnItsOwnLine()
+        {
+            // A child without a part code was a null key in the compaction, which threw.
+            var content = Component("ENCLOSURE");
+            content.Children.Add(Component("DOOR"));
+            content.Children.Add(new ProductComponent(new PartId("ZX", null, 0), Text("Label")));
+            content.Children.Add(new ProductComponent(new PartId("ZX", null, 0), Text("Label")));
+            var sheet = new OfferItemSheetModel(new Product(new ProductSeed("KIT-3"), content), services.Context) { ShowCompact = true };
+
+            Assert.Equal(new[] { "DOOR", null, null }, sheet.Composition.Select(c => c.Reference));
+        }
+
+        [Fact]
         public void RepopulatedCompositionKeepsTheSheetsDisplaySettings()
         {
             var content = Component("ENCLOSURE");

@@ -100,6 +100,20 @@ namespace JaldeMex.Tests.Shell
         }
 
         [Fact]
+        public void TaskSelector_TaskShowsTheDisplayedStateItsObjectiveLayoutHolds()
+        {
+            // The view model kept a field of its own, false from the start, so a task displayed in the layout read as hidden.
+            Task a = new Task("a");
+            var objective = new UserObjective("o", "O", "O", a, new List<IUserTask> { a }, false);
+            var task = new JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel.TaskViewModel(objective, a, null, null);
+
+            objective.Layout.SetState(a, ItemState.DockedExpanded);
+            Assert.True(task.IsDisplayed);
+            objective.Layout.SetState(a, ItemState.Hidden);
+            Assert.False(task.IsDisplayed);
+        }
+
+        [Fact]
         public void TaskManager_ObjectiveChange_IsAppliedOnCommit_AndRefusedWhenReadOnly()
         {
             Task a = new Task("a"), b = new Task("b");

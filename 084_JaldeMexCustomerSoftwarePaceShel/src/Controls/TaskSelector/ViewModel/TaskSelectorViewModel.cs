@@ -139,11 +139,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
       // task, otherwise the first displayed task.
       foreach (IUserTask task in tasks)
       {
-        // Only tasks whose layout state is Normal are displayed.
-        var taskViewModel = new TaskViewModel(userObjective, task, RemoveTaskCommand, ModifyExistingTaskCommand)
-        {
-          IsDisplayed = userObjective.Layout.GetState(task) == ItemState.Normal
-        };
+        // A task is displayed when its layout state is not Hidden, as the view model reads it.
+        var taskViewModel = new TaskViewModel(userObjective, task, RemoveTaskCommand, ModifyExistingTaskCommand);
         taskViewModel.PropertyChanged += this.TaskViewModelPropertyChanged;
 
         availableTasks.Add(taskViewModel);
@@ -193,10 +190,7 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
           if (tmpTask == null)
             break;
 
-          var tmpNewTaskViewModel = new TaskViewModel(userObjective, tmpTask, RemoveTaskCommand, ModifyExistingTaskCommand)
-          {
-            IsDisplayed = userObjective.Layout.GetState(tmpTask) == ItemState.Normal
-          };
+          var tmpNewTaskViewModel = new TaskViewModel(userObjective, tmpTask, RemoveTaskCommand, ModifyExistingTaskCommand);
 
           tmpNewTaskViewModel.PropertyChanged += this.TaskViewModelPropertyChanged;
 

@@ -35,7 +35,6 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
         /// </summary>
         private readonly bool isCreatedByUser;
         private bool isSelected;
-        private bool isDisplayed;
         private ICommand removeExistingTaskCommand;
         private ICommand modifyExistingTaskCommand;
         private bool isEditingMode;
@@ -48,18 +47,17 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
         {
             get
             {
-                return isDisplayed;
+                // Read from the objective's layout, where any state but Hidden shows the task.
+                return this.objective.Layout.GetState(userTask) != ItemState.Hidden;
             }
 
             set
             {
-                if (isDisplayed != value)
+                if (IsDisplayed != value)
                 {
-                    isDisplayed = value;
                     // Displaying docks the task expanded in the objective's layout, and hiding
-                    // sets it Hidden. The field changes before SetState, so if SetState throws,
-                    // the field stays changed and no notification is raised.
-                    this.objective.Layout.SetState(userTask, isDisplayed ? ItemState.DockedExpanded : ItemState.Hidden);
+                    // sets it Hidden.
+                    this.objective.Layout.SetState(userTask, value ? ItemState.DockedExpanded : ItemState.Hidden);
                     OnPropertyChanged("IsDisplayed");
                 }
             }
@@ -298,8 +296,8 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Controls.TaskSelector.ViewModel
 
         private void TaskLayoutChanged(object sender, EventArgs e)
         {
-            // IsSelected and IsDisplayed are re-announced, but their getters return this view
-            // model's own fields and do not read the layout.
+            // IsSelected and IsDisplayed are re-announced; IsSelected's getter returns this view
+            // model's own field, and IsDisplayed's reads the objective's layout.
             OnPropertyChanged("IsSelected");
             OnPropertyChanged("IsDisplayed");
             OnPropertyChanged("Name");

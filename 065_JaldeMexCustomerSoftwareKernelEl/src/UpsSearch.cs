@@ -428,7 +428,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
             }
             else
             {
-                sql = "SELECT DISTINCT [OutputVoltage] " + UpsFromQuery;
+                sql = "SELECT DISTINCT [OutputVoltage] " + TransformerSearch.HVLVTransformerFromQuery;
                 AddFrequencyFilter(ref filters, frequency);
             }
 

@@ -94,5 +94,11 @@ namespace JaldeMex.Tests.ElectricalDataApi
                 TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "MineralOil", 20000, 410, "Normal", "D", "yn", false));
             Assert.Empty(TransformerSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "Dry", 20000, 410, "Normal", "D", "yn", false));
         }
+
+        [Fact]
+        public void UpsSearchReadsTheHighVoltageTransformerVoltagesFromTheHvLvTables()
+        {
+            Assert.Equal(new List<double> { 400 }, UpsSearch.ReadListAuthorizedVrOfTransformer(false, 50));
+        }
     }
 }

@@ -65,7 +65,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
 
             // A WHERE clause is only appended when at least one filter was produced, so an empty
             // filter returns every distinct value.
-            string sql = "SELECT DISTINCT Insulation " + UpsFromQuery;
+            string sql = "SELECT DISTINCT Insulation " + TransformerSearch.HVLVTransformerFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;
@@ -112,7 +112,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
 
             // The select list is joined to the FROM clause without a space, which works only
             // because the FROM text starts with a line break.
-            string sql = "SELECT DISTINCT OutputTransformerNoLoadVoltage" + UpsFromQuery;
+            string sql = "SELECT DISTINCT OutputTransformerNoLoadVoltage" + TransformerSearch.HVLVTransformerFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;
@@ -207,7 +207,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
             AddExactUrt1FilterToJoinedTable(ref filters, vrInput);
             AddExactUrt2FilterToJoinedTable(ref filters, VrOutputNoLoad);
 
-            string sql = "SELECT DISTINCT LOSSESTYPE " + UpsFromQuery;
+            string sql = "SELECT DISTINCT LOSSESTYPE " + TransformerSearch.HVLVTransformerFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;
@@ -298,7 +298,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
             AddLossesTypeFilter(ref filters, lossesType);
             AddFrequencyFilter(ref filters, frequency);
 
-            string sql = "SELECT DISTINCT [PRIMARYCONNECTION] " + UpsFromQuery;
+            string sql = "SELECT DISTINCT [PRIMARYCONNECTION] " + TransformerSearch.HVLVTransformerFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;
@@ -393,7 +393,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
             AddFrequencyFilter(ref filters, frequency);
             AddPrimaryConnectionFilter(ref filters, primaryConnection);
 
-            string sql = "SELECT DISTINCT [SECONDARYCONNECTION] " + UpsFromQuery;
+            string sql = "SELECT DISTINCT [SECONDARYCONNECTION] " + TransformerSearch.HVLVTransformerFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;
@@ -547,7 +547,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi
                 AddSecondaryConnectionFilter(ref filters, secondaryConnection);
             }
 
-            string sql = "SELECT distinct TransformerLVLV.Sr " + UpsFromQuery;
+            string sql = "SELECT distinct TransformerHVLV.Sr " + TransformerSearch.HVLVTransformerFromQuery;
             if (!string.IsNullOrEmpty(filters.Filter))
             {
                 sql += " WHERE " + filters.Filter;

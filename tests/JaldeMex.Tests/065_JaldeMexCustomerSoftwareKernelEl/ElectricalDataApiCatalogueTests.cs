@@ -100,5 +100,17 @@ namespace JaldeMex.Tests.ElectricalDataApi
         {
             Assert.Equal(new List<double> { 400 }, UpsSearch.ReadListAuthorizedVrOfTransformer(false, 50));
         }
+
+        [Fact]
+        public void UpsSearchReadsTheHighVoltageTransformerChoicesFromTheHvLvTables()
+        {
+            Assert.Equal(new[] { "MineralOil" }, UpsSearch.ReadListAuthorizedInsulationOfTransformerMethod1(50, 20000, 400));
+            Assert.Equal(new[] { 410 }, UpsSearch.ReadListAuthorizedVrOutputNoLoadOfTransformerMethod1(50, "MineralOil", 20000));
+            Assert.Equal(new[] { "Normal" }, UpsSearch.ReadListAuthorizedLossesTypeOfTransformerMethod1(50, "MineralOil", 20000, 410));
+            Assert.Equal(new[] { "D" }, UpsSearch.ReadListAuthorizedPrimaryConnectionOfTransformerMethod1(50, "MineralOil", 20000, 410, "Normal"));
+            Assert.Equal(new[] { "yn" }, UpsSearch.ReadListAuthorizedSecondaryConnectionOfTransformerMethod1(50, "MineralOil", 20000, 410, "Normal", "D"));
+            Assert.Equal(new List<double> { 250000, 400000, 630000, 800000, 1000000 },
+                UpsSearch.ReadListAuthorizedRatingOfTransformerMethod1(50, "MineralOil", 20000, 410, "Normal", "D", "yn", false));
+        }
     }
 }

@@ -98,7 +98,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Internation
                 bool found = false;
                 // NbUps grows one unit at a time until NbUps * Sr covers SDim, e.g. SDim 100, Sr
                 // 30: 90 < 100, so 4 units giving 120. If the count passes MaxParallel first, e.g.
-                // MaxParallel 3, the model is dropped.
+                // MaxParallel 3, the model is dropped. The counts restart for every call, so the
+                // values left on the kept objects by an earlier call are not reused.
+                upsSolution.NbUps = 1;
+                upsSolution.NbUpsForRedundancy = 0;
                 while (find && !found)
                 {
                     if (upsSolution.NbUps * upsSolution.Sr < upsSdim)

@@ -103,9 +103,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.FranceNfc
                     // invariant culture, otherwise this throws.
                     int srXml = Convert.ToInt32(curNode.Attributes["value"].Value, CultureInfo.InvariantCulture);                  
                     // An unlocked Sr keeps every rating at or above the demand, while a locked Sr
-                    // keeps ratings at or above the locked value. Because the conditions are
-                    // joined by OR, the locked-value test also runs when Sr is unlocked.
-                    if ((((!powerTransformer.Sr.IsLocked) && (powerDemand <= srXml)) || (powerTransformer.Sr.Value <= srXml)))
+                    // keeps ratings at or above the locked value.
+                    if ((((!powerTransformer.Sr.IsLocked) && (powerDemand <= srXml)) || (powerTransformer.Sr.IsLocked && (powerTransformer.Sr.Value <= srXml))))
                     {
                         result.Add(FillSolution(powerTransformer, coeff, curNode, srXml));
                     }

@@ -301,11 +301,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
                                 orderby selection.DesignationOrder ascending
                                 where selection.RangeDesignation == Range.Value
                                 select selection.Designation).Distinct().ToList();
-                        // Outside the full catalogue only the first designation in
-                        // DesignationOrder is offered, so the designation choice narrows to a
-                        // single value. When no row matches the range, the list holds one null
-                        // entry instead of being empty.
-                        list = new List<string> { list.FirstOrDefault() };
                     }
                 }
                 // Constitution property

@@ -6,10 +6,13 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     using System.Globalization;
     using System.Linq;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Utilities;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
     using JaldeMex.Tests.ElectricalDataApi;
+    using JaldeMex.Tests.KernelController063;
     using Xunit;
 
     /// <summary>The fuse picked in the database viewer, looked up in the catalogue through the
@@ -111,6 +114,24 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 Assert.Equal(25, solution.NeutralConductorResult.OfferConductorSection);
                 Assert.Equal(16e-6, solution.PEOrPENCsa, 12);
                 Assert.False(solution.HalfNeutral);
+            }
+        }
+    }
+
+    /// <summary>The busways proposed by the sizing, chosen among by hand.</summary>
+    [Collection("RegulationArea")]
+    public class BtsManualChoiceTests
+    {
+        [Fact]
+        public void TheProposedBuswaysOfARangeOfferEachOfTheirDesignations()
+        {
+            using (new KernelNetworkScope())
+            {
+                var proposed = new SolutionCollection(BtsSolutionRepository.Instance.ReadAllBtsSolution());
+                var controller = new BtsManualChoiceController(proposed, null);
+
+                // Both busways of the range are offered (only the first, BarA160, was).
+                Assert.Equal(new[] { "BarA160", "BarA250" }, controller.Designation.ValueList.Keys.OrderBy(d => d));
             }
         }
     }

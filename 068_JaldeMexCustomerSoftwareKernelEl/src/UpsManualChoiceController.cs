@@ -458,9 +458,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
         /// <returns></returns>
         protected override Solution BuildDbSolutionFromUserSelection()
         {
-            // Matches on range, unit count and redundancy only; Sr is not compared. Conversion
-            // throws if NbUnit or NbRedundancy holds no integer.
-            var matchingSolutions = upsAlternateSolutions.Where(solution => (solution.Range == Range.Value) && (solution.NbUps == Convert.ToInt32(NbUnit.Value, CultureInfo.InvariantCulture)) && (solution.NbUpsForRedundancy == Convert.ToInt32(NbRedundancy.Value, CultureInfo.InvariantCulture)));
+            // Matches on range, rating, unit count and redundancy. Conversion throws if Sr, NbUnit
+            // or NbRedundancy holds no integer.
+            var matchingSolutions = upsAlternateSolutions.Where(solution => (solution.Range == RangeName.Value) && (solution.Sr == Convert.ToInt32(Sr.Value, CultureInfo.InvariantCulture)) && (solution.NbUps == Convert.ToInt32(NbUnit.Value, CultureInfo.InvariantCulture)) && (solution.NbUpsForRedundancy == Convert.ToInt32(NbRedundancy.Value, CultureInfo.InvariantCulture)));
 
             // Null unless exactly one alternate solution matches, so both no match and several
             // matches give no solution.

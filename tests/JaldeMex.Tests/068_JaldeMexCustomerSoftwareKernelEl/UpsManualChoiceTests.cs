@@ -4,6 +4,7 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     using JaldeMex.CustomerSoftware.Kernel.Controller;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Collections;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks;
@@ -44,6 +45,25 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
                 UpsSolution chosen = netUps.SizingResult.SolutionList.Cast<UpsSolution>().Single(s => s.Sr == 20000);
                 Assert.Equal(1, chosen.NbR2);
                 Assert.Equal("1", controller.NbR2.Value);
+            }
+        }
+
+        [Fact]
+        public void TheCatalogueChoiceBuildsTheUpsOfTheChosenRating()
+        {
+            using (new KernelNetworkScope())
+            {
+                var ups20 = new UpsSolution { Range = "UpsA", Sr = 20000 };
+                var ups60 = new UpsSolution { Range = "UpsA", Sr = 60000 };
+                var controller = new UpsManualChoiceController(null, new SolutionCollection(new[] { ups20, ups60 }));
+                controller.RangeName.Value = "UpsA";
+                controller.Sr.Value = "60000";
+                controller.NbUnit.Value = "1";
+                controller.NbRedundancy.Value = "0";
+
+                // One unit of each rating matched the range, units and redundancy (and the range was read from a property
+                // the UPS choice does not set): no UPS was built.
+                Assert.Same(ups60, controller.BuildSelectedSolution());
             }
         }
     }

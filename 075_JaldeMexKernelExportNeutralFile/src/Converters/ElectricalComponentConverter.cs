@@ -1553,7 +1553,7 @@ namespace JaldeMex.Kernel.ExportNeutralFile.Converters
                                                         {
                                                             Properties =
                                                                 new ElectricalComponent_ProtectionProperties
-                                                                {ProtectedPoleNumber = currentSolution.FuseCarrierPolarity.DetectedPoles.ToString()}
+                                                                {ProtectedPoleNumber = currentSolution.FuseCarrierPolarity == null ? null : currentSolution.FuseCarrierPolarity.DetectedPoles.ToString()}
                                                         };
 
                 var residualCurrentDeviceElectricalComponent = new ElectricalComponent_ResidualCurrent

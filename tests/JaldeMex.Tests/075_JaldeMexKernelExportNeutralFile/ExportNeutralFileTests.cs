@@ -14,6 +14,7 @@ using FunctionalBlockTypeEnumeration = JaldeMex.CustomerSoftware.Kernel.Electric
 using AbstractLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.AbstractLoad;
 using LoadBlock = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.FunctionalBlocks.LoadBlock;
 using Switchgear = JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment.Switchgear;
+using FuseCombinationUnitSolution = JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral.FuseCombinationUnitSolution;
 using NetUps = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.NetUps;
 using ExploitationComponentWihtKs = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExploitationComponentWihtKs;
 using ExploitationNetLoad = JaldeMex.CustomerSoftware.Kernel.ElectricalTopology.ExploitationNetLoad;
@@ -63,6 +64,27 @@ namespace JaldeMex.Tests.ExportNeutralFile
                 Assert.Equal(new[] { "0.8", "0.5" }, ksKu);
                 Assert.Equal(new[] { "DIN gG NH00", "DIN gG NH00" }, fuses);
                 Assert.Equal(new[] { "MineralOil", "MineralOil" }, insulations);
+            }
+        }
+
+        [Fact]
+        public void ExportFile_WritesAFusesRcdWhoseSolutionHasNoCarrierPolarity()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "enf_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var project = new KernelNetworkScope())
+            {
+                var load = (LoadBlock)project.SourceBusbarAndLoad(FunctionalBlockTypeEnumeration.MTSourceCBMvlvTransformerCableFuseSourceBlockType, FunctionalBlockTypeEnumeration.FuseCablePassiveLoadBlockType)[2];
+                ((AbstractLoad)load.LoadItem.ElectricalComponent).Pr.DisplayedValue = "20000";
+                var fuse = (Switchgear)load.SwitchgearItem.ElectricalComponent;
+                Assert.True(((UseCaseChangeProperty)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseChangePropertyFuseCombinationUnit)).LaunchUseCase(fuse, fuse.HasRcd, true, fuse.HasRcd.LocalizeValue(true)));
+                Assert.True(((UseCaseCalculateNetwork)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseCalculateNetwork)).LaunchUseCase());
+                // A fuse chosen without a carrier has no carrier polarity; the RCD record threw on it.
+                var solution = (FuseCombinationUnitSolution)load.SwitchgearItem.SizingResult.CurrentSolution;
+                solution.HasFuseCarrier = false;
+                solution.FuseCarrierPolarity = null;
+
+                Assert.True(((UseCaseExportNeutralFile)project.Controller.GetUseCase(KernelUseCaseTypeEnumeration.UseCaseExportNeutralFile)).LaunchUseCase(path, new ElectricalProject()));
+                File.Delete(path);
             }
         }
 

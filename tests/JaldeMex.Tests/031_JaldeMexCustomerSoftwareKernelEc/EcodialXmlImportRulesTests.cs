@@ -26,6 +26,8 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         public void Dispose()
         {
             Directory.Delete(folder, true);
+            // The file's source application stays in a static of 031 for the next imports: give it back its start value.
+            typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
         }
 
         [Fact]
@@ -94,19 +96,12 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", Ecodial031Samples.Property("BB_KS", "double", ""), Ecodial031Samples.Property("REGN", "string", ""))
                 + Ecodial031Samples.Component("S3", "SW", "3_Heater") + Ecodial031Samples.Cable("C3", "3_Heater") + Ecodial031Samples.Load("L3", "3_Heater")
                 + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "S3") + string.Format(link, "S3", "C3") + string.Format(link, "C3", "L3") + "</ListeConnections></Network>";
-            try
-            {
-                // A load behind a switch has no kernel block: it is reported, and its link to the busbar is not made.
-                bool result;
-                UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(new KernelController(), folder, xml, out result);
+            // A load behind a switch has no kernel block: it is reported, and its link to the busbar is not made.
+            bool result;
+            UseCaseImportEcodialXmlFile import = Ecodial031Samples.Import(new KernelController(), folder, xml, out result);
 
-                Assert.Contains(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.XmlCircuit.UnsupportedCircuit");
-                Assert.Equal(ImportStatus.Warning, import.ImportResult.ImportStatus);
-            }
-            finally
-            {
-                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
-            }
+            Assert.Contains(import.ImportResult.ResultMessages, m => m.Identifier == "EcodialXmlImport.Warning.XmlCircuit.UnsupportedCircuit");
+            Assert.Equal(ImportStatus.Warning, import.ImportResult.ImportStatus);
         }
 
         [Fact]
@@ -119,21 +114,13 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 + Ecodial031Samples.Component("S4", "SW", "4_Feed") + Ecodial031Samples.Component("P5", "CEP", "5_Busway", Ecodial031Samples.Property("CP_APPLICATION", "string", "DPD"))
                 + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "Q4") + string.Format(link, "Q4", "C4") + string.Format(link, "C4", "S4")
                 + string.Format(link, "S4", "P5") + "</ListeConnections></Network>");
-            try
-            {
-                EcodialXmlProject project = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document);
+            EcodialXmlProject project = EcodialXmlProject.CreateEcodialXmlProjectFromXml(document);
 
-                // Busbar, breaker, cable, switch, busway: the switch's circuit takes the cable and breaker that feed it from the
-                // busbar (its busbar-to-busbar test read the busway's side twice, so the switch stood alone and Q4, C4 were lost).
-                EcodialXmlCircuit feeder = Assert.Single(project.EcodialXmlCircuits.Values, c => c.SortedEcodialXmlEquipments.Any(e => e.Id == "C4"));
-                Assert.Equal(new[] { "Q4", "C4" }, feeder.SortedEcodialXmlEquipments.Take(2).Select(e => e.Id));
-                Assert.Equal(EcodialXmlEquipmentTypes.SW, feeder.SortedEcodialXmlEquipments[2].EcodialXmlEquipmentType);
-            }
-            finally
-            {
-                // The file's source application stays in a static of 031 for the next imports: give it back its start value.
-                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
-            }
+            // Busbar, breaker, cable, switch, busway: the switch's circuit takes the cable and breaker that feed it from the
+            // busbar (its busbar-to-busbar test read the busway's side twice, so the switch stood alone and Q4, C4 were lost).
+            EcodialXmlCircuit feeder = Assert.Single(project.EcodialXmlCircuits.Values, c => c.SortedEcodialXmlEquipments.Any(e => e.Id == "C4"));
+            Assert.Equal(new[] { "Q4", "C4" }, feeder.SortedEcodialXmlEquipments.Take(2).Select(e => e.Id));
+            Assert.Equal(EcodialXmlEquipmentTypes.SW, feeder.SortedEcodialXmlEquipments[2].EcodialXmlEquipmentType);
         }
 
         [Fact]
@@ -145,17 +132,10 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Component("U4", "UPS", "4_Ups") + Ecodial031Samples.Component("U5", "UPS", "4_Ups")
                 + Ecodial031Samples.Component("B6", "BUSBAR", "6_Safe") + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "U4") + string.Format(link, "B1", "U5")
                 + string.Format(link, "U4", "B6") + string.Format(link, "U5", "B6") + "</ListeConnections></Network>");
-            try
-            {
-                // The second UPS of the circuit stayed in the list still to build, so the build never ended.
-                var build = System.Threading.Tasks.Task.Run(() => EcodialXmlProject.CreateEcodialXmlProjectFromXml(document));
-                Assert.True(build.Wait(TimeSpan.FromSeconds(10)));
-                Assert.Contains("4", build.Result.EcodialXmlCircuits.Keys);
-            }
-            finally
-            {
-                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
-            }
+            // The second UPS of the circuit stayed in the list still to build, so the build never ended.
+            var build = System.Threading.Tasks.Task.Run(() => EcodialXmlProject.CreateEcodialXmlProjectFromXml(document));
+            Assert.True(build.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Contains("4", build.Result.EcodialXmlCircuits.Keys);
         }
 
         [Fact]
@@ -165,15 +145,8 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
             document.LoadXml("<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
                 + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Component("U4", "UPS", "4_Ups")
                 + "</ListeComponents><ListeConnections><Connection IdComponent1=\"B1\" IdComponent2=\"U4\" PinType1=\"S\" PinType2=\"E\" /></ListeConnections></Network>");
-            try
-            {
-                // The UPS's new link to its breaker was taken for the UPS's own output and moved to the busbar, a key already used.
-                Assert.Contains("4", EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits.Keys);
-            }
-            finally
-            {
-                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
-            }
+            // The UPS's new link to its breaker was taken for the UPS's own output and moved to the busbar, a key already used.
+            Assert.Contains("4", EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits.Keys);
         }
     }
 }

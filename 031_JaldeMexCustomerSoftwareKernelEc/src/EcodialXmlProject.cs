@@ -37,6 +37,7 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
         /// <param name="xmlData"></param>
         private EcodialXmlProject(XmlNode xmlData) : base(xmlData)
         {
+            sourceApplicationEnum = SourceApplicationEnum.UNDEFINED;
             // Frequency and GE_SMAX are read first and are required. If either attribute is
             // missing, the indexer returns null and .Value throws NullReferenceException, which
             // escapes the constructor because only FormatException is caught. A malformed number
@@ -64,11 +65,10 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
 
                 if (xmlData.Attributes["SourceApplication"] != null)
                 {
-                    // SourceApplication is static, so the value parsed here stays in place for
-                    // every later project in the process, and it changes how the circuits of this
-                    // project are built. A file with no SourceApplication attribute keeps whatever
-                    // the previous import left behind. An unknown name makes Enum.Parse throw
-                    // ArgumentException, which the FormatException handler below does not catch.
+                    // SourceApplication is static and changes how the circuits of this project are
+                    // built; it is set back to UNDEFINED above, so a file with no SourceApplication
+                    // attribute does not take the previous import's. An unknown name makes Enum.Parse
+                    // throw ArgumentException, which the FormatException handler below does not catch.
                     sourceApplicationEnum = (SourceApplicationEnum)Enum.Parse(typeof(SourceApplicationEnum), xmlData.Attributes["SourceApplication"].Value);
                 }
             }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipment;
@@ -57,15 +56,7 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
             string file = "<Network Name=\"Server room\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
                 + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board", OtherSourceBusbar) + components + Ecodial031Samples.Breaker("Q5", "5_Server") + Ecodial031Samples.Cable("C5", "5_Server") + load
                 + "</ListeComponents><ListeConnections>" + connections + Link("Q5", "C5") + Link("C5", "L5") + "</ListeConnections></Network>";
-            try
-            {
-                return Ecodial031Samples.Import(controller, folder, file, out result);
-            }
-            finally
-            {
-                // The file's source application stays in a static of 031 for the next imports: give it back its start value.
-                typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
-            }
+            return Ecodial031Samples.Import(controller, folder, file, out result);
         }
 
         [Fact]

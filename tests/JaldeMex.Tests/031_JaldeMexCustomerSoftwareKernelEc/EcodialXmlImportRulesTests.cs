@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
 using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility;
@@ -26,8 +25,6 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
         public void Dispose()
         {
             Directory.Delete(folder, true);
-            // The file's source application stays in a static of 031 for the next imports: give it back its start value.
-            typeof(EcodialXmlProject).GetField("sourceApplicationEnum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SourceApplicationEnum.UNDEFINED);
         }
 
         [Fact]
@@ -147,6 +144,21 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
                 + "</ListeComponents><ListeConnections><Connection IdComponent1=\"B1\" IdComponent2=\"U4\" PinType1=\"S\" PinType2=\"E\" /></ListeConnections></Network>");
             // The UPS's new link to its breaker was taken for the UPS's own output and moved to the busbar, a key already used.
             Assert.Contains("4", EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits.Keys);
+        }
+
+        [Fact]
+        public void FileWithoutASourceApplicationIsNotReadAsTheFileBeforeIt()
+        {
+            var other = new XmlDocument();
+            other.LoadXml("<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\" SourceApplication=\"IDSPECPLUS\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Component("U4", "UPS", "4_Ups")
+                + "</ListeComponents><ListeConnections><Connection IdComponent1=\"B1\" IdComponent2=\"U4\" PinType1=\"S\" PinType2=\"E\" /></ListeConnections></Network>");
+            EcodialXmlProject.CreateEcodialXmlProjectFromXml(other);
+            var document = new XmlDocument();
+            document.LoadXml(Ecodial031Samples.Workshop());
+
+            // The workshop names no source application: it took the one of the file read before, and its circuits were built as that one's.
+            Assert.Equal("CB_CABLE_LOAD_", EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits["3_Heater"].Type);
         }
     }
 }

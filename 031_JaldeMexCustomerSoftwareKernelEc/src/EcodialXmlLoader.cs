@@ -566,6 +566,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility
                                                               Ecodial34CompatibilityDictionaryAccessor.Instance,
                                                               new StringParameter(xmlFilePath)));
             }
+            finally
+            {
+                // An exception while connecting skips the detaching below the connections: the
+                // handler must not stay on to answer later questions in the application.
+                MessagesNotifier.Instance.MessagesAdded -= this.Instance_MessagesAdded;
+            }
 
 			// The status is Error if any message is an error, otherwise Warning if any is a
 			// warning, otherwise Success; the loop stops at the first error.

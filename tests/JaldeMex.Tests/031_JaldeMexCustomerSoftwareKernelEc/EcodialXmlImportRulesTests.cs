@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
 using JaldeMex.CustomerSoftware.Kernel.Controller;
+using JaldeMex.CustomerSoftware.Kernel.Controller.Utilities;
 using JaldeMex.CustomerSoftware.Kernel.Ecodial34Compatibility;
 using JaldeMex.CustomerSoftware.Kernel.ElectricalTopology;
+using JaldeMex.CustomerSoftware.Kernel.Notifying;
 using Xunit;
 
 namespace JaldeMex.Tests.Ecodial34Compatibility031
@@ -159,6 +162,28 @@ namespace JaldeMex.Tests.Ecodial34Compatibility031
 
             // The workshop names no source application: it took the one of the file read before, and its circuits were built as that one's.
             Assert.Equal("CB_CABLE_LOAD_", EcodialXmlProject.CreateEcodialXmlProjectFromXml(document).EcodialXmlCircuits["3_Heater"].Type);
+        }
+
+        [Fact]
+        public void ImportThatFailsWhileConnectingLeavesLaterQuestionsToTheUser()
+        {
+            string link = "<Connection IdComponent1=\"{0}\" IdComponent2=\"{1}\" PinType1=\"S\" PinType2=\"E\" />";
+            string path = Path.Combine(folder, "plant.xml");
+            File.WriteAllText(path, "<Network Name=\"Plant\" Frequency=\"50\" GE_SMAX=\"240\"><ListeComponents>"
+                + Ecodial031Samples.Component("B1", "BUSBAR", "2_Board") + Ecodial031Samples.Load("N3", "3_Feed").Replace("\"LOAD\"", "\"NOD\"") + Ecodial031Samples.Cable("C3", "3_Feed")
+                + Ecodial031Samples.Component("B5", "BUSBAR", "5_Board", Ecodial031Samples.Property("RC_POL", "string", "3P+N")) + Ecodial031Samples.Cable("C6", "6_Load") + Ecodial031Samples.Load("L6", "6_Load")
+                + "</ListeComponents><ListeConnections>" + string.Format(link, "B1", "N3") + string.Format(link, "N3", "C3") + string.Format(link, "C3", "B5")
+                + string.Format(link, "B5", "C6") + string.Format(link, "C6", "L6") + "</ListeConnections></Network>");
+            var loader = new EcodialXmlLoader();
+            var import = (UseCaseImportEcodialXmlFile)new KernelController().GetUseCase(KernelUseCaseTypeEnumeration.UseCaseImportEcodialXmlFile);
+            // The node's circuit is dropped into the busbar's, so the link of its cable to B5 names a circuit no longer there.
+            Assert.Throws<KeyNotFoundException>(() => import.LaunchUseCase(path, Path.Combine(folder, "plant.eac"), false, loader, "EuropeCenelec"));
+
+            var question = new LocalizedMessage("CTRL.USECASE.NETWORK.CONNECT.QUESTION.DoMutualizeSources", ControllerDictionaryAccessor.Instance, Guid.NewGuid(), new StringParameter("Board")) { ActionSelected = true };
+            MessagesNotifier.Instance.Notify(MessageBehavior.NonIgnorablePopup, question, false);
+            // The loader's handler stayed on the notifier after the failed import and took back the answer chosen for this later question.
+            Assert.True(question.ActionSelected);
+            GC.KeepAlive(loader);
         }
     }
 }

@@ -159,8 +159,13 @@ namespace JaldeMex.SRP.CableModul
             // Every read, write and delete of one cable's files is serialized on that cable's own
             // locker, so different cables can be handled in parallel. The indexer throws
             // KeyNotFoundException for an id that getNewCableId never registered or that Close
-            // already removed.
-            lock (fileDictionaryLockers[cableId])
+            // already removed. The locker is looked up under the dictionary's guard.
+            Object cableLocker;
+            lock (fileDictionaryLocker)
+            {
+                cableLocker = fileDictionaryLockers[cableId];
+            }
+            lock (cableLocker)
             {
                 //Delete the old entry
                 deleteCableWithId(cableId);
@@ -195,7 +200,12 @@ namespace JaldeMex.SRP.CableModul
             // Callers rely on null meaning "cable could not be loaded". Every failure inside the
             // try, including a missing MOIW_ file after a successful CABL_ read, ends in a null
             // result rather than an exception.
-            lock (fileDictionaryLockers[cableGuid])
+            Object cableLocker;
+            lock (fileDictionaryLocker)
+            {
+                cableLocker = fileDictionaryLockers[cableGuid];
+            }
+            lock (cableLocker)
             {
                 Cable cable = null;
                 // Opening Regular File

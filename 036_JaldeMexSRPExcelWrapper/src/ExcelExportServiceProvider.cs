@@ -32,9 +32,8 @@ namespace JaldeMex.SRP.ExcelWrapper
             {
                 try
                 {
-                    // The template path is fixed here rather than taken from the constructor, and
-                    // it must contain a sheet named "Sheet 1".
-                    workbook.Open(@"D:\Template_Export.xlsx");
+                    // The template given to the constructor must contain a sheet named "Sheet 1".
+                    workbook.Open(_pathToExcel);
 
                     Worksheet worksheet_product_copy = null;
                     Worksheet worksheet_to_copy = workbook.Worksheets["Sheet 1"];

@@ -194,6 +194,16 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
         protected SRPAnnotation(SerializationInfo info,StreamingContext context) :
             base(info,context)
         {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "SRPAnnotation.annotationSrpRectangleRoundedTextNode": this.annotationSrpRectangleRoundedTextNode = (SRPRectangleRoundedTextNode)entry.Value; break;
+                    case "SRPAnnotation.annotations": this.annotations = (Dictionary<SyncfusionDiagramAnnotationType, SRPAnnotationText>)entry.Value; break;
+                    case "SRPAnnotation.hasLabel": this.hasLabel = (bool)entry.Value; break;
+                    case "SRPAnnotation.displayMode": this.displayMode = (SyncfusionAnnotationDisplayMode)entry.Value; break;
+                }
+            }
         }
         #endregion Serialize / De serialize Methods
 
@@ -390,8 +400,10 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes
           StreamingContext context)
         {
             base.GetObjectData(info, context);
-
-            
+            info.AddValue("SRPAnnotation.annotationSrpRectangleRoundedTextNode", this.annotationSrpRectangleRoundedTextNode);
+            info.AddValue("SRPAnnotation.annotations", this.annotations);
+            info.AddValue("SRPAnnotation.hasLabel", this.hasLabel);
+            info.AddValue("SRPAnnotation.displayMode", this.displayMode);
         }
 
         #endregion

@@ -4,6 +4,7 @@ namespace JaldeMex.Tests.SyncfusionDiagram043
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Reflection;
+    using System.Runtime.Serialization;
     using JaldeMex.CustomerSoftware.SRP.Diagram.Basics;
     using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram;
     using JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram.BaseNodes;
@@ -62,6 +63,23 @@ namespace JaldeMex.Tests.SyncfusionDiagram043
             Func<string, int> count = name => (int)symbol.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(node);
 
             Assert.Equal(new[] { 3, 1, 1, 0 }, new[] { count("numberOfP"), count("numberOfN"), count("numberOfPE"), count("numberOfPEN") });
+        }
+
+        [Fact]
+        public void AnAnnotationReadBackKeepsItsLinesAndDisplayMode()
+        {
+            // A saved diagram is read back through the annotation's serialization constructor, given what it wrote (the
+            // stand-in's node collection does not go through the formatter here). It wrote none of its own fields, so
+            // its lines were null and finding, showing or hiding a line threw.
+            var saved = new SRPAnnotation(new Collection<AnnotationConfiguration> { new AnnotationConfiguration(false, SyncfusionDiagramAnnotationType.DesignSr, SyncfusionAnnotationDisplayMode.Design) }, false)
+                { DisplayMode = SyncfusionAnnotationDisplayMode.Design };
+            var context = new StreamingContext(StreamingContextStates.File);
+            var info = new SerializationInfo(typeof(SRPAnnotation), new FormatterConverter());
+            ((ISerializable)saved).GetObjectData(info, context);
+            var read = (SRPAnnotation)Activator.CreateInstance(typeof(SRPAnnotation), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info, context }, null);
+
+            Assert.Equal(SyncfusionAnnotationDisplayMode.Design, read.DisplayMode);
+            Assert.NotNull(read.AnnotationFromType(SyncfusionDiagramAnnotationType.DesignSr));
         }
     }
 }

@@ -121,6 +121,13 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         protected SRPBts(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "SRPBts.visualDirectLink": visualDirectLink = (VisualDirectLink)entry.Value; break;
+                }
+            }
         }
 
         #endregion
@@ -158,9 +165,8 @@ namespace JaldeMex.CustomerSoftware.SRP.SyncfusionDiagram
         /// <param name="context">The streaming context.</param>
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // The look field is not written here, so a component read back through the
-            // serialization constructor starts with the default value of VisualDirectLink.
             base.GetObjectData(info, context);
+            info.AddValue("SRPBts.visualDirectLink", visualDirectLink);
         }
 
         /// <summary>

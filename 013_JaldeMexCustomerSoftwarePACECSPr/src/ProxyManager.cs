@@ -76,12 +76,17 @@ namespace JaldeMex.CustomerSoftware.PACE.CSProxyManagement
             {
                 // Set WCF binding on selected proxy
                 binding.ProxyAddress = webProxy.Address;
-                // UseDefaultWebProxy is switched off after this so the explicit ProxyAddress takes
+                // UseDefaultWebProxy is switched off after this so the explicit proxy takes
                 // effect.
                 binding.BypassProxyOnLocal = webProxy.BypassProxyOnLocal;
 
                 // Deactivate use of default proxy setting
                 binding.UseDefaultWebProxy = false;
+
+                // The tested proxy, with the credentials it passed with, is what the calls go through.
+                CustomBinding customBinding = new CustomBinding(binding);
+                customBinding.Elements.Find<HttpTransportBindingElement>().Proxy = webProxy;
+                clientBase.Endpoint.Binding = customBinding;
             }
         }
 

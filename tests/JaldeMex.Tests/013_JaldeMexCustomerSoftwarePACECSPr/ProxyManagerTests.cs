@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
 using System.Text;
 using System.Threading.Tasks;
 using JaldeMex.CustomerSoftware.PACE.CSProxyManagement;
@@ -48,6 +49,72 @@ namespace JaldeMex.Tests.ProxyManagement
             }
         }
 
+        [ServiceContract]
+        public interface IProxyManagementPing
+        {
+            [OperationContract]
+            string Ping();
+        }
+
+        private sealed class ProxyManagementPingClient : ClientBase<IProxyManagementPing>
+        {
+            public ProxyManagementPingClient(Uri address) : base(new BasicHttpBinding(), new EndpointAddress(address)) { }
+
+            public string Ping() { return Channel.Ping(); }
+        }
+
+        /// <summary>
+        /// An HTTP proxy on the loopback that asks for Basic credentials: it lets the probe through,
+        /// answers 407 to a call without a Proxy-Authorization header, and answers a call with one
+        /// with a SOAP reply holding "pong".
+        /// </summary>
+        private sealed class ProxyManagementAuthenticatingProxy
+        {
+            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            public string Authorization;
+            public Uri Address;
+
+            public ProxyManagementAuthenticatingProxy()
+            {
+                listener.Start();
+                Address = new Uri("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/");
+                Task.Run(() =>
+                {
+                    while (Authorization == null)
+                    {
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        using (NetworkStream stream = client.GetStream())
+                        {
+                            StringBuilder head = new StringBuilder();
+                            byte[] buffer = new byte[4096];
+                            while (!head.ToString().Contains("\r\n\r\n"))
+                            {
+                                int n = stream.Read(buffer, 0, buffer.Length);
+                                if (n == 0) break;
+                                head.Append(Encoding.ASCII.GetString(buffer, 0, n));
+                            }
+                            string request = head.ToString();
+                            string body = "";
+                            string answer = "HTTP/1.1 407 X\r\nProxy-Authenticate: Basic realm=\"p\"\r\n";
+                            if (request.StartsWith("OPTIONS"))
+                            {
+                                answer = "HTTP/1.1 200 OK\r\n";
+                            }
+                            else if (request.Contains("Proxy-Authorization: "))
+                            {
+                                Authorization = request.Split("Proxy-Authorization: ")[1].Split("\r\n")[0];
+                                body = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><PingResponse xmlns=\"http://tempuri.org/\"><PingResult>pong</PingResult></PingResponse></s:Body></s:Envelope>";
+                                answer = "HTTP/1.1 200 OK\r\nContent-Type: text/xml; charset=utf-8\r\n";
+                            }
+                            byte[] bytes = Encoding.ASCII.GetBytes(answer + "Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                            stream.Write(bytes, 0, bytes.Length);
+                        }
+                    }
+                    listener.Stop();
+                });
+            }
+        }
+
         private static StrategyParameters Specific(Uri host, string user)
         {
             ProxyAccessDescriptor access = new ProxyAccessDescriptor();
@@ -73,6 +140,18 @@ namespace JaldeMex.Tests.ProxyManagement
             Assert.Equal("jdoe", sent.UserName);
             Assert.Equal("CORP", sent.Domain);
             Assert.StartsWith("OPTIONS http://destination.invalid/page", proxy.RequestLine);
+        }
+
+        [Fact]
+        public void ConfigureProxy_WcfClient_CallsThroughTheProxyWithItsCredentials()
+        {
+            ProxyManagementAuthenticatingProxy proxy = new ProxyManagementAuthenticatingProxy();
+            ProxyManagementPingClient client = new ProxyManagementPingClient(new Uri("http://destination.invalid/ping"));
+
+            ProxyManager.ConfigureProxy(client, Specific(proxy.Address, "jdoe"));
+
+            Assert.Equal("pong", client.Ping());
+            Assert.Equal("Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes("jdoe:secret")), proxy.Authorization);
         }
 
         [Fact]

@@ -196,15 +196,13 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController
 
         protected override IEnumerable<System.Guid> ReadSelectedIdList()
         {
-            // Unlike the database lookup, this filter also requires the obsolete flag to equal
-            // IsObsolete.Value, so a selection whose obsolete status differs from the shown flag
-            // yields no id. Distinct guards against the same solution appearing more than once in
-            // the alternate collection.
+            // As the database lookup, this filter matches on the three choices only; the obsolete
+            // flag is a result read from the chosen solution afterwards. Distinct guards against
+            // the same solution appearing more than once in the alternate collection.
             var r = from BtsSelectionValues selection in _solutionsSelectionValuesItem
                         where selection.RangeDesignation == Range.Value
                         && selection.Designation == Designation.Value        
                         && selection.Constitution == Constitution.Value
-                        && selection.IsObsolet == IsObsolete.Value
                         orderby selection.SolutionId
                         select selection.SolutionId;
             return (r.Distinct());

@@ -9,8 +9,10 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
     using JaldeMex.CustomerSoftware.Kernel.ElectricalEquipmentSizing.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalManualChoiceController;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Collections;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Solutions.Neutral;
     using JaldeMex.CustomerSoftware.Kernel.ElectricalSolution.Wishes;
+    using JaldeMex.CustomerSoftware.Kernel.ElectricalSolutionRuntimeData;
     using JaldeMex.Tests.ElectricalDataApi;
     using JaldeMex.Tests.KernelController063;
     using Xunit;
@@ -132,6 +134,27 @@ namespace JaldeMex.Tests.ElectricalManualChoiceController
 
                 // Both busways of the range are offered (only the first, BarA160, was).
                 Assert.Equal(new[] { "BarA160", "BarA250" }, controller.Designation.ValueList.Keys.OrderBy(d => d));
+            }
+        }
+
+        [Fact]
+        public void AProposedBuswayOfAnObsoleteRangeIsFoundWhenChosen()
+        {
+            using (new KernelNetworkScope())
+            {
+                DataRow range = BtsRuntimeDatabase.ReadAllRange().First();
+                DataRow obsoleteRange = range.Table.Clone().Rows.Add(range.ItemArray);
+                obsoleteRange["Old"] = true;
+                List<BtsSolution> proposed = BtsRuntimeDatabase.ReadAllBts().Select(row => new BtsSolution(new BtsDataSolution(row) { Range = new BtsRange(obsoleteRange) })).ToList();
+                var controller = new BtsManualChoiceController(new SolutionCollection(proposed), null);
+                BtsSolution chosen = proposed.Single(b => b.Designation == "BarA250");
+                controller.Range.Value = chosen.RangeDesignation;
+                controller.Designation.Value = chosen.Designation;
+                controller.Constitution.Value = chosen.ConstitutionString;
+
+                // The choice was looked for among the busways whose obsolete flag matched the one shown, false until an
+                // obsolete busway had been found: none was.
+                Assert.Same(chosen, controller.BuildSelectedSolution());
             }
         }
     }

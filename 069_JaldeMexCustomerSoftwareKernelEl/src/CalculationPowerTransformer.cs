@@ -311,12 +311,12 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalNetworkCalculation {
         }
 
         private static ComplexImpedance impedanceAboveCicuitBreakerInTransformerMutualisation(ComplexImpedance Zmt, ComplexImpedance Zt, ComplexImpedance Zc, int transformerNumber) {
-            // The other feeders run in parallel, so the transformer impedance is divided by the
-            // number of feeders minus one: with 3 feeders Zt counts as Zt * 0.5. Using 1.0 keeps
-            // the division in floating point, since integer division would give 0 for three or
-            // more feeders. The caller only gets here when more than one feeder is in use, so the
-            // divisor is at least 1. Zc does not enter the result.
-            return Zmt + Zt * (1.0 / (transformerNumber - 1));
+            // The other feeders run in parallel, so the transformer and cable impedance is divided
+            // by the number of feeders minus one: with 3 feeders Zt + Zc counts as (Zt + Zc) * 0.5,
+            // as for the cable and the busway. Using 1.0 keeps the division in floating point,
+            // since integer division would give 0 for three or more feeders. The caller only gets
+            // here when more than one feeder is in use, so the divisor is at least 1.
+            return Zmt + (Zt + Zc) * (1.0 / (transformerNumber - 1));
         }
 
         #endregion

@@ -124,8 +124,8 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
         /// </summary>
         private bool isRestricted;
         /// <summary>
-        /// Name and Description stay null until set. Resolve reads them for the Name and
-        /// Description paths, so they must be set before such a path is resolved.
+        /// Name and Description stay null until set. Resolve reads Name for the Name path, so
+        /// it must be set before that path is resolved; an unset Description is undefined.
         /// </summary>
         private IGlobalObject<string> name;
         private IGlobalObject<string> description;
@@ -672,7 +672,7 @@ namespace JaldeMex.CustomerSoftware.Pace.QuestionForms
                 }
             }
 
-            if (current == "Description")
+            if (current == "Description" && Description != null)
             {
                 if (culture == CultureInfo.InvariantCulture)
                 {

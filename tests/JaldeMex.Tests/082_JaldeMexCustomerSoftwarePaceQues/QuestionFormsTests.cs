@@ -211,6 +211,7 @@ namespace JaldeMex.Tests.QuestionForms
             Assert.Equal(true, form.Resolve(new DataReference("CHP.SCT.Q_CITY.IsAvailable", '.'), french).Content);
             Assert.Equal("Site", form.Resolve(new DataReference("CHP.Name", '.'), new CultureInfo("en-US")).Content);
             Assert.Throws<UndefinedReferenceException>(() => form.Resolve(new DataReference("CHP.SCT.Q_NOTE.0.Value", '.'), french));
+            Assert.Throws<UndefinedReferenceException>(() => form.Resolve(new DataReference("CHP.SCT.Q_CITY.Description", '.'), french));
             Assert.Throws<UndefinedReferenceException>(() => form.Resolve(new DataReference("CHP.OTHER.Q_CITY", '.'), french));
         }
 

@@ -630,17 +630,19 @@ namespace JaldeMex.CustomerSoftware.Pace.Shell.Model
         /// <param name="clonedTaskId">The cloned task identifier.</param>
         public IUserModification<IUserView> CreateTask(string clonedTaskId)
         {
+            string taskId = clonedTaskId;
             if (ContainsTask(clonedTaskId))
             {
                 IUserTask clonedTask = GetTask(clonedTaskId);
-                Tasks.Add(new UserTask(clonedTaskId, clonedTask.Name, clonedTask.Description, clonedTask.AvailableViews, clonedTask.IsReadOnly));
+                taskId = Guid.NewGuid().ToString();
+                Tasks.Add(new UserTask(taskId, clonedTask.Name, clonedTask.Description, clonedTask.AvailableViews, false));
             }
             else
             {
                 Tasks.Add(new UserTask(clonedTaskId, string.Empty, string.Empty, Views, false));
             }
 
-            return BeginTaskChange(clonedTaskId);
+            return BeginTaskChange(taskId);
         }
 
         /// <summary>

@@ -205,7 +205,8 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellBusinessToolkit.ProductSheet.ViewM
       {
          get
          {
-            return item.LongName[System.Globalization.CultureInfo.CurrentUICulture];
+            // A sheet built from a part or a product has no offer item, so no description.
+            return item == null ? null : item.LongName[System.Globalization.CultureInfo.CurrentUICulture];
          }
       }
 

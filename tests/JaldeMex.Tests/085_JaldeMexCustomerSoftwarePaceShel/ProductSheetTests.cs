@@ -110,6 +110,7 @@ namespace JaldeMex.Tests.ShellBusinessToolkit
             Assert.Equal(new[] { "poles name", "rating name" }, sheet.Groups[0].Characteristics.Select(c => c.Name));
             Assert.Equal(new[] { "3P", "4P" }, sheet.Groups[0].Characteristics[0].Values.Select(v => v.Name));
             Assert.Equal(new[] { "width name" }, sheet.Groups[1].Characteristics.Select(c => c.Name));
+            Assert.Null(sheet.Description);
             Assert.Equal(string.Empty, sheet.TotalPrice);
 
             sheet.PriceMode = PriceMode.BeforeTax;

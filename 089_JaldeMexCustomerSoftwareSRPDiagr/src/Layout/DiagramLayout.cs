@@ -280,9 +280,8 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                                 }
 
                                 // Each non-first source's last component is chained to the right
-                                // of the current candidate. The candidate then points back to
-                                // mostLeft. This lookup needs mostRightDownstreamError to be set
-                                // and present in the candidate map.
+                                // of the current candidate, or of mostLeft when the root feeds no
+                                // single meeting point. The candidate then points back to mostLeft.
                                 if (rootNode != null)
                                 {
                                     if (mostLeft != null)
@@ -293,9 +292,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                                             {
                                                 DiagramNode brothersNode = this.layoutedBusinessComponents[item];
                                                 brothersNode.MustArrangeUpRightBrothers = true;
-                                                this.layoutedBusinessComponents[mostRightDownstreamCandidate[mostRightDownstreamError]].AddBrotherToRight(brothersNode);
+                                                this.layoutedBusinessComponents[mostRightDownstreamError != null ? mostRightDownstreamCandidate[mostRightDownstreamError] : mostLeft].AddBrotherToRight(brothersNode);
                                                 this.nodesToArrangeUp.Add(brothersNode);
-                                                mostRightDownstreamCandidate[mostRightDownstreamError] = mostLeft;
+                                                if (mostRightDownstreamError != null)
+                                                {
+                                                    mostRightDownstreamCandidate[mostRightDownstreamError] = mostLeft;
+                                                }
                                             }
                                         }
                                     }
@@ -402,9 +404,12 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                                         {
                                             DiagramNode brothersNode = this.layoutedBusinessComponents[item];
                                             brothersNode.MustArrangeUpRightBrothers = true;
-                                            this.layoutedBusinessComponents[mostRightDownstreamCandidate[mostRightDownstreamError]].AddBrotherToRight(brothersNode);
+                                            this.layoutedBusinessComponents[mostRightDownstreamError != null ? mostRightDownstreamCandidate[mostRightDownstreamError] : mostLeft].AddBrotherToRight(brothersNode);
                                             this.nodesToArrangeUp.Add(brothersNode);
-                                            mostRightDownstreamCandidate[mostRightDownstreamError] = mostLeft;
+                                            if (mostRightDownstreamError != null)
+                                            {
+                                                mostRightDownstreamCandidate[mostRightDownstreamError] = mostLeft;
+                                            }
                                         }
                                     }
                                 }

@@ -186,6 +186,7 @@ namespace JaldeMex.CustomerSoftware.SRP.Diagram.Layout
                             if (!processedBusbars[bus].Contains(sourceBlock.ParentManager))
                             {
                                 processedBusbars[bus].Add(sourceBlock.ParentManager);
+                                mostRightDownstreamError = null;
                                 bool isFirstSource = false;
                                 // Only the first synchronized source wired straight to this busbar
                                 // becomes the root. Later ones are recorded so their nodes can be

@@ -388,6 +388,8 @@ namespace JaldeMex.CustomerSoftware.Kernel.Mathematics
                 _complexCreationTypeProperty = complex._complexCreationTypeProperty;
                 _value1Property = complex._value1Property;
                 _value2Property = complex._value2Property; 
+                // Zero minus complex is complex's opposite, so the copy is negated in its own form.
+                Negate(this);
                 return;
             }
 

@@ -63,6 +63,7 @@ namespace JaldeMex.Tests.Mathematics
             var sum = polar + new MultiTypeComplex(0, -6);
             Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(8, 0), sum, 1e-9));
             Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(2, 6), polar - new MultiTypeComplex(6, 0), 1e-9));
+            Assert.True(MultiTypeComplex.IsEqual(new MultiTypeComplex(-8, -6), 0 - polar, 1e-9));
             Assert.Equal(20, (polar * 2).Modulus);
         }
 

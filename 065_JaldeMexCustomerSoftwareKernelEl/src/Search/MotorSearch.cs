@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Collections.Generic;
 
@@ -11,8 +12,9 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
         private static readonly MotorSearch motorSearcherItem = new MotorSearch();
         private static List<double>         powers;
         /// <summary>
-        /// Holds the full MotorPower table, filled as a side effect of reading Powers. The lookup
-        /// methods use it, so Powers must be read first or table is null.
+        /// Holds the full MotorPower table, filled as a side effect of reading Powers and again
+        /// when a database is opened. The lookup methods use it, so Powers must be read first or
+        /// table is null.
         /// </summary>
         private static DataTable            table;
 
@@ -36,8 +38,6 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
             {
                 if (powers == null)
                 {
-                    // Unlike the generator and cable lists, this one is never cleared when a
-                    // database is opened.
                     powers = ReadPowersAvaibleInDb();
                 }
 
@@ -50,6 +50,17 @@ namespace JaldeMex.CustomerSoftware.Kernel.ElectricalDataApi.Search
         /// </summary>
         private MotorSearch()
         {
+            // if Database changed, read powers and table again.
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened -= RegulationAreaChanged;
+            RuntimeDatabaseManager.KernelManager.DatabaseOpened += RegulationAreaChanged;
+        }
+
+        /// <summary>
+        /// Regulation Area changed
+        /// </summary>
+        private static void RegulationAreaChanged(object source, EventArgs e)
+        {
+            powers = ReadPowersAvaibleInDb();
         }
 
         /// <summary>

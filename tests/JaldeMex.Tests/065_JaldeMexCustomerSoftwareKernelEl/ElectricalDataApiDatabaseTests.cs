@@ -138,8 +138,8 @@ namespace JaldeMex.Tests.ElectricalDataApi
         public void MotorDataIsScaledFromFourHundredVolts()
         {
             this.provider.Result = sql => Table("MotorPower,CosPhi,Efficency,IEC_400V", new object[] { 11.0, 0.85, 0.9, 20.0 }, new object[] { 5.5, 0.8, 0.88, 11.0 });
-            // The motor list is read once per process: drop what a test before read from another
-            // catalogue, and the fake rows afterwards.
+            // The motor list is read again whenever the catalogue opens, so it may hold rows read
+            // before these: drop it, and the fake rows afterwards.
             FieldInfo powers = typeof(MotorSearch).GetField("powers", BindingFlags.NonPublic | BindingFlags.Static);
             powers.SetValue(null, null);
             CultureInfo culture = CultureInfo.CurrentCulture;
@@ -159,6 +159,12 @@ namespace JaldeMex.Tests.ElectricalDataApi
                 CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
                 Assert.True(MotorSearch.GetCosPhiEfficiencyIrFromPmr(5.5, 400, out cosPhi, out ie, out efficiency));
                 Assert.Equal(0.8, MotorSearch.GetCosPhiFromPmr(5.5));
+
+                // Another catalogue opened: its motors are looked up, not the first one's.
+                this.provider.Result = sql => sql.Contains("MotorPower") ? Table("MotorPower,CosPhi,Efficency,IEC_400V", new object[] { 11.0, 0.8, 0.88, 22.0 }) : new DataTable();
+                RuntimeDatabaseManager.KernelManager.SwitchToTstDb();
+                Assert.Equal(0.8, MotorSearch.GetCosPhiFromPmr(11));
+                Assert.Equal(new List<double> { 11.0 }, MotorSearch.Powers);
             }
             finally
             {
